@@ -1,0 +1,22 @@
+public class NrTableBattleBossChar : NrTableBase
+{
+	public NrTableBattleBossChar(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "HEARSAY_INFO";
+	}
+
+	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
+	{
+		// Boss character rows register with the base table manager. A refused record is logged and
+		// shown with the file path.
+		BATTLEBOSSCHAR_DATA bATTLEBOSSCHAR_DATA = new BATTLEBOSSCHAR_DATA();
+		bATTLEBOSSCHAR_DATA.SetData(tsRow);
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(bATTLEBOSSCHAR_DATA);
+		if (!flag)
+		{
+			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(text, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+		}
+	}
+}

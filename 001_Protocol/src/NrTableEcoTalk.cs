@@ -1,0 +1,22 @@
+public class NrTableEcoTalk : NrTableBase
+{
+	public NrTableEcoTalk(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "Eco_Talk";
+	}
+
+	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
+	{
+		ECO_TALK eCO_TALK = new ECO_TALK();
+		eCO_TALK.SetData(tsRow);
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(eCO_TALK);
+		// If the manager refuses the record, the error is logged and shown in the log view, naming
+		// only the file.
+		if (!flag)
+		{
+			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(text, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+		}
+	}
+}

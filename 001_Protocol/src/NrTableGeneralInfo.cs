@@ -1,0 +1,23 @@
+using ValtaNix;
+
+public class NrTableGeneralInfo : NrTableBase
+{
+	public NrTableGeneralInfo(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "GENERAL_INFO";
+	}
+
+	/// <summary>
+	/// Registers each general's stats row with the base table manager. A refusal is not logged
+	/// here.
+	/// </summary>
+	public override void ParseRowData(NDataReader.Row tsRow)
+	{
+		GENERAL_INFO_TABLE gENERAL_INFO_TABLE = new GENERAL_INFO_TABLE();
+		gENERAL_INFO_TABLE.SetData(tsRow);
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(gENERAL_INFO_TABLE);
+		if (flag)
+		{
+		}
+	}
+}

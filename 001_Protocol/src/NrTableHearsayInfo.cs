@@ -1,0 +1,22 @@
+public class NrTableHearsayInfo : NrTableBase
+{
+	public NrTableHearsayInfo(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "HEARSAY_INFO";
+	}
+
+	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
+	{
+		HEARSAYDATA hEARSAYDATA = new HEARSAYDATA();
+		hEARSAYDATA.SetData(tsRow);
+		// Rumour rows register with the base table manager. A refusal is logged and displayed with
+		// the file path only.
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(hEARSAYDATA);
+		if (!flag)
+		{
+			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(text, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using ValtaNix;
+
+public class NrTableLimitInfo_Item : NrTableBase
+{
+	public NrTableLimitInfo_Item(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "LimitInfo_Item";
+	}
+
+	public override void ParseRowData(NDataReader.Row tsRow)
+	{
+		LIMITINFO_ITEM lIMITINFO_ITEM = new LIMITINFO_ITEM();
+		lIMITINFO_ITEM.SetData(tsRow);
+		// Item limit rows register with the base table manager. A refused record is logged and
+		// shown, naming only the file.
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_ITEM);
+		if (!flag)
+		{
+			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(text, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+public class NrTableLimitInfo_NPC : NrTableBase
+{
+	public NrTableLimitInfo_NPC(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "LimitInfo_NPC";
+	}
+
+	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
+	{
+		LIMITINFO_NPC lIMITINFO_NPC = new LIMITINFO_NPC();
+		lIMITINFO_NPC.SetData(tsRow);
+		// NPC limit rows register with the base table manager. A refused record is logged and
+		// shown, naming only the file.
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_NPC);
+		if (!flag)
+		{
+			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(text, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+		}
+	}
+}

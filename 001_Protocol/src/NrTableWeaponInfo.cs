@@ -1,0 +1,25 @@
+using ValtaNix;
+
+public class NrTableWeaponInfo : NrTableBase
+{
+	/// <summary>
+	/// Number of weapon records the base table manager accepted during this load.
+	/// </summary>
+	private int iCount;
+
+	public NrTableWeaponInfo(string strFilePath) : base(strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+		this.XMLTagName = "WEAPONTYPE_INFO";
+	}
+
+	public override void ParseRowData(NDataReader.Row tsRow)
+	{
+		WEAPON_INFO wEAPON_INFO = new WEAPON_INFO();
+		wEAPON_INFO.SetData(tsRow);
+		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(wEAPON_INFO);
+		if (flag)
+		{
+			this.iCount++;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Takes one string and returns a path string.
+/// </summary>
+public delegate string PathFromGUIDDelegate(string path);

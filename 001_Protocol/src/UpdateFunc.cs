@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback with no argument and no result.
+/// </summary>
+public delegate void UpdateFunc();

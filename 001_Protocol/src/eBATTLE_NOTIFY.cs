@@ -1,0 +1,26 @@
+/// <summary>
+/// Explicit values 0 to 17, with MAX at 18. A new notice takes 18 and moves MAX. INTRUSION_FRIEND
+/// keeps 3 so later numbers stay put.
+/// </summary>
+public enum eBATTLE_NOTIFY
+{
+	eBATTLE_NOTIFY_WAITUSEREXIT		= 0,
+	eBATTLE_NOTIFY_ADDPARTYEXP		= 1,
+	eBATTLE_NOTIFY_FAIL_INTRUSION	= 2,	// 침투 실패
+	eBATTLE_NOTIFY_INTRUSION_FRIEND	= 3,	// 친구 참전.	// 사용 안함.
+	eBATTLE_NOTIFY_INTRUSION_GUILD	= 4,	// 길드 참전.
+	eBATTLE_NOTIFY_LEAGUE_FRISTTURN	= 5,	// PVP 선공 공격인가?.
+	eBATTLE_NOTIFY_REBITHRESERVATION= 6,	// 부활예약 가능여부.
+	eBATTLE_NOTIFY_ADDSCORE			= 7,
+	eBATTLE_NOTIFY_MATCHLESS		= 8,	// 콜로세움 비매너 락.
+	eBATTLE_NOTIFY_PVPBATTLE_ADDGENERAL = 9,//LSM 배틀
+	eBATTLE_NOTIFY_PVPBATTLE_RETREAT = 10,	// 돌파 종료시 철퇴통보
+	eBATTLE_NOTIFY_PVPBATTLE_CLOSE = 11,	// 소탕 종료통보.
+	eBATTLE_NOTIFY_PVPBATTLE_ADDGENERALNOTIFY = 12,// 병력추가 선택.
+	eBATTLE_NOTIFY_BOOSTER			= 13,	// 부스터 알림.
+	eBATTLE_NOTIFY_MAGICEFFECT		= 14,	// 신스킬 발동
+	eBATTLE_NOTIFY_REPEAT_SELECT_STARTTURN = 15,	// 반복 횟수 선택 이전턴 대체장수 선택
+	eBATTLE_NOTIFY_SUMMONCOUNT_LIMIT = 16,	// 소환수 소환 회수 제한
+	eBATTLE_NOTIFY_SUMMONSUCCESS	= 17,   // 소환 성공
+	eBATTLE_NOTIFY_MAX
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs the inherited animate-visible behavior after the wait.
+/// </summary>
+public class Behavior_AnimateVisible_TimeAfterActive : Behavior_AnimateVisible, EventTriggerItem_TimeAfterActive
+{
+    public float m_WaitTime_Second = 0;
+    protected bool m_bExcute = false;
+    protected float m_fWaitStartTime;
+
+    public override void Init()
+    {
+        m_fWaitStartTime = Time.time;
+    }
+
+    public override bool Excute()
+    {
+        if (m_bExcute == false)
+        {
+            if (System.Math.Abs(m_fWaitStartTime - Time.time) >= m_WaitTime_Second)
+            {
+                // The base is initialised when the wait ends, not when this item is initialised.
+                base.Init();
+                m_bExcute = true;
+            }
+        }
+        else
+        {
+            m_Excute = true;
+            return base.Excute();
+        }
+
+        return true;
+    }
+
+    public override bool IsPopNext()
+    {
+        return true;
+    }
+
+    public override string GetComment()
+    {
+        return m_WaitTime_Second + "초 후 " + base.GetComment();
+    }
+
+    #region Set-Get TimeAfterActive Attribute
+    public float m_fWaitTime_Second
+    {
+        get { return m_WaitTime_Second; }
+        set { m_WaitTime_Second = value; }
+    }
+    #endregion
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// After the wait, stops pending FadeOutOn steps in the same trigger and closes the fade image if
+/// one of them owns it.
+/// </summary>
+public class Behavior_CameraFadeOutOff_TimeAfterActive : EventTriggerItem_Behavior, EventTriggerItem_TimeAfterActive
+{
+	//시간이 지나면 사용할 수 있다.
+	public float m_WaitTime_Second;
+	//실행 여부
+	protected bool m_bExcute;
+	//대기 시간
+	protected float m_fWaitStartTime;
+	
+	public override void Init ()
+	{
+		m_fWaitStartTime = Time.time;
+	}
+	
+	public override bool Excute ()
+	{
+		// Runs once after the wait; before that the step keeps returning true.
+		if(m_bExcute == false && System.Math.Abs(m_fWaitStartTime - Time.time) >= m_WaitTime_Second)
+		{
+			m_bExcute = true;
+			//FadeOutOn_TimeAfterActive가 작동중이라면 중지시킨다.
+			Behavior goBeh = gameObject.GetComponent<Behavior>();
+			if(goBeh == null)
+			{
+				return false;
+			}
+			// Turns off the pending FadeOutOn steps in the same trigger so that none of them
+			// starts a new fade later.
+			EventTriggerHelper.DisableEventTriggerItem(goBeh.ParentTrigger, EventTrigger._EVENTTRIGGER.Behavior, this, typeof(Behavior_CameraFadeOutOn_TimeAfterActive));
+			UI_GameDramaImage frm = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.GAME_DRAMAIMAGE_DLG) as UI_GameDramaImage;
+			// The image form is closed only while a FadeOutOn step owns it, so a fade from another
+			// step is left running.
+			if(frm != null && frm.m_ActionItem.GetType () == typeof(Behavior_CameraFadeOutOn_TimeAfterActive))
+			{
+				NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.GAME_DRAMAIMAGE_DLG);
+			}
+			return false;
+		}
+		return true;
+	}
+	
+	public override bool IsPopNext ()
+	{
+		return true;
+	}
+	
+	public override string GetComment ()
+	{
+		return m_WaitTime_Second + "초 후 FadeOut를 끊다.";
+	}
+	//실행되는 시간을 보낸다.
+	public override float ExcuteTiemSecond ()
+	{
+		return 0;
+	}
+	
+	public override _BEHAVIORTYPE GetBehaviorType()
+	{
+		return _BEHAVIORTYPE.CAMERA;
+	}
+	//시간이 지나면 중지시킬 수 있다.
+	public float m_fWaitTime_Second
+	{
+		get
+		{
+			return m_WaitTime_Second;
+		}
+		set
+		{
+			m_WaitTime_Second = value;
+		}
+	}
+}

@@ -1,0 +1,597 @@
+using GAME;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using Protocol.Plugin.Define;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Screen for the fifty-slot pickup pool. slotIdxList holds the cards picked for the next draw, at
+/// most ten. pickupGachaList holds the slots already drawn, rebuilt from every list packet.
+/// </summary>
+public class DLG_Pickup_Gacha : Form
+{
+	/// <summary>
+	/// One card-list row of ten slots. Slot 0 uses unsuffixed widget names and slots 1 to 9 append
+	/// their index.
+	/// </summary>
+	public class Nlb_Cardlist_Info
+	{
+		public PICKUP_GACHA_INFO[] info_Array = new PICKUP_GACHA_INFO[10];
+	}
+
+	/// <summary>
+	/// SetNlbScoreListData fills only index 0 of each row, and SetScoreList reads only that index.
+	/// </summary>
+	public class Nlb_Scorelist_Info
+	{
+		public NrDataPickupRate[] info_Array = new NrDataPickupRate[5];
+	}
+
+	private const int MAX_SLOT = 10;
+
+	private const int MAX_SCORE_SLOT = 5;
+
+	private List<PICKUP_GACHA_INFO> slotIdxList = new List<PICKUP_GACHA_INFO>();
+
+	private List<PICKUP_GACHA_INFO> pickupGachaList = new List<PICKUP_GACHA_INFO>();
+
+	private UITextButton BtClose;
+
+	private BindScrollView NlbCardlist;
+
+	private BindScrollView NlbScoreList;
+
+	private UISprite DtRollShadow;
+
+	private PICKUP_GACHA_INFO m_Item;
+
+	private UITextButton BT_PickupGachaRate;
+
+	private UITextButton BT_Reset;
+
+	private UITextButton BT_Gacha;
+
+	private UITextButton BT_Help;
+
+	private UILabel Label_DragonNum;
+
+	private UILabel Label_GachaNum;
+
+	private UILabel Label_GachaDragonNum;
+
+	private UILabel La_PickupCardCount;
+
+	public UIPanel m_PL_ToastMsgBoxPanel;
+
+	private UISprite Sprite_ToastMsgBox;
+
+	private UILabel Label_ToastMsgBox;
+
+	private UISprite m_SelectTexture;
+
+	private string GunAssetPath = string.Empty;
+
+	private string BronzeCardAssetPath = string.Empty;
+
+	private string SilverCardAssetPath = string.Empty;
+
+	private string GoldCardAssetPath = string.Empty;
+
+	private string DragonGodCardAssetPath = string.Empty;
+
+	public override void OnInitComponent()
+	{
+		GunAssetPath = "bundle/ui_image/NationGun_BG";
+		BronzeCardAssetPath = "bundle/ui_image/Card_Bronze";
+		SilverCardAssetPath = "bundle/ui_image/Card_Silver";
+		GoldCardAssetPath = "bundle/ui_image/Card_Gold";
+		DragonGodCardAssetPath = "bundle/ui_image/Card_DragonGod";
+		// The platform postfix and bundle extension are appended once here, so the card loads
+		// below use the finished paths.
+		GunAssetPath = $"{GunAssetPath}{TsPlatform.GetPlatformPostfix()}{TsBundle.Option.extAsset}";
+		BronzeCardAssetPath = $"{BronzeCardAssetPath}{TsPlatform.GetPlatformPostfix()}{TsBundle.Option.extAsset}";
+		SilverCardAssetPath = $"{SilverCardAssetPath}{TsPlatform.GetPlatformPostfix()}{TsBundle.Option.extAsset}";
+		GoldCardAssetPath = $"{GoldCardAssetPath}{TsPlatform.GetPlatformPostfix()}{TsBundle.Option.extAsset}";
+		DragonGodCardAssetPath = $"{DragonGodCardAssetPath}{TsPlatform.GetPlatformPostfix()}{TsBundle.Option.extAsset}";
+		BtClose = base.dataBindContext.Get<UITextButton>("BT_Close");
+		BtClose.Click = delegate
+		{
+			base.container.Close();
+		};
+		NlbCardlist = base.dataBindContext.Get<BindScrollView>("NLB_CardList");
+		NlbCardlist.isEnableClick = true;
+		NlbCardlist.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		BindScrollView nlbCardlist = NlbCardlist;
+		nlbCardlist.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(nlbCardlist.OnChange, new Action<LoopBaseItem, object>(SetCardList));
+		NlbScoreList = base.dataBindContext.Get<BindScrollView>("NLB_ScoreList");
+		NlbScoreList.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		BindScrollView nlbScoreList = NlbScoreList;
+		nlbScoreList.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(nlbScoreList.OnChange, new Action<LoopBaseItem, object>(SetScoreList));
+		BT_PickupGachaRate = base.dataBindContext.Get<UITextButton>("BT_PickupGachaRate");
+		BT_PickupGachaRate.Click = new Action<UITextButton>(OnClickBtnPickupGachaRate);
+		BT_Reset = base.dataBindContext.Get<UITextButton>("BT_Reset");
+		BT_Reset.Click = new Action<UITextButton>(OnClickBtnReset);
+		BT_Gacha = base.dataBindContext.Get<UITextButton>("BT_Gacha");
+		BT_Gacha.Click = new Action<UITextButton>(OnClickBtnGacha);
+		BT_Help = base.dataBindContext.Get<UITextButton>("BT_Help");
+		BT_Help.Click = new Action<UITextButton>(OnClickBtnHelp);
+		Label_DragonNum = base.dataBindContext.Get<UILabel>("Label_DragonNum");
+		Label_GachaNum = base.dataBindContext.Get<UILabel>("Label_GachaNum");
+		Label_GachaDragonNum = base.dataBindContext.Get<UILabel>("Label_GachaDragonNum");
+		La_PickupCardCount = base.dataBindContext.Get<UILabel>("La_PickupCardCount");
+		m_PL_ToastMsgBoxPanel = base.dataBindContext.Get<UIPanel>("Layer_2");
+		Sprite_ToastMsgBox = base.dataBindContext.Get<UISprite>("Sprite_ToastMsgBox");
+		Label_ToastMsgBox = base.dataBindContext.Get<UILabel>("Label_ToastMsgBox");
+	}
+
+	public override void OnInitData()
+	{
+		RefreshData();
+		InitValueNumData();
+	}
+
+	public override void OnShow()
+	{
+		NlbCardlist.depth = base.container.depth;
+		NlbScoreList.depth = base.container.depth;
+		// Two above the container depth, so the toast draws over both scroll lists.
+		m_PL_ToastMsgBoxPanel.depth = base.container.depth + 2;
+	}
+
+	public override void OnHide()
+	{
+	}
+
+	public override void OnEnter()
+	{
+	}
+
+	public override void OnClose()
+	{
+	}
+
+	public override void OnRefresh()
+	{
+	}
+
+	private void SetCardList(LoopBaseItem _item, object _data)
+	{
+		Nlb_Cardlist_Info nlb_Cardlist_Info = (Nlb_Cardlist_Info)_data;
+		for (int i = 0; i < nlb_Cardlist_Info.info_Array.Length; i++)
+		{
+			// Widget names follow the row layout: slot 0 is "DT_Select", slot 3 is "DT_Select3".
+			string empty = string.Empty;
+			if (i != 0)
+			{
+				empty = i.ToString();
+			}
+			UISprite uISprite = _item.dataContext.Get<UISprite>($"DT_Select{empty}");
+			UITextButton uITextButton = _item.dataContext.Get<UITextButton>($"DT_CardBGBack{empty}");
+			UITexture uITexture = _item.dataContext.Get<UITexture>($"DT_GImage{empty}");
+			UILabel uILabel = _item.dataContext.Get<UILabel>($"La_GName{empty}");
+			UILabel uILabel2 = _item.dataContext.Get<UILabel>($"La_talent{empty}");
+			UITexture uITexture2 = _item.dataContext.Get<UITexture>($"DT_CardBG{empty}");
+			uITextButton.data = nlb_Cardlist_Info.info_Array[i];
+			uITextButton.Click = new Action<UITextButton>(Click_SelectCard);
+			// A general index of zero or less marks an undrawn slot. It shows the clickable card
+			// back, and the portrait widgets are left untouched.
+			if (nlb_Cardlist_Info.info_Array[i].i32GeneralIdx <= 0)
+			{
+				uISprite.gameObject.SetActive(false);
+				uITextButton.enabled = true;
+				uITextButton.gameObject.SetActive(true);
+				continue;
+			}
+			// A drawn slot hides its card back and disables the button, so it can no longer be
+			// picked.
+			uISprite.gameObject.SetActive(false);
+			uITextButton.enabled = false;
+			uITextButton.gameObject.SetActive(false);
+			uITexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
+			uILabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
+			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
+			for (int j = 0; j < 5; j++)
+			{
+				UISprite uISprite2 = _item.dataContext.Get<UISprite>($"DT_Rank{j}Normal{empty}");
+				uISprite2.spriteName = Common_General.GetGeneralStarKey(j, generalGrade);
+			}
+			UISprite uISprite3 = _item.dataContext.Get<UISprite>($"DT_Rank{5}Normal{empty}");
+			uISprite3.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
+			UISprite uISprite4 = _item.dataContext.Get<UISprite>($"DT_Rank{6}Normal{empty}");
+			uISprite4.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
+			// Grade bands pick the frame: 1-10 bronze, 11-20 silver, 21-30 gold, 31-39 dragon god.
+			// Grades above 39 match no band and set neither the texture nor the talent label.
+			if (generalGrade <= 10)
+			{
+				BundleLoadManager.Load(uITexture2, BronzeCardAssetPath, this, true);
+				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("290");
+			}
+			else if (11 <= generalGrade && generalGrade <= 20)
+			{
+				BundleLoadManager.Load(uITexture2, SilverCardAssetPath, this, true);
+				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("291");
+			}
+			else if (21 <= generalGrade && generalGrade <= 30)
+			{
+				BundleLoadManager.Load(uITexture2, GoldCardAssetPath, this, true);
+				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("292");
+			}
+			else if (31 <= generalGrade && generalGrade <= 39)
+			{
+				BundleLoadManager.Load(uITexture2, DragonGodCardAssetPath, this, true);
+				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
+			}
+		}
+	}
+
+	private void SetScoreList(LoopBaseItem _item, object _data)
+	{
+		Nlb_Scorelist_Info nlb_Scorelist_Info = (Nlb_Scorelist_Info)_data;
+		// Only index 0 of the row is used, because each score row is built with a single entry.
+		_item.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)nlb_Scorelist_Info.info_Array[0].charKind, eCHAR_IMG_TYPE.eCHAR_IMG_ICON_30X30);
+		_item.Get<UISprite>("DT_CharacterIconBg").spriteName = Common_General.GetGeneralStarBGKey(0, nlb_Scorelist_Info.info_Array[0].grade);
+		// Remaining copies are the table's slot count minus the drawn copies of that character. A
+		// slotcnt of 3 with one copy drawn shows "x2".
+		_item.Get<UILabel>("La_UserNum").text = $"x{nlb_Scorelist_Info.info_Array[0].slotcnt - SetUseNum((int)nlb_Scorelist_Info.info_Array[0].charKind)}";
+		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)nlb_Scorelist_Info.info_Array[0].charKind);
+		UITextButton uITextButton = _item.dataContext.Get<UITextButton>("DT_Background");
+		uITextButton.data = nlb_Scorelist_Info.info_Array[0];
+		uITextButton.Click = new Action<UITextButton>(OnClickGeneralInfo);
+	}
+
+	private void RefreshData()
+	{
+	}
+
+	public void InitValueNumData()
+	{
+		// Resets the selection and greys the draw button; UpdateSelectNum then sets the toast and
+		// labels for zero picks.
+		BT_Gacha.enabled = false;
+		BT_Gacha.defaultColor = Color.gray;
+		slotIdxList.Clear();
+		UpdateSelectNum();
+		Label_DragonNum.text = Plugin_Common.Decimal_Number_Format(Common_Item.GetItemNum(700072L));
+		string empty = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", 0);
+		Label_GachaNum.text = empty;
+		Label_GachaDragonNum.text = "0";
+	}
+
+	/// <summary>
+	/// Counts the drawn slots in the pool whose general index equals this character kind.
+	/// </summary>
+	private int SetUseNum(int iCharKind)
+	{
+		int num = 0;
+		for (int i = 0; i < pickupGachaList.Count; i++)
+		{
+			if (pickupGachaList[i].i32GeneralIdx == iCharKind)
+			{
+				num++;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// Expects at least fifty entries in info, since indices 0 to 49 are read without a length
+	/// check. The card list and drawn list are rebuilt from scratch on every call.
+	/// </summary>
+	public void OnRecv_GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK(PICKUP_GACHA_INFO[] info)
+	{
+		List<PICKUP_GACHA_INFO> list = new List<PICKUP_GACHA_INFO>();
+		NlbCardlist.Clear();
+		pickupGachaList.Clear();
+		int num = 0;
+		// Fifty is a multiple of ten, so this makes five full rows and every entry comes from
+		// info.
+		while (num < 50)
+		{
+			Nlb_Cardlist_Info nlb_Cardlist_Info = new Nlb_Cardlist_Info();
+			for (int i = 0; i < 10; i++)
+			{
+				if (num < 50)
+				{
+					PICKUP_GACHA_INFO pICKUP_GACHA_INFO = info[num];
+					nlb_Cardlist_Info.info_Array[i] = pICKUP_GACHA_INFO;
+					if (pICKUP_GACHA_INFO.i32GeneralIdx > 0)
+					{
+						pickupGachaList.Add(pICKUP_GACHA_INFO);
+					}
+				}
+				else
+				{
+					nlb_Cardlist_Info.info_Array[i] = null;
+				}
+				num++;
+			}
+			NlbCardlist.AddItem(nlb_Cardlist_Info);
+		}
+		NlbCardlist.Repostiion();
+		// Uses NGUI colour markup around the remaining count. With a limit of 50 and 12 drawn, the
+		// label reads "38/50".
+		La_PickupCardCount.text = $"[ffcc00]{COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_LIFE) - pickupGachaList.Count}[-]/50";
+		// Reset is offered only when at least one slot has been drawn.
+		if (pickupGachaList.Count > 0)
+		{
+			BT_Reset.enabled = true;
+			BT_Reset.defaultColor = Color.white;
+		}
+		else
+		{
+			BT_Reset.enabled = false;
+			BT_Reset.defaultColor = Color.gray;
+		}
+		SetNlbScoreListData();
+	}
+
+	private void SetNlbScoreListData()
+	{
+		List<NrDataPickupRate> list = new List<NrDataPickupRate>();
+		list.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
+		int num = 1;
+		NlbScoreList.Clear();
+		int num2 = 0;
+		while (num2 < list.Count)
+		{
+			Nlb_Scorelist_Info nlb_Scorelist_Info = new Nlb_Scorelist_Info();
+			// num is 1, so each row takes one rate entry and num2 advances once per row.
+			for (int i = 0; i < num; i++, num2++)
+			{
+				if (num2 < list.Count)
+				{
+					NrDataPickupRate nrDataPickupRate = list[num2];
+					if (nrDataPickupRate != null)
+					{
+						nlb_Scorelist_Info.info_Array[i] = nrDataPickupRate;
+					}
+				}
+				else
+				{
+					nlb_Scorelist_Info.info_Array[i] = null;
+				}
+			}
+			NlbScoreList.loopManager.itemDatas.Add(nlb_Scorelist_Info);
+		}
+		NlbScoreList.Repostiion();
+	}
+
+	private void Click_SelectCard(UITextButton _obj)
+	{
+		PICKUP_GACHA_INFO pICKUP_GACHA_INFO = _obj.data as PICKUP_GACHA_INFO;
+		if (pICKUP_GACHA_INFO == null)
+		{
+			return;
+		}
+		if (pICKUP_GACHA_INFO != null)
+		{
+			// Is_Select_Image also toggles the highlight sprite, so it must run before the list
+			// changes. A true result means the card was already selected.
+			if (Is_Select_Image(pICKUP_GACHA_INFO))
+			{
+				slotIdxList.Remove(pICKUP_GACHA_INFO);
+			}
+			else
+			{
+				// Ten picks is the cap, matching the ten-entry rows and the request's slot array.
+				if (slotIdxList.Count >= 10)
+				{
+					TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "FAIL_COMMON", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
+					Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("906"), SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
+					return;
+				}
+				slotIdxList.Add(pICKUP_GACHA_INFO);
+			}
+		}
+		UpdateSelectNum();
+	}
+
+	public void UpdateSelectNum()
+	{
+		// Once the drawn count reaches PICKUP_GACHA_DRAGON_LIFE, only the toast is hidden and the
+		// draw button keeps its current state.
+		if (pickupGachaList.Count >= COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_LIFE))
+		{
+			ToastMsgBoxOff();
+		}
+		else if (slotIdxList.Count > 0)
+		{
+			ToastMsgBoxOff();
+			BT_Gacha.enabled = true;
+			BT_Gacha.defaultColor = Color.white;
+		}
+		else
+		{
+			ToastMsgBoxOn();
+			BT_Gacha.enabled = false;
+			BT_Gacha.defaultColor = Color.gray;
+		}
+		string empty = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", slotIdxList.Count);
+		Label_GachaNum.text = empty;
+		// The cost shown is picks times PICKUP_GACHA_DRAGON_COST; three picks at a cost of 100
+		// show 300.
+		Label_GachaDragonNum.text = $"{slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST)}";
+	}
+
+	public void ToastMsgBoxOn()
+	{
+		Sprite_ToastMsgBox.gameObject.SetActive(true);
+		Label_ToastMsgBox.gameObject.SetActive(true);
+	}
+
+	public void ToastMsgBoxOff()
+	{
+		Sprite_ToastMsgBox.gameObject.SetActive(false);
+		Label_ToastMsgBox.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Finds the slot among the loop manager's item scripts by i32SlotIdx. A shown highlight is
+	/// hidden and the method returns true. Otherwise it shows the highlight only while fewer than
+	/// ten are picked, and returns false. A slot not found there changes no sprite and also returns
+	/// false.
+	/// </summary>
+	private bool Is_Select_Image(PICKUP_GACHA_INFO l_item)
+	{
+		List<LoopBaseItem> itemScripts = NlbCardlist.loopManager.itemScripts;
+		for (int i = 0; i < itemScripts.Count; i++)
+		{
+			LoopBaseItem loopBaseItem = itemScripts[i];
+			int index = loopBaseItem.index;
+			for (int j = 0; j < 10; j++)
+			{
+				string empty = string.Empty;
+				if (j != 0)
+				{
+					empty = j.ToString();
+				}
+				UISprite uISprite = loopBaseItem.Get<UISprite>($"DT_Select{empty}");
+				UITextButton uITextButton = loopBaseItem.Get<UITextButton>($"DT_CardBGBack{empty}");
+				if (!(uISprite != null) || !(uITextButton != null))
+				{
+					continue;
+				}
+				PICKUP_GACHA_INFO pICKUP_GACHA_INFO = uITextButton.data as PICKUP_GACHA_INFO;
+				if (pICKUP_GACHA_INFO == null || pICKUP_GACHA_INFO.i32SlotIdx != l_item.i32SlotIdx)
+				{
+					continue;
+				}
+				if (uISprite.gameObject.activeSelf)
+				{
+					uISprite.gameObject.SetActive(false);
+					return true;
+				}
+				if (slotIdxList.Count < 10)
+				{
+					uISprite.gameObject.SetActive(true);
+					m_SelectTexture = uISprite;
+				}
+				return false;
+			}
+		}
+		return false;
+	}
+
+	private void OnClickBtnPickupGachaRate(UITextButton _obj)
+	{
+		SystemLanguage language = NrTSingleton<Language>.Instance.GetLanguage();
+		int networkVersion = 0;
+		// Maps the client language to the domain table's version column. Unlisted languages fall
+		// back to 3, the same column as Traditional Chinese.
+		switch (language)
+		{
+		case SystemLanguage.Korean:
+			networkVersion = 1;
+			break;
+		case SystemLanguage.Japanese:
+			networkVersion = 2;
+			break;
+		case SystemLanguage.ChineseTraditional:
+			networkVersion = 3;
+			break;
+		case SystemLanguage.ChineseSimplified:
+			networkVersion = 4;
+			break;
+		default:
+			networkVersion = 3;
+			break;
+		}
+		string url = string.Format(NrTSingleton<NrTableDomain>.Instance.GetURL(6, networkVersion));
+		// Spaces are stripped because the table URL may contain them.
+		url = url.Replace(" ", string.Empty);
+		NrWebViewManager.I.OpenURL(url, true, true);
+	}
+
+	private void OnClickBtnReset(UITextButton _obj)
+	{
+		STORE_ITEM sTORE_ITEM = _obj.data as STORE_ITEM;
+		MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
+		if (msgBoxUI != null)
+		{
+			string buttonOk = NrTSingleton<TableText>.Instance.GetTextByInterface("23");
+			string empty = string.Empty;
+			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3384");
+			// The reset request is sent only from the confirm box's OK callback.
+			msgBoxUI.SetMsg(Request_Reset, sTORE_ITEM, null, null, buttonOk, empty, string.Empty, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.Open<MsgBoxUI>();
+		}
+	}
+
+	private void Request_Reset(MsgBoxUI a_cthis, object a_oObject)
+	{
+		GS_GENERAL_PICKUP_GACHA_RESET_REQ gS_GENERAL_PICKUP_GACHA_RESET_REQ = new GS_GENERAL_PICKUP_GACHA_RESET_REQ();
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_RESET_REQ, gS_GENERAL_PICKUP_GACHA_RESET_REQ);
+	}
+
+	private void OnClickBtnGacha(UITextButton obj)
+	{
+		int itemNum = Common_Item.GetItemNum(700072L);
+		// The balance is checked before the confirm box opens, using the same item count shown in
+		// Label_DragonNum.
+		if (itemNum < slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST))
+		{
+			string empty = string.Empty;
+			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+			Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
+			return;
+		}
+		int costDragon = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
+		int mailzone = 0;
+		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (territory_MessageBox_DLG != null)
+		{
+			territory_MessageBox_DLG.Data_Init(On_OK, costDragon, On_NO, null, mailzone, eTerritoryMsgBox_Type.ePickupGacha);
+			territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+		}
+	}
+
+	/// <summary>
+	/// Sends slot indices in selection order. The cost is recomputed from the current pick count
+	/// rather than taken from the confirm box.
+	/// </summary>
+	public void On_OK(Territory_MessageBox_DLG a_cthis, object a_oObject)
+	{
+		GS_GENERAL_PICKUP_GACHA_REQ gS_GENERAL_PICKUP_GACHA_REQ = new GS_GENERAL_PICKUP_GACHA_REQ();
+		for (int i = 0; i < slotIdxList.Count; i++)
+		{
+			gS_GENERAL_PICKUP_GACHA_REQ.i32ArrSlotIdx[i] = slotIdxList[i].i32SlotIdx;
+		}
+		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCnt = slotIdxList.Count;
+		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCost = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_REQ, gS_GENERAL_PICKUP_GACHA_REQ);
+	}
+
+	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
+	{
+		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (territory_MessageBox_DLG != null)
+		{
+			territory_MessageBox_DLG.Close();
+		}
+	}
+
+	private void OnClickGeneralInfo(UITextButton obj)
+	{
+		// SetScoreList stores an NrDataPickupRate in the button data, so this cast matches it.
+		NrDataPickupRate nrDataPickupRate = (NrDataPickupRate)obj.data;
+		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(nrDataPickupRate.charKind);
+		ToastMsgBoxOff();
+		int generalID = (int)nrDataPickupRate.charKind;
+		DLG_Gacha_Result dLG_Gacha_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.GACHA_RESULT_DLG, string.Empty);
+		if (dLG_Gacha_Result != null)
+		{
+			dLG_Gacha_Result.SetGeneralInfo(generalID, general);
+		}
+	}
+
+	private void OnClickBtnHelp(UITextButton obj)
+	{
+		ToastMsgBoxOff();
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<StatInfo_Dlg>(G_ID.STATINFO_DLG, string.Empty);
+	}
+}

@@ -1,0 +1,1083 @@
+using Protocol;
+using Teldetec.Framework.Stage;
+using Teldetec.Memory;
+using Teldetec.Framework;
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class DLG_Soldier_Info_Moblie : Form, IUpdateable
+{
+	private enum NLB_Solinfo
+	{
+		DT_BG1,
+		DT_SolBG,
+		La_SolName1,
+		La_SolNum1,
+		DT_SolIMG1,
+		La_Explain1,
+		BT_Upgrade1,
+		DT_TierBG0,
+		La_Tier0,
+		DT_BG2,
+		DT_SolBG2,
+		La_SolName2,
+		La_SolNum2,
+		DT_SolIMG2,
+		La_Explain2,
+		BT_Upgrade2,
+		DT_TierBG1,
+		La_Tier1,
+		BT_FireSol0,
+		BT_FireSol1
+	}
+
+	public class NLB_Solinfo_CellData
+	{
+		public List<NrSoldierInfo> info_list = new List<NrSoldierInfo>();
+	}
+
+	public class NLB_TrapInfo_CellData
+	{
+		public List<NrSoldierInfo> info_list = new List<NrSoldierInfo>();
+	}
+
+	private enum NLB_MilitaryInfo
+	{
+		DT_BG1,
+		La_TotalSol,
+		La_TotalSolNum,
+		DT_GeneralBG,
+		La_General,
+		DT_SolBG1,
+		DT_SolIMG1,
+		La_SolName1,
+		La_SolNum1,
+		DT_TierBG0,
+		La_Tier0,
+		DT_SolBG2,
+		DT_SolIMG2,
+		La_SolName2,
+		La_SolNum2,
+		DT_TierBG1,
+		La_Tier1,
+		DT_SolBG3,
+		DT_SolIMG3,
+		La_SolName3,
+		La_SolNum3,
+		DT_TierBG2,
+		La_Tier2,
+		DT_SolBG4,
+		DT_SolIMG4,
+		La_SolName4,
+		La_SolNum4,
+		DT_TierBG3,
+		La_Tier3,
+		DT_SolBG5,
+		DT_SolIMG5,
+		La_SolName5,
+		La_SolNum5,
+		DT_TierBG4,
+		La_Tier4,
+		DT_SolBG6,
+		DT_SolIMG6,
+		La_SolName6,
+		La_SolNum6,
+		DT_TierBG5,
+		La_Tier5,
+		DT_SolBG7,
+		DT_SolIMG7,
+		La_SolName7,
+		La_SolNum7,
+		DT_TierBG6,
+		La_Tier6,
+		DT_SolBG8,
+		DT_SolIMG8,
+		La_SolName8,
+		La_SolNum8,
+		DT_TierBG7,
+		La_Tier7,
+		BT_ArrowL,
+		BT_ArrowR,
+		Label_Time,
+		DrawTexture_SandGlass
+	}
+
+	private enum MLB_Trapinfo
+	{
+		DT_BG1,
+		DT_SolBG,
+		DT_SolIMG1,
+		La_SolName1,
+		La_SolNum1,
+		DT_TierBG1,
+		La_Tier1,
+		BT_Delete1,
+		DT_BG2,
+		DT_SolBG2,
+		DT_SolIMG2,
+		La_SolName2,
+		La_SolNum2,
+		DT_TierBG2,
+		La_Tier2,
+		BT_Delete2
+	}
+
+	public enum TB_INDEX
+	{
+		Wait,
+		Battle,
+		trap,
+		MAX
+	}
+
+	private const int NLB_SOLINFO_WIDTH_NUM = 2;
+
+	private const int NLB_MILITARY_WIDTH_NUM = 8;
+
+	private const int ASSEMBLY_PLACE_CELLPOS = 47;
+
+	private const int WALL_CELLPOS = 61;
+
+	private int _nAcquireRice;
+
+	private int _nAcquireWood;
+
+	private int _nAcquireCooper;
+
+	private int _nAcquireIron;
+
+	private UITexture m_DT_PubBG;
+
+	private DLG_Soldier_Info_Moblie.TB_INDEX m_SelecetedTap = DLG_Soldier_Info_Moblie.TB_INDEX.MAX;
+
+	private UITabBar m_TB_ToolBar;
+
+	private UILabel m_La_Empty;
+
+	private BindScrollView m_NLB_Solinfo;
+
+	private BindScrollView m_NLB_MilitaryInfo;
+
+	private BindScrollView m_NLB_TrapInfo;
+
+	private UILabel m_La_TrapNum;
+
+	private UILabel m_La_TotalNum;
+
+	private UILabel m_La_WaitNum;
+
+	private UILabel m_La_PlunderNum;
+
+	private UILabel m_La_InjuryNum;
+
+	private MyWarInfoClient[] m_WarList;
+
+	private int[] m_WarDrawIndex;
+
+	public override void OnInitComponent()
+	{
+		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		uITextButton.Click = delegate(UITextButton obj)
+		{
+			this.Close();
+		};
+		this.m_DT_PubBG = base.dataBindContext.Get<UITexture>("DT_PubBG");
+		this.SetBackGround();
+		this.m_La_Empty = base.GetControl<UILabel>("La_Empty");
+		this.m_La_Empty.text = NrTSingleton<TableText>.Instance.GetTextByInterface("6039");
+		this.m_TB_ToolBar = base.dataBindContext.Get<UITabBar>("TB_ToolBar");
+		this.m_TB_ToolBar.GetTabInfo(0u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3057");
+		this.m_TB_ToolBar.GetTabInfo(0u).callback = new Action<uint>(this.OnClickToolbar);
+		this.m_TB_ToolBar.GetTabInfo(1u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3058");
+		this.m_TB_ToolBar.GetTabInfo(1u).callback = new Action<uint>(this.OnClickToolbar);
+		this.m_TB_ToolBar.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3064");
+		this.m_TB_ToolBar.GetTabInfo(2u).callback = new Action<uint>(this.OnClickToolbar);
+		this.m_TB_ToolBar.selectIndex = 0u;
+		this.m_TB_ToolBar.UpdateTabMenu();
+		this.m_NLB_Solinfo = base.dataBindContext.Get<BindScrollView>("NLB_Solinfo");
+		// Each list is initialised at the container depth on the GUI layer. OnShow resets its
+		// depth, since the container depth can change between shows.
+		this.m_NLB_Solinfo.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		this.m_NLB_Solinfo.OnChange += new Action<LoopBaseItem, object>(this.Set_NLB_Solinfo_Item);
+		this.m_NLB_MilitaryInfo = base.dataBindContext.Get<BindScrollView>("NLB_MilitaryInfo");
+		this.m_NLB_MilitaryInfo.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		this.m_NLB_MilitaryInfo.OnChange += new Action<LoopBaseItem, object>(this.Set_NLB_MilitaryInfo_Item);
+		this.m_NLB_TrapInfo = base.dataBindContext.Get<BindScrollView>("NLB_TrapInfo");
+		this.m_NLB_TrapInfo.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		this.m_NLB_TrapInfo.OnChange += new Action<LoopBaseItem, object>(this.Set_NLB_TrapInfo_Item);
+		this.m_La_TrapNum = base.dataBindContext.Get<UILabel>("La_TrapNum");
+		this.m_La_TotalNum = base.dataBindContext.Get<UILabel>("La_TotalNum");
+		this.m_La_WaitNum = base.dataBindContext.Get<UILabel>("La_WaitNum");
+		this.m_La_PlunderNum = base.dataBindContext.Get<UILabel>("La_PlunderNum");
+		this.m_La_InjuryNum = base.dataBindContext.Get<UILabel>("La_InjuryNUM");
+	}
+
+	public override void OnInitData()
+	{
+	}
+
+	public override void OnShow()
+	{
+		this.m_NLB_Solinfo.depth = base.container.depth;
+		this.m_NLB_MilitaryInfo.depth = base.container.depth;
+		this.m_NLB_TrapInfo.depth = base.container.depth;
+	}
+
+	public override void OnHide()
+	{
+	}
+
+	public override void OnEnter()
+	{
+		// Selects the first tab on every entry. If that tab is already selected, OnClickToolbar
+		// skips the rebuild and the lists keep their earlier contents.
+		this.m_TB_ToolBar.Clk_TabBtn(0u);
+	}
+
+	public override void OnClose()
+	{
+	}
+
+	public override void OnRefresh()
+	{
+	}
+
+	/// <summary>
+	/// Layers 1 to 5 are the ones SetSolList turns back on per tab. Layer 5 holds the summary shown
+	/// on the wait and battle tabs; layer 4 is used on the trap tab.
+	/// </summary>
+	private void HideScrollViewLayer()
+	{
+		for (int i = 1; i <= 5; i++)
+		{
+			base.SetShowLayer(i, false);
+		}
+	}
+
+	private void SetBackGround()
+	{
+		string text = "Texture/Territory/";
+		Texture2D texture2D = ResourceCache.LoadFromResources(text + "territory_general_bg") as Texture2D;
+		if (texture2D != null)
+		{
+			this.m_DT_PubBG.mainTexture = texture2D;
+		}
+		else
+		{
+			UnityEngine.Debug.LogWarning("Texture/Territory/territory_general_bg.png load fail~~!!!");
+		}
+	}
+
+	/// <summary>
+	/// The bundle file name gets an _and or _ios suffix by platform. On any other platform the path
+	/// stays empty.
+	/// </summary>
+	public Texture2D SolList_128BundleDownload(int a_nSolKind)
+	{
+		string text = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
+		string empty = string.Empty;
+		if (TsPlatform.IsAndroid)
+		{
+			empty = string.Format("{0}_and.assetbundle", text);
+		}
+		else if (TsPlatform.IsIPhone)
+		{
+			empty = string.Format("{0}_ios.assetbundle", text);
+		}
+		return TsPlatform.Operator.GetTextureAtFile(empty);
+	}
+
+	/// <summary>
+	/// Runs every frame and refreshes the countdown label on each visible battle item. Item scripts
+	/// without a Label_Time label are skipped.
+	/// </summary>
+	public void Update()
+	{
+		for (int i = 0; i < this.m_NLB_MilitaryInfo.loopManager.itemScripts.Count; i++)
+		{
+			LoopBaseItem loopBaseItem = this.m_NLB_MilitaryInfo.loopManager.itemScripts[i];
+			UILabel uILabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
+			if (!(uILabel == null))
+			{
+				// m_WarList is indexed with the position of the item script, not the war the item
+				// is showing. This pairing holds only while there is one item script per war, in
+				// the same order.
+				long remaintime = this.m_WarList[i].get_remain_sec();
+				uILabel.text = Plugin_Common.TimeToText_Detail(remaintime);
+				// State 1 with no time left triggers a full rebuild of the battle list. The
+				// rebuild replaces m_WarList and m_WarDrawIndex while this loop is still
+				// iterating.
+				if (this.m_WarList[i].battle_info.state == 1 && remaintime <= 0L)
+				{
+					this.m_NLB_MilitaryInfo.Clear();
+					this.SetBattleSoliderList();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Total is waiting troops plus troops counted by WarManager, shown against the building
+	/// capacity, for example "1,200 / 5,000". Returns early, leaving the labels unchanged, when the
+	/// user character 1 is missing.
+	/// </summary>
+	private void SetSoliderInfo()
+	{
+		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1L) as NrCharUser;
+		if (nrCharUser == null)
+		{
+			return;
+		}
+		long allWaitSolCount = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllWaitSolCount();
+		this.m_La_WaitNum.text = Plugin_Common.Number_Format(allWaitSolCount);
+		long allSolCount = NrTSingleton<WarManager>.Instance.GetAllSolCount();
+		this.m_La_PlunderNum.text = Plugin_Common.Number_Format(allSolCount);
+		long num = allWaitSolCount + allSolCount;
+		int userBuildingMaximumSoldierCount = Common_Building_Manager.GetUserBuildingMaximumSoldierCount();
+		string text = string.Format("{0} / {1}", Plugin_Common.Number_Format(num), Plugin_Common.Number_Format((long)userBuildingMaximumSoldierCount));
+		this.m_La_TotalNum.text = text;
+		long allInjureSolCount = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllInjureSolCount();
+		this.m_La_InjuryNum.text = Plugin_Common.Number_Format(allInjureSolCount);
+	}
+
+	private void SetWaitSoliderLsit()
+	{
+		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1L) as NrCharUser;
+		if (nrCharUser == null)
+		{
+			return;
+		}
+		NrSoldierInfo[] allWaitSoldierList = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllWaitSoldierList();
+		Array.Sort<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_1.SOLKind).CompareTo(Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_2.SOLKind)));
+		// Only troops with PosType 0 and a non-zero count are listed. The sort runs before the
+		// filter, so the filtered array keeps the sort-number order.
+		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
+		// Row count is the item count divided by two, rounded up, so an odd item still gets a row
+		// of its own.
+		int num = array.Length / 2;
+		if (array.Length % 2 == 1)
+		{
+			num++;
+		}
+		for (int i = 0; i < num; i++)
+		{
+			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
+			for (int j = 0; j < 2; j++)
+			{
+				// Rows are filled column-major: row i takes item i in the left slot and item i +
+				// num in the right slot. With 5 items, num is 3, so the rows are (0,3), (1,4),
+				// (2); the sort order reads down the left column first, then down the right.
+				int num2 = i + j * num;
+				if (num2 < array.Length)
+				{
+					NrSoldierInfo item = array[num2];
+					if (item != null)
+					{
+						nLB_Solinfo_CellData.info_list.Add(item);
+					}
+				}
+			}
+			this.m_NLB_Solinfo.AddItem(nLB_Solinfo_CellData);
+		}
+		this.m_NLB_Solinfo.Repostiion();
+		// The empty notice is based on the unfiltered list. If every wait entry is filtered out,
+		// no rows appear and the notice stays hidden.
+		this.m_La_Empty.gameObject.SetActive(allWaitSoldierList.Length <= 0);
+	}
+
+	private void Set_NLB_Solinfo_Item(LoopBaseItem _item, object _data)
+	{
+		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
+		for (int i = 0; i < 2; i++)
+		{
+			int num = i + 1;
+			// Show layers 0 and 1 are the left and right slot; named controls use the suffix i +
+			// 1. A row holding only one troop hides the right slot.
+			if (i >= nLB_Solinfo_CellData.info_list.Count)
+			{
+				_item.SetShowLayer(i, false);
+			}
+			else
+			{
+				_item.SetShowLayer(i, true);
+				NrSoldierInfo nrSoldierInfo = nLB_Solinfo_CellData.info_list[i];
+				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", num));
+				uITextButton.data = nrSoldierInfo;
+				uITextButton.Click = new Action<UITextButton>(this.OnClickFireSol);
+				string empty = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				{
+					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
+					"solname",
+					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
+				});
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+				string empty2 = string.Empty;
+				short sol_Weapon_type = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(nrSoldierInfo.SOLKind);
+				// Weapon types 4 and 5 use a different count text (699 with COUNT) from the other
+				// types (210 with solnum).
+				if (sol_Weapon_type == 4 || sol_Weapon_type == 5)
+				{
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					{
+						NrTSingleton<TableText>.Instance.GetTextByInterface("699"),
+						"COUNT",
+						Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt)
+					});
+				}
+				else
+				{
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					{
+						NrTSingleton<TableText>.Instance.GetTextByInterface("210"),
+						"solnum",
+						Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt)
+					});
+				}
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = empty2;
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				// Building 47 is the same value as ASSEMBLY_PLACE_CELLPOS. Without that building,
+				// the explain label and upgrade button keep whatever state the recycled cell last
+				// had.
+				Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+				if (building != null)
+				{
+					Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
+					int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(nrSoldierInfo.SOLKind, (int)country);
+					UILabel uILabel = _item.dataContext.Get<UILabel>(string.Format("La_Explain{0}", num));
+					UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>(string.Format("BT_Upgrade{0}", num));
+					// A next kind of 0 means there is no upgrade, so both the explain label and
+					// the button are hidden.
+					if (nextSolKind == 0)
+					{
+						uILabel.gameObject.SetActive(false);
+						uITextButton2.gameObject.SetActive(false);
+					}
+					else
+					{
+						int buildingLevel = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetBuildingLevel(nextSolKind);
+						string empty3 = string.Empty;
+						// When the building level is too low, the label shows the required level
+						// and the button is hidden. The label's active flag is not set here, so it
+						// keeps its previous state.
+						if (building.Level >= buildingLevel)
+						{
+							int num2 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+							// A next kind tied to a country (non-zero) that differs from the
+							// player's country hides the upgrade.
+							if (num2 != 0 && (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY != num2)
+							{
+								uILabel.gameObject.SetActive(false);
+								uITextButton2.gameObject.SetActive(false);
+							}
+							else
+							{
+								uILabel.gameObject.SetActive(true);
+								uITextButton2.gameObject.SetActive(true);
+								NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+								{
+									NrTSingleton<TableText>.Instance.GetTextByInterface("3065"),
+									"nextsolname",
+									Base_Soldier_Manager.Get_Instance().Get_SolName(nextSolKind)
+								});
+								string tStr = string.Format("{0}{1}", NrTSingleton<CTextParser>.Instance.GetTextColor("1603"), NrTSingleton<TableText>.Instance.GetTextByInterface("320"));
+								uILabel.text = empty3;
+								uITextButton2.Init_Label(tStr, 0);
+								uITextButton2.Init_BgSprite("Win_B_common06");
+								uITextButton2.data = nrSoldierInfo.SOLKind;
+								uITextButton2.Click = new Action<UITextButton>(this.OnClickSolUpgrade);
+							}
+						}
+						else
+						{
+							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+							{
+								NrTSingleton<TableText>.Instance.GetTextByInterface("3066"),
+								"buildingLV",
+								buildingLevel
+							});
+							uILabel.text = empty3;
+							uITextButton2.gameObject.SetActive(false);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Toggles nine consecutive list-item entries starting at index, plus entry 18 for slot 0 or
+	/// entry 19 for any other slot.
+	/// </summary>
+	private void SetNlb_SolInfo_Visible(ref UnityForms.NewListItem _Item, int index, bool value)
+	{
+		_Item.SetListItemData(0 + index, value);
+		_Item.SetListItemData(1 + index, value);
+		_Item.SetListItemData(2 + index, value);
+		_Item.SetListItemData(3 + index, value);
+		_Item.SetListItemData(4 + index, value);
+		_Item.SetListItemData(5 + index, value);
+		_Item.SetListItemData(6 + index, value);
+		_Item.SetListItemData(7 + index, value);
+		_Item.SetListItemData(8 + index, value);
+		if (index == 0)
+		{
+			_Item.SetListItemData(18, value);
+		}
+		else
+		{
+			_Item.SetListItemData(19, value);
+		}
+	}
+
+	private void SetBattleSoliderList()
+	{
+		this.m_WarList = NrTSingleton<WarManager>.Instance.GetWarListArray();
+		// Both branches allocate a fresh array with one draw index per war, which resets all
+		// indexes to 0.
+		if (this.m_WarDrawIndex == null)
+		{
+			this.m_WarDrawIndex = new int[this.m_WarList.Length];
+		}
+		else
+		{
+			this.m_WarDrawIndex = null;
+			this.m_WarDrawIndex = new int[this.m_WarList.Length];
+		}
+		this.m_NLB_MilitaryInfo.Clear();
+		for (int i = 0; i < this.m_WarList.Length; i++)
+		{
+			this.m_NLB_MilitaryInfo.AddItem(this.m_WarList[i]);
+		}
+		this.m_NLB_MilitaryInfo.Repostiion();
+		this.m_La_Empty.gameObject.SetActive(this.m_WarList.Length <= 0);
+	}
+
+	private void Set_NLB_MilitaryInfo_Item(LoopBaseItem _item, object _data)
+	{
+		MyWarInfoClient myWarInfoClient = (MyWarInfoClient)_data;
+		UILabel uILabel = _item.dataContext.Get<UILabel>("La_General");
+		// war_type is checked in this order: 7, then the enthrone-war test, then 4, then 5. A type
+		// that matched both 7 and the enthrone test would get the first text.
+		if (myWarInfoClient.battle_info.war_type == 7)
+		{
+			string empty = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("2050"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
+			});
+			uILabel.text = empty;
+		}
+		else if (Plugin_Common.IsEnthroneWar(myWarInfoClient.battle_info.war_type))
+		{
+			string empty2 = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
+			});
+			uILabel.text = empty2;
+		}
+		else if (myWarInfoClient.battle_info.war_type == 4)
+		{
+			string empty3 = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("2674"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
+			});
+			uILabel.text = empty3;
+		}
+		else if (myWarInfoClient.battle_info.war_type == 5)
+		{
+			// Within type 5, only target type 1 with state 0 uses its own text. Every other
+			// combination falls back to the general's state text.
+			if (myWarInfoClient.battle_info.AllybattleTargetType == 1)
+			{
+				if (myWarInfoClient.battle_info.state == 0)
+				{
+					string empty4 = string.Empty;
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty4, new object[]
+					{
+						NrTSingleton<TableText>.Instance.GetTextByInterface("3070"),
+						"GName",
+						NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
+					});
+					uILabel.text = empty4;
+				}
+				else
+				{
+					uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+				}
+			}
+			else
+			{
+				uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+			}
+		}
+		else
+		{
+			uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+		}
+		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(myWarInfoClient.battle_info.soldiers);
+		// Descending by solnum, so the largest groups take the first slots. Entries with a zero
+		// count were already removed by GetBattleSol.
+		Array.Sort<Protocol.Plugin.Define.BATTLE_SOL_INFO>(battleSol, delegate(Protocol.Plugin.Define.BATTLE_SOL_INFO solList_1, Protocol.Plugin.Define.BATTLE_SOL_INFO solList_2)
+		{
+			return solList_2.solnum.CompareTo(solList_1.solnum);
+		});
+		// The total counts every non-zero group, including groups beyond the eight drawn slots. It
+		// is summed in an int.
+		int num = 0;
+		for (int i = 0; i < battleSol.Length; i++)
+		{
+			num += battleSol[i].solnum;
+		}
+		_item.dataContext.Get<UILabel>("La_TotalSolNum").text = Plugin_Common.Number_Format((long)num);
+		long remaintime = myWarInfoClient.get_remain_sec();
+		_item.dataContext.Get<UILabel>("Label_Time").text = Plugin_Common.TimeToText_Detail(remaintime);
+		// There are eight soldier slots, each on show layer j + 1. Once the sort is descending,
+		// the eight largest groups are shown and any group beyond eight is not drawn.
+		for (int j = 0; j < 8; j++)
+		{
+			int num2 = j + 1;
+			if (j >= battleSol.Length)
+			{
+				_item.SetShowLayer(num2, false);
+			}
+			else
+			{
+				_item.SetShowLayer(num2, true);
+				UnityEngine.Texture texture = this.SolList_128BundleDownload(battleSol[j].solkind);
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num2)).mainTexture = texture;
+				string empty5 = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty5, new object[]
+				{
+					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
+					"solname",
+					Base_Soldier_Manager.Get_Instance().Get_SolName(battleSol[j].solkind)
+				});
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num2)).text = empty5;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num2)).text = Plugin_Common.Number_Format((long)battleSol[j].solnum);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num2)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(battleSol[j].solkind).ToString();
+			}
+		}
+		// m_WarDrawIndex is indexed by _item.index. It is sized to m_WarList in
+		// SetBattleSoliderList, so an item index must stay below the war count.
+		this.m_WarDrawIndex[_item.index] = 0;
+		UITextButton uITextButton = _item.dataContext.Get<UITextButton>("BT_ArrowL");
+		UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>("BT_ArrowR");
+		uITextButton.gameObject.SetActive(false);
+		uITextButton2.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Returns a new array holding only the entries with a non-zero solnum, in their original
+	/// order. An empty input gives an empty array.
+	/// </summary>
+	private Protocol.Plugin.Define.BATTLE_SOL_INFO[] GetBattleSol(Protocol.Plugin.Define.BATTLE_SOL_INFO[] list)
+	{
+		List<Protocol.Plugin.Define.BATTLE_SOL_INFO> list2 = new List<Protocol.Plugin.Define.BATTLE_SOL_INFO>();
+		for (int i = 0; i < list.Length; i++)
+		{
+			if (list[i].solnum != 0)
+			{
+				list2.Add(list[i]);
+			}
+		}
+		return list2.ToArray();
+	}
+
+	/// <summary>
+	/// Returns an empty string when the general is not found, or when the state is not one of the
+	/// three PVP cases.
+	/// </summary>
+	private string GetBattleText(Protocol.Plugin.Define.WAR_STATE state, long generalID)
+	{
+		string empty = string.Empty;
+		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
+		if (general == null)
+		{
+			return string.Empty;
+		}
+		switch (state)
+		{
+		case Protocol.Plugin.Define.WAR_STATE.PVP_PVP:
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("3067"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(general.GetCharKind())
+			});
+			break;
+		case Protocol.Plugin.Define.WAR_STATE.PVP_DEFFENCE:
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("3069"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(general.GetCharKind())
+			});
+			break;
+		case Protocol.Plugin.Define.WAR_STATE.PVP_ATTACK:
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			{
+				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
+				"GName",
+				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(general.GetCharKind())
+			});
+			break;
+		}
+		return empty;
+	}
+
+	private void SetTrapInfo()
+	{
+		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1L) as NrCharUser;
+		if (nrCharUser == null)
+		{
+			return;
+		}
+		// The two counts are padded with a space on facing sides before going into text 3072.
+		int num = Common_Building_Manager.Get_MaxTrap_Num();
+		string empty = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		{
+			NrTSingleton<TableText>.Instance.GetTextByInterface("3072"),
+			"NowTrapNum",
+			Plugin_Common.Number_Format((long)nrCharUser.GetPersonInfo().m_kSoldierList.GetTrapCount()) + " ",
+			"MaxTrapNum",
+			" " + Plugin_Common.Number_Format((long)num)
+		});
+		this.m_La_TrapNum.text = empty;
+	}
+
+	private void SetTrapList()
+	{
+		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1L) as NrCharUser;
+		if (nrCharUser == null)
+		{
+			return;
+		}
+		NrSoldierInfo[] allTrapList = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllTrapList();
+		Array.Sort<NrSoldierInfo>(allTrapList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => solider_1.SOLKind.CompareTo(solider_2.SOLKind));
+		// Traps with a zero count are dropped after sorting by SOLKind. The row layout below
+		// matches the wait list: rows are filled column-major and the row count is rounded up.
+		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
+		int num = array.Length / 2;
+		if (array.Length % 2 == 1)
+		{
+			num++;
+		}
+		for (int i = 0; i < num; i++)
+		{
+			DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = new DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData();
+			for (int j = 0; j < 2; j++)
+			{
+				int num2 = i + j * num;
+				if (num2 < array.Length)
+				{
+					NrSoldierInfo item = array[num2];
+					nLB_TrapInfo_CellData.info_list.Add(item);
+				}
+			}
+			this.m_NLB_TrapInfo.AddItem(nLB_TrapInfo_CellData);
+		}
+		this.m_NLB_TrapInfo.Repostiion();
+		// As with the wait list, the empty notice uses the unfiltered trap list.
+		this.m_La_Empty.gameObject.SetActive(allTrapList.Length <= 0);
+	}
+
+	private void Set_NLB_TrapInfo_Item(LoopBaseItem _item, object _data)
+	{
+		DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = (DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData)_data;
+		for (int i = 0; i < 2; i++)
+		{
+			if (i >= nLB_TrapInfo_CellData.info_list.Count)
+			{
+				_item.SetShowLayer(i, false);
+			}
+			else
+			{
+				_item.SetShowLayer(i, true);
+				NrSoldierInfo nrSoldierInfo = nLB_TrapInfo_CellData.info_list[i];
+				int num = i + 1;
+				string empty = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				{
+					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
+					"solname",
+					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
+				});
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt);
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3060");
+				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Delete{0}", num));
+				uITextButton.Init_Label(textByInterface, 0);
+				uITextButton.data = nrSoldierInfo;
+				uITextButton.Click = new Action<UITextButton>(this.OnClickTrapDestroy);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+			}
+		}
+	}
+
+	private void OnClickToolbar(uint _tabIdx)
+	{
+		// Clicking the tab that is already selected does nothing, so the lists are not rebuilt.
+		// m_SelecetedTap starts at MAX, so the first click always builds.
+		if (_tabIdx == (uint)this.m_SelecetedTap)
+		{
+			return;
+		}
+		this.m_SelecetedTap = (DLG_Soldier_Info_Moblie.TB_INDEX)_tabIdx;
+		this.SetSolList();
+	}
+
+	/// <summary>
+	/// All three lists are cleared and every scroll layer is hidden before the chosen tab's layers
+	/// are shown. This keeps a previous tab's rows or layers from staying visible.
+	/// </summary>
+	public void SetSolList()
+	{
+		this.m_NLB_Solinfo.Clear();
+		this.m_NLB_MilitaryInfo.Clear();
+		this.m_NLB_TrapInfo.Clear();
+		this.HideScrollViewLayer();
+		switch (this.m_SelecetedTap)
+		{
+		case DLG_Soldier_Info_Moblie.TB_INDEX.Wait:
+			base.SetShowLayer(1, true);
+			base.SetShowLayer(5, true);
+			this.SetSoliderInfo();
+			this.SetWaitSoliderLsit();
+			break;
+		case DLG_Soldier_Info_Moblie.TB_INDEX.Battle:
+			base.SetShowLayer(2, true);
+			base.SetShowLayer(5, true);
+			this.SetSoliderInfo();
+			this.SetBattleSoliderList();
+			break;
+		case DLG_Soldier_Info_Moblie.TB_INDEX.trap:
+			base.SetShowLayer(3, true);
+			base.SetShowLayer(4, true);
+			this.SetTrapInfo();
+			this.SetTrapList();
+			break;
+		}
+	}
+
+	private void OnClickFireSol(UITextButton obj)
+	{
+		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
+		DLG_MsgBox_SolFire dLG_MsgBox_SolFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.MSGBOX_SOLFIRE_DLG, string.Empty);
+		if (dLG_MsgBox_SolFire != null)
+		{
+			dLG_MsgBox_SolFire.SetData(nrSoldierInfo.SOLKind, 0, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
+			dLG_MsgBox_SolFire.Show();
+		}
+	}
+
+	private void OnClickSolUpgrade(UITextButton obj)
+	{
+		Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+		if (building == null)
+		{
+			return;
+		}
+		// An upgrade needs both the collect timer and the build timer of building 47 to have
+		// ended. Otherwise only one notice is shown, and a running build takes priority over
+		// collecting.
+		if (Plugin_Common.Is_End_Time(building.LastCollectTime) && Plugin_Common.Is_End_Time(building.BuildingTime))
+		{
+			NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1L) as NrCharUser;
+			if (nrCharUser == null)
+			{
+				return;
+			}
+			// obj.data holds the SOLKind boxed as an int by Set_NLB_Solinfo_Item.
+			NrSoldierInfo soldierInfo = nrCharUser.GetPersonInfo().m_kSoldierList.GetSoldierInfo((int)obj.data);
+			// Fewer than 10 troops of this kind shows notice 1458 instead of opening the upgrade
+			// dialog. The notice is also skipped while the minimum-soldier confirm window is
+			// visible.
+			if (soldierInfo != null && soldierInfo.Sol_Cnt < 10)
+			{
+				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+				{
+					string tMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage);
+					NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "MISSION_COMPLETE");
+				}
+			}
+			else
+			{
+				Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
+				int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(soldierInfo.SOLKind, (int)country);
+				int num = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+				if (num == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == num)
+				{
+					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOLDIER_UPGRADE_DLG, string.Empty);
+					if (dLG_Sol_Upgrade != null)
+					{
+						dLG_Sol_Upgrade.InitData((int)obj.data, 47);
+					}
+				}
+			}
+		}
+		else if (!Plugin_Common.Is_End_Time(building.BuildingTime))
+		{
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			if (dLG_Notify_Message_mobile2 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			{
+				string tMessage2 = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
+				dLG_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage2);
+			}
+		}
+		else if (!Plugin_Common.Is_End_Time(building.LastCollectTime))
+		{
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			if (dLG_Notify_Message_mobile3 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			{
+				string tMessage3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
+				dLG_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage3);
+			}
+		}
+	}
+
+	private void OnClickTrapDestroy(UITextButton obj)
+	{
+		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
+		TsLog.Log("OnClickTrapDestroy " + nrSoldierInfo.SOLKind, new object[0]);
+		DLG_MsgBox_TrapFire dLG_MsgBox_TrapFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TrapFire>(G_ID.MSGLBOX_TRAPFIRE_DLG, string.Empty);
+		if (dLG_MsgBox_TrapFire != null)
+		{
+			// The trap count is passed as both the second and third argument.
+			dLG_MsgBox_TrapFire.SetData(nrSoldierInfo.SOLKind, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
+		}
+	}
+
+	private void OnClickBattleInfo(UITextButton obj)
+	{
+		// A positive value in data steps the draw index forward; zero or a negative value steps it
+		// back. The war used is the first selected index, or 0 when nothing is selected.
+		int num = int.Parse(obj.data.ToString());
+		int num2 = 0;
+		if (this.m_NLB_MilitaryInfo.selectIdxs.Count > 0)
+		{
+			num2 = this.m_NLB_MilitaryInfo.selectIdxs[0];
+		}
+		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(this.m_WarList[num2].battle_info.soldiers);
+		Array.Sort<Protocol.Plugin.Define.BATTLE_SOL_INFO>(battleSol, delegate(Protocol.Plugin.Define.BATTLE_SOL_INFO solList_1, Protocol.Plugin.Define.BATTLE_SOL_INFO solList_2)
+		{
+			return solList_2.solnum.CompareTo(solList_1.solnum);
+		});
+		if (num > 0)
+		{
+			int num3 = this.m_WarDrawIndex[num2] + 1;
+			this.BattleInfoUpdate(battleSol, num2, num3);
+			this.m_WarDrawIndex[num2] = num3;
+		}
+		else
+		{
+			int num4 = this.m_WarDrawIndex[num2] - 1;
+			this.BattleInfoUpdate(battleSol, num2, num4);
+			this.m_WarDrawIndex[num2] = num4;
+		}
+	}
+
+	private void BattleInfoUpdate(Protocol.Plugin.Define.BATTLE_SOL_INFO[] solList, int index, int drawIndex)
+	{
+	}
+
+	/// <summary>
+	/// Only stores the amounts. Nothing is shown until ShowAcquireResourceNotification is called.
+	/// </summary>
+	public void SetAcquireResource(int nRice, int nWood, int nCooper, int nIron)
+	{
+		this._nAcquireRice = nRice;
+		this._nAcquireWood = nWood;
+		this._nAcquireCooper = nCooper;
+		this._nAcquireIron = nIron;
+	}
+
+	/// <summary>
+	/// Builds one line for each resource with a positive amount. Resources with zero or less have
+	/// their item id set to 0 in the id array.
+	/// </summary>
+	public void ShowAcquireResourceNotification()
+	{
+		// Item ids in the same order as array2: rice, wood, copper, iron.
+		int[] array = new int[]
+		{
+			600001,
+			600011,
+			600021,
+			600031
+		};
+		int[] array2 = new int[]
+		{
+			this._nAcquireRice,
+			this._nAcquireWood,
+			this._nAcquireCooper,
+			this._nAcquireIron
+		};
+		string[] array3 = new string[]
+		{
+			string.Empty,
+			string.Empty,
+			string.Empty,
+			string.Empty
+		};
+		int num = 0;
+		int num2 = 0;
+		for (int i = 0; i < array.Length; i++)
+		{
+			if (array2[i] > 0)
+			{
+				num++;
+				num2 = i;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref array3[i], new object[]
+				{
+					NrTSingleton<TableText>.Instance.GetTextByInterface("268"),
+					"rewardnum",
+					array2[i],
+					"itemname",
+					Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)array[i])
+				});
+			}
+			else
+			{
+				array[i] = 0;
+			}
+		}
+		if (num > 0)
+		{
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			if (dLG_Notify_Message_mobile != null)
+			{
+				// With two or more resources, all four arrays are passed for the list form. With
+				// one resource, only its own line, id and index num2 are passed.
+				if (num > 1)
+				{
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.INVEN_ITEM, array3, array, array2, false, string.Empty, string.Empty, string.Empty);
+				}
+				else
+				{
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.ITEM, array3[num2], array[num2], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+				}
+			}
+			// The stored amounts are reset only when a notice was due, even if the dialog failed
+			// to open, so the same amounts are not reported twice.
+			this._nAcquireRice = 0;
+			this._nAcquireWood = 0;
+			this._nAcquireCooper = 0;
+			this._nAcquireIron = 0;
+		}
+	}
+}

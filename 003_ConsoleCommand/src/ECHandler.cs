@@ -1,0 +1,8 @@
+using ValtaNix.ErrorCollector;
+
+/// <summary>
+/// Adds nothing to ErrorCollectorHandler.
+/// </summary>
+public class ECHandler : ErrorCollectorHandler
+{
+}

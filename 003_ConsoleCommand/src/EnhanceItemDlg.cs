@@ -1,0 +1,9 @@
+using UnityForms;
+
+/// <summary>
+/// A form with no controls, since nothing is loaded at initialization.
+/// </summary>
+public class EnhanceItemDlg : EzForm
+{
+    public override void InitializeComponent() {}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using GameDefine;
+using GameMessage;
+using PublicInfo;
+
+/// <summary>
+/// Mouse callbacks for enter, over and exit on a character.
+/// </summary>
+public interface INrCharInput
+{
+    void MouseEvent_Exit();
+
+    void MouseEvent_Enter();
+
+    void MouseEvent_Over();
+
+}

@@ -1,0 +1,209 @@
+using Protocol;
+using Protocol.Plugin.Define;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Read-only member list of a guild, filled through AddMember before it is shown.
+/// </summary>
+public class NewGuild_ViewMember_DLG : Form
+{
+	private UITextButton m_BT_Close;
+
+	private BindScrollView m_NLB_MemberList;
+
+	private string DT_MG = "DT_MG";
+
+	private string DT_Portrait = "DT_Portrait";
+
+	private string La_GuildJob = "La_GuildJob";
+
+	private string La_PlayerName = "La_PlayerName";
+
+	private string La_PlayerName_MG = "La_PlayerName_MG";
+
+	private string La_CastleLv = "La_CastleLv";
+
+	private string La_Player_Power = "La_Player_Power";
+
+	private List<NEWGUILD_VIEWMEMBER_INFO> m_ViewMemberList = new List<NEWGUILD_VIEWMEMBER_INFO>();
+
+	public NewGuild_ViewMember_DLG()
+	{
+	}
+
+	public override void OnInitComponent()
+	{
+		this.m_BT_Close = base.GetControl<UITextButton>("BT_Close");
+		this.m_BT_Close.Click = delegate(UITextButton obj)
+		{
+			base.Close();
+		};
+		this.m_NLB_MemberList = base.GetControl<BindScrollView>("NLB_MemberList2");
+		this.m_NLB_MemberList.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
+		this.m_NLB_MemberList.OnChange += new Action<LoopBaseItem, object>(this.SetMemberInfo);
+	}
+
+	public override void OnInitData()
+	{
+	}
+
+	/// <summary>
+	/// The list is sorted and added on every show; members stay in m_ViewMemberList, so showing
+	/// twice adds them again unless the list view is cleared elsewhere.
+	/// </summary>
+	public override void OnShow()
+	{
+		this.m_NLB_MemberList.depth = base.container.depth;
+		this.MemberUI_Setting();
+	}
+
+	public override void OnHide()
+	{
+	}
+
+	public override void OnEnter()
+	{
+	}
+
+	public override void OnClose()
+	{
+	}
+
+	public override void OnRefresh()
+	{
+	}
+
+	private void SetScrollItem(LoopBaseItem _item, object _data)
+	{
+	}
+
+	public void AddMember(NEWGUILD_VIEWMEMBER_INFO _ViewMemberInfo)
+	{
+		this.m_ViewMemberList.Add(_ViewMemberInfo);
+	}
+
+	public void MemberUI_Setting()
+	{
+		this.m_ViewMemberList.Sort(new Comparison<NEWGUILD_VIEWMEMBER_INFO>(this.Sort_Rank));
+		for (int i = 0; i < this.m_ViewMemberList.Count; i++)
+		{
+			this.m_NLB_MemberList.AddItem(this.m_ViewMemberList[i]);
+		}
+		this.m_NLB_MemberList.Repostiion();
+	}
+
+	private void SetMemberInfo(LoopBaseItem _item, object _data)
+	{
+		NEWGUILD_VIEWMEMBER_INFO nEWGUILD_VIEWMEMBER_INFO = (NEWGUILD_VIEWMEMBER_INFO)_data;
+		string text = string.Empty;
+		// Members of the player's own guild get their guild's rank names; others get generic rank
+		// text.
+		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64GuildID == NrTSingleton<NewGuildManager>.Instance.GetGuildID())
+		{
+			text = NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText((NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+		}
+		else
+		{
+			text = NrTSingleton<NewGuildManager>.Instance.GetRankText((int)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+		}
+		string text2 = string.Format("{0:N0}", nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint);
+		string guildMemberCastleLevel;
+		// A level of zero or less shows a fixed interface text instead of a level.
+		if (nEWGUILD_VIEWMEMBER_INFO.i32Government_lv > 0)
+		{
+			guildMemberCastleLevel = this.GetGuildMemberCastleLevel(nEWGUILD_VIEWMEMBER_INFO.i32Government_lv);
+		}
+		else
+		{
+			guildMemberCastleLevel = NrTSingleton<TableText>.Instance.GetTextByInterface("2244");
+		}
+		string text3 = TKString.NEWString(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.strCharName);
+		short i16JobID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i16JobID;
+		long i64PersonID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64PersonID;
+		UITexture uITexture = _item.Get<UITexture>("DT_Portrait");
+		UILabel uILabel = _item.Get<UILabel>("La_PlayerName");
+		UILabel uILabel2 = _item.Get<UILabel>("La_Player_Power");
+		UILabel uILabel3 = _item.Get<UILabel>("La_CastleLv");
+		UILabel uILabel4 = _item.Get<UILabel>("La_GuildJob");
+		UISprite uISprite = _item.Get<UISprite>("DT_MG");
+		UILabel uILabel5 = _item.Get<UILabel>("La_PlayerName_MG");
+		// Members with a job show the name in the job label next to a grade sprite; the plain name
+		// label is set to a space so only one name appears.
+		if (NrTSingleton<MGMGManager>.Instance.HasJob(i16JobID, i64PersonID))
+		{
+			string jobAndCharNameWithColor = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(i64PersonID, text3, i16JobID, false);
+			uISprite.gameObject.SetActive(true);
+			uILabel.text = " ";
+			uILabel5.text = jobAndCharNameWithColor;
+			uISprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(i16JobID, i64PersonID);
+			// The atlas is looked up from the sprite name, so the name must be set first.
+			uISprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(uISprite.spriteName);
+		}
+		else
+		{
+			uISprite.gameObject.SetActive(false);
+			uILabel.text = text3;
+			uILabel5.text = " ";
+		}
+		uILabel4.text = text;
+		uILabel3.text = guildMemberCastleLevel;
+		uILabel2.text = text2;
+		Texture2D mainTexture = null;
+		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i32FaceCharKind > 0)
+		{
+			mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i32FaceCharKind, eCHAR_IMG_TYPE.eCHAR_875_1102_EX);
+		}
+		else
+		{
+			mainTexture = Common_General.GetNationGeneralPortrait((eCOUNTRY)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.byCountry);
+		}
+		// A null portrait leaves the previous texture in place on the reused item.
+		if (mainTexture != null)
+		{
+			uITexture.mainTexture = mainTexture;
+		}
+	}
+
+	private string GetGuildMemberCastleLevel(int a_nLevel)
+	{
+		string text = string.Empty;
+		string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2500");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+		{
+			text2,
+			"CastleLv",
+			a_nLevel.ToString()
+		});
+		return text;
+	}
+
+	/// <summary>
+	/// Orders by higher rank first, then by higher military point; equal rank and points compare as
+	/// equal.
+	/// </summary>
+	private int Sort_Rank(NEWGUILD_VIEWMEMBER_INFO a, NEWGUILD_VIEWMEMBER_INFO b)
+	{
+		if (a.m_NEWGUILDMEMBER_INFO.ui8Rank > b.m_NEWGUILDMEMBER_INFO.ui8Rank)
+		{
+			return -1;
+		}
+		if (a.m_NEWGUILDMEMBER_INFO.ui8Rank == b.m_NEWGUILDMEMBER_INFO.ui8Rank)
+		{
+			if (a.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint > b.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint)
+			{
+				return -1;
+			}
+			if (a.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint < b.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint)
+			{
+				return 1;
+			}
+			return 0;
+		}
+		else
+		{
+			return 1;
+		}
+	}
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+using ValtaNix.NDataReader;
+using jsonData;
+using ObjectDLL;
+
+
+/// <summary>
+/// Each row becomes an EventTriggerInfo that is handed to NrEventTriggerInfoManager.
+/// </summary>
+public class BASE_EVENTTRIGGER_MANAGER : NrTableBase
+{
+	static BASE_EVENTTRIGGER_MANAGER Instance = null;
+		
+	public BASE_EVENTTRIGGER_MANAGER( string strFilePath ) : base( strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE )
+	{
+		this.XMLTagName = "EventTrigger_Info";
+	}
+	
+	public override void ParseRowData( Row tsRow )
+	{
+		EventTriggerInfo pkProduction = new EventTriggerInfo();
+
+		pkProduction.SetData( tsRow );
+
+		NrTSingleton<NrEventTriggerInfoManager>.Instance.AddTriggerInfo( pkProduction );
+	}
+	
+	/// <summary>
+	/// Unlike the other loaders, every call builds a new loader and replaces Instance.
+	/// </summary>
+	static public BASE_EVENTTRIGGER_MANAGER GetInstance()
+	{
+		Instance = new BASE_EVENTTRIGGER_MANAGER(CDefinePath.EventTriggerInfoURL);
+		
+		return Instance;
+	}
+	
+}
+
+
+
+/// <summary>
+/// Columns are read strictly in field order through idx++, so inserting a column shifts every later
+/// field.
+/// </summary>
+public class BASE_EVENTTRIGGER_ITEM : NrTableData
+{
+	public int eventTriggerUnique;
+	public int eventTriggerStep;
+	public long challenge_Unique;
+	public int eventTriggerType;
+	public long itemUnique;
+	public int itemNum;
+	public int param;
+	
+	public BASE_EVENTTRIGGER_ITEM() { Init(); }
+
+	public void Init()
+	{
+		eventTriggerUnique		= 0;
+		eventTriggerStep		= 0;
+		challenge_Unique		= 0;
+		eventTriggerType		= 0;
+		itemUnique				= 0;
+		itemNum					= 0;
+		param					= 0;
+	}
+	
+	public override void SetData(Row row)
+	{
+		Init();
+
+		int idx = 0;
+		row.GetColumn(idx++, ref eventTriggerUnique);
+		row.GetColumn(idx++, ref eventTriggerStep);
+		row.GetColumn(idx++, ref challenge_Unique);
+		row.GetColumn(idx++, ref eventTriggerType);
+		row.GetColumn(idx++, ref itemUnique); 
+		row.GetColumn(idx++, ref itemNum);
+		row.GetColumn(idx++, ref param);
+	}
+}
+
+/// <summary>
+/// This loader sets no XMLTagName, unlike the other table loaders shown.
+/// </summary>
+public class NrTableEventTriggerItem : NrTableBase
+{
+	public NrTableEventTriggerItem( string a_strFilePath ) : base( a_strFilePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE )
+	{
+	}
+		
+	public override void ParseRowData( Row row )
+	{
+		BASE_EVENTTRIGGER_ITEM kProduction = new BASE_EVENTTRIGGER_ITEM();
+
+		kProduction.SetData(row);
+
+		NrTSingleton<NrEventTriggerInfoManager>.Instance.AddTriggerItem( kProduction );
+		
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback with no arguments and no result.
+/// </summary>
+public delegate void PlayEnd();

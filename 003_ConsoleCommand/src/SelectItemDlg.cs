@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A form with no controls, since nothing is loaded at initialization.
+/// </summary>
+public class SelectItemDlg : UnityForms.EzForm
+{
+    public override void InitializeComponent() 
+    {
+    }
+}

@@ -1,0 +1,33 @@
+/// <summary>
+/// eNORMAL is 0, the default.
+/// </summary>
+public enum eTerritoryMsgBox_Type
+{
+	eNORMAL,
+	eBUILDING_TIME_SHORTEN,
+	eTRAINING_TIME_SHORTEN,
+	eMOVE_TIME_SHORTEN,
+	eCURE_TIME_SHORTEN,
+	eCURE_TIME_MAKE,
+	eBUILDING_DELETE_NOW,
+	eBUILDING_DELETE,
+	eNOT_ENOUGH_VIPTIME,
+	eSTAFF_OFFICE_SHORTEN,
+	eBUILDING_UPGRADE_CANCEL,
+	eBUILDING_DELETE_CANCEL,
+	eEXPEDITION_CANCEL,
+	eSOLDIER_TRAINING_CANCEL,
+	eSTAFF_OFFICE_CANCEL,
+	eBLACK_SMITH_CANCEL,
+	eEVACUATE_ACC,
+	eBUILDING_NOW_ADD,
+	eBUILDING_NOW_UPGRADE,
+	eSOLDIER_NOW_TRAINING,
+	eFORGE_NOW_ITEM_GET,
+	eGUILDBUILDING_WAREHOUSE_INIT,
+	/// <summary>
+	/// Numbered in sequence, so inserting above this shifts the later values.
+	/// </summary>
+	ReinforceImmediately,
+	ePickupGacha,
+}
