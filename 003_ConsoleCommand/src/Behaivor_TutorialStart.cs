@@ -70,7 +70,7 @@ public class Behaivor_TutorialStart : EventTriggerItem_Behavior
 
         GS_TUTORIAL_STEP_NFY kMsg = new GS_TUTORIAL_STEP_NFY();
         kMsg.i16TutorialStep = (short)step;
-        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.Command.TutorialStepNfy, kMsg);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_TUTORIAL_STEP_NFY, kMsg);
 
         MyCharInfo.SetCharDetail(NrMyCharInfo._DETAILINFO.WARWORLD_SITUDE, (short)step);
 

@@ -72,7 +72,7 @@ public class Behavior_DialogueSystemExcute : EventTriggerItem_Behavior
         GS_TUTORIAL_STEP_NFY kMsg = new GS_TUTORIAL_STEP_NFY();
         kMsg.i16TutorialStep = (short)step;
 
-        SendPacket.GetInstance().SendObject(Command.TutorialStepNfy, kMsg);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_TUTORIAL_STEP_NFY, kMsg);
 
         MyCharInfo.SetCharDetail(NrMyCharInfo._DETAILINFO.WARWORLD_SITUDE, (short)step);
 

@@ -46,7 +46,7 @@ public class Behavior_EventtriggerItem : EventTriggerItem_Behavior
 
             GS_EVENTTRIGGER_ITEM_NFY kMsg = new GS_EVENTTRIGGER_ITEM_NFY();
             kMsg.eventTriggerUnique = ttdTpl.eventTriggerUnique;
-            PROTOCOL.SendPacket.GetInstance().SendObject(Command.EventTriggerItemNfy, kMsg);
+            PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTTRIGGER_ITEM_NFY, kMsg);
         }
         else if (ttdTpl.challenge_Unique > 0 &&
                 ttdTpl.challenge_Unique != nChallengeUnique)

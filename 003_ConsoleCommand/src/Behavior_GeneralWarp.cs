@@ -26,7 +26,7 @@ public class Behavior_GeneralWarp : EventTriggerItem_Behavior
 		kPacket.m_PosX = (short)m_DestX;
 		kPacket.m_PosZ = (short)m_DestY;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.ePACKET_ID_GS_WARP_REQ, kPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_WARP_REQ, kPacket);
         if (m_DungeonID == 7 && m_SectionID == 2)
         {
             TsLog.LogWarning("<<debug>>  --------7,2,0 warpLog--------Behavior_GeneralWarp Init() m_DestX {0} , m_DestY {1}  ", m_DestX, m_DestY);

@@ -18,7 +18,7 @@ public class Behavior_QuestAccept : EventTriggerItem_Behavior
 		// The grade is always sent as 0.
 		packet.i32Grade = 0;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.ePACKET_ID_GS_QUEST_ACCECPT_REQ, packet);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_ACCECPT_REQ, packet);
 	}
 
 	public override bool Excute()

@@ -27,7 +27,7 @@ public class Behavior_QuestComplete : EventTriggerItem_Behavior
 			// The server gets a fixed flag of 1.
 			packet.i32Falg = 1; // 무의미 값
 
-			PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.ePACKET_ID_GS_QUEST_COMPLETE_REQ, packet);
+			PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_COMPLETE_REQ, packet);
 
 			return false;
 		}

@@ -19,7 +19,7 @@ public class Behavior_QuestCompleteAndAccept : EventTriggerItem_Behavior
 		TKString.StringChar(m_AccpetUnique, ref packet.strQuestUniqueAccept);
 		packet.i32Falg = 1; // 무의미 값
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.ePACKET_ID_GS_QUEST_COMPLETE_ACCEPT_REQ, packet);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_COMPLETE_ACCEPT_REQ, packet);
 	}
 
 	public override bool Excute()

@@ -23,7 +23,7 @@ public class Behavior_QuestGroupAccept : EventTriggerItem_Behavior
 		TKString.StringChar(pQuest.GetQuestUnique(), ref pItemInfo.strQuestUnique);
 		pItemInfo.i32Grade = 1;			// 그룹에서 시작할 때는 1로 고정시킨다.
 
-		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.GS_QUEST_PROTOCOL.QUEST_ACCEPT_REQ, pItemInfo);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_ACCECPT_REQ, pItemInfo);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public class Behavior_ScenarioBattleOpen : EventTriggerItem_Behavior
 		GS_BATTLE_SCENARIO_LOBBY_OPEN_REQ kReq = new GS_BATTLE_SCENARIO_LOBBY_OPEN_REQ();
 
 		kReq.i32Scenario_ID = ScenarioBattleUnqieu;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.GS_BATTLE_SCENARIO_PROTOCOL.BATTLE_SCENARIO_LOBBY_OPEN_REQ, kReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SCENARIO_LOBBY_OPEN_REQ, kReq);
 	}
 
 	public override bool Excute()

@@ -325,7 +325,7 @@ public class CAutoRelogin : NrTSingleton<CAutoRelogin>
 			TKString.StringChar(TsPlatform.Operator.GetOSVersion(), ref kPacket.szDeviceOSVersion);
 		}
 
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.WORLD.ID.WS_USER_RELOGIN_REQ, kPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.WS_USER_RELOGIN_REQ, kPacket);
 	}
 
 	private void Send_GS_CLIENT_REFRESH_REQ()

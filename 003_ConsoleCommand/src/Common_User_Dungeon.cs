@@ -412,7 +412,7 @@ public static class Common_User_Dungeon
         kPacket.m_lMoney = lMoney;
         kPacket.m_shDungeonID = Get_DungeonID(a_nType, a_lUnique);
         kPacket.m_bySectionID = Get_SectionID(a_nType, a_lUnique);
-        SendPacket.GetInstance().SendObject(protocol.GP_USER_DUNGEON_OPEN_REQ, kPacket);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_USER_DUNGEON_OPEN_REQ, kPacket);
 
         if (NrDebugInspector.IsAuthLevel((ushort)DebugMenuEnum.E_DebugMenuEnum_Network_Log))
         {
@@ -601,7 +601,7 @@ public static class Common_User_Dungeon
         kPacket.m_lUnique = a_lUnique;
         // Close always sends the DEFAULT type, whatever the dungeon type.
         kPacket.m_nType = (int)eWARP_MODE.DEFAULT;
-        SendPacket.GetInstance().SendObject(protocol.GP_USER_DUNGEON_CLOSE_REQ, kPacket);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_USER_DUNGEON_CLOSE_REQ, kPacket);
 
         if (NrDebugInspector.IsAuthLevel((ushort)DebugMenuEnum.E_DebugMenuEnum_Network_Log))
         {
@@ -617,7 +617,7 @@ public static class Common_User_Dungeon
         if ( a_oObject is int )
         {
             kPacket.i32ChannelID_DEST = (int)a_oObject;
-            SendPacket.GetInstance().SendObject(protocol.GP_ACCOUNT_CHANNEL_MOVE_REQ, kPacket);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_ACCOUNT_CHANNEL_MOVE_REQ, kPacket);
 
             if (NrDebugInspector.IsAuthLevel((ushort)DebugMenuEnum.E_DebugMenuEnum_Network_Log))
             {

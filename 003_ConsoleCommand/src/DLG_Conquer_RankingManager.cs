@@ -56,7 +56,7 @@ public class DLG_Conquer_RankingManager : NrTSingleton<DLG_Conquer_RankingManage
 		sendPacket.npcGuildID						= npcGuildID;
 		// Returns null while the request is in flight. The reply is expected to come back through
 		// SetRankList, which fills the cache and pushes the result into the open dialog.
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)eCrypticProtocol.GS_NPCSCORE_REQ, sendPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_NPCSCORE_REQ, sendPacket);
 
 		return null;
 	}

@@ -510,7 +510,7 @@ public class DLG_Guild_Assist_Give : Form
 			}
 		}
 		
-		SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.IRO.GAME_GS_NEWGUILD_ASSIST_SET_REQ, req );
+		SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_ASSIST_SET_REQ, req );
 
 
         // Closes the request's detail dialog as well as this one once the gift is sent.

@@ -489,7 +489,7 @@ public class DLG_Guild_Assist_Info : Form
 		PROTOCOL.GAME.GS_NEWGUILD_ASSIST_HISTORY_LIST_GET_REQ req = new PROTOCOL.GAME.GS_NEWGUILD_ASSIST_HISTORY_LIST_GET_REQ();
 		
 		req.i64InfoID = key;
-		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.IRO.GAME_GS_NEWGUILD_ASSIST_HISTORY_LIST_GET_REQ, req);
+		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_ASSIST_HISTORY_LIST_GET_REQ, req);
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
 	}
 

@@ -65,7 +65,7 @@ public class DLG_MobileEventEnter_mobile : EzForm
 	private void OnClickEnter(IUIObject obj)
 	{
 		PROTOCOL.GAME.GS_MOBILEEVENT_CHECK_REQ req = new PROTOCOL.GAME.GS_MOBILEEVENT_CHECK_REQ();
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.GsPacketId.GS_MOBILEEVENT_CHECK_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_MOBILEEVENT_CHECK_REQ, req);
 
 		// The overlay hidden in SetComponent appears once a check request has been sent.
 		m_txButtonImg.Visible = true;

@@ -267,7 +267,7 @@ public class DLG_SencondPass_Confirm : EzForm
         TKString.StringChar(m_tfSecondPass.Text, ref kSendPakcet.m_szSecondPass);
 
         // 인증번호를 보내기,
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ePORTOCOL_WORLD.CS_SECONDPASS_SET_REQ, kSendPakcet);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.WS_SECONDPASS_SET_REQ, kSendPakcet);
     }
 
     //  이전 2차 비밀번호 단계로
@@ -332,7 +332,7 @@ public class DLG_SencondPass_Confirm : EzForm
             TKString.StringChar(m_tfSecondPass.Text, ref sendPakcet.m_szSecondCode);
         }
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ePORTOCOL_WORLD.CS_SECONDPASS_ACCREDIT_REQ, sendPakcet);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.WS_SECONDPASS_ACCREDIT_REQ, sendPakcet);
     }
 
     /// <summary>

@@ -226,7 +226,7 @@ public class DLG_SencondPass_Set : EzForm
         TKString.StringChar(hardWareCode, ref packet.m_szHardWareCode);
         TKString.StringChar(this.m_tfPassWord.Text, ref packet.szSecondCode);
         packet.i32SecPassRequireType = (int)m_secPassRequire_Type;
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ID.eCHAR_SECONDPASS_CHECK_REQ, packet);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.WS_CHAR_SECONDPASS_CHECK_REQ, packet);
         // 2차비밀번호 확인
     }
 

@@ -376,7 +376,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
         {
             //강화 처리
             C2GS_ITEM_REINFORCE_WORK_COMPLETE_REQ reqComplete = new C2GS_ITEM_REINFORCE_WORK_COMPLETE_REQ();
-            SendPacket.GetInstance().SendObject((ePACKET_ID)GameServerProtocol.PT_C2GS_ITEM_REINFORCE_WORK_COMPLETE_REQ, reqComplete);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.C2GS_ITEM_REINFORCE_WORK_COMPLETE_REQ, reqComplete);
         }
         else
         {

@@ -138,7 +138,7 @@ public class DLG_World_EmptyMenu : Form
 			if( Common_Item.IsItem((long)SUPER_ITEM_ID.GUILD_TELEPORT, 1) == true )
 			{
 				GS_GUILD_TELEPORT_NFY packet = new GS_GUILD_TELEPORT_NFY();
-				PROTOCOL.SendPacket.GetInstance().SendObject((ePACKET_ID)PACKET_ID.GSGUILD_TELEPORT_NFY,packet);				
+				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILD_TELEPORT_NFY,packet);				
 			}
 			Close ();
 			return;

@@ -410,7 +410,7 @@ public class DLG_World_FlagMenu
 	{
 		GS_WORLD_ENTHRONE_FLAG_DESTROY_REQ req = new GS_WORLD_ENTHRONE_FLAG_DESTROY_REQ();
 		req.i64EnthroneFlagID = m_worldmap_unit_info.unit_id;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)EGAME_PROTOCOL.GS_WORLD_ENTHRONE_FLAG_DESTROY_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_DESTROY_REQ, req);
 
 		if (areaGrid != null)
 		{

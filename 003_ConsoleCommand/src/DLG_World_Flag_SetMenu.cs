@@ -320,7 +320,7 @@ public class DLG_World_Flag_SetMenu : EzForm
 
         PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ kReq = new PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ();
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.SendMessageId.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ, kReq);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ, kReq);
 
         m_selected_resource_type = (int)WORLD_ENTHRONE_FLAG_RESORCE_TYPE.E_WORLD_ENTHRONE_FLAG_RICE;
 
@@ -453,7 +453,7 @@ public class DLG_World_Flag_SetMenu : EzForm
         req.i32ResourceType = m_selected_resource_type;		//자원타입
         req.i32BuildingKind = m_selected_building_kind;       //건물 종류        
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.SendMessageId.GS_WORLD_ENTHRONE_FLAG_SET_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_SET_REQ, req);
 
         RestoreUI();
     }

@@ -346,7 +346,7 @@ public class DLG_World_GuildBuilding_Build : UnityForms.EzForm
 		kPacket.Pos_X = (int)m_GuildBuilding_pos.x;
 		kPacket.Pos_Y = (int)m_GuildBuilding_pos.y;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)GAME_REQUEST.GS_GUILDBUILDING_BUILD_REQ, kPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_BUILD_REQ, kPacket);
 
 		// The dialog closes right after sending, without waiting for the server reply.
 		RestoreUI();

@@ -305,7 +305,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 		kPacket.EnthroneID = (int)unitInfo.unit_id;
 		kPacket.BuildingKind = (int)unitInfo.unique;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)GAME_REQUEST.GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, kPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, kPacket);
 
 		Close();
 	}

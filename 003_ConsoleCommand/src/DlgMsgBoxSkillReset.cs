@@ -335,7 +335,7 @@ public class DlgMsgBoxSkillReset : Form
             ++i;
         }
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.eGameProtocol.GS_GOONZU_SKILL_SET_REQ, recvMsg);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GOONZU_SKILL_SET_REQ, recvMsg);
         // The info dialog and modified flag are only reset after the packet is sent.
         MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZUSKILL_INFO_DLG);
         myCharInfo.SetGoonzuSkillModified(false);
@@ -385,7 +385,7 @@ public class DlgMsgBoxSkillReset : Form
                     // The full reset is a server request with an empty body; the price shown is
                     // not checked here.
                     PROTOCOL.GAME.GS_GOONZU_SKILL_INIT_REQ recvMsg = new PROTOCOL.GAME.GS_GOONZU_SKILL_INIT_REQ();
-                    PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.eGameProtocol.GS_GOONZU_SKILL_INIT_REQ, recvMsg);
+                    PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GOONZU_SKILL_INIT_REQ, recvMsg);
 
                     MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZUSKILL_INFO_DLG);
                     base.Close();

@@ -588,7 +588,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		GS_RESEARCH_WORK_START_REQ pqReq = new GS_RESEARCH_WORK_START_REQ();
 		pqReq.i64ResearchIDX = m_i64SelectedResearchIdx;
 		pqReq.i64GeneralID = NrTSingleton<StaffOfficeManager>.Instance.GetSelectedGeneralID();
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)CLIENT_TO_SERVER.GS_RESEARCH_WORK_START_REQ, pqReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_RESEARCH_WORK_START_REQ, pqReq);
 
 		// The panel switches to "researching" optimistically before the server replies.
 		// SetResearchWork re-syncs layers 4 and 6 every frame from the actual work state.
@@ -889,7 +889,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		pqReq.i64GeneralID = NrTSingleton<StaffOfficeManager>.Instance.GetSelectedGeneralID();
 		// bIsOnProcess is always false here.
 		pqReq.bIsOnProcess = false;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)CLIENT_TO_SERVER.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ, pqReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ, pqReq);
 
 		if (work != null && !work.IsWork()) // 연구 아직 시작한 상태가 아니면.
 		{

@@ -95,7 +95,7 @@ public class EvraVexLogic : NrTSingleton<EvraVexLogic>
         // The Int16 cast keeps only the low 16 bits of CharUnique.
         NewReq.i16CharUnique = (Int16)CharUnique;
         NewReq.i16TalkType = 1;  // 대화시작
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.protocol.GS_NPC_TALK_REQ, NewReq);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_NPC_TALK_REQ, NewReq);
     }
     /// <summary>
     /// 대화 종료 하겠다고 서버에 요구
@@ -105,7 +105,7 @@ public class EvraVexLogic : NrTSingleton<EvraVexLogic>
         PROTOCOL.GAME.GS_NPC_TALK_REQ NewReq = new PROTOCOL.GAME.GS_NPC_TALK_REQ();
         NewReq.i16CharUnique = (Int16)CharUnique;
         NewReq.i16TalkType = 2;  // 대화 종료
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.protocol.GS_NPC_TALK_REQ, NewReq);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_NPC_TALK_REQ, NewReq);
     }
 
     /// <summary>

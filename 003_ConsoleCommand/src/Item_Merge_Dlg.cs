@@ -379,7 +379,7 @@ public class Item_Merge_Dlg : Form
             // 합성시켜 버릴 아이템
             pakMergeSendMsg.m_UseItem.Set_Item(m_SelectItem);
 
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.eGS_ITEM_CMD.GS_ITEM_MERGE_REQ, pakMergeSendMsg);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_ITEM_MERGE_REQ, pakMergeSendMsg);
         }
     }
     #endregion
@@ -800,7 +800,7 @@ public class Item_RankUp_Dlg : UnityForms.EzForm
         pakMergeSendMsg.m_bRedJewel = m_bRedJewel;
         pakMergeSendMsg.m_bBlueJewel = m_bBlueJewel;
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.eGS_ITEM_CMD.GS_ITEM_REINFORCE_REQ, pakMergeSendMsg);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_ITEM_REINFORCE_REQ, pakMergeSendMsg);
     }
 
     void OnClickRedJewel(IUIObject obj)

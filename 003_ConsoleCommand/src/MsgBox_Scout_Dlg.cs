@@ -462,7 +462,7 @@ public class MsgBox_Scout_Dlg : Form
         send.battle_info.to_pos = m_unit_info.pos;
         send.battle_info.gid = 0;
 
-        SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GAME_PROTOCOL.GAMEMSG_REQ_ATTACKSCOUT_START, send);
+        SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_WAR_SCOUT_START_REQ, send);
 
         // The dialog closes only after the request is sent. A failed item check leaves it open.
         Close();

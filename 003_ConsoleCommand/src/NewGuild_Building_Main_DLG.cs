@@ -252,7 +252,7 @@ public class NewGuild_Building_Main_DLG : EzForm
 		GBUpgradeReq.i64GBID = CD.i64GBID;
 		GBUpgradeReq.i32GBUnique = CD.i32GBUnique;
 		GBUpgradeReq.i32GBLevel = CD.i32GBLevel;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.E_CLIENT_COMMAND.GSC_GUILDBUILDING_UPGRADE_REQ, GBUpgradeReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_UPGRADE_REQ, GBUpgradeReq);
 
 		Close();
 		NrTSingleton<NewGuildManager>.Instance.Clear_UI();
@@ -444,7 +444,7 @@ public class NewGuild_Building_Main_DLG : EzForm
 		long n64GBID = (long)obj;
 		PROTOCOL.GAME.GS_GUILDBUILDING_DEL_REQ packet = new PROTOCOL.GAME.GS_GUILDBUILDING_DEL_REQ();
 		packet.i64GBID = n64GBID;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.E_CLIENT_COMMAND.GSC_GUILDBUILDING_DEL_REQ, packet);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_DEL_REQ, packet);
 	}
 
 	// 이동

@@ -16,7 +16,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_BF_TURN_STATE_END_REQ req = new PROTOCOL.GAME.GS_BF_TURN_STATE_END_REQ();
 
 		req.iBFCharUnique = iBUID;
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BF_TURN_STATE_END_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BF_TURN_STATE_END_REQ, req);
 	}
 
 	/// <summary>
@@ -49,7 +49,7 @@ public class BattleREQ
         }
 		req.i8BattleRoomType = (byte)eBattleRoomType;
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_SCENARIO_START_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SCENARIO_START_REQ, req);
     }
     /// <summary>
     /// Requests a page of the scenario lobby list: iCount entries from iStartidx.
@@ -60,7 +60,7 @@ public class BattleREQ
 		req.i16StartIndex = iStartidx;
 		req.i8Count = iCount;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_SCENARIO_LOBBY_LIST_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SCENARIO_LOBBY_LIST_REQ, req);
 	}
 
 	public static void GS_BATTLE_SCENARIO_LOBBY_CLOSE_REQ(int iLobyidx)
@@ -68,7 +68,7 @@ public class BattleREQ
 		TsLog.Log(Time.time + "close:" + iLobyidx);
 		PROTOCOL.GAME.GS_BATTLE_SCENARIO_LOBBY_CLOSE_REQ req = new PROTOCOL.GAME.GS_BATTLE_SCENARIO_LOBBY_CLOSE_REQ();
 		req.i32Lobyidx = iLobyidx;
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_SCENARIO_LOBBY_CLOSE_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SCENARIO_LOBBY_CLOSE_REQ, req);
 	}
 
 	/// <summary>
@@ -81,7 +81,7 @@ public class BattleREQ
 		req.i16LobbyID = (short)iLobbyID;
 		req.i8State = (byte)iState;
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_SCENARIO_LOBBY_INFO_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SCENARIO_LOBBY_INFO_REQ, req);
 	}
 
 	public static void GS_BATTLE_OBSERVER_REQ(short CharUnique)
@@ -89,7 +89,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_BATTLE_OBSERVER_REQ req = new PROTOCOL.GAME.GS_BATTLE_OBSERVER_REQ();
 		req.iCharUnique = CharUnique;
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_OBSERVER_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_OBSERVER_REQ, req);
     }
 
 	/// <summary>
@@ -101,7 +101,7 @@ public class BattleREQ
         TKString.StringChar(strName, ref req.Name);
 		req.iState = State;
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_FIGHT_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_FIGHT_REQ, req);
     }
 
 	public static void GS_BATTLE_REPEAT_REQ(byte Repeat)
@@ -109,14 +109,14 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_BATTLE_REPEAT_REQ req = new PROTOCOL.GAME.GS_BATTLE_REPEAT_REQ();
 		req.i8Repeat = Repeat;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_REPEAT_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_REPEAT_REQ, req);
 	}
 	public static void GS_BATTLE_AICONTROLTYPE_REQ(byte bType)
 	{
 		PROTOCOL.GAME.GS_BATTLE_AICONTROLTYPE_REQ req = new PROTOCOL.GAME.GS_BATTLE_AICONTROLTYPE_REQ();
 		req.i8Type = bType;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_AICONTROLTYPE_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_AICONTROLTYPE_REQ, req);
 	}
 
 	public static void GS_BATTLE_TOUCHITEM_GET_REQ(int i32ItemIdx)
@@ -124,7 +124,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_BATTLE_TOUCHITEM_GET_REQ req = new PROTOCOL.GAME.GS_BATTLE_TOUCHITEM_GET_REQ();
 		req.i32ItemIdx = i32ItemIdx;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_TOUCHITEM_GET_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_TOUCHITEM_GET_REQ, req);
 	}
 
 	/// <summary>
@@ -137,7 +137,7 @@ public class BattleREQ
 		req.i8ToAlly = i8ToAlly;
 		req.i32ToCharKind = i32ToCharKind;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BF_TRIGGER_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BF_TRIGGER_REQ, req);
 	}
 
 	public static void GS_BATTLE_SELECTSTARTPOS_REQ(short i16CellPos, int i32CharKind)
@@ -146,7 +146,7 @@ public class BattleREQ
 		req.i16CellPos = i16CellPos;
 		req.i32CharKind = i32CharKind;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_SELECTSTARTPOS_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SELECTSTARTPOS_REQ, req);
 	}
 
 	public static void GS_GENERAL_VS_SET_REQ(bool bOpen)
@@ -154,7 +154,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_GENERAL_VS_SET_REQ req = new PROTOCOL.GAME.GS_GENERAL_VS_SET_REQ();
 		req.bSet = bOpen;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_GENERAL_VS_SET_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GENERAL_VS_SET_REQ, req);
 	}
 
 	public static void GS_GENERAL_VS_REDY_NFY(bool bEnableSet)
@@ -162,7 +162,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_GENERAL_VS_REDY_NFY req = new PROTOCOL.GAME.GS_GENERAL_VS_REDY_NFY();
 		req.bStatus = bEnableSet;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_GENERAL_VS_REDY_NFY, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GENERAL_VS_REDY_NFY, req);
 	}
 
 	public static void GS_GENERAL_VS_ATTACK_REQ(byte i8Round, bool bCommandSuccess, bool bComboSuccess)
@@ -172,7 +172,7 @@ public class BattleREQ
 		req.bCommandSuccess = bCommandSuccess;
 		req.bComboSuccess = bComboSuccess;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_GENERAL_VS_ATTACK_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GENERAL_VS_ATTACK_REQ, req);
 	}
 
 	/// <summary>
@@ -183,7 +183,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_GENERAL_VS_RESULT_END_REQ req = new PROTOCOL.GAME.GS_GENERAL_VS_RESULT_END_REQ();
 		req.bEnd = true;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_GENERAL_VS_RESULT_END_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GENERAL_VS_RESULT_END_REQ, req);
 	}
 
 	/// <summary>
@@ -194,7 +194,7 @@ public class BattleREQ
 		PROTOCOL.GAME.GS_BATTLE_TUTORIAL_COMPLETE_NFY req = new PROTOCOL.GAME.GS_BATTLE_TUTORIAL_COMPLETE_NFY();
 		req.bComplete = true;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)Protocol.Plugin.Protocol.GS_BATTLE_TUTORIAL_COMPLETE_NFY, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_TUTORIAL_COMPLETE_NFY, req);
 	}
 };
 #endregion

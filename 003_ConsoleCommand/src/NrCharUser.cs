@@ -1018,7 +1018,7 @@ public class NrCharUser : NrCharBase
             GS_FOLLOWCHAR_REQ Followchar = new GS_FOLLOWCHAR_REQ();
             Followchar.i64CID = GetFollowCharCID();
             TKString.StringChar(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_FollowCharName, ref Followchar.Name);
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)GAME_PROTOCOL.P_GS_FOLLOWCHAR_REQ, Followchar);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_FOLLOWCHAR_REQ, Followchar);
 
             NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_bRequestFollowCharPos = true;
         }

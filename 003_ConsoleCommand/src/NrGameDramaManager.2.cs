@@ -96,7 +96,7 @@ public class NrGameDramaManager : NrTSingleton<NrGameDramaManager>
         // Nothing is reported until the end packet has been received.
         PROTOCOL.GAME.GS_GAMEDRAMA_ACTIVE_REQ kGS_GAMEDRAMA_ACTIVE_REQ = new PROTOCOL.GAME.GS_GAMEDRAMA_ACTIVE_REQ();
         TKString.StringChar(Sequence.ToString(), ref kGS_GAMEDRAMA_ACTIVE_REQ.SequenceName);
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GS_GAMEDRAMA_ACTIVE_REQ.ID, kGS_GAMEDRAMA_ACTIVE_REQ);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GAMEDRAMA_ACTIVE_REQ, kGS_GAMEDRAMA_ACTIVE_REQ);
     }
 
     /// <summary>

@@ -123,7 +123,7 @@ public class StateCondition_TutorialStep_CheckAndPass : EventTriggerItem_StateCo
         PROTOCOL.GAME.GS_TUTORIAL_STEP_NFY buff = new PROTOCOL.GAME.GS_TUTORIAL_STEP_NFY();
         // Cast to short, so a _passStep above 32767 wraps.
         buff.i16TutorialStep = (short)_passStep;
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME._PROTOCOL.GC_TUTORIAL_STEP_NFY, buff);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_TUTORIAL_STEP_NFY, buff);
 
         NrMyCharInfo charinfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 

@@ -1631,7 +1631,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			// packet sending
 			GS_CHAR_STORYMODE_REWARD_REQ sendData = new GS_CHAR_STORYMODE_REWARD_REQ();
-			SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GS_CHAR_STORYMODE_REWARD_REQ, sendData );
+			SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_REWARD_REQ, sendData );
 			
 			// The count read here is the one before this pick increments it, so the flag is set on
 			// the first paid pick. Later paid picks then skip the confirm box.
@@ -1642,7 +1642,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			// packet sending
 			GS_COLOSSEUM_BATTLE_REWARD_REQ sendData = new GS_COLOSSEUM_BATTLE_REWARD_REQ();
-			SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.GS_COLOSSEUM_BATTLE_REWARD_REQ, sendData );
+			SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARD_REQ, sendData );
 			
 			if( userStoryModeInfo.CurrentRewardCount >= 2 )
 				PlayerPrefs.SetInt( FIRST_COLOSSEUM_PREF_KEY, 1 );
@@ -1686,13 +1686,13 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			// packet sending
 			GS_CHAR_STORYMODE_REWARDALL_REQ sendData = new GS_CHAR_STORYMODE_REWARDALL_REQ();
-			SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GS_CHAR_STORYMODE_REWARDALL_REQ, sendData );
+			SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_REWARDALL_REQ, sendData );
 		}
 		else if( m_eDlgType == E_REWARD_TYPE.E_MODE_COLOSSEUM )
 		{
 			// packet sending
 			GS_COLOSSEUM_BATTLE_REWARDALL_REQ sendData = new GS_COLOSSEUM_BATTLE_REWARDALL_REQ();
-			SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.GS_COLOSSEUM_BATTLE_REWARDALL_REQ, sendData );
+			SendPacket.GetInstance().SendObject( (ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARDALL_REQ, sendData );
 		}
 
 		clockWork = false;

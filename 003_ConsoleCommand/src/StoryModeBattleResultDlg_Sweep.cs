@@ -208,7 +208,7 @@ public class StoryModeBattleResultDlg_Sweep : StoryModeBattleResultDlg
         rewardCards[myCardIndex].BT_Select.isEnabled = false;
         selectedCardIndex = myCardIndex;
         GS_CHAR_STORYMODE_SWEEP_A_REWARD_REQ req = new GS_CHAR_STORYMODE_SWEEP_A_REWARD_REQ();
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL_ID.GS_CHAR_STORYMODE_SWEEP_A_REWARD_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_A_REWARD_REQ, req);
 
         // 최초 보상이 끝났는지 체크
         if (userStoryModeInfo.CurrentRewardCount >= 2)
@@ -248,7 +248,7 @@ public class StoryModeBattleResultDlg_Sweep : StoryModeBattleResultDlg
 
         GS_CHAR_STORYMODE_SWEEP_REWARDALL_REQ req = new GS_CHAR_STORYMODE_SWEEP_REWARDALL_REQ();
 
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL_ID.GS_CHAR_STORYMODE_SWEEP_REWARDALL_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REWARDALL_REQ, req);
 
         clockWork = false;
         isBusyOnClickRewardAll = true;

@@ -337,7 +337,7 @@ public class StoryModeGeneralDlg : Form
 			pakcet.gid[i] = SM_SelectedGeneral[i];
 		}
 	
-		PROTOCOL.SendPacket.GetInstance().SendObject(ProtocolID.Gs_Char_Storymode_Battle_Req, pakcet);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_REQ, pakcet);
 		isBusyOnClickStart = true;
 
 		// Picks are saved only after the request goes out, so only lineups that actually started a

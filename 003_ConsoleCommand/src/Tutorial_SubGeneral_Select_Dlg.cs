@@ -575,7 +575,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
                 kPacket.i32CharKind = nrGeneral.GetCharKind();
 
                 PROTOCOL.SendPacket.GetInstance().SendObject(
-                    (ushort)PROTOCOL.PROTOCOL_ID.GS_GOONZU_PORTRAIT_CHANGE_REQ,
+                    (ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GOONZU_PORTRAIT_CHANGE_REQ,
                     kPacket);
             }
             // Every single-pick branch closes here, including modes with no matching branch.

@@ -389,7 +389,7 @@ public class WorldCellManager : NrTSingleton<WorldCellManager>
         world_unit_list_req.pos.m_iPosY = _y;
         world_unit_list_req.drawType = drawType;
 
-        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.TCP_GS.GS_WORLDMAP_UNITLIST_REQ, world_unit_list_req);
+        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLDMAP_UNITLIST_REQ, world_unit_list_req);
     }
     
     public bool rectInChecke(Vector2 startPos, Vector2 endPos, Vector2  rectStart , Vector2 rectEnd)

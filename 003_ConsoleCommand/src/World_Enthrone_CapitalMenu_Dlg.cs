@@ -523,7 +523,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 		_packet.EnthroneID = m_UnitInfo.unit_id;
 		_packet.BuildingKind = (int)m_UnitInfo.unique;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.GSC_SendMessageID.GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, _packet);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, _packet);
 		
 		Close();
 	}	

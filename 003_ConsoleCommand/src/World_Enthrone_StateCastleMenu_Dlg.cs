@@ -480,7 +480,7 @@ public class World_Enthrone_StateCastleMenu_Dlg : Form
 		// m_UnitInfo is read with no null check, so SetUnitInfo must already have run.
 		packet.EnthroneID = m_UnitInfo.unit_id;
 		packet.BuildingKind = (int)m_UnitInfo.unique;
-		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.GAME_SUBJECT.CS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, packet);
+		PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ, packet);
 
         Close();
     }

@@ -293,7 +293,7 @@ public class World_GuildAttackTowerMenu_SubDlg
         {
             PROTOCOL.GAME.GS_GUILDBUILDING_SUPPORT_INFO_REQ packet = new PROTOCOL.GAME.GS_GUILDBUILDING_SUPPORT_INFO_REQ();
             packet.i64TargetID = m_unit_info.unit_id;
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ePROTOCOL_GAME.GS_GUILDBUILDING_SUPPORT_INFO_REQ, packet);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_SUPPORT_INFO_REQ, packet);
 
         }
     }

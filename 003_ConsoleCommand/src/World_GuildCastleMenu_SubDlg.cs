@@ -340,7 +340,7 @@ public class World_GuildCastleMenu_SubDlg
             PROTOCOL.GAME.GS_GUILDBUILDING_SUPPORT_INFO_REQ req = new PROTOCOL.GAME.GS_GUILDBUILDING_SUPPORT_INFO_REQ();
             req.i64TargetID = m_unit_info.unit_id;
 
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.Protocol_Game.GS_GUILDBUILDING_SUPPORT_INFO_REQ, req);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_SUPPORT_INFO_REQ, req);
         }
     }
 

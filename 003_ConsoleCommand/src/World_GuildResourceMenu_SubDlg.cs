@@ -387,7 +387,7 @@ public class World_GuildResourceMenu_SubDlg
 		//길드건축물 지원 패킷보내기
 		GS_GUILDBUILDING_SUPPORT_INFO_REQ pktReq = new GS_GUILDBUILDING_SUPPORT_INFO_REQ();
 		pktReq.i64TargetID		= m_unit_info.unit_id;
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.PKHeader.GS_GUILDBUILDING_SUPPORT_INFO_REQ,pktReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_SUPPORT_INFO_REQ,pktReq);
 	}
 
 
@@ -421,7 +421,7 @@ public class World_GuildResourceMenu_SubDlg
 		pktReq.i64GBID		= m_unit_info.unit_id;
 		pktReq.stPos		= m_unit_info.pos;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.PKHeader.GS_WORLDMAP_GUILDBUILDING_RESOURCEINFO_GET_REQ,pktReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLDMAP_GUILDBUILDING_RESOURCEINFO_GET_REQ,pktReq);
 		// Spinner is shown after sending; it must be closed by whatever handles the reply.
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
 	}

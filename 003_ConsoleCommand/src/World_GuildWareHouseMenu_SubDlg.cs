@@ -462,7 +462,7 @@ public class World_GuildWareHouseMenu_SubDlg
 			// 아니면 바로 신청으로 간다.
 			GS_GUILDBUILDING_SUPPORT_INFO_REQ kPacket = new GS_GUILDBUILDING_SUPPORT_INFO_REQ();
 			kPacket.i64TargetID = m_unit_info.unit_id;
-			PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GUILDBUILDING.GS_GUILDBUILDING_SUPPORT_INFO_REQ, kPacket);
+			PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_GUILDBUILDING_SUPPORT_INFO_REQ, kPacket);
 		}
 	}
 	

@@ -270,7 +270,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
                 PROTOCOL.GAME.GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_REQ req = new PROTOCOL.GAME.GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_REQ();
                 req.i64GBID = unit_info.unit_id;
                 req.stPos = unit_info.pos;
-                PROTOCOL.SendPacket.GetInstance().SendObject( (UInt16)GAME_PROTOCOL.GS_WORLDMAP_GUILDBUILDING_WAREHOUSEIFNO_GET_REQ, req );
+                PROTOCOL.SendPacket.GetInstance().SendObject( (UInt16)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_REQ, req );
                 // The loading spinner shows while the reply is awaited.
                 LoadingSpin_Dlg.Show_LoadingSpin( true );
             }

@@ -175,7 +175,7 @@ public class World_ResourceMenu_Dlg : Form
         req.resource_pos    = m_UnitInfo.pos;
         // The reply comes back through ReceiveResourceInfo_Server. The loading spinner is shown
         // here and is not hidden anywhere in this class.
-        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GSC.SC_WORLDMAP_TARGET_RESOURCE_INFO_SERVER_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ, req);
 
         LoadingSpin_Dlg.Show_LoadingSpin(true);
     }
@@ -331,7 +331,7 @@ public class World_ResourceMenu_Dlg : Form
             // character id, so it cannot be sent directly.
             pqGsOtherGoonzuInfoReq.i64OtherCharID = NrTSingleton<OthersWarManager>.Instance.Find_Collect_CharID(m_UnitInfo.unit_id);
 
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GSC.GS_OTHER_GOONZU_INFO_REQ, pqGsOtherGoonzuInfoReq);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_OTHER_GOONZU_INFO_REQ, pqGsOtherGoonzuInfoReq);
         }
     }
 }

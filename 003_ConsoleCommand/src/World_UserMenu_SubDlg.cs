@@ -281,7 +281,7 @@ public class World_UserMenu_SubDlg
             // Sends the unit id itself as the character id, unlike the resource menu, which looks
             // up the collector first.
             pqGsOtherGoonzuInfoReq.i64OtherCharID = m_unit_info.unit_id;
-            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GSC.GS_OTHER_GOONZU_INFO_REQ, pqGsOtherGoonzuInfoReq);
+            PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_OTHER_GOONZU_INFO_REQ, pqGsOtherGoonzuInfoReq);
         }
     }
 

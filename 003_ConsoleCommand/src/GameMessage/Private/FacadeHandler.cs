@@ -244,7 +244,7 @@ namespace GameMessage.Private
             // The packet goes out with default CID and country fields, unlike
             // Req_CONNECT_GAMESERVER_REQ.
             PROTOCOL.WORLD.WS_CONNECT_GAMESERVER_REQ kPacket = new PROTOCOL.WORLD.WS_CONNECT_GAMESERVER_REQ();
-            PROTOCOL.SendPacket.GetInstance().SendObject(eWORLD_ID.WS_CONNECT_GAMESERVER_REQ, kPacket);
+            PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, kPacket);
 
             return true;
         }
@@ -319,7 +319,7 @@ namespace GameMessage.Private
             PROTOCOL.WORLD.WS_CONNECT_GAMESERVER_REQ kPacket = new PROTOCOL.WORLD.WS_CONNECT_GAMESERVER_REQ();
             kPacket.CID = CID;
             kPacket.eCountryCode = (int)country;
-            PROTOCOL.SendPacket.GetInstance().SendObject(eWORLD_ID.WS_CONNECT_GAMESERVER_REQ, kPacket);
+            PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, kPacket);
 
             return true;
         }
