@@ -536,7 +536,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
         // looked up by that id with the enthrone-flag type, and the handler stops if it is not
         // found.
         Int64 session_worldmap_unit_id = (Int64)_obj.data;
-        WORLDMAP_UNIT_INFO worldmap_unit_info = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(session_worldmap_unit_id, (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_T.ENTRONE_FLAG);
+        WORLDMAP_UNIT_INFO worldmap_unit_info = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(session_worldmap_unit_id, (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_TYPE.ENTRONE_FLAG);
         if (worldmap_unit_info == null)
         {
             return;
