@@ -63,7 +63,17 @@ namespace UnityEngine
         public static string identifier => bundleIdentifier;
         public static string productName { get; set; } = string.Empty;
         public static string companyName { get; set; } = string.Empty;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Korean;
+        /// <summary>The language of the machine's culture, as the engine reads the system's.</summary>
+        public static SystemLanguage systemLanguage { get; set; } = FromCulture(System.Globalization.CultureInfo.CurrentUICulture);
+
+        static SystemLanguage FromCulture(System.Globalization.CultureInfo culture)
+        {
+            string name = culture.Name;
+            if (name.StartsWith("zh")) return name.Contains("Hant") || name.EndsWith("TW") || name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+            foreach (SystemLanguage l in Enum.GetValues(typeof(SystemLanguage)))
+                if (l.ToString() == culture.TwoLetterISOLanguageName || l.ToString() == culture.EnglishName.Split(' ')[0]) return l;
+            return culture.TwoLetterISOLanguageName == "iv" ? SystemLanguage.English : SystemLanguage.Unknown;
+        }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
         public static int streamedBytes => 0;

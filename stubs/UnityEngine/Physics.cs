@@ -16,8 +16,9 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
-        static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-        /// <summary>The built-in layers by name; the game's own layers are numbered in its own code.</summary>
+        internal static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
+        /// <summary>The layers by name: the built-in ones, and those the player names (PlayerLoopHost.SetLayerName); -1 for none.</summary>
         public static int NameToLayer(string layerName) => Array.IndexOf(s_Names, layerName);
         public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] ?? string.Empty : string.Empty;
         public static int GetMask(params string[] layerNames)

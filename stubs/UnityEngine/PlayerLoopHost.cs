@@ -146,6 +146,9 @@ namespace UnityEngine
             s_LastFrameAt = -1;
         }
 
+        /// <summary>Names a layer (the project's layer settings), for LayerMask.NameToLayer.</summary>
+        public static void SetLayerName(int layer, string name) => LayerMask.s_Names[layer] = name;
+
         // Input as the player sets it; it counts from the next frame on.
         public static void PressKey(KeyCode key) => Input.Press(key);
         public static void ReleaseKey(KeyCode key) => Input.Release(key);
