@@ -10,7 +10,7 @@ using Protocol.Plugin.Define;
 using Protocol.GameCube.Outcome;
 using Protocol.Plugin.Item;
 using TsLibs;
-using TsPlatform;
+using static TsPlatform;
 using TsCommon;
 
 public class CellControl

@@ -5,7 +5,7 @@ using Protocol.Plugin;
 using UnityEngine;
 using UnityForms;
 using TsBundle;
-using TsPlatform;
+using static TsPlatform;
 
 /// <summary>
 /// Guild hideout list dialog. Rows are built from GuildHideouts, and the sort chosen in the

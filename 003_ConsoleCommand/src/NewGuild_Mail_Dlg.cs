@@ -1,6 +1,6 @@
 using UnityEngine;
 using TsBundle;
-using TsPlatform;
+using static TsPlatform;
 
 /// <summary>
 /// Guild mail writing dialog.

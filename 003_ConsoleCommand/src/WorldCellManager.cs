@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityDefine;
 using TsBundle;
 using Holoville.HOTween;
-using TsPlatform;
+using static TsPlatform;
 using LitJson;
 
 /// <summary>

@@ -5,7 +5,7 @@ using Protocol.Plugin.Status;
 using System;
 using TsBundle;
 using TsLog;
-using TsPlatform;
+using static TsPlatform;
 using UI;
 using UnityEngine;
 using UnityForms;

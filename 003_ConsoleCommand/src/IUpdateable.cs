@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that is updated once per frame by whoever holds it (UIMgr for its forms).
+/// </summary>
+public interface IUpdateable
+{
+	void Update();
+}
