@@ -64,7 +64,7 @@ public class DLG_Tutorial_recruit : UnityForms.EzForm
     {
         UnityForms.EzForm form = this;
         this.TopMost = true;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(UnityForms.eUIOsType.eConvert_UI, ref form, "Tutorial/DLG_Tutorial_recruit_mobile", (UnityForms.G_ID)eFormID.DLG_TUTORIAL_RECRUIT_DESC, true);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eConvert_UI, ref form, "Tutorial/DLG_Tutorial_recruit_mobile", G_ID.DLG_TUTORIAL_RECRUIT_DESC, true);
         this.Draggable = false;
         this.SetScreenCenter();
 
@@ -202,7 +202,7 @@ public class DLG_Tutorial_recruit : UnityForms.EzForm
     /// </summary>
     private void end_tutorial()
     {
-        NrTSingleton<FormsManager>.Instance.CloseForm((UnityForms.G_ID)eFormID.DLG_TUTORIAL_RECRUIT_DESC_TALK);
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DLG_TUTORIAL_RECRUIT_DESC_TALK);
         this.Close();
     }
 

@@ -125,7 +125,7 @@ public	class	cCharacterDeleteManager : NrTSingleton<cCharacterDeleteManager>
 						NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo.m_siCharListNum--;
 						NrTSingleton<NrCharacterManager>.Instance.DeleteChar(_TargetCharBase);
 						
-						DLG_SencondPass_Set secondPassDlg = (DLG_SencondPass_Set)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)UnityForms.G_ID.SECOND_PASSWORD_SET_DLG);
+						DLG_SencondPass_Set secondPassDlg = (DLG_SencondPass_Set)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SECOND_PASSWORD_SET_DLG);
 						if ( secondPassDlg != null )
 							secondPassDlg.Close();
 					}					
@@ -295,7 +295,7 @@ public	class	cCharacterDeleteManager : NrTSingleton<cCharacterDeleteManager>
 		//! 2차 비번 확인 창 
 		if ( bMaxLevel == true )
 		{
-			DLG_SencondPass_Set secondPassDlg = (DLG_SencondPass_Set)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)UnityForms.G_ID.SECOND_PASSWORD_SET_DLG);
+			DLG_SencondPass_Set secondPassDlg = (DLG_SencondPass_Set)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SECOND_PASSWORD_SET_DLG);
 			if ( secondPassDlg != null )
 			{
 				m_SecondPassTargetUser = _TargetChar;
