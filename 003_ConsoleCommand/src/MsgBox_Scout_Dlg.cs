@@ -18,7 +18,6 @@ using PROTOCOL.MESSENGER;
 using PROTOCOL.BATTLE;
 using PROTOCOL.VSBATTLE;
 using PROTOCOL.ENTRYTRIAL;
-using ValtaNix.Net.Game;
 using PROTOCOL.ETC_MESSENGER;
 
 public class MsgBox_Scout_Dlg : Form

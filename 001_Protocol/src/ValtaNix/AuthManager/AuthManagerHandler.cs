@@ -1,5 +1,4 @@
 using ValtaNix.AuthManager.PROTOCOL;
-using tkLog;
 
 
 namespace ValtaNix.AuthManager

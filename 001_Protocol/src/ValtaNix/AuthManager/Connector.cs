@@ -8,7 +8,6 @@ using NNetCs;
 using ValtaNix.Net.Serialization;
 using ValtaNix.AuthManager.PROTOCOL;
 using ValtaNix.Net;
-using tkLog;
 using UnityEngine;
 
 namespace ValtaNix.AuthManager

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using ValtaNix.Net.Serialization;
 using ValtaNix.AuthManager.PROTOCOL;
 using ValtaNix;
-using tkUtill;
 
 namespace ValtaNix.AuthManager
 {
@@ -67,7 +66,7 @@ namespace ValtaNix.AuthManager
                         // A zero size or a command outside the CUM range means the stream is out
                         // of step; the state stays on body, so each later call reports the error
                         // again until the connection is replaced.
-                        if( _recvheader.Size == 0 || _recvheader.Command < (ushort)COMMAND.CUM_COMMANT_PACKET_START || _recvheader.Command > (ushort)COMMAND.CUM_COMMANT_PACKET_END)
+                        if( _recvheader.Size == 0 || _recvheader.Command < (ushort)COMMAND.BEGIN_PACKET || _recvheader.Command > (ushort)COMMAND.END_PACKET)
                         {
                             // 오염된 패킷
                             _parent.Handle.Occur_PacketError(PACKETERRORTYPE.RECVERR);

@@ -242,7 +242,7 @@ namespace ValtaNix.AuthManager
             byte[] headerBuffer;
             UInt16 packetSize;
 
-            if ((ushort)PROTOCOL.COMMAND.CUM_COMMANT_PACKET_START < (ushort)command && (ushort)command < (ushort)PROTOCOL.COMMAND.CUM_COMMANT_PACKET_END)
+            if ((ushort)PROTOCOL.COMMAND.BEGIN_PACKET < (ushort)command && (ushort)command < (ushort)PROTOCOL.COMMAND.END_PACKET)
             {
                 headerBuffer = new byte[5];
                 packetSize = SerializePacket(buffer, packet);

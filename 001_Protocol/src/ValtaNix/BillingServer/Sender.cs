@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using ValtaNix;
-using ValtaNix.Threading;
 using ValtaNix.Net;
 using ValtaNix.Net.Serialization;
 using System.IO;

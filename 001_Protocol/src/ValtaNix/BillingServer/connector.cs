@@ -41,7 +41,7 @@ namespace ValtaNix.BillingServer
 
         public string ExecArgs { get; set; }
 
-        private static IxvaLin.ParallelServer m_parallelServer = new IxvaLin.ParallelServer();
+        private static NNetCs.ParallelServer m_parallelServer = new NNetCs.ParallelServer();
 
         private string _logPath = string.Empty;
 

@@ -1,5 +1,4 @@
 using ValtaNix.ErrorCollector.PROTOCOL;
-using ValtaNix.Net.Sockets;
 
 namespace ValtaNix.ErrorCollector
 {

@@ -113,7 +113,7 @@ namespace ValtaNix.Translator
         /// <summary>
         /// Static, so every Connector shares this one source of alternate server addresses.
         /// </summary>
-        static IxvaLin.ParallelServer m_parallelServer = new IxvaLin.ParallelServer();
+        static NNetCs.ParallelServer m_parallelServer = new NNetCs.ParallelServer();
 
         public void Translate_Chat_3P2(int chatIndex, string message, int unityLangCode)
         {
