@@ -201,7 +201,6 @@ namespace UnityEngine
             go.AddComponent<MeshRenderer>();
             if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
             else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-            else if (type == PrimitiveType.Plane || type == PrimitiveType.Quad) go.AddComponent<MeshCollider>();
             else go.AddComponent<BoxCollider>();
             return go;
         }

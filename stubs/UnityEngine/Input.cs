@@ -58,8 +58,6 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool simulateMouseWithTouches { get; set; } = true;
         public static Vector3 acceleration => new Vector3(0f, 0f, -1f);
-        public static DeviceOrientation deviceOrientation => DeviceOrientation.Unknown;
-        public static IMECompositionMode imeCompositionMode { get; set; }
         public static string compositionString => string.Empty;
         public static Vector2 compositionCursorPos { get; set; }
 
@@ -88,8 +86,6 @@ namespace UnityEngine
         }
     }
 
-    public enum IMECompositionMode { Auto = 0, On = 1, Off = 2 }
-    public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
     public struct Touch

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -17,7 +15,6 @@ namespace UnityEngine
         internal bool m_Destroyed;
 
         public virtual string name { get => m_Name; set => m_Name = value ?? string.Empty; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => m_InstanceID;
 
         public override string ToString() => name + " (" + GetType().FullName + ")";

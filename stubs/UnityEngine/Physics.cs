@@ -4,10 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public struct LayerMask
     {
@@ -41,27 +37,16 @@ namespace UnityEngine
         public int triangleIndex { get; set; }
     }
 
-    public class Collision
-    {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
-        public Vector3 relativeVelocity { get; internal set; }
-    }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
-        public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get; set; }
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public Vector3 ClosestPointOnBounds(Vector3 position) => transform.position;
     }
 
-    public class PhysicMaterial : Object { public float bounciness { get; set; } public float dynamicFriction { get; set; } public float staticFriction { get; set; } }
 
     public class BoxCollider : Collider
     {
@@ -80,12 +65,6 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public int direction { get; set; } = 1;
     }
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
-    }
-
     /// <summary>Moves by what it is told (no obstacles in this world); isGrounded stays false.</summary>
     public class CharacterController : Collider
     {
@@ -97,12 +76,10 @@ namespace UnityEngine
         public bool detectCollisions { get; set; } = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags => CollisionFlags.None;
-        public CollisionFlags Move(Vector3 motion)
+                public void Move(Vector3 motion)
         {
             transform.position += motion;
             velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
         }
         public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
     }
@@ -117,31 +94,22 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public bool detectCollisions { get; set; } = true;
-        public RigidbodyConstraints constraints { get; set; }
-        public bool freezeRotation
-        {
-            get => (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation;
-            set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation;
-        }
+        public bool freezeRotation { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void MovePosition(Vector3 position) => transform.position = position;
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
         public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
         public void AddTorque(Vector3 torque) { }
         public void Sleep() { }
         public void WakeUp() { }
         public bool IsSleeping() => true;
     }
 
-    public class Collider2D : Behaviour
+    public sealed class BoxCollider2D : Behaviour
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-    }
-    public sealed class BoxCollider2D : Collider2D
-    {
         public Vector2 size { get; set; } = Vector2.one;
     }
 

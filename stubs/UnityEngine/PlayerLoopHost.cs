@@ -68,9 +68,7 @@ namespace UnityEngine
             Scheduler.RunInvokes();
             Scheduler.Resume(false);
             Each("LateUpdate");
-            Event.s_Current = new Event { type = EventType.Repaint };
             Each("OnGUI");
-            Event.s_Current = null;
             Scheduler.Resume(true);
             RunDestroys(false);
 

@@ -11,12 +11,8 @@ namespace UnityEngine
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7 }
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
     public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
     public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
 
     public class Camera : Behaviour
     {
@@ -55,7 +51,6 @@ namespace UnityEngine
         public float pixelHeight => pixelRect.height;
         public float aspect { get => pixelHeight == 0f ? 1f : pixelWidth / pixelHeight; set { } }
         public RenderTexture targetTexture { get; set; }
-        public DepthTextureMode depthTextureMode { get; set; }
         public bool useOcclusionCulling { get; set; } = true;
         public bool hdr { get; set; }
 
@@ -119,7 +114,6 @@ namespace UnityEngine
             fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane;
             orthographic = other.orthographic; orthographicSize = other.orthographicSize; depth = other.depth;
             cullingMask = other.cullingMask; clearFlags = other.clearFlags; backgroundColor = other.backgroundColor;
-            rect = other.rect; targetTexture = other.targetTexture; depthTextureMode = other.depthTextureMode;
             transform.position = other.transform.position; transform.rotation = other.transform.rotation;
         }
         public void Render() { }
@@ -260,8 +254,6 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
         public void SetPixels(Color[] colors) { Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length)); }
-        public Color32[] GetPixels32() => Array.ConvertAll(m_Pixels, c => (Color32)c);
-        public void SetPixels32(Color32[] colors) { for (int i = 0; i < Math.Min(colors.Length, m_Pixels.Length); i++) m_Pixels[i] = colors[i]; }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }
@@ -299,7 +291,6 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public Vector4[] tangents { get; set; } = new Vector4[0];
         public int[] triangles { get; set; } = new int[0];
         public int vertexCount => vertices.Length;
@@ -359,10 +350,8 @@ namespace UnityEngine
         public Transform rootBone { get; set; }
         public bool updateWhenOffscreen { get; set; }
         public Bounds localBounds { get; set; }
-        public SkinQuality quality { get; set; }
         public void BakeMesh(Mesh mesh) { }
     }
-    public enum SkinQuality { Auto = 0, Bone1 = 1, Bone2 = 2, Bone4 = 4 }
 
     public class LineRenderer : Renderer
     {
@@ -382,20 +371,10 @@ namespace UnityEngine
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
-    public class TrailRenderer : Renderer
-    {
-        public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool autodestruct { get; set; }
-        public void Clear() { }
-    }
-
     public class ParticleRenderer : Renderer { }
 
     public class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
@@ -437,8 +416,6 @@ namespace UnityEngine
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
         public float offsetZ { get; set; }
-        public TextAlignment alignment { get; set; }
-        public TextAnchor anchor { get; set; }
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public float tabSize { get; set; } = 4f;
@@ -446,31 +423,12 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public class GUIElement : Behaviour
-    {
-        public bool HitTest(Vector3 screenPosition) => GetScreenRect().Contains(screenPosition);
-        public virtual Rect GetScreenRect() => new Rect();
-    }
-
-    public sealed class GUITexture : GUIElement
+    public sealed class GUITexture : Behaviour
     {
         public Texture texture { get; set; }
         public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Rect pixelInset { get; set; }
         public int border { get; set; }
-        public override Rect GetScreenRect() => pixelInset;
-    }
-
-    public sealed class GUIText : GUIElement
-    {
-        public string text { get; set; } = string.Empty;
-        public Material material { get; set; }
-        public Font font { get; set; }
-        public int fontSize { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Vector2 pixelOffset { get; set; }
-        public TextAnchor anchor { get; set; }
-        public TextAlignment alignment { get; set; }
     }
 
     public sealed class Sprite : Object
@@ -490,11 +448,9 @@ namespace UnityEngine
         public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
         public static Material skybox { get; set; }
     }
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
 
     public static class QualitySettings
     {
@@ -504,7 +460,6 @@ namespace UnityEngine
         public static float shadowDistance { get; set; } = 150f;
         public static int pixelLightCount { get; set; } = 4;
         public static int masterTextureLimit { get; set; }
-        public static BlendWeights blendWeights { get; set; } = BlendWeights.FourBones;
         public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
         public static int GetQualityLevel() => s_Level;
         public static void SetQualityLevel(int index) => s_Level = index;
@@ -512,7 +467,6 @@ namespace UnityEngine
         public static void IncreaseLevel() => s_Level = Math.Min(s_Level + 1, 5);
         public static void DecreaseLevel() => s_Level = Math.Max(s_Level - 1, 0);
     }
-    public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
 
     public static class Gizmos
     {
@@ -526,32 +480,6 @@ namespace UnityEngine
         public static void DrawRay(Vector3 from, Vector3 direction) { }
     }
 
-    public static class Graphics
-    {
-        public static void Blit(Texture source, RenderTexture dest) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
-        public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-    }
-
-    public static class GL
-    {
-        public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1;
-        public static void PushMatrix() { }
-        public static void PopMatrix() { }
-        public static void LoadOrtho() { }
-        public static void LoadIdentity() { }
-        public static void Begin(int mode) { }
-        public static void End() { }
-        public static void Vertex3(float x, float y, float z) { }
-        public static void Vertex(Vector3 v) { }
-        public static void Color(Color c) { }
-        public static void TexCoord2(float x, float y) { }
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
-        public static void Viewport(Rect pixelRect) { }
-        public static void MultMatrix(Matrix4x4 m) { }
-    }
 }
 
 namespace UnityEngine.Rendering

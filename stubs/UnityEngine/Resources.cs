@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Resources (and TextAsset, ResourceRequest): assets are
+// Stand-in for the Unity engine's UnityEngine.Resources (and TextAsset): assets are
 // files under <Application.dataPath>/Resources, found by their path without the extension (letter
 // case ignored): .prefab gives a GameObject (read by PrefabReader.cs), .txt/.bytes/.xml/.json/.csv a
 // TextAsset, .png/.jpg a Texture2D, .wav/.ogg/.mp3 an AudioClip. A path with no file gives null.
@@ -27,12 +27,6 @@ namespace UnityEngine
         public override string ToString() => text;
     }
 
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
-    }
-
     public static class Resources
     {
         static readonly string[] s_Extensions = { ".prefab", ".txt", ".bytes", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".ogg", ".mp3" };
@@ -54,9 +48,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { m_Asset = Load(path, type) };
 
         public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static T[] LoadAll<T>(string path) where T : Object => Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.WWW and WWWForm: a download that runs in the
+// Stand-in for the Unity engine's UnityEngine.WWW: a download that runs in the
 // background; a coroutine that yields it waits until isDone. http(s) URLs are fetched with
 // HttpClient; file:// URLs and plain paths read the file; "jar:file://...!/assets/NAME" (the
 // Android package's assets) reads NAME from Application.streamingAssetsPath.
@@ -20,7 +20,6 @@ namespace UnityEngine
         Texture2D m_Texture;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form?.data, form?.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -99,7 +98,6 @@ namespace UnityEngine
         public AudioClip GetAudioClip(bool threeD) => new AudioClip();
         public AudioClip GetAudioClip(bool threeD, bool stream) => new AudioClip();
         public AssetBundle assetBundle { get { Wait(); return m_Error == null ? AssetBundle.FromBytes(url, m_Bytes) : null; } }
-        public ThreadPriority threadPriority { get; set; }
         public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
         public void Dispose() { }
 
@@ -111,27 +109,5 @@ namespace UnityEngine
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? string.Empty).Replace('+', ' '));
         public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
-    }
-
-    public sealed class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents) => AddField(fieldName, Convert.ToBase64String(contents));
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
-        public byte[] data
-        {
-            get
-            {
-                var sb = new StringBuilder();
-                foreach (var f in m_Fields)
-                {
-                    if (sb.Length > 0) sb.Append('&');
-                    sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
-                }
-                return Encoding.UTF8.GetBytes(sb.ToString());
-            }
-        }
     }
 }
