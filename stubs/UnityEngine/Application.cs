@@ -20,6 +20,7 @@ namespace UnityEngine
         Thai = 36, Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42, Hungarian = 18,
     }
 
+    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Application
@@ -72,6 +73,8 @@ namespace UnityEngine
                 if (l.ToString() == culture.TwoLetterISOLanguageName || l.ToString() == culture.EnglishName.Split(' ')[0]) return l;
             return culture.TwoLetterISOLanguageName == "iv" ? SystemLanguage.English : SystemLanguage.Unknown;
         }
+        /// <summary>The machine's network as the player reports it (a desktop: the local network).</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int streamedBytes => 0;
         public static int levelCount => 1;
         public static string loadedLevelName => s_LoadedLevelName;
