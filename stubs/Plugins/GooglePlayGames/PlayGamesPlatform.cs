@@ -6,7 +6,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-    public class PlayGamesUserProfile : IUserProfile
+    public class PlayGamesUserProfile
     {
         readonly string mDisplayName;
         readonly string mPlayerId;
@@ -22,7 +22,6 @@ namespace GooglePlayGames
         public string userName => mDisplayName;
         public string id => mPlayerId;
         public bool isFriend => false;
-        public UserState state => UserState.Online;
         public Texture2D image => null;
     }
 
@@ -47,10 +46,8 @@ namespace GooglePlayGames
         public void SignOut() { }
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback) => mSignedOut.ReportProgress(achievementID, progress, callback);
-        public void ReportScore(long score, string board, Action<bool> callback) => mSignedOut.ReportScore(score, board, callback);
         public void LoadAchievements(Action<IAchievement[]> callback) => mSignedOut.LoadAchievements(callback);
         public void ShowAchievementsUI() { }
         public void ShowLeaderboardUI() { }
-        public bool GetLoading(ILeaderboard board) => false;
     }
 }
