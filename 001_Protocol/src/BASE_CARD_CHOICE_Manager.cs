@@ -1,7 +1,7 @@
 using System.Collections;
 
 using ICSharpCode.SharpZipLib.Zip;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 
 /// <summary>

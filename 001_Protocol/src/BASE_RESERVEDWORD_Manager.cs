@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using System;
 using System.Collections.Generic;
 using System.Text;

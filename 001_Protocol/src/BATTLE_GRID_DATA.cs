@@ -1,5 +1,5 @@
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using UnityEngine;
 
 public class BATTLE_GRID_DATA : NrTableData

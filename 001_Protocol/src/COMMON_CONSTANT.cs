@@ -1,5 +1,5 @@
 using ICSharpCode.SharpZipLib.Zip;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class COMMON_CONSTANT : NrTableData
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One row per evolution grade. The column order in SetData must match the table file.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using GAME;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One row per accumulated skill point total. NEED_ITEM_COUNT_TOTAL is the running sum of items

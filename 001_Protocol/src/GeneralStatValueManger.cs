@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using Protocol.Client.Twn;

@@ -1,5 +1,5 @@
 using System.Security.Cryptography;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class GROUP_DROP_ITEMS : NrTableData
 {

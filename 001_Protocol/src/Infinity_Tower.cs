@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One row of the tower table, keyed by m_lUnique. The field order read in SetData must match the

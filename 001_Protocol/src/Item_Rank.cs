@@ -1,5 +1,5 @@
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using NDBASECS;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 // 캐릭터 종족 / 직업 정의 정보
 public class NrTableCharKindSoliderInfo : NrTableBase

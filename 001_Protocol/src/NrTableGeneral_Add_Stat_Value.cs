@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using UnityEngine;
 
 public class General_AddStat_Value_Data : NrTableData

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using UnityEngine;
 
 public class Forge_General_Stat_Value_Data : NrTableData

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using UnityEngine;
 
 public class General_Info_Data : NrTableData

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using Protocol.Plugin.Define;
 
 public class NrTableMonarchCustomPart : NrTableBase

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 
 /// <summary>

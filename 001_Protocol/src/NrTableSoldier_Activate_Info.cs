@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using TsLibs;
 
 public class NrTableSoldier_Activate_Info : NrTableBase

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using VALDATEC;
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Row for one world resource. Only the id and the four seasonal bundle paths are kept.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using VALDATEC;
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Only columns 0, 1 and 3 are read; column 2 is skipped.

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using VALDATEC;
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One level band of the player castle: inclusive LvMin..LvMax, footprint size and four seasonal

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using TsLibs;
 
 public class NrTable_Achievement : NrTableBase

@@ -1,5 +1,5 @@
 using NrTableExport;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class NrTable_PassiveKindInfoTable : NrTableBase
 {

@@ -1,5 +1,5 @@
 using NrKernelSpace;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// The WEAPONTYPE_INFO is created in the constructor, so it is never null right after construction.

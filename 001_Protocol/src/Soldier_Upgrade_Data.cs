@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Upgrade requirement row per soldier kind.

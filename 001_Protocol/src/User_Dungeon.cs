@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One event dungeon row. Up to m_lTime the columns match Infinity_Tower; after that come win/lose

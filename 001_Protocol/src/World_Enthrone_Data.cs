@@ -1,5 +1,5 @@
 using System;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class WORLD_ENTHRONE : NrTableData
 {

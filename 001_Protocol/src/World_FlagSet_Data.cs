@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class WORLD_FLAGSET : NrTableData
 {

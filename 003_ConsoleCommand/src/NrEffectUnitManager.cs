@@ -1,5 +1,5 @@
 using UnityEngine;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One effect table row; columns 0–10 are read in the order SetData lists them.

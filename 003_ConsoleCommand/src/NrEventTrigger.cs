@@ -1,5 +1,5 @@
 using UnityEngine;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 using jsonData;
 using ObjectDLL;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One story scene row, keyed by m_Sequence.

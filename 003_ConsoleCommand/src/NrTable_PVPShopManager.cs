@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Holds the player's PVP points, per-group purchase progress and the PVP shop rows grouped by

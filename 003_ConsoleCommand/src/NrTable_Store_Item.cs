@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ValtaNix;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 public class NrTable_Store_Item : NrTableBase
 {
