@@ -1,6 +1,5 @@
 using ValtaNix;
 using static ValtaNix.NDataReader;
-using NDBASECS;
 
 /// <summary>
 /// One row per quality level and level; the manager stores it in a slot by quality level and

@@ -1,4 +1,3 @@
-using NDBASECS;
 using ValtaNix;
 
 /// <summary>

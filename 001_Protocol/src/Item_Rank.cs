@@ -1,6 +1,5 @@
 using ValtaNix;
 using static ValtaNix.NDataReader;
-using NDBASECS;
 
 /// <summary>
 /// Merge material for a rank: item unique and count, looked up by ItemRank.

@@ -1,6 +1,5 @@
 using ValtaNix;
 using static ValtaNix.NDataReader;
-using NDBASECS;
 
 /// <summary>
 /// Each item category table files its rows into the one shared Item_Total_Manager through its own

@@ -1,6 +1,5 @@
 using ValtaNix;
 using static ValtaNix.NDataReader;
-using NDBASECS;
 
 /// <summary>
 /// Fields shared by every item category; m_lUnique is the key used in lookups.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TsLibs;
 using TsBase;
-using NDataManager;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using GameDB_Deploy;
 
 public class NkTableWeaponTypeInfo : NrTableBase
 {

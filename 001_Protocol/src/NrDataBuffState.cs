@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 using ValtaNix;
-using NDMisc;
 
 // 버프 정보 데이터
 public class NrDataBuffState: NrTableData

@@ -1,6 +1,4 @@
-using NrKcp;
 
-using SimpleDB;
 using ValtaNix;
 
 public class NrTable_Territory_Cell : NrTableBase

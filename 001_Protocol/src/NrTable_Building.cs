@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using NrKcp;
 
-using SimpleDB;
 using ValtaNix;
 
 /// <summary>

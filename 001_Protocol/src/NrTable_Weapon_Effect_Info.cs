@@ -1,4 +1,3 @@
-using NrKernelSpace;
 using static ValtaNix.NDataReader;
 
 /// <summary>

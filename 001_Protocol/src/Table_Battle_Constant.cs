@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using NDMisc;
 
 public class BATTLE_CONSTANT : NrTableData
 {

@@ -1,6 +1,5 @@
 using System;
 using ValtaNix;
-using NDMisc;
 
 public class BUILDING : NrTableData
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ValtaNix;
-using NDMisc;
 
 public class REWARD_ITEM_INFO
 {

@@ -150,7 +150,7 @@ public class GrowthEvent_Dlg : Form
 		}
 		else
 		{
-			Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA cashItem = NrTSingleton<CashStoreManager>.Instance.GetItem(EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.GROWTH_EVENT_PAY_ITEMUNIQUE));
+			Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA cashItem = NrTSingleton<CashStoreManager>.Instance.GetItem(EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.eEVENT_CONSTANT_GROWTH_PLAN_SHOP_UNIQUE));
 			// If the store has no item for the configured unique, the price and button are left as
 			// they were.
 			if(cashItem == null) return;
@@ -229,7 +229,7 @@ public class GrowthEvent_Dlg : Form
 
 	void OnClick_Buy(UITextButton obj)
 	{
-		Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA cashItem = NrTSingleton<CashStoreManager>.Instance.GetItem(EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.GROWTH_EVENT_PAY_ITEMUNIQUE));
+		Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA cashItem = NrTSingleton<CashStoreManager>.Instance.GetItem(EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.eEVENT_CONSTANT_GROWTH_PLAN_SHOP_UNIQUE));
 		Store_BuyInfo_Dlg.SetBuyInfoDlg(cashItem);
 	}
 

@@ -669,7 +669,7 @@ public class MapAttr_Move : NewAStar.IMapAttr
 			return;
 		}
 
-		System.Collections.IDictionaryEnumerator kEnumCity = NrTSingleton<NrBaseTableManager>.Instance.GetEcho_Enum();
+		System.Collections.IDictionaryEnumerator kEnumCity = NrTSingleton<NrTableEcoMgr>.Instance.GetEcho_Enum();
 		kEnumCity.Reset();
 		ECO city = null;
 		while(kEnumCity.MoveNext())

@@ -1077,7 +1077,7 @@ public class Store_Dlg : Form, IUpdateable
 		}
 		else if (cashItem.group == 4)
 		{
-			if (EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.GROWTH) == cashItem.IDX)
+			if (EVENT_CONSTANT_Manager.GetInstance().GetValue(GAME.eEVENT_CONSTANT.eEVENT_CONSTANT_GROWTH_PLAN_SHOP_UNIQUE) == cashItem.IDX)
 			{
 				GrowthEvent_Dlg growthEventDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<GrowthEvent_Dlg>(G_ID.GROWTHEVENT_DLG);
 				if (growthEventDlg != null)

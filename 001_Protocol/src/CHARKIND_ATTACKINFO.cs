@@ -1,0 +1,33 @@
+using ValtaNix;
+
+/// <summary>
+/// How a character kind attacks: its job type (1 and 2 are the two kinds the battle treats
+/// apart), the grid range it can attack, its weapon code and its attack range. Kept by
+/// NrBaseTableManager under its kind number.
+/// </summary>
+public class CHARKIND_ATTACKINFO : NrTableData
+{
+	public int CHARKIND;
+	public int nJobType;
+	public int CANATTACKRANGE;
+	public string WEAPONCODE = string.Empty;
+	public float fAttackRange;
+
+	public CHARKIND_ATTACKINFO()
+	{
+		SetTypeIndex(NrTableData.eResourceType.eRT_CHARKIND_ATTACKINFO);
+	}
+
+	/// <summary>
+	/// Columns: kind, job type, attack grid range, weapon code, attack range.
+	/// </summary>
+	public override void SetData(NDataReader.Row tsRow)
+	{
+		int i = 0;
+		tsRow.GetColumn(i++, out CHARKIND);
+		tsRow.GetColumn(i++, out nJobType);
+		tsRow.GetColumn(i++, out CANATTACKRANGE);
+		tsRow.GetColumn(i++, out WEAPONCODE);
+		tsRow.GetColumn(i++, out fAttackRange);
+	}
+}

@@ -1,0 +1,24 @@
+using System.Reflection;
+
+/// <summary>
+/// Reads the attribute text of the tables ("ACTIVE_ATTACK_BATTERY + PASSIVE_ATTACK_BATTERY") into
+/// attribute bits, by the names of CharKindBit in any case.
+/// </summary>
+public class NkATB_Manager : NrTSingleton<NkATB_Manager>
+{
+	private NkATBParse m_kCharATB = new NkATBParse();
+
+	private NkATB_Manager()
+	{
+		foreach (FieldInfo kField in typeof(CharKindBit).GetFields(BindingFlags.Public | BindingFlags.Static))
+			m_kCharATB.InsertCodeValue(kField.Name, (long)kField.GetValue(null));
+	}
+
+	/// <summary>
+	/// The bits the text names; an unknown name adds nothing.
+	/// </summary>
+	public long ParseCharATB(string strATB)
+	{
+		return m_kCharATB.ParseCode(strATB);
+	}
+}
