@@ -1,0 +1,11 @@
+/// <summary>
+/// The table of the arena's cheering rewards. The start loads it with the other arena tables; no part of the
+/// client reads its rows, so none are kept.
+/// </summary>
+public class NrBasePvpWorshipReward : NrTableBase
+{
+	public NrBasePvpWorshipReward(string filePath)
+		: base(filePath, false, NrTableBase.DEFAULT_USE_VALDATEC_FROM_DBTABLE)
+	{
+	}
+}

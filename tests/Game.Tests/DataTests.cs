@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class DataTests
+    {
+        /// <summary>The data folder that ships with the game (Assets/ beside Game.csproj).</summary>
+        static string DataRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.csproj")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "Assets") + "/";
+        }
+
+        static string TableText(NrTableBase table)
+        {
+            return File.ReadAllText(VALDATEC.TableFile.GetPath(DataRoot(), table.m_strFilePath));
+        }
+
+        [Fact]
+        public void FontColorTableRowComesBackAsColorTag()
+        {
+            var table = new NrFontColorTable("customserialize/font_color");
+            Assert.True(table.LoadFromTableContext(TableText(table)));
+            Assert.Equal("[#FFD700FF]", NrTSingleton<CTextParser>.Instance.GetTextColor("1101"));
+        }
+
+        [Fact]
+        public void TextByKeyTakesItsParameters()
+        {
+            var table = new NrTextTable_ForTsTxtMgr("Interface", "customserialize/text/text_interface");
+            Assert.True(table.LoadFromTableContext(TableText(table)));
+
+            string text = string.Empty;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, ValtaNix.NTextManager.Instance.GetText("interface", "2746"), "username", "Hong");
+            Assert.Equal("Hong won the battle.", text);
+        }
+    }
+}
