@@ -6,7 +6,7 @@ using PROTOCOL.GAME;
 using PROTOCOL;
 using Protocol.Plugin.Define;
 
-using TBundle = TsBundle.Bundle;
+using TBundle = TsBundle;
 
 public class DLG_World_EmptyMenu : Form
 {

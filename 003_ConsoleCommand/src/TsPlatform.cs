@@ -147,14 +147,14 @@ public static class TsPlatform
 
 		/// <summary>
 		/// Loads the main asset of the bundle file at the path (relative to the data folder) and
-		/// keeps it in the resource cache; null when the file is missing or holds no such asset.
+		/// keeps it in the resource cache under that path; null when the file is missing or holds
+		/// no such asset.
 		/// </summary>
 		public T GetResourceAtFile<T>(string path) where T : UnityEngine.Object
 		{
 			string fullPath = _FullPath(path);
-			string key = fullPath.ToLower();
 
-			T cached = Teldetec.Memory.ResourceCache.GetResource(key) as T;
+			T cached = Teldetec.Memory.ResourceCache.GetResource(path) as T;
 			if (cached != null)
 				return cached;
 
@@ -168,7 +168,7 @@ public static class TsPlatform
 			T asset = bundle.mainAsset as T;
 			bundle.Unload(false);
 			if (asset != null)
-				Teldetec.Memory.ResourceCache.AddCache(key, asset);
+				Teldetec.Memory.ResourceCache.AddCache(path, asset);
 			return asset;
 		}
 
@@ -180,7 +180,7 @@ public static class TsPlatform
 		/// <summary>Drops the asset loaded from the file at the path from the resource cache.</summary>
 		public void RemoveResourceAtFile(string path)
 		{
-			Teldetec.Memory.ResourceCache.RemoveCache(_FullPath(path).ToLower());
+			Teldetec.Memory.ResourceCache.RemoveCache(path);
 		}
 
 		public void WriteAllBytes(string path, byte[] bytes)

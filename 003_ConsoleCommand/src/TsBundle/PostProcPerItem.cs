@@ -1,0 +1,5 @@
+namespace TsBundle
+{
+	/// <summary>Called when an item's download has ended, with the object given to SetCallback.</summary>
+	public delegate void PostProcPerItem(IDownloadedItem wItem, object obj);
+}
