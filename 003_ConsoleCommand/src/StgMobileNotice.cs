@@ -1,5 +1,4 @@
 using Teldetec.Framework.Stage;
-using UI;
 
 /********************************************************
  
