@@ -58,6 +58,13 @@ public enum E_BF_ALLY_TEAM_TYPE
 	ENEMY_ALLY = 1,
 	NPC_ALLY = 2,
 	GUARD_CHAR_ALLY = 3,
+	MY = 4,
+	TEAM = 5,
+	OPPONENT = 6,
+	BF_ALLY_TEAM_OBSERVER = 7,
+	BF_ALLY_TEAM_O = 8,
+	BF_ALLY_TEAM_N = 9,
+	BF_ALLY_TEAM_P = 10,
 }
 
 /// <summary>
