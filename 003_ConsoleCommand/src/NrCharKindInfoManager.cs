@@ -4,52 +4,22 @@ using Protocol.Plugin.Define;
 using UnityForms;
 
 /// <summary>
-/// Keeps what the tables say about each character kind (by kind and by code), the kinds' attack
-/// info, the monarch body styles, the hero grade rows and the learn limits, and answers names,
-/// portraits, weapons and skills from them. Rows come from the table loaders; a kind row not
-/// handed here is read from NrBaseTableManager.
+/// Answers what the tables say about each character kind (names, portraits, weapons, skills,
+/// attack info, the monarch body styles, the hero grades) from the rows NrBaseTableManager keeps,
+/// and keeps the kinds' battle state (NrCharKindInfo) and the learn limits handed to it.
 /// </summary>
 public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 {
 	private Dictionary<int, NrCharKindInfo> m_kCharKindInfo = new Dictionary<int, NrCharKindInfo>();
-	private Dictionary<string, int> m_kCharKindByCode = new Dictionary<string, int>();
-	private Dictionary<int, CHARKIND_ATTACKINFO> m_kAttackInfo = new Dictionary<int, CHARKIND_ATTACKINFO>();
-	private Dictionary<int, NrCharBodyStyleInfo> m_kBodyStyleInfo = new Dictionary<int, NrCharBodyStyleInfo>();
-	private Dictionary<int, General_Grade_Info_Data> m_kGradeInfo = new Dictionary<int, General_Grade_Info_Data>();
 	private Dictionary<int, SortedDictionary<int, GENERAL_LEARN_LIMIT>> m_kLearnLimit = new Dictionary<int, SortedDictionary<int, GENERAL_LEARN_LIMIT>>();
 
 	private NrCharKindInfoManager()
 	{
 	}
 
-	#region Rows
-	public void SetCharKindInfo(CHARKIND_INFO a_kInfo)
-	{
-		if (a_kInfo == null)
-			return;
-		m_kCharKindInfo[a_kInfo.CHARKIND] = new NrCharKindInfo(a_kInfo);
-		if (!string.IsNullOrEmpty(a_kInfo.CHARCODE))
-			m_kCharKindByCode[a_kInfo.CHARCODE] = a_kInfo.CHARKIND;
-	}
-
-	public void SetCharKindAttackInfo(CHARKIND_ATTACKINFO a_kInfo)
-	{
-		if (a_kInfo != null)
-			m_kAttackInfo[a_kInfo.CHARKIND] = a_kInfo;
-	}
-
-	public void SetCharBodyStyleInfo(NrCharBodyStyleInfo a_kInfo)
-	{
-		if (a_kInfo != null)
-			m_kBodyStyleInfo[a_kInfo.BODYSTYLE] = a_kInfo;
-	}
-
-	public void SetGeneralGradeInfo(General_Grade_Info_Data a_kInfo)
-	{
-		if (a_kInfo != null)
-			m_kGradeInfo[a_kInfo.Grade] = a_kInfo;
-	}
-
+	/// <summary>
+	/// The learn limit table hands its rows here, one per kind and grade.
+	/// </summary>
 	public void SetGeneralLearnLimit(GENERAL_LEARN_LIMIT a_kLimit)
 	{
 		if (a_kLimit == null)
@@ -62,9 +32,11 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 		}
 		grades[a_kLimit.Grade] = a_kLimit;
 	}
-	#endregion
 
 	#region Kinds
+	/// <summary>
+	/// The kind's info, made from its table row the first time it is asked for.
+	/// </summary>
 	public NrCharKindInfo GetNrCharKindInfo(int a_nCharKind)
 	{
 		NrCharKindInfo info;
@@ -73,8 +45,9 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 		CHARKIND_INFO row = NrTSingleton<NrBaseTableManager>.Instance.GetCharKindInfo(a_nCharKind.ToString());
 		if (row == null)
 			return null;
-		SetCharKindInfo(row);
-		return m_kCharKindInfo[a_nCharKind];
+		info = new NrCharKindInfo(row);
+		m_kCharKindInfo[a_nCharKind] = info;
+		return info;
 	}
 
 	public CHARKIND_INFO GetCHARKIND_INFO(int a_nCharKind)
@@ -85,8 +58,9 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 
 	public CHARKIND_INFO GetCharKindInfo(string a_strCharCode)
 	{
-		int nCharKind = GetCharKindByCode(a_strCharCode);
-		return (nCharKind > 0) ? GetCHARKIND_INFO(nCharKind) : null;
+		if (string.IsNullOrEmpty(a_strCharCode))
+			return null;
+		return NrTSingleton<NrBaseTableManager>.Instance.GetCharKindInfoByCode(a_strCharCode);
 	}
 
 	/// <summary>
@@ -94,16 +68,13 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 	/// </summary>
 	public int GetCharKindByCode(string a_strCharCode)
 	{
-		int nCharKind;
-		if (a_strCharCode != null && m_kCharKindByCode.TryGetValue(a_strCharCode, out nCharKind))
-			return nCharKind;
-		return 0;
+		CHARKIND_INFO info = GetCharKindInfo(a_strCharCode);
+		return (info != null) ? info.CHARKIND : 0;
 	}
 
 	public CHARKIND_ATTACKINFO GetCharKindAttackInfo(int a_nCharKind)
 	{
-		CHARKIND_ATTACKINFO info;
-		return m_kAttackInfo.TryGetValue(a_nCharKind, out info) ? info : null;
+		return NrTSingleton<NrBaseTableManager>.Instance.GetCharKindAttackInfo(a_nCharKind.ToString());
 	}
 
 	public string Get_Char_Name(int a_nCharKind)
@@ -263,16 +234,15 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 	/// </summary>
 	public int GetSubGeneralSlotNum(int a_nGrade)
 	{
-		General_Grade_Info_Data info;
-		return m_kGradeInfo.TryGetValue(a_nGrade, out info) ? info.SubGSlot : 0;
+		General_Grade_Info_Data info = NrTSingleton<NrBaseTableManager>.Instance.GetGeneralGradeInfo(a_nGrade.ToString());
+		return (info != null) ? info.SubGSlot : 0;
 	}
 	#endregion
 
 	#region Body styles
 	public NrCharBodyStyleInfo GetCharBodyStyleInfo(eCHAR_BODYSTYLE a_eBodyStyle)
 	{
-		NrCharBodyStyleInfo info;
-		return m_kBodyStyleInfo.TryGetValue((int)a_eBodyStyle, out info) ? info : null;
+		return NrTSingleton<NrBaseTableManager>.Instance.GetCharBodyStyleInfo(((int)a_eBodyStyle).ToString());
 	}
 
 	public string GetBodyStyleName(eCHAR_BODYSTYLE a_eBodyStyle)

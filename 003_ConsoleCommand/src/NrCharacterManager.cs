@@ -651,7 +651,7 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 	}
 
 	/// <summary>
-	/// Tells the game server the client is alive, once per interval.
+	/// Tells the server the client is alive, once per interval.
 	/// </summary>
 	public void SendKeepAlive()
 	{
@@ -659,7 +659,9 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		if (lTick - m_kMyCharInfo.m_lKeepAliveTime < KEEPALIVE_INTERVAL)
 			return;
 		m_kMyCharInfo.m_lKeepAliveTime = lTick;
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_CS_KEEPALIVE_NFY, new PROTOCOL.GAME.GS_CS_KEEPALIVE_NFY());
+		PROTOCOL.WORLD.WS_KEEPALIVE_NFY kPacket = new PROTOCOL.WORLD.WS_KEEPALIVE_NFY();
+		kPacket.i32TickCount = Environment.TickCount;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.WS_KEEPALIVE_NFY, kPacket);
 	}
 
 	/// <summary>
