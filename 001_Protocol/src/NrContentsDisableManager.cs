@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol.Plugin.Define;
-using Plugin_Common;
+using static Plugin_Common;
 
 public class NrContentsDisableManager : NrTSingleton<NrContentsDisableManager>
 {

@@ -1,5 +1,5 @@
 using Protocol.Plugin.Define;
-using Plugin_Item;
+using static Plugin_Item;
 
 public class NrEquipItemInfo
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Plugin_Item;
+using static Plugin_Item;
 using System;
 /// <summary>
 /// Button whose label, background sprite or texture, collider and depth are kept matched to the

@@ -9,7 +9,7 @@ using PROTOCOL.GAME;
 
 using Teldetec.Framework.Stage;
 
-using Plugin_Item;
+using static Plugin_Item;
 
 using BattleTriggerClient;
 

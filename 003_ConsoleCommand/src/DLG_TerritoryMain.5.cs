@@ -723,7 +723,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				if (Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime(i)))
 				{
-					m_arrCellData[i].SetLayer(5);
+					m_arrCellData[i].SetLayer(5, true);
 					m_arrCellData[i].m_btCollection.gameObject.SetActive(true);
 					m_arrCellData[i].m_btCollection.data = i;
 					m_arrCellData[i].m_btCollection.Click = OnCollectButton;

@@ -576,7 +576,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
                 // buttons.
                 if (ForgeManager.GetWorkIndex() != -1 || ForgeManager.IsReinforcing || !Plugin_Common.Is_End_Time(building.BuildingTime))
                 {//철물공 작업 중.
-                    Show_BlackSmith_Button(a_nCellpos);
+                    Show_BlackSmith_Button(a_nCellpos, true);
                 }
                 else
                 {//작업 중이 아니라면

@@ -1,4 +1,4 @@
-using Plugin_Item;
+using static Plugin_Item;
 
 using System;
 

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Teldetec.Framework.Stage;
-using Plugin_Item;
+using static Plugin_Item;
 using Protocol.Plugin.Define;
 
 

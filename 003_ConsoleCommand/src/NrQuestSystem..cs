@@ -1,5 +1,5 @@
 using Teldetec.Framework.Stage;
-using Plugin_Item;
+using static Plugin_Item;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using Protocol.Plugin.Define;

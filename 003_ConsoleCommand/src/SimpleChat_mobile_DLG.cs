@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using NDefine;
 using System.Collections.Generic;
-using Plugin_Item;
+using static Plugin_Item;
 using UnityForms;
 
 public class SimpleChat_mobile_DLG : EzForm

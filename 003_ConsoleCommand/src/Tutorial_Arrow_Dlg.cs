@@ -1,4 +1,4 @@
-using GAME_Type;
+using static GAME_Type;
 using Teldetec.Memory;
 using Protocol.Plugin;
 using System;

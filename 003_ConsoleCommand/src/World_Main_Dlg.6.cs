@@ -4,7 +4,7 @@ using Protocol.Plugin.Payload;
 using Protocol.Plugin.Status;
 using System;
 using TsBundle;
-using TsLog;
+using static TsLog;
 using TsPlatform;
 using UI;
 using UnityEngine;

@@ -4,7 +4,7 @@ using PROTOCOL.GAME;
 using UnityEngine;
 using UnityForms;
 using Protocol.Plugin.Define;
-using GAME_Type;
+using static GAME_Type;
 namespace PROTOCOL
 {
 	internal partial class NrReceiveGame

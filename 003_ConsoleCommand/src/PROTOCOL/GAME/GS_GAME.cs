@@ -1,7 +1,7 @@
 using System;
 using Protocol.Plugin.Define;
 using PROTOCOL.GAME;
-using Common_Make;
+using static Common_Make;
 using PROTOCOL;
 
 namespace PROTOCOL.GAME

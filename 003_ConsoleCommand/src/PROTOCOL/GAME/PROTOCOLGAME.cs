@@ -1,5 +1,5 @@
 using UnityEngine;
-using Plugin_Item;
+using static Plugin_Item;
 using Protocol.Plugin.Define;
 
 namespace PROTOCOL.GAME
