@@ -492,7 +492,7 @@ public class DLG_Guild_Assist_Give : Form
 			// packet's default.
 			for( int j=0; j<_NLB_ResourceGive.loopManager.itemDatas.Count; ++j )
 			{
-				UnityForms.LoopBaseItem loopItem = _NLB_ResourceGive.loopManager.itemScripts[j];
+				LoopBaseItem loopItem = _NLB_ResourceGive.loopManager.itemScripts[j];
 				
 				Resource_Slider temp = (Resource_Slider)loopItem.clickData;
 				

@@ -350,7 +350,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
             return;
         }
 
-        PROTOCOL.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ protocol = new PROTOCOL.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ();
+        PROTOCOL.GAME.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ protocol = new PROTOCOL.GAME.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ();
         protocol.i64ResearchIDX = staffOfficeResearchWork.GetIdx();
         protocol.i64GeneralID = staffOfficeResearchWork.GetGeneralID();
         // The request always sends bIsOnProcess as true, since it is only built for a running job.

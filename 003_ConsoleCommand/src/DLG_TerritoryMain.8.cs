@@ -191,7 +191,7 @@ public partial class DLG_TerritoryMain : Form , IUpdateable, IDragInertiaPanel
                 // Seconds left are divided by the total duration, and the gauge shows the elapsed
                 // part. For example, 600 s left of 2400 s gives 0.25, and the gauge reads 0.75. A
                 // zero duration would divide by zero.
-                long lTime  = Protocol.Plugin.Plugin_Common.Ticks_To_LossSecond(ForgeManager.ForgeWorkEndTime);
+                long lTime  = Plugin_Common.Ticks_To_LossSecond(ForgeManager.ForgeWorkEndTime);
                  float fTime = (float)lTime/(float)ForgeManager.ForgeWorkDuringTime;
 
                  m_arrCellData[blacksmith_CellPos].m_pbWorkGage.value    = (1.0f- fTime);

@@ -63,10 +63,10 @@ public class DlgMsgBoxUseActiveSkill : Form, IUpdateable
     {
         // Text is rebuilt at most once for each step of the current time value, so cooldown and
         // level changes show while the dialog is open.
-        if (m_i64NextUpdateTime <= Protocol.Plugin.Define.Plugin_Common.GetCurTime())
+        if (m_i64NextUpdateTime <= Plugin_Common.GetCurTime())
         {
             UpdateData();
-            m_i64NextUpdateTime = Protocol.Plugin.Define.Plugin_Common.GetCurTime() + 1;
+            m_i64NextUpdateTime = Plugin_Common.GetCurTime() + 1;
         }
     }
 

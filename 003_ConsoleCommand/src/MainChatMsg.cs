@@ -10,14 +10,14 @@ public class MainChatMsg{
 	public string name = string.Empty;
 	public string msg = string.Empty;
 
-	public Protocol.Plugin.Plugin_Item.GameItem linkItem = new Protocol.Plugin.Plugin_Item.GameItem();
+	public Plugin_Item.GameItem linkItem = new Plugin_Item.GameItem();
 
 	public CHAT_AUDIOTYPE eAudio = CHAT_AUDIOTYPE.eON_AUDIO;
 	
 	/// <summary>
 	/// This overload always sets audio on; use the other one to store eOFF_AUDIO.
 	/// </summary>
-	public MainChatMsg(CHAT_TYPE type, string name, string msg, Protocol.Plugin.Plugin_Item.GameItem linkItem) {
+	public MainChatMsg(CHAT_TYPE type, string name, string msg, Plugin_Item.GameItem linkItem) {
 		this.type = type;
 		this.name = name;
 		this.msg = msg;
@@ -26,7 +26,7 @@ public class MainChatMsg{
 		this.eAudio = CHAT_AUDIOTYPE.eON_AUDIO;
 	}
 
-    public MainChatMsg(CHAT_TYPE type, string name, string msg, Protocol.Plugin.Plugin_Item.GameItem linkItem, CHAT_AUDIOTYPE _ChatAudioType)
+    public MainChatMsg(CHAT_TYPE type, string name, string msg, Plugin_Item.GameItem linkItem, CHAT_AUDIOTYPE _ChatAudioType)
     {
         this.type = type;
         this.name = name;

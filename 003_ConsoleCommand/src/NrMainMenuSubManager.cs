@@ -157,7 +157,7 @@ public class NrMainMenuSubManager : NrTSingleton<NrMainMenuSubManager>
 
 		// Server-move entry appears only when the content-disable manager reports the
 		// world-server-select system as not switched off.
-		if( NrTSingleton<NrContentsDisableManager>.Instance.Is_System(Protocol.Plugin.Define.Plugin_Common.E_SYSTEM_ON_OFF_TYPE.WS_SELECT) == false )
+		if( NrTSingleton<NrContentsDisableManager>.Instance.Is_System(Plugin_Common.E_SYSTEM_ON_OFF_TYPE.WS_SELECT) == false )
 		{
 			// 서버이동
 			NrMainMenuSub cModel_WS = new NrMainMenuSub();
