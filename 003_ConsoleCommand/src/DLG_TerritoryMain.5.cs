@@ -10,7 +10,6 @@ using Protocol.Plugin.Define;
 using UnityDefine;
 using TsSDKDefine;
 using QuickSDKDefine;
-using NGuildSupportInfo = NEWGUILD.NewGuildDefine.NewGuildSupportInfo;
 
 public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 {

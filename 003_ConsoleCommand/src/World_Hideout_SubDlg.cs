@@ -264,7 +264,7 @@ public class World_Hideout_SubDlg : RAID.IObserver
 		HpProgressBar.value = (float)hp / (float)MaxHp;
 	}
 
-	public void SetMonsterImage(CELL_POS cell_pos, tk2dManager.eTK2D_TYPE image_type, tk2dManager.Tk2dObject.eState state = tk2dManager.Tk2dObject.eState.none)
+	public void SetMonsterImage(CELL_POS cell_pos, tk2dManager.eTK2D_TYPE image_type, tk2dManager.Tk2dObject.eState state = tk2dManager.Tk2dObject.eState.idle)
 	{
 		this.cellPos = cell_pos;
 		HideoutBuildingImage.gameObject.layer =(int)UnityDefine.TsLayer.NPC;
