@@ -9,7 +9,7 @@ public class EventHandler_FormButtonClick
 	/// <summary>
 	/// One args object is reused for every click, so listeners must not keep it past the call.
 	/// </summary>
-	public void OnTrigger(G_ID FormID, string EventName, object Obj)
+	public void OnTrigger(G_ID FormID, string EventName, object Obj = null)
 	{
 		if (this.FormButtonClick == null || this.Value == null)
 		{

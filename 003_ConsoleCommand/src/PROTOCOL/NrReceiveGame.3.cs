@@ -453,7 +453,7 @@ namespace PROTOCOL
 			{
 				// The NPCs are rebuilt from the map index and section ID the refresh left in
 				// MyCharInfo.
-				NrTSingleton<NrQuestSystem>.Instance.AddClientNpc((int)myCharInfo.m_kCharMapInfo.m_siMapIndex, (int)myCharInfo.m_kCharMapInfo.m_siSectionID);
+				NrTSingleton<NrQuestSystem>.Instance.AddClientNpc((int)myCharInfo.m_kCharMapInfo.m_siMapIndex, (short)myCharInfo.m_kCharMapInfo.m_siSectionID);
 			}
 			EventTriggerDungeonManager.Instance.ActionTrigger_ReStart();
 			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_MOBILE_DIALOG))
