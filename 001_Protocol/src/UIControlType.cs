@@ -121,4 +121,5 @@ public enum eUIOsType
 	eUI_ORIGINAL = 49,
 	mobile = 50,
 	mobileHD = 51,
+	UI_RESOLUTION = 52,
 }

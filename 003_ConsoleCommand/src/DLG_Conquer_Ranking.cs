@@ -69,7 +69,8 @@ public class DLG_Conquer_Ranking : EzForm
 
 	public override void InitializeComponent()
 	{
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eResolution.UI_RESOLUTION, ref mForm, "NpcCastle/DLG_Conquer_Ranking_mobile", (int)G_ID.CONQUER_RANKING_DLG);		
+		EzForm mForm = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.UI_RESOLUTION, ref mForm, "NpcCastle/DLG_Conquer_Ranking_mobile", (int)G_ID.CONQUER_RANKING_DLG);		
 	}
 
 	public override void SetComponent()

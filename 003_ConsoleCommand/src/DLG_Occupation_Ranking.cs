@@ -17,7 +17,8 @@ public class DLG_Occupation_Ranking : EzForm
 
 	public override void InitializeComponent()
 	{
-		UIBaseFileManager.Instance.LoadFileAll(eResolution.UI_RESOLUTION, ref mForm, "World/dlg_occupation_Ranking_mobile", (int)G_ID.OCCUPATION_RANKING_DLG);
+		EzForm mForm = this;
+		UIBaseFileManager.Instance.LoadFileAll(eUIOsType.UI_RESOLUTION, ref mForm, "World/dlg_occupation_Ranking_mobile", (int)G_ID.OCCUPATION_RANKING_DLG);
 		SetScreenCenter();
 		ShowBlackBG();
 	}

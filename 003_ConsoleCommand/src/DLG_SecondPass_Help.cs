@@ -14,7 +14,7 @@ public class DLG_SecondPass_Help : EzForm
     public override void InitializeComponent()
     {
         EzForm form = this;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eConvert_UI, ref form, "DLG_SecondPass_help_mobile", (G_ID)eFormID.DLG_SecondPass_Help, false);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eConvert_UI, ref form, "DLG_SecondPass_help_mobile", G_ID.DLG_SecondPass_Help, false);
         this.Draggable = false;
         this.SetScreenCenter();
         this.ShowBlackBG();

@@ -64,7 +64,7 @@ public class DLG_SencondPass_Set : EzForm
     public override void InitializeComponent()
     {
         EzForm form = this;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eConvert_UI, ref form, "DLG_SecondPass_set_mobile", (G_ID)eFormID.DLG_SecondPass_Set, false);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eConvert_UI, ref form, "DLG_SecondPass_set_mobile", G_ID.DLG_SecondPass_Set, false);
         this.Draggable = false;
         this.SetScreenCenter();
         this.ShowBlackBG();
@@ -232,13 +232,13 @@ public class DLG_SencondPass_Set : EzForm
 
     void OnClickHelpSecondPass(IUIObject obj)
     {
-        SetChildForm((G_ID)eFormID.DLG_SecondPass_Help); // 2차비밀번호 정보
+        SetChildForm(G_ID.DLG_SecondPass_Help); // 2차비밀번호 정보
     }
     void OnClickSetSecondPass(IUIObject obj)
     {
         // Hands the current state to the confirm dialog and closes this one, even if that form
         // failed to load.
-        DLG_SencondPass_Confirm wdCPass = (DLG_SencondPass_Confirm)NrTSingleton<FormsManager>.Instance.LoadForm((G_ID)eFormID.DLG_SencondPass_Confirm);
+        DLG_SencondPass_Confirm wdCPass = (DLG_SencondPass_Confirm)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_SencondPass_Confirm);
         if (wdCPass != null)
         {
             wdCPass.SetState(this.dlg_state);
@@ -253,7 +253,7 @@ public class DLG_SencondPass_Set : EzForm
     {
         // Opens the keypad as a child form. The cast yields null if the form has a different type,
         // and then nothing is set up.
-        InputPassDlg inputDlg = SetChildForm((G_ID)eFormID.DLG_PassInput) as InputPassDlg;
+        InputPassDlg inputDlg = SetChildForm(G_ID.DLG_PassInput) as InputPassDlg;
 
         if (inputDlg != null)
         {

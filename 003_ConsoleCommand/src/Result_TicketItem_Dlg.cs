@@ -55,6 +55,7 @@ public class Result_TicketItem_Dlg : EzForm
     //==========================================================================
 	public override void InitializeComponent()
 	{
+        EzForm c_baseGameObject = this;
         NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType._iPHONE, ref c_baseGameObject, "MsgBox/DLG_GetBOXItem_mobile", G_ID.RESULT_TICKETITEM_MSGBOX, false);
         //나가기
         ShowBlackBG_Click_Close();

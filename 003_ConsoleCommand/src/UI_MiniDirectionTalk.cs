@@ -38,6 +38,7 @@ public class UI_MiniDirectionTalk : EzForm
     public override void InitializeComponent()
     {
         // 인터페이스 파일 로드
+        EzForm _kForm = this;
         NrTSingleton<UIBaseFileManager>.Instance.LoadFileAllPlatform(ref _kForm, "MiniDirection/DLG_MiniDirectionTalk", (int)G_ID.DLG_MINIDIRECTIONTALK_DLG, true);
     }
 

@@ -96,6 +96,7 @@ public class UI_PlunderBattleControll : UnityForms.EzForm
 
 	public override void InitializeComponent()
 	{
+		EzForm form = this;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.MOBILE, ref form, "Plunder/DLG_PlunderBattleControl_mobile", G_ID.BATTLE_CONTROLL_DLG, false);		
 	}
 
