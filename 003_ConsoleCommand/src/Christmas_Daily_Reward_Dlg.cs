@@ -1,7 +1,6 @@
 using GAME;
 using UnityEngine;
 using UnityForms;
-using DataTable;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngineInternal;
 
-using ClientDataTable;
 using Teldetec.Framework.Stage;
 using ClientDefines;
 using NDefines;

@@ -1,6 +1,5 @@
 using GAME;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Detail window listing up to five rewards for one selected day. Unused slots are hidden.

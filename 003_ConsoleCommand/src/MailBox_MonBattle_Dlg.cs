@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ArmyType;
-using DataTable;
 using UnityEngine;
 
 public class MailBox_MonBattle_Dlg : Form

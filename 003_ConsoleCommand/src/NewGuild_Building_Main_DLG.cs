@@ -6,8 +6,6 @@ using UnityForms;
 using Teldetec.MissionBase;
 using Teldetec.Framework.Stage;
 using NDRResourceLoader;
-using GameDataTable;
-using GameDataTable.Schema;
 
 public class NewGuild_Building_Main_DLG : EzForm
 {

@@ -8,7 +8,6 @@ using PROTOCOL.GAME;
 
 using GAME;
 
-using DATA;
 
 using UnityForms;
 

@@ -7,7 +7,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 using GAME;
-using DATA;
 
 using UnityForms;
 

@@ -1,7 +1,6 @@
 using System;
 using Protocol;
 using Protocol.Plugin.Define;
-using TABLE;
 using UnityEngine;
 using UnityForms;
 using PROTOCOL.GAME;

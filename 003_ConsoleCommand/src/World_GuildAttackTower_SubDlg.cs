@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Protocol;
-using TABLE;
 using UnityEngine;
 using UnityForms;
 

@@ -12,7 +12,6 @@ using Network;
 using PROTOCOL;
 using PROTOCOL.GAME;
 
-using TBLDATA;
 using ClientDataStructure;
 using TapjoyUnity;
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using GameDataTable;
 using UnityEngine;
 using GAME;
 using Protocol;
 using Protocol.Plugin.Define;
 using UnityForms;
 using UnityDefine;
-using DataTable;
 
 namespace PROTOCOL
 {
