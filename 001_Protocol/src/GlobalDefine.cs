@@ -252,12 +252,12 @@ public enum eOverView
 public enum eBF_ALLY
 {
 	/// <summary>
-	/// INVALID is -1 so that 0 stays a real side; BF_ALLY_MAX is 2, the number of sides.
+	/// NONE is -1 so that 0 stays a real side; eBFA_MAX is 2, the number of sides.
 	/// </summary>
-	BF_ALLY_INVALID = -1,
-	BF_ALLY_0		= 0,
-	BF_ALLY_1,
-	BF_ALLY_MAX
+	eBFA_NONE = -1,
+	eBFA_ALLY		= 0,
+	eBFA_ENEMY,
+	eBFA_MAX
 }
 
 ////////////////////////////////////////////////////////////////////////////////////////////////////////////////////
