@@ -740,7 +740,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
             originGo = Resources.Load("UI/" + a_strDLGpath) as GameObject;
             cellPrefab_Dic.Add(a_strDLGpath, originGo);
         }
-        GameObject go = Instantiate(originGo, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(originGo, Vector3.zero, Quaternion.identity) as GameObject;
         // m_nBD_Index is read before any of the load steps below run.
         go.AddComponent<IndexView>().cellIndex = a_cCellData.m_nBD_Index;
         go.transform.SetParent(container.formUI.transform, false);
