@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol;
-using Func;
 using Protocol.Plugin.Define;
 
 public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel

@@ -9,7 +9,6 @@ using Protocol.Packet;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using GAME;
-using Share;
 
 using NType = GAME_Type;
 using NEWGUILD;
@@ -17,7 +16,6 @@ using NEWGUILD;
 using Teldetec.Framework;
 using Teldetec.Framework.Stage;
 
-using WebHttp;
 using PROTOCOL.GAME.ID;
 using CASHSHOP.SIGNATURE;
 using UnityDefine;

@@ -3,17 +3,10 @@ using UnityEngine;
 using GameMessage;
 using UnityForms;
 using Protocol;
-using m2d;
-using TreeData;
-using StringUnity;
 using Protocol.Plugin.Define;
 
-using ResponseNetMessageDLG;
-using OneDayItemData;
-using NetMessagesStruct;
 using GAME;
 using NGUI.Meshing;
-using CustomMeshDataDefines;
 using DG.Tweening;
 
 using UnityDefine;

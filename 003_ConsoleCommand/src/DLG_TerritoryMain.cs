@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Text;
-using Sin;
 using Teldetec.Framework.Stage;
 using UI;
 using Global;

@@ -1,4 +1,3 @@
-using NBennyAction;
 using Protocol.Plugin.Define;
 using Protocol.Plugin.Payload;
 using Protocol.Plugin.Status;

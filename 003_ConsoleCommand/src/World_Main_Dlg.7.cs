@@ -13,7 +13,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 using TBLDATA;
-using ClientDataStructure;
 using TapjoyUnity;
 
 

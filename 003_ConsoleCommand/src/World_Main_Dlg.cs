@@ -6,13 +6,10 @@ using ICSharpCode.SharpZipLib.Zip;
 using Teldetec.Memory;
 
 using Protocol;
-using Descriptor;
 using PROTOCOL;
 
-using PacketDefine;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
-using Effect;
 
 public partial class World_Main_Dlg : Form, IUpdateable
 {
