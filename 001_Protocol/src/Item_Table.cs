@@ -1,6 +1,5 @@
 using ValtaNix;
-using ValtaNix.NDataReader;
-using NDBASECS;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Each item category table files its rows into the one shared Item_Total_Manager through its own
