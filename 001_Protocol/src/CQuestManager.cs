@@ -1,3 +1,5 @@
+using Protocol;
+
 public class CQuestManager : NrTSingleton<CQuestManager>
 {
     int m_i32TotalQuestCount; //allquest (dayquest 포함됨)

@@ -21,6 +21,13 @@ public class QUEST_CONST
     public const Byte QUEST_UNIQUE_LENGTH = 33;
 
     /// <summary>
+    /// Kinds of quest-list rows (CSelQuestInfo.bType) beside 0, a quest not yet accepted: a quest's
+    /// title row and one of its condition rows.
+    /// </summary>
+    public const Byte QUEST_TITLE = 1;
+    public const Byte QUEST_CONDITION = 2;
+
+    /// <summary>
     /// Reward types are single bits, so one Int32 can hold several joined with OR and each is
     /// tested with AND. NONE is bit 1, not zero, so "no reward" is itself a set flag.
     /// </summary>

@@ -98,7 +98,7 @@ public class QuestResetPageInfo_Dlg : EzForm
                 UnityForms.ListItem listItem = new UnityForms.ListItem();
 				// Row text is page number, page word, a space, then group title, e.g. "3" + page
 				// word + " Title".
-				listItem.SetColumnStr(0, string.Format("{0}{1} {2}",group.GetPage(),strPage,group.GetGroupTitle()) ,str1202 );
+				listItem.SetColumnStr(0, string.Format("{0}{1} {2}",group.GetPageNum(),strPage,group.GetGroupTitle()) ,str1202 );
 				// Only finished pages colour their status column differently from the title
 				// column.
 				listItem.SetColumnStr(1, strComplete, str1205);
@@ -107,14 +107,14 @@ public class QuestResetPageInfo_Dlg : EzForm
             else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(group.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.PROGRESS)
             {
                 UnityForms.ListItem listItem = new UnityForms.ListItem();
-				listItem.SetColumnStr(0, string.Format("{0}{1} {2}", group.GetPage(), strPage, group.GetGroupTitle()), str1202);
+				listItem.SetColumnStr(0, string.Format("{0}{1} {2}", group.GetPageNum(), strPage, group.GetGroupTitle()), str1202);
 				listItem.SetColumnStr(1, strOngoing, str1202);
                 m_Questreset_titlelist.Add(listItem);
             }
             else
             {
                 UnityForms.ListItem listItem = new UnityForms.ListItem();
-				listItem.SetColumnStr(0, string.Format("{0}{1} {2}", group.GetPage(), strPage, group.GetGroupTitle()), str1202);
+				listItem.SetColumnStr(0, string.Format("{0}{1} {2}", group.GetPageNum(), strPage, group.GetGroupTitle()), str1202);
 				listItem.SetColumnStr(1, strEmpty, str1102);
                 m_Questreset_titlelist.Add(listItem);
             }
