@@ -73,7 +73,11 @@ public class QUEST_CONST
         E_QUEST_GROUP_STATE_NONE = 0, // 없음 아무것도 안보임
         E_QUEST_GROUP_STATE_ACCEPABLE = 1, // 수락 가능
         E_QUEST_GROUP_STATE_ONGONIG = 2, // 진행중인 상태
-        E_QUEST_GROUP_STATE_EVEN = 3 // 이벤트
+        E_QUEST_GROUP_STATE_EVEN = 3, // 이벤트
+        /// <summary>
+        /// Every quest of the group is done, or the player's record says the group is cleared.
+        /// </summary>
+        E_QUEST_GROUP_STATE_CLEAR = 4,
     };
 
     public enum E_DLG_NPC_TALK_STATE
@@ -121,6 +125,19 @@ public class QUEST_CONST
         QUESTSTATE_ONGOING = 0x06,
         QUESTSTATE_COMPLETE = 0x07,
         QUESTSTATE_NONE = 0x08,
+        /// <summary>
+        /// Not a quest's state: the mark shown over the territory custodian NPC during a siege.
+        /// </summary>
+        QUESTSTATE_SIEGE = 0x09,
+    };
+
+    /// <summary>
+    /// A current quest's failed flag (USER_CURRENT_QUEST_INFO.bFailed).
+    /// </summary>
+    public enum eQuestFailed
+    {
+        NO_FAILED = 0,
+        FAILED = 1,
     };
 
     /// <summary>

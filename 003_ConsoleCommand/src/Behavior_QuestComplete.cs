@@ -37,7 +37,7 @@ public class Behavior_QuestComplete : EventTriggerItem_Behavior
 
 	public override bool IsPopNext()
 	{
-		return EventTriggerGameHelper.IsQuestState(m_QuestUnique, QUEST_CONST.eQUESTSTATE.Qstate_Complete);
+		return EventTriggerGameHelper.IsQuestState(m_QuestUnique, QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE);
 	}
 
 	public override string GetComment()

@@ -33,7 +33,7 @@ public class Behavior_QuestCompleteAndAccept : EventTriggerItem_Behavior
 
 	public override bool IsPopNext()
 	{
-		return EventTriggerGameHelper.IsQuestState(m_CompleteUnique, QUEST_CONST.eQUESTSTATE.Qstate_End);
+		return EventTriggerGameHelper.IsQuestState(m_CompleteUnique, QUEST_CONST.eQUESTSTATE.QUESTSTATE_END);
 	}
 
 	public override string GetComment()

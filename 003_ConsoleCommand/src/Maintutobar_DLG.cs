@@ -63,7 +63,7 @@ public class Maintutobar_DLG : EzForm
                     { }
                     else
                     {
-                        if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questsortid.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.QUEST_EVENTCLSOE)
+                        if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questsortid.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
                             fClearCount++;
                         }

@@ -251,7 +251,7 @@ public class NearNpcSelectUI_DLG : EzForm
 	void QuestSymbol( int i32CharKind, QUEST_CONST.eQUESTSTATE eState )
 	{
 		m_DrawTexture_NpcIcon.Visible = true;
-		if ((eState == QUEST_CONST.eQUESTSTATE.CANSTART) || (QUEST_CONST.eQUESTSTATE.QUESTSTATE_SIEGE == eState) )
+		if ((eState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE) || (QUEST_CONST.eQUESTSTATE.QUESTSTATE_SIEGE == eState) )
 		{
 			CNpcUI kNpcUI = NrTSingleton<CNpcUIManager>.Instance.GetNpcUIByNpcKind((int)i32CharKind);
 
@@ -272,15 +272,15 @@ public class NearNpcSelectUI_DLG : EzForm
 				m_DrawTexture_NpcIcon.SetTexture( "NPC_I_Wanted" );
 			}
 		}
-		else if( eState == QUEST_CONST.eQUESTSTATE.COMPLETE )
+		else if( eState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE )
 		{
 			m_DrawTexture_NpcIcon.SetTexture("NPC_I_QuestI11");
 		}
-		else if( eState == QUEST_CONST.eQUESTSTATE.ING )
+		else if( eState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING )
 		{
 			m_DrawTexture_NpcIcon.SetTexture("NPC_I_QuestI12");
 		}
-		else if( eState == QUEST_CONST.eQUESTSTATE.CANPROGRESS )
+		else if( eState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_VIEW )
 		{
 			m_DrawTexture_NpcIcon.SetTexture("NPC_I_QuestI21");
 		}

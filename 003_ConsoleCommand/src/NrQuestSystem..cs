@@ -584,7 +584,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public QUEST_CONST.eQUESTSTATE GetQuestState(string strQuestUnique)
     {
-        QUEST_CONST.eQUESTSTATE result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR;
+        QUEST_CONST.eQUESTSTATE result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_END;
         CQuestManager instance = NrTSingleton<CQuestManager>.Instance;
         if (instance == null)
         {
@@ -593,13 +593,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         CQuest questByQuestUnique = instance.GetQuestByQuestUnique(strQuestUnique);
         if (questByQuestUnique == null)
         {
-            result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_HIDE;
+            result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_NOT_VIEW;
             return result;
         }
         CQuestGroup questGroupByGroupID = instance.GetQuestGroupByGroupID(questByQuestUnique.GetQuestGroupID());
         if (questGroupByGroupID == null)
         {
-            result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_HIDE;
+            result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_NOT_VIEW;
             return result;
         }
         // The quest lookup has already succeeded by this point. The states are then checked in
@@ -608,7 +608,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             if (this.IsCompletedQuest(strQuestUnique))
             {
-                result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR;
+                result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_END;
             }
             else if (this.IsCurrentQuest(strQuestUnique))
             {
@@ -619,25 +619,25 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 {
                     if (!instance.CheckQuestResult(strQuestUnique, currentQuest))
                     {
-                        result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CURRENT;
+                        result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING;
                     }
                     else
                     {
-                        result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READYCLEAR;
+                        result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE;
                     }
                 }
                 else
                 {
-                    result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_FAILED;
+                    result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_FAIL;
                 }
             }
             else if (!instance.PreQuestChek(strQuestUnique))
             {
-                result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_HIDE;
+                result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_NOT_VIEW;
             }
             else if (!instance.PreCheckQuestAccept(strQuestUnique))
             {
-                result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_POSSIBLE;
+                result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_VIEW;
             }
             else if (instance.PreCheckQuestAccept(strQuestUnique))
             {
@@ -655,17 +655,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                     if (charUser != null && charUser.GetLevel() >= (int)questByQuestUnique.GetQuestCommon().i16RequireLevel[num])
                     {
-                        result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READY;
+                        result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE;
                     }
                     else
                     {
-                        result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_HIDE;
+                        result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_NOT_VIEW;
                     }
                 }
             }
             else
             {
-                result = QUEST_CONST.eQUESTSTATE.eQUESTSTATE_MAX;
+                result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_NONE;
             }
         }
         return result;
@@ -726,11 +726,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         QUEST_CONST.E_QUEST_GROUP_STATE result;
         if (completeQuestInfo != null && completeQuestInfo.bCleared == 1)
         {
-            result = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_STATE_CLEAR;
+            result = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_HIDE;
+            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
             bool flag = false;
             bool flag2 = true;
@@ -750,15 +750,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         {
                             flag3 = true;
                         }
-                        if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READY)
+                        if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
                             flag4 = true;
                         }
-                        if (questState != QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR)
+                        if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
                             flag2 = false;
                         }
-                        if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR)
+                        if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
                             flag = true;
                         }
@@ -770,19 +770,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // flag2 stays true only when the loop runs.
             if (flag2)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_STATE_CLEAR;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
             else if (!flag && !flag3)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_HIDE;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             }
             else if (flag4)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_IN;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
             else if (flag3)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_IN;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
             result = e_QUEST_GROUP_STATE;
         }
@@ -796,11 +796,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         QUEST_CONST.E_QUEST_GROUP_STATE result;
         if (completeQuestInfo != null && completeQuestInfo.bCleared == 1)
         {
-            result = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_STATE_CLEAR;
+            result = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_HIDE;
+            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
             bool flag = false;
             bool flag2 = true;
@@ -819,22 +819,22 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         // later in the same loop.
                         if (6 <= (int)questState)
                         {
-                            if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CURRENT || questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READYCLEAR)
+                            if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING || questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                             {
                                 strQuestUnique = current.m_strQuestUnique;
                             }
                             flag3 = true;
                         }
-                        if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READY)
+                        if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
                             flag4 = true;
                             strQuestUnique = current.m_strQuestUnique;
                         }
-                        if (questState != QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR)
+                        if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
                             flag2 = false;
                         }
-                        if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR)
+                        if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
                             flag = true;
                         }
@@ -843,7 +843,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             if (flag2)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_STATE_CLEAR;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
             else if (!flag && !flag3)
             {
@@ -851,20 +851,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // instead of HIDE.
                 if (flag4)
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_POSSIBLE;
+                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
                 }
                 else
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_HIDE;
+                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
                 }
             }
             else if (flag4)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_POSSIBLE;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
             }
             else if (flag3)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_IN;
+                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
             result = e_QUEST_GROUP_STATE;
         }
@@ -886,7 +886,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     {
                         if (current.IsReset() == 1)
                         {
-                            if (this.QuestGroupClearCheck(current.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_HIDE)
+                            if (this.QuestGroupClearCheck(current.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE)
                             {
                                 result = true;
                                 break;
@@ -935,7 +935,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             result = false;
                             break;
                         }
-                        if (this.QuestGroupClearCheck(completeQuestInfo.i32GroupUnique) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_STATE_CLEAR && completeQuestInfo.bCleared == 0)
+                        if (this.QuestGroupClearCheck(completeQuestInfo.i32GroupUnique) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR && completeQuestInfo.bCleared == 0)
                         {
                             result = false;
                             break;
@@ -1401,7 +1401,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                     return true;
                 }
-                if (questState == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_CLEAR)
+                if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                 {
                     if (startCon.strQuestUnique.Equals(questByQuestUnique.GetQuestUnique()))
                     {
@@ -2070,7 +2070,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 string strQuestUnique = userCurrentQuestInfo[i].strQuestUnique;
                 // Quests ready to turn in are left out of the list.
-                if (this.GetQuestState(strQuestUnique) != QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READYCLEAR)
+                if (this.GetQuestState(strQuestUnique) != QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                 {
                     list.Add(strQuestUnique);
                 }
@@ -2366,7 +2366,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 NrTSingleton<NrQuestSystem>.Instance.ShowGroupReward(questGroupByGroupID.GetGroupUnique());
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.eQUESTSTATE_READY)
+            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
             {
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique);
                 if (questByQuestUnique != null)
@@ -3334,7 +3334,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // dialog while an active quest still needs them for the TO_NPC condition.
         if (a_cCharBase.GetCharUnique() >= 31300 && a_cCharBase.GetCharUnique() <= 31400)
         {
-            string text = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.eQUESTCODE_TO_NPC, (long)cHARKIND);
+            string text = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)cHARKIND);
             if (text != string.Empty)
             {
                 return;

@@ -93,7 +93,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		{
 			UnityForms.ListItem listItem4 = new UnityForms.ListItem();
 			string str3 = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
-			string str4 = current2.GetPage() + str3;
+			string str4 = current2.GetPageNum() + str3;
 			listItem4.SetColumnStr(0, str4);
 			listItem4.Key = current2;
 			this.m_DropDownList_2.Add(listItem4);
@@ -135,7 +135,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		{
 			UnityForms.ListItem listItem2 = new UnityForms.ListItem();
 			string str = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
-			string str2 = current2.GetPage() + str;
+			string str2 = current2.GetPageNum() + str;
 			listItem2.SetColumnStr(0, str2);
 			listItem2.Key = current2;
 			this.m_DropDownList_2.Add(listItem2);
@@ -177,7 +177,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 			this.m_Quest_Info_Name.Text = string.Format("{0} {1}{2} {3}", new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetText("Interface", "3352"),
-				this.m_CurQuestGroup.GetPage(),
+				this.m_CurQuestGroup.GetPageNum(),
 				text2,
 				this.m_CurQuestGroup.GetGroupTitle()
 			});
@@ -188,7 +188,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 			{
 				this.m_CurQuestGroup.GetChapterUnique().ToString(),
 				text,
-				this.m_CurQuestGroup.GetPage(),
+				this.m_CurQuestGroup.GetPageNum(),
 				text2,
 				this.m_CurQuestGroup.GetGroupTitle()
 			});

@@ -216,7 +216,7 @@ public class QuestList_DLG : EzForm
             return;
         }
 
-        if ( NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.COMPLETABLE )
+        if ( NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE )
         {
             GS_QUEST_COMPLETE_REQ req = new GS_QUEST_COMPLETE_REQ();
 
@@ -339,15 +339,15 @@ public class QuestList_DLG : EzForm
 
             // Only accept, progress and completable states get a button, with texts "408", "3685"
             // and "493". Any other state leaves strGo empty, and column 1 is turned off.
-            if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.ACCEPTANCE)
+            if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
             {
                 strGo = NrTSingleton<TableText>.Instance.GetText("Interface", "408");
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.PROGRESS)
+            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING)
             {
                 strGo = NrTSingleton<TableText>.Instance.GetText("Interface", "3685");
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.COMPLETABLE)
+            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(id.m_strQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
             {
                 strGo = NrTSingleton<TableText>.Instance.GetText("Interface", "493");
             }
@@ -397,7 +397,7 @@ public class QuestList_DLG : EzForm
         }
 
         // 수락가능 일경우 Npc 찾아가서 컨텐츠를 받아라.
-        if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.ACCEPTANCE)
+        if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
         {
             // If the NPC kind is unknown, nothing happens and the window stays open.
             CHARKIND_INFO npcInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(quest.GetQuestNpcCharKind());
@@ -412,7 +412,7 @@ public class QuestList_DLG : EzForm
                 npcTalk.Show();
             }
         }
-        else if ( NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.COMPLETABLE )
+        else if ( NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE )
         {
             GS_QUEST_COMPLETE_REQ req = new GS_QUEST_COMPLETE_REQ();
 

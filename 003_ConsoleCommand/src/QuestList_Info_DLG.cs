@@ -115,7 +115,7 @@ public class QuestList_Info_DLG : EzForm
 
         // The first call takes no out argument. The later branches call QuestGroupClearCheck again
         // to get the quest unique, so the group state is looked up up to three times.
-        if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.ALREADY_DONE)
+        if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR)
         {
             m_Label_Summary.Visible = true;
             m_DrawTexture_DrawTexture9.Visible = true;
@@ -143,7 +143,7 @@ public class QuestList_Info_DLG : EzForm
 
             m_Button_StartBTN.Data = tempData;
         }
-        else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique(), out strQuestUnique) == QUEST_CONST.E_QUEST_GROUP_STATE.ONGOING)
+        else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique(), out strQuestUnique) == QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG)
         {
             quest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
 
@@ -212,7 +212,7 @@ public class QuestList_Info_DLG : EzForm
 
             npcInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(quest.GetQuestNpcCharKind());
         }
-        else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique(), out strQuestUnique) == QUEST_CONST.E_QUEST_GROUP_STATE.ACCEPTABLE)
+        else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(cGroup.GetGroupUnique(), out strQuestUnique) == QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE)
         {
             quest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
 

@@ -92,7 +92,7 @@ public class QuestResetPageInfo_Dlg : EzForm
         {            
             // Each row calls the group check up to twice; a group that is neither all complete nor
             // in progress is shown as not started.
-            if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(group.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.ALLCOMPLETE)
+            if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(group.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR)
             {
             
                 UnityForms.ListItem listItem = new UnityForms.ListItem();
@@ -104,7 +104,7 @@ public class QuestResetPageInfo_Dlg : EzForm
 				listItem.SetColumnStr(1, strComplete, str1205);
                 m_Questreset_titlelist.Add(listItem);
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(group.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.PROGRESS)
+            else if (NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck(group.GetGroupUnique()) == QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG)
             {
                 UnityForms.ListItem listItem = new UnityForms.ListItem();
 				listItem.SetColumnStr(0, string.Format("{0}{1} {2}", group.GetPageNum(), strPage, group.GetGroupTitle()), str1202);

@@ -23,7 +23,7 @@ public class StateCondition_QuestGroupAccept : EventTriggerItem_StateCondition
     {
         string strQusetUnqiue = string.Empty;
 
-        if (EventTriggerGameHelper.IsQuestState(strQusetUnqiue, QUEST_CONST.eQUESTSTATE.ACCEPT))
+        if (EventTriggerGameHelper.IsQuestState(strQusetUnqiue, QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING))
             return true;
 
         return false;

@@ -26,7 +26,7 @@ public class StateCondition_QuestGroupCompleted : EventTriggerItem_StateConditio
             return false;
 
         // Passes only when the clear check for the group's unique returns NONE.
-        if( QUEST_CONST.E_QUEST_GROUP_STATE.NONE == NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck( questGroup.GetGroupUnique() ) )
+        if( QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE == NrTSingleton<NrQuestSystem>.Instance.QuestGroupClearCheck( questGroup.GetGroupUnique() ) )
             return true;
 
         return false;

@@ -238,7 +238,7 @@ namespace StageHelper
 			USER_CURRENT_QUEST_INFO[] wUserQuestInfo = wQuestSys.GetUserCurrentQuestInfo();
 
 			// 기존 상태 0-> 지금상태 7 다르면 말주머니 변경
-			QUEST_CONST.eQUESTSTATE wEnumQeustState = QUEST_CONST.eQUESTSTATE.CAN_PROCEED;
+			QUEST_CONST.eQUESTSTATE wEnumQeustState = QUEST_CONST.eQUESTSTATE.QUESTSTATE_END;
 
 			bool wCompleteFlag = false;
 			bool wFailedFlag = false;
@@ -251,23 +251,23 @@ namespace StageHelper
 					CQuest wQuestTemp = wQuestManager.GetQuestByQuestUnique(wUserQuestInfo[j].strQuestUnique);
 
 					if (null != wQuestTemp &&
-						 wQuestTemp.GetQuestCommon().i32EndType == (int)QUEST_CONST.eENDTYPE.NPC_TALK &&
+						 wQuestTemp.GetQuestCommon().i32EndType == (int)QUEST_CONST.E_QUEST_END_TYPE.QUEST_END_TYPE_NPC &&
 						 wQuestTemp.GetQuestCommon().i64EndTypeVal == wNpcUnique &&
 						 wUserQuestInfo[j].bFailed == (int)QUEST_CONST.eQuestFailed.NO_FAILED)
 					{
 						if (wQuestSys.CheckQuestComplete(wUserQuestInfo[j].strQuestUnique, wUserQuestInfo[j]))
 						{
 							// 퀘스트완료
-							wEnumQeustState = QUEST_CONST.eQUESTSTATE.COMPLETE;
+							wEnumQeustState = QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE;
 						}
 						else
 						{
 							// 퀘스트 진행중 이지만 아직 진행가능
 							for (int k = 0; k < 3; k++)
 							{
-								if (wQuestTemp.GetQuestCommon().cQuestCondition[k].i32QuestCode == (int)QUEST_CONST.eQUEST_CODE.OPEN_BOX)
+								if (wQuestTemp.GetQuestCommon().cQuestCondition[k].i32QuestCode == (int)QUEST_CONST.eQUESTCODE.QUESTCODE_OPENCOLLECT)
 								{
-									wEnumQeustState = QUEST_CONST.eQUESTSTATE.COMPLETE;
+									wEnumQeustState = QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE;
 									wFailedFlag = true;
 								}
 							}
@@ -284,7 +284,7 @@ namespace StageHelper
 			{
 				// The event quest list is only consulted when no NPC_TALK quest already made this
 				// NPC COMPLETE.
-				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.COMPLETE)
+				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
 				{
 					// Rules: a COMPLETE quest that reports to this NPC wins and stops the loop. A
 					// COMPLETE quest for another NPC changes nothing. RUNNING blocks later
@@ -295,7 +295,7 @@ namespace StageHelper
 						// List에 있는 Quest 차례대로 Check
 						QUEST_CONST.eQUESTSTATE CheckQuestState = NrTSingleton<NrQuestSystem>.Instance.GetQuestState(wNpcQuestInfoList.NpcQuestList[i].strQuestUnique);
 
-						if (CheckQuestState == QUEST_CONST.eQUESTSTATE.COMPLETE)
+						if (CheckQuestState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
 						{
 							CQuest wQuestMain = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(wNpcQuestInfoList.NpcQuestList[i].strQuestUnique);
 
@@ -306,12 +306,12 @@ namespace StageHelper
 								break;
 							}
 						}
-						else if (CheckQuestState == QUEST_CONST.eQUESTSTATE.RUNNING)
+						else if (CheckQuestState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
 						{
 							wEnumQeustState = CheckQuestState;
 							wCompleteFlag = true;
 						}
-						else if (wCompleteFlag == false && CheckQuestState == QUEST_CONST.eQUESTSTATE.CAN_NOT_PROCEED)
+						else if (wCompleteFlag == false && CheckQuestState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_VIEW)
 						{
 							// 이 flag가 왜 필요한지는 아직 알기 어려웠음.
 							wEnumQeustState = CheckQuestState;
@@ -331,23 +331,23 @@ namespace StageHelper
 			// call.
 			if (a_cCharNpc.m_eQuestState != wEnumQeustState)
 			{
-				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.CAN_PROCEED &&
-					wEnumQeustState != QUEST_CONST.eQUESTSTATE.UNKNOWN &&
-					wEnumQeustState != QUEST_CONST.eQUESTSTATE.PROCEED)
+				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END &&
+					wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_NONE &&
+					wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING)
 				{
 					a_cCharNpc.Headup_Delete(E_HEADUP_LIST.HEADUP_BEHAVIOUR_ICON);
 					eSYMBOL_MARK wMarkEnum = eSYMBOL_MARK.END;
-					if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.COMPLETE)
+					if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
 					{
 						//노란색완료
 						wMarkEnum = eSYMBOL_MARK.Yellow_Wan;
 					}
-					else if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.CAN_NOT_PROCEED)
+					else if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_NOT_ACCEPTABLE_VIEW)
 					{
 						//회색완료
 						wMarkEnum = eSYMBOL_MARK.Gray_Wan;
 					}
-					else if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.RUNNING)
+					else if (wEnumQeustState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
 					{
 						//노랑수
 						wMarkEnum = eSYMBOL_MARK.Yellow_Su;
@@ -373,7 +373,7 @@ namespace StageHelper
 			}
 			else
 			{
-				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.CAN_PROCEED && wEnumQeustState != QUEST_CONST.eQUESTSTATE.UNKNOWN)
+				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END && wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_NONE)
 				{
 					isTalkable = true;
 				}
