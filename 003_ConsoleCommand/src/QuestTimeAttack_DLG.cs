@@ -66,7 +66,7 @@ public class QuestTimeAttack_DLG : UnityForms.EzForm
         m_TreeView_TreeView8.ParentAlignment = SpriteText.Alignment_Type.CENTER;
         m_TreeView_TreeView8.ChildAlignment = SpriteText.Alignment_Type.CENTER;
 
-        m_Button_tooltipBtn.Click += new UnityForms.EZValueChangedDelegate( this.OnBtnClick );
+        m_Button_tooltipBtn.Click += new EZValueChangedDelegate( this.OnBtnClick );
 
         m_TreeView_TreeView8.Visible = false;
 

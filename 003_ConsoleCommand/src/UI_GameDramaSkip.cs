@@ -30,7 +30,7 @@ public class UI_GameDramaSkip : UnityForms.EzForm
         btnSkipDrama.SetButtonTextureKey("Win_T_Transparant");
         // Starts in the mouse-out look (half alpha, colour 1107) before any hover event has fired.
         OutMouse(null);
-        btnSkipDrama.Click += new UnityForms.EZValueChangedDelegate(Event_SkipDrama);
+        btnSkipDrama.Click += new EZValueChangedDelegate(Event_SkipDrama);
         btnSkipDrama.AddMouseOverDelegate(OverMouse);
         btnSkipDrama.AddMouseOutDelegate(OutMouse);
 

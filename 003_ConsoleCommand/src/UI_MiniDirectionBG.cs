@@ -22,7 +22,7 @@ public class UI_MiniDirectionBG : UnityForms.EzForm
     {
         btnSkipDrama = GetControl("Button_Skip") as UnityForms.Button;
   
-        btnSkipDrama.Click += new UnityForms.EZValueChangedDelegate(Event_Skip);
+        btnSkipDrama.Click += new EZValueChangedDelegate(Event_Skip);
 
         Draggable = false;
 

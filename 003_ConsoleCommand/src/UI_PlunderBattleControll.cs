@@ -215,17 +215,17 @@ public class UI_PlunderBattleControll : UnityForms.EzForm
 		
 		mTBSClient = (TsWeakReference<Battle>)Battle.GetClient();		
 		
-		(btn_TurnOver as UnityForms.AutoSpriteControlBase).ToolTip = strTurnOver;
+		(btn_TurnOver as AutoSpriteControlBase).ToolTip = strTurnOver;
 		(btn_TurnOver as AutoSpriteControlBase).OverViewType = eOverView.TEXT;
 		(btn_TurnOver as AutoSpriteControlBase).OverViewString = NrTSingleton<TableText>.Instance.GetText("Interface", "1067");
-		(btn_End as UnityForms.AutoSpriteControlBase).ToolTip = strEndBattle;
+		(btn_End as AutoSpriteControlBase).ToolTip = strEndBattle;
 		(btn_End as AutoSpriteControlBase).OverViewType = eOverView.TEXT;
 		(btn_End as AutoSpriteControlBase).OverViewString = strEndBattle;
 
 		//옵저버일 경우
 		if (mTBSClient != null && ((Battle)mTBSClient).IsObserver())
 		{	
-			(btn_End as UnityForms.AutoSpriteControlBase).ToolTip = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
+			(btn_End as AutoSpriteControlBase).ToolTip = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
 			(btn_End as AutoSpriteControlBase).OverViewString = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
 		}
 
