@@ -141,6 +141,19 @@ public abstract class NrTableBase
 	}
 
 	/// <summary>
+	/// Loads the table from its file in the data folder (the root of TsBundle's FILE protocol):
+	/// xml/, the table's path in lower case, ".valdatec" (see VALDATEC.TableFile).
+	/// </summary>
+	public bool LoadFromVALDATEC(string strFilePath)
+	{
+		string strRootPath = TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE);
+		NDataReader kReader = new NDataReader();
+		if (!kReader.Load(VALDATEC.TableFile.GetPath(strRootPath, strFilePath)))
+			return false;
+		return ParseDataFromVALDATEC(kReader);
+	}
+
+	/// <summary>
 	/// Loads the table from the text of its file.
 	/// </summary>
 	public bool LoadFromTableContext(string strContext)

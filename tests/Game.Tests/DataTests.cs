@@ -16,16 +16,18 @@ namespace Game.Tests
             return Path.Combine(dir, "Assets") + "/";
         }
 
-        static string TableText(NrTableBase table)
+        /// <summary>The tables are read from the data folder, as the start reads them.</summary>
+        static bool Load(NrTableBase table)
         {
-            return File.ReadAllText(VALDATEC.TableFile.GetPath(DataRoot(), table.m_strFilePath));
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot());
+            return table.LoadFromVALDATEC(table.m_strFilePath);
         }
 
         [Fact]
         public void FontColorTableRowComesBackAsColorTag()
         {
             var table = new NrFontColorTable("customserialize/font_color");
-            Assert.True(table.LoadFromTableContext(TableText(table)));
+            Assert.True(Load(table));
             Assert.Equal("[#FFD700FF]", NrTSingleton<CTextParser>.Instance.GetTextColor("1101"));
         }
 
@@ -33,7 +35,7 @@ namespace Game.Tests
         public void TextByKeyTakesItsParameters()
         {
             var table = new NrTextTable_ForTsTxtMgr("Interface", "customserialize/text/text_interface");
-            Assert.True(table.LoadFromTableContext(TableText(table)));
+            Assert.True(Load(table));
 
             string text = string.Empty;
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, ValtaNix.NTextManager.Instance.GetText("interface", "2746"), "username", "Hong");
