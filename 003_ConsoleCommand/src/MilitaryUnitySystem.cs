@@ -30,10 +30,10 @@ public class MILITARYUNITY_REWARD : NrTableData
 		Init();
 
 		//first index 0
-		tsRow.GetColumn(0, ref UNITY_COUNT);
-		tsRow.GetColumn(2, ref ITEM_UNIQUE);
-		tsRow.GetColumn(3, ref ITEM_NUM);
-		tsRow.GetColumn(8, ref GIVE_MONEY);
+		tsRow.GetColumn(0, out UNITY_COUNT);
+		tsRow.GetColumn(2, out ITEM_UNIQUE);
+		tsRow.GetColumn(3, out ITEM_NUM);
+		tsRow.GetColumn(8, out GIVE_MONEY);
 	}
 }
 

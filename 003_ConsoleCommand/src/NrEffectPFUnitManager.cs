@@ -30,10 +30,10 @@ public class EFFECT_UNIT : NrTableData
 	{
 		Init();
 		
-		tsRow.GetColumn(0, ref EFFECT_KEY_ID );
-		tsRow.GetColumn(2, ref ATTACH_TYPE );
-		tsRow.GetColumn(3, ref BUNDLE_PATH_MOBILE );
-		tsRow.GetColumn(4, ref EFFECTUNITID );
+		tsRow.GetColumn(0, out EFFECT_KEY_ID );
+		tsRow.GetColumn(2, out ATTACH_TYPE );
+		tsRow.GetColumn(3, out BUNDLE_PATH_MOBILE );
+		tsRow.GetColumn(4, out EFFECTUNITID );
 
 		// The mobile path is converted to the platform file name right after it is read.
 		BUNDLE_PATH_MOBILE = TsPlatform.ConvertToMobileFileName(BUNDLE_PATH_MOBILE);

@@ -25,17 +25,17 @@ public class EFFECT_DATA : NrTableData
 		// Init runs first so every field starts from its default before the row is read.
 		Init();
 		
-		tsRow.GetColumn(0, ref EFFECT_ID );
-		tsRow.GetColumn(1, ref ENG_NAME );
-		tsRow.GetColumn(2, ref READY_UNIT );
-		tsRow.GetColumn(3,ref BASE_UNIT );
-		tsRow.GetColumn(4,ref FINISH_UNIT );
-		tsRow.GetColumn(5,ref HIT_UNIT );
-		tsRow.GetColumn(6,ref DELAY_TIME );
-		tsRow.GetColumn(7,ref DESTROY_TIME );
-		tsRow.GetColumn(8,ref TRACK_TYPE );
-		tsRow.GetColumn(9,ref GRAVITY);
-		tsRow.GetColumn(10,ref LOOP_UNIT );
+		tsRow.GetColumn(0, out EFFECT_ID );
+		tsRow.GetColumn(1, out ENG_NAME );
+		tsRow.GetColumn(2, out READY_UNIT );
+		tsRow.GetColumn(3,out BASE_UNIT );
+		tsRow.GetColumn(4,out FINISH_UNIT );
+		tsRow.GetColumn(5,out HIT_UNIT );
+		tsRow.GetColumn(6,out DELAY_TIME );
+		tsRow.GetColumn(7,out DESTROY_TIME );
+		tsRow.GetColumn(8,out TRACK_TYPE );
+		tsRow.GetColumn(9,out GRAVITY);
+		tsRow.GetColumn(10,out LOOP_UNIT );
 	}
 	public int EFFECT_ID;
 	public string ENG_NAME = string.Empty;//eng name

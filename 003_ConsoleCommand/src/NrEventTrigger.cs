@@ -71,13 +71,13 @@ public class BASE_EVENTTRIGGER_ITEM : NrTableData
 		Init();
 
 		int idx = 0;
-		row.GetColumn(idx++, ref eventTriggerUnique);
-		row.GetColumn(idx++, ref eventTriggerStep);
-		row.GetColumn(idx++, ref challenge_Unique);
-		row.GetColumn(idx++, ref eventTriggerType);
-		row.GetColumn(idx++, ref itemUnique); 
-		row.GetColumn(idx++, ref itemNum);
-		row.GetColumn(idx++, ref param);
+		row.GetColumn(idx++, out eventTriggerUnique);
+		row.GetColumn(idx++, out eventTriggerStep);
+		row.GetColumn(idx++, out challenge_Unique);
+		row.GetColumn(idx++, out eventTriggerType);
+		row.GetColumn(idx++, out itemUnique); 
+		row.GetColumn(idx++, out itemNum);
+		row.GetColumn(idx++, out param);
 	}
 }
 

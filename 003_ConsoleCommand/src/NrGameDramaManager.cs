@@ -45,20 +45,20 @@ public class GAME_DRAMA_INFO : NrTableData
 		// Init runs first so every field starts from its default before the row is read.
 		Init();
 		
-		tsRow.GetColumn(0, ref m_Sequence);
+		tsRow.GetColumn(0, out m_Sequence);
 		
-		tsRow.GetColumn(1, ref m_QuestChapter);
+		tsRow.GetColumn(1, out m_QuestChapter);
 		
-		tsRow.GetColumn(2, ref m_QuestPage);
+		tsRow.GetColumn(2, out m_QuestPage);
 		// The flag column is read as a short and wrapped in GameDramaFlag.
-		tsRow.GetColumn(3, ref value);
+		tsRow.GetColumn(3, out value);
 		m_Flag = new GameDramaFlag(value);
-		tsRow.GetColumn(4, ref m_Show);
+		tsRow.GetColumn(4, out m_Show);
 		
-		tsRow.GetColumn(5, ref TitleLangType );
-		tsRow.GetColumn(6, ref TitleTextIndex );
+		tsRow.GetColumn(5, out TitleLangType );
+		tsRow.GetColumn(6, out TitleTextIndex );
 		
-		tsRow.GetColumn(7, ref m_QuestEpisode);
+		tsRow.GetColumn(7, out m_QuestEpisode);
 	}
 }
 

@@ -23,8 +23,8 @@ public class NEWGUILD_CONSTANT : NrTableData
     {
         // Resets fields so a missing column leaves 0 or empty rather than stale data.
         Init();
-        tsRow.GetColumn(0, ref CONSTANT_IDX);
-        tsRow.GetColumn(1, ref VALUE);
+        tsRow.GetColumn(0, out CONSTANT_IDX);
+        tsRow.GetColumn(1, out VALUE);
     }
 }
 

@@ -355,15 +355,15 @@ public class PVPSHOP_ITEM_INFO : NrTableData
 		Init();
 		
 		column = 0;
-        tsRow.GetColumn(column++, ref group);
-		tsRow.GetColumn(column++, ref count);
-		tsRow.GetColumn(column++, ref itemUnique);
-		tsRow.GetColumn(column++, ref itemCount);
+        tsRow.GetColumn(column++, out group);
+		tsRow.GetColumn(column++, out count);
+		tsRow.GetColumn(column++, out itemUnique);
+		tsRow.GetColumn(column++, out itemCount);
 		// Skips the fifth column. The order of these reads must match the table layout.
 		column++;
-		tsRow.GetColumn(column++, ref needPVPPoint);
-        tsRow.GetColumn(column++, ref equipLevel);
-		tsRow.GetColumn(column++, ref ItemPurchaseLimit);
+		tsRow.GetColumn(column++, out needPVPPoint);
+        tsRow.GetColumn(column++, out equipLevel);
+		tsRow.GetColumn(column++, out ItemPurchaseLimit);
 	}
 }
 
