@@ -22,7 +22,18 @@ public class Form
 		HUD,
 		MAIN,
 		POPUP,
-		SYSTEM
+		SYSTEM,
+		STUFFY,
+		UI_MENU,
+		DEPTH_STATIC,
+		INVALIDE,
+		NONE,
+		SIMPLE,
+		ST_U,
+		STANDALONE,
+		TIP,
+		UI_TYPE_00,
+		UT_FORM,
 	}
 
 	public UI_TYPE uiType = UI_TYPE.MAIN;

@@ -157,7 +157,7 @@ public class DLG_EventRanking : EzForm
         CloseEvent						= new UnityForms.EzForm.CLOSE_EVENT(CloseProcess);  
 		
 		dlgReward						= NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm( G_ID.DLG_EVENT_RANKINGDLG_REWARD ) as DLG_EventRanking_Reward;
-		Vector3 loc = DT_default2.GetLoaction();
+		Vector3 loc = DT_default2.GetLocation();
 		// The y value is negated because the reward dialog's location uses the opposite vertical
 		// sign from DT_default2.
 		loc.y = -loc.y;

@@ -178,6 +178,11 @@ public class MsgBoxUI : Form
 		return CreateOnce(okAction, okObject, title, message, eMsgType.MB_OK, G_ID.MSGBOXUI_DLG);
 	}
 
+	public static MsgBoxUI CreateOnce(string title, string message, G_ID formID)
+	{
+		return CreateOnce(null, null, title, message, eMsgType.MB_OK, formID);
+	}
+
 	public static MsgBoxUI CreateOnce(Action<MsgBoxUI, object> okAction, object okObject, string title, string message, eMsgType msgType)
 	{
 		return CreateOnce(okAction, okObject, title, message, msgType, G_ID.MSGBOXUI_DLG);

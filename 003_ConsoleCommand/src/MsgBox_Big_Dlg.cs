@@ -162,7 +162,7 @@ public class MsgBox_Big_Dlg :  UnityForms.EzForm
 			msgbox.ShowBlackBG();
 			// Removing CloseForm from the black background, together with forceAntiClose, stops a
 			// tap outside from dismissing the debt notice. The player must press OK or cancel.
-			msgbox.BLACK_BOX_BG.RemoveValueChangedDelegate(msgbox.CloseForm);
+			msgbox.BLACK_BG.RemoveValueChangedDelegate(msgbox.CloseForm);
 			msgbox.SetShowLayer(0, true);
 			msgbox.SetShowLayer(1, true);
 			msgbox.SetShowLayer(2, false);

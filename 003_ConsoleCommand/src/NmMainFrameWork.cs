@@ -68,7 +68,7 @@ public class NmMainFrameWork : MonoBehaviour
 
 	private void OnApplicationFocus(bool bFocus)
 	{
-		MobileLoginDlg mobileLoginDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.MOBILE_LOGIN_DLG);
+		MobileLoginDlg mobileLoginDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN);
 		if (null != mobileLoginDlg) return;
 
 		if (bFocus)
@@ -200,7 +200,7 @@ public class NmMainFrameWork : MonoBehaviour
 
 	public static void ReloadWorld()
 	{
-		DLG_Loadingpage mLoading = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.LOADINGPAGE);
+		DLG_Loadingpage mLoading = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.DLG_LOADINGPAGE);
 		if (mLoading != null)
 		{
 			// A reload is ignored while the loading page animation is still playing.
@@ -462,7 +462,7 @@ public class NmMainFrameWork : MonoBehaviour
 	// 게임 종료 메세지 알림창 열기
 	public void OpenExitMsgBox()
 	{
-		MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSG_BOX_DLG);
+		MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG);
 		if (msgBoxUI != null)
 		{
 			// 종료하시겠습니까?

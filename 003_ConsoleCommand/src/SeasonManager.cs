@@ -49,7 +49,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 	{
 		if (m_cloud_is_closing)
 		{
-			DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.LOADINGPAGE);
+			DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.DLG_LOADINGPAGE);
 			if ( dlg != null &&
 				dlg.EF_CLOUD.AnimationIsStart() &&
 				!dlg.EF_CLOUD.AnimationIsPlaying())
@@ -153,7 +153,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 	public void OnClickSeasonChange(object obj)
 	{
 		m_bSeasonChange = true;
-		DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.LOADINGPAGE);
+		DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.DLG_LOADINGPAGE);
 		if (dlg != null)
 		{
 			// Set even while an animation is running, so Update still reloads once that animation
@@ -177,7 +177,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 		NrTSingleton<ThiefManager>.Instance.ThiefSave();
 
 		StoryModeBattleDlg ingameDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.INGAME);
-		DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.LOADINGPAGE);
+		DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.DLG_LOADINGPAGE);
 
 		// The cloud opens only outside battle, because the battle path never closed it.
 		if (dlg != null && ingameDlg == null)

@@ -44,8 +44,8 @@ public class StgLoginMobile : AStage
 
 		if (NrTSingleton<NrMainSystem>.Instance.m_ReLogin == true)
 		{
-			UIMgr.Instance.Open<IntroDlg>((G_ID)G_ID.INTRO_DLG, string.Empty);
-			MobileLoginDlg loginDlg = UIMgr.Instance.Load<MobileLoginDlg>((G_ID)G_ID.MOBILE_LOGIN, string.Empty);
+			UIMgr.Instance.Open<IntroDlg>(G_ID.DLG_MOBILE_INTRO, string.Empty);
+			MobileLoginDlg loginDlg = UIMgr.Instance.Load<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
 			if(loginDlg != null){
 				loginDlg.SetType(MobileLoginDlg.eState.LOGIN);
 				loginDlg.Open<MobileLoginDlg>();
@@ -234,7 +234,7 @@ public class StgLoginMobile : AStage
         // m_LoginDlg being set afterwards.
         if (m_LoginDlg == null || (m_LoginDlg != null && m_LoginDlg.isDestory))
         {
-            m_LoginDlg = UIMgr.Instance.Open<MobileLoginDlg>((G_ID)G_ID.MOBILE_LOGIN, string.Empty);
+            m_LoginDlg = UIMgr.Instance.Open<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
         }
     }
 
@@ -336,15 +336,15 @@ public class StgLoginMobile : AStage
 		if(TsPlatform.IsAndroid == true
 		   && SystemInfo.processorCount < 2)
 		{
-			if( UIMgr.Instance.IsVisible((G_ID)G_ID.INTROMSGBOX_UI) == false )
+			if( UIMgr.Instance.IsVisible(G_ID.DLG_INTROMSGBOX) == false )
 			{
-				IntroMsgBoxUI MsgBox = UIMgr.Instance.Load<IntroMsgBoxUI>((G_ID)G_ID.INTROMSGBOX_UI, string.Empty);
+				IntroMsgBoxUI MsgBox = UIMgr.Instance.Load<IntroMsgBoxUI>(G_ID.DLG_INTROMSGBOX, string.Empty);
 				if (MsgBox != null)
 				{
 					string strTemp = NrTSingleton<TableTextBeforePatch>.Instance.GetText("108") + "\r\n\r\n" + NrTSingleton<TableTextBeforePatch>.Instance.GetText("109");
 					MsgBox.SetBtnChangeName(NrTSingleton<TableTextBeforePatch>.Instance.GetText("23"));
 					MsgBox.SetMsg(new Action<IntroMsgBoxUI, System.Object>(_OnMessageBoxPerfermanceOK), null, null, null, NrTSingleton<TableTextBeforePatch>.Instance.GetText("23"), strTemp, eMsgType.MB_OK);
-					UIMgr.Instance.Open<IntroMsgBoxUI>((G_ID)G_ID.INTROMSGBOX_UI, string.Empty);
+					UIMgr.Instance.Open<IntroMsgBoxUI>(G_ID.DLG_INTROMSGBOX, string.Empty);
 				}
 			}
 		}
@@ -353,15 +353,15 @@ public class StgLoginMobile : AStage
 		         && TsPlatform.IsIPhone
 		         && TsPlatform.iPhone.generation==TsPlatform.iPhoneGeneration.iPad3Gen)
 		{
-			if( UIMgr.Instance.IsVisible((G_ID)G_ID.INTROMSGBOX_UI) == false )
+			if( UIMgr.Instance.IsVisible(G_ID.DLG_INTROMSGBOX) == false )
 			{
-				IntroMsgBoxUI MsgBox = UIMgr.Instance.Load<IntroMsgBoxUI>((G_ID)G_ID.INTROMSGBOX_UI, string.Empty);
+				IntroMsgBoxUI MsgBox = UIMgr.Instance.Load<IntroMsgBoxUI>(G_ID.DLG_INTROMSGBOX, string.Empty);
 				if (MsgBox != null)
 				{
 					string strTemp = NrTSingleton<TableTextBeforePatch>.Instance.GetText("108") + "\r\n\r\n" + NrTSingleton<TableTextBeforePatch>.Instance.GetText("109");
 					MsgBox.SetBtnChangeName(NrTSingleton<TableTextBeforePatch>.Instance.GetText("23"));
 					MsgBox.SetMsg(new Action<IntroMsgBoxUI, System.Object>(_OnMessageBoxPerfermanceOK), null, null, null, NrTSingleton<TableTextBeforePatch>.Instance.GetText("23"), strTemp, eMsgType.MB_OK);						
-					UIMgr.Instance.Open<IntroMsgBoxUI>((G_ID)G_ID.INTROMSGBOX_UI, string.Empty);
+					UIMgr.Instance.Open<IntroMsgBoxUI>(G_ID.DLG_INTROMSGBOX, string.Empty);
 				} 			
 			}
 		}

@@ -711,7 +711,7 @@ namespace UnityForms
         /// </summary>
         public void ShowBlackBG_Click_Close()
         {
-            MakeBG(1f).Click = CloseForm;
+            MakeBG(1f).AddValueChangedDelegate(CloseForm);
         }
 
         public void ShowInvisibleBG()
@@ -721,7 +721,7 @@ namespace UnityForms
 
         public void ShowInvisibleBG_Click_Close()
         {
-            MakeBG(0f).Click = CloseForm;
+            MakeBG(0f).AddValueChangedDelegate(CloseForm);
         }
 
         private DrawTexture MakeBG(float alpha)
@@ -732,6 +732,7 @@ namespace UnityForms
                 InteractivePanel.MakeChild(BLACK_BG.gameObject);
                 Vector3 pos = GetLocation();
                 BLACK_BG.SetSize(GUICamera.width, GUICamera.height);
+                BLACK_BG.AddBoxCollider();
                 // The screen's top left, seen from the panel, a little behind the window.
                 BLACK_BG.transform.localPosition = new Vector3(-pos.x, -pos.y, 1f);
             }

@@ -4,11 +4,11 @@ using UnityEngine;
 namespace UnityForms
 {
     /// <summary>
-    /// The object an EzForm's controls hang under (EzForm.InteractivePanel): it knows its window
-    /// and the windows linked to it. EzFormDriver drives the windows of all live panels, shown or
+    /// The object an EzForm's controls hang under (EzForm.InteractivePanel), one of the panel
+    /// manager's panels: it knows its window and the windows linked to it. EzFormDriver drives the windows of all live panels, shown or
     /// hidden, every frame.
     /// </summary>
-    public class EzFormPanel : MonoBehaviour
+    public class EzFormPanel : UIPanelBase
     {
         internal static readonly List<EzFormPanel> s_Live = new List<EzFormPanel>();
 
@@ -39,10 +39,10 @@ namespace UnityForms
         /// </summary>
         public void RemoveFocusObject()
         {
-            TextField focused = TextField.Focused;
+            Component focused = UIManager.instance.FocusObject as Component;
             if (focused != null && focused.transform.IsChildOf(transform))
             {
-                TextField.Focused = null;
+                UIManager.instance.FocusObject = null;
             }
         }
 
