@@ -114,7 +114,7 @@ public class NrUIBattleState
 		bool bActivate	= bSelect;
 
 		// 나의 캐릭터는 무조건 켜준다.
-		CPlayer myowner = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
+		NrCharBase myowner = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
 		if(myowner.GetCharUnique() == player.GetCharInfo().CharUnique) 
 		{
 			bActivate = true;
