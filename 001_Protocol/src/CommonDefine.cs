@@ -51,6 +51,8 @@ public enum eUSERAITYPE
     eUSERAITYPE_LOAD,                   //유저정보를 넣는것.
     eUSERAITYPE_ALL,                    //유저식별 , 유저 로딩 받는것.
     eUSERAITYPE_MAX,
+    PLAYER_NO_AUTOAI = 4,
+    PLAYER_SERVER_AI = 5,
 }
 
 public enum eRESULT_AUTOLOGIN

@@ -72,9 +72,19 @@ public enum E_BF_ALLY_TEAM_TYPE
 /// </summary>
 public enum E_BF_AUTO_TYPE : byte
 {
-	MANUAL = 0,
-	AUTO = 1,
+	OFF = 0,
+	ON = 1,
 	END = 2,
+	ATB_ON = 3,
+	E_BF_AUTO_TYPE_FORCE = 4,
+	BAT_AUTO_NORMAL = 5,
+	NONE = 6,
+	ATB_NONE = 7,
+	E_BF_AUTO_TYPE_CANCEL = 8,
+	BAT_AUTO_OFF = 9,
+	BF_AUTO_NULL = 10,
+	BF_AUTO_EXC = 11,
+	AUTO_TYPE_NONE = 12,
 }
 
 public enum E_CURSOR_STATE
@@ -158,6 +168,12 @@ public enum E_WEAPON_TYPE : byte
 	catapult = 100,
 	sigeTank = 101,
 	helion = 102,
+	Shield = 103,
+	SWORD = 104,
+	SPEAR = 105,
+	HAMMER = 106,
+	ARROW = 107,
+	WAND = 108,
 }
 
 public static class GAME_Type

@@ -4,9 +4,13 @@ public enum eAICONTROLTYPE
 	eAICONTROLTYPE_SCOREGATE,
 	eAICONTROLTYPE_GATEWAY,
 	eAICONTROLTYPE_FREE,
+	eACT_GUARD,
+	eACT_CAPTURE,
+	eACT_ATTACK,
+	eACT_ANNIHILATION,
 
 	/// <summary>
-	/// Equals 4, the count of control types. Keep it last.
+	/// Equals 8, the count of control types. Keep it last.
 	/// </summary>
 	eAICONTROLTYPE_MAX
 }

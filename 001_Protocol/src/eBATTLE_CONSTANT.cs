@@ -237,4 +237,6 @@ public enum eBATTLE_CONSTANT
 	BASE_MAX_ATTACK_STRINT_VALUE				   = 230, // 최대 공격 무력/지력 보정값 (기본)
 	BASE_DEF_STR_VALUE							       = 231, // def 무력 보정값 (기본)
 	BASE_MDEF_INT_VALUE							       = 232, // mdef 지력 보정값 (기본)
+	eBC_WORLD_MAP_MOVING_SPEED = 10085,
+	eBATTLE_CONSTANT_StartTownHallDefTurn = 10086,
 }

@@ -4,13 +4,13 @@ public enum eBATTLE_DIRECTION
 	/// Cardinals use every other bit (0, 2, 4, 6), and diagonals are ORs of two of them. Example:
 	/// SW = 1 | 4 = 5, NE = 16 | 64 = 80.
 	/// </summary>
-	eBATTLE_DIRECTION_SOUTH	= (1),				// ↓				0b0000_0001
-	eBATTLE_DIRECTION_WEST	= (1<<2),			// ←				0b0000_0100
-	eBATTLE_DIRECTION_NORTH	= (1<<4),			// ↑				0b0001_0000
-	eBATTLE_DIRECTION_EAST	= (1<<6),			// →				0b0100_0000
+	S	= (1),				// ↓				0b0000_0001
+	W	= (1<<2),			// ←				0b0000_0100
+	N	= (1<<4),			// ↑				0b0001_0000
+	E	= (1<<6),			// →				0b0100_0000
 											
-	eBATTLE_DIRECTION_SW	= (eBATTLE_DIRECTION_SOUTH | eBATTLE_DIRECTION_WEST	),	// ↙				0b0000_0101
-	eBATTLE_DIRECTION_NW	= (eBATTLE_DIRECTION_NORTH | eBATTLE_DIRECTION_WEST	),	// ↖				0b0001_0100
-	eBATTLE_DIRECTION_NE	= (eBATTLE_DIRECTION_NORTH | eBATTLE_DIRECTION_EAST	),	// ↗				0b0101_0000
-	eBATTLE_DIRECTION_SE	= (eBATTLE_DIRECTION_SOUTH | eBATTLE_DIRECTION_EAST	),	// ↘				0b0100_0001
+	SW	= (S | W	),	// ↙				0b0000_0101
+	NW	= (N | W	),	// ↖				0b0001_0100
+	NE	= (N | E	),	// ↗				0b0101_0000
+	SE	= (S | E	),	// ↘				0b0100_0001
 }

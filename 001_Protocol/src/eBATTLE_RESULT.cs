@@ -4,12 +4,13 @@ public enum eBATTLE_RESULT
 	/// <summary>
 	/// Only 1 is a win. Values 2 to 6 are all kinds of loss.
 	/// </summary>
-	eBATTLE_RESULT_WIN				= 1,	// 승리.
-	eBATTLE_RESULT_LOSE				= 2,	// 패배.
+	WIN				= 1,	// 승리.
+	LOSE				= 2,	// 패배.
 	eBATTLE_RESULT_LOSE_TIMEOVER	= 3,	// 시간초과로 패배.
 	eBATTLE_RESULT_LOSE_ALLDIE		= 4,	// 아군 병력 소실로 패배.
 	eBATTLE_RESULT_LOSE_CONDITION	= 5,	// 패배 조건에 의한 패배.
 	eBATTLE_RESULT_LOSE_GIVEUP		= 6,	// 패배 조건에 의한 포기 자의적 패배.
+	DRAW = 7,
 
-	eBATTLE_RESULT_MAX = 7,
+	eBATTLE_RESULT_MAX = 8,
 }

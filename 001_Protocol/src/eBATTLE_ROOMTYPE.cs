@@ -4,15 +4,27 @@ public enum eBATTLE_ROOMTYPE
 	eBATTLE_ROOMTYPE_NORMAL			= 1,
 	eBATTLE_ROOMTYPE_SCENARIO		= 2,
 	eBATTLE_ROOMTYPE_PVE			= 3,	// PvE.
-	eBATTLE_ROOMTYPE_PVP			= 4,	// PvP
-	eBATTLE_ROOMTYPE_PLUNDER		= 5,	// 약탈전
+	BATTLE_TYPE_PVP			= 4,	// PvP
+	BATTLE_TYPE_PLUNDER		= 5,	// 약탈전
 	eBATTLE_ROOMTYPE_COLOSSEUM		= 6,	// 콜로세움
-	eBATTLE_ROOMTYPE_BABELTOWER		= 7,	// 전투의 탑 (시험의 탑).
+	BATTLE_TYPE_BABELTOWER		= 7,	// 전투의 탑 (시험의 탑).
 	eBATTLE_ROOMTYPE_MINE			= 8,	// 속성 채집.
 	eBATTLE_ROOMTYPE_BATTLE_SIEGE	= 9,
+	BROOMTYPE_PLUNDER_PVP = 10,
+	BATTLE_TYPE_NORMAL = 11,
+	BR_PLUNDER = 12,
+	PLUNDER = 13,
+	CONTRIBUTION_MONSTER = 14,
+	BR_THEMEDUNGEON = 15,
+	BR_FORTRESS = 16,
+	CONTRIBUTION_GROUP = 17,
+	BROOMTYPE_PLUNDER = 18,
+	BATTLE_TYPE_WORLDMAPMONSTER = 19,
+	FRAND_BATTLE = 20,
+	eBATTLE_ROOMTYPE_GLOBAL_TOURNAMENT = 21,
 
 	/// <summary>
-	/// Fixed by hand at 10. A room type given 10 must raise this too.
+	/// Fixed by hand at 22. A room type given 22 must raise this too.
 	/// </summary>
-	eBATTLE_ROOMTYPE_MAX		= 10,	// 최대치.
+	eBATTLE_ROOMTYPE_MAX		= 22,	// 최대치.
 }

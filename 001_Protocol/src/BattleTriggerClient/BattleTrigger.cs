@@ -28,6 +28,7 @@ public enum TRIGGERKIND {
 	TRIGGERKIND_GENERALBATTLE, //전투의 캐릭 조건
 	TRIGGERKIND_FIRSTCOMMAND,		//멀티보스전 첫선공 체크
 	TRIGGERKIND_MAX ,
+	EventCheck = 24,
 }
 /// <summary>
 /// Explicit values leave gaps and break source order. ACTIVEGRID is 42 though listed early, SHOWUI
@@ -42,8 +43,8 @@ public enum ACTIONKIND {
 	ACTIONKIND_LOADEVENT ,			//로드이벤트 로딩 1 - 로딩 , 2 - 시작
 	ACTIONKIND_TIMEDELAY ,			//갯수 , 이벤트ID, [시간]
 	ACTIONKIND_MONSTERMAKE ,		//몬스터 생성 방식
-	ACTIONKIND_CHARERASE ,			//캐릭터 지워라
-	ACTIONKIND_SHOWTEXT ,			//텍스트 출력
+	CharRemove ,			//캐릭터 지워라
+	TalkBox ,			//텍스트 출력
 	ACTIONKIND_STARTPOS ,			//시작 위치를 보여라
 	ACTIONKIND_MONBATCH ,			//몬스터 배치방식
 	ACTIONKIND_REWARD ,				//건건별 리워드 방식
@@ -51,7 +52,7 @@ public enum ACTIONKIND {
 	ACTIONKIND_MONGROUPPOS ,		//무리에 대해 표시
 	ACTIONKIND_CONTINUEBATTLESTATE ,    //유져가 계속할지 선택
 	ACTIONKIND_ADDATTACKSTATE ,         //어태킹 스테이트 추가
-	ACTIONKIND_TUTORIAL ,           //튜토리얼 설정
+	BattleTutorial ,           //튜토리얼 설정
 	ACTIONKIND_MAXCONTINUEBATTLECOUNT ,//최대 버티는것
 	ACTIONKIND_DIRECTION ,          //처리 방향 설정
 	ACTIONKIND_SHOWUI ,             //ui 이벤트 시작 처리
@@ -83,7 +84,7 @@ public enum ACTIONKIND {
 	ACTIONKIND_FIRSTTURN ,			//턴 1로만들어버리기
 	ACTIONKIND_ONEBATTLE ,			//1번 싸우고 도망간다.
 	ACTIONKIND_ALLKILLOFF ,			//아군전부 안보이게 처리
-	ACTIONKIND_CAMERA,              //카메라제어
+	Camera,              //카메라제어
 	ACTIONKIND_CONTINUEBOSS ,		//계속하기 보스전
 	ACTIONKIND_GBATTLEGUIDE,        //협력전 가이드 표시
 	/// <summary>
@@ -102,8 +103,8 @@ public enum BATTLEGRIDINDEX
 public enum BATTLETRIGGERTYPE {
 	TYPE_NONE = 0 ,
 	TYPE_EVENT ,
-	TYPE_TRIGGER ,
-	TYPE_ACTION ,
+	Trigger ,
+	Action ,
 	TYPE_AREA ,
 	TYPE_MAX
 };
