@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The buildings of the territory shown (TerrirotyID is its map), one Building_Condition per
-/// cell, made from the territory's build data.
+/// cell, made from the territory's build data (USER.TerritoryBuild): all at once by its
+/// CreateBuild, or a cell's when it is first asked for.
 /// </summary>
 public class BuildingManager
 {
@@ -26,15 +27,17 @@ public class BuildingManager
 	}
 
 	/// <summary>
-	/// Makes the buildings of the player's current territory.
+	/// Starts the territory scene with no buildings made yet.
 	/// </summary>
 	public void Init()
 	{
 		m_kBuildings.Clear();
-		long lTID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.TID;
-		foreach (USER.TerritoryBuild.BuildData data in USER.TerritoryBuild.GetInstance().GetBuildings(lTID))
-			m_kBuildings[data.BuildCellPos] = new Building_Condition(data.BuildCellPos, data.ObjIdx, data.Status);
-		SetPlunderEnv();
+		m_bPlunderEnv = false;
+	}
+
+	public void AddBuilding(Building_Condition a_kBuilding)
+	{
+		m_kBuildings[a_kBuilding.GetCellPos()] = a_kBuilding;
 	}
 
 	public void ClearObject()
@@ -43,10 +46,21 @@ public class BuildingManager
 		m_bMouseObjShow = false;
 	}
 
+	/// <summary>
+	/// The building on the cell of the player's current territory, null when it has none.
+	/// </summary>
 	public Building_Condition GetBuilding(int a_nCellPos)
 	{
 		Building_Condition building;
-		return m_kBuildings.TryGetValue(a_nCellPos, out building) ? building : null;
+		if (m_kBuildings.TryGetValue(a_nCellPos, out building))
+			return building;
+		long lTID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.TID;
+		USER.TerritoryBuild.BuildData data = USER.TerritoryBuild.GetInstance().GetData(lTID, a_nCellPos);
+		if (data == null)
+			return null;
+		building = new Building_Condition(lTID, data.BuildCellPos, data.ObjIdx, data.Status);
+		AddBuilding(building);
+		return building;
 	}
 
 	public IEnumerable<Building_Condition> GetBuildings()

@@ -4,10 +4,12 @@ using UnityEngine;
 /// <summary>
 /// A building standing on a cell of the territory scene: which building it is (its unique, which
 /// names kind and level), its state (0 sound, else ruined), the work going on in it, when that
-/// started and ends, and the marks of the generals helping.
+/// started and ends, and the marks of the generals helping. A change of the building or its state
+/// is kept in the territory's build data (USER.TerritoryBuild) too.
 /// </summary>
 public class Building_Condition
 {
+	private long m_lTID;
 	private int m_nCellPos;
 	private int m_nIdx;
 	private int m_nLevel;
@@ -19,11 +21,13 @@ public class Building_Condition
 	private bool m_bBuildEffect;
 	private HashSet<int> m_kSupportGenKind = new HashSet<int>();
 
-	public Building_Condition(int a_nCellPos, int a_nIdx, int a_nStatus)
+	public Building_Condition(long a_lTID, int a_nCellPos, int a_nIdx, int a_nStatus)
 	{
+		m_lTID = a_lTID;
 		m_nCellPos = a_nCellPos;
 		m_nStatus = a_nStatus;
-		SetIdx(a_nIdx, false);
+		m_nIdx = a_nIdx;
+		m_nLevel = (a_nIdx > 0) ? ConvertToBuildingLevel(a_nIdx) : 0;
 	}
 
 	/// <summary>
@@ -58,6 +62,13 @@ public class Building_Condition
 		m_nIdx = a_nIdx;
 		m_nLevel = (a_nIdx > 0) ? ConvertToBuildingLevel(a_nIdx) : 0;
 		m_bBuildEffect = a_bEffect;
+		KeepBuildData();
+	}
+
+	private void KeepBuildData()
+	{
+		if (m_nIdx > 0)
+			USER.TerritoryBuild.GetInstance().BuildingRestoration(m_lTID, (short)m_nIdx, m_nCellPos, m_nStatus);
 	}
 
 	/// <summary>
@@ -76,6 +87,7 @@ public class Building_Condition
 	public void SetStatus(int a_nStatus)
 	{
 		m_nStatus = a_nStatus;
+		KeepBuildData();
 	}
 
 	public void SetWorkType(byte a_byWorkType)

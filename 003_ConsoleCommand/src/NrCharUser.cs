@@ -47,6 +47,10 @@ public class NrCharUser : NrCharBase
     {
         melee, magic
     }
+    public enum Move
+    {
+        DeathLand = 1,	// the cells the own march takes on the world map, as the death land checks count them
+    }
     public static float			sSubCharDis = 9f;
     //-------------------------------------------------------
     //---------------------------------------------------------

@@ -226,7 +226,8 @@ public class NrMyCharInfo
 	private Dictionary<int, EventGiveInfo> m_EventGiveInfo = new Dictionary<int, EventGiveInfo>();
 	private Protocol.Plugin.Define.PLUNDER_LIMITTIMEINFO[] m_Plunder_LimitTime = new Protocol.Plugin.Define.PLUNDER_LIMITTIMEINFO[(byte)eLIMITTIME.MAX];
 
-	public enum eTERRITORY_PROTECT_STATE		{NO=0, AFTER_ATTACK=1, SYSTEM=2};
+	public enum eTERRITORY_PROTECT_STATE		{NONE=0, AFTER_ATTACK=1, SYSTEM=2};
+	public static class _DETAILINFO	{ public const int WARWORLD_SITUDE = 10; }	// the war world event step, a detail key of the unnamed 10 to 15
 
 	private int m_iFMBState		= 1;
 
@@ -427,7 +428,7 @@ public class NrMyCharInfo
 		if(distance > 0)
 			return eTERRITORY_PROTECT_STATE.AFTER_ATTACK;
 
-		return eTERRITORY_PROTECT_STATE.NO;
+		return eTERRITORY_PROTECT_STATE.NONE;
 	}
 
 	/// <summary>
@@ -453,7 +454,7 @@ public class NrMyCharInfo
 				return eTERRITORY_PROTECT_STATE.AFTER_ATTACK;
 		}
 
-		return eTERRITORY_PROTECT_STATE.NO;
+		return eTERRITORY_PROTECT_STATE.NONE;
 	}
 
 	/// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace ReplayParser
 {
 	/// <summary>
-	/// A squad of soldiers of a user: kind, squad, count and each soldier's HP.
+	/// A squad of soldiers of a user: kind, squad, count and each soldier's HP, attack and defence.
 	/// </summary>
 	public class Soldier : MSG, ICloneable
 	{
@@ -12,6 +12,8 @@ namespace ReplayParser
 		public int squad;
 		public int Num;
 		public int Hp;
+		public int Atk;
+		public int Def;
 
 		public override void Init(RePlaymode_Battle_Dlg a_kDlg)
 		{

@@ -69,6 +69,16 @@ namespace USER
 		}
 
 		/// <summary>
+		/// Makes the scene's buildings (BuildingManager) of the territory from its build data.
+		/// </summary>
+		public void CreateBuild(long a_lTID)
+		{
+			foreach (BuildData data in GetBuildings(a_lTID))
+				BuildingManager.GetInstance().AddBuilding(new Building_Condition(a_lTID, data.BuildCellPos, data.ObjIdx, data.Status));
+			BuildingManager.GetInstance().SetPlunderEnv();
+		}
+
+		/// <summary>
 		/// The people the territory holds: the troop room of its buildings.
 		/// </summary>
 		public int GetMaxPeople(long a_lTID)
