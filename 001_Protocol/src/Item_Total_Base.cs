@@ -1,6 +1,5 @@
 using ValtaNix;
-using ValtaNix.NDataReader;
-using NDBASECS;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Fields shared by every item category; m_lUnique is the key used in lookups.

@@ -1,10 +1,9 @@
-using NBennyAction;
 using Protocol.Plugin.Define;
 using Protocol.Plugin.Payload;
 using Protocol.Plugin.Status;
 using System;
 using TsBundle;
-using TsLog;
+using static TsLog;
 using static TsPlatform;
 using UI;
 using UnityEngine;
