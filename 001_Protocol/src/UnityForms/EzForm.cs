@@ -290,7 +290,7 @@ namespace UnityForms
         /// A click handler for a close button or the background: closes the window unless
         /// forceAntiClose holds it open.
         /// </summary>
-        public void CloseForm(IUIObject obj)
+        public virtual void CloseForm(IUIObject obj)
         {
             if (forceAntiClose)
                 return;
