@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 using Protocol.Plugin.Define;
 using PROTOCOL;
 using GAME;

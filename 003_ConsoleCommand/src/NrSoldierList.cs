@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 
 /// <summary>
 /// Roster of unit entries keyed by SOLKind and PosType. The merging paths keep at most one entry

@@ -9,6 +9,7 @@ using PROTOCOL.BUDDY;
 using PROTOCOL.MISSION;
 using PROTOCOL.PVP;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 using Protocol.ConnectServer;
 using Network;
 

@@ -1,5 +1,6 @@
 using Teldetec.Memory;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 using UnityEngine;
 using UnityForms;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 
 public class WorldServerState
 {
