@@ -252,12 +252,12 @@ public enum eOverView
 public enum eBF_ALLY
 {
 	/// <summary>
-	/// INVALID is -1 so that 0 stays a real side; BF_ALLY_MAX is 2, the number of sides.
+	/// NONE is -1 so that 0 stays a real side; eBFA_MAX is 2, the number of sides.
 	/// </summary>
-	BF_ALLY_INVALID = -1,
-	BF_ALLY_0		= 0,
-	BF_ALLY_1,
-	BF_ALLY_MAX
+	eBFA_NONE = -1,
+	eBFA_ALLY		= 0,
+	eBFA_ENEMY,
+	eBFA_MAX
 }
 
 ////////////////////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -438,7 +438,61 @@ public enum eCHAR_IMG_TYPE
 	SMALL,
 	MIDDLE,
 	LARGE,
-	SPINE
+	SPINE,
+	A,
+	ANIMATION,
+	BATTLE,
+	BIG,
+	BUST,
+	CHARCARD_IMG,
+	COMMON,
+	CROP_IMG,
+	DLG,
+	ENCYCLOPEDIA_PROFILE,
+	EX,
+	FACE,
+	FACEICON,
+	FULL,
+	HALF,
+	HEADPORTRAIT,
+	IMG_85,
+	IMG_FACE_S,
+	LARGE_IMG,
+	LIST,
+	NOSE,
+	NPC_HEAD,
+	NpcProfile,
+	ORIGINAL,
+	PORTRAIT,
+	PORTRAIT_IMG,
+	PORTRAIT_PIC,
+	RAID_BATTLE,
+	REAL,
+	REGISTDEFENCE,
+	ROUND,
+	SIZE_107X116,
+	SLOT,
+	SMALL_CARD,
+	STANDCUTTING,
+	STATUS,
+	T,
+	TYPE_NPC_ROOF,
+	card_get_big,
+	eCHAR_875_1102_EX,
+	eCHAR_IMG_1,
+	eCHAR_IMG_3,
+	eCHAR_IMG_ICON_30X30,
+	eCHAR_IMG_RANKUP,
+	eCHAR_IMG_SMALL,
+	eCHAR_IMG_TYPE_INVEN,
+	eCHAR_IMG_TYPE_MIDDLE,
+	eCHAR_IMG_TYPE_PORTRAIT,
+	eCHAR_IMG_TYPE_SIZE_46,
+	eCHAR_IMG_TYPE_SMALL,
+	eCHAR_PORTRAIT,
+	eCIT_HEAD_IMG,
+	eCharImg_71,
+	eIMG_PORTRAIT_MOBILE,
 };
 
 public enum eCHAR_DETAIL_INFO : int
@@ -616,7 +670,10 @@ public enum eBATTLE_TURN_STATE
 {
     eBATTLE_TURN_STATE_ENABLE = 0,
     eBATTLE_TURN_STATE_DISABLE,
-    eBATTLE_TURN_STATE_MAX
+    eBATTLE_TURN_STATE_MAX,
+    ACTIVE,
+    PLAYER_TURN,
+    PLAYER_TURN_END,
 }
 
 public enum eBATTLE_SKILL_INPUT_INDEX

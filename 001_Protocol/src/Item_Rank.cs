@@ -1,6 +1,5 @@
 using ValtaNix;
-using ValtaNix.NDataReader;
-using NDBASECS;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// Merge material for a rank: item unique and count, looked up by ItemRank.

@@ -10,7 +10,6 @@ using Protocol.Plugin.Define;
 using UnityDefine;
 using TsSDKDefine;
 using QuickSDKDefine;
-using NGuildSupportInfo = NEWGUILD.NewGuildDefine.NewGuildSupportInfo;
 
 public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 {
@@ -723,7 +722,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				if (Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime(i)))
 				{
-					m_arrCellData[i].SetLayer(5);
+					m_arrCellData[i].SetLayer(5, true);
 					m_arrCellData[i].m_btCollection.gameObject.SetActive(true);
 					m_arrCellData[i].m_btCollection.data = i;
 					m_arrCellData[i].m_btCollection.Click = OnCollectButton;
