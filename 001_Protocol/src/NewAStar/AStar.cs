@@ -6,7 +6,6 @@ using ICSharpCode;
 
 using UnityEngine;
 
-using ClientServiceCommon;
 
 
 namespace NewAStar

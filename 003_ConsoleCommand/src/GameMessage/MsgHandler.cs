@@ -5,7 +5,7 @@ namespace GameMessage
 	/// <summary>
 	/// Hands a message, named after the function that handles it, to the handler set by
 	/// GameMessage.Private.FacadeHandler (its static constructor sets it; it is run before the
-	/// first message).
+	/// first message, looked up by name so that this class builds before the handler does).
 	/// </summary>
 	public static class MsgHandler
 	{
@@ -13,7 +13,9 @@ namespace GameMessage
 
 		static MsgHandler()
 		{
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GameMessage.Private.FacadeHandler).TypeHandle);
+			System.Type facade = typeof(MsgHandler).Assembly.GetType("GameMessage.Private.FacadeHandler");
+			if (facade != null)
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(facade.TypeHandle);
 		}
 
 		public static void SetMsgHandler(IMsgHandler handler)
