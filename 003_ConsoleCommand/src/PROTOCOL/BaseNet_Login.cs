@@ -26,22 +26,25 @@ namespace PROTOCOL
 		}
 
 		/// <summary>
-		/// The login server of the client's settings (SetServerAddress).
+		/// The settings (NrConfigFile keeps each key=value of the config in PlayerPrefs) that
+		/// name the login server.
+		/// </summary>
+		public const string SETTING_IP = "LS_ServerIP";
+		public const string SETTING_PORT = "LS_ServerPort";
+
+		/// <summary>
+		/// Connects to the login server of the client's settings.
 		/// </summary>
 		public bool ConnectLoginServer()
 		{
-			if (string.IsNullOrEmpty(m_strIP))
+			string strIP = UnityEngine.PlayerPrefs.GetString(SETTING_IP, string.Empty);
+			int iPort;
+			if (string.IsNullOrEmpty(strIP) || !int.TryParse(UnityEngine.PlayerPrefs.GetString(SETTING_PORT, string.Empty), out iPort))
 			{
-				TsLog.LogError("[Net] no login server address set");
+				TsLog.LogError("[Net] no login server in the settings ({0}, {1})", SETTING_IP, SETTING_PORT);
 				return false;
 			}
-			return Connect(m_strIP, m_iPort);
-		}
-
-		public void SetServerAddress(string strIP, int iPort)
-		{
-			m_strIP = strIP;
-			m_iPort = iPort;
+			return Connect(strIP, iPort);
 		}
 
 		public void RegisterReceiveFunction(int iPacketID, ReceiveFunction function)

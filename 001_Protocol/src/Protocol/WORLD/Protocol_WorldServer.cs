@@ -281,16 +281,16 @@ namespace PROTOCOL.WORLD
 		public WS_DELETE_CHAR_REQ()
 		{
 			// -1 remains the id unless the caller sets a character. RequireType 1 is
-			// eRequireType.eDelete, so a request that leaves it unchanged asks for deletion rather
-			// than confirmation (eConfirm is 0).
+			// eRequireType.Delete, so a request that leaves it unchanged asks for deletion rather
+			// than confirmation (Confirm is 0).
 			this.i64Cid = -1L;
 			this.RequireType = 1;
 		}
 
 		public enum eRequireType
 		{
-			eConfirm,
-			eDelete
+			Confirm,
+			Delete
 		}
 	}
 
