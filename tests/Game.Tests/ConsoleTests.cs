@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -7,18 +8,27 @@ namespace Game.Tests
     public class ConsoleTests
     {
         [Fact]
-        public void RegisteredCommandRunsWithItsArguments()
+        public void TypedLinesRunTheCommandsTheConsoleRegisters()
         {
-            Teldetec.Console.Regist(new ConsoleCommand.SetFPS());
-            Teldetec.Console.ParseInputCommand("Set FPS 30");
-            Assert.Equal(30, UnityEngine.Application.targetFrameRate);
+            PlayerLoopHost.Reset();
+            ConsoleUI.Active(false);
+            new GameObject("TsImmortal").AddComponent<ConsoleUI>();
+
+            PlayerLoopHost.TypeText("`Set FPS 30\n");
+            PlayerLoopHost.RunFrame(0.1f);
+            Assert.True(Teldetec.Console.isActive);
+            Assert.Equal(30, Application.targetFrameRate);
             Assert.Equal("set fps = 30", Teldetec.Console.msgBuffer.Last());
+
+            PlayerLoopHost.TypeText("show fps\n");
+            PlayerLoopHost.RunFrame(0.1f);
+            Assert.Equal("Current fps = 30", Teldetec.Console.msgBuffer.Last());
         }
 
         [Fact]
         public void UnknownCommandIsPrintedAndNotKeptInHistory()
         {
-            Teldetec.Console.Regist(new ConsoleCommand.ShowFPS());
+            ConsoleUI.RegistCommands();
             Teldetec.Console.ParseInputCommand("show fps");
             Teldetec.Console.ParseInputCommand("nosuch thing");
             Assert.StartsWith("\nUnknown command nosuch.", Teldetec.Console.msgBuffer.Last());
