@@ -1,0 +1,7 @@
+// Stand-in for the TNet SDK: the game names the namespace; nothing in it is called.
+namespace TNetSdk
+{
+    internal static class NamespaceHolder
+    {
+    }
+}
