@@ -59,6 +59,7 @@ public partial class AutoSpriteControlBase : SpriteRoot, IUIObject
     protected Vector2 m_tileSize;
     protected bool m_pointerOver;
     protected INVERSE_MODE m_inverseMode;
+    bool m_colliderOff;
 
     /// <summary>Whether the control is clipped (by a list's viewable area), and the clipping rectangle in its local space.</summary>
     protected bool clipped;
@@ -135,6 +136,13 @@ public partial class AutoSpriteControlBase : SpriteRoot, IUIObject
             if (spriteText == null && m_text.Length > 0) CreateSpriteText();
             if (spriteText != null) spriteText.Text = m_colorText + m_text;
         }
+    }
+
+    /// <summary>The text (the same as Text).</summary>
+    public string text
+    {
+        get { return Text; }
+        set { Text = value; }
     }
 
     public void SetText(string text)
@@ -455,6 +463,19 @@ public partial class AutoSpriteControlBase : SpriteRoot, IUIObject
         if (box != null) box.enabled = false;
     }
 
+    /// <summary>Turns the control's collider on or off; a control without a working collider takes no taps.</summary>
+    public void EnableCollider(bool enable)
+    {
+        m_colliderOff = !enable;
+        Collider c = GetComponent<Collider>();
+        if (c != null) c.enabled = enable;
+    }
+
+    public bool IsColliderEnabled
+    {
+        get { return !m_colliderOff; }
+    }
+
     void FitCollider(BoxCollider box)
     {
         box.enabled = true;
@@ -528,6 +549,13 @@ public partial class AutoSpriteControlBase : SpriteRoot, IUIObject
     {
         if (!Visible || !controlIsEnabled) return;
         if (!UIManager.instance.IsInputAllowed(this)) return;
+
+        UIPanelManager panels = UIPanelManager.instance;
+        if (panels != null)
+        {
+            UIPanelBase panel = GetComponentInParent<UIPanelBase>();
+            if (panel != null) panels.MouseOverPanel = panel;
+        }
 
         if (inputDelegate != null) inputDelegate(ref ptr);
 

@@ -114,6 +114,12 @@ public class SpriteRoot : MonoBehaviour
 
     public void SetMaterial(Material m) => m_Material = m;
 
+    /// <summary>Sizes the sprite, keeping its material.</summary>
+    public virtual void Setup(float w, float h)
+    {
+        SetSize(w, h);
+    }
+
     /// <summary>Sizes the sprite and takes the material it is drawn with.</summary>
     public virtual void Setup(float w, float h, Material material)
     {

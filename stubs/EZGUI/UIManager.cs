@@ -159,7 +159,7 @@ public partial class UIManager : MonoBehaviour
         AutoSpriteControlBase hit = null;
         foreach (AutoSpriteControlBase c in Object.FindObjectsOfType<AutoSpriteControlBase>())
         {
-            if (!c.gameObject.activeInHierarchy || !c.Visible || !c.controlIsEnabled) continue;
+            if (!c.gameObject.activeInHierarchy || !c.Visible || !c.controlIsEnabled || !c.IsColliderEnabled) continue;
             if (!c.GetControlRect().Contains(point)) continue;
             if (hit == null || c.transform.position.z < hit.transform.position.z) hit = c;
         }

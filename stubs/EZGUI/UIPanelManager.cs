@@ -92,6 +92,34 @@ public class UIPanelManager : MonoBehaviour
         }
     }
 
+    /// <summary>The panel the pointer was last over (set when a control in it takes pointer input).</summary>
+    public UIPanelBase MouseOverPanel { get; set; }
+
+    /// <summary>Takes the object out of the manager: a panel on it is forgotten and it no longer stands under the manager.</summary>
+    public void RemoveChild(GameObject child)
+    {
+        if (child == null) return;
+        UIPanelBase panel = child.GetComponent<UIPanelBase>();
+        if (panel != null)
+        {
+            m_Panels.Remove(panel);
+            if (panel == m_Current) m_Current = null;
+            if (panel == MouseOverPanel) MouseOverPanel = null;
+        }
+        if (child.transform.parent == transform) child.transform.parent = null;
+    }
+
+    /// <summary>Whether the panel is the front-most (smallest local z) of the shown objects under the manager.</summary>
+    public bool IsTopMost(UIPanelBase panel)
+    {
+        if (panel == null || !panel.gameObject.activeSelf || panel.transform.parent != transform) return false;
+        foreach (Transform child in transform)
+        {
+            if (child != panel.transform && child.gameObject.activeSelf && child.localPosition.z < panel.transform.localPosition.z) return false;
+        }
+        return true;
+    }
+
     /// <summary>The smallest (front-most) local z of the shown objects under the manager; 0 when none.</summary>
     public float HighestZValue
     {

@@ -44,6 +44,9 @@ public class LTDescr
 
     public LTDescr setOnUpdate(Action<float, object> update) { onUpdateWithObject = update; return this; }
 
+    /// <summary>Drops the tween where it is, calling nothing.</summary>
+    public void cleanup() => LeanTween.cancel(uniqueId);
+
     public LTDescr setLoopPingPong() { pingPongLegs = -1; return this; }
 
     public LTDescr setLoopPingPong(int legs) { pingPongLegs = legs > 0 ? legs : -1; return this; }

@@ -58,9 +58,10 @@ public static class NGUITools
         return widget;
     }
 
-    /// <summary>A new sprite child showing the atlas's sprite, at the depth given.</summary>
-    public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName, int depth)
+    /// <summary>A new sprite child showing the atlas's sprite, at the depth given (left out: above every widget under the object).</summary>
+    public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName, int depth = int.MaxValue)
     {
+        if (depth == int.MaxValue) depth = CalculateNextDepth(go);
         UISpriteData sp = atlas != null ? atlas.GetSprite(spriteName) : null;
         UISprite sprite = AddChild<UISprite>(go);
         sprite.type = sp == null || !sp.hasBorder ? UIBasicSprite.Type.Simple : UIBasicSprite.Type.Sliced;

@@ -11,6 +11,9 @@ public class tk2dSpriteAnimator : MonoBehaviour
     /// <summary>The clip played by default (its place in the library).</summary>
     public int DefaultClipId;
 
+    /// <summary>Whether the default clip starts by itself when the animator starts.</summary>
+    public bool playAutomatically = true;
+
     /// <summary>Called with the animator and the clip when a clip played once reaches its end.</summary>
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 
@@ -66,6 +69,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     /// <summary>Stops where the clip is.</summary>
     public void Stop() => m_Playing = false;
+
+    void Start()
+    {
+        if (playAutomatically && m_Current == null) Play(DefaultClip);
+    }
 
     void Update()
     {
