@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameDefine.Global;
 
 class GUI_GeneralEntryDlg : BaseGUI {
 

@@ -1761,7 +1761,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 GameMessage.MsgHandler.Handle("Req_CONNECT_GAMESERVER_REQ", new object[]
                 {
                     0,
-                    NrGlobalReference.eCOUNTRY_CODE.DEFAULT
+                    NrGlobalReference.eCOUNTRY_CODE.eNONE
                 });
                 this.EventDramaOff = false;
                 this.m_bIsProlog = false;

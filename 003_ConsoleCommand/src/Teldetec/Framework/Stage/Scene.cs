@@ -37,6 +37,7 @@ namespace Teldetec.Framework.Stage
 			SELSERVER,
 			SELECT,
 			SELECT_CHAR,
+			SELECT_CHARACTER,
 			CHARACTERSELECT,
 			SELECTAVATAR_MOBILE,
 			READY,
