@@ -22,10 +22,7 @@ public static class NrAudioClipDownloaded
 			return;
 
 		if (s_SystemSource == null)
-		{
 			s_SystemSource = TsImmortal.gameObject.AddComponent<AudioSource>();
-			s_SystemSource.playOnAwake = false;
-		}
 		audio.RefAudioSource = s_SystemSource;
 		audio.PlayOneShot();
 	}

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 /// One instance per class, made on the first read of Instance. The classes it serves keep their
 /// constructors private, so the instance is made through reflection. It is stored before its
 /// constructor runs, so a constructor that reaches Instance again gets this object rather than
-/// starting a second one.
+/// starting a second one. Each instance is noted in SingletonCollect.
 /// </summary>
 public abstract class NrTSingleton<T> where T : class
 {
@@ -24,6 +24,7 @@ public abstract class NrTSingleton<T> where T : class
 				try
 				{
 					ctor.Invoke(instance, null);
+					SingletonCollect.Add(instance);
 				}
 				catch (TargetInvocationException e)
 				{

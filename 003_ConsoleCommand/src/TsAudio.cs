@@ -18,6 +18,8 @@ public abstract class TsAudio
 		public EAudioType AudioType = EAudioType.SFX;
 		public float Volume = 1f;
 		public bool Loop = false;
+	/// <summary>A sound of the interface, not of a place in the world: the listener's distance does not matter.</summary>
+	public bool IsUISound = false;
 		public List<string> BundlePaths = new List<string>();
 		/// <summary>The game picks which of the bundles plays (RequestDownload_SelectiveAudioBundles).</summary>
 		public bool IsManualDecideMode = false;
@@ -55,6 +57,8 @@ public abstract class TsAudio
 	public AudioClip RefAudioClip;
 	public AudioSource RefAudioSource;
 	public bool Loop = false;
+	/// <summary>A sound of the interface, not of a place in the world: the listener's distance does not matter.</summary>
+	public bool IsUISound = false;
 	/// <summary>Called when the object that played the sound is destroyed.</summary>
 	public Action callOnDestroy;
 	/// <summary>A clip asked for by RequestDownload_SelectiveAudioBundles plays as soon as it is in.</summary>
@@ -140,19 +144,24 @@ public abstract class TsAudio
 		get { return RefAudioSource != null && RefAudioSource.isPlaying; }
 	}
 
+	/// <summary>The volume the sound plays at: its own times its kind's, nothing while muted.</summary>
+	protected float PlayVolume
+	{
+		get { return IsMuteAudio(baseData.AudioType) ? 0f : baseData.Volume * GetVolumeOfAudio(baseData.AudioType); }
+	}
+
 	protected void ApplyMute()
 	{
-		if (RefAudioSource != null)
-			RefAudioSource.mute = IsMuteAudio(baseData.AudioType);
+		ApplyVolume();
 	}
 
 	protected void ApplyVolume()
 	{
 		if (RefAudioSource != null)
-			RefAudioSource.volume = baseData.Volume * GetVolumeOfAudio(baseData.AudioType);
+			RefAudioSource.volume = PlayVolume;
 	}
 
-	/// <summary>Plays the clip on the source, with the kind's volume and mute.</summary>
+	/// <summary>Plays the clip on the source, at PlayVolume.</summary>
 	public virtual void Play()
 	{
 		if (RefAudioSource == null || RefAudioClip == null)
@@ -160,7 +169,6 @@ public abstract class TsAudio
 		RefAudioSource.clip = RefAudioClip;
 		RefAudioSource.loop = Loop;
 		ApplyVolume();
-		ApplyMute();
 		RefAudioSource.Play();
 	}
 
@@ -168,7 +176,8 @@ public abstract class TsAudio
 	{
 		if (RefAudioSource == null || RefAudioClip == null || IsMuteAudio(baseData.AudioType))
 			return;
-		RefAudioSource.PlayOneShot(RefAudioClip, baseData.Volume * GetVolumeOfAudio(baseData.AudioType));
+		RefAudioSource.volume = PlayVolume;
+		RefAudioSource.PlayOneShot(RefAudioClip);
 	}
 
 	/// <summary>

@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Background music. The one played last is CurrentBGM; its place can be saved and a later play
-/// of the same clip goes on from there. It fades out over FadeTime, and loops either by the
-/// source's own loop or with a pause of LoopIntervalTime between plays.
+/// Background music. The one played last is CurrentBGM; its place (PlayTime) can be saved, and
+/// a later play of the same clip counts on from there. It fades out over FadeTime, and loops
+/// either by the source's own loop or with a pause of LoopIntervalTime between plays.
 /// </summary>
 public class TsAudioBGM : TsAudio
 {
@@ -17,6 +17,7 @@ public class TsAudioBGM : TsAudio
 	public float LoopIntervalTime = 0f;
 	public bool UseUnityLoop = true;
 
+	private float m_fStartedAt = 0f;
 	private float m_fFadeStart = -1f;
 	private float m_fFadeFrom = 1f;
 	private Action m_OnFadeEnd = null;
@@ -27,13 +28,25 @@ public class TsAudioBGM : TsAudio
 		Loop = true;
 	}
 
+	/// <summary>Seconds into the clip the music is (wrapped round the clip when it loops).</summary>
+	public float PlayTime
+	{
+		get
+		{
+			float time = Time.time - m_fStartedAt;
+			if (Loop && RefAudioClip != null && RefAudioClip.length > 0f)
+				time %= RefAudioClip.length;
+			return time;
+		}
+	}
+
 	/// <summary>Keeps the current music's clip and place, for a later play of the same clip.</summary>
 	public static void SaveCurrentBGMPlayTime()
 	{
-		if (CurrentBGM == null || CurrentBGM.RefAudioSource == null)
+		if (CurrentBGM == null)
 			return;
 		s_SavedClip = CurrentBGM.RefAudioClip;
-		s_fSavedTime = CurrentBGM.RefAudioSource.time;
+		s_fSavedTime = CurrentBGM.PlayTime;
 	}
 
 	public override void Play()
@@ -45,8 +58,9 @@ public class TsAudioBGM : TsAudio
 		base.Play();
 		Loop = bLoop;
 
-		if (RefAudioSource != null && RefAudioClip != null && RefAudioClip == s_SavedClip)
-			RefAudioSource.time = s_fSavedTime;
+		m_fStartedAt = Time.time;
+		if (RefAudioClip != null && RefAudioClip == s_SavedClip)
+			m_fStartedAt -= s_fSavedTime;
 		CurrentBGM = this;
 	}
 

@@ -28,7 +28,8 @@ public static class TsAudioCreator
 
 	/// <summary>
 	/// An object of the name (or "_Audio: KEY") holding a source and the adapter of the entry's
-	/// kind, ready to play the clip; bLoop makes it loop, bUISound plays it flat, not from a place.
+	/// kind, ready to play the clip; bLoop makes it loop, bUISound marks it a sound of the
+	/// interface rather than of a place in the world.
 	/// </summary>
 	public static GameObject CreateGameObjectWithAudio(string name, TsAudio.BaseData baseData, AudioClip clip, bool bLoop, bool bUISound)
 	{
@@ -38,9 +39,8 @@ public static class TsAudioCreator
 
 		GameObject go = new GameObject(string.IsNullOrEmpty(name) ? "_Audio: " + baseData.Key : name);
 		audio.RefAudioSource = go.AddComponent<AudioSource>();
-		audio.RefAudioSource.playOnAwake = false;
-		audio.RefAudioSource.spatialBlend = bUISound ? 0f : 1f;
 		audio.RefAudioClip = clip;
+		audio.IsUISound = bUISound;
 		AddAdapter(go, audio);
 		return go;
 	}

@@ -1,7 +1,10 @@
+using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The engine's download cache, with the occupied size last seen kept in PlayerPrefs.
+/// The download cache (the files under Application.temporaryCachePath): the space its files
+/// take and the space left on its drive, with the occupied size last seen kept in PlayerPrefs.
 /// </summary>
 public static class TsCaching
 {
@@ -10,22 +13,46 @@ public static class TsCaching
 	/// <summary>Downloads go only to the game's own cache, not the engine's.</summary>
 	public static bool useCustomCacheOnly = false;
 
-	/// <summary>Loads wait until the engine's cache reports ready.</summary>
+	/// <summary>Loads wait until the cache reports ready.</summary>
 	public static bool EnableCacheReady = false;
 
 	public static long spaceFree
 	{
-		get { return Caching.spaceFree; }
+		get
+		{
+			string root = Path.GetPathRoot(Path.GetFullPath(Application.temporaryCachePath));
+			return new DriveInfo(root).AvailableFreeSpace;
+		}
 	}
 
 	public static long spaceOccupied
 	{
-		get { return Caching.spaceOccupied; }
+		get
+		{
+			long size = 0;
+			foreach (string file in Directory.GetFiles(Application.temporaryCachePath, "*", SearchOption.AllDirectories))
+				size += new FileInfo(file).Length;
+			return size;
+		}
 	}
 
+	/// <summary>Deletes every file and folder of the cache.</summary>
 	public static bool CleanCache()
 	{
-		return Caching.CleanCache();
+		try
+		{
+			DirectoryInfo cache = new DirectoryInfo(Application.temporaryCachePath);
+			foreach (FileInfo file in cache.GetFiles())
+				file.Delete();
+			foreach (DirectoryInfo dir in cache.GetDirectories())
+				dir.Delete(true);
+			return true;
+		}
+		catch (IOException e)
+		{
+			TsLog.LogWarning("TsCaching.CleanCache: {0}", e.Message);
+			return false;
+		}
 	}
 
 	public static void SaveLastSpaceOccupied()

@@ -235,12 +235,12 @@ public static class TsPlatform
 
 		public void PlayMovieURL(string url, Color bgColor, bool bShowToast, float volume)
 		{
-			Handheld.PlayFullScreenMovie(url, bgColor);
+			Handheld.PlayFullScreenMovie(url);
 		}
 
 		public void PlayMovieAtPath(string path)
 		{
-			Handheld.PlayFullScreenMovie(path, Color.black);
+			Handheld.PlayFullScreenMovie(path);
 		}
 	}
 }
