@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// The gold one more reward draw costs after a number of draws (StoryModeCostTable).

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One mission at one difficulty (StoryModeDetailTable): the action power it costs, its normal

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One step of a dialogue (StoryModeDirectingMainTable): the directions it plays and the step

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One direction of a step (StoryModeDirectingTable): its order in the step, its kind

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One difficulty (StoryModeRankTable): its name's text key and the longest clear time, in

@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One reward set (StoryModeRewardTable): up to REWARD_NUM items, each with its count and the card

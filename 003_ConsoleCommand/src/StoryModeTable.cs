@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One mission of a story (StoryModeTable): the story's unique, the mission's index in it, the
