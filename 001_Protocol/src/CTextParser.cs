@@ -121,6 +121,53 @@ public class CTextParser : NrTSingleton<CTextParser>
 		return kResult.ToString();
 	}
 
+	/// <summary>
+	/// strResult gets the quest condition text with each "{TYPE:code}" part replaced by the name
+	/// the game gives it (GetReplacedParamName: TYPE is CHARCODE, CHARCODEMONSTER, CHARCODENPC,
+	/// ITEM, ITEMUNIQUE or USERNAME). A part no name is found for stays as it is. True when the
+	/// text had any such part.
+	/// </summary>
+	public bool ChangeQuestConditionText(string strText, ref string strResult)
+	{
+		if (string.IsNullOrEmpty(strText))
+		{
+			strResult = string.Empty;
+			return false;
+		}
+
+		bool bChanged = false;
+		StringBuilder kResult = new StringBuilder(strText.Length);
+		int iPos = 0;
+		while (iPos < strText.Length)
+		{
+			int iOpen = strText.IndexOf('{', iPos);
+			int iClose = (iOpen < 0) ? -1 : strText.IndexOf('}', iOpen + 1);
+			int iColon = (iClose < 0) ? -1 : strText.IndexOf(':', iOpen + 1, iClose - iOpen - 1);
+			if (iColon < 0)
+			{
+				if (iOpen < 0 || iClose < 0)
+				{
+					kResult.Append(strText, iPos, strText.Length - iPos);
+					break;
+				}
+				kResult.Append(strText, iPos, iClose + 1 - iPos);
+				iPos = iClose + 1;
+				continue;
+			}
+
+			kResult.Append(strText, iPos, iOpen - iPos);
+			string strType = strText.Substring(iOpen + 1, iColon - iOpen - 1);
+			string strCode = strText.Substring(iColon + 1, iClose - iColon - 1);
+			string strName = GameMessage.MsgHandler.HandleReturn<string>("GetReplacedParamName", string.Empty, this, strType, strCode);
+			kResult.Append(strName ?? strText.Substring(iOpen, iClose + 1 - iOpen));
+			bChanged = true;
+			iPos = iClose + 1;
+		}
+
+		strResult = kResult.ToString();
+		return bChanged;
+	}
+
 	private static string MakeColorTag(string strColor)
 	{
 		return "[#" + strColor + "]";

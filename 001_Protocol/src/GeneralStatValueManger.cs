@@ -4,7 +4,6 @@ using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using Protocol.Client.Twn;
 using UnityEngine;
-using NewResourceTable;
 
 /// <summary>
 /// Holds three threshold tables filled by separate loaders; the lookups assume each is in ascending

@@ -43,6 +43,7 @@ public class NrBaseTableManager : NrTSingleton<NrBaseTableManager>
 	};
 
 	private Dictionary<NrTableData.eResourceType, Dictionary<string, NrTableData>> m_kTables = new Dictionary<NrTableData.eResourceType, Dictionary<string, NrTableData>>();
+	private Dictionary<string, CHARKIND_INFO> m_kCharKindByCode = new Dictionary<string, CHARKIND_INFO>();
 
 	private NrBaseTableManager()
 	{
@@ -67,6 +68,10 @@ public class NrBaseTableManager : NrTSingleton<NrBaseTableManager>
 			m_kTables.Add(kData.GetTypeIndex(), kTable);
 		}
 		kTable[strKey] = kData;
+
+		CHARKIND_INFO kCharKind = kData as CHARKIND_INFO;
+		if (kCharKind != null && !string.IsNullOrEmpty(kCharKind.CHARCODE))
+			m_kCharKindByCode[kCharKind.CHARCODE] = kCharKind;
 		return true;
 	}
 
@@ -85,6 +90,33 @@ public class NrBaseTableManager : NrTSingleton<NrBaseTableManager>
 	public CHARKIND_INFO GetCharKindInfo(string strCharKind)
 	{
 		return GetData(NrTableData.eResourceType.eRT_CHARKIND_INFO, strCharKind) as CHARKIND_INFO;
+	}
+
+	/// <summary>
+	/// By character code.
+	/// </summary>
+	public CHARKIND_INFO GetCharKindInfoByCode(string strCharCode)
+	{
+		CHARKIND_INFO kInfo;
+		return (strCharCode != null && m_kCharKindByCode.TryGetValue(strCharCode, out kInfo)) ? kInfo : null;
+	}
+
+	public CHARKIND_ATTACKINFO GetCharKindAttackInfo(string strCharKind)
+	{
+		return GetData(NrTableData.eResourceType.eRT_CHARKIND_ATTACKINFO, strCharKind) as CHARKIND_ATTACKINFO;
+	}
+
+	public General_Grade_Info_Data GetGeneralGradeInfo(string strGrade)
+	{
+		return GetData(NrTableData.eResourceType.eRT_GENERAL_GRADE_INFO, strGrade) as General_Grade_Info_Data;
+	}
+
+	/// <summary>
+	/// By the body style's number.
+	/// </summary>
+	public NrCharBodyStyleInfo GetCharBodyStyleInfo(string strBodyStyle)
+	{
+		return GetData(NrTableData.eResourceType.eRT_MONARCH_INFO, strBodyStyle) as NrCharBodyStyleInfo;
 	}
 
 	/// <summary>

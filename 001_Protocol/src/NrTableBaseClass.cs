@@ -154,6 +154,16 @@ public abstract class NrTableBase
 	}
 
 	/// <summary>
+	/// Loads the table from a downloaded item that carries the table's text.
+	/// </summary>
+	public bool ParseWWWItem(ref TsBundle.IDownloadedItem wItem)
+	{
+		if (wItem == null || !wItem.canAccessString)
+			return false;
+		return LoadFromTableContext(wItem.safeString);
+	}
+
+	/// <summary>
 	/// Loads the table from the text of its file.
 	/// </summary>
 	public bool LoadFromTableContext(string strContext)

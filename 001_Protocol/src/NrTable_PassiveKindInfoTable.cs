@@ -1,4 +1,3 @@
-using NrTableExport;
 using static ValtaNix.NDataReader;
 
 public class NrTable_PassiveKindInfoTable : NrTableBase

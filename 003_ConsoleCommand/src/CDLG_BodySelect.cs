@@ -1,6 +1,5 @@
 using Global;
 using Network;
-using NrCharTable;
 using UnityEngine;
 using UnityForms;
 

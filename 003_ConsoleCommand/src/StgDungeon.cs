@@ -133,7 +133,7 @@ public class StgDungeon : AStage
                                     CDefinePath.CASTALEMAPATTR,
                                     MapIdx,
                                     SecIdx);
-            tableAtlasAttr = new NrTableCASTLEMAPATTR(mapPath);
+            tableAtlasAttr = new NrTableMAPATTR(mapPath);
 
             DUNGEON_SECTION kData = DUNGEON_SECTION_Manager.Get_Instance().Get_Value(MapIdx, SecIdx);
             if (kData == null)

@@ -269,7 +269,7 @@ public class World_Enthrone_SubDlg : FieldObject
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
 			{
-				textCastleName = NrTSingleton<TableText>.Instance.GetText((TableTextData.TEXT_TABLE_TYPE) castleInfoData.langType , castleInfoData.langIdx);
+				textCastleName = NrTSingleton<TableText>.Instance.GetText((int)castleInfoData.langType , castleInfoData.langIdx);
 				textCastleName += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
 			}
 
@@ -308,7 +308,7 @@ public class World_Enthrone_SubDlg : FieldObject
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
 			{
-				textCastleName = NrTSingleton<TableText>.Instance.GetText((TableTextData.TEXT_TABLE_TYPE) castleInfoData.langType , castleInfoData.langIdx);
+				textCastleName = NrTSingleton<TableText>.Instance.GetText((int)castleInfoData.langType , castleInfoData.langIdx);
 				textCastleName += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
 			}
 
@@ -341,7 +341,7 @@ public class World_Enthrone_SubDlg : FieldObject
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
 			{
-				textCastleName = NrTSingleton<TableText>.Instance.GetText((TableTextData.TEXT_TABLE_TYPE) castleInfoData.langType , castleInfoData.langIdx);
+				textCastleName = NrTSingleton<TableText>.Instance.GetText((int)castleInfoData.langType , castleInfoData.langIdx);
 				textCastleName += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
 			}
 
