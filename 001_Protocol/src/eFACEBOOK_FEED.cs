@@ -1,0 +1,6 @@
+/// <summary>
+/// The kinds of feed posts, by the index column of the feed table.
+/// </summary>
+public enum eFACEBOOK_FEED
+{
+}
