@@ -2,7 +2,8 @@ using ValtaNix;
 
 /// <summary>
 /// How a character kind attacks: its job type (1 and 2 are the two kinds the battle treats
-/// apart), the grid range it can attack, its weapon code and its attack range. Kept by
+/// apart), the grid range it can attack, its weapon code, its attack range and the effect unit
+/// its attack shows. Kept by
 /// NrBaseTableManager under its kind number.
 /// </summary>
 public class CHARKIND_ATTACKINFO : NrTableData
@@ -12,6 +13,7 @@ public class CHARKIND_ATTACKINFO : NrTableData
 	public int CANATTACKRANGE;
 	public string WEAPONCODE = string.Empty;
 	public float fAttackRange;
+	public string strEffectUnitID = string.Empty;
 
 	public CHARKIND_ATTACKINFO()
 	{
@@ -19,7 +21,7 @@ public class CHARKIND_ATTACKINFO : NrTableData
 	}
 
 	/// <summary>
-	/// Columns: kind, job type, attack grid range, weapon code, attack range.
+	/// Columns: kind, job type, attack grid range, weapon code, attack range, attack effect.
 	/// </summary>
 	public override void SetData(NDataReader.Row tsRow)
 	{
@@ -29,5 +31,6 @@ public class CHARKIND_ATTACKINFO : NrTableData
 		tsRow.GetColumn(i++, out CANATTACKRANGE);
 		tsRow.GetColumn(i++, out WEAPONCODE);
 		tsRow.GetColumn(i++, out fAttackRange);
+		tsRow.GetColumn(i++, out strEffectUnitID);
 	}
 }

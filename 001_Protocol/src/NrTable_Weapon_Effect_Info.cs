@@ -5,11 +5,11 @@ using static ValtaNix.NDataReader;
 /// </summary>
 public class NkWeaponTypeTempData
 {
-	public WEAPONTYPE_INFO m_pkWEAPONTYPE_INFO;
+	public WEAPON_INFO m_pkWEAPONTYPE_INFO;
 
 	public NkWeaponTypeTempData()
 	{
-		m_pkWEAPONTYPE_INFO = new WEAPONTYPE_INFO();
+		m_pkWEAPONTYPE_INFO = new WEAPON_INFO();
 	}
 }
 
