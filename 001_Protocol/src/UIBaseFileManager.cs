@@ -11,7 +11,8 @@ using UnityForms;
 /// then KEY=VALUE fields; the fields are separated by tabs, '#' starts a comment line. The keys
 /// are the column names of eUIWindowType and eUIControlType without their number
 /// (LocationX, SizeWidth, Layer, Text...); a control's location is measured from the window's top
-/// left, x across and y down.
+/// left, x across and y down. A NewListBox's ObjectData names the UI file of its rows: the controls
+/// of that file are the columns of a row.
 /// LoadFileAll makes the window and all its controls; LoadFile makes the window and keeps the file
 /// so that CreateControl makes the controls one by one; LoadSubFile reads a file whose controls
 /// CreateControl then puts in the window ForceSet_Dlg names.
@@ -320,8 +321,8 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 	}
 
 	/// <summary>
-	/// A control of the line's class (or of wanted, when the line names none) under the current
-	/// window's panel, registered under its name.
+	/// A control of the line's class under the current window's panel, registered under its name;
+	/// null, with a warning, when the line's class is no control or not a wanted.
 	/// </summary>
 	private Component Make(UIFileLine line, Type wanted)
 	{
@@ -330,7 +331,16 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 			TsLog.LogWarning("UIBaseFileManager: no window for control {0}", line.name);
 			return null;
 		}
+		Component control = MakeUnder(line, wanted, m_Form.InteractivePanel.transform);
+		if (control != null)
+		{
+			m_Form.AddDictionaryControl(line.name, (IUIObject)control);
+		}
+		return control;
+	}
 
+	private Component MakeUnder(UIFileLine line, Type wanted, Transform parent)
+	{
 		Type type = ControlType(line.type);
 		if (type == null || !typeof(Component).IsAssignableFrom(type) || !typeof(IUIObject).IsAssignableFrom(type))
 		{
@@ -345,7 +355,7 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 
 		GameObject go = new GameObject(line.name);
 		go.layer = GUICamera.UILayer;
-		m_Form.InteractivePanel.MakeChild(go);
+		go.transform.parent = parent;
 		go.transform.localPosition = new Vector3(line.GetFloat("LocationX"), -line.GetFloat("LocationY"), -0.1f);
 		Component control = go.AddComponent(type);
 
@@ -363,6 +373,12 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 			}
 		}
 
+		UIScrollList list = control as UIScrollList;
+		if (list != null)
+		{
+			list.viewableArea = new Vector2(line.GetFloat("SizeWidth"), line.GetFloat("SizeHeight"));
+		}
+
 		Toolbar toolbar = control as Toolbar;
 		if (toolbar != null)
 		{
@@ -374,9 +390,63 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 		{
 			textControl.Text = line.Get("Text", string.Empty);
 		}
-
-		m_Form.AddDictionaryControl(line.name, ui);
 		return control;
+	}
+
+	/// <summary>
+	/// A field of a control's line in a UI file (empty when the file, the control or the field is
+	/// missing).
+	/// </summary>
+	public string GetControlValue(string path, string controlName, string key)
+	{
+		UIFile file = Read(path);
+		UIFileLine line = file != null ? file.Find(controlName) : null;
+		return line != null ? line.Get(key, string.Empty) : string.Empty;
+	}
+
+	/// <summary>
+	/// The names of a UI file's controls, in the file's order (a list's row file: its columns).
+	/// </summary>
+	public List<string> GetControlNames(string path)
+	{
+		List<string> names = new List<string>();
+		UIFile file = Read(path);
+		if (file != null)
+		{
+			for (int i = 0; i < file.controls.Count; i++)
+				names.Add(file.controls[i].name);
+		}
+		return names;
+	}
+
+	/// <summary>
+	/// The layers of a UI file's controls, in the file's order.
+	/// </summary>
+	public List<int> GetControlLayers(string path)
+	{
+		List<int> layers = new List<int>();
+		UIFile file = Read(path);
+		if (file != null)
+		{
+			for (int i = 0; i < file.controls.Count; i++)
+				layers.Add((int)file.controls[i].GetFloat("Layer"));
+		}
+		return layers;
+	}
+
+	/// <summary>
+	/// Makes a UI file's controls under parent (a list's row), in the file's order.
+	/// </summary>
+	public List<Component> MakeControls(string path, Transform parent)
+	{
+		List<Component> controls = new List<Component>();
+		UIFile file = Read(path);
+		if (file != null)
+		{
+			for (int i = 0; i < file.controls.Count; i++)
+				controls.Add(MakeUnder(file.controls[i], null, parent));
+		}
+		return controls;
 	}
 
 	/// <summary>

@@ -45,7 +45,7 @@ namespace UnityForms
         public bool HaveIcon;
         public byte ICON_POSTYPE;
 
-        public bool visible;
+        public bool visible = true;
         public bool bDestroy;
         /// <summary>
         /// Keeps a click on the background (CloseForm) from closing the window.
@@ -846,7 +846,6 @@ namespace UnityForms
         public void ShowMaximizeEffect()
         {
             Hide();
-            NrTSingleton<IconUIManager>.Instance.EventCaptureHideIcon((G_ID)WindowID);
         }
 
         /// <summary>
@@ -854,7 +853,6 @@ namespace UnityForms
         /// </summary>
         public void HideMinimizeEffect()
         {
-            NrTSingleton<IconUIManager>.Instance.EventCaptureShowIcon(this);
             if (IsShowIcon())
             {
                 Show();
