@@ -193,6 +193,11 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 		return LoadFileAll(osType, ref form, path, (G_ID)windowID, bCloseButton);
 	}
 
+	public bool LoadFileAll(eUIOsType osType, ref EzForm form, string path, G_ID windowID)
+	{
+		return LoadFileAll(osType, ref form, path, windowID, false);
+	}
+
 	public bool LoadFileAll(eUIOsType osType, ref EzForm form, string path, int windowID)
 	{
 		return LoadFileAll(osType, ref form, path, (G_ID)windowID, false);

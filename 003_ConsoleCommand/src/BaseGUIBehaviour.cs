@@ -29,6 +29,14 @@ public class BaseGUIBehaviour
 		NrTSingleton<FormsManager>.Instance.CloseAllExcept(G_ID.NONE);
 	}
 
+	/// <summary>
+	/// Builds the main windows of the scene anew.
+	/// </summary>
+	public void ResetScene()
+	{
+		NrTSingleton<FormsManager>.Instance.Main_Meun();
+	}
+
 	public static EzForm ShowFormUI(G_ID windowID)
 	{
 		return NrTSingleton<FormsManager>.Instance.ShowForm(windowID);

@@ -212,7 +212,7 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 		UIBaseFileManager instance = NrTSingleton<UIBaseFileManager>.Instance;
 		EzForm form = this;
 		base.TopMost = true;
-		instance.LoadFileAll(UIBaseFileManager.eUIOsType.PORTRAIT, ref form, "GuildBuilding/dlg_GuildBuilding_WareHouse_Save_mobile", G_ID.GUILDBUILDING_WAREHOUSE_SAVE_DLG, false);
+		instance.LoadFileAll(eUIOsType.PORTRAIT, ref form, "GuildBuilding/dlg_GuildBuilding_WareHouse_Save_mobile", G_ID.GUILDBUILDING_WAREHOUSE_SAVE_DLG, false);
 		this.SetScreenCenter();
 		this.ShowBlackBG();
 	}

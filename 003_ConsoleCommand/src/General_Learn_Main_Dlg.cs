@@ -537,7 +537,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
     {
         // The clicked control's Data holds the character ID that was attached to the button in
         // SetConsumeList.
-        m_ClearEquipGID = (long)((UnityForms.IEZDragDrop)obj).Data;
+        m_ClearEquipGID = (long)((IEZDragDrop)obj).Data;
         GeneralItemCheck();
     }
 
@@ -683,7 +683,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
     /// </summary>
     void DeleteConsumList(IUIObject obj)
     {
-        long _lGID = (long)((UnityForms.IEZDragDrop)obj).Data;
+        long _lGID = (long)((IEZDragDrop)obj).Data;
 
         m_liConsumList.Remove(_lGID);
         AddConsume();

@@ -146,6 +146,16 @@ public class MsgBoxUI : Form
 		return Create(null, null, null, null, title, message, eMsgType.MB_OK);
 	}
 
+	/// <summary>
+	/// A new box of the given form id (its view) with OK alone.
+	/// </summary>
+	public static MsgBoxUI Create(string title, string message, G_ID formID)
+	{
+		s_CreateCount++;
+		MsgBoxUI msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(formID, "MsgBoxUI" + s_CreateCount);
+		return Open(msgBox, null, null, null, null, title, message, eMsgType.MB_OK);
+	}
+
 	public static MsgBoxUI Create(Action<MsgBoxUI, object> okAction, object okObject, string title, string message)
 	{
 		return Create(okAction, okObject, null, null, title, message, eMsgType.MB_OK);
@@ -176,6 +186,11 @@ public class MsgBoxUI : Form
 	public static MsgBoxUI CreateOnce(Action<MsgBoxUI, object> okAction, object okObject, string title, string message)
 	{
 		return CreateOnce(okAction, okObject, title, message, eMsgType.MB_OK, G_ID.MSGBOXUI_DLG);
+	}
+
+	public static MsgBoxUI CreateOnce(string title, string message)
+	{
+		return CreateOnce(null, null, title, message, eMsgType.MB_OK, G_ID.MSGBOXUI_DLG);
 	}
 
 	public static MsgBoxUI CreateOnce(string title, string message, G_ID formID)

@@ -1012,6 +1012,8 @@ namespace UnityForms
 		{
 			COMMON = 0,
 			BATTLEMATCH = 1,
+			NONE = 2,
+			ON = 3,
 		}
 
         private static G_ID[] s_eaTerritoryMain = new G_ID[]{
@@ -1051,6 +1053,14 @@ namespace UnityForms
 
 			GameMessage.MsgHandler.Handle( "NrMainSystem_ResetScene" );
 		}
+
+        /// <summary>
+        /// The window key of a popup: above the form ids and the once-loaded forms' block.
+        /// </summary>
+        public static int MAKE32(PopupType popup)
+        {
+            return (int)G_ID.END + 1 + (int)popup;
+        }
 
         public int FindWindowID(string filename)
         {

@@ -92,12 +92,26 @@ namespace UnityForms
             Column(index).rect = new Rect(x, y, width, height);
         }
 
+        public void SetColumnRect(int index, float x, float y, float width, float height, SpriteText.Anchor_Pos anchor)
+        {
+            SetColumnRect(index, x, y, width, height, anchor, 0f);
+        }
+
         public void SetColumnRect(int index, float x, float y, float width, float height, SpriteText.Anchor_Pos anchor, float fontSize)
         {
             ColumnRect column = Column(index);
             column.rect = new Rect(x, y, width, height);
             column.anchor = anchor;
             column.fontSize = fontSize;
+        }
+
+        /// <summary>
+        /// spot: whether the column shows its text when the list uses spot labels (SetColumSpot).
+        /// </summary>
+        public void SetColumnRect(int index, float x, float y, float width, float height, SpriteText.Anchor_Pos anchor, float fontSize, bool spot)
+        {
+            SetColumnRect(index, x, y, width, height, anchor, fontSize);
+            Column(index).spot = spot;
         }
 
         public void SetColumnWidth(params int[] widths)
@@ -118,6 +132,41 @@ namespace UnityForms
         public void SetViewArea(int lineCount)
         {
             viewableArea = new Vector2(viewableArea.x, lineCount * (LineHeight + itemSpacing));
+        }
+
+        /// <summary>
+        /// The list's viewable size.
+        /// </summary>
+        public Vector2 GetSize()
+        {
+            return viewableArea;
+        }
+
+        public void SetSize(float width, float height)
+        {
+            viewableArea = new Vector2(width, height);
+        }
+
+        /// <summary>
+        /// The local position (y up), as on the other controls.
+        /// </summary>
+        public Vector3 GetLocation()
+        {
+            return transform.localPosition;
+        }
+
+        /// <summary>
+        /// Places the list x across and y down from its window's top left.
+        /// </summary>
+        public void SetLocation(float x, float y)
+        {
+            transform.localPosition = new Vector3(x, -y, transform.localPosition.z);
+        }
+
+        public void SetLocationZ(float z)
+        {
+            Vector3 pos = transform.localPosition;
+            transform.localPosition = new Vector3(pos.x, pos.y, z);
         }
 
         public int SelectIndex

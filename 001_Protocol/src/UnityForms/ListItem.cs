@@ -56,6 +56,14 @@ namespace UnityForms
             At(index).text = text ?? string.Empty;
         }
 
+        /// <summary>
+        /// The text with a colour tag (color, e.g. "[#FFFFFF]") put before it.
+        /// </summary>
+        public void SetColumnStr(int index, string text, string color)
+        {
+            At(index).text = (color ?? string.Empty) + (text ?? string.Empty);
+        }
+
         public void SetColumnGUIContent(int index, string text)
         {
             SetColumnStr(index, text);

@@ -190,6 +190,11 @@ namespace UnityForms
             return row != null ? row.GetElement(column) as T : null;
         }
 
+        public T Get_Element<T>(int rowIndex, string column) where T : class
+        {
+            return Get_Element<T>(rowIndex, GetIdx(column));
+        }
+
         public int GetSelectIndex()
         {
             return SelectedIndex;

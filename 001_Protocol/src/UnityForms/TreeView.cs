@@ -70,6 +70,11 @@ namespace UnityForms
             m_Roots.Clear();
         }
 
+        public TreeNode InsertChildRoot(string text, bool expanded)
+        {
+            return InsertChildRoot(text, null, expanded);
+        }
+
         public TreeNode InsertChildRoot(string text, object data, bool expanded)
         {
             TreeNode node = new TreeNode(text, data);
