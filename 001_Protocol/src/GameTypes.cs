@@ -22,8 +22,8 @@ public enum CHAT_TYPE : byte
 /// </summary>
 public enum DUEL
 {
-	ATTACK = 0,
-	DEFENSE = 1,
+	ATTACKER = 0,
+	DEFENDER = 1,
 	COUNT = 2,
 }
 

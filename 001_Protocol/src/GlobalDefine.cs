@@ -444,8 +444,9 @@ public enum eOverView
 {
 	eNULL,
 	eDrawTexture,
-	eText,
-	eBox
+	TEXT,
+	eBox,
+	eOverView_Text = 4,
 }
 
 public enum eBF_ALLY
@@ -463,9 +464,9 @@ public enum eBF_ALLY
 public enum eKEY_COMMAND_STATE
 {
 	/////////////// For Server
-	NONE = 0,
+	KEY_COMMAND_NONE = 0,
 	/// <summary>
-	/// Members from NONE to GLOBALMAGIC run 0 to 13 for the server; END (14) sits after them, so
+	/// Members from KEY_COMMAND_NONE to GLOBALMAGIC run 0 to 13 for the server; END (14) sits after them, so
 	/// new server commands go before END.
 	/// </summary>
 	LEFTCLICK,
@@ -482,7 +483,9 @@ public enum eKEY_COMMAND_STATE
 	MOVE_SKILL,
 	GLOBALMAGIC,
 	///////////// For Client
-	END
+	END,
+	KEY_COMMAND_OK = 15,
+	KEY_COMMAND_CANCEL = 16,
 }
 
 ////////////////////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -618,10 +621,11 @@ public enum eHIT_POINTS
 
 public enum eCLOSEREASON
 {
-	eCLOSEREASON_NONE = 0,
+	CLOSEREASON_NONE = 0,
 	eCLOSEREASON_EXIT,					//나감.
 	eCLOSEREASON_FAST,					//바로 입장 해제
 	eCLOSEREASON_MAX,
+	CLOSEREASON_REBIRTH = 4,
 };
 
 public enum eITEMPOS

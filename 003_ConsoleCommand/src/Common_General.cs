@@ -4,6 +4,15 @@ using UnityEngine;
 public static class Common_General
 {
 	/// <summary>
+	/// The marks GetTextureKey_Ability draws for a general's potential: a star, or its empty place.
+	/// </summary>
+	public static class ePOTENTIAL_TYPE
+	{
+		public const int NONE = -1;
+		public const int POWER = 2;
+	}
+
+	/// <summary>
 	/// For eGPT_BATTLE_USED the result is reordered into 6 slots by each general's index position,
 	/// and empty slots stay 0. For every other position type the manager's list is returned
 	/// unchanged.

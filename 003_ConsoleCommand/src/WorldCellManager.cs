@@ -817,9 +817,9 @@ public class WorldCellManager : NrTSingleton<WorldCellManager>
 
         // The cost is the table minimum plus the distance times the ratio, with the fraction
         // truncated. For example, distance 10, ratio 1.5 and minimum 100 give 115.
-        float cost = distance * BATTLE_CONSTANT_Manager.GetInstance().GetValue((int)BATTLE_CONSTANT.SCOUT_COST_DISTANCE_RATIO);
+        float cost = distance * BATTLE_CONSTANT_Manager.GetInstance().GetValue((int)eBATTLE_CONSTANT.SCOUT_COST_DISTANCE_RATIO);
 
-        int defaultCost = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue((int)BATTLE_CONSTANT.SCOUT_COST_MINIMUM_VALUE);
+        int defaultCost = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue((int)eBATTLE_CONSTANT.SCOUT_COST_MINIMUM_VALUE);
 
         return defaultCost + (int)cost;
     }

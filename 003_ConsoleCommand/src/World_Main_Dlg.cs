@@ -290,14 +290,14 @@ public partial class World_Main_Dlg : Form, IUpdateable
         bool isChangePos = false;
         switch (MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.touchState)
         {
-            case CameraHandler.TouchState.INIT:
+            case CameraHandler.TouchState.Began:
                 break;
-            case CameraHandler.TouchState.TOUCH:
+            case CameraHandler.TouchState.Moved:
                 isChangePos = true;
                 m_HexMap.UpdatePosition();
                 MoveOff();
                 break;
-            case CameraHandler.TouchState.RELEASE:
+            case CameraHandler.TouchState.Ended:
                 m_cur_location = MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.cam.transform.localPosition;
                 isChangePos = false;
                 break;

@@ -29,6 +29,10 @@ namespace BATTLE_CAST_DATA
     /// </summary>
     public class ALLY_INFO
     {
+        public const byte ALLY_INFO_PLAYER = 0;                     // the side of the player watching
+        public const byte ALLY_INFO_ENEMY = 1;
+        public const byte ALLY_INFO_MAX = 2;
+
         public byte battle_ally;
         public int total_combat_power;                              //전투력, 총 병사수
         public int total_soldiers;                                  //편성의 병사수는 모든부대의 병력을 합한 것.

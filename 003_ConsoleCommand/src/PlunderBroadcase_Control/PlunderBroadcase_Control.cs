@@ -11,6 +11,8 @@ public enum GENERAL_STATE
 	MATCHLESS	,	// 무쌍(쾌진격)			정예부대		부대장			정예부대및부대장
 	AVOID	,	// 회피					정예부대 및 보통부대	수성부대장		수성정예부대 및 부대장
 	TURN,
+	RETREAT,
+	DEAD,
 }
 
 
