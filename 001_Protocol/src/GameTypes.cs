@@ -6,15 +6,19 @@ using System;
 /// </summary>
 public enum CHAT_TYPE : byte
 {
-	E_CHAT_NORMAL = 0,
-	E_CHAT_GUILD = 1,
-	E_CHAT_WORLD = 2,
-	E_CHAT_GUILD_NOTICE = 3,
-	E_CHAT_GUILD_SYSTEM = 4,
+	CHAT_TYPE_NORMAL = 0,
+	CHAT_TYPE_GUILD = 1,
+	CHAT_TYPE_WORLD = 2,
+	CHAT_TYPE_NOTICE = 3,
+	CHAT_TYPE_NEWGUILD_ALARM = 4,
 	E_CHAT_GUILD_WORLD = 5,
-	E_CHAT_NOTIFY = 6,
-	E_CHAT_NOTIFY_GUILD = 7,
+	CHAT_TYPE_ALARM = 6,
+	CHAT_TYPE_SYSTEMPOPUP = 7,
 	E_CHAT_END = 8,
+	/// <summary>
+	/// A failed chat's message; shown on every tab.
+	/// </summary>
+	CHAT_TYPE_ERROR = 9,
 }
 
 /// <summary>

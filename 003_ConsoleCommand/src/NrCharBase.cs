@@ -745,7 +745,7 @@ public class NrCharBase : ICharacter
 	{
 		if (m_byIsADChat == 0)
 			return;
-		MakeChatText(a_strText, CHAT_TYPE.E_CHAT_NORMAL, a_bShow);
+		MakeChatText(a_strText, CHAT_TYPE.CHAT_TYPE_NORMAL, a_bShow);
 	}
 
 	public string GetChatText()

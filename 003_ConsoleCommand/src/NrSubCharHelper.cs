@@ -110,7 +110,7 @@ public class NrSubCharHelper
 			Vector3 vPos = m_kParentChar.GetCharPos();
 			kSub.SetCharPos(vPos.x + i + 1, vPos.y, vPos.z);
 			if (!string.IsNullOrEmpty(m_strStartChatText[i]))
-				kSub.MakeChatText(m_strStartChatText[i], CHAT_TYPE.E_CHAT_NORMAL, true);
+				kSub.MakeChatText(m_strStartChatText[i], CHAT_TYPE.CHAT_TYPE_NORMAL, true);
 		}
 	}
 
