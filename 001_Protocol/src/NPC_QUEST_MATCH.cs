@@ -1,5 +1,5 @@
 using System;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One row of the Npc_Quest_Match table: a quest an NPC gives.

@@ -1,5 +1,5 @@
 using System;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One grade's reward of a quest (Quest_Reward table): experience, money and up to five items.

@@ -1,5 +1,5 @@
 using System;
-using ValtaNix.NDataReader;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One row of the Group_Reward table: the item a quest group gives at one level (1 to 3).

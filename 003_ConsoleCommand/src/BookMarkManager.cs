@@ -21,7 +21,7 @@ public class BookMarkManager : NrTSingleton<BookMarkManager>
     /// </summary>
     public bool WorldMapMove()
     {
-        World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>((G_ID)eWorldForm_List.World_ID_MAIN, string.Empty);
+        World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
         if (worldDlg == null)
         {
             return false;

@@ -1,4 +1,4 @@
-using Plugin_Item;
+using static Plugin_Item;
 
 /// <summary>
 /// One chat line: its tab type, the sender, the colour it shows in, the text and the item it

@@ -1,14 +1,14 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// The gold one more reward draw costs after a number of draws (StoryModeCostTable).
 /// </summary>
-public class StoryModeCostTable
+public class StoryModeCostTable : NrTableData
 {
     public int rewardCount;
     public int gold;
 
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         tsRow.GetColumn(0, out rewardCount);
         tsRow.GetColumn(1, out gold);

@@ -1,10 +1,10 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// One mission at one difficulty (StoryModeDetailTable): the action power it costs, its normal
 /// reward, and the boss the player meets there (kind, strength, intellect and skill).
 /// </summary>
-public class StoryModeDifficultyDetailTable
+public class StoryModeDifficultyDetailTable : NrTableData
 {
     public short difficulty;
     public int unique;
@@ -19,7 +19,7 @@ public class StoryModeDifficultyDetailTable
     /// <summary>
     /// Columns in the order of the fields.
     /// </summary>
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out difficulty);

@@ -1,11 +1,11 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// One direction of a step (StoryModeDirectingTable): its order in the step, its kind
 /// (DialogueDLG.eDirectionType) and its parameters as written, read by the direction as the type
 /// it needs.
 /// </summary>
-public class StoryModeDirectingTable
+public class StoryModeDirectingTable : NrTableData
 {
     public const int PARAM_NUM = 10;
 
@@ -14,7 +14,7 @@ public class StoryModeDirectingTable
     public int type;
     public string[] param = new string[PARAM_NUM];
 
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out directionUnique);

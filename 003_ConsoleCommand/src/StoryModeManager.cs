@@ -55,7 +55,7 @@ public class StoryModeManager : NrTSingleton<StoryModeManager>
 
     #region loaders
 
-    public void AddStoryModeTable(StoryModeTable table)
+    public void Set_DataValue(StoryModeTable table)
     {
         List<StoryModeTable> missions;
         if (!m_kStory.TryGetValue(table.unique, out missions))
@@ -67,32 +67,32 @@ public class StoryModeManager : NrTSingleton<StoryModeManager>
         missions.Sort((a, b) => a.index.CompareTo(b.index));
     }
 
-    public void AddStoryModeDetailTable(StoryModeDifficultyDetailTable table)
+    public void Set_DataValue(StoryModeDifficultyDetailTable table)
     {
         m_kDetail[DetailKey(table.difficulty, table.unique, table.index)] = table;
     }
 
-    public void AddStoryModeRewardTable(StoryModeRewardTable table)
+    public void Set_DataValue(StoryModeRewardTable table)
     {
         m_kReward[table.unique] = table;
     }
 
-    public void AddStoryModeRankTable(StoryModeRankTable table)
+    public void Set_DataValue(StoryModeRankTable table)
     {
         m_kRank[table.difficulty] = table;
     }
 
-    public void AddStoryModeCostTable(StoryModeCostTable table)
+    public void Set_DataValue(StoryModeCostTable table)
     {
         m_kCost[table.rewardCount] = table.gold;
     }
 
-    public void AddStoryModeDirectingMainTable(StoryModeDirectingMainTable table)
+    public void Set_DataValue(StoryModeDirectingMainTable table)
     {
         m_kDirectingMain[table.mainUnique] = table;
     }
 
-    public void AddStoryModeDirectingTable(StoryModeDirectingTable table)
+    public void Set_DataValue(StoryModeDirectingTable table)
     {
         SortedList<int, StoryModeDirectingTable> directions;
         if (!m_kDirecting.TryGetValue(table.directionUnique, out directions))

@@ -1,10 +1,10 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// One difficulty (StoryModeRankTable): its name's text key and the longest clear time, in
 /// seconds, of each rank from S to C.
 /// </summary>
-public class StoryModeRankTable
+public class StoryModeRankTable : NrTableData
 {
     public short difficulty;
     public string nameTextKey = string.Empty;
@@ -13,7 +13,7 @@ public class StoryModeRankTable
     /// <summary>
     /// Columns: difficulty, name key, then the rank times from S to C.
     /// </summary>
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out difficulty);

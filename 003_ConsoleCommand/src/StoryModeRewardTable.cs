@@ -1,10 +1,10 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// One reward set (StoryModeRewardTable): up to REWARD_NUM items, each with its count and the card
 /// the result window turns over for it.
 /// </summary>
-public class StoryModeRewardTable
+public class StoryModeRewardTable : NrTableData
 {
     public const int REWARD_NUM = 6;
 
@@ -29,7 +29,7 @@ public class StoryModeRewardTable
     /// <summary>
     /// Columns: unique, then item unique, count and card style for each slot.
     /// </summary>
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out unique);

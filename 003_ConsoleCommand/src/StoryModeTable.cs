@@ -1,4 +1,4 @@
-using ValtaNix.NDataReader;
+using ValtaNix;
 
 /// <summary>
 /// One mission of a story (StoryModeTable): the story's unique, the mission's index in it, the
@@ -6,7 +6,7 @@ using ValtaNix.NDataReader;
 /// mission row of a story), and the mission's enemy general, background, boss command, comment
 /// and the dialogues played before and after it.
 /// </summary>
-public class StoryModeTable
+public class StoryModeTable : NrTableData
 {
     public int unique;
     public short index;
@@ -24,7 +24,7 @@ public class StoryModeTable
     /// <summary>
     /// Columns in the order of the fields.
     /// </summary>
-    public void SetData(Row tsRow)
+    public override void SetData(NDataReader.Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out unique);
