@@ -295,9 +295,7 @@ public class DLG_MGMG_Ranking : Form
 				long sellerTotalFriendship = userMGMGInfo.GetSellerTotalFriendship(seller);
 				int currentGradeFriendship = NrTSingleton<MGMGManager>.Instance.GetCurrentGradeFriendship(sellerTotalFriendship);
 				string text2 = Plugin_Common.Number_Format((long)currentGradeFriendship);
-				// Unlike the rows, the grade name here is looked up straight from the total
-				// friendship, not from a grade number.
-				string friendShipGradeName = NrTSingleton<MGMGManager>.Instance.GetFriendShipGradeName(sellerTotalFriendship);
+				string friendShipGradeName = NrTSingleton<MGMGManager>.Instance.GetFriendShipGradeName(NrTSingleton<MGMGManager>.Instance.GetGrade(sellerTotalFriendship));
 				if (this.LB_MyRank1 != null)
 				{
 					this.LB_MyRank1.text = text;
