@@ -1,0 +1,71 @@
+using Teldetec.Framework.Stage;
+
+/// <summary>
+/// The HUD's left menu: the way between the territory and the world map, and the war history.
+/// </summary>
+public class MainLeft_Dlg : Form
+{
+    private UITextButton m_BT_World;
+    private UITextButton m_BT_Territory;
+    private UITextButton m_BT_WarList;
+
+    public override void OnInitComponent()
+    {
+        base.container.isFormBg = false;
+        m_BT_World = GetControl<UITextButton>("BT_World");
+        m_BT_World.Click = (UITextButton obj) => MoveWorld();
+        m_BT_Territory = GetControl<UITextButton>("BT_Territory");
+        m_BT_Territory.Click = (UITextButton obj) => MoveTerritory();
+        m_BT_WarList = GetControl<UITextButton>("BT_WarList");
+        m_BT_WarList.Click = (UITextButton obj) => ShowWarList();
+    }
+
+    public override void OnInitData()
+    {
+        Refresh();
+    }
+
+    public override void OnEnter()
+    {
+    }
+
+    public override void OnClose()
+    {
+    }
+
+    public override void OnRefresh()
+    {
+        Refresh();
+    }
+
+    /// <summary>
+    /// Shows the button to the scene the player is not in.
+    /// </summary>
+    public void Refresh()
+    {
+        bool bWorld = Scene.IsCurScene(Scene.Type.WORLD);
+        m_BT_World.gameObject.SetActive(!bWorld);
+        m_BT_Territory.gameObject.SetActive(bWorld);
+    }
+
+    public void MoveWorld()
+    {
+        if (!Scene.IsCurScene(Scene.Type.WORLD))
+        {
+            GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.WORLD);
+        }
+    }
+
+    public void MoveTerritory()
+    {
+        if (!Scene.IsCurScene(Scene.Type.TERRITORY))
+        {
+            GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.TERRITORY);
+        }
+    }
+
+    public void ShowWarList()
+    {
+        MonoBehaviour_Singleton<UIMgr>.Instance.Open<WarHistory_Dlg>(G_ID.WARHISTORY_DLG, string.Empty);
+    }
+}
