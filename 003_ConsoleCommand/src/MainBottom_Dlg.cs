@@ -81,7 +81,7 @@ public class MainBottom_Dlg : Form
     {
         int unique = NrTSingleton<ChallengeManager>.Instance.PeekRecommendChallengeTable();
         ChallengeTable table = unique < 0 ? null : NrTSingleton<ChallengeManager>.Instance.GetChallengeTable(unique);
-        m_La_Challenge.text = table == null ? string.Empty : NrTSingleton<TableText>.Instance.GetText("Challenge", table.m_szTitleTextKey);
+        m_La_Challenge.text = table == null ? string.Empty : NrTSingleton<TableText>.Instance.GetText("challenge", table.m_szTitleTextKey);
     }
 
     /// <summary>
