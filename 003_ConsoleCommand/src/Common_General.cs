@@ -1681,7 +1681,7 @@ public static class Common_General
             // GetGeneralStateForBuildigUpgrade returns a percent, so this turns it into a
             // fraction. Example: 15 gives 0.15.
             tkGeneralValue = GetGeneralStateForBuildigUpgrade(generalId) * 0.01f;
-            stat2 = NrTSingleton<NewGuildManager>.Instance.GetGuildSkillStat(NEWGUILD.NewGuildDefine.eNEWGUILD_SKILL_TYPE.eNEWGUILD_SKILL_TYPE_C_BUILDING_SYN_TIME);
+            stat2 = NrTSingleton<NewGuildManager>.Instance.GetGuildSkillStat(NEWGUILD.NewGuildDefine.eNEWGUILD_SKILL_TYPE.eNEWGUILD_SKILL_BUILDTIME_PER);
         }
         stat = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(stat, generalId, 13600);
 

@@ -594,7 +594,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 						// support button
 						else if (building.BuildingStatus == (int)eBUILDSTATUS.REQUEST)
 						{
-							Show_GuildSupportButton(building, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.UPGRADE);
+							Show_GuildSupportButton(building, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_BUILDING_UPGRADE);
 						}
 					}
 					else

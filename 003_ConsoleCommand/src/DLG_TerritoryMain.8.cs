@@ -196,14 +196,14 @@ public partial class DLG_TerritoryMain : Form , IUpdateable, IDragInertiaPanel
                     // 강화.
                     m_arrCellData[blacksmith_CellPos].m_laSolName.text      = ForgeManager.ReinforceOutputEquipName;
                     m_arrCellData[blacksmith_CellPos].m_laSolNum.gameObject.SetActive(false);
-                    Show_GuildSupportButton(blackBuilding, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.REINFORCE);
+                    Show_GuildSupportButton(blackBuilding, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_FORGE_REINFORCE);
                 }
                 else
                 {
                     // 제조.
                     m_arrCellData[blacksmith_CellPos].m_laSolName.text      = Item_Total_Manager.Get_Instance().GetItemNameByItemID(ForgeManager.GetWorkItemUnique());
                     m_arrCellData[blacksmith_CellPos].m_laSolNum.text       = ForgeManager.GetWorkItemCountSum(ForgeManager.GetSoldierID()).ToString();
-                    Show_GuildSupportButton(blackBuilding, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.FORGING);
+                    Show_GuildSupportButton(blackBuilding, NEWGUILD.NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_FORGE_PRODUCE);
                 }
 
 

@@ -383,7 +383,7 @@ public class DLG_World_BigMap : Form, IUpdateable
             {
                 continue;
             }
-            if (memberList[i].GetRank() == NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.LEADER)
+            if (memberList[i].GetRank() == NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER)
             {
                 if (null == BT_MarkGuildMaster)
                 {

@@ -412,7 +412,7 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 	/// </summary>
 	public int GetMaxMemberNum()
 	{
-		return this.m_iMaxMemberNum + (int)this.m_NewGuild.GetGuildSkillStat(NewGuildDefine.eNEWGUILD_SKILL_TYPE.MEMBER);
+		return this.m_iMaxMemberNum + (int)this.m_NewGuild.GetGuildSkillStat(NewGuildDefine.eNEWGUILD_SKILL_TYPE.eNEWGUILD_SKILL_ADD_MEMBER);
 	}
 
 	/// <summary>
@@ -456,13 +456,13 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		this.rankTexts = new Dictionary<NewGuildDefine.eNEWGUILD_MEMBER_RANK, string>();
 		string empty = string.Empty;
 		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1652");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_NEWBIE, empty);
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_INITIATE, empty);
 		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("721");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MEMBER, empty);
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR, empty);
 		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1653");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_ELITE, empty);
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_OFFICER, empty);
 		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("718");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUBMASTER, empty);
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUB_MASTER, empty);
 		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("533");
 		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER, empty);
 		if (!this.rankTexts.ContainsKey(eRank))
@@ -480,16 +480,16 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		string result = string.Empty;
 		switch (eRank)
 		{
-		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_NEWBIE:
+		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_INITIATE:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1944");
 			break;
-		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MEMBER:
+		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1943");
 			break;
-		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_ELITE:
+		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_OFFICER:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1942");
 			break;
-		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUBMASTER:
+		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUB_MASTER:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1941");
 			break;
 		case NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER:
@@ -610,46 +610,56 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		string empty = string.Empty;
 		switch ((NewGuildDefine.eNEWGUILD_RESULT)a_nResult)
 		{
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_FAIL:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST_VALDATEC:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST_DATA:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_ALREADY_PACKET:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("331");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_ENOUGH_LEVEL:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NOLEVEL:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("0");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_ENOUGH_MONEY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NOGOLD:
 			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2466");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_LEAVE_TIME_LIMIT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_OUT_CHECK_HOUR:
 			// Shows its own message box and leaves the message text empty, so no system message
 			// follows.
 			this.NewGuildResultOutCheckHour();
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_ALREADY_GUILD_MEMBER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ALREADY_GUILDMEMBER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("760");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_MASTER:
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_SUBMASTER:
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NO_AUTHORITY:
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_ENOUGH_RANK:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTAUTHORITY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_DELETE_NOTMASTER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTAUTHORITY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_MAX_ADMIN:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_MAX_SUBMASTER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_ETC:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MEMBER_NOT_FOUND:
 			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("249");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_GUILD_NAME_EXIST:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_OVERLAP:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("761");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_GUILD_NAME_INVALID:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_GUILDNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_CHARNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_LENGTHOVER_GUILDNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NAME_FAILED:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGENAME_EMPTY:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("762");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MAX_GUILD:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_MAX:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("763");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MAX_MEMBER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTADDMEMBER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_OVERMEMBER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("780");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MAX_APPLICANT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_FULL:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("781");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_ALREADY_APPLY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_ALREADY:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("764");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_APPLICANT:
@@ -661,61 +671,68 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_ENOUGH_FUND:
 			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("24");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_LEVEL_LIMIT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_LIMIT_LEVEL:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("766");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_MILITARY_LIMIT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_LIMIT_MP:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("767");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUBNAME_EXIST:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_SHORTGUILDNAME_OVERLAP:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUBNAME_INVALID:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_SHORTGUILDNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_LENGTHOVER_SHORTGUILDNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_MINLENGTH_SHORTGUILDNAME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_SHORTGUILDNAME_FAILED:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGESUBNAME_EMPTY:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MASTER_CANNOT_LEAVE:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_LEAVE_MASTER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("782");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NEWBIE_LIMIT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_NEWBIE_LIMITTIME:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("768");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLY_CANCEL:
 			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("873");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_NOT_EXIST:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTEXIST:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("769");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_NOT_ENOUGH_FUND:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("771");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_MAX_LEVEL:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_OVERFLOW:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("770");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_LIMIT_TIME:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_ALREADY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_NOTLIMIT:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1517");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_NOT_OPEN:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1516");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_ALREADY:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_TIMEOVER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_NOT_EXIST:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_MAX:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_COUNTOVER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1699");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_SELF:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1698");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_SOLDOUT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_ITEMNUM:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LIMIT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_INVENTORY_OVER:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_ITEMCOUNT_OVER:
 			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
 			break;
-		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_NOT_ENOUGH_FUND:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_GUILDPOINT:
+		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_CONTRIBUTE:
 			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2152");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_INVITE_FAIL:
@@ -730,7 +747,7 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		// The applicant is gone on the server, so the local entry for the pending request is
 		// removed and the counts and member window are refreshed. When nothing is pending (ID 0)
 		// the method returns here, and the "not exist" message is not shown either.
-		if (a_nResult == (int)NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_NOT_EXIST)
+		if (a_nResult == (int)NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTEXIST)
 		{
 			if (this._lRequestApplicantUserId == 0L)
 			{
@@ -1016,19 +1033,19 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		string result = string.Empty;
 		switch ((NewGuildDefine.eNEWGUILD_SUPPORT_TYPE)SupportType)
 		{
-		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_SUPPORT_TYPE_EATSongPain:
+		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_BUILDING_UPGRADE:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1341");
 			break;
-		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_SUPPORT_TYPE_EATSharin:
+		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_FORGE_PRODUCE:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1343");
 			break;
-		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_SUPPORT_TYPE_EATDevilsPower:
+		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_HEAL_SOLDIER:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1344");
 			break;
-		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_SUPPORT_TYPE_EATMithExam:
+		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_STAFFOFFICE_RESEARCH:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1342");
 			break;
-		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_SUPPORT_TYPE_EATCochFrence:
+		case NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_FORGE_REINFORCE:
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("3227");
 			break;
 		}

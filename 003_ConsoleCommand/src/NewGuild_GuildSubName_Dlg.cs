@@ -60,7 +60,7 @@ public class NewGuild_GuildSubName_Dlg : EzForm
 		}
 
 		NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK eRank = NewGuild.GetMemberRank( NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID );
-		if (eRank != NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.GUILD_MEMBER_RANK_HG )
+		if (eRank != NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER )
 		{
 			Close();
 			return;

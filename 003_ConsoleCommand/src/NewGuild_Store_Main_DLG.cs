@@ -122,7 +122,7 @@ public class NewGuild_Store_Main_DLG : Form
 
 	private NewGuild_Store_Main_DLG.E_STORE_TYPE m_eStoreType;
 
-	private NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE m_eGradeType = NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE.eGRADE_NORMAL;
+	private NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE m_eGradeType = NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE.eNEWGUILD_GRADE_ONE;
 
 	public bool m_bActiveInfo = false;
 
@@ -160,7 +160,7 @@ public class NewGuild_Store_Main_DLG : Form
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "UI_OPEN", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
 		this.m_TB_GroupTab.selectIndex = 0u;
-		this.SetGradeType(NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE.eGRADE_NORMAL);
+		this.SetGradeType(NEWGUILD.NewGuildDefine.eNEWGUILD_GRADE_TYPE.eNEWGUILD_GRADE_ONE);
 	}
 
 	public override void OnHide()

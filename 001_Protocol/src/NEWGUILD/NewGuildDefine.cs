@@ -247,8 +247,8 @@ namespace NEWGUILD
 
         /// <summary>
         /// Every code is explicit and grouped in tens per feature, so adding one never renumbers
-        /// the others. Only 0 means success. MAX is 105, one past STORE_ITEMCOUNT_OVER, and is not
-        /// a count of codes because of the gaps.
+        /// the others. Only 0 means success. MAX is 119, one past INVITE_FAIL, and is not a count of
+        /// codes because of the gaps.
         /// </summary>
         public enum eNEWGUILD_RESULT
         {
@@ -321,6 +321,19 @@ namespace NEWGUILD
             eNEWGUILD_RESULT_STORE_LACK_ITEMNUM = 102,				// [길드교관상점] 아이템 갯수 부족
             eNEWGUILD_RESULT_STORE_INVENTORY_OVER = 103,			// [길드교관상점] 빈 인벤토리 부족
             eNEWGUILD_RESULT_STORE_ITEMCOUNT_OVER = 104,			// [길드교관상점] 아이템 보유 갯수 초과
+
+            /// <summary>
+            /// Results the client has a message for but the server's codes above don't name.
+            /// </summary>
+            eNEWGUILD_RESULT_MEMBER_NOT_FOUND = 110,
+            eNEWGUILD_RESULT_NOT_APPLICANT = 111,
+            eNEWGUILD_RESULT_NOT_MEMBER = 112,
+            eNEWGUILD_RESULT_NOT_ENOUGH_FUND = 113,
+            eNEWGUILD_RESULT_APPLY_CANCEL = 114,
+            eNEWGUILD_RESULT_SKILL_NOT_ENOUGH_FUND = 115,
+            eNEWGUILD_RESULT_SUPPORT_NOT_EXIST = 116,
+            eNEWGUILD_RESULT_SUPPORT_SELF = 117,
+            eNEWGUILD_RESULT_INVITE_FAIL = 118,
 
             eNEWGUILD_RESULT_MAX,
         }
