@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using static ValtaNix.NDataReader;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
-using Protocol.Client.Twn;
 using UnityEngine;
 using NewResourceTable;
 

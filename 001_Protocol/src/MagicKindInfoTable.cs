@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Protocol;
 using Protocol.Plugin;
-using Protocol.Plugin.Country;
 
 
 /// <summary>

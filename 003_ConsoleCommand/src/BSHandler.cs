@@ -2,7 +2,6 @@ using System.Security.Cryptography;
 using UnityEngine;
 using ValtaNix.BillingServer;
 using ValtaNix.BillingServer.PROTOCOL;
-using ValtaNix.NConvert;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Global;
-using Network;
 using NrCharTable;
 using UnityEngine;
 using UnityForms;

@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol.Plugin;
-using Protocol.Plugin.General;
-using Protocol.Plugin.User;
-using Protocol.Plugin.Building;
-using Protocol.Plugin.Annex;
 using System;
 using Protocol.Plugin.Define;
-using Protocol.GameCube.Outcome;
-using Protocol.Plugin.Item;
 using TsLibs;
 using static TsPlatform;
 using TsCommon;

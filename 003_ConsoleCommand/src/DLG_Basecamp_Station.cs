@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol_CHAR_INFO;
 
 public class DLG_Basecamp_Station : UnityForms.EzForm 
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol_CHAR_INFO;
 
 public class DLG_Basecampinfo : UnityForms.EzForm
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Protocol_ITEM;
 
 public class DLG_Equipsimple : UnityForms.EzForm
 {

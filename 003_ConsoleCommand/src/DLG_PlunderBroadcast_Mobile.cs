@@ -3,7 +3,6 @@ using UnityEngine;
 using Protocol.Plugin.Define;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.VARIABLE;
 using UnityForms;
 
 public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG

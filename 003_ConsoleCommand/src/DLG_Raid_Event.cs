@@ -2,7 +2,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.LOGIN;
 using Protocol.Plugin.Define;
-using Protocol.Plugin.Event.EventParams;
 using System;
 using System.Collections;
 using System.Collections.Generic;

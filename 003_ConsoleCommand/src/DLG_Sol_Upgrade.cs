@@ -1,7 +1,6 @@
 using UnityEngine;
 using Teldetec.Memory;
 using PROTOCOL;
-using PROTOCOL.GAME.INCLUDED;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 

@@ -3,8 +3,6 @@ using UnityForms;
 using TsBundle;
 using Protocol;
 using Protocol.Plugin.Define;
-using Protocol.Define;
-using Protocol.MsgArg;
 
 public class DLG_TerritoryButtons : EzForm
 {

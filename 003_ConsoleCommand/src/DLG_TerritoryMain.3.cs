@@ -5,7 +5,6 @@ using UnityEngine;
 using GameMessage;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol.Packet;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using GAME;

@@ -1,7 +1,6 @@
 using System;
 using ArabicSupport;
 using PROTOCOL;
-using PROTOCOL.GUILD;
 using Protocol.Plugin.Define;
 using UnityEngine;
 using UnityForms;

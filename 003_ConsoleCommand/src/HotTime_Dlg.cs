@@ -1,5 +1,4 @@
 using UnityForms;
-using PROTOCOL.GAME.ServerDownload;
 using ClientDownLoad;
 using UnityEngine;
 

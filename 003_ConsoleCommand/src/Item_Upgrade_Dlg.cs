@@ -7,8 +7,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.WORLD;
-using PROTOCOL.WORLD.Event;
-using Protocol_ITEM;
 
 
 public class Item_Upgrade_Dlg : Form

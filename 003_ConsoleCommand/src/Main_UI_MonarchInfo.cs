@@ -3,8 +3,6 @@ using UnityForms;
 using System.Collections.Generic;
 using System.Text;
 using Protocol;
-using Protocol.MsgArg;
-using Protocol.Define;
 using Protocol.Plugin.Define;
 
 /// <summary>

@@ -7,7 +7,6 @@ using FastAStar;
 using TsXmlSerializer;
 using ValtaNix;
 using Protocol.Plugin.Define;
-using Protocol.Plugin.Protocol.Message;
 
 
 /// <summary>

@@ -4,21 +4,9 @@ using System;
 using Protocol;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
-using Protocol.LoginServer;
 using PROTOCOL.GAME;
 using PROTOCOL;
-using PROTOCOL.CASH;
-using PROTOCOL.ITEM;
-using PROTOCOL.EVENT;
 using PROTOCOL.WORLD;
-using PROTOCOL.WORLD.Info;
-using PROTOCOL.WORLD.Push;
-using PROTOCOL.QUEST;
-using PROTOCOL.MESSENGER;
-using PROTOCOL.BATTLE;
-using PROTOCOL.VSBATTLE;
-using PROTOCOL.ENTRYTRIAL;
-using PROTOCOL.ETC_MESSENGER;
 
 public class MsgBox_Scout_Dlg : Form
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME.REQUEST;
 using Protocol.Plugin.Define;
 
 /// <summary>

@@ -10,7 +10,6 @@ using Teldetec.Framework.Iview;
 using UnityForms;
 using PROTOCOL.GAME;
 using TBoard;
-using PROTOCOL.WAITSERVER;
 using WebDXCLILib;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Teldetec.Framework;

@@ -3,14 +3,7 @@ using UnityEngine;
 using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.ITEM;
-using PROTOCOL.BILLING;
-using PROTOCOL.BUDDY;
-using PROTOCOL.MISSION;
-using PROTOCOL.PVP;
 using Protocol.Plugin;
-using Protocol.ConnectServer;
-using Network;
 
 /// <summary>
 /// Dialog that trades a hero's surplus souls for that hero's upgrade item; Init must run before the

@@ -6,7 +6,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.WORLD;
-using PROTOCOL.WORLD.ID;
 using Teldetec.Framework.Stage;
 using Protocol.Plugin.Define;
 

@@ -5,12 +5,10 @@ using Shared;
 using Protocol;
 using GUIDefine;
 using Define.CharacterInventory;
-using Protocol.Data;
 using PROTOCOL;
 using CalreVik;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using PROTOCOL.GAME.Define;
 using GAME;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Protocol;
 using Protocol.Plugin.Define;
-using Protocol.Plugin.Struct;
 using Teldetec.Framework.Stage;
 using Teldetec.Memory;
 using tk2dRuntime.TileMap;

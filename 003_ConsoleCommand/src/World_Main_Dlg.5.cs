@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
 using PROTOCOL.GAME;
-using PROTOCOL.SNS;
 using Protocol.Plugin.Define;
 using PROTOCOL;
-using PROTOCOL.EVENT;
-using PROTOCOL.RESOURCE;
 using LitJson;
 using System.Runtime.InteropServices;
 

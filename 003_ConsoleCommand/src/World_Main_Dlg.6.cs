@@ -1,7 +1,5 @@
 using NBennyAction;
 using Protocol.Plugin.Define;
-using Protocol.Plugin.Payload;
-using Protocol.Plugin.Status;
 using System;
 using TsBundle;
 using static TsLog;

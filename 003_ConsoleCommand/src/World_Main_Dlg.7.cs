@@ -8,7 +8,6 @@ using DBDATA;
 
 using Protocol;
 
-using Network;
 using PROTOCOL;
 using PROTOCOL.GAME;
 

@@ -1,7 +1,6 @@
 using Protocol;
 using Protocol.Plugin;
 using PROTOCOL;
-using PROTOCOL.BATTLE;
 
 namespace PROTOCOL
 {

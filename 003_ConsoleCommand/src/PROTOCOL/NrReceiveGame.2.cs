@@ -1,10 +1,8 @@
 using System;
 using Protocol;
 using Protocol.Plugin;
-using Protocol.Plugin.Common;
 using Protocol.Plugin.Define;
 using PROTOCOL.GAME;
-using PROTOCOL.DATACENTER;
 using PROTOCOL.LOGIN;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Protocol.Plugin.Define;
-using PROTOCOL.Plugin.Inside;
 
 
 namespace PROTOCOL

@@ -1,9 +1,5 @@
 using DataBase;
 using Protocol.Plugin;
-using Protocol.Plugin.Zip;
-using Protocol.Define;
-using Protocol.Plugin.Security;
-using Protocol.Plugin.Authoirty;
 
 namespace PROTOCOL.GAME
 {
