@@ -532,7 +532,7 @@ public class General_Evolution_Dlg : Form
 		// or giving feedback.
 		switch (countryID)
 		{
-			case eCOUNTRY.WEI:
+			case eCOUNTRY.eCOUNTRY_WEI:
 
 				if (Common_Item.GetItemNum(700904L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWICost(general.GetGrade()))
 				{
@@ -550,7 +550,7 @@ public class General_Evolution_Dlg : Form
 				reqWI.m_i64GeneralID = m_General_Gid;
 				PROTOCOL.SendPacket.GetInstance().SendObject(51500, reqWI);
 				break;
-			case eCOUNTRY.SHU:
+			case eCOUNTRY.eCOUNTRY_SHU:
 
 				if (Common_Item.GetItemNum(700905L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneSHUCost(general.GetGrade()))
 				{
@@ -565,7 +565,7 @@ public class General_Evolution_Dlg : Form
 				reqSHU.m_i64GeneralID = m_General_Gid;
 				PROTOCOL.SendPacket.GetInstance().SendObject(51500, reqSHU);
 				break;
-			case eCOUNTRY.WU:
+			case eCOUNTRY.eCOUNTRY_WU:
 				if (Common_Item.GetItemNum(700906L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWUCost(general.GetGrade()))
 				{
 					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("3324");

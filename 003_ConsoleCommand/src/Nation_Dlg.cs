@@ -59,17 +59,17 @@ public class Nation_Dlg : Form
 		m_BT_Wi = dataBindContext.Get<UITextButton>("BT_Wi");
 		m_BT_Wi.Click = ClickNation;
 		m_BT_Wi.Init_BgTexture(string.Empty);
-		m_BT_Wi.data = eCOUNTRY.COUNTRY_WEI;
+		m_BT_Wi.data = eCOUNTRY.eCOUNTRY_WEI;
 
 		m_BT_Chok = dataBindContext.Get<UITextButton>("BT_Chok");
 		m_BT_Chok.Click = ClickNation;
 		m_BT_Chok.Init_BgTexture(string.Empty);
-		m_BT_Chok.data = eCOUNTRY.COUNTRY_SHOK;
+		m_BT_Chok.data = eCOUNTRY.eCOUNTRY_SHU;
 
 		m_BT_O = dataBindContext.Get<UITextButton>("BT_O");
 		m_BT_O.Click = ClickNation;
 		m_BT_O.Init_BgTexture(string.Empty);
-		m_BT_O.data = eCOUNTRY.COUNTRY_OU;
+		m_BT_O.data = eCOUNTRY.eCOUNTRY_WU;
 
 		m_La_NationHistory = dataBindContext.Get<UILabel>("La_NationHistory");
 
@@ -192,19 +192,19 @@ public class Nation_Dlg : Form
 		
 		switch( country )
 		{
-		case eCOUNTRY.COUNTRY_WEI:
+		case eCOUNTRY.eCOUNTRY_WEI:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "SELECT_WE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			m_La_NationHistory.text = NrTSingleton<TableText>.Instance.GetTextByInterface("351");
 			BundleDownload( m_DT_SelectNation, m_ImagePath_Wi );
 			m_DT_SelectNation2.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D("Win_I_NationWe");
 			break;
-		case eCOUNTRY.COUNTRY_SHOK:
+		case eCOUNTRY.eCOUNTRY_SHU:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "SELECT_CHOCK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			m_La_NationHistory.text = NrTSingleton<TableText>.Instance.GetTextByInterface("352");
 			BundleDownload( m_DT_SelectNation, m_ImagePath_Chok );
 			m_DT_SelectNation2.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D("Win_I_NationChock");
 			break;
-		case eCOUNTRY.COUNTRY_OU:
+		case eCOUNTRY.eCOUNTRY_WU:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "SELECT_OH", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			m_La_NationHistory.text = NrTSingleton<TableText>.Instance.GetTextByInterface("353");
 			BundleDownload( m_DT_SelectNation, m_ImagePath_O );
@@ -224,9 +224,9 @@ public class Nation_Dlg : Form
 	{
 		switch (country)
 		{
-			case eCOUNTRY.COUNTRY_WEI:		return "_PlayClipAtPoint= ui_sfx_select_we";
-			case eCOUNTRY.COUNTRY_SHOK:		return "_PlayClipAtPoint= ui_sfx_select_chock";
-			case eCOUNTRY.COUNTRY_OU:		return "_PlayClipAtPoint= ui_sfx_select_oh";
+			case eCOUNTRY.eCOUNTRY_WEI:		return "_PlayClipAtPoint= ui_sfx_select_we";
+			case eCOUNTRY.eCOUNTRY_SHU:		return "_PlayClipAtPoint= ui_sfx_select_chock";
+			case eCOUNTRY.eCOUNTRY_WU:		return "_PlayClipAtPoint= ui_sfx_select_oh";
 		}
 
 		return string.Empty;
@@ -254,11 +254,11 @@ public class Nation_Dlg : Form
 
 		if( m_Country == eCOUNTRY.NONE )
 		{
-			m_Country = eCOUNTRY.COUNTRY_OU;
+			m_Country = eCOUNTRY.eCOUNTRY_WU;
 		}
 		else if( (int)m_Country >= (int)eCOUNTRY.MAX )
 		{
-			m_Country = eCOUNTRY.COUNTRY_WEI;
+			m_Country = eCOUNTRY.eCOUNTRY_WEI;
 		}
 
 		SetNationInfo(m_Country);

@@ -150,7 +150,7 @@ public class Soul_Exchange_Dlg : Form
         // grade not listed leaves the rate at its previous value, which is zero on a fresh dialog.
         switch (country)
         {
-            case Define.eCOUNTRY.WEI:
+            case Define.eCOUNTRY.eCOUNTRY_WEI:
                 {
                     DT_Reward.spriteName = "icon_upstone1";
 
@@ -183,7 +183,7 @@ public class Soul_Exchange_Dlg : Form
 
                 }
                 break;
-            case Define.eCOUNTRY.SHU:
+            case Define.eCOUNTRY.eCOUNTRY_SHU:
                 {
                     DT_Reward.spriteName = "icon_upstone2";
                     La_BuyExplain.text = NrTSingleton<TableText>.Instance.GetTextByToolTip("700905");
@@ -212,7 +212,7 @@ public class Soul_Exchange_Dlg : Form
                     
                 }
                 break;
-            case Define.eCOUNTRY.WOU:
+            case Define.eCOUNTRY.eCOUNTRY_WU:
                 {
                     DT_Reward.spriteName = "icon_upstone3";
                     La_BuyExplain.text = NrTSingleton<TableText>.Instance.GetTextByToolTip("700906");

@@ -502,13 +502,13 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         ti.Regist(new NrBaseBuffState(CDefinePath.BUFF_STATE_PATH));
 
         // 장수대사 테이블
-        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_WI_PATH, Protocol.Plugin.Define.eCOUNTRY.WEI));
+        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_WI_PATH, Protocol.Plugin.Define.eCOUNTRY.eCOUNTRY_WEI));
 
         // Second country instance of the same table type.
-        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_CHOK_PATH, Protocol.Plugin.Define.eCOUNTRY.SHOK));
+        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_CHOK_PATH, Protocol.Plugin.Define.eCOUNTRY.eCOUNTRY_SHU));
 
         // Third country instance of the same table type.
-        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_O_PATH, Protocol.Plugin.Define.eCOUNTRY.OU));
+        ti.Regist(new NrTable_CharTalkTable(CDefinePath.CHAR_TALK_O_PATH, Protocol.Plugin.Define.eCOUNTRY.eCOUNTRY_WU));
 
         // 시즌 정보 테이블
         ti.Regist(new NrTableSeasonInfo(CDefinePath.SEASON_INFO_PATH));

@@ -405,11 +405,11 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
         if (null == myChar)
             return;
 
-        if (myChar.COUNTRY == Protocol.Plugin.Define.eCOUNTRY.WEI)
+        if (myChar.COUNTRY == Protocol.Plugin.Define.eCOUNTRY.eCOUNTRY_WEI)
         {
             m_nKind = 164;
         }
-        else if (myChar.COUNTRY == Protocol.Plugin.Define.eCOUNTRY.SHU)
+        else if (myChar.COUNTRY == Protocol.Plugin.Define.eCOUNTRY.eCOUNTRY_SHU)
         {
             m_nKind = 14;
         }

@@ -1,7 +1,8 @@
 namespace Protocol.Plugin.Define
 {
 	/// <summary>
-	/// The eCOUNTRY values that packets and tables carry; each member has a value of its own.
+	/// The country of a character; each member has a value of its own. Each of the three kingdoms
+	/// stands under one name (eCOUNTRY_WEI, eCOUNTRY_SHU, eCOUNTRY_WU), which every caller uses.
 	/// </summary>
 	public enum eCOUNTRY
 	{
@@ -10,19 +11,10 @@ namespace Protocol.Plugin.Define
 		eCOUNTRY_SHU = 2,
 		eCOUNTRY_WEI = 3,
 		eCOUNTRY_WU = 4,
-		WEI = 5,
-		SHU = 6,
-		WU = 7,
 		OTHER = 8,
-		COUNTRY_WEI = 9,
-		COUNTRY_SHOK = 10,
-		COUNTRY_OU = 11,
 		LEON = 12,
 		LUPIN = 13,
 		TITAN = 14,
-		WOU = 15,
-		SHOK = 16,
-		OU = 17,
 		COUNTRY_A = 18,
 		COUNTRY_B = 19,
 		MAX = 20,
