@@ -1,6 +1,10 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using PROTOCOL;
-using PROTOCOL.GAME;
-using ValtaNix.Net.Serialization;
+using PROTOCOL.GAME.ID;
+using PROTOCOL.WORLD;
 using Xunit;
 
 namespace Game.Tests
@@ -8,30 +12,63 @@ namespace Game.Tests
     [Collection("Game")]
     public class ProtocolTests
     {
+        /// <summary>
+        /// A request goes out as the game sends it (SendPacket over the game server connection,
+        /// here to a listener of the test's own) and the bytes that arrive read back equal.
+        /// </summary>
         [Fact]
         public void RequestPacketIsWrittenAndReadBackEqual()
         {
-            GS_CASH_MALL_OTP_REQ req = new GS_CASH_MALL_OTP_REQ();
-            req.ui8ExternCall = 1;
-            req.i32Web_Width = 1280;
-            req.i32Web_Height = -720;
-            "https://shop/".CopyTo(0, req.szURL, 0, 13);
-            "sig".CopyTo(0, req.signature, 0, 3);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                Assert.True(BaseNet_Game.GetInstance().ConnectGameServer(IPAddress.Loopback.ToString(), port));
+                using (TcpClient server = listener.AcceptTcpClient())
+                {
+                    WS_CONNECT_GAMESERVER_REQ req = new WS_CONNECT_GAMESERVER_REQ();
+                    req.i64PacketKey = -5;
+                    req.CHID = 3;
+                    req.CID = 1234567890123;
+                    req.eCountryCode = 2;
+                    Assert.True(SendPacket.GetInstance().SendObject(ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, req));
 
-            byte[] body = new RawSerializer(req.GetType(), false).Serialize(req);
-            Assert.Equal(1 + 4 + 4 + (1025 + 512 + 512) * 2, body.Length);
+                    NetworkStream stream = server.GetStream();
+                    byte[] head = ReadExactly(stream, 8);
+                    int size = BitConverter.ToInt32(head, 0);
+                    int id = BitConverter.ToInt32(head, 4);
+                    Assert.Equal((int)ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, id);
+                    Assert.Equal(8 + 8 + 2 + 8 + 4, size);
 
-            NkDeserializePacket packet = new NkDeserializePacket(0, body);
-            GS_CASH_MALL_OTP_REQ back = packet.GetPacket<GS_CASH_MALL_OTP_REQ>();
-            Assert.Equal(req.ui8ExternCall, back.ui8ExternCall);
-            Assert.Equal(req.i32Web_Width, back.i32Web_Width);
-            Assert.Equal(req.i32Web_Height, back.i32Web_Height);
-            Assert.Equal(req.szURL, back.szURL);
-            Assert.Equal(req.purchaseData, back.purchaseData);
-            Assert.Equal(req.signature, back.signature);
+                    NkDeserializePacket packet = new NkDeserializePacket(id, ReadExactly(stream, size - 8));
+                    WS_CONNECT_GAMESERVER_REQ back = packet.GetPacket<WS_CONNECT_GAMESERVER_REQ>();
+                    Assert.Equal(req.i64PacketKey, back.i64PacketKey);
+                    Assert.Equal(req.CHID, back.CHID);
+                    Assert.Equal(req.CID, back.CID);
+                    Assert.Equal(req.eCountryCode, back.eCountryCode);
+                    Assert.Equal(0, packet.RemainSize);
+                }
+            }
+            finally
+            {
+                BaseNet_Game.GetInstance().Quit();
+                listener.Stop();
+            }
+        }
 
-            // The body is used up: a further record reads as none.
-            Assert.Null(packet.GetPacket<GS_CASH_MALL_OTP_REQ>());
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] bytes = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(bytes, read, count - read);
+                if (n <= 0)
+                    throw new EndOfStreamException();
+                read += n;
+            }
+            return bytes;
         }
     }
 }
