@@ -8,7 +8,6 @@ using PROTOCOL.GAME;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using GAME;
-using Share;
 
 using NType = GAME_Type;
 using NEWGUILD;
@@ -16,7 +15,6 @@ using NEWGUILD;
 using Teldetec.Framework;
 using Teldetec.Framework.Stage;
 
-using WebHttp;
 using PROTOCOL.GAME.ID;
 using CASHSHOP.SIGNATURE;
 using UnityDefine;

@@ -4,6 +4,7 @@ using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using Protocol.Plugin;
+using Define = Protocol.Plugin.Define;
 
 /// <summary>
 /// Dialog that trades a hero's surplus souls for that hero's upgrade item; Init must run before the

@@ -1,4 +1,3 @@
-using NBennyAction;
 using Protocol.Plugin.Define;
 using System;
 using TsBundle;

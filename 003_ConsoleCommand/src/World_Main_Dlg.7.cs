@@ -11,8 +11,6 @@ using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
 
-using TBLDATA;
-using ClientDataStructure;
 using TapjoyUnity;
 
 
