@@ -1,4 +1,3 @@
-using DataBase;
 using Protocol.Plugin;
 
 namespace PROTOCOL.GAME
