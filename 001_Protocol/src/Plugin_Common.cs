@@ -36,6 +36,8 @@ public static class Plugin_Common
         E_SYSTEM_ON_OFF_TYPE_SIEGE,         //.종족 전쟁
 		E_SYSTEM_ON_OFF_TYPE_RESOURCE,      //자원채굴
         E_SYSTEM_ON_OFF_TYPE_END,
+        // Names the callers use beside the ones above; each a value of its own.
+        WS_SELECT = 10,
     }
 
     public class System_On_Off

@@ -508,7 +508,7 @@ public static class Common_Item
     public static void Send_Tresure_Recommend( long a_lItemUnique, long a_lItemID )
     {
         Plugin_Common.Game_Guide l_cGuide = new Plugin_Common.Game_Guide();
-        l_cGuide.m_nUnique = (int)Plugin_Common.Game_Guide_Event.TREASURE_EQUIP;
+        l_cGuide.m_nUnique = (int)E_GAME_GUIDE.E_GAME_GUIDE_TRESURE_RECOMMEND;
         l_cGuide.m_lValue = a_lItemUnique;
         l_cGuide.m_lValue2 = a_lItemID;
         NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide( l_cGuide );
@@ -1095,7 +1095,7 @@ public static class Common_Item
 
         switch (Plugin_Item.Get_Item_Area(a_cItem.m_lUnique))
         {
-            case Plugin_Item.E_ITEM_AREA.SLOT_BOX:
+            case Plugin_Item.E_ITEM_AREA.BOX:
 
                 // Box items are checked against the player's own general, not the general passed
                 // in.
@@ -1118,7 +1118,7 @@ public static class Common_Item
 
                 break;
             case Plugin_Item.E_ITEM_AREA.STORE:
-            case Plugin_Item.E_ITEM_AREA.CONSUMPTION:
+            case Plugin_Item.E_ITEM_AREA.SUPPLY:
 
                 Plugin_Item.E_SUPPLY_FUNCTION l_eFunction = (Plugin_Item.E_SUPPLY_FUNCTION)l_cInfo.m_byFunctions;
 
@@ -1493,7 +1493,7 @@ public static class Common_Item
                 break;
 
             // 조각아이템 
-			case Plugin_Item.E_ITEM_AREA.ITEM_PIECE_AREA:
+			case Plugin_Item.E_ITEM_AREA.PIECE:
 				{
 					// 조각아이템인벤토리 - 다른인벤과 패킷이 달라 공유못함
 					InvenRefreshLock.Lock();
@@ -1506,7 +1506,7 @@ public static class Common_Item
 				break;
 
 			// 장수조각아이템 
-			case Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA:
+			case Plugin_Item.E_ITEM_AREA.GENERALPIECE:
 				{
 					// General pieces are sent as a notify carrying only unique and count, with no
 					// item copy or slot.
@@ -1518,7 +1518,7 @@ public static class Common_Item
 				break;
 
 			// 장비
-			case Plugin_Item.E_ITEM_AREA.PLUS:
+			case Plugin_Item.E_ITEM_AREA.WEAPON:
 			case Plugin_Item.E_ITEM_AREA.ARMOR:
 			case Plugin_Item.E_ITEM_AREA.ACCESSORY:
 			case Plugin_Item.E_ITEM_AREA.TREASURE:
@@ -1563,7 +1563,7 @@ public static class Common_Item
 
         Plugin_Item.E_ITEM_AREA eItemArea = Plugin_Item.Get_Item_Area(a_cItem.m_lUnique);
         // Any other area shows the generic "cannot use" message.
-        if(eItemArea != Plugin_Item.E_ITEM_AREA.CONSUMPTION)
+        if(eItemArea != Plugin_Item.E_ITEM_AREA.SUPPLY)
         {
             string strText;
             strText = NrTSingleton<TableText>.Instance.GetText("Notify", "235");
@@ -1670,7 +1670,7 @@ public static class Common_Item
 
             switch (Plugin_Item.Get_Item_Area(a_cItem.m_lUnique))
             {
-                case Plugin_Item.E_ITEM_AREA.SLOT_BOX: // 상자아이템
+                case Plugin_Item.E_ITEM_AREA.BOX: // 상자아이템
                     return true;
                 case Plugin_Item.E_ITEM_AREA.STORE: // 상점아이템
                     if (Item_Total_Manager.Get_Instance().Is_Use(a_cItem.m_lUnique) == false)
@@ -1683,7 +1683,7 @@ public static class Common_Item
                         return false;
                     }
                     return true;
-                case Plugin_Item.E_ITEM_AREA.CONSUMPTION: // 소비아이템
+                case Plugin_Item.E_ITEM_AREA.SUPPLY: // 소비아이템
                     switch ((Plugin_Item.E_SUPPLY_FUNCTION)Item_Total_Manager.Get_Instance().Get_Function(a_cItem.m_lUnique))
                     {
                         // 군주 전용 계열은 군주체크 한다.
@@ -1741,7 +1741,7 @@ public static class Common_Item
 
                     return true;
 
-                case Plugin_Item.E_ITEM_AREA.PLUS:       // 무기
+                case Plugin_Item.E_ITEM_AREA.WEAPON:       // 무기
                 case Plugin_Item.E_ITEM_AREA.ARMOR:      // 방어구  
                 case Plugin_Item.E_ITEM_AREA.ACCESSORY:  // 악세서리
                 case Plugin_Item.E_ITEM_AREA.TREASURE:   // 보물    
@@ -2935,7 +2935,7 @@ public static class Common_Item
                 IT_Item.SetTexture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
             }
             //장수 조각 아이템 
-            else if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+            else if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
             {
                 //아이템 설정
                 long itemCompleteUnique = item_info.Get_Complete_Unique(itemUnique);
@@ -2956,8 +2956,8 @@ public static class Common_Item
         //조각아이템 또는 장수조각 마크 표시
         if (DT_Piece != null)
         {
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA || 
-                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_PIECE_AREA)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE || 
+                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.PIECE)
             {
                 DT_Piece.Visible = true;
             }
@@ -2970,7 +2970,7 @@ public static class Common_Item
         //태그: 특정 조건 아이템만 태그 표시 - 스탯 초기화 아이템 or 이름 변경 아이템
         if (DT_Tag != null && LB_Tag != null)
         {
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.CONSUMPTION)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.SUPPLY)
             {
                 // The language index must parse as an integer, because int.Parse throws otherwise.
                 // A positive index shows the tag in colour 1107.
@@ -3004,15 +3004,15 @@ public static class Common_Item
             // Stars are shown only for piece items. A general piece draws from its completed
             // general's star data. An item piece lights as many stars as the completed item's
             // rank, and the rest show the empty star background.
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA || 
-                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_PIECE_AREA)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE || 
+                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.PIECE)
             {
                 //무장 조각 용도이기 때문에 연결된 무장의 FunctionID 값은 동일하므로 그냥 사용
                 long itemCompleteUnique = item_info.Get_Complete_Unique(itemUnique);
                 int iGrade = 0;
 
                 // 정보에 넣을때는 현재 무장의 별갯수 15555 이렇게 넣어준다.
-                if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+                if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
                     iGrade = Item_Total_Manager.Get_Instance().GetItemCompleteGrade(itemUnique);
                 // 정보에 넣을때는  텍스쳐 아이템번호 11000 같은 방식으로 넣어준다.
                 else
@@ -3058,7 +3058,7 @@ public static class Common_Item
                     pieceGradeTexture.gameObject.layer = GUICamera.UILayer;
                     pieceGradeTexture.autoResize = false;
 
-                    if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+                    if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
                     {
                         baseLoader = Plugin_Item.GetGeneralStar(j, iGrade);
                     }
@@ -3131,7 +3131,7 @@ public static class Common_Item
                 IT_Item.Set_Texture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
             }
             //장수 조각 아이템 
-            else if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+            else if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
             {
                 //아이템 설정
                 long itemCompleteUnique = item_info.Get_Complete_Unique(itemUnique);
@@ -3154,8 +3154,8 @@ public static class Common_Item
         //조각아이템 또는 장수조각 마크 표시
         if (DT_Piece != null)
         {
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA ||
-                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_PIECE_AREA)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE ||
+                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.PIECE)
             {
                 DT_Piece.gameObject.SetActive(true);
             }
@@ -3168,7 +3168,7 @@ public static class Common_Item
         //태그: 특정 조건 아이템만 태그 표시 - 스탯 초기화 아이템 or 이름 변경 아이템
         if (DT_Tag != null && LB_Tag != null)
         {
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.CONSUMPTION)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.SUPPLY)
             {
                 // The language index must parse as an integer, because int.Parse throws otherwise.
                 if (int.Parse(item_info.GetItemContantLangIdx(itemUnique)) > 0)
@@ -3197,15 +3197,15 @@ public static class Common_Item
 
         if (IT_Item != null)
         {
-            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA ||
-                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_PIECE_AREA)
+            if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE ||
+                Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.PIECE)
             {
                 //무장 조각 용도이기 때문에 연결된 무장의 FunctionID 값은 동일하므로 그냥 사용
                 long itemCompleteUnique = item_info.Get_Complete_Unique(itemUnique);
                 int iGrade = 0;
 
                 // 정보에 넣을때는 현재 무장의 별갯수 15555 이렇게 넣어준다.
-                if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+                if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
                     iGrade = Item_Total_Manager.Get_Instance().GetItemCompleteGrade(itemUnique);
                 // 정보에 넣을때는  텍스쳐 아이템번호 11000 같은 방식으로 넣어준다.
                 else
@@ -3250,7 +3250,7 @@ public static class Common_Item
                     pieceGradeTexture.gameObject.layer = GUICamera.UILayer;
                     pieceGradeTexture.autoResize = false;
 
-                    if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+                    if (Plugin_Item.Get_Item_Area(itemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
                     {
                         baseLoader = Plugin_Item.GetGeneralStar(j, iGrade);
                     }
@@ -3449,7 +3449,7 @@ public static class Common_Item
             //아이템 설정
             TD_Image = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(_ItemUnique);
         }
-        else if (Plugin_Item.Get_Item_Area(_ItemUnique) == Plugin_Item.E_ITEM_AREA.ITEM_GENERAL_PIECE_AREA)
+        else if (Plugin_Item.Get_Item_Area(_ItemUnique) == Plugin_Item.E_ITEM_AREA.GENERALPIECE)
         {
             //아이템 사용할 GeneralCharKindID 가져오기
             long iGeneralKind = Item_Total_Manager.Get_Instance().Get_Complete_Unique(_ItemUnique);

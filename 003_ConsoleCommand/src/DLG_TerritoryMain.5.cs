@@ -737,16 +737,16 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 					long buildingType = Territory_Total_Manager.Get_Instance().Get_MakeIndex(buildingUnique, buildingLevel);
 					switch ((int)buildingType)
 					{
-						case (int)eRESOURCE_TYPE.RT_RICE:
+						case (int)eRESOURCE_TYPE.eRESOURCE_RICE:
 							fxEffect = "Fx_Rice_btn";
 							break;
-						case (int)eRESOURCE_TYPE.RT_WOOD:
+						case (int)eRESOURCE_TYPE.eRESOURCE_WOOD:
 							fxEffect = "Fx_Wood_btn";
 							break;
-						case (int)eRESOURCE_TYPE.RT_COPPER:
+						case (int)eRESOURCE_TYPE.eRESOURCE_COPPER:
 							fxEffect = "Fx_Copper_btn";
 							break;
-						case (int)eRESOURCE_TYPE.RT_IRON:
+						case (int)eRESOURCE_TYPE.eRESOURCE_IRON:
 							fxEffect = "Fx_Iron_btn";
 							break;
 					}

@@ -244,7 +244,7 @@ public class Select_Sol_Dlg : Form
             float nextValue = (float)nextNum / (float)slider.max_sol_num;
             if (!can_select_solkind(sol.SOLKind))
             {
-                Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+                Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
                 return;
             }
             HS_SolNUM.value = nextValue;
@@ -1360,7 +1360,7 @@ public class Select_Sol_Dlg : Form
         {
             if (!MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.TUTORIAL_DLG))
             {
-                Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("154"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+                Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("154"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             }
             return;
         }
@@ -1667,7 +1667,7 @@ public class Select_Sol_Dlg : Form
         NrSoldierInfo soldier = _data;
         if (!can_select_solkind(soldier.SOLKind))
         {
-            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             inputNum = 0;
         }
         else if (inputNum > soldier.Sol_Cnt)
@@ -1698,7 +1698,7 @@ public class Select_Sol_Dlg : Form
         NrSoldierInfo soldier = _data;
         if (!can_select_solkind(soldier.SOLKind))
         {
-            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
         }
     }
 
@@ -1706,7 +1706,7 @@ public class Select_Sol_Dlg : Form
     {
         if (!can_select_solkind(sol_info.SOLKind))
         {
-            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             slider.value = 0f;
             return;
         }
@@ -1745,7 +1745,7 @@ public class Select_Sol_Dlg : Form
         Sol_Slider solSlider = m_sol_slider_list[sol_info.SOLKind];
         if (!can_select_solkind(sol_info.SOLKind))
         {
-            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("61"), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             slider.value = 0f;
             return;
         }

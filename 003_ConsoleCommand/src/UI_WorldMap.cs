@@ -376,7 +376,7 @@ public class UI_WorldMap : EzForm
 		// 초기 도시 아이콘은 비활성 
 		SetVisibleStrategicPointAll( false );
 
-		if(NrTSingleton<NrContentsDisableManager>.Instance.Is_System(Plugin_Common.E_SYSTEM_ON_OFF_TYPE.MILITARY_UNITY_ENABLE) == true)
+		if(NrTSingleton<NrContentsDisableManager>.Instance.Is_System(Plugin_Common.E_SYSTEM_ON_OFF_TYPE.E_SYSTEM_ON_OFF_TYPE_MILITARY_UNITY) == true)
 		{
 			m_worldmap_unity.Visible = false;
 			m_Toggle_Toggle1.Visible = false;

@@ -363,7 +363,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
         // shown and no form opens.
         if(false == NrTSingleton<ContentLimitManager>.Instance.CanUseContent(ContentLimitManager.eCONTENT_LIMIT_TYPE.eCONTENT_LIMIT_ENTHRONEPVPPSHOP))
         {
-            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("193"), SYSTEM_MESSAGE_TYPE.NORMAL_System_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("193"), SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM_MESSAGE);
             return;
         }        
 
@@ -422,7 +422,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
         if (m_UnitInfo.enthrone_info.guild_id != NrTSingleton<NewGuildManager>.Instance.GetGuildID())
         {
             string Msg = NrTSingleton<TableText>.Instance.GetTextByNotify("219");
-            Main_UI_SystemMessage.ADDMessage(Msg, SYSTEM_MESSAGE_TYPE.NORMAL_System_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(Msg, SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM_MESSAGE);
             return ;
         }
 
@@ -441,7 +441,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
         {
             // 잔여 시간 1시간 이하
             string Msg = NrTSingleton<TableText>.Instance.GetTextByNotify("220");
-            Main_UI_SystemMessage.ADDMessage(Msg, SYSTEM_MESSAGE_TYPE.NORMAL_System_MESSAGE);
+            Main_UI_SystemMessage.ADDMessage(Msg, SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM_MESSAGE);
             return;
         }
 
