@@ -1,5 +1,4 @@
 using Global;
-using Network;
 using UnityEngine;
 using UnityForms;
 
