@@ -1,7 +1,5 @@
 using UnityEngine;
 using static ValtaNix.NDataReader;
-using jsonData;
-using ObjectDLL;
 
 
 /// <summary>

@@ -83,7 +83,7 @@ public class UI_GameDramaImage : EzForm
     /// Restarts the cycle at FADEIN with the start time set to now. Image must not be null, because
     /// its width and height are read here and every frame.
     /// </summary>
-    public void SetImage(Texture Image, float X, float Y, Layout_Width WidthLayout, Layout_Height HeightLayout, float PaintTime, float FadeInTime, float FadeOutTime, bool Stretch, EventTriggerItem_Behavior ActionItem)
+    public void SetImage(Texture Image, float X, float Y, Layout_Width WidthLayout, Layout_Height HeightLayout, float PaintTime, float FadeInTime, float FadeOutTime, bool Stretch, EventTriggerItem_Behavior ActionItem = null)
     {
         _Image = Image;
 
