@@ -1,0 +1,129 @@
+// Stand-in for the game's servers: the config the client fetches from the address of its build
+// settings (TKConfig.InitConfigFromCdn), kept in clientconfig.txt in the very form TKConfig
+// reads ("[section]", a tab-separated head line, rows). Its [server] rows name the servers this
+// stand-in runs (auth_manager, auth_server, billing_server, world_server_N); its [standin]
+// section holds the stand-in's own rules and is not served.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace GameServer
+{
+    public sealed class ClientConfig
+    {
+        sealed class Section
+        {
+            public string Name;
+            public string[] Head;
+            public List<string[]> Rows = new List<string[]>();
+            public int Column(string name) => Array.IndexOf(Head, name);
+        }
+
+        public sealed class World
+        {
+            public int Id;
+            public string Name;
+            public int Port;
+        }
+
+        readonly List<Section> m_Sections = new List<Section>();
+
+        public int AuthManagerPort { get; private set; }
+        public int AuthPort { get; private set; }
+        public int BillingPort { get; private set; }
+        public List<World> Worlds { get; } = new List<World>();
+        public int FirstWorldID => Worlds.Count > 0 ? Worlds[0].Id : 1;
+        /// <summary>The client version of the [app] rows: an older client patches its data.</summary>
+        public int AppVersion { get; private set; }
+        /// <summary>The kind a new avatar is made as ([standin] new_avatar_kind): the make request names none.</summary>
+        public int NewAvatarKind { get; private set; } = 1;
+
+        public static ClientConfig Load(string file)
+        {
+            ClientConfig config = new ClientConfig();
+            Section current = null;
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.TrimEnd('\r');
+                if (line.StartsWith("["))
+                    config.m_Sections.Add(current = new Section { Name = line });
+                else if (current == null || line.Length == 0)
+                    continue;
+                else if (current.Head == null)
+                    current.Head = line.Split('\t');
+                else
+                    current.Rows.Add(line.Split('\t'));
+            }
+            config.ReadRules();
+            return config;
+        }
+
+        Section Get(string name) => m_Sections.FirstOrDefault(s => s.Name == name);
+
+        static string Cell(Section section, string[] row, string column)
+        {
+            int i = section.Column(column);
+            return i >= 0 && i < row.Length ? row[i] : null;
+        }
+
+        static int PortOf(string address) => address == null ? 0 : int.Parse(address.Substring(address.LastIndexOf(':') + 1));
+
+        void ReadRules()
+        {
+            Section server = Get("[server]");
+            if (server == null || server.Rows.Count == 0)
+                throw new InvalidDataException("the config has no [server] row");
+            string[] row = server.Rows[0];
+            AuthManagerPort = PortOf(Cell(server, row, "auth_manager"));
+            AuthPort = PortOf(Cell(server, row, "auth_server"));
+            BillingPort = PortOf(Cell(server, row, "billing_server"));
+            for (int n = 1; Cell(server, row, "world_server_" + n) is string world; n++)
+            {
+                string[] parts = world.Split(':');
+                Worlds.Add(new World { Id = int.Parse(parts[0]), Name = parts[1], Port = int.Parse(parts[3]) });
+            }
+
+            Section app = Get("[app]");
+            if (app != null && app.Rows.Count > 0)
+                AppVersion = int.Parse(Cell(app, app.Rows[0], "version"));
+
+            Section rules = Get("[standin]");
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_kind") is string kind)
+                NewAvatarKind = int.Parse(kind);
+        }
+
+        /// <summary>
+        /// The text served: every row for the client's service code, the server addresses at the
+        /// ports the stand-in listens on, without the [standin] section.
+        /// </summary>
+        public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts)
+        {
+            StringBuilder text = new StringBuilder();
+            foreach (Section section in m_Sections.Where(s => s.Name != "[standin]"))
+            {
+                text.Append(section.Name).Append('\n').Append(string.Join("\t", section.Head)).Append('\n');
+                foreach (string[] original in section.Rows)
+                {
+                    string[] row = (string[])original.Clone();
+                    Set(section, row, "service", serviceCode);
+                    Set(section, row, "auth_manager", StandIn.Host + ":" + authManagerPort);
+                    Set(section, row, "auth_server", StandIn.Host + ":" + authPort);
+                    Set(section, row, "billing_server", StandIn.Host + ":" + billingPort);
+                    for (int n = 0; n < Worlds.Count; n++)
+                        Set(section, row, "world_server_" + (n + 1), $"{Worlds[n].Id}:{Worlds[n].Name}:{StandIn.Host}:{worldPorts[n]}");
+                    text.Append(string.Join("\t", row)).Append('\n');
+                }
+            }
+            return text.ToString();
+        }
+
+        static void Set(Section section, string[] row, string column, string value)
+        {
+            int i = section.Column(column);
+            if (i >= 0 && i < row.Length && value != null)
+                row[i] = value;
+        }
+    }
+}

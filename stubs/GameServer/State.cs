@@ -1,0 +1,77 @@
+// Stand-in for the game's servers: what they keep (the accounts, their avatars), in memory and,
+// when a file is named, saved to it after each change and read back at the next start.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace GameServer
+{
+    public class Avatar
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public byte Country { get; set; }
+        public int CharKind { get; set; }
+        /// <summary>The account's slot, 1 to NrCharAccountInfo.MAX_CHAR_SLOT.</summary>
+        public int Slot { get; set; }
+        public byte Level { get; set; }
+        public long LastLoginTime { get; set; }
+    }
+
+    public class Account
+    {
+        public long SN { get; set; }
+        public string Id { get; set; }
+        public string Password { get; set; }
+        public int AuthPlatform { get; set; }
+        public int WorldID { get; set; }
+        public bool Consent { get; set; }
+        public bool TermsConsent { get; set; }
+        public string PushToken { get; set; } = string.Empty;
+        /// <summary>The key of the last sign-in, which the world login must bring back.</summary>
+        public string AuthKey { get; set; } = string.Empty;
+        public long LastCID { get; set; }
+        public List<Avatar> Avatars { get; set; } = new List<Avatar>();
+    }
+
+    public class State
+    {
+        public long NextSN { get; set; } = 1;
+        public long NextCID { get; set; } = 1;
+        public List<Account> Accounts { get; set; } = new List<Account>();
+
+        string m_File;
+
+        public static State Load(string file)
+        {
+            State state = file != null && File.Exists(file) ? JsonSerializer.Deserialize<State>(File.ReadAllText(file)) : new State();
+            state.m_File = file;
+            return state;
+        }
+
+        /// <summary>Writes the state to its file, if it has one. Callers hold the lock of the state.</summary>
+        public void Save()
+        {
+            if (m_File == null)
+                return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(m_File)));
+            File.WriteAllText(m_File, JsonSerializer.Serialize(this, new JsonSerializerOptions { WriteIndented = true }));
+        }
+
+        public Account FindAccount(string id) => Accounts.FirstOrDefault(a => a.Id == id);
+
+        public Account FindAccount(long sn) => Accounts.FirstOrDefault(a => a.SN == sn);
+
+        public Account AddAccount(string id, string password, int authPlatform, int worldID)
+        {
+            Account account = new Account { SN = NextSN++, Id = id, Password = password, AuthPlatform = authPlatform, WorldID = worldID };
+            Accounts.Add(account);
+            return account;
+        }
+
+        public bool IsNameTaken(string name) =>
+            Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using GameServer;
+using UnityEngine;
+using ValtaNix.AuthManager.PROTOCOL;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class ServerTests
+    {
+        private class WorldAnswer : ValtaNix.AuthManager.AuthManagerHandler
+        {
+            public CUM_WorldID_Get_ACK? Ack;
+
+            public override void OnCUM_WorldID_Get_REQ(CUM_WorldID_Get_ACK packet)
+            {
+                Ack = packet;
+            }
+        }
+
+        /// <summary>
+        /// The client's first step against its servers, as the login takes it: the config comes
+        /// from the address of its build settings (here pointed at the stand-in, started in this
+        /// process at free ports), the auth manager connector goes to the address the config names,
+        /// and its world request is answered with the world and auth server of a login id not seen
+        /// before, which has consented to nothing yet.
+        /// </summary>
+        [Fact]
+        public void AuthManagerOfTheServedConfigAnswersTheWorldRequest()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "ServerTests-" + Guid.NewGuid().ToString("N"));
+            string buildSetting = Path.Combine(data, "Resources", "Fenbetix", "buildsetting.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(buildSetting));
+            File.WriteAllText(buildSetting, "service=dev\ncdn_url=http://127.0.0.1:0/clientconfig\n");
+            string oldData = PlayerLoopHost.DataFolder;
+
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = data, AnyPorts = true, Log = null }))
+            {
+                try
+                {
+                    File.WriteAllText(buildSetting, "service=dev\ncdn_url=http://127.0.0.1:" + server.ConfigHost.Port + "/clientconfig\n");
+                    PlayerLoopHost.DataFolder = data;
+                    TKConfig.I.Init();
+                    Assert.Equal(server.AuthManager.Port, TKConfig.I.AuthManager.Port);
+
+                    WorldAnswer handler = new WorldAnswer();
+                    Assert.True(ValtaNix.AuthManager.Connector.Start(handler));
+                    ValtaNix.AuthManager.Connector.Instance.WorldID_Get("tester");
+                    Stopwatch clock = Stopwatch.StartNew();
+                    while (handler.Ack == null && clock.ElapsedMilliseconds < 10000)
+                    {
+                        ValtaNix.AuthManager.Connector.Instance.RecvUpdate();
+                        ValtaNix.AuthManager.Connector.Instance.SendUpdate();
+                        System.Threading.Thread.Sleep(10);
+                    }
+
+                    Assert.NotNull(handler.Ack);
+                    Assert.Equal(server.Config.FirstWorldID, handler.Ack.Value.worldID);
+                    Assert.Equal(StandIn.Host, handler.Ack.Value.serverIP);
+                    Assert.Equal(server.Auth.Port, handler.Ack.Value.serverPort);
+                    Assert.Equal(0, handler.Ack.Value.IsTermsConsent);
+                }
+                finally
+                {
+                    ValtaNix.AuthManager.Connector.Stop();
+                    PlayerLoopHost.DataFolder = oldData;
+                    Directory.Delete(data, true);
+                }
+            }
+        }
+    }
+}
