@@ -39,6 +39,10 @@ namespace GameServer
         public int AppVersion { get; private set; }
         /// <summary>The kind a new avatar is made as ([standin] new_avatar_kind): the make request names none.</summary>
         public int NewAvatarKind { get; private set; } = 1;
+        /// <summary>The mails an avatar may send a day ([standin] mails_per_day).</summary>
+        public int MailsPerDay { get; private set; } = 30;
+        /// <summary>The days a mail is kept ([standin] mail_days).</summary>
+        public int MailDays { get; private set; } = 30;
 
         public static ClientConfig Load(string file)
         {
@@ -92,6 +96,10 @@ namespace GameServer
             Section rules = Get("[standin]");
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_kind") is string kind)
                 NewAvatarKind = int.Parse(kind);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "mails_per_day") is string perDay)
+                MailsPerDay = int.Parse(perDay);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "mail_days") is string days)
+                MailDays = int.Parse(days);
         }
 
         /// <summary>

@@ -18,6 +18,23 @@ namespace GameServer
         public int Slot { get; set; }
         public byte Level { get; set; }
         public long LastLoginTime { get; set; }
+        public List<Mail> Mails { get; set; } = new List<Mail>();
+        /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
+        public long MailDay { get; set; }
+        public int MailsSent { get; set; }
+    }
+
+    public class Mail
+    {
+        public long ID { get; set; }
+        public int Type { get; set; }
+        public int SubType { get; set; }
+        public string From { get; set; }
+        public string Text { get; set; }
+        /// <summary>Unix seconds, as the client's server time counts.</summary>
+        public long SentTime { get; set; }
+        public long ExpiryTime { get; set; }
+        public bool Read { get; set; }
     }
 
     public class Account
@@ -40,6 +57,7 @@ namespace GameServer
     {
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
+        public long NextMailID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;
@@ -70,6 +88,9 @@ namespace GameServer
             Accounts.Add(account);
             return account;
         }
+
+        public Avatar FindAvatar(string name) =>
+            Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));

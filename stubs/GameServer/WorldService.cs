@@ -14,7 +14,7 @@ using PROTOCOL.WORLD;
 
 namespace GameServer
 {
-    public sealed class WorldService : Service
+    public sealed partial class WorldService : Service
     {
         /// <summary>What one connection has done so far.</summary>
         sealed class Session
@@ -59,16 +59,23 @@ namespace GameServer
             OnNotice(ePACKET_ID.WS_KEEPALIVE_NFY);
             OnNotice(ePACKET_ID.WS_CHECK_CLIENTSESSION_ALIVE_NFY);
 
-            OnNamed(ePACKET_ID.GS_AUTH_SESSION_REQ, AuthSession);
+            OnNamed("GS_AUTH_SESSION_REQ", AuthSession);
             OnNotice(ePACKET_ID.GS_LOAD_COMPLETED_NFY);
+            OnMail();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
             m_Handlers[(int)id] = (link, s, packet) => handler(link, s, packet.GetPacket<TRequest>());
 
-        /// <summary>A request whose class is looked up by the name of its id when it comes.</summary>
-        void OnNamed(ePACKET_ID id, Action<GameLink, Session, dynamic> handler) =>
-            m_Handlers[(int)id] = (link, s, packet) => handler(link, s, Packets.Read(id, packet));
+        /// <summary>
+        /// A request named by its id, whose class is looked up when it comes; one whose id the
+        /// client build does not hold yet cannot come, and is not registered.
+        /// </summary>
+        void OnNamed(string name, Action<GameLink, Session, dynamic> handler)
+        {
+            if (Enum.TryParse(name, false, out ePACKET_ID id))
+                m_Handlers[(int)id] = (link, s, packet) => handler(link, s, Packets.Read(id, packet));
+        }
 
         void OnNotice(ePACKET_ID id)
         {
