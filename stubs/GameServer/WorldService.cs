@@ -61,6 +61,9 @@ namespace GameServer
 
             OnNamed("GS_AUTH_SESSION_REQ", AuthSession);
             OnNotice(ePACKET_ID.GS_LOAD_COMPLETED_NFY);
+            // The territory's first frame (UserData.SendLoginEnter) tells the server, which keeps nothing of it.
+            OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
+            OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using ValtaNix.AuthManager.PROTOCOL;
@@ -47,6 +48,7 @@ namespace Game.Tests
                     Assert.Equal(server.AuthManager.Port, TKConfig.I.AuthManager.Port);
 
                     WorldAnswer handler = new WorldAnswer();
+                    ForgetAuthManagerConnector();
                     Assert.True(ValtaNix.AuthManager.Connector.Start(handler));
                     ValtaNix.AuthManager.Connector.Instance.WorldID_Get("tester");
                     Stopwatch clock = Stopwatch.StartNew();
@@ -65,11 +67,21 @@ namespace Game.Tests
                 }
                 finally
                 {
-                    ValtaNix.AuthManager.Connector.Stop();
+                    ForgetAuthManagerConnector();
                     PlayerLoopHost.DataFolder = oldData;
                     Directory.Delete(data, true);
                 }
             }
+        }
+
+        /// <summary>
+        /// The connector keeps its one instance, and the address it was made with, for the whole
+        /// run: the test starts from none and leaves none behind.
+        /// </summary>
+        private static void ForgetAuthManagerConnector()
+        {
+            ValtaNix.AuthManager.Connector.Stop();
+            typeof(ValtaNix.AuthManager.Connector).GetField("_connector", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 }
