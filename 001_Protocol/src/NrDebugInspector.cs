@@ -8,6 +8,7 @@ public class NrDebugInspector
         ALL,
         JUSTONE,
         RANGE,
+        Max,
     }
     //---------------------------------------------------------------------------------------------------
     // Private Details

@@ -358,7 +358,7 @@ public class StgTerritory : AStage
 
 		// OnPlayBGM is passed as the action, so the new music is chosen only after the current BGM
 		// has been removed.
-		NmMainFrameWork.RemoveBGM(isFadeIn: true, fTime: 2.5f, action: OnPlayBGM);
+		NmMainFrameWork.RemoveBGM(Fadeout: true, fadeoutTime: 2.5f, onPlay: OnPlayBGM);
 
 		IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience("15_game init");
 		AdBrixPluginIOS.FirstTimeExperience("15_game init");

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Teldetec.Framework.Stage;
 using Teldetec.Framework.CoTask;
 using UnityForms;
+using GameMessage.Private;
 
 public class StgSelectAvatarMobile : AStage, ISubStageMobile
 {

@@ -65,7 +65,7 @@ namespace StageHelper
 
 			if (item.isSuccess)
 			{
-				Application.LoadLevelAdditive(Path.GetFileNameWithoutExtension(assetPath));
+				UnityEngine.SceneManagement.SceneManager.LoadScene(Path.GetFileNameWithoutExtension(assetPath), UnityEngine.SceneManagement.LoadSceneMode.Additive);
 				IsSceneLoaded = true;
 			}
 			else
