@@ -26,8 +26,9 @@ public static class TsImmortal
 	{
 		get
 		{
-			if (s_bundleService == null)
-				s_bundleService = gameObject.AddComponent<TsBundle.BundleService>();
+			GameObject go = gameObject;
+			if (s_bundleService == null || s_bundleService.gameObject != go)
+				s_bundleService = go.AddComponent<TsBundle.BundleService>();
 			return s_bundleService;
 		}
 	}

@@ -19,13 +19,22 @@ namespace Game.Tests
     [Collection("Game")]
     public class CoreTests
     {
-        static void NewPlayer()
+        static string NewPlayer()
         {
             PlayerLoopHost.Reset();
             string folder = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             PlayerLoopHost.DataFolder = folder;
             new GameObject("StageDriver").AddComponent<StageDriver>();
+            return folder;
+        }
+
+        /// <summary>Files are read in the background: frames run until the condition holds (at most 5 s).</summary>
+        static void RunFramesUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(5))
+                PlayerLoopHost.RunFrame(0.1f);
         }
 
         [Fact]
@@ -85,5 +94,49 @@ namespace Game.Tests
             Assert.Equal(Scene.Type.None, Scene.PreScene);
             Assert.Equal(2, StageSystem.GetCurrentStageCoTaskCount());
         }
-    }
+    
+
+        [Fact]
+        public void BundleItemIsReadFromTheDataFolderOnceUntilItsGroupIsUnloaded()
+        {
+            string folder = NewPlayer();
+            TsBundle.Option.localWWW = true;
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, folder + "/");
+            File.WriteAllText(Path.Combine(folder, "note.txt"), "first");
+
+            var item = TsBundle.Holder.TryGetOrCreateBundle("note.txt");
+            Assert.Same(item, TsBundle.Holder.TryGetOrCreateBundle("NOTE.TXT"));
+            item.SetItemType(TsBundle.ItemType.USER_STRING);
+            string got = null;
+            item.SetCallback((w, o) => got = w.safeString + o, "!");
+            TsImmortal.bundleService.RequestDownloadCoroutine(item);
+            RunFramesUntil(() => got != null);
+            Assert.Equal("first!", got);
+
+            // Read once: a new request hands on what was read, not the file's new text.
+            File.WriteAllText(Path.Combine(folder, "note.txt"), "second");
+            got = null;
+            TsImmortal.bundleService.RequestDownloadCoroutine(item);
+            Assert.Equal("first!", got);
+
+            // Unloading the group (the current stage's) forgets it; the next request reads again.
+            TsBundle.Holder.UnloadBundleGroup(TsBundle.Option.currentStackName);
+            var again = TsBundle.Holder.TryGetOrCreateBundle("note.txt");
+            again.SetItemType(TsBundle.ItemType.USER_STRING);
+            got = null;
+            again.SetCallback((w, o) => got = w.safeString, null);
+            TsImmortal.bundleService.RequestDownloadCoroutine(again);
+            RunFramesUntil(() => got != null);
+            Assert.Equal("second", got);
+
+            // A file the folder does not hold ends canceled, and the callback still runs.
+            var missing = TsBundle.Holder.TryGetOrCreateBundle("nothere.txt");
+            bool called = false;
+            missing.SetCallback((w, o) => called = true, null);
+            TsImmortal.bundleService.RequestDownloadCoroutine(missing);
+            RunFramesUntil(() => missing.isCompleteAsyncOp);
+            Assert.True(called);
+            Assert.True(missing.isCanceled);
+        }
+}
 }

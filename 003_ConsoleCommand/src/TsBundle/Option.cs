@@ -59,7 +59,7 @@ namespace TsBundle
 			s_RootPaths[_Resolve(protocol)] = rootPath;
 		}
 
-		/// <summary>The root with its protocol in front ("file://" or "http://"); empty while none is set.</summary>
+		/// <summary>The root with its protocol in front ("file://" or "http://"); empty while HTTP has none.</summary>
 		public static string GetProtocolRootPath(Protocol protocol)
 		{
 			protocol = _Resolve(protocol);
@@ -69,10 +69,14 @@ namespace TsBundle
 			return ((protocol == Protocol.FILE) ? "file://" : "http://") + rootPath;
 		}
 
+		/// <summary>The root without its protocol; the local data folder (Application.dataPath) for FILE while none is set.</summary>
 		public static string GetRootPathWithoutProtocol(Protocol protocol)
 		{
+			protocol = _Resolve(protocol);
 			string rootPath;
-			return s_RootPaths.TryGetValue(_Resolve(protocol), out rootPath) ? rootPath : string.Empty;
+			if (s_RootPaths.TryGetValue(protocol, out rootPath))
+				return rootPath;
+			return (protocol == Protocol.FILE) ? UnityEngine.Application.dataPath + "/" : string.Empty;
 		}
 
 		/// <summary>None stands for the protocol in use.</summary>
