@@ -6,15 +6,19 @@ using System;
 /// </summary>
 public enum CHAT_TYPE : byte
 {
-	E_CHAT_NORMAL = 0,
-	E_CHAT_GUILD = 1,
-	E_CHAT_WORLD = 2,
-	E_CHAT_GUILD_NOTICE = 3,
-	E_CHAT_GUILD_SYSTEM = 4,
+	CHAT_TYPE_NORMAL = 0,
+	CHAT_TYPE_GUILD = 1,
+	CHAT_TYPE_WORLD = 2,
+	CHAT_TYPE_NOTICE = 3,
+	CHAT_TYPE_NEWGUILD_ALARM = 4,
 	E_CHAT_GUILD_WORLD = 5,
-	E_CHAT_NOTIFY = 6,
-	E_CHAT_NOTIFY_GUILD = 7,
+	CHAT_TYPE_ALARM = 6,
+	CHAT_TYPE_SYSTEMPOPUP = 7,
 	E_CHAT_END = 8,
+	/// <summary>
+	/// A failed chat's message; shown on every tab.
+	/// </summary>
+	CHAT_TYPE_ERROR = 9,
 }
 
 /// <summary>
@@ -22,8 +26,8 @@ public enum CHAT_TYPE : byte
 /// </summary>
 public enum DUEL
 {
-	ATTACK = 0,
-	DEFENSE = 1,
+	ATTACKER = 0,
+	DEFENDER = 1,
 	COUNT = 2,
 }
 
@@ -72,9 +76,19 @@ public enum E_BF_ALLY_TEAM_TYPE
 /// </summary>
 public enum E_BF_AUTO_TYPE : byte
 {
-	MANUAL = 0,
-	AUTO = 1,
+	OFF = 0,
+	ON = 1,
 	END = 2,
+	ATB_ON = 3,
+	E_BF_AUTO_TYPE_FORCE = 4,
+	BAT_AUTO_NORMAL = 5,
+	NONE = 6,
+	ATB_NONE = 7,
+	E_BF_AUTO_TYPE_CANCEL = 8,
+	BAT_AUTO_OFF = 9,
+	BF_AUTO_NULL = 10,
+	BF_AUTO_EXC = 11,
+	AUTO_TYPE_NONE = 12,
 }
 
 public enum E_CURSOR_STATE
@@ -158,6 +172,12 @@ public enum E_WEAPON_TYPE : byte
 	catapult = 100,
 	sigeTank = 101,
 	helion = 102,
+	Shield = 103,
+	SWORD = 104,
+	SPEAR = 105,
+	HAMMER = 106,
+	ARROW = 107,
+	WAND = 108,
 }
 
 public static class GAME_Type

@@ -10,7 +10,6 @@ using Teldetec.Framework.Iview;
 using UnityForms;
 using PROTOCOL.GAME;
 using TBoard;
-using PROTOCOL.WAITSERVER;
 using WebDXCLILib;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Teldetec.Framework;
@@ -46,6 +45,10 @@ public class NrCharUser : NrCharBase
     public enum eAttckType
     {
         melee, magic
+    }
+    public enum Move
+    {
+        DeathLand = 1,	// the cells the own march takes on the world map, as the death land checks count them
     }
     public static float			sSubCharDis = 9f;
     //-------------------------------------------------------

@@ -8,12 +8,9 @@ using DBDATA;
 
 using Protocol;
 
-using Network;
 using PROTOCOL;
 using PROTOCOL.GAME;
 
-using TBLDATA;
-using ClientDataStructure;
 using TapjoyUnity;
 
 
