@@ -502,6 +502,7 @@ public enum G_ID
 	DLG_SencondPass_Confirm,
 	DLG_SecondPass_Help,
 	DLG_SecondPass_Set,
+	STORY_MODE_GENERAL_DLG,
 	ACCELERATE_CHECK_DLG,
 	ACCELERATE_COST_DLG,
 	ACTIONPOWER_DLG,

@@ -151,9 +151,17 @@ public class MsgBoxUI : Form
 	/// </summary>
 	public static MsgBoxUI Create(string title, string message, G_ID formID)
 	{
+		return Create(null, null, title, message, eMsgType.MB_OK, formID);
+	}
+
+	/// <summary>
+	/// A new box of the given form id (its view).
+	/// </summary>
+	public static MsgBoxUI Create(Action<MsgBoxUI, object> okAction, object okObject, string title, string message, eMsgType msgType, G_ID formID)
+	{
 		s_CreateCount++;
 		MsgBoxUI msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(formID, "MsgBoxUI" + s_CreateCount);
-		return Open(msgBox, null, null, null, null, title, message, eMsgType.MB_OK);
+		return Open(msgBox, okAction, okObject, null, null, title, message, msgType);
 	}
 
 	public static MsgBoxUI Create(Action<MsgBoxUI, object> okAction, object okObject, string title, string message)
@@ -178,8 +186,7 @@ public class MsgBoxUI : Form
 	public static MsgBoxUI Create(Action<MsgBoxUI, object> okAction, object okObject, Action<MsgBoxUI, object> cancelAction, object cancelObject, string title, string message, eMsgType msgType)
 	{
 		s_CreateCount++;
-		string tag = "MsgBoxUI" + s_CreateCount;
-		MsgBoxUI msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOXUI_DLG, tag);
+		MsgBoxUI msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOXUI_DLG, "MsgBoxUI" + s_CreateCount);
 		return Open(msgBox, okAction, okObject, cancelAction, cancelObject, title, message, msgType);
 	}
 

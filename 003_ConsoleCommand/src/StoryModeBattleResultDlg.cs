@@ -1373,7 +1373,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		clockWork	= false;	// 타임 카운팅 정지
 		
 		// 이벤트 처리
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_RESULT_DLG, "Button_CardStart");
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORY_MODE_BATTLE_RESULT_DLG, "Button_CardStart");
 
 		// Sound
 		GameMessage.MsgHandler.Handle( "Sound_RequestAudioClipImmedatePlay", new object[] { "UI_SFX", "BATTLE", "CARD_2" } );
@@ -1396,13 +1396,13 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		base.Close();
 
 		// 이벤트 처리
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_RESULT_DLG, "Button_Close");
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORY_MODE_BATTLE_RESULT_DLG, "Button_Close");
 	}
 	
 	public virtual void Close_Story()
 	{
-		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>((G_ID)FormsManager.eGFID.STORY_MODE_GENERAL_DLG);
-		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_DLG);
+		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.STORY_MODE_GENERAL_DLG);
+		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
 		
 		if(storyModeGeneralDlg != null)
 		{
@@ -1413,7 +1413,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			storyModeBattleDlg.Close(); //스토리모드[배틀] 닫기
 		}
 		
-		StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>((G_ID)FormsManager.eGFID.STORY_MODE_DLG);
+		StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG);
 		if(storyModeDlg != null )
 		{
 			// When the recommended challenge is this stage, the story dialog is closed, except for
@@ -1438,7 +1438,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			
 			if( dialogueIndex > 0 )
 			{
-				DialogueDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>((G_ID)FormsManager.eGFID.DIALOGUE_DLG);
+				DialogueDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>(G_ID.DIALOGUE_DLG);
 				
 				if( null != dlg)
 				{
@@ -1450,7 +1450,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			string key = string.Format( "{0}{1}", storyUnique, storyIndex+1 );
 			
 			// 이벤트 처리 - 클리어한 미션 이름은 증가된 값임
-			NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_RESULT_DLG, 
+			NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORY_MODE_BATTLE_RESULT_DLG, 
 			                                                                       "END", key);
 		}
 	}
@@ -1485,8 +1485,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		
 		bool isBattle = userStoryModeInfo.CanBattleStart( difficulty, storyUnique, storyIndex );
 		
-		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>((G_ID)FormsManager.eGFID.STORY_MODE_GENERAL_DLG);
-		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_DLG);
+		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.STORY_MODE_GENERAL_DLG);
+		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
 		
 		if( storyModeGeneralDlg == null )
 		{
@@ -1508,7 +1508,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			storyModeGeneralDlg.Close();
 			
-			StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>( (G_ID)FormsManager.eGFID.STORY_MODE_DLG );
+			StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>( G_ID.STORY_MODE_DLG );
 			storyModeDlg.AfterBattleHandle();
 		}
 
@@ -1655,7 +1655,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		clockWork = false;
 
 		// 이벤트 처리
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)FormsManager.eGFID.STORY_MODE_BATTLE_RESULT_DLG, 
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORY_MODE_BATTLE_RESULT_DLG, 
             "Button_Reward_Select", cardIndex);
 	}
 	

@@ -5,11 +5,38 @@ namespace UnityForms
 {
     /// <summary>
     /// An image control of a window: a texture, a UI image by key (UIImageInfoManager), or a
-    /// picture loaded from the data folder. It can fade to and from black and turn about its
-    /// centre.
+    /// picture loaded from the data folder. It can fade to and from black, turn about its centre,
+    /// and play the moves of the battle replay's portraits.
     /// </summary>
     public class DrawTexture : AutoSpriteControlBase
     {
+        public delegate void CompleteDelegate(int num);
+
+        /// <summary>
+        /// Told, with CompeteNum, when a move (ObjectMove) or an attack motion
+        /// (TweenAttackAnimation) ends.
+        /// </summary>
+        public CompleteDelegate OnComplete;
+        public int CompeteNum;
+        /// <summary>
+        /// Where the image moves to (local position), and where ControlMove brings it back to.
+        /// </summary>
+        public Vector3 MovePos;
+        public Vector3 CurPos;
+        public float MoveTime;
+        /// <summary>
+        /// The attack motion: the scale the image grows to, in ScaleUpTime seconds, before it
+        /// shrinks back in ScaleDownTime seconds while moving to MovePos.
+        /// </summary>
+        public float ScaleSize = 1f;
+        public float ScaleUpTime;
+        public float ScaleDownTime;
+
+        private enum eMotion { NONE, MOVE, MOVE_BACK, SCALE_UP, SCALE_DOWN }
+        private eMotion m_eMotion = eMotion.NONE;
+        private float m_fMotionTime;
+        private Vector3 m_vFrom;
+        private bool m_bStopScale;
         /// <summary>
         /// Whether the control takes the size of the image it is given.
         /// </summary>
@@ -159,9 +186,114 @@ namespace UnityForms
             Visible = true;
         }
 
+        /// <summary>
+        /// Moves to MovePos in MoveTime seconds, then tells OnComplete.
+        /// </summary>
+        public void ObjectMove()
+        {
+            StartMotion(eMotion.MOVE);
+        }
+
+        /// <summary>
+        /// A knock: to MovePos in MoveTime seconds and back to CurPos.
+        /// </summary>
+        public void ControlMove()
+        {
+            StartMotion(eMotion.MOVE_BACK);
+        }
+
+        /// <summary>
+        /// Grows to ScaleSize; unless bStopScale holds it there, then shrinks back while moving to
+        /// MovePos. OnComplete hears of the end.
+        /// </summary>
+        public void TweenAttackAnimation(bool bStopScale)
+        {
+            m_bStopScale = bStopScale;
+            StartMotion(eMotion.SCALE_UP);
+        }
+
+        /// <summary>
+        /// Stops any motion and puts the image at MovePos, at its own size.
+        /// </summary>
+        public void ReturnObject()
+        {
+            m_eMotion = eMotion.NONE;
+            transform.localPosition = MovePos;
+            transform.localScale = Vector3.one;
+        }
+
+        private void StartMotion(eMotion motion)
+        {
+            m_eMotion = motion;
+            m_fMotionTime = 0f;
+            m_vFrom = transform.localPosition;
+        }
+
+        private void EndMotion()
+        {
+            m_eMotion = eMotion.NONE;
+            if (OnComplete != null)
+                OnComplete(CompeteNum);
+        }
+
+        private void UpdateMotion()
+        {
+            m_fMotionTime += Time.deltaTime;
+            switch (m_eMotion)
+            {
+                case eMotion.MOVE:
+                case eMotion.MOVE_BACK:
+                {
+                    float t = MoveTime > 0f ? Mathf.Clamp01(m_fMotionTime / MoveTime) : 1f;
+                    transform.localPosition = Vector3.Lerp(m_vFrom, MovePos, t);
+                    if (t < 1f)
+                        break;
+                    if (m_eMotion == eMotion.MOVE_BACK)
+                    {
+                        transform.localPosition = CurPos;
+                        m_eMotion = eMotion.NONE;
+                    }
+                    else
+                    {
+                        EndMotion();
+                    }
+                    break;
+                }
+                case eMotion.SCALE_UP:
+                {
+                    float t = ScaleUpTime > 0f ? Mathf.Clamp01(m_fMotionTime / ScaleUpTime) : 1f;
+                    float scale = Mathf.Lerp(1f, ScaleSize, t);
+                    transform.localScale = new Vector3(scale, scale, 1f);
+                    if (t < 1f)
+                        break;
+                    if (m_bStopScale)
+                    {
+                        EndMotion();
+                    }
+                    else
+                    {
+                        StartMotion(eMotion.SCALE_DOWN);
+                    }
+                    break;
+                }
+                case eMotion.SCALE_DOWN:
+                {
+                    float t = ScaleDownTime > 0f ? Mathf.Clamp01(m_fMotionTime / ScaleDownTime) : 1f;
+                    float scale = Mathf.Lerp(ScaleSize, 1f, t);
+                    transform.localScale = new Vector3(scale, scale, 1f);
+                    transform.localPosition = Vector3.Lerp(m_vFrom, MovePos, t);
+                    if (t >= 1f)
+                        EndMotion();
+                    break;
+                }
+            }
+        }
+
         protected override void Update()
         {
             base.Update();
+            if (m_eMotion != eMotion.NONE)
+                UpdateMotion();
             if (m_fFadeFrom < 0f)
                 return;
             m_fFadeElapsed += Time.deltaTime;
