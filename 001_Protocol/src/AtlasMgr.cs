@@ -90,10 +90,10 @@ public class AtlasMgr : MonoBehaviour_Singleton<AtlasMgr>
         int language_idx = PlayerPrefs.GetInt(Language.PLAYERPREFS_KEY_NAME, Language.DEFAULT_LANGUAGE_INDEX);
         switch (language_idx)
         {
-            case (int)Language.eLANGUAGE.KOREAN: langPrefix = "KR"; break;
-            case (int)Language.eLANGUAGE.JAPANASE: langPrefix = "JP"; break;
-            case (int)Language.eLANGUAGE.TAIWANESE: langPrefix = "TW"; break;
-            case (int)Language.eLANGUAGE.CHINESE: langPrefix = "CH"; break;
+            case (int)Language.LANGUAGE_INDEX.KOREAN: langPrefix = "KR"; break;
+            case (int)Language.LANGUAGE_INDEX.JAPANESE: langPrefix = "JP"; break;
+            case (int)Language.LANGUAGE_INDEX.CHINESE_TRADITIONAL: langPrefix = "TW"; break;
+            case (int)Language.LANGUAGE_INDEX.CHINESE_SIMPLIFIED: langPrefix = "CH"; break;
         }
     }
 
@@ -121,7 +121,7 @@ public class AtlasMgr : MonoBehaviour_Singleton<AtlasMgr>
 		
 		foreach(UIAtlas atlas in atlas_Dic.Values)
 		{
-			DebugUtil.Log(" atlasName = " + atlas.name);
+			TsLog.Log(" atlasName = " + atlas.name);
 
             UIAtlas langAtlas = null;
             string key = string.Format("{0}_{1}", atlas.name, langPrefix);

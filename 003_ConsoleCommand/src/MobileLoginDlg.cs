@@ -239,10 +239,10 @@ public class MobileLoginDlg : Form
                 case Language.LANGUAGE_INDEX.JAPANESE:
                     mr.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("FX/Login/effects/UI_effects/fx_UI_login/Texture/fx_UI_login_jp_wh") as Texture);
                     break;
-                case Language.LANGUAGE_INDEX.TAIWANESE:
+                case Language.LANGUAGE_INDEX.CHINESE_TRADITIONAL:
                     mr.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("FX/Login/effects/UI_effects/fx_UI_login/Texture/fx_UI_login_tw_wh") as Texture);
                     break;
-                case Language.LANGUAGE_INDEX.CHINESE:
+                case Language.LANGUAGE_INDEX.CHINESE_SIMPLIFIED:
                     mr.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("FX/Login/effects/UI_effects/fx_UI_login/Texture/fx_UI_login_ch_wh") as Texture);
                     break;
                 default:
