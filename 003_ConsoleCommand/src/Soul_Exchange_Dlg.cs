@@ -3,15 +3,8 @@ using UnityEngine;
 using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.ITEM;
-using PROTOCOL.BILLING;
-using PROTOCOL.BUDDY;
-using PROTOCOL.MISSION;
-using PROTOCOL.PVP;
 using Protocol.Plugin;
 using Define = Protocol.Plugin.Define;
-using Protocol.ConnectServer;
-using Network;
 
 /// <summary>
 /// Dialog that trades a hero's surplus souls for that hero's upgrade item; Init must run before the
@@ -158,7 +151,7 @@ public class Soul_Exchange_Dlg : Form
         // grade not listed leaves the rate at its previous value, which is zero on a fresh dialog.
         switch (country)
         {
-            case Define.eCOUNTRY.WEI:
+            case Define.eCOUNTRY.eCOUNTRY_WEI:
                 {
                     DT_Reward.spriteName = "icon_upstone1";
 
@@ -191,7 +184,7 @@ public class Soul_Exchange_Dlg : Form
 
                 }
                 break;
-            case Define.eCOUNTRY.SHU:
+            case Define.eCOUNTRY.eCOUNTRY_SHU:
                 {
                     DT_Reward.spriteName = "icon_upstone2";
                     La_BuyExplain.text = NrTSingleton<TableText>.Instance.GetTextByToolTip("700905");
@@ -220,7 +213,7 @@ public class Soul_Exchange_Dlg : Form
                     
                 }
                 break;
-            case Define.eCOUNTRY.WOU:
+            case Define.eCOUNTRY.eCOUNTRY_WU:
                 {
                     DT_Reward.spriteName = "icon_upstone3";
                     La_BuyExplain.text = NrTSingleton<TableText>.Instance.GetTextByToolTip("700906");
