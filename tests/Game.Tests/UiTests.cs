@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class UiTests
+    {
+        /// <summary>The data folder that ships with the game (Assets/ beside Game.csproj).</summary>
+        static string DataRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.csproj")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "Assets");
+        }
+
+        [Fact]
+        public void LanguageWindowIsBuiltFromItsUIFileAndALanguageButtonReachesItsHandler()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = DataRoot();
+            FormsManager forms = NrTSingleton<FormsManager>.Instance;
+            forms.SetCreateFactory(new CCreateFormFactory_User());
+
+            EzForm window = forms.ShowForm(G_ID.LANG_SELECT_DLG);
+
+            // The game's window, on top of the open windows, with the controls of its UI file.
+            Assert.IsType<Lang_Select_Dlg>(window);
+            Assert.Equal((int)G_ID.LANG_SELECT_DLG, forms.formDepth[forms.formDepth.Count - 1]);
+            Assert.Equal(new Vector2(640f, 400f), window.GetSize());
+            UnityForms.Button japanese = (UnityForms.Button)window.GetControl("BT_Lang2");
+            Assert.Equal(SystemLanguage.Japanese, japanese.Data);
+
+            // A tap on a language, as the UI manager hands it to the button, reaches the window's
+            // handler: the check mark moves to that language.
+            japanese.OnInput(new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP });
+
+            Assert.True(window.GetControl("DT_Check2").Visible);
+            Assert.False(window.GetControl("DT_Check1").Visible);
+            Assert.False(window.GetControl("DT_Check3").Visible);
+
+            forms.CloseForm(G_ID.LANG_SELECT_DLG);
+            Assert.True(window.IsDestroy());
+        }
+    }
+}
