@@ -46,5 +46,31 @@ namespace Game.Tests
             forms.CloseForm(G_ID.LANG_SELECT_DLG);
             Assert.True(window.IsDestroy());
         }
+
+        [Fact]
+        public void MessageBoxOfOkAloneHandsItsObjectToTheCallerAndCloses()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = DataRoot();
+            // What the first scene holds for the UI manager: its root and the territory camera.
+            GameObject camera = new GameObject("TerritoryCamera");
+            CameraMgr cameras = new GameObject("CameraMgr").AddComponent<CameraMgr>();
+            cameras.territory_Cam = camera.AddComponent<UICamera>();
+            camera.AddComponent<CameraHandler>();
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.uiRoot2D = new GameObject("UIRoot").AddComponent<UIRoot>();
+            ui.Init();
+
+            object answer = null;
+            MsgBoxUI box = MsgBoxUI.Create((sender, obj) => answer = obj, 5, "Notice", "The server is busy.", eMsgType.MB_OK);
+
+            Assert.Equal("The server is busy.", box.GetControl<UILabel>("Label_Note").text);
+            Assert.False(box.GetControl<UITextButton>("Button_Cancel").gameObject.activeSelf);
+
+            box.GetControl<UITextButton>("Button_OK").SendMessage("OnClick");
+
+            Assert.Equal(5, answer);
+            Assert.True(box.isDestory);
+        }
     }
 }
