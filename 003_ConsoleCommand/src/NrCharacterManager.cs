@@ -1024,7 +1024,7 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 			return;
 		foreach (Plugin_Item.GameItem item in general.GetItems())
 		{
-			Common_Item.Send_Item_Move(item, (byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, -1, 0L);
+			Common_Item.Send_Item_Move(item, (byte)Plugin_Item.E_ITEM_POSTYPE.INVEN_NORMAL, -1, 0L);
 		}
 	}
 	#endregion
