@@ -160,47 +160,6 @@ public class NrBaseTableManager : NrTSingleton<NrBaseTableManager>
 		return GetData(NrTableData.eResourceType.eRT_ECO_TALK, strCharCode) as ECO_TALK;
 	}
 
-	/// <summary>
-	/// The character kind with the code (CHARCODE); null when none has it.
-	/// </summary>
-	public CHARKIND_INFO GetCharKindInfoByCode(string strCharCode)
-	{
-		Dictionary<string, NrTableData> kTable;
-		if (strCharCode == null || !m_kTables.TryGetValue(NrTableData.eResourceType.eRT_CHARKIND_INFO, out kTable))
-			return null;
-		foreach (NrTableData kData in kTable.Values)
-		{
-			CHARKIND_INFO kInfo = kData as CHARKIND_INFO;
-			if (kInfo != null && kInfo.CHARCODE == strCharCode)
-				return kInfo;
-		}
-		return null;
-	}
-
-	/// <summary>
-	/// By character kind number.
-	/// </summary>
-	public CHARKIND_ATTACKINFO GetCharKindAttackInfo(string strCharKind)
-	{
-		return GetData(NrTableData.eResourceType.eRT_CHARKIND_ATTACKINFO, strCharKind) as CHARKIND_ATTACKINFO;
-	}
-
-	/// <summary>
-	/// By general grade.
-	/// </summary>
-	public General_Grade_Info_Data GetGeneralGradeInfo(string strGrade)
-	{
-		return GetData(NrTableData.eResourceType.eRT_GENERAL_GRADE_INFO, strGrade) as General_Grade_Info_Data;
-	}
-
-	/// <summary>
-	/// By monarch body style.
-	/// </summary>
-	public NrCharBodyStyleInfo GetCharBodyStyleInfo(string strBodyStyle)
-	{
-		return GetData(NrTableData.eResourceType.eRT_MONARCH_INFO, strBodyStyle) as NrCharBodyStyleInfo;
-	}
-
 	private static string MakeKey(NrTableData kData)
 	{
 		string[] kFields;
