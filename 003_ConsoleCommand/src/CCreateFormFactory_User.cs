@@ -188,6 +188,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.NEW_MOBILE_DIALOG, "DLG_MobileEvent_mobile" },
 		{ G_ID.NEW_MOBILE_ENTER_DIALOG, "DLG_MobileEventEnter_mobile" },
 		{ G_ID.NPCINTRO_DLG, "NpcIntro_DLG" },
+		{ G_ID.NPCTALK_DLG, "NpcTalkUI_DLG" },
 		{ G_ID.OCCUPATION_RANKING_DLG, "DLG_Occupation_Ranking" },
 		{ G_ID.OPENEVENT_DLG, "OpenEvent_Dlg" },
 		{ G_ID.OPEN_EVENT_GET_DLG, "OpenEvent_Dlg" },

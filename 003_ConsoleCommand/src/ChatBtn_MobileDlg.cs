@@ -17,7 +17,7 @@ public class ChatBtn_MobileDlg : UnityForms.EzForm {
 		this.TopMost = true;
 		ObjectFileManager.LoadFileAll(eUIOsType._2DUI,ref pRootform,@"Chat/DLG_ChatBtn_mobile",G_ID.CHAT_MOBILE_BTN_DLG,false);
 
-		MonoBehaviour_Singleton<UIMgr>.Instance.Hide(G_ID.CHAT,string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Hide(G_ID.CHAT_MAIN_DLG,string.Empty);
 		
 		this.SetLocation( 0 , GUICamera.height - GetSize().y , G_UI_LAYER.DLG ) ;
 	}
@@ -37,7 +37,7 @@ public class ChatBtn_MobileDlg : UnityForms.EzForm {
 	void OnShowSimpleChat( IUIObject obj)
 	{
 		// Opens the main chat dialog first, then shows the mobile simple chat form.
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<MainChatDlg>(G_ID.CHAT, string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
         NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_SIMPLE_DLG_MOBILE);
 	}
 }

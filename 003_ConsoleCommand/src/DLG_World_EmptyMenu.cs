@@ -301,7 +301,7 @@ public class DLG_World_EmptyMenu : Form
 		TsLog.Log ("OnClickBookMark");
 		NrSound.ImmedatePlay("UI_SFX", "ETC", "COMMON_CLICK");
 		
-		World_BookMark_Dlg BookMark = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_DLG_BOOKMARK_REGISTER,string.Empty) as World_BookMark_Dlg;
+		World_BookMark_Dlg BookMark = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_DLG,string.Empty) as World_BookMark_Dlg;
 		if(BookMark != null)
 		{
 			BookMark.SetData (movePosX,movePosY);

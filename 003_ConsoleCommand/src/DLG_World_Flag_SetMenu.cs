@@ -574,7 +574,7 @@ public class DLG_World_Flag_SetMenu : EzForm
     
     private void OnClickBookMark(IUIObject obj)
     {
-        UIMgr.Instance.Open<World_BookMarkList_Dlg>(G_ID.WORLD_BOOKMARK_LIST_DLG);
+        UIMgr.Instance.Open<World_BookMarkList_Dlg>(G_ID.WORLD_BOOKMARKLIST_DLG);
     }    
     #endregion
 

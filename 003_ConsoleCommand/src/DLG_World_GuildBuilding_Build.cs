@@ -396,7 +396,7 @@ public class DLG_World_GuildBuilding_Build : UnityForms.EzForm
 
 	void OnClickBookMark(IUIObject obj)
 	{
-		World_BookMarkList_Dlg BookMarkDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMarkList_Dlg>(G_ID.DLG_WORLDMAP_BOOKMARKLIST);
+		World_BookMarkList_Dlg BookMarkDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMarkList_Dlg>(G_ID.WORLD_BOOKMARKLIST_DLG);
 	}
 
 	void OnClickGridLock(IUIObject obj)

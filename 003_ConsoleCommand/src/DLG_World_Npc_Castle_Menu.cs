@@ -223,7 +223,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 
     void OnClickBookMark(UITextButton obj)
 	{
-		World_BookMark_Dlg bookmarkDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.DLG_WORLDMAP_BOOKMARK);
+		World_BookMark_Dlg bookmarkDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_DLG);
 		// The bookmark dialog opens before the null check, so with no unit it stays open with no
 		// data.
 		if (bookmarkDlg != null)

@@ -59,7 +59,7 @@ public class DomesticMainInput : MonoBehaviour
 
 		InitCameraMove();
 		// UIMgr에서 MainChatDlg를 가져옴
-		MainChat = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_BALLOON, string.Empty);
+		MainChat = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 	}
 
 	public void SetCameraMoveRect( )

@@ -1212,7 +1212,7 @@ public class NrCharMove
 					CHARKIND_INFO pkCharInfo = pkChar.GetCharKindInfo();
 					if (pkCharInfo != null)
 					{
-						NpcTalkUI_DLG pkNpcTalkUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_UI_DLG) as NpcTalkUI_DLG;
+						NpcTalkUI_DLG pkNpcTalkUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
 						pkNpcTalkUI.SetNpcID(pkCharInfo.CHARKIND, pkChar.GetCharUnique());
 						pkNpcTalkUI.Show();
 					}

@@ -546,7 +546,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		    case CHAT_TYPE.CHAT_TYPE_ALARM:
 		    case CHAT_TYPE.CHAT_TYPE_NEWGUILD_ALARM:
 		    {
-				MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+				MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 				if(dlg != null)
 				{
 					// The line is written to the dialog only when the selected tab is the one this
@@ -572,7 +572,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		     break;
 		     default:
 		     {
-				MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+				MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 				if(dlg != null)
 				{
 					if(NrTSingleton<NrChatManager>.Instance.m_SelectTab == GetCommonTabType((CHAT_TYPE)type))
@@ -621,7 +621,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		}
 		
 		UIManager.instance.LinkItem = LinkItem;
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 		if(dlg != null)
 		{
 			NrCharUser pMyChar = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
@@ -764,7 +764,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 			// HUD Dlg not render 
 			NrTSingleton<UnityForms.FormsManager>.Instance.Hide(G_ID.MAIN_HUD_DLG);
 			// MAIN Chat Dlg Render
-			MonoBehaviour_Singleton<UIMgr>.Instance.Open<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);	
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);	
 			// MoveMap Dlg open
 			NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.MOVEMAP_DLG);
 		}
@@ -787,7 +787,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 			}
 		}
 		// MAIN Chat Dlg Sizing
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 		if (dlg == null)
 			return;
 		
@@ -1040,7 +1040,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		HudDlg.bottomMenu.Set_ChatLabelText(name, text, color, linkItem, type);
 	}
 	
-	MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+	MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 	if(dlg != null)
 		dlg.SetText(type, name, text, color, linkItem);
 }
@@ -1056,7 +1056,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 			HudDlg.bottomMenu.Set_ChatLabelText(a_strMessage, (GameItem)null);
 		}
 
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.MAINCHAT_DLG, string.Empty);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
 		if(dlg != null)
 			dlg.AddRunNotiMessage(a_strMessage);
 

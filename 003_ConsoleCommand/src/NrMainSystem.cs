@@ -353,13 +353,13 @@ public class NrMainSystem : NrTSingleton<NrMainSystem>
 	
 	public void OnApplicationPause()
 	{
-		NpcTalkUI_DLG form = (NpcTalkUI_DLG)NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.NPC_TALK_DLG);
+		NpcTalkUI_DLG form = (NpcTalkUI_DLG)NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.NPCTALK_DLG);
 		if(form != null)
 		{
 			form.Clear();
 		}
 		
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.NPC_TALK_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.NPCTALK_DLG);
         EventTriggerDungeonManager.Instance.ActionTrigger_Pause();
 	}
 	

@@ -54,7 +54,7 @@ public class SystemChatDlg : EzForm
 	{
 		ChangeSize(GUICamera.width, GUICamera.height);
 
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.MAINCHAT_DLG);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.CHAT_MAIN_DLG);
 		if(dlg!=null){}
 	}
 
@@ -64,7 +64,7 @@ public class SystemChatDlg : EzForm
 	/// </summary>
 	public void PushMsg(string name, string msg)
 	{
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.MAINCHAT_DLG);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.CHAT_MAIN_DLG);
 		/************************************
 		 * 시스템 채팅 데이터 저장
 		 ***********************************/
@@ -84,7 +84,7 @@ public class SystemChatDlg : EzForm
 		 ***********************************/
 		NrTSingleton<NrChatManager>.Instance.SeveSystemText(name,color,msg);
 
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.MAINCHAT_DLG);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.CHAT_MAIN_DLG);
 
 		/************************************
 		 * 시스템 채팅 데이터 보이기(with Size)
@@ -102,7 +102,7 @@ public class SystemChatDlg : EzForm
 		/************************************
 		 * 시스템 채팅 데이터 보이기(with Size)
 		 ***********************************/
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.MAINCHAT_DLG);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.CHAT_MAIN_DLG);
 		if(dlg != null && !dlg.HideControl)
 				_clChat.SystemChatPushText(name, msg, color, UIManager.instance.LinkItem);
 	}
@@ -173,7 +173,7 @@ public class SystemChatDlg : EzForm
 				NrTSingleton<NrChatManager>.Instance.ShowSystemText();
 		}
 		
-		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.MAINCHAT_DLG);
+		MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>((G_ID)G_ID.CHAT_MAIN_DLG);
 		if(dlg != null){}
 		
 		// The follow-chat form is resized with the same screen size.

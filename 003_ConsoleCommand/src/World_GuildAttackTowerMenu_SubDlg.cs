@@ -313,7 +313,7 @@ public class World_GuildAttackTowerMenu_SubDlg
     /// </summary>
     public void Click_BT_BookMark(IUIObject obj)
     {
-        World_BookMark_Dlg _baseDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.BOOKMARK_ADD_DLG, string.Empty);
+        World_BookMark_Dlg _baseDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_DLG, string.Empty);
 
         if (_baseDlg != null)
         {

@@ -428,7 +428,7 @@ public class World_GuildResourceMenu_SubDlg
 
 	public void Click_BT_BookMark(IUIObject obj)
 	{
-		World_BookMark_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLDMAP_BOOKMARK_SUB_DLG, string.Empty);
+		World_BookMark_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_DLG, string.Empty);
 		if ( dlg != null)
 		{	
 			// The bookmark dialog is already open when this null check fails, so it stays open

@@ -542,7 +542,7 @@ public class World_GuildWareHouseMenu_SubDlg
 	
 	public void Click_BT_BookMark( IUIObject obj )
 	{
-		World_BookMark_Dlg dlg = UIMgr.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_ADD_DLG, "");
+		World_BookMark_Dlg dlg = UIMgr.Instance.Open<World_BookMark_Dlg>(G_ID.WORLD_BOOKMARK_DLG, "");
 		if( dlg != null )
 		{
 			// The bookmark dialog is already open by this point, so a null unit leaves it open
