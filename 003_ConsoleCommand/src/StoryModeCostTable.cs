@@ -1,14 +1,14 @@
-using ValtaNix;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// The gold one more reward draw costs after a number of draws (StoryModeCostTable).
 /// </summary>
-public class StoryModeCostTable : NrTableData
+public class StoryModeCostTable
 {
     public int rewardCount;
     public int gold;
 
-    public override void SetData(NDataReader.Row tsRow)
+    public void SetData(Row tsRow)
     {
         tsRow.GetColumn(0, out rewardCount);
         tsRow.GetColumn(1, out gold);

@@ -1,11 +1,11 @@
-using ValtaNix;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One direction of a step (StoryModeDirectingTable): its order in the step, its kind
 /// (DialogueDLG.eDirectionType) and its parameters as written, read by the direction as the type
 /// it needs.
 /// </summary>
-public class StoryModeDirectingTable : NrTableData
+public class StoryModeDirectingTable
 {
     public const int PARAM_NUM = 10;
 
@@ -14,7 +14,7 @@ public class StoryModeDirectingTable : NrTableData
     public int type;
     public string[] param = new string[PARAM_NUM];
 
-    public override void SetData(NDataReader.Row tsRow)
+    public void SetData(Row tsRow)
     {
         int col = 0;
         tsRow.GetColumn(col++, out directionUnique);
