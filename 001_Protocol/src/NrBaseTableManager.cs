@@ -127,6 +127,11 @@ public class NrBaseTableManager : NrTSingleton<NrBaseTableManager>
 		return GetData(NrTableData.eResourceType.eRT_QUEST_NPC_POS_INFO, strUnique) as QUEST_NPC_POS_INFO;
 	}
 
+	public LIMITINFO_NPC GetLimitInfoNPC(string strCharCode)
+	{
+		return GetData(NrTableData.eResourceType.eRT_LIMITINFO_NPC, strCharCode) as LIMITINFO_NPC;
+	}
+
 	public EVENTGIVEITEM GetEventGiveItem(string strEventUnique)
 	{
 		return GetData(NrTableData.eResourceType.eRT_EVENTGIVEITEM, strEventUnique) as EVENTGIVEITEM;

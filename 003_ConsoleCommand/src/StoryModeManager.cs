@@ -55,7 +55,7 @@ public class StoryModeManager : NrTSingleton<StoryModeManager>
 
     #region loaders
 
-    public void Set_DataValue(StoryModeTable table)
+    public void AddStoryModeTable(StoryModeTable table)
     {
         List<StoryModeTable> missions;
         if (!m_kStory.TryGetValue(table.unique, out missions))
@@ -67,32 +67,32 @@ public class StoryModeManager : NrTSingleton<StoryModeManager>
         missions.Sort((a, b) => a.index.CompareTo(b.index));
     }
 
-    public void Set_DataValue(StoryModeDifficultyDetailTable table)
+    public void AddStoryModeDetailTable(StoryModeDifficultyDetailTable table)
     {
         m_kDetail[DetailKey(table.difficulty, table.unique, table.index)] = table;
     }
 
-    public void Set_DataValue(StoryModeRewardTable table)
+    public void AddStoryModeRewardTable(StoryModeRewardTable table)
     {
         m_kReward[table.unique] = table;
     }
 
-    public void Set_DataValue(StoryModeRankTable table)
+    public void AddStoryModeRankTable(StoryModeRankTable table)
     {
         m_kRank[table.difficulty] = table;
     }
 
-    public void Set_DataValue(StoryModeCostTable table)
+    public void AddStoryModeCostTable(StoryModeCostTable table)
     {
         m_kCost[table.rewardCount] = table.gold;
     }
 
-    public void Set_DataValue(StoryModeDirectingMainTable table)
+    public void AddStoryModeDirectingMainTable(StoryModeDirectingMainTable table)
     {
         m_kDirectingMain[table.mainUnique] = table;
     }
 
-    public void Set_DataValue(StoryModeDirectingTable table)
+    public void AddStoryModeDirectingTable(StoryModeDirectingTable table)
     {
         SortedList<int, StoryModeDirectingTable> directions;
         if (!m_kDirecting.TryGetValue(table.directionUnique, out directions))
