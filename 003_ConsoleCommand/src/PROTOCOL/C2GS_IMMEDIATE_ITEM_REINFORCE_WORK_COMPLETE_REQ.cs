@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class C2GS_IMMEDIATE_ITEM_REINFORCE_WORK_COMPLETE_REQ
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PROTOCOL.GAME
+{
+	public class C2GS_ITEM_REINFORCE_WORK_COMPLETE_REQ
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace PROTOCOL.GAME
+{
+	public class GS_GENERALS_NFY
+	{
+		public int Cnt;
+	}
+}

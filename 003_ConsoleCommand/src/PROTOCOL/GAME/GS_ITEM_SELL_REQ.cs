@@ -1,0 +1,8 @@
+namespace PROTOCOL.GAME
+{
+	public class GS_ITEM_SELL_REQ
+	{
+		public Plugin_Item.Item_Verify m_cItemVerify = new Plugin_Item.Item_Verify();
+		public long m_lPrice;
+	}
+}

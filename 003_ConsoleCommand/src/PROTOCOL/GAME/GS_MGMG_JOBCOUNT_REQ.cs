@@ -1,0 +1,6 @@
+namespace PROTOCOL.GAME
+{
+	public class GS_MGMG_JOBCOUNT_REQ
+	{
+	}
+}

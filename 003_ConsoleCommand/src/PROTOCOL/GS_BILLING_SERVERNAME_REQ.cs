@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_BILLING_SERVERNAME_REQ
+	{
+	}
+}

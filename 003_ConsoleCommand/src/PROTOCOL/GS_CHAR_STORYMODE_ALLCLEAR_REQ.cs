@@ -1,0 +1,9 @@
+namespace PROTOCOL
+{
+	public class GS_CHAR_STORYMODE_ALLCLEAR_REQ
+	{
+		public short difficulty;
+		public int rewardUnique;
+		public int storyModeUnique;
+	}
+}

@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_CHAR_STORYMODE_CLIENT_FAIL_NFY
+	{
+	}
+}

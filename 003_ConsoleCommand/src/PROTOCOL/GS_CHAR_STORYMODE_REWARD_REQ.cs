@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_CHAR_STORYMODE_REWARD_REQ
+	{
+	}
+}

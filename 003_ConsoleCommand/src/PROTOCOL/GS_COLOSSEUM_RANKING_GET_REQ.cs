@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_COLOSSEUM_RANKING_GET_REQ
+	{
+	}
+}

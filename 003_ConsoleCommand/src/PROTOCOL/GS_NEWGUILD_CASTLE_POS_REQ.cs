@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_NEWGUILD_CASTLE_POS_REQ
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_NEWGUILD_GPRANKING_REWARD_GET_NFY
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PROTOCOL
+{
+	public class GS_NEWGUILD_SUGGESTION_INFO_REQ
+	{
+	}
+}

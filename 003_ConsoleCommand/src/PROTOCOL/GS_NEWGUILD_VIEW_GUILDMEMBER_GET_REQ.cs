@@ -1,0 +1,7 @@
+namespace PROTOCOL
+{
+	public class GS_NEWGUILD_VIEW_GUILDMEMBER_GET_REQ
+	{
+		public long l_GuildID;
+	}
+}
