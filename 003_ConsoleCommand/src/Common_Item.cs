@@ -508,7 +508,7 @@ public static class Common_Item
     public static void Send_Tresure_Recommend( long a_lItemUnique, long a_lItemID )
     {
         Plugin_Common.Game_Guide l_cGuide = new Plugin_Common.Game_Guide();
-        l_cGuide.m_nUnique = (int)E_GAME_GUIDE.E_GAME_GUIDE_TRESURE_RECOMMEND;
+        l_cGuide.m_nUnique = (int)GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_TRESURE_RECOMMEND;
         l_cGuide.m_lValue = a_lItemUnique;
         l_cGuide.m_lValue2 = a_lItemID;
         NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide( l_cGuide );

@@ -34,7 +34,7 @@ namespace PROTOCOL
 				// Destroy needs no table lookup, so it runs even when HideoutUnique has no row in
 				// TableWorldHideout. The unit is dropped from the map cells and from
 				// MyHideoutManager.
-				if (eState == eHIDEOUT_INFO_STATE.Destroy)
+				if (eState == eHIDEOUT_INFO_STATE.HIDEOUT_INFO_STATE_REMOVE)
 				{
 					NrTSingleton<WorldCellManager>.Instance.RemoveUnit(packet.HideoutId, eWORLDMAP_UNIT_TYPE.HIDE);
 					MyHideoutManager.I.Remove(packet.HideoutId);
@@ -52,7 +52,7 @@ namespace PROTOCOL
 						WORLDMAP_UNIT_INFO wORLDMAP_UNIT_INFO = null;
 						// Any state other than Create or Update leaves wORLDMAP_UNIT_INFO null, so
 						// the redraw below is skipped.
-						if (eState == eHIDEOUT_INFO_STATE.Create)
+						if (eState == eHIDEOUT_INFO_STATE.HIDEOUT_INFO_STATE_CREATE)
 						{
 							wORLDMAP_UNIT_INFO = new WORLDMAP_UNIT_INFO();
 							wORLDMAP_UNIT_INFO.unit_id = packet.HideoutId;
@@ -84,7 +84,7 @@ namespace PROTOCOL
 							});
 							Main_UI_SystemMessage.ADDMessage(TextFormat, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
 						}
-						else if (eState == eHIDEOUT_INFO_STATE.Update)
+						else if (eState == eHIDEOUT_INFO_STATE.HIDEOUT_INFO_STATE_UPDATE)
 						{
 							// Update only changes the shield flag and remaining HP on a unit
 							// already known to the map. An Update for a hideout the client never

@@ -1234,6 +1234,16 @@ namespace PROTOCOL.GAME
 	// Token: 0x020000AC RID: 172
 	public class GS_COMMON_NOTIFY_NFY
 	{
+		/// <summary>
+		/// What a notice is about (notiType).
+		/// </summary>
+		public enum eNOTI_TYPE
+		{
+			Type_Old = 0,
+			Item_UseItemGet = 1,
+			Guild_SetFortressState = 2,
+		}
+
 		// Token: 0x04000224 RID: 548
 		public int langIdx;
 
