@@ -3,7 +3,6 @@ using static ValtaNix.NDataReader;
 using Protocol.Plugin;
 using Protocol.Plugin.Define;
 using UnityEngine;
-using NewResourceTable;
 
 /// <summary>
 /// Holds three threshold tables filled by separate loaders; the lookups assume each is in ascending

@@ -1,5 +1,4 @@
 using Global;
-using NrCharTable;
 using UnityEngine;
 using UnityForms;
 
