@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Switches the object and every object under it off.
+/// </summary>
+public class Behavior_ObjectDeActiveWithChild : EventTriggerItem_Behavior
+{
+	public GameObject m_Object = null;
+
+	public override void Init()
+	{
+		if (m_Object != null)
+			Behavior_ObjectActiveWithChild.SetActiveAll(m_Object.transform, false);
+	}
+
+	public override bool Excute()
+	{
+		m_Excute = true;
+		return false;
+	}
+
+	public override bool IsPopNext()
+	{
+		return true;
+	}
+
+	public override string GetComment()
+	{
+		return ((m_Object != null) ? m_Object.name : string.Empty) + "와(과) 자식들을 비활성화 한다.";
+	}
+
+	public override float ExcuteTiemSecond()
+	{
+		return 0f;
+	}
+
+	public override Behavior._BEHAVIORTYPE GetBehaviorType()
+	{
+		return Behavior._BEHAVIORTYPE.OBJECT;
+	}
+
+	public override bool IsVaildValue()
+	{
+		return m_Object != null;
+	}
+}
