@@ -1,0 +1,87 @@
+// Stands in for the game's first scene, which Unity keeps in a scene file and the player loads
+// before the first frame: here it is made in code. It holds the startup object with NmMainFrameWork,
+// the splash objects NmMainFrameWork looks up by name (WelcomeImage, WelcomeText) with blank
+// placeholder art, the NGUI root the windows go under with its camera, and the UIMgr pointed at
+// that root as the scene's inspector sets it. Scripts are named as a scene names them, so one that
+// is not in the build yet is reported rather than stopping the player from building.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityDefine;
+using UnityEngine;
+
+public static class FirstScene
+{
+    public const string StartupScript = "NmMainFrameWork";
+
+    /// <summary>The data folder that ships with the code: Assets/ beside Game.csproj, looked for upward from the program.</summary>
+    public static string FindDataFolder()
+    {
+        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "Game.csproj")) && Directory.Exists(Path.Combine(dir.FullName, "Assets")))
+                    return Path.Combine(dir.FullName, "Assets");
+        throw new DirectoryNotFoundException("no Assets/ folder beside Game.csproj above " + AppContext.BaseDirectory);
+    }
+
+    /// <summary>
+    /// Points the player at the data folder, names the project's layers and makes the scene's
+    /// objects. Answers the startup object, or null (with the reason on the error output) when the
+    /// startup script is not in the build.
+    /// </summary>
+    public static GameObject Load(string dataFolder)
+    {
+        PlayerLoopHost.DataFolder = dataFolder;
+        SetLayerNames();
+
+        // The splash picture and its text: blank placeholders of a banner's size.
+        Splash("WelcomeImage", 1024, 512);
+        Splash("WelcomeText", 1024, 128);
+
+        // The NGUI root the windows are put under, and the camera that draws and clicks them.
+        var root = new GameObject("UI Root") { layer = (int)TsLayer.GUI };
+        UIRoot uiRoot = root.AddComponent<UIRoot>();
+        var cameraObject = new GameObject("Camera") { layer = (int)TsLayer.GUI };
+        cameraObject.transform.parent = root.transform;
+        Camera camera = cameraObject.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.cullingMask = 1 << (int)TsLayer.GUI;
+        cameraObject.AddComponent<UICamera>();
+
+        Component uiMgr = AddScript(new GameObject("UIMgr"), "UIMgr");
+        uiMgr?.GetType().GetField("uiRoot2D").SetValue(uiMgr, uiRoot);
+
+        // The startup object comes last: its Awake looks the splash up.
+        var main = new GameObject("Main");
+        return AddScript(main, StartupScript) != null ? main : null;
+    }
+
+    /// <summary>The layer names of the project's settings: each of the game's TsLayer layers under its own name (the engine's built-in names stay).</summary>
+    static void SetLayerNames()
+    {
+        foreach (FieldInfo field in typeof(TsLayer).GetFields(BindingFlags.Public | BindingFlags.Static))
+        {
+            if (field.FieldType != typeof(TsLayer)) continue;
+            int layer = (int)(TsLayer)field.GetValue(null);
+            if (LayerMask.LayerToName(layer).Length == 0) PlayerLoopHost.SetLayerName(layer, field.Name);
+        }
+    }
+
+    static void Splash(string name, int width, int height)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<GUITexture>().texture = new Texture2D(width, height);
+    }
+
+    /// <summary>Adds the game's script of that name, as the scene file names it; null when the build has no such script.</summary>
+    static Component AddScript(GameObject go, string script)
+    {
+        Type type = typeof(Teldetec.Framework.Stage.StageSystem).Assembly.GetType(script);
+        if (type == null)
+        {
+            Console.Error.WriteLine($"UnityPlayer: the first scene's script {script} is not in the Game assembly (its file does not compile yet: see build/Pending.props)");
+            return null;
+        }
+        return go.AddComponent(type);
+    }
+}

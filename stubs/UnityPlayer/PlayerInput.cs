@@ -1,0 +1,80 @@
+// The player's input, one line at a time (from standard input in the player example): a line is
+// typed into the focused field and followed by Return; "click NAME" clicks the control of that
+// name in the topmost open window.
+using System;
+using UnityEngine;
+
+public static class PlayerInput
+{
+    public static void Apply(string line)
+    {
+        if (line.StartsWith("click "))
+        {
+            string name = line.Substring(6).Trim();
+            if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
+        }
+        else
+        {
+            Type(line);
+        }
+    }
+
+    /// <summary>
+    /// Types the text and presses Return: into NGUI's selected input, else into EZ GUI's focused
+    /// text field, else on the keyboard that the game reads (Input.inputString).
+    /// </summary>
+    public static void Type(string text)
+    {
+        if (UIInput.selection != null)
+        {
+            UIInput.selection.Insert(text + "\n");
+            return;
+        }
+        UIManager ez = UnityEngine.Object.FindObjectOfType<UIManager>();
+        if (ez != null && ez.FocusObject is UITextField field)
+        {
+            field.Text += text;
+            field.Commit();
+            return;
+        }
+        PlayerLoopHost.TypeText(text + "\n");
+    }
+
+    /// <summary>
+    /// Clicks the shown object of that name in the topmost open window: the NGUI panel of the
+    /// highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
+    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
+    /// </summary>
+    public static bool Click(string name)
+    {
+        GameObject best = null;
+        float bestRank = 0f;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.name != name) continue;
+            float rank = Rank(t.gameObject);
+            if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
+        }
+        if (best == null) return false;
+
+        AutoSpriteControlBase control = best.GetComponent<AutoSpriteControlBase>();
+        if (control != null)
+        {
+            var ptr = new POINTER_INFO { targetObj = control, evt = POINTER_INFO.INPUT_EVENT.PRESS };
+            control.OnInput(ref ptr);
+            ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
+            control.OnInput(ref ptr);
+        }
+        else
+        {
+            UICamera.Notify(best, "OnClick", null);
+        }
+        return true;
+    }
+
+    static float Rank(GameObject go)
+    {
+        UIPanel panel = NGUITools.FindInParents<UIPanel>(go);
+        return panel != null ? panel.depth : -go.transform.position.z;
+    }
+}
