@@ -9,9 +9,12 @@ using PROTOCOL.GAME.ID;
 
 namespace GameServer
 {
-    public sealed class MissingPacketException : Exception
+    /// <summary>A request that cannot be answered: the reason is logged and the client stays connected.</summary>
+    public sealed class UnansweredException : Exception
     {
-        public MissingPacketException(string what) : base($"the client build holds no {what} yet") { }
+        public UnansweredException(string reason) : base(reason) { }
+
+        public static UnansweredException Missing(string what) => new UnansweredException($"the client build holds no {what} yet");
     }
 
     public static class Packets
@@ -20,7 +23,7 @@ namespace GameServer
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         public static ePACKET_ID Id(string name) =>
-            Enum.TryParse(name, false, out ePACKET_ID id) ? id : throw new MissingPacketException("packet id " + name);
+            Enum.TryParse(name, false, out ePACKET_ID id) ? id : throw UnansweredException.Missing("packet id " + name);
 
         public static Type Find(string name)
         {
@@ -32,7 +35,7 @@ namespace GameServer
                     type = Namespaces.Select(ns => all.FirstOrDefault(t => t.Namespace == ns && t.Name == name)).FirstOrDefault(t => t != null);
                     s_Types[name] = type;
                 }
-                return type ?? throw new MissingPacketException("class " + name);
+                return type ?? throw UnansweredException.Missing("class " + name);
             }
         }
 
@@ -41,7 +44,10 @@ namespace GameServer
         public static dynamic Read(ePACKET_ID id, NkDeserializePacket packet)
         {
             Type type = Find(id.ToString());
-            return typeof(NkDeserializePacket).GetMethod(nameof(NkDeserializePacket.GetPacket)).MakeGenericMethod(type).Invoke(packet, null);
+            return Body(typeof(NkDeserializePacket).GetMethod(nameof(NkDeserializePacket.GetPacket)).MakeGenericMethod(type).Invoke(packet, null), type);
         }
+
+        /// <summary>The request read; one whose body is too short for its class (read as null) is not answered.</summary>
+        public static T Body<T>(T request, Type type) => request != null ? request : throw new UnansweredException("its body is too short for " + type.Name);
     }
 }

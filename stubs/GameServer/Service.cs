@@ -62,9 +62,14 @@ namespace GameServer
 
         void ServeClient(Socket client)
         {
-            try { Serve(client); }
+            string peer = string.Empty;
+            try
+            {
+                peer = client.RemoteEndPoint?.ToString();
+                Serve(client);
+            }
             catch (Exception e) when (e is System.IO.IOException || e is SocketException || e is ObjectDisposedException) { }
-            catch (Exception e) { Log("client {0} dropped: {1}", client.RemoteEndPoint, e); }
+            catch (Exception e) { Log("client {0} dropped: {1}", peer, e); }
             finally
             {
                 lock (m_Clients)

@@ -49,6 +49,8 @@ namespace GameServer
         public string PushToken { get; set; } = string.Empty;
         /// <summary>The key of the last sign-in, which the world login must bring back.</summary>
         public string AuthKey { get; set; } = string.Empty;
+        /// <summary>The key of the last world login, which the game server's session check must bring back.</summary>
+        public int SessionKey { get; set; }
         public long LastCID { get; set; }
         public List<Avatar> Avatars { get; set; } = new List<Avatar>();
     }

@@ -43,8 +43,15 @@ namespace GameServer
                 }
                 if (!m_Notices.Contains(command))
                     Log("{0} from {1}", name, link.Peer);
-                lock (State)
-                    handler(link, body);
+                try
+                {
+                    lock (State)
+                        handler(link, body);
+                }
+                catch (System.IO.EndOfStreamException)
+                {
+                    Log("{0}: its body is too short: not answered", name);
+                }
             }
         }
     }

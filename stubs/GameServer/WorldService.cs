@@ -20,7 +20,6 @@ namespace GameServer
         sealed class Session
         {
             public Account Account;
-            public int SessionKey;
             public string CheckedName;
             public Avatar Avatar;
         }
@@ -39,11 +38,7 @@ namespace GameServer
             m_WorldID = worldID;
 
             On<WS_USER_LOGIN_REQ>(ePACKET_ID.WS_USER_LOGIN_REQ, UserLogin);
-            On<WS_USER_RELOGIN_REQ>(ePACKET_ID.WS_USER_RELOGIN_REQ, (link, s, req) =>
-                link.Send(ePACKET_ID.WS_USER_RELOGIN_ACK, new WS_USER_RELOGIN_ACK
-                {
-                    Result = s.Account != null && s.Account.SN == req.UID && WorldInfoKey(s.Account) == req.i64AccountWorldInfoKey ? OK : FAIL
-                }));
+            On<WS_USER_RELOGIN_REQ>(ePACKET_ID.WS_USER_RELOGIN_REQ, Relogin);
             On<WS_USER_LOGOUT_REQ>(ePACKET_ID.WS_USER_LOGOUT_REQ, (link, s, req) =>
             {
                 int result = s.Account != null ? OK : FAIL;
@@ -68,7 +63,7 @@ namespace GameServer
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
-            m_Handlers[(int)id] = (link, s, packet) => handler(link, s, packet.GetPacket<TRequest>());
+            m_Handlers[(int)id] = (link, s, packet) => handler(link, s, Packets.Body(packet.GetPacket<TRequest>(), typeof(TRequest)));
 
         /// <summary>
         /// A request named by its id, whose class is looked up when it comes; one whose id the
@@ -112,7 +107,7 @@ namespace GameServer
                     lock (State)
                         handler(link, session, new NkDeserializePacket(id, body));
                 }
-                catch (MissingPacketException e)
+                catch (UnansweredException e)
                 {
                     Log("{0}: {1}: not answered", name, e.Message);
                 }
@@ -138,18 +133,31 @@ namespace GameServer
             s.Account = account;
             s.Avatar = null;
             lock (m_Random)
-                s.SessionKey = m_Random.Next(1, int.MaxValue);
-            if (account.WorldID != m_WorldID)
-            {
-                account.WorldID = m_WorldID;
-                State.Save();
-            }
+                account.SessionKey = m_Random.Next(1, int.MaxValue);
+            account.WorldID = m_WorldID;
+            State.Save();
             ack.Result = OK;
             ack.UID = account.SN;
-            ack.SessionKey = s.SessionKey;
+            ack.SessionKey = account.SessionKey;
             ack.i64AccountWorldInfoKey = WorldInfoKey(account);
             TKString.StringChar(account.AuthKey, ref ack.szSSOKey);
             link.Send(ePACKET_ID.WS_USER_LOGIN_ACK, ack);
+        }
+
+        /// <summary>
+        /// A client whose connection was lost comes back on a new one with the account and world
+        /// key of its login, and goes on with the avatar it played.
+        /// </summary>
+        void Relogin(GameLink link, Session s, WS_USER_RELOGIN_REQ req)
+        {
+            Account account = State.FindAccount(req.UID);
+            bool ok = account != null && WorldInfoKey(account) == req.i64AccountWorldInfoKey;
+            if (ok)
+            {
+                s.Account = account;
+                s.Avatar = account.Avatars.FirstOrDefault(c => c.CID == account.LastCID);
+            }
+            link.Send(ePACKET_ID.WS_USER_RELOGIN_ACK, new WS_USER_RELOGIN_ACK { Result = ok ? OK : FAIL });
         }
 
         void CharList(GameLink link, Session s, WS_CHARLIST_REQ req)
@@ -271,7 +279,7 @@ namespace GameServer
         /// </summary>
         void AuthSession(GameLink link, Session s, dynamic req)
         {
-            bool ok = s.Account != null && s.Avatar != null && (long)req.UID == s.Account.SN && (int)req.SessionKey == s.SessionKey
+            bool ok = s.Account != null && s.Avatar != null && (long)req.UID == s.Account.SN && (int)req.SessionKey == s.Account.SessionKey
                 && ((long)req.CID == 0 || (long)req.CID == s.Avatar.CID);
             dynamic ack = Packets.New("GS_AUTH_SESSION_ACK");
             ack.i64PacketKey = (long)req.i64PacketKey;
