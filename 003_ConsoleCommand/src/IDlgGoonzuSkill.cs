@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameDefine;
 using GameMessage;
-using PublicInfo;
 
 /// <summary>
 /// Contract for the dialog; the call order InitData, SetData, UpdateData is left to implementers.

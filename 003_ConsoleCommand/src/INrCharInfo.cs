@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameDefine;
 using GameMessage;
-using PublicInfo;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameDefine;
 using GameMessage;
-using PublicInfo;
 
 /// <summary>
 /// Stage contract for creating a character, exposing the custom part table and select objects.

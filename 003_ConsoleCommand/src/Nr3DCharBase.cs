@@ -377,9 +377,12 @@ public class Nr3DCharBase
 	{
 		float fTarget = m_bIllumination ? DefaultIllumination + 1f : DefaultIllumination;
 		float fSpeed = m_fIlluminationFadeSpeed * (m_bHitFade ? 4f : 1f) / (m_bSlowHitFade ? 4f : 1f);
+		float fBefore = CurrentIllumination;
 		CurrentIllumination = Mathf.MoveTowards(CurrentIllumination, fTarget, fSpeed * Time.deltaTime * Mathf.Max(1f, Mathf.Abs(CurrentIllumination - fTarget)));
 		if (CurrentIllumination == fTarget)
 			m_bHitFade = false;
+		if (CurrentIllumination != fBefore)
+			TBSUTIL.RimFloat(m_kRoot, PMSHADER.RIM_IL, CurrentIllumination);
 	}
 	#endregion
 

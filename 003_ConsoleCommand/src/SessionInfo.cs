@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameDefine;
 using GameMessage;
-using PublicInfo;
 
 //스트럭쳐를 이런식으로 사용하지 마세요.
 //스트럭쳐는 Value Type입니다.
