@@ -244,6 +244,16 @@ public class Nr3DCharBase
 	}
 
 	/// <summary>
+	/// Stops the move; with a_bSetAni the model stands idle.
+	/// </summary>
+	public void MoveStop(bool a_bSetAni)
+	{
+		MoveStop();
+		if (a_bSetAni)
+			SetAnimation(NrCharDefine.eCharAnimationType.Idle.ToString(), true, true);
+	}
+
+	/// <summary>
 	/// Turns the model toward the direction and, with a_bMove, steps it one frame that way.
 	/// </summary>
 	public void DirectionMove(Vector3 a_vDirection, bool a_bMove)

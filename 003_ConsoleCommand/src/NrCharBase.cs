@@ -221,6 +221,18 @@ public class NrCharBase : ICharacter
 		return (m_kPersonInfo != null) ? m_kPersonInfo.GetBasePartData(a_ePart) : 0;
 	}
 
+	/// <summary>
+	/// The model file of one of the character's base parts: the part's name and its number in the
+	/// person's base part data, three digits long (hair 5 gives "hair_005").
+	/// </summary>
+	public string GetPartFileName(eCHAR_BASEPART a_ePart)
+	{
+		string strPart = a_ePart.ToString();
+		if (strPart.StartsWith("BASEPART_"))
+			strPart = strPart.Substring("BASEPART_".Length);
+		return string.Format("{0}_{1:000}", strPart.ToLowerInvariant(), GetBasePartData(a_ePart));
+	}
+
 	public virtual void SetWeaponType(byte a_byWeaponType)
 	{
 		if (m_kPersonInfo != null)

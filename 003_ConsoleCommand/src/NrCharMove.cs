@@ -300,7 +300,7 @@ public class NrCharMove
         }
         else
         {
-            m_pkMapAttr = CastleMapAttr.GetInstance();
+            m_pkMapAttr = MapAttr_Move.GetInstance();
 		}
 	}
     /// <summary>
