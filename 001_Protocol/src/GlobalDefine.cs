@@ -925,15 +925,17 @@ public enum eKNOCKBACK_RESULT
 public enum eClientState
 {
 	/// <summary>
-	/// The states are listed in order; GAME_WAIT and GAME_WAITRESULT follow GAME, so a comparison
-	/// such as state &gt;= GAME relies on that order.
+	/// The states are listed in order; GAME_WAIT and GAME_WAITRESULT follow STATE_GAME, so a comparison
+	/// such as state &gt;= STATE_GAME relies on that order.
 	/// </summary>
-	NONE		= 0,
+	STATE_NONE		= 0,
 	WAIT,
 	PREPARE,
 	READY,
-	GAME,
+	STATE_GAME,
 	GAME_WAIT,		// 웨이팅을 걸어놨을 때
 	GAME_WAITRESULT,// 종료신호를 받고 결과를 기다릴 때 ..
-	END
+	STATE_EXIT,
+	StageClear = 8,
+	GameDramaLoad = 9,
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Protocol.Plugin.Define;
-using Packet.GAME.Shared;
-using WorldUnitManager;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL;
