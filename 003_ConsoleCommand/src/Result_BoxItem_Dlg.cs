@@ -3,9 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
-using SceneBattle.Control.Info;
-using SceneBattle.Control.General;
-using SceneBattle.Control;
 
 
 /// <summary>
