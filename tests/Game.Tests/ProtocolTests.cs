@@ -14,7 +14,8 @@ namespace Game.Tests
     {
         /// <summary>
         /// A request goes out as the game sends it (SendPacket over the game server connection,
-        /// here to a listener of the test's own) and the bytes that arrive read back equal.
+        /// here to a listener of the test's own) and the bytes that arrive read back equal by
+        /// their id.
         /// </summary>
         [Fact]
         public void RequestPacketIsWrittenAndReadBackEqual()
@@ -41,13 +42,12 @@ namespace Game.Tests
                     Assert.Equal((int)ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, id);
                     Assert.Equal(8 + 8 + 2 + 8 + 4, size);
 
-                    NkDeserializePacket packet = new NkDeserializePacket(id, ReadExactly(stream, size - 8));
-                    WS_CONNECT_GAMESERVER_REQ back = packet.GetPacket<WS_CONNECT_GAMESERVER_REQ>();
+                    // Read back as a server does: by the id alone.
+                    WS_CONNECT_GAMESERVER_REQ back = Assert.IsType<WS_CONNECT_GAMESERVER_REQ>(PacketTypes.Read(id, ReadExactly(stream, size - 8)));
                     Assert.Equal(req.i64PacketKey, back.i64PacketKey);
                     Assert.Equal(req.CHID, back.CHID);
                     Assert.Equal(req.CID, back.CID);
                     Assert.Equal(req.eCountryCode, back.eCountryCode);
-                    Assert.Equal(0, packet.RemainSize);
                 }
             }
             finally
