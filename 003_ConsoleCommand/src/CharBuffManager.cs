@@ -164,7 +164,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 	/// </summary>
 	public float GetBuffValueSum( long generalID, int buffFunc)
 	{
-		float[]	buffSum = new float[ (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX ];
+		float[]	buffSum = new float[ (int)Protocol.Plugin.Define.eBUFF_FROM.MAX ];
 		for ( int i = 0 ; i < m_CharBuffList.Count ; ++i )
 		{
 			CharBuffInfo buffInfo = m_CharBuffList[i];
@@ -185,7 +185,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 				// Sources at or below eTERRITORY, or at or past eMAX, are skipped, which also
 				// keeps buffSum indexing in range.
 				if ( buffInfo.BuffFrom <= (int)Protocol.Plugin.Define.eBUFF_FROM.eTERRITORY ||
-				   	buffInfo.BuffFrom >= (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX )
+				   	buffInfo.BuffFrom >= (int)Protocol.Plugin.Define.eBUFF_FROM.MAX )
 					continue;
 				
 				BUFF_DETAIL buffDetail = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData( buffInfo.BuffUnique );
@@ -236,7 +236,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 		}
 		
 		float fRetValue = 0.0f;
-		for ( int i = 0 ; i < (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX ; ++i )
+		for ( int i = 0 ; i < (int)Protocol.Plugin.Define.eBUFF_FROM.MAX ; ++i )
 			fRetValue += buffSum[i];
 		return fRetValue;
 	}
@@ -272,7 +272,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 		// The result is a combined reduction rate. Each active source contributes its value in
 		// units of 1/10000 and the sources multiply together, chained onto fPreValue. For example,
 		// with fPreValue 0 and sources 2000 and 5000: 1-(0.8*0.5)=0.6.
-		double[] buffSum = new double[ (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX ];
+		double[] buffSum = new double[ (int)Protocol.Plugin.Define.eBUFF_FROM.MAX ];
 		for ( int i = 0 ; i < m_CharBuffList.Count ; ++i )
 		{
 			CharBuffInfo buffInfo = m_CharBuffList[i];
@@ -291,7 +291,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 					continue;
 				
 				if ( buffInfo.BuffFrom <= (int)Protocol.Plugin.Define.eBUFF_FROM.eTERRITORY ||
-				   	buffInfo.BuffFrom >= (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX )
+				   	buffInfo.BuffFrom >= (int)Protocol.Plugin.Define.eBUFF_FROM.MAX )
 					continue;
 				
 				BUFF_DETAIL buffDetail = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData( buffInfo.BuffUnique );
@@ -340,7 +340,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 		ret *= (1.0f - fPreValue);
 		// Values of zero or less are skipped. Each value should be below 10000, since 10000 makes
 		// its factor 0 and a larger value turns it negative.
-		for ( int i = 0 ; i < (int)Protocol.Plugin.Define.eBUFF_FROM.eMAX ; ++i )
+		for ( int i = 0 ; i < (int)Protocol.Plugin.Define.eBUFF_FROM.MAX ; ++i )
 		{
 			if ( buffSum[i] <= 0 )
 				continue;

@@ -8,6 +8,7 @@ using PROTOCOL;
 using UnityForms;
 using System.Security.Cryptography;
 using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UI;
 using Functions;
 using StageDefine;
