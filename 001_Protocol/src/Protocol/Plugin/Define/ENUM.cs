@@ -578,7 +578,22 @@ namespace Protocol.Plugin.Define
 		STAY,			// 부대대기
 		BATTLE,			// 전투중
 		BATTLE_END,		// 전투종료
-		FORCE_RETURN	// 정찰 강제 귀환
+		FORCE_RETURN,	// 정찰 강제 귀환
+		// Names the callers use beside the ones above; each a value of its own.
+		PVP_PVP = 7,
+		PVP_DEFFENCE = 8,
+		PVP_ATTACK = 9,
+		WAR_RETREAT = 10,
+		WAR_MARCH = 11,
+		WAR_MARCH_WAIT = 12,
+		WAR_OCCUPY = 13,
+		WAR_BATTLE = 14,
+		ARRIVED = 15,
+		WAR_ING = 16,
+		WAR_BASIC = 17,
+		WS_STATION = 18,
+		WS_ONMOVE = 19,
+		WS_RETURN = 20,
 	}
 
 	public enum eBUFF_FROM
