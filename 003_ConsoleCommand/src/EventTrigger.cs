@@ -7,7 +7,7 @@ using UnityEngine;
 /// AND), the event conditions, which must all have fired, and the behaviours. While the trigger is
 /// live and not on, its event conditions listen; once both kinds of condition hold, the trigger is
 /// on and runs its behaviour objects in order, each step over the frames it needs, until every
-/// step has ended. A disabled step is skipped and stops if it runs.
+/// step has ended; then it switches itself off. A disabled step is skipped and stops if it runs.
 /// </summary>
 public class EventTrigger : MonoBehaviour
 {
@@ -43,6 +43,9 @@ public class EventTrigger : MonoBehaviour
 
 	private List<EventTriggerItem_Behavior> _Running = new List<EventTriggerItem_Behavior>();
 
+	// Where the run goes on when the trigger is live again after a stage load; -1: nowhere.
+	private int _ResumeAt = -1;
+
 	/// <summary>
 	/// True from the moment the conditions hold (or OnTrigger is called) until the last step ends.
 	/// </summary>
@@ -73,6 +76,15 @@ public class EventTrigger : MonoBehaviour
 
 	protected virtual void OnEnable()
 	{
+		if (_ResumeAt >= 0)
+		{
+			_TriggerOn = true;
+			_Running.Clear();
+			_LastStarted.Clear();
+			_NextBehavior = Mathf.Min(_ResumeAt, BehaviorList.Count);
+			_ResumeAt = -1;
+		}
+
 		if (!_TriggerOn)
 		{
 			RegisterEvent();
@@ -324,18 +336,15 @@ public class EventTrigger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The last step has ended. The trigger is off and, unless the end disabled it, listens again.
+	/// The last step has ended: the trigger is off and done; it waits for its conditions again
+	/// only once something enables it again.
 	/// </summary>
 	protected virtual void EndTrigger()
 	{
 		_TriggerOn = false;
 		_NextBehavior = 0;
 		_LastStarted.Clear();
-
-		if (isActiveAndEnabled)
-		{
-			RegisterEvent();
-		}
+		enabled = false;
 	}
 
 	/// <summary>
@@ -349,8 +358,8 @@ public class EventTrigger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hands the dungeon manager the work that brings the run back after a stage load: the steps
-	/// that were running start again from the first of them.
+	/// Notes, before the trigger is switched off for a stage load, where its run is to go on: the
+	/// steps that were running start again from the first of them when the trigger is live again.
 	/// </summary>
 	public void CollectLoadStageFunc()
 	{
@@ -367,17 +376,7 @@ public class EventTrigger : MonoBehaviour
 			if (index >= 0 && index < resumeAt)
 				resumeAt = index;
 		}
-
-		EventTriggerDungeonManager.Instance.m_PostLoadList.Add(delegate
-		{
-			if (this == null)
-				return;
-
-			_TriggerOn = true;
-			_Running.Clear();
-			_LastStarted.Clear();
-			_NextBehavior = (resumeAt < BehaviorList.Count) ? resumeAt : BehaviorList.Count;
-		});
+		_ResumeAt = resumeAt;
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 /// <summary>
 /// A trigger of the game world, loaded with its map section. While it runs it is one of the
 /// dungeon manager's action triggers (paused and restarted with the stage); when its last step
-/// ends it leaves that list and switches itself off until something enables it again.
+/// ends it leaves that list (and switches itself off, as every trigger does).
 /// </summary>
 public class EventTrigger_Game : EventTrigger
 {
@@ -24,8 +24,6 @@ public class EventTrigger_Game : EventTrigger
 
 	protected override void EndTrigger()
 	{
-		Enable(false);
-
 		base.EndTrigger();
 
 		EventTriggerDungeonManager.Instance.RemoveActionTrigger(this);
