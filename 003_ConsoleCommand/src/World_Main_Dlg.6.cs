@@ -1,6 +1,4 @@
 using Protocol.Plugin.Define;
-using Protocol.Plugin.Payload;
-using Protocol.Plugin.Status;
 using System;
 using TsBundle;
 using static TsLog;
