@@ -38,9 +38,9 @@ public class Behavior_TutorialDummyMonsterReward : EventTriggerItem_Behavior
 		return 0f;
 	}
 
-	public override GoShared.Behavior._BEHAVIORTYPE GetBehaviorType()
+	public override Behavior._BEHAVIORTYPE GetBehaviorType()
 	{
-		return GoShared.Behavior._BEHAVIORTYPE.ETC;
+		return Behavior._BEHAVIORTYPE.ETC;
 	}
 
 	public override bool IsVaildValue()

@@ -295,7 +295,7 @@ public class MiniDirectionActorController : MonoBehaviour
 			return;
 
 		_Char.Headup_Delete(E_HEADUP_LIST.HEADUP_CHAT);
-		_Char.MakeChatText(text, CHAT_TYPE.E_CHAT_NORMAL, true);
+		_Char.MakeChatText(text, CHAT_TYPE.CHAT_TYPE_NORMAL, true);
 		_ChatEndTime = Time.time + time;
 	}
 
