@@ -277,7 +277,7 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
         // Has no effect when the player has no guild (ID 0 or less), and the dialog stays open.
         if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() > 0)
         {
-            MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Info_DLG>(G_ID.OGLD_BATTLE_INFO_DLG, string.Empty);
+            MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Info_DLG>(G_ID.NEWGUILD_BATTLE_INFO_DLG, string.Empty);
             Close();
         }
     }
@@ -455,7 +455,7 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
             //	동맹 지원
             if (m_Type == eType.AllyBattle)
             {
-                NewGuild_Battle_Info_DLG guildBattleInfoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Battle_Info_DLG>(G_ID.OGLD_BATTLE_INFO_DLG, string.Empty);
+                NewGuild_Battle_Info_DLG guildBattleInfoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Battle_Info_DLG>(G_ID.NEWGUILD_BATTLE_INFO_DLG, string.Empty);
                 if (null != guildBattleInfoDlg)
                 {
                     ALLYBATTLE_GATHER_GS attackAllybattleInfo = guildBattleInfoDlg.GetAttackAllyBattleInfo(m_allybattle_id);

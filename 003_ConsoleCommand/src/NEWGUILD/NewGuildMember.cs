@@ -52,6 +52,16 @@ namespace NEWGUILD
 			this.m_Info.ui8Rank = (byte)a_eRank;
 		}
 
+		public long GetLoginDate()
+		{
+			return this.m_Info.i64LoginDate;
+		}
+
+		public bool IsConnected()
+		{
+			return this.m_Info.byIsConnected != 0;
+		}
+
 		public long GetJoinDate()
 		{
 			return this.m_Info.i64JoinDate;
