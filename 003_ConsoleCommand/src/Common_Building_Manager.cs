@@ -108,7 +108,7 @@ public static class Common_Building_Manager
 			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_TERRITORY_ADD_BUILDING_REQ, req);
 			return;
 		}
-		MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSG_BUYRESOURCE_DLG, string.Empty);
+		MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 		if (buyResourceDlg != null)
 		{
 			buyResourceDlg.Set_BuyItem(buyItemUniques[0], buyItemCounts[0], buyItemUniques[1], buyItemCounts[1], buyItemUniques[2], buyItemCounts[2], buyItemUniques[3], buyItemCounts[3]);
@@ -229,7 +229,7 @@ public static class Common_Building_Manager
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSG_BUYRESOURCE_DLG, string.Empty);
+			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 			if (buyResourceDlg != null)
 			{
 				buyResourceDlg.Set_BuyItem(buyItemUniques[0], buyItemCounts[0], buyItemUniques[1], buyItemCounts[1], buyItemUniques[2], buyItemCounts[2], buyItemUniques[3], buyItemCounts[3]);
@@ -602,7 +602,7 @@ public static class Common_Building_Manager
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSG_BUYRESOURCE_DLG, string.Empty);
+			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 			if (buyResourceDlg != null)
 			{
 				buyResourceDlg.Set_BuyItem(buyItemUniques[0], buyItemCounts[0], buyItemUniques[1], buyItemCounts[1], buyItemUniques[2], buyItemCounts[2], buyItemUniques[3], buyItemCounts[3]);
@@ -743,7 +743,7 @@ public static class Common_Building_Manager
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSG_BUYRESOURCE_DLG, string.Empty);
+			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 			if (buyResourceDlg != null)
 			{
 				buyResourceDlg.Set_BuyItem(buyItemUniques[0], buyItemCounts[0], buyItemUniques[1], buyItemCounts[1], buyItemUniques[2], buyItemCounts[2], buyItemUniques[3], buyItemCounts[3]);

@@ -256,7 +256,7 @@ public class DLG_CastleWall : Form, IUpdateable
 		// purchase box only sends the request after the player confirms.
 		if (canFireFight)
 		{
-			MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSG_BOX_BUY_DLG);
+			MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG);
 			if (null != dlg)
 			{
 				string title = NrTSingleton<TableText>.Instance.GetTextByInterface("1379");

@@ -463,7 +463,7 @@ public class DLG_CustomUserItem : Form
         if (Plugin_Item.Is_Material(itemKind) == false)
         {
             // 구매 재확인 팝업
-            MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOXBUY_DLG, string.Empty);
+            MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
             if (dlg != null)
             {
                 string BUY_TITLE = NrTSingleton<TableText>.Instance.GetTextByInterface("811"); //다이아 구매
@@ -590,7 +590,7 @@ public class DLG_CustomUserItem : Form
             else
             {
                 // 구매 재확인 팝업
-                MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOXBUY_DLG, string.Empty);
+                MsgBox_Buy_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
                 if (dlg != null)
                 {
                     string BUY_TITLE = NrTSingleton<TableText>.Instance.GetTextByInterface("811"); //다이아 구매

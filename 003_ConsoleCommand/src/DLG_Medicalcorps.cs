@@ -805,7 +805,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 		{
 			return;
 		}
-		MsgBox_Buy_Dlg msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSG_BOX_BUY_DLG, string.Empty);
+		MsgBox_Buy_Dlg msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
 		if (msgBox != null)
 		{
 			string title = NrTSingleton<TableText>.Instance.GetTextByInterface("695");
@@ -942,7 +942,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 		lackWood = ((lackWood >= 0) ? lackWood : 0);
 		lackCopper = ((lackCopper >= 0) ? lackCopper : 0);
 		lackIron = ((lackIron >= 0) ? lackIron : 0);
-		MsgBox_BuyResource_Dlg msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSG_BOX_BUYRESOURCE_DLG, string.Empty);
+		MsgBox_BuyResource_Dlg msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 		if (msgBox != null)
 		{
 			msgBox.Set_BuyItem((lackRice > 0) ? 600001L : 0L, lackRice, (lackWood > 0) ? 600011L : 0L, lackWood, (lackCopper > 0) ? 600021L : 0L, lackCopper, (lackIron > 0) ? 600031L : 0L, lackIron);

@@ -152,7 +152,7 @@ public class DLG_World_EmptyMenu : Form
 		}
 		else
 		{
-			MsgBox_Buy_Dlg ConfrimBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSG_BUY_DLG,string.Empty) as MsgBox_Buy_Dlg;
+			MsgBox_Buy_Dlg ConfrimBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG,string.Empty) as MsgBox_Buy_Dlg;
 			
 			if(ConfrimBox != null)
 			{

@@ -570,7 +570,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		{
 			// When short, the player is offered the missing resources, and the start request is
 			// queued as the follow-up task instead of being sent now.
-			MsgBox_BuyResource_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>((G_ID)28);
+			MsgBox_BuyResource_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
 			if (dlg != null)
 			{
 				dlg.Set_BuyItem(NeedItem[0], NeedItemQuantity[0],
@@ -862,7 +862,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		// offered resources.
 		if (isCanUse == false)
 		{
-			MsgBox_BuyResource_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>((G_ID)28);
+			MsgBox_BuyResource_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
 			if (dlg != null)
 			{
 				dlg.Set_BuyItem(NeedItem[0], NeedItemQuantity[0],

@@ -256,7 +256,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.BUY_RESOURCE_DLG);
+			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
 			if (msgBox_BuyResource_Dlg != null)
 			{
 				msgBox_BuyResource_Dlg.Set_BuyItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum);

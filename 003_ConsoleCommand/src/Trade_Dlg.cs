@@ -473,7 +473,7 @@ public class Trade_Dlg : Form, IUpdateable
 		}
 		else if (TradeManager.GetNeedItemUnique(TradeManager.GetSelectItemIndex()) != 700001)
 		{
-			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_BLG, string.Empty);
+			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
 			if (msgBox_BuyResource_Dlg != null)
 			{
 				// Opens the shop for just the shortfall, e.g. a cost of 500 with 320 owned asks
