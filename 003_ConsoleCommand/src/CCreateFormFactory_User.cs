@@ -242,6 +242,8 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.TERRITORY_BUTTONS, "DLG_TerritoryButtons" },
 		{ G_ID.TERRITORY_BUTTONS_DLG, "DLG_TerritoryButtons" },
 		{ G_ID.TOASTMSG_DLG, "CToastMsgDlg" },
+		{ G_ID.TOOLTIP_DLG, "Tooltip_Dlg" },
+		{ G_ID.TOOLTIP_SECOND_DLG, "Tooltip_Second_Dlg" },
 		{ G_ID.TOPTEN_RANK_DLG, "Item_Select_List_Dlg" },
 		{ G_ID.TRANSFORMATION, "DLG_Transformation" },
 		{ G_ID.TUTORIAL_ARROW_DLG, "Tutorial_Arrow_Dlg" },

@@ -421,7 +421,7 @@ public class Daily_Reward_Dlg : Form , IUpdateable
 
 		// A null sub-form leaves the effects hidden, because the callback that brings them back is
 		// never registered.
-		Inventory_Tooltip_Dlg subForm = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP , "");
+		Inventory_Tooltip_Dlg subForm = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG , "");
 		if (subForm != null)
 		{
 			subForm.SetItemInfo( Daily_RewardManager.GetRewardUnique(index) );

@@ -672,7 +672,7 @@ public class Item_RankUp_Dlg : UnityForms.EzForm
     public override void AfterShow()
     {
 		float z = GetLocation().z;
-        Inventory_Tooltip_Dlg tooltip_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Tooltip_Dlg>(G_ID.INVEN_TOOLTIP_DLG);
+        Inventory_Tooltip_Dlg tooltip_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
 		SetLocationZ(z);
 		base.AfterShow();
 	}

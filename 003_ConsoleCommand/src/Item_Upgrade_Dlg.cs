@@ -846,9 +846,9 @@ public class Item_Upgrade_Dlg : Form
 	void OnLongTapEquip(UITextButton obj)
 	{
 		// 아이템 정보 UI 열기
-		if (false == NrTSingleton<FormsManager>.Instance.IsOpenedOnceForm(G_ID.ITEM_TOOLTIP_DLG))
+		if (false == NrTSingleton<FormsManager>.Instance.IsOpenedOnceForm(G_ID.INVENTORY_TOOLTIP_DLG))
 		{
-            Inventory_Tooltip_Dlg l_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.ITEM_TOOLTIP_DLG);
+            Inventory_Tooltip_Dlg l_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
 			if (l_dlg != null)
 			{
 				Plugin_Item.GameItem item = obj.data as Plugin_Item.GameItem;

@@ -521,7 +521,7 @@ public class Store_BuyInfo_Dlg : Form, IUpdateable
 		if(_item.clickData == null)
 			return;
 
-		Inventory_Tooltip_Dlg dlg = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.ITEM_INVEN_TOOLTIP_DLG);
+		Inventory_Tooltip_Dlg dlg = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
 		
 		if(dlg != null)
 		{

@@ -640,7 +640,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		{
 			return;
 		}
-		Inventory_Tooltip_Dlg inventory_Tooltip_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.TOOLTIP_INVENTORY, string.Empty, false);
+		Inventory_Tooltip_Dlg inventory_Tooltip_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG, string.Empty, false);
 		if (inventory_Tooltip_Dlg != null)
 		{
 			inventory_Tooltip_Dlg.SetItemInfo((long)((int)obj.clickData));

@@ -195,7 +195,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
 
   private void OnClickItemTooltip(UITextButton obj)
   {
-    Inventory_Tooltip_Dlg dlgTooltip = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.ITEM_TOOLTIP_DLG, string.Empty);
+    Inventory_Tooltip_Dlg dlgTooltip = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG, string.Empty);
 
     if (dlgTooltip != null)
     {

@@ -519,7 +519,7 @@ public class World_Monster_Info_Dlg : Form
         if (item == null)
             return;
 
-        Inventory_Tooltip_Dlg invenTooltip = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVEN_TOOLTIP_DLG, string.Empty);
+        Inventory_Tooltip_Dlg invenTooltip = container.Open_SubForm<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG, string.Empty);
         if (invenTooltip != null)
         {
             invenTooltip.SetItemInfo(item.ItemUnique);
