@@ -445,7 +445,7 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
             break;
         case eMAIL_CATEGORY_TYPE.Collection:
             {
-                Mailbox_Resource_Dlg resourceDlg = UIMgr.Instance.Open<Mailbox_Resource_Dlg>(G_ID.MAILBOX_RESOURCE_DLG, string.Empty);
+                MailBox_Resource_Dlg resourceDlg = UIMgr.Instance.Open<MailBox_Resource_Dlg>(G_ID.MAILBOX_RESOURCE_DLG, string.Empty);
                 if (resourceDlg != null)
                 {
                     resourceDlg.SetData(ack, mailboxinfo);
