@@ -144,7 +144,7 @@ public class Behavior_Caption : EventTriggerItem_Behavior
 
     public void ShowCaption()
     {
-        captionDLG = UIMgr.Instance.Open<CaptionDlg>(G_ID.CaptionDLG, string.Empty);
+        captionDLG = UIMgr.Instance.Open<CaptionDlg>(G_ID.CAPTION_DLG, string.Empty);
 
         captionDLG.SetName(m_CharKind);
         captionDLG.SetSubName(m_CharKind);
