@@ -220,7 +220,7 @@ public class StgLoginMobile : AStage
 		// With no recorded auth type the manual login dialog is shown; otherwise a stored login is
 		// retried automatically.
 		YUI.eAUTHTYPE prevoiuesLoginType = YUI.Instance.GetLastAuthType ();
-		if (YUI.eAUTHTYPE.INVALID == prevoiuesLoginType ) 
+		if (YUI.eAUTHTYPE.eAUTHTYPE_NONE == prevoiuesLoginType ) 
 		{
 			m_LoginDlg.SetType (MobileLoginDlg.eState.LOGIN);
 			m_LoginDlg.container.Open<MobileLoginDlg> ();

@@ -1,7 +1,8 @@
 // Stands in for the game's first scene, which Unity keeps in a scene file and the player loads
-// before the first frame: here it is made in code. It holds the startup object with NmMainFrameWork,
-// the splash objects NmMainFrameWork looks up by name (WelcomeImage, WelcomeText) with blank
-// placeholder art, the NGUI root the windows go under with its camera, and the UIMgr pointed at
+// before the first frame: here it is made in code, under the names the game looks its objects up
+// by. It holds the startup object "MainFramework" with NmMainFrameWork, the splash objects
+// NmMainFrameWork finds (WelcomeImage, WelcomeText) with blank placeholder art, the NGUI root
+// "UI Root (2D)" the windows go under with its camera "Camera VIEW_UI", and the UIMgr pointed at
 // that root as the scene's inspector sets it. Scripts are named as a scene names them, so one that
 // is not in the build yet is reported rather than stopping the player from building.
 using System;
@@ -39,9 +40,9 @@ public static class FirstScene
         Splash("WelcomeText", 1024, 128);
 
         // The NGUI root the windows are put under, and the camera that draws and clicks them.
-        var root = new GameObject("UI Root") { layer = (int)TsLayer.GUI };
+        var root = new GameObject("UI Root (2D)") { layer = (int)TsLayer.GUI };
         UIRoot uiRoot = root.AddComponent<UIRoot>();
-        var cameraObject = new GameObject("Camera") { layer = (int)TsLayer.GUI };
+        var cameraObject = new GameObject("Camera VIEW_UI") { layer = (int)TsLayer.GUI };
         cameraObject.transform.parent = root.transform;
         Camera camera = cameraObject.AddComponent<Camera>();
         camera.orthographic = true;
@@ -52,7 +53,7 @@ public static class FirstScene
         uiMgr?.GetType().GetField("uiRoot2D").SetValue(uiMgr, uiRoot);
 
         // The startup object comes last: its Awake looks the splash up.
-        var main = new GameObject("Main");
+        var main = new GameObject("MainFramework");
         return AddScript(main, StartupScript) != null ? main : null;
     }
 
