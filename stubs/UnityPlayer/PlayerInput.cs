@@ -41,8 +41,8 @@ public static class PlayerInput
     }
 
     /// <summary>
-    /// Clicks the shown object of that name in the topmost open window: the NGUI panel of the
-    /// highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
+    /// Clicks the shown object of that name in the topmost open window: the window (NGUI panel)
+    /// of the highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
     /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
     /// </summary>
     public static bool Click(string name)
@@ -72,9 +72,12 @@ public static class PlayerInput
         return true;
     }
 
+    /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>
     static float Rank(GameObject go)
     {
-        UIPanel panel = NGUITools.FindInParents<UIPanel>(go);
-        return panel != null ? panel.depth : -go.transform.position.z;
+        UIPanel window = null;
+        for (Transform t = go.transform; t != null; t = t.parent)
+            window = t.GetComponent<UIPanel>() ?? window;
+        return window != null ? window.depth : -go.transform.position.z;
     }
 }
