@@ -1,5 +1,6 @@
 // Namespaces of the game that files import without taking a class from them: declared here so
 // that their using directives stand.
+namespace _2D { }
 namespace Core { }
 namespace DataStructure { }
 namespace DBDATA { }
