@@ -30,7 +30,9 @@ namespace Game.Tests
             Directory.CreateDirectory(folder);
             foreach (string entry in Directory.GetFileSystemEntries(assets))
             {
-                string link = Path.Combine(folder, Path.GetFileName(entry));
+                string name = Path.GetFileName(entry);
+                if (name == "Persistent" || name == "Cache") continue;
+                string link = Path.Combine(folder, name);
                 if (Directory.Exists(entry)) Directory.CreateSymbolicLink(link, entry);
                 else File.CreateSymbolicLink(link, entry);
             }
