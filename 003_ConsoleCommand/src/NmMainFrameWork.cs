@@ -106,6 +106,9 @@ public class NmMainFrameWork : MonoBehaviour
 			if (false == NrTSingleton<NrConfigFile>.Instance.IsLoadedAll())
 				NrTSingleton<NrConfigFile>.Instance.LoadData();
 
+			// The build settings and the served config (servers, versions) that login reads.
+			TKConfig.I.Init();
+
 			if ( null == TsImmortal.gameObject.GetComponent<ConsoleUI>() )
 				TsImmortal.gameObject.AddComponent<ConsoleUI>();
 
