@@ -244,6 +244,16 @@ public class Nr3DCharBase
 	}
 
 	/// <summary>
+	/// Stops the move; with a_bSetAni the model stands idle.
+	/// </summary>
+	public void MoveStop(bool a_bSetAni)
+	{
+		MoveStop();
+		if (a_bSetAni)
+			SetAnimation(NrCharDefine.eCharAnimationType.Idle.ToString(), true, true);
+	}
+
+	/// <summary>
 	/// Turns the model toward the direction and, with a_bMove, steps it one frame that way.
 	/// </summary>
 	public void DirectionMove(Vector3 a_vDirection, bool a_bMove)
@@ -377,9 +387,12 @@ public class Nr3DCharBase
 	{
 		float fTarget = m_bIllumination ? DefaultIllumination + 1f : DefaultIllumination;
 		float fSpeed = m_fIlluminationFadeSpeed * (m_bHitFade ? 4f : 1f) / (m_bSlowHitFade ? 4f : 1f);
+		float fBefore = CurrentIllumination;
 		CurrentIllumination = Mathf.MoveTowards(CurrentIllumination, fTarget, fSpeed * Time.deltaTime * Mathf.Max(1f, Mathf.Abs(CurrentIllumination - fTarget)));
 		if (CurrentIllumination == fTarget)
 			m_bHitFade = false;
+		if (CurrentIllumination != fBefore)
+			TBSUTIL.RimFloat(m_kRoot, PMSHADER.RIM_IL, CurrentIllumination);
 	}
 	#endregion
 
