@@ -6,6 +6,16 @@ using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>A test that needs the start (NmMainFrameWork) in the build: skipped, with the reason, while its file is pending.</summary>
+    public sealed class StartFactAttribute : FactAttribute
+    {
+        public StartFactAttribute()
+        {
+            if (typeof(StageSystem).Assembly.GetType(FirstScene.StartupScript) == null)
+                Skip = "NmMainFrameWork.cs does not compile yet (build/Pending.props): the start waits for the names its files use";
+        }
+    }
+
     [Collection("Game")]
     public class StartTests
     {
@@ -20,14 +30,16 @@ namespace Game.Tests
             Directory.CreateDirectory(folder);
             foreach (string entry in Directory.GetFileSystemEntries(assets))
             {
-                string link = Path.Combine(folder, Path.GetFileName(entry));
+                string name = Path.GetFileName(entry);
+                if (name == "Persistent" || name == "Cache") continue;
+                string link = Path.Combine(folder, name);
                 if (Directory.Exists(entry)) Directory.CreateSymbolicLink(link, entry);
                 else File.CreateSymbolicLink(link, entry);
             }
             return folder;
         }
 
-        [Fact(Skip = "NmMainFrameWork.cs does not compile yet (build/Pending.props): the start road waits for the names its files use")]
+        [StartFact]
         public void ThePlayerRunsFromTheFirstSceneToTheLoginStage()
         {
             PlayerLoopHost.Reset();
