@@ -20,6 +20,12 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
     private const float WORLD_MAX_ZVALUE = -95f;
 
+    // The guild castle and resource marker pools that UseOff_GuildBuilding walks by index: no table,
+    // constant or packet sizes them, and the pools start empty and grow on demand, so no entry is
+    // sure to exist.
+    public const uint MAX_GUILD_CASTLE = 0;
+    public const uint MAX_GUILD_RESOURCE = 0;
+
     public static int mapWidth = 120000;
     public static int mapHeight = 120000;
 
