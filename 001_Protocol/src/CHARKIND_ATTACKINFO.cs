@@ -9,7 +9,7 @@ using ValtaNix;
 public class CHARKIND_ATTACKINFO : NrTableData
 {
 	public int CHARKIND;
-	public int nJobType;
+	public byte nJobType;
 	public int CANATTACKRANGE;
 	public string WEAPONCODE = string.Empty;
 	public float fAttackRange;

@@ -203,6 +203,11 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 		return LoadFileAll(osType, ref form, path, (G_ID)windowID, false);
 	}
 
+	public bool LoadFileAll(eUIOsType osType, EzForm form, string path, G_ID windowID, bool bCloseButton)
+	{
+		return LoadFileAll(osType, ref form, path, windowID, bCloseButton);
+	}
+
 	public bool LoadFileAll(eUIOsType osType, EzForm form, string path)
 	{
 		return LoadFileAll(osType, ref form, path, (G_ID)form.WindowID, false);

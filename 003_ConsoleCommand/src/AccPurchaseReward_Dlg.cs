@@ -122,8 +122,8 @@ public class AccPurchaseReward_Dlg : Form
 		{
 			long rewardChk = data.ItemUnique[k];
 			
-			UISprite rewardTexture = _item.Get<UISprite>(DT_RewardIcn, k);
-			UILabel rewardInfo = _item.Get<UILabel>(La_RewardInfo, k);
+			UISprite rewardTexture = _item.Get<UISprite>(DT_RewardIcn[k]);
+			UILabel rewardInfo = _item.Get<UILabel>(La_RewardInfo[k]);
 			// An ItemUnique of zero or less marks an empty slot, and both icon and label are
 			// hidden.
 			if(rewardChk > 0)

@@ -27,7 +27,7 @@ public class ChallengeTable : NrTableData
 	public class RewardInfo
 	{
 		public int type;
-		public long param1;
+		public int param1;
 		public int param2;
 	}
 

@@ -274,7 +274,7 @@ public static class Common_Item
     /// <returns>Plugin_Item.GameItem</returns>
     public static Plugin_Item.GameItem GetItem(byte a_byPosType, short a_shPosItem)
     {
-        return GetItem(a_byPosType, a_shPosItem, 0);
+        return GetItem(a_byPosType, a_shPosItem, 0L);
     }
 
     /// <summary>
@@ -1119,7 +1119,7 @@ public static class Common_Item
                 break;
             case Plugin_Item.E_ITEM_AREA.STORE:
             case Plugin_Item.E_ITEM_AREA.SUPPLY:
-
+                {
                 Plugin_Item.E_SUPPLY_FUNCTION l_eFunction = (Plugin_Item.E_SUPPLY_FUNCTION)l_cInfo.m_byFunctions;
 
                 switch (l_eFunction)
@@ -1491,7 +1491,7 @@ public static class Common_Item
                     }
                 }
                 break;
-
+                }
             // 조각아이템 
 			case Plugin_Item.E_ITEM_AREA.PIECE:
 				{

@@ -447,7 +447,7 @@ public class DLG_BuffState : Form, IUpdateable
 				DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOMUSEITEM);
 				if (dLG_CustomUserItem != null)
 				{
-					dLG_CustomUserItem.SetUseGold(isUse: false);
+					dLG_CustomUserItem.SetUseGold(available: false);
 					dLG_CustomUserItem.SetItemListByFuncId(nrDataBuffState.itemFunctions);
 				}
 			}

@@ -320,7 +320,7 @@ public class DLG_Build_List : Form
         // A local push for when the build finishes is only scheduled on a device, only when the
         // build takes time, and only when the player has turned on the build-end push option. It
         // is keyed by cell position.
-        if (!TsPlatform.IsEditor && Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1u) > 0L && System_Config_Dlg.IsSetPushFlag(System_Config_Dlg.PushOption.MakeEnd))
+        if (!TsPlatform.IsEditor && Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1) > 0L && System_Config_Dlg.IsSetPushFlag(System_Config_Dlg.PushOption.MakeEnd))
         {
             string text = string.Empty;
             string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3006");
@@ -332,7 +332,7 @@ public class DLG_Build_List : Form
 				"Lv",
 				1
 			});
-            NrUtil.SendLocalPush(this.m_nCellPos, Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1u), text);
+            NrUtil.SendLocalPush(this.m_nCellPos, Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1), text);
         }
         // The last argument picks the build mode: 0 is a normal build, and On_NowBuilding passes 1
         // for the paid instant build.
@@ -468,15 +468,15 @@ public class DLG_Build_List : Form
 
     private void Set_BuildConditionList()
     {
-        long[] array = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.m_nSelectIndex, 1u);
+        long[] array = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.m_nSelectIndex, 1);
         this.conditionInfo_List.Clear();
         // Each building has up to four slots for required buildings and four for required items,
         // all read at level 1. Building requirements are added to the list before item
         // requirements.
         for (int i = 0; i < 4; i++)
         {
-            int num = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.m_nSelectIndex, 1u, i);
-            int num2 = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.m_nSelectIndex, 1u, i);
+            int num = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.m_nSelectIndex, 1, i);
+            int num2 = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.m_nSelectIndex, 1, i);
             // Both sides of this test read the condition index, so the level is never checked. A
             // condition with a nonzero index is listed even when its level is 0.
             if (num != 0 && num != 0)
@@ -510,19 +510,19 @@ public class DLG_Build_List : Form
         switch (a_lItemUnique)
         {
             case 600001L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600011L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600021L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600031L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             default:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
         }
         return num != 0;
@@ -542,27 +542,27 @@ public class DLG_Build_List : Form
         {
             case 600001L:
                 text = "Win_I_RiceS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 text2 = Plugin_Common.Number_Format((long)num);
                 break;
             case 600011L:
                 text = "Win_I_WoodS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 text2 = Plugin_Common.Number_Format((long)num);
                 break;
             case 600021L:
                 text = "Win_I_CopperS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 text2 = Plugin_Common.Number_Format((long)num);
                 break;
             case 600031L:
                 text = "Win_I_IronS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 text2 = Plugin_Common.Number_Format((long)num);
                 break;
             default:
                 text = "Win_I_SilverS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1u, a_lItemUnique);
+                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("897");
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
 				{
@@ -653,7 +653,7 @@ public class DLG_Build_List : Form
         this.m_laBuildingName.text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.m_nSelectIndex);
         this.BundleDownload(this.m_dtBuildingIMG, this.m_nSelectIndex, 1);
         this.m_laBuildingText.text = Territory_Total_Manager.Get_Instance().Get_BuildingExplain(this.m_nSelectIndex);
-        long num = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1u);
+        long num = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1);
         this.m_laBuild.text = Plugin_Common.TimeToText_Normal(num);
         // Gold for instant build is the build time divided by the GOLD_ONE_MINIT constant, rounded
         // up, so any part of a unit costs a whole gold. For example, a time of 130 with a divisor

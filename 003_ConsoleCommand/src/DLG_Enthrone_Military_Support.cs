@@ -79,7 +79,7 @@ public class DLG_Enthrone_Military_Support : UnityForms.EzForm
 
 		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= LimitValue)
 		{
-			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336);
+			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
 			return;
 		}
 

@@ -162,7 +162,7 @@ public class DLG_Occupation_Ranking : EzForm
 
 			// Time held is the table's maximum (constant 38) minus occupancy time. For example,
 			// 3600 - 1000 gives 2600.
-			long remainTime = NrTSingleton<NrTableEnthroneConstant>.Instance.GetValue(38) - guildInfo.rank[i].OccupancyTime;
+			long remainTime = NrTSingleton<NrTableEnthroneConstant>.Instance.GetValue(38, 0) - guildInfo.rank[i].OccupancyTime;
 			string keepTime = Plugin_Common.TimeToText_Detail(remainTime); // 버틴 시간(= MAX - 점령시간)
 
 			s = NrTSingleton<TableText>.Instance.GetTextByInterface("3288");

@@ -105,11 +105,11 @@ public class DLG_Pickup_Gacha : Form
 		NlbCardlist.isEnableClick = true;
 		NlbCardlist.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
 		BindScrollView nlbCardlist = NlbCardlist;
-		nlbCardlist.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(nlbCardlist.OnChange, new Action<LoopBaseItem, object>(SetCardList));
+		nlbCardlist.OnChange += new Action<LoopBaseItem, object>(SetCardList);
 		NlbScoreList = base.dataBindContext.Get<BindScrollView>("NLB_ScoreList");
 		NlbScoreList.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
 		BindScrollView nlbScoreList = NlbScoreList;
-		nlbScoreList.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(nlbScoreList.OnChange, new Action<LoopBaseItem, object>(SetScoreList));
+		nlbScoreList.OnChange += new Action<LoopBaseItem, object>(SetScoreList);
 		BT_PickupGachaRate = base.dataBindContext.Get<UITextButton>("BT_PickupGachaRate");
 		BT_PickupGachaRate.Click = new Action<UITextButton>(OnClickBtnPickupGachaRate);
 		BT_Reset = base.dataBindContext.Get<UITextButton>("BT_Reset");

@@ -199,7 +199,7 @@ public class DLG_SyntheticItem : EzForm
         string itemName = Item_Total_Manager.Get_Instance().GetItemNameByItemID(m_MaterialItem.m_lUnique);         // 아이템명 추가
 
         // 합성 타겟 장비
-        ImageSlot imageSlot = Common_Item.Get_Image_Slot(m_MaterialItem);
+        ImageSlot imageSlot = Common_Item.Get_Image_Slot(m_MaterialItem, 0);
         imageSlot.WindowID = WindowID;
         m_stItem[(int)eTYPE_FRAME.SACRIFICE].ItemImage.UsingEffect = false;
         m_stItem[(int)eTYPE_FRAME.SACRIFICE].ItemImage.SetImageSlot(imageSlot, null, ItemImageMouseOver, ItemImageMouseOut, null);

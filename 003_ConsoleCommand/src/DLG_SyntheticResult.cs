@@ -72,7 +72,7 @@ public class DLG_SyntheticResult : EzForm
 
     private void ShowImage()
     {
-        ImageSlot imageSlot = Common_Item.Get_Image_Slot(m_SyntheticItem);
+        ImageSlot imageSlot = Common_Item.Get_Image_Slot(m_SyntheticItem, 0);
         imageSlot.WindowID = WindowID;
         m_ivItem.SetImageSlot(imageSlot, null, null, null, null);
         m_ivItem.RepositionItems();

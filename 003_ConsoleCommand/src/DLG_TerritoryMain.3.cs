@@ -351,9 +351,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			m_beEffect[ (int)a_tObj.data ] = null;
 		}
 
-		// The returned building is not read here. The call is made for its effect of collecting
-		// the soldiers.
-		Building building = Common_Building_Manager.Get_Soldier( nCellPos );
+		Common_Building_Manager.Get_Soldier( nCellPos );
 
 		m_arrCellData[ (int)a_tObj.data ].m_btCollection.gameObject.SetActive( false );
 		SetShowLayer_SubDLG( nCellPos, 2, true );

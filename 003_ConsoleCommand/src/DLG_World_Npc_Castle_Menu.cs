@@ -122,7 +122,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 
 		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= LimitValue)
 		{
-			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336);
+			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
 			return;
 		}
 
@@ -183,7 +183,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= LimitValue)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336);
+            NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
             return;
         }
 
@@ -249,7 +249,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 
 		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= LimitValue)
 		{
-			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336);
+			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
 			return;
 		}
 
@@ -296,7 +296,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 
 		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= LimitValue)
 		{
-			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336);
+			NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
 			return;
 		}
 

@@ -276,7 +276,7 @@ public class Daily_Reward_Dlg : Form , IUpdateable
 
 			// The top text is cleared so a slot that is reused shows no leftover text; the count
 			// is drawn below.
-			m_ItemTexture_ItemIcon[i].SetTopText(string.Empty);
+			m_ItemTexture_ItemIcon[i].SetTopText(string.Empty, 16);
 			m_ItemTexture_ItemIcon[i].SetDownText(Daily_RewardManager.GetRewardNum(i).ToString() , 16);
 		}
 

@@ -215,7 +215,7 @@ public class GoogleIABEventListener : MonoBehaviour
 
 		// Continue restoring the remaining unconsumed purchases, one per query.
 		if(BillingManager.Instance.purchasesCount > 0) GoogleIAB.queryInventory(BillingManager.Instance.getBillingBase().getITEMLIST().ToArray());
-		if(cashstore != null) BillingManager.Instance.Log_Success(cashstore.IDX);
+		if(cashstore != null) BillingManager.Instance.Log_Success(cashstore.IDX, 0);
 		BillingManager.Instance.getBillingBase().SetCastleLevel(purchase.orderId);
 
 	}

@@ -28,7 +28,7 @@ internal class InvenRefreshLock
     /// </summary>
     public static void Refresh()
     {
-        var invenDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Dlg>();
+        var invenDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Dlg>(G_ID.INVENTORY_DLG);
         if (null != invenDlg)
         {
             var curInven = invenDlg.Get_Current_Pos_Type();
@@ -36,7 +36,7 @@ internal class InvenRefreshLock
             invenDlg.ItemPiecePossibleCheck();
         }
 
-        var invenTooltip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Tooltip_Dlg>();
+        var invenTooltip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
         if (null != invenTooltip)
         {
             invenTooltip.RefreshItemInfo();

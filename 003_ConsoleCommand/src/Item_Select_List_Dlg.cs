@@ -53,10 +53,10 @@ public class Item_Select_List_Dlg : EzForm
                 int column = 0;
                 // The column order (icon, name, select, compare) must match the list layout
                 // columns. Each button column carries the item as its Data.
-                newListItem.SetListItemData(column++, Item_Total_Manager.Get_Instance().Get_Item_Texture(item.m_lUnique), null, null, null);
-                newListItem.SetListItemData(column++, Item_Total_Manager.Get_Instance().GetItemNameByItemID(item), null, null, null);
-                newListItem.SetListItemData(column++, item, new EZValueChangedDelegate(this.On_Select_List), null, null);
-                newListItem.SetListItemData(column++, item, new EZValueChangedDelegate(this.On_Compare), null, null);
+                newListItem.SetListItemData(column++, Item_Total_Manager.Get_Instance().Get_Item_Texture(item.m_lUnique), null, null);
+                newListItem.SetListItemData(column++, Item_Total_Manager.Get_Instance().GetItemNameByItemID(item));
+                newListItem.SetListItemData(column++, item, new EZValueChangedDelegate(this.On_Select_List));
+                newListItem.SetListItemData(column++, item, new EZValueChangedDelegate(this.On_Compare));
                 this.m_lbItemList.Add(newListItem);
             }
         }

@@ -1523,7 +1523,7 @@ public class MailBox_Dlg : Form, IUpdateable
 
             string strOutputMessage = string.Empty;
 
-            string strText = NrTSingleton<TableText>.Instance.GetTextByInterface("1532");
+            strText = NrTSingleton<TableText>.Instance.GetTextByInterface("1532");
 
             string strSplitMsgID = TKString.NEWString(ACK.szMSG);
 

@@ -55,7 +55,7 @@ public class MailBox_Resource_Dlg : Form
 		m_NLB_ListItem = GetControl<BindScrollView>("NLB_ItemList");
 		m_NLB_ListItem.scrollDirection = UIScrollView.Movement.Horizontal;
 		m_NLB_ListItem.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
-		m_NLB_ListItem.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(m_NLB_ListItem.OnChange, new Action<LoopBaseItem, object>(Setm_NLB_ListItem));
+		m_NLB_ListItem.OnChange += new Action<LoopBaseItem, object>(Setm_NLB_ListItem);
 		m_BT_GPSGo = GetControl<UITextButton>("BT_GPSGo");
 		m_BT_GPSGo.Click = OnClick_Go;
 		Label_Comment = GetControl<UILabel>("Label_Comment");

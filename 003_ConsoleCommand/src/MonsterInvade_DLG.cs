@@ -113,7 +113,7 @@ public class MonsterInvade_DLG : Form
 		NLB_BattleReward = GetControl<BindScrollView>("NLB_BattleReward");
 		NLB_BattleReward.scrollDirection = UIScrollView.Movement.Horizontal;
 		NLB_BattleReward.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
-		NLB_BattleReward.OnChange = (Action<LoopBaseItem, object>)Delegate.Combine(NLB_BattleReward.OnChange, new Action<LoopBaseItem, object>(SetNLB_BattleReward_Item));
+		NLB_BattleReward.OnChange += new Action<LoopBaseItem, object>(SetNLB_BattleReward_Item);
 		BT_Delete = GetControl<UITextButton>("BT_Delete");
 		// Each click handler is cleared before it is assigned, so a handler attached earlier never
 		// fires twice.

@@ -98,7 +98,7 @@ public class MoviePlay : MonoBehaviour
                     if (CharKindInfo != null)
                     {
                         // NrQuestSystem::UpdateQuestTargetCharByMessage에서 msg 통해서 만들어지는  QUEST_DlG_INFO를 적용해주기 위해 NpcTalkUI_DLG dlg 활성화를 이곳으로 옮김.
-                        NpcTalkUI_DLG npcTalkUI_Dlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.NPCTALK_DLG);
+                        NpcTalkUI_DLG npcTalkUI_Dlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
                         // Assigned before ShowQuestDlg, so the dialog already holds the sub NPCs
                         // when it opens.
                         npcTalkUI_Dlg.SubNPCList = cmMakeSubNPC;

@@ -595,7 +595,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			{
 				string effectAnimationClipName = GetEffectAnimationClipName(btndata.i32BtnIndex);
 				// Only the most recent effect is kept; OnClose destroys that one alone.
-				m_ExpAddEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, m_DT_ListBG.gameObject, "fx_UI_skillupgrade", new Vector3(1f, 1f, 1f), 1f, effectAnimationClipName);
+				m_ExpAddEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, m_DT_ListBG.gameObject, "fx_UI_skillupgrade", new Vector3(1f, 1f, 1f), 1f, effectAnimationClipName, null, null);
 				if (m_ExpAddEffect != null)
 				{
 					m_ExpAddEffect.SetPosition(Vector3.zero);
@@ -608,7 +608,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			gS_NEWGUILD_SKILL_SET_REQ.byBtnValue = btndata.byBtnValue;
 			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_SKILL_SET_REQ, gS_NEWGUILD_SKILL_SET_REQ);
 			// The spinner is left to be hidden by the reply handling.
-			LoadingSpin_Dlg.Show_LoadingSpin(bShow: true);
+			LoadingSpin_Dlg.Show_LoadingSpin(a_bIsShow: true);
 		}
 	}
 

@@ -554,6 +554,14 @@ public class NrCharBase : ICharacter
 		return true;
 	}
 
+	/// <summary>
+	/// A move order to the point: it replaces the target the model is heading for.
+	/// </summary>
+	public bool MoveTo(Vector3 a_vPos)
+	{
+		return MoveTo(a_vPos.x, a_vPos.y, a_vPos.z, true);
+	}
+
 	public bool IsAutoMove()
 	{
 		return m_kCharMove.AutoMove;

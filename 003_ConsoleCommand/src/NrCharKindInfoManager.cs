@@ -301,6 +301,7 @@ public class NrCharKindInfoManager : NrTSingleton<NrCharKindInfoManager>
 	}
 
 	public Texture2D Get_Portrait_Small(int a_nCharKind)	{ return Get_Portrait(a_nCharKind, eCHAR_IMG_TYPE.SMALL); }
+	public Texture2D Get_Portrait_Small(string a_strCharCode)	{ return Get_Portrait_Small(GetCharKindByCode(a_strCharCode)); }
 	public Texture2D Get_Portrait_Middle(int a_nCharKind)	{ return Get_Portrait(a_nCharKind, eCHAR_IMG_TYPE.MIDDLE); }
 	public Texture2D Get_Portrait_Large(int a_nCharKind)	{ return Get_Portrait(a_nCharKind, eCHAR_IMG_TYPE.LARGE); }
 

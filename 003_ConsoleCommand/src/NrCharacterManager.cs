@@ -166,6 +166,11 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return null;
 	}
 
+	public NrCharBase GetChar(long a_lCharID)
+	{
+		return GetChar((int)a_lCharID);
+	}
+
 	public NrCharBase GetCharByCharUnique(short a_i16CharUnique)
 	{
 		foreach (NrCharBase kChar in m_kCharList.Values)
@@ -601,6 +606,14 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return GetMyPersonInfo().GetCharName();
 	}
 
+	/// <summary>
+	/// The name of the player's general.
+	/// </summary>
+	public string Get_Name(long a_lGeneralID)
+	{
+		return GetGeneralName(a_lGeneralID);
+	}
+
 	public int GetLevel()
 	{
 		return GetLevel(GetGeneralID());
@@ -705,6 +718,14 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return GetMyPersonInfo().GetGeneralID();
 	}
 
+	/// <summary>
+	/// The player's own general.
+	/// </summary>
+	public NrGeneral GetGeneral()
+	{
+		return GetMyPersonInfo().GetGeneral();
+	}
+
 	public NrGeneral GetGeneral(long a_lGeneralID)
 	{
 		return GetMyPersonInfo().GetGeneral(a_lGeneralID);
@@ -807,10 +828,13 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return (general != null) ? general.GetGradeExp() : 0L;
 	}
 
-	public int GetGeneralPosType(long a_lGeneralID)
+	/// <summary>
+	/// byte.MaxValue for a general the player does not have.
+	/// </summary>
+	public byte GetGeneralPosType(long a_lGeneralID)
 	{
 		NrGeneral general = GetGeneral(a_lGeneralID);
-		return (general != null) ? general.GetPosType() : -1;
+		return (general != null) ? general.GetPosType() : byte.MaxValue;
 	}
 
 	public short GetGeneralBattlePos(long a_lGeneralID)
@@ -831,7 +855,7 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return (general != null) ? general.GetSkillLevel() : 0;
 	}
 
-	public long[] GetGeneralKey(int a_nPosType)
+	public long[] GetGeneralKey(int a_nPosType = -1)
 	{
 		return GetMyPersonInfo().GetGeneralKey(a_nPosType);
 	}

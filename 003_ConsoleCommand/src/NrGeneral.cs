@@ -278,7 +278,7 @@ public class NrGeneral
 	/// table at its level and grade. Type 1 reckons the stat for the grade given: the hero table
 	/// at its level plus the grade's learn limit.
 	/// </summary>
-	public float Get_CMD(int a_nGrade, int a_nType)
+	public float Get_CMD(int a_nGrade, int a_nType = 0)
 	{
 		if (a_nType == 0 && m_kStat != null)
 			return m_kStat.m_Cmd;
@@ -289,7 +289,7 @@ public class NrGeneral
 		return fValue;
 	}
 
-	public float Get_STR(int a_nGrade, int a_nType)
+	public float Get_STR(int a_nGrade, int a_nType = 0)
 	{
 		if (a_nType == 0 && m_kStat != null)
 			return m_kStat.m_Str;
@@ -300,7 +300,7 @@ public class NrGeneral
 		return fValue;
 	}
 
-	public float Get_INT(int a_nGrade, int a_nType)
+	public float Get_INT(int a_nGrade, int a_nType = 0)
 	{
 		if (a_nType == 0 && m_kStat != null)
 			return m_kStat.m_Int;
@@ -314,7 +314,7 @@ public class NrGeneral
 	/// <summary>
 	/// Politics has no learn limit column, so the grade does not change it.
 	/// </summary>
-	public float Get_POL(int a_nGrade, int a_nType)
+	public float Get_POL(int a_nGrade, int a_nType = 0)
 	{
 		if (a_nType == 0 && m_kStat != null)
 			return m_kStat.m_Pol;

@@ -424,7 +424,7 @@ public class NrMyCharInfo
 		}
 		
 		long protect_endTime = TerritoryInfoManager.instance.GetProtectTime(TID);
-		long distance = protect_endTime - System.Math.Abs(Plugin_Common.GetDueDateTick());
+		long distance = protect_endTime - System.Math.Abs(Plugin_Common.GetDueDateTick(0));
 		if(distance > 0)
 			return eTERRITORY_PROTECT_STATE.AFTER_ATTACK;
 
@@ -449,7 +449,7 @@ public class NrMyCharInfo
 		foreach(long ter_id in ter_list.Keys)
 		{
 			long protect_endTime = TerritoryInfoManager.instance.GetProtectTime(ter_id);
-			long distance = protect_endTime - System.Math.Abs(Plugin_Common.GetDueDateTick());
+			long distance = protect_endTime - System.Math.Abs(Plugin_Common.GetDueDateTick(0));
 			if(distance > 0)
 				return eTERRITORY_PROTECT_STATE.AFTER_ATTACK;
 		}

@@ -315,7 +315,7 @@ public class NrSubStageCreateAvatar_Mobile : NrSubStage
 
 	private void ChangeBody( int bodyindex )
 	{
-		NrCharPartInfo kPartInfo		= m_kAvatarCustomizing.GetPartInfo();
+		m_kAvatarCustomizing.GetPartInfo();
 	}
 
 	public void _ReaderCharNameChange( ref POINTER_INFO ptr )
@@ -344,7 +344,7 @@ public class NrSubStageCreateAvatar_Mobile : NrSubStage
 		m_kCustomPartInfo.m_kBasePart.Init();
 		m_kCustomPartInfo.m_kBasePart.SetData(eCHAR_BASEPART.STANCE, (int)_BodyStyle);
 		SetCurrentPartInfo();
-		NrCharPartInfo kPartInfo = m_kAvatarCustomizing.GetPartInfo();
+		m_kAvatarCustomizing.GetPartInfo();
 		m_kAvatarCustomizing.Set3DCharStep(NrCharBase.e3DCharStep.DELETED);
 	}
 }

@@ -292,7 +292,7 @@ public class QuestList_DLG : EzForm
         {
             NewListItem newItem = new NewListItem(m_NewListBox_Grouplist.ColumnNum, true);
             newItem.SetListItemData(0, group, OnQuest);
-            newItem.SetListItemData(2, group.GetGroupTitle(), null, null, null);
+            newItem.SetListItemData(2, group.GetGroupTitle());
 
             m_NewListBox_Grouplist.Add(newItem);
         }

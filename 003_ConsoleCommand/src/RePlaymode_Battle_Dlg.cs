@@ -1486,8 +1486,8 @@ public class RePlaymode_Battle_Dlg : EzForm
         if (m_AttackCurrentSolnum < 0)
             m_AttackCurrentSolnum = 0;
 
-        string solNum = string.Format("{0}/{1}", Plugin_Common.Number_Format(m_AttackCurrentSolnum), Plugin_Common.Number_Format(m_AttackMaxSolNum));
-        m_La_AttSolNum2.SetText(solNum);
+        string strSolNum = string.Format("{0}/{1}", Plugin_Common.Number_Format(m_AttackCurrentSolnum), Plugin_Common.Number_Format(m_AttackMaxSolNum));
+        m_La_AttSolNum2.SetText(strSolNum);
     }
 
     void SetDefSolNum(long cid, int solKind,int squad, int solNum)
@@ -1515,8 +1515,8 @@ public class RePlaymode_Battle_Dlg : EzForm
         if (m_DefendCurrentSolnum < 0)
             m_DefendCurrentSolnum = 0;
 
-        string solNum = string.Format("{0}/{1}", Plugin_Common.Number_Format(m_DefendCurrentSolnum), Plugin_Common.Number_Format(m_DefendMaxSolNum));
-        m_La_DefSolNum2.SetText(solNum);
+        string strSolNum = string.Format("{0}/{1}", Plugin_Common.Number_Format(m_DefendCurrentSolnum), Plugin_Common.Number_Format(m_DefendMaxSolNum));
+        m_La_DefSolNum2.SetText(strSolNum);
     }
 
     int GetSoldierNumByKind(long cid, int solKind,int squad, bool bAttackSoldier)
@@ -1646,7 +1646,7 @@ public class RePlaymode_Battle_Dlg : EzForm
 
                 NrTSingleton<tk2dManager>.Instance.SetDirection(defUnitID[i], tk2dManager.Tk2dObject.eDirection.West);
                 NrTSingleton<tk2dManager>.Instance.SetState(defUnitID[i], tk2dManager.Tk2dObject.eState.idle, true, null);
-                NrTSingleton<tk2dManager>.Instance.SetScale(defUnitID[i], 1.3f, 1.3f, 1.3f);
+                NrTSingleton<tk2dManager>.Instance.SetScale(defUnitID[i], 1.3f);
             }
             else
             {
@@ -1769,7 +1769,7 @@ public class RePlaymode_Battle_Dlg : EzForm
 
                 NrTSingleton<tk2dManager>.Instance.SetDirection(unitID[i], tk2dManager.Tk2dObject.eDirection.East);
                 NrTSingleton<tk2dManager>.Instance.SetState(unitID[i], tk2dManager.Tk2dObject.eState.idle, true, null);
-                NrTSingleton<tk2dManager>.Instance.SetScale(unitID[i], 1.3f, 1.3f, 1.3f);
+                NrTSingleton<tk2dManager>.Instance.SetScale(unitID[i], 1.3f);
 
                 Vector3 dest = new Vector3(465.0f, pos.y, pos.z);
                 NrTSingleton<tk2dManager>.Instance.MoveTo(unitID[i], dest, 550f, OnUnitMoveFinish);

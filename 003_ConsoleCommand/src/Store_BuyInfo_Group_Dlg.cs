@@ -202,7 +202,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		// tiers through SetBuyData but never replace it, so the reset timer, stock count and tier
 		// comparisons all measure against this offer.
 		Store_BuyInfo_Group_Dlg.nowCanBuyItemData = itemData;
-		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty, false);
+		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty);
 		if (store_BuyInfo_Group_Dlg != null)
 		{
 			store_BuyInfo_Group_Dlg.SetBuyData(itemData);
@@ -266,7 +266,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		else
 		{
 			this.m_DT_I_Cash.spriteName = "I_NTD";
-			this.m_LB_Price.text = Plugin_Common.Number_Format(itemData.Price_TW, false);
+			this.m_LB_Price.text = Plugin_Common.Number_Format(itemData.Price_TW);
 			this.m_DT_I_Cash.gameObject.SetActive(true);
 			this.m_LB_Price.gameObject.SetActive(true);
 			if (itemData.isShow)
@@ -307,7 +307,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		{
 			this.m_DT_ArrowPrice.gameObject.SetActive(true);
 			this.m_LB_OriginPrice.gameObject.SetActive(true);
-			this.m_LB_OriginPrice.text = Plugin_Common.Number_Format(itemData.OriginPrice_TW, false);
+			this.m_LB_OriginPrice.text = Plugin_Common.Number_Format(itemData.OriginPrice_TW);
 		}
 		else
 		{
@@ -329,7 +329,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 	public static void SetBuyResultDlg(long productIDX)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COIN", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
-		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty, false);
+		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty);
 		if (store_BuyInfo_Group_Dlg != null)
 		{
 			store_BuyInfo_Group_Dlg.SetResultData(productIDX);
@@ -640,7 +640,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		{
 			return;
 		}
-		Inventory_Tooltip_Dlg inventory_Tooltip_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.TOOLTIP_INVENTORY, string.Empty, false);
+		Inventory_Tooltip_Dlg inventory_Tooltip_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Inventory_Tooltip_Dlg>(G_ID.TOOLTIP_INVENTORY, string.Empty);
 		if (inventory_Tooltip_Dlg != null)
 		{
 			inventory_Tooltip_Dlg.SetItemInfo((long)((int)obj.clickData));

@@ -150,14 +150,14 @@ public class Store_Dlg : Form, IUpdateable
 		m_DT_Notice.gameObject.SetActive(false);
 		// Layer 5 starts hidden. OnInitData hides it again under the gold reward limit, and
 		// nothing shown here turns it back on.
-		SetShowLayer(5, isShow: false);
+		SetShowLayer(5, _isShow: false);
 	}
 
 	public override void OnInitData()
 	{
 		if (!NrTSingleton<ContentLimitManager>.Instance.IS_GoldReward())
 		{
-			SetShowLayer(5, isShow: false);
+			SetShowLayer(5, _isShow: false);
 		}
 	}
 
@@ -194,7 +194,7 @@ public class Store_Dlg : Form, IUpdateable
 		Pub_Dlg pubDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Pub_Dlg>(G_ID.PUB_DLG);
 		if (pubDlg != null)
 		{
-			pubDlg.SetActiveGraph(isActive: true);
+			pubDlg.SetActiveGraph(value: true);
 		}
 		if (m_GoldRewardEffect != null)
 		{

@@ -508,7 +508,7 @@ public class System_Account_Dlg : Form
         YUI.Instance.RegistAuthSuccessCallback(JalvetixLoginSuccessCallback, 0);
         YUI.Instance.RegistAuthFailedCallback(LoginFailedCallback, 0);
 
-        LoadingSpin_Dlg.Show_LoadingSpin();
+        LoadingSpin_Dlg.Show_LoadingSpin(true);
 
         Auth_Manager.Instance.Init("AuthServer", "AuthServer", Application.dataPath, AMHandler.serverIP, AMHandler.serverPort);
 

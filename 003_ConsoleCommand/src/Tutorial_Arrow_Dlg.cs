@@ -98,7 +98,7 @@ public class Tutorial_Arrow_Dlg : EzForm
         {
             return;
         }
-        if (!string.IsNullOrEmpty(base.Data))
+        if (!string.IsNullOrEmpty(base.Data as string))
         {
             Init();
         }

@@ -100,7 +100,7 @@ public class UI_DLG_BF_MagicEffect : EzForm, IPoolObject
 		UIBaseFileManager kManager = NrTSingleton<UIBaseFileManager>.Instance;
 		EzForm form = this;
 		this.TopMost = true;
-		kManager.LoadFileAll((int)eUIOsType.IOS, ref form, "Battle/DLG_BF_MagicEffect_mobile", G_ID.BF_BATTLE_ANI_DLG, true);
+		kManager.LoadFileAll(eUIOsType.IOS, ref form, "Battle/DLG_BF_MagicEffect_mobile", G_ID.BF_BATTLE_ANI_DLG, true);
 		this.ChangeSceneDestory = true;
 	}
 

@@ -2235,7 +2235,7 @@ public class UI_WorldMap : EzForm
 			if( data.m_dtPiece != null )
 			{
 				int nXPos				= 0,nZPos = 0;
-				DUNGEON_Manager.Get_Instance().GetWorldPiecePos( (short)data.m_i32DUN_ID, ref nXPos, ref nZPos );
+				DUNGEON_Manager.Get_Instance().GetWorldPiecePos( (short)data.m_i32DUN_ID, out nXPos, out nZPos );
 				data.m_dtPiece.SetLocation( nXPos, nZPos, WORLDPEICE_Z );
 			}
 		}

@@ -823,7 +823,7 @@ public class WarManager : NrTSingleton<WarManager>
 		// arrived, the remaining time is zero or negative, the count is not positive, and the
 		// request is sent without the ownership check.
 		int nNeedGoldCount = (int)Math.Ceiling((double)nremainTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.MOIVE_ACCELER_PER_ONE_MIN));
-		if(nNeedGoldCount > 0 && !Common_Item.IsItem(700001L, (Int64)nNeedGoldCount) )
+		if(nNeedGoldCount > 0 && !Common_Item.IsItem(700001L, nNeedGoldCount) )
 		{
 			DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.FAIL, NrTSingleton<TableText>.Instance.GetText("Notify", "794"), true, false);
 			return;

@@ -231,7 +231,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -293,7 +293,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -413,7 +413,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -430,7 +430,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
         // as its message.
         if (false == NrTSingleton<WarManager>.Instance.IsAlreadyEnthroneCollect(m_UnitInfo.unit_id))
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -466,7 +466,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -513,7 +513,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
 		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
 		{
-			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
 			return;
 		}
 

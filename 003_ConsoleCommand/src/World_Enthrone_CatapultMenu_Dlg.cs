@@ -179,7 +179,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -236,7 +236,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -314,7 +314,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 
@@ -364,7 +364,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= enableIOWarMaxCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.FAIL_INOUT_WAR_MAX_COUNT, 0, 0, 0);
             return;
         }
 

@@ -100,7 +100,7 @@ public partial class World_Main_Dlg {
             if (null != enthrone_info)
                 scale_x = scale_y = 0.5f * (int)(enthrone_info.size / 2);
 
-            BaseEffect effect = DrawEffect(EffectDefine.eEffectKind.EffectKind_Castle_Time, sub_dlg.unitId, sub_dlg.DT_Enthrone, (float)(end_protect_time - current_time), scale_x, scale_y);
+            BaseEffect effect = DrawEffect(EffectDefine.eEffectKind.EffectKind_Castle_Time, sub_dlg.unitId, sub_dlg.DT_Enthrone, (float)(end_protect_time - current_time), scale_x, scale_y, 1f);
             if (null != effect)
                 sub_dlg.AddEffect(effect);
         }

@@ -462,7 +462,7 @@ public class World_Monster_Info_Dlg : Form
                           (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0, (int)eUSER_ADD_BUFF_TYPE.UABT_MAX_EXPIRATION_COUNT);
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= maxWarCount)
         {
-            NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0);
+            NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)9336, 0, 0, 0);
             return;
         }
 

@@ -268,7 +268,7 @@ public class World_Npc_CapitalCastle_SubDlg : World_Npc_Castle_SubDlg
             float Distance = 2.4f;
 
             BaseEffect effect = worldMainDlg.DrawEffect(
-                EffectDefine.eEffectKind.Effect_Protect, unitId, DT_Castle, protectTime - curTime, Height, Distance);
+                EffectDefine.eEffectKind.Effect_Protect, unitId, DT_Castle, protectTime - curTime, Height, Distance, 1f);
 
             if (effect != null)
                 AddEffect(effect);

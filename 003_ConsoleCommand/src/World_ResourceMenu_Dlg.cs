@@ -264,7 +264,7 @@ public class World_ResourceMenu_Dlg : Form
 
     public void Click_PerfectGet(UITextButton _obj)
     {
-        World_PerfectGet_Dlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.Show<World_PerfectGet_Dlg>();
+        World_PerfectGet_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_PerfectGet_Dlg>(G_ID.WORLD_PERFECTGET_DLG);
         if (dlg != null)
         {
             // Display name, e.g. "Lv.3 " followed by the resource-type name.

@@ -403,7 +403,7 @@ public class DLG_Enthrone_Reward : EzForm
 			int rewardMAX = rewardDic[rewardIdx].rewardMax;
 			int rewardRetryNum = rewardMAX - rewardDic[rewardIdx].rewardNum;
 
-			int mailDetailID = NrTSingleton<NrTableEnthroneConstant>.Instance.GetValue(rewardIdx);
+			int mailDetailID = NrTSingleton<NrTableEnthroneConstant>.Instance.GetValue(rewardIdx, 0);
 			NrDataMailDetail mailDetailData = NrTSingleton<NrTableMailDetail>.Instance.GetData(mailDetailID);
 			if (mailDetailData != null)
 			{

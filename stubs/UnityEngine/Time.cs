@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Time: advanced by the player loop once per frame.
 namespace UnityEngine
 {
-    public static class Time
+    public class Time
     {
         static float s_TimeScale = 1f;
         internal static float s_FixedTime;

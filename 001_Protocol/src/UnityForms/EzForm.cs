@@ -191,6 +191,15 @@ namespace UnityForms
             m_fTimerStart = Time.realtimeSinceStartup;
         }
 
+        /// <summary>
+        /// Starts or stops the timer with a period of fTimeFrame seconds.
+        /// </summary>
+        public void SetTimer(bool bStart, float fTimeFrame)
+        {
+            CheckTimeFrame = fTimeFrame;
+            SetTimer(bStart);
+        }
+
         #endregion
 
         #region open / close
@@ -489,6 +498,14 @@ namespace UnityForms
             SetLocation(x, y, -(float)layer);
         }
 
+        /// <summary>
+        /// As SetLocation(x, y, z): y counts down from the top.
+        /// </summary>
+        public void SetLocation(Vector3 pos)
+        {
+            SetLocation(pos.x, pos.y, pos.z);
+        }
+
         public void SetLocationY(float y)
         {
             SetLocation(GetLocationX(), y);
@@ -514,6 +531,15 @@ namespace UnityForms
         {
             Vector2 size = GetSize();
             SetLocation((GUICamera.width - size.x) * 0.5f, (GUICamera.height - size.y) * 0.5f);
+        }
+
+        /// <summary>
+        /// The screen centre moved by the offset (y counts down).
+        /// </summary>
+        public void SetScreenCenter(float offsetX, float offsetY)
+        {
+            Vector2 size = GetSize();
+            SetLocation((GUICamera.width - size.x) * 0.5f + offsetX, (GUICamera.height - size.y) * 0.5f + offsetY);
         }
 
         #endregion
@@ -704,6 +730,14 @@ namespace UnityForms
         public void ShowBlackBG()
         {
             MakeBG(1f);
+        }
+
+        /// <summary>
+        /// As ShowBlackBG, at the alpha given.
+        /// </summary>
+        public void ShowBlackBG(float alpha)
+        {
+            MakeBG(alpha);
         }
 
         /// <summary>

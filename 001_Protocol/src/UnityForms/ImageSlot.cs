@@ -8,7 +8,7 @@ namespace UnityForms
     {
         public int WindowID;
         public Plugin_Item.GameItem p_cItem;
-        public short Index;
+        public int Index;
         public int m_nKey;
         public long m_lGeneralID;
         public int m_nCharKind;

@@ -29,6 +29,13 @@ namespace ValtaNix
             }
 
             /// <summary>
+            /// A row of no columns, for a caller that fills it in by ref.
+            /// </summary>
+            public Row() : this(new string[0])
+            {
+            }
+
+            /// <summary>
             /// The text of a column; an empty string past the last column.
             /// </summary>
             public string GetColumn(int index)

@@ -9,7 +9,7 @@ namespace TsBundle
 		public static readonly string WebFileBundleStackName = "WebFileStack";
 
 		/// <summary>Loads an asset bundle of the current stage and hands it to the callback.</summary>
-		public static void REQ_ASSETBUNDLE(string assetPath, PostProcPerItem callback, object obj)
+		public static void REQ_ASSETBUNDLE(string assetPath, PostProcPerItem callback, object obj = null)
 		{
 			WWWItem item = Holder.TryGetOrCreateBundle(assetPath, Option.defaultStackName);
 			item.SetItemType(ItemType.ASSETBUNDLE);

@@ -38,6 +38,8 @@ public class iTween : MonoBehaviour
     /// <summary>Moves the object to "position" (world, or local with "islocal") or along "path".</summary>
     public static void MoveTo(GameObject target, Hashtable args) => Launch(target, Kind.MoveTo, args);
 
+    public static void MoveTo(GameObject target, Vector3 position, float time) => Launch(target, Kind.MoveTo, Hash("position", position, "time", time));
+
     public static void MoveBy(GameObject target, Vector3 amount, float time) => Launch(target, Kind.MoveBy, Hash("amount", amount, "time", time));
 
     /// <summary>Moves the object by "amount" (or "x", "y", "z") from where it is.</summary>
