@@ -38,7 +38,7 @@ public class CQuestGroup
         return m_kGroupInfo.m_i16QuestPageUnique;
     }
 
-    public short GetPageNum()
+    public int GetPageNum()
     {
         return m_kGroupInfo.m_i16QuestPageUnique;
     }

@@ -828,13 +828,10 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return (general != null) ? general.GetGradeExp() : 0L;
 	}
 
-	/// <summary>
-	/// byte.MaxValue for a general the player does not have.
-	/// </summary>
-	public byte GetGeneralPosType(long a_lGeneralID)
+	public int GetGeneralPosType(long a_lGeneralID)
 	{
 		NrGeneral general = GetGeneral(a_lGeneralID);
-		return (general != null) ? general.GetPosType() : byte.MaxValue;
+		return (general != null) ? general.GetPosType() : -1;
 	}
 
 	public short GetGeneralBattlePos(long a_lGeneralID)
