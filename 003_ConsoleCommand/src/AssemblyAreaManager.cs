@@ -358,7 +358,7 @@ public class AssemblyAreaManager
 		if (weaponType == eSOLDIER_WEAPON_TYPE.eSWT_NONE)
 			return;
 
-		DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+		DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 		if (territory == null || territory.container == null || territory.container.formUI == null)
 			return;
 

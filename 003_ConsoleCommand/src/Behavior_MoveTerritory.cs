@@ -19,7 +19,7 @@ public class Behavior_MoveTerritory : EventTriggerItem_Behavior
 	{
 		// When the world main dialog is not open, SceneChange returns early, but the season steps
 		// below still run.
-		SceneChange(Teldetec.Framework.Stage.Scene.Type.lobby_island, G_ID.WORLD_MAIN_DLG, Teldetec.Framework.Stage.Scene.Type.territory, G_ID.TERRITORY_DLG);
+		SceneChange(Teldetec.Framework.Stage.Scene.Type.lobby_island, G_ID.WORLD_MAIN_DLG, Teldetec.Framework.Stage.Scene.Type.territory, G_ID.TERRITORY_MAIN_DLG);
 
 		string seasonBgm = NrTSingleton<SeasonManager>.Instance.GetBgmName();
 		// An empty season name leaves the music registry unchanged.
@@ -94,7 +94,7 @@ public class Behavior_MoveTerritory : EventTriggerItem_Behavior
 					nextForm = UIMgr.Instance.Open<World_Main_Dlg>(nextDLG);
 					break;
 
-				case G_ID.TERRITORY_DLG:
+				case G_ID.TERRITORY_MAIN_DLG:
                     nextForm = UIMgr.Instance.Open<DLG_TerritoryMain>(nextDLG);
 					break;				
 			}

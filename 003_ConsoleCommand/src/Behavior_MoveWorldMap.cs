@@ -17,7 +17,7 @@ public class Behavior_MoveWorldMap : EventTriggerItem_Behavior
 
 	public override void Init()
 	{
-		SceneChange(Teldetec.Framework.Stage.Scene.Type.territory, G_ID.TERRITORY_DLG, Teldetec.Framework.Stage.Scene.Type.lobby_island, G_ID.WORLD_MAIN_DLG);
+		SceneChange(Teldetec.Framework.Stage.Scene.Type.territory, G_ID.TERRITORY_MAIN_DLG, Teldetec.Framework.Stage.Scene.Type.lobby_island, G_ID.WORLD_MAIN_DLG);
 
 		NrTSingleton<BGM_Register>.Instance.RegisterBGM("BGM", "WORLD", "START");
 	}
@@ -71,7 +71,7 @@ public class Behavior_MoveWorldMap : EventTriggerItem_Behavior
 					nextForm = UIMgr.Instance.Load<World_Main_Dlg>(nextDLG);
 					break;
 
-				case G_ID.TERRITORY_DLG:
+				case G_ID.TERRITORY_MAIN_DLG:
 					nextForm = UIMgr.Instance.Load<DLG_TerritoryMain>(nextDLG);
 					break;
 			}

@@ -13,7 +13,7 @@ public class Behavior_SeasonEffectOff : EventTriggerItem_Behavior
 	{
 		// Without the world dialog the background cannot be swapped, so the season effect is left
 		// alone.
-		World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.World_Main_dlg);
+		World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
 		if(worldDlg == null)
 			return;
 

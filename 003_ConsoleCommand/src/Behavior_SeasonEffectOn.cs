@@ -11,7 +11,7 @@ public class Behavior_SeasonEffectOn : EventTriggerItem_Behavior
 
 	public override void Init()
 	{
-		World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.World_Main_dlg);
+		World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
 		if(worldDlg == null)
 			return;
 

@@ -867,7 +867,7 @@ public class ChallengeDlg : Form
 		
 		int extraParam = table.m_TypeInfo.target;
 
-		DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN);
+		DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG);
 		if (territory == null)
 			return;
 

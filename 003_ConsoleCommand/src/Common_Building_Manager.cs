@@ -50,7 +50,7 @@ public static class Common_Building_Manager
 					Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(conditionIdx)
 				});
 				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
-				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 				if (territoryMain != null)
 				{
 					int highLevelBuildingPos = territoryMain.GetHighLevelBuildingPos(conditionIdx);
@@ -145,7 +145,7 @@ public static class Common_Building_Manager
 					Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(conditionIdx)
 				});
 				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
-				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 				if (territoryMain != null)
 				{
 					int highLevelBuildingPos = territoryMain.GetHighLevelBuildingPos(conditionIdx);
@@ -214,7 +214,7 @@ public static class Common_Building_Manager
 			req.i32BuildingLevel = building.Level;
 			req.i64WorkGeneralID = a_lGeneralID;
 			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_REQ, req);
-			DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+			DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 			if (territoryMain != null)
 			{
 				territoryMain.Building_Button_Visible(_CellPos, false);
@@ -285,7 +285,7 @@ public static class Common_Building_Manager
 		req.ui8NowDelete = _NowDelete;
 		req.i32Building_Unique = building.Building_Unique;
 		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_TERRITORY_BUILDING_DELETE_REQ, req);
-		DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+		DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 		if (territoryMain != null)
 		{
 			territoryMain.Building_Button_Visible(_CellPos, false);
@@ -982,7 +982,7 @@ public static class Common_Building_Manager
 				// instance in place from remaining seconds to ticks.
 				Common_Building_Manager.m_UserBuilding[i].BuildingTime = ((_Building.BuildingTime != 0L) ? Plugin_Common.LossSecond_To_Ticks(_Building.BuildingTime) : _Building.BuildingTime);
 				Common_Building_Manager.m_UserBuilding[i].LastCollectTime = ((_Building.LastCollectTime != 0L) ? Plugin_Common.LossSecond_To_Ticks(_Building.LastCollectTime) : _Building.LastCollectTime);
-				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 				if (territoryMain != null)
 				{
 					territoryMain.SetBuildingLevelPanel(_Building.Cellpos, (int)_Building.Level);
@@ -1034,7 +1034,7 @@ public static class Common_Building_Manager
 				{
 					if (Common_Building_Manager.m_UserBuilding[i].BuildingStatus == 1 || Common_Building_Manager.m_UserBuilding[i].BuildingStatus == 3)
 					{
-						DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+						DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 						if (territoryMain != null)
 						{
 							territoryMain.Show_Effect_LevelUp(Common_Building_Manager.m_UserBuilding[i].Cellpos);
@@ -1043,7 +1043,7 @@ public static class Common_Building_Manager
 					}
 					else if (Common_Building_Manager.m_UserBuilding[i].BuildingStatus == 2)
 					{
-						DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+						DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 						if (territoryMain2 != null)
 						{
 							territoryMain2.Show_Effect_Demolish(Common_Building_Manager.m_UserBuilding[i].Cellpos);
@@ -1925,13 +1925,13 @@ public static class Common_Building_Manager
 			Common_Building_Manager.Set_BuildingInfo_Reset(building);
 			if (building.Cellpos == 1)
 			{
-				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 				if (territoryMain != null)
 				{
 					territoryMain.Set_CellSeal();
 				}
 			}
-			DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+			DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 			if (territoryMain2 != null)
 			{
 				territoryMain2.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
@@ -1941,7 +1941,7 @@ public static class Common_Building_Manager
 		else if (status == 1)
 		{
 			Common_Building_Manager.Set_BuildingInfo_Reset(building);
-			DLG_TerritoryMain territoryMain3 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+			DLG_TerritoryMain territoryMain3 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 			if (territoryMain3 != null)
 			{
 				territoryMain3.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
@@ -1963,7 +1963,7 @@ public static class Common_Building_Manager
 			if (currentBuilding.Building_Unique == building.Building_Unique)
 			{
 				Common_Building_Manager.Set_BuildingInfo_Reset(building);
-				DLG_TerritoryMain territoryMain4 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+				DLG_TerritoryMain territoryMain4 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 				if (territoryMain4 != null)
 				{
 					territoryMain4.Set_FreeComplete(building.Cellpos);

@@ -677,7 +677,7 @@ public class DLG_Build_List : Form
     private void OnClickMoveTarget(UITextButton obj)
     {
         int a_nBuildUnique = (int)obj.data;
-        DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+        DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
         if (dLG_TerritoryMain != null)
         {
             Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding_byUnique(a_nBuildUnique);

@@ -336,7 +336,7 @@ public class DLG_Build_Upgrade : Form
 	private void OnClickMoveTarget(UITextButton obj)
 	{
 		int param = (int)obj.data;
-		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_DLG, string.Empty);
+		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 		if (dLG_TerritoryMain != null)
 		{
 			// If the player owns the required building, the view focuses on its cell. Otherwise

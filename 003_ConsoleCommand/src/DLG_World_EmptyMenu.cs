@@ -271,7 +271,7 @@ public class DLG_World_EmptyMenu : Form
 	{
 		Close();
 
-		World_Main_Dlg	clsWorldMain	= MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_DLG) as World_Main_Dlg;
+		World_Main_Dlg	clsWorldMain	= MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG) as World_Main_Dlg;
 		if(clsWorldMain != null)
 		{
 			clsWorldMain.SetAllHideOtherDlg();

@@ -908,7 +908,7 @@ public class FistMilitary : MonoBehaviour
 		// up.
 		if (Scene.CurScene == Scene.Type.WORLD)
 		{
-			World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_DLG, string.Empty);
+			World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 			if (world_Main_Dlg != null)
 			{
 				world_Main_Dlg.DrawUnits(false);

@@ -225,7 +225,7 @@ public class Inventory_Dlg : Form
     /// </summary>
     void MoveAwayRelativeDLGs()
     {
-        DLG_TerritoryMain territoryUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORYMAIN_DLG, string.Empty);
+        DLG_TerritoryMain territoryUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
         Vector3 orgPos = Vector3.zero;
         if (territoryUI != null)
         {

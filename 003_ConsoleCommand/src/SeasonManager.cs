@@ -187,19 +187,19 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 
 		if (Scene.IsCurScene(Scene.Type.CASTLE) == true)
 		{
-			DLG_TerritoryMain _dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORYMAIN);
+			DLG_TerritoryMain _dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG);
 			if(_dlg != null)
 			{
 				_dlg.Close();
 			}
 			// The territory screen is closed and reopened so it is rebuilt with the new season's
 			// assets.
-			_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_TerritoryMain>(G_ID.TERRITORYMAIN);
+			_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG);
 			_dlg.container.formUI.layer = 23;
 			// The flag is cleared only on this castle branch. Other scenes leave it set.
 			m_bSeasonChange = false;
 
-			World_Main_Dlg worldMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN);
+			World_Main_Dlg worldMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
             if(worldMainDlg != null)
 			{
 				worldMainDlg.BackGroundChange();

@@ -664,7 +664,7 @@ public class StgWorldNew : AStage
 	{
 		yield return true;
 
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Main_Dlg>(G_ID.WORLD_DLG);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
 	}
 
 }

@@ -247,7 +247,7 @@ public class StoryModeBattleDlg : Form, IUpdateable
 	/// </summary>
 	void MoveAwayRelativeDLGs()
 	{
-		DLG_TerritoryMain territoryMainDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORYMAIN_DLG, string.Empty);
+		DLG_TerritoryMain territoryMainDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
 		Vector3 currentPos = Vector3.zero;
 		if ((object)territoryMainDLG != null)
 		{

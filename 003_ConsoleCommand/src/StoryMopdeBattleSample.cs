@@ -30,7 +30,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         // A new effect manager is created on every call, so each battle started gets its own
         // instance.
         effectManager = new StoryModeEffectManager ();
-        DLG_TerritoryMain teritoryDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORYMAIN_DLG, string.Empty);
+        DLG_TerritoryMain teritoryDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
     }
 
     void StartBattle ()

@@ -145,7 +145,7 @@ public class TerritoryPathNode
     /// </summary>
     public void ShowNode()
     {
-        DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY, string.Empty);
+        DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
         if (territory == null) return;
 
         Transform parent = territory.container.formUI.transform;
@@ -264,7 +264,7 @@ public class TerritoryPathNode
         if (lines.ContainsKey(targetId))
             return;
 
-        DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY, string.Empty);
+        DLG_TerritoryMain territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
         if (territory == null) return;
 
         Transform parent = territory.container.formUI.transform;

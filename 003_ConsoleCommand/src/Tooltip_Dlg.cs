@@ -48,6 +48,11 @@ public class Tooltip_Dlg : EzForm
 		ShowBeside(eWindowID);
 	}
 
+	public void Set_Tooltip(G_ID eWindowID, int nKind, int nLevel)
+	{
+		Set_Tooltip(eWindowID, (short)nKind, (short)nLevel);
+	}
+
 	/// <summary>
 	/// Shows the tooltip to the right of the window it describes, or to its left when it would
 	/// leave the screen; on its own, at the middle of the screen.

@@ -236,7 +236,7 @@ public class DummyResouceCollect : MonoBehaviour
         if (Scene.CurScene == Scene.Type.WORLD)
         {
             World_Main_Dlg dlgWorld =  MonoBehaviour_Singleton<UIMgr>.Instance.Get
-                                        <World_Main_Dlg>(G_ID.WORLD_DLG, string.Empty);
+                                        <World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
             if (dlgWorld != null)
             {
                 // Redraws only on the world scene with the dialog open; elsewhere there is nothing

@@ -102,7 +102,7 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 		string format = "World/DLG_World_Npc_mobile";
 		GameObject original = (Resources.Load(string.Format("UI/{0}", format)) as GameObject);
 		goDlg = (UnityEngine.Object.Instantiate(original, Vector3.zero, Quaternion.identity) as GameObject);
-		World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_DLG, string.Empty);
+		World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 		// worldPositionStays is false so the prefab keeps its authored local layout under the new
 		// parent.
 		goDlg.transform.SetParent(world_Main_Dlg.transform, false);

@@ -103,7 +103,7 @@ public class World_Resource_SubDlg
 		
 		GameObject goControl = Resources.Load(string.Format("UI/{0}", strControlName)) as GameObject;
 		goDlg = UnityEngine.Object.Instantiate(goControl, Vector3.zero, Quaternion.identity) as GameObject;
-		World_Main_Dlg worldMain_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAP_DLG, string.Empty);
+		World_Main_Dlg worldMain_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 		// Passing false keeps the prefab's local transform rather than its world position, and the
 		// scale is then forced back to one.
 		goDlg.transform.SetParent(worldMain_dlg.transform, false);

@@ -87,7 +87,7 @@ public class World_UserMenu_SubDlg
 		
 		GameObject goControl = Resources.Load(string.Format("UI/{0}", strControlName)) as GameObject;
 		goDlg = UnityEngine.Object.Instantiate(goControl, Vector3.zero, Quaternion.identity) as GameObject;
-		World_Main_Dlg worldMain_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAP_DLG, string.Empty);
+		World_Main_Dlg worldMain_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 		goDlg.transform.SetParent(worldMain_dlg.transform, false);
 		goDlg.transform.localScale = Vector3.one;
 		dataBindContext = goDlg.GetComponent<DataBindContext>();

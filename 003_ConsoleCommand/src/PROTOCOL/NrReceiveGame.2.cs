@@ -89,7 +89,7 @@ namespace PROTOCOL
                 {
                     // Only detail types 6 to 15 refresh the territory seal display. This happens
                     // once per matching record, and only if the territory dialog already exists.
-                    DLG_TerritoryMain dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>((G_ID)G_ID.TERRITORY_MAIN, string.Empty);
+                    DLG_TerritoryMain dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>((G_ID)G_ID.TERRITORY_MAIN_DLG, string.Empty);
                     if (null != dlg)
                         dlg.Set_CellSeal();
                 }
