@@ -108,7 +108,7 @@ public class CQuest
         return cCondition.CheckCondition(i64Param, ref i64ParamVal);
     }
 
-    public string GetConditionText(long i64ParamVal)
+    public string GetConditionText(long i64ParamVal = 0)
     {
         return GetConditionText(i64ParamVal, 0);
     }

@@ -166,6 +166,11 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return null;
 	}
 
+	public NrCharBase GetChar(long a_lCharID)
+	{
+		return GetChar((int)a_lCharID);
+	}
+
 	public NrCharBase GetCharByCharUnique(short a_i16CharUnique)
 	{
 		foreach (NrCharBase kChar in m_kCharList.Values)
@@ -601,6 +606,14 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return GetMyPersonInfo().GetCharName();
 	}
 
+	/// <summary>
+	/// The name of the player's general.
+	/// </summary>
+	public string Get_Name(long a_lGeneralID)
+	{
+		return GetGeneralName(a_lGeneralID);
+	}
+
 	public int GetLevel()
 	{
 		return GetLevel(GetGeneralID());
@@ -703,6 +716,14 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 	public long GetGeneralID()
 	{
 		return GetMyPersonInfo().GetGeneralID();
+	}
+
+	/// <summary>
+	/// The player's own general.
+	/// </summary>
+	public NrGeneral GetGeneral()
+	{
+		return GetMyPersonInfo().GetGeneral();
 	}
 
 	public NrGeneral GetGeneral(long a_lGeneralID)
@@ -831,7 +852,7 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return (general != null) ? general.GetSkillLevel() : 0;
 	}
 
-	public long[] GetGeneralKey(int a_nPosType)
+	public long[] GetGeneralKey(int a_nPosType = -1)
 	{
 		return GetMyPersonInfo().GetGeneralKey(a_nPosType);
 	}
