@@ -415,7 +415,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (NrTSingleton<ExpeditionManager>.Instance.GetCompleteExpedition() >= 1)
 			{
-				MonoBehaviour_Singleton<UIMgr>.Instance.Open<ExpeditionReward_Dlg>(G_ID.EXPEDITIONREWARD_DLG, string.Empty);
+				MonoBehaviour_Singleton<UIMgr>.Instance.Open<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG, string.Empty);
 			}
 			else
 			{

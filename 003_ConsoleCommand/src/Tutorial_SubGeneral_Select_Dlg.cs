@@ -511,7 +511,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             {
                 m_RegisterGeneralList.Add(nrGeneral);
 
-                Expedition_detail_Dlg dlg = (Expedition_detail_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Expedition_detail_Dlg>(G_ID.EXPEDITIONS_DETAIL_DLG, string.Empty);
+                Expedition_detail_Dlg dlg = (Expedition_detail_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
                 if (dlg != null)
                 {
                     dlg.SetGeneralList(m_RegisterGeneralList.ToArray());
