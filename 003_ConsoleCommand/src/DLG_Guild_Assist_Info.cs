@@ -507,7 +507,7 @@ public class DLG_Guild_Assist_Info : Form
 		if (data == null)
 			return;
 
-		DLG_Guild_Assist_Give dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Give>(G_ID.GUILD_ASSIST_GIVE, string.Empty);
+		DLG_Guild_Assist_Give dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Give>(G_ID.DLG_GUILD_ASSIST_GIVE, string.Empty);
 
 		if (null != dlg)
 			dlg.SetData(data);

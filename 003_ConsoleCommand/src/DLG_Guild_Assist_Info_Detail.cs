@@ -193,7 +193,7 @@ public class DLG_Guild_Assist_Info_Detail : UnityForms.EzForm
 			return;
 		}
 
-		DLG_Guild_Assist_Give dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Give>(G_ID.GUILD_ASSIST_GIVE_DLG, string.Empty);
+		DLG_Guild_Assist_Give dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Give>(G_ID.DLG_GUILD_ASSIST_GIVE, string.Empty);
 
 		if (dlg != null)
 		{

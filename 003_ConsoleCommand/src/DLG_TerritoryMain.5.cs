@@ -385,7 +385,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			return;
 		}
 
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Info>(G_ID.GUILD_ASSIST_INFO);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Assist_Info>(G_ID.DLG_GUILD_ASSIST_INFO);
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ data = new GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ();
 		data.ui8Dummy = ( byte )0;
 		SendPacket.GetInstance().SendObject( (ushort)ePACKET_ID.GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ, data);

@@ -728,13 +728,13 @@ public partial class World_Main_Dlg : Form, IUpdateable
 		world_GuildCastle_SubDlg.DT_CastleCondition.SetTextureKey(stateCheckTextureKey);
 		UnityEngine.Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient((int)unit_info.pos.m_iPosX, (int)unit_info.pos.m_iPosY);
 		world_GuildCastle_SubDlg.SetPos(pos);
-		eGuildAreaType lineType = eGuildAreaType.GUILD;
+		eGuildAreaType lineType = eGuildAreaType.eGuildArea_Own;
 		// The area line uses the guild colour for my guild's buildings and the enemy type for
 		// others. The half-size comes from the function cell size, so a size of 5 gives 2.5 on
 		// each side.
 		if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() != unit_info.guild_id)
 		{
-			lineType = eGuildAreaType.ENERMY_BD;
+			lineType = eGuildAreaType.eGuildArea_Enemy;
 		}
 		float centerLength = nrDataGuildBuildingKind.m_nFunction_Cell_Size / 2f;
 		this.DrawAreaLine(unit_info.unit_id, unit_info.unit_type, unit_info.pos.m_iPosX, unit_info.pos.m_iPosY, centerLength, centerLength, (int)nrDataGuildBuildingKind.m_nBD_Cell_Size, lineType);
@@ -783,10 +783,10 @@ public partial class World_Main_Dlg : Form, IUpdateable
 		world_GuildAttackTower_SubDlg.DT_WatchTowerCondition.SetTextureKey(stateCheckTextureKey);
 		UnityEngine.Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient((int)unit_info.pos.m_iPosX, (int)unit_info.pos.m_iPosY);
 		world_GuildAttackTower_SubDlg.SetPos(pos);
-		eGuildAreaType lineType = eGuildAreaType.GUILD;
+		eGuildAreaType lineType = eGuildAreaType.eGuildArea_Own;
 		if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() != unit_info.guild_id)
 		{
-			lineType = eGuildAreaType.ENERMY_BD;
+			lineType = eGuildAreaType.eGuildArea_Enemy;
 		}
 		float centerLength = nrDataGuildBuildingKind.m_nFunction_Cell_Size / 2f;
 		this.DrawAreaLine(unit_info.unit_id, unit_info.unit_type, unit_info.pos.m_iPosX, unit_info.pos.m_iPosY, centerLength, centerLength, (int)nrDataGuildBuildingKind.m_nBD_Cell_Size, lineType);

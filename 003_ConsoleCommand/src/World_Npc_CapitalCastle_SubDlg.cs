@@ -290,7 +290,7 @@ public class World_Npc_CapitalCastle_SubDlg : World_Npc_Castle_SubDlg
             guildArea = worldMainDlg.DrawAreaLine(unitId, unitInfo.unit_type,
                 unitInfo.pos.m_iPosX, unitInfo.pos.m_iPosY,
                 npcGuildInfo.areaX, npcGuildInfo.areaY,
-                npcCastleInfo.castleSize, eGuildAreaType.eGuildAreaTypeProtect);
+                npcCastleInfo.castleSize, eGuildAreaType.eGuildArea_Npc);
         }
     }
 
