@@ -1,21 +1,12 @@
-<<<<<<< HEAD
-/// <summary>
-/// An entry of the player's time-shop list: its id (the i64IDX of the shop's record) and the
-/// record the server listed (kind, grade, rate, price...).
-=======
 using Protocol.Plugin.Define;
 
 /// <summary>
 /// One general on offer in the player's time shop: its index in the shop, whether the player has
 /// bought it, and what the server told of it.
->>>>>>> area/content
 /// </summary>
 public class TIMESHOP_USER_ITEMINFO
 {
 	public long i64IDX;
-<<<<<<< HEAD
-	public Protocol.Plugin.Define.TIMESHOP_INFODATA item_info = new Protocol.Plugin.Define.TIMESHOP_INFODATA();
-=======
 	public bool bIsBuy;
 	public TIMESHOP_INFODATA item_info;
 
@@ -25,5 +16,4 @@ public class TIMESHOP_USER_ITEMINFO
 		bIsBuy = info.i8IsBuy != 0;
 		item_info = info;
 	}
->>>>>>> area/content
 }
