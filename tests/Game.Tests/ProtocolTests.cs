@@ -3,8 +3,10 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.WORLD;
+using Teldetec.Framework.Stage;
 using Xunit;
 
 namespace Game.Tests
@@ -12,6 +14,24 @@ namespace Game.Tests
     [Collection("Game")]
     public class ProtocolTests
     {
+        /// <summary>The stage that waits for the game server's session check, as StgInitialize does.</summary>
+        class SessionCheckStage : AStage
+        {
+            public int Answers;
+
+            public override Scene.Type SceneType() { return Scene.Type.STG_INITIALIZE; }
+            public override void OnPrepareSceneChange() { }
+            public override void OnEnter() { }
+            public override void OnExit() { }
+            protected override void OnUpdateAfterStagePrework() { }
+
+            public bool GS_AUTH_SESSION_ACK()
+            {
+                Answers++;
+                return true;
+            }
+        }
+
         /// <summary>
         /// A request goes out as the game sends it (SendPacket over the game server connection,
         /// here to a listener of the test's own) and the bytes that arrive read back equal by
@@ -48,6 +68,46 @@ namespace Game.Tests
                     Assert.Equal(req.CHID, back.CHID);
                     Assert.Equal(req.CID, back.CID);
                     Assert.Equal(req.eCountryCode, back.eCountryCode);
+                }
+            }
+            finally
+            {
+                BaseNet_Game.GetInstance().Quit();
+                listener.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The game server's answers to the session check arrive on the game connection; the frame's
+        /// read (NrPacketInspector.Update, as NrMainSystem runs it) hands each to the receive
+        /// function registered under its id: a refused check is not handed on, a good one reaches
+        /// the waiting stage.
+        /// </summary>
+        [Fact]
+        public void ReceivedSessionCheckAnswerReachesTheWaitingStage()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                SessionCheckStage stage = new SessionCheckStage();
+                StageSystem.SetStartStage(stage);
+                StageSystem.Update();
+
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                Assert.True(BaseNet_Game.GetInstance().ConnectGameServer(IPAddress.Loopback.ToString(), port));
+                using (TcpClient server = listener.AcceptTcpClient())
+                {
+                    byte[] refused = SendPacket.MakePacket((int)ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { Result = 1 });
+                    byte[] good = SendPacket.MakePacket((int)ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { i64PacketKey = 7, Result = 0 });
+                    server.GetStream().Write(refused, 0, refused.Length);
+                    server.GetStream().Write(good, 0, good.Length);
+
+                    System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+                    while (stage.Answers == 0 && clock.Elapsed < TimeSpan.FromSeconds(5))
+                        NrTSingleton<NrPacketInspector>.Instance.Update();
+
+                    Assert.Equal(1, stage.Answers);
                 }
             }
             finally
