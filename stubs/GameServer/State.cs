@@ -18,6 +18,8 @@ namespace GameServer
         public int Slot { get; set; }
         public byte Level { get; set; }
         public long LastLoginTime { get; set; }
+        /// <summary>Unix seconds, as the client's server time counts.</summary>
+        public long CreateDate { get; set; }
         public List<Mail> Mails { get; set; } = new List<Mail>();
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.WORLD;
 
@@ -54,7 +55,7 @@ namespace GameServer
             OnNotice(ePACKET_ID.WS_KEEPALIVE_NFY);
             OnNotice(ePACKET_ID.WS_CHECK_CLIENTSESSION_ALIVE_NFY);
 
-            OnNamed("GS_AUTH_SESSION_REQ", AuthSession);
+            On<GS_AUTH_SESSION_REQ>(ePACKET_ID.GS_AUTH_SESSION_REQ, AuthSession);
             OnNotice(ePACKET_ID.GS_LOAD_COMPLETED_NFY);
             // The territory's first frame (UserData.SendLoginEnter) tells the server, which keeps nothing of it.
             OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
@@ -224,6 +225,7 @@ namespace GameServer
                 CharKind = m_Server.Config.NewAvatarKind,
                 Slot = slot,
                 Level = 1,
+                CreateDate = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
             };
             s.Account.Avatars.Add(avatar);
             s.Account.LastCID = avatar.CID;
@@ -275,18 +277,38 @@ namespace GameServer
 
         /// <summary>
         /// The game server checks the session the world login gave for the connected avatar; a
-        /// good one is answered, then told that its first data has all been sent.
+        /// good one is answered, then sent the avatar's own data, then told that its first data
+        /// has all been sent.
         /// </summary>
-        void AuthSession(GameLink link, Session s, dynamic req)
+        void AuthSession(GameLink link, Session s, GS_AUTH_SESSION_REQ req)
         {
-            bool ok = s.Account != null && s.Avatar != null && (long)req.UID == s.Account.SN && (int)req.SessionKey == s.Account.SessionKey
-                && ((long)req.CID == 0 || (long)req.CID == s.Avatar.CID);
-            dynamic ack = Packets.New("GS_AUTH_SESSION_ACK");
-            ack.i64PacketKey = (long)req.i64PacketKey;
-            ack.Result = ok ? OK : FAIL;
-            link.Send(Packets.Id("GS_AUTH_SESSION_ACK"), ack);
-            if (ok)
-                link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
+            bool ok = s.Account != null && s.Avatar != null && req.UID == s.Account.SN && req.SessionKey == s.Account.SessionKey
+                && (req.CID == 0 || req.CID == s.Avatar.CID);
+            link.Send(ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { i64PacketKey = req.i64PacketKey, Result = ok ? OK : FAIL });
+            if (!ok)
+                return;
+            link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
+            link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
+        }
+
+        /// <summary>What the stand-in keeps of the avatar; the rest is what a new avatar starts with (0).</summary>
+        GS_LOAD_CHAR_NFY LoadChar(long packetKey, Avatar avatar)
+        {
+            GS_LOAD_CHAR_NFY nfy = new GS_LOAD_CHAR_NFY
+            {
+                i64PacketKey = packetKey,
+                WorldID = (short)m_WorldID,
+                CID = avatar.CID,
+                nServerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                m_lLoginTime = avatar.LastLoginTime,
+                m_CreateDate = avatar.CreateDate,
+                country = avatar.Country,
+                i32Level = avatar.Level,
+                i32GeneralCharKind = avatar.CharKind,
+            };
+            string server = m_Server.Config.Worlds.FirstOrDefault(w => w.Id == m_WorldID)?.Name ?? string.Empty;
+            TKString.StringChar(server, ref nfy.ServerName);
+            return nfy;
         }
     }
 }
