@@ -599,7 +599,7 @@ namespace Protocol.Plugin.Define
 	public enum eBUFF_FROM
 	{
 		/// <summary>
-		/// Values are explicit and leave gaps (11–12, 21–28, 34–40 and others). New sources need a
+		/// Values are explicit and leave gaps (12, 22–23, 25–28, 34–40 and others). New sources need a
 		/// free number.
 		/// </summary>
 		GOONZU_SKILL_0 				= 1,
@@ -615,6 +615,11 @@ namespace Protocol.Plugin.Define
 		EQUIP_TREASURE 				= 8,
 		TOWERLEFT 					= 9,
 		TOWERRIGHT 					= 10,
+		/// <summary>
+		/// The last of the sources the buff sum leaves out (the ones up to here are the lord's
+		/// skills, his equipment and the territory's own).
+		/// </summary>
+		eTERRITORY					= 11,
 		MOOHON_SKILL_1				= 13,
 		MOOHON_SKILL_2				= 14,
 		MOOHON_SKILL_3				= 15,
@@ -623,10 +628,15 @@ namespace Protocol.Plugin.Define
 		MOOHON_SKILL_6				= 18,
 		MOOHON_SKILL_7				= 19,
 		MOOHON_SKILL_8				= 20,
+		/// <summary>
+		/// The shield levels: a shield buff's value is scaled by its Param2 (percent).
+		/// </summary>
+		eSheildLv1					= 21,
+		eSheildLv4					= 24,
 		VIP							= 29,
 		ITEM_USE					= 30,
 		ITEM_USE_2					= 31,
-		GENERAL_PASSIVE				= 32,
+		ePASSIVE					= 32,
 		GENERAL_LOCAL				= 33,			// 서식지로 인한 효과 적용시 해당 타입 사용
 		STAFF_OFFICE_0				= 41,
 		STAFF_OFFICE_1				= 42,
@@ -635,7 +645,13 @@ namespace Protocol.Plugin.Define
 		/// STAFF_OFFICE_MAX works the same way: 44 − 41 = 3 entries.
 		/// </summary>
 		STAFF_OFFICE_MAX			= 44,
-		SEASON						= 50,
+		// The sources of the buff state table's rows (DLG_BuffState).
+		BUFF_FROM_GOONZU_SKILL		= 45,
+		BUFF_FROM_SUBSCRIPTION		= 46,
+		BUFF_TERRITORY_MGMG_KIND	= 47,
+		BUFF_HARDCORE_MGMG_KIND		= 48,
+		BUFF_SEASONRANKING_PRIZE	= 49,
+		eSEASON						= 50,
 		MGMG						= 51,
 		ENTHRONE					= 52,			//!< 즉위
 		SOLDIER_RESEARCH_0			= 61,
