@@ -572,13 +572,13 @@ namespace GameMessage.Private
                 {
                     case Scene.Type.STG_CUTSCENE: stg = new StgCutScene(); break;
                     case Scene.Type.STG_DUNGEON: stg = new StgDungeon(); break;
-                    case Scene.Type.STG_INITIALIZE: stg = new StgInitialize(); break;
-                    case Scene.Type.STG_LOGIN: stg = new StgLoginMobile(); break;
+                    case Scene.Type.STG_INITIALIZE: case Scene.Type.READY: stg = new StgInitialize(); break;
+                    case Scene.Type.STG_LOGIN: case Scene.Type.LOGIN: case Scene.Type.TITLE: stg = new StgLoginMobile(); break;
                     case Scene.Type.STG_MOBILENOTICE: stg = new StgMobileNotice(); break;
                     case Scene.Type.NPATCHLAUNCHER: stg = new StageNPatchLauncher(); break;
                     case Scene.Type.STG_SELECT_AVATAR: stg = new StgSelectAvatarMobile(); break;
-                    case Scene.Type.STG_TERRITORY: stg = new StgTerritory(); break;
-                    case Scene.Type.STG_WORLD: stg = new StgWorldNew(); break;
+                    case Scene.Type.STG_TERRITORY: case Scene.Type.TERRITORY: case Scene.Type.PATCH_GAME_INIT: case Scene.Type.LOGIC_GAME_INIT: stg = new StgTerritory(); break;
+                    case Scene.Type.STG_WORLD: case Scene.Type.WORLD: stg = new StgWorldNew(); break;
                     case Scene.Type.STG_1STSYSTEMCHECK: stg = new Stg1stSystemCheck(); break;
                     case Scene.Type.STG_JUSTWAIT: stg = new StgJustWait(); break;
                     case Scene.Type.STG_SOLDIERBATCH: stg = new Stage_SoldierBatch(); break;
