@@ -1,10 +1,9 @@
-using System.Collections;
 using Teldetec.Framework.Stage;
 
 /// <summary>
-/// The patch step after login on a device. The data the game reads is the data folder's, with
-/// nothing to fetch, so the step ends the pre-download at once (FacadeHandler.EndPreDownload)
-/// with the version state the auth server reported.
+/// The patch step after login on a device: the in-game patch handler brings the data folder up to
+/// the CDN's patch list (or skips that when the auth server called the client final) and then
+/// ends the pre-download (FacadeHandler.EndPreDownload).
 /// </summary>
 public class StageNPatchLauncher : AStage
 {
@@ -26,7 +25,7 @@ public class StageNPatchLauncher : AStage
 
 		StartTaskSerial(StageHelper.CommonTasks.InitializeChangeScene());
 		StartTaskSerial(StageHelper.CommonTasks.FinalizeChangeScene(true));
-		StartTaskSerial(_EndPatch());
+		StartTaskSerial(NDevTool.NPatchLauncherHandler_forInGame.Run());
 	}
 
 	public override void OnExit()
@@ -36,12 +35,5 @@ public class StageNPatchLauncher : AStage
 
 	protected override void OnUpdateAfterStagePrework()
 	{
-	}
-
-	IEnumerator _EndPatch()
-	{
-		yield return true;
-
-		GameMessage.Private.FacadeHandler.EndPreDownload(NrTSingleton<NrMainSystem>.Instance.IsAlreadyFinalVersion);
 	}
 }

@@ -68,6 +68,7 @@ namespace Teldetec.Framework.Stage
 			BATCH,
 			SOLDIER_BATCH,
 			SOLDIER_BATCH_BATTLE_BABELTOWER,
+			CUTSCENE,
 			ARENA,
 			PVP_LOGIN,
 			WORLD_PVP_LOGIN,
