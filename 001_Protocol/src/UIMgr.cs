@@ -273,6 +273,21 @@ public class UIMgr : MonoBehaviour_Singleton<UIMgr>
 
 		return baseContainer.GetSubForm<T>(_formId, _tag);
 	}
+	/// <summary>
+	/// The newest open form of type T, whatever its id; default(T) when none is open.
+	/// </summary>
+	public T Get<T>()
+	{
+		if (baseContainer == null)
+			return default(T);
+
+		for (int i = baseContainer.subContainerOrder_List.size - 1; i >= 0; --i)
+		{
+			if (baseContainer.subContainerOrder_List[i].mainForm is T)
+				return (T)(object)baseContainer.subContainerOrder_List[i].mainForm;
+		}
+		return default(T);
+	}
 	public Form Get(G_ID _formId, string _tag = "")
 	{
 		return Get<Form>(_formId, _tag);

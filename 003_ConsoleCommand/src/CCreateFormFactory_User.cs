@@ -111,6 +111,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.DLG_UNITYPOINT_GET, "DLG_UnityPointGet" },
 		{ G_ID.DLG_WORLD_GUILDBUILDING_BUILD_DLG, "DLG_World_GuildBuilding_Build" },
 		{ G_ID.DRAMA_IMAGE_DLG, "UI_GameDramaImage" },
+		{ G_ID.DROPDOWN_DLG, "MobileDropDownDlg" },
 		{ G_ID.ENHANCESUCCESSITEM_DLG, "EnhanceSuccessItemDlg" },
 		{ G_ID.ENTHRONE_BUFF_DLG, "DLG_Enthrone_Buff" },
 		{ G_ID.ENTHRONE_REWARD_DLG, "DLG_Enthrone_Reward" },

@@ -257,8 +257,8 @@ public class Store_Dlg : Form, IUpdateable
 		m_TB_ToolBar.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("286");
 		m_TB_ToolBar.GetTabInfo(3u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("288");
 		m_TB_ToolBar.GetTabInfo(4u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("289");
-		m_TB_ToolBar.GetTabInfo(5u).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
-		m_TB_ToolBar.GetTabInfo(6u).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
+		m_TB_ToolBar.GetTabInfo(5u).status = UITabBar.TabBtnStatus.Deactive;
+		m_TB_ToolBar.GetTabInfo(6u).status = UITabBar.TabBtnStatus.Deactive;
 		m_TB_ToolBar.selectIndex = 0u;
 		// The last two tabs are disabled in this layout, so they get no callback. The loop assumes
 		// the tab bar holds exactly seven entries, matching MAX_TAB_COUNT.
