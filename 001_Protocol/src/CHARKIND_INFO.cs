@@ -111,7 +111,7 @@ public class CHARKIND_INFO : NrTableData
     }
 
     /// <summary>
-    /// Column numbers are fixed positions in the table. Columns 3, 17 and 20 are never read.
+    /// Column numbers are fixed positions in the table. Columns 17 and 20 are never read.
     /// </summary>
     public override void SetData(NDataReader.Row tsRow)
     {
@@ -119,6 +119,7 @@ public class CHARKIND_INFO : NrTableData
         tsRow.GetColumn(0, out CHARKIND);
         tsRow.GetColumn(1, out LANG_TYPE);
         tsRow.GetColumn(2, out LANG_IDX);
+        tsRow.GetColumn(3, out CHARCODE);
         tsRow.GetColumn(4, out PortraitFile512);
         tsRow.GetColumn(5, out PortraitFile64);
         tsRow.GetColumn(6, out PortraitFileSpine);

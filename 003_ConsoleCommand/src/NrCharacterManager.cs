@@ -828,10 +828,13 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return (general != null) ? general.GetGradeExp() : 0L;
 	}
 
-	public int GetGeneralPosType(long a_lGeneralID)
+	/// <summary>
+	/// byte.MaxValue for a general the player does not have.
+	/// </summary>
+	public byte GetGeneralPosType(long a_lGeneralID)
 	{
 		NrGeneral general = GetGeneral(a_lGeneralID);
-		return (general != null) ? general.GetPosType() : -1;
+		return (general != null) ? general.GetPosType() : byte.MaxValue;
 	}
 
 	public short GetGeneralBattlePos(long a_lGeneralID)
