@@ -194,6 +194,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.OPENEVENT_DLG, "OpenEvent_Dlg" },
 		{ G_ID.OPEN_EVENT_GET_DLG, "OpenEvent_Dlg" },
 		{ G_ID.OPEN_EVENT_REWARD_DLG, "OpenEvent_Detail_Dlg" },
+		{ G_ID.PLUNDER_BROADCAST_DLG, "DLG_PlunderBroadcast_Mobile" },
 		{ G_ID.PVPSHOP_DETAILINFO_DLG, "PVPShop_DetailInfo_Dlg" },
 		{ G_ID.PVPSHOP_DLG, "PVPShop_Dlg" },
 		{ G_ID.PVPSHOP_MSGBOX_BUYPVPP_DLG, "PVPShop_MsgBox_BuyPVPP_Dlg" },

@@ -657,7 +657,7 @@ public class DLG_Recast_List : EzForm
             return;
         }
 
-        DLG_PlunderBroadcast_Mobile plunderboradcastDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_PLUNDER_BROADCAST) as DLG_PlunderBroadcast_Mobile;
+        DLG_PlunderBroadcast_Mobile plunderboradcastDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDER_BROADCAST_DLG) as DLG_PlunderBroadcast_Mobile;
         // No replay is requested when the broadcast dialog already shows this same battle.
         if (null == plunderboradcastDlg || plunderboradcastDlg.BATTLEUNIQUE != info.BroadcastID)
         {
