@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngineInternal;
 
 using Teldetec.Framework.Stage;
-using ClientDefines;
-using NDefines;
 using Teldetec.Framework;
 
 

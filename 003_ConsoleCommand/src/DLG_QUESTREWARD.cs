@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityForms;
-using SERVER_CONFIG;
 
 /// <summary>
 /// Controls of one reward slot plus the reward type and item id it shows.

@@ -16,7 +16,6 @@ using Teldetec.Framework;
 using Teldetec.Framework.Stage;
 
 using PROTOCOL.GAME.ID;
-using CASHSHOP.SIGNATURE;
 using UnityDefine;
 
 public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel

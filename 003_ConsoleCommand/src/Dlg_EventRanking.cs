@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityForms;
 using Protocol;
 using System.Collections.Generic;
-using UI_SweepSystem;
 
 /// <summary>
 /// Event ranking window; tab 0 stands for week 7 in server requests, and tabs 1 to 6 map directly

@@ -1,5 +1,4 @@
 using UnityForms;
-using ClientDownLoad;
 using UnityEngine;
 
 //-------------------------------------------------------------------

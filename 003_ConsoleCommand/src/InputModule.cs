@@ -3,7 +3,6 @@ using UnityEngine;
 using Teldetec.Framework.Stage;
 using Teldetec.Memory;
 using Teldetec.Base;
-using ArchKA.Game.Object;
 using UnityForms;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ArmyType;
 using UnityEngine;
 
 public class MailBox_MonBattle_Dlg : Form

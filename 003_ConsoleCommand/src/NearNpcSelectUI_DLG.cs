@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityForms;
 using System.Text;
-using FSMTriggerArg;
 
 
 /// <summary>

@@ -5,7 +5,6 @@ using Teldetec.Memory;
 using UnityForms;
 using Teldetec.MissionBase;
 using Teldetec.Framework.Stage;
-using NDRResourceLoader;
 
 public class NewGuild_Building_Main_DLG : EzForm
 {

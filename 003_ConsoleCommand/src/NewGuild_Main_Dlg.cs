@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Protocol.Plugin.Define;
-using ResultCode;
 
 public class NewGuild_Main_Dlg : Form {
     public struct stGuildClickInfo {

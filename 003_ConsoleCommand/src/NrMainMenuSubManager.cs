@@ -8,8 +8,6 @@ using PROTOCOL.GAME;
 using Global;
 using GAME;
 using HIVE;
-using CONCEPT_PACK;
-using Defines;
 
 /// <summary>
 /// Singleton that builds the entries of one main-menu sub-menu on request. Every builder except the

@@ -4,7 +4,6 @@ using ICSharpCode.SharpZipLib.Zip.Compression;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using Protocol.Plugin.Define;
-using cc;
 
 
 

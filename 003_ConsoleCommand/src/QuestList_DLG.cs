@@ -2,7 +2,6 @@ using System;
 using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using SERVER_CONFIG;
 using UnityEngine;
 using UnityForms;
 

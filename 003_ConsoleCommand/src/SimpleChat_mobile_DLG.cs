@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using NDefine;
 using System.Collections.Generic;
 using static Plugin_Item;
 using UnityForms;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ForceDelegate;
 using Protocol.Plugin.Define;
 using PROTOCOL;
 using UnityForms;

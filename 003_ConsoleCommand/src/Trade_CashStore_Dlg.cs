@@ -1,4 +1,3 @@
-using ClientCore.Interface;
 using IGC;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityForms;
-using XX;
 
 /// <summary>
 /// Tutorial overlay that pages through guide text for one tutorial index and points a hand arrow at

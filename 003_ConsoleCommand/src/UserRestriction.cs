@@ -1,6 +1,5 @@
 using PROTOCOL;
 using GameStructType;
-using CalreVik;
 using Shared;
 using Protocol.Plugin.Define;
 using System.Collections.Generic;

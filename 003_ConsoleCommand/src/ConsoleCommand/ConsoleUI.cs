@@ -5,7 +5,6 @@ using Teldetec.GambleGame;
 using System;
 
 
-using ASpeedGame.Data.FishData;
 
 
 namespace ConsoleCommand
