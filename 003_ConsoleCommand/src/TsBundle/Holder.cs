@@ -35,6 +35,13 @@ namespace TsBundle
 			return item;
 		}
 
+		/// <summary>The item of the path, or null while none has been asked for.</summary>
+		internal static WWWItem Find(string assetPath)
+		{
+			WWWItem item;
+			return s_Items.TryGetValue(assetPath, out item) ? item : null;
+		}
+
 		internal static List<WWWItem> GetGroup(string stackName)
 		{
 			List<WWWItem> items;

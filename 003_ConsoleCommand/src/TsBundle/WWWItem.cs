@@ -170,6 +170,7 @@ namespace TsBundle
 					{
 						_Read(www);
 						m_eState = EState.LOADED;
+						UsingAssetRecorder.Record(m_strAssetPath);
 						if (isProgressive && OnIncreaseSizeOfDownload != null)
 							OnIncreaseSizeOfDownload(www.bytes.Length);
 					}
