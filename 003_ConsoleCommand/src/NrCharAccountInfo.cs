@@ -25,6 +25,11 @@ public class NrCharAccountInfo
 	/// </summary>
 	public bool[] m_bSlot = new bool[MAX_CHAR_SLOT];
 
+	/// <summary>
+	/// The character list's record of each slot's character (null for an empty slot).
+	/// </summary>
+	public PROTOCOL.WORLD.NEW_CHAR_INFO[] m_kCharInfo = new PROTOCOL.WORLD.NEW_CHAR_INFO[MAX_CHAR_SLOT];
+
 	public void Init()
 	{
 		m_szUserID = string.Empty;
@@ -38,6 +43,7 @@ public class NrCharAccountInfo
 		for (int i = 0; i < m_bSlot.Length; i++)
 		{
 			m_bSlot[i] = false;
+			m_kCharInfo[i] = null;
 		}
 	}
 

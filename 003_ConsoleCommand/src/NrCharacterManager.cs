@@ -344,6 +344,29 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		return kChar.GetID();
 	}
 
+	/// <summary>
+	/// Shows one of the account's characters in the select screen under character ID slot + 1
+	/// (the ID the select window, the slot flags and the scene's CharPos_Mobile objects go by):
+	/// CID, name, country, weapon and body parts from the character list, standing on its
+	/// position object.
+	/// </summary>
+	public NrCharBase SetSelectChar(int a_nSlot, PROTOCOL.WORLD.NEW_CHAR_INFO a_kInfo)
+	{
+		int nCharID = a_nSlot + 1;
+		DeleteChar(nCharID);
+		NrPersonInfoUser kPersonInfo = new NrPersonInfoUser();
+		kPersonInfo.GetBasicInfo().m_nCID = a_kInfo.CID;
+		kPersonInfo.SetCharName(TKString.NEWString(a_kInfo.szCharName));
+		kPersonInfo.SetCountry(a_kInfo.Country);
+		kPersonInfo.SetWeaponType(a_kInfo.WeaponType);
+		kPersonInfo.SetBasePart(a_kInfo.kBasePart);
+		NrCharBase kChar = MakeChar(nCharID, 0, a_kInfo.CharKind, kPersonInfo);
+		GameObject kPos = GameObject.Find(((NrCharDefine.eCustomCharPos_Mobile)nCharID).ToString());
+		if (kPos != null)
+			kChar.SetCharPos(kPos.transform.position);
+		return kChar;
+	}
+
 	public void DeleteChar(int a_nCharID)
 	{
 		NrCharBase kChar = GetChar(a_nCharID);

@@ -65,7 +65,7 @@ public class NrSubStageCreateAvatar_Mobile : NrSubStage
 		{
 			// The selection dialog is closed only once the creation form has loaded, so a failed
 			// load leaves it open.
-			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SELECT_CHARACTER_MOBILE_DLG);
+			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SELECTCHAR_DLG);
 			m_Form.name_Textfield.AddInputDelegate(this._ReaderCharNameChange);
 			m_Form.namecheck_button.Click += this.ClickCheckName;
 			m_Form.create_button.Click += this.CreateAvatar;

@@ -359,7 +359,7 @@ public class StgSelectAvatarMobile : AStage, ISubStageMobile
 		NrSubStageCreateAvatar_Mobile subStageCreate = (NrSubStageCreateAvatar_Mobile)GetSubStage(typeof(NrSubStageCreateAvatar_Mobile));	
 		NrCharUser _user = subStageCreate.GetCharCustomizing();
 
-        NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm((G_ID)G_ID.SELECTAVATAR_CREATE
+        NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm((G_ID)G_ID.CREATE_CHAR_MOBILE_DLG
 				);
 		// Position 0 holds the character being customized; its meshes are cleared before it is
 		// deleted.

@@ -79,7 +79,10 @@ namespace PROTOCOL
 
             NrCharAccountInfo account = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
             for (int i = 0; i < account.m_bSlot.Length; i++)
+            {
                 account.m_bSlot[i] = false;
+                account.m_kCharInfo[i] = null;
+            }
             account.m_siCharListNum = packet.NumChars;
 
             long lLatestCID = NrTSingleton<NrMainSystem>.Instance.GetLastestCID();
@@ -94,7 +97,10 @@ namespace PROTOCOL
                     break;
                 // Slot i holds character index i + 1.
                 if (info.CharIdx >= 1 && info.CharIdx <= account.m_bSlot.Length)
+                {
                     account.m_bSlot[info.CharIdx - 1] = true;
+                    account.m_kCharInfo[info.CharIdx - 1] = info;
+                }
                 if (lLatestCID > 0 && info.CID == lLatestCID)
                     bHasLatest = true;
             }
