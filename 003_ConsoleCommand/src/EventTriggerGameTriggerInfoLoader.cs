@@ -32,7 +32,7 @@ public class EventTriggerGameTriggerInfoLoader
             // Built once and cached for all later calls.
             if (string.IsNullOrEmpty(_FilePath))
             {
-                _FilePath = string.Format("{0}xml/{1}.valdatec", Option.GetProtocolRootPath(Protocol.FILE), CDefinePath.EventTriggerInfoURL);
+                _FilePath = string.Format("{0}xml/{1}.valdatec", Option.GetProtocolRootPath(TsBundle.Protocol.FILE), CDefinePath.EventTriggerInfoURL);
                 _FilePath = _FilePath.Substring("file://".Length, _FilePath.Length - "file://".Length);
                 _FilePath = _FilePath.Replace('\\', '/');
             }
