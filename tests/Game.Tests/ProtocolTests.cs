@@ -103,9 +103,12 @@ namespace Game.Tests
                     server.GetStream().Write(refused, 0, refused.Length);
                     server.GetStream().Write(good, 0, good.Length);
 
+                    // Both answers are read (the inspector lists each packet handled) before counting.
+                    NrPacketInspector inspector = NrTSingleton<NrPacketInspector>.Instance;
+                    int before = System.Linq.Enumerable.Count(inspector.GetQueue(), n => n == "GS_AUTH_SESSION_ACK");
                     System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-                    while (stage.Answers == 0 && clock.Elapsed < TimeSpan.FromSeconds(5))
-                        NrTSingleton<NrPacketInspector>.Instance.Update();
+                    while (System.Linq.Enumerable.Count(inspector.GetQueue(), n => n == "GS_AUTH_SESSION_ACK") < before + 2 && clock.Elapsed < TimeSpan.FromSeconds(5))
+                        inspector.Update();
 
                     Assert.Equal(1, stage.Answers);
                 }
