@@ -146,7 +146,7 @@ public class Inventory_Dlg : Form
     public override void OnShow()
     {
         m_NLB_itemslot.depth = this.container.depth;
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal((byte)enQuestCondition.open_inventory, s_byPosType, 1);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal((byte)QUEST_CONST.eQUESTCODE.QUESTCODE_OPENIVENTORY, s_byPosType, 1);
 
         TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "EXPEDITION_OPEN", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
     }
