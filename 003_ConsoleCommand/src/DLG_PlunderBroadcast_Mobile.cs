@@ -481,9 +481,9 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 		if(eventdata == null)
 			return false;
 
-		switch((BATTLE_CAST_EVENT_TYPE)eventdata.event_type)
+		switch((eCAST_EVENT_TYPE)eventdata.event_type)
 		{
-		case BATTLE_CAST_EVENT_TYPE.DUEL:
+		case eCAST_EVENT_TYPE.CAST_EVENT_DUEL:
 		{
 			DLG_PlunderBroadcast_Duel dialog = SetChildForm(G_ID.BROADCAST_DUEL_DLG) as DLG_PlunderBroadcast_Duel;
 			dialog.SetLocation(GetLocation().x + GetSize().x/2 - dialog.GetSize().x/2, GetLocationY() + 41.0f);
@@ -492,7 +492,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 			// run_time is in milliseconds, e.g. 3000 holds this event for 3 seconds.
 			m_fHitDrawTime = Time.time + eventdata.run_time / 1000f;
 		}break;
-		case BATTLE_CAST_EVENT_TYPE.RETREAT:	//장수 후퇴
+		case eCAST_EVENT_TYPE.CAST_EVENT_RETREAT:	//장수 후퇴
 			{
 				// Retreat events carry up to 5 unit ids in i32params. Ids that match no unit are
 				// skipped.
@@ -570,7 +570,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 				// Non-move actions wait half their run time before hits resolve, e.g. 2000 ms
 				// gives 1.0 s. Moves wait the full time. The longest wait among the actions sets
 				// the phase.
-				if (action.action_type != (byte)ATK_TYPE.MOVE) rt = rt * 0.5f;
+				if (action.action_type != (byte)eCAST_ACTION_TYPE.CAST_ACTION_MOVE) rt = rt * 0.5f;
 				max_runtime = Mathf.Max(rt, max_runtime);
 			}
 
@@ -688,11 +688,11 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 		{
 			BATTLE_CAST_MILITARY_INFO atkmilitary = castinfo.GetAlly(action_ally).GetBattleMilitary(MilitaryIdx);
 			
-			if (action_type == (byte)ATK_TYPE.MOVE)
+			if (action_type == (byte)eCAST_ACTION_TYPE.CAST_ACTION_MOVE)
 			{
 				DrawAction_Move(action_ally, atkmilitary, buid);
 			}
-			else if (action_type == (byte)ATK_TYPE.BATTLE)
+			else if (action_type == (byte)eCAST_ACTION_TYPE.CAST_ACTION_MAGIC)
 			{
 				DrawAction_Battle(action_ally, atkmilitary, action_type, sub_type, buid);
 			}
@@ -710,7 +710,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 	public bool DrawTarget_Gen(short turn_num, bool bActionAlly, BATTLE_CAST_ACTION_INFO action)
 	{
 		// Moves have no target, so nothing is applied and no hit delay follows.
-		if (action.action_type == (byte)ATK_TYPE.MOVE)
+		if (action.action_type == (byte)eCAST_ACTION_TYPE.CAST_ACTION_MOVE)
 		{
 			return false;
 		}
