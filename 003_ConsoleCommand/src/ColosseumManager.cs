@@ -387,7 +387,7 @@ public class ColosseumManager : NrTSingleton<ColosseumManager>
 
 		switch( a_eResult )
 		{
-			case E_COLOSSEUM_RESULT.RESULT_FAIL:
+			case E_COLOSSEUM_RESULT.E_COLO_RESULT_FAILED:
 			{
 				TsLog.LogError("Failed! Result : {0}", a_eResult);
 				break;

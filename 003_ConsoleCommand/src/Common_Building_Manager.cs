@@ -2185,7 +2185,7 @@ public static class Common_Building_Manager
 		{
 			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 			string message = "해당건물에 진행중인 작업이 없습니다. (임시)";
-			notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.Normal, message);
+			notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 		}
 	}
 
@@ -2208,7 +2208,7 @@ public static class Common_Building_Manager
 			{
 				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 				string message = "해당건물에 진행중인 작업이 없습니다. (임시)";
-				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.Normal, message);
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}
 			else
 			{

@@ -423,7 +423,7 @@ public static class Common_Item
         int l_newRank;
 		switch ( ( Plugin_Item.E_ITEM_EQUIP )a_Postype )
 		{
-			case Plugin_Item.E_ITEM_EQUIP.WEAPON:
+			case Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON:
 			case Plugin_Item.E_ITEM_EQUIP.SHOES:
 				l_nOld = Get_Min_Damage(a_cCurrItem) + Get_Max_Damage(a_cCurrItem);
 				l_nNew = Get_Min_Damage(a_cNewItem) + Get_Max_Damage(a_cNewItem);
@@ -439,7 +439,7 @@ public static class Common_Item
 						return true;
 				}
 				break;
-			case Plugin_Item.E_ITEM_EQUIP.ARMOR:
+			case Plugin_Item.E_ITEM_EQUIP.EQUIP_ARMOR:
 				l_nOld = Get_Defense(a_cCurrItem);
 				l_nNew = Get_Defense(a_cNewItem);
 				if ( l_nNew > l_nOld )
@@ -930,7 +930,7 @@ public static class Common_Item
 			case E_WEAPON_TYPE.HAMMER:
 				return (byte)Plugin_Item.E_WEAPON_KIND.NORMAL;
 			case E_WEAPON_TYPE.ARROW:
-				return (byte)Plugin_Item.E_WEAPON_KIND.SHOOT;
+				return (byte)Plugin_Item.E_WEAPON_KIND.RANGED;
 			case E_WEAPON_TYPE.WAND:
 				return (byte)Plugin_Item.E_WEAPON_KIND.MAGIC;
 		}

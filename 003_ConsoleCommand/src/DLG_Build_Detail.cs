@@ -1250,7 +1250,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 		UserAltar altar = NrTSingleton<UserData>.Instance.Altar;
 
 		// 쌀
-		int i32NowAltarResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.Supply );
+		int i32NowAltarResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.RICE );
 		// Mastery and buff sums are in units of 1/10000. For example, a base of 1000 with mastery
 		// 500 gives 1000 + 50 = 1050. A buff sum of 2000 then adds (int)(1050 * 0.2) = 210, which
 		// is shown as the extra amount.
@@ -1283,7 +1283,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 		}
 
 		// 나무
-		int i32NowAltarBuildResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.Build );
+		int i32NowAltarBuildResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.WOOD );
 		i32NowAltarBuildResource += (int)(i32NowAltarBuildResource * (i32MasteryValue * 0.0001));
 		int i32AddBuildResource = i32NowAltarBuildResource;
 		i32AddBuildResource += (int)(i32AddBuildResource * dbTmpDollValue * 0.0001);
@@ -1310,7 +1310,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 		}
 
 		// 구리
-		int i32NowAltarTechResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.Tech );
+		int i32NowAltarTechResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.COPPER );
 		i32NowAltarTechResource += (int)(i32NowAltarTechResource * (i32MasteryValue * 0.0001));
 		int i32AddTechResource = i32NowAltarTechResource;
 		i32AddTechResource += (int)(i32AddTechResource * dbTmpDollValue * 0.0001);
@@ -1337,7 +1337,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 		}
 
 		// 철
-		int i32NowAltarGoldResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.Gold );
+		int i32NowAltarGoldResource = altar.GetAltarResource( Protocol.Plugin.Define.eAltarResource.IRON );
 		i32NowAltarGoldResource += (int)(i32NowAltarGoldResource * (i32MasteryValue * 0.0001));
 		int i32AddGoldResource = i32NowAltarGoldResource;
 		i32AddGoldResource += (int)(i32AddGoldResource * dbTmpDollValue * 0.0001);

@@ -92,14 +92,14 @@ public class DLG_GameHelper : EzForm
                 case GAME_Type.E_GAME_GUIDE.LEVELUP:
                     NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.ENHANCE_LEVELUP_DLG);
                     break;
-                case GAME_Type.E_GAME_GUIDE.ITEMSELL:
+                case GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_SELL_MONEY:
                     // 아이템 판매 Packet
                     Common_Item.Send_Item_Sell_Money();
                     break;
                 case GAME_Type.E_GAME_GUIDE.SOLDIER_ENCHANT:
                     NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.GENERAL_SENCHANT_DLG);
                     break;
-                case GAME_Type.E_GAME_GUIDE.ITEM_RECOMMEND:
+                case GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_RECOMMEND:
                     NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_RECOMMEND_DLG);
                     break;
                 case GAME_Type.E_GAME_GUIDE.ITEM_ENCHANT:
@@ -119,7 +119,7 @@ public class DLG_GameHelper : EzForm
     private void SetItemRecommendDlg()
     {
         //  장비 추천 처리
-        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.ITEM_RECOMMEND)
+        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_RECOMMEND)
         {
             //  장비 추천
             if (m_cGuide.m_lValue == 0)
@@ -201,11 +201,11 @@ public class DLG_GameHelper : EzForm
                 //  휘장포인트
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, strBaseText, "point", NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetCharDetail((int)Protocol.CHAR_DETAIL.noReplaceSoldierPoint));
                 break;
-            case GAME_Type.E_GAME_GUIDE.ITEMSELL:
+            case GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_SELL_MONEY:
                 //  파는 아이템
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, strBaseText, "sellmoney", m_cGuide.m_lValue);
                 break;
-            case GAME_Type.E_GAME_GUIDE.ITEM_RECOMMEND:
+            case GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_RECOMMEND:
                 //	추천 아이템 이름
                 string strNewItemName = string.Format("+{0} {1}", m_cNewItem.m_shRank, Item_Total_Manager.Get_Instance().GetItemNameByItemID(m_cNewItem.m_lUnique));
                 string strTranName = NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(m_lGeneralID);
@@ -245,7 +245,7 @@ public class DLG_GameHelper : EzForm
         // The guide is removed before acting, so it is not offered again whichever branch follows.
         NrTSingleton<NrCharacterManager>.Instance.Remove_Game_Guide(m_cGuide.m_nUnique);
         //  강제 이동하기 전에 아이템 추천일 경우 장착함수 호출 후 다이얼로그 닫기함수를 호출 한다.
-        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.ITEM_RECOMMEND)
+        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_RECOMMEND)
         {
             // For ITEM_RECOMMEND only the equip request is sent. This dialog is not closed here
             // and m_bIsShow stays false.
@@ -263,7 +263,7 @@ public class DLG_GameHelper : EzForm
         // OnClose's follow-up does not run without m_bIsShow.
         NrTSingleton<NrCharacterManager>.Instance.Remove_Game_Guide(m_cGuide.m_nUnique);
         //  추가된 UI가 있을경우 닫아줌
-        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.ITEM_RECOMMEND)
+        if (m_cGuide.m_nUnique == (int)GAME_Type.E_GAME_GUIDE.E_GAME_GUIDE_ITEM_RECOMMEND)
         {
             NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_RECOMMEND_DLG);
         }

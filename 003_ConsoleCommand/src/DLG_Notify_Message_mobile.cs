@@ -440,41 +440,41 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
         }
 
         // By now isAfterInit is true and the notice is being rendered. Types with no case,
-        // including NOTIFY_START and LV_CHECK, only echo to chat and show the form.
+        // including eNORMAL and eGET_COLLECTION, only echo to chat and show the form.
         switch (_Type)
         {
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.NOTIFY_START: break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.EXPEDITION:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eNORMAL: break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eEXPEDITION_REWARD:
                 {
                     SetExpeditionMessage(a_strMessage, a_nData);
                 }
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.GET_CHARACTER: Set_Get_Sol(a_strMessage, a_lData); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.BUILD_COMPLETE: Set_Build_Complete(a_strMessage, a_nData, a_lData); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.LV_CHECK: break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.CHALLENGE_REWARD: SetChallengeRewardMessage(a_strMessage, a_nData); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.WAR_BATTLE_RESULT: Set_WAR_BATTLE_RESULT(a_strMessage, a_nData); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.NOTIFY_MSG: Set_Notify(a_strMessage); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.BUILDING_IMAGE_MSG: Set_BuildingImage_Msg(a_strMessage, a_nData, a_nData2); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.SKILL_ERROR1:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGET_SOLDIER: Set_Get_Sol(a_strMessage, a_lData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGET_BUILD_COMPLETE: Set_Build_Complete(a_strMessage, a_nData, a_lData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGET_COLLECTION: break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD: SetChallengeRewardMessage(a_strMessage, a_nData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eWAR_BATTLE_RESULT: Set_WAR_BATTLE_RESULT(a_strMessage, a_nData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE: Set_Notify(a_strMessage); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eBUILDING_IMAGE_MSG: Set_BuildingImage_Msg(a_strMessage, a_nData, a_nData2); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGOONZU_SKILL_ERROR_1:
                 SetGoonzuSkillErrorMsg1(a_strMessage);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.SKILL_ERROR2:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGOONZU_SKILL_ERROR_2:
                 SetGoonzuSkillErrorMsg2(a_strMessage);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.SKILL_ERROR3:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eGOONZU_SKILL_ERROR_3:
                 SetGoonzuSkillErrorMsg3(a_strMessage);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.DAILY_REWARD:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eDAILY_REWARD_SINGLE:
                 SetDailyRewardMessage(a_strMessage, a_nData);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.THIEF_REWARD:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eTHIEF_REWARD:
                 SetThiefRewardMessage(a_strMessage, a_nData);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.RESEARCH_COMPLETE:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eRESEARCHCOMPLETE:
                 SetResearchCompleteMessage(a_strMessage, a_lData);
                 break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.USE_ITEM_IMG_MSG:
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eIMGTYPE:
                 UseImgMsg(a_strMessage, a_nData, a_nData2);
                 break;
         }
@@ -509,8 +509,8 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
 
         switch (_Type)
         {
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.REWARD_ITEM_GET: SetChallengeRewardMessage(a_strMessage, a_nData); break;
-            case eCOMMON_NOTIFY_MESSAGE_TYPE.MAIL_BOX_APPENDING: Set_MailBox_Appending_Get_Message(a_strMessage, a_nData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE: SetChallengeRewardMessage(a_strMessage, a_nData); break;
+            case eCOMMON_NOTIFY_MESSAGE_TYPE.eMAILBOX_APPENDING_GET: Set_MailBox_Appending_Get_Message(a_strMessage, a_nData); break;
         }
 
         // Builds one chat line listing every reward, for example "itemA xN, itemB xM" followed by
@@ -1265,7 +1265,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
             return;
         }
 
-        SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.NOTIFY_MSG, a_strText);
+        SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, a_strText);
     }
 
 
@@ -1291,7 +1291,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
             return;
         }
 
-        SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.NOTIFY_MSG, a_strText, seDomainKey, seCategoryKey, seAudioKey);
+        SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, a_strText, seDomainKey, seCategoryKey, seAudioKey);
     }
 
     public static void SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE a_eMsgType, string a_strText, string seDomainKey, string seCategoryKey, string seAudioKey)
@@ -1344,7 +1344,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
         DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
         if (dlg != null)
         {
-           dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.BUILDING_IMAGE_MSG, strFmt, buildingKind, buildingLv, 0, isAfterInit, seDomainKey, seCategoryKey, seAudioKey);
+           dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eBUILDING_IMAGE_MSG, strFmt, buildingKind, buildingLv, 0, isAfterInit, seDomainKey, seCategoryKey, seAudioKey);
          
         }
     }
@@ -1400,15 +1400,15 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
         // place.
         switch ((eCOMMON_NOTIFY_IMAGE_TYPE)type)
         {
-            case eCOMMON_NOTIFY_IMAGE_TYPE.SOLDIER:
+            case eCOMMON_NOTIFY_IMAGE_TYPE.eSOL_TEXTURE:
                 Texture2D tex = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(imageIdx);
                 m_dtBuildIMG.mainTexture = tex;
                 break;
-            case eCOMMON_NOTIFY_IMAGE_TYPE.GENERAL:
+            case eCOMMON_NOTIFY_IMAGE_TYPE.ePORTRAIT_SMALL:
                 tex = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(imageIdx);
                 m_dtBuildIMG.mainTexture = tex;
                 break;
-            case eCOMMON_NOTIFY_IMAGE_TYPE.ITEM:
+            case eCOMMON_NOTIFY_IMAGE_TYPE.eITEM_TEXTURE:
                 m_dtBuildIMG.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(imageIdx);
                 break;
         }

@@ -151,7 +151,7 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			if ((long)i > raid.i32LastLevel)
 			{
 				this.TB_ToolBar.GetTabInfo(i).tabName = "?";
-				this.TB_ToolBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
+				this.TB_ToolBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
 			}
 			else
 			{
@@ -290,7 +290,7 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 					if ((long)i > RaidSystem.m_raidPacketInfo.i32LastLevel)
 					{
 						uITabBar.GetTabInfo(i).tabName = "?";
-						uITabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
+						uITabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
 					}
 					else
 					{

@@ -81,7 +81,7 @@ public class DLG_RankingRewardShow : Form
             tabMenu.GetTabInfo(1).callback = tabMenu.GetTabInfo(0).callback;
             tabMenu.GetTabInfo(2).callback = tabMenu.GetTabInfo(0).callback;
             // The first tab starts selected to match the SetNlb(0) call at the end of init.
-            tabMenu.GetTabInfo(0).status = UITabBar.TabBtnStatus.TAP_ON;
+            tabMenu.GetTabInfo(0).status = UITabBar.TabBtnStatus.Select;
         }
 
         tabMenu.fontSize = 30;

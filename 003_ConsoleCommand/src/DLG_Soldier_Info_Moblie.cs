@@ -911,7 +911,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 				{
 					string tMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage);
 					NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "MISSION_COMPLETE");
 				}
 			}
@@ -936,7 +936,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			if (dLG_Notify_Message_mobile2 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
 				string tMessage2 = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
-				dLG_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage2);
+				dLG_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage2);
 			}
 		}
 		else if (!Plugin_Common.Is_End_Time(building.LastCollectTime))
@@ -945,7 +945,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			if (dLG_Notify_Message_mobile3 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
 				string tMessage3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
-				dLG_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SIMPLE, tMessage3);
+				dLG_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage3);
 			}
 		}
 	}
@@ -1065,11 +1065,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				// one resource, only its own line, id and index num2 are passed.
 				if (num > 1)
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.INVEN_ITEM, array3, array, array2, false, string.Empty, string.Empty, string.Empty);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, array3, array, array2, false, string.Empty, string.Empty, string.Empty);
 				}
 				else
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.ITEM, array3[num2], array[num2], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, array3[num2], array[num2], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				}
 			}
 			// The stored amounts are reset only when a notice was due, even if the dialog failed

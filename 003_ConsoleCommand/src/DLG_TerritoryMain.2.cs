@@ -63,7 +63,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// Otherwise the notify dialog is opened but left without text.
 			if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 			{
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_CONFIRM, textByNotify);
+				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
 			}
 		}
 		else
@@ -391,7 +391,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
-			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_CONFIRM, textByInterface);
+			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByInterface);
 		}
 	}
 

@@ -380,7 +380,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// With no guild, a notice is shown instead, unless the notify dialog is already
 			// visible.
 			if (dlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.NOTIFY_MESSAGE_DLG))
-				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SET_LIMIT_NOTIFY_MESSAGE, NrTSingleton<TableText>.Instance.GetTextByNotify("333"));
+				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, NrTSingleton<TableText>.Instance.GetTextByNotify("333"));
 
 			return;
 		}

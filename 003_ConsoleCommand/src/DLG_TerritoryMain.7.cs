@@ -314,7 +314,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			
 			var dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.NOTIFY_MESSAGE_MOBILE, string.Empty);
 			if(dlg != null && MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.NOTIFY_MESSAGE) == false)
-				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.NEED_ASS_NOR_LEVEL , NrTSingleton<TableText>.Instance.GetTextByNotify("832"));
+				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE , NrTSingleton<TableText>.Instance.GetTextByNotify("832"));
 			
 			return;
 		}

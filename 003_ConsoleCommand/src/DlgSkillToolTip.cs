@@ -496,7 +496,7 @@ public class DlgSkillToolTip : Form
 
                 DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY);
                 if (dlg != null)
-                    dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.HIDE_BUTTON_BOTH_BUT_WIN, message);
+                    dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 
                 return;
             }
@@ -522,7 +522,7 @@ public class DlgSkillToolTip : Form
 
             DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY);
             if (dlg != null)
-                dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.HIDE_BUTTON_BOTH_BUT_WIN, message);
+                dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 
             return;
         }

@@ -402,7 +402,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>((G_ID)268);
 			if (notifyUi != null)
 			{
-				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.BASIC, strMessage);
+				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMessage);
 			}
 			return;
 		}
@@ -667,7 +667,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>((G_ID)268);
 			if (notifyUi != null)
 			{
-				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.BASIC, strMessage);
+				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMessage);
 			}
 			return;
 		}

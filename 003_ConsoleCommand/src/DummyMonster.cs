@@ -360,7 +360,7 @@ public class DummyMonster : MonoBehaviour
 			ref szMessage,
 			NrTSingleton<TableText>.Instance.GetTextByInterface("410"),
 			"general", generalName);
-		DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.MILITARY_RETURN_TOWNHALL, szMessage, eCOMMON_NOTIFY_IMAGE_TYPE.FACE_GENERAL, charKind);
+		DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eIMGTYPE, szMessage, eCOMMON_NOTIFY_IMAGE_TYPE.ePORTRAIT_SMALL, charKind);
 		TsLog.LogWarning("장수 복귀 메세지. {0}: ReleaseDummy()", generalName);
 
 		NrTSingleton<WarManager>.Instance.Remove(WAR_ID);

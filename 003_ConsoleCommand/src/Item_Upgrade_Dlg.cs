@@ -814,7 +814,7 @@ public class Item_Upgrade_Dlg : Form
                     DLG_Notify_Message_mobile l_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MSG_MOBILE);
 					if (l_dlg != null)
 					{
-						l_dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.MT_RIDE_LEVEL_UP, NrTSingleton<TableText>.Instance.GetTextByNotify("800"));
+						l_dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, NrTSingleton<TableText>.Instance.GetTextByNotify("800"));
 					}
 					break;
 				}

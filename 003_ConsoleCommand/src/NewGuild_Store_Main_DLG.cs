@@ -143,7 +143,7 @@ public class NewGuild_Store_Main_DLG : Form
 		this.m_TB_GroupTab.GetTabInfo(1u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("789");
 		this.m_TB_GroupTab.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("790");
 		this.m_TB_GroupTab.GetTabInfo(3u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("791");
-		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.TSBTN_DISABLE;
+		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
 		for (int i = 0; i < 8; i++)
 		{
 			this.m_GuildStoreListUIInfo[i] = new NewGuild_Store_Main_DLG.cStoreListUIInfo(this, i);
@@ -304,10 +304,10 @@ public class NewGuild_Store_Main_DLG : Form
 		for (int i = 1; i < 5; i++)
 		{
 			bool flag = (completeSkillGrade >= i) ? true : false;
-			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!flag) ? UITabBar.TabBtnStatus.TSBTN_DISABLE : UITabBar.TabBtnStatus.TSBTN_NORMAL);
+			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!flag) ? UITabBar.TabBtnStatus.Deactive : UITabBar.TabBtnStatus.Active);
 		}
-		this.m_TB_GroupTab.GetTabInfo(2u).status = UITabBar.TabBtnStatus.TSBTN_DISABLE;
-		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.TSBTN_DISABLE;
+		this.m_TB_GroupTab.GetTabInfo(2u).status = UITabBar.TabBtnStatus.Deactive;
+		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
 		this.m_TB_GroupTab.UpdateTabMenu();
 	}
 

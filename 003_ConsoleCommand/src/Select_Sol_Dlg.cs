@@ -1488,7 +1488,7 @@ public class Select_Sol_Dlg : Form
             if (notifyDlg != null)
             {
                 string message = NrTSingleton<TableText>.Instance.GetTextByNotify("180");
-                notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_OK, message);
+                notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
             }
             return;
         }
@@ -1562,7 +1562,7 @@ public class Select_Sol_Dlg : Form
         if (maxSolNum < totalSolNum)
         {
             string overMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("889");
-            DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_OK, overMessage, true, false);
+            DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, overMessage, true, false);
             return;
         }
         // The click event fires before the dummy branches, so tutorial conditions also see dummy

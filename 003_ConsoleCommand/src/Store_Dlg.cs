@@ -257,8 +257,8 @@ public class Store_Dlg : Form, IUpdateable
 		m_TB_ToolBar.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("286");
 		m_TB_ToolBar.GetTabInfo(3u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("288");
 		m_TB_ToolBar.GetTabInfo(4u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("289");
-		m_TB_ToolBar.GetTabInfo(5u).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
-		m_TB_ToolBar.GetTabInfo(6u).status = UITabBar.TabBtnStatus.TAB_BTN_DISABLE;
+		m_TB_ToolBar.GetTabInfo(5u).status = UITabBar.TabBtnStatus.Deactive;
+		m_TB_ToolBar.GetTabInfo(6u).status = UITabBar.TabBtnStatus.Deactive;
 		m_TB_ToolBar.selectIndex = 0u;
 		// The last two tabs are disabled in this layout, so they get no callback. The loop assumes
 		// the tab bar holds exactly seven entries, matching MAX_TAB_COUNT.
@@ -397,22 +397,22 @@ public class Store_Dlg : Form, IUpdateable
 			SetShowDataVoucherHero();
 			break;
 		case TB_INDEX.MATERIALINDEX:
-			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.ITEM);
+			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.BUY_MATERIAL);
 			break;
 		case TB_INDEX.BUFFINDEX:
-			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.BUFF);
+			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.BUY_BUFFITEM);
 			break;
 		case TB_INDEX.WARINDEX:
-			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.WAR);
+			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.BUY_WARITEM);
 			break;
 		case TB_INDEX.OTHERSINDEX:
-			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.ETC);
+			SetShowDataItem(GAME.eSTORE_GROUP_TYPE.BUY_OTRHES);
 			break;
 		case TB_INDEX.CASHINDEX:
-			SetShowDataCashItem(GAME.eSTORE_GROUP_TYPE.CASH);
+			SetShowDataCashItem(GAME.eSTORE_GROUP_TYPE.BUY_CASHITEM);
 			break;
 		case TB_INDEX.CASH_RECOMMEND_INDEX:
-			SetShowDataCashItem(GAME.eSTORE_GROUP_TYPE.CASH_RECOMMEND);
+			SetShowDataCashItem(GAME.eSTORE_GROUP_TYPE.BUY_CASHITEM_RECOMMEND);
 			break;
 		}
 	}
@@ -816,7 +816,7 @@ public class Store_Dlg : Form, IUpdateable
 		List<Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA> list = new List<Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA>();
 		// The recommended tab combines three sources in this order: the synthetic period entry,
 		// then group 4, then group 3.
-		if (groupType == GAME.eSTORE_GROUP_TYPE.CASH_RECOMMEND)
+		if (groupType == GAME.eSTORE_GROUP_TYPE.BUY_CASHITEM_RECOMMEND)
 		{
 			Protocol.Plugin.Define.CASHSTORE_ITEM_BASE_DATA periodItem = GetPeriodItemShowData();
 			if (periodItem != null)

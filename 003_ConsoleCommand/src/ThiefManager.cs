@@ -66,7 +66,7 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 					// retries with the next queued reward.
 					return;
 				}
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.RESULT_ANOTHER_ITEM, format, (int)thief_Reward_Data.rewardUnique, 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eTHIEF_REWARD, format, (int)thief_Reward_Data.rewardUnique, 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				this.m_OpenTime = 0f;
 				this.m_bOpenCheck = false;
 			}

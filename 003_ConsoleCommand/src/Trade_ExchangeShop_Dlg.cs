@@ -542,7 +542,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
       {
         string str = string.Empty;
         NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, NrTSingleton<TableText>.Instance.GetTextByInterface("748"), "buyitem", Item_Total_Manager.Get_Instance().GetItemNameByItemID(data.GoodsUnique), "buynum", data.GoodsCount);
-        notifyMessage.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.GAME_MSG, str, (int)data.GoodsUnique);
+        notifyMessage.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, str, (int)data.GoodsUnique);
         NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "MISSION_COMPLETE");
       }
       

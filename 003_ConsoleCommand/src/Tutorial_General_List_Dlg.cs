@@ -178,11 +178,11 @@ public class Tutorial_General_List_Dlg : EzForm
 		m_BT_WeaponBG = GetControl("BT_WeaponBG") as Button;
 		m_BT_WeaponBG.StopPlayAnim = true;
 		// Data carries the equip slot type, so a click handler can tell the four buttons apart.
-		m_BT_WeaponBG.Data = Plugin_Item.E_ITEM_EQUIP.Weapon;
+		m_BT_WeaponBG.Data = Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON;
 
 		m_BT_ArmorBG = GetControl("BT_ArmorBG") as Button;
 		m_BT_ArmorBG.StopPlayAnim = true;
-		m_BT_ArmorBG.Data = Plugin_Item.E_ITEM_EQUIP.Armor;
+		m_BT_ArmorBG.Data = Plugin_Item.E_ITEM_EQUIP.EQUIP_ARMOR;
 
 		m_TreasureBG1 = GetControl("BT_TreasureBG1") as Button;
 		m_TreasureBG1.StopPlayAnim = true;

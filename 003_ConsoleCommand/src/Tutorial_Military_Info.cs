@@ -166,7 +166,7 @@ public class Tutorial_Military_Info : EzForm
 
 		DLG_Notify_Message_mobile CommonNMDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.COMMON_NOTIFY_MESSAGE_DLG, string.Empty );
 		if( CommonNMDlg != null )
-            CommonNMDlg.Set_MessageType( eCOMMON_NOTIFY_MESSAGE_TYPE.BUY_ALL_SOLDIER_DONE, strNotice, eCOMMON_NOTIFY_IMAGE_TYPE.PORTRAIT_IMAGE, m_nGen_Kind_2 );
+            CommonNMDlg.Set_MessageType( eCOMMON_NOTIFY_MESSAGE_TYPE.eIMGTYPE, strNotice, eCOMMON_NOTIFY_IMAGE_TYPE.ePORTRAIT_SMALL, m_nGen_Kind_2 );
 
         NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TUTORIAL_MILITARY_INFO_DLG, "Button_Add", null);
 	}

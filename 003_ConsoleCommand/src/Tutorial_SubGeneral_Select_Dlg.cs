@@ -1751,7 +1751,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             if( null != dlg)
             {
                 string strNotifyDetail = NrTSingleton<TableText>.Instance.GetTextByNotify("763");
-                dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.OK, strNotifyDetail);
+                dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strNotifyDetail);
             }
 		}
     }

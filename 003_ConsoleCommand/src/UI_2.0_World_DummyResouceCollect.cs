@@ -221,9 +221,9 @@ public class DummyResouceCollect : MonoBehaviour
                                                         "general", generalName);
 
         DLG_Notify_Message_mobile.SetNotifyMsg(
-            eCOMMON_NOTIFY_MESSAGE_TYPE.MOVE_END,
+            eCOMMON_NOTIFY_MESSAGE_TYPE.eIMGTYPE,
             _msg,
-            eCOMMON_NOTIFY_IMAGE_TYPE.CHARACTER,
+            eCOMMON_NOTIFY_IMAGE_TYPE.ePORTRAIT_SMALL,
             charKind
             );
 

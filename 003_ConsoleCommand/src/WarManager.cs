@@ -823,7 +823,7 @@ public class WarManager : NrTSingleton<WarManager>
 		int nNeedGoldCount = (int)Math.Ceiling((double)nremainTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.MOIVE_ACCELER_PER_ONE_MIN));
 		if(nNeedGoldCount > 0 && !Common_Item.IsItem(700001L, nNeedGoldCount) )
 		{
-			DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.FAIL, NrTSingleton<TableText>.Instance.GetText("Notify", "794"), true, false);
+			DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, NrTSingleton<TableText>.Instance.GetText("Notify", "794"), true, false);
 			return;
 		}
 		GS_WORLDMAP_WAR_ACCELERATE_REQ packet = new GS_WORLDMAP_WAR_ACCELERATE_REQ();

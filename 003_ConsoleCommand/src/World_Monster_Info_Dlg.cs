@@ -487,7 +487,7 @@ public class World_Monster_Info_Dlg : Form
             if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() <= 0)
             {
                 string title = NrTSingleton<TableText>.Instance.GetTextByNotify("4");
-                DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.NORMAL1, title, true, false);
+                DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, title, true, false);
                 return;
             }
 

@@ -368,7 +368,7 @@ public class DLG_Altar : Form, IUpdateable
 			
 			if (dlg != null)
 			{
-				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.GOLD, Msg);
+				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, Msg);
 			}
 			return;
 		}
@@ -381,7 +381,7 @@ public class DLG_Altar : Form, IUpdateable
 			
 			if (dlg != null)
 			{
-				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.GOLD, Msg);
+				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, Msg);
 			}
 			return;
 		}

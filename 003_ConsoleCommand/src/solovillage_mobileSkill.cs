@@ -455,7 +455,7 @@ public class Common_ResultCode : NrTSingleton<Common_ResultCode>
             if (NotifyMessageDlg != null)
             {
                 string strMsg = NrTSingleton<TableText>.Instance.GetTextByNotify("747");
-                NotifyMessageDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.TYPE8, strMsg);
+                NotifyMessageDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMsg);
             }
             break;
         #endregion
@@ -469,7 +469,7 @@ public class Common_ResultCode : NrTSingleton<Common_ResultCode>
             if (NotifyMessageDlg2 != null)
             {
                 string strMsg2 = NrTSingleton<TableText>.Instance.GetTextByNotify("772");
-                NotifyMessageDlg2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.TYPE8, strMsg2);
+                NotifyMessageDlg2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMsg2);
             }
             break;
         #endregion

@@ -46,11 +46,11 @@ namespace Protocol.Plugin.Define
 
 	public enum eAltarResource
 	{
-		Rice    = 0,
-		Wood,
-		Copper,
-		Iron,
-		Steel,
+		RICE    = 0,
+		WOOD,
+		COPPER,
+		IRON,
+		STEEL,
 		/// <summary>
 		/// MAX is 5, one past Steel, so it counts the resources; add new ones before it.
 		/// </summary>
