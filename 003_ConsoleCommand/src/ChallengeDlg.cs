@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PROTOCOL;
 using Teldetec.Assets.goods.se_root.goods.Script;
+using Teldetec.Memory;
 
 public class ChallengeDlg : Form
 {

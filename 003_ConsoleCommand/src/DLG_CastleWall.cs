@@ -3,6 +3,7 @@ using Protocol;
 using Protocol.Plugin.Define;
 using PROTOCOL;
 using PROTOCOL.GAME;
+using ID = PROTOCOL.GAME.ID;
 
 public class DLG_CastleWall : Form, IUpdateable
 {

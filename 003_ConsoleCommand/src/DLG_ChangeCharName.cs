@@ -4,6 +4,7 @@ using UnityForms;
 using UIWidgets;
 using PROTOCOL.WORLD;
 using PROTOCOL.GAME;
+using ID = PROTOCOL.GAME.ID;
 
 public class DLG_ChangeCharName : EzForm
 {

@@ -4,6 +4,7 @@ using PROTOCOL.GAME;
 using UnityEngine;
 using Teldetec.Memory;
 using Protocol.Plugin.Define;
+using ID = PROTOCOL.GAME.ID;
 
 /// <summary>
 /// Lists the troops backing a target (player, guild building, throne or alliance battle). Callers

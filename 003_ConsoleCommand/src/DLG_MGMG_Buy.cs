@@ -5,6 +5,7 @@ using PROTOCOL;
 using UnityEngine;
 using TsLibs;
 using PROTOCOL.GAME;
+using ID = PROTOCOL.GAME.ID;
 
 public class DLG_MGMG_Buy : Form
 {

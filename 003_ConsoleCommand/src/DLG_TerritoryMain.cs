@@ -332,7 +332,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
         // Winter adds a second overlay texture on m_dtBG3 at z -14.5; other seasons leave m_dtBG3
         // as it was.
-        if (NrTSingleton<SeasonManager>.Instance.GetSeason() == (int)SeasonManager.eSEASON.WINTER)
+        if (NrTSingleton<SeasonManager>.Instance.GetSeason() == (int)eSEASON_TYPE.SEASON_WINTER)
         {
             Texture2D texBG = (Teldetec.Memory.ResourceCache.LoadFromResources(strSubBg + "Winter2_BG")) as Texture2D;
             if (texBG != null)

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;	// List
 using PROTOCOL;
 using PROTOCOL.GAME;
+using ID = PROTOCOL.GAME.ID;
 
 //------------------------------------------------------------------------------------------
 // 코멘트 입력 폼(구슬 서버)

@@ -177,7 +177,7 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			if(gb.gb_unique == a_nGBUnique)
+			if(gb.get_gb_unique() == a_nGBUnique)
 			{
 				return gb;
 			}
@@ -189,7 +189,7 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			if(gb.gb_unique == a_nGBUnique)
+			if(gb.get_gb_unique() == a_nGBUnique)
 			{
 				return true;
 			}
@@ -201,7 +201,7 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach (CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			if (gb.gb_unique == a_nGBUnique && gb.gb_state == (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE)
+			if (gb.get_gb_unique() == a_nGBUnique && gb.get_gb_state() == (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE)
 			{
 				return true;
 			}
@@ -222,7 +222,7 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			if(gb.gb_unique == a_nUnique)
+			if(gb.get_gb_unique() == a_nUnique)
 			{
 				return gb.GetBuildingName();
 			}
@@ -238,9 +238,9 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			if(gb.gb_unique == a_nGBUnique)
+			if(gb.get_gb_unique() == a_nGBUnique)
 			{
-				return gb.gb_level;
+				return gb.get_gb_level();
 			}
 		}
 
@@ -253,7 +253,7 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 		int nCount = 0;
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			int nBasicGB = GetBasicGBUnique(gb.gb_unique);
+			int nBasicGB = GetBasicGBUnique(gb.get_gb_unique());
 			if(nBasicGB == a_nBasicGBUnique)
 			{
 				++nCount;
@@ -270,10 +270,10 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 	{
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			int nBasicGB = GetBasicGBUnique(gb.gb_unique);
+			int nBasicGB = GetBasicGBUnique(gb.get_gb_unique());
 			if(nBasicGB == 300)
 			{
-				NrDataGuildBuildingBuildInfo pData = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(gb.gb_unique, gb.gb_level);
+				NrDataGuildBuildingBuildInfo pData = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(gb.get_gb_unique(), gb.get_gb_level());
 				if (pData == null)
 					continue;
 
@@ -294,12 +294,12 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 		int nLevel = 0;
 		foreach(CGuildBuilding gb in m_dicGuildbuilding.Values)
 		{
-			int nBasicGB = GetBasicGBUnique(gb.gb_unique);
+			int nBasicGB = GetBasicGBUnique(gb.get_gb_unique());
 			if(nBasicGB == a_nBasicGBUnique)
 			{
-				if(gb.gb_level > nLevel)
+				if(gb.get_gb_level() > nLevel)
 				{
-					nLevel = gb.gb_level;
+					nLevel = gb.get_gb_level();
 				}
 			}
 		}
@@ -380,13 +380,13 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 		if (pCastle == null)
 			return false;
 
-		if (pCastle.gb_state != (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE)
+		if (pCastle.get_gb_state() != (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE)
 			return false;
 
-		if (pCastle.gb_unittype != (int)Define.eGUILD_BUILDING_TYPE.eGT_CASTLE)
+		if (pCastle.get_gb_unittype() != (int)Define.eGUILD_BUILDING_TYPE.eGT_CASTLE)
 			return false;
 
-		int iGBasicGBUnique = GetBasicGBUnique(pCastle.gb_unique);
+		int iGBasicGBUnique = GetBasicGBUnique(pCastle.get_gb_unique());
 		NrDataGuildBuildingKind	pGBKind	= NrTSingleton<NrTableGuildBuildingKind>.Instance.Get(iGBasicGBUnique);
 
 		if (pGBKind == null)
@@ -403,8 +403,8 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 		int	i32GJuildMinY	= Mathf.Max(0, i32BuildPosY - i32GBuildMaxOffset);
 		int	i32GJuildMaxY	= Mathf.Min(1200, i32BuildPosY + i32GBuildMinOffset);
 
-		if (i32GJuildMinX <= pCastle.pos_x && pCastle.pos_x <= i32GJuildMaxX &&
-			i32GJuildMinY <= pCastle.pos_y && pCastle.pos_y <= i32GJuildMaxY)
+		if (i32GJuildMinX <= pCastle.get_pos_x() && pCastle.get_pos_x() <= i32GJuildMaxX &&
+			i32GJuildMinY <= pCastle.get_pos_y() && pCastle.get_pos_y() <= i32GJuildMaxY)
 		{
 			return true;
 		}
@@ -481,20 +481,20 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 		if (pGuildBuilding == null)
 			return (int)E_GUILDBUILDING_STATE_CHECK.E_GB_NONE;
 
-		if (pGuildBuilding.gb_state == (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE) // 정상완료
+		if (pGuildBuilding.get_gb_state() == (int)Define.eGBuildingState.GBUILD_STATE_COMPLETE) // 정상완료
 		{
-			if (pGuildBuilding.gb_unittype == (int)Define.eGUILD_BUILDING_TYPE.eGT_CASTLE)
+			if (pGuildBuilding.get_gb_unittype() == (int)Define.eGUILD_BUILDING_TYPE.eGT_CASTLE)
 			{
 				int curHP = pGuildBuilding.CalCurHP();
 				// The double cast avoids integer division. With hp_max 0 the rate is infinity or
 				// NaN, and neither triggers a repair state.
-				float fRate = (float)((double)curHP / (double)pGuildBuilding.hp_max);
+				float fRate = (float)((double)curHP / (double)pGuildBuilding.get_hp_max());
 				if (fRate < 0.5f)
 					return (int)E_GUILDBUILDING_STATE_CHECK.E_GB_REPAIR_HALF;
 				if (fRate >= 0.5f && fRate < 0.75f)
 					return (int)E_GUILDBUILDING_STATE_CHECK.E_GB_REPAIR_QUATER;
 			}
-			else if (pGuildBuilding.gb_unittype == (int)Define.eGUILD_BUILDING_TYPE.eGT_RESOURCE_BUILDING)
+			else if (pGuildBuilding.get_gb_unittype() == (int)Define.eGUILD_BUILDING_TYPE.eGT_RESOURCE_BUILDING)
 			{
 				if (unit_info.resource_info.itemnum <= 0) // 재화없을때 최우선으로 표시해야한다.
 				{
@@ -512,8 +512,8 @@ public class GuildBuildingManager : NrTSingleton<GuildBuildingManager>
 					return (int)E_GUILDBUILDING_STATE_CHECK.E_GB_RESOURCE_COLLECT;
 			}
 		}
-		else if (pGuildBuilding.gb_state == (int)Define.eGBuildingState.GBUILD_STATE_BUILD ||
-			pGuildBuilding.gb_state == (int)Define.eGBuildingState.GBUILD_STATE_UPGRADE) // 건설중
+		else if (pGuildBuilding.get_gb_state() == (int)Define.eGBuildingState.GBUILD_STATE_BUILD ||
+			pGuildBuilding.get_gb_state() == (int)Define.eGBuildingState.GBUILD_STATE_UPGRADE) // 건설중
 		{
 			return (int)E_GUILDBUILDING_STATE_CHECK.E_GB_BUILD_OR_UPGRADE;
 		}

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityForms;
 using PROTOCOL;
 using PROTOCOL.GAME;
+using ID = PROTOCOL.GAME.ID;
 
 
 

@@ -8,6 +8,7 @@ using PROTOCOL.GAME;
 using Global;
 using GAME;
 using HIVE;
+using ID = PROTOCOL.GAME.ID;
 
 /// <summary>
 /// Singleton that builds the entries of one main-menu sub-menu on request. Every builder except the

@@ -482,7 +482,7 @@ public class Pub_Dlg : Form, IUpdateable
         
         // i8IsBuy == 1 means already bought. The stamp effect and its sound are created only once,
         // so repeated refreshes do not stack stamps.
-        if (list[0].i8IsBuy == 1)
+        if (list[0].item_info.i8IsBuy == 1)
         {
             this.m_BT_Purchase.isEnabled = false;
             if (this.m_stamp_effect == null)

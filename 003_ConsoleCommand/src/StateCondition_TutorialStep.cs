@@ -28,7 +28,7 @@ public class StateCondition_TutorialStep : EventTriggerItem_StateCondition
         if (null == myCharInfo)
             return false;
 
-        long tutorialStep = myCharInfo.GetCharDetail((int)eCHAR_DETAIL.TutorialStep);
+        long tutorialStep = myCharInfo.GetCharDetail((int)eCHAR_DETAIL_INFO.eCHAR_DETAIL_INFO_TUTORIAL);
 
         // The stored step is on the left. With stored 5 and _step 3, GREATER and GREATER_OR_EQUAL
         // pass, while EQUALS and LESS fail.

@@ -42,7 +42,7 @@ public class StateCondition_TutorialStep_CheckAndPass : EventTriggerItem_StateCo
         if (null == myCharInfo)
             return false;
 
-        long tutorialStep = myCharInfo.GetCharDetail((int)eCHAR_DETAIL.TutorialStep);
+        long tutorialStep = myCharInfo.GetCharDetail((int)eCHAR_DETAIL_INFO.eCHAR_DETAIL_INFO_TUTORIAL);
 
         if (tutorialStep != _step)
             return false;
@@ -132,7 +132,7 @@ public class StateCondition_TutorialStep_CheckAndPass : EventTriggerItem_StateCo
 
         // The local update lets the next Verify see the new step at once. If _passStep equals
         // _step, the gate stays matched.
-        charinfo.SetCharDetail((int)eCHAR_DETAIL.TutorialStep, (short)_passStep);
+        charinfo.SetCharDetail((int)eCHAR_DETAIL_INFO.eCHAR_DETAIL_INFO_TUTORIAL, (short)_passStep);
     }
     #endregion
 }

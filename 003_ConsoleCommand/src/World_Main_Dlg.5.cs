@@ -5,6 +5,7 @@ using Protocol.Plugin.Define;
 using PROTOCOL;
 using LitJson;
 using System.Runtime.InteropServices;
+using ID = PROTOCOL.GAME.ID;
 
 
 public partial class World_Main_Dlg : Form, IUpdateable
