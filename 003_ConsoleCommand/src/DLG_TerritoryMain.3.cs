@@ -422,7 +422,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		Trade_ExchangeShop_Dlg tDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Trade_ExchangeShop_Dlg>((G_ID)((int)eDLG_DEFINE.F_TRADE_EXCHANGESHOP));
 		if (tDLG != null)
 		{
-			NType.eITEM_EXCHANGE_CATEGORY_TYPE eCategory = NType.eITEM_EXCHANGE_CATEGORY_TYPE.EXCHANGE_TYPE_EQUIP;
+			NType.eITEM_EXCHANGE_CATEGORY_TYPE eCategory = NType.eITEM_EXCHANGE_CATEGORY_TYPE.eITEM_EXCHANGE_CATEGORY_EQUIPMENT;
 			tDLG.RequestFirstData(eCategory);
 		}
 

@@ -105,7 +105,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
     toolBar.GetTabInfo(2).callback = OnClickTab;
     // The bar starts on the common tab, but CategoryTab starts at the enum's default, so the
     // selection in OnEnter only loads data if that default differs from eIECT_COMMON.
-    toolBar.selectIndex = (uint)GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIECT_COMMON;
+    toolBar.selectIndex = (uint)GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eITEM_EXCHANGE_CATEGORY_NORMAL;
     toolBar.UpdateTabMenu();
 
     UITexture merchantTexture = GetControl<UITexture>("DT_Merchant");
@@ -157,7 +157,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
     UITabBar toolBar = GetControl<UITabBar>("TB_ToolBar");
     // Clicks the tab instead of setting the index, so OnClickTab runs and the first page is
     // requested.
-    toolBar.Clk_TabBtn((uint)GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIECT_COMMON);
+    toolBar.Clk_TabBtn((uint)GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eITEM_EXCHANGE_CATEGORY_NORMAL);
   }
 
   public override void OnClose()
@@ -314,7 +314,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
     // is set.
     string message = string.Empty;
     UILabel limitedTimeLabel = _item.Get<UILabel>("La_schedule");
-    if (CategoryTab != GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIECT_LIMITED)
+    if (CategoryTab != GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIETM_EXCHANGE_CATEGORY_LIMITED_TIME)
     {
       limitedTimeLabel.gameObject.SetActive(false);
     }
@@ -438,7 +438,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
   /// </summary>
   private void UpdateLimitedTimeComponents()
   {
-    if (CategoryTab == GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIECT_LIMITED)
+    if (CategoryTab == GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.eIETM_EXCHANGE_CATEGORY_LIMITED_TIME)
     {
       for (int i = 0; i < GoodsListBox.loopManager.itemScripts.Count; ++i)
       {

@@ -57,7 +57,7 @@ public partial class World_Main_Dlg {
         sub_dlg.unitId = unit_info.unit_id;
         sub_dlg.BT_Enthrone.data = unit_info;
         sub_dlg.unitInfo = unit_info;
-        if (unit_info.unit_type == (int)eWORLD_UNIT_TYPE.WORLD_UNIT_CAPITAL_CASTLE)
+        if (unit_info.unit_type == (int)eWORLDMAP_UNIT_TYPE.WUT_ENTHRONE)
             sub_dlg.BT_Enthrone.Click = Click_Enthrone_Capital;
         else
             sub_dlg.BT_Enthrone.Click = Click_Enthrone_StateCastle;

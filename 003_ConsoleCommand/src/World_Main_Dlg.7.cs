@@ -233,25 +233,25 @@ public partial class World_Main_Dlg : Form, IUpdateable
             return;
 
         Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(unit_info.pos.m_iPosX, unit_info.pos.m_iPosY);
-        if ( unit_info.unit_type ==  (int)E_WORLDMAP_UNIT_TYPE.WORLDMAP_GUILDCASTLE )
+        if ( unit_info.unit_type ==  (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_TYPE.GUILD_CASTLE )
         {
             m_subdlg_guildcastle_menu.UseOn();
             m_subdlg_guildcastle_menu.SetData(unit_info);
             m_subdlg_guildcastle_menu.SetPos(pos);
         }
-        else if ( unit_info.unit_type ==  (int)E_WORLDMAP_UNIT_TYPE.WORLDMAP_ATTACKTOWER )
+        else if ( unit_info.unit_type ==  (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_TYPE.GUILD_TOWER )
         {
             m_subdlg_guildattacktower_menu.UseOn();
             m_subdlg_guildattacktower_menu.SetData(unit_info);
             m_subdlg_guildattacktower_menu.SetPos(pos);
         }
-        else if ( unit_info.unit_type == (int)E_WORLDMAP_UNIT_TYPE.WORLDMAP_RESOURCE_GILDBUILDING )
+        else if ( unit_info.unit_type == (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_TYPE.GUILD_RESOURCE )
         {
             m_subdlg_guildresource_menu.UseOn();
             m_subdlg_guildresource_menu.SetData(unit_info);
             m_subdlg_guildresource_menu.SetPos(pos);
         }
-        else if ( unit_info.unit_type == (int)E_WORLDMAP_UNIT_TYPE.WORLDMAP_WAREHOUSE )
+        else if ( unit_info.unit_type == (int)Protocol.Plugin.Define.eWORLDMAP_UNIT_TYPE.GUILD_WAREHOUSE )
         {
             // State 1 opens the menu straight away with no warehouse info.
             if (unit_info.gb_info.ui8State == 1)
