@@ -138,5 +138,57 @@ namespace Game.Tests
             Assert.True(called);
             Assert.True(missing.isCanceled);
         }
+        static void RunToEnd(System.Collections.IEnumerator run)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (run.MoveNext() && clock.Elapsed < TimeSpan.FromSeconds(5)) { }
+        }
+
+        [Fact]
+        public void PatchLauncherFetchesWhatTheNewerListHasAndTheDataFolderLacks()
+        {
+            string folder = NewPlayer();
+            string cdn = Path.Combine(folder, "cdn");
+            string data = Path.Combine(folder, "data");
+            Directory.CreateDirectory(Path.Combine(cdn, "kr"));
+            Directory.CreateDirectory(Path.Combine(cdn, "jp"));
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(cdn, "a.txt"), "aaaa");
+            File.WriteAllText(Path.Combine(cdn, "b.txt"), "bb");
+            File.WriteAllText(Path.Combine(cdn, "kr", "t.txt"), "kr");
+            File.WriteAllText(Path.Combine(cdn, "jp", "t.txt"), "jp");
+            File.WriteAllText(Path.Combine(data, "a.txt"), "AAAA");
+            File.WriteAllText(Path.Combine(cdn, "finalpatchlist.txt"),
+                "version\t3\nRESOURCE\ta.txt\t4\nRESOURCE\tb.txt\t2\nLANG\tkr/t.txt\t2\nLANG\tjp/t.txt\t2\n");
+
+            var launcher = NPatch.Launcher.Instance;
+            RunToEnd(launcher.Run("file://" + cdn, data, "kr"));
+
+            // a.txt is there with the listed size and stays; b.txt and the chosen language's file come.
+            Assert.Equal(NPatch.ERRORLEVEL.SUCCESS, launcher._status.error);
+            Assert.Equal(2, launcher._status.fileCount);
+            Assert.Equal("AAAA", File.ReadAllText(Path.Combine(data, "a.txt")));
+            Assert.Equal("bb", File.ReadAllText(Path.Combine(data, "b.txt")));
+            Assert.True(File.Exists(Path.Combine(data, "kr", "t.txt")));
+            Assert.False(File.Exists(Path.Combine(data, "jp", "t.txt")));
+            Assert.Equal(3, NPatch.Launcher.LocalVersion);
+
+            // The same list again: the data folder is at its version, nothing is fetched.
+            File.Delete(Path.Combine(data, "b.txt"));
+            RunToEnd(launcher.Run("file://" + cdn, data, "kr"));
+            Assert.Equal(NPatch.ERRORLEVEL.ALREADYFINALVERSION, launcher._status.error);
+            Assert.Equal(0, launcher._status.fileCount);
+            Assert.False(File.Exists(Path.Combine(data, "b.txt")));
+
+            // A newer list whose file differs from the size it names fails the check and keeps the version.
+            File.WriteAllText(Path.Combine(cdn, "finalpatchlist.txt"), "version\t4\nRESOURCE\tb.txt\t5\n");
+            RunToEnd(launcher.Run("file://" + cdn, data, "kr"));
+            Assert.Equal(NPatch.ERRORLEVEL.ERR_FILEVERIFY, launcher._status.error);
+            Assert.Equal(3, NPatch.Launcher.LocalVersion);
+
+            // No list at the address.
+            RunToEnd(launcher.Run("file://" + Path.Combine(folder, "nocdn"), data, "kr"));
+            Assert.Equal(NPatch.ERRORLEVEL.ERR_LOADPATCHLIST, launcher._status.error);
+        }
 }
 }
