@@ -24,6 +24,9 @@ namespace UnityEngine
 
     public sealed class AudioReverbZone : Behaviour { }
 
+    /// <summary>Marks the object sounds are heard from (one in a scene); nothing is heard.</summary>
+    public sealed class AudioListener : Behaviour { }
+
     public static class AudioSettings
     {
         public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;

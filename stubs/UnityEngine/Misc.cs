@@ -201,14 +201,14 @@ namespace UnityEngine.SceneManagement
     }
     public enum LoadSceneMode { Single = 0, Additive = 1 }
 
-    /// <summary>Loading a scene clears the scene (but DontDestroyOnLoad objects) and calls PlayerLoopHost.SceneLoader.</summary>
+    /// <summary>Loading a scene clears the scene (but DontDestroyOnLoad objects; an additive load keeps all) and calls PlayerLoopHost.SceneLoader.</summary>
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => PlayerLoopHost.LoadScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => PlayerLoopHost.LoadScene(sceneName);
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => PlayerLoopHost.LoadScene(sceneName, mode == LoadSceneMode.Additive);
         public static void LoadScene(int sceneBuildIndex) => PlayerLoopHost.LoadScene(sceneBuildIndex.ToString());
         public static AsyncOperation LoadSceneAsync(string sceneName) { PlayerLoopHost.LoadScene(sceneName); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { LoadScene(sceneName, mode); return new AsyncOperation(); }
         public static Scene GetActiveScene() => new Scene { m_Name = Application.loadedLevelName };
         public static int sceneCount => 1;
     }

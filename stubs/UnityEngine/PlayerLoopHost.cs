@@ -119,12 +119,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Loads a scene: every object not kept by DontDestroyOnLoad goes, then SceneLoader makes the new one's.</summary>
-        internal static void LoadScene(string name)
+        /// <summary>Loads a scene: every object not kept by DontDestroyOnLoad goes (unless additive), then SceneLoader makes the new one's.</summary>
+        internal static void LoadScene(string name, bool additive = false)
         {
-            foreach (var go in SceneRegistry.Snapshot())
-                if (!go.m_Destroyed && go.transform.parent is null && !go.m_DontDestroyOnLoad) go.DestroyNow();
-            Application.s_LoadedLevelName = name;
+            if (!additive)
+            {
+                foreach (var go in SceneRegistry.Snapshot())
+                    if (!go.m_Destroyed && go.transform.parent is null && !go.m_DontDestroyOnLoad) go.DestroyNow();
+                Application.s_LoadedLevelName = name;
+            }
             Time.s_LevelLoadTime = Time.time;
             SceneLoader?.Invoke(name);
             foreach (var b in SceneRegistry.Behaviours()) if (!b.m_Destroyed) Messages.Call(b, "OnLevelWasLoaded", 0);
