@@ -150,7 +150,7 @@ public class UI_PlunderBattleControll : UnityForms.EzForm
 
 		// The BATCH scene only shows layer 2 with the camera buttons. The rage gauge, effects and
 		// battle settings are only set up in battle scenes.
-		if (Scene.CurScene == Scene.Type.BATCH)
+		if (Scene.CurScene == Scene.Type.SOLDIER_BATCH)
 		{
 			ShowLayer(2);
 			InitData();
@@ -433,7 +433,7 @@ public class UI_PlunderBattleControll : UnityForms.EzForm
 		string goname = (string)ctrl.Data;
 		GameObject target = GameObject.Find(goname);
 
-		if (Scene.CurScene == Scene.Type.BATCH)
+		if (Scene.CurScene == Scene.Type.SOLDIER_BATCH)
 		{
 			CameraSoldierBatch camera = CameraSoldierBatch.GetCamera();
 			camera.Target = target;
