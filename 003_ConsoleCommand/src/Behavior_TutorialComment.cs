@@ -165,7 +165,7 @@ public class Behavior_TutorialComment : EventTriggerItem_Behavior
 		// enum member exactly.
 		G_ID formID = (G_ID)System.Enum.Parse(typeof(G_ID), _formIDName);
 		// This form may not be open yet, so it is opened instead of fetched.
-		if ((int)formID == (int)G_ID.TUTORIAL_COMMENT_DLG_LOCATION)	// Open 되지 않았을 때 Form을 못 가져오는 경우를 예외처리
+		if ((int)formID == (int)G_ID.DLG_Tutorial_Comment_Location_Data)	// Open 되지 않았을 때 Form을 못 가져오는 경우를 예외처리
 			_ReferenceForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<TutorialCommentLocationDLG>(formID);
 		else
 		{
@@ -233,9 +233,9 @@ public class Behavior_TutorialComment : EventTriggerItem_Behavior
 	{
 		TutorialCommentDlg referenceForm = null;
 		if (_bigLabel)
-			referenceForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<CommentBigDlg>(G_ID.COMMENT_BIG_DLG);
+			referenceForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<CommentBigDlg>(G_ID.DLG_Caption_Big);
 		else
-			referenceForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<CommentSmallDlg>(G_ID.COMMENT_SMALL_DLG);
+			referenceForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<CommentSmallDlg>(G_ID.DLG_Caption_Small);
 
 		#region 레이블 표시
 		if (referenceForm == null)
