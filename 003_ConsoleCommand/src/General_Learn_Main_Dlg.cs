@@ -58,6 +58,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
     #region Public
     public override void InitializeComponent()
     {
+        EzForm ezFormData = this;
         NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType._960x640, ref ezFormData, "GeneralLearn/DLG_General_Learn_Main_mobile", G_ID.GENERALLEARN_MAIN_DLG, false);
         SetScreenCenter();
         ShowBlackBG();

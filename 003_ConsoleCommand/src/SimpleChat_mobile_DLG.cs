@@ -21,6 +21,7 @@ public class SimpleChat_mobile_DLG : EzForm
 	public override void InitializeComponent()
 	{
 		TopMost = true;
+		EzForm self = this;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType._3D, ref self, "Chat/DLG_SimpleChat_mobile", G_ID.CHATBALLOON_DLG, false);
 		NrTSingleton<FormsManager>.Instance.ShowForm( G_ID.TUTORIAL_UI_DLG	);
 	}

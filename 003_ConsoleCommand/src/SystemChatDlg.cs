@@ -17,6 +17,7 @@ public class SystemChatDlg : EzForm
 
 	public override void InitializeComponent()
 	{
+		EzForm self = this;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType._2D, ref self, "Chat/DLG_MainSystemChat", G_ID.SYSTEMCHAT_DLG, false);
 		ChangeSceneDestory = false;
 	}

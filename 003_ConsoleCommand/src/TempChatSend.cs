@@ -9,6 +9,7 @@ public class TempChatSend : EzForm
 	public override void InitializeComponent()
 	{
 		TopMost = true;
+		EzForm self = this;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType._3D, ref self, "Chat/TempChatSend", G_ID.TUTORIAL_UI_DLG, false);
 
 		if(TsPlatform.IsEditor )

@@ -91,7 +91,7 @@ public class World_Enthrone_Catapult_SubDlg : FieldObject
 	public void CreateControl()
 	{
         const string path = "World/DLG_World_Enthrone_Catapult_mobile";
-        Create<World_Main_Dlg>(SUB_G_ID.WORLD_ENTHRONE_CATAPULT, G_ID.WORLD_MAIN_DLG, path);
+        Create<World_Main_Dlg>(SUB_G_ID.SUBDLG_WORLD_ENTHRONE_CATAPULT, G_ID.WORLD_MAIN_DLG, path);
         for(int i = 0; i < CATAPULT_UNIT_NUM; i ++)
         {
             string str = string.Format("DT_Catapult0{0}", i + 1);

@@ -122,12 +122,12 @@ public class World_Enthrone_SubDlg : FieldObject
 		if( buildingKind == (int)ENTHRONE_BUILDING_KIND.CAPITAL )
 		{
 			strDlg = "World/DLG_World_Enthrone_Capital_mobile";
-			eSubID = SUB_G_ID.ENTHRONE_CAPITAL;
+			eSubID = SUB_G_ID.SUBDLG_WORLD_ENTHRONE_CAPITAL;
 		}
 		else
 		{
 			strDlg = "World/DLG_World_Enthrone_StateCastle_Mobile";
-			eSubID = SUB_G_ID.ENTHRONE_STATE_CASTLE;
+			eSubID = SUB_G_ID.SUBDLG_WORLD_ENTHRONE_STATECASTLE;
 		}
 
 		// When the layout cannot be created nothing is bound, and every control field stays null.
