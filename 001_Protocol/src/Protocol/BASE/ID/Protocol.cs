@@ -788,8 +788,12 @@ namespace Nr3DCharDef
 		malehero,
 		malegreed,
 		femalenormal,
+		BodyStyle_MaleMonarch,
+		BodyStyle_FemaleMonarch,
+		BodyStyle_MaleMonarch_Sonnet,
+		BodyStyle_FemaleMonarch_Onata,
 		/// <summary>
-		/// total is the member count, 4, and is not a valid body style. New styles go above it.
+		/// total is the member count, 8, and is not a valid body style. New styles go above it.
 		/// </summary>
 		total,
 	}
