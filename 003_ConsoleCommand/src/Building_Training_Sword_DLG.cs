@@ -1336,7 +1336,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void On_GeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		this.m_grid.gameObject.SetActive(false);
 		if (subGeneral_Select_Dlg != null)
 		{

@@ -133,6 +133,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.GB_WAREHOUSE_PREVIEW_DLG, "Dlg_GuildBuilding_Warehouse_PreView" },
 		{ G_ID.GDTention_MOVIE_DLG, "UI_GameDramaMovie" },
 		{ G_ID.GENERALBATTLE_TUTORIAL_DLG, "DLG_GeneralBattle_Tutorial" },
+		{ G_ID.GENERAL_AWAKENING_RESULT_DLG, "General_Awakening_Result_Dlg" },
 		{ G_ID.GENERALLEARN_MAIN_DLG, "General_Learn_Main_Dlg" },
 		{ G_ID.GENERALLIST_COMMON_DLG, "Common_GeneralList_Dlg" },
 		{ G_ID.GENERALRECRUIT_DLG, "GeneralRecruit_DLG" },

@@ -426,7 +426,7 @@ public class Colosseum_GeneralSelect_DLG : Form
 	/// </summary>
 	private void OpenGeneralSelectList()
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (subGeneral_Select_Dlg != null)
 		{
 			subGeneral_Select_Dlg.SetOpenMode(OpenMode.COLOSSEUM_CHAGNE_GENERAL, 5);

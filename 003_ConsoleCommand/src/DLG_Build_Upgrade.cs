@@ -284,7 +284,7 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickGeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGEN_SELECT_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (subGeneral_Select_Dlg != null)
 		{
 			subGeneral_Select_Dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT, 1, Protocol.Plugin.Define.GENERAL_SORT_SUBGENRAL.SUBGEN_1PICK_BUILD_UPBOOST);

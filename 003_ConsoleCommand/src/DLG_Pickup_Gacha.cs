@@ -582,7 +582,7 @@ public class DLG_Pickup_Gacha : Form
 		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(nrDataPickupRate.charKind);
 		ToastMsgBoxOff();
 		int generalID = (int)nrDataPickupRate.charKind;
-		DLG_Gacha_Result dLG_Gacha_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.GACHA_RESULT_DLG, string.Empty);
+		DLG_Gacha_Result dLG_Gacha_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 		if (dLG_Gacha_Result != null)
 		{
 			dLG_Gacha_Result.SetGeneralInfo(generalID, general);

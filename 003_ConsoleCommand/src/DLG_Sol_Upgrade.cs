@@ -385,7 +385,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
     {
         int a_state1 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_NeedState1(m_nNext_SolKind);
 
-        SubGeneral_Select_Dlg Subgeneral_dialog = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_P, string.Empty);
+        SubGeneral_Select_Dlg Subgeneral_dialog = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 
         if (Subgeneral_dialog != null)
         {

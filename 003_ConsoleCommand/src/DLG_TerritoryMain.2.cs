@@ -105,7 +105,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			sortTarget = GENERAL_SORT_SUBGENRAL.EDUCATION;
 			break;
 		}
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUB_GENERAL_SELECT_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (subGeneral_Select_Dlg != null)
 		{
 			subGeneral_Select_Dlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);

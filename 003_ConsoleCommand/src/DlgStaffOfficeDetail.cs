@@ -371,7 +371,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			return;
 		}
 
-		SubGeneral_Select_Dlg SelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>((G_ID)348);
+		SubGeneral_Select_Dlg SelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG);
 		if (SelectDlg != null)
 		{
 			// The selector opens in research-target mode for the office cell, so the choice

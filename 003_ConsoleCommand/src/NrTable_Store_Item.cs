@@ -77,7 +77,7 @@ public class NrTable_Scout_General_Manager : NrTSingleton<NrTable_Scout_General_
 	{
 		WaitEffectEnd = false;
 
-		DLG_Gacha_Result _result = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Gacha_Result>(G_ID.SS_GACHA_SLOTRESULT, string.Empty);
+		DLG_Gacha_Result _result = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 		if (_result != null)
 		{
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "CHECK_STAMP", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);

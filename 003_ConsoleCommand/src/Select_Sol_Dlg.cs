@@ -1753,7 +1753,7 @@ public class Select_Sol_Dlg : Form
 
     private void Click_GenSelect(UITextButton _obj)
     {
-        SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_DLG, string.Empty);
+        SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
         if (selectDlg != null)
         {
             // Loadage-sorted selection with parameter 3 is used for collect and evacuation modes;

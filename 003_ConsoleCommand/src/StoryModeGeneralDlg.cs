@@ -204,7 +204,7 @@ public class StoryModeGeneralDlg : Form
 
 	private void OnClickStoryModeGeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (subGeneralDlg != null)
 		{
 			subGeneralDlg.SetOpenMode(OpenMode.STORYMODE_SELECT_GENERAL, NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM);
@@ -279,7 +279,7 @@ public class StoryModeGeneralDlg : Form
 		Int16 i = Int16.Parse(obj.data.ToString());
 		if (i == (Int16)(-1))
 		{
-			SubGeneral_Select_Dlg subGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_DLG, string.Empty);
+			SubGeneral_Select_Dlg subGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 			if (subGeneralDlg != null)
 			{
 				subGeneralDlg.SetOpenMode(OpenMode.STORYMODE_SELECT_GENERAL, NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM);

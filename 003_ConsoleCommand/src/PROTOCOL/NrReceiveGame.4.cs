@@ -376,7 +376,7 @@ namespace PROTOCOL
 				// path.
 				if (packet.general_cnt == 1)
 				{
-					DLG_Gacha_Result dLG_Gacha_Result = UIMgr.Instance.Open<DLG_Gacha_Result>(G_ID.GACHA_RECRUIT, string.Empty);
+					DLG_Gacha_Result dLG_Gacha_Result = UIMgr.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 					if (dLG_Gacha_Result != null)
 					{
 						dLG_Gacha_Result.setdata(array[0], packet.ComposeGID[0]);

@@ -92,7 +92,7 @@ namespace PROTOCOL
                         // dialog, which receives the whole array and the count.
                         if (kRecv.general_cnt == 1)
                         {
-                            DLG_Gacha_Result kDlg = UIMgr.Instance.Open<DLG_Gacha_Result>((G_ID)G_ID.DLG_GACHA_RESULT_MULTI, string.Empty);
+                            DLG_Gacha_Result kDlg = UIMgr.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
                             if (kDlg != null)
                             {
                                 kDlg.setdata(akGeneralDB[0], kRecv.ComposeGID[0]);
@@ -263,7 +263,7 @@ namespace PROTOCOL
                     break;
             }
 
-            General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+            General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
             if (null != kDlg)
             {
             }
@@ -452,7 +452,7 @@ namespace PROTOCOL
 					kGeneral.SetGrade(kRecv.m_i32GeneralGrade);
 				}
 
-				General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					// kGeneral may be null when the ID is not found locally, and this call still
@@ -524,7 +524,7 @@ namespace PROTOCOL
 					kGeneral.SetGrade(kRecv.m_i32GeneralGrade);
 				}
 
-				General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					kDlg.Set_Select_General(kGeneral.GetGeneralID());
@@ -651,13 +651,13 @@ namespace PROTOCOL
 		public static void GS_GENERAL_SUB_SET_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			PROTOCOL.GAME.GS_GENERAL_SUB_SET_ACK kRecv = (PROTOCOL.GAME.GS_GENERAL_SUB_SET_ACK)kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_SUB_SET_ACK>();
-			SubGeneral_Select_Dlg kDlg = UIMgr.Instance.Get<SubGeneral_Select_Dlg>(G_ID.SELECT_SUBGENERAL_DLG, string.Empty);
+			SubGeneral_Select_Dlg kDlg = UIMgr.Instance.Get<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 			if( kRecv.m_nResult == 0 )
 			{
 				// The same call handles both adding and removing a sub hero; the server decides
 				// what is in the slot.
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg1 != null )
 				{
 					kDlg1.SetSubGeneralTap();
@@ -702,11 +702,11 @@ namespace PROTOCOL
 		public static void GS_GENERAL_SUB_DEL_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			PROTOCOL.GAME.GS_GENERAL_SUB_DEL_ACK kRecv = (PROTOCOL.GAME.GS_GENERAL_SUB_DEL_ACK)kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_SUB_DEL_ACK>();
-			SubGeneral_Select_Dlg kDlg = UIMgr.Instance.Get<SubGeneral_Select_Dlg>(G_ID.SELECT_SUBGENERAL_DLG, string.Empty);
+			SubGeneral_Select_Dlg kDlg = UIMgr.Instance.Get<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 			if( kRecv.m_nResult == 0 )
 			{
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					// When this removal was part of swapping a sub hero, the set request for the
@@ -765,7 +765,7 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg1 != null )
 				{
 					kDlg1.Close();
@@ -806,7 +806,7 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GCI_DLG, string.Empty);
+				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg1 != null )
 				{
 					kDlg1.Close();

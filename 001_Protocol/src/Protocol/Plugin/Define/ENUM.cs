@@ -427,7 +427,26 @@ namespace Protocol.Plugin.Define
 		/// </summary>
 		EFFICIENCY_DESC,
 
-		COUNT
+		COUNT,
+
+		/// <summary>
+		/// The picker's callers' orders, after COUNT: by the building's own stat (ALL, TOWER,
+		/// EDUCATION, CASTLE, the research list), by one ability, by level, by the five-star
+		/// boost, by loadage.
+		/// </summary>
+		ALL,
+		TOWER,
+		EDUCATION,
+		CASTLE,
+		STAFF_OFFICE_GENERAL_LIST_ROW,
+		GSS_COMMAND,
+		GSS_STR,
+		GSS_INT,
+		GSS_POLITICS,
+		LV_HIGH,
+		SUBGEN_1PICK_BUILD_UPBOOST,
+		SORT_CMD,
+		SORT_LOADAGE,
 	}
 
 		
@@ -515,7 +534,34 @@ namespace Protocol.Plugin.Define
 		GUILDBUILDING_SUPPORT = 20,
 		
 		// 장군 각성
-		GENERAL_AWAKENING = 21
+		GENERAL_AWAKENING = 21,
+
+		// The picker's other callers: the world map unit, soldier promotion, hero mode, the
+		// training ground, a territory building, the colosseum, the five-star boost, research.
+		SELECT_WORLDMAP = 22,
+		Type_Soldier_Upgrade = 23,
+		STORYMODE_SELECT_GENERAL = 24,
+		AssignTerritory = 25,
+		BUILDING = 26,
+		COLOSSEUM_CHAGNE_GENERAL = 27,
+		FIVESTAR_SUBGEN_BUILDING_SELECT = 28,
+		SELECT_TARGET_RESEARCH = 29,
+
+		// The tutorial picker's modes.
+		to_DLD_GENERAL_INFO_TY_DUEL = 30,
+		to_DLD_GENERAL_INFO_TY_MAIL = 31,
+		DLD_GENERAL_INFO_TY_EQUIPPED_MODE = 32,
+		to_DLG_GENERAL_INFO_TY_SOL_TRAINING = 33,
+		to_DLD_GENERAL_INFO_TY_TRAINING_SWORD = 34,
+		to_DLD_GENERAL_INFO_TY_EXPEDITION = 35,
+		to_DLD_GENERAL_INFO_TY_SOL_UPGRADE = 36,
+		to_DLD_GENERAL_INFO_TY_BUILDING_COMMAND = 37,
+		to_DLD_GENERAL_INFO_TY_FORGE_MODE = 38,
+		to_DLD_GENERAL_INFO_TY_PORT = 39,
+		to_DLD_GENERAL_INFO_TY_GOONZU_CHANGE_PORTRAIT = 40,
+
+		// No mode set yet.
+		UNKNOWN = -1
 	}
 
 	public enum DESIRE
