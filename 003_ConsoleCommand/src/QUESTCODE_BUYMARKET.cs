@@ -3,6 +3,16 @@ public class QUESTCODE_BUYMARKET : CQuestCondition
 	public QUESTCODE_BUYMARKET() {}
 
 	/// <summary>
+	/// Buy (0) or sell (1) at the market: the quest's text type.
+	/// </summary>
+	private int LagnType = 0;
+
+	public override void SetExData(Protocol.QUEST_COMMON cQuestCommon)
+	{
+		LagnType = cQuestCommon.i32LangType;
+	}
+
+	/// <summary>
 	/// i64Param must match the item in GetParam(), unless GetParam() is 0, which accepts any item.
 	/// The reported value must reach GetParamVal().
 	/// </summary>

@@ -35,7 +35,8 @@ public class QuestList_DLG : EzForm
 
     public override void InitializeComponent()
     {
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(form_type, ref form, PathManager.UI_Resource_mobile + "QuestList/QuestList_mobile", G_ID.QUESTLIST_DLG, true);
+        EzForm form = this;
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.mobile, ref form, "QuestList/QuestList_mobile", G_ID.QUESTLIST_DLG, true);
 
         Draggable = false;
     }
@@ -220,7 +221,7 @@ public class QuestList_DLG : EzForm
             GS_QUEST_COMPLETE_REQ req = new GS_QUEST_COMPLETE_REQ();
 
             TKString.StringChar(quest.GetQuestUnique(), ref req.strQuestUnique);
-            PacketHandler.Send(SendPacket.GetInstance(), req, P.GAME.GS_HEADER.GS_QUEST_COMPLETE_REQ);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_COMPLETE_REQ, req);
         }
         else
         {
@@ -276,7 +277,7 @@ public class QuestList_DLG : EzForm
 
         TKString.StringChar(quest.GetQuestUnique(), ref req.strQuestUnique);
 
-        PacketHandler.Send(SendPacket.GetInstance(), req, P.GAME.GS_HEADER.GS_QUEST_CANCLE_REQ);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_CANCLE_REQ, req);
     }
 
     /// <summary>
@@ -416,7 +417,7 @@ public class QuestList_DLG : EzForm
             GS_QUEST_COMPLETE_REQ req = new GS_QUEST_COMPLETE_REQ();
 
             TKString.StringChar(quest.GetQuestUnique(), ref req.strQuestUnique);
-            PacketHandler.Send(SendPacket.GetInstance(), req, P.GAME.GS_HEADER.GS_QUEST_COMPLETE_REQ);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_COMPLETE_REQ, req);
         }
         else
         {

@@ -52,7 +52,8 @@ public class QuestList_Info_DLG : EzForm
     public override void InitializeComponent()
     {
         TopMost = true;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(form_type, ref form, PathManager.UI_Resource_mobile + "QuestList/DLG_QuestList_Info_mobile", G_ID.QUESTLIST_INFO_DLG, true);
+        EzForm form = this;
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.mobile, ref form, "QuestList/DLG_QuestList_Info_mobile", G_ID.QUESTLIST_INFO_DLG, true);
 
         Draggable = false;
         SetScreenCenter();
