@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityForms;
-using ClientCommon;
 using Protocol.Plugin.Define;
 
 /// <summary>
