@@ -1685,7 +1685,7 @@ public class StoryModeBattleDlg : Form, IUpdateable
 				for (int iter = 0; iter < listMax; ++iter)
 				{
 					MagicKindInfoTable magic = magicList[iter];
-					bool isMass = (magic.typeInfo.multiType == MagicKindInfoTable.eMagicMultiType.MULTY);
+					bool isMass = (magic.typeInfo.multiType == MagicKindInfoTable.eMagicMultiType.GROUP);
 
 
 
@@ -1729,8 +1729,8 @@ public class StoryModeBattleDlg : Form, IUpdateable
 
 		private void ActiveMagicProcess(MagicKindInfoTable magic, int targetIndex, int magicIndex, int value, PROTOCOL.StoryMode_AttackInfo attackInfo)
 		{
-			bool isAlly = (magic.typeInfo.target == MagicKindInfoTable.eMagicTarget.ALLIANCE);
-			bool isMass = (magic.typeInfo.multiType == MagicKindInfoTable.eMagicMultiType.MULTY);
+			bool isAlly = (magic.typeInfo.target == MagicKindInfoTable.eMagicTarget.ALLY);
+			bool isMass = (magic.typeInfo.multiType == MagicKindInfoTable.eMagicMultiType.GROUP);
 			// For an ally spell, isAside means the caster is on A. For an enemy spell it means the
 			// caster is on B. Either way it names the side that receives the effect.
 			bool isAside = (isAlly ? attackInfo.offenseID < battleInfo.BSideStartIndex : attackInfo.offenseID >= battleInfo.BSideStartIndex);

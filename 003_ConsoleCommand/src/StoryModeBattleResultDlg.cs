@@ -518,7 +518,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 
 		if( !isClearMission )
 		{
-			if( resultInfo.winSide == StoryModeBattleDlg.eTeam.FRIENDLY )
+			if( resultInfo.winSide == StoryModeBattleDlg.eTeam.ASIDE )
 				isFirstClear = true;
 		}
 		
@@ -593,7 +593,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		// WIN
 		if ( m_eDlgType == E_REWARD_TYPE.E_MODE_STORY )
 		{
-			if( winTeam == StoryModeBattleDlg.eTeam.FRIENDLY )
+			if( winTeam == StoryModeBattleDlg.eTeam.ASIDE )
 			{
 				//승리
 				GameMessage.MsgHandler.Handle( "Sound_RequestAudioClipImmedatePlay", new object[] { "UI_SFX", "BATTLE", "CARD_1" } );
@@ -740,7 +740,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		// 순위 정보
 		SetPVPRanking();
 		
-		if( winTeam == StoryModeBattleDlg.eTeam.FRIENDLY )
+		if( winTeam == StoryModeBattleDlg.eTeam.ASIDE )
 		{
 			if( DT_Result != null )
 				DT_Result.spriteName = "I_FightSuccess";
@@ -768,7 +768,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		SetClearTime( clearTime );
 		SetRank( clearTime );
 		
-		if( winTeam == StoryModeBattleDlg.eTeam.FRIENDLY )
+		if( winTeam == StoryModeBattleDlg.eTeam.ASIDE )
         {
 			GameMessage.MsgHandler.Handle( "Sound_RequestAudioClipImmedatePlay", new object[] { "UI_SFX", "BATTLE", "VICTORY" } );
         }
@@ -1432,7 +1432,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			}
 		}
 
-		if( winTeam == StoryModeBattleDlg.eTeam.FRIENDLY )
+		if( winTeam == StoryModeBattleDlg.eTeam.ASIDE )
 		{
 			int dialogueIndex = NrTSingleton<StoryModeManager>.Instance.GetEndDialogue( storyUnique, storyIndex );
 			
@@ -1812,7 +1812,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		else if ( m_eDlgType == E_REWARD_TYPE.E_MODE_COLOSSEUM )
 		{
 			string strImg	= String.Empty;
-			if( winTeam == StoryModeBattleDlg.eTeam.FRIENDLY )
+			if( winTeam == StoryModeBattleDlg.eTeam.ASIDE )
 				strImg = "fx_colosseum_win";
 			else
 				strImg = "fx_colosseum_lose";

@@ -2,7 +2,7 @@ namespace ReplayParser
 {
 	/// <summary>
 	/// One attack: its type (e.g. Normal, Counter, Tower), the attacking squad (user, kind, level,
-	/// squad) and the defending squad with the soldiers it lost.
+	/// squad) and the defending squad with its soldier count before and after the hit (DefNum).
 	/// </summary>
 	public class Attack : MSG
 	{
@@ -13,7 +13,7 @@ namespace ReplayParser
 		public int AtkSquad;
 		public long DefCID;
 		public int DefKind;
-		public int DefNum;
+		public int[] DefNum = new int[2];
 		public int DefSquad;
 
 		public override void Init(RePlaymode_Battle_Dlg a_kDlg)

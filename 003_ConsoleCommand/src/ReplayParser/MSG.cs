@@ -8,7 +8,7 @@ namespace ReplayParser
 	/// <summary>
 	/// One line of a battle replay. A line is the message's name followed by Key=Value pairs for
 	/// its fields, separated by tabs or spaces (an array value separates its items with ';'), e.g.
-	/// "Attack TYPE=Normal AtkCID=5 AtkKind=2100 DefCID=7 DefKind=2200 DefNum=12". Init gives the
+	/// "Attack TYPE=Normal AtkCID=5 AtkKind=2100 DefCID=7 DefKind=2200 DefNum=12;9". Init gives the
 	/// replay dialog what it needs before playing; Action plays the line on a dialog.
 	/// </summary>
 	public abstract class MSG
