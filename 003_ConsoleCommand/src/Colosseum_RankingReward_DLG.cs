@@ -204,7 +204,7 @@ public class Colosseum_RankingReward_DLG : Form
     {
         // The icon source depends on the item. Recruit items use their own texture, character
         // items use the portrait of their complete unique id, and all others use the item texture.
-        if (Item_Total_Manager.Get_Instance().Get_Function(a_nItemUnique) == (int)Item_Total_Manager.EWearType.RECRUIT)
+        if (Item_Total_Manager.Get_Instance().Get_Function(a_nItemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             _dtItem.mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(a_nItemUnique);
         else if (Plugin_Item.Get_Item_Area(a_nItemUnique) == Plugin_Item.E_ITEM_AREA.CHARACTER)
         {

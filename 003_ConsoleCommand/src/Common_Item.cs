@@ -2930,7 +2930,7 @@ public static class Common_Item
         if (IT_Item != null)
         {
             //무장 조각 아이템일시
-            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             {
                 //아이템 설정
                 IT_Item.SetTexture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
@@ -3126,7 +3126,7 @@ public static class Common_Item
         if (IT_Item != null)
         {
             //무장 조각 아이템일시
-            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             {
                 //아이템 설정
                 IT_Item.Set_Texture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
@@ -3444,7 +3444,7 @@ public static class Common_Item
         Texture2D TD_Image = null;
         int funcID = Item_Total_Manager.Get_Instance().Get_Function(_ItemUnique);
 
-        if (funcID == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+        if (funcID == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
         {
             //무장 조각 아이템일 경우
             //아이템 설정

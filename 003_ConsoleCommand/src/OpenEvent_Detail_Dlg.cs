@@ -84,7 +84,7 @@ public class OpenEvent_Detail_Dlg : EzForm
 			{
 				// Recruit items use the recruit texture, character items use the portrait of their
 				// complete kind, and all others use the plain item texture.
-				if(Item_Total_Manager.Get_Instance().Get_Function(NrTSingleton<OpenEventManager>.Instance.GetRewardItemUnique(i)) == (int)Item_Function.RECRUIT)
+				if(Item_Total_Manager.Get_Instance().Get_Function(NrTSingleton<OpenEventManager>.Instance.GetRewardItemUnique(i)) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
 				{
 					((AutoSpriteControlBase) m_DrawTexture_ItemIcon[i]).SetTexture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(NrTSingleton<OpenEventManager>.Instance.GetRewardItemUnique(i)));
 				}

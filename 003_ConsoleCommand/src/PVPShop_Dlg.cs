@@ -162,7 +162,7 @@ public class PVPShop_Dlg : EzForm
 
 			// Recruit items use their own texture, character-area items use the portrait of the
 			// completed character, and the rest use the normal item texture.
-			if(Item_Total_Manager.Get_Instance().Get_Function( (long) itemShopInfo.itemUnique)== (int)Item_Total_Manager.E_ITEM_FUNC.RECRUIT)	// 영웅모집서일때
+			if(Item_Total_Manager.Get_Instance().Get_Function( (long) itemShopInfo.itemUnique)== (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)	// 영웅모집서일때
 			{
 				newListItem.SetListItemData( DT_Item, Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture((long) itemShopInfo.itemUnique) );
 			}

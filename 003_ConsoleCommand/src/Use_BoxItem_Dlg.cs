@@ -207,7 +207,7 @@ public class Use_BoxItem_Dlg : EzForm
 					newItem.SetListItemData((int)eListBox.BT_ACCItem + (j * (int)eListBox.MAX), string.Empty, i, OnClick_AccItem);
 					
 					newItem.SetListItemData((int)eListBox.DT_ItemSlot + (j * (int)eListBox.MAX), true);
-					if(Item_Total_Manager.Get_Instance().Get_Function(items[i].itemUnique) == (int)Item_Total_Manager.E_FUNCTION.RECRUIT_CHAR)
+					if(Item_Total_Manager.Get_Instance().Get_Function(items[i].itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
 					{
 						newItem.SetListItemData((int)eListBox.DT_Reward + (j * (int)eListBox.MAX), Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(items[i].itemUnique));
 					}
@@ -330,7 +330,7 @@ public class Use_BoxItem_Dlg : EzForm
 		
 		m_La_Itemname.SetText(Item_Total_Manager.Get_Instance().GetItemNameByItemID(items[m_selectIndex].itemUnique));
 
-		if( Item_Total_Manager.Get_Instance().Get_Function(items[m_selectIndex].itemUnique) == (int)Item_Total_Manager.E_FUNCTION.RECRUIT_CHAR )
+		if( Item_Total_Manager.Get_Instance().Get_Function(items[m_selectIndex].itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT )
 		{
 			m_DT_Reward.SetTexture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(items[m_selectIndex].itemUnique));
 		}
