@@ -2,9 +2,10 @@
 // before the first frame: here it is made in code, under the names the game looks its objects up
 // by. It holds the startup object "MainFramework" with NmMainFrameWork, the splash objects
 // NmMainFrameWork finds (WelcomeImage, WelcomeText) with blank placeholder art, the NGUI root
-// "UI Root (2D)" the windows go under with its camera "Camera VIEW_UI", and the UIMgr pointed at
-// that root as the scene's inspector sets it. Scripts are named as a scene names them, so one that
-// is not in the build yet is reported rather than stopping the player from building.
+// "UI Root (2D)" the windows go under with its camera "Camera VIEW_UI", the UIMgr pointed at that
+// root as the scene's inspector sets it, and the territory camera with the CameraMgr pointed at it.
+// Scripts are named as a scene names them, so one that is not in the build yet is reported rather
+// than stopping the player from building.
 using System;
 using System.IO;
 using System.Reflection;
@@ -51,6 +52,15 @@ public static class FirstScene
 
         Component uiMgr = AddScript(new GameObject("UIMgr"), "UIMgr");
         uiMgr?.GetType().GetField("uiRoot2D").SetValue(uiMgr, uiRoot);
+
+        // The camera the territory and world maps pan and zoom (its CameraHandler), and the
+        // CameraMgr pointed at it as the scene's inspector sets it: opening a window locks its moves.
+        var territoryCamera = new GameObject("Camera TERRITORY");
+        territoryCamera.AddComponent<Camera>();
+        UICamera territoryUICamera = territoryCamera.AddComponent<UICamera>();
+        AddScript(territoryCamera, "CameraHandler");
+        Component cameraMgr = AddScript(new GameObject("CameraMgr"), "CameraMgr");
+        cameraMgr?.GetType().GetField("territory_Cam").SetValue(cameraMgr, territoryUICamera);
 
         // The startup object comes last: its Awake looks the splash up.
         var main = new GameObject("MainFramework");
