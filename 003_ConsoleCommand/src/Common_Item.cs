@@ -423,7 +423,7 @@ public static class Common_Item
         int l_newRank;
 		switch ( ( Plugin_Item.E_ITEM_EQUIP )a_Postype )
 		{
-			case Plugin_Item.E_ITEM_EQUIP.WEAPON:
+			case Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON:
 			case Plugin_Item.E_ITEM_EQUIP.SHOES:
 				l_nOld = Get_Min_Damage(a_cCurrItem) + Get_Max_Damage(a_cCurrItem);
 				l_nNew = Get_Min_Damage(a_cNewItem) + Get_Max_Damage(a_cNewItem);
@@ -439,7 +439,7 @@ public static class Common_Item
 						return true;
 				}
 				break;
-			case Plugin_Item.E_ITEM_EQUIP.ARMOR:
+			case Plugin_Item.E_ITEM_EQUIP.EQUIP_ARMOR:
 				l_nOld = Get_Defense(a_cCurrItem);
 				l_nNew = Get_Defense(a_cNewItem);
 				if ( l_nNew > l_nOld )
@@ -930,7 +930,7 @@ public static class Common_Item
 			case E_WEAPON_TYPE.HAMMER:
 				return (byte)Plugin_Item.E_WEAPON_KIND.NORMAL;
 			case E_WEAPON_TYPE.ARROW:
-				return (byte)Plugin_Item.E_WEAPON_KIND.SHOOT;
+				return (byte)Plugin_Item.E_WEAPON_KIND.RANGED;
 			case E_WEAPON_TYPE.WAND:
 				return (byte)Plugin_Item.E_WEAPON_KIND.MAGIC;
 		}
@@ -2930,7 +2930,7 @@ public static class Common_Item
         if (IT_Item != null)
         {
             //무장 조각 아이템일시
-            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             {
                 //아이템 설정
                 IT_Item.SetTexture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
@@ -3126,7 +3126,7 @@ public static class Common_Item
         if (IT_Item != null)
         {
             //무장 조각 아이템일시
-            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+            if (Item_Total_Manager.Get_Instance().Get_Function(itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             {
                 //아이템 설정
                 IT_Item.Set_Texture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(itemUnique));
@@ -3444,7 +3444,7 @@ public static class Common_Item
         Texture2D TD_Image = null;
         int funcID = Item_Total_Manager.Get_Instance().Get_Function(_ItemUnique);
 
-        if (funcID == (int)Plugin_Item.E_SUPPLY_FUNCTION.RECRUIT)
+        if (funcID == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
         {
             //무장 조각 아이템일 경우
             //아이템 설정

@@ -63,7 +63,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// Otherwise the notify dialog is opened but left without text.
 			if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 			{
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_CONFIRM, textByNotify);
+				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
 			}
 		}
 		else
@@ -105,7 +105,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			sortTarget = GENERAL_SORT_SUBGENRAL.EDUCATION;
 			break;
 		}
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUB_GENERAL_SELECT_DLG, string.Empty);
+		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (subGeneral_Select_Dlg != null)
 		{
 			subGeneral_Select_Dlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);
@@ -391,7 +391,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
-			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_CONFIRM, textByInterface);
+			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByInterface);
 		}
 	}
 

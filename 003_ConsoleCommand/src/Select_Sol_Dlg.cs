@@ -1488,7 +1488,7 @@ public class Select_Sol_Dlg : Form
             if (notifyDlg != null)
             {
                 string message = NrTSingleton<TableText>.Instance.GetTextByNotify("180");
-                notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_OK, message);
+                notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
             }
             return;
         }
@@ -1562,7 +1562,7 @@ public class Select_Sol_Dlg : Form
         if (maxSolNum < totalSolNum)
         {
             string overMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("889");
-            DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_OK, overMessage, true, false);
+            DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, overMessage, true, false);
             return;
         }
         // The click event fires before the dummy branches, so tutorial conditions also see dummy
@@ -1753,7 +1753,7 @@ public class Select_Sol_Dlg : Form
 
     private void Click_GenSelect(UITextButton _obj)
     {
-        SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECT_DLG, string.Empty);
+        SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
         if (selectDlg != null)
         {
             // Loadage-sorted selection with parameter 3 is used for collect and evacuation modes;

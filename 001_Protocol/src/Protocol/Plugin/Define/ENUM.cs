@@ -46,11 +46,11 @@ namespace Protocol.Plugin.Define
 
 	public enum eAltarResource
 	{
-		Rice    = 0,
-		Wood,
-		Copper,
-		Iron,
-		Steel,
+		RICE    = 0,
+		WOOD,
+		COPPER,
+		IRON,
+		STEEL,
 		/// <summary>
 		/// MAX is 5, one past Steel, so it counts the resources; add new ones before it.
 		/// </summary>
@@ -427,7 +427,26 @@ namespace Protocol.Plugin.Define
 		/// </summary>
 		EFFICIENCY_DESC,
 
-		COUNT
+		COUNT,
+
+		/// <summary>
+		/// The picker's callers' orders, after COUNT: by the building's own stat (ALL, TOWER,
+		/// EDUCATION, CASTLE, the research list), by one ability, by level, by the five-star
+		/// boost, by loadage.
+		/// </summary>
+		ALL,
+		TOWER,
+		EDUCATION,
+		CASTLE,
+		STAFF_OFFICE_GENERAL_LIST_ROW,
+		GSS_COMMAND,
+		GSS_STR,
+		GSS_INT,
+		GSS_POLITICS,
+		LV_HIGH,
+		SUBGEN_1PICK_BUILD_UPBOOST,
+		SORT_CMD,
+		SORT_LOADAGE,
 	}
 
 		
@@ -515,7 +534,34 @@ namespace Protocol.Plugin.Define
 		GUILDBUILDING_SUPPORT = 20,
 		
 		// 장군 각성
-		GENERAL_AWAKENING = 21
+		GENERAL_AWAKENING = 21,
+
+		// The picker's other callers: the world map unit, soldier promotion, hero mode, the
+		// training ground, a territory building, the colosseum, the five-star boost, research.
+		SELECT_WORLDMAP = 22,
+		Type_Soldier_Upgrade = 23,
+		STORYMODE_SELECT_GENERAL = 24,
+		AssignTerritory = 25,
+		BUILDING = 26,
+		COLOSSEUM_CHAGNE_GENERAL = 27,
+		FIVESTAR_SUBGEN_BUILDING_SELECT = 28,
+		SELECT_TARGET_RESEARCH = 29,
+
+		// The tutorial picker's modes.
+		to_DLD_GENERAL_INFO_TY_DUEL = 30,
+		to_DLD_GENERAL_INFO_TY_MAIL = 31,
+		DLD_GENERAL_INFO_TY_EQUIPPED_MODE = 32,
+		to_DLG_GENERAL_INFO_TY_SOL_TRAINING = 33,
+		to_DLD_GENERAL_INFO_TY_TRAINING_SWORD = 34,
+		to_DLD_GENERAL_INFO_TY_EXPEDITION = 35,
+		to_DLD_GENERAL_INFO_TY_SOL_UPGRADE = 36,
+		to_DLD_GENERAL_INFO_TY_BUILDING_COMMAND = 37,
+		to_DLD_GENERAL_INFO_TY_FORGE_MODE = 38,
+		to_DLD_GENERAL_INFO_TY_PORT = 39,
+		to_DLD_GENERAL_INFO_TY_GOONZU_CHANGE_PORTRAIT = 40,
+
+		// No mode set yet.
+		UNKNOWN = -1
 	}
 
 	public enum DESIRE
@@ -599,7 +645,7 @@ namespace Protocol.Plugin.Define
 	public enum eBUFF_FROM
 	{
 		/// <summary>
-		/// Values are explicit and leave gaps (11–12, 21–28, 34–40 and others). New sources need a
+		/// Values are explicit and leave gaps (12, 22–23, 25–28, 34–40 and others). New sources need a
 		/// free number.
 		/// </summary>
 		GOONZU_SKILL_0 				= 1,
@@ -615,6 +661,11 @@ namespace Protocol.Plugin.Define
 		EQUIP_TREASURE 				= 8,
 		TOWERLEFT 					= 9,
 		TOWERRIGHT 					= 10,
+		/// <summary>
+		/// The last of the sources the buff sum leaves out (the ones up to here are the lord's
+		/// skills, his equipment and the territory's own).
+		/// </summary>
+		eTERRITORY					= 11,
 		MOOHON_SKILL_1				= 13,
 		MOOHON_SKILL_2				= 14,
 		MOOHON_SKILL_3				= 15,
@@ -623,10 +674,15 @@ namespace Protocol.Plugin.Define
 		MOOHON_SKILL_6				= 18,
 		MOOHON_SKILL_7				= 19,
 		MOOHON_SKILL_8				= 20,
+		/// <summary>
+		/// The shield levels: a shield buff's value is scaled by its Param2 (percent).
+		/// </summary>
+		eSheildLv1					= 21,
+		eSheildLv4					= 24,
 		VIP							= 29,
 		ITEM_USE					= 30,
 		ITEM_USE_2					= 31,
-		GENERAL_PASSIVE				= 32,
+		ePASSIVE					= 32,
 		GENERAL_LOCAL				= 33,			// 서식지로 인한 효과 적용시 해당 타입 사용
 		STAFF_OFFICE_0				= 41,
 		STAFF_OFFICE_1				= 42,
@@ -635,7 +691,13 @@ namespace Protocol.Plugin.Define
 		/// STAFF_OFFICE_MAX works the same way: 44 − 41 = 3 entries.
 		/// </summary>
 		STAFF_OFFICE_MAX			= 44,
-		SEASON						= 50,
+		// The sources of the buff state table's rows (DLG_BuffState).
+		BUFF_FROM_GOONZU_SKILL		= 45,
+		BUFF_FROM_SUBSCRIPTION		= 46,
+		BUFF_TERRITORY_MGMG_KIND	= 47,
+		BUFF_HARDCORE_MGMG_KIND		= 48,
+		BUFF_SEASONRANKING_PRIZE	= 49,
+		eSEASON						= 50,
 		MGMG						= 51,
 		ENTHRONE					= 52,			//!< 즉위
 		SOLDIER_RESEARCH_0			= 61,
