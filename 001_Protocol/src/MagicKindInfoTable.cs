@@ -54,7 +54,8 @@ public class MagicKindInfoTable
     {
         NONE = 0,
         SINGLE,
-        GROUP
+        GROUP,
+        AREA            // 한 편 전체 (story mode: every living general of the side the magic lands on)
     }
 
     public enum eMagicTarget
@@ -97,7 +98,37 @@ public class MagicKindInfoTable
 
         IMMOTAL, 
         HEAL,
-        HEAL_RATE
+        HEAL_RATE,
+
+        // The effect names the story-mode battle reads (StoryModeBattleDlg); each is a table name
+        // of its own, parsed like the ones above.
+        DAMAGE_RISE_CONTINUED,
+        DAMAGE_FALL_CONTINUED,
+        HEAL_RISE_CONTINUED,
+
+        STRENGTH_BUFF,
+        STRENGTH_DEBUFF,
+        INTEL_BUFF,
+        INTEL_DEBUFF,
+        LEADERSHIP_BUFF,
+        LEADERSHIP_DEBUFF,
+        CRITICAL_CHANCE_BUFF,
+        CRITICAL_CHANCE_DEBUFF,
+        STAMINA_SPEED_BUFF,
+        STAMINA_SPEED_BUFF_S,
+        STAMINA_SPEED_DEBUFF,
+        STAMINA_SPEED_DEBUFF_S,
+
+        SILENCE_NEXT_ATTACK,
+        SLEEP_NEXT_ATTACK,
+        SILENCE_MAGIC_CONTINUED,
+        SLEEP_MAGIC_CONTINUED,
+
+        FREE_BUFF,
+        FREE_DEBUFFF,
+        FREE_CC,
+
+        IMMOTAL_MAGIC
     };
 
     public enum eMagicCutsceneType
@@ -124,7 +155,23 @@ public class MagicKindInfoTable
         ATTACK10,
         ATTACK11,
 
-        TYPE_NUM
+        TYPE_NUM,
+
+        // The same effects by number, as the story-mode battle names them (its cutscene sound
+        // gives TYPE_7 to TYPE_9 the one ATTACK-08 sound of the three attack08 variants).
+        TYPE_0 = ATTACK01,
+        TYPE_1 = ATTACK02,
+        TYPE_2 = ATTACK03,
+        TYPE_3 = ATTACK04,
+        TYPE_4 = ATTACK05,
+        TYPE_5 = ATTACK06,
+        TYPE_6 = ATTACK07,
+        TYPE_7 = ATTACK08_d,
+        TYPE_8 = ATTACK08_r,
+        TYPE_9 = ATTACK08_b,
+        TYPE_10 = ATTACK09,
+        TYPE_11 = ATTACK10,
+        TYPE_12 = ATTACK11
     }
 
     public enum eCameraAniType

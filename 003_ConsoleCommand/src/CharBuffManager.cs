@@ -202,7 +202,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 
 					// A passive buff is rescaled by the general's passive level rate and replaces
 					// the max found so far. A rate of 0 or less counts as 1.
-					if ( buffInfo.BuffFrom == (int)Protocol.Plugin.Define.eBUFF_FROM.GENERAL_PASSIVE )
+					if ( buffInfo.BuffFrom == (int)Protocol.Plugin.Define.eBUFF_FROM.ePASSIVE )
 					{
 						NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral( generalID );
 						if ( general != null )
@@ -232,7 +232,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 		if(generalID == 0)
 		{			
 			// 시즌성 버프 처리
-			buffSum[(int)Protocol.Plugin.Define.eBUFF_FROM.SEASON] = NrTSingleton<SeasonManager>.Instance.GetSeasonBuffByGunction(buffFunc);
+			buffSum[(int)Protocol.Plugin.Define.eBUFF_FROM.eSEASON] = NrTSingleton<SeasonManager>.Instance.GetSeasonBuffByGunction(buffFunc);
 		}
 		
 		float fRetValue = 0.0f;
@@ -306,7 +306,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 					}
 					
 
-					if ( buffInfo.BuffFrom == (int)Protocol.Plugin.Define.eBUFF_FROM.GENERAL_PASSIVE )
+					if ( buffInfo.BuffFrom == (int)Protocol.Plugin.Define.eBUFF_FROM.ePASSIVE )
 					{
 						NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral( generalID );
 						if ( general != null )
@@ -333,7 +333,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 		if(generalID == 0)
 		{			
 			// 시즌성 버프 처리
-			buffSum[(int)Protocol.Plugin.Define.eBUFF_FROM.SEASON] = NrTSingleton<SeasonManager>.Instance.GetSeasonBuffByGunction(buffFunc);
+			buffSum[(int)Protocol.Plugin.Define.eBUFF_FROM.eSEASON] = NrTSingleton<SeasonManager>.Instance.GetSeasonBuffByGunction(buffFunc);
 		}
 		
 		double ret = 1.0f;

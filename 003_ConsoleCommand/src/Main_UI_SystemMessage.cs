@@ -613,4 +613,13 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		// Static entry point. It shows the text in a message box, not in the overlay.
 		MsgBoxUI.Create(NrTSingleton<TableTextBeforePatch>.Instance.GetText("100"), strMessage);
 	}
+
+	/// <summary>
+	/// A notice that comes while a battle runs: shown as a battle message (the kind the battle
+	/// controls use for their own notices).
+	/// </summary>
+	public static void ADD_BATTLE_SYSTEM(string strMessage)
+	{
+		ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.BATTLE_MSG);
+	}
 }

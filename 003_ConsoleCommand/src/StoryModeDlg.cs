@@ -1812,7 +1812,7 @@ public class StoryModeDlg : Form
 					Main_UI_SystemMessage.ADDMessage("연의 정보가 유효하지 않습니다. (임시) " + storyUnique);
 					return;
 				}
-				if (userStoryModeInfo.GetAllClearStep(difficulty, storyUnique) == UserStoryModeInfo.eALLCLEAR_STEP.SCENARIO)
+				if (userStoryModeInfo.GetAllClearStep(difficulty, storyUnique) == UserStoryModeInfo.eALLCLEAR_STEP.NONE)
 				{
 					Main_UI_SystemMessage.ADDMessage("진행 중인 연의가 완료되지 않았습니다. (임시)");
 					return;

@@ -791,7 +791,7 @@ public class UI_PlunderBattleControll : UnityForms.EzForm
 
 		// A skill is usable only if its type is CHARGE and enough rage is stored. Any other skill
 		// type, or an unknown skill, reports not usable.
-		if( kSkillbase.m_nSkillType == (int)SKILL_TYPE.CHARGE && m_nNowGetAngerlyPoint >= needAngerlyPoint)
+		if( kSkillbase.m_nSkillType == (int)Protocol.Plugin.Define.eBATTLE_BATTLESKILL_TYPE.eBATTLE_BATTLESKILL_TYPE_ACTIVE && m_nNowGetAngerlyPoint >= needAngerlyPoint)
 		{		
 			return true;
 		}

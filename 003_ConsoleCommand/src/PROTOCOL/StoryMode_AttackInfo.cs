@@ -11,7 +11,7 @@ namespace PROTOCOL
 		public const int MAX_TARGET = 8;
 		public const long NO_TARGET = 0xFF;
 
-		public int offenseID;
+		public short offenseID;
 		public long allyTargetID;
 		public long enemyTargetID;
 		public int magicKind;

@@ -137,7 +137,14 @@ namespace Protocol.Plugin.Define
 		E_COLO_RESULT_FAILED_WEEKLY_REWARD_ALREADYGET,                  // 실패 (주간정보 보상 중복) // E_COLO_RESULT_FAILED_WEEKLY_REWARD_ALREADYGET(11) 가 넘어 가면, 클라가 오동작 할 수도 있음.
 		E_COLO_RESULT_FAILED_DAILLY_REWARD_GET,													// 실패 (일일 보상을 이미 받았다) // 코드를 왠만해선 추가하지 말것. 
 		/// <summary>
-		/// END is 13.
+		/// The two failures the arena manager answers with a message of their own
+		/// (ColosseumManager.OnRecv_ResultNotify): the rank asked for is already held by another
+		/// ranker (the arena info is asked again), and the entry was refused.
+		/// </summary>
+		RESULT_FAIL_RANKER_EXIST = 13,
+		RESULT_FAIL_ENTRY = 14,
+		/// <summary>
+		/// END is 15.
 		/// </summary>
 		E_COLO_RESULT_END																			//  최대값 
 	}
