@@ -364,6 +364,23 @@ public class Base_Soldier_Manager
         return 0;
     }
 
+    /// <summary>
+    /// The 2D sprite (tk2d object name) a soldier is drawn with, by its weapon type: 1 sword
+    /// (sp2_soldier), 2 bow (sp2_archer), 3 horse (sp2_knight), 4 siege weapon (sp2_catapult).
+    /// Other weapon types and unknown kinds have none (empty).
+    /// </summary>
+    public string Get_Sol_SpriteName(int a_nSolKind)
+    {
+        switch (Get_Sol_Weapon_type(a_nSolKind))
+        {
+            case 1: return "sp2_soldier";
+            case 2: return "sp2_archer";
+            case 3: return "sp2_knight";
+            case 4: return "sp2_catapult";
+        }
+        return string.Empty;
+    }
+
     public short Get_Sol_Weapon_type(int a_nSolKind)
     {
         if (this.m_sdSoldierCollection.ContainsKey(a_nSolKind))

@@ -107,7 +107,7 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
     public override void InitializeComponent()
     {
         UnityForms.EzForm form = this;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.MOBILE, ref form, "Replay/dlg_Soldier_BuffInfo_mobile", (G_ID)this.ID, true);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.MOBILE, ref form, "Replay/dlg_Soldier_BuffInfo_mobile", (G_ID)this.WindowID, true);
         this.Draggable = false;
 
         this.SetScreenCenter();

@@ -284,6 +284,23 @@ public class tk2dManager : NrTSingleton<tk2dManager>
             West,
             NorthWest,
         }
+
+        /// <summary>
+        /// What an object added by name stands for (AddTk2dObj); a unit is a soldier sprite.
+        /// </summary>
+        public enum eType
+        {
+            Unit = 0,
+        }
+
+        /// <summary>
+        /// Whose an object added by name is: the owner's side faces east, the enemy's west.
+        /// </summary>
+        public enum eOwner
+        {
+            Owner = 0,
+            Enemy,
+        }
     
         private readonly Vector3 FORWARD_DIR = new Vector3(0, -1, 0);
         private readonly Vector3 UP_DIR = Vector3.back;      // 0, 0, -1
@@ -1299,6 +1316,34 @@ public class tk2dManager : NrTSingleton<tk2dManager>
         }
 
         tk2dObjectActiveList[id].SetTimer(time);
+    }
+
+    /// <summary>
+    /// Adds an object by its sprite name (one of the names the types are loaded under, e.g.
+    /// "sp2_soldier") at a place, facing its owner's way; dontRelease keeps it in the pool when it
+    /// is disabled, and a lifeTime above 0 disables it after that many seconds. An unknown name
+    /// gives -1, as a failed load does.
+    /// </summary>
+    public long AddTk2dObj(string spriteName, Tk2dObject.eType type, Vector3 localPosition, Tk2dObject.eOwner owner, bool dontRelease, float lifeTime)
+    {
+        eTK2D_TYPE tk2dType = GetTypeName(spriteName);
+        if (tk2dType == eTK2D_TYPE.INVALID)
+        {
+            return -1;
+        }
+
+        long id = GetTk2dObjectID(new Tk2dOption(tk2dType, null, localPosition), false, dontRelease);
+        if (id < 0)
+        {
+            return id;
+        }
+
+        SetDirection(id, (owner == Tk2dObject.eOwner.Enemy) ? Tk2dObject.eDirection.West : Tk2dObject.eDirection.East);
+        if (lifeTime > 0f)
+        {
+            SetTimer(id, lifeTime);
+        }
+        return id;
     }
 
     
