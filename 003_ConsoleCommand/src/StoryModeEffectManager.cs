@@ -154,6 +154,11 @@ public class StoryModeEffectManager
 				if (generalEffect != null)
 				{
 					generalEffect.LoadInstant = GeneralEffectInit;
+					// An effect read before is made at once, before its call could be set.
+					if (generalEffect.DOWNLOAD_COMPLETE)
+					{
+						GeneralEffectInit();
+					}
 				}
 			}
 			break;
@@ -203,6 +208,10 @@ public class StoryModeEffectManager
 				if (cameraEffect != null)
 				{
 					cameraEffect.LoadInstant = CameraEffectInit;
+					if (cameraEffect.DOWNLOAD_COMPLETE)
+					{
+						CameraEffectInit();
+					}
 				}
 			}
 			break;
@@ -618,6 +627,10 @@ public class StoryModeEffectManager
 
 		hitEffects[weaponType] = effect;
 		effect.LoadInstant = () => HideLoadedEffect(effect);
+		if (effect.DOWNLOAD_COMPLETE)
+		{
+			HideLoadedEffect(effect);
+		}
 	}
 
 	void LoadIndexedEffect(UIPanel parent, BaseEffect[] effects, int index, string key)
@@ -641,6 +654,10 @@ public class StoryModeEffectManager
 
 		effects[index] = effect;
 		effect.LoadInstant = () => HideLoadedEffect(effect);
+		if (effect.DOWNLOAD_COMPLETE)
+		{
+			HideLoadedEffect(effect);
+		}
 	}
 
 	BaseEffect CreateEffect(GameObject parent, string key)
