@@ -745,7 +745,7 @@ public class ChallengeDlg : Form
 	//. 구글 도전과제
 	private void OnClick_GoogleAchievement(UITextButton obj)
 	{
-		NrTSingleton<AchievementManager>.Instance.ShowAchievments();
+		YUI.Instance.Google.ShowAchievements();
 	}
 	
 	#region Challenge_Shortcut

@@ -572,7 +572,7 @@ public class CommunityUI_DLG : EzForm
 
         // Deletion is refused outright once the Ch_FriendHelpSolTryCount detail reaches
         // FRIEND_DELETE_MAX_NUM (3).
-        if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetCharDetail(eCharDetail.Ch_FriendHelpSolTryCount) >= FRIEND_DELETE_MAX_NUM)
+        if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetCharDetail((int)eCHAR_DETAIL_INFO.eCHAR_DETAIL_INFO_FRIEND_DEL_COUNT) >= FRIEND_DELETE_MAX_NUM)
         {
             string strMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("2446");
             Main_UI_SystemMessage.ADDMessage(strMessage);

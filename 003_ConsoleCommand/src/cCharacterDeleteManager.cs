@@ -31,7 +31,7 @@ public	class	cCharacterDeleteManager : NrTSingleton<cCharacterDeleteManager>
 		E_CHAR_DELETE_STATE state = E_CHAR_DELETE_STATE.DEL_OK;
 		if( TargetChar.Get_GuildID() > 0 )
 		{
-			if( TargetChar.GetPersonInfoUser().m_ui8rMemberRank == (byte)eGuildMemberRank.GUILD_LEADER )
+			if( TargetChar.GetPersonInfoUser().m_ui8rMemberRank == (byte)NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER )
 				state = E_CHAR_DELETE_STATE.GUILD;			
 		}
 

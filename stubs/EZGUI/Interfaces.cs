@@ -20,6 +20,8 @@ public interface IUIObject : IEZDragDrop
 
 public interface IUIListObject : IUIObject
 {
+    /// <summary>The row's place in its list.</summary>
+    int Index { get; set; }
 }
 
 /// <summary>A control that takes typed text while it has the keyboard focus.</summary>

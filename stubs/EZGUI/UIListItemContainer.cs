@@ -22,7 +22,7 @@ public class UIListItemContainer : AutoSpriteControlBase, IUIListObject
     /// <summary>The list the row stands in (set when the list takes it).</summary>
     public UIScrollList list;
     /// <summary>The row's place in its list.</summary>
-    public int Index;
+    public int Index { get; set; }
 
     public UIListItemContainer()
     {
