@@ -275,6 +275,7 @@ public static class Plugin_Item
         ITEM_GENERAL_PIECE_TAB = 117,
         GENERAL = 118,
         INVENCHNAGE = 119,
+        ITEMPOST_INSTANCE = 120,    // the instance (dungeon) inventory a quest opens
     }
 
     public enum E_ITEM_AREA
@@ -393,7 +394,8 @@ public static class Plugin_Item
         MELEE       = 1,
         RANGED      = 2,
         MAGIC       = 3,
-        END         = 4
+        END         = 4,
+        NONE        = 5,    // an item type of no weapon kind
     }
 
     public enum E_ARMOR_TYPE : byte
@@ -584,6 +586,8 @@ public static class Plugin_Item
         EQUIP_RIDE      = 2,        //탈것
         EQUIP_TREASURE  = 3,        //보물
         EQUIP_ITEM_MAX  = 4,        //최대 치
+        // A name the callers use beside the ones above; a value of its own.
+        SHOES           = 5,
     }
 
     public enum E_BOX_TYPE : byte
@@ -676,6 +680,9 @@ public static class Plugin_Item
     public enum E_TEMP_ITEM_ID : long
     {
         TEMP = long.MinValue,
+        // The id of the display item of a transformation's weapon emblem, which has no options
+        // to show (Protocol_Tooltip).
+        TRANSFORM_WEAPON_EMBLEM = long.MinValue + 1,
     }
     #endregion
     public struct Add_Item

@@ -261,7 +261,7 @@ public class Daily_Reward_Dlg : Form , IUpdateable
 		{
 			// Portrait-type rewards show a recruit texture and pet equipment shows the round
 			// character portrait; every other item uses its item sprite.
-			if(Item_Total_Manager.Get_Instance().Get_Function(Daily_RewardManager.GetRewardUnique(i)) == (int)Item_Total_Manager.ITEM_FUNCTION.ePORTRAIT)
+			if(Item_Total_Manager.Get_Instance().Get_Function(Daily_RewardManager.GetRewardUnique(i)) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
 				m_ItemTexture_ItemIcon[i].Set_Texture(Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(Daily_RewardManager.GetRewardUnique(i)));
 			else if( Plugin_Item.Get_Item_Area(Daily_RewardManager.GetRewardUnique(i)) == Plugin_Item.E_ITEM_AREA.ITEM_EQUIP_PET)
 			{

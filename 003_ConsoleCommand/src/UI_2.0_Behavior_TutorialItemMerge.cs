@@ -23,7 +23,7 @@ public class Behavior_TutorialItemMerge : EventTriggerItem_Behavior
 
         if (dlg != null)
         {
-            dlg.Item_Draw((byte)eItemType.ITEM_TYPE_MATERIAL);
+            dlg.Item_Draw((byte)Plugin_Item.E_ITEM_POSTYPE.INVEN_NORMAL);
         }
 	}
 	
