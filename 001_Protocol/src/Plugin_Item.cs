@@ -258,9 +258,10 @@ public static class Plugin_Item
         MAX_POSTYPE,
         // Names the callers use beside the ones above; each a value of its own.
         INVENTORY = 102,
-        POS_INVENTORY = 103,
-        POS_EQUIPMENT = 104,
-        POS_PIECE = 105,
+        // The inventory window's tabs (tab index + 1), read as the bags they show.
+        POS_INVENTORY = INVEN_NORMAL,
+        POS_EQUIPMENT = INVEN_EQUIPPED,
+        POS_PIECE = INVEN_PIECE,
         EQUIP = 106,
         QUICKSLOT = 107,
         WAREHOUSE = 108,
