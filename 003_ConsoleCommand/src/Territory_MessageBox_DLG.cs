@@ -88,6 +88,25 @@ public class Territory_MessageBox_DLG : Form
         }
     }
 
+    /// <summary>
+    /// For the box that speeds a march up (eEVACUATE_ACC): shows what it costs, one acceleration
+    /// item a MOIVE_ACCELER_PER_ONE_MIN of the time the march still needs, and that time, the way
+    /// WarManager.SolEvacuate_Acc counts them when the player says OK.
+    /// </summary>
+    public void SetWarInfo(Protocol.Plugin.Define.BATTLE_INFO war)
+    {
+        if (war == null)
+        {
+            return;
+        }
+        long remainTime = Math.Max(0L, war.arrive_time - Plugin_Common.GetCurTime());
+        int needCount = (int)Math.Ceiling((double)remainTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MOIVE_ACCELER_PER_ONE_MIN));
+        m_Label_Gold.gameObject.SetActive(true);
+        m_Label_Time.gameObject.SetActive(true);
+        m_Label_Gold.text = Plugin_Common.Number_Format(needCount);
+        m_Label_Time.text = Plugin_Common.ConvertTime(remainTime);
+    }
+
     private void On_OK(UITextButton obj)
     {
         if (m_OnOK != null)
