@@ -89,6 +89,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.DLG_MOBILEEVENT, "DLG_MobileEvent_mobile" },
 		{ G_ID.DLG_MONSTERDETAILINFO, "UI_MonsterDetailInfo" },
 		{ G_ID.DLG_MOVIE, "UI_GameDramaMovie" },
+		{ G_ID.DLG_MSGBOX_BD_CHANGE, "DLG_MsgBox_BuildingChange" },
 		{ G_ID.DLG_MSGBOX_TRANSFER_2, "DLG_MsgBox_Transfer2" },
 		{ G_ID.DLG_OCCUPATION_RANKING, "DLG_Occupation_Ranking" },
 		{ G_ID.DLG_OPTION_RELEASE, "Dlg_CashReceiveItem" },
