@@ -308,6 +308,53 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 	}
 
 	/// <summary>
+	/// Puts thief Index on a free thief cell of the territory: the thief (a yangsang-gunja sprite)
+	/// stands at the cell's place, with his name over him and a button on him that catches him.
+	/// With no territory dialog the thief is reserved and made when the dialog is built; a thief
+	/// already standing, or no free cell, makes nothing.
+	/// </summary>
+	public void Set_Thief(DLG_TerritoryMain dlgTerritory, int Index)
+	{
+		if (dlgTerritory == null || dlgTerritory.container == null || dlgTerritory.container.formUI == null)
+		{
+			if (!this.m_ReserveIndex.Contains(Index))
+			{
+				this.m_ReserveIndex.Add(Index);
+			}
+			return;
+		}
+		if (this.ThiefActiveCheck(Index))
+		{
+			return;
+		}
+		Thief_Cell_Data cell = this.GetCellData();
+		if (cell == null)
+		{
+			return;
+		}
+		cell.Index = Index;
+
+		Transform parent = dlgTerritory.container.formUI.transform;
+		Vector3 position = new Vector3((float)cell.Cell_X, (float)cell.Cell_Y, -60f);
+		cell.UnitID = NrTSingleton<tk2dManager>.Instance.GetTk2dObjectID(new tk2dManager.Tk2dOption(tk2dManager.eTK2D_TYPE.MONSTER_YANGSANGUNJA, parent, position, 12), false);
+		NrTSingleton<tk2dManager>.Instance.SetState(cell.UnitID, tk2dManager.Tk2dObject.eState.idle, true);
+
+		cell.button = UnityForms.Button.Create(string.Format("BT_Thief{0}", Index), Vector3.zero);
+		cell.button.transform.parent = parent;
+		cell.button.transform.localPosition = position;
+		// OnClickThiefCatch reads the index back from the button's data as text.
+		cell.button.Data = Index.ToString();
+		cell.button.Click = new EZValueChangedDelegate(this.OnClickThiefCatch);
+
+		cell.thiefName = UnityForms.Label.Create(string.Format("LB_Thief{0}", Index), Vector3.zero);
+		cell.thiefName.transform.parent = parent;
+		cell.thiefName.transform.localPosition = new Vector3(position.x, position.y + 40f, position.z);
+		cell.thiefName.SetText(NrTSingleton<TableText>.Instance.GetTextByInterface(this.GetThiefTextKey(Index)));
+
+		this.SetCellDataEnable(true, Index);
+	}
+
+	/// <summary>
 	/// Called when the territory dialog is built. It recreates saved thieves that are not already
 	/// active and not deleted meanwhile, then applies the deferred deletes.
 	/// </summary>
