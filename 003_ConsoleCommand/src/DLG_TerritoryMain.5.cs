@@ -576,7 +576,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 						// a constant of 5 gives 300, and a buff of 60 makes it 360, so a remaining
 						// time of 350 shows the free button.
 						long reTime = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.SET_INSTANTLY_CONSTRUCT_TIME) * 60;
-						reTime += NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0, (int)FUNCTION.eBUFF_FUNCTION_TYPE.FREE_CONSTRUCTION_TIME_REDUCE);
+						reTime += (long)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0, (int)FUNCTION.eBUFF_FUNCTION_TYPE.FREE_CONSTRUCTION_TIME_REDUCE);
 
 
 						// free button
