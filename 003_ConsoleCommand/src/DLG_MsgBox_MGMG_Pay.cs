@@ -26,7 +26,7 @@ public class DLG_MsgBox_MGMG_Pay : Form
 		m_DT_JobGrade.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(jobID);
 		m_La_JobBuff.text = NrTSingleton<MGMGManager>.Instance.GetBuffText(jobID);
 		MGMG_InfoTable table = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(jobID);
-		m_La_JobTime.text = (table == null) ? string.Empty : Plugin_Common.ConvertTime((long)table.buffTime_Day * 24L * 60L * 60L);
+		m_La_JobTime.text = (table == null) ? string.Empty : Plugin_Common.TimeToText_Normal((long)table.buffTime_Day * 24L * 60L * 60L);
 	}
 
 	public int GetJobID()

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The forge (blacksmith) of the territory, kept in the form of TradeManager: the items the forge
 /// offers now (unique, count and make time per slot), the one making job under way (the slot,
