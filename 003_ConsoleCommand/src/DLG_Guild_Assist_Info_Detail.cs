@@ -158,7 +158,7 @@ public class DLG_Guild_Assist_Info_Detail : UnityForms.EzForm
 					_sbTemp.Length = 0;
 					_sbTemp.AppendFormat("La_Resource{0}", i);
 					newItem.SetListItemData(_sbTemp.ToString(), true);
-					newItem.SetListItemData(_sbTemp.ToString(), Util.Decimal_Number_Format(data.i32AssistResource[i]));
+					newItem.SetListItemData(_sbTemp.ToString(), Plugin_Common.Decimal_Number_Format(data.i32AssistResource[i]));
 				}
 				else
 				{

@@ -139,7 +139,7 @@ public class DLG_Occupation_Ranking : EzForm
 				ListItem.SetListItemData(11, strTexture);
 
 				string strJob = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(guildInfo.rank[i].MasterCharID,
-					strGuildMaster, (short)guildInfo.rank[i].MasterJobID, false, true);
+					strGuildMaster, (short)guildInfo.rank[i].MasterJobID, false);
 				s = NrTSingleton<TableText>.Instance.GetTextByInterface("1129");
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, new object[] { s, "playername", strJob });
 

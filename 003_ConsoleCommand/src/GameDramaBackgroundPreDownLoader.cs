@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using TsBundle;
+using Define = Protocol.Plugin.Define;
 
 /// <summary>
 /// Singleton that downloads the bundles of the current main quest's drama sequences ahead of time,

@@ -23,7 +23,7 @@ public class OpenEvent_Detail_Dlg : EzForm
 	public override void InitializeComponent()
 	{
 		EzForm form = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(UI_OS_TYPE, ref form, "dlg_daily_reward_detail_mobile", G_ID.OPEN_EVENT_REWARD_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref form, "dlg_daily_reward_detail_mobile", G_ID.OPEN_EVENT_REWARD_DLG, false);
 	}
 	
 	public override void SetComponent()

@@ -21,7 +21,7 @@ public class OpenEvent_Dlg : EzForm
 	public override void InitializeComponent()
 	{
 		EzForm form = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(UI_OS_TYPE, ref form, "Event/dlg_Open_Event_mobile", G_ID.OPEN_EVENT_GET_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref form, "Event/dlg_Open_Event_mobile", G_ID.OPEN_EVENT_GET_DLG, false);
 		ShowBlackBG_Click_Close();
 	}
 	

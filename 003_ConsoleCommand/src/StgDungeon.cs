@@ -106,7 +106,7 @@ public class StgDungeon : AStage
         // 12, section 3 gives 1203.
         long iLocIndex = 100 * MapIdx + SecIdx;
 
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(QUEST_SUB_CON.QSC_MAP_CELL, iLocIndex, 1);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal((int)QUEST_CONST.eQUESTCODE.QUESTCODE_GODUNGEON, iLocIndex, 1);
 
         NrTableBase tableAtlasAttr = null;
         string mapPath = null;

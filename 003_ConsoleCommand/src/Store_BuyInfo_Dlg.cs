@@ -1,4 +1,5 @@
 using UnityEngine;
+using Define = Protocol.Plugin.Define;
 
 /// <summary>
 /// Product detail dialog used both before a purchase, to confirm it, and after, to show the result;

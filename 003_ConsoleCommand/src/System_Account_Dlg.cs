@@ -497,11 +497,11 @@ public class System_Account_Dlg : Form
 
         if (TsPlatform.IsAndroid)
         {
-            os = (int)apContinentType.EN_ANDROID;
+            os = (int)en_CONTINENT_TYPE.EN_ANDROID;
         }
         if (TsPlatform.IsIPhone)
         {
-            os = (int)apContinentType.EN_IOS;
+            os = (int)en_CONTINENT_TYPE.EN_IOS;
         }
 
         YUI.Instance.SetLinkModeInformation(YUI.eAUTHTYPE.eAUTHTYPE_JALVETIX, userID, password);
@@ -516,7 +516,7 @@ public class System_Account_Dlg : Form
         (
              userID,
              password,
-             (int)en_AUTH_TYPE.EN_AUTH_THREE_JALVETIX,
+             (int)YUI.eAUTHTYPE.eAUTHTYPE_JALVETIX,
              os,
              deviceID, 
              TKConfig.I.Version,
