@@ -32,6 +32,7 @@ public class MainTop_Dlg : Form, IUpdateable
     private BaseEffect m_SeasonEffect;
     private BaseEffect m_CautionEffect;
     private float m_fWorldChatEnd;
+    private float m_fOrigLocationY;
 
     public BaseEffect SEASONEFFECT
     {
@@ -61,6 +62,16 @@ public class MainTop_Dlg : Form, IUpdateable
         m_La_Gold = GetControl<UILabel>("La_Gold");
         m_La_WorldChat = GetControl<UILabel>("La_WorldChat");
         m_La_WorldChat.text = string.Empty;
+        m_fOrigLocationY = container.formUI.transform.localPosition.y;
+    }
+
+    /// <summary>
+    /// The bar's y where the HUD first placed it, whatever moved it since; the world map keeps
+    /// its scroll range clear of it on 16:10 screens.
+    /// </summary>
+    public float GetOrigLocationY()
+    {
+        return m_fOrigLocationY;
     }
 
     public override void OnInitData()

@@ -72,7 +72,7 @@ public class World_Gps_Dlg : Form {
         posx *= WorldCellManager.CELL_WIDTH;
         posy *= WorldCellManager.CELL_HEIGHT;
 
-        World_Main_Dlg w_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>((G_ID)(eWorldForm_List.World_ID_MAIN), string.Empty);
+        World_Main_Dlg w_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 
         if (w_dlg != null)
         {

@@ -326,7 +326,7 @@ public class World_GuildWareHouseMenu_SubDlg
 		long _time = NrTSingleton<GuildBuildingManager>.Instance.GetWarehouseRemainTime( m_warehouseinfo.i64SaveTime );
 		if( _time > 0 )
 		{
-			str = NrTSingleton<GuildBuildingManager>.Instance.GetStateCheckTextureKey(TOWERSTATE_DEFINE.TS_BUILDING_OCCUPY);	
+			str = NrTSingleton<GuildBuildingManager>.Instance.GetStateCheckTextureKey((int)GuildBuildingManager.E_GUILDBUILDING_STATE_CHECK.E_GB_WAREHOUSE_NOT_WITHDRAW);	
 		}
 		DT_WareHouseCondition.SetTextureKey(str);
 	}

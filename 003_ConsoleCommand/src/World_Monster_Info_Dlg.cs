@@ -279,7 +279,7 @@ public class World_Monster_Info_Dlg : Form
             m_DT_RaidMonster.gameObject.SetActive(true);
 
             string _path = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(monster.MonsterUnique,
-                NrTSingleton<NrMainSystem>.Instance.GetHeroCharKind());
+                NrTSingleton<SeasonManager>.Instance.GetSeason());
             _path += TsPlatform.GetPlatformPostfix() + TsBundle.Option.extAsset;
 
             BundleLoadManager.Load(m_DT_RaidMonster, _path, this);
@@ -333,7 +333,7 @@ public class World_Monster_Info_Dlg : Form
             m_BT_SelectItem[showCount].Click = Click_SelectItem;
 
             int function = Item_Total_Manager.Get_Instance().Get_Function(item.ItemUnique);
-            if (function == (int)eITEM_FUNCTION.SS_JOIN)
+            if (function == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT)
             {
                 m_DT_DropItem[showCount].mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(item.ItemUnique);
             }
@@ -477,7 +477,7 @@ public class World_Monster_Info_Dlg : Form
             string cancelStr = NrTSingleton<TableText>.Instance.GetTextByMessageBox("49");
 
             if (!TUTORIAL_MODE.onTutorial)
-                DLG_MonsterFind.SetMsgBlackBg_OkCancel(title, text, okStr, OnOKClick, null, cancelStr, OnCancelClick, null);
+                MsgBox_Dlg.SetMsgBlackBg_OkCancel(title, text, okStr, OnOKClick, null, cancelStr, OnCancelClick, null);
             return;
         }
 

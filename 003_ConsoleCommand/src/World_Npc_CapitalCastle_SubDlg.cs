@@ -170,15 +170,15 @@ public class World_Npc_CapitalCastle_SubDlg : World_Npc_Castle_SubDlg
         int season = NrTSingleton<SeasonManager>.Instance.GetSeason();
         string bundleName = string.Empty;
 
-        if (season == (int)TIME_SEASON.SPRING)
+        if (season == (int)eSEASON_TYPE.SEASON_SPRING)
         {
             bundleName = npcCastleInfo.bundleSpring;
         }
-        else if (season == (int)TIME_SEASON.SUMMER)
+        else if (season == (int)eSEASON_TYPE.SEASON_SUMMER)
         {
             bundleName = npcCastleInfo.bundleSummer;
         }
-        else if (season == (int)TIME_SEASON.AUTUMN)
+        else if (season == (int)eSEASON_TYPE.SEASON_AUTUMN)
         {
             bundleName = npcCastleInfo.bundleAutumn;
         }
