@@ -276,6 +276,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.WORLDMAP_SETTING, "UI_WorldMap_Setting" },
 		{ G_ID.WORLDMAP_SETTING_DLG, "UI_WorldMap_Setting" },
 		{ G_ID.WORLDMAP_UI, "UI_WorldMap" },
+		{ G_ID.WORLD_CONTRIBUTION_RANKING_DLG, "World_Contributor_Ranking_Dlg" },
 		{ G_ID.WORLD_FLAGMENU_SETMENU, "DLG_World_Flag_SetMenu" },
 		{ G_ID.WORLD_FLAG_SET_MENU, "DLG_World_Flag_SetMenu" },
 		{ G_ID.WORLD_GUILDBUILDING_BUILDWINDOW_DLG, "DLG_World_GuildBuilding_Build" },
