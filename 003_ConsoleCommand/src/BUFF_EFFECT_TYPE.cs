@@ -7,6 +7,6 @@ public static class BUFF_EFFECT_TYPE
 	public static class BATTLE
 	{
 		/// <summary>More guild battles at once on a state castle (GUILD_BATTLE_COUNT).</summary>
-		public const int BATTLE_MAX_OF_COUNT = 16800;
+		public const int BATTLE_MAX_OF_COUNT = 15800;
 	}
 }

@@ -5,5 +5,5 @@
 public enum eAdDestinyType
 {
 	/// <summary>More wars out at once against towns and throne buildings (INOUT_WAR_COUNT).</summary>
-	TOWNATTACK = 16400,
+	TOWNATTACK = 16000,
 }

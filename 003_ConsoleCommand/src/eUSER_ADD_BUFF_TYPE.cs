@@ -5,5 +5,5 @@
 public enum eUSER_ADD_BUFF_TYPE
 {
 	/// <summary>More hunts out at once (MAX_EXPIRATION_COUNT).</summary>
-	UABT_MAX_EXPIRATION_COUNT = 17000,
+	UABT_MAX_EXPIRATION_COUNT = 15600,
 }
