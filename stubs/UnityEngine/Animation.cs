@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's animation types: Animation keeps its clips and their states and
 // advances a playing state's time by the frame's time (nothing moves); a Once clip stops at its end.
-// Animator keeps its playing state's name; AnimationCurve evaluates its keys for real.
+// Animator keeps its playing state's name and how far the state has played at its speed (a state
+// lasts one second, the clips' length here); AnimationCurve evaluates its keys for real.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -147,13 +148,65 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps the state it was told to play; Rebind starts it over.</summary>
+    /// <summary>
+    /// Keeps the state it was told to play and when it started; Rebind starts the default state
+    /// over. A state lasts STATE_LENGTH seconds at speed 1 (there are no clips to read), so its
+    /// normalized time passes 1 when it has played once.
+    /// </summary>
     public class Animator : Behaviour
     {
+        internal const float STATE_LENGTH = 1f;
+
         internal string m_State = string.Empty;
-        public void Play(string stateName) => m_State = stateName;
-        public void Play(string stateName, int layer) => m_State = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => m_State = stateName;
-        public void Rebind() => m_State = string.Empty;
+        float m_PlayedTime;             // the state's time (s) when m_Since was taken
+        float m_Since = Time.time;      // the start, or the last change of speed
+        float m_Speed = 1f;
+
+        public float speed
+        {
+            get => m_Speed;
+            set { m_PlayedTime = StateTime; m_Since = Time.time; m_Speed = value; }
+        }
+
+        float StateTime => m_PlayedTime + (Time.time - m_Since) * m_Speed;
+
+        public void Play(string stateName) => Play(stateName, -1, 0f);
+        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            m_State = stateName;
+            StartAt(normalizedTime * STATE_LENGTH);
+        }
+        public void Rebind()
+        {
+            m_State = string.Empty;
+            StartAt(0f);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo(m_State, STATE_LENGTH, StateTime / STATE_LENGTH);
+
+        void StartAt(float time)
+        {
+            m_PlayedTime = time;
+            m_Since = Time.time;
+        }
+    }
+
+    /// <summary>The playing state of an Animator's layer: its name, length and how far it has played.</summary>
+    public struct AnimatorStateInfo
+    {
+        readonly string m_Name;
+
+        internal AnimatorStateInfo(string name, float length, float normalizedTime)
+        {
+            m_Name = name;
+            this.length = length;
+            this.normalizedTime = normalizedTime;
+        }
+
+        public float length { get; }
+        public float normalizedTime { get; }
+        public bool IsName(string name) => m_Name == name;
     }
 }
