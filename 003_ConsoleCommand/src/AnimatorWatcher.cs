@@ -27,15 +27,9 @@ public class AnimatorWatcher : MonoBehaviour
 
 	private void Update()
 	{
+		// Nothing watched, or the watched animator went away with its object: nothing to hide.
 		if (m_WatchAnimator == null)
 		{
-			return;
-		}
-
-		// A watched animator that went away with its object ends the watch without hiding.
-		if (m_WatchAnimator.gameObject == null)
-		{
-			m_WatchAnimator = null;
 			return;
 		}
 
