@@ -616,7 +616,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		Protocol.Plugin.Define.Building building = null;
 
 		int function_kind = 0;
-		// Opens the time-cut dialog for every SUPPORT-type building found across all territory
+		// Opens the time-cut dialog for every staff-office-type building found across all territory
 		// cells. With none, nothing happens.
 		for (int index = 0; index < Territory_Total_Manager.Get_Instance().Get_Territory_Cell_Count(); ++index)
 		{
@@ -625,7 +625,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 				continue;
 			function_kind = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
 
-			if (function_kind == (int)TERRITORY_FUNCTION_INFO.SUPPORT)
+			if (function_kind == (int)eFUNCTION_TYPE.STAFF_OFFICE)
 			{
 				DLG_MsgBox_TimeCut msgbox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TimeCut>((G_ID)198);
 				if (msgbox != null)
@@ -975,7 +975,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 				general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 				// A stationed general who is not in normal position or not active is discarded and
 				// the fallback search runs.
-				if (general != null && (general.GetPosType() != (int)eGeneralPosType.NORMAL || general.GetActive() != 1))
+				if (general != null && (general.GetPosType() != 0 || general.GetActive() != 1))
 				{
 					general = null;
 				}
@@ -1675,7 +1675,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		int count = 0;
 		m_itemInfoList.Clear();
 		m_tempitemInfoList.Clear();
-		m_tempitemInfoList.AddRange(Item_Total_Manager.Get_Instance().Get_ValuesFuncID((int)eFUNCTION.RECOVER_POWER));
+		m_tempitemInfoList.AddRange(Item_Total_Manager.Get_Instance().Get_ValuesFuncID((int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_MATERIAL));
 		for (int i = 0; i < m_tempitemInfoList.Count; i++)
 		{
 			// Matches recovery items either by their own unique or by their first parameter, which
