@@ -3,7 +3,7 @@ using Teldetec.Framework.Stage;
 
 /// <summary>
 /// The first stage of a run (NmMainFrameWork seeds it): checks that the device can run the game
-/// and the data folder is set, starts the main system, marks the first run passed (from then on
+/// and the data folder is set, starts the main system (on entering), marks the first run passed (from then on
 /// NmMainFrameWork drives NrMainSystem) and moves to the login stage.
 /// </summary>
 public class Stg1stSystemCheck : AStage
@@ -23,6 +23,9 @@ public class Stg1stSystemCheck : AStage
 		TsLog.LogWarning("====== {0}.OnEnter", GetType().FullName);
 
 		Scene.ChangeSceneType(SceneType());
+
+		// NmMainFrameWork forwards OnGUI to the main system from this frame on, so it starts now.
+		NrTSingleton<NrMainSystem>.Instance.Initialize();
 
 		StartTaskSerial(StageHelper.CommonTasks.InitializeChangeScene());
 		StartTaskSerial(_SystemCheck());
@@ -55,7 +58,6 @@ public class Stg1stSystemCheck : AStage
 	{
 		yield return true;
 
-		NrTSingleton<NrMainSystem>.Instance.Initialize();
 		NmMainFrameWork.Is1stRunPassed = true;
 	}
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's UnityEngine.Resources (and TextAsset): assets are
 // files under <Application.dataPath>/Resources, found by their path without the extension (letter
 // case ignored): .prefab gives a GameObject (read by PrefabReader.cs), .txt/.bytes/.xml/.json/.csv a
-// TextAsset, .png/.jpg a Texture2D, .wav/.ogg/.mp3 an AudioClip. A path with no file gives null.
+// TextAsset, .png/.jpg a Texture2D, .wav/.ogg/.mp3 an AudioClip, .mat a Material (a text file whose
+// line "shader = NAME" names its shader). A path with no file gives null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +30,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly string[] s_Extensions = { ".prefab", ".txt", ".bytes", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".ogg", ".mp3" };
+        static readonly string[] s_Extensions = { ".prefab", ".txt", ".bytes", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".ogg", ".mp3", ".mat" };
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
         internal static string Folder => Path.Combine(Application.dataPath, "Resources");
@@ -114,6 +115,7 @@ namespace UnityEngine
                     case ".prefab": asset = PrefabReader.Read(file); break;
                     case ".png": case ".jpg": case ".jpeg": case ".tga": asset = Texture2D.FromFile(file); break;
                     case ".wav": case ".ogg": case ".mp3": asset = new AudioClip(); break;
+                    case ".mat": asset = ReadMaterial(file); break;
                     case ".txt": case ".bytes": case ".xml": case ".json": case ".csv": case ".htm": case ".html": case ".yaml":
                         asset = new TextAsset(File.ReadAllBytes(file)); break;
                     default: return null;
@@ -123,6 +125,20 @@ namespace UnityEngine
                 s_Cache[file] = asset;
                 return asset;
             }
+        }
+
+        /// <summary>A .mat file: the material of the shader its "shader = NAME" line names (lines starting with # are comments).</summary>
+        static Material ReadMaterial(string file)
+        {
+            string shader = null;
+            foreach (var raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.StartsWith("#") || eq < 0) continue;
+                if (line.Substring(0, eq).Trim() == "shader") shader = line.Substring(eq + 1).Trim();
+            }
+            return new Material(Shader.Find(shader ?? string.Empty));
         }
     }
 }
