@@ -6,16 +6,6 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>A test that needs the start (NmMainFrameWork) in the build: skipped, with the reason, while its file is pending.</summary>
-    public sealed class StartFactAttribute : FactAttribute
-    {
-        public StartFactAttribute()
-        {
-            if (typeof(StageSystem).Assembly.GetType(FirstScene.StartupScript) == null)
-                Skip = "NmMainFrameWork.cs does not compile yet (build/Pending.props): the start waits for the names its files use";
-        }
-    }
-
     [Collection("Game")]
     public class StartTests
     {
@@ -39,7 +29,7 @@ namespace Game.Tests
             return folder;
         }
 
-        [StartFact]
+        [Fact]
         public void ThePlayerRunsFromTheFirstSceneToTheLoginStage()
         {
             PlayerLoopHost.Reset();
