@@ -1,4 +1,10 @@
+using System.IO;
+using System.Linq;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using ValtaNix;
+using ValtaNix.Net.Serialization;
 using Xunit;
 
 namespace Game.Tests
@@ -34,6 +40,25 @@ namespace Game.Tests
             Assert.Equal(7102, manager.GetLastStoryUnique(4));
             Assert.Equal(7102, manager.GetFirstStoryUnique(5));
             Assert.Equal(7103, manager.GetLastStoryUnique(5));
+        }
+
+        /// <summary>
+        /// The mail list answer's body (its head, then a record for each mail) handed to the game
+        /// connection's dispatch reaches MailBoxManager, which the mailbox window reads.
+        /// </summary>
+        [Fact]
+        public void MailListAnswerFillsTheMailboxTheWindowReads()
+        {
+            using (MemoryStream body = new MemoryStream())
+            {
+                int size;
+                new RawSerializer(typeof(GS_MAILBOX_LIST_GET_ACK), false).Serialize(new GS_MAILBOX_LIST_GET_ACK { i32TotalMailNum = 2, i32MailBoxNum = 2 }, body, out size);
+                foreach (long id in new[] { 11L, 12L })
+                    new RawSerializer(typeof(MAILBOX_INFO), false).Serialize(new MAILBOX_INFO { i64MailID = id }, body, out size);
+                BaseNet_Game.GetInstance().Dispatch((int)ePACKET_ID.GS_MAILBOX_LIST_GET_ACK, body.ToArray());
+            }
+
+            Assert.Equal(new[] { 11L, 12L }, NrTSingleton<MailBoxManager>.Instance.Get_MailBoxList().Select(m => m.i64MailID));
         }
     }
 }
