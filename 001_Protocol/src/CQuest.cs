@@ -59,7 +59,7 @@ public class CQuest
     /// <summary>
     /// The level required at a grade index (0 for grade 1).
     /// </summary>
-    public int GetQuestLevel(int i32GradeIndex)
+    public short GetQuestLevel(int i32GradeIndex)
     {
         return m_kQuestCommon.i16RequireLevel[i32GradeIndex];
     }

@@ -38,7 +38,7 @@ public class CQuestGroup
         return m_kGroupInfo.m_i16QuestPageUnique;
     }
 
-    public int GetPageNum()
+    public short GetPageNum()
     {
         return m_kGroupInfo.m_i16QuestPageUnique;
     }

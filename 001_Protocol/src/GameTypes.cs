@@ -209,6 +209,11 @@ public static class GAME_Type
 		E_GAME_GUIDE_ITEM_RECOMMEND = 7,
 		E_GAME_GUIDE_TRESURE_RECOMMEND = 8,
 		E_GAME_GUIDE_END = 9,
+		// The guides that open a growth window when the helper closes, past the count above.
+		ABILITYUP = 10,
+		LEVELUP = 11,
+		SOLDIER_ENCHANT = 12,
+		ITEM_ENCHANT = 13,
 	}
 
 	public enum eHIDEOUT_INFO_STATE

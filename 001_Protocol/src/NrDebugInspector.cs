@@ -10,6 +10,28 @@ public class NrDebugInspector
         RANGE,
         Max,
     }
+
+    /// <summary>
+    /// Named debug levels. ALL is level 0, which every level setting admits (it is never above
+    /// the serious level).
+    /// </summary>
+    public static class LEVEL
+    {
+        public const ushort ALL = 0;
+    }
+
+    /// <summary>
+    /// Each developer's own debug levels, under their mark: EM's helper logs (the dungeon
+    /// entrance picking) sit above the wide-debug range (1 to 10), so a narrowed setting leaves
+    /// them out.
+    /// </summary>
+    public static class LEVEL_MARK
+    {
+        public static class EM
+        {
+            public const ushort m_HELPER = 40;
+        }
+    }
     //---------------------------------------------------------------------------------------------------
     // Private Details
     //---------------------------------------------------------------------------------------------------

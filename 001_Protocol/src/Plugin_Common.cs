@@ -297,7 +297,7 @@ public static class Plugin_Common
     /// Lower bound is checked first. If a_nArrayLength is 0 or less, the result is a_nArrayLength -
     /// 1, which is negative, so callers must pass a non-empty length.
     /// </summary>
-    public static int Array_Clamp(int a_nIndex, int a_nArrayLength)
+    public static int Array_Clamp(this int a_nIndex, int a_nArrayLength)
     {
         if (a_nIndex < 0)
         {
@@ -1401,7 +1401,7 @@ public static class Plugin_Common
     /// <summary>
     /// a_lTicks must be DateTime ticks built from local time, like those from LossSecond_To_Ticks.
     /// </summary>
-    public static bool Is_End_Time(long a_lTicks)
+    public static bool Is_End_Time(this long a_lTicks)
     {
         DateTime end = DateTime.Now;
         if (end.Ticks > a_lTicks)
@@ -1426,7 +1426,7 @@ public static class Plugin_Common
         return value;
     }
 
-    public static long Ticks_To_LossSecond(long a_lTicks)
+    public static long Ticks_To_LossSecond(this long a_lTicks)
     {
         return Ticks_To_TimeSpan(a_lTicks).Ticks / L_DATE_TIME_TICKS;
     }
@@ -1436,7 +1436,7 @@ public static class Plugin_Common
     /// Turns a countdown in seconds into an absolute local tick deadline, the inverse of
     /// Ticks_To_LossSecond.
     /// </summary>
-    public static long LossSecond_To_Ticks( long a_lLossSecond )
+    public static long LossSecond_To_Ticks( this long a_lLossSecond )
     {
         DateTime due = DateTime.Now;
         due = due.AddTicks(a_lLossSecond * L_DATE_TIME_TICKS);

@@ -834,6 +834,8 @@ public class ChapterSelect_DLG : EzForm
 
 	private short m_i16CurChapter = 1;
 
+	private short m_shCharUnique;
+
 	private int m_i32SelGrade = 1;
 
 	private long m_i64Cost;

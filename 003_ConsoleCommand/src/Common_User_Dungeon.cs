@@ -83,7 +83,7 @@ public static class Common_User_Dungeon
     {
         // Every frame inside a dungeon map, the dialog is reopened once the occupy timer has run
         // out and it is not already shown.
-        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (byte)EMapType.E_MAPTYPE_DUNGEON)
+        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (byte)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
         {
             if(Is_Time_Over(((int)eWARP_MODE.OCCUPY)) == true &&
                 NrTSingleton<FormsManager>.Instance.IsShow(G_ID.USER_DUNGEON_DLG) == false)
@@ -428,7 +428,7 @@ public static class Common_User_Dungeon
     
     public static bool Is_User_Dungeon(int a_nMapType)
     {
-        if(a_nMapType == (int)EMapType.E_MAPTYPE_DUNGEON)
+        if(a_nMapType == (int)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
         {
             return true;
         }
@@ -452,7 +452,7 @@ public static class Common_User_Dungeon
     public static bool Is_Wait(int a_nType)
     {
         // Outside a dungeon map there is never a wait state.
-        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)EMapType.E_MAPTYPE_DUNGEON)
+        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
         {
             // Any decided result puts the dungeon into the wait state, before the timer is
             // checked.
@@ -472,7 +472,7 @@ public static class Common_User_Dungeon
 
     public static bool Is_Wait()
     {
-        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)EMapType.E_MAPTYPE_DUNGEON)
+        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
         {
             short shDungeonID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapIndex;
             byte bySectionID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siSectionID;
@@ -574,7 +574,7 @@ public static class Common_User_Dungeon
         if(Scene.IsCurScene(Scene.Type.GAME) == false)
             return;
 
-        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)EMapType.E_MAPTYPE_DUNGEON)
+        if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
         {
             short shDungeonID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapIndex;
             byte bySectionID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siSectionID;

@@ -15,7 +15,7 @@ public class HotTime_Dlg : EzForm
 
     public override void InitializeComponent()
     {
-        NrTSingleton<UIBaseFileManager>.Instance.LoadUIBaseFile(this, GameDefine.EZENTRY_UI_BASE_PATH + "Event_HotTime_Dlg");
+        NrTSingleton<UIBaseFileManager>.Instance.LoadUIBaseFile(this, "Event/Event_HotTime_Dlg");
         ShowBlackBG();
     }
 

@@ -21,6 +21,7 @@ public class QuestResetUI_DLG : EzForm
     /// list.
     /// </summary>
     private short m_CurChapterUnique;
+    private short m_shCharUnique;
     private UnityForms.Label m_Questreset_gradeinfo_exp;
     private UnityForms.Label m_Questreset_gradeinfo_money;
     private UnityForms.Label m_Questreset_gradeinfo_price;

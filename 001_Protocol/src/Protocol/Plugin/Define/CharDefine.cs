@@ -15,6 +15,8 @@ namespace Protocol.Plugin.Define
 			CHAR_MAPTYPE_MAINMAP = 0,
 			CHAR_MAPTYPE_NORMALMAP = 1,
 			CHAR_MAPTYPE_RIDINGMAP = 2,
+			/// <summary>A user dungeon (occupy dungeon, infinity tower): Common_User_Dungeon.</summary>
+			CHAR_MAPTYPE_DUNGEON = 3,
 		}
 
 		/// <summary>
