@@ -3569,4 +3569,21 @@ public static class Common_Item
 
         return itemList;
     }
+
+    /// <summary>
+    /// The sprite, in the item windows' atlas, of a state of an item icon's parts: the lit rank
+    /// star and the empty one.
+    /// </summary>
+    public static string Get_Str_UISpriteName(Item_UI_IconState.ICON_ITEM_UIESPRITE_STATE a_eState)
+    {
+        switch (a_eState)
+        {
+            case Item_UI_IconState.ICON_ITEM_UIESPRITE_STATE.STAR_ACTIVE:
+                return "Win_I_Star";
+            case Item_UI_IconState.ICON_ITEM_UIESPRITE_STATE.STAR_DEACTIVE:
+                return "Win_I_StarBG";
+        }
+
+        return string.Empty;
+    }
 }

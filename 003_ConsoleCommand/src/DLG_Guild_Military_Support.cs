@@ -90,7 +90,7 @@ public class DLG_Guild_Military_Support : Form
         // The war cap is the constant WAR_MAX plus the sum of WAR_COUNT_UP buff values. At or
         // above this cap, no new support is started.
         int pLimit = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WAR_MAX);
-        pLimit += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, (int)BUFF_EFFECT.WAR_COUNT_UP);
+        pLimit += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, (int)BUFF_ETC_TYPE.BUFF_ETC_WARCOUNT);
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= pLimit)
         {
             NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.UR_FAIL_SANGBYUNG_LIMIT, 0, 0, 0);

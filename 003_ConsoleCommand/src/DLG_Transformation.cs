@@ -220,6 +220,13 @@ public class DLG_Transformation : EzForm
     {
     }
     //---------------------------------------------------------------------------------------------------
+    void AllHideLayer()
+    {
+        // The layers of the layout are the eTYPE numbers, 1 to 4.
+        for (int i = (int)eTYPE.eTYPE_NORMAL; i <= (int)eTYPE.eTYPE_OTHERUSER; ++i)
+            SetShowLayer(i, false);
+    }
+    //---------------------------------------------------------------------------------------------------
     void UpdateNormal()
     {
         // Normal mode also resizes the random bar, scaled by the normal bar's width.

@@ -759,14 +759,14 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
         // A base already at GR_EX gains no rank preview. An earlier branch wins over a later one,
         // so the order of these checks sets which text is shown.
-        if (grade == (int)eGRADE.GR_EX)
+        if (grade == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
         {
             m_lbAddRankExp.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3613");
             m_lbGradeExp.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3613");
             m_dtBaseGradeAddEXP.Visible = false;
             m_dtBaseGradeEXP.SetSize(m_dtBaseEXPBG.width, m_dtBaseEXPBG.height);
         }
-        else if (GradeAfterLearn == (int)eGRADE.GR_EX)
+        else if (GradeAfterLearn == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
         {
             m_lbAddRankExp.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3613");
             m_lbGradeExp.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3613");
@@ -853,7 +853,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
             // Characters already at the maximum level and at GR_EX are skipped in every automatic
             // strategy, since they cannot gain anything.
-            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGRADE.GR_EX)
+            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
                 continue;
 
             // The first character that has a later character of the same kind triggers the
@@ -909,7 +909,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             int Grade2 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(list[i]);
             int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(list[i]);
 
-            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade2 == (int)eGRADE.GR_EX)
+            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade2 == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
                 list.Remove(list[i]);
             else if (Grade < Grade2)
             {
@@ -965,7 +965,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(longdata[i]);
             int Grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdata[i]);
 
-            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGRADE.GR_EX)
+            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
                 continue;
 
             // Only characters above level 2 are considered as the base here.
@@ -998,7 +998,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
             // Only waiting characters with no experience and a grade below GR_B are offered as
             // fodder.
-            if (exp3 <= 0 && grade3 < (int)eGRADE.GR_B)
+            if (exp3 <= 0 && grade3 < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
                 list.Add(longdataWait[j]);
             }
@@ -1037,7 +1037,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(longdataBattle[i]);
             int Grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataBattle[i]);
 
-            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGRADE.GR_EX)
+            if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
                 continue;
 
             if (Select == 0)
@@ -1062,7 +1062,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         {
             long exp3 = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
             int grade3 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
-            if (exp3 <= 0 && grade3 < (int)eGRADE.GR_B)
+            if (exp3 <= 0 && grade3 < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
                 list.Add(longdataWait[j]);
             }

@@ -275,7 +275,7 @@ public class Item_Merge_Dlg : Form
             game_item[icnt].m_nLevel = 5;
             game_item[icnt].m_shRank = 1;
             game_item[icnt].m_Option[0].m_BuffUnique = 7204;
-            game_item[icnt].m_byPosType = (byte)Item.eItem_PosType.POSTYPE_INVEN;
+            game_item[icnt].m_byPosType = (byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY;
             game_item[icnt].m_shPosItem = 0;
         }
 
@@ -301,7 +301,7 @@ public class Item_Merge_Dlg : Form
         }
 
         // 인벤토리에서 해당 아이템으로 합성가능한 아이템 얻기
-        Plugin_Item.GameItem[] item = Common_Item.GetMergeItems((int)Item.eItem_PosType.POSTYPE_INVEN,
+        Plugin_Item.GameItem[] item = Common_Item.GetMergeItems((int)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY,
             m_Item.m_lUnique,
             m_Item.m_lID,
             m_Item.m_shRank);

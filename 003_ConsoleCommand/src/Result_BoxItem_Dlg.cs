@@ -239,7 +239,7 @@ public class Result_BoxItem_Dlg : Form
 			UITexture DT_Itemicon	= _item.Get<UITexture>("DT_Itemicon", i);
 
 			// 숙련 헤사이 일 경우
-			if (Item_Total_Manager.Get_Instance ().Get_Function(boxItem[itemInfoIndex].itemUnique) == (int)Item_Total_Manager.eITEM_FUNCTION.RECRUIT_EMPLACEMENT) {
+			if (Item_Total_Manager.Get_Instance ().Get_Function(boxItem[itemInfoIndex].itemUnique) == (int)Plugin_Item.E_SUPPLY_FUNCTION.SUPPLY_RECRUIT) {
 				DT_Itemicon.mainTexture	= Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(boxItem[itemInfoIndex].itemUnique);
 			} 
 			// 부장 해사이 일 경우

@@ -8,6 +8,16 @@ using UnityForms;
 /// </summary>
 public class Tutorial_Military_Info : EzForm
 {
+	/// <summary>
+	/// The layers of the layout: the process page Init_GenKind shows first, and the military page
+	/// that Add swaps in.
+	/// </summary>
+	enum Control_Layer
+	{
+		PROCESS_LAYER = 1,
+		MILITARY_LAYER = 2,
+	}
+
 	int m_nGen_Kind_1;
 	int m_nGen_Kind_2;
 

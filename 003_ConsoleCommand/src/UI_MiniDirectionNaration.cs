@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class UI_MiniDirectionNaration : UnityForms.EzForm, IUIData
 {
+    /// <summary>
+    /// Layer numbers passed to ShowLayer; the panel opens on its first layer.
+    /// </summary>
+    private enum _LAYER
+    {
+        TYPE_1 = 1,
+    }
+
     UnityForms.Label lblTalkExplain;
     UnityForms.Label lblTalkName_layer1;
     UnityForms.Label lblTalkName_layer2;
