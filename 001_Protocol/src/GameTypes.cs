@@ -195,6 +195,9 @@ public static class GAME_Type
 		E_EMPTY_PACKET_CREATE_ITEM = 5,
 		E_EMPTY_PACKET_TROOP_TUTORIAL = 6,
 		E_EMPTY_PACKET_MAX = 7,
+		// Names the callers (the tutorial arrow's territory steps) use beside the ones above; each a value of its own.
+		TUTORIAL_TERRITORY_GET = 8,
+		TUTORIAL_MAKE = 9,
 	}
 
 	public enum E_GAME_GUIDE

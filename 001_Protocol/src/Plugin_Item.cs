@@ -589,6 +589,8 @@ public static class Plugin_Item
         EQUIP_ITEM_MAX  = 4,        //최대 치
         // A name the callers use beside the ones above; a value of its own.
         SHOES           = 5,
+        AP              = 6,        // the tutorial general window's first treasure slot
+        DP              = 7,        // and its second
     }
 
     public enum E_BOX_TYPE : byte

@@ -125,7 +125,7 @@ public class General_Evolution_Skill_Dlg : Form
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2489"), SYSTEM_MESSAGE_TYPE.OUTPUT_ALAM);
 			return;
 		}
-		Evolution_Skill_Learn_Dlg evolution_Skill_Learn_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Evolution_Skill_Learn_Dlg>(G_ID.EVOLUTION_SKILL_LEARNING_DLG, string.Empty);
+		Evolution_Skill_Learn_Dlg evolution_Skill_Learn_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Evolution_Skill_Learn_Dlg>(G_ID.EVOLUTION_SKILL_LEARN_DLG, string.Empty);
 		evolution_Skill_Learn_Dlg.Init(this.GeneralId, num, this.EvolutionSkillLevelComponents[(int)num].SkillId, (int)this.EvolutionSkillLevelComponents[(int)num].SkillLevel, this.RetainedSoulCount);
 	}
 

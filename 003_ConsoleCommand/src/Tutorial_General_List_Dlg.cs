@@ -246,13 +246,13 @@ public class Tutorial_General_List_Dlg : EzForm
 		// is set. Data holds the skill category to show.
 		if(m_Button_Magic_Info != null ) 
 		{
-			m_Button_Magic_Info.Data = DLG_GenMagicInfo.eSkillCategory.MAGIC;
+			m_Button_Magic_Info.Data = DLG_GenFromInfo.eSkillCategory.MAGIC;
 		}
 		
 		m_Button_Passive_Info = GetControl("Button_Passive_Info") as Button;
 		if(m_Button_Passive_Info != null ) 
 		{
-			m_Button_Passive_Info.Data = DLG_GenMagicInfo.eSkillCategory.BUFF;
+			m_Button_Passive_Info.Data = DLG_GenFromInfo.eSkillCategory.BUFF;
 		}
 
 		m_Button_From_Info = GetControl("Button_From_Info") as Button;
