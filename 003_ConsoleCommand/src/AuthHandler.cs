@@ -176,7 +176,7 @@ public class AuthHandler : AuthServerHandler
 				if( AMHandler.IsTermsConsent == false)
 				{	
 					//정책동의가 안되어있다면 Dlg_Servicd_Agreement 열기
-					MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Service_Agreement>(G_ID.DLG_SERVICE_AGREEMENT);
+					MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Service_Agreement>(G_ID.SERVICE_AGREEMENT_DLG);
 				}
 				else
 				{

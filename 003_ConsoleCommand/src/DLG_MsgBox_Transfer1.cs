@@ -40,7 +40,7 @@ public class DLG_MsgBox_Transfer1 : Form
 		base.Close();
 		if (!AMHandler.IsTermsConsent)
 		{
-			MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Service_Agreement>(G_ID.DLG_SERVICE_AGREEMENT, string.Empty);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Service_Agreement>(G_ID.SERVICE_AGREEMENT_DLG, string.Empty);
 		}
 		else
 		{

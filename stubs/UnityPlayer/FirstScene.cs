@@ -40,6 +40,31 @@ public static class FirstScene
         Splash("WelcomeImage", 1024, 512);
         Splash("WelcomeText", 1024, 128);
 
+        // The game's other scenes loaded whole (the empty main scene StageHelper loads between
+        // stages) hold the same objects, less the splash, and a main camera; a scene added to the
+        // open one brings none.
+        PlayerLoopHost.SceneLoader = name => { if (GameObject.Find("MainFramework") == null) { MainCamera(); MainObjects(); } };
+        return MainObjects();
+    }
+
+    /// <summary>
+    /// The empty main scene's camera (Camera.main), which the avatar stage listens through and
+    /// zooms in and out with its animations "main camera" and "main camera_rewind" (blank clips).
+    /// </summary>
+    static void MainCamera()
+    {
+        var go = new GameObject("Main Camera") { tag = "MainCamera" };
+        go.AddComponent<Camera>();
+        go.AddComponent<AudioListener>();
+        Animation animation = go.AddComponent<Animation>();
+        animation.playAutomatically = false;
+        foreach (string clip in new[] { "main camera", "main camera_rewind" })
+            animation.AddClip(new AnimationClip { name = clip }, clip);
+    }
+
+    /// <summary>The objects every main scene holds; answers the startup object, or null when its script is not in the build.</summary>
+    static GameObject MainObjects()
+    {
         // The NGUI root the windows are put under, and the camera that draws and clicks them.
         var root = new GameObject("UI Root (2D)") { layer = (int)TsLayer.GUI };
         UIRoot uiRoot = root.AddComponent<UIRoot>();

@@ -49,9 +49,10 @@ public class UIToggle : MonoBehaviour
     void Start()
     {
         if (mStarted) return;
+        // As NGUI's: the value is set from the opposite one, so onChange runs once at start.
         mIsActive = !startsActive;
         mStarted = true;
-        Set(startsActive, false);
+        Set(startsActive);
     }
 
     /// <summary>A click turns a checkbox over, and turns a radio button on.</summary>
