@@ -120,6 +120,23 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A receive function is registered under the packet id its name names; one whose name
+        /// names none is never reached. The throne's answers are among those registered.
+        /// </summary>
+        [Fact]
+        public void EveryReceiveFunctionNamesAPacketId()
+        {
+            Type receive = typeof(BaseNet_Game).Assembly.GetType("PROTOCOL.NrReceiveGame");
+            foreach (System.Reflection.MethodInfo method in receive.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                System.Reflection.ParameterInfo[] parameters = method.GetParameters();
+                if (method.ReturnType == typeof(void) && parameters.Length == 1 && parameters[0].ParameterType == typeof(NkDeserializePacket))
+                    Assert.True(Enum.IsDefined(typeof(ePACKET_ID), method.Name), method.Name);
+            }
+            Assert.NotNull(receive.GetMethod(ePACKET_ID.GS_ENTHRONE_BUFF_GIVE_ACK.ToString()));
+        }
+
         private static byte[] ReadExactly(Stream stream, int count)
         {
             byte[] bytes = new byte[count];

@@ -908,6 +908,31 @@ namespace PROTOCOL
 		}
 		#endregion
 
+		#region Evolution
+		/// <summary>
+		/// The evolution skill the learn page asked for: its new level and the souls left go to the
+		/// hero's skill list, when it is open.
+		/// </summary>
+		public static void GS_GENERAL_EVOLUTION_SKILL_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			PROTOCOL.GAME.GS_GENERAL_EVOLUTION_SKILL_ACK kRecv = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_EVOLUTION_SKILL_ACK>();
+			if (kRecv == null)
+			{
+				return;
+			}
+			if (kRecv.ResultCode != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage("GS_GENERAL_EVOLUTION_SKILL_ACK::" + kRecv.ResultCode, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				return;
+			}
+			General_Evolution_Skill_Dlg kDlg = UIMgr.Instance.Get<General_Evolution_Skill_Dlg>(G_ID.GENERAL_EVOLUTION_SKILL_DLG, string.Empty);
+			if (kDlg != null)
+			{
+				kDlg.RenewalLearn(kRecv.EvolutionCount, kRecv.EvolutionSkillIndex, kRecv.EvolutionSkillId, kRecv.EvolutionSkillLevel);
+			}
+		}
+		#endregion
+
 		#region GrothEvent
 		/// <summary>
 		/// 성장이벤트 정보 알림
