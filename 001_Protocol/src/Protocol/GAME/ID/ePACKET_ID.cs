@@ -188,6 +188,8 @@ namespace PROTOCOL.GAME.ID
 		GS_CHATMACRO_NFY = 115,
 		GS_CHATMACRO_SET_ACK = 116,
 		GS_CHAT_REQ = 117,
+		// the answer of the request above, which the files give no number for
+		GS_CHAT_ACK = 60206,
 		GS_CHECK_ITEM_REMAIN_TIME_NFY = 118,
 		GS_CLIENT_INIT_END_NFY = 119,
 		GS_CLIENT_REFRESH_ACK = 120,
@@ -348,11 +350,17 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_ASSIST_SET_REQ = 266,
 		GS_NEWGUILD_CASTLE_POS_REQ = 267,
 		GS_NEWGUILD_CHAT_GET_REQ = 268,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_CHAT_GET_ACK = 60207,
 		GS_NEWGUILD_CREATE_REQ = 269,
 		GS_NEWGUILD_DETAILINFO_REQ = 270,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_DETAILINFO_ACK = 60208,
 		GS_NEWGUILD_GPRANKING_REWARD_GET_NFY = 271,
 		GS_NEWGUILD_INVITELIST_GET_REQ = 272,
 		GS_NEWGUILD_LIST_REQ = 273,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_LIST_ACK = 60209,
 		GS_NEWGUILD_MEMBER_APPLY_REQ = 274,
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ = 275,
 		GS_NEWGUILD_SKILLMEMBER_TIMEINIT_REQ = 276,
