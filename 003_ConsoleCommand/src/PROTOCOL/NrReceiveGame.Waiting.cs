@@ -5,8 +5,9 @@ namespace PROTOCOL
 {
     /// <summary>
     /// Answers whose handling the asking side keeps: the world map's resource menu (the target
-    /// tile's occupant, before an attack), the hero's evolution skill list (the reset), and the
-    /// battle (the lord's AI order and the forced targets).
+    /// tile's occupant, before an attack), the hero's evolution skill list (the reset), the second
+    /// password's confirm window (the code sent), and the battle (the lord's AI order and the
+    /// forced targets).
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -47,6 +48,34 @@ namespace PROTOCOL
             if (dlg != null)
             {
                 dlg.RenewalReset(packet.EvolutionCount);
+            }
+        }
+
+        /// <summary>
+        /// The code for the second password was sent to the phone: the confirm window (loaded under
+        /// any of its ids) starts its countdown.
+        /// </summary>
+        public static void WS_SECONDPASS_ACCREDIT_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.WORLD.WS_SECONDPASS_ACCREDIT_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.WORLD.WS_SECONDPASS_ACCREDIT_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.Result != 0)
+            {
+                Main_UI_SystemMessage.ADDMessage("WS_SECONDPASS_ACCREDIT_ACK::" + packet.Result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+                return;
+            }
+            G_ID[] ids = new G_ID[] { G_ID.CERTI_DLG, G_ID.DLG_SECONDPASS_CONFIRM, G_ID.DLG_SencondPass_Confirm };
+            for (int i = 0; i < ids.Length; i++)
+            {
+                DLG_SencondPass_Confirm dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(ids[i]) as DLG_SencondPass_Confirm;
+                if (dlg != null)
+                {
+                    dlg.StartTime();
+                    return;
+                }
             }
         }
 
