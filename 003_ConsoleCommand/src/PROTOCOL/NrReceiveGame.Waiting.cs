@@ -6,8 +6,8 @@ namespace PROTOCOL
     /// <summary>
     /// Answers whose handling the asking side keeps: the world map's resource menu (the target
     /// tile's occupant, before an attack), the hero's evolution skill list (the reset), the second
-    /// password's confirm window (the code sent), and the battle (the lord's AI order and the
-    /// forced targets).
+    /// password's confirm window (the code sent), the trader (an offer bought), and the battle (the
+    /// lord's AI order and the forced targets).
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -77,6 +77,26 @@ namespace PROTOCOL
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// An offer of the trader was bought: the offers as they stand after it go to TradeManager,
+        /// whose after-buy flag the trade window polls.
+        /// </summary>
+        public static void GS_CHAR_TRADE_ITEM_ADD_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.GS_CHAR_TRADE_ITEM_ADD_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GS_CHAR_TRADE_ITEM_ADD_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.result != 0 || packet.data == null)
+            {
+                Main_UI_SystemMessage.ADDMessage("GS_CHAR_TRADE_ITEM_ADD_ACK::" + packet.result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+                return;
+            }
+            PROTOCOL.GS_CHAR_TRADE_SET_NFY data = packet.data;
+            TradeManager.SetDataAfterBuy(data.listSettingTime, data.refreshCount, data.refreshCost, data.itemUnique, data.itemNum, data.needItem_Unique, data.needItem_Num, data.view_Cash, data.isSpecial, data.slotColor);
         }
 
         public static void GS_BATTLE_AICONTROLTYPE_ACK(NkDeserializePacket kDeserializePacket)
