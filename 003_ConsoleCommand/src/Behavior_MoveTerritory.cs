@@ -31,7 +31,7 @@ public class Behavior_MoveTerritory : EventTriggerItem_Behavior
 
 		if (NrTSingleton<SeasonManager>.Instance.GetSeason() == 2)
 		{
-			MainTop_Dlg dlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.FUNCTION_TOP_DLG);
+			MainTop_Dlg dlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 			if (dlg != null)
 			{
 				if (NrTSingleton<UserData>.Instance.CastleWall.GetFireEndTime() < Plugin_Common.GetCurTime())
@@ -108,13 +108,13 @@ public class Behavior_MoveTerritory : EventTriggerItem_Behavior
 		// afterwards.
 		NrTSingleton<BGM_Register>.Instance.Clear();
 
-		MainLeft_Dlg mainLeft = Hud_Dlg.GetMenu<MainLeft_Dlg>(G_ID.MAIN_LEFT_DLG);
+		MainLeft_Dlg mainLeft = Hud_Dlg.GetMenu<MainLeft_Dlg>(G_ID.MAINLEFT_DLG);
 		if (mainLeft != null)
 		{
 			mainLeft.Refresh();
 		}
 
-		MainBottom_Dlg dlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAIN_BOTTOM_DLG);
+		MainBottom_Dlg dlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
 		if (dlg != null)
 		{
 			dlg.Refresh();

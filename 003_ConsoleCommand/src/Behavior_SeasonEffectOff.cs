@@ -17,7 +17,7 @@ public class Behavior_SeasonEffectOff : EventTriggerItem_Behavior
 		if(worldDlg == null)
 			return;
 
-		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAIN_HUD_TOP_DLG);
+		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 		if(topUi != null)
 		{
 			BaseEffect _seasonEffect = topUi.SEASONEFFECT;

@@ -15,7 +15,7 @@ public class Behavior_SeasonEffectOn : EventTriggerItem_Behavior
 		if(worldDlg == null)
 			return;
 
-		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAIN_HUD_TOP_DLG);
+		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 		if(topUi != null)
 		{
 			// Replaces the season effect first and then refreshes the world background to match.
@@ -53,7 +53,7 @@ public class Behavior_SeasonEffectOn : EventTriggerItem_Behavior
 	public override bool IsVaildValue()
 	{
 		// The step counts as valid only while the top HUD exists and holds a season effect.
-		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAIN_HUD_TOP_DLG);
+		MainTop_Dlg topUi = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 		if(topUi == null)
 			return false;
 

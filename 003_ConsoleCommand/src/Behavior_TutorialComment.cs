@@ -179,7 +179,7 @@ public class Behavior_TutorialComment : EventTriggerItem_Behavior
 
 		if (formID == G_ID.SKILL_FORM)		// 무사귀장 퀘스트 중에 스킬트리에서 버튼 위치를 알아야 하는 경우
 		{
-			DlgGoonzuSkillTree skillTree = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZU_BG_SKILLTREE_DLG);
+			DlgGoonzuSkillTree skillTree = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
 			if (skillTree != null)
 			{
 				DlgGoonzuSkillBase skillBase = skillTree.GetCurrentSelectedSkillBase();
@@ -194,7 +194,7 @@ public class Behavior_TutorialComment : EventTriggerItem_Behavior
 		}
 		else if ((int)formID >= (int)G_ID.RESEARCH_FORM && (int)formID <= (int)G_ID.RESEARCH_FORM_END)	// 무사집무실 Research 폼의 버튼 위치를 알아야 하는 경우
 		{
-			DlgStaffOffice staffOffice = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>(G_ID.RESEARCHCENTER_DLG);
+			DlgStaffOffice staffOffice = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>(G_ID.DLG_STAFF_OFFICE);
 			if (staffOffice != null)
 			{
 				// Form IDs from RESEARCH_FORM to RESEARCH_FORM_END map to research tab indexes

@@ -148,7 +148,7 @@ public class Behavior_UIEffectOn : EventTriggerItem_Behavior
 		// 예외 처리. 스킬트리가 갖고있는 현재 스킬 베이스 데이터 바인드를 참조해서 찾는다.
 		if(formID == G_ID.TUTORIAL_DECK_CHANGE_DLG)
 		{
-			DlgGoonzuSkillTree tutorialGS = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZUSKILLTREE_DLG);
+			DlgGoonzuSkillTree tutorialGS = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
 
 			if(tutorialGS != null)
 			{
@@ -171,7 +171,7 @@ public class Behavior_UIEffectOn : EventTriggerItem_Behavior
 		// 예외 처리. 연구소 현황판의 경우에는 세부 연구들인 현재 슬롯 베이스 데이터 바인드를 참조해서 찾는다.
 		else if((int)formID >= 407 && (int)formID <= 412) /* D_2. ~ D_6. 연구소 조질 뎁 드래그 & 클릭 */
 		{
-			DlgStaffOffice staffOffice = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>(G_ID.STAFFOFFICE_DLG);
+			DlgStaffOffice staffOffice = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>(G_ID.DLG_STAFF_OFFICE);
 
 			if(staffOffice != null)
 			{

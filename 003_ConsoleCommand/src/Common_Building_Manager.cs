@@ -758,7 +758,7 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static void Get_TimeReward(int a_nCellPos)
 	{
-		DLG_MsgBox_GetItem getItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_GetItem>(G_ID.M_MSG_GETITEM_DLG, string.Empty);
+		DLG_MsgBox_GetItem getItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_GetItem>(G_ID.DLG_TIME_REWARD_GETITEM, string.Empty);
 		if (Plugin_Item.Get_Item_Area(Time_RewardManager.GetRewardItemUnique()) == Plugin_Item.E_ITEM_AREA.PIECE)
 		{
 			getItemDlg.Set_PieceItemInfo(Time_RewardManager.GetRewardItemUnique(), Time_RewardManager.GetRewardItemNum());

@@ -527,7 +527,7 @@ public class DLG_Guild_Assist_Info : Form
 		if (info == null)
 			return;
 
-		DLG_MsgBox_CureAssistCancel msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_CureAssistCancel>(G_ID.GUILD_CURE_ASSIST_CANCEL_BOX, string.Empty);
+		DLG_MsgBox_CureAssistCancel msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_CureAssistCancel>(G_ID.DLG_MSGBOX_CURE_ASSIST_CANCEL, string.Empty);
 
 		if (null != msgBox)
 			msgBox.SetData(info.i64InfoID);

@@ -560,7 +560,7 @@ public class DLG_MGMG_Buy : Form
 		// 경고창 여부에 따라
 		if(jobInfo.warning)
 		{
-			DLG_MsgBox_MGMG msgBoxForm	= MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_MGMG>(G_ID.MGMG_MSGBOX_DLG, "");
+			DLG_MsgBox_MGMG msgBoxForm	= MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_MGMG>(G_ID.DLG_MsgBox_MGMG, "");
 			msgBoxForm.ShowJobBuy(jobInfo.unique, jobInfo.cost);
 		}
 		else

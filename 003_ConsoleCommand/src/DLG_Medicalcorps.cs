@@ -826,7 +826,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 		// isAssistReq is set by OnClickAssist and reset only in OnInitData.
 		if (this.isAssistReq)
 		{
-			DLG_MsgBox_CureAssistCall assistCall = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_CureAssistCall>(G_ID.RESOURCE_ASSIST_CALL_DLG, string.Empty);
+			DLG_MsgBox_CureAssistCall assistCall = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_CureAssistCall>(G_ID.DLG_MSGBOX_CURE_ASSIST_CALL, string.Empty);
 			if (assistCall != null)
 			{
 				// Once assist is requested, time healing goes through the assist dialog, which

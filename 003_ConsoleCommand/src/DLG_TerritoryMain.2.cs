@@ -619,7 +619,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			break;
 		case 26:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Resource_Info_Mobile>(G_ID.RESOURCE_INFO_DLG_M, string.Empty);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Resource_Info_Mobile>(G_ID.RESOURCE_INFO_DLG, string.Empty);
 			break;
 		// Type 27 opens the function buttons without playing any sound.
 		case 27:

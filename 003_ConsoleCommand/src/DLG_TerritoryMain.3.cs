@@ -706,7 +706,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		// is gone, the last cached mainBottom_dlg is kept.
 		Hud_Dlg hud = MonoBehaviour_Singleton< UIMgr >.Instance.Get< Hud_Dlg >( ( G_ID )( DLG_KEY.F_HUD_MENU ) );
 		if( hud != null && hud.bottomMenu != null )
-			mainBottom_dlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAIN_BOTTOM_DLG);
+			mainBottom_dlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
 
 		m_arrCellData[ a_nCellpos ].SetLayer( a_nLayer, a_bShow);
 		switch (a_nLayer)

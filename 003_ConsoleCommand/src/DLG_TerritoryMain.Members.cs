@@ -618,7 +618,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	private void OnClickHallOfBattle(UITextButton obj)
 	{
 		Set_Visible_Button();
-		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.COLOSSEUM_MAIN_DLG);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Colosseum_Main_DLG>(G_ID.COLOSSEUM_MAIN_DLG);
 		NrTSingleton<ColosseumManager>.Instance.Send_GS_COLOSSEUM_INFO_GET_REQ();
 	}
 
@@ -636,7 +636,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	private void OnExpedition(UITextButton obj)
 	{
 		Set_Visible_Button();
-		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.EXPEDITION_MAIN_DLG);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<ExpeditionMain_Dlg>(G_ID.EXPEDITION_MAIN_DLG);
 	}
 
 	private void On_OpenSoldierInfoDLG(UITextButton obj)

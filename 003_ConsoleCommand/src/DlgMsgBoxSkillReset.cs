@@ -365,7 +365,7 @@ public class DlgMsgBoxSkillReset : Form
                 {
                     // Reset only reloads the tree from the saved data on the client; no packet is
                     // sent.
-                    DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZUSKILL_BASE_DLG);
+                    DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
                     if (dlg_GoonzuSkillTreeBase != null)
                     {
                         dlg_GoonzuSkillTreeBase.SetData((eGOONZU_SKILL_TAB_TYPE)m_i32TabIdx);
@@ -395,7 +395,7 @@ public class DlgMsgBoxSkillReset : Form
                 //탭 이동 취소 //스킬트리 입장 취소
             case eGOONZU_SKILL_MSGBOX_TYPE.SKILL_MSGBOX_GO_CHANGEDATA:
                 {
-                    MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZUSKILL_BASE_DLG);
+                    MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_GOONZU_SKILL_TREE);
 
                     MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZUSKILL_INFO_DLG);
                     base.Close();
@@ -429,7 +429,7 @@ public class DlgMsgBoxSkillReset : Form
                                 }
                         }
 
-                        DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZUSKILL_BASE_DLG);
+                        DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
                         if (dlg_GoonzuSkillTreeBase != null)
                         {
                             dlg_GoonzuSkillTreeBase.SetSelectTabIdx(m_i32TabIdx);
@@ -437,7 +437,7 @@ public class DlgMsgBoxSkillReset : Form
                     }
                     else
                     {
-                        DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZUSKILL_BASE_DLG);
+                        DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
                         if (dlg_GoonzuSkillTreeBase != null)
                         {
                             dlg_GoonzuSkillTreeBase.SetPrevTabIdx();
@@ -465,7 +465,7 @@ public class DlgMsgBoxSkillReset : Form
             // matches the shown tree.
             case eGOONZU_SKILL_MSGBOX_TYPE.SKILL_MSGBOX_GO_NEXTTAB:
                 {
-                    DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.GOONZUSKILL_BASE_DLG);
+                    DlgGoonzuSkillTree dlg_GoonzuSkillTreeBase = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgGoonzuSkillTree>(G_ID.DLG_GOONZU_SKILL_TREE);
                     if (dlg_GoonzuSkillTreeBase != null)
                     {
                         dlg_GoonzuSkillTreeBase.SetPrevTabIdx();

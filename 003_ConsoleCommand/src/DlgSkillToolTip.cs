@@ -435,7 +435,7 @@ public class DlgSkillToolTip : Form
         // pool, meaning some edit is pending.
         bool bShowOkCancelBtn = !( myCharInfo.GetSkillPoint() == myCharInfo.GetSkillPointTemp() );
         DlgGoonzuSkillTree pGoonzuSkillTree =
-            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.GOONZUSKILL );
+            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.DLG_GOONZU_SKILL_TREE );
         if( pGoonzuSkillTree != null )
         {
             pGoonzuSkillTree.UpdateData();
@@ -533,7 +533,7 @@ public class DlgSkillToolTip : Form
         myCharInfo.SetSkillPointTemp( pSkillPoint + 1 );
 
         DlgGoonzuSkillTree pGoonzuSkillTree =
-            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.GOONZUSKILL );
+            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.DLG_GOONZU_SKILL_TREE );
 
         bool bShowOkCancelBtn = !( myCharInfo.GetSkillPoint() == myCharInfo.GetSkillPointTemp() );
 
@@ -595,7 +595,7 @@ public class DlgSkillToolTip : Form
 
         bool bShowOkCancelBtn = !( myCharInfo.GetSkillPoint() == myCharInfo.GetSkillPointTemp() );
         DlgGoonzuSkillTree pGoonzuSkillTree =
-            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.GOONZUSKILL );
+            MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.DLG_GOONZU_SKILL_TREE );
         if( pGoonzuSkillTree != null )
         {
             pGoonzuSkillTree.UpdateData();
@@ -669,7 +669,7 @@ public class DlgSkillToolTip : Form
         if(bMaxLevel == false && 0 < m_listErrorSkillKind.Keys.Count )
         {
             DlgGoonzuSkillTree pGoonzuSkillTree =
-                MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.GOONZUSKILL );
+                MonoBehaviour_Singleton< UIMgr >.Instance.Get< DlgGoonzuSkillTree >( G_ID.DLG_GOONZU_SKILL_TREE );
 
             if( pGoonzuSkillTree != null )
             {

@@ -25,22 +25,22 @@ public class FocusEffect
         switch (windowID)
         {
             case G_ID.MAIN_BOTTOM_DLG:
-                MainBottom_Dlg bDlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAIN_BOTTOM_DLG);
+                MainBottom_Dlg bDlg = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
                 form = bDlg;
                 break;
 
             case G_ID.MAIN_TOP_DLG:
-                MainTop_Dlg tDlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAIN_TOP_DLG);
+                MainTop_Dlg tDlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
                 form = tDlg;
                 break;
 
             case G_ID.MAIN_LEFT_DLG:
-                MainLeft_Dlg lDlg = Hud_Dlg.GetMenu<MainLeft_Dlg>(G_ID.MAIN_LEFT_DLG);
+                MainLeft_Dlg lDlg = Hud_Dlg.GetMenu<MainLeft_Dlg>(G_ID.MAINLEFT_DLG);
                 form = lDlg;
                 break;
 
             case G_ID.MAIN_RIGHT_DLG:
-                MainRight_Dlg rDlg = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAIN_RIGHT_DLG);
+                MainRight_Dlg rDlg = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
                 form = rDlg;
                 break;
 

@@ -42,7 +42,7 @@ internal class InvenRefreshLock
             invenTooltip.RefreshItemInfo();
         }
 
-        var mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.TOPRIGHT_DLG);
+        var mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
         if (null != mainRight)
         {
             var matched = Common_Item.IsItemPieceMakePossbile();

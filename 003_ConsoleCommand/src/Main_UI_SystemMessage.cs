@@ -330,7 +330,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		base.container.isFormBg = false;
 		base.container.isTopDepth = true;
 		uiType = UI_TYPE.ST_U;
-		MainTop_Dlg menu = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.INFO_BAR);
+		MainTop_Dlg menu = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 		if (null != menu)
 		{
 			top_Y = menu.GetPositionY();

@@ -769,17 +769,17 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 			NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.MOVEMAP_DLG);
 		}
 		// Follow Char Dlg
-		if (true == NrTSingleton<UnityForms.FormsManager>.Instance.IsForm(G_ID.FOLLOW_CHAR))
+		if (true == NrTSingleton<UnityForms.FormsManager>.Instance.IsForm(G_ID.MAIN_UI_FOLLOW_CHAR))
 		{
 			// <Dlg Off>
 			if ( true == _bUpChangeSiz )
 			{
-				NrTSingleton<UnityForms.FormsManager>.Instance.Hide(G_ID.FOLLOW_CHAR);
+				NrTSingleton<UnityForms.FormsManager>.Instance.Hide(G_ID.MAIN_UI_FOLLOW_CHAR);
 			}
 			// <Dlg Sizing>
 			else
 			{
-				Main_UI_FollowChar form = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.FOLLOW_CHAR) as Main_UI_FollowChar;
+				Main_UI_FollowChar form = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.MAIN_UI_FOLLOW_CHAR) as Main_UI_FollowChar;
 				if (null != form)
 				{
 					form.ChangeSize(GUICamera.width, GUICamera.height);

@@ -140,7 +140,7 @@ public class OthersWarManager : NrTSingleton<OthersWarManager>, IUpdateable
 		{
 			if (( CountMyEnemyAlarm() ) > 0)
 			{
-				MainTop_Dlg menuTopMain = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MENU_TOP);
+				MainTop_Dlg menuTopMain = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 				if (menuTopMain != null)
 				{
 					menuTopMain.SetCautionEffect();
@@ -151,7 +151,7 @@ public class OthersWarManager : NrTSingleton<OthersWarManager>, IUpdateable
 		{
 			if (CountMyEnemyAlarm() <= 0)
 			{
-				MainTop_Dlg menuTopMain = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MENU_TOP);
+				MainTop_Dlg menuTopMain = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 				if (menuTopMain != null)
 				{
 					menuTopMain.DestroyCautionEffect();
@@ -160,7 +160,7 @@ public class OthersWarManager : NrTSingleton<OthersWarManager>, IUpdateable
 		}
 		#endregion
 
-		MainRight_Dlg menuMainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MENU_MAINRIGHT);
+		MainRight_Dlg menuMainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
 		if (menuMainRight != null)
 		{
 			menuMainRight.UpdateOthersWarList();

@@ -131,7 +131,7 @@ public class Pub_Dlg : Form, IUpdateable
     /// </summary>
     public override void OnClose()
     {
-        DLG_GenFromInfo dLGGenFromInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_GenFromInfo>(G_ID.DLG_GENF_FROM_INFO, string.Empty);
+        DLG_GenFromInfo dLGGenFromInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_GenFromInfo>(G_ID.DLG_GenFromInfo, string.Empty);
         if (dLGGenFromInfo != null && dLGGenFromInfo.isVisible)
         {
             dLGGenFromInfo.Close();
@@ -797,7 +797,7 @@ public class Pub_Dlg : Form, IUpdateable
 
         Debug.LogError("구입 메시지창");
         
-        var dlgMsBoxUILackGunball = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_Lack_Gunball>(G_ID.DLG_MSGBOX_LACK_GUNBALL, string.Empty);
+        var dlgMsBoxUILackGunball = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_Lack_Gunball>(G_ID.MSGBOX_LACK_GUNBALL, string.Empty);
         if (dlgMsBoxUILackGunball != null)
         {
             // The graph is a scene mesh drawn on the GUI layer, not a UI widget, so it is hidden
@@ -893,7 +893,7 @@ public class Pub_Dlg : Form, IUpdateable
         Vector2 loc = new Vector2(140f, -120f);
         
         var dlgGenFromInfo =
-            MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_GenFromInfo>(G_ID.DLG_GENF_FROM_INFO, string.Empty);
+            MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_GenFromInfo>(G_ID.DLG_GenFromInfo, string.Empty);
 
         if (dlgGenFromInfo != null && dlgGenFromInfo.isVisible)
         {
@@ -914,7 +914,7 @@ public class Pub_Dlg : Form, IUpdateable
         else
         {
             var dlgGenFromInfo2 =
-                MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_GenFromInfo>(G_ID.DLG_GENF_FROM_INFO, string.Empty);
+                MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_GenFromInfo>(G_ID.DLG_GenFromInfo, string.Empty);
 
             if (dlgGenFromInfo2 != null)
             {

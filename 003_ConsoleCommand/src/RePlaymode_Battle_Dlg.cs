@@ -279,7 +279,7 @@ public class RePlaymode_Battle_Dlg : EzForm
         m_La_AttSquad = GetControl("La_AttSquad") as Label;
         m_La_DefSquad = GetControl("La_DefSquad") as Label;
 
-        MainTop_Dlg mainTop = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAIN_TOP);
+        MainTop_Dlg mainTop = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
         if(mainTop != null)
         {
             m_Top_Y = mainTop.container.formUI.transform.localPosition.y;

@@ -216,7 +216,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 			}
 		}
 
-		MainTop_Dlg dlgHud = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.HUD);
+		MainTop_Dlg dlgHud = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 		if (dlgHud != null)
 		{
 			dlgHud.SeasonEffectChange();

@@ -178,7 +178,7 @@ public class SystemChatDlg : EzForm
 		if(dlg != null){}
 		
 		// The follow-chat form is resized with the same screen size.
-		Main_UI_FollowChar dlgTarget = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAIN_UI_FOLLOWCHAT) as Main_UI_FollowChar;
+		Main_UI_FollowChar dlgTarget = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAIN_UI_FOLLOW_CHAR) as Main_UI_FollowChar;
 		if(null != dlgTarget)
 			dlgTarget.ChangeSize(screenwidth, screenheight);
 	}

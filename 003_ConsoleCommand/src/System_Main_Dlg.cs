@@ -97,7 +97,7 @@ public class System_Main_Dlg : Form
 
 	private void OnClickServerSelect( UITextButton obj )
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Server_Select>( G_ID.DLG_SERVERSELECT_CONTROL );
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Server_Select>( G_ID.DLG_SERVER_SELECT );
 	}
 
 	public override void OnShow()

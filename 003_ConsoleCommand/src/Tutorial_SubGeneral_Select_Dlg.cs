@@ -519,7 +519,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_FORGE_MODE)
             {
-                Forge_Dlg dlg2 = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.STRENGTH_DLG, string.Empty);
+                Forge_Dlg dlg2 = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
                 if (dlg2 != null)
                 {
                     dlg2.SetGeneral(nrGeneral);
@@ -1480,7 +1480,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
 		}
 		else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_FORGE_MODE)
 		{
-		    Forge_Dlg dlg = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.STRENGTH_DLG, string.Empty);
+		    Forge_Dlg dlg = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
 			if (dlg != null)
 			{
 				String subStatString = string.Empty;

@@ -101,7 +101,7 @@ public class World_Hideout_SubDlg : RAID.IObserver
 
 			if (m_portrait == null)
 			{
-				m_portrait = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_RaidPortrait_Dlg>(G_ID.WORLD_RAIDPORTRAIT_DLG);
+				m_portrait = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_RaidPortrait_Dlg>(G_ID.PORTRAIT_RAID);
 				m_portrait.layer = (int)UnityDefine.TsLayer.NPC;
 				// Parenting the portrait under the marker makes it move and hide together with the
 				// marker.

@@ -413,7 +413,7 @@ namespace PROTOCOL
 					NrTSingleton<NrTable_Scout_General_Manager>.Instance.MuteAmbientSound(true);
 				}
 				NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
-				MainRight_Dlg menu = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.HUD_RIGHT_DLG);
+				MainRight_Dlg menu = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
 				if (menu != null)
 				{
 					// The hero list has changed, so the HUD count of heroes that can be upgraded

@@ -142,7 +142,7 @@ namespace PROTOCOL
                         NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GCI_DLG);
 
                         // 부장 편성 가능 갯수 갱신.
-                        MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.HUD2_DLG);
+                        MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
                         if (mainRight != null)
                         {
                             // Recruiting changes which heroes can be upgraded, so the count on the
@@ -418,7 +418,7 @@ namespace PROTOCOL
                 // GCI 부장 목록 갱신.
                 NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GCI_DLG);
 
-                MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.HUD2_DLG);
+                MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
                 if (mainRight != null)
                 {
                     int nPossibleCnt = NrTSingleton<NrCharacterManager>.Instance.GetUpgradePossibleNum();
@@ -479,7 +479,7 @@ namespace PROTOCOL
 				}
 
 				// 부장 편성 가능 갯수 갱신.
-				MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.HUD2_DLG);
+				MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
 				if (mainRight != null)
 				{
 					int cnt = NrTSingleton<NrCharacterManager>.Instance.GetUpgradePossibleNum();
@@ -549,7 +549,7 @@ namespace PROTOCOL
 				}
 
 				// 부장 편성 가능 갯수 갱신.
-				MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.HUD2_DLG);
+				MainRight_Dlg mainRight = Hud_Dlg.GetMenu<MainRight_Dlg>(G_ID.MAINRIGHT_DLG);
 				if (mainRight != null)
 				{
 					int cnt = NrTSingleton<NrCharacterManager>.Instance.GetUpgradePossibleNum();
@@ -605,7 +605,7 @@ namespace PROTOCOL
 				}
 
 				{
-					MainTop_Dlg kDlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.HUD1_DLG);
+					MainTop_Dlg kDlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 					if( kDlg != null )
 					{
 						kDlg.SetCharacterImage((eCOUNTRY)kRecv.m_Country);
