@@ -763,6 +763,14 @@ public class FormContainer
                 case G_ID.MAILBOX_DLG: path = "Mail/dlg_mail_mobile"; break;
                 case G_ID.LOADINGSPIN_DLG: path = "Login/DLG_Reconnect"; break;
                 case G_ID.GENERAL_LIST_DLG: path = "General/dlg_general_list_mobile"; break;
+                case G_ID.MESSAGEBOX_TERRITORY:
+                case G_ID.TERRITORYMSGBOX_DLG:
+                case G_ID.TERRITORY_BATTLE_READY_DLG:
+                case G_ID.TERRITORY_MESSAGEBOX_DLG:
+                case G_ID.TERRITORY_MESSAGE_BOX:
+                case G_ID.TERRITORY_MESSAGE_BOX_P:
+                case G_ID.TERRITORY_MSGBOX:
+                case G_ID.TERRITORY_MSGBOX_DLG:
                 case G_ID.MSGBOX_TERRITORY_DLG: path = "Territory/DLG_Territory_MessageBox"; break;
                 case G_ID.BUILDING_DETAIL_DLG: path = "Territory/dlg_build_detail_mobile"; break;
                 case G_ID.BUILDLIST_DLG: path = "Territory/dlg_buildlist_mobile"; break;
@@ -790,6 +798,10 @@ public class FormContainer
                 case G_ID.MSGBOX_BIG_DLG:
                 case G_ID.MSGBOXUI_DLG:
                 case G_ID.MSGBOX_NOCLOSE_DLG:
+                case G_ID.COMM_MSGBOX:
+                case G_ID.MSG_BOX_86:
+                case G_ID.MSG_UI:
+                case G_ID.SYSTEM_LOGOUT_DLG:
                 case G_ID.SYSTEMMSGBOX_DLG: path = "Common/DLG_SubConfirm_mobile"; break;
                 case G_ID.SYSTEM_ACCOUNT_DLG: path = "system_option/dlg_System_Account_Mobile"; break;
                 case G_ID.SYSTEM_CHARRESET_MENU_DLG: path = "System_Option/dlg_system_CharReset_mobile"; break;

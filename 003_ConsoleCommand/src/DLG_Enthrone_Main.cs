@@ -324,7 +324,7 @@ public class DLG_Enthrone_Main : Form
 				// this screen and the isles view close so the map stays visible.
 				world_Main_Dlg.ShowEnthroneFlag();
 			}
-			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_FLAG_SET_MENU_DLG) is DLG_World_Flag_SetMenu dLG_World_Flag_SetMenu)
+			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu dLG_World_Flag_SetMenu)
 			{
 				dLG_World_Flag_SetMenu.SetBuildingKind(buildingKind);
 			}

@@ -470,7 +470,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
 	public void RefreshLebelCellPos(UnityEngine.Vector2 _center)
 	{
-		DLG_World_Flag_SetMenu flagSetMenu = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.WORLD_FLAGMENU_SETMENU) as DLG_World_Flag_SetMenu;
+		DLG_World_Flag_SetMenu flagSetMenu = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.WORLD_FLAG_SET_MENU) as DLG_World_Flag_SetMenu;
 		if (flagSetMenu != null)
 		{
 			flagSetMenu.SetCoord(_center);
