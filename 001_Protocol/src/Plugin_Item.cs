@@ -256,27 +256,28 @@ public static class Plugin_Item
         INVEN_USE_END,
         MARKET = 100,
         MAX_POSTYPE,
-        // Names the callers use beside the ones above; each a value of its own.
-        INVENTORY = 102,
+        // The slot-table names Common_Item's GetItem/SetItem switch on and index s_caItem[19, 700]
+        // with: one each for the 13 bags GetPosType fills (1..8, 14..18), so every bag reads back.
+        INVENTORY = INVEN_NORMAL,
         // The inventory window's tabs (tab index + 1), read as the bags they show.
         POS_INVENTORY = INVEN_NORMAL,
         POS_EQUIPMENT = INVEN_EQUIPPED,
         POS_PIECE = INVEN_PIECE,
-        EQUIP = 106,
-        QUICKSLOT = 107,
-        WAREHOUSE = 108,
-        USERINFO = 109,
-        ENERGY = 110,
-        PET = 111,
-        MOVE = 112,
-        ITEM_PIECE_SLOT = 113,
-        ITEM_PIECE_TAB = 114,
-        RECEIPT = 115,
-        ITEM_GENERAL_PIECE_SLOT = 116,
-        ITEM_GENERAL_PIECE_TAB = 117,
-        GENERAL = 118,
-        INVENCHNAGE = 119,
+        EQUIP = INVEN_EQUIPPED,
+        QUICKSLOT = INVEN_RICE,
+        WAREHOUSE = INVEN_WOOD,
+        USERINFO = INVEN_COPPER,
+        ENERGY = INVEN_IRON,
+        PET = INVEN_GOLD,
+        MOVE = INVEN_DRAGONBALL,
+        ITEM_PIECE_SLOT = INVEN_PIECE,
+        ITEM_PIECE_TAB = ITEM_MOOHONSTONE_WI,
+        RECEIPT = ITEM_MOOHONSTONE_CHOK,
+        ITEM_GENERAL_PIECE_SLOT = ITEM_MOOHONSTONE_O,
+        ITEM_GENERAL_PIECE_TAB = ITEM_MOOHONSTONE_OTHERS,
+        INVENCHNAGE = 119,          // Send_Item_Move: types up to here are storage, GENERAL lies past it
         ITEMPOST_INSTANCE = 120,    // the instance (dungeon) inventory a quest opens
+        GENERAL = 121,
     }
 
     public enum E_ITEM_AREA

@@ -939,7 +939,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         {
             byte GeneralPos = NrTSingleton<NrCharacterManager>.Instance.GetGeneralPosType(list[i]);
 
-            if(GeneralPos == (int)eGENERAL_POS_TYPE.WAIT)
+            if(GeneralPos == (int)eGENERAL_POSTYPE.eGPT_READY)
                 list.Remove(list[i]);
         }
 

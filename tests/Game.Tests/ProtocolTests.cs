@@ -120,6 +120,32 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// An item the server puts in the normal bag (INVEN_NORMAL) reads back through the bag the
+        /// inventory window's first tab asks for (POS_INVENTORY), slot by slot and as a list.
+        /// </summary>
+        [Fact]
+        public void ItemInTheNormalBagReadsBackThroughTheInventoryTab()
+        {
+            Plugin_Item.GameItem item = new Plugin_Item.GameItem();
+            item.m_lID = 9001;
+            item.m_lUnique = 600101;
+            item.m_byPosType = (byte)Plugin_Item.E_ITEM_POSTYPE.INVEN_NORMAL;
+            item.m_shPosItem = 3;
+            item.m_nNum = 2;
+            try
+            {
+                Common_Item.SetItem(item);
+
+                Assert.Same(item, Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY, (short)3));
+                Assert.Contains(item, Common_Item.GetItems((byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY));
+            }
+            finally
+            {
+                Common_Item.ClearItem();
+            }
+        }
+
         private static byte[] ReadExactly(Stream stream, int count)
         {
             byte[] bytes = new byte[count];

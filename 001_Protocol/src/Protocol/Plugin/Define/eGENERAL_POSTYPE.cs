@@ -1,12 +1,13 @@
 namespace Protocol.Plugin.Define
 {
 	/// <summary>
-	/// The eGENERAL_POSTYPE values that packets and tables carry; each member has a value of its own.
+	/// Where a general stands (NrGeneral.GetPosType). 0 is waiting, the normal position the files
+	/// test with GetPosType() != 0; Common_Item.Can_EquipItem_General tries 1, the battle line, first.
 	/// </summary>
 	public enum eGENERAL_POSTYPE
 	{
-		eGPT_BATTLE_USED = 0,
-		eGPT_READY = 1,
+		eGPT_READY = 0,
+		eGPT_BATTLE_USED = 1,
 		eGPT_RESERVE_DEAD = 2,
 	}
 }
