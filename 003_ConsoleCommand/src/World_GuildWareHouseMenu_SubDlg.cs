@@ -483,7 +483,7 @@ public class World_GuildWareHouseMenu_SubDlg
 		// The war slot cap is the base constant plus buff bonuses. Example: a base of 3 with a +1
 		// buff allows 4 concurrent wars, so the check blocks at a count of 4.
 		int nWarMaxNum = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WAR_MAX_NUM_1);
-		nWarMaxNum += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0,BUFFKIND.IS_ADD_WAR_NUM_GUILDBUILDING);
+		nWarMaxNum += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0,(int)BUFF_ETC_TYPE.BUFF_ETC_WARCOUNT);
 		
 		if( NrTSingleton<WarManager>.Instance.GetWarCount() >= nWarMaxNum )
 		{
@@ -519,7 +519,7 @@ public class World_GuildWareHouseMenu_SubDlg
 		}
 		
 		int nWarMaxNum = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WAR_MAX_NUM_1);
-		nWarMaxNum += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0,BUFFKIND.IS_ADD_WAR_NUM_GUILDBUILDING);		
+		nWarMaxNum += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0,(int)BUFF_ETC_TYPE.BUFF_ETC_WARCOUNT);		
 
 		if( NrTSingleton<WarManager>.Instance.GetWarCount() >= nWarMaxNum )
 		{
