@@ -4,5 +4,5 @@
 /// </summary>
 public enum eCHARKIND_ATB : long
 {
-	CA_RequestFollow = 1L << 20,
+	CA_RequestFollow = 1L << 22,	// clear of CharKindBit's battery bits (20, 21)
 }

@@ -89,5 +89,19 @@ namespace Game.Tests
             Assert.Empty(cells);
             Assert.Equal(-3, map.GetPathFinderFast().FindPath(0, 0, 2, 1, ref cells));
         }
+
+        /// <summary>
+        /// The kind table's attribute text sets the bits the callers test by name: "NPC" the NPC
+        /// bit, and a battery kind is not taken for one that asks to follow.
+        /// </summary>
+        [Fact]
+        public void KindAttributeTextSetsTheNamedBits()
+        {
+            NkATB_Manager atb = NrTSingleton<NkATB_Manager>.Instance;
+            Assert.Equal((long)DefineGlobal.CHARACTER_ATB.NPC, atb.ParseCharATB("NPC"));
+            long battery = atb.ParseCharATB("ACTIVE_ATTACK_BATTERY");
+            Assert.Equal(CharKindBit.ACTIVE_ATTACK_BATTERY, battery);
+            Assert.Equal(0L, battery & (long)eCHARKIND_ATB.CA_RequestFollow);
+        }
     }
 }
