@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -71,6 +73,20 @@ namespace Game.Tests
 
             Assert.Equal(5, answer);
             Assert.True(box.isDestory);
+        }
+
+        [Fact]
+        public void EveryFormIdTheFactoryTiesToAClassNameMakesThatWindow()
+        {
+            // The factory finds a window's class by its name, so a name that no window class
+            // bears would leave the id's window null.
+            var classes = (Dictionary<G_ID, string>)typeof(CCreateFormFactory_User)
+                .GetField("s_FormClass", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (KeyValuePair<G_ID, string> entry in classes)
+            {
+                Type type = typeof(CCreateFormFactory_User).Assembly.GetType(entry.Value);
+                Assert.True(type != null && typeof(EzForm).IsAssignableFrom(type) && !type.IsAbstract, entry.Key + " -> " + entry.Value);
+            }
         }
     }
 }
