@@ -145,7 +145,7 @@ public class AuthHandler : AuthServerHandler
 			// go to the store or quit.
 			if( TKConfig.I.IsAppUpdate )
 			{					
-				MobileLoginDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.START_MOBILE_LOGIN);
+				MobileLoginDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN);
 				if( dlg != null ) 
 					dlg.SetLoginButtonEnable(true);
 
@@ -299,7 +299,7 @@ public class AuthHandler : AuthServerHandler
 		GameMessage.MsgHandler.Handle("Failed_Login_Process");
 
 		MonoBehaviour_Singleton<UIMgr>.Instance.Close( G_ID.LOGIN_CHOCIE_MOBILE_DLG );
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<MobileLoginDlg>(G_ID.START_MOBILE_LOGIN);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN);
 	}
 
 	public override void OnAuthLogin_3P2( CU_3P2_AUTHKEY_LOGIN_ACK packet )

@@ -28,7 +28,7 @@ public class Behavior_DialogueSystemExcute : EventTriggerItem_Behavior
             return false;
         }
 
-        DialogueDLG DialogueDLG = UIMgr.Instance.Open<DialogueDLG>(G_ID.DLG_DIALOGUE, string.Empty);
+        DialogueDLG DialogueDLG = UIMgr.Instance.Open<DialogueDLG>(G_ID.DLG_Dialogue, string.Empty);
 
         if (DialogueDLG == null)
             return false;

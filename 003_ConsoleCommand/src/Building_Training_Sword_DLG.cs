@@ -439,7 +439,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private void OnClickBuyResource(UITextButton obj)
 	{
 		int iID = (int)obj.data;
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.MESSAGEBOX_CUSTOMITEM, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			this.m_grid.gameObject.SetActive(false);
@@ -460,7 +460,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void CloseProcess(object obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.MESSAGEBOX_CUSTOMITEM, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			dLG_CustomUserItem.Close();

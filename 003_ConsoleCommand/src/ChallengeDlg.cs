@@ -658,7 +658,7 @@ public class ChallengeDlg : Form
 		ChallengeTable.RewardInfo[] rewardInfo = NrTSingleton<ChallengeManager>.Instance.GetChallengeRewards(challengeUnique);
 		
 
-		Challenge_Reward detail = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Challenge_Reward>(G_ID.CHALLENGE_REWARD_DLG, string.Empty);
+		Challenge_Reward detail = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Challenge_Reward>(G_ID.DLG_Challenge_reward, string.Empty);
 		if (detail == null)
 			return;
 
@@ -701,7 +701,7 @@ public class ChallengeDlg : Form
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.CHALLENGE_DLG, "BT_Reward", obj.data);
 		
 		// The mission sound is skipped while the level-up dialog is open.
-		if(null == MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgCharLevelup>(G_ID.CHAR_LEVELUP_DLG))
+		if(null == MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgCharLevelup>(G_ID.DLG_CHAR_LEVELUP))
             TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "MISSION_COMPLETE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 	}
 	#endregion
@@ -728,7 +728,7 @@ public class ChallengeDlg : Form
 		if (obj == null)
 			return;
 
-		Challenge_CompleteDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Challenge_CompleteDLG>(G_ID.CHALLENGE_COMPLETE_DLG, string.Empty);
+		Challenge_CompleteDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Challenge_CompleteDLG>(G_ID.DLG_Challenge_Complete, string.Empty);
 		dlg.SetChallengeGroup((ChallengeManager.GROUP)obj.data);
 		dlg.Show(); 
 
@@ -848,7 +848,7 @@ public class ChallengeDlg : Form
 		}
 
 		//도전과제 완료 창을 닫음.
-		UnityForms.EzForm dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.CHALLENGE_COMPLETE_DLG);
+		UnityForms.EzForm dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.DLG_Challenge_Complete);
 		if (dlg != null)
 		{
 			dlg.Close();

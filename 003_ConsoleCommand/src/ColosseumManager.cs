@@ -698,7 +698,7 @@ public class ColosseumManager : NrTSingleton<ColosseumManager>
 	public void Start_ColosseumBattle()
 	{
 		// Battle Dlg Open
-		StoryModeBattleDlg battleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
+		StoryModeBattleDlg battleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		
 		StoryModeBattleDlg.eMode Mode = StoryModeBattleDlg.eMode.FIVE_VS_FIVE;
 		string enemyName = TKString.NEWString(m_EnemyDetailInfo.szCharName);
@@ -756,13 +756,13 @@ public class ColosseumManager : NrTSingleton<ColosseumManager>
 		Debug.LogError(resultInfo.result);
 		
 		// Battle Dlg Close
-		StoryModeBattleDlg battleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
+		StoryModeBattleDlg battleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		battleDlg.Close();
 
 		MonoBehaviour_Singleton<EffectLayerMgr>.Instance.SetFormEffectVisiable(G_ID.COLOSSEUM_MAIN_DLG, -1, false);
 		
 		// Battle Result Dlg Open
-		StoryModeBattleResultDlg resultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleResultDlg>(G_ID.STORY_MODE_BATTLE_RESULT_DLG);
+		StoryModeBattleResultDlg resultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result);
 		if( resultDlg != null )
 		{
 			StoryModeBattleResultDlg.PVPResultInfo resultInfo2 = new StoryModeBattleResultDlg.PVPResultInfo();

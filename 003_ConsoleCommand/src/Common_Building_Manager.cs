@@ -2035,7 +2035,7 @@ public static class Common_Building_Manager
 		{
 			messageBoxDlg.Close();
 		}
-		DLG_Vip vipDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Vip>(G_ID.VIP_DLG, string.Empty);
+		DLG_Vip vipDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Vip>(G_ID.DLG_VIP, string.Empty);
 		if (vipDlg != null)
 		{
 			vipDlg.Show();
@@ -2183,7 +2183,7 @@ public static class Common_Building_Manager
 		}
 		else
 		{
-			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			string message = "해당건물에 진행중인 작업이 없습니다. (임시)";
 			notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 		}
@@ -2206,7 +2206,7 @@ public static class Common_Building_Manager
 		case 7:
 			if (Common_Building_Manager.Is_LastCollect_End_Time(a_nCellPos))
 			{
-				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 				string message = "해당건물에 진행중인 작업이 없습니다. (임시)";
 				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}

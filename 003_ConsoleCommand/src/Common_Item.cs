@@ -703,7 +703,7 @@ public static class Common_Item
             guildBuildingSkillDlg.Set_MineItemNum();
         }
 
-		DLG_MGMG_Buy dlgMgmgBuy = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MGMG_Buy>(G_ID.MGMG_BUY_DLG, string.Empty);
+		DLG_MGMG_Buy dlgMgmgBuy = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MGMG_Buy>(G_ID.dlg_MGMG_Buy, string.Empty);
 		if (dlgMgmgBuy != null)
 		{
 			dlgMgmgBuy.SetGoldRemain();
@@ -1285,9 +1285,9 @@ public static class Common_Item
                         // This function opens a dialog and returns without sending. Which dialog
                         // depends on whether the character's init cooldown is still running.
                         if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetInitCoolTime() > Plugin_Common.GetCurTime())
-                            MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_CharReset_Menu_Dlg>(G_ID.SYSTEM_RESET_MENU_DLG);
+                            MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_CharReset_Menu_Dlg>(G_ID.SYSTEM_CHARRESET_MENU_DLG);
                         else
-                            MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgCharResetInfo>(G_ID.DLG_CHAR_RESET_INFO);
+                            MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgCharResetInfo>(G_ID.DLG_CHARRESET_INFO);
 
                         return;
 

@@ -444,7 +444,7 @@ public class DLG_BuffState : Form, IUpdateable
 					DLG_Notify_Message_mobile.SetNotifyMsg(NrTSingleton<TableText>.Instance.GetTextByNotify("857"));
 					return;
 				}
-				DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOMUSEITEM);
+				DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 				if (dLG_CustomUserItem != null)
 				{
 					dLG_CustomUserItem.SetUseGold(available: false);

@@ -279,7 +279,7 @@ public class DLG_Build_List : Form
         {
             return;
         }
-        Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.GOODS_BUY_DLG, string.Empty);
+        Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
         if (store_Dlg == null)
         {
             return;
@@ -706,7 +706,7 @@ public class DLG_Build_List : Form
     private void OnClickSlideBuy(UITextButton obj)
     {
         int itemUnique = (int)obj.data;
-        DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.USER_ITEMLIST, string.Empty);
+        DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
         if (dLG_CustomUserItem != null)
         {
             dLG_CustomUserItem.SetItemListResource(itemUnique);

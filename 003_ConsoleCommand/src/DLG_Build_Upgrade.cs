@@ -302,7 +302,7 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickAddMaterial(UITextButton obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOMITEMUSE_DLG, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			int unique = (int)obj.data;

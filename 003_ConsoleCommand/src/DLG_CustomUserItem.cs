@@ -441,7 +441,7 @@ public class DLG_CustomUserItem : Form
 
 			// Opens a dialog of this type again only to close it at once. Keep this step, and keep
 			// it after Close(), when changing how an empty list shuts the dialog.
-			DLG_CustomUserItem Dlg_Temp = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOMUSERITEM_DLG, string.Empty);
+			DLG_CustomUserItem Dlg_Temp = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 			Dlg_Temp.Close();
 		}
 		// Set after the first build whether or not the list was empty. This is what stops later
@@ -494,7 +494,7 @@ public class DLG_CustomUserItem : Form
                         }
                         else
                         {
-                            MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.BUYITEM_POPUP, string.Empty);
+                            MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG, string.Empty);
                             if (Dlg != null)
                             {
                                 dlg.Close();
@@ -532,7 +532,7 @@ public class DLG_CustomUserItem : Form
             STORE_ITEM si = NrTSingleton<StoreManager>.Instance.GetItemByKind((int)itemKind);
             if (si != null)
             {
-                MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.BUYITEM_POPUP, string.Empty);
+                MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG, string.Empty);
                 if (Dlg != null)
                 {
                     Dlg.SetData(si);
@@ -569,7 +569,7 @@ public class DLG_CustomUserItem : Form
                 STORE_ITEM store_item = NrTSingleton<StoreManager>.Instance.GetStore((int)storeItemId);
                 if (store_item != null)
                 {
-                    MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.BUYITEM_POPUP, string.Empty);
+                    MsgBox_BuyItem_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG, string.Empty);
                     if (Dlg != null)
                     {
                         Dlg.SetData(store_item);

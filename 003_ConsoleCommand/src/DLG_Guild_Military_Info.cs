@@ -776,7 +776,7 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
             return;
         }
 
-        Select_Sol_Dlg selectSol = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOLDIER_DLG, string.Empty);
+        Select_Sol_Dlg selectSol = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
         if (selectSol != null)
         {
             selectSol.SetAllyBattleGatherJoin(alybattleInfo);

@@ -97,7 +97,7 @@ public class DLG_Guild_Military_Support : Form
             return;
         }
 
-        Select_Sol_Dlg pDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECTSOLDEER);
+        Select_Sol_Dlg pDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG);
 
 
         if (pDlg != null)

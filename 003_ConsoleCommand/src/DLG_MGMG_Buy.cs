@@ -481,7 +481,7 @@ public class DLG_MGMG_Buy : Form
 		// click does nothing.
 		if( NrTSingleton<ContentLimitManager>.Instance.Get_IsShow_Cash_Tap() )
 		{
-			Store_Dlg store_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_MAIN,"");
+			Store_Dlg store_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG,"");
 			if(store_dlg != null)
 			{
 				store_dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);

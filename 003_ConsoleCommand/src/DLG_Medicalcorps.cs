@@ -845,7 +845,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 	{
 		int index = (int)obj.data;
 		TsLog.Log("OnClickSolImg " + index, new object[0]);
-		DLG_MsgBox_SolFire solFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.DLG_MSG_SOLFIRE, string.Empty);
+		DLG_MsgBox_SolFire solFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.DLG_SOLFIRE, string.Empty);
 		if (solFire != null)
 		{
 			solFire.SetData(this.soldierList[index].SOLKind, this.solNumList[index], this.soldierList[index].Sol_Cnt, this.soldierList[index].PosType);
@@ -1061,7 +1061,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 	private void OnClickBuyResource(UITextButton obj)
 	{
 		int itemUnique = (int)obj.data;
-		DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOMUSERITEM, string.Empty);
+		DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dlg != null)
 		{
 			dlg.SetItemListResource(itemUnique);
@@ -1102,7 +1102,7 @@ public class DLG_Medicalcorps : Form, IUpdateable
 	private void CloseProcess(object obj)
 	{
 		// Closing this screen also closes any open resource item dialog opened from it.
-		DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOMUSERITEM, string.Empty);
+		DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dlg != null)
 		{
 			dlg.Close();

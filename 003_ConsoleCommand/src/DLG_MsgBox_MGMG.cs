@@ -35,7 +35,7 @@ public class DLG_MsgBox_MGMG : Form
 	private void OnClickOK(UITextButton obj)
 	{
 		short seller = 0;
-		DLG_MGMG_Buy buyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MGMG_Buy>(G_ID.MGMG_BUY_DLG, string.Empty);
+		DLG_MGMG_Buy buyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MGMG_Buy>(G_ID.dlg_MGMG_Buy, string.Empty);
 		if (buyDlg != null)
 		{
 			seller = buyDlg.GetCurrentSeller();

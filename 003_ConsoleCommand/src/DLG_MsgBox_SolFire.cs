@@ -252,7 +252,7 @@ public class DLG_MsgBox_SolFire : Form
 		{
 			// Passes the refund to the soldier info dialog before the request is sent, if that
 			// dialog exists.
-			DLG_Soldier_Info_Moblie info = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_MOBILE_DLG);
+			DLG_Soldier_Info_Moblie info = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_DLG);
             if (info != null)
                 info.SetAcquireResource(_nAquireRice, _nAquireWood, _nAquireCooper, _nAquireIron);
 

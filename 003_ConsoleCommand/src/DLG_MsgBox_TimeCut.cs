@@ -131,7 +131,7 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 
     public static void DlgRefresh()
 	{
-		DLG_MsgBox_TimeCut dLG_MsgBox_TimeCut = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MsgBox_TimeCut>(G_ID.CUT_TIME_DLG, string.Empty);
+		DLG_MsgBox_TimeCut dLG_MsgBox_TimeCut = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MsgBox_TimeCut>(G_ID.DLG_MSGBOX_TIMECUT, string.Empty);
 		if (dLG_MsgBox_TimeCut != null)
 		{
 			dLG_MsgBox_TimeCut.RefreshSetting();

@@ -164,7 +164,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
             return;
         }
 
-        StoryModeDlg stroy_mode_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG);
+        StoryModeDlg stroy_mode_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main);
         // While the story mode dialog exists the level-up dialog is not opened, and the pending
         // level is kept.
         if (stroy_mode_dlg != null)
@@ -1277,7 +1277,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
         }
 
         // The dialog is opened through UIMgr each time, and the message is queued on it.
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.Set_MessageType(a_eMsgType, a_strText, IsChatShow , IsGuildChatShow );
@@ -1301,7 +1301,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
             return;
         }
 
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.Set_MessageType(a_eMsgType, a_strText, 0, 0, 0, false, seDomainKey, seCategoryKey, seAudioKey);
@@ -1313,7 +1313,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
     /// </summary>
     public static void SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE a_eMsgType, string[] a_strText, int[] a_nItemUniques, int[] a_nItemCount)
     {
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.Set_MessageType(a_eMsgType, a_strText, a_nItemUniques, a_nItemCount);
@@ -1322,7 +1322,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
 
     public static void SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE _Type, string a_strMessage, eCOMMON_NOTIFY_IMAGE_TYPE _imgType, int a_nData2)
     {
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.Set_MessageType(_Type, a_strMessage, _imgType, a_nData2);
@@ -1332,7 +1332,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
     public static void SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE _Type, string a_strMessage, int a_nData, int a_nData2, long a_lData,
                                     bool isAfterInit = false, string seDomainKey = "", string seCategoryKey = "", string seAudioKey = "")
     {
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.Set_MessageType(_Type, a_strMessage, a_nData, a_nData2, a_lData, isAfterInit, seDomainKey, seCategoryKey, seAudioKey);
@@ -1341,7 +1341,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
 
     public static void SetBuildingImgNotifyMsg(string strFmt, int buildingKind, int buildingLv, string seDomainKey = "", string seCategoryKey = "", string seAudioKey = "" , bool isAfterInit = false )
     {        
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
            dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eBUILDING_IMAGE_MSG, strFmt, buildingKind, buildingLv, 0, isAfterInit, seDomainKey, seCategoryKey, seAudioKey);
@@ -1458,7 +1458,7 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
     {
         // Open returns the notify dialog, which owns the level-up handoff. If it cannot be opened,
         // the level-up dialog is opened directly.
-        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
+        DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
         if (dlg != null)
         {
             dlg.SetCharLevelUp_Lv(charLevel);

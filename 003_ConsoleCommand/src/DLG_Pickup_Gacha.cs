@@ -592,6 +592,6 @@ public class DLG_Pickup_Gacha : Form
 	private void OnClickBtnHelp(UITextButton obj)
 	{
 		ToastMsgBoxOff();
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<StatInfo_Dlg>(G_ID.STATINFO_DLG, string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<StatInfo_Dlg>(G_ID.DLG_STAT_INFO, string.Empty);
 	}
 }

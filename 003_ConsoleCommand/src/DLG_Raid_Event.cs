@@ -413,7 +413,7 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			{
 				// The scroll view is hidden under the help dialog and shown again when it closes.
 				this.NLB_Rank.gameObject.SetActive(false);
-				DLG_Raid_Help dLGRaidHelp = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Raid_Help>(G_ID.RAID_HELP_DLG, string.Empty);
+				DLG_Raid_Help dLGRaidHelp = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Raid_Help>(G_ID.HELP_RAID, string.Empty);
 				dLGRaidHelp.CloseEvent = (object sender) => this.NLB_Rank.gameObject.SetActive(true);
 			};
 		}

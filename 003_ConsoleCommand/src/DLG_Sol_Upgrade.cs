@@ -306,7 +306,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
         if (obj.data == null)
             return;
 
-        Store_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_P, string.Empty);
+        Store_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
 
         if (dlg == null)
             return;
@@ -987,7 +987,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
         
         Close();
 
-        DLG_Soldier_Info_Moblie sol_infodlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_P, string.Empty);
+        DLG_Soldier_Info_Moblie sol_infodlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_DLG, string.Empty);
         
         if (sol_infodlg != null)
             sol_infodlg.Close();
@@ -999,7 +999,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
 
         Close();
 
-        DLG_Soldier_Info_Moblie sol_infodlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_P, string.Empty);
+        DLG_Soldier_Info_Moblie sol_infodlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_DLG, string.Empty);
 
         if (sol_infodlg != null)
             sol_infodlg.Close();
@@ -1040,7 +1040,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
     {
         int kind = (int)obj.data;
  
-        DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.ITEM_USE_CUSTOM, string.Empty);
+        DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
         if (dlg != null)
         {
             dlg.SetItemListResource(kind);
@@ -1059,7 +1059,7 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
 
     void CloseProcess(object obj)
     {
-        DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.ITEM_USE_CUSTOM, string.Empty);
+        DLG_CustomUserItem dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 
         if (dlg != null)
         {

@@ -875,7 +875,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void OnClickFireSol(UITextButton obj)
 	{
 		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
-		DLG_MsgBox_SolFire dLG_MsgBox_SolFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.MSGBOX_SOLFIRE_DLG, string.Empty);
+		DLG_MsgBox_SolFire dLG_MsgBox_SolFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.DLG_SOLFIRE, string.Empty);
 		if (dLG_MsgBox_SolFire != null)
 		{
 			dLG_MsgBox_SolFire.SetData(nrSoldierInfo.SOLKind, 0, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
@@ -907,7 +907,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			// visible.
 			if (soldierInfo != null && soldierInfo.Sol_Cnt < 10)
 			{
-				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 				{
 					string tMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
@@ -922,7 +922,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				int num = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
 				if (num == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == num)
 				{
-					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOLDIER_UPGRADE_DLG, string.Empty);
+					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
 					if (dLG_Sol_Upgrade != null)
 					{
 						dLG_Sol_Upgrade.InitData((int)obj.data, 47);
@@ -932,7 +932,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		else if (!Plugin_Common.Is_End_Time(building.BuildingTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if (dLG_Notify_Message_mobile2 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
 				string tMessage2 = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
@@ -941,7 +941,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		else if (!Plugin_Common.Is_End_Time(building.LastCollectTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if (dLG_Notify_Message_mobile3 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
 				string tMessage3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
@@ -954,7 +954,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	{
 		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
 		TsLog.Log("OnClickTrapDestroy " + nrSoldierInfo.SOLKind, new object[0]);
-		DLG_MsgBox_TrapFire dLG_MsgBox_TrapFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TrapFire>(G_ID.MSGLBOX_TRAPFIRE_DLG, string.Empty);
+		DLG_MsgBox_TrapFire dLG_MsgBox_TrapFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TrapFire>(G_ID.DLG_TRAPFIRE, string.Empty);
 		if (dLG_MsgBox_TrapFire != null)
 		{
 			// The trap count is passed as both the second and third argument.
@@ -1058,7 +1058,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		if (num > 0)
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOMAL_NOTIFY_MESSAGE_DLG, string.Empty);
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if (dLG_Notify_Message_mobile != null)
 			{
 				// With two or more resources, all four arrays are passed for the list form. With

@@ -175,7 +175,7 @@ public class DLG_SpecialChallenge : EzForm
 	#region Event Callback
 	void OnClickAllClearInfo(IUIObject obj)
 	{
-		DLG_SpecialChallenge_Complete dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_SpecialChallenge_Complete>(G_ID.CHALLENGE_SPECIAL_COMPLETE, string.Empty);
+		DLG_SpecialChallenge_Complete dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_SpecialChallenge_Complete>(G_ID.DLG_SpecialChallenge_Complete, string.Empty);
 		if (dlg != null)
 		{
 			dlg.SetChallengeGroup(ChallengeManager.GROUP.SPECIAL);
@@ -188,7 +188,7 @@ public class DLG_SpecialChallenge : EzForm
 	/// </summary>
 	void OnClickAllClear(IUIObject obj)
 	{
-		DLG_SpecialChallenge_Complete dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_SpecialChallenge_Complete>(G_ID.CHALLENGE_SPECIAL_COMPLETE, string.Empty);
+		DLG_SpecialChallenge_Complete dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_SpecialChallenge_Complete>(G_ID.DLG_SpecialChallenge_Complete, string.Empty);
 		if (dlg != null)
 		{
 			dlg.SetChallengeGroup(ChallengeManager.GROUP.SPECIAL);

@@ -58,7 +58,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		if (flag && building.BuildingStatus != 0)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("838");
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NT_DLG, string.Empty);
+			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			// The confirm message is only filled in while the auto-message dialog is hidden.
 			// Otherwise the notify dialog is opened but left without text.
 			if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
@@ -321,7 +321,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	{
 		UITextButton uITextButton = obj;
 		Set_Visible_Button();
-		DLG_Build_List dLG_Build_List = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILD_LIST_DLG, string.Empty);
+		DLG_Build_List dLG_Build_List = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
 		int index = (int)uITextButton.data;
 		if (dLG_Build_List != null)
 		{
@@ -387,7 +387,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void TimeRewardEndButton(UITextButton obj)
 	{
-		DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NT_DLG, string.Empty);
+		DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 		if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("588");

@@ -469,9 +469,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void OnClickStoryMode(UITextButton obj)
 	{
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STORY_MODE_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DLG_StoryMode_Main))
 		{
-			MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>(G_ID.STORY_MODE_DLG);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>(G_ID.DLG_StoryMode_Main);
 		}
 
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORYMODE_DLG, "BT_BuildingBtn0");

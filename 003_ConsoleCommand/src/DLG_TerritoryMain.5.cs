@@ -326,7 +326,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	public void ShowPickupGachaEvent()
 	{
-		DLG_Pickup_Gacha dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Pickup_Gacha>(G_ID.PICKUP_GACHA_DLG);
+		DLG_Pickup_Gacha dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA);
 		
 		// 현재 픽업 뽑기 상점 패킷 요청
 		GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ tSendPacket = new GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ();
@@ -338,7 +338,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	{
 		Set_Visible_Button();
 
-		Trade_ExchangeShop_Dlg exchangeShopDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGESHOP_2DLG);
+		Trade_ExchangeShop_Dlg exchangeShopDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGESHOP_DLG);
 		if (exchangeShopDlg != null)
 		{
 			GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE exchangeType = GAME_Type.eITEM_EXCHANGE_CATEGORY_TYPE.ATTSTONE;
@@ -376,7 +376,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 		if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() <= 0)
 		{
-			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG);
+			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
 			// With no guild, a notice is shown instead, unless the notify dialog is already
 			// visible.
 			if (dlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.NOTIFY_MESSAGE_DLG))

@@ -312,7 +312,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		if( 0 >= nextIdx)
 		{	//본부 레벨이 더 이상 업되지 않는다.
 			
-			var dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.NOTIFY_MESSAGE_MOBILE, string.Empty);
+			var dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if(dlg != null && MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.NOTIFY_MESSAGE) == false)
 				dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE , NrTSingleton<TableText>.Instance.GetTextByNotify("832"));
 			
@@ -347,7 +347,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
         // null and fail at u.btn.
         if (obj != null)
         {
-            DLG_Build_Upgrade dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_Upgrade>(G_ID.BUILD_UPGRADE);
+            DLG_Build_Upgrade dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_Upgrade>(G_ID.BUILDING_UPGRADE_DLG);
             dlg.InitData((int)u.btn.data);
 
             dlg.Open<DLG_Build_Upgrade>();
@@ -368,7 +368,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	{
 		var btn = obj as UITextButton;
         
-		DLG_Build_Detail dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_Detail>(G_ID.BUILD_DETAIL);
+		DLG_Build_Detail dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_Detail>(G_ID.BUILDING_DETAIL_DLG);
 		dlg.InitData((int)btn.data);
 		dlg.container.Open<DLG_Build_Detail>();
 		Set_Visible_Button();

@@ -355,10 +355,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
         int warning = NrTSingleton<UserData>.Instance.Restrict.GetWarning();
         if (warning > 0)
         {
-            Dlg_Restriction dlg_Resriction = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Dlg_Restriction>(G_ID.RESTRICTION_DLG);
+            Dlg_Restriction dlg_Resriction = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Dlg_Restriction>(G_ID.DLG_RESTRICTION);
             if (dlg_Resriction == null)
             {
-                dlg_Resriction = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Dlg_Restriction>(G_ID.RESTRICTION_DLG);
+                dlg_Resriction = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Dlg_Restriction>(G_ID.DLG_RESTRICTION);
                 dlg_Resriction.SetRestriction((byte)warning, 0);
             }
         }

@@ -280,7 +280,7 @@ public class DLG_Vip : Form, IUpdateable
         InitVipData();
         SetListBoxLevel();
 
-        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.ITEM_CUSTOM_DLG);
+        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
         if (item != null)
         {
             item.SetListBoxItem();
@@ -381,13 +381,13 @@ public class DLG_Vip : Form, IUpdateable
     {
         Close();
 
-        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.ITEM_CUSTOM_DLG);
+        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
         if (item != null)
         {
             item.Close();
         }
 
-        DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_VipToolTip>(G_ID.VIP_TOOLTIP);
+        DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_VipToolTip>(G_ID.DLG_VIPToolTip);
         if (tip != null)
         {
             tip.Close();
@@ -404,13 +404,13 @@ public class DLG_Vip : Form, IUpdateable
 
     void OnClickBg(UITextButton obj)
     {
-        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.ITEM_CUSTOM_DLG);
+        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
         if (item != null)
         {
             item.CloseAnimation();
         }
 
-        DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_VipToolTip>(G_ID.VIP_TOOLTIP);
+        DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_VipToolTip>(G_ID.DLG_VIPToolTip);
         if (tip != null)
         {
             tip.Close();
@@ -501,7 +501,7 @@ public class DLG_Vip : Form, IUpdateable
     }
     void OnClickBuffActive(UITextButton obj)
     {
-        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.ITEM_CUSTOM_DLG);
+        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
         if (item != null)
         {
             item.SetItemListByFuncId(Plugin_Item.E_SUPPLY_FUNCTION.PREMIUM_AUTOMATIC_REPULSE);
@@ -633,7 +633,7 @@ public class DLG_Vip : Form, IUpdateable
     /// <param name="obj"></param>
     void OnClickBuyExp(UITextButton obj)
     {
-        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.ITEM_CUSTOM_DLG);
+        DLG_CustomUserItem item = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
         if (item != null)
         {
             item.SetItemListByFuncId(Plugin_Item.E_SUPPLY_FUNCTION.STAMINA);
@@ -750,7 +750,7 @@ public class DLG_Vip : Form, IUpdateable
         NrDataVipDetail iteminfo = obj.clickData as NrDataVipDetail;
         if (iteminfo != null)
         {
-            DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_VipToolTip>(G_ID.VIP_TOOLTIP);
+            DLG_VipToolTip tip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_VipToolTip>(G_ID.DLG_VIPToolTip);
             if (tip != null)
             {
                 tip.SetData(iteminfo);

@@ -174,7 +174,7 @@ public class DLG_World_AllyUserMenu
 		if (m_unit_info == null)
 			return;
 
-		DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO);
+		DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
 		if (dlg != null)
 		{
 			dlg.SetTargetID(m_unit_info.unit_id);
@@ -191,7 +191,7 @@ public class DLG_World_AllyUserMenu
 		if (m_unit_info == null || m_AllyBattleIDs.Count == 0)
 			return;
 
-		DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO);
+		DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
 		if (dlg != null)
 		{
 			dlg.SetTargetID(m_unit_info.unit_id);

@@ -276,7 +276,7 @@ public class DLG_World_Npc_Castle_Menu : Form
     }
     public void OnOkScout(object obj)
     {
-        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.SCOUT_MSGBOX_DLG);
+        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT_DLG);
         if (dlg != null)
         {
             dlg.Set(unitInfo);

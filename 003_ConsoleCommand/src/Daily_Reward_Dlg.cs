@@ -371,7 +371,7 @@ public class Daily_Reward_Dlg : Form , IUpdateable
 		// Effects are hidden while the sub-dialog is open and shown again through its close event.
 		HideEffect();
 
-		Daily_Reward_Detail_Dlg subForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Daily_Reward_Detail_Dlg>(G_ID.DLG_DAILYREWARD_DETAIL, "");
+		Daily_Reward_Detail_Dlg subForm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Daily_Reward_Detail_Dlg>(G_ID.DAILY_REWARD_DETAIL_DLG, "");
 		subForm.CloseEvent = (sender) =>
 		{
 			ShowEffect();

@@ -288,7 +288,7 @@ public class DlgActiveSkill : Form, IUpdateable
 		if(CheckActiveSkill(illust) == false)
 			return;
 
-		DlgMsgBoxUseActiveSkill frm		= MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxUseActiveSkill>( G_ID.MSGBOX_USE_ACTIVE_SKILL, string.Empty );
+		DlgMsgBoxUseActiveSkill frm		= MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxUseActiveSkill>( G_ID.DLG_MSGBOX_USE_ACTIVE_SKILL, string.Empty );
 		if(frm != null)
 		{
 			// The check runs again when the confirm box calls OnUseActiveSkill, because state may

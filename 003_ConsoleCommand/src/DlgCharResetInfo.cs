@@ -298,7 +298,7 @@ public class DlgCharResetInfo : Form
     private void OnClickReset(UITextButton obj)
     {
         // Opens the reset dialog in premium mode; nothing happens if it fails to load.
-        System_CharReset_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<System_CharReset_Dlg>(G_ID.CHARRESET_DLG, string.Empty);
+        System_CharReset_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<System_CharReset_Dlg>(G_ID.SYSTEM_CHARRESET_DLG, string.Empty);
         if (null != dlg)
         {
             dlg.SetInitType(System_CharReset_Dlg.eInitType.Premium);

@@ -211,7 +211,7 @@ public class DlgGoonzuSkillTree : Form, IUpdateable
 
 	private DlgMsgBoxSkillReset OpenMsgBox(eGOONZU_SKILL_MSGBOX_TYPE type, int i32TabIdx, int i32PrevTabIdx)
 	{
-		DlgMsgBoxSkillReset msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxSkillReset>(G_ID.GOONZUSKILLTREE_RESET_DLG, string.Empty);
+		DlgMsgBoxSkillReset msgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxSkillReset>(G_ID.DLG_MSGBOX_SKILL_RESET, string.Empty);
 		if (msgBox != null)
 		{
 			msgBox.SetData(type, i32TabIdx, i32PrevTabIdx);

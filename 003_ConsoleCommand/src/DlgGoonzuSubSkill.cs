@@ -354,7 +354,7 @@ public class DlgGoonzuSubSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
         if (goonzuSkillInfo.TAB_IDX != 2)
             return;
 
-        DlgSkillToolTip dlgSkillToolTip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgSkillToolTip>(G_ID.GOONZU_SKILL_TOOLTIP_DLG);
+        DlgSkillToolTip dlgSkillToolTip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgSkillToolTip>(G_ID.DLG_SKILLTOOLTIP);
         if (dlgSkillToolTip != null)
         {
             dlgSkillToolTip.Show();
@@ -407,7 +407,7 @@ public class DlgGoonzuSubSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
     public void OnClickBG()
     {
         m_i32SelectedSkillKind = 0;
-        MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZU_SKILL_TOOLTIP_DLG);
+        MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_SKILLTOOLTIP);
 
         if (m_listCurSelectEffect.ContainsKey(m_i32PrevSKILL_GRADE_DETAIL))
         {

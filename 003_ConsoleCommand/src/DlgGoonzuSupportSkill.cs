@@ -360,7 +360,7 @@ public class DlgGoonzuSupportSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
         if (goonzuSkillInfo.TAB_IDX != 3)
             return;
 
-        DlgSkillToolTip dlgSkillToolTip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgSkillToolTip>(G_ID.GOONZU_SKILL_TOOLTIP_DLG);
+        DlgSkillToolTip dlgSkillToolTip = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgSkillToolTip>(G_ID.DLG_SKILLTOOLTIP);
         if (dlgSkillToolTip != null)
         {
             dlgSkillToolTip.Show();
@@ -410,7 +410,7 @@ public class DlgGoonzuSupportSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
     public void OnClickBG()
     {
         m_i32SelectedSkillKind = 0;
-        MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.GOONZU_SKILL_TOOLTIP_DLG);
+        MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_SKILLTOOLTIP);
 
         if (m_listCurSelectEffect.ContainsKey(m_i32PrevSKILL_GRADE_DETAIL))
         {

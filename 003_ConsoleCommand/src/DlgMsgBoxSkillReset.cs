@@ -297,7 +297,7 @@ public class DlgMsgBoxSkillReset : Form
             if (NrGlobalReference.Instance.GetGMLevel() > 0)
             {
                 // MsgBox
-                DlgMsgBoxSkillError dlg_GMError = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxSkillError>(G_ID.GOONZUSKILL_MSG_DLG, string.Empty);
+                DlgMsgBoxSkillError dlg_GMError = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgMsgBoxSkillError>(G_ID.DLG_MSGBOX_SKILL_ERROR, string.Empty);
                 if (dlg_GMError != null)
                 {
                     dlg_GMError.SetData(m_listErrorSkillKind.Values);

@@ -409,7 +409,7 @@ public class DlgResearchBattle1 : DlgResearch
 		if (_researchKind.TAB_IDX != (long)STAFF_OFFICE_TAP_IDX.TAP_IDX_BATTLE)
 			return;
 
-		DlgStaffOfficeDetail dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.STAFF_OFFICE_DETAIL_DLG, string.Empty);
+		DlgStaffOfficeDetail dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
 		if (dlg != null)
 		{
 			dlg.ShowDetailInfo(m_i64SelectedResearchIdx);

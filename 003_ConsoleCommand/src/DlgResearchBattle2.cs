@@ -402,7 +402,7 @@ public class DlgResearchBattle2 : DlgResearch
 		// A kind from another tab opens nothing on this screen.
 		if (staff_office_kind.TAB_IDX != 5) return;
 
-		DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.RESEARCH_DETAIL_DLG, string.Empty);
+		DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
 		if (dlg != null)
 		{
 			dlg.ShowDetailInfo(m_i64SelectedResearchIdx);

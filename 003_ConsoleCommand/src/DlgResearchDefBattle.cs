@@ -394,7 +394,7 @@ public class DlgResearchDefBattle : DlgResearch
 		// Kinds from other tabs are ignored here.
 		if (staff_office_kind.TAB_IDX != 3) return;
 
-		DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.RESEARCH_DETAIL_DLG, string.Empty);
+		DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Open<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
 		if (dlg != null)
 		{
 			dlg.ShowDetailInfo(m_i64SelectedResearchIdx);

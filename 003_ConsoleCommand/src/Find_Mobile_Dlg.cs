@@ -104,7 +104,7 @@ public class Find_Mobile_Dlg : Form
 		}
 
 		NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = info;
-		World_Monster_Info_Dlg infoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO, string.Empty);
+		World_Monster_Info_Dlg infoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO_DLG, string.Empty);
 		if (infoDlg != null)
 		{
 			infoDlg.SetMonster(info);

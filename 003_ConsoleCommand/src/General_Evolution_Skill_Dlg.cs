@@ -101,7 +101,7 @@ public class General_Evolution_Skill_Dlg : Form
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2509"), SYSTEM_MESSAGE_TYPE.OUTPUT_ALAM);
 			return;
 		}
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOM_USERITEM, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			dLG_CustomUserItem.SetItemListByFuncId(Plugin_Item.E_SUPPLY_FUNCTION.USE_EVOLUTION_RESOUCE_961);
@@ -459,9 +459,9 @@ public class General_Evolution_Skill_Dlg : Form
 			this.EvolutionSkillLevelComponents[i] = value;
 		}
 		// The item picker is closed after a reset so the used item is not offered again.
-		if (MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.CUSTOM_USERITEM))
+		if (MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.DLG_CUSTOM_USER_ITEM))
 		{
-			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.CUSTOM_USERITEM, string.Empty);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		}
 	}
 

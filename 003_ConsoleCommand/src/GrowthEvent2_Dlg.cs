@@ -243,7 +243,7 @@ public class GrowthEvent2_Dlg : Form
 
 		// The data here is the row's list index, not the event IDX that the reward button carries.
 		int index = (int) obj.data;
-		GrowthEvent2_Detail_Dlg frm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<GrowthEvent2_Detail_Dlg>(G_ID.GROWTH_EVENT2_DETAIL_DLG, string.Empty);
+		GrowthEvent2_Detail_Dlg frm = MonoBehaviour_Singleton<UIMgr>.Instance.Open<GrowthEvent2_Detail_Dlg>(G_ID.GROWTHEVENT2_DETAIL_DLG, string.Empty);
 		if(frm != null)
 		{
 			frm.SetData(index);

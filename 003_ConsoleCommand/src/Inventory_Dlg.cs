@@ -250,7 +250,7 @@ public class Inventory_Dlg : Form
 
     void OnClickAutoMerge(UITextButton obj)
     {
-        MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_AutoPieceMerge_Result>(G_ID.AUTOPIECE_MERGE_RESULT, string.Empty);
+        MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_AutoPieceMerge_Result>(G_ID.DLG_AutoPieceMerge_Result, string.Empty);
     }
 
     void ChangeItemInfo(LoopBaseItem _cell, object _data)

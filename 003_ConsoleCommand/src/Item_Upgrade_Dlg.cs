@@ -811,7 +811,7 @@ public class Item_Upgrade_Dlg : Form
 				{
 					// 현재 아이템 강화수치에 추가하는 것 취소 + 강화 가능이라는 메시지 팝업
 					m_TotalExp -= addExp;
-                    DLG_Notify_Message_mobile l_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MSG_MOBILE);
+                    DLG_Notify_Message_mobile l_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
 					if (l_dlg != null)
 					{
 						l_dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, NrTSingleton<TableText>.Instance.GetTextByNotify("800"));

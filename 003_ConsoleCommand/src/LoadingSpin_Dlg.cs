@@ -58,10 +58,10 @@ public class LoadingSpin_Dlg : Form
 	/// </summary>
 	public static void Show_LoadingSpin(bool a_bIsShow, bool a_bIsShowBlackBG)
 	{
-		LoadingSpin_Dlg loadingSpin_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<LoadingSpin_Dlg>(G_ID.LOADING_SPIN_DLG, string.Empty);
+		LoadingSpin_Dlg loadingSpin_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<LoadingSpin_Dlg>(G_ID.LOADINGSPIN_DLG, string.Empty);
 		if (loadingSpin_Dlg == null || loadingSpin_Dlg.isDestory)
 		{
-			loadingSpin_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<LoadingSpin_Dlg>(G_ID.LOADING_SPIN_DLG, string.Empty);
+			loadingSpin_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<LoadingSpin_Dlg>(G_ID.LOADINGSPIN_DLG, string.Empty);
 		}
 		if (a_bIsShow)
 		{

@@ -70,7 +70,7 @@ public class MailBox_Resource_Dlg : Form
 	private void OnClick_Close(UITextButton obj)
 	{
 		Close();
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.NEW_MAILBOX_MAIN_DLG);
+		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
 		if (mailBox_Dlg != null)
 		{
 			mailBox_Dlg.Refresh_Page();
@@ -108,7 +108,7 @@ public class MailBox_Resource_Dlg : Form
 			NrTSingleton<BookMarkManager>.Instance.WorldMapMove();
 		}
 		Close();
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.NEW_MAILBOX_MAIN_DLG);
+		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
 		if (mailBox_Dlg != null)
 		{
 			mailBox_Dlg.Close();

@@ -318,7 +318,7 @@ public class MonsterInvade_DLG : Form
 	/// </summary>
 	public void SetMonsterInvadeData(GS_NEW_MAILBOX_GET_ACK ack, MAILBOX_INFO mailboxInfo)
 	{
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.NEW_MAILBOX_MAIN_DLG);
+		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
 		if (mailBox_Dlg != null)
 		{
 			mailBox_Dlg.Refresh_Page();

@@ -75,7 +75,7 @@ public class MsgBox_Texpansion_DLG : Form {
 
     void On_Buy_Resource(UITextButton obj)
     {
-        Store_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.BUY_STORE_BOARD_DLG);
+        Store_Dlg Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG);
         if (Dlg != null)
             Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
         Close();

@@ -113,7 +113,7 @@ public class NewGuild_GPRank_Dlg : Form
 
 	private void OnClick_Help(UITextButton obj)
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_AccGuildReward_DLG>(G_ID.NEWGUILD_ACCREWARD_DLG, string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_AccGuildReward_DLG>(G_ID.NEWGUILD_ACCGUILDREWARD_DLG, string.Empty);
 	}
 
 	private void OnClick_Tab_Ranking_Weekly(uint _idx)

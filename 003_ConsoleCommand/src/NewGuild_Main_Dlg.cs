@@ -130,7 +130,7 @@ public class NewGuild_Main_Dlg : Form {
         // Founding opens only once the wait has fully passed; the moment it ends counts as passed.
         if( dtNow >= dtResetTime ) // 패널티 시간을 초과
         {
-            NewGuild_GuildInfo_Dlg GuildInfo_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_GuildInfo_Dlg>(G_ID.NEW_GUILD_GUILDINFO_DLG);
+            NewGuild_GuildInfo_Dlg GuildInfo_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_GuildInfo_Dlg>(G_ID.NEWGUILD_GUILDINFO_DLG);
 
             if( GuildInfo_Dlg != null )
             {

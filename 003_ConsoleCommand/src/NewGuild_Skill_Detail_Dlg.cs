@@ -229,7 +229,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		{
 			if (m_nRemainTime > 0)
 			{
-				MsgBox_GuildSkill_Dlg msgBox_GuildSkill_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILD_SKILL_DLG);
+				MsgBox_GuildSkill_Dlg msgBox_GuildSkill_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
 				if (msgBox_GuildSkill_Dlg != null)
 				{
 					msgBox_GuildSkill_Dlg.SetData(cBtnData.i32MagicKind, m_nLimitTime);

@@ -71,7 +71,7 @@ public class NewGuild_Store_Option_DLG : Form
 	private void OnClick_StoreManage(UITextButton obj)
 	{
 		TsLog.LogError("OnClick_StoreManage", new object[0]);
-		NewGuild_Store_Main_DLG newGuild_Store_Main_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Store_Main_DLG>(G_ID.NEWGUILD_STORE_MAIN_DLG, string.Empty);
+		NewGuild_Store_Main_DLG newGuild_Store_Main_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Store_Main_DLG>(G_ID.NEWGUILD_STORE_DLG, string.Empty);
 		if (newGuild_Store_Main_DLG != null)
 		{
 			newGuild_Store_Main_DLG.SetStoreType(NewGuild_Store_Main_DLG.E_STORE_TYPE.E_STORE_MANAGE);
@@ -86,7 +86,7 @@ public class NewGuild_Store_Option_DLG : Form
 	private void OnClick_StoreOpen(UITextButton obj)
 	{
 		TsLog.LogError("OnClick_StoreOpen", new object[0]);
-		NewGuild_Store_Main_DLG newGuild_Store_Main_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Store_Main_DLG>(G_ID.NEWGUILD_STORE_MAIN_DLG, string.Empty);
+		NewGuild_Store_Main_DLG newGuild_Store_Main_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Store_Main_DLG>(G_ID.NEWGUILD_STORE_DLG, string.Empty);
 		if (newGuild_Store_Main_DLG != null)
 		{
 			newGuild_Store_Main_DLG.SetStoreType(NewGuild_Store_Main_DLG.E_STORE_TYPE.E_STORE_NORMAL);

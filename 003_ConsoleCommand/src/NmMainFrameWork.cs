@@ -216,7 +216,7 @@ public class NmMainFrameWork : MonoBehaviour
 
 		// Fetched before the UI is rebuilt. While this dialog exists the loading cloud is not
 		// reopened at the end.
-		StoryModeBattleDlg dlg_storybattle = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORYMODE_BATTLE_DLG);
+		StoryModeBattleDlg dlg_storybattle = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.WORLD))
 		{
 			Form territory = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG);
@@ -248,12 +248,12 @@ public class NmMainFrameWork : MonoBehaviour
 		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.HUD_DLG);
 		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD_DLG);
 
-		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.CONFIG_DLG);	// 캐릭터 거래 성공 시 환경설정 닫기 - 거래 성공 시 DB 초기화되기 때문에 무한 로딩
+		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SYSTEM_CONFIG_DLG);	// 캐릭터 거래 성공 시 환경설정 닫기 - 거래 성공 시 DB 초기화되기 때문에 무한 로딩
 		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SYSTEM_MAIN_DLG);	// 캐릭터 거래 성공 시 환경설정 닫기 - 거래 성공 시 DB 초기화되기 때문에 무한 로딩
 
 		// 환경설정, 시스템 종료 창 닫기/열기
 		MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_Main_Dlg>(G_ID.SYSTEM_MAIN_DLG);
-        System_Config_Dlg config_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_Config_Dlg>(G_ID.CONFIG_DLG);
+        System_Config_Dlg config_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_Config_Dlg>(G_ID.SYSTEM_CONFIG_DLG);
 
 		if (mLoading != null && dlg_storybattle == null)
 		{

@@ -54,11 +54,11 @@ public class NrReceiveLogin
 			if (TsPlatform.IsEditor == true)
 			{
 				MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.STARTING_DLG, "");
-				MonoBehaviour_Singleton<UIMgr>.Instance.Open<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, "");
+				MonoBehaviour_Singleton<UIMgr>.Instance.Open<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, "");
 			}
 			else
 			{
-				MobileLoginDlg login = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, "");
+				MobileLoginDlg login = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, "");
 				if (login != null)
 				{
 					login.SetLoginButtonEnable(true);

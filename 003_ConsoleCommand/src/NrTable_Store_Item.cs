@@ -84,7 +84,7 @@ public class NrTable_Scout_General_Manager : NrTSingleton<NrTable_Scout_General_
 			_result.Show();
 		}
 
-		Gacha_Result11_Dlg _result11 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Gacha_Result11_Dlg>(G_ID.SS_GACHA_SLOT11RESULT, string.Empty);
+		Gacha_Result11_Dlg _result11 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
 		if (_result11 != null)
 		{
 			_result11.Show();

@@ -131,7 +131,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 		m_Season = season;
 		m_SeasonExpiredTime = Plugin_Common.LossSecond_To_Ticks(expiredTime);
 
-		StoryModeBattleDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.INGAME);
+		StoryModeBattleDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		// In battle the stage switches at once with no prompt. During the tutorial the value
 		// changes but nothing reloads.
 		if (dlg != null)
@@ -176,7 +176,7 @@ public class SeasonManager : NrTSingleton<SeasonManager>
 		// NPC 도적단 로직 파일 세이브
 		NrTSingleton<ThiefManager>.Instance.ThiefSave();
 
-		StoryModeBattleDlg ingameDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.INGAME);
+		StoryModeBattleDlg ingameDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		DLG_Loadingpage dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Loadingpage>(G_ID.DLG_LOADINGPAGE);
 
 		// The cloud opens only outside battle, because the battle path never closed it.

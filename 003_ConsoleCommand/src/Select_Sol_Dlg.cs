@@ -1484,7 +1484,7 @@ public class Select_Sol_Dlg : Form
         // At least one kind with a positive count is needed to send.
         if (kindCount <= 0)
         {
-            DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE_MOBILE, string.Empty);
+            DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
             if (notifyDlg != null)
             {
                 string message = NrTSingleton<TableText>.Instance.GetTextByNotify("180");

@@ -68,7 +68,7 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
     {
         // The chosen hour is passed on before the list of mission-capable generals is built and
         // the dialog data is initialised.
-        Select_Sol_Dlg selectSolDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SOLFORMATION_SELL_DLG, string.Empty);
+        Select_Sol_Dlg selectSolDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
         if (selectSolDlg != null)
         {
             selectSolDlg.SetEvacuate(this.m_evacuate_hour);

@@ -384,7 +384,7 @@ public class StgTerritory : AStage
 			Application.targetFrameRate = 60;
 
 			NrLoadPageScreen.isFirstLoading = false;
-			MobileLoginDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.NEW_MOBILE_LOGIN_DLG);
+			MobileLoginDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN);
 			if (dlg != null)
 				dlg.Hide();
 		}

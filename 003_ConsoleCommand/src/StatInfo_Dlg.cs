@@ -28,7 +28,7 @@ public class StatInfo_Dlg : Form
 
         // If the pickup gacha dialog is open, the gacha-specific help text is shown; otherwise the
         // general stat text is shown.
-        OpenUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Pickup_Gacha>(G_ID.PICKUP_GACHA, string.Empty);
+        OpenUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA, string.Empty);
         if (OpenUI != null)
         {
             Label_Title.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3416");
@@ -53,7 +53,7 @@ public class StatInfo_Dlg : Form
 	public override void OnClose ()
 	{
         // Lets the gacha dialog refresh its selection count once this popup closes.
-        DLG_Pickup_Gacha OpenUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Pickup_Gacha>(G_ID.PICKUP_GACHA, string.Empty);
+        DLG_Pickup_Gacha OpenUI = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA, string.Empty);
         if (OpenUI != null)
         {
 			OpenUI.UpdateSelectNum ();

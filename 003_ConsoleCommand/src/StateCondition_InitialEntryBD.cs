@@ -64,8 +64,8 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
     {
         // True when a window for this building is open. The shared upgrade and detail windows
         // count for every listed building, but only while they show this building.
-        DLG_Build_Upgrade dlgTown = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Upgrade>(G_ID.BUILD_UPGRADE_DLG);
-        DLG_Build_Detail dlgDetail = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Detail>(G_ID.BUILD_DETAIL_DLG);
+        DLG_Build_Upgrade dlgTown = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Upgrade>(G_ID.BUILDING_UPGRADE_DLG);
+        DLG_Build_Detail dlgDetail = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Detail>(G_ID.BUILDING_DETAIL_DLG);
 
         // An upgrade or detail window open for a different building rejects here, before the
         // per-building check.
@@ -82,7 +82,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
             // 병영
             case 100:
                 // 버프 상태창, 건물 UI가 오픈 된 경우 정상적인 첫 진입으로 판단함
-                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_BuffState>(G_ID.BUFF_STATE_DLG) != null ||
+                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_BuffState>(G_ID.DLG_BUFFSTATE) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);
@@ -92,7 +92,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
                 break;
             // 제단
             case 200:
-                if(MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Altar>(G_ID.ALTAR_DLG) != null ||
+                if(MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Altar>(G_ID.DLG_ALTAR) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);
@@ -132,7 +132,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
                 break;
             // 디펜스 시설
             case 1100:
-                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.DEFENCE_EVACUATEDLG) != null ||
+                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.SOL_EVACUATE_DLG) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);
@@ -141,7 +141,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
                 break;
             // 길드 건물
             case 1300:
-                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO) != null ||
+                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);
@@ -179,7 +179,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
                 break;
             // 내정 병영
             case 1700:
-                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_MOBLIE_DLG) != null ||
+                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Soldier_Info_Moblie>(G_ID.SOLDIER_INFO_DLG) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);
@@ -201,7 +201,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
                 break;
             // 의료진
             case 2100:
-                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Medicalcorps>(G_ID.MEDICAL_CROPS_DLG) != null ||
+                if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS) != null ||
                     dlgTown != null || dlgDetail != null)
                 {
                     Common_Building_Manager.User_FirstBuildingEnter_Req(builidingUnique);

@@ -288,7 +288,7 @@ public class Store_BuyInfo_Dlg : Form, IUpdateable
 		// Stored before Open so the timer is ready when Update first runs.
 		nowCanBuyItemData = itemData;
 		
-		Store_BuyInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Dlg>(G_ID.CASHSTORE_BUYINFO_DLG);
+		Store_BuyInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG);
 		
 		if(dlg != null)
 			dlg.SetBuyData(itemData);
@@ -337,7 +337,7 @@ public class Store_BuyInfo_Dlg : Form, IUpdateable
 	static public void SetBuyResultDlg(long productIDX)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COIN", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
-		Store_BuyInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Dlg>(G_ID.CASHSTORE_BUYINFO_DLG);
+		Store_BuyInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG);
 		
 		if(dlg != null)
 			dlg.SetResultData(productIDX);

@@ -202,7 +202,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		// tiers through SetBuyData but never replace it, so the reset timer, stock count and tier
 		// comparisons all measure against this offer.
 		Store_BuyInfo_Group_Dlg.nowCanBuyItemData = itemData;
-		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty);
+		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.STORE_BUYINFO_GROUP_DLG, string.Empty);
 		if (store_BuyInfo_Group_Dlg != null)
 		{
 			store_BuyInfo_Group_Dlg.SetBuyData(itemData);
@@ -329,7 +329,7 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 	public static void SetBuyResultDlg(long productIDX)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COIN", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
-		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.CASHSTORE_ITEM_BUYINFO, string.Empty);
+		Store_BuyInfo_Group_Dlg store_BuyInfo_Group_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_BuyInfo_Group_Dlg>(G_ID.STORE_BUYINFO_GROUP_DLG, string.Empty);
 		if (store_BuyInfo_Group_Dlg != null)
 		{
 			store_BuyInfo_Group_Dlg.SetResultData(productIDX);

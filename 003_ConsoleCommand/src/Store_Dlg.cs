@@ -1111,7 +1111,7 @@ public class Store_Dlg : Form, IUpdateable
 			}
 			else
 			{
-				MsgBox_BuyItem_Dlg buyItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.MSG_BUY_ITEM_DLG);
+				MsgBox_BuyItem_Dlg buyItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG);
 				if (buyItemDlg != null)
 				{
 					buyItemDlg.SetData(storeItem);
@@ -1246,7 +1246,7 @@ public class Store_Dlg : Form, IUpdateable
 	/// </summary>
 	private void OnClick_BuyGoldRewardInfo(UITextButton obj)
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<AccPurchaseReward_Dlg>(G_ID.DLG_ACC_PURCHASE_REWARD);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<AccPurchaseReward_Dlg>(G_ID.ACCPURCHASEREWARD_DLG);
 		if (m_GoldRewardEffect != null)
 		{
 			m_GoldRewardEffect.GetEffect().SetActive(value: false);

@@ -256,11 +256,11 @@ public class StoryModeBattleDlg : Form, IUpdateable
 			territoryMainDLG.container.formUI.gameObject.transform.position = currentPos;
 		}
 
-		StoryModeDlg storyModeDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG, string.Empty);
+		StoryModeDlg storyModeDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main, string.Empty);
 		if ((object)storyModeDLG != null)
 		{
 			currentPos = storyModeDLG.container.formUI.transform.position;
-			relativeDLGs[G_ID.STORY_MODE_DLG] = currentPos;
+			relativeDLGs[G_ID.DLG_StoryMode_Main] = currentPos;
 			storyModeDLG.container.formUI.transform.position = currentPos;
 		}
 	}
@@ -856,7 +856,7 @@ public class StoryModeBattleDlg : Form, IUpdateable
 
 	void SetDiffStar(int time)
 	{
-		StoryModeDlg storyModeDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG, string.Empty);
+		StoryModeDlg storyModeDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main, string.Empty);
 		if ((object)storyModeDLG == null)
 			return;
 

@@ -1401,8 +1401,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 	
 	public virtual void Close_Story()
 	{
-		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.STORY_MODE_GENERAL_DLG);
-		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
+		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General);
+		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		
 		if(storyModeGeneralDlg != null)
 		{
@@ -1413,7 +1413,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			storyModeBattleDlg.Close(); //스토리모드[배틀] 닫기
 		}
 		
-		StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG);
+		StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main);
 		if(storyModeDlg != null )
 		{
 			// When the recommended challenge is this stage, the story dialog is closed, except for
@@ -1438,7 +1438,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 			
 			if( dialogueIndex > 0 )
 			{
-				DialogueDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>(G_ID.DIALOGUE_DLG);
+				DialogueDLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>(G_ID.DLG_Dialogue);
 				
 				if( null != dlg)
 				{
@@ -1485,8 +1485,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		
 		bool isBattle = userStoryModeInfo.CanBattleStart( difficulty, storyUnique, storyIndex );
 		
-		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.STORY_MODE_GENERAL_DLG);
-		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG);
+		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General);
+		StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
 		
 		if( storyModeGeneralDlg == null )
 		{
@@ -1508,7 +1508,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			storyModeGeneralDlg.Close();
 			
-			StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>( G_ID.STORY_MODE_DLG );
+			StoryModeDlg storyModeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeDlg>( G_ID.DLG_StoryMode_Main );
 			storyModeDlg.AfterBattleHandle();
 		}
 

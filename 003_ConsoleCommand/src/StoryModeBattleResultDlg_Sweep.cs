@@ -179,7 +179,7 @@ public class StoryModeBattleResultDlg_Sweep : StoryModeBattleResultDlg
 
     void OnResultEnd(bool forceStop)
     {
-        StoryModeDlg mode_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORY_MODE_DLG, string.Empty);
+        StoryModeDlg mode_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main, string.Empty);
         if(mode_dlg != null)
         {
             // forceStop is true only from the stop button; closing after a result passes false.

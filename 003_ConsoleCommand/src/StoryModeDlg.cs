@@ -207,7 +207,7 @@ public class StoryModeDlg : Form
 			StoryModeBattleResultDlg.ResultInfo resultInfo = new StoryModeBattleResultDlg.ResultInfo(dlg.difficulty, dlg.selectedUnique, dlg.selectedIndex, StoryModeBattleDlg.eTeam.ASIDE, 0, rewardIndexes);
 			if (isContinuing)
 			{
-				storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleResultDlg_Sweep>(G_ID.STORYMODE_SWEEP_RESULT_DLG, string.Empty);
+				storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleResultDlg_Sweep>(G_ID.DLG_StoryMode_Battle_Result_Sweep, string.Empty);
 				if (storyModeBattleResultDlg_Sweep != null)
 				{
 					storyModeBattleResultDlg_Sweep.SetResultData(resultInfo);
@@ -252,7 +252,7 @@ public class StoryModeDlg : Form
 				// battle.
 				sweepInfo.sweepedCount = 0;
 				PostProcessOnSweepEnd();
-				StoryModeBattleResultDlg_Sweep storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleResultDlg_Sweep>(G_ID.STORYMODE_SWEEP_RESULT_DLG, string.Empty);
+				StoryModeBattleResultDlg_Sweep storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleResultDlg_Sweep>(G_ID.DLG_StoryMode_Battle_Result_Sweep, string.Empty);
 				if (storyModeBattleResultDlg_Sweep != null)
 				{
 					storyModeBattleResultDlg_Sweep.Close();
@@ -344,7 +344,7 @@ public class StoryModeDlg : Form
 		private void ShowMenulResult(StoryModeBattleDlg dlg, object obj)
 		{
 			StoryModeBattleResultDlg.ResultInfo ri = obj as StoryModeBattleResultDlg.ResultInfo;
-			StoryModeBattleResultDlg_Sweep storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleResultDlg_Sweep>(G_ID.STORYMODE_SWEEP_RESULT_DLG, string.Empty);
+			StoryModeBattleResultDlg_Sweep storyModeBattleResultDlg_Sweep = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleResultDlg_Sweep>(G_ID.DLG_StoryMode_Battle_Result_Sweep, string.Empty);
 			storyModeBattleResultDlg_Sweep.SetResultData(ri);
 			// Same remaining-count formula as in StartMenualSweep.
 			short remainCount = (short)(sweepInfo.currentCount - sweepInfo.sweepedCount - 1);
@@ -354,7 +354,7 @@ public class StoryModeDlg : Form
 		private void ShowAutoResult(StoryModeBattleDlg dlg, object obj)
 		{
 			StoryMode_Sweep_Result.SweepResultInfos resultInfos = obj as StoryMode_Sweep_Result.SweepResultInfos;
-			StoryMode_Sweep_Result storyMode_Sweep_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryMode_Sweep_Result>(G_ID.STORYMODE_SWEEP_AUTO_RESULT_DLG, string.Empty);
+			StoryMode_Sweep_Result storyMode_Sweep_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryMode_Sweep_Result>(G_ID.DLG_StoryMode_Sweep_Result, string.Empty);
 			storyMode_Sweep_Result.ShowAutoResult(resultInfos);
 		}
 
@@ -379,7 +379,7 @@ public class StoryModeDlg : Form
 				TsLog.LogError("There is no valid generals.");
 				return;
 			}
-			StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG, string.Empty);
+			StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle, string.Empty);
 			storyModeBattleDlg.SetEffectPreloadInfo(dlg.effectManager, dlg.m_PL_EffectPanel);
 			storyModeBattleDlg.SetDefaultInfo(mode, charName, portrait, bgImg, isCleared);
 			storyModeBattleDlg.SetBattleEndCallback(callBack, callBackParam);
@@ -523,7 +523,7 @@ public class StoryModeDlg : Form
 		{
 			dlg.SetShowLayer(6, false);
 			dlg.SetActionPowerNotification();
-			StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG, string.Empty);
+			StoryModeBattleDlg storyModeBattleDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle, string.Empty);
 			if (storyModeBattleDlg != null)
 			{
 				storyModeBattleDlg.Close();
@@ -1723,7 +1723,7 @@ public class StoryModeDlg : Form
 				OnStartDialogueEnd();
 				return;
 			}
-			DialogueDLG dialogueDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>(G_ID.DIALOGUE_DLG, string.Empty);
+			DialogueDLG dialogueDLG = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DialogueDLG>(G_ID.DLG_Dialogue, string.Empty);
 			if (dialogueDLG == null)
 			{
 				return;
@@ -1735,7 +1735,7 @@ public class StoryModeDlg : Form
 
 	public void OnStartDialogueEnd()
 	{
-		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeGeneralDlg>(G_ID.STORYMOHE_GENERAL_DLG, string.Empty);
+		StoryModeGeneralDlg storyModeGeneralDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General, string.Empty);
 		if (storyModeGeneralDlg != null)
 		{
 			storyModeGeneralDlg.SetStoryModeInfo(difficulty, selectedUnique, selectedIndex);
@@ -1857,12 +1857,12 @@ public class StoryModeDlg : Form
 
 	public void OnClickStoryModeGuide(UITextButton obj)
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeGuideDlg>(G_ID.STORYMODE_GUIDE_DLG, string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeGuideDlg>(G_ID.DLG_StoryMode_Guide, string.Empty);
 	}
 
 	public void OnClickConsumItemUse(UITextButton obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOM_USER_ITEM, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			dLG_CustomUserItem.onClickUseGold = OnClickBuyActionPowerUseGold;
@@ -1874,7 +1874,7 @@ public class StoryModeDlg : Form
 
 	public void OnClickConsumItemClose(UITextButton obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.CUSTOM_USER_ITEM, string.Empty);
+		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
 		if (dLG_CustomUserItem != null)
 		{
 			dLG_CustomUserItem.CloseAnimation();

@@ -163,7 +163,7 @@ public class StoryMode_Sweep_Result : Form
 
 	public void OnClickClose(UITextButton obj)
 	{
-		StoryModeDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORYMODE_DLG, "");
+		StoryModeDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main, "");
 		if (dlg != null)
 		{
 			// Tells the story mode dialog that the sweep has finished before this dialog closes.

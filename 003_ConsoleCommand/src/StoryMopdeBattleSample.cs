@@ -35,7 +35,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
 
     void StartBattle ()
     {
-        StoryModeBattleDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG, string.Empty);
+        StoryModeBattleDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle, string.Empty);
         StoryModeBattleDlg.eMode mode = StoryModeBattleDlg.eMode.FIVE_VS_FIVE;
         string name = "연의왕봉신연의";
         Texture portrait = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait ( 100, eCHAR_IMG_TYPE.PORTRAIT );
@@ -84,7 +84,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         ResultInfo info = obj as ResultInfo;
         Debug.LogError ( info.result );
 
-        StoryModeBattleDlg str_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.STORY_MODE_BATTLE_DLG, string.Empty);
+        StoryModeBattleDlg str_dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle, string.Empty);
         str_dlg.Close();
     }
 

@@ -190,7 +190,7 @@ public class SubGeneral_Select_Dlg : Form
 	{
 		if (m_eOpenMode == OpenMode.STORYMODE_SELECT_GENERAL)
 		{
-			StoryModeGeneralDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.STORYMOHE_GENERAL_DLG, string.Empty);
+			StoryModeGeneralDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General, string.Empty);
 			if (dlg != null)
 			{
 				dlg.SetSelectedGeneralList(m_SelectList);
@@ -249,7 +249,7 @@ public class SubGeneral_Select_Dlg : Form
 		}
 		case OpenMode.Type_Soldier_Upgrade:
 		{
-			DLG_Sol_Upgrade dlg = uiMgr.Get<DLG_Sol_Upgrade>(G_ID.SOLDIER_UPGRADE_DLG, string.Empty);
+			DLG_Sol_Upgrade dlg = uiMgr.Get<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
 			if (dlg != null)
 			{
 				dlg.Set_GeneralInfo(generalID);
@@ -267,7 +267,7 @@ public class SubGeneral_Select_Dlg : Form
 		}
 		case OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT:
 		{
-			DLG_Build_Upgrade dlg = uiMgr.Get<DLG_Build_Upgrade>(G_ID.BUILD_UPGRADE, string.Empty);
+			DLG_Build_Upgrade dlg = uiMgr.Get<DLG_Build_Upgrade>(G_ID.BUILDING_UPGRADE_DLG, string.Empty);
 			if (dlg != null)
 			{
 				dlg.SetGeneralComponent(generalID);

@@ -367,7 +367,7 @@ public class System_Account_Dlg : Form
 
     private void OnClick_Reset(UITextButton obj)
     {
-        MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_CharReset_Menu_Dlg>(G_ID.CHARRESET_MENU_DLG);
+        MonoBehaviour_Singleton<UIMgr>.Instance.Open<System_CharReset_Menu_Dlg>(G_ID.SYSTEM_CHARRESET_MENU_DLG);
     }
 
     private void OnClick_Google(UITextButton obj)
@@ -434,7 +434,7 @@ public class System_Account_Dlg : Form
     {
         TsLog.LogError("OnClick_DeleteAccount");
 
-        System_CharReset_Dlg charReset_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<System_CharReset_Dlg>(G_ID.CHARRESET_DLG, string.Empty);
+        System_CharReset_Dlg charReset_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<System_CharReset_Dlg>(G_ID.SYSTEM_CHARRESET_DLG, string.Empty);
         if (charReset_Dlg != null)
         {
             charReset_Dlg.SetInitType(System_CharReset_Dlg.eInitType.DeleteAccount);

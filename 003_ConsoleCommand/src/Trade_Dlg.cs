@@ -469,7 +469,7 @@ public class Trade_Dlg : Form, IUpdateable
 		// resource shop opens, or the gold shop when the offer costs gold.
 		if (itemNum >= needItemNum)
 		{
-			MonoBehaviour_Singleton<UIMgr>.Instance.Open<Trade_BuyItem_MsgBox>(G_ID.TRADE_BUYITEM_MSGBOX_DLG, string.Empty)?.SetData();
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<Trade_BuyItem_MsgBox>(G_ID.TRADE_BUYITEM_MSGBOX, string.Empty)?.SetData();
 		}
 		else if (TradeManager.GetNeedItemUnique(TradeManager.GetSelectItemIndex()) != 700001)
 		{

@@ -537,7 +537,7 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
         }
       }
 
-      DLG_Notify_Message_mobile notifyMessage = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY__MESSAGE_MOBILE, string.Empty);
+      DLG_Notify_Message_mobile notifyMessage = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
       if (notifyMessage != null)
       {
         string str = string.Empty;

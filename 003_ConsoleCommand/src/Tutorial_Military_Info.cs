@@ -137,7 +137,7 @@ public class Tutorial_Military_Info : EzForm
 		
 		// An Add click may have left a purchase notice open. It is closed here so it does not
 		// outlast this screen.
-		DLG_Notify_Message_mobile CommonNMDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Notify_Message_mobile>(G_ID.COMMON_NOTIFY_MESSAGE_DLG, string.Empty);
+		DLG_Notify_Message_mobile CommonNMDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 		if( null != CommonNMDlg )
 			CommonNMDlg.Close();
 
@@ -174,7 +174,7 @@ public class Tutorial_Military_Info : EzForm
 		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strNotice, new object[]
 	        { strNotice, "GenName2", sGenName2, "GenName1", sGenName1 } );
 
-		DLG_Notify_Message_mobile CommonNMDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.COMMON_NOTIFY_MESSAGE_DLG, string.Empty );
+		DLG_Notify_Message_mobile CommonNMDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>( G_ID.NOTIFY_MESSAGE_DLG, string.Empty );
 		if( CommonNMDlg != null )
             CommonNMDlg.Set_MessageType( eCOMMON_NOTIFY_MESSAGE_TYPE.eIMGTYPE, strNotice, eCOMMON_NOTIFY_IMAGE_TYPE.ePORTRAIT_SMALL, m_nGen_Kind_2 );
 

@@ -560,7 +560,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_PORT)
             {
-                DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOfficeDetail>(G_ID.STAFFOFFICEDETAIL_DLG, string.Empty);
+                DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
                 if (dlg != null)
                 {
                     dlg.SetGeneralInfo(nrGeneral);
@@ -1747,7 +1747,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
 		}
 		else
 		{
-            DLG_Notify_Message_mobile dlg = (DLG_Notify_Message_mobile)MonoBehaviour_Singleton<UIMgr>.Instance.Open< DLG_Notify_Message_mobile> (G_ID.COMMON_NOTIFY_MESSAGE_DLG_M, string.Empty);
+            DLG_Notify_Message_mobile dlg = (DLG_Notify_Message_mobile)MonoBehaviour_Singleton<UIMgr>.Instance.Open< DLG_Notify_Message_mobile> (G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
             if( null != dlg)
             {
                 string strNotifyDetail = NrTSingleton<TableText>.Instance.GetTextByNotify("763");

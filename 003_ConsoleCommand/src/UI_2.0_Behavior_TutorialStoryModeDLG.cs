@@ -16,7 +16,7 @@ public class Behavior_TutorialStoryModeDLG : EventTriggerItem_Behavior
 		if(m_StoryMode_Unique <= 0)
 			return	false;
 
-		var dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.STORYMODE_DLG, string.Empty);
+		var dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main, string.Empty);
 		if(dlg != null)
 			dlg.ChangeStoryModeDlg(m_StoryMode_Unique, m_Difficulty);
 

@@ -352,7 +352,7 @@ public class WarHistoryManager : NrTSingleton<WarHistoryManager>
     /// </summary>
     public void Show_WARRESOURCE_HISTORY_INFO(long _war_history_id, Protocol.Plugin.Define.WARRESOURCE_HISTORY_INFO[] infos)
     {
-        WarResourceHistory_Dlg dlg = UIMgr.Instance.Open<WarResourceHistory_Dlg>(G_ID.WARRESOURCEHISTORY_DLG, string.Empty);
+        WarResourceHistory_Dlg dlg = UIMgr.Instance.Open<WarResourceHistory_Dlg>(G_ID.WARHISTORY_RESOURCE_DLG, string.Empty);
         if (dlg != null)
         {
             for (int i = 0; i < infos.Length; ++i)
@@ -382,7 +382,7 @@ public class WarHistoryManager : NrTSingleton<WarHistoryManager>
     /// </summary>
     public void Show_WARENTHRONE_HISTORY_INFO(long _war_history_id, Protocol.Plugin.Define.WARENTHRONE_HISTORY_INFO[] infos)
     {
-        WarEnthroneHistory_Dlg dlg = UIMgr.Instance.Open<WarEnthroneHistory_Dlg>(G_ID.WARENTHRONEHISTORY_DLG, string.Empty);
+        WarEnthroneHistory_Dlg dlg = UIMgr.Instance.Open<WarEnthroneHistory_Dlg>(G_ID.WARHISTORY_ENTHRONE_DLG, string.Empty);
         if (dlg != null)
         {
             for (int i = 0; i < infos.Length; ++i)
@@ -415,7 +415,7 @@ public class WarHistoryManager : NrTSingleton<WarHistoryManager>
 
     public void Show_HOSPITAL_FULL_HISTORY(Protocol.Plugin.Define.HOSPITAL_FULL_HISTORY_SOLDIER[] _infos)
     {
-        WarHistory_HospitalFull_Dlg dlg = UIMgr.Instance.Open<WarHistory_HospitalFull_Dlg>(G_ID.WARHISTORY_HOSPITALFULL_DLG, string.Empty);
+        WarHistory_HospitalFull_Dlg dlg = UIMgr.Instance.Open<WarHistory_HospitalFull_Dlg>(G_ID.WARHISTORY_HOSPITAL_FULL_DLG, string.Empty);
         if (dlg != null)
         {
             // The list is cleared first so reopening the dialog does not stack earlier entries.

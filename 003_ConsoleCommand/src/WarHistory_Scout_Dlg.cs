@@ -647,7 +647,7 @@ public class WarHistory_Scout_Dlg : Form
 	void OnClickSupportInfo(UITextButton obj)
 	{
 		TsLog.Log("OnClickSupportInfo" );
-		DLG_Guild_Military_Info dlgInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO);
+		DLG_Guild_Military_Info dlgInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
 		if( dlgInfo != null  )
 		{
 			dlgInfo.SetTargetID(m_scout_info.WarHistoryID);

@@ -190,7 +190,7 @@ public class WarManager : NrTSingleton<WarManager>
         if( hudDlg != null && hudDlg.leftMenu != null)
             hudDlg.leftMenu.ShowWarList();
 
-        Sol_Evacuate_DLG solDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.MOBILE_POPUP_SOLDIER);
+        Sol_Evacuate_DLG solDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.SOL_EVACUATE_DLG);
         if (solDlg != null)
             solDlg.Set_EvacuateGeneralList();
 

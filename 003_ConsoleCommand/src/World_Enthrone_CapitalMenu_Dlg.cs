@@ -265,7 +265,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
     
     public void OnOkAttack(object obj)
     {
-        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.ARMY_DLG, string.Empty);
+        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
         if (dlg != null)
         {
             bool isForce = false;
@@ -327,7 +327,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
     /// </summary>
     private void OnOkMultiAttack(object obj)
     {
-        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_MSG_CALL_DLG, string.Empty);
+        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.SetTarget(m_UnitInfo);
@@ -347,7 +347,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
         if (m_UnitInfo != null)
         {
-            DLG_Enthrone_Main dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Enthrone_Main>(G_ID.ENTHRONE_MAINUI_DLG, string.Empty);
+            DLG_Enthrone_Main dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Enthrone_Main>(G_ID.DLG_ENTHRONE_MAIN, string.Empty);
             if (dlg != null)
             {
                 // unique is passed as the building kind. The occupation ranking and support
@@ -445,7 +445,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
             return;
         }
 
-        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.ARMY_DLG, string.Empty);
+        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
         if (dlg != null)
         {
             // The gather sortie always sets force movement, unlike the attack path, which depends
@@ -496,7 +496,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
     public void OnOkScout(object obj)
     {
-        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.SCOUT_MSGBOX_DLG, string.Empty);
+        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.Set(m_UnitInfo);
@@ -529,7 +529,7 @@ public class World_Enthrone_CapitalMenu_Dlg : Form
 
     private void OnClickOccAmry(UITextButton obj)
     {
-        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_USER_VIEW_DLG, string.Empty);
+        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO, string.Empty);
 
         if (dlg != null)
         {

@@ -211,7 +211,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
     public void OnOkAttack(object obj)
     {
-        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.ARMY_DLG, string.Empty);
+        Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
         if (dlg != null)
         {
             bool isForce = false;
@@ -269,7 +269,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
     /// </summary>
     private void OnOkMultiAttack(object obj)
     {
-        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_MSG_CALL_DLG, string.Empty);
+        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.SetTarget(m_UnitInfo);
@@ -344,7 +344,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
     public void OnOkScout(object obj)
     {
-        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.SCOUT_MSGBOX_DLG, string.Empty);
+        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.Set(m_UnitInfo);
@@ -379,7 +379,7 @@ public class World_Enthrone_CatapultMenu_Dlg : Form
 
     private void OnClickOccAmry(UITextButton obj)
     {
-        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_USER_VIEW_DLG, string.Empty);
+        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO, string.Empty);
 
         if (dlg != null)
         {

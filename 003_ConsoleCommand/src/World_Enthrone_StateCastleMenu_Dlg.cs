@@ -297,7 +297,7 @@ public class World_Enthrone_StateCastleMenu_Dlg : Form
 
     void OnOkMultiAttack(object obj)
     {
-        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.GUILD_BATTLE_CALL_DLG);
+        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL_DLG);
         if (dlg != null)
         {
 			dlg.SetTarget(m_UnitInfo);
@@ -317,7 +317,7 @@ public class World_Enthrone_StateCastleMenu_Dlg : Form
 			return;
 		}
 
-        DLG_Enthrone_Main enthroneMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Enthrone_Main>(G_ID.ENTHRONE_MAIN_DLG);
+        DLG_Enthrone_Main enthroneMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Enthrone_Main>(G_ID.DLG_ENTHRONE_MAIN);
 		if (enthroneMainDlg != null)
         {
 			enthroneMainDlg.SetBuildingKind((int)m_UnitInfo.unique);
@@ -487,7 +487,7 @@ public class World_Enthrone_StateCastleMenu_Dlg : Form
 
     private void OnClickOccAmry(UITextButton obj)
     {
-        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO_DLG);
+        DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
         if (dlg != null)
         {
             dlg.SetEnthroneUnit_ID(m_UnitInfo.unit_id);

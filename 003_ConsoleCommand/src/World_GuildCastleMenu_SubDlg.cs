@@ -328,7 +328,7 @@ public class World_GuildCastleMenu_SubDlg
         // info request is sent to the server for this unit.
         if (m_bIsAlreadySupport == true)
         {
-            DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO);
+            DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
             if (dlg != null)
             {
                 dlg.SetTargetID(m_unit_info.unit_id);

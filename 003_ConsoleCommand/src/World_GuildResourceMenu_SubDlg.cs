@@ -375,7 +375,7 @@ public class World_GuildResourceMenu_SubDlg
 		// An existing support opens the military info dialog instead of sending a new request.
 		if(m_bIsAlreadySupport)
 		{
-			DLG_Guild_Military_Info kDlg =  MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO_DLG, "");
+			DLG_Guild_Military_Info kDlg =  MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO, "");
 			if (kDlg != null)
 			{
 				kDlg.SetTargetID(m_unit_info.unit_id);

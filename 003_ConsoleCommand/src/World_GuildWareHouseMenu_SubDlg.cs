@@ -450,7 +450,7 @@ public class World_GuildWareHouseMenu_SubDlg
 		if( m_bIsAlreadySupport == true )
 		{
 			// 지원자 리스트 출력
-			DLG_Guild_Military_Info militaryInfo = UIMgr.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO, "");
+			DLG_Guild_Military_Info militaryInfo = UIMgr.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO, "");
 			if (militaryInfo != null)
 			{
 				militaryInfo.SetTargetID(m_unit_info.unit_id);

@@ -343,7 +343,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
             // shown and hidden.
             if (WorldEmptyDlg == null)
             {
-                WorldEmptyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_EmptyMenu>(G_ID.DLG_WORLD_EMPTY, string.Empty);
+                WorldEmptyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_EmptyMenu>(G_ID.WORLD_EMPTY_MENU_DLG, string.Empty);
             }
             else
             {
@@ -434,7 +434,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
         // The info dialog is loaded, filled with the monster, and only then opened, so it never
         // shows without data.
-        World_Monster_Info_Dlg infoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO, string.Empty);
+        World_Monster_Info_Dlg infoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO_DLG, string.Empty);
 
         if (infoDlg != null)
         {
@@ -616,7 +616,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
         // The field is overwritten with each open, and the previous instance is not hidden here
         // beyond CloseOtherButton.
-        WorldResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_ResourceMenu_Dlg>(G_ID.WORLDRESOURCEMENU_DLG, string.Empty);
+        WorldResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_ResourceMenu_Dlg>(G_ID.WORLD_RESOURCEMENU_DLG, string.Empty);
 
         if (WorldResourceDlg != null)
         {
@@ -654,7 +654,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
         }
         NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = unitInfo;
 
-        m_menu_EnthroneCapital = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_CapitalMenu_Dlg>(G_ID.WORLDENTHRONEMENU_DLG, string.Empty);
+        m_menu_EnthroneCapital = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_CapitalMenu_Dlg>(G_ID.WORLD_ENTHRONE_CAPITAL_MENU_DLG, string.Empty);
 
         if (m_menu_EnthroneCapital != null)
         {
@@ -699,7 +699,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
         }
         NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = unitInfo;
 
-        m_menu_EnthroneStateCastle = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_StateCastleMenu_Dlg>(G_ID.WORLDSTATECASTLEMENU_DLG, string.Empty);
+        m_menu_EnthroneStateCastle = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_StateCastleMenu_Dlg>(G_ID.WORLD_ENTHRONE_STATECASTLE_MENU_DLG, string.Empty);
 
         if (m_menu_EnthroneStateCastle != null)
         {
@@ -740,7 +740,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
         }
         NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = unitInfo;
 
-        m_menu_EnthroneCatapult = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_CatapultMenu_Dlg>(G_ID.WORLDCATAPULTMENU_DLG, string.Empty);
+        m_menu_EnthroneCatapult = MonoBehaviour_Singleton<UIMgr>.Instance.Open<World_Enthrone_CatapultMenu_Dlg>(G_ID.WORLD_ENTHRONE_CATAPULT_MENU_DLG, string.Empty);
 
         if (m_menu_EnthroneCatapult != null)
         {

@@ -22,7 +22,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 		NrSound.ImmedatePlay("UI_SFX", "ETC", "COMMON_CLICK");
 		WORLDMAP_UNIT_INFO unitInfo = (WORLDMAP_UNIT_INFO)_obj.data;
 		NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = unitInfo;
-		this.WorldNpcCastleMenuDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Npc_Castle_Menu>(G_ID.WORLD_NPC_CASTLE_MENU, string.Empty);
+		this.WorldNpcCastleMenuDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Npc_Castle_Menu>(G_ID.WORLD_NPC_CASTLE_MENU_DLG, string.Empty);
 		if (this.WorldNpcCastleMenuDlg != null)
 		{
 			// Server positions are shifted back by one cell before conversion, except for
@@ -377,7 +377,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 		// A guild teleport reuses the empty-cell menu: it centres the view on the target, then
 		// starts the castle move straight away. SetMovePos and IsGuildTeleport have to be set
 		// before CastleMove is called.
-		this.WorldEmptyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_EmptyMenu>(G_ID.WORLD_EMPTYMENU, string.Empty);
+		this.WorldEmptyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_EmptyMenu>(G_ID.WORLD_EMPTY_MENU_DLG, string.Empty);
 		if (this.WorldEmptyDlg != null)
 		{
 			this.WorldEmptyDlg.container.formUI.transform.parent = base.container.formUI.transform;
@@ -441,7 +441,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 	{
 		// Load is used here instead of Open. The dialog reference also acts as the "flag is
 		// showing" state read by IsShowEnthroneFlag.
-		this.WorldFlagDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_World_Flag>(G_ID.WORLD_FLAGMENU, string.Empty);
+		this.WorldFlagDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_World_Flag>(G_ID.WORLD_FLAG_DLG, string.Empty);
 		if (this.WorldFlagDlg != null)
 		{
 			this.WorldFlagDlg.container.formUI.transform.parent = base.container.formUI.transform;

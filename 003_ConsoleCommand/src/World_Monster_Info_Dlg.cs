@@ -627,7 +627,7 @@ public class World_Monster_Info_Dlg : Form
 
     private void OnClickHelp(UITextButton obj)
     {
-        DLG_World_Guide dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Guide>(G_ID.WORLD_GUIDE_DLG, string.Empty);
+        DLG_World_Guide dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Guide>(G_ID.DLG_World_Guide, string.Empty);
         if (dlg == null)
             return;
 

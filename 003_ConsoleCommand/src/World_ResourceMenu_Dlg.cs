@@ -255,7 +255,7 @@ public class World_ResourceMenu_Dlg : Form
 
     public void Click_Guide(UITextButton _obj)
     {
-        DLG_World_Guide dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Guide>(G_ID.WORLD_GUIDE_DLG, string.Empty);
+        DLG_World_Guide dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_World_Guide>(G_ID.DLG_World_Guide, string.Empty);
         if (dlg != null)
         {
             dlg.ShowGuide(DLG_World_Guide.eGUIDE_TYPE.RESOURCE);
@@ -311,7 +311,7 @@ public class World_ResourceMenu_Dlg : Form
             return;
         }
 
-        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT, string.Empty);
+        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.Set(m_UnitInfo);

@@ -212,7 +212,7 @@ public class World_UserMenu_SubDlg
             NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.ERR_TOO_MANY_ATTACK, 0, 0, 0);
             return;
         }
-        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT, string.Empty);
+        MsgBox_Scout_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Scout_Dlg>(G_ID.MSGBOX_SCOUT_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.Set(m_unit_info);
@@ -312,7 +312,7 @@ public class World_UserMenu_SubDlg
     }
     private void OnOkMultiAttack(object obj)
     {
-        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL, string.Empty);
+        NewGuild_Battle_Call_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL_DLG, string.Empty);
         if (dlg != null)
         {
             dlg.SetTarget(m_unit_info);

@@ -312,7 +312,7 @@ public class YUI : MonoBehaviour
 			return;
 		}
 
-		MobileLoginDlg dlg = UIMgr.Instance.Get<MobileLoginDlg>( G_ID.DIALOG_MOBILELOGIN_DLG );
+		MobileLoginDlg dlg = UIMgr.Instance.Get<MobileLoginDlg>( G_ID.DLG_MOBILE_LOGIN );
 		if( dlg != null )
 		{
 			dlg.SetLoginButtonEnable(true);

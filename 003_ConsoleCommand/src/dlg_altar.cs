@@ -364,7 +364,7 @@ public class DLG_Altar : Form, IUpdateable
 		if (altar.IsNoBuyYesFreeCnt())
 		{
 			string Msg = NrTSingleton<TableText>.Instance.GetText("Notify","748");			
-			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			
 			if (dlg != null)
 			{
@@ -377,7 +377,7 @@ public class DLG_Altar : Form, IUpdateable
 		if (altar.IsNoBuyNoFreeCnt())
 		{
 			string Msg = NrTSingleton<TableText>.Instance.GetText("Notify","749");
-			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+			DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			
 			if (dlg != null)
 			{

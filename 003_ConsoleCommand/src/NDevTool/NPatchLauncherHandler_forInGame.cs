@@ -24,7 +24,7 @@ namespace NDevTool
 				yield break;
 			}
 
-			MobileLoginDlg login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, string.Empty);
+			MobileLoginDlg login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
 			if (login != null)
 			{
 				login.SetType(MobileLoginDlg.eState.PATCH);

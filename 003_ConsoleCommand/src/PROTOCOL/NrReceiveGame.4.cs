@@ -204,7 +204,7 @@ namespace PROTOCOL
 			// is thrown away, but the spinner below is still hidden on every path.
 			if (packet.ResultCode == 0)
 			{
-				Trade_ExchangeShop_Dlg trade_ExchangeShop_Dlg = UIMgr.Instance.Get<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGE_SHOP_DLG, string.Empty);
+				Trade_ExchangeShop_Dlg trade_ExchangeShop_Dlg = UIMgr.Instance.Get<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGESHOP_DLG, string.Empty);
 				if (trade_ExchangeShop_Dlg != null)
 				{
 					// ListStartIndex marks where this page of goods begins, so a list can come in
@@ -232,7 +232,7 @@ namespace PROTOCOL
 			PROTOCOL.GAME.GS2C_ITEM_EXCHANGE_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS2C_ITEM_EXCHANGE_ACK>();
 			if (packet.ResultCode == 0)
 			{
-				Trade_ExchangeShop_Dlg trade_ExchangeShop_Dlg = UIMgr.Instance.Get<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGE_SHOP_DLG, string.Empty);
+				Trade_ExchangeShop_Dlg trade_ExchangeShop_Dlg = UIMgr.Instance.Get<Trade_ExchangeShop_Dlg>(G_ID.TRADE_EXCHANGESHOP_DLG, string.Empty);
 				if (trade_ExchangeShop_Dlg != null)
 				{
 					// On success only the stock of the one bought good is refreshed, not the whole
@@ -290,7 +290,7 @@ namespace PROTOCOL
 			// counters. The list must be set before InitValueNumData runs.
 			if (packet.i32Result == 0)
 			{
-				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.GACHA_PUP, string.Empty);
+				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA, string.Empty);
 				if (dLG_Pickup_Gacha != null)
 				{
 					dLG_Pickup_Gacha.OnRecv_GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK(packet.kArrPickupGachaInfo);
@@ -385,7 +385,7 @@ namespace PROTOCOL
 				}
 				else
 				{
-					Gacha_Result11_Dlg gacha_Result11_Dlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RECRUIT_RESULT, string.Empty);
+					Gacha_Result11_Dlg gacha_Result11_Dlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
 					if (gacha_Result11_Dlg != null)
 					{
 						gacha_Result11_Dlg.Set_Data(array, packet.general_cnt, packet.ComposeGID);
@@ -421,7 +421,7 @@ namespace PROTOCOL
 					int upgradePossibleNum = NrTSingleton<NrCharacterManager>.Instance.GetUpgradePossibleNum();
 					menu.SetGeneralUpgradePossibe(upgradePossibleNum);
 				}
-				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.GACHA_PUP, string.Empty);
+				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA, string.Empty);
 				if (dLG_Pickup_Gacha != null)
 				{
 					// The draw reply carries the updated pickup list, so the pickup dialog is
@@ -465,7 +465,7 @@ namespace PROTOCOL
 			PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_RESET_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_RESET_ACK>();
 			if (packet.i32Result == 0)
 			{
-				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.GACHA_PUP, string.Empty);
+				DLG_Pickup_Gacha dLG_Pickup_Gacha = UIMgr.Instance.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA, string.Empty);
 				if (dLG_Pickup_Gacha != null)
 				{
 					dLG_Pickup_Gacha.OnRecv_GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK(packet.kArrPickupGachaInfo);

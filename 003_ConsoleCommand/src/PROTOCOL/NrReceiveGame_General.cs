@@ -103,7 +103,7 @@ namespace PROTOCOL
                         }
                         else
                         {
-                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>((G_ID)G_ID.GACHA_RESULT11, string.Empty);
+                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>((G_ID)G_ID.GACHA_RESULT11_DLG, string.Empty);
                             if (kDlg != null)
                             {
                                 kDlg.Set_Data(akGeneralDB, kRecv.general_cnt, kRecv.ComposeGID);
@@ -468,7 +468,7 @@ namespace PROTOCOL
 				}
 
 				//부장 승급으로 진화 버튼 다시 선택할수 있게함.
-				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.ENHANCE_EVOLUTION, string.Empty);
+				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
 				if(kDlgEvolution != null)
 				{
 					// The evolution button is re-enabled on both success and failure, so the
@@ -501,7 +501,7 @@ namespace PROTOCOL
 				Main_UI_SystemMessage.ADDMessage(sFailMsg, SYSTEM_MESSAGE_TYPE.CAUTION_MESSAGE);
 
 				//승급 실패시에도 진화 버튼 다시 선택할수 있게함.
-				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.ENHANCE_EVOLUTION, string.Empty);
+				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
 				if(kDlgEvolution != null)
 				{
 					kDlgEvolution.SetEnabledEvolutionButton(true);
@@ -541,7 +541,7 @@ namespace PROTOCOL
 				}
 
 				//부장 승급으로 진화 버튼 다시 선택할수 있게함.
-				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.ENHANCE_EVOLUTION, string.Empty);
+				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
 				if(kDlgEvolution != null)
 				{
 					kDlgEvolution.SetEnabledEvolutionButton(true);
@@ -570,7 +570,7 @@ namespace PROTOCOL
 				Main_UI_SystemMessage.ADDMessage(sFailMsg, SYSTEM_MESSAGE_TYPE.CAUTION_MESSAGE);
 
 				//승급 실패시에도 진화 버튼 다시 선택할수 있게함.
-				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.ENHANCE_EVOLUTION, string.Empty);
+				General_Evolution_Dlg kDlgEvolution = UIMgr.Instance.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
 				if(kDlgEvolution != null)
 				{
 					kDlgEvolution.SetEnabledEvolutionButton(true);
@@ -920,9 +920,9 @@ namespace PROTOCOL
 			NrTSingleton<GrowthEventManager>.Instance.SetData(kRecv.checkEndIDX, kRecv.checkEndIDXCount, kRecv.isOpen);
 			// The manager is always updated, but the popup is refreshed only when it is currently
 			// visible.
-			if( UIMgr.Instance.IsVisible(G_ID.GROWTHEVENT_POPUP) == true )
+			if( UIMgr.Instance.IsVisible(G_ID.GROWTHEVENT_DLG) == true )
 			{
-				GrowthEvent_Dlg kDlg = UIMgr.Instance.Get<GrowthEvent_Dlg>(G_ID.GROWTHEVENT_POPUP, string.Empty);
+				GrowthEvent_Dlg kDlg = UIMgr.Instance.Get<GrowthEvent_Dlg>(G_ID.GROWTHEVENT_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					kDlg.SetData();

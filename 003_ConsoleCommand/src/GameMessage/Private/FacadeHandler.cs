@@ -123,7 +123,7 @@ namespace GameMessage.Private
         {
             UIMgr.Instance.Close(G_ID.CLOSING_BACKGROUND, string.Empty);
 
-            var mobileLogin = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, string.Empty);
+            var mobileLogin = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
             if (mobileLogin != null)
             {
                 // Analytics events fire only when a patch was actually applied, not when the
@@ -258,7 +258,7 @@ namespace GameMessage.Private
 
             // The login button is re-enabled and the dialog is returned to the LOGIN state so the
             // user can retry by hand.
-            var login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, string.Empty);
+            var login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
             if (login != null)
             {
                 login.SetLoginButtonEnable(true);
@@ -286,7 +286,7 @@ namespace GameMessage.Private
             {
                 UIMgr.Instance.Close(G_ID.CLOSING_BACKGROUND, string.Empty);
 
-                var login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.MOBILELOGIN_DLG, string.Empty);
+                var login = UIMgr.Instance.Get<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
                 if (login != null)
                 {
                     login.SetType(MobileLoginDlg.eState.INITIALIZE);
