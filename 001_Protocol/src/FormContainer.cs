@@ -794,6 +794,7 @@ public class FormContainer
                 case G_ID.DLG_INTROMSGBOX_MEMORY: path = "MsgBox/DLG_IntroMsgBox_mobile"; break;
                 case G_ID.NATION_DLG: path = "Nation/dlg_nation_mobile"; break;
                 case G_ID.MSGBOX_DLG:
+                case G_ID.MSGBOX_LADDER_DLG:
                 case G_ID.DLG_MSGBOX_SKILL_ERROR: path = "MsgBox/DLG_MsgBox_mobile"; break;
                 case G_ID.MSGBOX_BIG_DLG:
                 case G_ID.MSGBOXUI_DLG:

@@ -74,7 +74,7 @@ public class MailBox_Hideout_Dlg : EzForm
 	{
 		base.Close();
 		// The mailbox page underneath is refreshed after this report closes.
-		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX, string.Empty);
+		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
 		if (mailBox_Dlg != null)
 		{
 			mailBox_Dlg.Refresh_Page();
@@ -100,7 +100,7 @@ public class MailBox_Hideout_Dlg : EzForm
 		}
 		// Both this report and the mailbox list are closed, so the map is left in view.
 		base.Close();
-		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX, string.Empty);
+		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
 		if (mailBox_Dlg != null)
 		{
 			mailBox_Dlg.Close();
