@@ -917,7 +917,7 @@ public class ChallengeManager : NrTSingleton< ChallengeManager >
     {
         RefreshMainRightNotice();
 
-        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
         if (dlg != null && dlg.bottomMenu != null)
         {
             dlg.bottomMenu.SetRecommendChallenge();

@@ -667,7 +667,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
         });
 
         UnityForms.ShowFormBehaviour.mainFrameShowEnd = true;
-        MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD_DLG);
+        MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD);
 
         yield return true;
     }

@@ -183,7 +183,7 @@ public class DLG_World_GuildBuilding_Build : UnityForms.EzForm
 		SetLocation(0f, 0f);
 
 
-		Hud_Dlg HUD = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+		Hud_Dlg HUD = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD);
 		if (HUD != null)
 		{
 			HUD.Hide();
@@ -362,7 +362,7 @@ public class DLG_World_GuildBuilding_Build : UnityForms.EzForm
 	/// </summary>
 	void RestoreUI()
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Show(G_ID.HUD_DLG, string.Empty);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Show(G_ID.HUD, string.Empty);
 		NrTSingleton<WorldMapGrid>.Instance.ShowGrid(false);
 		NrTSingleton<WorldMapGrid>.Instance.SetGridFixed(false);
 

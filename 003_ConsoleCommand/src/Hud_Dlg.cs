@@ -18,7 +18,7 @@ public class Hud_Dlg : Form
     /// </summary>
     public static T GetMenu<T>(G_ID _formId)
     {
-        Hud_Dlg dlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+        Hud_Dlg dlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD);
         if (dlg == null)
         {
             return default(T);

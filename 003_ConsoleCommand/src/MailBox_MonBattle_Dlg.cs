@@ -177,7 +177,7 @@ public class MailBox_MonBattle_Dlg : Form
         // flagged; from any other scene BookMarkManager moves to the world map itself.
         if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.MAIN_W))
         {
-            Hud_Dlg hud = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+            Hud_Dlg hud = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD);
             if (hud != null && hud.leftMenu != null)
             {
                 hud.leftMenu.MoveWorld();

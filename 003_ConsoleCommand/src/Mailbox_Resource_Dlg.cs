@@ -96,7 +96,7 @@ public class MailBox_Resource_Dlg : Form
 	{
 		if (Scene.IsCurScene(Scene.Type.FIELD))
 		{
-			Hud_Dlg hud_Dlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+			Hud_Dlg hud_Dlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD);
 			if (hud_Dlg != null && hud_Dlg.leftMenu != null)
 			{
 				hud_Dlg.leftMenu.MoveWorld();

@@ -472,7 +472,7 @@ public class NewGuild_Building_Main_DLG : EzForm
 		// raised. Otherwise the bookmark manager performs the world move itself.
 		if (Scene.IsCurScene(Scene.Type.WORLD))
 		{
-			Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+			Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD);
 			if (hudDlg != null && hudDlg.leftMenu != null)
 			{
 				hudDlg.leftMenu.MoveWorld();

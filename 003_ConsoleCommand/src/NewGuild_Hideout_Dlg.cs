@@ -233,7 +233,7 @@ public class NewGuild_Hideout_Dlg : EzForm
 
         if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.ARENA))
         {
-            var hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+            var hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
             if ((hudDlg != null) && (hudDlg.leftMenu != null))
             {
                 hudDlg.leftMenu.MoveWorld();

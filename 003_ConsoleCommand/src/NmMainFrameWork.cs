@@ -245,8 +245,8 @@ public class NmMainFrameWork : MonoBehaviour
 		}
 
 		// The HUD is closed and opened again so it is rebuilt against the reloaded data.
-		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.HUD_DLG);
-		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD_DLG);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.HUD);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD);
 
 		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SYSTEM_CONFIG_DLG);	// 캐릭터 거래 성공 시 환경설정 닫기 - 거래 성공 시 DB 초기화되기 때문에 무한 로딩
 		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SYSTEM_MAIN_DLG);	// 캐릭터 거래 성공 시 환경설정 닫기 - 거래 성공 시 DB 초기화되기 때문에 무한 로딩

@@ -1033,7 +1033,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 	public void SetText(CHAT_TYPE type, string name, string text, string color, GameItem linkItem)
 {
 	//MainChatDlg가 열려있지 않아도 Hud_Dlg 채팅창 내용은 출력. 기존 코드 영향을 줄이기 위해 따로 코드 작성함.
-	Hud_Dlg HudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+	Hud_Dlg HudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 	// The HUD label is updated even when the main chat window is closed.
 	if(HudDlg != null && HudDlg.bottomMenu != null)
 	{
@@ -1050,7 +1050,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 	/// <param name="a_strMessage"></param>
 	public void AddRunNotiMessage(string a_strMessage)
 	{
-		Hud_Dlg HudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+		Hud_Dlg HudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 		if(HudDlg != null && HudDlg.bottomMenu != null)
 		{
 			HudDlg.bottomMenu.Set_ChatLabelText(a_strMessage, (GameItem)null);

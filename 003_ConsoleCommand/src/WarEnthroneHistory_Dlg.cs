@@ -150,7 +150,7 @@ public class WarEnthroneHistory_Dlg : Form
 		// switches to the world map.
 		if (Scene.IsCurScene(Scene.Type.WORLD) == true)
 		{
-			Hud_Dlg _form = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+			Hud_Dlg _form = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD);
 			if (_form != null && _form.leftMenu != null)
 			{
 				_form.leftMenu.MoveWorld();

@@ -224,7 +224,7 @@ public class WarHistory_Dlg : Form
         // BookMarkManager moves straight to the POS_X/POS_Y left by ShowRight_EnemyAlly.
         if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.WORLD))
         {
-            Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+            Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
             if (hudDlg != null && hudDlg.leftMenu != null)
             {
                 hudDlg.leftMenu.MoveWorld();

@@ -623,7 +623,7 @@ public class WarHistory_Scout_Dlg : Form
 	{
 		if ( Scene.IsCurScene( Scene.Type.TITLEGAME ) == true )
 		{
-			Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>( G_ID.HUD_DLG );
+			Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>( G_ID.HUD );
 			if ( dlg != null && dlg.leftMenu != null )
 			{
 				dlg.leftMenu.MoveWorld();

@@ -186,7 +186,7 @@ public class WarManager : NrTSingleton<WarManager>
             dlg.SetMonsterBattleState(war.battle_info);
         }
 
-        Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+        Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD);
         if( hudDlg != null && hudDlg.leftMenu != null)
             hudDlg.leftMenu.ShowWarList();
 

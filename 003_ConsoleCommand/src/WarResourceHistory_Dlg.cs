@@ -146,7 +146,7 @@ public class WarResourceHistory_Dlg : Form
 		//맵이동 연결
 		if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.WORLD) != false)
 		{
-			Hud_Dlg form = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+			Hud_Dlg form = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 
 			if (form != null && form.leftMenu != null)
 			{

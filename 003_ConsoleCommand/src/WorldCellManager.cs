@@ -308,7 +308,7 @@ public class WorldCellManager : NrTSingleton<WorldCellManager>
             m_last_cellpos_worldunit_req = new Vector2((int)_new_center_cellpos.x + offsetX, (int)_new_center_cellpos.y + offsetY);
         }
 
-        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 
         if (dlg != null && dlg.bottomMenu != null)
         {
@@ -370,7 +370,7 @@ public class WorldCellManager : NrTSingleton<WorldCellManager>
             }
         }
 
-        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG, string.Empty);
+        Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 
         if (dlg != null && dlg.bottomMenu != null)
         {
