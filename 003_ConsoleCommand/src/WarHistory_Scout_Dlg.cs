@@ -623,7 +623,7 @@ public class WarHistory_Scout_Dlg : Form
 	{
 		if ( Scene.IsCurScene( Scene.Type.TITLEGAME ) == true )
 		{
-			Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>( G_ID.HUD_DLG );
+			Hud_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>( G_ID.HUD );
 			if ( dlg != null && dlg.leftMenu != null )
 			{
 				dlg.leftMenu.MoveWorld();
@@ -647,7 +647,7 @@ public class WarHistory_Scout_Dlg : Form
 	void OnClickSupportInfo(UITextButton obj)
 	{
 		TsLog.Log("OnClickSupportInfo" );
-		DLG_Guild_Military_Info dlgInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.DLG_GUILD_MILITARY_INFO);
+		DLG_Guild_Military_Info dlgInfo = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
 		if( dlgInfo != null  )
 		{
 			dlgInfo.SetTargetID(m_scout_info.WarHistoryID);

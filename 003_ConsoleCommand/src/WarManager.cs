@@ -186,11 +186,11 @@ public class WarManager : NrTSingleton<WarManager>
             dlg.SetMonsterBattleState(war.battle_info);
         }
 
-        Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD_DLG);
+        Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD);
         if( hudDlg != null && hudDlg.leftMenu != null)
             hudDlg.leftMenu.ShowWarList();
 
-        Sol_Evacuate_DLG solDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.MOBILE_POPUP_SOLDIER);
+        Sol_Evacuate_DLG solDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Sol_Evacuate_DLG>(G_ID.SOL_EVACUATE_DLG);
         if (solDlg != null)
             solDlg.Set_EvacuateGeneralList();
 
