@@ -43,7 +43,7 @@ public static class FirstScene
         // The game's other scenes loaded whole (the empty main scene StageHelper loads between
         // stages) hold the same objects, less the splash, and a main camera; a scene added to the
         // open one brings none.
-        PlayerLoopHost.SceneLoader = name => { if (GameObject.Find("MainFramework") == null) { MainCamera(); MainObjects(); } };
+        PlayerLoopHost.SceneLoader = name => { if (GameObject.Find("MainFramework") == null) { MainCamera(); AvatarPlaces(); MainObjects(); } };
         return MainObjects();
     }
 
@@ -60,6 +60,16 @@ public static class FirstScene
         animation.playAutomatically = false;
         foreach (string clip in new[] { "main camera", "main camera_rewind" })
             animation.AddClip(new AnimationClip { name = clip }, clip);
+    }
+
+    /// <summary>
+    /// The places the avatar stage stands the avatars at, by the names of NrCharDefine.eCustomCharPos_Mobile:
+    /// CharPos_Mobile_0 for the one being made, 1 to 3 for the account's slots.
+    /// </summary>
+    static void AvatarPlaces()
+    {
+        for (int i = 0; i <= 3; i++)
+            new GameObject("CharPos_Mobile_" + i).transform.position = new Vector3(i == 0 ? 0f : (i - 2) * 3f, 0f, i == 0 ? -2f : 0f);
     }
 
     /// <summary>The objects every main scene holds; answers the startup object, or null when its script is not in the build.</summary>

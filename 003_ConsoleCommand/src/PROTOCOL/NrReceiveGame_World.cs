@@ -189,7 +189,25 @@ namespace PROTOCOL
                 return;
             }
 
-            NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo.m_siCharListNum++;
+            NrCharAccountInfo account = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+            account.m_siCharListNum++;
+            // Its place is the first free slot, as the server gives it (slot i holds index i + 1);
+            // a made character starts at level 1.
+            for (int i = 0; i < account.m_bSlot.Length; i++)
+            {
+                if (account.m_bSlot[i])
+                    continue;
+                WORLD.NEW_CHAR_INFO info = new WORLD.NEW_CHAR_INFO();
+                info.CID = packet.CID;
+                info.Level = 1;
+                info.Country = packet.ui8Country;
+                info.CharKind = packet.i32CharKind;
+                info.CharIdx = i + 1;
+                info.szCharName = packet.szCharName;
+                account.m_bSlot[i] = true;
+                account.m_kCharInfo[i] = info;
+                break;
+            }
             NrTSingleton<NrMainSystem>.Instance.SetLastestCID(packet.CID);
         }
 
