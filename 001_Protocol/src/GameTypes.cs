@@ -195,6 +195,9 @@ public static class GAME_Type
 		E_EMPTY_PACKET_CREATE_ITEM = 5,
 		E_EMPTY_PACKET_TROOP_TUTORIAL = 6,
 		E_EMPTY_PACKET_MAX = 7,
+		// Names the callers (the tutorial arrow's territory steps) use beside the ones above; each a value of its own.
+		TUTORIAL_TERRITORY_GET = 8,
+		TUTORIAL_MAKE = 9,
 	}
 
 	public enum E_GAME_GUIDE
@@ -209,6 +212,11 @@ public static class GAME_Type
 		E_GAME_GUIDE_ITEM_RECOMMEND = 7,
 		E_GAME_GUIDE_TRESURE_RECOMMEND = 8,
 		E_GAME_GUIDE_END = 9,
+		// The guides that open a growth window when the helper closes, past the count above.
+		ABILITYUP = 10,
+		LEVELUP = 11,
+		SOLDIER_ENCHANT = 12,
+		ITEM_ENCHANT = 13,
 	}
 
 	public enum eHIDEOUT_INFO_STATE
