@@ -775,6 +775,7 @@ public class FormContainer
                 case G_ID.BUILDING_DETAIL_DLG: path = "Territory/dlg_build_detail_mobile"; break;
                 case G_ID.BUILDLIST_DLG: path = "Territory/dlg_buildlist_mobile"; break;
                 case G_ID.BUILDING_UPGRADE_DLG: path = "Territory/dlg_buildupgrade_mobile"; break;
+                case G_ID.BUILD_TRAINING: path = "Territory/dlg_Building_Training_Sword_mobile"; break;
                 case G_ID.SUBGENERAL_SELECE_DLG: path = "General/DLG_SubGeneral_Select_mobile"; break;
                 case G_ID.WORLD_MAIN_DLG: path = "World/DLG_World_Main_mobile"; break;
                 case G_ID.WORLD_EMPTY_MENU_DLG: path = "World/DLG_World_EmptyMenu_mobile"; break;
@@ -857,6 +858,7 @@ public class FormContainer
                 case G_ID.DLG_VIP: path = "VIP/dlg_Vip_mobile"; break;
                 case G_ID.DLG_VIPToolTip: path = "VIP/dlg_VIPtooltip_mobile"; break;
                 case G_ID.DLG_RANKING: path = "Ranking/dlg_Ranking_mobile"; break;
+                case G_ID.RANKING_REWARD_SHOW: path = "Ranking/DLG_RankingRewardShow_mobile"; break;
                 case G_ID.NEWGUILD_GUILDINFO_DLG: path = "Guild/dlg_guild_Info_mobile"; break;
                 case G_ID.NEWGUILD_VIEWMEMBER_DLG: path = "Guild/dlg_guild_member2_mobile"; break;
                 case G_ID.NEWGUILD_MAIN_DLG: path = "Guild/dlg_guild_main_mobile"; break;

@@ -107,7 +107,7 @@ public class StateCondition_InitialEntryBD : EventTriggerItem_StateCondition
             case 600:
             case 700:
                 // 훈련소 UI의 경우 Training_Sword_DLG로 통합 되어 있음
-                Building_Training_Sword_DLG dlgTraining = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.TRAINING_SWORD_DLG);
+                Building_Training_Sword_DLG dlgTraining = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING);
 
                 // The training window is shared by 300 to 700, so it must also show this same
                 // building. Otherwise it rejects like the shared windows.

@@ -527,7 +527,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_TRAINING_SWORD)
             {
-                Building_Training_Sword_DLG dlg = (Building_Training_Sword_DLG)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.BUILDING_TRAINING_SWORD, string.Empty);
+                Building_Training_Sword_DLG dlg = (Building_Training_Sword_DLG)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING, string.Empty);
                 if (dlg != null)
                 {
                     dlg.Set_General((long)item.Data);
