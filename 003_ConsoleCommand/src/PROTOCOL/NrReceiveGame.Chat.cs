@@ -53,7 +53,7 @@ namespace PROTOCOL
             {
                 return;
             }
-            NewGuild_GuildInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_GuildInfo_Dlg>(G_ID.NEW_GUILD_GUILDINFO_DLG);
+            NewGuild_GuildInfo_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_GuildInfo_Dlg>(G_ID.NEWGUILD_GUILDINFO_DLG);
             if (dlg != null)
             {
                 dlg.Set_LayerType(NewGuild_GuildInfo_Dlg.E_LAYER_TYPE.E_LAYER_OTHERGUILDINFO);

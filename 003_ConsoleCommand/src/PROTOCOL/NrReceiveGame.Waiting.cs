@@ -22,7 +22,7 @@ namespace PROTOCOL
             {
                 return;
             }
-            World_ResourceMenu_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_ResourceMenu_Dlg>(G_ID.WORLDRESOURCEMENU_DLG, string.Empty);
+            World_ResourceMenu_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_ResourceMenu_Dlg>(G_ID.WORLD_RESOURCEMENU_DLG, string.Empty);
             if (dlg != null)
             {
                 dlg.ReceiveResourceInfo_Server(packet);
