@@ -30,6 +30,7 @@ public static class CDefinePath
 	/// the folder means changing all of them.
 	/// </summary>
 	public static string CHARKIND_INFO_URL				= ms_strCustomSerializeDir + "Char/charkind_info";
+	public static string CHARKIND_ATTACKINFO_URL		= ms_strCustomSerializeDir + "Char/charkind_attackinfo";
 	public static string s_strBattleSkillBaseURL		= ms_strCustomSerializeDir + "BattleSkill_Base_at2";
 	public static string s_strBattleSkillDetailIncludeURL	= ms_strCustomSerializeDir + "BattleSkill_DetailInclude_at2";
 	public static string s_strBattleSkillDetailURL		= ms_strCustomSerializeDir + "BattleSkill_Detail_at2";

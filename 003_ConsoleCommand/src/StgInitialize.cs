@@ -219,6 +219,9 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         NrTableCharKindInfo assistantExp = new NrTableCharKindInfo(CDefinePath.CHARKIND_INFO_URL);
         ti.Regist(assistantExp);
 
+        // How each character kind attacks (its weapon code, read when the avatar's model is made).
+        ti.Regist(new NrTableCharKindAttackInfo(CDefinePath.CHARKIND_ATTACKINFO_URL));
+
         /// 장수 인물 성
         NrTableGeneralGradeInfo generalGradeInfo = new NrTableGeneralGradeInfo(CDefinePath.GENERAL_GRADE_INFO_PATH);
         ti.Regist(generalGradeInfo);
