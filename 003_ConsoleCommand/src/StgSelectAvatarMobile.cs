@@ -110,6 +110,11 @@ public class StgSelectAvatarMobile : AStage, ISubStageMobile
 		tableInspector.Regist(m_kActorCustomPartTable);
         
 		tableInspector.Regist(BASE_BATTLE_MAP_Manager.GetInstance());
+
+		// The avatars shown here take their weapon code from it (NrCharUser.ChangeModel); the
+		// initialize stage is left for this one as soon as the character list comes, before its
+		// own table load reaches it.
+		tableInspector.Regist(new NrTableCharKindAttackInfo(CDefinePath.CHARKIND_ATTACKINFO_URL));
 		
 		return tableInspector;
 	}
