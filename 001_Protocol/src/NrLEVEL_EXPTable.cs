@@ -12,6 +12,8 @@ public class NrLEVEL_EXPTable : NrTableBase
     {
         // Tag name selecting LEVEL_EXP rows.
         XMLTagName = "LEVEL_EXP";
+        // The manager's per-grade lists are made (or emptied) before this load adds its rows.
+        NrTSingleton<NrLevelMgr>.Instance.Initialize();
     }
 
     //! \brief	행 데이터를 파싱한다.
