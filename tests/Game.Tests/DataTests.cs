@@ -41,5 +41,15 @@ namespace Game.Tests
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, ValtaNix.NTextManager.Instance.GetText("interface", "2746"), "username", "Hong");
             Assert.Equal("Hong won the battle.", text);
         }
+
+        [Fact]
+        public void AttackInfoTableRowComesBackByCharKind()
+        {
+            var table = new NrTableCharKindAttackInfo(CDefinePath.CHARKIND_ATTACKINFO_URL);
+            Assert.True(Load(table));
+            CHARKIND_ATTACKINFO info = NrTSingleton<NrBaseTableManager>.Instance.GetCharKindAttackInfo("1");
+            Assert.NotNull(info);
+            Assert.Equal("SWORD", info.WEAPONCODE);
+        }
     }
 }
