@@ -12,12 +12,6 @@ public class CNpcUIManager : NrTSingleton<CNpcUIManager>
 	{
 	}
 
-	public void AddNpcUI(CNpcUI kNpcUI)
-	{
-		if (kNpcUI != null)
-			m_kNpcUI[kNpcUI.GetNpcKind()] = kNpcUI;
-	}
-
 	public CNpcUI GetNpcUIByNpcKind(int i32NpcKind)
 	{
 		CNpcUI kNpcUI = null;

@@ -9,11 +9,6 @@ public static class EcoDummy
 {
 	private static Dictionary<byte, Transform> s_kDummy = new Dictionary<byte, Transform>();
 
-	public static void Set(byte ui8Index, Transform kDummy)
-	{
-		s_kDummy[ui8Index] = kDummy;
-	}
-
 	public static void Reset()
 	{
 		s_kDummy.Clear();

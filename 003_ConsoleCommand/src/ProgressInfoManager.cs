@@ -18,11 +18,6 @@ public class ProgressInfoManager
 		return s_kInstance;
 	}
 
-	public void Add(int nKey, eProgressInfoType eType)
-	{
-		m_kInfo[nKey] = eType;
-	}
-
 	/// <summary>
 	/// False when nothing was kept under the key.
 	/// </summary>

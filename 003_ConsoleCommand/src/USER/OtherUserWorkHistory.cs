@@ -22,15 +22,6 @@ namespace USER
 		}
 
 		/// <summary>
-		/// A work of the territory shown, kept under its general; a second work of the same general
-		/// takes the place of the first.
-		/// </summary>
-		public void Add(WORKS_EXTEND _work)
-		{
-			m_dList[_work.GID] = _work;
-		}
-
-		/// <summary>
 		/// Each work of the territory shown (the TID the own character info holds while it visits)
 		/// puts its kind on the building of its cell; works of other territories and cells with no
 		/// building loaded are passed over.
