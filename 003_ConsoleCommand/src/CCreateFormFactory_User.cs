@@ -6,6 +6,8 @@ using UnityForms;
 /// The factory NrMainSystem hands to FormsManager: it makes the window class that stands for a
 /// form id. Each id is tied to the class whose window it names, by the class's name, so a window
 /// class that is not built in leaves its id without a window (CreateForm gives null).
+/// An id whose window is a UIMgr Form names that class too (FormType), and FormsManager shows it
+/// through UIMgr; CreateForm gives null for it.
 /// </summary>
 public class CCreateFormFactory_User : ICreateFormFactory
 {
@@ -80,6 +82,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.DLG_EQUIPSIMPLE, "DLG_Equipsimple" },
 		{ G_ID.DLG_EVENT_RANKINGDLG, "DLG_EventRanking" },
 		{ G_ID.DLG_EVENT_RANKINGDLG_REWARD, "DLG_EventRanking_Reward" },
+		{ G_ID.DLG_FPS_NEW, "FPS_Dlg" },
 		{ G_ID.DLG_GAMEHELPER_DLG, "DLG_GameHelper" },
 		{ G_ID.DLG_GENERALLIST_DLG, "Common_GeneralList_Dlg" },
 		{ G_ID.DLG_GUILDBUILDING_DETAILINFO, "Dlg_GuildBuilding_DetailInfo" },
@@ -169,11 +172,16 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.LOGOUT_MAINDLG, "Logout_Dlg" },
 		{ G_ID.MAILBOX, "MailBox_Hideout_Dlg" },
 		{ G_ID.MAINBLACK_DLG, "MainBlackBG" },
+		{ G_ID.MAINBOTTOM_DLG, "MainBottom_Dlg" },
+		{ G_ID.MAINLEFT_DLG, "MainLeft_Dlg" },
 		{ G_ID.MAINQUEST_LIST_BTN_DLG, "MainQuestlist_Btn_DLG" },
+		{ G_ID.MAINRIGHT_DLG, "MainRight_Dlg" },
+		{ G_ID.MAINTOP_DLG, "MainTop_Dlg" },
 		{ G_ID.MAINTUTOBAR_DLG, "Maintutobar_DLG" },
 		{ G_ID.MAIN_MENU_DLG, "Main_Menu_Dlg" },
 		{ G_ID.MAIN_MENU_INFO_WND, "Main_UI_MonarchInfo" },
 		{ G_ID.MAIN_UI_FOLLOW_CHAR, "Main_UI_FollowChar" },
+		{ G_ID.MainBlackBG, "MainBlackBG" },
 		{ G_ID.MAKE_NAME_DLG, "MakeName_Dlg" },
 		{ G_ID.MESSAGE_BOX01_DLG, "DLG_ReturnToServer" },
 		{ G_ID.MILITARY_UNITE, "DLG_MilitaryUnity" },
@@ -256,6 +264,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.TALK_DLG2, "PlunderGoldDlg" },
 		{ G_ID.TERRITORY_BUTTONS, "DLG_TerritoryButtons" },
 		{ G_ID.TERRITORY_BUTTONS_DLG, "DLG_TerritoryButtons" },
+		{ G_ID.TERRITORY_MAIN_DLG, "DLG_TerritoryMain" },
 		{ G_ID.TOASTMSG_DLG, "CToastMsgDlg" },
 		{ G_ID.TOOLTIP_DLG, "Tooltip_Dlg" },
 		{ G_ID.TOOLTIP_SECOND_DLG, "Tooltip_Second_Dlg" },
@@ -298,7 +307,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 
 	private readonly Dictionary<G_ID, Type> m_Types = new Dictionary<G_ID, Type>();
 
-	public EzForm CreateForm(G_ID windowID)
+	public Type FormType(G_ID windowID)
 	{
 		Type type;
 		if (!m_Types.TryGetValue(windowID, out type))
@@ -310,7 +319,12 @@ public class CCreateFormFactory_User : ICreateFormFactory
 			}
 			m_Types[windowID] = type;
 		}
+		return type;
+	}
 
+	public EzForm CreateForm(G_ID windowID)
+	{
+		Type type = FormType(windowID);
 		if (type == null || !typeof(EzForm).IsAssignableFrom(type))
 		{
 			return null;

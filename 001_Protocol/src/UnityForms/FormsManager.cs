@@ -251,6 +251,9 @@ namespace UnityForms
                 return formList[key];
             }
 
+            if (ShowUIMgrForm(windowID))
+                return null;
+
             EzForm _tempForm = CreateForm(windowID);
 
             if (_tempForm != null)
@@ -532,6 +535,63 @@ namespace UnityForms
                     formList[key].Hide();
                 }
             }
+            else if (GetUIMgrForm(windowID) != null)
+            {
+                GetUIMgrForm(windowID).Hide();
+            }
+        }
+
+        // The HUD (Hud_Dlg) opens these as its sub-forms.
+        private static G_ID[] s_eaHudMenu = new G_ID[]{
+        G_ID.MAINTOP_DLG,
+        G_ID.MAINRIGHT_DLG,
+        G_ID.MAINLEFT_DLG,
+        G_ID.MAINBOTTOM_DLG
+                                                };
+
+        /// <summary>
+        /// The open UIMgr Form of the id: the one opened under it, or the HUD's menu of that id.
+        /// </summary>
+        private Form GetUIMgrForm(G_ID windowID)
+        {
+            Form form = MonoBehaviour_Singleton<UIMgr>.Instance.Get(windowID);
+            if (form == null)
+            {
+                form = Hud_Dlg.GetMenu<Form>(windowID);
+            }
+            return form;
+        }
+
+        /// <summary>
+        /// A window that is a UIMgr Form (the factory names its class) is shown through UIMgr: the
+        /// open one is shown, any other is opened, but for the HUD's menus, which the HUD opens
+        /// when it opens. False for the other ids, which are EzForm windows.
+        /// </summary>
+        private bool ShowUIMgrForm(G_ID windowID)
+        {
+            Type formType = (null == m_iCreater) ? null : m_iCreater.FormType(windowID);
+            if (formType == null || !typeof(Form).IsAssignableFrom(formType))
+            {
+                return false;
+            }
+
+            Form form = GetUIMgrForm(windowID);
+            if (form != null)
+            {
+                form.Show();
+            }
+            else if (Array.IndexOf(s_eaHudMenu, windowID) < 0)
+            {
+                try
+                {
+                    typeof(UIMgr).GetMethod("Open").MakeGenericMethod(formType).Invoke(MonoBehaviour_Singleton<UIMgr>.Instance, new object[] { windowID, string.Empty });
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }
+            return true;
         }
 
         public void SetShowExcept( G_ID windowID, bool bShow )
@@ -1336,6 +1396,9 @@ namespace UnityForms
                 }
                 yield break;
             }
+
+            if (ShowUIMgrForm(windowID))
+                yield break;
 
             EzForm _tempForm = CreateForm(windowID);
 
