@@ -79,13 +79,13 @@ namespace Game.Tests
         public void EveryFormIdTheFactoryTiesToAClassNameMakesThatWindow()
         {
             // The factory finds a window's class by its name, so a name that no window class
-            // bears would leave the id's window null.
+            // bears would leave the id's window null; a UIMgr Form's class is shown through UIMgr.
             var classes = (Dictionary<G_ID, string>)typeof(CCreateFormFactory_User)
                 .GetField("s_FormClass", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             foreach (KeyValuePair<G_ID, string> entry in classes)
             {
                 Type type = typeof(CCreateFormFactory_User).Assembly.GetType(entry.Value);
-                Assert.True(type != null && typeof(EzForm).IsAssignableFrom(type) && !type.IsAbstract, entry.Key + " -> " + entry.Value);
+                Assert.True(type != null && (typeof(EzForm).IsAssignableFrom(type) || typeof(Form).IsAssignableFrom(type)) && !type.IsAbstract, entry.Key + " -> " + entry.Value);
             }
         }
     }
