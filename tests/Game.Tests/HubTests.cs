@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -12,12 +13,17 @@ namespace Game.Tests
             m_Territory = territory;
         }
 
+        /// <summary>
+        /// Entering the territory (FormsManager.Main_Meun through the stage's GUI task) opens the
+        /// territory window through UIMgr; nothing logged an exception or a window id without a
+        /// window.
+        /// </summary>
         [Fact]
         public void EnteringTheTerritoryOpensItsWindowAndTheHud()
         {
-            System.IO.File.WriteAllLines("/tmp/hub_client.log", m_Territory.ClientLog);
-            System.IO.File.WriteAllLines("/tmp/hub_server.log", m_Territory.Log);
-            Assert.NotNull(MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG));
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            Assert.True(ui.IsVisible(G_ID.TERRITORY_MAIN_DLG));
+            Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception") || line.StartsWith("value is Null"));
         }
     }
 }

@@ -92,20 +92,17 @@ namespace Game.Tests
             RunFor(2f);
             PlayerInput.Type(avatarName);
             RunFor(2f);
-            Click("Button_Button0");
-            RunUntil(() => Logged("made avatar"), 30, "the stand-in made no avatar");
-            // A notice may stand over the list a moment after the avatar is made: it is closed
-            // and enter pressed again while the stage stays.
-            for (int tries = 0; StageSystem.GetCurrentStageName() == "StgSelectAvatarMobile"; tries++)
+            // The make step goes on only when the answer to an earlier name check has come two
+            // frames after the press: it is pressed again until the avatar is made.
+            for (int tries = 0; !Logged("made avatar"); tries++)
             {
                 if (tries == 5)
-                    throw new TimeoutException("entering the avatar left no stage StgSelectAvatarMobile" + Tail());
+                    throw new TimeoutException("the stand-in made no avatar" + Tail());
+                Click("Button_Button0");
                 RunFor(2f);
-                PlayerInput.Click("Button_OK");
-                RunFor(1f);
-                PlayerInput.Click("Button_Button1");
-                RunFor(3f);
             }
+            RunFor(2f);
+            Click("Button_Button1");
             Stage("StgTerritory", 60);
             RunFor(3f);
         }
@@ -155,10 +152,14 @@ namespace Game.Tests
                     + "\n--- stand-in:\n" + string.Join("\n", Log.Skip(Math.Max(0, Log.Count - lines)));
         }
 
+        /// <summary>One frame at the rate the game asks for (60 a second if none), as the player runs them.</summary>
         static void Frame()
         {
+            Stopwatch clock = Stopwatch.StartNew();
             PlayerLoopHost.RunFrame();
-            Thread.Sleep(5);
+            int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
+            int rest = (int)(1000.0 / rate - clock.Elapsed.TotalMilliseconds);
+            if (rest > 0) Thread.Sleep(rest);
         }
 
         void OnClientLog(string condition, string stackTrace, LogType type)
