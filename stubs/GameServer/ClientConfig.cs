@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: the config the client fetches from the address of its build
 // settings (TKConfig.InitConfigFromCdn), kept in clientconfig.txt in the very form TKConfig
 // reads ("[section]", a tab-separated head line, rows). Its [server] rows name the servers this
-// stand-in runs (auth_manager, auth_server, billing_server, world_server_N); its [standin]
-// section holds the stand-in's own rules and is not served.
+// stand-in runs (auth_manager, auth_server, billing_server, world_server_N); its [standin] and
+// [standin_contentlimit] sections hold the stand-in's own rules and are not served.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,11 @@ namespace GameServer
         public int MailsPerDay { get; private set; } = 30;
         /// <summary>The days a mail is kept ([standin] mail_days).</summary>
         public int MailDays { get; private set; } = 30;
+        /// <summary>
+        /// The contents the game server limits ([standin_contentlimit]: a content's unique, its
+        /// eCONTENT_LIMIT_TYPE, and its params, numbers split by spaces); a content with no row is open.
+        /// </summary>
+        public List<KeyValuePair<int, long[]>> ContentLimits { get; } = new List<KeyValuePair<int, long[]>>();
 
         public static ClientConfig Load(string file)
         {
@@ -100,16 +105,20 @@ namespace GameServer
                 MailsPerDay = int.Parse(perDay);
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "mail_days") is string days)
                 MailDays = int.Parse(days);
+            Section limits = Get("[standin_contentlimit]");
+            foreach (string[] limit in limits?.Rows ?? new List<string[]>())
+                ContentLimits.Add(new KeyValuePair<int, long[]>(int.Parse(Cell(limits, limit, "unique")),
+                    (Cell(limits, limit, "param") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToArray()));
         }
 
         /// <summary>
         /// The text served: every row for the client's service code, the server addresses at the
-        /// ports the stand-in listens on, without the [standin] section.
+        /// ports the stand-in listens on, without the [standin...] sections.
         /// </summary>
         public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts)
         {
             StringBuilder text = new StringBuilder();
-            foreach (Section section in m_Sections.Where(s => s.Name != "[standin]"))
+            foreach (Section section in m_Sections.Where(s => !s.Name.StartsWith("[standin")))
             {
                 text.Append(section.Name).Append('\n').Append(string.Join("\t", section.Head)).Append('\n');
                 foreach (string[] original in section.Rows)
