@@ -24,6 +24,13 @@ public class Colosseum_Main_DLG : Form
 	private UILabel m_La_EnemyName;
 	private UILabel m_La_EnemyRanking;
 	private UITextButton m_BT_Battle;
+	private UITextButton m_BT_GenSetting;
+	private UITextButton m_BT_History;
+
+	// The battle window's effects, loaded once here and lent to it for each fight (as the story
+	// window lends its own).
+	private StoryModeEffectManager m_EffectManager = new StoryModeEffectManager();
+	private UIPanel m_PL_EffectPanel;
 
 	private cGeneralSlot[] m_MyGenerals = new cGeneralSlot[GENERAL_SLOT_NUM];
 	private cGeneralSlot[] m_EnemyGenerals = new cGeneralSlot[GENERAL_SLOT_NUM];
@@ -149,6 +156,25 @@ public class Colosseum_Main_DLG : Form
 		{
 			m_BT_Battle.Click = OnClickBattle;
 		}
+		m_BT_GenSetting = GetControl<UITextButton>("BT_GenSetting");
+		if (m_BT_GenSetting != null)
+		{
+			m_BT_GenSetting.Click = OnClickGenSetting;
+		}
+		m_BT_History = GetControl<UITextButton>("BT_History");
+		if (m_BT_History != null)
+		{
+			m_BT_History.Click = OnClickHistory;
+		}
+		SetCloseButton(GetControl<UITextButton>("BT_Close"));
+
+		m_PL_EffectPanel = NGUITools.AddChild<UIPanel>(GetLayer(0));
+		m_PL_EffectPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
+		m_EffectManager.container = container;
+		m_EffectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.HIT);
+		m_EffectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.BUFF_EFFECT);
+		m_EffectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.MAGIC_CUTSCENE);
+		NrTSingleton<ColosseumManager>.Instance.StoryModeEffectManager(m_EffectManager, m_PL_EffectPanel);
 
 		for (int i = 0; i < GENERAL_SLOT_NUM; ++i)
 		{
@@ -169,8 +195,10 @@ public class Colosseum_Main_DLG : Form
 
 	public override void OnInitData()
 	{
-		// The window opens on what the manager already keeps; the manager's answers refresh it.
+		// The window opens on what the manager already keeps; the manager's answers refresh it,
+		// the enemies to pick among them.
 		Update_UI();
+		NrTSingleton<ColosseumManager>.Instance.Send_GS_COLOSSEUM_ENEMYINFO_GET_REQ();
 	}
 
 	public override void OnShow()
@@ -322,6 +350,22 @@ public class Colosseum_Main_DLG : Form
 
 		manager.SetBeforeRanking();
 		manager.Send_GS_COLOSSEUM_BATTLE_ENEMYINFO_GET_REQ(enemyCID);
+	}
+
+	/// <summary>
+	/// The team window, on the team the manager keeps; its choice comes back through the manager.
+	/// </summary>
+	void OnClickGenSetting(UITextButton obj)
+	{
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Colosseum_GeneralSelect_DLG>(G_ID.COLOSSEUM_GENERAL_SELECT_DLG);
+	}
+
+	/// <summary>
+	/// The history window, which asks for the player's last fights.
+	/// </summary>
+	void OnClickHistory(UITextButton obj)
+	{
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG);
 	}
 
 	/// <summary>

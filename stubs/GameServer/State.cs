@@ -24,6 +24,64 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        public List<General> Generals { get; set; } = new List<General>();
+        public List<AvatarItem> Items { get; set; } = new List<AvatarItem>();
+        public Colosseum Colosseum { get; set; } = new Colosseum();
+    }
+
+    /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
+    public class General
+    {
+        public long ID { get; set; }
+        public int Kind { get; set; }
+        public int Level { get; set; } = 1;
+        public int Grade { get; set; }
+        /// <summary>Its place in the avatar's line-up (0 for none).</summary>
+        public int Position { get; set; }
+        public int SoldierKind { get; set; }
+        public int Soldiers { get; set; }
+    }
+
+    /// <summary>An item the avatar holds: its unique (the item table's key) and count.</summary>
+    public class AvatarItem
+    {
+        public long ID { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+    }
+
+    /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>
+    public class Colosseum
+    {
+        public long[] Team { get; set; } = new long[5];
+        /// <summary>The day (unix seconds at its start, UTC) of BattleCnt, the fights fought that day.</summary>
+        public long BattleDay { get; set; }
+        public int BattleCnt { get; set; }
+        public int StaticBattleCnt { get; set; }
+        public int WinCnt { get; set; }
+        /// <summary>The enemy of the fight whose teams were asked for and whose result is not yet set.</summary>
+        public long TargetCID { get; set; }
+        public List<ColosseumReward> Rewards { get; set; } = new List<ColosseumReward>();
+        public List<ColosseumHistory> History { get; set; } = new List<ColosseumHistory>();
+    }
+
+    public class ColosseumReward
+    {
+        /// <summary>The reward's column in its pvp_battle_reward row.</summary>
+        public int Index { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+        public bool Taken { get; set; }
+    }
+
+    public class ColosseumHistory
+    {
+        public long CID { get; set; }
+        public long TargetCID { get; set; }
+        public int BeforeRanking { get; set; }
+        public int AfterRanking { get; set; }
+        public bool Win { get; set; }
+        public long Time { get; set; }
     }
 
     public class Mail
@@ -62,6 +120,10 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextGeneralID { get; set; } = 1;
+        public long NextItemID { get; set; } = 1;
+        /// <summary>The colosseum's ranking: the avatars' CIDs, first rank first.</summary>
+        public List<long> ColosseumRanking { get; set; } = new List<long>();
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;
