@@ -3,8 +3,9 @@ using Protocol.Plugin.Define;
 using UnityEngine;
 
 /// <summary>
-/// The HUD's top bar: the ruler's portrait, nation, name, level and gold, the season's icon and
-/// effect, the war caution (its effect and the beacon music) and a ticker of world chat.
+/// The HUD's top bar: the ruler's portrait, nation, name, level, gold and the four resources (rice,
+/// wood, copper and iron, items as gold is), the season's icon and effect, the war caution (its
+/// effect and the beacon music) and a ticker of world chat.
 /// </summary>
 public class MainTop_Dlg : Form, IUpdateable
 {
@@ -12,6 +13,9 @@ public class MainTop_Dlg : Form, IUpdateable
     public const int WORLD_CHAT_MAX = 10;
     public const float WORLD_CHAT_SHOW_TIME = 5f;
     public const string CAUTION_EFFECT = "Fx_Caution";
+    /// <summary>The resource items the bar counts, each shown by the label of RESOURCE_LABELS at its index.</summary>
+    public static readonly long[] RESOURCE_ITEM_UNIQUES = { (long)E_ITEMKIND.ITEMKIND_RES_RICE, (long)E_ITEMKIND.ITEMKIND_RES_WOOD, (long)E_ITEMKIND.ITEMKIND_RES_COPPER, (long)E_ITEMKIND.ITEMKIND_RES_IRON };
+    public static readonly string[] RESOURCE_LABELS = { "La_Rice", "La_Wood", "La_Copper", "La_Iron" };
 
     /// <summary>
     /// The beacon music playing while an enemy approaches (0 when none); season music waits for
@@ -28,6 +32,7 @@ public class MainTop_Dlg : Form, IUpdateable
     private UILabel m_La_Level;
     private UILabel m_La_Gold;
     private UILabel m_La_WorldChat;
+    private UILabel[] m_La_Resources = new UILabel[RESOURCE_LABELS.Length];
 
     private BaseEffect m_SeasonEffect;
     private BaseEffect m_CautionEffect;
@@ -61,6 +66,10 @@ public class MainTop_Dlg : Form, IUpdateable
         m_La_Level = GetControl<UILabel>("La_Level");
         m_La_Gold = GetControl<UILabel>("La_Gold");
         m_La_WorldChat = GetControl<UILabel>("La_WorldChat");
+        for (int i = 0; i < RESOURCE_LABELS.Length; i++)
+        {
+            m_La_Resources[i] = GetControl<UILabel>(RESOURCE_LABELS[i]);
+        }
         m_La_WorldChat.text = string.Empty;
         m_fOrigLocationY = container.formUI.transform.localPosition.y;
     }
@@ -124,8 +133,12 @@ public class MainTop_Dlg : Form, IUpdateable
     {
         NrCharacterManager charManager = NrTSingleton<NrCharacterManager>.Instance;
         m_La_Name.text = charManager.Get_Name();
-        m_La_Level.text = charManager.GetLevel().ToString();
+        m_La_Level.text = charManager.MyCharInfo.GetLevel().ToString();
         m_La_Gold.text = Plugin_Common.Number_Format((long)Common_Item.GetItemNum(GOLD_ITEM_UNIQUE));
+        for (int i = 0; i < RESOURCE_ITEM_UNIQUES.Length; i++)
+        {
+            m_La_Resources[i].text = Plugin_Common.Number_Format((long)Common_Item.GetItemNum(RESOURCE_ITEM_UNIQUES[i]));
+        }
     }
 
     public void RefreshPortrait()

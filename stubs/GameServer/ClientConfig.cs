@@ -43,6 +43,8 @@ namespace GameServer
         public int MailsPerDay { get; private set; } = 30;
         /// <summary>The days a mail is kept ([standin] mail_days).</summary>
         public int MailDays { get; private set; } = 30;
+        /// <summary>The items a new avatar starts with, kind and count ([standin] new_avatar_items, "kind:count" apart by spaces).</summary>
+        public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
 
         public static ClientConfig Load(string file)
         {
@@ -100,6 +102,9 @@ namespace GameServer
                 MailsPerDay = int.Parse(perDay);
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "mail_days") is string days)
                 MailDays = int.Parse(days);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
+                foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
         }
 
         /// <summary>

@@ -24,6 +24,62 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        /// <summary>True once the avatar has been given what a new avatar starts with (its first entering).</summary>
+        public bool Started { get; set; }
+        public List<Building> Buildings { get; set; } = new List<Building>();
+        /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
+        public List<int> EnteredBuildings { get; set; } = new List<int>();
+        public List<Item> Items { get; set; } = new List<Item>();
+    }
+
+    /// <summary>
+    /// A building of the avatar's territory, as the client's Protocol.Plugin.Define.Building holds
+    /// it; times are unix seconds (0: none), sent as the seconds left.
+    /// </summary>
+    public class Building
+    {
+        public long ID { get; set; }
+        /// <summary>The building kind (the building_kind table's index).</summary>
+        public int Unique { get; set; }
+        /// <summary>The territory cell it stands on (the territory_cell table's index).</summary>
+        public int Cell { get; set; }
+        public byte Level { get; set; }
+        public byte Status { get; set; }
+        public long BuildEnd { get; set; }
+        /// <summary>When what it makes is next ready to collect.</summary>
+        public long CollectEnd { get; set; }
+        /// <summary>When it was last collected from.</summary>
+        public long LastCollect { get; set; }
+        public long AssignGeneralID { get; set; }
+        public long AssignTime { get; set; }
+        public long WorkGeneralID { get; set; }
+        public long MakeUnique { get; set; }
+        public int MakeNum { get; set; }
+        public long AccelStart { get; set; }
+        public long AccelEnd { get; set; }
+        public int AccelRate { get; set; }
+    }
+
+    /// <summary>An item of the avatar, as the client's Plugin_Item.GameItem holds it.</summary>
+    public class Item
+    {
+        public long ID { get; set; }
+        /// <summary>The item kind (the item tables' unique).</summary>
+        public long Unique { get; set; }
+        /// <summary>The general that wears it (0: none).</summary>
+        public long GeneralID { get; set; }
+        /// <summary>The bag (Plugin_Item.E_ITEM_POSTYPE) and the slot in it.</summary>
+        public byte PosType { get; set; }
+        public short Pos { get; set; }
+        public int Count { get; set; }
+        public long Exp { get; set; }
+        public int Level { get; set; }
+        public short Rank { get; set; }
+        public long EndTime { get; set; }
+        public byte Seal { get; set; }
+        public short Reinforce { get; set; }
+        /// <summary>The buffs of its options (Plugin_Item.ItemOption.m_BuffUnique), up to five.</summary>
+        public List<long> Options { get; set; } = new List<long>();
     }
 
     public class Mail
@@ -62,6 +118,8 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextBuildingID { get; set; } = 1;
+        public long NextItemID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;

@@ -61,6 +61,7 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
+            OnAvatar();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -288,6 +289,7 @@ namespace GameServer
             if (!ok)
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
+            SendAvatar(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
