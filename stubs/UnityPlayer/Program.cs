@@ -1,7 +1,7 @@
 // The player example: runs the game as Unity's player does, and no more.
 //   dotnet run --project stubs/UnityPlayer -- [--frames N] [--data FOLDER]
 // It loads the first scene (FirstScene), points the engine at the data folder (Assets/ by default)
-// and runs frames at the rate the game asks for until the game quits or N frames have run. Lines on
+// and runs frames at the rate the game asks for until the game quits or N frames have run, then ends. Lines on
 // standard input are the player's input (PlayerInput): text typed into the focused field followed
 // by Return, or "click NAME".
 using System;
@@ -43,6 +43,7 @@ static class Program
             if (rest > 0) Thread.Sleep(rest);
         }
         Console.WriteLine($"UnityPlayer: {run} frames run{(PlayerLoopHost.HasQuit ? ", the game quit" : "")}; stage {StageSystem.GetCurrentStageName()}");
+        Environment.Exit(0); // the process ends with its last frame, as Unity's player does, whatever threads the game still runs
         return 0;
     }
 }
