@@ -1,6 +1,6 @@
 // The player's input, one line at a time (from standard input in the player example): a line is
 // typed into the focused field and followed by Return; "click NAME" clicks the control of that
-// name in the topmost open window.
+// name in the topmost open window; "look" prints the shown windows and controls (PlayerScreen).
 using System;
 using UnityEngine;
 
@@ -12,6 +12,10 @@ public static class PlayerInput
         {
             string name = line.Substring(6).Trim();
             if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
+        }
+        else if (line.Trim() == "look")
+        {
+            PlayerScreen.Look(Console.Out);
         }
         else
         {
@@ -73,7 +77,7 @@ public static class PlayerInput
     }
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>
-    static float Rank(GameObject go)
+    internal static float Rank(GameObject go)
     {
         UIPanel window = null;
         for (Transform t = go.transform; t != null; t = t.parent)

@@ -1,0 +1,102 @@
+// The player's screen as text, since the player draws nothing: "look" on the player's input prints
+// each shown window, top first (the order "click" picks in), then its shown controls, one line each:
+// name, kind (the control's class) and text. Controls inside a control (a list's rows, a row's
+// labels, a button's label) are indented under it. Windows are the outermost NGUI panels (UIMgr's
+// forms) and EZ GUI panels (FormsManager's windows); hidden objects and controls are left out, and
+// so is plain art (EZ GUI DrawTextures, NGUI sprites and textures that take no clicks).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityForms;
+
+public static class PlayerScreen
+{
+    public static void Look(TextWriter output)
+    {
+        var windows = new List<GameObject>();
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (!IsWindow(t.gameObject)) continue;
+            Transform p = t.parent;
+            while (p != null && !IsWindow(p.gameObject)) p = p.parent;
+            if (p == null) windows.Add(t.gameObject);
+        }
+        windows.Sort((a, b) => PlayerInput.Rank(b).CompareTo(PlayerInput.Rank(a)));
+        output.WriteLine($"look: {windows.Count} windows, top first");
+        foreach (GameObject window in windows)
+        {
+            EzFormPanel ez = window.GetComponent<EzFormPanel>();
+            output.WriteLine($"window {window.name}{(ez != null && ez.form != null ? " (" + ez.form.GetType().Name + ")" : "")}");
+            foreach (Transform child in window.transform) Controls(child.gameObject, "  ", output);
+        }
+    }
+
+    static bool IsWindow(GameObject go) => go.GetComponent<UIPanel>() != null || go.GetComponent<UIPanelBase>() != null;
+
+    /// <summary>Prints the object's control (if it is a shown one) and the controls under it.</summary>
+    static void Controls(GameObject go, string indent, TextWriter output)
+    {
+        if (!go.activeSelf) return;
+        string kind = null, text = null;
+        bool hidden = false;
+        AutoSpriteControlBase ezControl = go.GetComponent<AutoSpriteControlBase>();
+        UIScrollList ezList = go.GetComponent<UIScrollList>();
+        SpriteText spriteText = go.GetComponent<SpriteText>();
+        if (ezControl != null)
+        {
+            if (ezControl.GetType() != typeof(DrawTexture)) { kind = ezControl.GetType().Name; text = ezControl.Text; }
+            hidden = ezControl.IsHidden();
+        }
+        else if (ezList != null) { kind = ezList.GetType().Name; text = ezList.Count + " rows"; hidden = !ezList.Visible; }
+        else if (spriteText != null)
+        {
+            AutoSpriteControlBase owner = go.transform.parent != null ? go.transform.parent.GetComponent<AutoSpriteControlBase>() : null;
+            if (owner != null && owner.spriteText == spriteText) return;
+            kind = "SpriteText"; text = spriteText.Text;
+        }
+        else
+        {
+            foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
+            {
+                text = NguiText(c, go);
+                if (text == null) continue;
+                kind = c.GetType().Name;
+                hidden = !c.enabled;
+                break;
+            }
+        }
+        if (hidden) return;
+        if (kind != null)
+        {
+            text = (text ?? "").Replace("\n", "\\n");
+            output.WriteLine($"{indent}{go.name} {kind}{(text.Length > 0 ? " \"" + (text.Length > 80 ? text.Substring(0, 80) + "..." : text) + "\"" : "")}");
+            indent += "  ";
+        }
+        foreach (Transform child in go.transform) Controls(child.gameObject, indent, output);
+    }
+
+    /// <summary>The text an NGUI control shows ("" for none), or null for a component that is no control (or an input's own label, or art).</summary>
+    static string NguiText(MonoBehaviour c, GameObject go)
+    {
+        switch (c)
+        {
+            case UIInput input: return input.value;
+            case UIButton _: return "";
+            case UIToggle toggle: return toggle.value ? "on" : "off";
+            case UIProgressBar bar: return bar.value.ToString("0.##");
+            case UIPopupList popup: return popup.value;
+            case UILabel label:
+                UIInput owner = go.GetComponentInParent<UIInput>();
+                return owner != null && owner.label == label ? null : label.text;
+            case UISprite sprite: return go.GetComponent<Collider>() != null ? sprite.spriteName : null;
+            case UITexture _: return go.GetComponent<Collider>() != null ? "" : null;
+            case UIGrid _:
+            case UITable _:
+                int rows = 0;
+                foreach (Transform row in go.transform) if (row.gameObject.activeSelf) rows++;
+                return rows + " rows";
+            default: return null;
+        }
+    }
+}
