@@ -160,6 +160,10 @@ public static class EventTriggerLoader
 		{
 			EventTriggerXMLMaker.ReadXML_ASync( wItem, null, kParmObj as System.Type, _LoadComplete );
 		}
+		else if ( _LoadComplete != null )
+		{
+			_LoadComplete( null );
+		}
 
 		if ( _LoadComplete != null )
 		{

@@ -5,7 +5,8 @@
 // "UI Root (2D)" the windows go under with its camera "Camera VIEW_UI", the UIMgr pointed at that
 // root as the scene's inspector sets it, and the territory camera with the CameraMgr pointed at it.
 // Scripts are named as a scene names them, so one that is not in the build yet is reported rather
-// than stopping the player from building.
+// than stopping the player from building. As the page hosting the player did, it then hands the
+// startup object its base path code (GetBasePathCode "local": the game's files from the data folder).
 using System;
 using System.IO;
 using System.Reflection;
@@ -44,7 +45,12 @@ public static class FirstScene
         // stages) hold the same objects, less the splash, and a main camera; a scene added to the
         // open one brings none.
         PlayerLoopHost.SceneLoader = name => { if (GameObject.Find("MainFramework") == null) { MainCamera(); AvatarPlaces(); MainObjects(); } };
-        return MainObjects();
+        GameObject main = MainObjects();
+
+        // What the page hosting the player handed the startup object: the base path code, here
+        // "local", so that the game reads its own files (triggers, bundles) from the data folder.
+        main?.SendMessage("GetBasePathCode", "local");
+        return main;
     }
 
     /// <summary>

@@ -17,6 +17,49 @@ namespace Game.Tests
             return Path.Combine(dir, "Assets");
         }
 
+        /// <summary>
+        /// The shipped data folder seen through links, but for the territory section's trigger file,
+        /// which holds one trigger of the test's.
+        /// </summary>
+        static string DataFolderWithTrigger(string triggerName)
+        {
+            string assets = DataRoot();
+            string folder = Path.Combine(Path.GetTempPath(), "player-tests-" + Guid.NewGuid().ToString("N"));
+            foreach (string dir in new[] { "", "xml" })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, dir));
+                foreach (string entry in Directory.GetFileSystemEntries(Path.Combine(assets, dir)))
+                {
+                    string name = Path.GetFileName(entry);
+                    if (name == "Persistent" || name == "Cache" || name == "xml" || name == "nonserialize") continue;
+                    string link = Path.Combine(folder, dir, name);
+                    if (Directory.Exists(entry)) Directory.CreateSymbolicLink(link, entry);
+                    else File.CreateSymbolicLink(link, entry);
+                }
+            }
+            Directory.CreateDirectory(Path.Combine(folder, "xml", "nonserialize"));
+            File.WriteAllText(Path.Combine(folder, "xml", "nonserialize", "EventTrigger_MAP_1_1.xml"),
+                "<EventTriggerList><EventTrigger Name=\"" + triggerName + "\"/></EventTriggerList>");
+            return folder;
+        }
+
+        [Fact]
+        public void TheTerritorySectionsTriggersAreReadFromTheDataFolderThroughTheGamesLoader()
+        {
+            PlayerLoopHost.Reset();
+            Assert.NotNull(FirstScene.Load(DataFolderWithTrigger("ET_FROM_DATA_FOLDER")));
+
+            // What StgInitialize's trigger task does: the territory's section, then its file.
+            GameObject task = new GameObject("@EventTrigger_Async");
+            EventTriggerDungeonManager.Instance.LoadDungeonTrigger(1, 1, true);
+            EventTriggerDungeonManager.Instance.StartCoroutine(EventTriggerLoader.LoadEventTrigger_ASync(task));
+            for (int i = 0; i < 20 && EventTriggerDungeonManager.Instance.GetEventTrigger(1, 1, "ET_FROM_DATA_FOLDER") == null; i++)
+                PlayerLoopHost.RunFrame(0.05f);
+
+            Assert.NotNull(EventTriggerDungeonManager.Instance.GetEventTrigger(1, 1, "ET_FROM_DATA_FOLDER"));
+            Assert.StartsWith("file://", NrGlobalReference.Instance.basePath);
+        }
+
         [Fact]
         public void LookPrintsTheShownWindowsOfBothUISystemsWithTheirShownControls()
         {
