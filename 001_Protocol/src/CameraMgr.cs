@@ -50,7 +50,7 @@ public class CameraMgr : MonoBehaviour_Singleton<CameraMgr>
 
         switch (Teldetec.Framework.Stage.Scene.CurScene)
         {
-            case Teldetec.Framework.Stage.Scene.Type.WORLD_NEW:
+            case Teldetec.Framework.Stage.Scene.Type.WORLD:
                 // Writes into the handler's existing ZoomBounds array. The world map opens at its
                 // upper bound, zoomed fully out.
                 territoryCamHander.ZoomBounds[0] = WorldMapZoom.x;

@@ -365,7 +365,7 @@ public class DummyMonster : MonoBehaviour
 
 		NrTSingleton<WarManager>.Instance.Remove(WAR_ID);
 
-		if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.World)
+		if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD)
 		{
 			World_Main_Dlg dlgWorld = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
 			if (null != dlgWorld)

@@ -115,7 +115,7 @@ public class EvraVexLogic : NrTSingleton<EvraVexLogic>
     {
         // On the world map with TID 0 the stage reloads. Otherwise the territory fields are reset
         // before the stage is popped.
-        if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLDMAP)
+        if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD)
         {
             if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.TID == 0)
 				GameMessage.Private.FacadeHandler.ReloadCurrentStage();

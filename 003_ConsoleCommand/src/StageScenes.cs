@@ -608,7 +608,7 @@ public class StgWorldNew : AStage
 
 	public override Scene.Type SceneType()
 	{
-		return Scene.Type.WORLDNEW;
+		return Scene.Type.WORLD;
 	}
 
 	public override void OnPrepareSceneChange()

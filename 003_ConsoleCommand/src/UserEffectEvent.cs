@@ -53,7 +53,7 @@ public class UserEffectEvent
 
         lastGuildTeleportTime = Time.time + eventGuildTeleportInterval;
 
-        if (Teldetec.Framework.Stage.Scene.CurScene != Teldetec.Framework.Stage.Scene.Type.WORLDMAP)
+        if (Teldetec.Framework.Stage.Scene.CurScene != Teldetec.Framework.Stage.Scene.Type.WORLD)
         {
             return;
         }

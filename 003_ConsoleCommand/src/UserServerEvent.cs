@@ -59,7 +59,7 @@ public class UserServerEvent
         this.lastSendTime = Time.time + sendInterval;
 
         // 월드 씬 진입
-        if (Scene.CurScene == Scene.Type.WORLDMAP)
+        if (Scene.CurScene == Scene.Type.WORLD)
         {
             World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
             if (dlg != null)

@@ -519,7 +519,7 @@ public class tk2dManager : NrTSingleton<tk2dManager>
         {
             Form firstForm = null;
             // 메인 UI포커스에 따른 요소의 기본 스케일 계산
-            if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD_MAP)
+            if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD)
             {
                 firstForm = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
             }

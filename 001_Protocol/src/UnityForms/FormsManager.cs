@@ -188,7 +188,7 @@ namespace UnityForms
             // 지금 실행되어 있는 폼의 리스트가 하나도 없으면
             if (m_QueueOpenForm.Count == 0 || m_QueueOpenForm[m_QueueOpenForm.Count - 1].DontCloseByEscape)
             {
-                if( Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD_NEW )
+                if( Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD )
                 {
                     EzForm LeftForm = this.GetForm(G_ID.MAINLEFT_DLG);
                     if (LeftForm != null)
@@ -1304,7 +1304,7 @@ namespace UnityForms
                         ShowForm(s_eaTerritoryMain[i]);
                     }
                     break;
-                case Teldetec.Framework.Stage.Scene.Type.WORLD_NEW:
+                case Teldetec.Framework.Stage.Scene.Type.WORLD:
 					for (int i = 0; i < s_eaTerritoryMain.Length; i++)
 					{
 						Hide(s_eaTerritoryMain[i]);
