@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -53,7 +55,8 @@ namespace Game.Tests
             GameObject task = new GameObject("@EventTrigger_Async");
             EventTriggerDungeonManager.Instance.LoadDungeonTrigger(1, 1, true);
             EventTriggerDungeonManager.Instance.StartCoroutine(EventTriggerLoader.LoadEventTrigger_ASync(task));
-            for (int i = 0; i < 20 && EventTriggerDungeonManager.Instance.GetEventTrigger(1, 1, "ET_FROM_DATA_FOLDER") == null; i++)
+            // The file is read in the background, as the engine's WWW does: frames run until it is in.
+            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 10 && EventTriggerDungeonManager.Instance.GetEventTrigger(1, 1, "ET_FROM_DATA_FOLDER") == null; Thread.Sleep(5))
                 PlayerLoopHost.RunFrame(0.05f);
 
             Assert.NotNull(EventTriggerDungeonManager.Instance.GetEventTrigger(1, 1, "ET_FROM_DATA_FOLDER"));
