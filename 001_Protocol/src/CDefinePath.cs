@@ -132,6 +132,7 @@ public static class CDefinePath
 	public static string RESTRICTION_PATH				= ms_strCustomSerializeDir + "restriction";
 
 	public static string CARDCHOICE_PATH				= ms_strCustomSerializeDir + "cardchoice";
+	public static string MAIN_MENU_PATH				= ms_strCustomSerializeDir + "quick_menu";
 
 	public static string EXPEDITION_PATH				= ms_strCustomSerializeDir + "Expedition/Expedition_info";
 

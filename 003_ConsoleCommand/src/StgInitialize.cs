@@ -335,6 +335,9 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         // 인게임 파견 테이블
         ti.Regist(new NrTableExpedition(CDefinePath.EXPEDITION_PATH));
 
+        // The main menu's rows (NrTable_Main_Menu_Manager, listed by Main_Menu_Dlg).
+        ti.Regist(new NrTable_Main_Menu(CDefinePath.MAIN_MENU_PATH));
+
         // 인게임 월드몬스터 테이블
         ti.Regist(new NrTableWorldMonster(CDefinePath.WORLD_MONSTER));
 

@@ -84,46 +84,50 @@ public static class Common_Main_Menu
         {
             case E_INDEX.QUEST:        //--------------------------------------------------------
                 {
-                    id = G_ID.COMMUNITY_NEWQUEST2;
+                    id = G_ID.QUESTLIST_DLG;
                 }
                 break;
 
             case E_INDEX.GENERAL_LIST: //--------------------------------------------------------
                 {
-                    id = G_ID.GENERAL_LIST;
+                    id = G_ID.GENERAL_BOOK_DLG;
                 }
                 break;
 
             case E_INDEX.INVENTORY:     //--------------------------------------------------------
                 {
-                   id = G_ID.INVEN_MAIN_DLG;
+                   id = G_ID.INVENTORY_DLG;
                 }
                 break;
 
             #region MAP
             case E_INDEX.MAP:        //--------------------------------------------------------
                 {
-                   id = G_ID.WORLD_MAP2;
+                   id = G_ID.WORLDMAP_DLG;
                 }
                 break;
             #endregion
 
-            // COMMUNITY and COMMUNITY_NEW both open the same form.
+            case E_INDEX.POST:   //--------------------------------------------------------
+                id = G_ID.MAILBOX_DLG;
+                break;
+
+            // COMMUNITY opens the friends' community, COMMUNITY_NEW the guild.
             case E_INDEX.COMMUNITY:   //--------------------------------------------------------
                 {
-                    id = G_ID.COMMUNITY3;
+                    id = G_ID.COMMUNITY_DLG;
                 }
                 break;
 
             case E_INDEX.SYSTEM:    //--------------------------------------------------------
                 {
-                    id = G_ID.SYSTEM_OPTION_2012_DLG;
+                    id = G_ID.SYSTEM_MAIN_DLG;
                 }
                 break;
 
             #region RECRUIT
             case E_INDEX.RECRUIT:        //--------------------------------------------------------
-                id = G_ID.MAINMENU_RECRUIT;
+                id = G_ID.PUB_DLG;
                 break;
             #endregion
 
@@ -133,13 +137,13 @@ public static class Common_Main_Menu
             #region LEARN
             case E_INDEX.LEARN:        //--------------------------------------------------------
                 {
-                    id = G_ID.LEARN;
+                    id = G_ID.GENERALLEARN_MAIN_DLG;
                 }
                 break;
             #endregion
             case E_INDEX.COMMUNITY_NEW:  //--------------------------------------------------------
                 {
-                    id = G_ID.COMMUNITY3;
+                    id = G_ID.NEWGUILD_MAIN_DLG;
                 }
                 break;
         }
