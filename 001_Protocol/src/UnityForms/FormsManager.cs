@@ -584,7 +584,7 @@ namespace UnityForms
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
         G_ID.MAIN_MENU_DLG,
-        G_ID.CHAT_BTN_MOBILE_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.MAIN_QUEST,
         G_ID.MAIN_TROOPCOUNT_DLG,
         G_ID.MAIN_FIXED_DLG,
@@ -1022,6 +1022,8 @@ namespace UnityForms
         G_ID.MAINRIGHT_DLG,
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
+        G_ID.MAIN_MENU_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.DLG_FPS_NEW,
         G_ID.MainBlackBG
                                                 };
@@ -1031,6 +1033,8 @@ namespace UnityForms
         G_ID.MAINRIGHT_DLG,
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
+        G_ID.MAIN_MENU_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.DLG_FPS_NEW,
         G_ID.MainBlackBG
     };
