@@ -39,6 +39,43 @@ namespace GameServer
         public bool Read { get; set; }
     }
 
+    /// <summary>
+    /// A guild: its names and message, its master and members (with their guild ranks), the
+    /// avatars waiting for an answer to their application, its join settings, fund and military
+    /// points, and its researched skills.
+    /// </summary>
+    public class Guild
+    {
+        public long ID { get; set; }
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+        public string Message { get; set; }
+        /// <summary>Unix seconds, as the client's server time counts.</summary>
+        public long CreateDate { get; set; }
+        public long Fund { get; set; }
+        public long MilitaryPoint { get; set; }
+        public bool AutoJoin { get; set; }
+        public int JoinLimitLevel { get; set; }
+        public long JoinLimitMilitaryPoint { get; set; }
+        public List<GuildMember> Members { get; set; } = new List<GuildMember>();
+        public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
+    }
+
+    public class GuildMember
+    {
+        public long CID { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_MEMBER_RANK: 1 initiate ... 5 master.</summary>
+        public byte Rank { get; set; }
+        public long JoinDate { get; set; }
+        public int Contribute { get; set; }
+    }
+
+    public class GuildApplicant
+    {
+        public long CID { get; set; }
+        public long ApplyDate { get; set; }
+    }
+
     public class Account
     {
         public long SN { get; set; }
@@ -62,6 +99,8 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextGuildID { get; set; } = 1;
+        public List<Guild> Guilds { get; set; } = new List<Guild>();
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;
@@ -95,6 +134,13 @@ namespace GameServer
 
         public Avatar FindAvatar(string name) =>
             Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public Avatar FindAvatar(long cid) => Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => c.CID == cid);
+
+        public Guild FindGuild(long id) => Guilds.FirstOrDefault(g => g.ID == id);
+
+        /// <summary>The guild the avatar is a member of; null for none.</summary>
+        public Guild GuildOf(long cid) => Guilds.FirstOrDefault(g => g.Members.Any(m => m.CID == cid));
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));

@@ -28,6 +28,8 @@ namespace GameServer
         readonly int m_WorldID;
         readonly Dictionary<int, Action<GameLink, Session, NkDeserializePacket>> m_Handlers = new Dictionary<int, Action<GameLink, Session, NkDeserializePacket>>();
         readonly HashSet<int> m_Notices = new HashSet<int>();
+        /// <summary>What the jobs send the avatar on entering, after its own data (each job adds its own).</summary>
+        readonly List<Action<GameLink, Session>> m_Entering = new List<Action<GameLink, Session>>();
         readonly Random m_Random = new Random();
 
         // WS_CHARLIST_ACK, WS_CREATE_CHAR_ACK and WS_DELETE_CHAR_ACK read 0 as done.
@@ -61,6 +63,7 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
+            OnGuild();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -288,6 +291,8 @@ namespace GameServer
             if (!ok)
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
+            foreach (Action<GameLink, Session> send in m_Entering)
+                send(link, s);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

@@ -23,5 +23,10 @@ namespace NEWGUILD
 		{
 			return TKString.NEWString(this.m_Info.strCharName);
 		}
+
+		public int GetLevel()
+		{
+			return this.m_Info.i32Level;
+		}
 	}
 }

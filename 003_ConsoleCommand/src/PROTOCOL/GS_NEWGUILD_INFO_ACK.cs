@@ -10,5 +10,10 @@ namespace PROTOCOL
 		public long i64CreateMoney;
 		public long i64NewbieLimitTime;
 		public byte ui8NewMasterCheckDay;
+		// the records after the head: members, applicants, skills, the members' calls for support
+		public int i32MemberNum;
+		public int i32ApplicantNum;
+		public int i32SkillNum;
+		public int i32SupportReqNum;
 	}
 }

@@ -359,6 +359,8 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_CHAT_GET_ACK = 60207,
 		GS_NEWGUILD_CREATE_REQ = 269,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_CREATE_ACK = 81001,
 		GS_NEWGUILD_DETAILINFO_REQ = 270,
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_DETAILINFO_ACK = 60208,
@@ -368,6 +370,11 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_LIST_ACK = 60209,
 		GS_NEWGUILD_MEMBER_APPLY_REQ = 274,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_MEMBER_APPLY_ACK = 81002,
+		// a master's answer to an applicant (NewGuildManager.SetRequestingApplicantUserId), and its answer: ids the files give no number for
+		GS_NEWGUILD_MEMBER_JOIN_REQ = 81003,
+		GS_NEWGUILD_MEMBER_JOIN_ACK = 81004,
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ = 275,
 		GS_NEWGUILD_SKILLMEMBER_TIMEINIT_REQ = 276,
 		GS_NEWGUILD_SKILL_SET_REQ = 277,
@@ -380,6 +387,8 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_SUPPORT_SET_REQ = 284,
 		GS_NEWGUILD_SYSTEMCHAT_SET_NFY = 285,
 		GS_NEWGUILD_VIEW_GUILDMEMBER_GET_REQ = 286,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_VIEW_GUILDMEMBER_GET_ACK = 81005,
 		GS_NEW_ADCHAT_ACK = 287,
 		GS_NOTE_DEL_BY_TYPE = 288,
 		GS_NOTE_DEL_REQ = 289,
@@ -613,5 +622,7 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_ASSIST_INFO_NFY = 60046,
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_ACK = 60047,
 		GS_NEWGUILD_ASSIST_CANCEL_REQ = 60048,
+		// the player's guild (NewGuildManager.AddGuildInfo and the lists after it), sent on entering and when it changes
+		GS_NEWGUILD_INFO_ACK = 81000,
 	}
 }

@@ -1,0 +1,139 @@
+using Protocol.Plugin.Define;
+
+namespace PROTOCOL
+{
+    /// <summary>
+    /// The guild's answers from the game server: the player's own guild handed to NewGuildManager
+    /// (its info, then its members, applicants, skills and calls for support), the results of
+    /// making a guild, applying to one and answering an applicant, and another guild's members
+    /// for the member view. A result other than done goes to NewGuildManager.NewGuildResult, which
+    /// shows the code's message for it.
+    /// </summary>
+    internal partial class NrReceiveGame
+    {
+        public static void GS_NEWGUILD_INFO_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_INFO_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_INFO_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuildManager guildManager = NrTSingleton<NewGuildManager>.Instance;
+            guildManager.Clear();
+            guildManager.AddGuildInfo(packet);
+            for (int i = 0; i < packet.i32MemberNum; i++)
+            {
+                guildManager.AddMemberInfo(kDeserializePacket.GetPacket<NEWGUILDMEMBER_INFO>());
+            }
+            for (int i = 0; i < packet.i32ApplicantNum; i++)
+            {
+                guildManager.AddApplicantInfo(kDeserializePacket.GetPacket<NEWGUILDMEMBER_APPLICANT_INFO>());
+            }
+            for (int i = 0; i < packet.i32SkillNum; i++)
+            {
+                guildManager.AddGuildSkillInfo(kDeserializePacket.GetPacket<NEWGUILD_SKILL_DETAIL_INFO>());
+            }
+            for (int i = 0; i < packet.i32SupportReqNum; i++)
+            {
+                guildManager.SetSupportReqInfo(kDeserializePacket.GetPacket<NEWGUILD_SUPPORT_INFO>());
+            }
+            guildManager.NewGuildSubNameCheck();
+            guildManager.Update_UI();
+            NrTSingleton<GuildWarManager>.Instance.GuildWarCountReNew();
+        }
+
+        /// <summary>
+        /// A guild made is the player's guild, which came before this answer: the guild list
+        /// window, if open, shows it no more make button.
+        /// </summary>
+        public static void GS_NEWGUILD_CREATE_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_CREATE_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_CREATE_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.i32Result != 0)
+            {
+                NrTSingleton<NewGuildManager>.Instance.NewGuildResult(packet.i32Result);
+                return;
+            }
+            NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+            NewGuild_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG, string.Empty);
+            if (dlg != null)
+            {
+                dlg.Update_UI();
+            }
+        }
+
+        /// <summary>
+        /// An application taken (a guild that takes members without asking sends the player's new
+        /// guild before this answer).
+        /// </summary>
+        public static void GS_NEWGUILD_MEMBER_APPLY_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_MEMBER_APPLY_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_MEMBER_APPLY_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.i32Result != 0)
+            {
+                NrTSingleton<NewGuildManager>.Instance.NewGuildResult(packet.i32Result);
+                return;
+            }
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+        }
+
+        /// <summary>
+        /// The applicant the master answered leaves the applicants; one taken in is a member now.
+        /// </summary>
+        public static void GS_NEWGUILD_MEMBER_JOIN_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_MEMBER_JOIN_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_MEMBER_JOIN_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuildManager guildManager = NrTSingleton<NewGuildManager>.Instance;
+            if (packet.i32Result != 0)
+            {
+                guildManager.NewGuildResult(packet.i32Result);
+                return;
+            }
+            NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+            guildManager.RemoveApplicant(packet.i64PersonID);
+            if (packet.byIsJoin == 1)
+            {
+                guildManager.AddMemberInfo(packet.MemberInfo);
+            }
+            guildManager.Update_UI();
+            NrTSingleton<GuildWarManager>.Instance.GuildWarCountReNew();
+        }
+
+        /// <summary>
+        /// The members are handed to the window before it opens, which lists them as it shows.
+        /// </summary>
+        public static void GS_NEWGUILD_VIEW_GUILDMEMBER_GET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_VIEW_GUILDMEMBER_GET_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_VIEW_GUILDMEMBER_GET_ACK>();
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuild_ViewMember_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<NewGuild_ViewMember_DLG>(G_ID.NEWGUILD_VIEWMEMBER_DLG, string.Empty);
+            if (dlg == null)
+            {
+                return;
+            }
+            for (int i = 0; i < packet.i32MemberNum; i++)
+            {
+                dlg.AddMember(kDeserializePacket.GetPacket<NEWGUILD_VIEWMEMBER_INFO>());
+            }
+            MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_ViewMember_DLG>(G_ID.NEWGUILD_VIEWMEMBER_DLG, string.Empty);
+        }
+    }
+}
