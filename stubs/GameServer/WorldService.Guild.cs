@@ -22,8 +22,6 @@ namespace GameServer
 
         void OnGuild()
         {
-            m_Entering.Add((link, s) => SendGuildInfo(link, s.Avatar));
-
             On<GS_NEWGUILD_LIST_REQ>(ePACKET_ID.GS_NEWGUILD_LIST_REQ, (link, s, req) =>
             {
                 string name = TKString.NEWString(req.strGuildName).Trim();

@@ -28,8 +28,6 @@ namespace GameServer
         readonly int m_WorldID;
         readonly Dictionary<int, Action<GameLink, Session, NkDeserializePacket>> m_Handlers = new Dictionary<int, Action<GameLink, Session, NkDeserializePacket>>();
         readonly HashSet<int> m_Notices = new HashSet<int>();
-        /// <summary>What the jobs send the avatar on entering, after its own data (each job adds its own).</summary>
-        readonly List<Action<GameLink, Session>> m_Entering = new List<Action<GameLink, Session>>();
         readonly Random m_Random = new Random();
 
         // WS_CHARLIST_ACK, WS_CREATE_CHAR_ACK and WS_DELETE_CHAR_ACK read 0 as done.
@@ -291,8 +289,7 @@ namespace GameServer
             if (!ok)
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
-            foreach (Action<GameLink, Session> send in m_Entering)
-                send(link, s);
+            SendGuildInfo(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

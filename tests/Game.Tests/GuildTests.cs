@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using GameServer;
+using NEWGUILD;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class GuildTests
+    {
+        /// <summary>
+        /// The UI manager as the first scene holds it (its root and the territory camera), and the
+        /// texts and guild tables the start loads, for the guild windows.
+        /// </summary>
+        static UIMgr SetUpUi()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
+            NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
+            NEWGUILD_CONSTANT_Manager.GetInstance().LoadFromVALDATEC(NEWGUILD_CONSTANT_Manager.GetInstance().m_strFilePath);
+            GameObject camera = new GameObject("TerritoryCamera");
+            CameraMgr cameras = new GameObject("CameraMgr").AddComponent<CameraMgr>();
+            cameras.territory_Cam = camera.AddComponent<UICamera>();
+            camera.AddComponent<CameraHandler>();
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.uiRoot2D = new GameObject("UIRoot").AddComponent<UIRoot>();
+            ui.Init();
+            return ui;
+        }
+
+        static Avatar NewAvatar(StandIn server, string name)
+        {
+            Account account = server.State.AddAccount("guild-tests-" + name, string.Empty, 0, server.Config.FirstWorldID);
+            account.AuthKey = name + "-key";
+            Avatar avatar = new Avatar { CID = server.State.NextCID++, Name = name, Slot = 1, Level = 1 };
+            account.Avatars.Add(avatar);
+            return avatar;
+        }
+
+        /// <summary>
+        /// The game's connection enters the stand-in as the avatar, the way the login leaves it: the
+        /// account's serial number and sign-in key and the avatar played last, then the world
+        /// login the greeting answers, the character list, the connect and the game server's
+        /// session check, up to the end of the avatar's first data.
+        /// </summary>
+        static void Enter(StandIn server, Avatar avatar)
+        {
+            Account account = server.State.Accounts.First(a => a.Avatars.Contains(avatar));
+            NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+            info.m_i64SN = account.SN;
+            info.m_strSSOKey = account.AuthKey;
+            NrTSingleton<NrMainSystem>.Instance.SetLastestCID(avatar.CID);
+            BaseNet_Game net = BaseNet_Game.GetInstance();
+            net.Quit();
+            avatar.LastLoginTime = 0;
+            Assert.True(net.ConnectGameServer(StandIn.Host, server.Worlds[0].Port));
+            Pump(() => avatar.LastLoginTime > 0);
+
+            NrGlobalReference.Instance.IsRecievedEndPacket = false;
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_AUTH_SESSION_REQ, new GS_AUTH_SESSION_REQ { UID = account.SN, SessionKey = account.SessionKey, CID = avatar.CID });
+            Pump(() => NrGlobalReference.Instance.IsRecievedEndPacket);
+        }
+
+        /// <summary>Runs the game's connection until the condition holds (10 s at most).</summary>
+        static void Pump(Func<bool> done)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.ElapsedMilliseconds < 10000, "no answer in time");
+                BaseNet_Game.GetInstance().Update();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>Runs the game's connection until the stand-in has answered everything sent so far.</summary>
+        static void Settle()
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < 300)
+            {
+                if (BaseNet_Game.GetInstance().Update() > 0)
+                    clock.Restart();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>Makes a guild from the guild list window, as a player fills its make page.</summary>
+        static void MakeGuild(UIMgr ui, string name, string shortName)
+        {
+            NewGuild_Main_Dlg list = ui.Open<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG);
+            Settle();
+            list.GetControl<UITextButton>("BT_MakeGuild").SendMessage("OnClick");
+            NewGuild_GuildInfo_Dlg make = ui.Get<NewGuild_GuildInfo_Dlg>(G_ID.NEWGUILD_GUILDINFO_DLG);
+            make.GetControl<UIInput>("TF_MGName").value = name;
+            make.GetControl<UIInput>("TF_MGName2").value = shortName;
+            make.GetControl<UITextButton>("BT_OK").SendMessage("OnClick");
+            Settle();
+        }
+
+        /// <summary>
+        /// One avatar makes a guild from the guild list; a second finds it in the list, opens its
+        /// details and applies; the first, back in the game, takes the applicant in from its member
+        /// window; the second, back in the game, is a member of the guild, and both are in its
+        /// member window.
+        /// </summary>
+        [Fact]
+        public void AGuildMadeIsFoundAppliedToAndItsApplicantTakenIn()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar master = NewAvatar(server, "Hero1");
+                Avatar other = NewAvatar(server, "Hero2");
+                NewGuildManager guilds = NrTSingleton<NewGuildManager>.Instance;
+
+                Enter(server, master);
+                Assert.False(guilds.IsExistGuild());
+                MakeGuild(ui, "Lions", "LIO");
+                NewGuild_Main_Dlg list = ui.Get<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG);
+                Assert.True(guilds.IsExistGuild());
+                Assert.Equal("Lions", guilds.GetGuildName());
+                Assert.True(guilds.IsMaster(master.CID));
+                Assert.False(list.GetControl<UITextButton>("BT_MakeGuild").gameObject.activeSelf);
+                list.Close();
+
+                Enter(server, other);
+                Assert.False(guilds.IsExistGuild());
+                list = ui.Open<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG);
+                Settle();
+                Assert.Equal("[LIO] Lions", list.GetControl<UILabel>("La_GuildName1").text);
+                Assert.Equal("Hero1", list.GetControl<UILabel>("La_LeaderName1").text);
+                list.GetControl<UITextButton>("BT_Select1").SendMessage("OnClick");
+                Settle();
+                NewGuild_GuildInfo_Dlg details = ui.Get<NewGuild_GuildInfo_Dlg>(G_ID.NEWGUILD_GUILDINFO_DLG);
+                Assert.Equal("1/30", details.GetControl<UILabel>("La_JGMemberNum").text);
+                details.GetControl<UITextButton>("BT_Join").SendMessage("OnClick");
+                Settle();
+                Assert.Equal(other.CID, server.State.Guilds.Single().Applicants.Single().CID);
+                list.Close();
+
+                Enter(server, master);
+                Assert.Equal(1, guilds.GetApplicantCount());
+                NewGuild_Main_MyGuild_Dlg mine = ui.Open<NewGuild_Main_MyGuild_Dlg>(G_ID.NEWGUILD_MAIN_MYGUILD_DLG);
+                Assert.Equal("1", mine.GetControl<UILabel>("La_Badge").text);
+                mine.GetControl<UITextButton>("BT_Member").SendMessage("OnClick");
+                NewGuild_Member_Dlg members = ui.Get<NewGuild_Member_Dlg>(G_ID.NEWGUILD_MEMBER_DLG);
+                LoopBaseItem applicant = members.GetControl<BindScrollView>("NLB_Applicant").GetItem(0);
+                Assert.Equal("Hero2", applicant.Get<UILabel>("La_Name").text);
+                applicant.Get<UITextButton>("BT_Accept").SendMessage("OnClick");
+                Settle();
+                Assert.Equal(0, guilds.GetApplicantCount());
+                Assert.True(guilds.IsMember(other.CID));
+                Assert.Equal("2/30", members.GetControl<UILabel>("La_MemberNum").text);
+                mine.Close();
+
+                Enter(server, other);
+                Assert.Equal("Lions", guilds.GetGuildName());
+                Assert.Equal(new[] { "Hero1", "Hero2" }, guilds.GetMemberList().Select(m => m.GetCharName()));
+                Assert.Equal(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR, guilds.GetMemberRank(other.CID));
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+    
+        /// <summary>
+        /// A second guild of a name already taken is refused with the code's message for it (in
+        /// the message box a system message opens), and the avatar stays without a guild.
+        /// </summary>
+        [Fact]
+        public void AGuildNameAlreadyTakenIsRefusedWithItsMessage()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar first = NewAvatar(server, "Hero1");
+                Avatar second = NewAvatar(server, "Hero2");
+                Enter(server, first);
+                MakeGuild(ui, "Lions", "LIO");
+                ui.CloseAll();
+
+                Enter(server, second);
+                MakeGuild(ui, "lions", "LIP");
+
+                MsgBoxUI box = ui.Get<MsgBoxUI>();
+                Assert.Equal("That guild name is already taken.", box.GetControl<UILabel>("Label_Note").text);
+                Assert.False(NrTSingleton<NewGuildManager>.Instance.IsExistGuild());
+                Assert.Single(server.State.Guilds);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+    }
+}
