@@ -20,6 +20,8 @@ public class NewGuild_Skill_Dlg : Form
 		m_NLB_Skill.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
 		m_NLB_Skill.OnChange += SetSkillItem;
 		m_TB_Grade = GetControl<UITabBar>("ToolBar_Grade");
+		// The tab lists, which a view may leave unset.
+		m_TB_Grade.Init_Object();
 		for (int i = 0; i < m_TB_Grade.tabInfo_List.Count; i++)
 		{
 			m_TB_Grade.GetTabInfo((uint)i).callback = OnClickGrade;

@@ -5,9 +5,9 @@ namespace PROTOCOL
     /// <summary>
     /// The guild's answers from the game server: the player's own guild handed to NewGuildManager
     /// (its info, then its members, applicants, skills and calls for support), the results of
-    /// making a guild, applying to one and answering an applicant, and another guild's members
-    /// for the member view. A result other than done goes to NewGuildManager.NewGuildResult, which
-    /// shows the code's message for it.
+    /// making a guild, applying to one and answering an applicant, another guild's members for
+    /// the member view, and a research given to a guild skill. A result other than done goes to
+    /// NewGuildManager.NewGuildResult, which shows the code's message for it.
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -111,6 +111,31 @@ namespace PROTOCOL
             }
             guildManager.Update_UI();
             NrTSingleton<GuildWarManager>.Instance.GuildWarCountReNew();
+        }
+
+        /// <summary>
+        /// A research given to a guild skill: the skill's experience, the guild's fund and the
+        /// player's item after it, and the skill windows brought up to date.
+        /// </summary>
+        public static void GS_NEWGUILD_SKILL_SET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_SKILL_SET_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_SKILL_SET_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuildManager guildManager = NrTSingleton<NewGuildManager>.Instance;
+            if (packet.i32Result != 0)
+            {
+                guildManager.NewGuildResult(packet.i32Result);
+                return;
+            }
+            NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+            guildManager.AddGuildSkillInfo(packet.SkillInfo);
+            guildManager.SetGuildFund(packet.i64GuildFund);
+            Common_Item.SetItem(packet.Item);
+            guildManager.Update_UI();
         }
 
         /// <summary>
