@@ -4,5 +4,7 @@ namespace PROTOCOL
 	{
 		// NewGuildDefine.eNEWGUILD_RESULT
 		public int i32Result;
+		// the player's gold after paying for the guild
+		public Plugin_Item.GameItem Item = new Plugin_Item.GameItem();
 	}
 }

@@ -6,7 +6,8 @@ namespace PROTOCOL
     /// The guild's answers from the game server: the player's own guild handed to NewGuildManager
     /// (its info, then its members, applicants, skills and calls for support), the results of
     /// making a guild, applying to one and answering an applicant, another guild's members for
-    /// the member view, and a research given to a guild skill. A result other than done goes to
+    /// the member view, a research given to a guild skill, and the members' calls for support and
+    /// the supports given to them. A result other than done goes to
     /// NewGuildManager.NewGuildResult, which shows the code's message for it.
     /// </summary>
     internal partial class NrReceiveGame
@@ -43,8 +44,8 @@ namespace PROTOCOL
         }
 
         /// <summary>
-        /// A guild made is the player's guild, which came before this answer: the guild list
-        /// window, if open, shows it no more make button.
+        /// A guild made is the player's guild, which came before this answer, paid for with the
+        /// gold the answer brings: the guild list window, if open, shows it no more make button.
         /// </summary>
         public static void GS_NEWGUILD_CREATE_ACK(NkDeserializePacket kDeserializePacket)
         {
@@ -60,6 +61,7 @@ namespace PROTOCOL
             }
             NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
             LoadingSpin_Dlg.Show_LoadingSpin(false);
+            Common_Item.SetItem(packet.Item);
             NewGuild_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG, string.Empty);
             if (dlg != null)
             {
@@ -159,6 +161,88 @@ namespace PROTOCOL
                 dlg.AddMember(kDeserializePacket.GetPacket<NEWGUILD_VIEWMEMBER_INFO>());
             }
             MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_ViewMember_DLG>(G_ID.NEWGUILD_VIEWMEMBER_DLG, string.Empty);
+        }
+
+        /// <summary>
+        /// The guild's calls for support and the player's supports, in place of the ones known;
+        /// asked from the territory's support menu, the support window opens and lists them.
+        /// </summary>
+        public static void GS_NEWGUILD_SUPPORT_INFO_GET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_SUPPORT_INFO_GET_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_SUPPORT_INFO_GET_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuildManager guildManager = NrTSingleton<NewGuildManager>.Instance;
+            if (packet.i32Result != 0)
+            {
+                guildManager.NewGuildResult(packet.i32Result);
+                return;
+            }
+            guildManager.GetSupportReqList().Clear();
+            for (int i = 0; i < packet.i32SupportReqNum; i++)
+            {
+                guildManager.SetSupportReqInfo(kDeserializePacket.GetPacket<NEWGUILD_SUPPORT_INFO>());
+            }
+            guildManager.ClearSupportInfo();
+            for (int i = 0; i < packet.i32SupportNum; i++)
+            {
+                guildManager.AddGuildSupportInfo(kDeserializePacket.GetPacket<NEWGUILD_SUPPORT_MEMBER_INFO>());
+            }
+            NewGuild_Support_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG, string.Empty);
+            if (packet.byIsUIOpen == 1)
+            {
+                LoadingSpin_Dlg.Show_LoadingSpin(false);
+                dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG, string.Empty);
+            }
+            if (dlg != null)
+            {
+                dlg.Update_UI();
+            }
+        }
+
+        /// <summary>
+        /// The player's call for support on a building, which the guild now sees (the territory's
+        /// support button held its lock until this answer).
+        /// </summary>
+        public static void GS_NEWGUILD_SUPPORTREQ_SET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_SUPPORTREQ_SET_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_SUPPORTREQ_SET_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.i32Result != 0)
+            {
+                NrTSingleton<NewGuildManager>.Instance.NewGuildResult(packet.i32Result);
+                return;
+            }
+            NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
+            NrTSingleton<NewGuildManager>.Instance.SetSupportReqInfo(packet.SupportInfo);
+        }
+
+        /// <summary>
+        /// A support the player gave: kept, the call it answered brought up to date, and the next
+        /// support of a support-all sent (NewGuildManager.OnRecv_All_GuildSupport_Recv).
+        /// </summary>
+        public static void GS_NEWGUILD_SUPPORT_SET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_SUPPORT_SET_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_SUPPORT_SET_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NewGuildManager guildManager = NrTSingleton<NewGuildManager>.Instance;
+            if (packet.i32Result != 0)
+            {
+                guildManager.NewGuildResult(packet.i32Result);
+                return;
+            }
+            NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
+            guildManager.AddGuildSupportInfo(packet.SupportMemberInfo);
+            guildManager.SetSupportReqInfo(packet.SupportInfo);
+            guildManager.OnRecv_All_GuildSupport_Recv(packet.IsSupportAll, packet.IsSupportEnd);
         }
     }
 }

@@ -385,8 +385,14 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_SUBNAME_CREATE_REQ = 280,
 		GS_NEWGUILD_SUGGESTION_INFO_REQ = 281,
 		GS_NEWGUILD_SUPPORTREQ_SET_REQ = 282,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORTREQ_SET_ACK = 81008,
 		GS_NEWGUILD_SUPPORT_INFO_GET_REQ = 283,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORT_INFO_GET_ACK = 81007,
 		GS_NEWGUILD_SUPPORT_SET_REQ = 284,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORT_SET_ACK = 81009,
 		GS_NEWGUILD_SYSTEMCHAT_SET_NFY = 285,
 		GS_NEWGUILD_VIEW_GUILDMEMBER_GET_REQ = 286,
 		// the answer of the request above, which the files give no number for
