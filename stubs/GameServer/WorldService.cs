@@ -62,6 +62,7 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
             OnGuild();
+            OnAvatar();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -290,6 +291,7 @@ namespace GameServer
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
+            SendAvatar(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

@@ -441,6 +441,8 @@ namespace PROTOCOL.GAME.ID
 		GS_TERRITORY_ALLIANCEMILITARYINFO_GET_ACK = 328,
 		GS_TERRITORY_BUILDING_DELETE_REQ = 329,
 		GS_TERRITORY_BUILDING_FIRSTENTER_REQ = 330,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_FIRSTENTER_ACK = 70253,
 		GS_TERRITORY_BUILDING_GENERAL_SET_REQ = 331,
 		GS_TERRITORY_BUILDING_UPGRADE_REQ = 332,
 		GS_TERRITORY_CONSCRIPTION_CACEL_REQ = 333,
@@ -632,5 +634,9 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_ASSIST_CANCEL_REQ = 60048,
 		// the player's guild (NewGuildManager.AddGuildInfo and the lists after it), sent on entering and when it changes
 		GS_NEWGUILD_INFO_ACK = 81000,
+		// the avatar's buildings, the buildings it has entered and its items, sent on entering
+		GS_TERRITORY_INFO_NFY = 70250,
+		GS_BUILDING_FIRSTENTER_NFY = 70251,
+		GS_ITEM_RELOAD_USER_NFY = 70252,
 	}
 }
