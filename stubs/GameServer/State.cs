@@ -115,6 +115,32 @@ namespace GameServer
         public long JoinLimitMilitaryPoint { get; set; }
         public List<GuildMember> Members { get; set; } = new List<GuildMember>();
         public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
+        public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
+        public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+    }
+
+    /// <summary>
+    /// A member's call for support on one of its buildings at work: each supporter takes time off
+    /// the work, as many as the count left allows.
+    /// </summary>
+    public class GuildSupportReq
+    {
+        public long CID { get; set; }
+        public long BuildingID { get; set; }
+        public int BuildingUnique { get; set; }
+        public int BuildingLevel { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.</summary>
+        public byte SupportType { get; set; }
+        public int SupportCount { get; set; }
+        public List<long> Supporters { get; set; } = new List<long>();
+    }
+
+    /// <summary>A guild skill researched: its experience so far, done once it reaches the skill's maximum.</summary>
+    public class GuildSkill
+    {
+        public int MagicKind { get; set; }
+        public int Exp { get; set; }
+        public bool Complete { get; set; }
     }
 
     public class GuildMember

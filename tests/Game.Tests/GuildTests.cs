@@ -25,6 +25,13 @@ namespace Game.Tests
             TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
             NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
             NEWGUILD_CONSTANT_Manager.GetInstance().LoadFromVALDATEC(NEWGUILD_CONSTANT_Manager.GetInstance().m_strFilePath);
+            COMMON_CONSTANT_Manager.GetInstance().LoadFromVALDATEC(COMMON_CONSTANT_Manager.GetInstance().m_strFilePath);
+            NrBaseNewGuildSkill skills = new NrBaseNewGuildSkill(CDefinePath.NEWGUILD_SKILL_KIND_PATH);
+            skills.LoadFromVALDATEC(skills.m_strFilePath);
+            NrBaseNewGuildSkillDetail details = new NrBaseNewGuildSkillDetail(CDefinePath.NEWGUILD_SKILL_DETAIL_PATH);
+            details.LoadFromVALDATEC(details.m_strFilePath);
+            NrBaseNewGuildSupport supports = new NrBaseNewGuildSupport(CDefinePath.NEWGUILD_SUPPORT_PATH);
+            supports.LoadFromVALDATEC(supports.m_strFilePath);
             GameObject camera = new GameObject("TerritoryCamera");
             CameraMgr cameras = new GameObject("CameraMgr").AddComponent<CameraMgr>();
             cameras.territory_Cam = camera.AddComponent<UICamera>();
@@ -169,6 +176,84 @@ namespace Game.Tests
             }
         }
     
+        /// <summary>
+        /// A member gives the first research of a guild skill from its detail window: the item it
+        /// costs leaves the player's bag, and the skill's experience and the guild's fund grow, in
+        /// the skill windows and in the stand-in.
+        /// </summary>
+        [Fact]
+        public void AGuildSkillIsResearchedWithTheItemItCosts()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar master = NewAvatar(server, "Hero1");
+                Enter(server, master);
+                MakeGuild(ui, "Lions", "LIO");
+                int rice = Common_Item.GetItemNum(600001L);
+
+                NewGuild_Main_MyGuild_Dlg mine = ui.Open<NewGuild_Main_MyGuild_Dlg>(G_ID.NEWGUILD_MAIN_MYGUILD_DLG);
+                mine.GetControl<UITextButton>("BT_Skill").SendMessage("OnClick");
+                NewGuild_Skill_Dlg skills = ui.Get<NewGuild_Skill_Dlg>(G_ID.NEWGUILD_SKILL_DLG);
+                skills.GetControl<BindScrollView>("NLB_Skill").GetItem(0).Get<UITextButton>("BT_Skill").SendMessage("OnClick");
+                NewGuild_Skill_Detail_Dlg detail = ui.Get<NewGuild_Skill_Detail_Dlg>(G_ID.NEWGUILD_SKILL_DETAIL_DLG);
+                detail.GetControl<UITextButton>("BT_Donate1").SendMessage("OnClick");
+                Settle();
+
+                Assert.Equal(rice - 500, Common_Item.GetItemNum(600001L));
+                Assert.Equal(10, NrTSingleton<NewGuildManager>.Instance.GetGuildSkill(1).GetMagicExp());
+                Assert.Equal(10L, NrTSingleton<NewGuildManager>.Instance.GetGuildFund());
+                Assert.Equal("10/100", skills.GetControl<BindScrollView>("NLB_Skill").GetItem(0).Get<UILabel>("La_Exp").text);
+                Assert.Equal(10, server.State.Guilds.Single().Skills.Single().Exp);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// A member calls the guild to support a building at work (as the territory's support
+        /// button sends it); another member opens the calls from the support menu and gives a
+        /// support, which takes the table's seconds off the building's work and one from the
+        /// supports the call can still take.
+        /// </summary>
+        [Fact]
+        public void ASupportCalledForIsGivenByAnotherMember()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar caller = NewAvatar(server, "Hero1");
+                Avatar helper = NewAvatar(server, "Hero2");
+                Guild guild = new Guild { ID = server.State.NextGuildID++, Name = "Lions", ShortName = "LIO" };
+                guild.Members.Add(new GuildMember { CID = caller.CID, Rank = (byte)NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER });
+                guild.Members.Add(new GuildMember { CID = helper.CID, Rank = (byte)NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR });
+                server.State.Guilds.Add(guild);
+                Enter(server, helper);
+                Enter(server, caller);
+                GameServer.Building building = caller.Buildings.First();
+                long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
+                building.BuildEnd = end;
+
+                SendPacket.GetInstance().SendObject(ePACKET_ID.GS_NEWGUILD_SUPPORTREQ_SET_REQ,
+                    new GS_NEWGUILD_SUPPORTREQ_SET_REQ { i64BuildingID = building.ID, bySupportType = (byte)NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_BUILDING_UPGRADE });
+                Settle();
+                Assert.Equal(3, NrTSingleton<NewGuildManager>.Instance.GetSupportReqInfo(building.ID).GetSupportCount());
+
+                Enter(server, helper);
+                NrTSingleton<NewGuildManager>.Instance.Send_GS_NEWGUILD_SUPPORT_INFO_GET_REQ(true);
+                Settle();
+                NewGuild_Support_Dlg support = ui.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG);
+                LoopBaseItem row = support.GetControl<BindScrollView>("NLB_SupportList").GetItem(0);
+                Assert.Equal("3/3", row.Get<UILabel>("La_SupportNUM1").text);
+                row.Get<UITextButton>("BT_Support1").SendMessage("OnClick");
+                Settle();
+
+                Assert.True(NrTSingleton<NewGuildManager>.Instance.IsExistSupportInfo(building.ID));
+                Assert.Equal(2, NrTSingleton<NewGuildManager>.Instance.GetSupportReqInfo(building.ID).GetSupportCount());
+                Assert.Equal(end - 60, building.BuildEnd);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
         /// <summary>
         /// A second guild of a name already taken is refused with the code's message for it (in
         /// the message box a system message opens), and the avatar stays without a guild.
