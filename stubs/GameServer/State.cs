@@ -95,6 +95,69 @@ namespace GameServer
         public bool Read { get; set; }
     }
 
+    /// <summary>
+    /// A guild: its names and message, its master and members (with their guild ranks), the
+    /// avatars waiting for an answer to their application, its join settings, fund and military
+    /// points, and its researched skills.
+    /// </summary>
+    public class Guild
+    {
+        public long ID { get; set; }
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+        public string Message { get; set; }
+        /// <summary>Unix seconds, as the client's server time counts.</summary>
+        public long CreateDate { get; set; }
+        public long Fund { get; set; }
+        public long MilitaryPoint { get; set; }
+        public bool AutoJoin { get; set; }
+        public int JoinLimitLevel { get; set; }
+        public long JoinLimitMilitaryPoint { get; set; }
+        public List<GuildMember> Members { get; set; } = new List<GuildMember>();
+        public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
+        public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
+        public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+    }
+
+    /// <summary>
+    /// A member's call for support on one of its buildings at work: each supporter takes time off
+    /// the work, as many as the count left allows.
+    /// </summary>
+    public class GuildSupportReq
+    {
+        public long CID { get; set; }
+        public long BuildingID { get; set; }
+        public int BuildingUnique { get; set; }
+        public int BuildingLevel { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.</summary>
+        public byte SupportType { get; set; }
+        public int SupportCount { get; set; }
+        public List<long> Supporters { get; set; } = new List<long>();
+    }
+
+    /// <summary>A guild skill researched: its experience so far, done once it reaches the skill's maximum.</summary>
+    public class GuildSkill
+    {
+        public int MagicKind { get; set; }
+        public int Exp { get; set; }
+        public bool Complete { get; set; }
+    }
+
+    public class GuildMember
+    {
+        public long CID { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_MEMBER_RANK: 1 initiate ... 5 master.</summary>
+        public byte Rank { get; set; }
+        public long JoinDate { get; set; }
+        public int Contribute { get; set; }
+    }
+
+    public class GuildApplicant
+    {
+        public long CID { get; set; }
+        public long ApplyDate { get; set; }
+    }
+
     public class Account
     {
         public long SN { get; set; }
@@ -118,6 +181,8 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextGuildID { get; set; } = 1;
+        public List<Guild> Guilds { get; set; } = new List<Guild>();
         public long NextBuildingID { get; set; } = 1;
         public long NextItemID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
@@ -153,6 +218,13 @@ namespace GameServer
 
         public Avatar FindAvatar(string name) =>
             Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public Avatar FindAvatar(long cid) => Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => c.CID == cid);
+
+        public Guild FindGuild(long id) => Guilds.FirstOrDefault(g => g.ID == id);
+
+        /// <summary>The guild the avatar is a member of; null for none.</summary>
+        public Guild GuildOf(long cid) => Guilds.FirstOrDefault(g => g.Members.Any(m => m.CID == cid));
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));
