@@ -31,13 +31,6 @@ namespace GameServer
 
         void OnBattle()
         {
-            // The generals the avatar holds, pushed as it enters, for the windows that pick a team.
-            Entered += (link, avatar) =>
-            {
-                List<General> generals = GeneralsOf(avatar);
-                link.Send(ePACKET_ID.GS_GENERALS_NFY, new GS_GENERALS_NFY { Cnt = generals.Count }, generals.Select(DBGeneral).Cast<object>().ToArray());
-            };
-
             OnEmpty(ePACKET_ID.GS_COLOSSEUM_INFO_GET_REQ, (link, s) =>
             {
                 GS_COLOSSEUM_INFO_GET_ACK ack = new GS_COLOSSEUM_INFO_GET_ACK();
@@ -119,7 +112,7 @@ namespace GameServer
             OnEmpty(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARD_REQ, (link, s) =>
             {
                 GS_COLOSSEUM_BATTLE_REWARD_ACK ack = new GS_COLOSSEUM_BATTLE_REWARD_ACK { i32Result = (int)E_COLOSSEUM_RESULT.E_COLO_RESULT_FAILED_BATTLE_NODATA };
-                List<AvatarItem> given = new List<AvatarItem>();
+                List<Item> given = new List<Item>();
                 List<ColosseumReward> left = s.Avatar == null ? new List<ColosseumReward>() : ColosseumOf(s.Avatar).Rewards.Where(r => !r.Taken).ToList();
                 if (left.Count > 0)
                 {
@@ -134,9 +127,9 @@ namespace GameServer
                         lock (m_Random)
                             reward = left[m_Random.Next(left.Count)];
                         if (cost > 0)
-                            given.Add(GiveItem(s.Avatar, GOLD_UNIQUE, -cost));
+                            given.Add(AddItem(s.Avatar, GOLD_UNIQUE, -cost));
                         reward.Taken = true;
-                        given.Add(GiveItem(s.Avatar, reward.Unique, reward.Num));
+                        given.Add(AddItem(s.Avatar, reward.Unique, reward.Num));
                         State.Save();
                         ack.i32Result = (int)E_COLOSSEUM_RESULT.E_COLO_RESULT_SUCCESS;
                         ack.i32RewardIndex = reward.Index;
@@ -144,13 +137,13 @@ namespace GameServer
                     }
                 }
                 ack.i32ItemCount = given.Count;
-                link.Send(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARD_ACK, ack, given.Select(GameItem).Cast<object>().ToArray());
+                link.Send(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARD_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
             });
 
             OnEmpty(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARDALL_REQ, (link, s) =>
             {
                 GS_COLOSSEUM_BATTLE_REWARDALL_ACK ack = new GS_COLOSSEUM_BATTLE_REWARDALL_ACK { i32Result = (int)E_COLOSSEUM_RESULT.E_COLO_RESULT_FAILED_BATTLE_NODATA };
-                List<AvatarItem> given = new List<AvatarItem>();
+                List<Item> given = new List<Item>();
                 List<ColosseumReward> rewards = s.Avatar == null ? new List<ColosseumReward>() : ColosseumOf(s.Avatar).Rewards;
                 if (rewards.Count > 0 && rewards.All(r => !r.Taken))
                 {
@@ -161,18 +154,18 @@ namespace GameServer
                     else
                     {
                         if (cost > 0)
-                            given.Add(GiveItem(s.Avatar, GOLD_UNIQUE, -cost));
+                            given.Add(AddItem(s.Avatar, GOLD_UNIQUE, -cost));
                         foreach (ColosseumReward reward in rewards)
                         {
                             reward.Taken = true;
-                            given.Add(GiveItem(s.Avatar, reward.Unique, reward.Num));
+                            given.Add(AddItem(s.Avatar, reward.Unique, reward.Num));
                         }
                         State.Save();
                         ack.i32Result = (int)E_COLOSSEUM_RESULT.E_COLO_RESULT_SUCCESS;
                     }
                 }
                 ack.i32ItemCount = given.Count;
-                link.Send(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARDALL_ACK, ack, given.Select(GameItem).Cast<object>().ToArray());
+                link.Send(ePACKET_ID.GS_COLOSSEUM_BATTLE_REWARDALL_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
             });
 
             OnEmpty(ePACKET_ID.GS_COLOSSEUM_HISTORY_LIST_GET_REQ, (link, s) =>
@@ -181,6 +174,13 @@ namespace GameServer
                 GS_COLOSSEUM_HISTORY_LIST_GET_ACK ack = new GS_COLOSSEUM_HISTORY_LIST_GET_ACK { i32Count = history.Count };
                 link.Send(ePACKET_ID.GS_COLOSSEUM_HISTORY_LIST_GET_ACK, ack, history.Select(HistoryInfo).Cast<object>().ToArray());
             });
+        }
+
+        /// <summary>The generals the avatar holds, sent as it enters, for the windows that pick a team.</summary>
+        void SendGenerals(GameLink link, Avatar avatar)
+        {
+            List<General> generals = GeneralsOf(avatar);
+            link.Send(ePACKET_ID.GS_GENERALS_NFY, new GS_GENERALS_NFY { Cnt = generals.Count }, generals.Select(DBGeneral).Cast<object>().ToArray());
         }
 
         /// <summary>A request with no fields, whose body is empty.</summary>
@@ -493,28 +493,7 @@ namespace GameServer
             return fight;
         }
 
-        int ItemNum(Avatar avatar, long unique) => avatar.Items.Where(i => i.Unique == unique).Sum(i => i.Num);
-
-        /// <summary>Adds (or with a negative count takes) items of a unique; the item as the avatar now holds it.</summary>
-        AvatarItem GiveItem(Avatar avatar, long unique, int num)
-        {
-            AvatarItem item = avatar.Items.FirstOrDefault(i => i.Unique == unique);
-            if (item == null)
-            {
-                item = new AvatarItem { ID = State.NextItemID++, Unique = unique };
-                avatar.Items.Add(item);
-            }
-            item.Num = Math.Max(0, item.Num + num);
-            return item;
-        }
-
-        static Plugin_Item.GameItem GameItem(AvatarItem item) => new Plugin_Item.GameItem
-        {
-            m_lID = item.ID,
-            m_lUnique = item.Unique,
-            m_byPosType = Plugin_Item.GetPosType(item.Unique),
-            m_nNum = item.Num,
-        };
+        int ItemNum(Avatar avatar, long unique) => avatar.Items.Where(i => i.Unique == unique && i.GeneralID == 0).Sum(i => i.Count);
 
         /// <summary>The gold one more reward card costs after a number taken: storymode_gold_cost's row for the highest count not above it.</summary>
         int GoldCost(int taken)
@@ -534,15 +513,6 @@ namespace GameServer
         {
             BATTLE_CONSTANT row = Table<BATTLE_CONSTANT>("battle_constant").FirstOrDefault(r => r.CONSTANT_IDX == id);
             float.TryParse(row?.VALUE, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float value);
-            return value;
-        }
-
-        /// <summary>A row of common_constant, named by its name (0 when it has none).</summary>
-        int CommonConstant(string name)
-        {
-            NDataReader.Row row = TableRows("common_constant").FirstOrDefault(r => r.GetColumn(0) == name);
-            int value = 0;
-            row?.GetColumn(1, out value);
             return value;
         }
 

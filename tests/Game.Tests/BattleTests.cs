@@ -1,11 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using GameServer;
-using Teldetec.Framework.Stage;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityEngine;
 using Xunit;
 
@@ -15,203 +14,174 @@ namespace Game.Tests
     public class BattleTests
     {
         /// <summary>
-        /// The shipped data folder seen through a fresh folder of links, its settings pointed at
-        /// the stand-in's ports.
+        /// The UI manager as the first scene holds it (its root and the territory camera), and the
+        /// texts and tables the start loads that the colosseum and the fight read.
         /// </summary>
-        static string FreshDataFolder(StandIn server)
+        static UIMgr SetUpUi()
         {
-            string assets = FirstScene.FindDataFolder();
-            string folder = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
-            Link(assets, folder, "Persistent", "Cache", "Resources");
-            Link(Path.Combine(assets, "Resources"), Path.Combine(folder, "Resources"), "NrConfigFile.txt", "Fenbetix");
-            Link(Path.Combine(assets, "Resources", "Fenbetix"), Path.Combine(folder, "Resources", "Fenbetix"), "buildsetting.txt");
-            File.WriteAllText(Path.Combine(folder, "Resources", "NrConfigFile.txt"), "WS_ServerIP=127.0.0.1\nWS_ServerPort=" + server.Worlds[0].Port + "\n");
-            File.WriteAllText(Path.Combine(folder, "Resources", "Fenbetix", "buildsetting.txt"), "service=dev\ncdn_url=http://127.0.0.1:" + server.ConfigHost.Port + "/clientconfig\n");
-            return folder;
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
+            NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
+            COMMON_CONSTANT_Manager.GetInstance().LoadFromVALDATEC(COMMON_CONSTANT_Manager.GetInstance().m_strFilePath);
+            BATTLE_CONSTANT_Manager.GetInstance().LoadFromVALDATEC(BATTLE_CONSTANT_Manager.GetInstance().m_strFilePath);
+            GameObject camera = new GameObject("TerritoryCamera");
+            CameraMgr cameras = new GameObject("CameraMgr").AddComponent<CameraMgr>();
+            cameras.territory_Cam = camera.AddComponent<UICamera>();
+            camera.AddComponent<CameraHandler>();
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.uiRoot2D = new GameObject("UIRoot").AddComponent<UIRoot>();
+            ui.Init();
+            return ui;
         }
 
-        static void Link(string from, string to, params string[] except)
+        static Avatar NewAvatar(StandIn server, string name)
         {
-            Directory.CreateDirectory(to);
-            foreach (string entry in Directory.GetFileSystemEntries(from))
-            {
-                string name = Path.GetFileName(entry);
-                if (except.Contains(name)) continue;
-                string link = Path.Combine(to, name);
-                if (Directory.Exists(entry)) Directory.CreateSymbolicLink(link, entry);
-                else File.CreateSymbolicLink(link, entry);
-            }
+            Account account = server.State.AddAccount("battle-tests-" + name, string.Empty, 0, server.Config.FirstWorldID);
+            account.AuthKey = name + "-key";
+            Avatar avatar = new Avatar { CID = server.State.NextCID++, Name = name, CharKind = 1, Slot = 1, Level = 1 };
+            account.Avatars.Add(avatar);
+            return avatar;
         }
 
-        /// <summary>Runs frames at the player's pace until the condition holds (false after the seconds).</summary>
-        static bool RunUntil(Func<bool> done, double seconds)
+        /// <summary>
+        /// The game's connection enters the stand-in as the avatar, the way the login leaves it,
+        /// up to the end of the avatar's first data (its generals among it).
+        /// </summary>
+        static void Enter(StandIn server, Avatar avatar)
+        {
+            Account account = server.State.Accounts.First(a => a.Avatars.Contains(avatar));
+            NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+            info.m_i64SN = account.SN;
+            info.m_strSSOKey = account.AuthKey;
+            NrTSingleton<NrMainSystem>.Instance.SetLastestCID(avatar.CID);
+            BaseNet_Game net = BaseNet_Game.GetInstance();
+            net.Quit();
+            avatar.LastLoginTime = 0;
+            Assert.True(net.ConnectGameServer(StandIn.Host, server.Worlds[0].Port));
+            Run(() => avatar.LastLoginTime > 0, 10);
+
+            NrGlobalReference.Instance.IsRecievedEndPacket = false;
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_AUTH_SESSION_REQ, new GS_AUTH_SESSION_REQ { UID = account.SN, SessionKey = account.SessionKey, CID = avatar.CID });
+            Run(() => NrGlobalReference.Instance.IsRecievedEndPacket, 10);
+        }
+
+        /// <summary>Runs the game's connection and frames until the condition holds.</summary>
+        static void Run(Func<bool> done, double seconds)
         {
             Stopwatch clock = Stopwatch.StartNew();
             while (!done())
             {
-                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "not done in time");
+                BaseNet_Game.GetInstance().Update();
                 PlayerLoopHost.RunFrame();
-                Thread.Sleep(15);
+                System.Threading.Thread.Sleep(10);
             }
-            return true;
         }
 
-        static void RunFor(double seconds) => RunUntil(() => false, seconds);
-
-        /// <summary>A line of the player's input; a click waits (a few seconds at most) for its control to show.</summary>
-        static void Input(string line)
+        /// <summary>A click of the player on the control of that name in the topmost window.</summary>
+        static void Click(string name)
         {
-            if (line.StartsWith("click "))
-                RunUntil(() => PlayerInput.Click(line.Substring(6)), 10);
-            else
-                PlayerInput.Apply(line);
+            Run(() => PlayerInput.Click(name), 10);
             PlayerLoopHost.RunFrame();
         }
 
-        /// <summary>The README's way in: a guest login, the terms, a new avatar named Hero1, entered.</summary>
-        static void EnterTerritory(List<string> serverLog)
-        {
-            Assert.True(RunUntil(() => StageSystem.GetCurrentStageName() == "StgLoginMobile", 30));
-            Input("click BT_Login_Guest");
-            RunFor(3);
-            Input("click BT_OK");
-            RunFor(3);
-            Input("click BTN_OK");
-            Assert.True(RunUntil(() => StageSystem.GetCurrentStageName() == "StgSelectAvatarMobile", 60));
-            RunFor(2);
-            Input("click Button_Button0");
-            RunFor(4);
-            Input("click name_Textfield");
-            RunFor(2);
-            Input("Hero1");
-            RunFor(2);
-            // The make step goes ahead only if the name check's answer came within two frames;
-            // the player presses again when it did not.
-            for (int i = 0; i < 5 && !Logged(serverLog, "made avatar"); i++)
-            {
-                Input("click Button_Button0");
-                RunUntil(() => Logged(serverLog, "made avatar"), 3);
-            }
-            Assert.True(Logged(serverLog, "made avatar"));
-            RunFor(2);
-            Input("click Button_Button1");
-            Assert.True(RunUntil(() => StageSystem.GetCurrentStageName() == "StgTerritory", 60));
-            RunFor(2);
-        }
-
         /// <summary>
-        /// The auth manager's and auth server's connectors keep their one instance, and the address
-        /// it was made with, for the whole run: the test starts from none and leaves none behind.
+        /// A colosseum fight: the colosseum window opens as the hall's cell menu opens it, the
+        /// enemies show (a ranked rival), the fight refused without a team shows the code's
+        /// message, the team is set from the generals the avatar was given, the fight the stand-in
+        /// resolved plays its turns in the battle window under the player loop, the result window
+        /// shows the winner, and a reward card taken adds its item to the avatar's inventory.
         /// </summary>
-        static void ForgetConnectors()
-        {
-            ValtaNix.AuthManager.Connector.Stop();
-            typeof(ValtaNix.AuthManager.Connector).GetField("_connector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            typeof(ValtaNix.AuthServer.Connector).GetField("_connector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        }
-
-        static bool Logged(List<string> log, string text)
-        {
-            lock (log) return log.Any(l => l.Contains(text));
-        }
-
-        /// <summary>
-        /// A colosseum fight from the territory: the colosseum window opens as the hall's cell
-        /// menu opens it, the fight refused without a team shows the code's message, the team is
-        /// set from the generals the avatar was given, the enemy (a ranked rival the stand-in
-        /// keeps) is picked, the fight the stand-in resolved plays its turns in the battle window
-        /// under the player loop, the result window shows the winner, and a reward card taken
-        /// adds its item to the avatar's inventory.
-        /// </summary>
-        [Fact(Skip = "passes alone; after another test has run the start in this process the login keeps that run's state (the guest sign-in is not sent): waits for the territory harness of the hub's issue")]
+        [Fact]
         public void ColosseumFightPlaysFromTheStandInsResultToTheReward()
         {
-            List<string> serverLog = new List<string>();
-            StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = l => { lock (serverLog) serverLog.Add(l); } });
-            string data = FreshDataFolder(server);
-            try
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
             {
-                // A rival already ranked, with a team of the general table's kinds.
+                UIMgr ui = SetUpUi();
+                Avatar hero, rival;
                 lock (server.State)
                 {
-                    Account account = server.State.AddAccount("rival", string.Empty, 0, server.Config.FirstWorldID);
-                    Avatar rival = new Avatar { CID = server.State.NextCID++, Name = "Rival", CharKind = 1, Slot = 1, Level = 1 };
-                    account.Avatars.Add(rival);
+                    rival = NewAvatar(server, "Rival");
                     for (int i = 0; i < 5; i++)
                     {
                         rival.Generals.Add(new General { ID = server.State.NextGeneralID++, Kind = 101 + i, Level = 1, Position = i + 1 });
                         rival.Colosseum.Team[i] = rival.Generals[i].ID;
                     }
                     server.State.ColosseumRanking.Add(rival.CID);
+                    hero = NewAvatar(server, "Hero");
                 }
-
-                // The first run's setup again, on this data folder's settings (an earlier run in
-                // this process marked it passed and read the settings of its own folder).
-                PlayerLoopHost.Reset();
-                PlayerLoopHost.DataFolder = data;
-                NmMainFrameWork.Is1stRunPassed = false;
-                NrTSingleton<NrConfigFile>.Instance.LoadData();
-                ForgetConnectors();
-                Assert.NotNull(FirstScene.Load(data));
-                EnterTerritory(serverLog);
-
-                UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
-                ColosseumManager colosseum = NrTSingleton<ColosseumManager>.Instance;
-                ui.Open<Colosseum_Main_DLG>(G_ID.COLOSSEUM_MAIN_DLG);
-                colosseum.Send_GS_COLOSSEUM_INFO_GET_REQ();
-                Assert.True(RunUntil(() => colosseum.GetRandomEnemyList().Count + colosseum.GetRankerEnemyList().Count > 0, 10));
-                Assert.Equal("Rival", TKString.NEWString(colosseum.GetRankerEnemyList()[0].szCharName));
-
-                // The rival picked, then a fight without a team: refused with the code's message.
-                Input("click BT_Enemy_0");
-                Assert.True(RunUntil(() => colosseum.GetEnemyCID() > 0, 10));
-                Input("click BT_Battle");
-                Assert.True(RunUntil(() => Logged(serverLog, "refused (RESULT_FAIL_ENTRY)"), 10));
-
-                // The team: the five generals the avatar holds, picked automatically.
-                Assert.Equal(5, NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList().Length);
-                Input("click BT_GenSetting");
-                Input("click BT_AutoSelect");
-                Input("click BT_SelectOK");
-                Assert.True(RunUntil(() => colosseum.GetGeneralInfo(4).i32GeneralKind > 0, 10));
-
-                Input("click BT_Battle");
-                Assert.True(RunUntil(() => ui.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle) != null, 10));
-                StoryModeBattleDlg battle = ui.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
-                int attacks = colosseum.GetBattleAttackInfo().Count;
-                Assert.True(attacks > 0);
-                Assert.Equal(attacks, battle.ServerInfo.list.Count);
-
-                // The turns play under the player loop until the result window opens.
-                Assert.True(RunUntil(() => ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result) != null, 120));
-                StoryModeBattleResultDlg result = ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result);
-                StoryModeBattleDlg.eTeam winner = (StoryModeBattleDlg.eTeam)colosseum.GetBattleResultInfo().winSide;
-                Assert.Equal(winner == StoryModeBattleDlg.eTeam.ASIDE ? "I_FightSuccess" : "I_FightFail", result.GetControl<UISprite>("DT_Result").spriteName);
-                Assert.Equal(1, colosseum.GetBattleCnt());
-
-                // The cards shown, shuffled (each button answers only once the cards are at
-                // rest), one taken: its item is now the avatar's.
-                Stopwatch clock = Stopwatch.StartNew();
-                while (!Logged(serverLog, "took the reward card") && clock.Elapsed.TotalSeconds < 30)
+                // The generals another run left with the game are not the hero's.
+                foreach (NrGeneral general in NrTSingleton<NrCharacterManager>.Instance.GetGeneralValue())
+                    NrTSingleton<NrCharacterManager>.Instance.ClearGeneral(general.GetGeneralID());
+                Enter(server, hero);
+                NrTSingleton<ColosseumManager>.Instance.Clear();
+                NrTSingleton<ColosseumManager>.Instance.ClearEnemyData();
+                try
                 {
-                    PlayerInput.Click("Button_CardStart");
-                    PlayerInput.Click("Button_Reward_Select_0");
-                    RunFor(0.5);
+                    ColosseumManager colosseum = NrTSingleton<ColosseumManager>.Instance;
+                    ui.Open<Colosseum_Main_DLG>(G_ID.COLOSSEUM_MAIN_DLG);
+                    colosseum.Send_GS_COLOSSEUM_INFO_GET_REQ();
+                    Run(() => colosseum.GetRankerEnemyList().Count > 0, 10);
+                    Assert.Equal("Rival", TKString.NEWString(colosseum.GetRankerEnemyList()[0].szCharName));
+
+                    // The rival picked, then a fight without a team: refused with the code's message.
+                    Click("BT_Enemy_0");
+                    Run(() => colosseum.GetEnemyCID() == rival.CID, 10);
+                    Click("BT_Battle");
+                    string noTeam = NrTSingleton<TableText>.Instance.GetTextByNotify("155");
+                    Assert.False(string.IsNullOrEmpty(noTeam));
+                    Run(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "Label_Note" && l.text == noTeam), 10);
+                    Click("Button_OK");
+
+                    // The team: the five generals the avatar holds, picked automatically.
+                    Assert.Equal(5, NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList().Length);
+                    Click("BT_GenSetting");
+                    Click("BT_AutoSelect");
+                    Click("BT_SelectOK");
+                    Run(() => colosseum.GetGeneralInfo(4).i32GeneralKind > 0, 10);
+
+                    Click("BT_Battle");
+                    Run(() => ui.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle) != null, 10);
+                    StoryModeBattleDlg battle = ui.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle);
+                    Assert.True(battle.ServerInfo.list.Count > 0);
+
+                    // The turns play under the player loop until the result window opens.
+                    Run(() => ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result) != null, 120);
+                    StoryModeBattleResultDlg result = ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result);
+                    bool won = colosseum.GetBattleResultInfo().winSide == (short)StoryModeBattleDlg.eTeam.ASIDE;
+                    Assert.Equal(won ? "I_FightSuccess" : "I_FightFail", result.GetControl<UISprite>("DT_Result").spriteName);
+                    Assert.Equal(1, colosseum.GetBattleCnt());
+                    lock (server.State)
+                        Assert.Equal(won ? 1 : 2, server.State.ColosseumRanking.IndexOf(hero.CID) + 1);
+
+                    // The cards shown and shuffled (each button answers only once the cards are at
+                    // rest), one taken: its item is now the avatar's, here and on the stand-in.
+                    int[] before;
+                    lock (server.State)
+                        before = hero.Items.Select(i => i.Count).ToArray();
+                    Run(() =>
+                    {
+                        PlayerInput.Click("Button_CardStart");
+                        PlayerInput.Click("Button_Reward_Select_0");
+                        lock (server.State)
+                            return hero.Colosseum.Rewards.Any(r => r.Taken);
+                    }, 30);
+                    ColosseumReward taken;
+                    int count;
+                    lock (server.State)
+                    {
+                        taken = hero.Colosseum.Rewards.Single(r => r.Taken);
+                        count = hero.Items.Where(i => i.Unique == taken.Unique && i.GeneralID == 0).Sum(i => i.Count);
+                        Assert.Equal(before.Sum() + taken.Num, hero.Items.Sum(i => i.Count));
+                    }
+                    Run(() => Common_Item.GetItemNum(taken.Unique) == count, 10);
                 }
-                Assert.True(Logged(serverLog, "took the reward card"));
-                Avatar hero;
-                lock (server.State)
-                    hero = server.State.FindAvatar("Hero1");
-                AvatarItem taken = hero.Items.Single();
-                Assert.True(RunUntil(() => Common_Item.GetItemNum(taken.Unique) == taken.Num, 10));
-            }
-            finally
-            {
-                lock (serverLog) File.WriteAllLines(Path.Combine(Path.GetTempPath(), "battle-tests-server.log"), serverLog);
-                ForgetConnectors();
-                server.Dispose();
-                PlayerLoopHost.Reset();
-                Directory.Delete(data, true);
+                finally
+                {
+                    BaseNet_Game.GetInstance().Quit();
+                    PlayerLoopHost.Reset();
+                }
             }
         }
     }

@@ -188,7 +188,7 @@ namespace UnityForms
             // 지금 실행되어 있는 폼의 리스트가 하나도 없으면
             if (m_QueueOpenForm.Count == 0 || m_QueueOpenForm[m_QueueOpenForm.Count - 1].DontCloseByEscape)
             {
-                if( Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD_NEW )
+                if( Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.WORLD )
                 {
                     EzForm LeftForm = this.GetForm(G_ID.MAINLEFT_DLG);
                     if (LeftForm != null)
@@ -584,7 +584,7 @@ namespace UnityForms
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
         G_ID.MAIN_MENU_DLG,
-        G_ID.CHAT_BTN_MOBILE_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.MAIN_QUEST,
         G_ID.MAIN_TROOPCOUNT_DLG,
         G_ID.MAIN_FIXED_DLG,
@@ -1022,6 +1022,8 @@ namespace UnityForms
         G_ID.MAINRIGHT_DLG,
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
+        G_ID.MAIN_MENU_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.DLG_FPS_NEW,
         G_ID.MainBlackBG
                                                 };
@@ -1031,6 +1033,8 @@ namespace UnityForms
         G_ID.MAINRIGHT_DLG,
         G_ID.MAINLEFT_DLG,
         G_ID.MAINBOTTOM_DLG,
+        G_ID.MAIN_MENU_DLG,
+        G_ID.CHAT_MOBILE_BTN_DLG,
         G_ID.DLG_FPS_NEW,
         G_ID.MainBlackBG
     };
@@ -1304,7 +1308,7 @@ namespace UnityForms
                         ShowForm(s_eaTerritoryMain[i]);
                     }
                     break;
-                case Teldetec.Framework.Stage.Scene.Type.WORLD_NEW:
+                case Teldetec.Framework.Stage.Scene.Type.WORLD:
 					for (int i = 0; i < s_eaTerritoryMain.Length; i++)
 					{
 						Hide(s_eaTerritoryMain[i]);

@@ -359,6 +359,8 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_CHAT_GET_ACK = 60207,
 		GS_NEWGUILD_CREATE_REQ = 269,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_CREATE_ACK = 81001,
 		GS_NEWGUILD_DETAILINFO_REQ = 270,
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_DETAILINFO_ACK = 60208,
@@ -368,18 +370,33 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_LIST_ACK = 60209,
 		GS_NEWGUILD_MEMBER_APPLY_REQ = 274,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_MEMBER_APPLY_ACK = 81002,
+		// a master's answer to an applicant (NewGuildManager.SetRequestingApplicantUserId), and its answer: ids the files give no number for
+		GS_NEWGUILD_MEMBER_JOIN_REQ = 81003,
+		GS_NEWGUILD_MEMBER_JOIN_ACK = 81004,
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_REQ = 275,
 		GS_NEWGUILD_SKILLMEMBER_TIMEINIT_REQ = 276,
 		GS_NEWGUILD_SKILL_SET_REQ = 277,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SKILL_SET_ACK = 81006,
 		GS_NEWGUILD_STORE_BUY_SET_REQ = 278,
 		GS_NEWGUILD_STORE_SELL_SET_REQ = 279,
 		GS_NEWGUILD_SUBNAME_CREATE_REQ = 280,
 		GS_NEWGUILD_SUGGESTION_INFO_REQ = 281,
 		GS_NEWGUILD_SUPPORTREQ_SET_REQ = 282,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORTREQ_SET_ACK = 81008,
 		GS_NEWGUILD_SUPPORT_INFO_GET_REQ = 283,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORT_INFO_GET_ACK = 81007,
 		GS_NEWGUILD_SUPPORT_SET_REQ = 284,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUPPORT_SET_ACK = 81009,
 		GS_NEWGUILD_SYSTEMCHAT_SET_NFY = 285,
 		GS_NEWGUILD_VIEW_GUILDMEMBER_GET_REQ = 286,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_VIEW_GUILDMEMBER_GET_ACK = 81005,
 		GS_NEW_ADCHAT_ACK = 287,
 		GS_NOTE_DEL_BY_TYPE = 288,
 		GS_NOTE_DEL_REQ = 289,
@@ -424,6 +441,8 @@ namespace PROTOCOL.GAME.ID
 		GS_TERRITORY_ALLIANCEMILITARYINFO_GET_ACK = 328,
 		GS_TERRITORY_BUILDING_DELETE_REQ = 329,
 		GS_TERRITORY_BUILDING_FIRSTENTER_REQ = 330,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_FIRSTENTER_ACK = 70253,
 		GS_TERRITORY_BUILDING_GENERAL_SET_REQ = 331,
 		GS_TERRITORY_BUILDING_UPGRADE_REQ = 332,
 		GS_TERRITORY_CONSCRIPTION_CACEL_REQ = 333,
@@ -623,5 +642,11 @@ namespace PROTOCOL.GAME.ID
 		GS_COLOSSEUM_BATTLE_REWARDALL_ACK = 73006,
 		GS_COLOSSEUM_GENERAL_SET_ACK = 73007,
 		GS_COLOSSEUM_HISTORY_LIST_GET_ACK = 73008,
+		// the player's guild (NewGuildManager.AddGuildInfo and the lists after it), sent on entering and when it changes
+		GS_NEWGUILD_INFO_ACK = 81000,
+		// the avatar's buildings, the buildings it has entered and its items, sent on entering
+		GS_TERRITORY_INFO_NFY = 70250,
+		GS_BUILDING_FIRSTENTER_NFY = 70251,
+		GS_ITEM_RELOAD_USER_NFY = 70252,
 	}
 }
