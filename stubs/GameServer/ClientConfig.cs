@@ -48,6 +48,8 @@ namespace GameServer
         /// eCONTENT_LIMIT_TYPE, and its params, numbers split by spaces); a content with no row is open.
         /// </summary>
         public List<KeyValuePair<int, long[]>> ContentLimits { get; } = new List<KeyValuePair<int, long[]>>();
+        /// <summary>The items a new avatar starts with, kind and count ([standin] new_avatar_items, "kind:count" apart by spaces).</summary>
+        public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
 
         public static ClientConfig Load(string file)
         {
@@ -109,6 +111,9 @@ namespace GameServer
             foreach (string[] limit in limits?.Rows ?? new List<string[]>())
                 ContentLimits.Add(new KeyValuePair<int, long[]>(int.Parse(Cell(limits, limit, "unique")),
                     (Cell(limits, limit, "param") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToArray()));
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
+                foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
         }
 
         /// <summary>

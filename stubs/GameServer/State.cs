@@ -24,6 +24,111 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        /// <summary>True once the avatar has been given what a new avatar starts with (its first entering).</summary>
+        public bool Started { get; set; }
+        public List<Building> Buildings { get; set; } = new List<Building>();
+        /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
+        public List<int> EnteredBuildings { get; set; } = new List<int>();
+        public List<Item> Items { get; set; } = new List<Item>();
+        public List<General> Generals { get; set; } = new List<General>();
+        public Colosseum Colosseum { get; set; } = new Colosseum();
+    }
+
+    /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
+    public class General
+    {
+        public long ID { get; set; }
+        public int Kind { get; set; }
+        public int Level { get; set; } = 1;
+        public int Grade { get; set; }
+        /// <summary>Its place in the avatar's line-up (0 for none).</summary>
+        public int Position { get; set; }
+        public int SoldierKind { get; set; }
+        public int Soldiers { get; set; }
+    }
+
+    /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>
+    public class Colosseum
+    {
+        public long[] Team { get; set; } = new long[5];
+        /// <summary>The day (unix seconds at its start, UTC) of BattleCnt, the fights fought that day.</summary>
+        public long BattleDay { get; set; }
+        public int BattleCnt { get; set; }
+        public int StaticBattleCnt { get; set; }
+        public int WinCnt { get; set; }
+        /// <summary>The enemy of the fight whose teams were asked for and whose result is not yet set.</summary>
+        public long TargetCID { get; set; }
+        public List<ColosseumReward> Rewards { get; set; } = new List<ColosseumReward>();
+        public List<ColosseumHistory> History { get; set; } = new List<ColosseumHistory>();
+    }
+
+    public class ColosseumReward
+    {
+        /// <summary>The reward's column in its pvp_battle_reward row.</summary>
+        public int Index { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+        public bool Taken { get; set; }
+    }
+
+    public class ColosseumHistory
+    {
+        public long CID { get; set; }
+        public long TargetCID { get; set; }
+        public int BeforeRanking { get; set; }
+        public int AfterRanking { get; set; }
+        public bool Win { get; set; }
+        public long Time { get; set; }
+    }
+
+    /// <summary>
+    /// A building of the avatar's territory, as the client's Protocol.Plugin.Define.Building holds
+    /// it; times are unix seconds (0: none), sent as the seconds left.
+    /// </summary>
+    public class Building
+    {
+        public long ID { get; set; }
+        /// <summary>The building kind (the building_kind table's index).</summary>
+        public int Unique { get; set; }
+        /// <summary>The territory cell it stands on (the territory_cell table's index).</summary>
+        public int Cell { get; set; }
+        public byte Level { get; set; }
+        public byte Status { get; set; }
+        public long BuildEnd { get; set; }
+        /// <summary>When what it makes is next ready to collect.</summary>
+        public long CollectEnd { get; set; }
+        /// <summary>When it was last collected from.</summary>
+        public long LastCollect { get; set; }
+        public long AssignGeneralID { get; set; }
+        public long AssignTime { get; set; }
+        public long WorkGeneralID { get; set; }
+        public long MakeUnique { get; set; }
+        public int MakeNum { get; set; }
+        public long AccelStart { get; set; }
+        public long AccelEnd { get; set; }
+        public int AccelRate { get; set; }
+    }
+
+    /// <summary>An item of the avatar, as the client's Plugin_Item.GameItem holds it.</summary>
+    public class Item
+    {
+        public long ID { get; set; }
+        /// <summary>The item kind (the item tables' unique).</summary>
+        public long Unique { get; set; }
+        /// <summary>The general that wears it (0: none).</summary>
+        public long GeneralID { get; set; }
+        /// <summary>The bag (Plugin_Item.E_ITEM_POSTYPE) and the slot in it.</summary>
+        public byte PosType { get; set; }
+        public short Pos { get; set; }
+        public int Count { get; set; }
+        public long Exp { get; set; }
+        public int Level { get; set; }
+        public short Rank { get; set; }
+        public long EndTime { get; set; }
+        public byte Seal { get; set; }
+        public short Reinforce { get; set; }
+        /// <summary>The buffs of its options (Plugin_Item.ItemOption.m_BuffUnique), up to five.</summary>
+        public List<long> Options { get; set; } = new List<long>();
     }
 
     public class Mail
@@ -37,6 +142,69 @@ namespace GameServer
         public long SentTime { get; set; }
         public long ExpiryTime { get; set; }
         public bool Read { get; set; }
+    }
+
+    /// <summary>
+    /// A guild: its names and message, its master and members (with their guild ranks), the
+    /// avatars waiting for an answer to their application, its join settings, fund and military
+    /// points, and its researched skills.
+    /// </summary>
+    public class Guild
+    {
+        public long ID { get; set; }
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+        public string Message { get; set; }
+        /// <summary>Unix seconds, as the client's server time counts.</summary>
+        public long CreateDate { get; set; }
+        public long Fund { get; set; }
+        public long MilitaryPoint { get; set; }
+        public bool AutoJoin { get; set; }
+        public int JoinLimitLevel { get; set; }
+        public long JoinLimitMilitaryPoint { get; set; }
+        public List<GuildMember> Members { get; set; } = new List<GuildMember>();
+        public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
+        public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
+        public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+    }
+
+    /// <summary>
+    /// A member's call for support on one of its buildings at work: each supporter takes time off
+    /// the work, as many as the count left allows.
+    /// </summary>
+    public class GuildSupportReq
+    {
+        public long CID { get; set; }
+        public long BuildingID { get; set; }
+        public int BuildingUnique { get; set; }
+        public int BuildingLevel { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.</summary>
+        public byte SupportType { get; set; }
+        public int SupportCount { get; set; }
+        public List<long> Supporters { get; set; } = new List<long>();
+    }
+
+    /// <summary>A guild skill researched: its experience so far, done once it reaches the skill's maximum.</summary>
+    public class GuildSkill
+    {
+        public int MagicKind { get; set; }
+        public int Exp { get; set; }
+        public bool Complete { get; set; }
+    }
+
+    public class GuildMember
+    {
+        public long CID { get; set; }
+        /// <summary>NewGuildDefine.eNEWGUILD_MEMBER_RANK: 1 initiate ... 5 master.</summary>
+        public byte Rank { get; set; }
+        public long JoinDate { get; set; }
+        public int Contribute { get; set; }
+    }
+
+    public class GuildApplicant
+    {
+        public long CID { get; set; }
+        public long ApplyDate { get; set; }
     }
 
     public class Account
@@ -62,6 +230,13 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextGeneralID { get; set; } = 1;
+        public long NextItemID { get; set; } = 1;
+        /// <summary>The colosseum's ranking: the avatars' CIDs, first rank first.</summary>
+        public List<long> ColosseumRanking { get; set; } = new List<long>();
+        public long NextGuildID { get; set; } = 1;
+        public List<Guild> Guilds { get; set; } = new List<Guild>();
+        public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;
@@ -95,6 +270,13 @@ namespace GameServer
 
         public Avatar FindAvatar(string name) =>
             Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public Avatar FindAvatar(long cid) => Accounts.SelectMany(a => a.Avatars).FirstOrDefault(c => c.CID == cid);
+
+        public Guild FindGuild(long id) => Guilds.FirstOrDefault(g => g.ID == id);
+
+        /// <summary>The guild the avatar is a member of; null for none.</summary>
+        public Guild GuildOf(long cid) => Guilds.FirstOrDefault(g => g.Members.Any(m => m.CID == cid));
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));

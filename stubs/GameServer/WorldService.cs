@@ -62,6 +62,9 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
             OnContent();
+            OnGuild();
+            OnAvatar();
+            OnBattle();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -289,6 +292,9 @@ namespace GameServer
             if (!ok)
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
+            SendGuildInfo(link, s.Avatar);
+            SendAvatar(link, s.Avatar);
+            SendGenerals(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
