@@ -227,6 +227,18 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			cell.m_dtUpgradePossible = cell.Get<UISprite>("DT_UpgradePossible");
 			cell.m_dtQuest7 = cell.Get<UISprite>("DT_Quest");
 			cell.m_dt2Quest7 = cell.Get<UISprite>("DT_2Quest");
+			// Each of them is shown by the code that finds the building in its state (Set_FreeButton,
+			// ShowCollectIcon, Show_Assist_Button, the checks of the pub and colosseum...): they
+			// start hidden.
+			foreach (Component control in new Component[] { cell.m_btCollection, cell.m_bt2Collection, cell.m_btFreeUP, cell.m_bt2FreeUP,
+				cell.m_BT_GuildSupportReq, cell.m_BT_All_Support, cell.m_BT_OkAssist, cell.m_btQuest, cell.m_btBuildingNoticeIcon,
+				cell.m_BT_TryPossible, cell.m_BT_WeeklyReward, cell.m_dtUpgradePossible, cell.m_dtQuest7, cell.m_dt2Quest7 })
+			{
+				if (control != null)
+				{
+					control.gameObject.SetActive(false);
+				}
+			}
 			break;
 
 		case (int)CELLSHOW.PERIOD:
