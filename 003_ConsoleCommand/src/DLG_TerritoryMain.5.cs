@@ -735,7 +735,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 					string fxEffect = string.Empty;
 
 					long buildingType = Territory_Total_Manager.Get_Instance().Get_MakeIndex(buildingUnique, buildingLevel);
-					switch ((int)buildingType)
+					// The make index is the item the building makes (as OnCollect reads it): its
+					// resource type picks the effect.
+					switch (Plugin_Common.get_resource_type(buildingType))
 					{
 						case (int)eRESOURCE_TYPE.eRESOURCE_RICE:
 							fxEffect = "Fx_Rice_btn";

@@ -32,6 +32,8 @@ namespace GameServer
         public List<Item> Items { get; set; } = new List<Item>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The territory's expansion areas (territory_expansion's index) the avatar has opened.</summary>
+        public List<int> OpenAreas { get; set; } = new List<int>();
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

@@ -65,6 +65,7 @@ namespace GameServer
             OnGuild();
             OnAvatar();
             OnBattle();
+            OnTerritory();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>

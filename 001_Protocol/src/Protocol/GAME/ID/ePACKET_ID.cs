@@ -438,24 +438,42 @@ namespace PROTOCOL.GAME.ID
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
 		GS_TERRITORY_ADD_BUILDING_REQ = 327,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_ADD_BUILDING_ACK = 71000,
 		GS_TERRITORY_ALLIANCEMILITARYINFO_GET_ACK = 328,
 		GS_TERRITORY_BUILDING_DELETE_REQ = 329,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_DELETE_ACK = 71001,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DELETE_NFY = 71006,
 		GS_TERRITORY_BUILDING_FIRSTENTER_REQ = 330,
 		// the answer of the request above, which the files give no number for
 		GS_TERRITORY_BUILDING_FIRSTENTER_ACK = 70253,
 		GS_TERRITORY_BUILDING_GENERAL_SET_REQ = 331,
 		GS_TERRITORY_BUILDING_UPGRADE_REQ = 332,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_UPGRADE_ACK = 71002,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DATA_NFY = 71005,
 		GS_TERRITORY_CONSCRIPTION_CACEL_REQ = 333,
 		GS_TERRITORY_CONSCRIPTION_START_REQ = 334,
 		GS_TERRITORY_DEFENCE_BUY_REQ = 335,
 		GS_TERRITORY_FREE_COMPLETE_REQ = 336,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_FREE_COMPLETE_ACK = 71003,
 		GS_TERRITORY_GET_SOLDIER_REQ = 337,
 		GS_TERRITORY_HARVEST_REQ = 338,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_HARVEST_ACK = 71007,
 		GS_TERRITORY_MOVE_ACK = 339,
 		GS_TERRITORY_MYMILITARYINFO_GET_ACK = 340,
 		GS_TERRITORY_RESOURCE_EXPANSION_REQ = 341,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_RESOURCE_EXPANSION_ACK = 71008,
 		GS_TERRITORY_SOL_UPGRADE_START_REQ = 342,
 		GS_TERRITORY_USE_GOLD_REQ = 343,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_USE_GOLD_ACK = 71004,
 		GS_TERRITORY_WORK_CANCEL_REQ = 344,
 		GS_TIMESHOP_ACK = 345,
 		GS_TIMESHOP_ITEMLIST_INFO_ACK = 346,

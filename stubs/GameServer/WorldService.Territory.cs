@@ -1,0 +1,458 @@
+// Stand-in for the game's servers: the territory's own jobs on the avatar's buildings and items.
+// A building is added on an empty cell of its kind's cell type (building_kind) once the
+// conditions and costs of its level 1 (building_detail) are met; it is built, upgraded or pulled
+// down over the time the table gives (a tenth of its level's time to pull down), or at once for
+// gold (common_constant's GOLD_ONE_MINIT seconds a gold, BUILDING_DELETE_NOW to pull down), and
+// a work in its last SET_INSTANTLY_CONSTRUCT_TIME minutes is finished free when the player asks.
+// While the avatar is in the territory, the works whose time is over are finished a second after
+// and the client is told (GS_BUILDING_DATA_NFY, GS_BUILDING_DELETE_NFY). A building that makes a
+// resource (make type 3) has it ready again as long after each harvest as its level took to
+// build. Items taken or given are sent again whole (GS_ITEM_RELOAD_USER_NFY).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using Protocol.Plugin.Define;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+
+namespace GameServer
+{
+    public sealed partial class WorldService
+    {
+        // The territory's answers read 0 as done.
+        const int TERRITORY_OK = 0;
+        const int TERRITORY_FAIL = 1;
+
+        // Building.Status: at rest, being built, being pulled down, being upgraded (the client's eBUILDSTATUS).
+        const byte BUILD_REST = 0;
+        const byte BUILD_NEW = 1;
+        const byte BUILD_DESTROY = 2;
+        const byte BUILD_UPGRADE = 3;
+
+        // Building_Detail.m_nMake_Type of a building whose resource is harvested.
+        const int MAKE_HARVEST = 3;
+
+        // USE_GOLD_REQ's ui8UstType: a building's work.
+        const byte GOLD_USE_BUILDING = 1;
+
+        readonly Dictionary<GameLink, Timer> m_TerritoryTimers = new Dictionary<GameLink, Timer>();
+
+        void OnTerritory()
+        {
+            // The territory's first frame: the areas the avatar opened are told, and the works whose
+            // time is over from now on are finished while the connection lasts (after what the
+            // content limits' handler sends).
+            Action<GameLink, Session, PROTOCOL.NkDeserializePacket> entered = m_Handlers[(int)ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY];
+            m_Handlers[(int)ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY] = (link, s, packet) =>
+            {
+                entered(link, s, packet);
+                if (s.Avatar != null && s.Avatar.OpenAreas.Count > 0)
+                    SendOpenAreas(link, s.Avatar);
+                WatchWorks(link, s);
+            };
+
+            On<GS_TERRITORY_ADD_BUILDING_REQ>(ePACKET_ID.GS_TERRITORY_ADD_BUILDING_REQ, AddBuilding);
+            On<GS_TERRITORY_BUILDING_UPGRADE_REQ>(ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_REQ, UpgradeBuilding);
+            On<GS_TERRITORY_BUILDING_DELETE_REQ>(ePACKET_ID.GS_TERRITORY_BUILDING_DELETE_REQ, DeleteBuilding);
+            On<GS_TERRITORY_FREE_COMPLETE_REQ>(ePACKET_ID.GS_TERRITORY_FREE_COMPLETE_REQ, FreeComplete);
+            On<GS_TERRITORY_USE_GOLD_REQ>(ePACKET_ID.GS_TERRITORY_USE_GOLD_REQ, UseGold);
+            On<GS_TERRITORY_HARVEST_REQ>(ePACKET_ID.GS_TERRITORY_HARVEST_REQ, Harvest);
+            On<GS_TERRITORY_RESOURCE_EXPANSION_REQ>(ePACKET_ID.GS_TERRITORY_RESOURCE_EXPANSION_REQ, Expand);
+        }
+
+        /// <summary>
+        /// A sealed area opened, once the castle (cell 1) has the area's level, for the area's
+        /// items; the client keeps the areas opened as its char details 5 + area (over 0: open).
+        /// </summary>
+        void Expand(GameLink link, Session s, GS_TERRITORY_RESOURCE_EXPANSION_REQ req)
+        {
+            GS_TERRITORY_RESOURCE_EXPANSION_ACK ack = new GS_TERRITORY_RESOURCE_EXPANSION_ACK { i32Expansion_Index = req.i32SealIndex, i32Result = TERRITORY_FAIL };
+            Avatar avatar = s.Avatar;
+            Territory_Expansion area = TerritoryExpansions().FirstOrDefault(e => e.m_i32Index == req.i32SealIndex);
+            string refusal = avatar == null || area == null ? "no such area"
+                : avatar.OpenAreas.Contains(area.m_i32Index) ? "the area is open"
+                : (avatar.Buildings.FirstOrDefault(b => b.Cell == 1)?.Level ?? 0) < area.m_i32LimitLV ? "the castle's level is too low"
+                : null;
+            for (int i = 0; refusal == null && i < area.m_alNeedItemUnique.Length; i++)
+            {
+                if (area.m_anNeedItemNum[i] > 0 && ItemCount(avatar, area.m_alNeedItemUnique[i]) < area.m_anNeedItemNum[i])
+                    refusal = string.Format("not enough of item {0}", area.m_alNeedItemUnique[i]);
+            }
+            if (refusal != null)
+            {
+                Log("opening area {0}: {1}: refused", req.i32SealIndex, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_RESOURCE_EXPANSION_ACK, ack);
+                return;
+            }
+            for (int i = 0; i < area.m_alNeedItemUnique.Length; i++)
+            {
+                if (area.m_anNeedItemNum[i] > 0)
+                    TakeItem(avatar, area.m_alNeedItemUnique[i], area.m_anNeedItemNum[i]);
+            }
+            avatar.OpenAreas.Add(area.m_i32Index);
+            State.Save();
+            Log("avatar {0} opens area {1}", avatar.CID, area.m_i32Index);
+            SendItems(link, avatar);
+            SendOpenAreas(link, avatar);
+            ack.i32Result = TERRITORY_OK;
+            ack.lItemUnique = area.m_alNeedItemUnique[0];
+            link.Send(ePACKET_ID.GS_TERRITORY_RESOURCE_EXPANSION_ACK, ack);
+        }
+
+        /// <summary>The areas the avatar has opened, as the client's char details 5 + area.</summary>
+        void SendOpenAreas(GameLink link, Avatar avatar)
+        {
+            link.Send(ePACKET_ID.GS_CHAR_DETAIL_INFO_NFY, new GS_CHAR_DETAIL_INFO_NFY { server_time = Now(), ui8Count = (byte)avatar.OpenAreas.Count },
+                avatar.OpenAreas.Select(a => (object)new CHAR_DETAIL_INFO { i32DetailType = 5 + a, i64DetailValue = 1 }).ToArray());
+        }
+
+        void AddBuilding(GameLink link, Session s, GS_TERRITORY_ADD_BUILDING_REQ req)
+        {
+            GS_TERRITORY_ADD_BUILDING_ACK ack = new GS_TERRITORY_ADD_BUILDING_ACK { i32Building_Unique = req.i32Building_Unique, i32Cellpos = req.i32Cellpos, i32Result = TERRITORY_FAIL };
+            Avatar avatar = s.Avatar;
+            Territory_Cell cell = TerritoryCells().FirstOrDefault(c => c.m_i32Cell_Index == req.i32Cellpos);
+            Building_Kind kind = BuildingKinds().FirstOrDefault(k => k.m_i32Index == req.i32Building_Unique);
+            Building_Detail level = BuildingDetail(req.i32Building_Unique, 1);
+            string refusal = avatar == null ? "no avatar"
+                : cell == null || kind == null || level == null ? "no such cell, kind or level 1"
+                : kind.m_nCell_Type != cell.m_i16Cell_Type ? "the kind is not of the cell's type"
+                : avatar.Buildings.Any(b => b.Cell == cell.m_i32Cell_Index) ? "the cell is taken"
+                : !CellOpen(avatar, cell.m_i32Cell_Index) ? "the cell is sealed"
+                : Unmet(avatar, level);
+            long gold = req.ui8NowBuild == 1 ? GoldFor(level.m_lBuild_Time) : 0;
+            if (refusal == null && ItemCount(avatar, GOLD_UNIQUE) < gold)
+                refusal = "not enough gold";
+            if (refusal != null)
+            {
+                Log("building {0} on cell {1}: {2}: refused", req.i32Building_Unique, req.i32Cellpos, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_ADD_BUILDING_ACK, ack);
+                return;
+            }
+
+            long now = Now();
+            PayCosts(avatar, level);
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            Building building = new Building { ID = State.NextBuildingID++, Unique = kind.m_i32Index, Cell = cell.m_i32Cell_Index, Level = 1, Status = BUILD_NEW, BuildEnd = now + level.m_lBuild_Time };
+            avatar.Buildings.Add(building);
+            State.Save();
+            Log("avatar {0} builds {1} on cell {2} ({3} s)", avatar.CID, building.Unique, building.Cell, req.ui8NowBuild == 1 ? 0 : level.m_lBuild_Time);
+
+            ack.i32Result = TERRITORY_OK;
+            ack.i64BuildingID = building.ID;
+            ack.i64CharID = avatar.CID;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_ADD_BUILDING_ACK, ack);
+            SendItems(link, avatar);
+            if (req.ui8NowBuild == 1 || level.m_lBuild_Time <= 0)
+                FinishWork(link, avatar, building);
+        }
+
+        void UpgradeBuilding(GameLink link, Session s, GS_TERRITORY_BUILDING_UPGRADE_REQ req)
+        {
+            GS_TERRITORY_BUILDING_UPGRADE_ACK ack = new GS_TERRITORY_BUILDING_UPGRADE_ACK { i32Cellpos = req.i32Cellpos, i32Result = TERRITORY_FAIL, i64WorkGeneralID = req.i64WorkGeneralID };
+            Avatar avatar = s.Avatar;
+            Building building = avatar?.Buildings.FirstOrDefault(b => b.Cell == req.i32Cellpos);
+            Building_Detail next = building == null ? null : BuildingDetail(building.Unique, building.Level + 1);
+            string refusal = building == null ? "no building there"
+                : building.Status != BUILD_REST ? "the building is at work"
+                : next == null ? "no next level"
+                : Unmet(avatar, next);
+            long gold = req.ui8NowUpgrade == 1 && next != null ? GoldFor(next.m_lBuild_Time) : 0;
+            if (refusal == null && ItemCount(avatar, GOLD_UNIQUE) < gold)
+                refusal = "not enough gold";
+            if (refusal != null)
+            {
+                Log("upgrade on cell {0}: {1}: refused", req.i32Cellpos, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_ACK, ack);
+                return;
+            }
+
+            long now = Now();
+            PayCosts(avatar, next);
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            building.Status = BUILD_UPGRADE;
+            building.BuildEnd = now + next.m_lBuild_Time;
+            building.WorkGeneralID = req.i64WorkGeneralID;
+            State.Save();
+            Log("avatar {0} upgrades building {1} on cell {2} to level {3} ({4} s)", avatar.CID, building.Unique, building.Cell, building.Level + 1, req.ui8NowUpgrade == 1 ? 0 : next.m_lBuild_Time);
+
+            ack.i32Result = TERRITORY_OK;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_ACK, ack);
+            SendItems(link, avatar);
+            if (req.ui8NowUpgrade == 1 || next.m_lBuild_Time <= 0)
+                FinishWork(link, avatar, building);
+        }
+
+        void DeleteBuilding(GameLink link, Session s, GS_TERRITORY_BUILDING_DELETE_REQ req)
+        {
+            GS_TERRITORY_BUILDING_DELETE_ACK ack = new GS_TERRITORY_BUILDING_DELETE_ACK { i32Result = TERRITORY_FAIL, i32Work_Type = BUILD_DESTROY };
+            Avatar avatar = s.Avatar;
+            Building building = avatar?.Buildings.FirstOrDefault(b => b.ID == req.i64BuildingID && b.Cell == req.i32Cellpos);
+            Building_Kind kind = building == null ? null : BuildingKinds().FirstOrDefault(k => k.m_i32Index == building.Unique);
+            long time = building == null ? 0 : Math.Max(1, (BuildingDetail(building.Unique, building.Level)?.m_lBuild_Time ?? 0) / 10);
+            long gold = req.ui8NowDelete == 1 ? Math.Max(1, (long)Math.Ceiling((double)time / Math.Max(1, CommonConstant("BUILDING_DELETE_NOW")))) : 0;
+            string refusal = building == null ? "no such building there"
+                : building.Status != BUILD_REST ? "the building is at work"
+                : kind == null || kind.m_i16IsDelete == 0 ? "its kind cannot be pulled down"
+                : building.AssignGeneralID > 0 || building.MakeNum > 0 ? "a general or a making is in it"
+                : ItemCount(avatar, GOLD_UNIQUE) < gold ? "not enough gold"
+                : null;
+            if (refusal != null)
+            {
+                Log("pulling down building {0}: {1}: refused", req.i64BuildingID, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_BUILDING_DELETE_ACK, ack);
+                return;
+            }
+
+            long now = Now();
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            building.Status = BUILD_DESTROY;
+            building.BuildEnd = now + time;
+            State.Save();
+            Log("avatar {0} pulls down building {1} on cell {2} ({3} s)", avatar.CID, building.Unique, building.Cell, req.ui8NowDelete == 1 ? 0 : time);
+
+            ack.i32Result = TERRITORY_OK;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_BUILDING_DELETE_ACK, ack);
+            if (gold > 0)
+                SendItems(link, avatar);
+            if (req.ui8NowDelete == 1)
+                FinishWork(link, avatar, building);
+        }
+
+        /// <summary>A work in its last free minutes is finished when the player asks.</summary>
+        void FreeComplete(GameLink link, Session s, GS_TERRITORY_FREE_COMPLETE_REQ req)
+        {
+            GS_TERRITORY_FREE_COMPLETE_ACK ack = new GS_TERRITORY_FREE_COMPLETE_ACK { i32Result = TERRITORY_FAIL, i32WorkPos = -1 };
+            Avatar avatar = s.Avatar;
+            Building building = avatar?.Buildings.FirstOrDefault(b => b.Cell == req.i32Cellpos && b.Unique == req.i32Building_Unique);
+            long now = Now();
+            string refusal = building == null ? "no such building there"
+                : building.Status == BUILD_REST ? "the building is not at work"
+                : building.BuildEnd - now > CommonConstant("SET_INSTANTLY_CONSTRUCT_TIME") * 60L ? "more time left than is finished free"
+                : null;
+            if (refusal != null)
+            {
+                Log("free finish on cell {0}: {1}: refused", req.i32Cellpos, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_FREE_COMPLETE_ACK, ack);
+                return;
+            }
+            ack.i32Result = TERRITORY_OK;
+            ack.i64CharID = avatar.CID;
+            ack.i64Work_GeneralID = building.WorkGeneralID;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_FREE_COMPLETE_ACK, ack);
+            FinishWork(link, avatar, building);
+        }
+
+        /// <summary>A building's work finished at once, for a gold each GOLD_ONE_MINIT seconds of the time it has left.</summary>
+        void UseGold(GameLink link, Session s, GS_TERRITORY_USE_GOLD_REQ req)
+        {
+            GS_TERRITORY_USE_GOLD_ACK ack = new GS_TERRITORY_USE_GOLD_ACK { i32Result = TERRITORY_FAIL, i32Work_Type = req.ui8UstType };
+            Avatar avatar = s.Avatar;
+            Building building = avatar?.Buildings.FirstOrDefault(b => b.Cell == req.i32Cellpos);
+            long now = Now();
+            long gold = building == null ? 0 : GoldFor(building.BuildEnd - now);
+            string refusal = building == null ? "no building there"
+                : req.ui8UstType != GOLD_USE_BUILDING ? "no such work to finish"
+                : building.Status == BUILD_REST ? "the building is not at work"
+                : ItemCount(avatar, GOLD_UNIQUE) < gold ? "not enough gold"
+                : null;
+            if (refusal != null)
+            {
+                Log("gold finish on cell {0}: {1}: refused", req.i32Cellpos, refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_USE_GOLD_ACK, ack);
+                return;
+            }
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            Log("avatar {0} finishes the work of building {1} for {2} gold", avatar.CID, building.Unique, gold);
+            ack.i32Result = TERRITORY_OK;
+            ack.i64CharID = avatar.CID;
+            ack.i64Work_GeneralID = building.WorkGeneralID;
+            ack.i32Work_Value = (int)gold;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_USE_GOLD_ACK, ack);
+            SendItems(link, avatar);
+            FinishWork(link, avatar, building);
+        }
+
+        /// <summary>A resource building's harvest, once it is ready: its level's make count of its resource.</summary>
+        void Harvest(GameLink link, Session s, GS_TERRITORY_HARVEST_REQ req)
+        {
+            GS_TERRITORY_HARVEST_ACK ack = new GS_TERRITORY_HARVEST_ACK { i32Result = TERRITORY_FAIL };
+            Avatar avatar = s.Avatar;
+            Building building = avatar?.Buildings.FirstOrDefault(b => b.Cell == req.i32Cellpos && b.Unique == req.i32Building_Unique);
+            Building_Detail level = building == null ? null : BuildingDetail(building.Unique, building.Level);
+            long now = Now();
+            string refusal = level == null ? "no such building there"
+                : level.m_nMake_Type != MAKE_HARVEST ? "it makes nothing to harvest"
+                : building.Status == BUILD_NEW || building.Status == BUILD_DESTROY ? "it is not standing"
+                : building.CollectEnd > now ? "not ready yet"
+                : null;
+            if (refusal != null)
+            {
+                Log("harvest on cell {0}: {1}: refused", req.i32Cellpos, refusal);
+                if (building != null)
+                    ack.Building = BuildingInfo(building, now);
+                link.Send(ePACKET_ID.GS_TERRITORY_HARVEST_ACK, ack);
+                return;
+            }
+            AddItem(avatar, level.m_lMake_Index, level.m_nMake_Count);
+            building.LastCollect = now;
+            building.CollectEnd = now + Math.Max(1, level.m_lBuild_Time);
+            State.Save();
+            Log("avatar {0} harvests {1} of {2} from cell {3}", avatar.CID, level.m_nMake_Count, level.m_lMake_Index, building.Cell);
+            ack.i32Result = TERRITORY_OK;
+            ack.i64ItemUnique = level.m_lMake_Index;
+            ack.i32ItemNum = level.m_nMake_Count;
+            ack.Building = BuildingInfo(building, now);
+            link.Send(ePACKET_ID.GS_TERRITORY_HARVEST_ACK, ack);
+            SendItems(link, avatar);
+        }
+
+        /// <summary>
+        /// Ends the building's work: a building built or upgraded rests at its new level (a resource
+        /// building's first harvest ready after its level's time), one pulled down is gone.
+        /// </summary>
+        void FinishWork(GameLink link, Avatar avatar, Building building)
+        {
+            long now = Now();
+            byte before = building.Status;
+            if (before == BUILD_DESTROY)
+            {
+                avatar.Buildings.Remove(building);
+                State.Save();
+                Log("avatar {0}: building {1} on cell {2} pulled down", avatar.CID, building.Unique, building.Cell);
+                link.Send(ePACKET_ID.GS_BUILDING_DELETE_NFY, new GS_BUILDING_DELETE_NFY
+                {
+                    i32Result = TERRITORY_OK,
+                    i64BuildingID = building.ID,
+                    i32BuildingUnique = building.Unique,
+                    i32Cellpos = building.Cell,
+                    i32Level = building.Level,
+                });
+                return;
+            }
+            if (before == BUILD_UPGRADE)
+                building.Level++;
+            building.Status = BUILD_REST;
+            building.BuildEnd = 0;
+            building.WorkGeneralID = 0;
+            Building_Detail level = BuildingDetail(building.Unique, building.Level);
+            if (level != null && level.m_nMake_Type == MAKE_HARVEST && before == BUILD_NEW)
+                building.CollectEnd = now + Math.Max(1, level.m_lBuild_Time);
+            State.Save();
+            Log("avatar {0}: building {1} on cell {2} done at level {3}", avatar.CID, building.Unique, building.Cell, building.Level);
+            link.Send(ePACKET_ID.GS_BUILDING_DATA_NFY, new GS_BUILDING_DATA_NFY { i32Result = TERRITORY_OK, ui8BeforStatus = before, Building = BuildingInfo(building, now) });
+        }
+
+        /// <summary>Each second while the connection lasts, the works of the avatar whose time is over are finished.</summary>
+        void WatchWorks(GameLink link, Session s)
+        {
+            if (m_TerritoryTimers.ContainsKey(link))
+                return;
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                try
+                {
+                    lock (State)
+                    {
+                        Avatar avatar = s.Avatar;
+                        long now = Now();
+                        foreach (Building building in avatar?.Buildings.Where(b => b.Status != BUILD_REST && b.BuildEnd <= now).ToList() ?? new List<Building>())
+                            FinishWork(link, avatar, building);
+                    }
+                }
+                catch (Exception e) when (e is ObjectDisposedException || e is System.IO.IOException || e is SocketException)
+                {
+                    lock (m_TerritoryTimers)
+                        m_TerritoryTimers.Remove(link);
+                    timer.Dispose();
+                }
+            });
+            lock (m_TerritoryTimers)
+                m_TerritoryTimers[link] = timer;
+            timer.Change(1000, 1000);
+        }
+
+        /// <summary>Why the avatar cannot have the level: a condition building missing, or a cost it cannot pay; null when it can.</summary>
+        string Unmet(Avatar avatar, Building_Detail level)
+        {
+            for (int i = 0; i < level.m_i32Build_Condition_BDIndex.Length; i++)
+            {
+                int kind = level.m_i32Build_Condition_BDIndex[i];
+                int kindLevel = level.m_i32Build_Condition_BDLevel[i];
+                if (kind != 0 && !avatar.Buildings.Any(b => b.Unique == kind && b.Level >= kindLevel && b.Status != BUILD_NEW))
+                    return string.Format("building {0} of level {1} is missing", kind, kindLevel);
+            }
+            for (int i = 0; i < level.m_lNeed_ItemUnique.Length; i++)
+            {
+                if (level.m_nNeed_ItemCNT[i] > 0 && ItemCount(avatar, level.m_lNeed_ItemUnique[i]) < level.m_nNeed_ItemCNT[i])
+                    return string.Format("not enough of item {0}", level.m_lNeed_ItemUnique[i]);
+            }
+            return null;
+        }
+
+        void PayCosts(Avatar avatar, Building_Detail level)
+        {
+            for (int i = 0; i < level.m_lNeed_ItemUnique.Length; i++)
+            {
+                if (level.m_nNeed_ItemCNT[i] > 0)
+                    TakeItem(avatar, level.m_lNeed_ItemUnique[i], level.m_nNeed_ItemCNT[i]);
+            }
+        }
+
+        /// <summary>The gold a work of that many seconds costs to finish at once: a gold each GOLD_ONE_MINIT seconds begun.</summary>
+        long GoldFor(long seconds) => seconds <= 0 ? 0 : (long)Math.Ceiling((double)seconds / Math.Max(1, CommonConstant("GOLD_ONE_MINIT")));
+
+        /// <summary>A cell of an expansion area is open once the area is (the avatar's OpenAreas).</summary>
+        bool CellOpen(Avatar avatar, int cell)
+        {
+            Territory_Expansion area = TerritoryExpansions().FirstOrDefault(e => e.m_anCellIndex.Contains(cell));
+            return area == null || avatar.OpenAreas.Contains(area.m_i32Index);
+        }
+
+        static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+        /// <summary>How many of the kind the avatar holds in its bags.</summary>
+        static long ItemCount(Avatar avatar, long unique) => avatar.Items.Where(i => i.Unique == unique && i.GeneralID == 0).Sum(i => (long)i.Count);
+
+        /// <summary>Takes the count from the avatar's stacks of the kind; a stack emptied is gone.</summary>
+        static void TakeItem(Avatar avatar, long unique, long count)
+        {
+            foreach (Item item in avatar.Items.Where(i => i.Unique == unique && i.GeneralID == 0).ToList())
+            {
+                if (count <= 0)
+                    break;
+                int taken = (int)Math.Min(item.Count, count);
+                item.Count -= taken;
+                count -= taken;
+                if (item.Count == 0)
+                    avatar.Items.Remove(item);
+            }
+        }
+
+        void SendItems(GameLink link, Avatar avatar)
+        {
+            link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK },
+                avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
+        }
+
+        IEnumerable<Territory_Cell> TerritoryCells() =>
+            Table("territory/territory_cell", row => { Territory_Cell cell = new Territory_Cell(); cell.SetData(row); return cell; });
+
+        IEnumerable<Building_Kind> BuildingKinds() =>
+            Table("territory/building_kind", row => { Building_Kind kind = new Building_Kind(); kind.SetData(row); return kind; });
+
+        IEnumerable<Territory_Expansion> TerritoryExpansions() =>
+            Table("territory/territory_expansion", row => { Territory_Expansion area = new Territory_Expansion(); area.SetData(row); return area; }).Where(e => e.m_i32Index > 0);
+
+        Building_Detail BuildingDetail(int kind, int level) =>
+            Table("territory/building_detail", row => { Building_Detail detail = new Building_Detail(); detail.SetData(row); return detail; })
+                .LastOrDefault(d => d.m_i32BDIndex == kind && d.m_nLevel == level);
+    }
+}
