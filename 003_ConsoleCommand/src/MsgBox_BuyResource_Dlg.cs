@@ -34,7 +34,9 @@ public class MsgBox_BuyResource_Dlg : Form
 	public void Set_BuyItem(long itemUnique0, int itemNum0, long itemUnique1, int itemNum1, long itemUnique2, int itemNum2, long itemUnique3, int itemNum3)
 	{
 		long[] uniques = new long[] { itemUnique0, itemUnique1, itemUnique2, itemUnique3 };
-		int[] nums = new int[] { itemNum0, itemNum1, itemNum2, itemNum3 };
+		// Callers give the amount short either way round (Building_Construction as held minus
+		// needed): it is the amount's size that is bought.
+		int[] nums = new int[] { System.Math.Abs(itemNum0), System.Math.Abs(itemNum1), System.Math.Abs(itemNum2), System.Math.Abs(itemNum3) };
 		for (int i = 0; i < ITEM_MAX; i++)
 		{
 			bool show = uniques[i] != 0L && nums[i] > 0;

@@ -60,6 +60,83 @@ namespace GameServer
             On<GS_TERRITORY_USE_GOLD_REQ>(ePACKET_ID.GS_TERRITORY_USE_GOLD_REQ, UseGold);
             On<GS_TERRITORY_HARVEST_REQ>(ePACKET_ID.GS_TERRITORY_HARVEST_REQ, Harvest);
             On<GS_TERRITORY_RESOURCE_EXPANSION_REQ>(ePACKET_ID.GS_TERRITORY_RESOURCE_EXPANSION_REQ, Expand);
+            On<GS_TERRITORY_BUY_RESOURCE_REQ>(ePACKET_ID.GS_TERRITORY_BUY_RESOURCE_REQ, BuyResource);
+        }
+
+        // GS_TERRITORY_BUY_RESOURCE_REQ's m_nPACKET_ID: the task the resources were short for
+        // (MsgBox_BuyResource_Dlg.Set_Tasking's callers), done once they are bought.
+        const int TASK_ADD_BUILDING = 50015;
+        const int TASK_UPGRADE_BUILDING = 50021;
+
+        /// <summary>
+        /// Resources bought with gold: each the gold of guildbuilding_warehouse's row for it (its
+        /// gold a block of its count, a block begun paid whole); then the task they were short for.
+        /// </summary>
+        void BuyResource(GameLink link, Session s, GS_TERRITORY_BUY_RESOURCE_REQ req)
+        {
+            GS_TERRITORY_BUY_RESOURCE_ACK ack = new GS_TERRITORY_BUY_RESOURCE_ACK
+            {
+                i32Result = TERRITORY_FAIL,
+                m_nPACKET_ID = req.m_nPACKET_ID,
+                m_i32CellPos = req.m_i32CellPos,
+                i32Building_Unique = req.i32Building_Unique,
+                m_ui8NowState = req.m_ui8NowState,
+                m_i32SolKind = req.m_i32SolKind,
+                m_i32Sol_Num = req.m_i32Sol_Num,
+                m_i64Work_GeneralID = req.m_i64Work_GeneralID,
+                m_i64ResearchIDX = req.m_i64ResearchIDX,
+                m_bIsOnProcess = req.m_bIsOnProcess,
+            };
+            Avatar avatar = s.Avatar;
+            List<NrDataGuildBuildingWareHouse> rates = Table("guildbuilding/guildbuilding_warehouse", row => { NrDataGuildBuildingWareHouse rate = new NrDataGuildBuildingWareHouse(); rate.SetData(row); return rate; }).ToList();
+            long gold = 0;
+            string refusal = avatar == null ? "no avatar" : null;
+            for (int i = 0; refusal == null && i < req.m_alItemUnique.Length; i++)
+            {
+                if (req.m_anItemNum[i] <= 0)
+                    continue;
+                NrDataGuildBuildingWareHouse rate = rates.FirstOrDefault(r => r.m_nResourceType == req.m_alItemUnique[i]);
+                if (rate == null || rate.m_nResourceNum_Value <= 0)
+                    refusal = string.Format("item {0} is no resource sold", req.m_alItemUnique[i]);
+                else
+                    gold += (long)Math.Ceiling((double)req.m_anItemNum[i] / rate.m_nResourceNum_Value) * rate.m_nGoldCost;
+            }
+            if (refusal == null && ItemCount(avatar, GOLD_UNIQUE) < gold)
+                refusal = "not enough gold";
+            if (refusal != null)
+            {
+                Log("buying resources: {0}: refused", refusal);
+                link.Send(ePACKET_ID.GS_TERRITORY_BUY_RESOURCE_ACK, ack);
+                return;
+            }
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            for (int i = 0; i < req.m_alItemUnique.Length; i++)
+            {
+                if (req.m_anItemNum[i] > 0)
+                {
+                    AddItem(avatar, req.m_alItemUnique[i], req.m_anItemNum[i]);
+                    ack.m_alItemUnique[i] = req.m_alItemUnique[i];
+                    ack.m_anItemNum[i] = req.m_anItemNum[i];
+                }
+            }
+            State.Save();
+            Log("avatar {0} buys resources for {1} gold", avatar.CID, gold);
+            ack.i32Result = TERRITORY_OK;
+            link.Send(ePACKET_ID.GS_TERRITORY_BUY_RESOURCE_ACK, ack);
+            SendItems(link, avatar);
+            if (req.m_nPACKET_ID == TASK_ADD_BUILDING)
+                AddBuilding(link, s, new GS_TERRITORY_ADD_BUILDING_REQ { i32Cellpos = req.m_i32CellPos, i32Building_Unique = req.i32Building_Unique, ui8NowBuild = req.m_ui8NowState });
+            else if (req.m_nPACKET_ID == TASK_UPGRADE_BUILDING)
+                UpgradeBuilding(link, s, new GS_TERRITORY_BUILDING_UPGRADE_REQ
+                {
+                    i32Cellpos = req.m_i32CellPos,
+                    i32Building_Unique = req.i32Building_Unique,
+                    i32BuildingLevel = avatar.Buildings.FirstOrDefault(b => b.Cell == req.m_i32CellPos)?.Level ?? 0,
+                    ui8NowUpgrade = req.m_ui8NowState,
+                    i64WorkGeneralID = req.m_i64Work_GeneralID,
+                });
+            else if (req.m_nPACKET_ID != 0)
+                Log("buying resources: task {0} is not done here", req.m_nPACKET_ID);
         }
 
         /// <summary>

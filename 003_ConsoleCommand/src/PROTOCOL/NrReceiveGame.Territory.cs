@@ -143,6 +143,24 @@ namespace PROTOCOL
 			}
 		}
 
+		/// <summary>
+		/// The resources bought came with the items; the task they were bought for is answered on
+		/// its own. The windows that show the resources read them again.
+		/// </summary>
+		public static void GS_TERRITORY_BUY_RESOURCE_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TERRITORY_BUY_RESOURCE_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_BUY_RESOURCE_ACK>();
+			if (packet == null || !TerritoryResult("GS_TERRITORY_BUY_RESOURCE_ACK", packet.i32Result, packet.m_i32CellPos))
+			{
+				return;
+			}
+			DLG_Build_List buildList = UIMgr.Instance.Get<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
+			if (buildList != null)
+			{
+				buildList.Set_MineItemNum();
+			}
+		}
+
 		/// <summary> True for a done answer; a refused one is logged and its cell's button comes back. </summary>
 		static bool TerritoryResult(string name, int result, int cellPos)
 		{
