@@ -1,4 +1,5 @@
 using System.Linq;
+using Protocol.Plugin.Define;
 using Xunit;
 
 namespace Game.Tests
@@ -6,17 +7,41 @@ namespace Game.Tests
     /// <summary>
     /// The territory's own jobs, from its cells as the player reaches them: each test clicks the
     /// cell buttons (BT_BDSelect with the cell type) and the windows' buttons, and reads what the
-    /// game shows and what the stand-in kept.
+    /// game shows and what the stand-in kept. Cells: 1 the castle (type 12), 2 the altar (2), 17
+    /// the farm's (20), 18 the copper mine's (21), 19 the lumber mill's (22, in the sealed area 1).
     /// </summary>
     [Collection("Territory")]
     public class TerritoryJobTests
     {
+        const long GOLD = 700001, RICE = 600001, COPPER = 600021;
         readonly TerritoryEntry m_Territory;
 
         public TerritoryJobTests(TerritoryEntry territory)
         {
             m_Territory = territory;
         }
+
+        static UIMgr UI => MonoBehaviour_Singleton<UIMgr>.Instance;
+
+        static Building At(int cell) => Common_Building_Manager.Get_UserBuilding(cell);
+
+        static MainBottom_Dlg Bottom => Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
+
+        /// <summary>The texts of the building menu's buttons shown on the HUD's bottom bar.</summary>
+        static string[] Menu() => Enumerable.Range(0, MainBottom_Dlg.BUILDING_MENU_MAX)
+            .Select(i => Bottom.GetControl<UITextButton>("BT_BuildingMenu" + i))
+            .Where(b => b.gameObject.activeSelf).Select(b => b.text).ToArray();
+
+        /// <summary>Picks the cell, then its menu's entry of that text.</summary>
+        void PickMenu(string cellButton, string entry)
+        {
+            m_Territory.Click(cellButton);
+            int index = System.Array.IndexOf(Menu(), entry);
+            Assert.True(index >= 0, entry + " is not in the menu " + string.Join(", ", Menu()));
+            m_Territory.Click("BT_BuildingMenu" + index);
+        }
+
+        void RunUntil(System.Func<bool> done, string failure, int seconds = 30) => m_Territory.RunUntil(done, seconds, failure);
 
         /// <summary>
         /// A building picked shows its menu on the HUD's bottom bar (ShowFunctionButton through the
@@ -26,22 +51,138 @@ namespace Game.Tests
         [Fact]
         public void BuildingAndEmptyCellShowTheirMenus()
         {
-            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
             m_Territory.Click("BT_BDSelect12");
-            MainBottom_Dlg bottom = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
-            string[] menu = Enumerable.Range(0, MainBottom_Dlg.BUILDING_MENU_MAX)
-                .Select(i => bottom.GetControl<UITextButton>("BT_BuildingMenu" + i))
-                .Where(b => b.gameObject.activeSelf).Select(b => b.text).ToArray();
-            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall" }, menu);
+            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall" }, Menu());
 
-            m_Territory.Click("BT_BDSelect20");
-            m_Territory.RunFor(0.5f);
-            DLG_Build_List list = ui.Get<DLG_Build_List>(G_ID.BUILDLIST_DLG);
-            Assert.True(ui.IsVisible(G_ID.BUILDLIST_DLG));
-            Assert.Equal("Farm", list.GetControl<UILabel>("La_BuildingName").text);
-            Assert.False(bottom.GetControl<UITextButton>("BT_BuildingMenu0").gameObject.activeSelf);
+            m_Territory.Click("BT_BDSelect21");
+            RunUntil(() => UI.IsVisible(G_ID.BUILDLIST_DLG), "no building list");
+            Assert.Equal("Copper mine", UI.Get<DLG_Build_List>(G_ID.BUILDLIST_DLG).GetControl<UILabel>("La_BuildingName").text);
+            Assert.Empty(Menu());
             m_Territory.Click("BT_Close");
-            Assert.False(ui.IsVisible(G_ID.BUILDLIST_DLG));
+            Assert.False(UI.IsVisible(G_ID.BUILDLIST_DLG));
+        }
+
+        /// <summary>
+        /// A farm built on its empty cell (the building list's build) costs its level's wood, is
+        /// at work for its time and stands at level 1 after it, named on its cell.
+        /// </summary>
+        [Fact]
+        public void BuildingBuiltOnAnEmptyCellStandsAfterItsTime()
+        {
+            BuildFarm();
+            Assert.Equal("Lv.1 Farm", Common_Building_Manager.Get_UserBuilding_LevelName(17));
+        }
+
+        void BuildFarm()
+        {
+            if (At(17) != null)
+                return;
+            long wood = Common_Item.GetItemNum(600011);
+            m_Territory.Click("BT_BDSelect20");
+            m_Territory.Click("BT_Built02");
+            RunUntil(() => At(17) != null, "the farm was not added");
+            Assert.Equal(1, At(17).BuildingStatus);
+            RunUntil(() => Common_Item.GetItemNum(600011) == wood - 200, "the farm's wood was not taken");
+            RunUntil(() => At(17).BuildingStatus == 0, "the farm was not done after its time", 40);
+            Assert.Equal(1, At(17).Level);
+        }
+
+        /// <summary>A ready farm picked is harvested: its level's rice comes to the top bar.</summary>
+        [Fact]
+        public void HarvestAddsToTheResources()
+        {
+            BuildFarm();
+            RunUntil(() => Plugin_Common.Is_End_Time(At(17).LastCollectTime), "the farm's rice was not ready", 40);
+            long rice = Common_Item.GetItemNum(RICE);
+            m_Territory.Click("BT_BDSelect20");
+            RunUntil(() => Common_Item.GetItemNum(RICE) == rice + 500, "no rice harvested");
+            RunUntil(() => Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG).GetControl<UILabel>("La_Rice").text == Plugin_Common.Number_Format(rice + 500), "the top bar shows no harvest");
+            Assert.False(Plugin_Common.Is_End_Time(At(17).LastCollectTime));
+        }
+
+        /// <summary>
+        /// The altar upgraded at once for gold (the upgrade window's BT_Built01 and the confirm
+        /// box): its next level, its copper and a gold a minute of its time taken.
+        /// </summary>
+        [Fact]
+        public void UpgradeFinishedAtOnceWithGold()
+        {
+            Assert.Equal(1, At(2).Level);
+            long gold = Common_Item.GetItemNum(GOLD), copper = Common_Item.GetItemNum(COPPER);
+            PickMenu("BT_BDSelect2", "Upgrade");
+            m_Territory.Click("BT_Built01");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(2).Level == 2 && At(2).BuildingStatus == 0, "the altar was not upgraded");
+            RunUntil(() => Common_Item.GetItemNum(GOLD) == gold - 1 && Common_Item.GetItemNum(COPPER) == copper - 500, "the upgrade's costs were not taken");
+        }
+
+        /// <summary>
+        /// An upgrade the avatar has too little rice for shows the code's buy box with the rice
+        /// short; bought with gold, the upgrade starts, and its work is finished for gold from the
+        /// building's menu.
+        /// </summary>
+        [Fact]
+        public void ShortResourcesAreBoughtThenTheWorkFinishedWithGold()
+        {
+            if (At(1).Level == 1)
+            {
+                PickMenu("BT_BDSelect12", "Upgrade");
+                m_Territory.Click("BT_Built01");
+                m_Territory.Click("BT_OK");
+                RunUntil(() => At(1).Level == 2 && At(1).BuildingStatus == 0, "the castle was not upgraded");
+            }
+            long rice = Common_Item.GetItemNum(RICE);
+            Assert.True(rice < 6000);
+            PickMenu("BT_BDSelect12", "Upgrade");
+            m_Territory.Click("BT_Built02");
+            RunUntil(() => UI.IsVisible(G_ID.MSGBOX_BUYRESOURCE_DLG), "no buy box");
+            Assert.EndsWith(Plugin_Common.Number_Format(6000 - rice), UI.Get<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG).GetControl<UILabel>("La_BuyResource0").text);
+            long gold = Common_Item.GetItemNum(GOLD);
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(1).BuildingStatus == 3, "the castle's upgrade did not start");
+            Assert.Equal(0, Common_Item.GetItemNum(RICE));
+            Assert.Equal(gold - (6000 - rice + 999) / 1000, Common_Item.GetItemNum(GOLD));
+
+            PickMenu("BT_BDSelect12", "Use gold");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(1).Level == 3 && At(1).BuildingStatus == 0, "the castle's upgrade was not finished");
+        }
+
+        /// <summary>
+        /// The sealed area's forest picked opens its box; its copper paid, the area is open (the
+        /// char detail the stand-in sends) and its cell takes a building: the lumber mill's list.
+        /// </summary>
+        [Fact]
+        public void SealedCellOpened()
+        {
+            Assert.False(Common_Building_Manager.IsCellPosSeal(19));
+            long copper = Common_Item.GetItemNum(COPPER);
+            m_Territory.Click("BT_Forest0");
+            m_Territory.Click("Button_OK");
+            RunUntil(() => Common_Building_Manager.IsCellPosSeal(19), "the area was not opened");
+            RunUntil(() => Common_Item.GetItemNum(COPPER) == copper - 1000, "the area's copper was not taken");
+            m_Territory.Click("BT_BDSelect22");
+            RunUntil(() => UI.IsVisible(G_ID.BUILDLIST_DLG), "the opened cell shows no building list");
+            Assert.Equal("Lumber mill", UI.Get<DLG_Build_List>(G_ID.BUILDLIST_DLG).GetControl<UILabel>("La_BuildingName").text);
+            m_Territory.Click("BT_Close");
+        }
+
+        /// <summary>
+        /// A copper mine built at once for gold, then pulled down from its details (BT_Built02 and
+        /// the confirm box): after its tenth of its build time its cell is empty again.
+        /// </summary>
+        [Fact]
+        public void BuildingDemolished()
+        {
+            m_Territory.Click("BT_BDSelect21");
+            m_Territory.Click("BT_Built01");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(18) != null && At(18).BuildingStatus == 0, "the copper mine was not built at once");
+            PickMenu("BT_BDSelect21", "Details");
+            m_Territory.Click("BT_Built02");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(18) == null, "the copper mine was not pulled down");
+            Assert.Contains(m_Territory.Log, line => line.Contains("building 2200 on cell 18 pulled down"));
         }
     }
 }
