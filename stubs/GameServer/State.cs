@@ -34,6 +34,9 @@ namespace GameServer
         public Colosseum Colosseum { get; set; } = new Colosseum();
         /// <summary>The territory's expansion areas (territory_expansion's index) the avatar has opened.</summary>
         public List<int> OpenAreas { get; set; } = new List<int>();
+        /// <summary>The staff office's researches done, and the one at work (null for none).</summary>
+        public List<Research> Researches { get; set; } = new List<Research>();
+        public Research ResearchWork { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -109,6 +112,18 @@ namespace GameServer
         public long AccelStart { get; set; }
         public long AccelEnd { get; set; }
         public int AccelRate { get; set; }
+    }
+
+    /// <summary>
+    /// A research of the staff office (staffoffice_kind's index) at its level; at work, the level
+    /// it leads to, when it is done (unix seconds) and its general.
+    /// </summary>
+    public class Research
+    {
+        public long Index { get; set; }
+        public int Level { get; set; }
+        public long CompleteTime { get; set; }
+        public long GeneralID { get; set; }
     }
 
     /// <summary>An item of the avatar, as the client's Plugin_Item.GameItem holds it.</summary>

@@ -61,7 +61,99 @@ namespace GameServer
             On<GS_TERRITORY_HARVEST_REQ>(ePACKET_ID.GS_TERRITORY_HARVEST_REQ, Harvest);
             On<GS_TERRITORY_RESOURCE_EXPANSION_REQ>(ePACKET_ID.GS_TERRITORY_RESOURCE_EXPANSION_REQ, Expand);
             On<GS_TERRITORY_BUY_RESOURCE_REQ>(ePACKET_ID.GS_TERRITORY_BUY_RESOURCE_REQ, BuyResource);
+            On<GS_RESEARCH_WORK_START_REQ>(ePACKET_ID.GS_RESEARCH_WORK_START_REQ, StartResearch);
+            On<GS_RESEARCH_WORK_COMPLETE_REQ>(ePACKET_ID.GS_RESEARCH_WORK_COMPLETE_REQ, (link, s, req) => CompleteResearch(link, s, req.i64ResearchIDX, false));
+            On<GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ>(ePACKET_ID.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ, (link, s, req) => CompleteResearch(link, s, req.i64ResearchIDX, true));
         }
+
+        /// <summary>
+        /// A research of the staff office started at its next level (staffoffice_detail): the
+        /// office standing at the level's building condition, the researches it needs done, its
+        /// items paid; it is done after the level's time.
+        /// </summary>
+        void StartResearch(GameLink link, Session s, GS_RESEARCH_WORK_START_REQ req)
+        {
+            GS_RESEARCH_WORK_START_ACK ack = new GS_RESEARCH_WORK_START_ACK { i32Result = TERRITORY_FAIL, i64ResearchIDX = req.i64ResearchIDX, i64GeneralID = req.i64GeneralID };
+            Avatar avatar = s.Avatar;
+            int level = (avatar?.Researches.FirstOrDefault(r => r.Index == req.i64ResearchIDX)?.Level ?? 0) + 1;
+            STAFF_OFFICE_DETAIL detail = ResearchDetail(req.i64ResearchIDX, level);
+            string refusal = avatar == null || detail == null ? "no such research level"
+                : avatar.ResearchWork != null ? "a research is at work"
+                : detail.NEED_BUILDING_IDX > 0 && !avatar.Buildings.Any(b => b.Unique == detail.NEED_BUILDING_IDX && b.Level >= detail.NEED_BUILDING_LEVEL && b.Status != BUILD_NEW) ? "the building it needs is missing"
+                : null;
+            for (int i = 0; refusal == null && i < detail.NEED_RESEARCH_IDX.Length; i++)
+            {
+                long need = detail.NEED_RESEARCH_IDX[i];
+                if (need > 0 && (avatar.Researches.FirstOrDefault(r => r.Index == need)?.Level ?? 0) < detail.NEED_RESEARCH_LEVEL[i])
+                    refusal = string.Format("research {0} of level {1} is missing", need, detail.NEED_RESEARCH_LEVEL[i]);
+            }
+            for (int i = 0; refusal == null && i < detail.NEED_ITEM_UNIQUE.Length; i++)
+            {
+                if (detail.NEED_ITEM_CNT[i] > 0 && ItemCount(avatar, detail.NEED_ITEM_UNIQUE[i]) < detail.NEED_ITEM_CNT[i])
+                    refusal = string.Format("not enough of item {0}", detail.NEED_ITEM_UNIQUE[i]);
+            }
+            if (refusal != null)
+            {
+                Log("research {0}: {1}: refused", req.i64ResearchIDX, refusal);
+                link.Send(ePACKET_ID.GS_RESEARCH_WORK_START_ACK, ack);
+                return;
+            }
+            for (int i = 0; i < detail.NEED_ITEM_UNIQUE.Length; i++)
+            {
+                if (detail.NEED_ITEM_CNT[i] > 0)
+                    TakeItem(avatar, detail.NEED_ITEM_UNIQUE[i], detail.NEED_ITEM_CNT[i]);
+            }
+            avatar.ResearchWork = new Research { Index = req.i64ResearchIDX, Level = level, CompleteTime = Now() + detail.TIME, GeneralID = req.i64GeneralID };
+            State.Save();
+            Log("avatar {0} researches {1} to level {2} ({3} s)", avatar.CID, req.i64ResearchIDX, level, detail.TIME);
+            ack.i32Result = TERRITORY_OK;
+            ack.i32ResearchLevel = level;
+            ack.i64CompleteTime = avatar.ResearchWork.CompleteTime;
+            link.Send(ePACKET_ID.GS_RESEARCH_WORK_START_ACK, ack);
+            SendItems(link, avatar);
+        }
+
+        /// <summary>
+        /// The research at work done: once its time is over, or at once for a gold each
+        /// TIME_RESOURCE_RATION seconds it has left.
+        /// </summary>
+        void CompleteResearch(GameLink link, Session s, long index, bool now)
+        {
+            ePACKET_ID answer = now ? ePACKET_ID.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK : ePACKET_ID.GS_RESEARCH_WORK_COMPLETE_ACK;
+            Avatar avatar = s.Avatar;
+            Research work = avatar?.ResearchWork;
+            long left = work == null ? 0 : Math.Max(0, work.CompleteTime - Now());
+            long gold = now ? left / Math.Max(1, CommonConstant("TIME_RESOURCE_RATION")) : 0;
+            string refusal = work == null || work.Index != index ? "no such research at work"
+                : !now && left > 0 ? "its time is not over"
+                : ItemCount(avatar, GOLD_UNIQUE) < gold ? "not enough gold"
+                : null;
+            if (refusal != null)
+            {
+                Log("finishing research {0}: {1}: refused", index, refusal);
+                link.Send(answer, ResearchDone(TERRITORY_FAIL, index, 0, 0, now));
+                return;
+            }
+            TakeItem(avatar, GOLD_UNIQUE, gold);
+            Research done = avatar.Researches.FirstOrDefault(r => r.Index == index);
+            if (done == null)
+                avatar.Researches.Add(done = new Research { Index = index });
+            done.Level = work.Level;
+            avatar.ResearchWork = null;
+            State.Save();
+            Log("avatar {0}: research {1} done at level {2}", avatar.CID, index, done.Level);
+            link.Send(answer, ResearchDone(TERRITORY_OK, index, done.Level, work.GeneralID, now));
+            if (gold > 0)
+                SendItems(link, avatar);
+        }
+
+        static object ResearchDone(int result, long index, int level, long general, bool now) => now
+            ? (object)new GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK { i32Result = result, i64ResearchIDX = index, i32ResearchLevel = level, i64GeneralID = general }
+            : new GS_RESEARCH_WORK_COMPLETE_ACK { i32Result = result, i64ResearchIDX = index, i32ResearchLevel = level, i64GeneralID = general };
+
+        STAFF_OFFICE_DETAIL ResearchDetail(long index, int level) =>
+            Table("staffoffice/staffoffice_detail", row => { STAFF_OFFICE_DETAIL detail = new STAFF_OFFICE_DETAIL(); detail.SetData(row); return detail; })
+                .FirstOrDefault(d => d.RESEARCH_IDX == index && d.LEVEL == level);
 
         // GS_TERRITORY_BUY_RESOURCE_REQ's m_nPACKET_ID: the task the resources were short for
         // (MsgBox_BuyResource_Dlg.Set_Tasking's callers), done once they are bought.

@@ -161,6 +161,43 @@ namespace PROTOCOL
 			}
 		}
 
+		/// <summary> A research started: the staff office's work (its windows follow it each frame). </summary>
+		public static void GS_RESEARCH_WORK_START_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_RESEARCH_WORK_START_ACK packet = kDeserializePacket.GetPacket<GS_RESEARCH_WORK_START_ACK>();
+			if (packet == null || !TerritoryResult("GS_RESEARCH_WORK_START_ACK", packet.i32Result, 0))
+			{
+				return;
+			}
+			NrTSingleton<StaffOfficeManager>.Instance.SetStaffOfficeResearchWork(packet.i64ResearchIDX, packet.i32ResearchLevel, packet.i64CompleteTime, packet.i64GeneralID);
+		}
+
+		public static void GS_RESEARCH_WORK_COMPLETE_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_RESEARCH_WORK_COMPLETE_ACK packet = kDeserializePacket.GetPacket<GS_RESEARCH_WORK_COMPLETE_ACK>();
+			if (packet != null && TerritoryResult("GS_RESEARCH_WORK_COMPLETE_ACK", packet.i32Result, 0))
+			{
+				ResearchDone(packet.i64ResearchIDX, packet.i32ResearchLevel);
+			}
+		}
+
+		public static void GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK packet = kDeserializePacket.GetPacket<GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK>();
+			if (packet != null && TerritoryResult("GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK", packet.i32Result, 0))
+			{
+				ResearchDone(packet.i64ResearchIDX, packet.i32ResearchLevel);
+			}
+		}
+
+		/// <summary> The research at work is done: its level is kept and the office is free. </summary>
+		static void ResearchDone(long researchIdx, int level)
+		{
+			StaffOfficeManager staffOffice = NrTSingleton<StaffOfficeManager>.Instance;
+			staffOffice.SetStaffOfficeResearch(researchIdx, level);
+			staffOffice.ReleaseStaffOfficeResearchWork();
+		}
+
 		/// <summary> True for a done answer; a refused one is logged and its cell's button comes back. </summary>
 		static bool TerritoryResult(string name, int result, int cellPos)
 		{
