@@ -19,6 +19,11 @@ public class NrSubStageSelectAvater_Mobile : NrSubStage
 	/// </summary>
 	private int						m_nSelectSlot = -1;
 
+	/// <summary>
+	/// The account's character count the slots were last shown for.
+	/// </summary>
+	private int						m_nShownCharCount;
+
 	public NrSubStageSelectAvater_Mobile(ISubStageMobile isn)
 	{
 		m_ISubStgSvc = isn;
@@ -40,20 +45,32 @@ public class NrSubStageSelectAvater_Mobile : NrSubStage
 			m_Form.m_cCharUnit[i].m_btSelect.Click += delegate(IUIObject obj) { SelectChar(nSlot); };
 		}
 
+		ShowAccountChars();
+		SelectChar_FirstCharacter();
+	}
+
+	/// <summary>
+	/// Each slot of the account's list shows its character (made on the slot's position the
+	/// first time it is shown) and name; an empty slot shows none. The list changes after Start
+	/// too: a made character's answer comes after the make step has gone back here.
+	/// </summary>
+	private void ShowAccountChars()
+	{
 		NrCharAccountInfo kAccount = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+		m_nShownCharCount = kAccount.m_siCharListNum;
 		for (int i = 0; i < m_Form.m_cCharUnit.Length && i < kAccount.m_bSlot.Length; i++)
 		{
 			NEW_CHAR_INFO kInfo = kAccount.m_kCharInfo[i];
 			bool bHas = kAccount.m_bSlot[i] && kInfo != null;
 			if (bHas)
 			{
-				NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(i, kInfo);
+				NrCharBase kChar = NrTSingleton<NrCharacterManager>.Instance.GetChar(i + 1);
+				if (kChar == null || kChar.GetCharID() != kInfo.CID)
+					NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(i, kInfo);
 				m_Form.SetCharName(i, TKString.NEWString(kInfo.szCharName), kInfo.Level, kInfo.CharKind);
 			}
 			ShowHideCharName(i + 1, bHas);
 		}
-
-		SelectChar_FirstCharacter();
 	}
 
 	private void ClickCreate(IUIObject obj)
@@ -79,6 +96,13 @@ public class NrSubStageSelectAvater_Mobile : NrSubStage
 	{
 		if (m_Form == null)
 			return;
+
+		if (m_nShownCharCount != NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo.m_siCharListNum)
+		{
+			ShowAccountChars();
+			if (m_nSelectSlot < 0)
+				SelectChar_FirstCharacter();
+		}
 
 		if (m_Form.createNow && !m_Form.creationInProcess)
 		{
