@@ -84,6 +84,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.DLG_GENERALLIST_DLG, "Common_GeneralList_Dlg" },
 		{ G_ID.DLG_GUILDBUILDING_DETAILINFO, "Dlg_GuildBuilding_DetailInfo" },
 		{ G_ID.DLG_IMAGE, "UI_GameDramaImage" },
+		{ G_ID.DLG_INPUTPASS, "InputPassDlg" },
 		{ G_ID.DLG_INPUT_NUMBER, "InputNumberDlg" },
 		{ G_ID.DLG_INPUT_PASS, "InputPassDlg" },
 		{ G_ID.DLG_INTRO, "Page_Intro_DLG" },

@@ -341,7 +341,7 @@ public class DLG_SencondPass_Confirm : EzForm
     /// </summary>
     void InputNum(IUIObject obj)
     {
-        InputPassDlg dlg = SetChildForm(G_ID.DLG_INPUT_PASS) as InputPassDlg;
+        InputPassDlg dlg = SetChildForm(G_ID.DLG_INPUTPASS) as InputPassDlg;
         dlg.SetCallback(InputNumberDlg_OnApply, null, InputNumberDlg_OnCancel, null);
         dlg.ButtonRandomArrange();
         dlg.SetTextMode(NUMBER_PAD_MODE.NUMBER_LIMIT_TEXT, true);
@@ -393,7 +393,7 @@ public class DLG_SencondPass_Confirm : EzForm
     /// </summary>
     void InputNum2(IUIObject obj)
     {
-        InputPassDlg dlg = SetChildForm(G_ID.DLG_INPUT_PASS) as InputPassDlg;
+        InputPassDlg dlg = SetChildForm(G_ID.DLG_INPUTPASS) as InputPassDlg;
         dlg.SetCallback(InputNumberDlg_OnApply2, null, InputNumberDlg_OnCancel2, null);
         dlg.ButtonRandomArrange();
         dlg.SetTextMode(NUMBER_PAD_MODE.NUMBER_LIMIT_TEXT, true);

@@ -253,7 +253,7 @@ public class DLG_SencondPass_Set : EzForm
     {
         // Opens the keypad as a child form. The cast yields null if the form has a different type,
         // and then nothing is set up.
-        InputPassDlg inputDlg = SetChildForm(G_ID.DLG_PassInput) as InputPassDlg;
+        InputPassDlg inputDlg = SetChildForm(G_ID.DLG_INPUTPASS) as InputPassDlg;
 
         if (inputDlg != null)
         {

@@ -1,8 +1,9 @@
 // Stand-in for EZ GUI's text field: a control that takes typed text while it has the keyboard
 // focus. A tap (or SetFocus) gives it the focus (raising its focus delegate, and the focus-lost
-// delegate of the field that had it); setting Text types into it (cut at maxLength, passed through
-// the validation delegate, raising the value-changed delegate); Commit hands the text to the
-// commit delegates, as the Enter key does.
+// delegate of the field that had it); setting Text puts text in it (passed through the validation
+// delegate, raising the value-changed delegate); typed text comes through SetInputText, which cuts
+// it at maxLength as the keyboard does; Commit hands the text to the commit delegates, as the Enter
+// key does.
 using UnityEngine;
 
 public class UITextField : AutoSpriteControlBase, IKeyFocusable
@@ -38,13 +39,22 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
         set
         {
             string text = value ?? string.Empty;
-            if (maxLength > 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
             if (text == base.Text) return;
             base.Text = text;
             if (validationDelegate != null) base.Text = validationDelegate(this) ?? string.Empty;
             if (spriteText != null) spriteText.password = password;
             RaiseValueChanged();
         }
+    }
+
+    /// <summary>The keyboard's text for the field: cut at maxLength, then put in as Text; the insertion point ends after it.</summary>
+    public string SetInputText(string inputText, ref int insertPt)
+    {
+        string text = inputText ?? string.Empty;
+        if (maxLength > 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
+        Text = text;
+        insertPt = Text.Length;
+        return Text;
     }
 
     public EZKeyboardCommitDelegate CommitDelegate

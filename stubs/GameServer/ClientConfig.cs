@@ -43,6 +43,8 @@ namespace GameServer
         public int MailsPerDay { get; private set; } = 30;
         /// <summary>The days a mail is kept ([standin] mail_days).</summary>
         public int MailDays { get; private set; } = 30;
+        /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
+        public string SmsCode { get; private set; } = string.Empty;
 
         public static ClientConfig Load(string file)
         {
@@ -100,6 +102,8 @@ namespace GameServer
                 MailsPerDay = int.Parse(perDay);
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "mail_days") is string days)
                 MailDays = int.Parse(days);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
+                SmsCode = sms.Trim();
         }
 
         /// <summary>

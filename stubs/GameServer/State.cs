@@ -55,6 +55,14 @@ namespace GameServer
         public int SessionKey { get; set; }
         public long LastCID { get; set; }
         public List<Avatar> Avatars { get; set; } = new List<Avatar>();
+        /// <summary>The account's second password, empty while none is set.</summary>
+        public string SecondPass { get; set; } = string.Empty;
+        /// <summary>The key of the sign-in (AuthKey) in which the second password was last entered (or set).</summary>
+        public string SecondPassSignIn { get; set; } = string.Empty;
+        /// <summary>The phone the last code for setting the second password was sent to, the code and its end (unix seconds).</summary>
+        public string AccreditPhone { get; set; } = string.Empty;
+        public string AccreditCode { get; set; } = string.Empty;
+        public long AccreditUntil { get; set; }
     }
 
     public class State

@@ -61,6 +61,7 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
+            OnSystem();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>

@@ -33,7 +33,8 @@ public static class PlayerInput
         UIManager ez = UnityEngine.Object.FindObjectOfType<UIManager>();
         if (ez != null && ez.FocusObject is UITextField field)
         {
-            field.Text += text;
+            int at = field.Text.Length;
+            field.SetInputText(field.Text + text, ref at);
             field.Commit();
             return;
         }

@@ -118,11 +118,17 @@ namespace PROTOCOL
 
         /// <summary>
         /// StgInitialize waits for the flag and sends the auth itself; any other stage handles the
-        /// answer as its Rcv_WS_CONNECT_GAMESERVER_ACK.
+        /// answer as its Rcv_WS_CONNECT_GAMESERVER_ACK. An account whose second password this sign-in
+        /// has not entered is asked for it first.
         /// </summary>
         public static void WS_CONNECT_GAMESERVER_ACK(NkDeserializePacket kDeserializePacket)
         {
             WORLD.WS_CONNECT_GAMESERVER_ACK packet = kDeserializePacket.GetPacket<WORLD.WS_CONNECT_GAMESERVER_ACK>();
+            if (packet.Result == SECONDPASS_REQUIRED)
+            {
+                AskSecondPass();
+                return;
+            }
             if (packet.Result != 0)
             {
                 TsLog.LogError("[Login] WS_CONNECT_GAMESERVER_ACK Fail : {0}", packet.Result);
