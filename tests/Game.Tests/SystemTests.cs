@@ -1,0 +1,221 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using GameServer;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class SystemTests
+    {
+        /// <summary>
+        /// Both window systems as the first scene holds them (the UI root, the territory camera, the
+        /// form factory) and the texts the start loads.
+        /// </summary>
+        static UIMgr SetUpUi()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
+            NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
+            NrTSingleton<FormsManager>.Instance.SetCreateFactory(new CCreateFormFactory_User());
+            GameObject camera = new GameObject("TerritoryCamera");
+            CameraMgr cameras = new GameObject("CameraMgr").AddComponent<CameraMgr>();
+            cameras.territory_Cam = camera.AddComponent<UICamera>();
+            camera.AddComponent<CameraHandler>();
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.uiRoot2D = new GameObject("UIRoot").AddComponent<UIRoot>();
+            ui.Init();
+            return ui;
+        }
+
+        static Avatar NewAvatar(StandIn server, string name, int slot = 1)
+        {
+            Account account = server.State.FindAccount("system-tests") ?? server.State.AddAccount("system-tests", string.Empty, 0, server.Config.FirstWorldID);
+            account.AuthKey = "system-tests-key";
+            Avatar avatar = new Avatar { CID = server.State.NextCID++, Name = name, Slot = slot, Level = 1, CharKind = 1 };
+            account.Avatars.Add(avatar);
+            return avatar;
+        }
+
+        /// <summary>
+        /// The game's connection logs the account in as the login leaves it, with the avatar played
+        /// last; the greeting's world login, the character list and the connect follow, until the
+        /// condition holds.
+        /// </summary>
+        static void Connect(StandIn server, Avatar avatar, Func<bool> until)
+        {
+            Account account = server.State.Accounts.First(a => a.Avatars.Contains(avatar));
+            NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+            info.m_i64SN = account.SN;
+            info.m_strSSOKey = account.AuthKey;
+            NrTSingleton<NrMainSystem>.Instance.SetLastestCID(avatar.CID);
+            BaseNet_Game net = BaseNet_Game.GetInstance();
+            net.Quit();
+            Assert.True(net.ConnectGameServer(StandIn.Host, server.Worlds[0].Port));
+            Pump(until);
+        }
+
+        /// <summary>Runs the game's connection and frames until the condition holds (10 s at most).</summary>
+        static void Pump(Func<bool> done)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.ElapsedMilliseconds < 10000, "no answer in time");
+                BaseNet_Game.GetInstance().Update();
+                PlayerLoopHost.RunFrame(0.05f);
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        static void Tap(EzForm form, string name)
+        {
+            ((AutoSpriteControlBase)form.GetControl(name)).OnInput(new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP });
+        }
+
+        /// <summary>Enters six characters on the second password's keypad (its digit keys 1 to 6) and applies them.</summary>
+        static void KeyIn(string keys)
+        {
+            InputPassDlg pad = (InputPassDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_INPUTPASS);
+            Assert.NotNull(pad);
+            string[] digitKeys = { "Button_Button18", "Button_Button9", "Button_Button10", "Button_Button11", "Button_Button6", "Button_Button7", "Button_Button8", "Button_Button3", "Button_Button4", "Button_Button5" };
+            foreach (char c in keys)
+                Tap(pad, digitKeys[c - '0']);
+            Tap(pad, "Button_Button15");
+        }
+
+        static MsgBoxUI TopMessageBox(UIMgr ui)
+        {
+            MsgBoxUI box = ui.Get<MsgBoxUI>();
+            return box != null && !box.isDestory ? box : null;
+        }
+
+        /// <summary>
+        /// An avatar of two is deleted at the avatar choice: the delete manager asks the stand-in,
+        /// shows its confirm box, and on OK the stand-in deletes the avatar and the game takes it
+        /// out of the account's list and the character manager.
+        /// </summary>
+        [Fact]
+        public void AnAvatarDeletedAfterItsConfirmBoxLeavesTheAccount()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar first = NewAvatar(server, "Hero1", 1);
+                Avatar second = NewAvatar(server, "Hero2", 2);
+                Account account = server.State.FindAccount("system-tests");
+                NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+                // No avatar played last: the list comes and the game waits at the avatar choice.
+                NrTSingleton<NrMainSystem>.Instance.SetLastestCID(0);
+                info.m_i64SN = account.SN;
+                info.m_strSSOKey = account.AuthKey;
+                BaseNet_Game.GetInstance().Quit();
+                Assert.True(BaseNet_Game.GetInstance().ConnectGameServer(StandIn.Host, server.Worlds[0].Port));
+                Pump(() => info.m_siCharListNum == 2);
+                // As the avatar choice stage stands them: its requests' sender, the avatar on its slot.
+                NrTSingleton<NrNetworkSystem>.Instance.SetNetworkComponent(new NrNetworkCustomizing());
+                NrCharUser kChar = (NrCharUser)NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(1, info.m_kCharInfo[1]);
+
+                NrTSingleton<cCharacterDeleteManager>.Instance.OpenMsgConfirmDelete(kChar);
+                Pump(() => TopMessageBox(ui) != null);
+                MsgBoxUI box = TopMessageBox(ui);
+                Assert.Equal("Delete Hero2?", box.GetControl<UILabel>("Label_Note").text);
+                box.GetControl<UITextButton>("Button_OK").SendMessage("OnClick");
+                Pump(() => info.m_siCharListNum == 1);
+
+                Assert.Equal(new[] { first.CID }, account.Avatars.Select(a => a.CID));
+                Assert.Null(NrTSingleton<NrCharacterManager>.Instance.GetCharByCID(second.CID));
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// An account with a second password is asked for it when it enters: the connect is refused
+        /// and the second password window opens; a wrong one is refused with its message, the right
+        /// one lets the avatar in.
+        /// </summary>
+        [Fact]
+        public void ASecondPasswordIsAskedForOnEnteringAndAWrongOneRefused()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                server.State.FindAccount("system-tests").SecondPass = "123456";
+                FormsManager forms = NrTSingleton<FormsManager>.Instance;
+
+                Connect(server, avatar, () => forms.IsShow(G_ID.SECOND_PASSWORD_SET_DLG));
+                Assert.Equal(0, avatar.LastLoginTime);
+                EzForm window = forms.GetForm(G_ID.SECOND_PASSWORD_SET_DLG);
+
+                Tap(window, "Button_number");
+                KeyIn("111111");
+                Tap(window, "Button_ok");
+                Pump(() => TopMessageBox(ui) != null);
+                Assert.Equal("The second password is not correct.", TopMessageBox(ui).GetControl<UILabel>("Label_Note").text);
+                Assert.Equal(0, avatar.LastLoginTime);
+
+                Tap(window, "Button_number");
+                KeyIn("123456");
+                Tap(window, "Button_ok");
+                Pump(() => avatar.LastLoginTime > 0);
+                Assert.False(forms.IsShow(G_ID.SECOND_PASSWORD_SET_DLG));
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// The second password is set from its window: entered twice on the keypad, a code asked
+        /// for the phone, the code the stand-in texted typed in, then OK; the stand-in keeps it.
+        /// A wrong code is refused first.
+        /// </summary>
+        [Fact]
+        public void ASecondPasswordIsSetWithTheCodeTextedToThePhone()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                Account account = server.State.FindAccount("system-tests");
+                FormsManager forms = NrTSingleton<FormsManager>.Instance;
+                Connect(server, avatar, () => avatar.LastLoginTime > 0);
+
+                DLG_SencondPass_Set intro = (DLG_SencondPass_Set)forms.LoadForm(G_ID.DLG_SECONDPASS_SET);
+                intro.SetState(0);
+                Tap(intro, "Button_password");
+                EzForm set = forms.GetForm(G_ID.DLG_SencondPass_Confirm);
+                Tap(set, "Button_number1");
+                KeyIn("246135");
+                Tap(set, "Button_number2");
+                KeyIn("246135");
+                Tap(set, "Button_phon_num");
+                EzForm phone = forms.GetForm(G_ID.DLG_INPUT_NUMBER);
+                foreach (char c in "01012345678")
+                    Tap(phone, "Button_Num" + c);
+                Tap(phone, "Button_Apply");
+                Tap(set, "Button_certification_num1");
+                Pump(() => account.AccreditCode.Length > 0 && set.GetControl("TextField_certification1").Visible);
+
+                UITextField code = (UITextField)set.GetControl("TextField_certification1");
+                code.Text = "000000" == account.AccreditCode ? "111111" : "000000";
+                Tap(set, "Button_ok1");
+                Pump(() => TopMessageBox(ui) != null && TopMessageBox(ui).GetControl<UILabel>("Label_Note").text == "The code is not correct.");
+                Assert.Equal(string.Empty, account.SecondPass);
+
+                code.Text = account.AccreditCode;
+                Tap(set, "Button_ok1");
+                Pump(() => !forms.IsShow(G_ID.DLG_SencondPass_Confirm));
+                Assert.Equal("246135", account.SecondPass);
+                Assert.Equal("01012345678", account.AccreditPhone);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+    }
+}
