@@ -30,6 +30,8 @@ namespace GameServer
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>The push options the options window last sent (System_Config_Dlg.PushOption: 1 on), none until then.</summary>
+        public List<short> PushOptions { get; set; } = new List<short>();
     }
 
     /// <summary>
@@ -182,6 +184,8 @@ namespace GameServer
         public string AccreditPhone { get; set; } = string.Empty;
         public string AccreditCode { get; set; } = string.Empty;
         public long AccreditUntil { get; set; }
+        /// <summary>The one-time key the customer centre's address was last given with.</summary>
+        public string WebOtp { get; set; } = string.Empty;
     }
 
     public class State

@@ -62,6 +62,16 @@ namespace Game.Tests
             Pump(until);
         }
 
+        /// <summary>Connects, then the game server's session check, up to the end of the avatar's first data.</summary>
+        static void Enter(StandIn server, Avatar avatar)
+        {
+            Account account = server.State.Accounts.First(a => a.Avatars.Contains(avatar));
+            Connect(server, avatar, () => avatar.LastLoginTime > 0);
+            NrGlobalReference.Instance.IsRecievedEndPacket = false;
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_AUTH_SESSION_REQ, new GS_AUTH_SESSION_REQ { UID = account.SN, SessionKey = account.SessionKey, CID = avatar.CID });
+            Pump(() => NrGlobalReference.Instance.IsRecievedEndPacket);
+        }
+
         /// <summary>Runs the game's connection and frames until the condition holds (10 s at most).</summary>
         static void Pump(Func<bool> done)
         {
@@ -214,6 +224,124 @@ namespace Game.Tests
                 Pump(() => !forms.IsShow(G_ID.DLG_SencondPass_Confirm));
                 Assert.Equal("246135", account.SecondPass);
                 Assert.Equal("01012345678", account.AccreditPhone);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>Clicks a control of an NGUI window as the player does.</summary>
+        static void Click(Form form, string name) => form.GetControl<Component>(name).SendMessage("OnClick");
+
+        /// <summary>
+        /// The system menu opens the options; the sound effects' slider clicked takes the middle of
+        /// its bar, kept in PlayerPrefs; closing the options sends the push options, which the
+        /// stand-in keeps; after a restart the options show the volume kept.
+        /// </summary>
+        [Fact]
+        public void TheSoundVolumeChangedIsKeptAfterARestartAndThePushOptionsSent()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                Enter(server, avatar);
+                PlayerPrefs.DeleteKey("SFX");
+
+                System_Main_Dlg menu = ui.Open<System_Main_Dlg>(G_ID.SYSTEM_MAIN_DLG);
+                Assert.Equal("System", menu.GetControl<UILabel>("La_title").text);
+                Click(menu, "BT_System");
+                System_Config_Dlg options = ui.Get<System_Config_Dlg>(G_ID.SYSTEM_CONFIG_DLG, string.Empty);
+                Assert.Equal(1f, options.GetControl<UISlider>("HS_SFX_volume").value);
+                Click(options, "HS_SFX_volume");
+                Assert.Equal(0.5f, PlayerPrefs.GetFloat("SFX", 1f));
+                Click(options, "BT_Close");
+                Pump(() => avatar.PushOptions.Count == 14);
+
+                PlayerPrefs.Save();
+                ui = SetUpUi();
+                options = ui.Open<System_Config_Dlg>(G_ID.SYSTEM_CONFIG_DLG);
+                Assert.Equal(0.5f, options.GetControl<UISlider>("HS_SFX_volume").value);
+                PlayerPrefs.DeleteKey("SFX");
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// The account window's character reset: the reset menu, the free reset, the word asked
+        /// for typed in and OK; the stand-in replaces the avatar by a new one of its name at level
+        /// 1, the game takes the old one away and shows the box that logs in again. A wrong word
+        /// sends nothing.
+        /// </summary>
+        [Fact]
+        public void ACharacterResetIsCarriedOutByTheStandIn()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                avatar.Level = 7;
+                Account account = server.State.FindAccount("system-tests");
+                Enter(server, avatar);
+                // The avatar standing on the screen, as its character.
+                NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(0, new PROTOCOL.WORLD.NEW_CHAR_INFO { CID = avatar.CID, CharKind = avatar.CharKind, Level = avatar.Level });
+
+                System_Main_Dlg menu = ui.Open<System_Main_Dlg>(G_ID.SYSTEM_MAIN_DLG);
+                Click(menu, "BT_Account");
+                Click(ui.Get<System_Account_Dlg>(G_ID.SYSTEM_ACCOUNT_DLG, string.Empty), "BT_CharReset");
+                Click(ui.Get<System_CharReset_Menu_Dlg>(G_ID.SYSTEM_CHARRESET_MENU_DLG, string.Empty), "BT_FreeReset");
+                System_CharReset_Dlg confirm = ui.Get<System_CharReset_Dlg>(G_ID.SYSTEM_CHARRESET_DLG, string.Empty);
+                Assert.Contains("(level 7) to level 1? Type RESET to confirm.", confirm.GetControl<UILabel>("Label_Note").text);
+
+                confirm.GetControl<UIInput>("TextField_NowDelete").value = "RESTE";
+                Click(confirm, "Button_ok");
+                Assert.Null(ui.Get<DlgMsgBoxGameClose>(G_ID.DLG_MSGBOX_GAMECLOSE, string.Empty));
+
+                confirm.GetControl<UIInput>("TextField_NowDelete").value = "RESET";
+                Click(confirm, "Button_ok");
+                Pump(() => NrTSingleton<NrCharacterManager>.Instance.GetCharByCID(avatar.CID) == null);
+                Assert.NotNull(ui.Get<DlgMsgBoxGameClose>(G_ID.DLG_MSGBOX_GAMECLOSE, string.Empty));
+                Avatar fresh = account.Avatars.Single();
+                Assert.NotEqual(avatar.CID, fresh.CID);
+                Assert.Equal(("Hero1", 1, (byte)1), (fresh.Name, fresh.Slot, fresh.Level));
+                Assert.Equal(fresh.CID, account.LastCID);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// The customer centre's issue report asks the stand-in for its address: the answer's key
+        /// opens the centre's address (the domain table's, on this machine) in the browser, which
+        /// the engine prints.
+        /// </summary>
+        [Fact]
+        public void TheCustomerCentreOpensThisMachinesAddressWithTheKeyGiven()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                Account account = server.State.FindAccount("system-tests");
+                Enter(server, avatar);
+                Assert.True(StageHelper.TableInspector.LoadTable(new NrBaseDomain(CDefinePath.DOMAIN_PATH)));
+                // The domain kind the served config's "dev" service gives (TKConfig.Init).
+                typeof(TKConfig).GetProperty("DomainKind").SetValue(TKConfig.I, 1);
+
+                System_Main_Dlg menu = ui.Open<System_Main_Dlg>(G_ID.SYSTEM_MAIN_DLG);
+                Click(menu, "BT_QnA");
+                DLG_System_CS centre = ui.Get<DLG_System_CS>(G_ID.DLG_SYSTEM_CS, string.Empty);
+                var printed = new System.IO.StringWriter();
+                System.IO.TextWriter console = Console.Out;
+                Console.SetOut(printed);
+                try
+                {
+                    Click(centre, "BT_issuereport");
+                    Pump(() => printed.ToString().Contains("OpenURL"));
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.NotEmpty(account.WebOtp);
+                Assert.Contains("OpenURL: http://127.0.0.1:8080/customer?otp=" + account.WebOtp + "&user=", printed.ToString());
                 BaseNet_Game.GetInstance().Quit();
             }
         }

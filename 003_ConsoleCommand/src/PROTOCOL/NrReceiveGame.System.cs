@@ -1,10 +1,12 @@
 namespace PROTOCOL
 {
     /// <summary>
-    /// The world server's answers of the account's system menu: the second password entered (a
-    /// login goes on to the game, a delete to its request), and set (the set window closes). A
-    /// refusal's result is the notify text of its number, shown as the entry window shows its own
-    /// refusals.
+    /// The answers of the account's system menu: the second password entered (a login goes on to
+    /// the game, a delete to its request), and set (the set window closes), a refusal's result
+    /// the notify text of its number, shown as the entry window shows its own refusals; the
+    /// character reset (free or with its item) to the delete manager, which takes the old
+    /// character away; the customer centre's one-time key to the web view manager, which opens
+    /// the centre's address with it.
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -72,6 +74,40 @@ namespace PROTOCOL
             {
                 NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(ids[i]);
             }
+        }
+
+        public static void GS_CHARACTER_INIT_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_CHARACTER_INIT_ACK packet = kDeserializePacket.GetPacket<GAME.GS_CHARACTER_INIT_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NrTSingleton<cCharacterDeleteManager>.Instance.RecvDelAbleState(packet);
+        }
+
+        public static void GS_ITEM_USE_CHAR_INIT_PREMIUM_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_ITEM_USE_CHAR_INIT_PREMIUM_ACK packet = kDeserializePacket.GetPacket<GAME.GS_ITEM_USE_CHAR_INIT_PREMIUM_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NrTSingleton<cCharacterDeleteManager>.Instance.RecvDelAbleState(packet);
+        }
+
+        /// <summary>
+        /// The answer to the customer centre's (and a restriction's) address request: the web view
+        /// manager, told what to open by its Wait, opens it with the key.
+        /// </summary>
+        public static void GS_WEB_URL_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WEB_URL_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WEB_URL_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            NrWebViewManager.I.OpenUrlAndOtp(packet.otp);
         }
     }
 }

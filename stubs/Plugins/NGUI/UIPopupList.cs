@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIPopupList: a drop-down list that keeps its items (with optional data)
-// and the chosen value; choosing a value runs onChange.
+// and the chosen value; a click opens it (a child per item, which a click chooses: UIPopupListItem);
+// choosing a value runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -86,8 +87,30 @@ public class UIPopupList : MonoBehaviour
         itemData.RemoveAt(index);
     }
 
-    public void Show() { if (enabled && gameObject.activeInHierarchy && items.Count > 0) mIsOpen = true; }
-    public void Close() { mIsOpen = false; }
+    /// <summary>Opens the list: a child per item, named after its text, which a click chooses.</summary>
+    public void Show()
+    {
+        if (!enabled || !gameObject.activeInHierarchy || items.Count == 0 || mIsOpen) return;
+        mIsOpen = true;
+        mList = new GameObject("Drop-down List");
+        mList.transform.SetParent(transform, false);
+        foreach (string item in items)
+        {
+            GameObject go = new GameObject(item);
+            go.transform.SetParent(mList.transform, false);
+            go.AddComponent<UILabel>().text = item;
+            go.AddComponent<UIPopupListItem>().Init(this, item);
+        }
+    }
+
+    public void Close()
+    {
+        mIsOpen = false;
+        if (mList != null) Destroy(mList);
+        mList = null;
+    }
+
+    GameObject mList;
 
     void OnClick() { if (mIsOpen) Close(); else Show(); }
 }

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIProgressBar and UISlider: a bar keeps its value (0..1, optionally in
-// steps), sizes its foreground to it and runs onChange when the value changes.
+// steps), sizes its foreground to it and runs onChange when the value changes; a slider clicked
+// takes the value of the middle of its bar.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -86,4 +87,14 @@ public class UISlider : UIProgressBar
 
     /// <summary>The slider was let go after a drag: runs onDragFinished.</summary>
     protected void OnDragEnd() => onDragFinished?.Invoke();
+
+    /// <summary>
+    /// A press on the slider's bar moves it to the point pressed, as NGUI's does; a click without
+    /// a point (the player's) lands in the middle of the bar: half.
+    /// </summary>
+    protected void OnClick()
+    {
+        if (enabled) value = 0.5f;
+        onDragFinished?.Invoke();
+    }
 }
