@@ -22,7 +22,6 @@ namespace Game.Tests
         {
             PlayerLoopHost.Reset();
             PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
-            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
             NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
             NrTSingleton<FormsManager>.Instance.SetCreateFactory(new CCreateFormFactory_User());
             GameObject camera = new GameObject("TerritoryCamera");
@@ -343,6 +342,57 @@ namespace Game.Tests
                 Assert.NotEmpty(account.WebOtp);
                 Assert.Contains("OpenURL: http://127.0.0.1:8080/customer?otp=" + account.WebOtp + "&user=", printed.ToString());
                 BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// The options' language list: a language chosen asks first; on OK the choice is kept, the
+        /// texts are loaded again in it and the game logs in again (its connections closed, the
+        /// login stage next).
+        /// </summary>
+        [Fact]
+        public void ALanguageChosenInTheOptionsIsKeptAndTheGameLogsInAgain()
+        {
+            UIMgr ui = SetUpUi();
+            NrMainSystem main = NrTSingleton<NrMainSystem>.Instance;
+            Language language = NrTSingleton<Language>.Instance;
+            int before = language.GetLanguageIndex();
+            bool stored = PlayerPrefs.HasKey(Language.PLAYERPREFS_KEY_NAME);
+            language.SetLanguage((int)Language.LANGUAGE_INDEX.KOREAN);
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar avatar = NewAvatar(server, "Hero1");
+                Enter(server, avatar);
+                NrTSingleton<TableTextBeforePatch>.Instance.ReLoad();
+                NrTSingleton<TableTextBeforePatch>.Instance.LoadTextList_TXT();
+                try
+                {
+                    System_Config_Dlg options = ui.Open<System_Config_Dlg>(G_ID.SYSTEM_CONFIG_DLG);
+                    BindableDropDown languages = options.GetControl<BindableDropDown>("DL_Country");
+                    Assert.Equal(new[] { "Korean", "Japanese", "Chinese (Traditional)", "Chinese (Simplified)" }, languages.popup_List.items);
+                    Assert.Equal("Korean", languages.popup_List.value);
+                    languages.gameObject.SendMessage("OnClick");
+                    languages.transform.Find("Drop-down List/Japanese").gameObject.SendMessage("OnClick");
+                    MsgBoxUI ask = ui.Get<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
+                    Assert.Equal("Language", ask.GetControl<UILabel>("Label_title").text);
+                    Assert.Equal((int)Language.LANGUAGE_INDEX.KOREAN, language.GetLanguageIndex());
+
+                    ask.GetControl<UITextButton>("Button_OK").SendMessage("OnClick");
+
+                    Assert.Equal((int)Language.LANGUAGE_INDEX.JAPANESE, PlayerPrefs.GetInt(Language.PLAYERPREFS_KEY_NAME, 0));
+                    Assert.Equal("JPN", language.GetLanguageStr());
+                    Assert.True(main.m_ReLogin);
+                    Assert.False(BaseNet_Game.GetInstance().IsConnected());
+                    Assert.Equal("Language", NrTSingleton<TableTextBeforePatch>.Instance.GetText("100"));
+                }
+                finally
+                {
+                    main.m_ReLogin = false;
+                    language.SetLanguage(before);
+                    if (!stored)
+                        PlayerPrefs.DeleteKey(Language.PLAYERPREFS_KEY_NAME);
+                    BaseNet_Game.GetInstance().Quit();
+                }
             }
         }
     }
