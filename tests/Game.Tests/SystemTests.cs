@@ -374,7 +374,8 @@ namespace Game.Tests
                     languages.gameObject.SendMessage("OnClick");
                     languages.transform.Find("Drop-down List/Japanese").gameObject.SendMessage("OnClick");
                     MsgBoxUI ask = ui.Get<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
-                    Assert.Equal("Language", ask.GetControl<UILabel>("Label_title").text);
+                    Assert.Equal("Notice", ask.GetControl<UILabel>("Label_title").text);
+                    Assert.Equal("Change the language? The texts are loaded again and you log in again.", ask.GetControl<UILabel>("Label_Note").text);
                     Assert.Equal((int)Language.LANGUAGE_INDEX.KOREAN, language.GetLanguageIndex());
 
                     ask.GetControl<UITextButton>("Button_OK").SendMessage("OnClick");
@@ -383,7 +384,7 @@ namespace Game.Tests
                     Assert.Equal("JPN", language.GetLanguageStr());
                     Assert.True(main.m_ReLogin);
                     Assert.False(BaseNet_Game.GetInstance().IsConnected());
-                    Assert.Equal("Language", NrTSingleton<TableTextBeforePatch>.Instance.GetText("100"));
+                    Assert.Equal("Notice", NrTSingleton<TableTextBeforePatch>.Instance.GetText("100"));
                 }
                 finally
                 {
