@@ -50,6 +50,8 @@ namespace GameServer
         public List<KeyValuePair<int, long[]>> ContentLimits { get; } = new List<KeyValuePair<int, long[]>>();
         /// <summary>The items a new avatar starts with, kind and count ([standin] new_avatar_items, "kind:count" apart by spaces).</summary>
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
+        /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
+        public string SmsCode { get; private set; } = string.Empty;
 
         public static ClientConfig Load(string file)
         {
@@ -114,6 +116,8 @@ namespace GameServer
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
+                SmsCode = sms.Trim();
         }
 
         /// <summary>

@@ -65,6 +65,7 @@ namespace GameServer
             OnGuild();
             OnAvatar();
             OnBattle();
+            OnSystem();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
