@@ -32,6 +32,8 @@ namespace GameServer
 
         public State State { get; }
         public ClientConfig Config { get; }
+        /// <summary>The client's data folder, whose tables the game server's answers read.</summary>
+        public string DataFolder => m_Options.DataFolder;
         public ConfigService ConfigHost { get; private set; }
         public AuthManagerService AuthManager { get; private set; }
         public AuthService Auth { get; private set; }

@@ -61,7 +61,11 @@ namespace GameServer
             OnNotice(ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY);
             OnNotice(ePACKET_ID.GAME_GS_EVENT_RANKING_RANK_REWARD_GET_NFY);
             OnMail();
+            OnWorld();
         }
+
+        /// <summary>What the areas push to an avatar entering the game, before its first data is said to be sent.</summary>
+        event Action<GameLink, Avatar> Entered;
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
             m_Handlers[(int)id] = (link, s, packet) => handler(link, s, Packets.Body(packet.GetPacket<TRequest>(), typeof(TRequest)));
@@ -288,6 +292,7 @@ namespace GameServer
             if (!ok)
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
+            Entered?.Invoke(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

@@ -6,7 +6,8 @@ namespace PROTOCOL
     /// The world server's answers on the way from the login to a character in the game: the
     /// encrypt key a fresh connection is greeted with (answered with the world login, or taken by
     /// a relogin that waits for it), the login, the account's character list, the connect to the
-    /// game server, and the making and deleting of characters.
+    /// game server, and the making and deleting of characters. Then the world map's: the avatar's
+    /// territories at login (its castle's place), the units around a place on the map, one unit.
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -215,6 +216,79 @@ namespace PROTOCOL
         {
             WORLD.WS_DELETE_CHAR_ACK packet = kDeserializePacket.GetPacket<WORLD.WS_DELETE_CHAR_ACK>();
             NrTSingleton<cCharacterDeleteManager>.Instance.RecvDelAbleState(packet);
+        }
+
+        /// <summary>
+        /// NumTerritories territory records follow the head: the avatar's own, the first being the
+        /// one its castle stands for on the world map (UserTerritroyManager).
+        /// </summary>
+        public static void GS_LOGIN_TERRITORY_INFO_NFY(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_LOGIN_TERRITORY_INFO_NFY packet = kDeserializePacket.GetPacket<GAME.GS_LOGIN_TERRITORY_INFO_NFY>();
+            for (int i = 0; i < packet.NumTerritories; i++)
+            {
+                Protocol.Plugin.Define.TERRITORY_INFO info = kDeserializePacket.GetPacket<Protocol.Plugin.Define.TERRITORY_INFO>();
+                if (info == null)
+                    break;
+                if (!TerritoryInfoManager.GetInstance().Contain(info.TID))
+                    TerritoryInfoManager.GetInstance().SetInfo(info);
+                if (i == 0)
+                    UserTerritroyManager.Set_UserTerritory(info);
+            }
+        }
+
+        /// <summary>
+        /// The units around the asked place, count records after the head. A list may come in
+        /// several answers: the one with start set begins it (the units known before are let go),
+        /// the one with end set closes it, and then the map draws them (a move draws the moving
+        /// kinds only).
+        /// </summary>
+        public static void GS_WORLDMAP_UNITLIST_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WORLDMAP_UNITLIST_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WORLDMAP_UNITLIST_ACK>();
+            if (packet.result != 0)
+            {
+                TsLog.LogError("GS_WORLDMAP_UNITLIST_ACK Fail : {0}", packet.result);
+                return;
+            }
+            if (packet.start != 0)
+                NrTSingleton<WorldCellManager>.Instance.ClearUnitList();
+            for (int i = 0; i < packet.count; i++)
+            {
+                Protocol.Plugin.Define.WORLDMAP_UNIT_INFO info = kDeserializePacket.GetPacket<Protocol.Plugin.Define.WORLDMAP_UNIT_INFO>();
+                if (info == null)
+                    break;
+                NrTSingleton<WorldCellManager>.Instance.AddUnitList(info, false);
+            }
+            if (packet.end == 0)
+                return;
+
+            DrawUnitsBehaviour.RecvWorldData = true;
+            World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
+            if (dlg == null)
+                return;
+            if (packet.drawType == (int)Protocol.Plugin.Define.eWORLDMAP_DRAW_TYPE.MOVE)
+                dlg.DrawUnitsMoveType();
+            else
+                DrawUnitsBehaviour.Draw();
+        }
+
+        /// <summary>
+        /// The unit at the asked place as the server has it now, after the head when result is 0:
+        /// the map's copy is brought up to date and drawn again.
+        /// </summary>
+        public static void GS_WORLDMAP_UNIT_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WORLDMAP_UNIT_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WORLDMAP_UNIT_ACK>();
+            if (packet.result != 0)
+                return;
+            Protocol.Plugin.Define.WORLDMAP_UNIT_INFO info = kDeserializePacket.GetPacket<Protocol.Plugin.Define.WORLDMAP_UNIT_INFO>();
+            if (info == null)
+                return;
+            NrTSingleton<WorldCellManager>.Instance.RefreshUnitInfo(info);
+            World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
+            if (dlg != null)
+                dlg.DrawUnit(info, true);
         }
     }
 }

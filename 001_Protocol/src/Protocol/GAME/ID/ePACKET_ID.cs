@@ -236,6 +236,8 @@ namespace PROTOCOL.GAME.ID
 		GS_ENEMYUSERINTIMACY_UPDATE_NFY = 155,
 		GS_ENTER_HOSPITAL_GENERAL_NFY = 156,
 		GS_ENTHRONE_BATTLE_SUPPORT_CHECK_REQ = 157,
+		// the answer of the request above, which the files give no number for
+		GS_ENTHRONE_BATTLE_SUPPORT_CHECK_ACK = 72020,
 		GS_ENTHRONE_BUFF_GET_REQ = 158,
 		// the answer of the request above, which the files give no number for
 		GS_ENTHRONE_BUFF_GET_ACK = 60201,
@@ -391,6 +393,8 @@ namespace PROTOCOL.GAME.ID
 		GS_OPENEVENT_ITEM_ADD_REQ = 295,
 		GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK = 296,
 		GS_OTHER_GOONZU_INFO_REQ = 297,
+		// the answer of the request above, which the files give no number for
+		GS_OTHER_GOONZU_INFO_ACK = 72014,
 		GS_PCROOM_POINT_NFY = 298,
 		GS_PLUNDER_LIMIT_COUNT_NFY = 299,
 		GS_PLUNDER_MESSAGELIST_DEL_ACK = 300,
@@ -464,6 +468,8 @@ namespace PROTOCOL.GAME.ID
 		GS_WAR_HISTORY_READ_ALL_REQ = 366,
 		GS_WAR_HISTORY_SOLDIER_REQ = 367,
 		GS_WAR_SCOUT_START_REQ = 368,
+		// the answer of the request above, which the files give no number for
+		GS_WAR_SCOUT_START_ACK = 72012,
 		GS_WEB_URL_REQ = 369,
 		GS_WHISPERROOM_GOONZUBODYSTYLE_ACK = 370,
 		GS_WHISPERROOM_USERLEVEL_NFY = 371,
@@ -472,13 +478,23 @@ namespace PROTOCOL.GAME.ID
 		GS_WORLDMAP_GUILDBUILDING_RESOURCEINFO_GET_REQ = 374,
 		GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_REQ = 375,
 		GS_WORLDMAP_RECALL_REQ = 376,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_RECALL_ACK = 72008,
 		GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ = 377,
 		// the answer of the request above, which the files give no number for
 		GS_WORLDMAP_TARGET_RESOURCE_INFO_ACK = 60210,
 		GS_WORLDMAP_UNITLIST_REQ = 378,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_UNITLIST_ACK = 72001,
 		GS_WORLDMAP_WAR_ACCELERATE_REQ = 379,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_WAR_ACCELERATE_ACK = 72009,
 		GS_WORLD_ENTHRONE_FLAG_DESTROY_REQ = 380,
+		// the answer of the request above, which the files give no number for
+		GS_WORLD_ENTHRONE_FLAG_DESTROY_ACK = 72017,
 		GS_WORLD_ENTHRONE_FLAG_SET_REQ = 381,
+		// the answer of the request above, which the files give no number for
+		GS_WORLD_ENTHRONE_FLAG_SET_ACK = 72016,
 		GU_BILLING_CHECK_VALIDATE_REQ = 382,
 		GU_BILLING_LOG_BUY_NFY = 383,
 		GU_BILLING_LOG_RESTORE_NFY = 384,
@@ -494,6 +510,8 @@ namespace PROTOCOL.GAME.ID
 		R2_GS_BILLING_STAGE_IN_REQ = 394,
 		TERRITORY_BUILD_ADD_REQ = 395,
 		WORLDMAP_UNIT_REQ = 396,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_UNIT_ACK = 72002,
 		C2GS_GENERAL_MOOHON_EXCHANGE_REQ = 403,
 		GS_GENERAL_EVOLUTION_SKILL_REQ = 404,
 		GS_GENERAL_EVOLUTION_SKILL_ACK = 405,
@@ -514,16 +532,22 @@ namespace PROTOCOL.GAME.ID
 		GS_TIMESHOP_ITEMLIST_REFRESH_REQ = 51015,
 		GS_TIMESHOP_ITEM_BUY_REQ = 51017,
 		GS_WAR_START_REQ = 51044,
+		// the answer of the request above, which the files give no number for
+		GS_WAR_START_ACK = 72003,
 		GS_CHAR_CHALLENGE_REWARD_REQ = 51057,
 		GS_GENERAL_GRADE_SET_REQ = 51066,
 		GS_CHARACTER_COUNTRY_SET_REQ = 51068,
 		GS_WORLDMAP_FIND_NEAR_MON_REQ = 51078,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_FIND_NEAR_MON_ACK = 72010,
 		GS_CHAR_STORYMODE_ALLCLEAR_REQ = 51091,
 		GS_CHAR_STORYMODE_SWEEP_REQ = 51097,
 		GS_CHAR_STORYMODE_SWEEP_STEP_REWARD_REQ = 51099,
 		GS_GOONZU_ACTIVE_SKILL_USE_REQ = 51200,
 		GS_RESEARCH_WORK_COMPLETE_REQ = 51206,
 		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ = 51248,
+		// the answer of the request above, which the files give no number for
+		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK = 72015,
 		GS_TUTORIAL_RESOURCE_MAIL_REQ = 51343,
 		GS_TUTORIAL_MONSTER_MAIL_REQ = 51345,
 		GS_THIEF_CATCH_REQ = 51350,
@@ -613,5 +637,12 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_ASSIST_INFO_NFY = 60046,
 		GS_NEWGUILD_OTHER_ASSIST_INFO_LIST_GET_ACK = 60047,
 		GS_NEWGUILD_ASSIST_CANCEL_REQ = 60048,
+		// the world map's notices (the avatar's territories at login, its marches, their fights and scouts)
+		GS_LOGIN_TERRITORY_INFO_NFY = 72000,
+		GS_WAR_LIST_NFY = 72004,
+		GS_WORLDMAP_BATTLE_START_NFY = 72005,
+		GS_WORLDMAP_BATTLE_RESULT_NFY = 72006,
+		GS_WAR_RETURN_COMPLETE_NFY = 72007,
+		GS_SCOUT_RESULT_NFY = 72013,
 	}
 }
