@@ -31,20 +31,19 @@ namespace GameServer
 
         void OnWorld()
         {
-            Entered += (link, avatar) =>
-            {
-                PlaceCastle(avatar);
-                SendLoginTerritory(link, avatar);
-            };
             // The client tells which scene it shows; the stand-in keeps nothing of it.
             OnNotice(ePACKET_ID.GS_SCENE_CHANGE_LOG_NFY);
             On<GS_WORLDMAP_UNITLIST_REQ>(ePACKET_ID.GS_WORLDMAP_UNITLIST_REQ, UnitList);
             On<GS_WORLDMAP_UNIT_REQ>(ePACKET_ID.WORLDMAP_UNIT_REQ, UnitAt);
         }
 
-        /// <summary>The avatar's one territory: its castle's cell. Its TID is the avatar's CID.</summary>
-        void SendLoginTerritory(GameLink link, Avatar avatar)
+        /// <summary>
+        /// What the world map pushes to an entering avatar: its one territory, its castle's cell
+        /// (placed now if it has none yet). Its TID is the avatar's CID.
+        /// </summary>
+        void SendWorld(GameLink link, Avatar avatar)
         {
+            PlaceCastle(avatar);
             TERRITORY_INFO info = new TERRITORY_INFO { TID = avatar.CID, i32PosX = avatar.CastleX, i32PosY = avatar.CastleY };
             link.Send(ePACKET_ID.GS_LOGIN_TERRITORY_INFO_NFY, new GS_LOGIN_TERRITORY_INFO_NFY { NumTerritories = 1 }, info);
         }
