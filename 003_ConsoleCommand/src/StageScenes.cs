@@ -650,7 +650,7 @@ public class StgWorldNew : AStage
 	
 	public override void OnExit()
 	{
-		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.WORLD_DLG);
+		MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.WORLD_MAIN_DLG);
 	}
 
 	protected override void OnUpdateAfterStagePrework()

@@ -92,7 +92,7 @@ public class DummyResouceCollect : MonoBehaviour
     {
         World_Main_Dlg dlgWorld =  MonoBehaviour_Singleton<UIMgr>.Instance.Get
                                                             <World_Main_Dlg>
-                                                            (G_ID.WORLD_DLG, string.Empty);
+                                                            (G_ID.WORLD_MAIN_DLG, string.Empty);
         if (dlgWorld == null) 
             return;
 
