@@ -63,6 +63,7 @@ namespace GameServer
             OnMail();
             OnGuild();
             OnAvatar();
+            OnBattle();
             OnWorld();
         }
 
@@ -293,6 +294,7 @@ namespace GameServer
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
             SendAvatar(link, s.Avatar);
+            SendGenerals(link, s.Avatar);
             SendWorld(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }

@@ -663,6 +663,16 @@ namespace PROTOCOL.GAME.ID
 		GS_WORLDMAP_BATTLE_RESULT_NFY = 72006,
 		GS_WAR_RETURN_COMPLETE_NFY = 72007,
 		GS_SCOUT_RESULT_NFY = 72013,
+		// the colosseum's answers (ColosseumManager)
+		GS_COLOSSEUM_INFO_GET_ACK = 73000,
+		GS_COLOSSEUM_ENEMYINFO_GET_ACK = 73001,
+		GS_COLOSSEUM_ENEMYINFO_DETAIL_GET_ACK = 73002,
+		GS_COLOSSEUM_BATTLE_ENEMYINFO_GET_ACK = 73003,
+		GS_COLOSSEUM_BATTLE_RESULT_SET_ACK = 73004,
+		GS_COLOSSEUM_BATTLE_REWARD_ACK = 73005,
+		GS_COLOSSEUM_BATTLE_REWARDALL_ACK = 73006,
+		GS_COLOSSEUM_GENERAL_SET_ACK = 73007,
+		GS_COLOSSEUM_HISTORY_LIST_GET_ACK = 73008,
 		// the player's guild (NewGuildManager.AddGuildInfo and the lists after it), sent on entering and when it changes
 		GS_NEWGUILD_INFO_ACK = 81000,
 		// the avatar's buildings, the buildings it has entered and its items, sent on entering
