@@ -30,69 +30,14 @@ namespace GameServer
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        public List<General> Generals { get; set; } = new List<General>();
+        public Colosseum Colosseum { get; set; } = new Colosseum();
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
         public bool HasCastle { get; set; }
         public int CastleX { get; set; }
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
-    }
-
-    /// <summary>A unit standing on the world map: a resource tile, a monster, a throne building or flag, an NPC castle.</summary>
-    public class WorldUnit
-    {
-        public long ID { get; set; }
-        /// <summary>Its kind (eWORLDMAP_UNIT_TYPE) and its row in the table of that kind.</summary>
-        public int Type { get; set; }
-        public long Unique { get; set; }
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Level { get; set; }
-        public int ResourceType { get; set; }
-        /// <summary>What is left on a resource tile; the soldiers left of a monster.</summary>
-        public int Amount { get; set; }
-        /// <summary>The avatar that placed a flag or holds a throne building.</summary>
-        public long OwnerCID { get; set; }
-        public long CoolTime { get; set; }
-    }
-
-    /// <summary>A march of one of the avatar's generals to a unit of the world map and back.</summary>
-    public class March
-    {
-        public long WarID { get; set; }
-        public long GeneralID { get; set; }
-        public int WarType { get; set; }
-        public long TargetID { get; set; }
-        public int TargetType { get; set; }
-        public int FromX { get; set; }
-        public int FromY { get; set; }
-        public int ToX { get; set; }
-        public int ToY { get; set; }
-        /// <summary>Unix seconds: set out, arrives (or comes home, once State is a return).</summary>
-        public long StartTime { get; set; }
-        public long ArriveTime { get; set; }
-        public int State { get; set; }
-        /// <summary>The soldiers sent, by kind, and those still standing.</summary>
-        public Dictionary<int, int> Soldiers { get; set; } = new Dictionary<int, int>();
-        /// <summary>What the march carries home (item unique and count), once it has won or gathered.</summary>
-        public long LoadUnique { get; set; }
-        public long LoadNum { get; set; }
-        public bool Won { get; set; }
-        /// <summary>A scout: it only looks, and comes home with what it saw.</summary>
-        public bool Scout { get; set; }
-    }
-
-    /// <summary>The world map's units and its throne.</summary>
-    public class WorldMap
-    {
-        public long NextUnitID { get; set; } = 1;
-        public long NextWarID { get; set; } = 1;
-        public List<WorldUnit> Units { get; set; } = new List<WorldUnit>();
-        /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
-        public long ThroneCID { get; set; }
-        public long ThroneSince { get; set; }
-        public List<General> Generals { get; set; } = new List<General>();
-        public Colosseum Colosseum { get; set; } = new Colosseum();
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -342,5 +287,60 @@ namespace GameServer
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>A unit standing on the world map: a resource tile, a monster, a throne building or flag, an NPC castle.</summary>
+    public class WorldUnit
+    {
+        public long ID { get; set; }
+        /// <summary>Its kind (eWORLDMAP_UNIT_TYPE) and its row in the table of that kind.</summary>
+        public int Type { get; set; }
+        public long Unique { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Level { get; set; }
+        public int ResourceType { get; set; }
+        /// <summary>What is left on a resource tile; the soldiers left of a monster.</summary>
+        public int Amount { get; set; }
+        /// <summary>The avatar that placed a flag or holds a throne building.</summary>
+        public long OwnerCID { get; set; }
+        public long CoolTime { get; set; }
+    }
+
+    /// <summary>A march of one of the avatar's generals to a unit of the world map and back.</summary>
+    public class March
+    {
+        public long WarID { get; set; }
+        public long GeneralID { get; set; }
+        public int WarType { get; set; }
+        public long TargetID { get; set; }
+        public int TargetType { get; set; }
+        public int FromX { get; set; }
+        public int FromY { get; set; }
+        public int ToX { get; set; }
+        public int ToY { get; set; }
+        /// <summary>Unix seconds: set out, arrives (or comes home, once State is a return).</summary>
+        public long StartTime { get; set; }
+        public long ArriveTime { get; set; }
+        public int State { get; set; }
+        /// <summary>The soldiers sent, by kind, and those still standing.</summary>
+        public Dictionary<int, int> Soldiers { get; set; } = new Dictionary<int, int>();
+        /// <summary>What the march carries home (item unique and count), once it has won or gathered.</summary>
+        public long LoadUnique { get; set; }
+        public long LoadNum { get; set; }
+        public bool Won { get; set; }
+        /// <summary>A scout: it only looks, and comes home with what it saw.</summary>
+        public bool Scout { get; set; }
+    }
+
+    /// <summary>The world map's units and its throne.</summary>
+    public class WorldMap
+    {
+        public long NextUnitID { get; set; } = 1;
+        public long NextWarID { get; set; } = 1;
+        public List<WorldUnit> Units { get; set; } = new List<WorldUnit>();
+        /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
+        public long ThroneCID { get; set; }
+        public long ThroneSince { get; set; }
     }
 }
