@@ -4,10 +4,21 @@
 // (world/world_resource_detail: kind, level, amount; world/world_monster: the monsters), on the
 // free cells nearest the castle. The units around the place the client asks about are answered
 // from that state.
+// The marches: a march sets out from the
+// avatar's castle with one of its generals and the soldiers it is given; it takes, each way, the
+// cells between castle and target times the slowest of its soldier kinds' move speed
+// (soldier/soldier_detail, at least a second a cell). On arriving it is resolved from the state and
+// the tables: a resource tile is gathered (what its soldiers carry, soldier_detail's loadage, up to
+// what the tile holds), a monster is fought (each side's strength the sum over its soldiers of
+// attack, defence and HP from soldier_detail, the monster's soldiers from monster_soldier_detail;
+// the stronger side wins and each side loses its soldiers in the ratio of the other's strength to
+// its own). Coming home it hands its load to the avatar's items. A clock of the connection pushes
+// each step when its time has come.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -35,6 +46,8 @@ namespace GameServer
             OnNotice(ePACKET_ID.GS_SCENE_CHANGE_LOG_NFY);
             On<GS_WORLDMAP_UNITLIST_REQ>(ePACKET_ID.GS_WORLDMAP_UNITLIST_REQ, UnitList);
             On<GS_WORLDMAP_UNIT_REQ>(ePACKET_ID.WORLDMAP_UNIT_REQ, UnitAt);
+            On<GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ>(ePACKET_ID.GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ, TargetResourceInfo);
+            On<GS_WAR_START_REQ>(ePACKET_ID.GS_WAR_START_REQ, WarStart);
         }
 
         /// <summary>
@@ -225,6 +238,19 @@ namespace GameServer
             return info;
         }
 
+        /// <summary>The resource tile as it is now, and whether another avatar's march is on its way to it.</summary>
+        void TargetResourceInfo(GameLink link, Session s, GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ req)
+        {
+            WorldUnit unit = State.World.Units.FirstOrDefault(u => u.ID == req.resource_id);
+            GS_WORLDMAP_TARGET_RESOURCE_INFO_ACK ack = new GS_WORLDMAP_TARGET_RESOURCE_INFO_ACK();
+            if (unit != null)
+            {
+                ack.target_info = UnitInfo(unit);
+                ack.coming_user_exist = Castles().Where(c => c != s.Avatar).Any(c => c.Marches.Any(m => m.TargetID == unit.ID));
+            }
+            link.Send(ePACKET_ID.GS_WORLDMAP_TARGET_RESOURCE_INFO_ACK, ack);
+        }
+
         /// <summary>The rows of a table of the client's data folder (its path under xml/customserialize, lower case).</summary>
         IEnumerable<NDataReader.Row> WorldRows(string path)
         {
@@ -246,5 +272,292 @@ namespace GameServer
                 data.SetData(row);
                 return data;
             }).ToList();
+
+        /// <summary>The marches an avatar may have under way at once (common_constant's Common_Constant_96, as the client counts them).</summary>
+        const string MAX_MARCHES = "Common_Constant_96";
+
+        readonly Dictionary<GameLink, Timer> m_MarchClocks = new Dictionary<GameLink, Timer>();
+
+        /// <summary>Result codes the war answers give (0 done).</summary>
+        static int MarchRefusal(eRESULT result) => (int)result;
+
+        void WarStart(GameLink link, Session s, GS_WAR_START_REQ req)
+        {
+            BATTLE_INFO info = req.battle_info;
+            Avatar avatar = s.Avatar;
+            GS_WAR_START_ACK ack = new GS_WAR_START_ACK { result = WORLD_FAIL, battle_info = info };
+            WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == info.target_id);
+            Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
+            if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0)
+            {
+                Log("war start of general {0} to unit {1}: no such target or general, the general away, or no soldiers: refused", info.gid, info.target_id);
+                link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
+                return;
+            }
+            if (avatar.Marches.Count >= Constant(MAX_MARCHES))
+            {
+                ack.result = MarchRefusal(eRESULT.ERR_TOO_MANY_ATTACK);
+                link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
+                return;
+            }
+
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            March march = new March
+            {
+                WarID = State.World.NextWarID++,
+                GeneralID = info.gid,
+                WarType = info.war_type,
+                TargetID = target.ID,
+                TargetType = target.Type,
+                FromX = avatar.CastleX,
+                FromY = avatar.CastleY,
+                ToX = target.X,
+                ToY = target.Y,
+                StartTime = now,
+                State = (int)WAR_STATE.LEAVE,
+                Soldiers = soldiers,
+            };
+            march.ArriveTime = now + MoveSeconds(march);
+            avatar.Marches.Add(march);
+            State.Save();
+            Log("avatar {0}'s general {1} marches to unit {2} ({3}) at ({4},{5}), arriving in {6} s", avatar.CID, march.GeneralID, target.ID, (eWORLDMAP_UNIT_TYPE)target.Type, target.X, target.Y, march.ArriveTime - now);
+
+            ack.result = WORLD_OK;
+            ack.battle_info = BattleInfo(avatar, march);
+            link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
+            SendWarList(link, avatar);
+            StartMarchClock(link, avatar);
+        }
+
+        /// <summary>The seconds a march takes one way: the cells times the slowest soldier kind's speed (a second a cell at least).</summary>
+        long MoveSeconds(March march)
+        {
+            Dictionary<int, SoldierStats> stats = SoldierTable();
+            float speed = march.Soldiers.Keys.Select(k => stats.TryGetValue(k, out SoldierStats st) ? st.MoveSpeed : 0f).DefaultIfEmpty(0f).Max();
+            double cells = Math.Sqrt(Math.Pow(march.ToX - march.FromX, 2) + Math.Pow(march.ToY - march.FromY, 2));
+            return (long)Math.Ceiling(cells * Math.Max(speed, 1f));
+        }
+
+        sealed class SoldierStats
+        {
+            public int Attack, Defence, HP, Loadage;
+            public float MoveSpeed;
+            public long Strength => (long)Attack + Defence + HP;
+        }
+
+        /// <summary>soldier/soldier_detail by kind: columns 3-5 attack, defence, HP, 7 loadage, 13 move speed (as Base_Soldier reads them).</summary>
+        Dictionary<int, SoldierStats> SoldierTable()
+        {
+            Dictionary<int, SoldierStats> stats = new Dictionary<int, SoldierStats>();
+            foreach (NDataReader.Row row in WorldRows("soldier/soldier_detail"))
+            {
+                row.GetColumn(0, out int kind);
+                SoldierStats st = new SoldierStats();
+                row.GetColumn(3, out st.Attack);
+                row.GetColumn(4, out st.Defence);
+                row.GetColumn(5, out st.HP);
+                row.GetColumn(7, out st.Loadage);
+                row.GetColumn(13, out st.MoveSpeed);
+                stats[kind] = st;
+            }
+            return stats;
+        }
+
+        int Constant(string name)
+        {
+            foreach (NDataReader.Row row in WorldRows("common_constant"))
+            {
+                row.GetColumn(0, out string key);
+                if (key.Trim() == name)
+                {
+                    row.GetColumn(1, out int value);
+                    return value;
+                }
+            }
+            return 0;
+        }
+
+        BATTLE_INFO BattleInfo(Avatar avatar, March march)
+        {
+            BATTLE_INFO info = new BATTLE_INFO
+            {
+                war_id = march.WarID,
+                char_id = avatar.CID,
+                war_type = march.WarType,
+                target_id = march.TargetID,
+                start_time = march.StartTime,
+                arrive_time = march.ArriveTime,
+                state = (byte)march.State,
+                gid = march.GeneralID,
+            };
+            General general = avatar.Generals.FirstOrDefault(g => g.ID == march.GeneralID);
+            if (general != null)
+            {
+                info.general_kind = general.Kind;
+                info.general_grade = general.Grade;
+                info.general_level = general.Level;
+            }
+            bool home = march.State == (int)WAR_STATE.RETURN;
+            info.from_pos.m_iPosX = home ? march.ToX : march.FromX;
+            info.from_pos.m_iPosY = home ? march.ToY : march.FromY;
+            info.to_pos.m_iPosX = home ? march.FromX : march.ToX;
+            info.to_pos.m_iPosY = home ? march.FromY : march.ToY;
+            int i = 0;
+            foreach (KeyValuePair<int, int> kind in march.Soldiers.Where(k => k.Value > 0).Take(info.soldiers.Length))
+            {
+                info.soldiers[i].solkind = kind.Key;
+                info.soldiers[i].solnum = kind.Value;
+                i++;
+            }
+            Fill(info.user_name, avatar.Name);
+            return info;
+        }
+
+        void SendWarList(GameLink link, Avatar avatar) =>
+            link.Send(ePACKET_ID.GS_WAR_LIST_NFY, new GS_WAR_LIST_NFY { count = avatar.Marches.Count }, avatar.Marches.Select(m => (object)BattleInfo(avatar, m)).ToArray());
+
+        /// <summary>Once a half second, the connection's marches whose time has come take their next step.</summary>
+        void StartMarchClock(GameLink link, Avatar avatar)
+        {
+            lock (m_MarchClocks)
+            {
+                if (m_MarchClocks.ContainsKey(link))
+                    return;
+                Timer clock = null;
+                clock = new Timer(_ =>
+                {
+                    try
+                    {
+                        lock (State)
+                            StepMarches(link, avatar);
+                    }
+                    catch (Exception e) when (e is ObjectDisposedException || e is System.Net.Sockets.SocketException || e is System.IO.IOException)
+                    {
+                        lock (m_MarchClocks)
+                            m_MarchClocks.Remove(link);
+                        clock.Dispose();
+                    }
+                }, null, 500, 500);
+                m_MarchClocks[link] = clock;
+            }
+        }
+
+        void StepMarches(GameLink link, Avatar avatar)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            foreach (March march in avatar.Marches.Where(m => m.ArriveTime <= now).ToList())
+            {
+                if (march.State == (int)WAR_STATE.LEAVE)
+                    Arrive(link, avatar, march, now);
+                else if (march.State == (int)WAR_STATE.RETURN)
+                    ComeHome(link, avatar, march);
+            }
+        }
+
+        /// <summary>The march reaches its target, is resolved, and turns for home.</summary>
+        void Arrive(GameLink link, Avatar avatar, March march, long now)
+        {
+            WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == march.TargetID);
+            march.State = (int)WAR_STATE.BATTLE;
+            link.Send(ePACKET_ID.GS_WORLDMAP_BATTLE_START_NFY, new GS_WORLDMAP_BATTLE_START_NFY { result = WORLD_OK, battle_info = BattleInfo(avatar, march) });
+
+            GS_WORLDMAP_BATTLE_RESULT_NFY result = new GS_WORLDMAP_BATTLE_RESULT_NFY { is_attacker = 1, general_id = march.GeneralID };
+            if (target != null)
+            {
+                result.enemy_info.unit_type = target.Type;
+                result.enemy_info.mon_id = target.ID;
+                result.enemy_info.mon_level = target.Level;
+                if (target.Type == (int)eWORLDMAP_UNIT_TYPE.USER_RESOURCE)
+                    Gather(march, target);
+                else if (target.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER)
+                    FightMonster(march, target);
+            }
+            result.win = (byte)(march.Won ? 1 : 0);
+            link.Send(ePACKET_ID.GS_WORLDMAP_BATTLE_RESULT_NFY, result);
+            Log("avatar {0}'s march {1} at unit {2}: {3}, carries {4} of item {5}, soldiers left {6}", avatar.CID, march.WarID, march.TargetID,
+                march.Won ? "won" : "lost", march.LoadNum, march.LoadUnique, march.Soldiers.Values.Sum());
+
+            march.State = (int)WAR_STATE.RETURN;
+            march.StartTime = now;
+            march.ArriveTime = now + MoveSeconds(march);
+            State.Save();
+            SendWarList(link, avatar);
+        }
+
+        /// <summary>A resource tile gives what the soldiers carry, up to what it holds; an emptied tile leaves the map.</summary>
+        void Gather(March march, WorldUnit tile)
+        {
+            Dictionary<int, SoldierStats> stats = SoldierTable();
+            long carry = march.Soldiers.Sum(k => (long)k.Value * (stats.TryGetValue(k.Key, out SoldierStats st) ? st.Loadage : 0));
+            march.LoadNum = Math.Min(carry, tile.Amount);
+            march.LoadUnique = ResourceItem(tile.ResourceType);
+            march.Won = march.LoadNum > 0;
+            tile.Amount -= (int)march.LoadNum;
+            if (tile.Amount <= 0)
+                State.World.Units.Remove(tile);
+        }
+
+        /// <summary>The item a resource kind is kept as (Plugin_Common.get_resource_itemunique: rice, wood, copper, iron).</summary>
+        static long ResourceItem(int resourceType) => resourceType switch
+        {
+            0 => 600001,
+            1 => 600011,
+            2 => 600021,
+            3 => 600031,
+            _ => 0,
+        };
+
+        /// <summary>
+        /// The march against the monster's soldiers (its world_monster row's group in
+        /// monster_soldier_detail, less those it has lost before): the stronger side wins, each loses
+        /// soldiers in the ratio of the other's strength to its own; a beaten monster leaves the map.
+        /// </summary>
+        void FightMonster(March march, WorldUnit monster)
+        {
+            Dictionary<int, SoldierStats> stats = SoldierTable();
+            long Strength(IEnumerable<KeyValuePair<int, int>> side) => side.Sum(k => (long)k.Value * (stats.TryGetValue(k.Key, out SoldierStats st) ? Math.Max(st.Strength, 1) : 1));
+
+            WORLD_MONSTER row = WorldTable<WORLD_MONSTER>("world/world_monster").FirstOrDefault(m => m.MonsterUnique == monster.Unique);
+            Dictionary<int, int> enemy = WorldTable<MONSTER_SOLDIER_DETAIL>("world/monster_soldier_detail")
+                .Where(d => row != null && d.GroupIDX == row.group_mon).GroupBy(d => d.SolKInd).ToDictionary(g => g.Key, g => g.Sum(d => d.Solnum_Max));
+            if (monster.Amount > 0)
+                enemy = Scale(enemy, monster.Amount);
+            long mine = Strength(march.Soldiers), theirs = Strength(enemy);
+            march.Won = mine > theirs;
+            march.Soldiers = Lose(march.Soldiers, mine == 0 ? 1.0 : Math.Min(1.0, (double)theirs / mine));
+            Dictionary<int, int> left = Lose(enemy, theirs == 0 ? 1.0 : Math.Min(1.0, (double)mine / theirs));
+            if (march.Won)
+            {
+                State.World.Units.Remove(monster);
+                march.LoadUnique = ResourceItem(0);
+                march.LoadNum = monster.Level * 100L;
+            }
+            else
+                monster.Amount = Math.Max(left.Values.Sum(), 1);
+        }
+
+        static Dictionary<int, int> Lose(Dictionary<int, int> side, double share) =>
+            side.ToDictionary(k => k.Key, k => k.Value - (int)Math.Ceiling(k.Value * share));
+
+        /// <summary>A side cut down to the given number of soldiers, each kind in its share.</summary>
+        static Dictionary<int, int> Scale(Dictionary<int, int> side, int total)
+        {
+            int all = side.Values.Sum();
+            return all <= total ? side : side.ToDictionary(k => k.Key, k => (int)((long)k.Value * total / all));
+        }
+
+        /// <summary>The march is home: its load joins the avatar's items, and the client hears of both.</summary>
+        void ComeHome(GameLink link, Avatar avatar, March march)
+        {
+            avatar.Marches.Remove(march);
+            march.State = (int)WAR_STATE.BATTLE_END;
+            if (march.LoadUnique != 0 && march.LoadNum > 0)
+                AddItem(avatar, march.LoadUnique, (int)march.LoadNum);
+            State.Save();
+            Log("avatar {0}'s march {1} is home with {2} of item {3}", avatar.CID, march.WarID, march.LoadNum, march.LoadUnique);
+            link.Send(ePACKET_ID.GS_WAR_RETURN_COMPLETE_NFY, new GS_WAR_RETURN_COMPLETE_NFY { result = WORLD_OK, battle_info = BattleInfo(avatar, march) });
+            link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK }, avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
+            SendWarList(link, avatar);
+        }
     }
 }

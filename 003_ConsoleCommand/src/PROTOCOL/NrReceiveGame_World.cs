@@ -7,7 +7,8 @@ namespace PROTOCOL
     /// encrypt key a fresh connection is greeted with (answered with the world login, or taken by
     /// a relogin that waits for it), the login, the account's character list, the connect to the
     /// game server, and the making and deleting of characters. Then the world map's: the avatar's
-    /// territories at login (its castle's place), the units around a place on the map, one unit.
+    /// territories at login (its castle's place), the units around a place on the map, one unit,
+    /// and the avatar's marches: set out, listed, at their target, their result, home again.
     /// </summary>
     internal partial class NrReceiveGame
     {
@@ -289,6 +290,68 @@ namespace PROTOCOL
             World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
             if (dlg != null)
                 dlg.DrawUnit(info, true);
+        }
+
+        /// <summary>
+        /// A march set out (WarManager draws it on the map); a refused one shows the code's message
+        /// of its result.
+        /// </summary>
+        public static void GS_WAR_START_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WAR_START_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WAR_START_ACK>();
+            if (packet.result != 0)
+            {
+                NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)packet.result, 0, 0, 0);
+                return;
+            }
+            NrTSingleton<WarManager>.Instance.Set(packet.battle_info);
+        }
+
+        /// <summary>The avatar's marches, count records after the head; one no longer listed has ended.</summary>
+        public static void GS_WAR_LIST_NFY(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WAR_LIST_NFY packet = kDeserializePacket.GetPacket<GAME.GS_WAR_LIST_NFY>();
+            System.Collections.Generic.List<long> listed = new System.Collections.Generic.List<long>();
+            for (int i = 0; i < packet.count; i++)
+            {
+                Protocol.Plugin.Define.BATTLE_INFO info = kDeserializePacket.GetPacket<Protocol.Plugin.Define.BATTLE_INFO>();
+                if (info == null)
+                    break;
+                listed.Add(info.war_id);
+                NrTSingleton<WarManager>.Instance.Set(info);
+            }
+            foreach (MyWarInfoClient war in NrTSingleton<WarManager>.Instance.GetWarListArray())
+            {
+                if (!listed.Contains(war.battle_info.war_id))
+                    NrTSingleton<WarManager>.Instance.Remove(war.battle_info.war_id);
+            }
+        }
+
+        /// <summary>A march has reached its target and fights there.</summary>
+        public static void GS_WORLDMAP_BATTLE_START_NFY(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WORLDMAP_BATTLE_START_NFY packet = kDeserializePacket.GetPacket<GAME.GS_WORLDMAP_BATTLE_START_NFY>();
+            if (packet.result == 0)
+                NrTSingleton<WarManager>.Instance.Set(packet.battle_info);
+        }
+
+        /// <summary>The fight of a march is over: the map shows its target's state again.</summary>
+        public static void GS_WORLDMAP_BATTLE_RESULT_NFY(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WORLDMAP_BATTLE_RESULT_NFY packet = kDeserializePacket.GetPacket<GAME.GS_WORLDMAP_BATTLE_RESULT_NFY>();
+            TsLog.Log("[World] battle of general {0} with unit {1} (type {2}, level {3}): {4}", packet.general_id, packet.enemy_info.mon_id,
+                packet.enemy_info.unit_type, packet.enemy_info.mon_level, packet.win != 0 ? "won" : "lost");
+            World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
+            if (dlg != null)
+                dlg.RefreshCurCell();
+        }
+
+        /// <summary>A march is home: it leaves the march list.</summary>
+        public static void GS_WAR_RETURN_COMPLETE_NFY(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WAR_RETURN_COMPLETE_NFY packet = kDeserializePacket.GetPacket<GAME.GS_WAR_RETURN_COMPLETE_NFY>();
+            if (packet.result == 0)
+                NrTSingleton<WarManager>.Instance.Remove(packet.battle_info.war_id);
         }
     }
 }
