@@ -4,16 +4,15 @@
 // (world/world_resource_detail: kind, level, amount; world/world_monster: the monsters), on the
 // free cells nearest the castle. The units around the place the client asks about are answered
 // from that state.
-// The marches: a march sets out from the
-// avatar's castle with one of its generals and the soldiers it is given; it takes, each way, the
-// cells between castle and target times the slowest of its soldier kinds' move speed
-// (soldier/soldier_detail, at least a second a cell). On arriving it is resolved from the state and
-// the tables: a resource tile is gathered (what its soldiers carry, soldier_detail's loadage, up to
-// what the tile holds), a monster is fought (each side's strength the sum over its soldiers of
-// attack, defence and HP from soldier_detail, the monster's soldiers from monster_soldier_detail;
-// the stronger side wins and each side loses its soldiers in the ratio of the other's strength to
-// its own). Coming home it hands its load to the avatar's items. A clock of the connection pushes
-// each step when its time has come.
+// The marches: a march sets out from the avatar's castle with one of its generals and the
+// soldiers it is given; it takes, each way, the cells between castle and target times the slowest
+// of its soldier kinds' move speed (soldier/soldier_detail, at least a second a cell). On arriving
+// it is resolved from the state and the tables: a resource tile is gathered (what its soldiers
+// carry, soldier_detail's loadage, up to what the tile holds), a monster is fought (each side's
+// strength the sum over its soldiers of attack, defence and HP from soldier_detail, the monster's
+// soldiers from monster_soldier_detail; the stronger side wins and each side loses its soldiers in
+// the ratio of the other's strength to its own). Coming home it hands its load to the avatar's
+// items. A clock of the connection pushes each step when its time has come.
 using System;
 using System.Collections.Generic;
 using System.IO;
