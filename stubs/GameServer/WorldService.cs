@@ -66,6 +66,7 @@ namespace GameServer
             OnAvatar();
             OnBattle();
             OnSystem();
+            OnWorld();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -296,6 +297,7 @@ namespace GameServer
             SendGuildInfo(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendGenerals(link, s.Avatar);
+            SendWorld(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
