@@ -18,19 +18,22 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
     }
 
+    /// <summary>A clip's state in its Animation; a copy of the Animation (Instantiate) gets copies of its states.</summary>
+    [Serializable]
     public sealed class AnimationState
     {
+        AnimationState() { }
         internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; wrapMode = clip.wrapMode; }
-        public AnimationClip clip { get; }
-        public string name { get; set; }
-        public bool enabled { get; set; }
-        public float weight { get; set; }
-        public float time { get; set; }
+        [field: SerializeField] public AnimationClip clip { get; private set; }
+        [field: SerializeField] public string name { get; set; }
+        [field: SerializeField] public bool enabled { get; set; }
+        [field: SerializeField] public float weight { get; set; }
+        [field: SerializeField] public float time { get; set; }
         public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
-        public float speed { get; set; } = 1f;
+        [field: SerializeField] public float speed { get; set; } = 1f;
         public float length => clip.length;
-        public int layer { get; set; }
-        public WrapMode wrapMode { get; set; }
+        [field: SerializeField] public int layer { get; set; }
+        [field: SerializeField] public WrapMode wrapMode { get; set; }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -40,6 +43,13 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
+
+        /// <summary>The clips as the engine keeps them (a prefab lists them: "clips += PATH"), each with its state by the clip's name.</summary>
+        internal AnimationClip[] clips
+        {
+            get => m_States.ConvertAll(s => s.clip).ToArray();
+            set { foreach (var c in value) if (c != null && this[c.name] == null) AddClip(c, c.name); }
+        }
 
         public AnimationState this[string name] => m_States.Find(s => s.name == name);
         public int GetClipCount() => m_States.Count;

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's Instantiate: a deep copy of the object tree (objects, their
 // transforms, components and their serialized fields). References to objects inside the copied tree
 // point at the copies; others are kept. Arrays, lists and [Serializable] classes are copied; the
-// fields of the engine's own components are copied whole, those of scripts as the engine serializes
-// them (public or [SerializeField], not [NonSerialized]). The copies' Awake/OnEnable run at once.
+// fields of the engine's own components are copied whole (but for what they mark [NonSerialized]),
+// those of scripts as the engine serializes them (public or [SerializeField], not [NonSerialized]).
+// The copies' Awake/OnEnable run at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -78,13 +79,13 @@ namespace UnityEngine
                 bool engineType = type.Assembly == s_Engine;
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!engineType && !Serialized(f)) continue;
+                    if (f.IsNotSerialized || (!engineType && !Serialized(f))) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
                 }
             }
         }
 
-        static bool Serialized(FieldInfo f)
+        internal static bool Serialized(FieldInfo f)
         {
             if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
@@ -113,7 +114,7 @@ namespace UnityEngine
                 foreach (var item in (IList)value) list.Add(CopyValue(item, map, depth + 1));
                 return list;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (SerializableClass(type))
             {
                 object copy = Activator.CreateInstance(type, true);
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType)
@@ -123,6 +124,10 @@ namespace UnityEngine
             }
             return value;
         }
+
+        /// <summary>A [Serializable] class that the engine makes and copies field by field (one with a constructor without arguments).</summary>
+        internal static bool SerializableClass(Type type) =>
+            type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 

@@ -1,5 +1,6 @@
 // Stand-in for the rest of the Unity engine's names the game uses: AssetBundle (the engine's bundle
-// format is not read: a bundle holds its bytes and finds no asset in them), ScriptableObject,
+// format is not read: a bundle file here is the text of one prefab in the format of PrefabReader.cs,
+// which is its main asset, read once; other bytes hold no asset), ScriptableObject,
 // JsonUtility, ParticleSystem (keeps its state, emits nothing), the Android bridge (there is no Java
 // side: calls return defaults), UnityException, Social (no one is signed in) and the namespaces
 // UnityEngine.SceneManagement, UnityEngine.UI and UnityEngineInternal.
@@ -23,7 +24,19 @@ namespace UnityEngine
         internal static AssetBundle FromBytes(string name, byte[] bytes) => new AssetBundle { name = name, m_Bytes = bytes };
         public static AssetBundle LoadFromFile(string path) => System.IO.File.Exists(path) ? FromBytes(path, System.IO.File.ReadAllBytes(path)) : null;
         public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(string.Empty, binary);
-        public Object mainAsset => null;
+        GameObject m_MainAsset;
+        public Object mainAsset
+        {
+            get
+            {
+                if (m_MainAsset is null && m_Bytes.Length > 0)
+                {
+                    try { m_MainAsset = PrefabReader.Read(Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF').Split('\n'), System.IO.Path.GetFileName(name)); }
+                    catch (FormatException e) { Debug.LogWarning("AssetBundle " + name + ": " + e.Message); return null; }
+                }
+                return m_MainAsset;
+            }
+        }
         public bool Contains(string name) => false;
         public Object LoadAsset(string name) => null;
         public Object LoadAsset(string name, Type type) => null;

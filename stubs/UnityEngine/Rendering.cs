@@ -318,15 +318,30 @@ namespace UnityEngine
         public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
+    /// <summary>
+    /// As in the engine, material and materials hand out this renderer's own copies of the shared
+    /// materials, made on first use (so that a setting made through one renderer leaves the others
+    /// that share the material, and the copies of a prefab, as they were); sharedMaterial(s) hand out
+    /// the shared ones.
+    /// </summary>
     public class Renderer : Component
     {
         Material[] m_Materials = new Material[0];
+        [NonSerialized] Material[] m_Own;
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = value ?? new Material[0]; }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
+        public Material material { get { Material[] own = Own(); return own.Length > 0 ? own[0] : null; } set => m_Materials = new[] { value }; }
+        public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
+        public Material[] materials { get => (Material[])Own().Clone(); set => m_Materials = value ?? new Material[0]; }
+        public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = value ?? new Material[0]; }
+
+        Material[] Own()
+        {
+            if (m_Own != null && m_Own.Length == m_Materials.Length && Array.TrueForAll(m_Materials, m => m == null || Array.IndexOf(m_Own, m) >= 0)) return m_Materials;
+            m_Materials = Array.ConvertAll(m_Materials, m => m == null || (m_Own != null && Array.IndexOf(m_Own, m) >= 0) ? m : new Material(m) { name = m.name + " (Instance)" });
+            m_Own = (Material[])m_Materials.Clone();
+            return m_Materials;
+        }
         public bool castShadows { get; set; }
         public bool receiveShadows { get; set; }
         public UnityEngine.Rendering.ShadowCastingMode shadowCastingMode { get; set; }

@@ -2,7 +2,9 @@
 // files under <Application.dataPath>/Resources, found by their path without the extension (letter
 // case ignored): .prefab gives a GameObject (read by PrefabReader.cs), .txt/.bytes/.xml/.json/.csv a
 // TextAsset, .png/.jpg a Texture2D, .wav/.ogg/.mp3 an AudioClip, .mat a Material (a text file whose
-// line "shader = NAME" names its shader). A path with no file gives null.
+// line "shader = NAME" names its shader and whose other lines set its properties), .anim an
+// AnimationClip (a text file whose lines set its length and wrapMode, the art left out). A path with
+// no file gives null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +32,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly string[] s_Extensions = { ".prefab", ".txt", ".bytes", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".ogg", ".mp3", ".mat" };
+        static readonly string[] s_Extensions = { ".prefab", ".txt", ".bytes", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".png", ".jpg", ".jpeg", ".tga", ".wav", ".ogg", ".mp3", ".mat", ".anim" };
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
         internal static string Folder => Path.Combine(Application.dataPath, "Resources");
@@ -116,6 +118,7 @@ namespace UnityEngine
                     case ".png": case ".jpg": case ".jpeg": case ".tga": asset = Texture2D.FromFile(file); break;
                     case ".wav": case ".ogg": case ".mp3": asset = new AudioClip(); break;
                     case ".mat": asset = ReadMaterial(file); break;
+                    case ".anim": asset = ReadClip(file); break;
                     case ".txt": case ".bytes": case ".xml": case ".json": case ".csv": case ".htm": case ".html": case ".yaml":
                         asset = new TextAsset(File.ReadAllBytes(file)); break;
                     default: return null;
@@ -127,18 +130,49 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A .mat file: the material of the shader its "shader = NAME" line names (lines starting with # are comments).</summary>
-        static Material ReadMaterial(string file)
+        /// <summary>An .anim file: a clip whose "length = SECONDS" and "wrapMode = MODE" lines are read (# starts a comment).</summary>
+        static AnimationClip ReadClip(string file)
         {
-            string shader = null;
+            var clip = new AnimationClip();
             foreach (var raw in File.ReadAllLines(file))
             {
                 string line = raw.Trim();
                 int eq = line.IndexOf('=');
                 if (line.StartsWith("#") || eq < 0) continue;
-                if (line.Substring(0, eq).Trim() == "shader") shader = line.Substring(eq + 1).Trim();
+                string name = line.Substring(0, eq).Trim(), value = line.Substring(eq + 1).Trim();
+                if (name == "length") clip.length = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                else if (name == "wrapMode") clip.wrapMode = (WrapMode)Enum.Parse(typeof(WrapMode), value, true);
             }
-            return new Material(Shader.Find(shader ?? string.Empty));
+            return clip;
+        }
+
+        /// <summary>
+        /// A .mat file: the material of the shader its "shader = NAME" line names, with the values of
+        /// its property lines ("_TintColor = 0.5 0.5 0.5 0.5": three or four numbers a colour, one a
+        /// float); lines starting with # are comments.
+        /// </summary>
+        static Material ReadMaterial(string file)
+        {
+            string shader = null;
+            var properties = new List<KeyValuePair<string, float[]>>();
+            foreach (var raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.StartsWith("#") || eq < 0) continue;
+                string name = line.Substring(0, eq).Trim();
+                if (name == "shader") { shader = line.Substring(eq + 1).Trim(); continue; }
+                string[] parts = line.Substring(eq + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                properties.Add(new KeyValuePair<string, float[]>(name, Array.ConvertAll(parts, p => float.Parse(p, System.Globalization.CultureInfo.InvariantCulture))));
+            }
+            var material = new Material(Shader.Find(shader ?? string.Empty));
+            foreach (var p in properties)
+            {
+                float[] v = p.Value;
+                if (v.Length == 1) material.SetFloat(p.Key, v[0]);
+                else if (v.Length >= 3) material.SetColor(p.Key, new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f));
+            }
+            return material;
         }
     }
 }
