@@ -3,7 +3,9 @@
 // name, kind (the control's class) and text. Controls inside a control (a list's rows, a row's
 // labels, a button's label) are indented under it. Windows are the outermost NGUI panels (UIMgr's
 // forms) and EZ GUI panels (FormsManager's windows); hidden objects and controls are left out, and
-// so is plain art (EZ GUI DrawTextures, NGUI sprites and textures that take no clicks).
+// so is plain art (EZ GUI DrawTextures, NGUI sprites and textures that take no clicks). Then the
+// shown effects made by key (BaseEffectManager's objects, named by their key): each under its holder
+// (the object's path), with the scripts its bundle's copy runs, and the particles emitters let go.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +32,28 @@ public static class PlayerScreen
             output.WriteLine($"window {window.name}{(ez != null && ez.form != null ? " (" + ez.form.GetType().Name + ")" : "")}");
             foreach (Transform child in window.transform) Controls(child.gameObject, "  ", output);
         }
+        Effects(output);
     }
+
+    static void Effects(TextWriter output)
+    {
+        var lines = new List<string>();
+        int particles = 0;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.parent != null && t.parent.name == "__effectInstant") particles++;
+            if (t.parent == null || NrTSingleton<NrEffectPFUnitManager>.Instance.GetBase(t.name) == null) continue;
+            var scripts = new SortedSet<string>();
+            foreach (Transform loaded in t)
+                if (loaded.name.EndsWith("(Clone)"))
+                    foreach (MonoBehaviour c in loaded.GetComponentsInChildren<MonoBehaviour>()) scripts.Add(c.GetType().Name);
+            if (scripts.Count > 0) lines.Add($"effect {t.name} under {PathOf(t.parent)} [{string.Join(", ", scripts)}]");
+        }
+        output.WriteLine($"look: {lines.Count} effects, {particles} particles");
+        foreach (string line in lines) output.WriteLine(line);
+    }
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
     static bool IsWindow(GameObject go) => go.GetComponent<UIPanel>() != null || go.GetComponent<UIPanelBase>() != null;
 
