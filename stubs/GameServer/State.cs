@@ -30,6 +30,8 @@ namespace GameServer
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>The push options the options window last sent (System_Config_Dlg.PushOption: 1 on), none until then.</summary>
+        public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
     }
@@ -223,6 +225,16 @@ namespace GameServer
         public int SessionKey { get; set; }
         public long LastCID { get; set; }
         public List<Avatar> Avatars { get; set; } = new List<Avatar>();
+        /// <summary>The account's second password, empty while none is set.</summary>
+        public string SecondPass { get; set; } = string.Empty;
+        /// <summary>The key of the sign-in (AuthKey) in which the second password was last entered (or set).</summary>
+        public string SecondPassSignIn { get; set; } = string.Empty;
+        /// <summary>The phone the last code for setting the second password was sent to, the code and its end (unix seconds).</summary>
+        public string AccreditPhone { get; set; } = string.Empty;
+        public string AccreditCode { get; set; } = string.Empty;
+        public long AccreditUntil { get; set; }
+        /// <summary>The one-time key the customer centre's address was last given with.</summary>
+        public string WebOtp { get; set; } = string.Empty;
     }
 
     public class State
