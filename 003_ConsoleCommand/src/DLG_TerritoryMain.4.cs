@@ -343,10 +343,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	{
 		if (active)
 		{
-			// Effects are created only on the castle wall scene, only once the fire end time has
+			// Effects are created only in the territory scene, only once the fire end time has
 			// passed, and only while the list is empty. The empty check stops repeated calls from
 			// stacking duplicate effects.
-			if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.CASTLE_WALL
+			if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.TERRITORY
 			    && false == (NrTSingleton<UserData>.Instance.CastleWall.GetFireEndTime() >= Plugin_Common.GetCurTime())
 			    && backGroundEffect.Count == 0)
 			{
