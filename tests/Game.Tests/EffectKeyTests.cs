@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class EffectKeyTests
+    {
+        static string DataRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.csproj")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "Assets");
+        }
+
+        /// <summary>One frame of the player loop and of the game's per-frame updates, as Main runs them.</summary>
+        static void Frame()
+        {
+            PlayerLoopHost.RunFrame(0.1f);
+            NrTSingleton<NrUpdaeProcessor>.Instance.MainUpdate();
+        }
+
+        /// <summary>
+        /// The manager's rules by key, over the shipped effect table: a key the table lacks makes
+        /// nothing; an instant effect is found by its own key until it is removed, and the key
+        /// then makes a new one; DeleteEffect ends every effect of a table key (one a pass), and
+        /// leaves the others running.
+        /// </summary>
+        [Fact]
+        public void EffectsAreMadeFoundAndEndedByTheirKeys()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = DataRoot();
+            NrGlobalReference.Instance.localWWW = true;
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot() + "/");
+            BASE_EFFECT_UNIT_Manager table = BASE_EFFECT_UNIT_Manager.GetInstance();
+            Assert.True(table.LoadFromVALDATEC(table.m_strFilePath));
+            BaseEffectManager manager = BaseEffectManager.GetInstance();
+            var cell = new GameObject("cell");
+
+            Assert.Null(manager.CreateUnit(cell, "no_such_effect"));
+
+            BaseEffect research = manager.MakeInstantEffect("research", "Fx_Research_btn", cell, float.PositiveInfinity, Vector3.zero);
+            Assert.True(manager.ContainsInstantEffectKey("research"));
+            manager.RemoveInstantEffect("research");
+            Frame();
+            Assert.False(manager.ContainsInstantEffectKey("research"));
+            Assert.False(research.IsActive());
+            Assert.NotNull(manager.MakeInstantEffect("research", "Fx_Research_btn", cell, float.PositiveInfinity, Vector3.zero));
+
+            BaseEffect zzz1 = manager.CreateUnit(cell, "Fx_Zzz", float.PositiveInfinity);
+            BaseEffect zzz2 = manager.CreateUnit(cell, "Fx_Zzz", float.PositiveInfinity);
+            BaseEffect water = manager.CreateUnit(cell, "fx_BG_water", float.PositiveInfinity);
+            manager.DeleteEffect("Fx_Zzz");
+            Frame();
+            Frame();
+            Assert.False(zzz1.IsActive());
+            Assert.False(zzz2.IsActive());
+            Assert.True(water.IsActive());
+            Assert.True(manager.ContainsInstantEffectKey("research"));
+            manager.Clear();
+        }
+    }
+}
