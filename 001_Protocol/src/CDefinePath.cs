@@ -112,6 +112,7 @@ public static class CDefinePath
 	public static string s_strItemRankInfoURL			= ms_strCustomSerializeDir + "Item/item_rank_info";
 	public static string s_strItemPieceURL				= ms_strCustomSerializeDir + "Item/item_piece";
 	public static string s_steItemMergeCostURL			= ms_strCustomSerializeDir + "Item/item_merge_cost";
+	public static string s_strItemSellURL				= ms_strCustomSerializeDir + "Item/item_sell";
 	public static string s_strEmperorMailURL			= ms_strCustomSerializeDir + "Mail/Emperor_Mail_detail";
 	public static string s_strItemExpURL				= ms_strCustomSerializeDir + "Item/item_exp";
 	public static string s_strItemOptionInfoURL			= ms_strCustomSerializeDir + "Item/item_option_info";

@@ -258,12 +258,14 @@ public static class Plugin_Item
         MAX_POSTYPE,
         // The slot-table names Common_Item's GetItem/SetItem switch on and index s_caItem[19, 700]
         // with: one each for the 13 bags GetPosType fills (1..8, 14..18), so every bag reads back.
-        INVENTORY = INVEN_NORMAL,
+        // INVENTORY is the bag of the equipment not worn (the bag GetPosType gives weapons and
+        // armour), which equipping, taking off and the forge move and look up.
+        INVENTORY = INVEN_EQUIPPED,
         // The inventory window's tabs (tab index + 1), read as the bags they show.
         POS_INVENTORY = INVEN_NORMAL,
         POS_EQUIPMENT = INVEN_EQUIPPED,
         POS_PIECE = INVEN_PIECE,
-        EQUIP = INVEN_EQUIPPED,
+        EQUIP = INVEN_NORMAL,
         QUICKSLOT = INVEN_RICE,
         WAREHOUSE = INVEN_WOOD,
         USERINFO = INVEN_COPPER,

@@ -1,8 +1,13 @@
 using static Plugin_Item;
 
 /// <summary>
-/// An item's tooltip: its icon, name, count and description. For an item the player holds the
-/// use button can be offered; the tooltip follows the held count and closes when none is left.
+/// An item's tooltip: its icon, name, count and description. For an item the player holds it
+/// leads on to what can be done with it: the use button opens the item's window
+/// (Common_Item.Show_Item_Select: use and delete, or for equipment sell and equip on a general,
+/// or take off and change for equipment worn) in its place, and for equipment the upgrade window while it is
+/// below its table's top level (Is_UpGrade) and the merge window once it is there (Is_Enhance: the
+/// mark the inventory puts on such an item), which look for the tooltip as they show. The tooltip
+/// follows the item held and closes when it is gone.
 /// </summary>
 public class Inventory_Tooltip_Dlg : Form
 {
@@ -11,6 +16,8 @@ public class Inventory_Tooltip_Dlg : Form
 	private UILabel m_La_ItemNum;
 	private UILabel m_La_Tooltip;
 	private UITextButton m_BT_Use;
+	private UITextButton m_BT_Upgrade;
+	private UITextButton m_BT_Merge;
 	private GameItem m_Item;
 	private long m_lItemUnique;
 
@@ -22,6 +29,10 @@ public class Inventory_Tooltip_Dlg : Form
 		m_La_Tooltip = GetControl<UILabel>("La_Tooltip");
 		m_BT_Use = GetControl<UITextButton>("BT_Use");
 		m_BT_Use.Click = OnClickUse;
+		m_BT_Upgrade = GetControl<UITextButton>("BT_Upgrade");
+		m_BT_Upgrade.Click = OnClickUpgrade;
+		m_BT_Merge = GetControl<UITextButton>("BT_Merge");
+		m_BT_Merge.Click = OnClickMerge;
 		SetCloseButton(GetControl<UITextButton>("BT_Close"));
 	}
 
@@ -43,7 +54,7 @@ public class Inventory_Tooltip_Dlg : Form
 	}
 
 	/// <summary>
-	/// The held item again after the inventory changed; closes when the player has none left.
+	/// The held item again after the inventory changed; closes when the player has it no more.
 	/// </summary>
 	public void RefreshItemInfo()
 	{
@@ -51,7 +62,7 @@ public class Inventory_Tooltip_Dlg : Form
 		{
 			return;
 		}
-		GameItem held = Common_Item.GetItem(m_Item.m_lUnique);
+		GameItem held = Common_Item.GetItem(m_Item.m_byPosType, m_Item.m_lID);
 		if (held == null || held.m_nNum <= 0)
 		{
 			base.Close();
@@ -64,18 +75,41 @@ public class Inventory_Tooltip_Dlg : Form
 	{
 		Item_Total_Manager itemManager = Item_Total_Manager.Get_Instance();
 		m_DT_Item.mainTexture = itemManager.Get_Item_Texture2D(m_lItemUnique);
-		m_La_ItemName.text = itemManager.GetItemNameByItemID(m_lItemUnique);
+		m_La_ItemName.text = (m_Item != null) ? itemManager.GetItemNameByItemID(m_Item) : itemManager.GetItemNameByItemID(m_lItemUnique);
 		m_La_ItemNum.text = (itemNum > 0) ? itemNum.ToString("n0") : string.Empty;
 		m_La_Tooltip.text = itemManager.Get_Tooltip(m_lItemUnique);
 		m_BT_Use.gameObject.SetActive(showButton);
+		bool equipment = showButton && Is_EquipItem(m_lItemUnique);
+		bool topLevel = equipment && m_Item.m_nLevel >= itemManager.GetItemMaxLevel(m_lItemUnique);
+		m_BT_Upgrade.gameObject.SetActive(equipment && !topLevel && itemManager.Is_UpGrade(m_lItemUnique));
+		m_BT_Merge.gameObject.SetActive(topLevel && itemManager.Is_Enhance(m_lItemUnique));
 	}
 
 	private void OnClickUse(UITextButton obj)
 	{
 		if (m_Item != null)
 		{
-			Common_Item.Item_Use(m_Item);
+			Common_Item.Show_Item_Select(m_Item, (m_Item.m_byPosType == (byte)E_ITEM_POSTYPE.GENERAL) ? Item_Select_Dlg.E_TYPE.E_EQUIP : Item_Select_Dlg.E_TYPE.E_SELL);
 		}
 		base.Close();
+	}
+
+	private void OnClickUpgrade(UITextButton obj)
+	{
+		Item_Upgrade_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Item_Upgrade_Dlg>(G_ID.ITEM_UPGRADE_DLG);
+		if (dlg != null && m_Item != null)
+		{
+			dlg.SetItem(m_Item);
+			dlg.SetInfo();
+		}
+	}
+
+	private void OnClickMerge(UITextButton obj)
+	{
+		Item_Merge_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Item_Merge_Dlg>(G_ID.ITEM_MERGE_DLG);
+		if (dlg != null)
+		{
+			dlg.SetItem(m_Item);
+		}
 	}
 }

@@ -301,7 +301,7 @@ public class Item_Merge_Dlg : Form
         }
 
         // 인벤토리에서 해당 아이템으로 합성가능한 아이템 얻기
-        Plugin_Item.GameItem[] item = Common_Item.GetMergeItems((int)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY,
+        Plugin_Item.GameItem[] item = Common_Item.GetMergeItems((int)Plugin_Item.E_ITEM_POSTYPE.INVENTORY,
             m_Item.m_lUnique,
             m_Item.m_lID,
             m_Item.m_shRank);

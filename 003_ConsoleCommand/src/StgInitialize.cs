@@ -309,6 +309,7 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         ti.Regist(new NrTable_Item_Piece(CDefinePath.s_strItemPieceURL));
         ti.Regist(new NrTable_Item_Rank(CDefinePath.s_strItemRankURL));
         ti.Regist(new NrTable_Item_Merge_Cost(CDefinePath.s_steItemMergeCostURL));
+        ti.Regist(new NrTable_Item_Sell(CDefinePath.s_strItemSellURL));
         ti.Regist(new NrTable_Item_Rank_Info(CDefinePath.s_strItemRankInfoURL));
 
         ti.Regist(new NrTable_EmperorMailManager(CDefinePath.s_strEmperorMailURL));

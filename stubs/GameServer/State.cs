@@ -30,6 +30,20 @@ namespace GameServer
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        public List<General> Generals { get; set; } = new List<General>();
+        /// <summary>The equipment being reinforced at the forge (Item.ID, 0: none) and when that work ends (unix seconds).</summary>
+        public long ReinforceItemID { get; set; }
+        public long ReinforceEnd { get; set; }
+    }
+
+    /// <summary>A general the avatar holds: its kind (charkind), level, grade and place in its line-up (0: none).</summary>
+    public class General
+    {
+        public long ID { get; set; }
+        public int Kind { get; set; }
+        public int Level { get; set; } = 1;
+        public int Grade { get; set; }
+        public int Position { get; set; }
     }
 
     /// <summary>
@@ -185,6 +199,7 @@ namespace GameServer
         public List<Guild> Guilds { get; set; } = new List<Guild>();
         public long NextBuildingID { get; set; } = 1;
         public long NextItemID { get; set; } = 1;
+        public long NextGeneralID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
 
         string m_File;

@@ -53,6 +53,7 @@ namespace GameServer
                 avatar.Buildings.Select(b => (object)BuildingInfo(b, now)).ToArray());
             link.Send(ePACKET_ID.GS_BUILDING_FIRSTENTER_NFY, new GS_BUILDING_FIRSTENTER_NFY { Cnt = avatar.EnteredBuildings.Count },
                 avatar.EnteredBuildings.Select(u => (object)new BUILDING_FIRSTENTER { buildingUnique = u }).ToArray());
+            SendGenerals(link, avatar);
             link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK },
                 avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
         }
@@ -73,26 +74,34 @@ namespace GameServer
                 }
                 avatar.Buildings.Add(new Building { ID = State.NextBuildingID++, Unique = kind.m_i32Index, Cell = cell.m_i32Cell_Index, Level = 1 });
             }
+            StartGenerals(avatar);
             foreach (KeyValuePair<long, int> item in m_Server.Config.NewAvatarItems)
                 AddItem(avatar, item.Key, item.Value);
             avatar.Started = true;
         }
 
-        /// <summary>Adds to the stack of that kind in its bag, or puts a new one in the bag's first free slot.</summary>
+        /// <summary>
+        /// Adds to the stack of that kind in its bag, or puts a new one in the bag's first free slot;
+        /// equipment does not stack (Plugin_Item.Is_Stack): each piece takes a slot of its own, at
+        /// the rank its table gives.
+        /// </summary>
         Item AddItem(Avatar avatar, long unique, int count)
         {
             byte bag = Plugin_Item.GetPosType(unique);
             Item item = avatar.Items.FirstOrDefault(i => i.Unique == unique && i.PosType == bag && i.GeneralID == 0);
-            if (item != null)
+            if (item != null && Plugin_Item.Is_Stack(unique))
             {
                 item.Count += count;
                 return item;
             }
-            short slot = 0;
-            while (avatar.Items.Any(i => i.PosType == bag && i.Pos == slot))
-                slot++;
-            item = new Item { ID = State.NextItemID++, Unique = unique, PosType = bag, Pos = slot, Count = count, Level = 1 };
-            avatar.Items.Add(item);
+            for (int n = Plugin_Item.Is_Stack(unique) ? 1 : count; n > 0; n--)
+            {
+                short slot = 0;
+                while (avatar.Items.Any(i => i.PosType == bag && i.Pos == slot))
+                    slot++;
+                item = new Item { ID = State.NextItemID++, Unique = unique, PosType = bag, Pos = slot, Count = Plugin_Item.Is_Stack(unique) ? count : 1, Level = 1, Rank = (short)(ItemTable(unique)?.m_Rank ?? 0) };
+                avatar.Items.Add(item);
+            }
             return item;
         }
 

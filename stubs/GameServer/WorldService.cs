@@ -63,6 +63,7 @@ namespace GameServer
             OnMail();
             OnGuild();
             OnAvatar();
+            OnItems();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>

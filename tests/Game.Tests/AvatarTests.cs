@@ -94,7 +94,8 @@ namespace Game.Tests
                     Assert.NotNull(Common_Building_Manager.Get_UserBuilding_byUnique(1700L));
                     Assert.NotEmpty(server.Config.NewAvatarItems);
                     foreach (KeyValuePair<long, int> item in server.Config.NewAvatarItems)
-                        Assert.Equal(item.Value, Common_Item.GetItemNum(item.Key));
+                        Assert.Equal(item.Value, Plugin_Item.Is_Stack(item.Key) ? Common_Item.GetItemNum(item.Key)
+                            : Common_Item.GetItems(Plugin_Item.GetPosType(item.Key)).Count(i => i.m_lUnique == item.Key));
                     Assert.Equal(1000, Common_Item.GetItemNum(MainTop_Dlg.GOLD_ITEM_UNIQUE));
                 }
                 finally
