@@ -155,7 +155,6 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.GUILD_ASSIST_INFO_DETAIL_DLG, "DLG_Guild_Assist_Info_Detail" },
 		{ G_ID.HOSPITALCURE_DLG, "UI_HospitalWindow" },
 		{ G_ID.HOSPITAL_WND, "UI_HospitalWindow" },
-		{ G_ID.INVENTORY_DLG, "Inventory_Dlg" },
 		{ G_ID.ITEM_BOX_ALL, "Item_Box_All_Dlg" },
 		{ G_ID.ITEM_COMPARE_MAIN_DLG, "Item_Select_Dlg" },
 		{ G_ID.ITEM_RANKUP_DLG, "Item_RankUp_Dlg" },

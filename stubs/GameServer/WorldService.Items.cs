@@ -6,8 +6,9 @@
 // in gold), deleted, upgraded with other equipment (item_exp's experience, item_rank's silver),
 // merged into a rank higher (item_merge_cost's silver) and reinforced at the forge (item_rank_info's
 // silver, item_reinforce's time). Each answer carries its result and then the items it changed,
-// a place left empty as a record of count 0. The avatar's generals (the one a new avatar starts
-// with: its own kind) are kept here too and sent on entering, before the items they wear.
+// a place left empty as a record of count 0. The avatar's generals (a new avatar's own and one of
+// each other kind general_info lists) are kept here too and sent on entering, before the items
+// they wear.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -193,11 +194,19 @@ namespace GameServer
             m_Notices.Add((int)ePACKET_ID.GS_CHECK_ITEM_REMAIN_TIME_NFY);
         }
 
-        /// <summary>What a new avatar's generals start with: the general of its own kind.</summary>
+        /// <summary>
+        /// What a new avatar's generals start with: its own, of its kind, under the id 0 the client
+        /// gives the player's own general (NrPersonBase.GetGeneralID before any other), and a general
+        /// of each other kind the general_info table lists.
+        /// </summary>
         void StartGenerals(Avatar avatar)
         {
-            if (avatar.Generals.Count == 0)
-                avatar.Generals.Add(new General { ID = State.NextGeneralID++, Kind = avatar.CharKind, Level = 1, Position = 1 });
+            if (avatar.Generals.Count > 0)
+                return;
+            avatar.Generals.Add(new General { ID = 0, Kind = avatar.CharKind, Level = 1, Position = 1 });
+            foreach (int kind in Table("char/general_info", row => { General_Info_Data info = new General_Info_Data(); info.SetData(row); return info.CHARKIND; })
+                .Where(k => k > 0 && k != avatar.CharKind).Distinct())
+                avatar.Generals.Add(new General { ID = State.NextGeneralID++, Kind = kind, Level = 1 });
         }
 
         /// <summary>The avatar's generals, as the client's GS_GENERALS_NFY reads them.</summary>

@@ -204,8 +204,13 @@ namespace UnityForms
 
         #region open / close
 
+        /// <summary>
+        /// Shows the window with its data as it is now (InitData), as the windows that set their
+        /// data and then show themselves expect.
+        /// </summary>
         public virtual void Show()
         {
+            InitData();
             if (InteractivePanel != null)
             {
                 InteractivePanel.gameObject.SetActive(true);
