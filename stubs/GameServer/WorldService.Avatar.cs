@@ -53,7 +53,7 @@ namespace GameServer
                 avatar.Buildings.Select(b => (object)BuildingInfo(b, now)).ToArray());
             link.Send(ePACKET_ID.GS_BUILDING_FIRSTENTER_NFY, new GS_BUILDING_FIRSTENTER_NFY { Cnt = avatar.EnteredBuildings.Count },
                 avatar.EnteredBuildings.Select(u => (object)new BUILDING_FIRSTENTER { buildingUnique = u }).ToArray());
-            SendGenerals(link, avatar);
+            SendOwnGeneral(link, avatar);
             link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK },
                 avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
         }
@@ -74,7 +74,6 @@ namespace GameServer
                 }
                 avatar.Buildings.Add(new Building { ID = State.NextBuildingID++, Unique = kind.m_i32Index, Cell = cell.m_i32Cell_Index, Level = 1 });
             }
-            StartGenerals(avatar);
             foreach (KeyValuePair<long, int> item in m_Server.Config.NewAvatarItems)
                 AddItem(avatar, item.Key, item.Value);
             avatar.Started = true;

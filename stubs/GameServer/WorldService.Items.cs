@@ -6,9 +6,8 @@
 // in gold), deleted, upgraded with other equipment (item_exp's experience, item_rank's silver),
 // merged into a rank higher (item_merge_cost's silver) and reinforced at the forge (item_rank_info's
 // silver, item_reinforce's time). Each answer carries its result and then the items it changed,
-// a place left empty as a record of count 0. The avatar's generals (a new avatar's own and one of
-// each other kind general_info lists) are kept here too and sent on entering, before the items
-// they wear.
+// a place left empty as a record of count 0. The player's own general (the avatar, general 0) is
+// sent on entering before the items, which are its.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -195,33 +194,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// What a new avatar's generals start with: its own, of its kind, under the id 0 the client
-        /// gives the player's own general (NrPersonBase.GetGeneralID before any other), and a general
-        /// of each other kind the general_info table lists.
+        /// The player's own general, which is the avatar itself (its kind and level) under the id 0
+        /// the client gives it (NrPersonBase.GetGeneralID before any other): the bags' items are its,
+        /// and equipment taken off comes back to it. Sent before the items, as the avatar's other
+        /// generals are, so that the items a general wears find it.
         /// </summary>
-        void StartGenerals(Avatar avatar)
+        void SendOwnGeneral(GameLink link, Avatar avatar)
         {
-            if (avatar.Generals.Count > 0)
-                return;
-            avatar.Generals.Add(new General { ID = 0, Kind = avatar.CharKind, Level = 1, Position = 1 });
-            foreach (int kind in Table("char/general_info", row => { General_Info_Data info = new General_Info_Data(); info.SetData(row); return info.CHARKIND; })
-                .Where(k => k > 0 && k != avatar.CharKind).Distinct())
-                avatar.Generals.Add(new General { ID = State.NextGeneralID++, Kind = kind, Level = 1 });
-        }
-
-        /// <summary>The avatar's generals, as the client's GS_GENERALS_NFY reads them.</summary>
-        void SendGenerals(GameLink link, Avatar avatar)
-        {
-            link.Send(ePACKET_ID.GS_GENERALS_NFY, new GS_GENERALS_NFY { Cnt = avatar.Generals.Count }, avatar.Generals.Select(g =>
-            {
-                NrGeneral.DB_General db = new NrGeneral.DB_General { m_lID = g.ID };
-                db.m_cGeneral.m_nCharKind = g.Kind;
-                db.m_cGeneral.m_byActive = 1;
-                db.m_cGeneral.m_shBattlePos = (short)g.Position;
-                db.m_cStats.m_nLevel = g.Level;
-                db.m_cStats.m_nGrade = g.Grade;
-                return (object)db;
-            }).ToArray());
+            link.Send(ePACKET_ID.GS_GENERALS_NFY, new GS_GENERALS_NFY { Cnt = 1 }, DBGeneral(new General { ID = 0, Kind = avatar.CharKind, Level = avatar.Level }));
         }
 
         /// <summary>
@@ -234,7 +214,7 @@ namespace GameServer
             if (item == null)
                 return false;
             bool toGeneral = to.m_byPosType == (byte)Plugin_Item.E_ITEM_POSTYPE.GENERAL;
-            if (toGeneral && (avatar.Generals.All(g => g.ID != to.m_lGeneralID) || to.m_shPosItem != (short)Plugin_Item.GetEquipmentPos(item.Unique)))
+            if (toGeneral && ((to.m_lGeneralID != 0 && GeneralsOf(avatar).All(g => g.ID != to.m_lGeneralID)) || to.m_shPosItem != (short)Plugin_Item.GetEquipmentPos(item.Unique)))
                 return false;
             if (!toGeneral && to.m_byPosType != Plugin_Item.GetPosType(item.Unique))
                 return false;
