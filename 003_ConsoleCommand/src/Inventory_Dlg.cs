@@ -133,7 +133,8 @@ public class Inventory_Dlg : Form
         SetShowLayer((int)E_InvenDLGLayer.ItemSortFilter, false);
         // Resets the view to the first tab each time the dialog is entered.
         m_TB_ToolBar.Clk_TabBtn(0);
-        Item_Draw(s_byPosType);
+        SetPosType(Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY);
+        Init();
     }
 
     public override void OnClose()

@@ -114,8 +114,45 @@ namespace Game.Tests
             return null;
         }
 
-        [Fact]
-        public void TheInventoryShowsTheAvatarsItemsFromTheWayIn()
+        /// <summary>The inventory opened at the tab, as the main menu's inventory row opens it.</summary>
+        static Inventory_Dlg OpenInventory(UIMgr ui, int tab)
+        {
+            Inventory_Dlg inventory = ui.Get<Inventory_Dlg>(G_ID.INVENTORY_DLG) ?? ui.Open<Inventory_Dlg>(G_ID.INVENTORY_DLG);
+            inventory.GetControl<UITabBar>("TB_ToolBar").Clk_TabBtn((uint)tab);
+            Settle();
+            return inventory;
+        }
+
+        /// <summary>The tooltip of the inventory's item, opened as a tap on its slot opens it.</summary>
+        static Inventory_Tooltip_Dlg Tooltip(UIMgr ui, int tab, Func<Plugin_Item.GameItem, bool> item)
+        {
+            UITextButton slot = Slot(OpenInventory(ui, tab), item);
+            Assert.NotNull(slot);
+            slot.SendMessage("OnClick");
+            Settle();
+            return ui.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
+        }
+
+        /// <summary>Clicks a button of the window, then each control named in the windows it opened.</summary>
+        static void Do(Form form, string button, params string[] then)
+        {
+            form.GetControl<UITextButton>(button).SendMessage("OnClick");
+            Settle();
+            foreach (string name in then)
+            {
+                Assert.True(PlayerInput.Click(name), "no control " + name);
+                Settle();
+            }
+        }
+
+        static bool Shown(string label, string text) =>
+            UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == label && l.gameObject.activeInHierarchy && l.text == text);
+
+        /// <summary>How many of the kind the bags hold.</summary>
+        static int Held(long unique) => Common_Item.GetItems(Plugin_Item.GetPosType(unique)).Where(i => i.m_lUnique == unique).Sum(i => i.m_nNum);
+
+        /// <summary>A new avatar entered (given what it starts with), the test's body run on it, and all closed after.</summary>
+        static void WithAvatar(Action<UIMgr, StandIn, Avatar> body)
         {
             UIMgr ui = SetUpUi();
             using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
@@ -124,28 +161,69 @@ namespace Game.Tests
                 {
                     Avatar avatar = NewAvatar(server, "Hero1");
                     Enter(server, avatar);
-                    Inventory_Dlg inventory = ui.Open<Inventory_Dlg>(G_ID.INVENTORY_DLG);
-                    Assert.NotNull(inventory);
-                    Settle();
-                    Assert.NotNull(Slot(inventory, i => i.m_lUnique == 900001L));
-                    Slot(inventory, i => i.m_lUnique == 700100L).SendMessage("OnClick");
-                    Settle();
-                    PlayerScreen.Look(Console.Out);
-                    Inventory_Tooltip_Dlg tooltip = ui.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
-                    tooltip.GetControl<UITextButton>("BT_Use").SendMessage("OnClick");
-                    Settle();
-                    PlayerScreen.Look(Console.Out);
-                    Assert.True(PlayerInput.Click("Button_Func_1"));
-                    Settle();
-                    PlayerScreen.Look(Console.Out);
-                    Assert.Equal(1000, Common_Item.GetItemNum(600041L));
+                    body(ui, server, avatar);
                 }
                 finally
                 {
+                    foreach (G_ID id in new[] { G_ID.ITEM_MERGE_DLG, G_ID.ITEMLIST_DLG, G_ID.ITEM_UPGRADE_DLG, G_ID.ITEM_UPGRADE_RESULT_DLG, G_ID.INVENTORY_TOOLTIP_DLG, G_ID.INVENTORY_DLG })
+                        ui.Get(id)?.Close();
+                    foreach (G_ID id in new[] { G_ID.ITEM_SELECT_DLG, G_ID.ITEM_SELL_DLG, G_ID.USE_BOXITEM_DLG, G_ID.eWINDOW_COM_GENERAL_LIST })
+                        NrTSingleton<FormsManager>.Instance.CloseForm(id);
                     BaseNet_Game.GetInstance().Quit();
                     Common_Item.ClearItem();
+                    PlayerLoopHost.Reset();
                 }
             }
+        }
+
+        /// <summary>
+        /// The inventory opens on the bag of the items the avatar starts with (a box, a silver
+        /// pouch, five nails); its equipment tab shows the weapons, a slot each at level 1.
+        /// </summary>
+        [Fact]
+        public void TheInventoryShowsTheAvatarsItemsFromTheWayIn()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                Inventory_Dlg inventory = OpenInventory(ui, 0);
+                Assert.Equal("Inventory", inventory.GetControl<UILabel>("LB_title").text);
+                Assert.NotNull(Slot(inventory, i => i.m_lUnique == 900001L));
+                Assert.NotNull(Slot(inventory, i => i.m_lUnique == 700100L));
+                Assert.NotNull(Slot(inventory, i => i.m_lUnique == 600101L && i.m_nNum == 5));
+                inventory = OpenInventory(ui, 1);
+                Assert.Equal(3, avatar.Items.Where(i => i.Unique == 1001L).Count(i => Slot(inventory, s => s.m_lID == i.ID) != null));
+                Assert.NotNull(Slot(inventory, i => i.m_lUnique == 1003L));
+                Assert.True(Shown("La_num0", "Lv.1"));
+            });
+        }
+
+        /// <summary>
+        /// The silver pouch used from its window gives its table's silver; the box opened adds what
+        /// it holds and is gone; both stay so at the next login.
+        /// </summary>
+        [Fact]
+        public void AnItemUsedAndABoxOpenedAddWhatTheyHoldAndStaySoAfterTheNextLogin()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                int spears = Held(1003L);
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 700100L), "BT_Use", "Button_Func_1");
+                Assert.Equal(1000, Held(600041L));
+                Assert.Equal(0, Held(700100L));
+
+                Slot(OpenInventory(ui, 0), i => i.m_lUnique == 900001L).SendMessage("OnClick");
+                Settle();
+                Assert.True(PlayerInput.Click("BT_Yes"));
+                Settle();
+                Assert.Equal(1500, Held(600041L));
+                Assert.Equal(spears + 1, Held(1003L));
+                Assert.Null(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.USE_BOXITEM_DLG));
+
+                Enter(server, avatar);
+                Assert.Equal(1500, Held(600041L));
+                Assert.Equal(0, Held(900001L));
+                Assert.Equal(spears + 1, Held(1003L));
+            });
         }
     }
 }
