@@ -225,5 +225,60 @@ namespace Game.Tests
                 Assert.Equal(spears + 1, Held(1003L));
             });
         }
+
+        /// <summary>
+        /// A sword equipped from its window on a general picked from the list goes onto that
+        /// general's weapon slot and out of the bag, in the game and the stand-in, and stays there
+        /// at the next login; taken off from its window, it comes back to the bag.
+        /// </summary>
+        [Fact]
+        public void AWeaponIsEquippedOnAGeneralAndTakenOff()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                GameServer.Item sword = avatar.Items.First(i => i.Unique == 1001L);
+                Do(Tooltip(ui, 1, i => i.m_lID == sword.ID), "BT_Use", "Button_Func_1", "NewListBox_General_Row0");
+                NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneralValue().First(g => g.GetItems().Length > 0);
+                Assert.Equal(sword.ID, general.GetItem((short)Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON).m_lID);
+                Assert.Null(Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, sword.ID));
+                Assert.Equal(general.GetGeneralID(), sword.GeneralID);
+
+                Enter(server, avatar);
+                general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(sword.GeneralID);
+                Plugin_Item.GameItem worn = general.GetItem((short)Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON);
+                Assert.Equal(sword.ID, worn.m_lID);
+
+                Common_Item.Show_Item_Select(worn, Item_Select_Dlg.E_TYPE.E_EQUIP);
+                Assert.True(PlayerInput.Click("Button_Func_0"));
+                Settle();
+                Assert.Null(general.GetItem((short)Plugin_Item.E_ITEM_EQUIP.EQUIP_WEAPON));
+                Assert.NotNull(Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, sword.ID));
+                Assert.Equal(0, sword.GeneralID);
+            });
+        }
+
+        /// <summary>
+        /// A spear sold from its window brings item_sell's price in gold; the nails deleted from
+        /// theirs (after the confirmation) are gone; both stay so at the next login.
+        /// </summary>
+        [Fact]
+        public void AnItemIsSoldForGoldAndOneDeleted()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                int gold = Held(700001L), spears = Held(1003L);
+                Do(Tooltip(ui, 1, i => i.m_lUnique == 1003L), "BT_Use", "Button_Func_0", "Button_Positive");
+                Assert.Equal(gold + 100, Held(700001L));
+                Assert.Equal(spears - 1, Held(1003L));
+
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 600101L), "BT_Use", "Button_Func_0", "Button_OK");
+                Assert.Equal(0, Held(600101L));
+
+                Enter(server, avatar);
+                Assert.Equal(gold + 100, Held(700001L));
+                Assert.Equal(spears - 1, Held(1003L));
+                Assert.Equal(0, Held(600101L));
+            });
+        }
     }
 }
