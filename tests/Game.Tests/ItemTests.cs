@@ -280,5 +280,67 @@ namespace Game.Tests
                 Assert.Equal(0, Held(600101L));
             });
         }
+
+        /// <summary>
+        /// A sword upgraded with a spear from the upgrade window its tooltip opens: without the
+        /// silver the spear costs, the code's message and nothing sent; with the pouch's silver, the
+        /// spear is spent for its experience and the sword reaches the next level, in the window and
+        /// the stand-in.
+        /// </summary>
+        [Fact]
+        public void AnItemIsUpgradedOnceItsSilverIsThere()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                GameServer.Item sword = avatar.Items.First(i => i.Unique == 1001L);
+                Do(Tooltip(ui, 1, i => i.m_lID == sword.ID), "BT_Upgrade");
+                Item_Upgrade_Dlg upgrade = ui.Get<Item_Upgrade_Dlg>(G_ID.ITEM_UPGRADE_DLG);
+                LoopBaseItem materials = upgrade.GetControl<BindScrollView>("NLB_MaterialSlot").GetItem(0);
+                GameServer.Item spear = avatar.Items.First(i => i.ID == ((Plugin_Item.GameItem)materials.Get<UITextButton>("BT_Select0").data).m_lID);
+                materials.Get<UITextButton>("BT_Select0").SendMessage("OnClick");
+                Assert.Equal("100", upgrade.GetControl<UILabel>("La_CostNum").text);
+                Do(upgrade, "BT_Upgrade", "Button_OK");
+                Assert.True(Shown("Label_Note", "You do not have the silver this upgrade costs."));
+                Assert.Equal(1, sword.Level);
+                Assert.True(PlayerInput.Click("Button_OK"));
+
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 700100L), "BT_Use", "Button_Func_1");
+                Do(upgrade, "BT_Upgrade", "Button_OK");
+                Assert.Equal(2, sword.Level);
+                Assert.DoesNotContain(spear, avatar.Items);
+                Assert.Equal(900, Held(600041L));
+                Assert.Equal(2, Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, sword.ID).m_nLevel);
+                Assert.Equal("Lv.2", upgrade.GetControl<UILabel>("La_LevelText_0").text);
+            });
+        }
+
+        /// <summary>
+        /// A spear at its top level merged with another from the merge window its tooltip opens (the
+        /// other picked from the list of those that fit): the other and the merge's silver are
+        /// spent and the spear is a rank higher, back at level 1, shown in the merge's result.
+        /// </summary>
+        [Fact]
+        public void TwoItemsAreMergedIntoOneOfAHigherRank()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 700100L), "BT_Use", "Button_Func_1");
+                GameServer.Item spear = avatar.Items.First(i => i.Unique == 1003L);
+                int spears = Held(1003L);
+                Do(Tooltip(ui, 1, i => i.m_lID == spear.ID), "BT_Merge");
+                Item_Merge_Dlg merge = ui.Get<Item_Merge_Dlg>(G_ID.ITEM_MERGE_DLG);
+                Do(merge, "Button_Select");
+                ItemList_Dlg list = ui.Get<ItemList_Dlg>(G_ID.ITEMLIST_DLG);
+                list.GetControl<BindScrollView>("NLB_ItemList").GetItem(0).Get<UITextButton>("BT_Select").SendMessage("OnClick");
+                Settle();
+                Do(merge, "BT_Upgrade", "Button_OK");
+                Assert.Equal(2, spear.Rank);
+                Assert.Equal(spears - 1, Held(1003L));
+                Assert.Equal(800, Held(600041L));
+                PlayerLoopHost.RunFrames(20, 0.05f);
+                Assert.True(Shown("La_ItemName", "Bronze Spear"));
+                Assert.Equal(2, Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, spear.ID).m_shRank);
+            });
+        }
     }
 }
