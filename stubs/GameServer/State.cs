@@ -33,9 +33,6 @@ namespace GameServer
         /// <summary>The push options the options window last sent (System_Config_Dlg.PushOption: 1 on), none until then.</summary>
         public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
-        /// <summary>The equipment being reinforced at the forge (Item.ID, 0: none) and when that work ends (unix seconds).</summary>
-        public long ReinforceItemID { get; set; }
-        public long ReinforceEnd { get; set; }
         public Colosseum Colosseum { get; set; } = new Colosseum();
     }
 

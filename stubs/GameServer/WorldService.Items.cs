@@ -3,11 +3,10 @@
 // item tables: an item used (a supply of the EVENT_ITEM function gives the item and count of its
 // first two parameters), a box opened (item_box_detail's rows: all of them, the one picked or one
 // at random, by the box's type), equipment moved onto a general and back, sold (item_sell's price
-// in gold), deleted, upgraded with other equipment (item_exp's experience, item_rank's silver),
-// merged into a rank higher (item_merge_cost's silver) and reinforced at the forge (item_rank_info's
-// silver, item_reinforce's time). Each answer carries its result and then the items it changed,
-// a place left empty as a record of count 0. The player's own general (the avatar, general 0) is
-// sent on entering before the items, which are its.
+// in gold), deleted, upgraded with other equipment (item_exp's experience, item_rank's silver) and
+// merged into a rank higher (item_merge_cost's silver). Each answer carries its result and then the
+// items it changed, a place left empty as a record of count 0. The player's own general (the avatar,
+// general 0) is sent on entering before the items, which are its.
 using System;
 using System.Collections.Generic;
 using System.Linq;

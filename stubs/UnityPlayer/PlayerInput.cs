@@ -1,6 +1,8 @@
 // The player's input, one line at a time (from standard input in the player example): a line is
 // typed into the focused field and followed by Return; "click NAME" clicks the control of that
-// name in the topmost open window; "look" prints the shown windows and controls (PlayerScreen).
+// name in the topmost open window ("click NAME N" the N-th of that name there, as "look" lists
+// them: a list's rows name their controls alike); "look" prints the shown windows and controls
+// (PlayerScreen).
 using System;
 using UnityEngine;
 
@@ -11,7 +13,12 @@ public static class PlayerInput
         if (line.StartsWith("click "))
         {
             string name = line.Substring(6).Trim();
-            if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
+            string[] parts = name.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 2 && int.TryParse(parts[1], out int nth))
+            {
+                if (!Click(parts[0], nth)) Console.WriteLine($"UnityPlayer: no control {parts[0]} number {nth} in an open window");
+            }
+            else if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
         }
         else if (line.Trim() == "look")
         {
@@ -50,7 +57,13 @@ public static class PlayerInput
     /// of the highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
     /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
     /// </summary>
-    public static bool Click(string name)
+    public static bool Click(string name) => Click(name, 1);
+
+    /// <summary>
+    /// Clicks the nth (from 1) shown object of that name in the topmost open window that shows
+    /// one, in the window's order (the order "look" prints).
+    /// </summary>
+    public static bool Click(string name, int nth)
     {
         GameObject best = null;
         float bestRank = 0f;
@@ -61,6 +74,16 @@ public static class PlayerInput
             if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
         }
         if (best == null) return false;
+        if (nth != 1)
+        {
+            Transform window = best.transform.root;
+            for (Transform t = best.transform; t != null; t = t.parent)
+                if (t.GetComponent<UIPanel>() != null || t.GetComponent<UIPanelBase>() != null) window = t;
+            var shown = new System.Collections.Generic.List<GameObject>();
+            Collect(window, name, shown);
+            if (nth < 1 || nth > shown.Count) return false;
+            best = shown[nth - 1];
+        }
 
         AutoSpriteControlBase control = best.GetComponent<AutoSpriteControlBase>();
         if (control != null)
@@ -75,6 +98,13 @@ public static class PlayerInput
             UICamera.Notify(best, "OnClick", null);
         }
         return true;
+    }
+
+    static void Collect(Transform t, string name, System.Collections.Generic.List<GameObject> shown)
+    {
+        if (!t.gameObject.activeSelf) return;
+        if (t.name == name) shown.Add(t.gameObject);
+        foreach (Transform child in t) Collect(child, name, shown);
     }
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>

@@ -108,20 +108,6 @@ namespace PROTOCOL
 		}
 
 		/// <summary>
-		/// The pieces made into items (the inventory's auto-merge held its redraw).
-		/// </summary>
-		public static void GS_ITEM_PIECE_USE_ALL_ACK(NkDeserializePacket kDeserializePacket)
-		{
-			GS_ITEM_PIECE_USE_ALL_ACK packet = kDeserializePacket.GetPacket<GS_ITEM_PIECE_USE_ALL_ACK>();
-			if (packet == null)
-			{
-				return;
-			}
-			SetChangedItems(kDeserializePacket);
-			InvenRefreshLock.Unlock();
-		}
-
-		/// <summary>
 		/// The item upgraded with its materials: the upgrade window takes the item as it is now
 		/// (the one before for its gauge, which runs up to the new experience) and lists the
 		/// materials left.
