@@ -64,6 +64,7 @@ namespace GameServer
             OnContent();
             OnGuild();
             OnAvatar();
+            OnItems();
             OnBattle();
             OnSystem();
             OnWorld();
@@ -295,8 +296,8 @@ namespace GameServer
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
-            SendAvatar(link, s.Avatar);
             SendGenerals(link, s.Avatar);
+            SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
