@@ -22,7 +22,7 @@ public class NrTextMgr : NrTSingleton<NrTextMgr>
     private NrTextMgr()
         : base()
     {
-        m_tsTMgr = new NTextManager();
+        m_tsTMgr = NTextManager.Instance;
 
         // Only these groups are registered here and requested by RequestTables; the per-group
         // getters below also name groups that are not in this list.

@@ -698,7 +698,9 @@ public class EventTriggerDungeonManager : MonoBehaviour
 			postload();
 	}
 
-	bool isActive = false;
+	// Live until something switches the triggers off (SetTriggerActive); a stage load's RunPostLoadWork
+	// makes the active sections live or not as this says.
+	bool isActive = true;
 
 
 	public void SetTriggerActive(bool bActive)

@@ -328,6 +328,8 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         //!! 이벤트 트리거 관련
         ti.Regist(BASE_EVENTTRIGGER_MANAGER.GetInstance());
         ti.Regist(new NrTableEventTriggerItem(CDefinePath.EventTriggerItemURL));
+        // The game dramas (NrGameDramaManager's sequences and their watched flags).
+        ti.Regist(BASE_GAME_DRAMA_MANAGER.GetInstance());
 
         // 인게임 타임 상점 리프레쉬 테이블
         ti.Regist(new NrTableTimeShopRefresh(CDefinePath.TIMESHOPREFRESH_URL));

@@ -32,6 +32,10 @@ namespace GameServer
         public List<Item> Items { get; set; } = new List<Item>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
+        public int TutorialStep { get; set; }
+        /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
+        public List<long> GameDramaFlags { get; set; } = new List<long>();
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

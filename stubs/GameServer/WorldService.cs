@@ -64,6 +64,7 @@ namespace GameServer
             OnGuild();
             OnAvatar();
             OnBattle();
+            OnTriggers();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -294,6 +295,7 @@ namespace GameServer
             SendGuildInfo(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendGenerals(link, s.Avatar);
+            SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
