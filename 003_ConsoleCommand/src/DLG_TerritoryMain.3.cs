@@ -563,7 +563,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	public void Update()
 	{
-		if (Scene.IsCurScene(Scene.Type.TERRITORY_MAIN))
+		if (Scene.IsCurScene(Scene.Type.TERRITORY))
 		{
 			if ( TerritoryFreeBuildWait.IsActive ) return;
 			// Building refreshes run on the 200-tick throttle and only after buildings have

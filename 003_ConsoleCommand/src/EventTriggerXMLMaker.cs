@@ -85,9 +85,14 @@ public static class EventTriggerXMLMaker
 			List<GameObject> triggers = new List<GameObject>();
 			foreach (XmlElement element in elements)
 			{
+				// Each is kept off until all are handed over, so that none runs before its owner
+				// says (a section's triggers go live with the section).
 				GameObject go = MakeTrigger(element, TriggerType, bundle);
 				if (go != null)
+				{
+					go.SetActive(false);
 					triggers.Add(go);
+				}
 
 				yield return null;
 			}

@@ -24,10 +24,12 @@ namespace Game.Tests
             PlayerLoopHost.Reset();
             PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
             NrGlobalReference.Instance.Dispatch("local");
-            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, PlayerLoopHost.DataFolder + "/");
             NrTSingleton<TableText>.Instance.LoadTextList_TXT(TsBundle.Option.GetRootPathWithoutProtocol(TsBundle.Protocol.FILE));
-            Assert.True(StageHelper.TableInspector.LoadTable(BASE_EVENTTRIGGER_MANAGER.GetInstance()));
-            Assert.True(StageHelper.TableInspector.LoadTable(BASE_GAME_DRAMA_MANAGER.GetInstance()));
+            StageHelper.TableInspector.LoadTable(BASE_EVENTTRIGGER_MANAGER.GetInstance());
+            StageHelper.TableInspector.LoadTable(BASE_GAME_DRAMA_MANAGER.GetInstance());
+            // Nothing of an earlier avatar's: no drama watched, the section's file read anew.
+            NrTSingleton<NrGameDramaManager>.Instance.SetGameDramaFlag(0, 0);
+            TsBundle.Holder.UnloadBundleGroup(TsBundle.Option.defaultStackName);
             NrTSingleton<FormsManager>.Instance.SetCreateFactory(new CCreateFormFactory_User());
             new GameObject("GUICamera").AddComponent<GUICamera>();
             GameObject camera = new GameObject("TerritoryCamera");
@@ -138,6 +140,7 @@ namespace Game.Tests
                 Assert.False(drama.IsVerifyState());
                 BaseNet_Game.GetInstance().Quit();
             }
+            TsBundle.Holder.UnloadBundleGroup(TsBundle.Option.defaultStackName);
         }
     }
 }

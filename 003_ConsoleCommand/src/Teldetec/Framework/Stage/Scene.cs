@@ -48,7 +48,6 @@ namespace Teldetec.Framework.Stage
 			MAIN_W,
 			CHAT,
 			TERRITORY,
-			TERRITORY_MAIN,
 			territory,
 			CASTLE,
 			CASTLE_WALL,
