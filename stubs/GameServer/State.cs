@@ -34,6 +34,10 @@ namespace GameServer
         public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
+        public int TutorialStep { get; set; }
+        /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
+        public List<long> GameDramaFlags { get; set; } = new List<long>();
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
         public bool HasCastle { get; set; }
         public int CastleX { get; set; }

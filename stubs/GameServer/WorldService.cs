@@ -66,6 +66,7 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTriggers();
             OnSystem();
             OnWorld();
         }
@@ -299,6 +300,7 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
