@@ -172,6 +172,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.LANG_SELECT_DLG, "Lang_Select_Dlg" },
 		{ G_ID.LOGOUT_MAINDLG, "Logout_Dlg" },
 		{ G_ID.MAILBOX, "MailBox_Hideout_Dlg" },
+		{ G_ID.MAILBOX_DLG, "MailBox_Dlg" },
 		{ G_ID.MAINBLACK_DLG, "MainBlackBG" },
 		{ G_ID.MAINBOTTOM_DLG, "MainBottom_Dlg" },
 		{ G_ID.MAINLEFT_DLG, "MainLeft_Dlg" },

@@ -477,7 +477,8 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     }
 
     /// <summary>
-    /// A mail's items were taken: the mail holds none now, and the page is asked again.
+    /// A mail's items were taken: they are in the inventory as the server holds them now, the
+    /// mail holds none, and the page is asked again.
     /// </summary>
     public void SetAppendingGet(GS_MAILBOX_APPENDING_GET_ACK ack)
     {
@@ -485,6 +486,13 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         {
             Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify(ack.i32Result.ToString()), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             return;
+        }
+        foreach (Plugin_Item.GameItem item in ack.nItem)
+        {
+            if (item != null && item.m_lID > 0)
+            {
+                Common_Item.SetItem(item);
+            }
         }
         MAILBOX_INFO mailboxinfo = FindMail(ack.i64MailID);
         if (mailboxinfo != null)
@@ -543,6 +551,14 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
             dlg.Set_Category(eCategory);
             dlg.Set_MailCount();
         }
+    }
+
+    /// <summary>
+    /// The unread war reports, as the war history has them now.
+    /// </summary>
+    public void SetWarHistoryCount(int i32WarHistoryCount)
+    {
+        m_MailNum[(int)eMAIL_CATEGORY_TYPE.War] = i32WarHistoryCount;
     }
 
     public eMAIL_CATEGORY_TYPE Get_ListCategory()

@@ -2,7 +2,8 @@
 // settings (TKConfig.InitConfigFromCdn), kept in clientconfig.txt in the very form TKConfig
 // reads ("[section]", a tab-separated head line, rows). Its [server] rows name the servers this
 // stand-in runs (auth_manager, auth_server, billing_server, world_server_N); its [standin] and
-// [standin_contentlimit] sections hold the stand-in's own rules and are not served.
+// [standin_contentlimit] sections (and [standin_mail], the mails a new avatar finds) hold the
+// stand-in's own rules and are not served.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,14 @@ namespace GameServer
             public string[] Head;
             public List<string[]> Rows = new List<string[]>();
             public int Column(string name) => Array.IndexOf(Head, name);
+        }
+
+        /// <summary>A mail a new avatar finds in its mailbox: its mail type, items (kind and count) and text.</summary>
+        public sealed class NewMail
+        {
+            public int Type;
+            public List<KeyValuePair<long, int>> Items = new List<KeyValuePair<long, int>>();
+            public string Text;
         }
 
         public sealed class World
@@ -50,6 +59,8 @@ namespace GameServer
         public List<KeyValuePair<int, long[]>> ContentLimits { get; } = new List<KeyValuePair<int, long[]>>();
         /// <summary>The items a new avatar starts with, kind and count ([standin] new_avatar_items, "kind:count" apart by spaces).</summary>
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
+        /// <summary>The mails a new avatar finds in its mailbox ([standin_mail]: type, items "kind:count" apart by spaces, text).</summary>
+        public List<NewMail> NewAvatarMails { get; } = new List<NewMail>();
         /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
         public string SmsCode { get; private set; } = string.Empty;
 
@@ -113,6 +124,15 @@ namespace GameServer
             foreach (string[] limit in limits?.Rows ?? new List<string[]>())
                 ContentLimits.Add(new KeyValuePair<int, long[]>(int.Parse(Cell(limits, limit, "unique")),
                     (Cell(limits, limit, "param") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToArray()));
+            Section mails = Get("[standin_mail]");
+            foreach (string[] mail in mails?.Rows ?? new List<string[]>())
+                NewAvatarMails.Add(new NewMail
+                {
+                    Type = int.Parse(Cell(mails, mail, "type")),
+                    Items = (Cell(mails, mail, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(item => new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1]))).ToList(),
+                    Text = Cell(mails, mail, "text") ?? string.Empty,
+                });
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));

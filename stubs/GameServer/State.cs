@@ -24,6 +24,10 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        /// <summary>Whether the mails a new avatar finds ([standin_mail]) were put in its mailbox.</summary>
+        public bool MailsGiven { get; set; }
+        /// <summary>The reports of the fights the avatar fought, newest last.</summary>
+        public List<WarReport> WarReports { get; set; } = new List<WarReport>();
         /// <summary>True once the avatar has been given what a new avatar starts with (its first entering).</summary>
         public bool Started { get; set; }
         public List<Building> Buildings { get; set; } = new List<Building>();
@@ -144,6 +148,64 @@ namespace GameServer
         public long SentTime { get; set; }
         public long ExpiryTime { get; set; }
         public bool Read { get; set; }
+        /// <summary>The items the mail holds, up to five, and whether they were taken.</summary>
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public bool ItemsTaken { get; set; }
+    }
+
+    public class MailItem
+    {
+        public long ID { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+        public int Level { get; set; }
+    }
+
+    /// <summary>
+    /// A report of a fight, as one side keeps it: its WAR_HISTORY_TYPE, whether this side attacked
+    /// and won, the time (unix seconds, as the client reads it), each side's leader and the units
+    /// that fought.
+    /// </summary>
+    public class WarReport
+    {
+        public long ID { get; set; }
+        public byte HistoryType { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public long Time { get; set; }
+        public bool Read { get; set; }
+        public List<WarSide> Sides { get; set; } = new List<WarSide>();
+        public List<WarUnit> Units { get; set; } = new List<WarUnit>();
+    }
+
+    /// <summary>One side of a fight: its leader and the totals of its units.</summary>
+    public class WarSide
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public int PortraitKind { get; set; }
+        public int Level { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public int Kill { get; set; }
+        public int Wound { get; set; }
+        public int Alive { get; set; }
+        public int Dead { get; set; }
+        public int LoseBP { get; set; }
+    }
+
+    /// <summary>A unit that fought: a general (CharType 1) and the soldiers it led, alive or dead after.</summary>
+    public class WarUnit
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public bool Attack { get; set; }
+        public byte CharType { get; set; }
+        public int GeneralKind { get; set; }
+        public int SolKind { get; set; }
+        public int Alive { get; set; }
+        public int Wound { get; set; }
+        public int Dead { get; set; }
     }
 
     /// <summary>
@@ -242,6 +304,7 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextWarReportID { get; set; } = 1;
         public long NextGeneralID { get; set; } = 1;
         public long NextItemID { get; set; } = 1;
         /// <summary>The colosseum's ranking: the avatars' CIDs, first rank first.</summary>

@@ -54,9 +54,12 @@ public static class PlayerInput
     {
         GameObject best = null;
         float bestRank = 0f;
+        int slash = name.LastIndexOf('/');
+        string under = slash < 0 ? null : name.Substring(0, slash);
+        if (slash >= 0) name = name.Substring(slash + 1);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.name != name) continue;
+            if (t.name != name || (under != null && !Under(t, under))) continue;
             float rank = Rank(t.gameObject);
             if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
         }
@@ -75,6 +78,13 @@ public static class PlayerInput
             UICamera.Notify(best, "OnClick", null);
         }
         return true;
+    }
+
+    static bool Under(Transform t, string parent)
+    {
+        for (Transform p = t.parent; p != null; p = p.parent)
+            if (p.name == parent) return true;
+        return false;
     }
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>
