@@ -365,7 +365,8 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     #region answers from the server
 
     /// <summary>
-    /// A listed page: it replaces the kept page and the mailbox window shows it.
+    /// A listed page: it replaces the kept page and the mailbox window shows it (unless it shows
+    /// the war reports now).
     /// </summary>
     public void SetMailBoxList(GS_MAILBOX_LIST_GET_ACK ack, List<MAILBOX_INFO> mails)
     {
@@ -373,7 +374,7 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         m_MailBoxList.Clear();
         m_MailBoxList.AddRange(mails);
         MailBox_Dlg dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
-        if (dlg != null)
+        if (dlg != null && m_eListCategory != eMAIL_CATEGORY_TYPE.War)
         {
             dlg.Update_MailBoxList(ack.i32TotalMailNum);
         }
@@ -559,6 +560,20 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     public void SetWarHistoryCount(int i32WarHistoryCount)
     {
         m_MailNum[(int)eMAIL_CATEGORY_TYPE.War] = i32WarHistoryCount;
+    }
+
+    /// <summary>
+    /// The mailbox opened on its war reports: the page of mails it asks as it opens is not shown
+    /// over them when it comes.
+    /// </summary>
+    public void Open_WarList()
+    {
+        MailBox_Dlg dlg = UIMgr.Instance.Open<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
+        if (dlg != null)
+        {
+            m_eListCategory = eMAIL_CATEGORY_TYPE.War;
+            dlg.Set_Category(eMAIL_CATEGORY_TYPE.War);
+        }
     }
 
     public eMAIL_CATEGORY_TYPE Get_ListCategory()

@@ -64,8 +64,11 @@ public class MainLeft_Dlg : Form
         }
     }
 
+    /// <summary>
+    /// The list of war reports: the mailbox on its war category.
+    /// </summary>
     public void ShowWarList()
     {
-        MonoBehaviour_Singleton<UIMgr>.Instance.Open<WarHistory_Dlg>(G_ID.WARHISTORY_DLG, string.Empty);
+        NrTSingleton<MailBoxManager>.Instance.Open_WarList();
     }
 }

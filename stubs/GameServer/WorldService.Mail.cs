@@ -136,7 +136,7 @@ namespace GameServer
                 link.Send(Packets.Id("GS_MAILBOX_APPENDING_GET_ACK"), ack);
             });
 
-            OnNamed("GS_NEW_MAILBOX_LIMIT_GET_REQ", (link, s, req) =>
+            OnEmpty(ePACKET_ID.GS_NEW_MAILBOX_LIMIT_GET_REQ, (link, s) =>
             {
                 dynamic ack = Packets.New("GS_NEW_MAILBOX_LIMIT_GET_ACK");
                 ack.i32SendMailCount = s.Avatar == null ? 0 : MailsLeft(s.Avatar);

@@ -48,7 +48,7 @@ public static class PlayerInput
     /// <summary>
     /// Clicks the shown object of that name in the topmost open window: the window (NGUI panel)
     /// of the highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
-    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
+    /// pressed and tapped; an NGUI object is sent OnClick (an input selected first). False when no such object is shown.
     /// </summary>
     public static bool Click(string name)
     {
@@ -75,6 +75,8 @@ public static class PlayerInput
         }
         else
         {
+            // A pressed input is selected, as NGUI's camera selects what it presses: typing goes into it.
+            if (best.GetComponent<UIInput>() != null) UICamera.Notify(best, "OnSelect", true);
             UICamera.Notify(best, "OnClick", null);
         }
         return true;

@@ -70,7 +70,7 @@ namespace PROTOCOL
 				manager.add_detail(info);
 			}
 			manager.set_read(packet.war_history_id);
-			NrTSingleton<MailBoxManager>.Instance.SetWarHistoryCount(manager.get_unread_count());
+			RefreshMailBox();
 			manager.Show_WAR_HISTORY_INFO(packet.war_history_id);
 		}
 
@@ -100,6 +100,7 @@ namespace PROTOCOL
 			}
 			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
 			manager.set_read(packet.war_history_id);
+			RefreshMailBox();
 			manager.Show_WARRESOURCE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARRESOURCE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
@@ -129,6 +130,7 @@ namespace PROTOCOL
 			}
 			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
 			manager.set_read(packet.war_history_id);
+			RefreshMailBox();
 			manager.Show_WARENTHRONE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARENTHRONE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
@@ -158,6 +160,7 @@ namespace PROTOCOL
 			}
 			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
 			manager.set_read(packet.war_history_id);
+			RefreshMailBox();
 			manager.Show_HOSPITAL_FULL_HISTORY(ReadRecords<HOSPITAL_FULL_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
@@ -174,6 +177,7 @@ namespace PROTOCOL
 			}
 			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
 			manager.set_read(packet.HistoryInfo.WarHistoryID);
+			RefreshMailBox();
 			manager.Show_SCOUT_HISTORY(packet.HistoryInfo, ReadRecords<SOLDIER_INFO>(kDeserializePacket, packet.SolListCount).ToArray());
 		}
 
@@ -187,6 +191,7 @@ namespace PROTOCOL
 			}
 			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
 			manager.set_read(packet.Info.WarHistoryID);
+			RefreshMailBox();
 			manager.Show_SCOUT_TRY_HISTORY(packet.Info);
 		}
 
