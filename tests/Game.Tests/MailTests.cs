@@ -38,7 +38,8 @@ namespace Game.Tests
         {
             UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty)?.Close();
             m_Territory.RunFor(0.5f);
-            m_Territory.Click("NLB_MainList_Row4/BT_Menu");
+            // The Mail row, the fifth of the menu's rows.
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 5), 15, "no Mail row");
             m_Territory.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
         }
 
