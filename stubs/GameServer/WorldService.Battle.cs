@@ -224,7 +224,7 @@ namespace GameServer
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             mine.History.Insert(0, new ColosseumHistory { CID = s.Avatar.CID, TargetCID = enemy.CID, BeforeRanking = before, AfterRanking = RankOf(s.Avatar.CID), Win = win, Time = now });
             ColosseumOf(enemy).History.Insert(0, new ColosseumHistory { CID = enemy.CID, TargetCID = s.Avatar.CID, BeforeRanking = enemyBefore, AfterRanking = RankOf(enemy.CID), Win = !win, Time = now });
-            AddWarReport(s.Avatar, enemy, Team(s.Avatar), Team(enemy), fight);
+            AddWarReport(link, s.Avatar, enemy, Team(s.Avatar), Team(enemy), fight);
 
             // The cards of pvp_battle_reward's row for the fights fought (the highest count not above them).
             NrDataPvpBattleReward row = Table<NrDataPvpBattleReward>("pvp/pvp_battle_reward").Where(r => r.m_nBattleCnt <= mine.BattleCnt).OrderBy(r => r.m_nBattleCnt).LastOrDefault();

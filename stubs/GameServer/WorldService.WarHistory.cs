@@ -103,9 +103,9 @@ namespace GameServer
         /// The report of a colosseum fight the stand-in resolved, for both avatars: the attacker's
         /// team against the defender's, each general standing or beaten as the fight left it (a
         /// general's hit points less the damage the attacks did to its slot), the soldiers it led
-        /// counted alive or dead with it.
+        /// counted alive or dead with it. The attacker's connection hears that a report came.
         /// </summary>
-        void AddWarReport(Avatar attacker, Avatar defender, General[] attackTeam, General[] defenceTeam, Fight fight)
+        void AddWarReport(GameLink link, Avatar attacker, Avatar defender, General[] attackTeam, General[] defenceTeam, Fight fight)
         {
             int[] damage = new int[fight.Result.hp.Length];
             foreach (StoryMode_AttackInfo attack in fight.Attacks)
@@ -165,6 +165,7 @@ namespace GameServer
             }
             State.Save();
             Log("war report of {0}'s fight with {1} kept for both", attacker.Name, defender.Name);
+            link.Send(ePACKET_ID.GS_WAR_HISTORY_RECEIVE_NFY, new GS_WAR_HISTORY_RECEIVE_NFY { war_history_type = (long)WAR_HISTORY_TYPE.ATTACK });
         }
 
         /// <summary>A side of the report as the client reads it: its leader, whose row is the avatar's own too.</summary>

@@ -176,6 +176,8 @@ namespace Game.Tests
             UIMgr.Instance.Close(G_ID.COLOSSEUM_MAIN_DLG);
             m_Territory.RunFor(0.5f);
 
+            // The stand-in told of the report: the unread count came with it.
+            m_Territory.RunUntil(() => NrTSingleton<MailBoxManager>.Instance.Get_MailNum((int)eMAIL_CATEGORY_TYPE.War) == 1, 15, "the report was not counted");
             m_Territory.Click("BT_WarList");
             Until("La_Category2", "War reports (1)");
             Until("La_Mail_Title", won ? "You attacked and won." : "You attacked and lost.");
