@@ -188,6 +188,7 @@ public class Pub_Dlg : Form, IUpdateable
 
         m_BT_RewardHelp = dataBindContext.Get<UITextButton>("BT_RewardHelp");
         m_BT_RewardHelp.Click = new System.Action<UITextButton>(Click_RewardHelp);
+        dataBindContext.Get<UITextButton>("BT_Refresh").Click = delegate(UITextButton obj) { Click_Refresh(null); };
 
         m_BT_DragonJadeBuy = dataBindContext.Get<UITextButton>("BT_DragonJadeBuy");
 

@@ -45,6 +45,12 @@ namespace GameServer
         public int MailDays { get; private set; } = 30;
         /// <summary>The items a new avatar starts with, kind and count ([standin] new_avatar_items, "kind:count" apart by spaces).</summary>
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
+        /// <summary>The soldiers a new avatar starts with, kind and count ([standin] new_avatar_soldiers, "kind:count" apart by spaces).</summary>
+        public List<KeyValuePair<int, int>> NewAvatarSoldiers { get; } = new List<KeyValuePair<int, int>>();
+        /// <summary>The dragon jade a general on offer at the pub costs ([standin] pub_price).</summary>
+        public int PubPrice { get; private set; } = 100;
+        /// <summary>The minutes after which the pub's offer is drawn anew for free ([standin] pub_refresh_minutes).</summary>
+        public int PubRefreshMinutes { get; private set; } = 180;
 
         public static ClientConfig Load(string file)
         {
@@ -105,6 +111,13 @@ namespace GameServer
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_soldiers") is string soldiers)
+                foreach (string soldier in soldiers.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    NewAvatarSoldiers.Add(new KeyValuePair<int, int>(int.Parse(soldier.Split(':')[0]), int.Parse(soldier.Split(':')[1])));
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "pub_price") is string price)
+                PubPrice = int.Parse(price);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "pub_refresh_minutes") is string minutes)
+                PubRefreshMinutes = int.Parse(minutes);
         }
 
         /// <summary>

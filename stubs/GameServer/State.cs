@@ -32,6 +32,53 @@ namespace GameServer
         public List<Item> Items { get; set; } = new List<Item>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        public Pub Pub { get; set; } = new Pub();
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind), the ones not drawn yet.</summary>
+        public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
+        public bool SoldiersGiven { get; set; }
+    }
+
+    /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
+    public class Pub
+    {
+        public List<PubOffer> Offers { get; set; } = new List<PubOffer>();
+        public short RefreshCount { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long NextRefresh { get; set; }
+    }
+
+    /// <summary>A general on offer at the pub (TIMESHOP_INFODATA).</summary>
+    public class PubOffer
+    {
+        public long IDX { get; set; }
+        public int Kind { get; set; }
+        public int Grade { get; set; }
+        public int Rate { get; set; }
+        public int Price { get; set; }
+        public bool Bought { get; set; }
+    }
+
+    public class PickupCard
+    {
+        public int Slot { get; set; }
+        public int Kind { get; set; }
+    }
+
+    /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>
+    public class Soldier
+    {
+        public int Kind { get; set; }
+        public int Count { get; set; }
+        public long GeneralID { get; set; }
+    }
+
+    /// <summary>An evolution skill slot of a general: the skill and its level.</summary>
+    public class EvolutionSkill
+    {
+        public int Id { get; set; }
+        public short Level { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -45,6 +92,17 @@ namespace GameServer
         public int Position { get; set; }
         public int SoldierKind { get; set; }
         public int Soldiers { get; set; }
+        public long Exp { get; set; }
+        /// <summary>The experience another of its kind recruited gave it towards its next grade.</summary>
+        public long EvolutionExp { get; set; }
+        /// <summary>The generals in its sub slots (0: empty), NrGeneral.MAX_SUBGENERAL of them.</summary>
+        public long[] SubGenerals { get; set; } = new long[5];
+        public int SkillLevel { get; set; } = 1;
+        public int PassiveLevel { get; set; } = 1;
+        /// <summary>The souls (moohon) it keeps, which its evolution skills are learned with.</summary>
+        public int Souls { get; set; }
+        /// <summary>Its evolution skill slots, as its kind's charkind_info row lists them.</summary>
+        public List<EvolutionSkill> EvolutionSkills { get; set; } = new List<EvolutionSkill>();
     }
 
     /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>

@@ -181,6 +181,7 @@ namespace GameServer
         {
             List<General> generals = GeneralsOf(avatar);
             link.Send(ePACKET_ID.GS_GENERALS_NFY, new GS_GENERALS_NFY { Cnt = generals.Count }, generals.Select(DBGeneral).Cast<object>().ToArray());
+            SendSoldiers(link, avatar);
         }
 
         /// <summary>A request with no fields, whose body is empty.</summary>
@@ -346,6 +347,12 @@ namespace GameServer
             db.m_cGeneral.m_shBattlePos = (short)g.Position;
             db.m_cStats.m_nLevel = g.Level;
             db.m_cStats.m_nGrade = g.Grade;
+            db.m_cStats.m_lExp = g.Exp;
+            db.m_cStats.m_EvolutioneExp = g.EvolutionExp;
+            db.m_cSkill.m_nSkillLevel = g.SkillLevel;
+            db.m_cSkill.m_nPassiveLevel = g.PassiveLevel;
+            for (int i = 0; i < g.SubGenerals.Length && i < db.m_cGeneral.m_lSubGeneralID.Length; i++)
+                db.m_cGeneral.m_lSubGeneralID[i] = g.SubGenerals[i];
             return db;
         }
 

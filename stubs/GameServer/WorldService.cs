@@ -64,6 +64,7 @@ namespace GameServer
             OnGuild();
             OnAvatar();
             OnBattle();
+            OnGenerals();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
