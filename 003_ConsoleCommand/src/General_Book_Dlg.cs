@@ -21,6 +21,15 @@ public class General_Book_Dlg : Form
 	}
 
 	/// <summary>
+	/// The player's generals, listed as the book opens.
+	/// </summary>
+	public override void OnInitData()
+	{
+		GeneralListReNewal();
+		GeneralUpgradePossibeVisible();
+	}
+
+	/// <summary>
 	/// Lists the player's generals again, from the character manager.
 	/// </summary>
 	public void GeneralListReNewal()

@@ -43,6 +43,8 @@ public class General_Evolution_Skill_Dlg : Form
 		close.Click = this.OnClickClose;
 		DT_MoohonIcon = GetControl<UISprite>("DT_MoohonIcon");
 		RetainedSoulLabel = GetControl<UILabel>("LB_MoohonRetain");
+		GetControl<UITextButton>("BT_Exchange").Click = this.OnClickExchange;
+		GetControl<UITextButton>("BT_Reset").Click = this.OnClickReset;
 	}
 
 	public override void OnInitData(){}

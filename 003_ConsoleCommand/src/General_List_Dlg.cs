@@ -1,6 +1,9 @@
 /// <summary>
 /// One of the player's generals: portrait, name, level, grade and combat power, the awakening
-/// stones the server counts for it, and on the sub-general tab the generals in its sub slots.
+/// stones the server counts for it, and on the sub-general tab the generals in its sub slots. It
+/// leads to the windows that work on the general: promotion and awakening (General_Evolution_Dlg's
+/// two pages), its evolution skills (asked of the server, whose answer opens their list) and the
+/// picker of a sub slot's general.
 /// </summary>
 public class General_List_Dlg : Form
 {
@@ -28,6 +31,56 @@ public class General_List_Dlg : Form
 			m_La_SubG[i] = GetControl<UILabel>(string.Format("La_SubG{0}", i + 1));
 		}
 		SetCloseButton(GetControl<UITextButton>("BT_Close"));
+		GetControl<UITextButton>("BT_Evolution").Click = OnClickEvolution;
+		GetControl<UITextButton>("BT_Awakening").Click = OnClickAwakening;
+		GetControl<UITextButton>("BT_EvolutionSkill").Click = OnClickEvolutionSkill;
+		for (int i = 0; i < m_La_SubG.Length; i++)
+		{
+			UITextButton button = GetControl<UITextButton>(string.Format("BT_SubG{0}", i + 1));
+			button.data = i;
+			button.Click = OnClickSubGeneral;
+		}
+	}
+
+	private void OnClickEvolution(UITextButton obj)
+	{
+		General_Evolution_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
+		if (dlg != null)
+		{
+			dlg.SetData(m_lGeneralID);
+		}
+	}
+
+	private void OnClickAwakening(UITextButton obj)
+	{
+		General_Evolution_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG, string.Empty);
+		if (dlg != null)
+		{
+			dlg.SetAwakeningData(m_lGeneralID);
+		}
+	}
+
+	/// <summary>
+	/// The general's evolution skills and souls are the server's: their answer opens the list.
+	/// </summary>
+	private void OnClickEvolutionSkill(UITextButton obj)
+	{
+		PROTOCOL.GAME.GS_GENERAL_EVOLUTION_SKILL_INFO_REQ req = new PROTOCOL.GAME.GS_GENERAL_EVOLUTION_SKILL_INFO_REQ();
+		req.GeneralId = m_lGeneralID;
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_GENERAL_EVOLUTION_SKILL_INFO_REQ, req);
+	}
+
+	/// <summary>
+	/// The picker for the sub slot: the general picked there is sent as the shown one's sub general.
+	/// </summary>
+	private void OnClickSubGeneral(UITextButton obj)
+	{
+		m_bSubGeneralTap = true;
+		SubGeneral_Select_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (dlg != null)
+		{
+			dlg.SetSubGeneralSlot(m_lGeneralID, (int)obj.data);
+		}
 	}
 
 	/// <summary>

@@ -33,7 +33,7 @@ namespace GameServer
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
         public Pub Pub { get; set; } = new Pub();
-        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind), the ones not drawn yet.</summary>
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
         public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
         public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
         /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
@@ -64,6 +64,7 @@ namespace GameServer
     {
         public int Slot { get; set; }
         public int Kind { get; set; }
+        public bool Drawn { get; set; }
     }
 
     /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>

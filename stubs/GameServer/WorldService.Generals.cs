@@ -30,6 +30,8 @@ namespace GameServer
         // kingdoms' awakening stones.
         const long JADE_UNIQUE = 780106;
         const long SILVER_UNIQUE = 600041;
+        // What DLG_Pickup_Gacha counts its cards' cost in.
+        const long PICKUP_COST_UNIQUE = 700072;
         static readonly Dictionary<eCOUNTRY, long> StoneUnique = new Dictionary<eCOUNTRY, long>
         {
             { eCOUNTRY.eCOUNTRY_WEI, 700904 }, { eCOUNTRY.eCOUNTRY_SHU, 700905 }, { eCOUNTRY.eCOUNTRY_WU, 700906 }, { eCOUNTRY.OTHER, 700907 },
@@ -435,7 +437,7 @@ namespace GameServer
             return cards;
         }
 
-        /// <summary>The pick-up gacha's cards: each recruit_pickup_rate row's card count of its kind, shuffled into slots.</summary>
+        /// <summary>The pick-up gacha's cards, face down: each recruit_pickup_rate row's card count of its kind, shuffled into slots.</summary>
         List<PickupCard> DrawPickupCards()
         {
             List<int> kinds = new List<int>();
@@ -453,7 +455,7 @@ namespace GameServer
 
         List<PickupCard> PickupOf(Avatar avatar)
         {
-            if (avatar.PickupCards.Count == 0)
+            if (avatar.PickupCards.Count == 0 || avatar.PickupCards.All(c => c.Drawn))
             {
                 avatar.PickupCards = DrawPickupCards();
                 State.Save();
@@ -461,15 +463,16 @@ namespace GameServer
             return avatar.PickupCards;
         }
 
+        /// <summary>Every slot; a card drawn shows its general's kind, one not drawn 0.</summary>
         static void FillPickup(PICKUP_GACHA_INFO[] infos, List<PickupCard> cards)
         {
             for (int i = 0; i < infos.Length; i++)
-                infos[i] = i < cards.Count ? new PICKUP_GACHA_INFO { i32SlotIdx = cards[i].Slot, i32GeneralIdx = cards[i].Kind } : new PICKUP_GACHA_INFO();
+                infos[i] = i < cards.Count ? new PICKUP_GACHA_INFO { i32SlotIdx = cards[i].Slot, i32GeneralIdx = cards[i].Drawn ? cards[i].Kind : 0 } : new PICKUP_GACHA_INFO();
         }
 
         /// <summary>
-        /// The cards picked, paid with common_constant's PICKUP_GACHA_DRAGON_COST dragon jade each:
-        /// their generals join the avatar and the cards leave the pool.
+        /// The cards picked (face down), paid with common_constant's PICKUP_GACHA_DRAGON_COST each:
+        /// they turn over and their generals join the avatar.
         /// </summary>
         void PickupGacha(GameLink link, Session s, GS_GENERAL_PICKUP_GACHA_REQ req)
         {
@@ -479,18 +482,18 @@ namespace GameServer
             {
                 List<PickupCard> pool = PickupOf(s.Avatar);
                 int count = Math.Min(req.i32GachaCnt, req.i32ArrSlotIdx.Length);
-                List<PickupCard> picked = req.i32ArrSlotIdx.Take(Math.Max(0, count)).Distinct().Select(slot => pool.FirstOrDefault(c => c.Slot == slot)).ToList();
+                List<PickupCard> picked = req.i32ArrSlotIdx.Take(Math.Max(0, count)).Distinct().Select(slot => pool.FirstOrDefault(c => c.Slot == slot && !c.Drawn)).ToList();
                 int cost = picked.Count * CommonConstant("PICKUP_GACHA_DRAGON_COST");
                 if (picked.Count == 0 || picked.Count != count || picked.Any(c => c == null))
-                    Log("pick-up gacha of slots {0}: not all in the pool: refused", string.Join(",", req.i32ArrSlotIdx.Take(Math.Max(0, count))));
-                else if (ItemNum(s.Avatar, JADE_UNIQUE) < cost)
+                    Log("pick-up gacha of slots {0}: not all face down in the pool: refused", string.Join(",", req.i32ArrSlotIdx.Take(Math.Max(0, count))));
+                else if (ItemNum(s.Avatar, PICKUP_COST_UNIQUE) < cost)
                     ack.i32Result = GEN_SHORT;
                 else
                 {
-                    AddItem(s.Avatar, JADE_UNIQUE, -cost);
+                    AddItem(s.Avatar, PICKUP_COST_UNIQUE, -cost);
                     foreach (PickupCard card in picked)
                     {
-                        pool.Remove(card);
+                        card.Drawn = true;
                         int grade = TableRows("recruit/recruit_pickup_rate").Where(r => int.Parse(r.GetColumn(1)) == card.Kind).Select(r => { r.GetColumn(3, out int g); return g; }).FirstOrDefault();
                         // The answer's experience is the general's whole (GS_GENERAL_PICKUP_GACHA_ACK sets it).
                         General general = Recruit(s.Avatar, card.Kind, grade, out long composed, out long gained);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using GameServer;
@@ -182,6 +183,269 @@ namespace Game.Tests
                         Assert.False(hero.Pub.Offers[0].Bought);
                         Assert.Equal(generals, hero.Generals.Count);
                     }
+                }
+                finally
+                {
+                    BaseNet_Game.GetInstance().Quit();
+                    PlayerLoopHost.Reset();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The pick-up gacha as the territory's event opens it: the stand-in's fifty cards lie face
+        /// down (the pool recruit_pickup_rate makes, shuffled by the stand-in); two cards picked
+        /// and drawn through the territory's box turn over, their generals join the avatar and
+        /// the cards' cost is spent; the cards stay drawn after the next login.
+        /// </summary>
+        [Fact]
+        public void PickupGachaDrawsThePickedCardsFromTheTablesPool()
+        {
+            using (StandIn server = Start())
+            {
+                UIMgr ui = SetUpUi();
+                Avatar hero;
+                lock (server.State)
+                    hero = NewAvatar(server, "Gambler");
+                Enter(server, hero);
+                try
+                {
+                    DLG_Pickup_Gacha gacha = ui.Open<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA);
+                    SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ, new GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ());
+                    Run(() => gacha.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]50[-]/50", 10);
+                    int[] pool;
+                    lock (server.State)
+                        pool = hero.PickupCards.Select(c => c.Kind).OrderBy(k => k).ToArray();
+                    int[] table = NrTSingleton<NrTablePickupRate>.Instance.GetList().SelectMany(r => Enumerable.Repeat((int)r.charKind, r.slotcnt)).OrderBy(k => k).ToArray();
+                    Assert.Equal(table, pool);
+
+                    int cost = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST), held;
+                    lock (server.State)
+                        held = Held(hero, 700072);
+                    Click("DT_CardBGBack");
+                    Click("DT_CardBGBack1");
+                    Assert.Equal((2 * cost).ToString(), gacha.GetControl<UILabel>("Label_GachaDragonNum").text);
+                    Click("BT_Gacha");
+                    Click("BT_OK");
+                    Run(() => gacha.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]48[-]/50", 10);
+                    PickupCard[] drawn;
+                    lock (server.State)
+                    {
+                        drawn = hero.PickupCards.Where(c => c.Drawn).ToArray();
+                        Assert.Equal(held - 2 * cost, Held(hero, 700072));
+                        Assert.All(drawn, c => Assert.Contains(hero.Generals, g => g.Kind == c.Kind));
+                    }
+                    Assert.Equal(2, drawn.Length);
+                    Assert.All(drawn, c => Assert.Contains(NrTSingleton<NrCharacterManager>.Instance.GetGeneralValue(), g => g.GetCharKind() == c.Kind));
+
+                    // The next login finds the same cards drawn.
+                    ui.CloseAll();
+                    Enter(server, hero);
+                    gacha = ui.Open<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA);
+                    SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ, new GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ());
+                    Run(() => gacha.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]48[-]/50", 10);
+                }
+                finally
+                {
+                    BaseNet_Game.GetInstance().Quit();
+                    PlayerLoopHost.Reset();
+                }
+            }
+        }
+
+        /// <summary>A general of the hero's, made as the test needs it (the stand-in keeps it).</summary>
+        static General Give(StandIn server, Avatar hero, int kind, int grade, int level)
+        {
+            General general = new General { ID = server.State.NextGeneralID++, Kind = kind, Grade = grade, Level = level };
+            hero.Generals.Add(general);
+            return general;
+        }
+
+        /// <summary>The general's page, as the general book's row opens it.</summary>
+        static General_List_Dlg OpenGeneral(UIMgr ui, long id)
+        {
+            General_Book_Dlg book = ui.Open<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG);
+            Run(() => UnityEngine.Object.FindObjectsOfType<UITextButton>().Any(b => b.name == "BT_Select" && id.Equals(b.data)), 10);
+            PlayerInput.Click("BT_Select");
+            UITextButton row = UnityEngine.Object.FindObjectsOfType<UITextButton>().First(b => b.name == "BT_Select" && id.Equals(b.data));
+            row.Click(row);
+            General_List_Dlg page = ui.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG);
+            Assert.NotNull(page);
+            return page;
+        }
+
+        /// <summary>
+        /// A general promoted and another awakened from their page: promotion (its evolution
+        /// experience full) takes evolution_exp's silver and raises the grade, refused as not
+        /// ready with the code's notice while the experience is short; awakening (at its grade's
+        /// top level) takes its kingdom's stones; both grades stay after the next login.
+        /// </summary>
+        [Fact]
+        public void GeneralsArePromotedAndAwakenedFromTheirPage()
+        {
+            using (StandIn server = Start())
+            {
+                UIMgr ui = SetUpUi();
+                Avatar hero;
+                General promoted, awakened, unready;
+                lock (server.State)
+                {
+                    hero = NewAvatar(server, "Sergeant");
+                    promoted = Give(server, hero, 106, 2, 1);
+                    promoted.EvolutionExp = 20;
+                    unready = Give(server, hero, 108, 2, 1);
+                    awakened = Give(server, hero, 107, 5, 2);
+                    hero.Started = true;
+                    hero.Items.Add(new GameServer.Item { ID = server.State.NextItemID++, Unique = 600041, Count = 1000, Level = 1, PosType = Plugin_Item.GetPosType(600041) });
+                    hero.Items.Add(new GameServer.Item { ID = server.State.NextItemID++, Unique = 700904, Count = 8, Level = 1, PosType = Plugin_Item.GetPosType(700904), Pos = 1 });
+                }
+                Enter(server, hero);
+                try
+                {
+                    Assert.Equal(20, NrTSingleton<NrCharacterManager>.Instance.GetGeneral(promoted.ID).GetEvolutionExp());
+                    OpenGeneral(ui, promoted.ID);
+                    Click("BT_Evolution");
+                    General_Evolution_Dlg evolution = ui.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG);
+                    Assert.Equal("300", evolution.GetControl<UILabel>("La_GoldNum").text);
+                    Click("BT_Evolution");
+                    Run(() => NrTSingleton<NrCharacterManager>.Instance.GetGeneral(promoted.ID).GetGrade() == 3, 10);
+                    Assert.True(evolution.GetLayer(2).activeSelf);
+                    lock (server.State)
+                    {
+                        Assert.Equal(3, promoted.Grade);
+                        Assert.Equal(700, Held(hero, 600041));
+                    }
+
+                    ui.CloseAll();
+                    OpenGeneral(ui, unready.ID);
+                    Click("BT_Evolution");
+                    Click("BT_Evolution");
+                    ShowsMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("160"));
+                    lock (server.State)
+                        Assert.Equal(2, unready.Grade);
+
+                    ui.CloseAll();
+                    OpenGeneral(ui, awakened.ID);
+                    Click("BT_Awakening");
+                    evolution = ui.Get<General_Evolution_Dlg>(G_ID.GENERAL_EVOLUTION_DLG);
+                    Assert.Equal("5", evolution.GetControl<UILabel>("La_Upstone_Num").text);
+                    Click("BT_Awakening");
+                    Run(() => NrTSingleton<NrCharacterManager>.Instance.GetGeneral(awakened.ID).GetGrade() == 6, 10);
+                    Assert.True(evolution.GetLayer(3).activeSelf);
+                    lock (server.State)
+                        Assert.Equal(3, Held(hero, 700904));
+
+                    ui.CloseAll();
+                    Enter(server, hero);
+                    Assert.Equal(3, NrTSingleton<NrCharacterManager>.Instance.GetGeneral(promoted.ID).GetGrade());
+                    Assert.Equal(6, NrTSingleton<NrCharacterManager>.Instance.GetGeneral(awakened.ID).GetGrade());
+                }
+                finally
+                {
+                    BaseNet_Game.GetInstance().Quit();
+                    PlayerLoopHost.Reset();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An evolution skill learned with the general's souls: its page asks the stand-in for the
+        /// skills, whose list opens with the souls kept; the first slot's learn page shows what
+        /// the next level takes (moohon_skill_detail), learned it raises the slot's level and
+        /// spends the souls; the level stays after the next login.
+        /// </summary>
+        [Fact]
+        public void EvolutionSkillIsLearnedWithTheGeneralsSouls()
+        {
+            using (StandIn server = Start())
+            {
+                UIMgr ui = SetUpUi();
+                Avatar hero;
+                General sage;
+                lock (server.State)
+                {
+                    hero = NewAvatar(server, "Sage");
+                    sage = Give(server, hero, 106, 6, 1);
+                    sage.Souls = 5;
+                }
+                Enter(server, hero);
+                try
+                {
+                    OpenGeneral(ui, sage.ID);
+                    Click("BT_EvolutionSkill");
+                    Run(() => ui.Get<General_Evolution_Skill_Dlg>(G_ID.GENERAL_EVOLUTION_SKILL_DLG) != null, 10);
+                    General_Evolution_Skill_Dlg skills = ui.Get<General_Evolution_Skill_Dlg>(G_ID.GENERAL_EVOLUTION_SKILL_DLG);
+                    string level = NrTSingleton<TableText>.Instance.GetTextByInterface("1140");
+                    Assert.Equal(level + 0, skills.GetControl<UILabel>("LB_Skill_Level1").text);
+                    Click("BT_Research1");
+                    Evolution_Skill_Learn_Dlg learn = ui.Get<Evolution_Skill_Learn_Dlg>(G_ID.EVOLUTION_SKILL_LEARN_DLG);
+                    Assert.Equal("5 / 1", learn.GetControl<UILabel>("La_NeedSoul").text);
+                    Click("BT_Learn");
+                    Run(() => skills.GetControl<UILabel>("LB_Skill_Level1").text == level + 1, 10);
+                    lock (server.State)
+                    {
+                        Assert.Equal(4, sage.Souls);
+                        Assert.Equal(1, sage.EvolutionSkills[0].Level);
+                    }
+
+                    ui.CloseAll();
+                    Enter(server, hero);
+                    OpenGeneral(ui, sage.ID);
+                    Click("BT_EvolutionSkill");
+                    Run(() => ui.Get<General_Evolution_Skill_Dlg>(G_ID.GENERAL_EVOLUTION_SKILL_DLG) != null, 10);
+                    Assert.Equal(level + 1, ui.Get<General_Evolution_Skill_Dlg>(G_ID.GENERAL_EVOLUTION_SKILL_DLG).GetControl<UILabel>("LB_Skill_Level1").text);
+                }
+                finally
+                {
+                    BaseNet_Game.GetInstance().Quit();
+                    PlayerLoopHost.Reset();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A sub general set in a slot of a general's page through the general picker: the
+        /// stand-in keeps it, the page names it, and it is still there after the next login,
+        /// as are the soldiers the avatar was given.
+        /// </summary>
+        [Fact]
+        public void SubGeneralIsSetInASlotAndKept()
+        {
+            using (StandIn server = Start())
+            {
+                UIMgr ui = SetUpUi();
+                Avatar hero;
+                General main, sub;
+                lock (server.State)
+                {
+                    hero = NewAvatar(server, "Captain");
+                    main = Give(server, hero, 109, 3, 1);
+                    sub = Give(server, hero, 110, 3, 1);
+                }
+                Enter(server, hero);
+                try
+                {
+                    General_List_Dlg page = OpenGeneral(ui, main.ID);
+                    Click("BT_SubG1");
+                    SubGeneral_Select_Dlg picker = ui.Get<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG);
+                    Assert.NotNull(picker);
+                    // The picker's row of the sub general (the book's rows are named alike).
+                    Transform list = picker.GetControl<UITextButton>("BT_Close").transform.parent;
+                    UITextButton row = null;
+                    Run(() => (row = UnityEngine.Object.FindObjectsOfType<UITextButton>().FirstOrDefault(b => b.name == "BT_Select" && sub.ID.Equals(b.data) && b.transform.IsChildOf(list))) != null, 10);
+                    row.Click(row);
+                    Run(() => NrTSingleton<NrCharacterManager>.Instance.GetGeneral(main.ID).GetSubGeneralID(0) == sub.ID, 10);
+                    Assert.Equal(NrTSingleton<NrCharacterManager>.Instance.GetGeneral(sub.ID).GetName(), page.GetControl<UILabel>("La_SubG1").text);
+                    lock (server.State)
+                        Assert.Equal(sub.ID, main.SubGenerals[0]);
+
+                    ui.CloseAll();
+                    NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().m_kSoldierList.Clear();
+                    Enter(server, hero);
+                    Assert.Equal(sub.ID, NrTSingleton<NrCharacterManager>.Instance.GetGeneral(main.ID).GetSubGeneralID(0));
+                    NrSoldierList soldiers = NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().m_kSoldierList;
+                    foreach (KeyValuePair<int, int> given in server.Config.NewAvatarSoldiers)
+                        Assert.Equal(given.Value, soldiers.GetSolCount(given.Key));
                 }
                 finally
                 {
