@@ -2,8 +2,10 @@
 // common_constant's TIMESHOP_LINE generals drawn from recruit_pickup_rate (kind and grade, each
 // row weighted by its card count) with the stand-in's own random numbers, each for the config's
 // [standin] pub_price in dragon jade; the offer is drawn anew after pub_refresh_minutes for free,
-// or at once for recruit_refresh's item and count by the refreshes paid. A general recruited (at
-// the pub, by the store's gacha or the pick-up gacha) joins the avatar; one of a kind it holds
+// or at once for recruit_refresh's item and count by the refreshes paid. The store's gacha draws
+// one (or ten and one for a continuous voucher) from the same rows for its item_shop row's price;
+// the pick-up gacha's fifty cards are the rows' card counts shuffled, drawn as the player picks
+// them. A general recruited (at the pub or by a gacha) joins the avatar; one of a kind it holds
 // already composes into that one instead: evolution experience (evolution_exp's HaveExp of the
 // recruit's grade) while its grade's units digit is below 5, souls (one a grade) from then on.
 // A general is promoted to the next grade with evolution_exp's cost in silver once its evolution
@@ -120,11 +122,20 @@ namespace GameServer
             {
                 GS_GENERAL_RECRUIT_GACHA_ACK ack = new GS_GENERAL_RECRUIT_GACHA_ACK { Result = (int)eRESULT.R_FAIL };
                 List<General> drawn = new List<General>();
-                if (s.Avatar != null)
+                // The store's row of the voucher; its price (m_nItemNum, as the store's question
+                // shows it) is gold for the common and epic vouchers, dragon jade for the others.
+                eVOUCHER_TYPE type = (eVOUCHER_TYPE)req.type;
+                STORE_ITEM store = Table<STORE_ITEM>("store/item_shop").FirstOrDefault(r => r.m_Idx == req.storeIDX);
+                long money = type == eVOUCHER_TYPE.UPGRADE_COMMON_VOUCHER || type == eVOUCHER_TYPE.UPGRADE_EPIC_VOUCHER || type == eVOUCHER_TYPE.UPGRADE_CONTINOUS_EPIC_VOUCHER ? GOLD_UNIQUE : JADE_UNIQUE;
+                if (s.Avatar == null || store == null)
+                    Log("gacha of store row {0}: no such row in item_shop: refused", req.storeIDX);
+                else if (ItemNum(s.Avatar, money) < store.m_nItemNum)
+                    Log("{0} draws from the gacha with {1} of {2} item {3}: refused", s.Avatar.Name, ItemNum(s.Avatar, money), store.m_nItemNum, money);
+                else
                 {
+                    AddItem(s.Avatar, money, (int)-store.m_nItemNum);
                     // The continuous vouchers draw ten and one; the others one.
-                    string type = ((eVOUCHER_TYPE)req.type).ToString();
-                    int count = type.Contains("CONTINOUS") ? GACHA_COUNT_BIG : 1;
+                    int count = type.ToString().Contains("CONTINOUS") ? GACHA_COUNT_BIG : 1;
                     foreach (NDataReader.Row row in DrawRecruits(count))
                     {
                         row.GetColumn(1, out int kind);
@@ -141,6 +152,8 @@ namespace GameServer
                 }
                 ack.general_cnt = drawn.Count;
                 link.Send(ePACKET_ID.GS_GENERAL_RECRUIT_GACHA_ACK, ack, drawn.Select(DBGeneral).Cast<object>().ToArray());
+                if (drawn.Count > 0)
+                    SendItems(link, s.Avatar);
             });
 
             OnEmpty(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_LIST_GET_REQ, (link, s) =>

@@ -47,15 +47,20 @@ public static class PlayerInput
     /// <summary>
     /// Clicks the shown object of that name in the topmost open window: the window (NGUI panel)
     /// of the highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
-    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
+    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown. A
+    /// name "PARENT/NAME" picks, of the controls named alike (a list's rows), the one under the
+    /// object named PARENT.
     /// </summary>
     public static bool Click(string name)
     {
         GameObject best = null;
         float bestRank = 0f;
+        string parent = name.Contains("/") ? name.Substring(0, name.LastIndexOf('/')) : null;
+        if (parent != null) name = name.Substring(parent.Length + 1);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             if (t.name != name) continue;
+            if (parent != null && !Under(t, parent)) continue;
             float rank = Rank(t.gameObject);
             if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
         }
@@ -74,6 +79,13 @@ public static class PlayerInput
             UICamera.Notify(best, "OnClick", null);
         }
         return true;
+    }
+
+    static bool Under(Transform t, string parent)
+    {
+        for (Transform p = t.parent; p != null; p = p.parent)
+            if (p.name == parent) return true;
+        return false;
     }
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>
