@@ -56,6 +56,8 @@ namespace GameServer
         public int PubPrice { get; private set; } = 100;
         /// <summary>The minutes after which the pub's offer is drawn anew for free ([standin] pub_refresh_minutes).</summary>
         public int PubRefreshMinutes { get; private set; } = 180;
+        /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
+        public string SmsCode { get; private set; } = string.Empty;
 
         public static ClientConfig Load(string file)
         {
@@ -127,6 +129,8 @@ namespace GameServer
                 PubPrice = int.Parse(price);
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "pub_refresh_minutes") is string minutes)
                 PubRefreshMinutes = int.Parse(minutes);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
+                SmsCode = sms.Trim();
         }
 
         /// <summary>

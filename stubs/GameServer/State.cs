@@ -30,6 +30,8 @@ namespace GameServer
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>The push options the options window last sent (System_Config_Dlg.PushOption: 1 on), none until then.</summary>
+        public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
         public Pub Pub { get; set; } = new Pub();
@@ -38,6 +40,12 @@ namespace GameServer
         public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
         /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
         public bool SoldiersGiven { get; set; }
+        /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
+        public bool HasCastle { get; set; }
+        public int CastleX { get; set; }
+        public int CastleY { get; set; }
+        /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
+        public List<March> Marches { get; set; } = new List<March>();
     }
 
     /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
@@ -282,6 +290,16 @@ namespace GameServer
         public int SessionKey { get; set; }
         public long LastCID { get; set; }
         public List<Avatar> Avatars { get; set; } = new List<Avatar>();
+        /// <summary>The account's second password, empty while none is set.</summary>
+        public string SecondPass { get; set; } = string.Empty;
+        /// <summary>The key of the sign-in (AuthKey) in which the second password was last entered (or set).</summary>
+        public string SecondPassSignIn { get; set; } = string.Empty;
+        /// <summary>The phone the last code for setting the second password was sent to, the code and its end (unix seconds).</summary>
+        public string AccreditPhone { get; set; } = string.Empty;
+        public string AccreditCode { get; set; } = string.Empty;
+        public long AccreditUntil { get; set; }
+        /// <summary>The one-time key the customer centre's address was last given with.</summary>
+        public string WebOtp { get; set; } = string.Empty;
     }
 
     public class State
@@ -297,6 +315,7 @@ namespace GameServer
         public List<Guild> Guilds { get; set; } = new List<Guild>();
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        public WorldMap World { get; set; } = new WorldMap();
 
         string m_File;
 
@@ -339,5 +358,60 @@ namespace GameServer
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>A unit standing on the world map: a resource tile, a monster, a throne building or flag, an NPC castle.</summary>
+    public class WorldUnit
+    {
+        public long ID { get; set; }
+        /// <summary>Its kind (eWORLDMAP_UNIT_TYPE) and its row in the table of that kind.</summary>
+        public int Type { get; set; }
+        public long Unique { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Level { get; set; }
+        public int ResourceType { get; set; }
+        /// <summary>What is left on a resource tile; the soldiers left of a monster.</summary>
+        public int Amount { get; set; }
+        /// <summary>The avatar that placed a flag or holds a throne building.</summary>
+        public long OwnerCID { get; set; }
+        public long CoolTime { get; set; }
+    }
+
+    /// <summary>A march of one of the avatar's generals to a unit of the world map and back.</summary>
+    public class March
+    {
+        public long WarID { get; set; }
+        public long GeneralID { get; set; }
+        public int WarType { get; set; }
+        public long TargetID { get; set; }
+        public int TargetType { get; set; }
+        public int FromX { get; set; }
+        public int FromY { get; set; }
+        public int ToX { get; set; }
+        public int ToY { get; set; }
+        /// <summary>Unix seconds: set out, arrives (or comes home, once State is a return).</summary>
+        public long StartTime { get; set; }
+        public long ArriveTime { get; set; }
+        public int State { get; set; }
+        /// <summary>The soldiers sent, by kind, and those still standing.</summary>
+        public Dictionary<int, int> Soldiers { get; set; } = new Dictionary<int, int>();
+        /// <summary>What the march carries home (item unique and count), once it has won or gathered.</summary>
+        public long LoadUnique { get; set; }
+        public long LoadNum { get; set; }
+        public bool Won { get; set; }
+        /// <summary>A scout: it only looks, and comes home with what it saw.</summary>
+        public bool Scout { get; set; }
+    }
+
+    /// <summary>The world map's units and its throne.</summary>
+    public class WorldMap
+    {
+        public long NextUnitID { get; set; } = 1;
+        public long NextWarID { get; set; } = 1;
+        public List<WorldUnit> Units { get; set; } = new List<WorldUnit>();
+        /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
+        public long ThroneCID { get; set; }
+        public long ThroneSince { get; set; }
     }
 }

@@ -64,8 +64,11 @@ namespace GameServer
             OnContent();
             OnGuild();
             OnAvatar();
+            OnItems();
             OnBattle();
             OnGenerals();
+            OnSystem();
+            OnWorld();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -294,8 +297,9 @@ namespace GameServer
                 return;
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
-            SendAvatar(link, s.Avatar);
             SendGenerals(link, s.Avatar);
+            SendAvatar(link, s.Avatar);
+            SendWorld(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

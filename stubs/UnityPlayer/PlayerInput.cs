@@ -1,6 +1,8 @@
 // The player's input, one line at a time (from standard input in the player example): a line is
 // typed into the focused field and followed by Return; "click NAME" clicks the control of that
-// name in the topmost open window; "look" prints the shown windows and controls (PlayerScreen).
+// name in the topmost open window ("click NAME N" the N-th of that name there, as "look" lists
+// them: a list's rows name their controls alike); "look" prints the shown windows and controls
+// (PlayerScreen).
 using System;
 using UnityEngine;
 
@@ -11,7 +13,12 @@ public static class PlayerInput
         if (line.StartsWith("click "))
         {
             string name = line.Substring(6).Trim();
-            if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
+            string[] parts = name.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 2 && int.TryParse(parts[1], out int nth))
+            {
+                if (!Click(parts[0], nth)) Console.WriteLine($"UnityPlayer: no control {parts[0]} number {nth} in an open window");
+            }
+            else if (!Click(name)) Console.WriteLine($"UnityPlayer: no control {name} in an open window");
         }
         else if (line.Trim() == "look")
         {
@@ -37,7 +44,8 @@ public static class PlayerInput
         UIManager ez = UnityEngine.Object.FindObjectOfType<UIManager>();
         if (ez != null && ez.FocusObject is UITextField field)
         {
-            field.Text += text;
+            int at = field.Text.Length;
+            field.SetInputText(field.Text + text, ref at);
             field.Commit();
             return;
         }
@@ -47,24 +55,35 @@ public static class PlayerInput
     /// <summary>
     /// Clicks the shown object of that name in the topmost open window: the window (NGUI panel)
     /// of the highest depth, or for EZ GUI controls the one nearest the camera. An EZ GUI control is
-    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown. A
-    /// name "PARENT/NAME" picks, of the controls named alike (a list's rows), the one under the
-    /// object named PARENT.
+    /// pressed and tapped; an NGUI object is sent OnClick. False when no such object is shown.
     /// </summary>
-    public static bool Click(string name)
+    public static bool Click(string name) => Click(name, 1);
+
+    /// <summary>
+    /// Clicks the nth (from 1) shown object of that name in the topmost open window that shows
+    /// one, in the window's order (the order "look" prints).
+    /// </summary>
+    public static bool Click(string name, int nth)
     {
         GameObject best = null;
         float bestRank = 0f;
-        string parent = name.Contains("/") ? name.Substring(0, name.LastIndexOf('/')) : null;
-        if (parent != null) name = name.Substring(parent.Length + 1);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             if (t.name != name) continue;
-            if (parent != null && !Under(t, parent)) continue;
             float rank = Rank(t.gameObject);
             if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
         }
         if (best == null) return false;
+        if (nth != 1)
+        {
+            Transform window = best.transform.root;
+            for (Transform t = best.transform; t != null; t = t.parent)
+                if (t.GetComponent<UIPanel>() != null || t.GetComponent<UIPanelBase>() != null) window = t;
+            var shown = new System.Collections.Generic.List<GameObject>();
+            Collect(window, name, shown);
+            if (nth < 1 || nth > shown.Count) return false;
+            best = shown[nth - 1];
+        }
 
         AutoSpriteControlBase control = best.GetComponent<AutoSpriteControlBase>();
         if (control != null)
@@ -81,11 +100,11 @@ public static class PlayerInput
         return true;
     }
 
-    static bool Under(Transform t, string parent)
+    static void Collect(Transform t, string name, System.Collections.Generic.List<GameObject> shown)
     {
-        for (Transform p = t.parent; p != null; p = p.parent)
-            if (p.name == parent) return true;
-        return false;
+        if (!t.gameObject.activeSelf) return;
+        if (t.name == name) shown.Add(t.gameObject);
+        foreach (Transform child in t) Collect(child, name, shown);
     }
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>

@@ -32,7 +32,7 @@ namespace Game.Tests
 
         /// <summary>
         /// From the territory: the main menu's Recruit row opens the pub with the stand-in's offer,
-        /// the general bought with the avatar's first dragon jade joins it, and the Generals row
+        /// the general bought with the avatar's dragon jade joins it, and the Generals row
         /// opens the general book, which lists it.
         /// </summary>
         [Fact]
@@ -42,9 +42,9 @@ namespace Game.Tests
             Avatar hero;
             lock (m_Territory.Server.State)
                 hero = m_Territory.Server.State.FindAvatar("Hero1");
-            int generals;
+            // A new avatar has no dragon jade; the stand-in keeps what it is given.
             lock (m_Territory.Server.State)
-                generals = hero.Generals.Count;
+                hero.Items.Add(new GameServer.Item { ID = m_Territory.Server.State.NextItemID++, Unique = 780106, Count = 100, Level = 1, PosType = Plugin_Item.GetPosType(780106), Pos = 90 });
 
             ClickMenuRow("Recruit");
             m_Territory.RunUntil(() => ui.Get<Pub_Dlg>(G_ID.PUB_DLG) != null && NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemListCount() > 0, 10, "no pub offer");

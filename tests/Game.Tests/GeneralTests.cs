@@ -128,6 +128,7 @@ namespace Game.Tests
                 lock (server.State)
                 {
                     hero = NewAvatar(server, "Publican");
+                    hero.Items.Add(new GameServer.Item { ID = server.State.NextItemID++, Unique = JADE, Count = 150, Level = 1, PosType = Plugin_Item.GetPosType(JADE), Pos = 90 });
                     hero.Pub.Offers.Add(offer);
                     hero.Pub.NextRefresh = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
                 }
