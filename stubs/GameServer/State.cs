@@ -42,12 +42,60 @@ namespace GameServer
         public int TutorialStep { get; set; }
         /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
         public List<long> GameDramaFlags { get; set; } = new List<long>();
+        public Pub Pub { get; set; } = new Pub();
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
+        public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
+        public bool SoldiersGiven { get; set; }
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
         public bool HasCastle { get; set; }
         public int CastleX { get; set; }
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+    }
+
+    /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
+    public class Pub
+    {
+        public List<PubOffer> Offers { get; set; } = new List<PubOffer>();
+        public short RefreshCount { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long NextRefresh { get; set; }
+    }
+
+    /// <summary>A general on offer at the pub (TIMESHOP_INFODATA).</summary>
+    public class PubOffer
+    {
+        public long IDX { get; set; }
+        public int Kind { get; set; }
+        public int Grade { get; set; }
+        public int Rate { get; set; }
+        public int Price { get; set; }
+        public bool Bought { get; set; }
+    }
+
+    public class PickupCard
+    {
+        public int Slot { get; set; }
+        public int Kind { get; set; }
+        public bool Drawn { get; set; }
+    }
+
+    /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>
+    public class Soldier
+    {
+        public int Kind { get; set; }
+        public int Count { get; set; }
+        public long GeneralID { get; set; }
+    }
+
+    /// <summary>An evolution skill slot of a general: the skill and its level.</summary>
+    public class EvolutionSkill
+    {
+        public int Id { get; set; }
+        public short Level { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -61,6 +109,17 @@ namespace GameServer
         public int Position { get; set; }
         public int SoldierKind { get; set; }
         public int Soldiers { get; set; }
+        public long Exp { get; set; }
+        /// <summary>The experience another of its kind recruited gave it towards its next grade.</summary>
+        public long EvolutionExp { get; set; }
+        /// <summary>The generals in its sub slots (0: empty), NrGeneral.MAX_SUBGENERAL of them.</summary>
+        public long[] SubGenerals { get; set; } = new long[5];
+        public int SkillLevel { get; set; } = 1;
+        public int PassiveLevel { get; set; } = 1;
+        /// <summary>The souls (moohon) it keeps, which its evolution skills are learned with.</summary>
+        public int Souls { get; set; }
+        /// <summary>Its evolution skill slots, as its kind's charkind_info row lists them.</summary>
+        public List<EvolutionSkill> EvolutionSkills { get; set; } = new List<EvolutionSkill>();
     }
 
     /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>

@@ -67,6 +67,7 @@ namespace GameServer
             OnItems();
             OnBattle();
             OnTriggers();
+            OnGenerals();
             OnSystem();
             OnWorld();
         }

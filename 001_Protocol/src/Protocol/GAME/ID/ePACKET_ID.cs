@@ -696,6 +696,11 @@ namespace PROTOCOL.GAME.ID
 		GS_TERRITORY_INFO_NFY = 70250,
 		GS_BUILDING_FIRSTENTER_NFY = 70251,
 		GS_ITEM_RELOAD_USER_NFY = 70252,
+		// the generals' and soldiers' answers and notices the code gives no number (NrReceiveGame.Generals.cs)
+		GS_SOLDIERS_NFY = 78000,
+		GS_GENERAL_EVOLUTION_SKILL_INFO_REQ = 78001,
+		GS_GENERAL_EVOLUTION_SKILL_INFO_ACK = 78002,
+		GS2C_GENERAL_MOOHON_EXCHANGE_ACK = 78003,
 		// the answers to the item requests: each with its result and then the items it changed
 		GS_ITEM_USE_ACK = 79000,
 		GS_ITEM_MOVE_ACK = 79001,
