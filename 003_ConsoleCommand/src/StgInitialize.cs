@@ -309,6 +309,7 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         ti.Regist(new NrTable_Item_Piece(CDefinePath.s_strItemPieceURL));
         ti.Regist(new NrTable_Item_Rank(CDefinePath.s_strItemRankURL));
         ti.Regist(new NrTable_Item_Merge_Cost(CDefinePath.s_steItemMergeCostURL));
+        ti.Regist(new NrTable_Item_Sell(CDefinePath.s_strItemSellURL));
         ti.Regist(new NrTable_Item_Rank_Info(CDefinePath.s_strItemRankInfoURL));
 
         ti.Regist(new NrTable_EmperorMailManager(CDefinePath.s_strEmperorMailURL));
@@ -328,6 +329,8 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         //!! 이벤트 트리거 관련
         ti.Regist(BASE_EVENTTRIGGER_MANAGER.GetInstance());
         ti.Regist(new NrTableEventTriggerItem(CDefinePath.EventTriggerItemURL));
+        // The game dramas (NrGameDramaManager's sequences and their watched flags).
+        ti.Regist(BASE_GAME_DRAMA_MANAGER.GetInstance());
 
         // 인게임 타임 상점 리프레쉬 테이블
         ti.Regist(new NrTableTimeShopRefresh(CDefinePath.TIMESHOPREFRESH_URL));

@@ -24,12 +24,18 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        /// <summary>Whether the mails a new avatar finds ([standin_mail]) were put in its mailbox.</summary>
+        public bool MailsGiven { get; set; }
+        /// <summary>The reports of the fights the avatar fought, newest last.</summary>
+        public List<WarReport> WarReports { get; set; } = new List<WarReport>();
         /// <summary>True once the avatar has been given what a new avatar starts with (its first entering).</summary>
         public bool Started { get; set; }
         public List<Building> Buildings { get; set; } = new List<Building>();
         /// <summary>The kinds (Building.Unique) of the buildings the avatar has entered once.</summary>
         public List<int> EnteredBuildings { get; set; } = new List<int>();
         public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>The push options the options window last sent (System_Config_Dlg.PushOption: 1 on), none until then.</summary>
+        public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
         /// <summary>The territory's expansion areas (territory_expansion's index) the avatar has opened.</summary>
@@ -37,6 +43,64 @@ namespace GameServer
         /// <summary>The staff office's researches done, and the one at work (null for none).</summary>
         public List<Research> Researches { get; set; } = new List<Research>();
         public Research ResearchWork { get; set; }
+        /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
+        public int TutorialStep { get; set; }
+        /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
+        public List<long> GameDramaFlags { get; set; } = new List<long>();
+        public Pub Pub { get; set; } = new Pub();
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
+        public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
+        public bool SoldiersGiven { get; set; }
+        /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
+        public bool HasCastle { get; set; }
+        public int CastleX { get; set; }
+        public int CastleY { get; set; }
+        /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
+        public List<March> Marches { get; set; } = new List<March>();
+    }
+
+    /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
+    public class Pub
+    {
+        public List<PubOffer> Offers { get; set; } = new List<PubOffer>();
+        public short RefreshCount { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long NextRefresh { get; set; }
+    }
+
+    /// <summary>A general on offer at the pub (TIMESHOP_INFODATA).</summary>
+    public class PubOffer
+    {
+        public long IDX { get; set; }
+        public int Kind { get; set; }
+        public int Grade { get; set; }
+        public int Rate { get; set; }
+        public int Price { get; set; }
+        public bool Bought { get; set; }
+    }
+
+    public class PickupCard
+    {
+        public int Slot { get; set; }
+        public int Kind { get; set; }
+        public bool Drawn { get; set; }
+    }
+
+    /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>
+    public class Soldier
+    {
+        public int Kind { get; set; }
+        public int Count { get; set; }
+        public long GeneralID { get; set; }
+    }
+
+    /// <summary>An evolution skill slot of a general: the skill and its level.</summary>
+    public class EvolutionSkill
+    {
+        public int Id { get; set; }
+        public short Level { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -50,6 +114,17 @@ namespace GameServer
         public int Position { get; set; }
         public int SoldierKind { get; set; }
         public int Soldiers { get; set; }
+        public long Exp { get; set; }
+        /// <summary>The experience another of its kind recruited gave it towards its next grade.</summary>
+        public long EvolutionExp { get; set; }
+        /// <summary>The generals in its sub slots (0: empty), NrGeneral.MAX_SUBGENERAL of them.</summary>
+        public long[] SubGenerals { get; set; } = new long[5];
+        public int SkillLevel { get; set; } = 1;
+        public int PassiveLevel { get; set; } = 1;
+        /// <summary>The souls (moohon) it keeps, which its evolution skills are learned with.</summary>
+        public int Souls { get; set; }
+        /// <summary>Its evolution skill slots, as its kind's charkind_info row lists them.</summary>
+        public List<EvolutionSkill> EvolutionSkills { get; set; } = new List<EvolutionSkill>();
     }
 
     /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>
@@ -112,6 +187,8 @@ namespace GameServer
         public long AccelStart { get; set; }
         public long AccelEnd { get; set; }
         public int AccelRate { get; set; }
+        /// <summary>The territory's work slot (0-5, the client's TERRITORY_INFO.ai32WorkPos) its work takes; -1 for none.</summary>
+        public int WorkPos { get; set; } = -1;
     }
 
     /// <summary>
@@ -159,6 +236,64 @@ namespace GameServer
         public long SentTime { get; set; }
         public long ExpiryTime { get; set; }
         public bool Read { get; set; }
+        /// <summary>The items the mail holds, up to five, and whether they were taken.</summary>
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public bool ItemsTaken { get; set; }
+    }
+
+    public class MailItem
+    {
+        public long ID { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+        public int Level { get; set; }
+    }
+
+    /// <summary>
+    /// A report of a fight, as one side keeps it: its WAR_HISTORY_TYPE, whether this side attacked
+    /// and won, the time (unix seconds, as the client reads it), each side's leader and the units
+    /// that fought.
+    /// </summary>
+    public class WarReport
+    {
+        public long ID { get; set; }
+        public byte HistoryType { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public long Time { get; set; }
+        public bool Read { get; set; }
+        public List<WarSide> Sides { get; set; } = new List<WarSide>();
+        public List<WarUnit> Units { get; set; } = new List<WarUnit>();
+    }
+
+    /// <summary>One side of a fight: its leader and the totals of its units.</summary>
+    public class WarSide
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public int PortraitKind { get; set; }
+        public int Level { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public int Kill { get; set; }
+        public int Wound { get; set; }
+        public int Alive { get; set; }
+        public int Dead { get; set; }
+        public int LoseBP { get; set; }
+    }
+
+    /// <summary>A unit that fought: a general (CharType 1) and the soldiers it led, alive or dead after.</summary>
+    public class WarUnit
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public bool Attack { get; set; }
+        public byte CharType { get; set; }
+        public int GeneralKind { get; set; }
+        public int SolKind { get; set; }
+        public int Alive { get; set; }
+        public int Wound { get; set; }
+        public int Dead { get; set; }
     }
 
     /// <summary>
@@ -240,6 +375,16 @@ namespace GameServer
         public int SessionKey { get; set; }
         public long LastCID { get; set; }
         public List<Avatar> Avatars { get; set; } = new List<Avatar>();
+        /// <summary>The account's second password, empty while none is set.</summary>
+        public string SecondPass { get; set; } = string.Empty;
+        /// <summary>The key of the sign-in (AuthKey) in which the second password was last entered (or set).</summary>
+        public string SecondPassSignIn { get; set; } = string.Empty;
+        /// <summary>The phone the last code for setting the second password was sent to, the code and its end (unix seconds).</summary>
+        public string AccreditPhone { get; set; } = string.Empty;
+        public string AccreditCode { get; set; } = string.Empty;
+        public long AccreditUntil { get; set; }
+        /// <summary>The one-time key the customer centre's address was last given with.</summary>
+        public string WebOtp { get; set; } = string.Empty;
     }
 
     public class State
@@ -247,6 +392,7 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextWarReportID { get; set; } = 1;
         public long NextGeneralID { get; set; } = 1;
         public long NextItemID { get; set; } = 1;
         /// <summary>The colosseum's ranking: the avatars' CIDs, first rank first.</summary>
@@ -255,6 +401,7 @@ namespace GameServer
         public List<Guild> Guilds { get; set; } = new List<Guild>();
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
+        public WorldMap World { get; set; } = new WorldMap();
 
         string m_File;
 
@@ -297,5 +444,60 @@ namespace GameServer
 
         public bool IsNameTaken(string name) =>
             Accounts.Any(a => a.Avatars.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>A unit standing on the world map: a resource tile, a monster, a throne building or flag, an NPC castle.</summary>
+    public class WorldUnit
+    {
+        public long ID { get; set; }
+        /// <summary>Its kind (eWORLDMAP_UNIT_TYPE) and its row in the table of that kind.</summary>
+        public int Type { get; set; }
+        public long Unique { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Level { get; set; }
+        public int ResourceType { get; set; }
+        /// <summary>What is left on a resource tile; the soldiers left of a monster.</summary>
+        public int Amount { get; set; }
+        /// <summary>The avatar that placed a flag or holds a throne building.</summary>
+        public long OwnerCID { get; set; }
+        public long CoolTime { get; set; }
+    }
+
+    /// <summary>A march of one of the avatar's generals to a unit of the world map and back.</summary>
+    public class March
+    {
+        public long WarID { get; set; }
+        public long GeneralID { get; set; }
+        public int WarType { get; set; }
+        public long TargetID { get; set; }
+        public int TargetType { get; set; }
+        public int FromX { get; set; }
+        public int FromY { get; set; }
+        public int ToX { get; set; }
+        public int ToY { get; set; }
+        /// <summary>Unix seconds: set out, arrives (or comes home, once State is a return).</summary>
+        public long StartTime { get; set; }
+        public long ArriveTime { get; set; }
+        public int State { get; set; }
+        /// <summary>The soldiers sent, by kind, and those still standing.</summary>
+        public Dictionary<int, int> Soldiers { get; set; } = new Dictionary<int, int>();
+        /// <summary>What the march carries home (item unique and count), once it has won or gathered.</summary>
+        public long LoadUnique { get; set; }
+        public long LoadNum { get; set; }
+        public bool Won { get; set; }
+        /// <summary>A scout: it only looks, and comes home with what it saw.</summary>
+        public bool Scout { get; set; }
+    }
+
+    /// <summary>The world map's units and its throne.</summary>
+    public class WorldMap
+    {
+        public long NextUnitID { get; set; } = 1;
+        public long NextWarID { get; set; } = 1;
+        public List<WorldUnit> Units { get; set; } = new List<WorldUnit>();
+        /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
+        public long ThroneCID { get; set; }
+        public long ThroneSince { get; set; }
     }
 }

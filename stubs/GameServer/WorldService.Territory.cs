@@ -41,7 +41,8 @@ namespace GameServer
 
         void OnTerritory()
         {
-            // The territory's first frame: the areas the avatar opened are told, and the works whose
+            // The territory's first frame: the areas the avatar opened and the work slots its
+            // buildings at work take are told, and the works whose
             // time is over from now on are finished while the connection lasts (after what the
             // content limits' handler sends).
             Action<GameLink, Session, PROTOCOL.NkDeserializePacket> entered = m_Handlers[(int)ePACKET_ID.GAME_GS_ENTER_TERRITORY_NFY];
@@ -50,6 +51,8 @@ namespace GameServer
                 entered(link, s, packet);
                 if (s.Avatar != null && s.Avatar.OpenAreas.Count > 0)
                     SendOpenAreas(link, s.Avatar);
+                if (s.Avatar != null)
+                    SendWorkCells(link, s.Avatar);
                 WatchWorks(link, s);
             };
 
@@ -304,11 +307,13 @@ namespace GameServer
             PayCosts(avatar, level);
             TakeItem(avatar, GOLD_UNIQUE, gold);
             Building building = new Building { ID = State.NextBuildingID++, Unique = kind.m_i32Index, Cell = cell.m_i32Cell_Index, Level = 1, Status = BUILD_NEW, BuildEnd = now + level.m_lBuild_Time };
+            building.WorkPos = FreeWorkPos(avatar);
             avatar.Buildings.Add(building);
             State.Save();
             Log("avatar {0} builds {1} on cell {2} ({3} s)", avatar.CID, building.Unique, building.Cell, req.ui8NowBuild == 1 ? 0 : level.m_lBuild_Time);
 
             ack.i32Result = TERRITORY_OK;
+            ack.i32WorkPos = building.WorkPos;
             ack.i64BuildingID = building.ID;
             ack.i64CharID = avatar.CID;
             ack.Building = BuildingInfo(building, now);
@@ -320,7 +325,7 @@ namespace GameServer
 
         void UpgradeBuilding(GameLink link, Session s, GS_TERRITORY_BUILDING_UPGRADE_REQ req)
         {
-            GS_TERRITORY_BUILDING_UPGRADE_ACK ack = new GS_TERRITORY_BUILDING_UPGRADE_ACK { i32Cellpos = req.i32Cellpos, i32Result = TERRITORY_FAIL, i64WorkGeneralID = req.i64WorkGeneralID };
+            GS_TERRITORY_BUILDING_UPGRADE_ACK ack = new GS_TERRITORY_BUILDING_UPGRADE_ACK { i32Cellpos = req.i32Cellpos, i32Result = TERRITORY_FAIL, i32WorkPos = -1, i64WorkGeneralID = req.i64WorkGeneralID };
             Avatar avatar = s.Avatar;
             Building building = avatar?.Buildings.FirstOrDefault(b => b.Cell == req.i32Cellpos);
             Building_Detail next = building == null ? null : BuildingDetail(building.Unique, building.Level + 1);
@@ -344,10 +349,12 @@ namespace GameServer
             building.Status = BUILD_UPGRADE;
             building.BuildEnd = now + next.m_lBuild_Time;
             building.WorkGeneralID = req.i64WorkGeneralID;
+            building.WorkPos = FreeWorkPos(avatar);
             State.Save();
             Log("avatar {0} upgrades building {1} on cell {2} to level {3} ({4} s)", avatar.CID, building.Unique, building.Cell, building.Level + 1, req.ui8NowUpgrade == 1 ? 0 : next.m_lBuild_Time);
 
             ack.i32Result = TERRITORY_OK;
+            ack.i32WorkPos = building.WorkPos;
             ack.Building = BuildingInfo(building, now);
             link.Send(ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_ACK, ack);
             SendItems(link, avatar);
@@ -410,6 +417,7 @@ namespace GameServer
                 return;
             }
             ack.i32Result = TERRITORY_OK;
+            ack.i32WorkPos = building.WorkPos;
             ack.i64CharID = avatar.CID;
             ack.i64Work_GeneralID = building.WorkGeneralID;
             ack.Building = BuildingInfo(building, now);
@@ -490,6 +498,7 @@ namespace GameServer
         {
             long now = Now();
             byte before = building.Status;
+            building.WorkPos = -1;
             if (before == BUILD_DESTROY)
             {
                 avatar.Buildings.Remove(building);
@@ -548,6 +557,24 @@ namespace GameServer
             timer.Change(1000, 1000);
         }
 
+        /// <summary>The lowest of the territory's six work slots no other building's work takes; -1 when all are taken.</summary>
+        static int FreeWorkPos(Avatar avatar)
+        {
+            for (int pos = 0; pos < 6; pos++)
+            {
+                if (avatar.Buildings.All(b => b.WorkPos != pos))
+                    return pos;
+            }
+            return -1;
+        }
+
+        /// <summary>The work slots the avatar's buildings at work take (GS_TERRITORY_WORKCELL_DATA_NFY: the slot and its cell).</summary>
+        void SendWorkCells(GameLink link, Avatar avatar)
+        {
+            foreach (Building building in avatar.Buildings.Where(b => b.WorkPos >= 0))
+                link.Send(ePACKET_ID.GS_TERRITORY_WORKCELL_DATA_NFY, new GS_TERRITORY_WORKCELL_DATA_NFY { i32WorkType = building.WorkPos, i32WorkCell = building.Cell });
+        }
+
         /// <summary>Why the avatar cannot have the level: a condition building missing, or a cost it cannot pay; null when it can.</summary>
         string Unmet(Avatar avatar, Building_Detail level)
         {
@@ -585,8 +612,6 @@ namespace GameServer
             return area == null || avatar.OpenAreas.Contains(area.m_i32Index);
         }
 
-        static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-
         /// <summary>How many of the kind the avatar holds in its bags.</summary>
         static long ItemCount(Avatar avatar, long unique) => avatar.Items.Where(i => i.Unique == unique && i.GeneralID == 0).Sum(i => (long)i.Count);
 
@@ -603,12 +628,6 @@ namespace GameServer
                 if (item.Count == 0)
                     avatar.Items.Remove(item);
             }
-        }
-
-        void SendItems(GameLink link, Avatar avatar)
-        {
-            link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK },
-                avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
         }
 
         IEnumerable<Territory_Cell> TerritoryCells() =>

@@ -88,6 +88,7 @@ namespace PROTOCOL
 				return;
 			}
 			int cellPos = packet.Building.Cellpos;
+			FreeTerritoryWork(cellPos);
 			Common_Building_Manager.CheckBuildingData(packet.ui8BeforStatus, packet.Building);
 			RefreshTerritoryCell(cellPos);
 		}
@@ -100,6 +101,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
+			FreeTerritoryWork(packet.i32Cellpos);
 			Common_Building_Manager.Set_Building_Status(packet.i64BuildingID, 0);
 			Common_Building_Manager.Set_BuildingInfo_Delete(packet.i64BuildingID);
 			RefreshTerritoryCell(packet.i32Cellpos);
@@ -196,6 +198,26 @@ namespace PROTOCOL
 			StaffOfficeManager staffOffice = NrTSingleton<StaffOfficeManager>.Instance;
 			staffOffice.SetStaffOfficeResearch(researchIdx, level);
 			staffOffice.ReleaseStaffOfficeResearchWork();
+		}
+
+		/// <summary> A work slot of the territory taken by the work of a cell (i32WorkType the slot, i32WorkCell the cell). </summary>
+		public static void GS_TERRITORY_WORKCELL_DATA_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TERRITORY_WORKCELL_DATA_NFY packet = kDeserializePacket.GetPacket<GS_TERRITORY_WORKCELL_DATA_NFY>();
+			if (packet != null)
+			{
+				UserTerritroyManager.Set_TerritoryWork(packet.i32WorkType, packet.i32WorkCell);
+			}
+		}
+
+		/// <summary> The cell's work has ended: the work slot it took is free again. </summary>
+		static void FreeTerritoryWork(int cellPos)
+		{
+			int workPos = UserTerritroyManager.Get_TerritoryIndex(cellPos);
+			if (UserTerritroyManager.Get_TerritoryWork(workPos) == cellPos)
+			{
+				UserTerritroyManager.Set_TerritoryWork(workPos, 0);
+			}
 		}
 
 		/// <summary> True for a done answer; a refused one is logged and its cell's button comes back. </summary>
