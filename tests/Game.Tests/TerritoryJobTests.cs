@@ -13,7 +13,7 @@ namespace Game.Tests
     [Collection("Territory")]
     public class TerritoryJobTests
     {
-        const long GOLD = 700001, RICE = 600001, COPPER = 600021;
+        const long GOLD = 700001, RICE = 600001, COPPER = 600021, IRON = 600031;
         readonly TerritoryEntry m_Territory;
 
         public TerritoryJobTests(TerritoryEntry territory)
@@ -183,6 +183,38 @@ namespace Game.Tests
             m_Territory.Click("BT_OK");
             RunUntil(() => At(18) == null, "the copper mine was not pulled down");
             Assert.Contains(m_Territory.Log, line => line.Contains("building 2200 on cell 18 pulled down"));
+        }
+
+        /// <summary>
+        /// From the staff office's menu (Research) its board, a research's detail and start: the
+        /// office is at work on its first level for the level's iron; finished at once for gold
+        /// (BT_AccStart and the confirm box), the research has its level.
+        /// </summary>
+        [Fact]
+        public void ResearchStartedAndFinishedWithGold()
+        {
+            if (At(7) == null)
+            {
+                m_Territory.Click("BT_BDSelect18");
+                m_Territory.Click("BT_Built01");
+                m_Territory.Click("BT_OK");
+                RunUntil(() => At(7) != null && At(7).BuildingStatus == 0, "the staff office was not built");
+            }
+            long iron = Common_Item.GetItemNum(IRON);
+            PickMenu("BT_BDSelect18", "Research");
+            RunUntil(() => UI.IsVisible(G_ID.DLG_STAFF_OFFICE), "no research board");
+            m_Territory.Click("BT_Skill1");
+            RunUntil(() => UI.IsVisible(G_ID.DLG_STAFF_OFFICE_DETAIL), "no research detail");
+            m_Territory.Click("BT_Start");
+            StaffOfficeManager office = NrTSingleton<StaffOfficeManager>.Instance;
+            RunUntil(() => office.GetStaffOfficeResearchWork().IsWork(), "the research did not start");
+            Assert.Equal(2001L, office.GetStaffOfficeResearchWork().GetIdx());
+            RunUntil(() => Common_Item.GetItemNum(IRON) == iron - 500, "the research's iron was not taken");
+
+            m_Territory.Click("BT_AccStart");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => office.GetStaffOfficeResearch(2001L)?.GetLevel() == 1, "the research was not finished");
+            Assert.False(office.GetStaffOfficeResearchWork().IsWork());
         }
     }
 }
