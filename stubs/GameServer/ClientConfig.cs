@@ -75,6 +75,11 @@ namespace GameServer
 
         Section Get(string name) => m_Sections.FirstOrDefault(s => s.Name == name);
 
+        /// <summary>The rows of one of the stand-in's own sections, each by its head's column names; none for a section not there.</summary>
+        public List<Dictionary<string, string>> Rows(string name) =>
+            Get(name)?.Rows.Select(row => Enumerable.Range(0, Math.Min(row.Length, Get(name).Head.Length)).ToDictionary(i => Get(name).Head[i], i => row[i])).ToList()
+            ?? new List<Dictionary<string, string>>();
+
         static string Cell(Section section, string[] row, string column)
         {
             int i = section.Column(column);

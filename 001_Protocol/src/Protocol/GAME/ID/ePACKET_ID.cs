@@ -438,6 +438,10 @@ namespace PROTOCOL.GAME.ID
 		GS_SOCIAL_ANIMATION_ACK = 321,
 		GS_SOLDIER_FIRE_REQ = 322,
 		GS_STORE_BUY_ITEM_REQ = 323,
+		// the answer of the request above, which the files give no number for
+		GS_STORE_BUY_ITEM_ACK = 80000,
+		// what the store sells, told when the avatar enters; the files give it no number
+		GS_STORE_ITEM_NFY = 80001,
 		GS_SYNTHETIC_ITEM_RANK_GET_ACK = 324,
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using Protocol.Plugin.Define;
+using PROTOCOL.GAME;
+
+namespace PROTOCOL
+{
+	/// <summary>
+	/// The game server's answers and notices of the store, the trader, the VIP state and the
+	/// purchases: what the store sells goes to StoreManager, a purchase's items to Common_Item, and
+	/// the windows that asked show what came back.
+	/// </summary>
+	internal partial class NrReceiveGame
+	{
+		/// <summary>
+		/// The store's items and what each gives; the vouchers replace those kept.
+		/// </summary>
+		public static void GS_STORE_ITEM_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_STORE_ITEM_NFY packet = kDeserializePacket.GetPacket<GS_STORE_ITEM_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			for (int i = 0; i < packet.storeItemCount; i++)
+			{
+				STORE_ITEM_BASE_DATA data = kDeserializePacket.GetPacket<STORE_ITEM_BASE_DATA>();
+				if (data == null)
+				{
+					return;
+				}
+				NrTSingleton<StoreManager>.Instance.SetStoreItemData(data);
+			}
+			List<ITEM_VOUCHER_DATA> vouchers = new List<ITEM_VOUCHER_DATA>();
+			for (int i = 0; i < packet.voucherCount; i++)
+			{
+				ITEM_VOUCHER_DATA voucher = kDeserializePacket.GetPacket<ITEM_VOUCHER_DATA>();
+				if (voucher == null)
+				{
+					break;
+				}
+				vouchers.Add(voucher);
+			}
+			NrTSingleton<StoreManager>.Instance.SetItemVoucherData(vouchers);
+		}
+
+		/// <summary>
+		/// A store item bought: the items it changed follow (GameItem records to the end of the
+		/// body); the store's buttons, held while the request was under way, are given back and
+		/// the buy box closes.
+		/// </summary>
+		public static void GS_STORE_BUY_ITEM_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_STORE_BUY_ITEM_ACK packet = kDeserializePacket.GetPacket<GS_STORE_BUY_ITEM_ACK>();
+			SetChangedItems(kDeserializePacket);
+			Store_Dlg store = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG);
+			if (store != null)
+			{
+				store.SetEnableCloseButton(true);
+				store.SetNewListBoxButtonEnable(true);
+			}
+			if (packet.m_Result != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage("GS_STORE_BUY_ITEM_ACK::" + packet.m_Result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				return;
+			}
+			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.MSGBOX_BUYITEM_DLG);
+			RefreshInventory();
+		}
+	}
+}
