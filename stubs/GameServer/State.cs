@@ -40,6 +40,25 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
+        public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
+        /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
+        public long TradeSetTime { get; set; }
+        public long TradeRefreshTime { get; set; }
+        /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
+        public int TradeRefreshCount { get; set; }
+    }
+
+    /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>
+    public class TradeOffer
+    {
+        public int Item { get; set; }
+        public int Count { get; set; }
+        public int PriceItem { get; set; }
+        public int Price { get; set; }
+        public int ViewCash { get; set; }
+        public bool Special { get; set; }
+        public short Color { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

@@ -3,7 +3,10 @@
 // the config's [standin_store] rows give goods to, each row's goods (its voucher: the type, the
 // item and the count). A store item bought (GS_STORE_BUY_ITEM_REQ) costs the row's price (its
 // currency item and count) a time, paid from the avatar's items, and gives its goods; the answer
-// (GS_STORE_BUY_ITEM_ACK) carries the items it changed. Nothing here is bought with money.
+// (GS_STORE_BUY_ITEM_ACK) carries the items it changed. The trader at the dock offers eight of the
+// goods of the config's [standin_trade] rows, drawn anew every [standin_trade_refresh] hours or when
+// a refresh is asked for (the first ones of a draw free, then for their gold); an offer bought costs
+// its price and gives its goods, and another is drawn in its place. Nothing here is bought with money.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +21,8 @@ namespace GameServer
         // The store's answers read 0 as done.
         const int STORE_OK = 0;
         const int STORE_FAIL = 1;
+        // The trader's offers are eight.
+        const int TRADE_SLOTS = 8;
 
         void OnStore()
         {
@@ -43,6 +48,128 @@ namespace GameServer
                     Changes(avatar, before));
             });
         }
+
+        void OnTrade()
+        {
+            On<PROTOCOL.GS_CHAR_TRADE_ITEM_ADD_REQ>(ePACKET_ID.GS_CHAR_TRADE_ITEM_ADD_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                TradeOffers(avatar);
+                TradeOffer offer = req.selectIndex >= 0 && req.selectIndex < avatar.TradeOffers.Count ? avatar.TradeOffers[req.selectIndex] : null;
+                bool ok = offer != null && offer.Item > 0 && Held(avatar, offer.PriceItem) >= offer.Price;
+                if (ok)
+                {
+                    Take(avatar, avatar.Items.First(i => i.Unique == offer.PriceItem && i.GeneralID == 0 && i.Count >= offer.Price), offer.Price);
+                    AddItem(avatar, offer.Item, offer.Count);
+                    Log("avatar {0} bought the trader's offer {1}: {2} of item {3} for {4} of item {5}", avatar.CID, req.selectIndex, offer.Count, offer.Item, offer.Price, offer.PriceItem);
+                    avatar.TradeOffers[req.selectIndex] = TradeGoods()[m_Random.Next(TradeGoods().Count)];
+                    State.Save();
+                    SendItems(link, avatar);
+                }
+                link.Send(ePACKET_ID.GS_CHAR_TRADE_ITEM_ADD_ACK, new PROTOCOL.GS_CHAR_TRADE_ITEM_ADD_ACK { result = ok ? STORE_OK : STORE_FAIL, data = TradeSet(avatar) });
+            });
+
+            On<PROTOCOL.GS_CHAR_TRADE_REFRESH_REQ>(ePACKET_ID.GS_CHAR_TRADE_REFRESH_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                TradeOffers(avatar);
+                int cost = TradeRefreshCost(avatar);
+                bool ok = req.refreshCount == avatar.TradeRefreshCount && Held(avatar, GOLD) >= cost;
+                if (ok)
+                {
+                    if (cost > 0)
+                    {
+                        Take(avatar, avatar.Items.First(i => i.Unique == GOLD && i.GeneralID == 0 && i.Count >= cost), cost);
+                        SendItems(link, avatar);
+                    }
+                    DrawTradeOffers(avatar);
+                    avatar.TradeRefreshCount++;
+                    State.Save();
+                    Log("avatar {0} refreshed the trader's offers for {1} gold", avatar.CID, cost);
+                }
+                link.Send(ePACKET_ID.GS_CHAR_TRADE_REFRESH_ACK, new PROTOCOL.GS_CHAR_TRADE_REFRESH_ACK { result = ok ? STORE_OK : STORE_FAIL });
+                if (ok)
+                    SendTrade(link, avatar);
+            });
+        }
+
+        /// <summary>The trader's offers and the seconds until they are drawn anew.</summary>
+        void SendTrade(GameLink link, Avatar avatar)
+        {
+            TradeOffers(avatar);
+            link.Send(ePACKET_ID.GS_CHAR_TRADE_SET_NFY, TradeSet(avatar));
+            link.Send(ePACKET_ID.GS_CHAR_TRADE_AUTO_REFRESH_NFY, new PROTOCOL.GS_CHAR_TRADE_AUTO_REFRESH_NFY { leftRefreshTime = Math.Max(0, avatar.TradeRefreshTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) });
+        }
+
+        /// <summary>The avatar's offers, drawn anew when none were drawn yet or their time has passed.</summary>
+        void TradeOffers(Avatar avatar)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            if (avatar.TradeOffers.Count > 0 && avatar.TradeRefreshTime > now)
+                return;
+            DrawTradeOffers(avatar);
+            avatar.TradeRefreshCount = 0;
+            Dictionary<string, string> rule = m_Server.Config.Rows("[standin_trade_refresh]").FirstOrDefault();
+            avatar.TradeRefreshTime = now + 3600L * (rule == null ? 24 : int.Parse(rule["hours"]));
+            State.Save();
+        }
+
+        /// <summary>Eight offers drawn from the trader's goods, each of them once while there are enough.</summary>
+        void DrawTradeOffers(Avatar avatar)
+        {
+            List<TradeOffer> goods = TradeGoods();
+            avatar.TradeOffers.Clear();
+            List<TradeOffer> left = new List<TradeOffer>();
+            while (goods.Count > 0 && avatar.TradeOffers.Count < TRADE_SLOTS)
+            {
+                if (left.Count == 0)
+                    left.AddRange(goods);
+                int n = m_Random.Next(left.Count);
+                avatar.TradeOffers.Add(left[n]);
+                left.RemoveAt(n);
+            }
+            avatar.TradeSetTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>The goods the trader draws his offers from ([standin_trade]).</summary>
+        List<TradeOffer> TradeGoods() => m_Server.Config.Rows("[standin_trade]").Select(r => new TradeOffer
+        {
+            Item = int.Parse(r["item"]), Count = int.Parse(r["count"]), PriceItem = int.Parse(r["price_item"]), Price = int.Parse(r["price"]),
+            ViewCash = int.Parse(r["view_cash"]), Special = r["special"] == "1", Color = short.Parse(r["color"]),
+        }).ToList();
+
+        /// <summary>The gold a refresh costs now: none for the first ones of a draw.</summary>
+        int TradeRefreshCost(Avatar avatar)
+        {
+            Dictionary<string, string> rule = m_Server.Config.Rows("[standin_trade_refresh]").FirstOrDefault();
+            return rule == null || avatar.TradeRefreshCount < int.Parse(rule["free"]) ? 0 : int.Parse(rule["cost"]);
+        }
+
+        PROTOCOL.GS_CHAR_TRADE_SET_NFY TradeSet(Avatar avatar)
+        {
+            PROTOCOL.GS_CHAR_TRADE_SET_NFY set = new PROTOCOL.GS_CHAR_TRADE_SET_NFY
+            {
+                listSettingTime = avatar.TradeSetTime,
+                refreshCount = (short)avatar.TradeRefreshCount,
+                refreshCost = (short)TradeRefreshCost(avatar),
+            };
+            for (int i = 0; i < avatar.TradeOffers.Count && i < TRADE_SLOTS; i++)
+            {
+                TradeOffer offer = avatar.TradeOffers[i];
+                set.itemUnique[i] = offer.Item;
+                set.itemNum[i] = offer.Count;
+                set.needItem_Unique[i] = offer.PriceItem;
+                set.needItem_Num[i] = offer.Price;
+                set.view_Cash[i] = offer.ViewCash;
+                set.isSpecial[i] = offer.Special;
+                set.slotColor[i] = offer.Color;
+            }
+            return set;
+        }
+
+        /// <summary>The avatar's items, sent whole.</summary>
+        void SendItems(GameLink link, Avatar avatar) =>
+            link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = ITEM_OK }, avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
 
         /// <summary>What the store sells: each row with goods, then the goods of each.</summary>
         void SendStore(GameLink link, Avatar avatar)

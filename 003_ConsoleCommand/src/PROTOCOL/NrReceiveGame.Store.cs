@@ -66,5 +66,45 @@ namespace PROTOCOL
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.MSGBOX_BUYITEM_DLG);
 			RefreshInventory();
 		}
+
+		/// <summary>
+		/// The trader's offers, which TradeManager keeps; the trade window, which polls it, shows
+		/// them again.
+		/// </summary>
+		public static void GS_CHAR_TRADE_SET_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_TRADE_SET_NFY data = kDeserializePacket.GetPacket<GS_CHAR_TRADE_SET_NFY>();
+			if (data == null)
+			{
+				return;
+			}
+			TradeManager.SetData(data.listSettingTime, data.refreshCount, data.refreshCost, data.itemUnique, data.itemNum, data.needItem_Unique, data.needItem_Num, data.view_Cash, data.isSpecial, data.slotColor);
+		}
+
+		/// <summary>
+		/// The seconds until the trader's offers are drawn anew.
+		/// </summary>
+		public static void GS_CHAR_TRADE_AUTO_REFRESH_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_TRADE_AUTO_REFRESH_NFY packet = kDeserializePacket.GetPacket<GS_CHAR_TRADE_AUTO_REFRESH_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			TradeManager.SetRefreshData(packet.leftRefreshTime);
+		}
+
+		/// <summary>
+		/// The trader's offers refreshed (the new ones follow as GS_CHAR_TRADE_SET_NFY); a refresh
+		/// refused is told.
+		/// </summary>
+		public static void GS_CHAR_TRADE_REFRESH_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_TRADE_REFRESH_ACK packet = kDeserializePacket.GetPacket<GS_CHAR_TRADE_REFRESH_ACK>();
+			if (packet != null && packet.result != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage("GS_CHAR_TRADE_REFRESH_ACK::" + packet.result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+			}
+		}
 	}
 }

@@ -191,6 +191,11 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_CHAR_TRADE_ITEM_ADD_ACK = 60214,
 		GS_CHAR_TRADE_REFRESH_REQ = 114,
+		// the answer of the request above, which the files give no number for
+		GS_CHAR_TRADE_REFRESH_ACK = 80002,
+		// the trader's offers and the time to their next refresh, told when the avatar enters; the files give them no number
+		GS_CHAR_TRADE_SET_NFY = 80003,
+		GS_CHAR_TRADE_AUTO_REFRESH_NFY = 80004,
 		GS_CHATMACRO_NFY = 115,
 		GS_CHATMACRO_SET_ACK = 116,
 		GS_CHAT_REQ = 117,
