@@ -47,6 +47,15 @@ namespace GameServer
         public long TradeRefreshTime { get; set; }
         /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
         public int TradeRefreshCount { get; set; }
+        /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
+        public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+    }
+
+    /// <summary>An exchange made at the exchange shop: the goods and when (unix seconds).</summary>
+    public class ExchangeBuy
+    {
+        public long Goods { get; set; }
+        public long Time { get; set; }
     }
 
     /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>

@@ -6,7 +6,10 @@
 // (GS_STORE_BUY_ITEM_ACK) carries the items it changed. The trader at the dock offers eight of the
 // goods of the config's [standin_trade] rows, drawn anew every [standin_trade_refresh] hours or when
 // a refresh is asked for (the first ones of a draw free, then for their gold); an offer bought costs
-// its price and gives its goods, and another is drawn in its place. Nothing here is bought with money.
+// its price and gives its goods, and another is drawn in its place. The exchange shop lists by tab
+// the goods of its table (store/exchangeshop) that [standin_exchange] sells, each with what is left
+// of its stock in its limit's period and its deadline; an exchange takes the materials the table
+// names and gives the goods. Nothing here is bought with money.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +26,12 @@ namespace GameServer
         const int STORE_FAIL = 1;
         // The trader's offers are eight.
         const int TRADE_SLOTS = 8;
+        // The exchange shop's list comes a page of at most twenty goods at a time; a goods ever sold has the deadline -1.
+        const int EXCHANGE_PAGE = 20;
+        const long EXCHANGE_NO_DEADLINE = -1L;
+
+        // A goods sold for some hours is sold from the stand-in's start (unix seconds).
+        readonly long m_ExchangeFrom = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
         void OnStore()
         {
@@ -91,6 +100,95 @@ namespace GameServer
                 if (ok)
                     SendTrade(link, avatar);
             });
+        }
+
+        void OnExchange()
+        {
+            On<C2GS_ITEM_EXCHANGE_LIST_GET_REQ>(ePACKET_ID.C2GS_ITEM_EXCHANGE_LIST_GET_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                List<(DataExchangeShop Goods, Dictionary<string, string> Rule)> page = ExchangeGoods().Where(g => int.Parse(g.Rule["tab"]) == req.TabType)
+                    .Skip(Math.Max(0, req.ListStartIndex)).Take(Math.Clamp(req.ListItemCount, 0, EXCHANGE_PAGE)).ToList();
+                GS2C_ITEM_EXCHANGE_LIST_GET_ACK ack = new GS2C_ITEM_EXCHANGE_LIST_GET_ACK { ResultCode = STORE_OK, ListStartIndex = req.ListStartIndex, ListItemCount = page.Count };
+                for (int i = 0; i < page.Count; i++)
+                {
+                    ack.GoodsIdxs[i] = page[i].Goods.GoodsIndex;
+                    ack.ExpireTimes[i] = ExchangeDeadline(page[i].Rule);
+                    ack.RemainedItemsCount[i] = ExchangeStock(avatar, page[i].Goods, page[i].Rule);
+                }
+                link.Send(ePACKET_ID.GS2C_ITEM_EXCHANGE_LIST_GET_ACK, ack);
+            });
+
+            On<C2GS_ITEM_EXCHANGE_REQ>(ePACKET_ID.C2GS_ITEM_EXCHANGE_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                (DataExchangeShop goods, Dictionary<string, string> rule) = ExchangeGoods().FirstOrDefault(g => g.Goods.GoodsIndex == req.GoodsIdx);
+                long deadline = rule == null ? 0 : ExchangeDeadline(rule);
+                List<(long Item, int Count)> materials = goods == null ? null : Enumerable.Range(0, DataExchangeShop.NEED_MATERIAL_NUM)
+                    .Where(i => goods.NeedMaterialUniques[i] > 0).Select(i => (goods.NeedMaterialUniques[i], goods.NeedMaterialCounts[i])).ToList();
+                bool ok = goods != null && (deadline == EXCHANGE_NO_DEADLINE || deadline > DateTimeOffset.UtcNow.ToUnixTimeSeconds())
+                    && (goods.LimitedType == ExchangeShopManager.LimitedType.None || ExchangeStock(avatar, goods, rule) > 0)
+                    && materials.All(m => Held(avatar, m.Item) >= m.Count);
+                if (ok)
+                {
+                    foreach ((long item, int count) in materials)
+                        Take(avatar, avatar.Items.First(i => i.Unique == item && i.GeneralID == 0 && i.Count >= count), count);
+                    Item made = AddItem(avatar, goods.GoodsUnique, goods.GoodsCount);
+                    if (goods.GoodsLevel > 0 && !Plugin_Item.Is_Stack(goods.GoodsUnique))
+                        made.Level = goods.GoodsLevel;
+                    avatar.ExchangeBuys.Add(new ExchangeBuy { Goods = goods.GoodsIndex, Time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+                    State.Save();
+                    Log("avatar {0} exchanged for goods {1}: {2} of item {3}", avatar.CID, goods.GoodsIndex, goods.GoodsCount, goods.GoodsUnique);
+                    SendItems(link, avatar);
+                }
+                link.Send(ePACKET_ID.GS2C_ITEM_EXCHANGE_ACK, new GS2C_ITEM_EXCHANGE_ACK
+                {
+                    ResultCode = ok ? STORE_OK : STORE_FAIL,
+                    GoodsIdx = req.GoodsIdx,
+                    StockCount = goods == null ? 0 : ExchangeStock(avatar, goods, rule),
+                });
+            });
+        }
+
+        /// <summary>The exchange shop's goods the stand-in sells ([standin_exchange]), each with its rule.</summary>
+        List<(DataExchangeShop Goods, Dictionary<string, string> Rule)> ExchangeGoods()
+        {
+            List<DataExchangeShop> table = Table<DataExchangeShop>("store/exchangeshop").ToList();
+            return m_Server.Config.Rows("[standin_exchange]").Select(r => (table.FirstOrDefault(g => g.GoodsIndex == long.Parse(r["goods"])), r))
+                .Where(g => g.Item1 != null).ToList();
+        }
+
+        /// <summary>When the goods is no longer sold (unix seconds), or that it is ever sold.</summary>
+        long ExchangeDeadline(Dictionary<string, string> rule)
+        {
+            int hours = int.Parse(rule["hours"]);
+            return hours < 0 ? EXCHANGE_NO_DEADLINE : m_ExchangeFrom + 3600L * hours;
+        }
+
+        /// <summary>What is left of the goods' stock in its limit's period (the day, the week, the month, or ever).</summary>
+        static int ExchangeStock(Avatar avatar, DataExchangeShop goods, Dictionary<string, string> rule)
+        {
+            DateTime now = DateTime.UtcNow;
+            DateTime from;
+            switch (goods.LimitedType)
+            {
+                case ExchangeShopManager.LimitedType.None:
+                    return 0;
+                case ExchangeShopManager.LimitedType.Day:
+                    from = now.Date;
+                    break;
+                case ExchangeShopManager.LimitedType.Week:
+                    from = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7));
+                    break;
+                case ExchangeShopManager.LimitedType.Month:
+                    from = new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+                    break;
+                default:
+                    from = DateTime.MinValue;
+                    break;
+            }
+            long since = from == DateTime.MinValue ? long.MinValue : new DateTimeOffset(from, TimeSpan.Zero).ToUnixTimeSeconds();
+            return Math.Max(0, int.Parse(rule["stock"]) - avatar.ExchangeBuys.Count(b => b.Goods == goods.GoodsIndex && b.Time >= since));
         }
 
         /// <summary>The trader's offers and the seconds until they are drawn anew.</summary>

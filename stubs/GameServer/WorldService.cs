@@ -70,6 +70,7 @@ namespace GameServer
             OnWorld();
             OnStore();
             OnTrade();
+            OnExchange();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
