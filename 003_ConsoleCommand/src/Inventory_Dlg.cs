@@ -78,6 +78,8 @@ public class Inventory_Dlg : Form
 
         UITextButton BT_Close		= dataBindContext.Get<UITextButton>("BT_Close");
         BT_Close.Click 				= (obj) => container.Close();
+        // The VIP button, which the VIP challenge points at, opens the VIP window.
+        dataBindContext.Get<UITextButton>("BT_vip").Click = (obj) => Common_Building_Manager.On_VIP_OK(null);
 
 		// The tab texts are cached in a static field and loaded once per process, so later
 		// text-table changes are not picked up.

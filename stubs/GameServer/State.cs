@@ -49,6 +49,11 @@ namespace GameServer
         public int TradeRefreshCount { get; set; }
         /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
         public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
+        public long VipExp { get; set; }
+        public long VipBuffTime { get; set; }
+        public int VipDaily { get; set; }
+        public long VipDay { get; set; }
     }
 
     /// <summary>An exchange made at the exchange shop: the goods and when (unix seconds).</summary>

@@ -9,7 +9,9 @@
 // its price and gives its goods, and another is drawn in its place. The exchange shop lists by tab
 // the goods of its table (store/exchangeshop) that [standin_exchange] sells, each with what is left
 // of its stock in its limit's period and its deadline; an exchange takes the materials the table
-// names and gives the goods. Nothing here is bought with money.
+// names and gives the goods. The avatar's VIP state is sent when it enters (GS_VIP_GET_NFY): the
+// first entering of a day counts the days in a row it entered and adds that day's experience of
+// vip/vip_daily_reward_info (the last day's from then on). Nothing here is bought with money.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +31,8 @@ namespace GameServer
         // The exchange shop's list comes a page of at most twenty goods at a time; a goods ever sold has the deadline -1.
         const int EXCHANGE_PAGE = 20;
         const long EXCHANGE_NO_DEADLINE = -1L;
+
+        const long DAY = 86400L;
 
         // A goods sold for some hours is sold from the stand-in's start (unix seconds).
         readonly long m_ExchangeFrom = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -189,6 +193,26 @@ namespace GameServer
             }
             long since = from == DateTime.MinValue ? long.MinValue : new DateTimeOffset(from, TimeSpan.Zero).ToUnixTimeSeconds();
             return Math.Max(0, int.Parse(rule["stock"]) - avatar.ExchangeBuys.Count(b => b.Goods == goods.GoodsIndex && b.Time >= since));
+        }
+
+        /// <summary>
+        /// The avatar's VIP state, its daily experience added first at the first entering of a day:
+        /// the days in a row go on from yesterday, else start again at 1.
+        /// </summary>
+        void SendVip(GameLink link, Avatar avatar)
+        {
+            long today = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / DAY * DAY;
+            if (avatar.VipDay != today)
+            {
+                avatar.VipDaily = avatar.VipDay == today - DAY ? avatar.VipDaily + 1 : 1;
+                avatar.VipDay = today;
+                List<NrDataVipDaily> days = Table<NrDataVipDaily>("vip/vip_daily_reward_info").OrderBy(d => d.day).ToList();
+                NrDataVipDaily reward = days.LastOrDefault(d => d.day <= avatar.VipDaily);
+                avatar.VipExp += reward?.exp ?? 0;
+                State.Save();
+                Log("avatar {0} entered {1} days in a row: {2} VIP experience, {3} in all", avatar.CID, avatar.VipDaily, reward?.exp ?? 0, avatar.VipExp);
+            }
+            link.Send(ePACKET_ID.GS_VIP_GET_NFY, new GS_VIP_GET_NFY { vipExp = avatar.VipExp, buffTime = avatar.VipBuffTime, nextCheckTime = today + DAY, daily = avatar.VipDaily });
         }
 
         /// <summary>The trader's offers and the seconds until they are drawn anew.</summary>

@@ -304,6 +304,7 @@ namespace GameServer
             SendWorld(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
+            SendVip(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

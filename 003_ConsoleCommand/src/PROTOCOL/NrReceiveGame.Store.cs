@@ -106,5 +106,24 @@ namespace PROTOCOL
 				Main_UI_SystemMessage.ADDMessage("GS_CHAR_TRADE_REFRESH_ACK::" + packet.result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
+
+		/// <summary>
+		/// The avatar's VIP state: its experience (the level follows from it), the end of its buff,
+		/// the next daily check and the days in a row; an open VIP window shows it again.
+		/// </summary>
+		public static void GS_VIP_GET_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_VIP_GET_NFY packet = kDeserializePacket.GetPacket<GS_VIP_GET_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			NrTSingleton<UserData>.Instance.Vip.SetVipData(packet.vipExp, packet.buffTime, packet.nextCheckTime, packet.daily);
+			DLG_Vip vip = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Vip>(G_ID.DLG_VIP);
+			if (vip != null)
+			{
+				vip.RefreshData();
+			}
+		}
 	}
 }

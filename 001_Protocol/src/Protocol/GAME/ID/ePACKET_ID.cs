@@ -447,6 +447,8 @@ namespace PROTOCOL.GAME.ID
 		GS_STORE_BUY_ITEM_ACK = 80000,
 		// what the store sells, told when the avatar enters; the files give it no number
 		GS_STORE_ITEM_NFY = 80001,
+		// the avatar's VIP state, told when it enters; the files give it no number
+		GS_VIP_GET_NFY = 80005,
 		GS_SYNTHETIC_ITEM_RANK_GET_ACK = 324,
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
