@@ -49,6 +49,8 @@ namespace GameServer
         public int TradeRefreshCount { get; set; }
         /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
         public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
+        public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
         /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
         public long VipExp { get; set; }
         public long VipBuffTime { get; set; }
@@ -56,7 +58,7 @@ namespace GameServer
         public long VipDay { get; set; }
     }
 
-    /// <summary>An exchange made at the exchange shop: the goods and when (unix seconds).</summary>
+    /// <summary>An exchange made at the exchange shop, or a product bought: the goods and when (unix seconds).</summary>
     public class ExchangeBuy
     {
         public long Goods { get; set; }

@@ -11,7 +11,11 @@
 // of its stock in its limit's period and its deadline; an exchange takes the materials the table
 // names and gives the goods. The avatar's VIP state is sent when it enters (GS_VIP_GET_NFY): the
 // first entering of a day counts the days in a row it entered and adds that day's experience of
-// vip/vip_daily_reward_info (the last day's from then on). Nothing here is bought with money.
+// vip/vip_daily_reward_info (the last day's from then on). The cash store's products are the
+// config's [standin_cashstore] rows (told when the avatar enters, GS_CASHSTORE_ITEM_NFY, with what
+// it bought of them); a product asked to be bought (GU_BILLING_CHECK_VALIDATE_REQ) may be while
+// its sale count is not used up and a period product of it does not run, and the client then asks
+// the billing server, which never takes a payment: nothing here is bought with money.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -214,6 +218,83 @@ namespace GameServer
             }
             link.Send(ePACKET_ID.GS_VIP_GET_NFY, new GS_VIP_GET_NFY { vipExp = avatar.VipExp, buffTime = avatar.VipBuffTime, nextCheckTime = today + DAY, daily = avatar.VipDaily });
         }
+
+        void OnBilling()
+        {
+            // The billing server is told this game server's key, the world's name (the request has no body).
+            m_Handlers[(int)ePACKET_ID.GU_BILLING_SERVERNAME_REQ] = (link, s, packet) =>
+            {
+                PROTOCOL.GS_BILLING_SERVERNAME_ACK ack = new PROTOCOL.GS_BILLING_SERVERNAME_ACK();
+                TKString.StringChar(m_Server.Config.Worlds.FirstOrDefault(w => w.Id == m_WorldID)?.Name ?? string.Empty, ref ack.ServerName);
+                link.Send(ePACKET_ID.GU_BILLING_SERVERNAME_ACK, ack);
+            };
+
+            On<PROTOCOL.GS_BILLING_CHECK_VALIDATE_REQ>(ePACKET_ID.GU_BILLING_CHECK_VALIDATE_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                CASHSTORE_ITEM_BASE_DATA product = CashProducts().FirstOrDefault(p => p.IDX == req.IDX);
+                bool ok = product != null && (product.SaleNum <= 0 || avatar.CashBuys.Count(b => b.Goods == product.IDX) < product.SaleNum);
+                Log("avatar {0} asks to buy cash product {1}: {2}", avatar.CID, req.IDX, ok ? "it may, the billing server is asked" : "it may not");
+                link.Send(ePACKET_ID.GU_BILLING_CHECK_VALIDATE_ACK, new PROTOCOL.GS_BILLING_CHECK_VALIDATE_ACK { Result = ok ? STORE_OK : STORE_FAIL, IDX = req.IDX });
+            });
+
+            m_Handlers[(int)ePACKET_ID.GU_BILLING_LOG_BUY_NFY] = (link, s, packet) =>
+            {
+                PROTOCOL.GS_BILLING_LOG_BUY_NFY log = packet.GetPacket<PROTOCOL.GS_BILLING_LOG_BUY_NFY>();
+                if (log != null)
+                    Log("billing log: cash product {0} {1} {2}", log.cashStoreIDX, log.isSuccess ? "bought" : "not bought", TKString.NEWString(log.errorMessage));
+            };
+            OnNotice(ePACKET_ID.GU_BILLING_LOG_RESTORE_NFY);
+            OnNotice(ePACKET_ID.GU_BILLING_LOG_SUCCESS_NFY);
+        }
+
+        /// <summary>The cash store's products, the items each gives, and what the avatar bought of them.</summary>
+        void SendCashStore(GameLink link, Avatar avatar)
+        {
+            List<CASHSTORE_ITEM_BASE_DATA> products = CashProducts();
+            List<ITEM_CASHVOUCHER_DATA> vouchers = CashVouchers();
+            List<STOREBUYCOUNT_INFO> counts = products.Where(p => p.SaleNum > 0 && avatar.CashBuys.Any(b => b.Goods == p.IDX))
+                .Select(p => new STOREBUYCOUNT_INFO { i64StoreID = p.IDX, i32BuyCount = avatar.CashBuys.Count(b => b.Goods == p.IDX) }).ToList();
+            link.Send(ePACKET_ID.GS_CASHSTORE_ITEM_NFY, new GS_CASHSTORE_ITEM_NFY { itemCount = products.Count, voucherCount = vouchers.Count, buyCountCount = counts.Count, boughtCount = 0 },
+                products.Cast<object>().Concat(vouchers).Concat(counts).ToArray());
+        }
+
+        /// <summary>
+        /// The cash store's products ([standin_cashstore]: the product, its group, its name and
+        /// explanation texts, its price, its store id, how many may be bought (0: no limit) and
+        /// whether it is new or recommended).
+        /// </summary>
+        List<CASHSTORE_ITEM_BASE_DATA> CashProducts() => m_Server.Config.Rows("[standin_cashstore]").Select(r =>
+        {
+            CASHSTORE_ITEM_BASE_DATA product = new CASHSTORE_ITEM_BASE_DATA
+            {
+                IDX = long.Parse(r["product"]),
+                group = int.Parse(r["group"]),
+                textKey = int.Parse(r["text"]),
+                m_ExplainKey = int.Parse(r["explain"]),
+                Price_TW = long.Parse(r["price"]),
+                SaleNum = short.Parse(r["sale"]),
+                isNew = r["new"] == "1",
+                isRecommend = r["recommend"] == "1",
+                isShow = true,
+            };
+            TKString.StringChar("0", ref product.iconPath);
+            TKString.StringChar(r["pid"], ref product.MyCardPID);
+            TKString.StringChar(r["pid"], ref product.GooglePID);
+            TKString.StringChar(r["pid"], ref product.OnePID);
+            TKString.StringChar(r["pid"], ref product.ApplePID);
+            return product;
+        }).ToList();
+
+        /// <summary>The items each cash product gives ([standin_cashstore] items: "kind:count" apart by spaces; gold is the gold voucher).</summary>
+        List<ITEM_CASHVOUCHER_DATA> CashVouchers() => m_Server.Config.Rows("[standin_cashstore]").SelectMany(r =>
+            r["items"].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(item => new ITEM_CASHVOUCHER_DATA
+            {
+                i64IDX = long.Parse(r["product"]),
+                ui8VoucherType = (short)(long.Parse(item.Split(':')[0]) == GOLD ? (int)E_VOUCHER_TYPE.GOLD : 1),
+                i32ItemUnique = int.Parse(item.Split(':')[0]),
+                i32ItemNum = int.Parse(item.Split(':')[1]),
+            })).ToList();
 
         /// <summary>The trader's offers and the seconds until they are drawn anew.</summary>
         void SendTrade(GameLink link, Avatar avatar)

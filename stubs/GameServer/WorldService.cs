@@ -71,6 +71,7 @@ namespace GameServer
             OnStore();
             OnTrade();
             OnExchange();
+            OnBilling();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -305,6 +306,7 @@ namespace GameServer
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);
+            SendCashStore(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

@@ -125,5 +125,100 @@ namespace PROTOCOL
 				vip.RefreshData();
 			}
 		}
+
+		/// <summary>
+		/// The cash store's products and the items each gives, which CashStoreManager keeps; what
+		/// the avatar bought of the limited ones, and the bought products whose count resets or
+		/// whose period runs (the period products group 1 holds).
+		/// </summary>
+		public static void GS_CASHSTORE_ITEM_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CASHSTORE_ITEM_NFY packet = kDeserializePacket.GetPacket<GS_CASHSTORE_ITEM_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			CashStoreManager cashStore = NrTSingleton<CashStoreManager>.Instance;
+			for (int i = 0; i < packet.itemCount; i++)
+			{
+				CASHSTORE_ITEM_BASE_DATA item = kDeserializePacket.GetPacket<CASHSTORE_ITEM_BASE_DATA>();
+				if (item == null)
+				{
+					return;
+				}
+				cashStore.SetItem(item);
+			}
+			for (int i = 0; i < packet.voucherCount; i++)
+			{
+				ITEM_CASHVOUCHER_DATA voucher = kDeserializePacket.GetPacket<ITEM_CASHVOUCHER_DATA>();
+				if (voucher == null)
+				{
+					return;
+				}
+				cashStore.AddVoucherData(voucher);
+			}
+			for (int i = 0; i < packet.buyCountCount; i++)
+			{
+				STOREBUYCOUNT_INFO info = kDeserializePacket.GetPacket<STOREBUYCOUNT_INFO>();
+				if (info == null)
+				{
+					return;
+				}
+				cashStore.CashStore.SetBuyCount(info);
+			}
+			for (int i = 0; i < packet.boughtCount; i++)
+			{
+				VOUCHER_DATA bought = kDeserializePacket.GetPacket<VOUCHER_DATA>();
+				if (bought == null)
+				{
+					return;
+				}
+				CASHSTORE_ITEM_BASE_DATA item = cashStore.GetItem(bought.i64StoreID);
+				if (item != null && item.group == 1)
+				{
+					cashStore.Trade_CashStore.SetPeriodItem(bought);
+				}
+				else
+				{
+					cashStore.CashStore.SetResetTime(bought);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The game server's key for the billing server: the store backend is ready to buy.
+		/// </summary>
+		public static void GU_BILLING_SERVERNAME_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_BILLING_SERVERNAME_ACK packet = kDeserializePacket.GetPacket<GS_BILLING_SERVERNAME_ACK>();
+			Billing_Base billing = BillingManager.Instance.getBillingBase();
+			if (packet == null || billing == null)
+			{
+				return;
+			}
+			billing.GameServerID = TKString.NEWString(packet.ServerName);
+			MyCard_Cydenia.Instance.Init();
+		}
+
+		/// <summary>
+		/// The product may be bought: the store backend asks the billing server for it, for the
+		/// avatar's own account; else the refusal is told.
+		/// </summary>
+		public static void GU_BILLING_CHECK_VALIDATE_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_BILLING_CHECK_VALIDATE_ACK packet = kDeserializePacket.GetPacket<GS_BILLING_CHECK_VALIDATE_ACK>();
+			Billing_Base billing = BillingManager.Instance.getBillingBase();
+			if (packet == null || billing == null)
+			{
+				return;
+			}
+			if (packet.Result != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage("GU_BILLING_CHECK_VALIDATE_ACK::" + packet.Result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				return;
+			}
+			NrCharAccountInfo account = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+			billing.PurchaseItem((int)BillingManager.Instance.GetBillingType(), account.m_szUserID, account.m_i64SN, billing.GameServerID, packet.IDX);
+		}
 	}
 }

@@ -449,6 +449,8 @@ namespace PROTOCOL.GAME.ID
 		GS_STORE_ITEM_NFY = 80001,
 		// the avatar's VIP state, told when it enters; the files give it no number
 		GS_VIP_GET_NFY = 80005,
+		// the cash store's products and what the avatar bought of them, told when it enters; the files give it no number
+		GS_CASHSTORE_ITEM_NFY = 80008,
 		GS_SYNTHETIC_ITEM_RANK_GET_ACK = 324,
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
@@ -527,10 +529,14 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_WORLD_ENTHRONE_FLAG_SET_ACK = 72016,
 		GU_BILLING_CHECK_VALIDATE_REQ = 382,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_CHECK_VALIDATE_ACK = 80006,
 		GU_BILLING_LOG_BUY_NFY = 383,
 		GU_BILLING_LOG_RESTORE_NFY = 384,
 		GU_BILLING_LOG_SUCCESS_NFY = 385,
 		GU_BILLING_SERVERNAME_REQ = 386,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_SERVERNAME_ACK = 80007,
 		GU_CHARNAME_CHANGE_REQ = 387,
 		GU_CHARNAME_CHANGE_USEITEM_REQ = 388,
 		GU_COUPON_USE_REQ = 389,
