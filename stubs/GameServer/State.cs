@@ -51,6 +51,9 @@ namespace GameServer
         public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
         /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
         public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The month (1-12) of GoldRewardNum, the gold purchase rewards taken in it.</summary>
+        public int GoldRewardMonth { get; set; }
+        public int GoldRewardNum { get; set; }
         /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
         public long VipExp { get; set; }
         public long VipBuffTime { get; set; }

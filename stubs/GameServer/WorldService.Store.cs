@@ -15,7 +15,10 @@
 // config's [standin_cashstore] rows (told when the avatar enters, GS_CASHSTORE_ITEM_NFY, with what
 // it bought of them); a product asked to be bought (GU_BILLING_CHECK_VALIDATE_REQ) may be while
 // its sale count is not used up and a period product of it does not run, and the client then asks
-// the billing server, which never takes a payment: nothing here is bought with money.
+// the billing server, which never takes a payment: nothing here is bought with money. What the
+// avatar holds from products paid with money (none so far) is counted for the charged items window
+// (GS_CHARGED_ITEM_COUNT_REQ/ACK), and the gold it bought this month against the month's steps of
+// store/item_accpurchasereward, whose rewards are taken a step at a time (GS_GOLD_REWARD_GET_REQ/ACK).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -246,6 +249,77 @@ namespace GameServer
             };
             OnNotice(ePACKET_ID.GU_BILLING_LOG_RESTORE_NFY);
             OnNotice(ePACKET_ID.GU_BILLING_LOG_SUCCESS_NFY);
+        }
+
+        void OnGoldReward()
+        {
+            // The request has no body.
+            m_Handlers[(int)ePACKET_ID.GS_CHARGED_ITEM_COUNT_REQ] = (link, s, packet) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                link.Send(ePACKET_ID.GS_CHARGED_ITEM_COUNT_ACK, new PROTOCOL.GS_CHARGED_ITEM_COUNT_ACK
+                {
+                    goldCount = Charged(avatar, GOLD, false), silverCount = Charged(avatar, SILVER, false), riceCount = Charged(avatar, 600001L, false),
+                    woodCount = Charged(avatar, 600011L, false), copperCount = Charged(avatar, 600021L, false), ironCount = Charged(avatar, 600031L, false),
+                    dragonballCount = Charged(avatar, 700072L, false),
+                });
+            };
+
+            On<GS_GOLD_REWARD_GET_REQ>(ePACKET_ID.GS_GOLD_REWARD_GET_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                GoldRewardMonth(avatar);
+                List<GoldReward_Data> steps = GoldRewardSteps().Where(r => r.BuyGold <= Charged(avatar, GOLD, true)).ToList();
+                GoldReward_Data step = req.rewardNum == avatar.GoldRewardNum && avatar.GoldRewardNum < steps.Count ? steps[avatar.GoldRewardNum] : null;
+                List<Item> before = Snapshot(avatar);
+                GS_GOLD_REWARD_GET_ACK ack = new GS_GOLD_REWARD_GET_ACK { result = step != null ? STORE_OK : STORE_FAIL };
+                if (step != null)
+                {
+                    for (int k = 0; k < GoldReward_Data.REWARD_NUM; k++)
+                        if (step.ItemUnique[k] > 0)
+                        {
+                            AddItem(avatar, step.ItemUnique[k], step.ItemNum[k]);
+                            ack.m_ItemUnique[k] = step.ItemUnique[k];
+                            ack.m_ItemNum[k] = step.ItemNum[k];
+                        }
+                    avatar.GoldRewardNum++;
+                    State.Save();
+                }
+                else
+                    Log("gold purchase reward {0} not given: the gold bought this month reaches {1} steps", req.rewardNum, steps.Count);
+                ack.rewardNum = avatar.GoldRewardNum;
+                link.Send(ePACKET_ID.GS_GOLD_REWARD_GET_ACK, ack, Changes(avatar, before));
+            });
+        }
+
+        /// <summary>The month's gold purchase reward state: the month, the gold bought in it, the rewards taken.</summary>
+        void SendGoldReward(GameLink link, Avatar avatar)
+        {
+            GoldRewardMonth(avatar);
+            link.Send(ePACKET_ID.GS_GOLD_REWARD_NFY, new GS_GOLD_REWARD_NFY { month = (byte)avatar.GoldRewardMonth, goldPoint = Charged(avatar, GOLD, true), goldRewardNum = avatar.GoldRewardNum });
+        }
+
+        /// <summary>The rewards taken start again with a new month.</summary>
+        static void GoldRewardMonth(Avatar avatar)
+        {
+            if (avatar.GoldRewardMonth == DateTime.UtcNow.Month)
+                return;
+            avatar.GoldRewardMonth = DateTime.UtcNow.Month;
+            avatar.GoldRewardNum = 0;
+        }
+
+        /// <summary>This month's steps of the gold purchase reward, fewest gold first.</summary>
+        List<GoldReward_Data> GoldRewardSteps() =>
+            Table<GoldReward_Data>("store/item_accpurchasereward").Where(r => r.Month == DateTime.UtcNow.Month).OrderBy(r => r.BuyGold).ToList();
+
+        /// <summary>How many of the item the avatar got from products paid with money (this month's only, or all).</summary>
+        int Charged(Avatar avatar, long unique, bool thisMonth)
+        {
+            DateTime now = DateTime.UtcNow;
+            long since = thisMonth ? new DateTimeOffset(new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc)).ToUnixTimeSeconds() : long.MinValue;
+            List<ITEM_CASHVOUCHER_DATA> vouchers = CashVouchers();
+            return avatar.CashBuys.Where(b => b.Time >= since)
+                .Sum(b => vouchers.Where(v => v.i64IDX == b.Goods && v.i32ItemUnique == unique).Sum(v => v.i32ItemNum));
         }
 
         /// <summary>The cash store's products, the items each gives, and what the avatar bought of them.</summary>

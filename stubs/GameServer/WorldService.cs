@@ -72,6 +72,7 @@ namespace GameServer
             OnTrade();
             OnExchange();
             OnBilling();
+            OnGoldReward();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -307,6 +308,7 @@ namespace GameServer
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);
             SendCashStore(link, s.Avatar);
+            SendGoldReward(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

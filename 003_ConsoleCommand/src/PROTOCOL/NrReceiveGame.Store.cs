@@ -220,5 +220,70 @@ namespace PROTOCOL
 			NrCharAccountInfo account = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
 			billing.PurchaseItem((int)BillingManager.Instance.GetBillingType(), account.m_szUserID, account.m_i64SN, billing.GameServerID, packet.IDX);
 		}
+
+		/// <summary>
+		/// How much of each resource came from purchases paid with money: the charged items window
+		/// shows it beside what is free.
+		/// </summary>
+		public static void GS_CHARGED_ITEM_COUNT_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHARGED_ITEM_COUNT_ACK packet = kDeserializePacket.GetPacket<GS_CHARGED_ITEM_COUNT_ACK>();
+			Charged_Item_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Charged_Item_Dlg>(G_ID.CHARGED_ITEM_DLG);
+			if (packet != null && dlg != null)
+			{
+				dlg.SetData(packet.goldCount, packet.silverCount, packet.riceCount, packet.woodCount, packet.copperCount, packet.ironCount, packet.dragonballCount);
+			}
+		}
+
+		/// <summary>
+		/// The month's gold purchase reward: the month, the gold bought in it and the rewards
+		/// taken; an open store shows it again.
+		/// </summary>
+		public static void GS_GOLD_REWARD_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_GOLD_REWARD_NFY packet = kDeserializePacket.GetPacket<GS_GOLD_REWARD_NFY>();
+			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+			if (packet == null || myCharInfo == null)
+			{
+				return;
+			}
+			GoldRewardInfo info = new GoldRewardInfo();
+			info.m_Month = packet.month;
+			info.m_GoldPoint = packet.goldPoint;
+			info.m_GoldRewardNum = packet.goldRewardNum;
+			myCharInfo.SetGoldRewardInfo(info);
+			Store_Dlg store = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG);
+			if (store != null)
+			{
+				store.Set_UserItemInfo();
+			}
+		}
+
+		/// <summary>
+		/// A gold purchase reward taken: the rewards taken so far, the items it gave following
+		/// (GameItem records to the end of the body); a refusal is told.
+		/// </summary>
+		public static void GS_GOLD_REWARD_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_GOLD_REWARD_GET_ACK packet = kDeserializePacket.GetPacket<GS_GOLD_REWARD_GET_ACK>();
+			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+			if (packet == null || myCharInfo == null)
+			{
+				return;
+			}
+			SetChangedItems(kDeserializePacket);
+			if (packet.result != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage("GS_GOLD_REWARD_GET_ACK::" + packet.result, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				return;
+			}
+			myCharInfo.SetGoldRewardNum(packet.rewardNum);
+			Store_Dlg store = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG);
+			if (store != null)
+			{
+				store.Set_UserItemInfo();
+			}
+			RefreshInventory();
+		}
 	}
 }
