@@ -444,10 +444,6 @@ namespace GameServer
             return set;
         }
 
-        /// <summary>The avatar's items, sent whole.</summary>
-        void SendItems(GameLink link, Avatar avatar) =>
-            link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = ITEM_OK }, avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
-
         /// <summary>What the store sells: each row with goods, then the goods of each.</summary>
         void SendStore(GameLink link, Avatar avatar)
         {

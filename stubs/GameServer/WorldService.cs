@@ -66,6 +66,8 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTriggers();
+            OnGenerals();
             OnSystem();
             OnWorld();
             OnStore();
@@ -309,6 +311,7 @@ namespace GameServer
             SendVip(link, s.Avatar);
             SendCashStore(link, s.Avatar);
             SendGoldReward(link, s.Avatar);
+            SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
