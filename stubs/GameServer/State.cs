@@ -54,6 +54,44 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
+        public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
+        /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
+        public long TradeSetTime { get; set; }
+        public long TradeRefreshTime { get; set; }
+        /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
+        public int TradeRefreshCount { get; set; }
+        /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
+        public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
+        public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The month (1-12) of GoldRewardNum, the gold purchase rewards taken in it.</summary>
+        public int GoldRewardMonth { get; set; }
+        public int GoldRewardNum { get; set; }
+        /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
+        public long VipExp { get; set; }
+        public long VipBuffTime { get; set; }
+        public int VipDaily { get; set; }
+        public long VipDay { get; set; }
+    }
+
+    /// <summary>An exchange made at the exchange shop, or a product bought: the goods and when (unix seconds).</summary>
+    public class ExchangeBuy
+    {
+        public long Goods { get; set; }
+        public long Time { get; set; }
+    }
+
+    /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>
+    public class TradeOffer
+    {
+        public int Item { get; set; }
+        public int Count { get; set; }
+        public int PriceItem { get; set; }
+        public int Price { get; set; }
+        public int ViewCash { get; set; }
+        public bool Special { get; set; }
+        public short Color { get; set; }
     }
 
     /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
