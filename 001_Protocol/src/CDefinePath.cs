@@ -135,6 +135,12 @@ public static class CDefinePath
 	public static string CARDCHOICE_PATH				= ms_strCustomSerializeDir + "cardchoice";
 	public static string MAIN_MENU_PATH				= ms_strCustomSerializeDir + "quick_menu";
 
+	// The quests: their groups, the quests, their rewards and the lines of their dialogues.
+	public static string QUEST_GROUP_PATH				= ms_strCustomSerializeDir + "Quest/quest_group";
+	public static string QUEST_PATH						= ms_strCustomSerializeDir + "Quest/quest";
+	public static string QUEST_REWARD_PATH				= ms_strCustomSerializeDir + "Quest/quest_reward";
+	public static string QUEST_DIALOG_PATH				= ms_strCustomSerializeDir + "Quest/quest_dialog";
+
 	public static string EXPEDITION_PATH				= ms_strCustomSerializeDir + "Expedition/Expedition_info";
 
 	public static string WORLD_MONSTER					= ms_strCustomSerializeDir + "World/World_Monster";

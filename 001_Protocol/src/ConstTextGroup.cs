@@ -24,6 +24,7 @@ public static class ConstTextGroup
 		EventTrigger = 30,
 		Buddy = 31,
 		QuestDialog = 32,
+		QuestTitle = 33,
 		GuideHelp = 36,
 		ECO_Talk = 37,
 		Guide = 45,

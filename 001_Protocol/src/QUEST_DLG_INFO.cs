@@ -1,4 +1,5 @@
 using System;
+using static ValtaNix.NDataReader;
 
 /// <summary>
 /// One line of a quest dialogue (the Quest_Dialog text table): the dialogue it belongs to, its
@@ -10,4 +11,15 @@ public class QUEST_DLG_INFO
     public Int32 i32OrderUnique;
     public String QuestDlgCharCode = String.Empty;
     public String strLang_Idx = String.Empty;
+
+    /// <summary>
+    /// Columns: dialogue unique, order, speaking NPC's char code, text key.
+    /// </summary>
+    public void SetData(Row tsRow)
+    {
+        tsRow.GetColumn(0, out strDialogUnique);
+        tsRow.GetColumn(1, out i32OrderUnique);
+        tsRow.GetColumn(2, out QuestDlgCharCode);
+        tsRow.GetColumn(3, out strLang_Idx);
+    }
 }

@@ -376,6 +376,11 @@ public class TableText : NrTSingleton<TableText>
                     return "Quest_Dialog";
                 }
 
+            case ((int)ConstTextGroup.Const_TextGroupType.QuestTitle):
+                {
+                    return "Quest_Title";
+                }
+
             case ((int)ConstTextGroup.Const_TextGroupType.GuideHelp):
                 {
                     return "Helper";

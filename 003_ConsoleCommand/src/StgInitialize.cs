@@ -339,6 +339,11 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         // The main menu's rows (NrTable_Main_Menu_Manager, listed by Main_Menu_Dlg).
         ti.Regist(new NrTable_Main_Menu(CDefinePath.MAIN_MENU_PATH));
 
+        // The quests, after the NPCs they name: groups before their quests, quests before their
+        // rewards and dialogues.
+        ti.RegistSerial(new NrTableQuestGroup(CDefinePath.QUEST_GROUP_PATH), new NrTableQuest(CDefinePath.QUEST_PATH),
+            new NrTableQuestReward(CDefinePath.QUEST_REWARD_PATH), new NrTableQuestDlg(CDefinePath.QUEST_DIALOG_PATH));
+
         // 인게임 월드몬스터 테이블
         ti.Regist(new NrTableWorldMonster(CDefinePath.WORLD_MONSTER));
 

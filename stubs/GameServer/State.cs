@@ -40,6 +40,31 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
+        public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
+        /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
+        public List<QuestGroupRecord> QuestGroups { get; set; } = new List<QuestGroupRecord>();
+    }
+
+    /// <summary>A quest under way: its unique and group, the grade it was accepted at and its three conditions' counts.</summary>
+    public class QuestProgress
+    {
+        public string Unique { get; set; }
+        public int Group { get; set; }
+        public int Grade { get; set; }
+        public long[] Counts { get; set; } = new long[3];
+        /// <summary>Unix seconds it was accepted at.</summary>
+        public long Time { get; set; }
+    }
+
+    /// <summary>A quest group's record: the last quest of it turned in, the grades, whether all of it is done.</summary>
+    public class QuestGroupRecord
+    {
+        public int Group { get; set; }
+        public string LastQuest { get; set; }
+        public int CurrentGrade { get; set; }
+        public int LastGrade { get; set; }
+        public bool Cleared { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

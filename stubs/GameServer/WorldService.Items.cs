@@ -41,6 +41,7 @@ namespace GameServer
                     Take(avatar, item, use);
                     AddItem(avatar, info.m_laParam[0], (int)Math.Max(info.m_laParam[1], 1) * use);
                     State.Save();
+                    CountQuest(link, avatar, (int)QUEST_CONST.eQUESTCODE.QUESTCODE_USEITEM, req.m_cItem.m_lUnique, use);
                 }
                 else
                     Log("item use of {0}: not an item of a function the stand-in gives for", req.m_cItem.m_lUnique);

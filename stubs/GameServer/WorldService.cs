@@ -68,6 +68,7 @@ namespace GameServer
             OnBattle();
             OnSystem();
             OnWorld();
+            OnQuests();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>

@@ -1,4 +1,5 @@
 using System;
+using ValtaNix;
 
 namespace Protocol
 {
@@ -65,6 +66,60 @@ namespace Protocol
             for (int i = 0; i < cQuestCondition.Length; i++)
             {
                 cQuestCondition[i] = new QUEST_CONDITION();
+            }
+        }
+
+        /// <summary>
+        /// One row of the quest table (NrTableQuest), its columns in the order of the fields above:
+        /// unique, group, sort, title's text type and key, previous and next quest, the three
+        /// grades' levels, the giving NPC and its place (castle, section, x, z), the end type and
+        /// value with the end place (castle, section, x, y), the time limit, the three acceptance
+        /// checks (check, param, value), then each condition's code, param, count, char kind and
+        /// place (castle, section, x, z).
+        /// </summary>
+        public void SetData(NDataReader.Row tsRow)
+        {
+            int col = 0;
+            tsRow.GetColumn(col++, out strQuestUnique);
+            tsRow.GetColumn(col++, out i32QuestGroupUnique);
+            tsRow.GetColumn(col++, out i32QuestSort);
+            tsRow.GetColumn(col++, out i32LangType);
+            tsRow.GetColumn(col++, out strLangIdx);
+            tsRow.GetColumn(col++, out strPreQuestUnique);
+            tsRow.GetColumn(col++, out strNextQuestUnique);
+            for (int i = 0; i < i16RequireLevel.Length; i++)
+            {
+                tsRow.GetColumn(col++, out i16RequireLevel[i]);
+            }
+            tsRow.GetColumn(col++, out i32QuestCharKind);
+            tsRow.GetColumn(col++, out iCastleUnique);
+            tsRow.GetColumn(col++, out iSectionUnique);
+            tsRow.GetColumn(col++, out fSourceX);
+            tsRow.GetColumn(col++, out fSourceZ);
+            tsRow.GetColumn(col++, out i32EndType);
+            tsRow.GetColumn(col++, out i64EndTypeVal);
+            tsRow.GetColumn(col++, out i32EndCasteUnique);
+            tsRow.GetColumn(col++, out i32EndSectionUnique);
+            tsRow.GetColumn(col++, out fEndPosX);
+            tsRow.GetColumn(col++, out fEndPosY);
+            tsRow.GetColumn(col++, out i32QuestTime);
+            for (int i = 0; i < i32AcceptCheck.Length; i++)
+            {
+                tsRow.GetColumn(col++, out i32AcceptCheck[i]);
+                tsRow.GetColumn(col++, out i64AcceptCheckParam[i]);
+                tsRow.GetColumn(col++, out i64AcceptCheckVal[i]);
+            }
+            for (int i = 0; i < cQuestCondition.Length; i++)
+            {
+                QUEST_CONDITION kCondition = cQuestCondition[i];
+                tsRow.GetColumn(col++, out kCondition.i32QuestCode);
+                tsRow.GetColumn(col++, out kCondition.i64Param);
+                tsRow.GetColumn(col++, out kCondition.i64ParamVal);
+                tsRow.GetColumn(col++, out kCondition.i32CharKind);
+                tsRow.GetColumn(col++, out kCondition.i32CastleUnique);
+                tsRow.GetColumn(col++, out kCondition.i32SectonUnique);
+                tsRow.GetColumn(col++, out kCondition.fTargetPosX);
+                tsRow.GetColumn(col++, out kCondition.fTargetPosZ);
             }
         }
     }

@@ -351,6 +351,7 @@ namespace UnityForms
         {
             if ((0 <= index) && (this.m_nMaxCoulmnNum > index))
             {
+                this.m_itemDataList[index].realData = _text;
                 this.m_itemDataList[index].data = data;
                 this.m_itemDataList[index].eventDelegate = eventDelegate;
                 this.m_itemDataList[index].downDelegate = downDelegate;

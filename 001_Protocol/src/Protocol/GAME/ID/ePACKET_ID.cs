@@ -420,8 +420,21 @@ namespace PROTOCOL.GAME.ID
 		GS_PVPSHOP_ITEM_BUY_REQ = 303,
 		GS_PVPSHOP_POINT_INFO_REQ = 304,
 		GS_QUEST_ACCECPT_REQ = 305,
+		// the answer of the request above, which the files give no number for
+		GS_QUEST_ACCECPT_ACK = 75000,
 		GS_QUEST_COMPLETE_ACCEPT_REQ = 306,
+		// the answer of the request above and of the one below (a quest turned in, and the next one
+		// accepted when the request names one), which the files give no number for
+		GS_QUEST_COMPLETE_ACCEPT_ACK = 75001,
 		GS_QUEST_COMPLETE_REQ = 307,
+		// the avatar's quests under way and its groups' records, sent on entering, and the quests'
+		// notices, which the files give no number for
+		GS_CURRENT_QUEST_NFY = 75002,
+		GS_COMPLETED_QUEST_NFY = 75003,
+		GS_QUEST_GROUP_UPDATE_ACK = 75004,
+		GS_QUEST_FAIL_NFY = 75005,
+		GS_QUEST_TIME_NFY = 75006,
+		GS_QUEST_INIT_BY_TYPE_NFY = 75007,
 		GS_RANKING_GET_REQ = 308,
 		GS_RECAST_LIST_GET_REQ = 309,
 		GS_RECOMMENDFRIEND_LOGIN_ACK = 310,
@@ -545,7 +558,11 @@ namespace PROTOCOL.GAME.ID
 		GS_FRIEND_HELPSOL_SET_REQ = 10015,
 		GS_FRIEND_HELPSOL_UNSET_REQ = 10017,
 		GS_QUEST_UPDATE_PARAMVAL_REQ = 14007,
+		// the answer of the request above, and the notice of a counter the server counted
+		GS_QUEST_PARAM_UPDATE_NFY = 14008,
 		GS_QUEST_CANCLE_REQ = 14009,
+		// the answer of the request above
+		GS_QUEST_CANCLE_ACK = 14010,
 		GS_QUEST_RESET_REQ = 14011,
 		GS_QUEST_CHAPTER_SELECT_REQ = 14039,
 		GS_TIMESHOP_ITEMLIST_INFO_REQ = 51013,
