@@ -62,8 +62,8 @@ public class AutoMove_DLG : EzForm
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2210"), SYSTEM_MESSAGE_TYPE.CENTER_MESSAGE);
 			return;
 		}
-		RightMenuQuestUI rightMenuQuestUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RIGHT_QUESTMENU_DLG) as RightMenuQuestUI;
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.RIGHT_QUESTMENU_DLG))
+		RightMenuQuestUI rightMenuQuestUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RIGHTMENU_QUEST_DLG) as RightMenuQuestUI;
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.RIGHTMENU_QUEST_DLG))
 		{
 			if (rightMenuQuestUI != null)
 			{
@@ -113,7 +113,7 @@ public class AutoMove_DLG : EzForm
 			return;
 		}
 		CSelQuestInfo cSelQuestInfo = null;
-		RightMenuQuestUI rightMenuQuestUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RIGHT_QUESTMENU_DLG) as RightMenuQuestUI;
+		RightMenuQuestUI rightMenuQuestUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RIGHTMENU_QUEST_DLG) as RightMenuQuestUI;
 		if (rightMenuQuestUI == null)
 		{
 			return;

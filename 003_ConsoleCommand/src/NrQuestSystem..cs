@@ -2340,7 +2340,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         // The button's data holds the form id to handle. The group-reward form closes only after
         // its animation reports UiEnd.
-        if ((int)button.data == 34)
+        if ((int)button.data == (int)G_ID.QUEST_GROUPREWARD_DLG)
         {
             CQuestGroupReward cQuestGroupReward = ezForm as CQuestGroupReward;
             if (cQuestGroupReward != null && cQuestGroupReward.UiEnd)
@@ -2348,7 +2348,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 ezForm.Close();
             }
         }
-        else if ((int)button.data == 33)
+        else if ((int)button.data == (int)G_ID.QUEST_REWARD_DLG)
         {
             QuestReward_DLG questReward_DLG = ezForm as QuestReward_DLG;
             if (questReward_DLG == null)

@@ -58,7 +58,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		base.AlwaysUpdate = true;
 		UnityForms.EzForm form = this;
 		base.TopMost = true;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.NON, ref form, "Main/DLG_MainRightQuestMenu_mobile", G_ID.RIGHT_QUEST_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.NON, ref form, "Main/DLG_MainRightQuestMenu_mobile", G_ID.RIGHTMENU_QUEST_DLG, false);
 		this.SetTextColor();
 	}
 

@@ -645,7 +645,7 @@ namespace UnityForms
         G_ID.MAINBOTTOM_DLG,
         G_ID.MAIN_MENU_DLG,
         G_ID.CHAT_MOBILE_BTN_DLG,
-        G_ID.MAIN_QUEST,
+        G_ID.RIGHTMENU_QUEST_DLG,
         G_ID.MAIN_TROOPCOUNT_DLG,
         G_ID.MAIN_FIXED_DLG,
         G_ID.MAIN_GOLDDRAONGBALL_DLG,
@@ -752,7 +752,7 @@ namespace UnityForms
                     i.Key == (int)G_ID.MAINRIGHT_DLG ||
                     i.Key == (int)G_ID.MAINBOTTOM_DLG ||
                     i.Key == (int)G_ID.MAIN_MENU_DLG ||
-                    i.Key == (int)G_ID.MAIN_QUEST ||
+                    i.Key == (int)G_ID.RIGHTMENU_QUEST_DLG ||
                     i.Key == (int)G_ID.DLG_TOASTMSG ||
                     i.Key == (int)G_ID.DLG_FPS_NEW)
                     continue;

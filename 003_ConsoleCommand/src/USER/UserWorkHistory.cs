@@ -154,7 +154,7 @@ namespace	USER
 					pMainUI_MonarchInfo.UpdateResourceInfo();
 				}
 			}
-			RightMenuQuestUI pRightMenuQuestUI = NrTSingleton< FormsManager >.Instance.GetForm( G_ID.RIGHTMENU_QUEST_WND ) as RightMenuQuestUI;
+			RightMenuQuestUI pRightMenuQuestUI = NrTSingleton< FormsManager >.Instance.GetForm( G_ID.RIGHTMENU_QUEST_DLG ) as RightMenuQuestUI;
 			if( pRightMenuQuestUI != null )
 				pRightMenuQuestUI.QuestUpdate();
 		}

@@ -921,7 +921,7 @@ namespace GameMessage.Private
 
         public static void QuestToggle()
         {
-            RightMenuQuestUI quest = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RIGHT_QUEST_DLG);
+            RightMenuQuestUI quest = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RIGHTMENU_QUEST_DLG);
             if (quest != null)
             {
                 quest.QuestUpdate();
