@@ -69,7 +69,7 @@ public static class PlayerInput
         float bestRank = 0f;
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.name != name) continue;
+            if (t.name != name || Hidden(t.gameObject)) continue;
             float rank = Rank(t.gameObject);
             if (best == null || rank > bestRank) { best = t.gameObject; bestRank = rank; }
         }
@@ -103,9 +103,12 @@ public static class PlayerInput
     static void Collect(Transform t, string name, System.Collections.Generic.List<GameObject> shown)
     {
         if (!t.gameObject.activeSelf) return;
-        if (t.name == name) shown.Add(t.gameObject);
+        if (t.name == name && !Hidden(t.gameObject)) shown.Add(t.gameObject);
         foreach (Transform child in t) Collect(child, name, shown);
     }
+
+    /// <summary>An EZ GUI control hidden in its window (a list row's column turned off), which look does not show either.</summary>
+    static bool Hidden(GameObject go) => go.GetComponent<AutoSpriteControlBase>()?.IsHidden() ?? false;
 
     /// <summary>The depth of the window's own panel (the outermost one above the object), else nearness to the camera.</summary>
     internal static float Rank(GameObject go)
