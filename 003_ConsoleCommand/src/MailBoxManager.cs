@@ -365,7 +365,8 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     #region answers from the server
 
     /// <summary>
-    /// A listed page: it replaces the kept page and the mailbox window shows it.
+    /// A listed page: it replaces the kept page and the mailbox window shows it (unless it shows
+    /// the war reports now).
     /// </summary>
     public void SetMailBoxList(GS_MAILBOX_LIST_GET_ACK ack, List<MAILBOX_INFO> mails)
     {
@@ -373,7 +374,7 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         m_MailBoxList.Clear();
         m_MailBoxList.AddRange(mails);
         MailBox_Dlg dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
-        if (dlg != null)
+        if (dlg != null && m_eListCategory != eMAIL_CATEGORY_TYPE.War)
         {
             dlg.Update_MailBoxList(ack.i32TotalMailNum);
         }
@@ -477,7 +478,8 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     }
 
     /// <summary>
-    /// A mail's items were taken: the mail holds none now, and the page is asked again.
+    /// A mail's items were taken: they are in the inventory as the server holds them now, the
+    /// mail holds none, and the page is asked again.
     /// </summary>
     public void SetAppendingGet(GS_MAILBOX_APPENDING_GET_ACK ack)
     {
@@ -485,6 +487,13 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         {
             Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify(ack.i32Result.ToString()), SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
             return;
+        }
+        foreach (Plugin_Item.GameItem item in ack.nItem)
+        {
+            if (item != null && item.m_lID > 0)
+            {
+                Common_Item.SetItem(item);
+            }
         }
         MAILBOX_INFO mailboxinfo = FindMail(ack.i64MailID);
         if (mailboxinfo != null)
@@ -542,6 +551,28 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         {
             dlg.Set_Category(eCategory);
             dlg.Set_MailCount();
+        }
+    }
+
+    /// <summary>
+    /// The unread war reports, as the war history has them now.
+    /// </summary>
+    public void SetWarHistoryCount(int i32WarHistoryCount)
+    {
+        m_MailNum[(int)eMAIL_CATEGORY_TYPE.War] = i32WarHistoryCount;
+    }
+
+    /// <summary>
+    /// The mailbox opened on its war reports: the page of mails it asks as it opens is not shown
+    /// over them when it comes.
+    /// </summary>
+    public void Open_WarList()
+    {
+        MailBox_Dlg dlg = UIMgr.Instance.Open<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
+        if (dlg != null)
+        {
+            m_eListCategory = eMAIL_CATEGORY_TYPE.War;
+            dlg.Set_Category(eMAIL_CATEGORY_TYPE.War);
         }
     }
 

@@ -24,6 +24,10 @@ namespace GameServer
         /// <summary>The day (unix seconds at its start, UTC) of MailsSent, the mails sent that day.</summary>
         public long MailDay { get; set; }
         public int MailsSent { get; set; }
+        /// <summary>Whether the mails a new avatar finds ([standin_mail]) were put in its mailbox.</summary>
+        public bool MailsGiven { get; set; }
+        /// <summary>The reports of the fights the avatar fought, newest last.</summary>
+        public List<WarReport> WarReports { get; set; } = new List<WarReport>();
         /// <summary>True once the avatar has been given what a new avatar starts with (its first entering).</summary>
         public bool Started { get; set; }
         public List<Building> Buildings { get; set; } = new List<Building>();
@@ -34,6 +38,16 @@ namespace GameServer
         public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
+        public int TutorialStep { get; set; }
+        /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
+        public List<long> GameDramaFlags { get; set; } = new List<long>();
+        public Pub Pub { get; set; } = new Pub();
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
+        public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
+        public bool SoldiersGiven { get; set; }
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
         public bool HasCastle { get; set; }
         public int CastleX { get; set; }
@@ -67,6 +81,48 @@ namespace GameServer
         public bool Cleared { get; set; }
     }
 
+    /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
+    public class Pub
+    {
+        public List<PubOffer> Offers { get; set; } = new List<PubOffer>();
+        public short RefreshCount { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long NextRefresh { get; set; }
+    }
+
+    /// <summary>A general on offer at the pub (TIMESHOP_INFODATA).</summary>
+    public class PubOffer
+    {
+        public long IDX { get; set; }
+        public int Kind { get; set; }
+        public int Grade { get; set; }
+        public int Rate { get; set; }
+        public int Price { get; set; }
+        public bool Bought { get; set; }
+    }
+
+    public class PickupCard
+    {
+        public int Slot { get; set; }
+        public int Kind { get; set; }
+        public bool Drawn { get; set; }
+    }
+
+    /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>
+    public class Soldier
+    {
+        public int Kind { get; set; }
+        public int Count { get; set; }
+        public long GeneralID { get; set; }
+    }
+
+    /// <summary>An evolution skill slot of a general: the skill and its level.</summary>
+    public class EvolutionSkill
+    {
+        public int Id { get; set; }
+        public short Level { get; set; }
+    }
+
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
     public class General
     {
@@ -78,6 +134,17 @@ namespace GameServer
         public int Position { get; set; }
         public int SoldierKind { get; set; }
         public int Soldiers { get; set; }
+        public long Exp { get; set; }
+        /// <summary>The experience another of its kind recruited gave it towards its next grade.</summary>
+        public long EvolutionExp { get; set; }
+        /// <summary>The generals in its sub slots (0: empty), NrGeneral.MAX_SUBGENERAL of them.</summary>
+        public long[] SubGenerals { get; set; } = new long[5];
+        public int SkillLevel { get; set; } = 1;
+        public int PassiveLevel { get; set; } = 1;
+        /// <summary>The souls (moohon) it keeps, which its evolution skills are learned with.</summary>
+        public int Souls { get; set; }
+        /// <summary>Its evolution skill slots, as its kind's charkind_info row lists them.</summary>
+        public List<EvolutionSkill> EvolutionSkills { get; set; } = new List<EvolutionSkill>();
     }
 
     /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>
@@ -175,6 +242,64 @@ namespace GameServer
         public long SentTime { get; set; }
         public long ExpiryTime { get; set; }
         public bool Read { get; set; }
+        /// <summary>The items the mail holds, up to five, and whether they were taken.</summary>
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public bool ItemsTaken { get; set; }
+    }
+
+    public class MailItem
+    {
+        public long ID { get; set; }
+        public long Unique { get; set; }
+        public int Num { get; set; }
+        public int Level { get; set; }
+    }
+
+    /// <summary>
+    /// A report of a fight, as one side keeps it: its WAR_HISTORY_TYPE, whether this side attacked
+    /// and won, the time (unix seconds, as the client reads it), each side's leader and the units
+    /// that fought.
+    /// </summary>
+    public class WarReport
+    {
+        public long ID { get; set; }
+        public byte HistoryType { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public long Time { get; set; }
+        public bool Read { get; set; }
+        public List<WarSide> Sides { get; set; } = new List<WarSide>();
+        public List<WarUnit> Units { get; set; } = new List<WarUnit>();
+    }
+
+    /// <summary>One side of a fight: its leader and the totals of its units.</summary>
+    public class WarSide
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public int PortraitKind { get; set; }
+        public int Level { get; set; }
+        public bool Attack { get; set; }
+        public bool Win { get; set; }
+        public int Kill { get; set; }
+        public int Wound { get; set; }
+        public int Alive { get; set; }
+        public int Dead { get; set; }
+        public int LoseBP { get; set; }
+    }
+
+    /// <summary>A unit that fought: a general (CharType 1) and the soldiers it led, alive or dead after.</summary>
+    public class WarUnit
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        public bool Attack { get; set; }
+        public byte CharType { get; set; }
+        public int GeneralKind { get; set; }
+        public int SolKind { get; set; }
+        public int Alive { get; set; }
+        public int Wound { get; set; }
+        public int Dead { get; set; }
     }
 
     /// <summary>
@@ -273,6 +398,7 @@ namespace GameServer
         public long NextSN { get; set; } = 1;
         public long NextCID { get; set; } = 1;
         public long NextMailID { get; set; } = 1;
+        public long NextWarReportID { get; set; } = 1;
         public long NextGeneralID { get; set; } = 1;
         public long NextItemID { get; set; } = 1;
         /// <summary>The colosseum's ranking: the avatars' CIDs, first rank first.</summary>
