@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -26,8 +27,10 @@ namespace Game.Tests
             m_Territory.RunFor(1f);
             Inventory_Dlg inventory = ui.Get<Inventory_Dlg>(G_ID.INVENTORY_DLG);
             Assert.NotNull(inventory);
-            Assert.Equal(new[] { 600101L, 700100L, 900001L }, Common_Item.GetItems((byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY).Select(i => i.m_lUnique).OrderBy(u => u));
-            m_Territory.Click("BT_Select2");
+            // The bag holds what the new avatar started with, and what the collection's other tests gave it (quests).
+            List<long> bag = Common_Item.GetItems((byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY).Select(i => i.m_lUnique).OrderBy(u => u).ToList();
+            Assert.Superset(new HashSet<long> { 600101L, 700100L, 900001L }, new HashSet<long>(bag));
+            m_Territory.Click("BT_Select" + (bag.IndexOf(700100L) + 1));
             m_Territory.RunFor(1f);
             Inventory_Tooltip_Dlg tooltip = ui.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG);
             Assert.Equal("Silver Pouch", tooltip.GetControl<UILabel>("La_ItemName").text);

@@ -163,11 +163,13 @@ namespace Game.Tests
             return list;
         }
 
-        /// <summary>The progress message closed, then the inventory.</summary>
+        /// <summary>The progress message closed, then the item's tooltip and the inventory.</summary>
         void CloseMessageAndInventory()
         {
             m_Territory.Click("Button_OK");
-            MonoBehaviour_Singleton<UIMgr>.Instance.Get<Inventory_Dlg>(G_ID.INVENTORY_DLG).Close();
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.Get<Inventory_Tooltip_Dlg>(G_ID.INVENTORY_TOOLTIP_DLG)?.Close();
+            ui.Get<Inventory_Dlg>(G_ID.INVENTORY_DLG).Close();
             m_Territory.RunFor(0.5f);
         }
 
