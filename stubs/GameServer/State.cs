@@ -58,6 +58,44 @@ namespace GameServer
         public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
         /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
         public List<QuestGroupRecord> QuestGroups { get; set; } = new List<QuestGroupRecord>();
+        /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
+        public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
+        /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
+        public long TradeSetTime { get; set; }
+        public long TradeRefreshTime { get; set; }
+        /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
+        public int TradeRefreshCount { get; set; }
+        /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
+        public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
+        public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The month (1-12) of GoldRewardNum, the gold purchase rewards taken in it.</summary>
+        public int GoldRewardMonth { get; set; }
+        public int GoldRewardNum { get; set; }
+        /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
+        public long VipExp { get; set; }
+        public long VipBuffTime { get; set; }
+        public int VipDaily { get; set; }
+        public long VipDay { get; set; }
+    }
+
+    /// <summary>An exchange made at the exchange shop, or a product bought: the goods and when (unix seconds).</summary>
+    public class ExchangeBuy
+    {
+        public long Goods { get; set; }
+        public long Time { get; set; }
+    }
+
+    /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>
+    public class TradeOffer
+    {
+        public int Item { get; set; }
+        public int Count { get; set; }
+        public int PriceItem { get; set; }
+        public int Price { get; set; }
+        public int ViewCash { get; set; }
+        public bool Special { get; set; }
+        public short Color { get; set; }
     }
 
     /// <summary>A quest under way: its unique and group, the grade it was accepted at and its three conditions' counts.</summary>

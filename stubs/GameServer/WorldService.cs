@@ -70,6 +70,11 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnStore();
+            OnTrade();
+            OnExchange();
+            OnBilling();
+            OnGoldReward();
             OnQuests();
         }
 
@@ -302,6 +307,11 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStore(link, s.Avatar);
+            SendTrade(link, s.Avatar);
+            SendVip(link, s.Avatar);
+            SendCashStore(link, s.Avatar);
+            SendGoldReward(link, s.Avatar);
             SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }

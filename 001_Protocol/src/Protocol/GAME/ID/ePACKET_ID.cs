@@ -173,6 +173,8 @@ namespace PROTOCOL.GAME.ID
 		GS_CHARACTER_SETUSERCHATBLOCK_ACK = 96,
 		GS_CHARACTER_SUBCHARKIND_SET_ACK = 97,
 		GS_CHARGED_ITEM_COUNT_REQ = 98,
+		// the answer of the request above, which the files give no number for
+		GS_CHARGED_ITEM_COUNT_ACK = 80009,
 		GS_CHARKIND_IN_DUNGEONSEC_NFY = 99,
 		GS_CHAR_CHALLENGE_COMPLETE_REWARD_REQ = 100,
 		GS_CHAR_CHRISTMAS_DAILY_REWARD_ITEM_ADD_REQ = 101,
@@ -191,6 +193,11 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_CHAR_TRADE_ITEM_ADD_ACK = 60214,
 		GS_CHAR_TRADE_REFRESH_REQ = 114,
+		// the answer of the request above, which the files give no number for
+		GS_CHAR_TRADE_REFRESH_ACK = 80002,
+		// the trader's offers and the time to their next refresh, told when the avatar enters; the files give them no number
+		GS_CHAR_TRADE_SET_NFY = 80003,
+		GS_CHAR_TRADE_AUTO_REFRESH_NFY = 80004,
 		GS_CHATMACRO_NFY = 115,
 		GS_CHATMACRO_SET_ACK = 116,
 		GS_CHAT_REQ = 117,
@@ -307,6 +314,9 @@ namespace PROTOCOL.GAME.ID
 		GS_GM_COMMAND_VALDATEC_RELOAD_RESULT_NFY = 215,
 		GS_GM_CONSOLE_OUTPUT_NFY = 216,
 		GS_GOLD_REWARD_GET_REQ = 217,
+		// the answer of the request above, and the month's gold purchase reward state told when the avatar enters; the files give them no number
+		GS_GOLD_REWARD_GET_ACK = 80010,
+		GS_GOLD_REWARD_NFY = 80011,
 		GS_GOONZUBODYSTYLE_ACK = 218,
 		GS_GOONZUPORTRAIT_EXIST_GET_ACK = 219,
 		GS_GOONZU_COMMENT_SET_REQ = 220,
@@ -454,6 +464,14 @@ namespace PROTOCOL.GAME.ID
 		GS_SOCIAL_ANIMATION_ACK = 321,
 		GS_SOLDIER_FIRE_REQ = 322,
 		GS_STORE_BUY_ITEM_REQ = 323,
+		// the answer of the request above, which the files give no number for
+		GS_STORE_BUY_ITEM_ACK = 80000,
+		// what the store sells, told when the avatar enters; the files give it no number
+		GS_STORE_ITEM_NFY = 80001,
+		// the avatar's VIP state, told when it enters; the files give it no number
+		GS_VIP_GET_NFY = 80005,
+		// the cash store's products and what the avatar bought of them, told when it enters; the files give it no number
+		GS_CASHSTORE_ITEM_NFY = 80008,
 		GS_SYNTHETIC_ITEM_RANK_GET_ACK = 324,
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
@@ -543,10 +561,14 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_WORLD_ENTHRONE_FLAG_SET_ACK = 72016,
 		GU_BILLING_CHECK_VALIDATE_REQ = 382,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_CHECK_VALIDATE_ACK = 80006,
 		GU_BILLING_LOG_BUY_NFY = 383,
 		GU_BILLING_LOG_RESTORE_NFY = 384,
 		GU_BILLING_LOG_SUCCESS_NFY = 385,
 		GU_BILLING_SERVERNAME_REQ = 386,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_SERVERNAME_ACK = 80007,
 		GU_CHARNAME_CHANGE_REQ = 387,
 		GU_CHARNAME_CHANGE_USEITEM_REQ = 388,
 		GU_COUPON_USE_REQ = 389,
