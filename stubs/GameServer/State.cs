@@ -54,6 +54,10 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
+        public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
+        /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
+        public List<QuestGroupRecord> QuestGroups { get; set; } = new List<QuestGroupRecord>();
         /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
         public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
         /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
@@ -92,6 +96,27 @@ namespace GameServer
         public int ViewCash { get; set; }
         public bool Special { get; set; }
         public short Color { get; set; }
+    }
+
+    /// <summary>A quest under way: its unique and group, the grade it was accepted at and its three conditions' counts.</summary>
+    public class QuestProgress
+    {
+        public string Unique { get; set; }
+        public int Group { get; set; }
+        public int Grade { get; set; }
+        public long[] Counts { get; set; } = new long[3];
+        /// <summary>Unix seconds it was accepted at.</summary>
+        public long Time { get; set; }
+    }
+
+    /// <summary>A quest group's record: the last quest of it turned in, the grades, whether all of it is done.</summary>
+    public class QuestGroupRecord
+    {
+        public int Group { get; set; }
+        public string LastQuest { get; set; }
+        public int CurrentGrade { get; set; }
+        public int LastGrade { get; set; }
+        public bool Cleared { get; set; }
     }
 
     /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
