@@ -38,6 +38,6 @@ public class ChatBtn_MobileDlg : UnityForms.EzForm {
 	{
 		// Opens the main chat dialog first, then shows the mobile simple chat form.
 		MonoBehaviour_Singleton<UIMgr>.Instance.Open<MainChatDlg>(G_ID.CHAT_MAIN_DLG, string.Empty);
-        NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_SIMPLE_DLG_MOBILE);
+        NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHATBALLOON_DLG);
 	}
 }

@@ -46,8 +46,13 @@ public class MainChatDlg : Form
 		m_TB_Tab.UpdateTabMenu();
 	}
 
+	/// <summary>
+	/// The guild's last lines are asked for once (the chat manager keeps them), then the list is
+	/// filled.
+	/// </summary>
 	public override void OnInitData()
 	{
+		NrTSingleton<NrChatManager>.Instance.GetGuildChatList();
 		FillList();
 	}
 
@@ -115,11 +120,12 @@ public class MainChatDlg : Form
 	}
 
 	/// <summary>
-	/// A line of a chat type, shown when the chosen tab shows that type.
+	/// A line of a chat type, shown when the chosen tab is the one the manager keeps that type
+	/// under (GetCommonTabType); world and error lines show on every tab.
 	/// </summary>
 	public void SetText(CHAT_TYPE type, string name, string text, string color, GameItem linkItem)
 	{
-		if (!NrTSingleton<NrChatManager>.Instance.IsShowByTab(GetSelectTab(), type))
+		if (type != CHAT_TYPE.CHAT_TYPE_WORLD && type != CHAT_TYPE.CHAT_TYPE_ERROR && NrTSingleton<NrChatManager>.Instance.GetCommonTabType(type) != GetSelectTab())
 		{
 			return;
 		}

@@ -126,6 +126,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 
 		m_DyBlockInfoList = new Dictionary<long, CHAT_USER_BLOCK_INFO>();
 		WarpData = new NrMobilechatingWarpData();
+		RegistChatCommand();
 	}
 	/// <summary>
 	/// Only an empty finalizer, so there is no cleanup here.
@@ -513,7 +514,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 	{
 		// Outgoing pushes are dropped outside character select and the main scene, before the main
 		// frame has finished showing, and when there is no character in slot 1.
-		if(!Scene.IsCurScene(Scene.Type.CHARACTERSELECT) && !Scene.IsCurScene(Scene.Type.MAIN))
+		if(!Scene.IsCurScene(Scene.Type.CHARACTERSELECT) && !Scene.IsCurScene(Scene.Type.TERRITORY))
 			return;
 		
 		if(UnityForms.ShowFormBehaviour.mainFrameShowEnd == false)

@@ -243,6 +243,8 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
 
         /// 예약어 테이블
         ti.Regist(BASE_RESERVEDWORD_Manager.GetInstance());
+        // The chat commands ("/" lines) by name
+        ti.Regist(BASE_CHATCMD_INFO.GetInstance());
 
         /// 군주의서 경험치 테이블
         ti.Regist(new NrGOONZU_EXPTable(CDefinePath.TEXT_GOONZU_EXP));

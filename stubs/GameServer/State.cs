@@ -174,6 +174,20 @@ namespace GameServer
         public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
         public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
         public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+        /// <summary>The guild's chat, oldest first: the lines its members said (GS_NEWGUILD_CHAT_GET_REQ reads the last ones).</summary>
+        public List<GuildChat> Chats { get; set; } = new List<GuildChat>();
+    }
+
+    /// <summary>A line of a guild's chat: who said it, when and what.</summary>
+    public class GuildChat
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long Time { get; set; }
+        /// <summary>CHAT_TYPE of the line.</summary>
+        public int Type { get; set; }
+        public string Text { get; set; }
     }
 
     /// <summary>

@@ -85,6 +85,7 @@ namespace GameServer
                     s.Avatar.MailsSent++;
                     left--;
                     State.Save();
+                    MailArrived(recipient, s.Avatar.Name);
                     ack.i32result = MAIL_OK;
                 }
                 ack.i32SendMailCount = left;

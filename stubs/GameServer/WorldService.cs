@@ -68,6 +68,7 @@ namespace GameServer
             OnBattle();
             OnSystem();
             OnWorld();
+            OnChat();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -294,6 +295,7 @@ namespace GameServer
             link.Send(ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { i64PacketKey = req.i64PacketKey, Result = ok ? OK : FAIL });
             if (!ok)
                 return;
+            EnterGame(link, s);
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
             SendGenerals(link, s.Avatar);

@@ -95,6 +95,14 @@ public static class PlayerInput
         }
         else
         {
+            // As NGUI's camera does on a press: the object pressed becomes the selected one (an
+            // input takes the typing from then on), then it is sent the click.
+            if (UICamera.selectedObject != best)
+            {
+                UICamera.Notify(UICamera.selectedObject, "OnSelect", false);
+                UICamera.selectedObject = best;
+                UICamera.Notify(best, "OnSelect", true);
+            }
             UICamera.Notify(best, "OnClick", null);
         }
         return true;

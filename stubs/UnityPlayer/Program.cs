@@ -1,7 +1,8 @@
 // The player example: runs the game as Unity's player does, and no more.
-//   dotnet run --project stubs/UnityPlayer -- [--frames N] [--data FOLDER]
+//   dotnet run --project stubs/UnityPlayer -- [--frames N] [--data FOLDER] [--device ID]
 // It loads the first scene (FirstScene), points the engine at the data folder (Assets/ by default)
-// and runs frames at the rate the game asks for until the game quits or N frames have run, then ends. Lines on
+// and runs frames at the rate the game asks for until the game quits or N frames have run, then ends
+// (--device: the device's identifier, for a second player on the same machine). Lines on
 // standard input are the player's input (PlayerInput): text typed into the focused field followed
 // by Return, or "click NAME".
 using System;
@@ -21,7 +22,8 @@ static class Program
         {
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
             else if (args[i] == "--data") data = args[i + 1];
-            else { Console.Error.WriteLine("usage: UnityPlayer [--frames N] [--data FOLDER]"); return 2; }
+            else if (args[i] == "--device") SystemInfo.deviceUniqueIdentifier = args[i + 1];
+            else { Console.Error.WriteLine("usage: UnityPlayer [--frames N] [--data FOLDER] [--device ID]"); return 2; }
         }
 
         if (FirstScene.Load(data ?? FirstScene.FindDataFolder()) == null) return 1;

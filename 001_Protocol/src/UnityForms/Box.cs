@@ -23,6 +23,17 @@ namespace UnityForms
             return (Box)new GameObject(name) { transform = { position = pos } }.AddComponent(typeof(Box));
         }
 
+        /// <summary>
+        /// The box's text object is there from the start (the windows set its width and run it
+        /// across before any text is set).
+        /// </summary>
+        protected override void Awake()
+        {
+            base.Awake();
+            if (spriteText == null)
+                CreateSpriteText();
+        }
+
         protected override void Update()
         {
             base.Update();

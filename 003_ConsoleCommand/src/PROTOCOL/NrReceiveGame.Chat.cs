@@ -18,9 +18,17 @@ namespace PROTOCOL
             NrTSingleton<NrChatManager>.Instance.OnRecv_GS_CHAT_ACK(packet);
         }
 
+        /// <summary>
+        /// The manager keeps the lines without drawing them; an open chat window is filled again.
+        /// </summary>
         public static void GS_NEWGUILD_CHAT_GET_ACK(NkDeserializePacket kDeserializePacket)
         {
             NrTSingleton<NrChatManager>.Instance.OnRecv_GS_NEWGUILD_CHAT_GET_ACK(kDeserializePacket);
+            MainChatDlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MainChatDlg>(G_ID.CHAT_MAIN_DLG);
+            if (dlg != null)
+            {
+                dlg.Refresh();
+            }
         }
 
         /// <summary>
