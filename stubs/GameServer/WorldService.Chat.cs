@@ -2,8 +2,10 @@
 // whose avatar is in the game, and passes a chat line on to the others: a normal or world line to
 // every avatar in the game, a guild line to the guild's members in the game (and keeps it with the
 // guild, whose last lines GS_NEWGUILD_CHAT_GET_REQ reads). The sender shows its own line as it
-// sends it, so it is not sent back. A mail come for an avatar in the game is told to it as a
-// notice (GS_COMMON_NOTIFY_NFY, with the Notify text MAIL_NOTICE_TEXT and the sender's name).
+// sends it, so it is not sent back; a "/" line is a command, not passed on. An avatar entering the
+// game is told to the others in it by a system notice (a chat line of CHAT_TYPE_NOTICE); a mail
+// come for an avatar in the game is told to it as a notice (GS_COMMON_NOTIFY_NFY, with the Notify
+// text MAIL_NOTICE_TEXT and the sender's name).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +24,11 @@ namespace GameServer
         const int GUILD_CHATS_KEPT = 100;
         // The Notify text (text_notify) of a mail come; val1 is the sender's name.
         const int MAIL_NOTICE_TEXT = 83001;
+        // A system notice's sender and text are Interface texts named by key after this mark.
+        const string NOTICE = "!@INT@!";
+        // The system's name (Interface 3077), and the Interface text of an avatar come into the game.
+        const int SYSTEM_SENDER_TEXT = 3077;
+        const int ENTER_NOTICE_TEXT = 83002;
 
         /// <summary>The connections whose avatar has entered the game, and their sessions.</summary>
         readonly Dictionary<GameLink, Session> m_InGame = new Dictionary<GameLink, Session>();
@@ -35,6 +42,9 @@ namespace GameServer
                 string text = TKString.NEWString(req.szChatStr);
                 if (text.Length == 0)
                     throw new UnansweredException("an empty line");
+                // A "/" line is a command, which the sender's chat runs itself.
+                if (text.StartsWith("/"))
+                    throw new UnansweredException("a chat command, not passed on");
                 CHAT_TYPE type = (CHAT_TYPE)req.byChatType;
                 CChatMsg msg = new CChatMsg
                 {
@@ -82,8 +92,20 @@ namespace GameServer
             });
         }
 
-        /// <summary>The connection's avatar has entered the game: chat and notices reach it from now on.</summary>
-        void EnterGame(GameLink link, Session s) => m_InGame[link] = s;
+        /// <summary>
+        /// The connection's avatar has entered the game: chat and notices reach it from now on, and
+        /// the others in the game are told of it by a system notice (its sender and text named by
+        /// their Interface keys, the avatar's name put in as the code reads such a notice).
+        /// </summary>
+        void EnterGame(GameLink link, Session s)
+        {
+            List<GameLink> others = InGame(a => a.CID != s.Avatar.CID).ToList();
+            m_InGame[link] = s;
+            CChatMsg msg = new CChatMsg { ChatType = (byte)CHAT_TYPE.CHAT_TYPE_NOTICE };
+            Fill(msg.SenderName, NOTICE + "_" + SYSTEM_SENDER_TEXT);
+            Fill(msg.Msg, NOTICE + "_" + ENTER_NOTICE_TEXT + "_username=" + s.Avatar.Name);
+            SendTo(others, ePACKET_ID.GS_CHAT_ACK, new GS_CHAT_ACK { ChatMsg = msg });
+        }
 
         /// <summary>The connections whose avatar is in the game and is one of those asked for.</summary>
         IEnumerable<GameLink> InGame(Func<Avatar, bool> which) =>
@@ -115,7 +137,9 @@ namespace GameServer
                 langIdx = MAIL_NOTICE_TEXT,
             };
             Fill(nfy.strValue1, from);
-            SendTo(InGame(a => a.CID == recipient.CID), ePACKET_ID.GS_COMMON_NOTIFY_NFY, nfy);
+            List<GameLink> to = InGame(a => a.CID == recipient.CID).ToList();
+            Log("a mail from {0} for {1}: told to {2} connection(s) in the game", from, recipient.Name, to.Count);
+            SendTo(to, ePACKET_ID.GS_COMMON_NOTIFY_NFY, nfy);
         }
     }
 }
