@@ -35,6 +35,8 @@ namespace Game.Tests
             readonly Socket m_Socket;
             public readonly GameLink Link;
             public readonly Avatar Avatar;
+            /// <summary>The body of the packet Next read last.</summary>
+            public byte[] Last;
 
             public Other(TerritoryEntry territory, string name)
             {
@@ -81,7 +83,10 @@ namespace Game.Tests
                     }
                     Assert.True(Link.Receive(out int got, out byte[] body), "the stand-in closed the connection before " + id);
                     if (got == (int)id)
+                    {
+                        Last = body;
                         return new NkDeserializePacket(got, body).GetPacket<T>();
+                    }
                 }
             }
 
@@ -224,6 +229,46 @@ namespace Game.Tests
 
                     m_Territory.Click("TabButton_0");
                     Assert.DoesNotContain("[#7FFF00FF]Hero1 : guild only", ChatLines());
+                }
+                finally
+                {
+                    m_Territory.Click("TabButton_0");
+                    CloseChat();
+                    lock (state)
+                        state.Guilds.Remove(guild);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The guild's last lines, as the stand-in answers a member asking for them (newest
+        /// first), are kept by the chat manager in the order they were said, and the chat's guild
+        /// tab is filled with them when they come.
+        /// </summary>
+        [Fact]
+        public void TheGuildsLastLinesShowInTheOrderTheyWereSaid()
+        {
+            using (Other member = new Other(m_Territory, "History2"))
+            {
+                State state = m_Territory.Server.State;
+                Guild guild = new Guild { ID = 901, Name = "Tellers", ShortName = "TEL" };
+                lock (state)
+                {
+                    guild.Members.Add(new GuildMember { CID = member.Avatar.CID, Rank = 5 });
+                    state.Guilds.Add(guild);
+                }
+                OpenChat();
+                try
+                {
+                    m_Territory.Click("TabButton_1");
+                    member.Say(CHAT_TYPE.CHAT_TYPE_GUILD, "first");
+                    member.Say(CHAT_TYPE.CHAT_TYPE_GUILD, "second");
+                    member.Link.Send(ePACKET_ID.GS_NEWGUILD_CHAT_GET_REQ, new GS_NEWGUILD_CHAT_GET_REQ { i32ChatCnt = 40 });
+                    Assert.Equal(2, member.Next<GS_NEWGUILD_CHAT_GET_ACK>(ePACKET_ID.GS_NEWGUILD_CHAT_GET_ACK).i32ChatCnt);
+                    BaseNet_Game.GetInstance().Dispatch((int)ePACKET_ID.GS_NEWGUILD_CHAT_GET_ACK, member.Last);
+
+                    List<string> lines = ChatLines();
+                    Assert.Equal(new[] { "[#7FFF00FF]History2 : first", "[#7FFF00FF]History2 : second" }, lines.Skip(lines.Count - 2));
                 }
                 finally
                 {
