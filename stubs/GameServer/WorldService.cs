@@ -66,8 +66,15 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTriggers();
+            OnGenerals();
             OnSystem();
             OnWorld();
+            OnStore();
+            OnTrade();
+            OnExchange();
+            OnBilling();
+            OnGoldReward();
             OnChat();
         }
 
@@ -301,6 +308,12 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStore(link, s.Avatar);
+            SendTrade(link, s.Avatar);
+            SendVip(link, s.Avatar);
+            SendCashStore(link, s.Avatar);
+            SendGoldReward(link, s.Avatar);
+            SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
