@@ -387,6 +387,15 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 		if (list != null)
 		{
 			list.viewableArea = new Vector2(line.GetFloat("SizeWidth"), line.GetFloat("SizeHeight"));
+			// A list whose line uses a scroll bar is scrolled by a slider at its right.
+			if (line.GetBool("ScrollBarUse"))
+			{
+				list.slider = VerticalSlider.Create(line.name + "_Slider", Vector3.zero);
+				list.slider.transform.parent = parent;
+				list.slider.transform.localPosition = go.transform.localPosition + new Vector3(line.GetFloat("SizeWidth"), 0f, 0f);
+				list.slider.SetSize(20f, line.GetFloat("SizeHeight"));
+				list.AddSliderDelegate();
+			}
 		}
 
 		Toolbar toolbar = control as Toolbar;

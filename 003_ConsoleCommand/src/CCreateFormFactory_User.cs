@@ -259,6 +259,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.SERVERINFO_DLG, "DLG_InternetConnect" },
 		{ G_ID.SKILLFORM, "DLG_SkillAction" },
 		{ G_ID.SKILL_ACTION, "DLG_SkillAction" },
+		{ G_ID.SOLDIER_BUFFINFO_DLG, "Soldier_BuffInfo_Dlg" },
 		{ G_ID.SOLDIER_BUFF_DLG, "Soldier_BuffInfo_Dlg" },
 		{ G_ID.SOLDIER_BUFF_INFO, "Soldier_BuffInfo_Dlg" },
 		{ G_ID.SUBCONFIRM_GENERAL_LEANRN_DLG, "SubConfirm_GeneralLearn_Dlg" },

@@ -235,7 +235,7 @@ public class MonsterInvade_DLG : Form
 	{
 		// The stored name, portrait and history ID come from SetMonsterInvadeData. Without that
 		// call the replay gets an empty name, a null image and ID 0.
-		RePlaymode_Battle_Dlg rePlaymode_Battle_Dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.REPLAY_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		RePlaymode_Battle_Dlg rePlaymode_Battle_Dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
 		if (rePlaymode_Battle_Dlg != null)
 		{
 			LoadingSpin_Dlg.Show_LoadingSpin(true);

@@ -187,7 +187,7 @@ public class RePlaymode_Battle_Dlg : EzForm
     public override void InitializeComponent()
     {
         EzForm form = this;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Replay/DLG_RePlayMode_Battle_mobile", G_ID.REPLAY_BATTLE_DLG);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Replay/DLG_RePlayMode_Battle_mobile", G_ID.REPLAYMODE_BATTLE_DLG);
 
         Draggable = false;
         SetScreenCenter();
@@ -964,8 +964,8 @@ public class RePlaymode_Battle_Dlg : EzForm
 
     void SetCounterText(bool bCouterAttack)
     {
-        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_DLG) as Soldier_BuffInfo_Dlg;
-        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CHAT_DLG) as BattleChat_Dlg;
+        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
 
         // While the buff or chat dialog is open, the effects are skipped so they do not draw over
         // that dialog.
@@ -1021,8 +1021,8 @@ public class RePlaymode_Battle_Dlg : EzForm
 
     void DefendAnimationEnd(int solKind)
     {
-        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_DLG) as Soldier_BuffInfo_Dlg;
-        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CHAT_DLG) as BattleChat_Dlg;
+        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
 
         if (Buff != null || Chat != null)
             return;
@@ -1148,8 +1148,8 @@ public class RePlaymode_Battle_Dlg : EzForm
 
     void AttackAnimationEnd(int solKind)
     {
-        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_DLG) as Soldier_BuffInfo_Dlg;
-        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CHAT_DLG) as BattleChat_Dlg;
+        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
 
         if (Buff != null || Chat != null)
             return;
@@ -1236,8 +1236,8 @@ public class RePlaymode_Battle_Dlg : EzForm
 
     void ArrawEffectCreate()
     {
-        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_DLG) as Soldier_BuffInfo_Dlg;
-        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CHAT_DLG) as BattleChat_Dlg;
+        Soldier_BuffInfo_Dlg Buff = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+        BattleChat_Dlg Chat = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
 
         if (Buff != null || Chat != null)
             return;
@@ -2088,7 +2088,7 @@ public class RePlaymode_Battle_Dlg : EzForm
 
     public void OnClickBattleChat(IUIObject obj)
     {
-        BattleChat_Dlg dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BATTLE_CHAT_DLG) as BattleChat_Dlg;
+        BattleChat_Dlg dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
         if(dlg != null)
         {
             if (_playEffect1 != null)
@@ -2116,7 +2116,7 @@ public class RePlaymode_Battle_Dlg : EzForm
     {
         // The button data is 0 for the attacker and 1 for the defender, as set in SetComponent.
         int buffType = int.Parse(((IEZDragDrop)obj).Data.ToString());
-        Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLDIER_BUFF_DLG) as Soldier_BuffInfo_Dlg;
+        Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
         if(dlg != null)
         {
             if (_playEffect1 != null)

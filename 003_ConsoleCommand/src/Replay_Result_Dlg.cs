@@ -75,17 +75,17 @@ public class Replay_Result_Dlg : UnityForms.EzForm
 		// may already be gone, so each lookup is null-checked.
 		Close();
 
-		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_INFO) as Soldier_BuffInfo_Dlg;
+		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
 		if( null != dlg )
 		{
 			dlg.Close();
 		}
-		BattleChat_Dlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_BATTLECHAT_DLG) as BattleChat_Dlg;
+		BattleChat_Dlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
 		if( null != dlg2 )
 		{
 			dlg2.Close();
 		}
-		RePlaymode_Battle_Dlg dlg3 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		RePlaymode_Battle_Dlg dlg3 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
 		if( null != dlg3 )
 		{
 			dlg3.Close();
@@ -99,12 +99,12 @@ public class Replay_Result_Dlg : UnityForms.EzForm
 	{
 		Close();
 
-		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFF_INFO) as Soldier_BuffInfo_Dlg;
+		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
 		if( null != dlg )
 		{
 			dlg.Close();
 		}
-		RePlaymode_Battle_Dlg dlg2 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		RePlaymode_Battle_Dlg dlg2 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
 		if( null != dlg2 )
 		{
 			// There is no UI sender here, so null is passed to open the battle log through the

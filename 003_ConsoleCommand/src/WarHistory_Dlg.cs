@@ -161,7 +161,8 @@ public class WarHistory_Dlg : Form
         this.m_BT_GPSGo = base.GetControl<UITextButton>("BT_GPSGo");
         this.m_BT_GPSGo.Click = new Action<UITextButton>(this.OnClick_Go);
         this.m_BT_Receive = base.GetControl<UITextButton>("BT_Receive");
-        // Receive, Delete and Replay are hidden on init and never shown again in this class.
+        // Receive and Delete are hidden on init and never shown again in this class; Replay
+        // shows once SetData_Me gives a report of a fight that has one (Is_Replay).
         this.m_BT_Receive.gameObject.SetActive(false);
         this.m_BT_Delete = base.GetControl<UITextButton>("BT_Delete");
         this.m_BT_Delete.gameObject.SetActive(false);
@@ -248,6 +249,7 @@ public class WarHistory_Dlg : Form
     public void SetData_Me(WAR_HISTORY_INFO _info)
     {
         this.m_my_info = _info;
+        this.m_BT_Replay.gameObject.SetActive(this.Is_Replay(_info.WarTime));
         // The GM level test has no effect, because the method ends either way.
         if (NrGlobalReference.Instance.GetGMLevel() >= 220)
         {

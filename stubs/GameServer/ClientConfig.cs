@@ -44,6 +44,8 @@ namespace GameServer
         public int BillingPort { get; private set; }
         public List<World> Worlds { get; } = new List<World>();
         public int FirstWorldID => Worlds.Count > 0 ? Worlds[0].Id : 1;
+        /// <summary>The path of the CDN address of the [server] rows (and_cdn), under which the config host serves the replays.</summary>
+        public string CdnPath { get; private set; } = string.Empty;
         /// <summary>The client version of the [app] rows: an older client patches its data.</summary>
         public int AppVersion { get; private set; }
         /// <summary>The kind a new avatar is made as ([standin] new_avatar_kind): the make request names none.</summary>
@@ -103,6 +105,8 @@ namespace GameServer
             AuthManagerPort = PortOf(Cell(server, row, "auth_manager"));
             AuthPort = PortOf(Cell(server, row, "auth_server"));
             BillingPort = PortOf(Cell(server, row, "billing_server"));
+            if (Uri.TryCreate(Cell(server, row, "and_cdn"), UriKind.Absolute, out Uri cdn))
+                CdnPath = cdn.AbsolutePath.TrimEnd('/');
             for (int n = 1; Cell(server, row, "world_server_" + n) is string world; n++)
             {
                 string[] parts = world.Split(':');
@@ -142,9 +146,10 @@ namespace GameServer
 
         /// <summary>
         /// The text served: every row for the client's service code, the server addresses at the
-        /// ports the stand-in listens on, without the [standin...] sections.
+        /// ports the stand-in listens on (the CDN address at the config host's), without the
+        /// [standin...] sections.
         /// </summary>
-        public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts)
+        public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts, int configPort)
         {
             StringBuilder text = new StringBuilder();
             foreach (Section section in m_Sections.Where(s => !s.Name.StartsWith("[standin")))
@@ -157,6 +162,7 @@ namespace GameServer
                     Set(section, row, "auth_manager", StandIn.Host + ":" + authManagerPort);
                     Set(section, row, "auth_server", StandIn.Host + ":" + authPort);
                     Set(section, row, "billing_server", StandIn.Host + ":" + billingPort);
+                    Set(section, row, "and_cdn", "http://" + StandIn.Host + ":" + configPort + CdnPath);
                     for (int n = 0; n < Worlds.Count; n++)
                         Set(section, row, "world_server_" + (n + 1), $"{Worlds[n].Id}:{Worlds[n].Name}:{StandIn.Host}:{worldPorts[n]}");
                     text.Append(string.Join("\t", row)).Append('\n');

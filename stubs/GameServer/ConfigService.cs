@@ -1,6 +1,7 @@
 // Stand-in for the game's config host (the cdn_url of the client's build settings, which
 // TKConfig fetches): answers a plain HTTP GET of that path with the config, encrypted as
-// TKConfig reads it (its own Encrypt, with its own key).
+// TKConfig reads it (its own Encrypt, with its own key), and one of a replay under the CDN
+// address the config names with the replay's text.
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -30,13 +31,19 @@ namespace GameServer
             string path = parts.Length > 1 ? parts[1] : string.Empty;
 
             string status = "200 OK";
-            string body;
+            string body = null;
             if (parts.Length > 0 && parts[0] == "GET" && path.Split('?')[0] == m_Path)
             {
                 lock (State)
                     body = Encrypted(m_Server.ServedConfig());
             }
-            else
+            else if (parts.Length > 0 && parts[0] == "GET" && path.StartsWith(m_Server.Config.CdnPath + "/replay/", StringComparison.Ordinal))
+            {
+                // A file under the CDN address the config names: the replay of a fight resolved.
+                lock (State)
+                    State.Replays.TryGetValue(path.Substring(m_Server.Config.CdnPath.Length + 1), out body);
+            }
+            if (body == null)
             {
                 status = "404 Not Found";
                 body = string.Empty;

@@ -116,7 +116,7 @@ namespace GameServer
 
         /// <summary>The config as the client gets it: the servers at the ports this stand-in listens on.</summary>
         public string ServedConfig() =>
-            Config.Serve(m_ServiceCode, AuthManager.Port, Auth.Port, Billing.Port, Worlds.Take(Config.Worlds.Count).Select(w => w.Port).ToList());
+            Config.Serve(m_ServiceCode, AuthManager.Port, Auth.Port, Billing.Port, Worlds.Take(Config.Worlds.Count).Select(w => w.Port).ToList(), ConfigHost.Port);
 
         public void Log(string service, string message) => m_Options.Log?.Invoke($"[GameServer] {service}: {message}");
 

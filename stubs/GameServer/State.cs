@@ -324,6 +324,8 @@ namespace GameServer
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
         public WorldMap World { get; set; } = new WorldMap();
+        /// <summary>The replays of the fights resolved, each by its path under the CDN address (replay/world/yyyymmdd/report id.txt): its text.</summary>
+        public Dictionary<string, string> Replays { get; set; } = new Dictionary<string, string>();
 
         string m_File;
 

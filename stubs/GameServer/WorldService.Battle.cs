@@ -225,6 +225,7 @@ namespace GameServer
             mine.History.Insert(0, new ColosseumHistory { CID = s.Avatar.CID, TargetCID = enemy.CID, BeforeRanking = before, AfterRanking = RankOf(s.Avatar.CID), Win = win, Time = now });
             ColosseumOf(enemy).History.Insert(0, new ColosseumHistory { CID = enemy.CID, TargetCID = s.Avatar.CID, BeforeRanking = enemyBefore, AfterRanking = RankOf(enemy.CID), Win = !win, Time = now });
             AddWarReport(link, s.Avatar, enemy, Team(s.Avatar), Team(enemy), fight);
+            AddReplay(s.Avatar, enemy, Team(s.Avatar), Team(enemy), fight);
 
             // The cards of pvp_battle_reward's row for the fights fought (the highest count not above them).
             NrDataPvpBattleReward row = Table<NrDataPvpBattleReward>("pvp/pvp_battle_reward").Where(r => r.m_nBattleCnt <= mine.BattleCnt).OrderBy(r => r.m_nBattleCnt).LastOrDefault();

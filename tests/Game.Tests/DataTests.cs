@@ -39,7 +39,7 @@ namespace Game.Tests
 
             string text = string.Empty;
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, ValtaNix.NTextManager.Instance.GetText("interface", "2746"), "username", "Hong");
-            Assert.Equal("Hong won the battle.", text);
+            Assert.Equal("You won against Hong.", text);
         }
 
         [Fact]

@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace ReplayParser
 {
 	/// <summary>
-	/// Fetches a battle's replay, kept per server and day under replay/, and hands its messages
-	/// on; on failure the error callback is called instead.
+	/// Fetches a battle's replay, kept per server and day under replay/ at the CDN address of the
+	/// game's config (TKConfig.CdnAddress), as a web file, and hands its messages on; on failure
+	/// the error callback is called instead.
 	/// </summary>
 	public static class Replay
 	{
@@ -18,7 +19,7 @@ namespace ReplayParser
 
 		public static void RequestReplay(short a_i16ServerID, int a_nYear, int a_nMonth, int a_nDay, long a_lHistoryID, Action<List<MSG>> a_fnOnReplay)
 		{
-			string strPath = GetReplayPath(a_i16ServerID, a_nYear, a_nMonth, a_nDay, a_lHistoryID);
+			string strPath = TKConfig.I.CdnAddress.TrimEnd('/') + "/" + GetReplayPath(a_i16ServerID, a_nYear, a_nMonth, a_nDay, a_lHistoryID);
 			Teldetec.Memory.ResourceCache.LoadAsyncFromWWW(strPath, _OnDownloaded, a_fnOnReplay, TsBundle.Helper.WebFileBundleStackName, TsBundle.ItemType.Text);
 		}
 

@@ -6,10 +6,10 @@ using UnityEngine;
 namespace TsBundle
 {
 	/// <summary>
-	/// One file of the data folder (or web root), by its path under the root. Holder keeps one
-	/// item per path; the bundle service loads it once, hands it to the callback set last and keeps
-	/// what was read until its group is unloaded. A failed load leaves it canceled, and a new
-	/// request tries again.
+	/// One file of the data folder (or web root), by its path under the root, or a web file by its
+	/// whole address. Holder keeps one item per path; the bundle service loads it once, hands it to
+	/// the callback set last and keeps what was read until its group is unloaded. A failed load
+	/// leaves it canceled, and a new request tries again.
 	/// </summary>
 	public class WWWItem : IDownloadedItem
 	{
@@ -150,8 +150,10 @@ namespace TsBundle
 				while (Option.IsPaused)
 					yield return null;
 
-				string rootPath = Option.GetProtocolRootPath(Protocol.None);
-				if (string.IsNullOrEmpty(rootPath))
+				// A web file's path is its whole address: it is read from there, not under the root.
+				bool isWebFile = m_strAssetPath.StartsWith("http://", StringComparison.OrdinalIgnoreCase);
+				string rootPath = isWebFile ? string.Empty : Option.GetProtocolRootPath(Protocol.None);
+				if (string.IsNullOrEmpty(rootPath) && !isWebFile)
 				{
 					TsLog.LogError("TsBundle: no root path to load {0} from", m_strAssetPath);
 					m_eState = EState.CANCELED;

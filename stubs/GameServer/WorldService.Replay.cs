@@ -1,0 +1,80 @@
+// Stand-in for the game's servers: the replays. Each colosseum fight the stand-in resolves is
+// written down in the lines the replay window reads (ReplayParser's: the battle opened, each
+// side's user and its squads, a general each leading its soldiers, the turns and their attacks in
+// the order fought, the result), kept once for each side's war report of it under the report's
+// path, replay/<world>/<yyyymmdd>/<report id>.txt (the day as the client reads the report's time),
+// which the config host serves under the CDN address the config names.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using PROTOCOL;
+
+namespace GameServer
+{
+    public sealed partial class WorldService
+    {
+        /// <summary>
+        /// The replay of a fight AddWarReport has just reported, kept for the newest report of each
+        /// side. The war report names the fight an attack on a castle (WAR_HISTORY_TYPE.ATTACK),
+        /// so the replay opens a castle battle, the attacker against the defender. A general's
+        /// squad is its slot in the team (1-5); its soldiers fall with it, as the report counts
+        /// them, so an attack's count after is none when its strike beat the general, else as
+        /// before.
+        /// </summary>
+        void AddReplay(Avatar attacker, Avatar defender, General[] attackTeam, General[] defenceTeam, Fight fight)
+        {
+            Dictionary<int, SoldierStats> soldiers = SoldierTable();
+            General[] all = attackTeam.Concat(defenceTeam).ToArray();
+            long CID(int slot) => slot < TEAM_SIZE ? attacker.CID : defender.CID;
+            StringBuilder text = new StringBuilder();
+            text.Append("BattleOpen Type=Castle\n");
+            for (int side = 0; side < 2; side++)
+            {
+                General[] team = side == 0 ? attackTeam : defenceTeam;
+                General leader = team.FirstOrDefault(g => g != null);
+                General_Info_Data stat = leader == null ? new General_Info_Data() : Ability(leader);
+                text.AppendFormat("User CID={0} Type={1} GenID={2} GenKind={3} Cmd={4} Str={5} Int={6}\n",
+                    side == 0 ? attacker.CID : defender.CID, side == 0 ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
+                for (int i = 0; i < team.Length; i++)
+                {
+                    if (team[i] == null)
+                        continue;
+                    soldiers.TryGetValue(team[i].SoldierKind, out SoldierStats st);
+                    text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
+                        side == 0 ? attacker.CID : defender.CID, team[i].SoldierKind, i + 1, team[i].Soldiers, st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
+                }
+            }
+
+            // The hit points each general has left as the attacks go, and the turns: the attacks
+            // made at one time are one turn.
+            int[] hp = (int[])fight.Result.hp.Clone();
+            int turn = 0;
+            float time = float.MinValue;
+            foreach (StoryMode_AttackInfo attack in fight.Attacks)
+            {
+                if (attack.attackTime > time)
+                {
+                    time = attack.attackTime;
+                    text.AppendFormat("Turn Count={0}\n", ++turn);
+                }
+                int offense = attack.offenseID, target = (int)(attack.enemyTargetID & 0xFF);
+                hp[target] -= attack.value;
+                General striker = all[offense], struck = all[target];
+                text.AppendFormat("Attack TYPE=Normal AtkCID={0} AtkKind={1} AtkLv={2} AtkSquad={3} DefCID={4} DefKind={5} DefNum={6};{7} DefSquad={8}\n",
+                    CID(offense), striker.SoldierKind, striker.Level, offense % TEAM_SIZE + 1,
+                    CID(target), struck.SoldierKind, struck.Soldiers, hp[target] > 0 ? struck.Soldiers : 0, target % TEAM_SIZE + 1);
+            }
+            text.AppendFormat("Result Win={0}\n", fight.WinSide == 0 ? 1 : 0);
+
+            foreach (Avatar avatar in new[] { attacker, defender })
+            {
+                WarReport report = avatar.WarReports.Last();
+                DateTime day = Plugin_Common.GetDueDate(report.Time);
+                State.Replays[string.Format("replay/{0}/{1:yyyyMMdd}/{2}.txt", m_WorldID, day, report.ID)] = text.ToString();
+            }
+            State.Save();
+            Log("replay of {0}'s fight with {1} kept: {2} turns, {3} attacks", attacker.Name, defender.Name, turn, fight.Attacks.Count);
+        }
+    }
+}
