@@ -42,12 +42,98 @@ namespace GameServer
         public int TutorialStep { get; set; }
         /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
         public List<long> GameDramaFlags { get; set; } = new List<long>();
+        public Pub Pub { get; set; } = new Pub();
+        /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
+        public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
+        public bool SoldiersGiven { get; set; }
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
         public bool HasCastle { get; set; }
         public int CastleX { get; set; }
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
+        public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
+        /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
+        public long TradeSetTime { get; set; }
+        public long TradeRefreshTime { get; set; }
+        /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
+        public int TradeRefreshCount { get; set; }
+        /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
+        public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
+        public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The month (1-12) of GoldRewardNum, the gold purchase rewards taken in it.</summary>
+        public int GoldRewardMonth { get; set; }
+        public int GoldRewardNum { get; set; }
+        /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
+        public long VipExp { get; set; }
+        public long VipBuffTime { get; set; }
+        public int VipDaily { get; set; }
+        public long VipDay { get; set; }
+    }
+
+    /// <summary>An exchange made at the exchange shop, or a product bought: the goods and when (unix seconds).</summary>
+    public class ExchangeBuy
+    {
+        public long Goods { get; set; }
+        public long Time { get; set; }
+    }
+
+    /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>
+    public class TradeOffer
+    {
+        public int Item { get; set; }
+        public int Count { get; set; }
+        public int PriceItem { get; set; }
+        public int Price { get; set; }
+        public int ViewCash { get; set; }
+        public bool Special { get; set; }
+        public short Color { get; set; }
+    }
+
+    /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
+    public class Pub
+    {
+        public List<PubOffer> Offers { get; set; } = new List<PubOffer>();
+        public short RefreshCount { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long NextRefresh { get; set; }
+    }
+
+    /// <summary>A general on offer at the pub (TIMESHOP_INFODATA).</summary>
+    public class PubOffer
+    {
+        public long IDX { get; set; }
+        public int Kind { get; set; }
+        public int Grade { get; set; }
+        public int Rate { get; set; }
+        public int Price { get; set; }
+        public bool Bought { get; set; }
+    }
+
+    public class PickupCard
+    {
+        public int Slot { get; set; }
+        public int Kind { get; set; }
+        public bool Drawn { get; set; }
+    }
+
+    /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>
+    public class Soldier
+    {
+        public int Kind { get; set; }
+        public int Count { get; set; }
+        public long GeneralID { get; set; }
+    }
+
+    /// <summary>An evolution skill slot of a general: the skill and its level.</summary>
+    public class EvolutionSkill
+    {
+        public int Id { get; set; }
+        public short Level { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -61,6 +147,17 @@ namespace GameServer
         public int Position { get; set; }
         public int SoldierKind { get; set; }
         public int Soldiers { get; set; }
+        public long Exp { get; set; }
+        /// <summary>The experience another of its kind recruited gave it towards its next grade.</summary>
+        public long EvolutionExp { get; set; }
+        /// <summary>The generals in its sub slots (0: empty), NrGeneral.MAX_SUBGENERAL of them.</summary>
+        public long[] SubGenerals { get; set; } = new long[5];
+        public int SkillLevel { get; set; } = 1;
+        public int PassiveLevel { get; set; } = 1;
+        /// <summary>The souls (moohon) it keeps, which its evolution skills are learned with.</summary>
+        public int Souls { get; set; }
+        /// <summary>Its evolution skill slots, as its kind's charkind_info row lists them.</summary>
+        public List<EvolutionSkill> EvolutionSkills { get; set; } = new List<EvolutionSkill>();
     }
 
     /// <summary>The avatar's colosseum: its team, the day's and all fights, the fight reported, the reward cards and the history.</summary>
