@@ -85,15 +85,17 @@ namespace Game.Tests
             Assert.Equal((won ? "You won against" : "You lost against") + " Challenger.", ((Label)result.GetControl("La_History")).text);
 
             // The result's log: every attack of the stand-in's file a line, and the winner last.
-            int attacks;
+            string[] attackLines;
             lock (Server.State)
-                attacks = Server.State.Replays.Single(r => r.Key.EndsWith("/" + hero.WarReports.Last().ID + ".txt")).Value.Split('\n').Count(l => l.StartsWith("Attack "));
+                attackLines = Server.State.Replays.Single(r => r.Key.EndsWith("/" + hero.WarReports.Last().ID + ".txt")).Value.Split('\n').Where(l => l.StartsWith("Attack ")).ToArray();
+            int attacks = attackLines.Length;
+            int[] first = ((ReplayParser.Attack)ReplayParser.MSG.Parse(attackLines[0])).DefNum;
             m_Territory.Click("Button_ViewLog");
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) != null, 15, "the log never opened");
             Assert.Null(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG));
             ChatLabel log = (ChatLabel)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG).GetControl("ChatLabel_Chat0");
             Assert.Equal(attacks + 1, log.Count);
-            Assert.StartsWith("Turn 1: the attacker's squad 1", Line(log, 0));
+            Assert.Equal(string.Format("Turn 1: the attacker's squad 1 (Archers) strikes first at Spearmen: {0} fall, {1} left.", first[0] - first[1], first[1]), Line(log, 0));
             Assert.Equal(won ? "Hero1 won the attack." : "Challenger held the castle.", Line(log, attacks));
             NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG).Close();
             m_Territory.Click("BT_Exit");
