@@ -27,8 +27,9 @@ namespace Game.Tests
 
         /// <summary>
         /// The war report of a colosseum fight the stand-in resolved offers its replay: the replay
-        /// window fetches the fight's file from the config host, plays its turns and ends in the
-        /// result window, won or lost as the report says, whose log lists every attack.
+        /// window fetches the fight's file from the config host, shows a side's soldiers with their
+        /// buffs, plays its turns and ends in the result window, won or lost as the report says,
+        /// whose log lists every attack.
         /// </summary>
         [Fact]
         public void AColosseumFightsWarReportPlaysItsReplay()
@@ -77,6 +78,19 @@ namespace Game.Tests
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) != null, 15, "the replay never opened");
             m_Territory.RunUntil(() => m_Territory.Logged("GET /cdn/replay/"), 15, "the replay was not fetched");
             Assert.Contains(m_Territory.Log, line => line.Contains("GET /cdn/replay/") && line.Contains("200 OK"));
+
+            // The attacker's soldiers with their buffs: one kind, the hero's archers.
+            m_Territory.Click("BT_BuffInfo1");
+            m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) != null, 15, "the soldiers' buffs never opened");
+            EzForm buffs = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG);
+            NewListBox kinds = (NewListBox)buffs.GetControl("NLB_Solinfo");
+            Assert.Equal(1, kinds.Count);
+            Func<string, string> shown = name => ((Component)kinds.GetItem(0)).GetComponentsInChildren<Label>().Single(l => l.name == name).text;
+            Assert.Equal("Archers", shown("La_SolName1"));
+            // No buff came with the fight: the leading general's strength (50) alone adds to an
+            // archer's attack (1), by battle_constant 58's rate (1000).
+            Assert.Equal(Plugin_Common.Number_Format(1f + 50f / 1000f) + " (base 1)", shown("La_attnum1"));
+            buffs.Close();
 
             // The turns play under the player loop, a line each attack, then the result.
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG) != null, 120, "the replay never ended");
