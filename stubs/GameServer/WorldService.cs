@@ -75,6 +75,7 @@ namespace GameServer
             OnExchange();
             OnBilling();
             OnGoldReward();
+            OnQuests();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
