@@ -693,9 +693,9 @@ public partial class DLG_TerritoryMain : Form , IUpdateable, IDragInertiaPanel
             {
                 // The popup is only opened if it is not already visible, so repeated refresh calls
                 // do not open it twice.
-                if (!MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible((G_ID)FormsManager.MAKE32(PopupType.DLG_DAILY_REWARD)))
+                if (!MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.DAILY_REWARD_DLG))
                 {
-                    Daily_Reward_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Daily_Reward_Dlg>((G_ID)FormsManager.MAKE32(PopupType.DLG_DAILY_REWARD), string.Empty);
+                    Daily_Reward_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Daily_Reward_Dlg>(G_ID.DAILY_REWARD_DLG, string.Empty);
                     dlg.SetData();
                 }
             }

@@ -7,7 +7,7 @@ using ValtaNix;
 public class EventScheduleInfo : NrTableData
 {
 	public int IDX;
-	public int EventCode;
+	public string EventCode = string.Empty;
 	public string TitleTextKey = string.Empty;
 	public string DetailTextKey = string.Empty;
 	public string BundlePath = string.Empty;

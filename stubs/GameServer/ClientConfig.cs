@@ -61,6 +61,8 @@ namespace GameServer
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
         /// <summary>The mails a new avatar finds in its mailbox ([standin_mail]: type, items "kind:count" apart by spaces, text).</summary>
         public List<NewMail> NewAvatarMails { get; } = new List<NewMail>();
+        /// <summary>The daily attendance's seven days of rewards ([standin_daily_reward]: day 1-7, items "kind:count" apart by spaces, up to five).</summary>
+        public List<List<KeyValuePair<long, int>>> DailyRewards { get; } = new List<List<KeyValuePair<long, int>>>();
         /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
         public string SmsCode { get; private set; } = string.Empty;
 
@@ -136,6 +138,10 @@ namespace GameServer
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
+            Section daily = Get("[standin_daily_reward]");
+            foreach (string[] day in (daily?.Rows ?? new List<string[]>()).OrderBy(r => int.Parse(Cell(daily, r, "day"))))
+                DailyRewards.Add((Cell(daily, day, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                    .Select(item => new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1]))).ToList());
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
                 SmsCode = sms.Trim();
         }

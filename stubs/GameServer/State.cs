@@ -48,6 +48,8 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The avatar's part in the events: attendance, rewards taken, coupons, friends.</summary>
+        public AvatarEvents Events { get; set; } = new AvatarEvents();
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
@@ -421,5 +423,14 @@ namespace GameServer
         /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
         public long ThroneCID { get; set; }
         public long ThroneSince { get; set; }
+    }
+
+    /// <summary>What an avatar has done in the events.</summary>
+    public class AvatarEvents
+    {
+        /// <summary>The daily attendance: the last of the seven days taken (-1 none), the day it was taken (unix seconds at its start) and the rounds of seven done.</summary>
+        public int DailyLastIndex { get; set; } = -1;
+        public long DailyDay { get; set; }
+        public int DailyRounds { get; set; }
     }
 }

@@ -69,6 +69,7 @@ namespace GameServer
             OnTriggers();
             OnSystem();
             OnWorld();
+            OnEvents();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -301,6 +302,7 @@ namespace GameServer
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
             SendTriggers(link, s.Avatar);
+            SendEvents(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

@@ -15,7 +15,8 @@ namespace Game.Tests
     /// Enters the territory in this process the way a player does: the server stand-in at free
     /// ports, a fresh data folder (the shipped one seen through links) whose settings point at
     /// them, the first scene, then the README's input through PlayerInput (the guest login, the
-    /// terms, an avatar made and entered), frames run until StgTerritory has ended its loading.
+    /// terms, an avatar made and entered, the daily reward shown on entering taken and closed),
+    /// frames run until StgTerritory has ended its loading.
     /// The game starts once a process, so the entry is one fixture of the collection "Territory",
     /// which runs before the others: a test class that starts from the territory is
     /// <c>[Collection("Territory")]</c> and takes the entry in its constructor, plays its own
@@ -105,6 +106,11 @@ namespace Game.Tests
             Click("Button_Button1");
             Stage("StgTerritory", 60);
             RunFor(3f);
+            // The daily reward shown on entering: today's taken, then the window closed.
+            Click("Button_OK");
+            RunFor(1f);
+            Click("BT_Close");
+            RunFor(1f);
         }
 
         /// <summary>Runs frames until the stage is the current one.</summary>

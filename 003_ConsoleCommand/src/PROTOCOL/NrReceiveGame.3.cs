@@ -143,6 +143,14 @@ namespace PROTOCOL
 
 		public static void GS_GAME_EVENT_ADD_NFY(NkDeserializePacket kDeserializePacket)
 		{
+			GS_GAME_EVENT_ADD_NFY packet = kDeserializePacket.GetPacket<GS_GAME_EVENT_ADD_NFY>();
+			EVENT_DATA[] events = new EVENT_DATA[Math.Max((int)packet.i16EventNum, 0)];
+			for (int i = 0; i < events.Length; i++)
+			{
+				events[i] = kDeserializePacket.GetPacket<EVENT_DATA>();
+			}
+			NrTSingleton<EventManager>.Instance.SetEventData(events);
+			NrTSingleton<NrEventInfoManager>.Instance.RefreshEventInfo(true);
 		}
 
 		public static void GS_GAME_EVENT_REMOVE_NFY(NkDeserializePacket kDeserializePacket)

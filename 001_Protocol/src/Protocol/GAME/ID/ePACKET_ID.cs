@@ -176,7 +176,12 @@ namespace PROTOCOL.GAME.ID
 		GS_CHARKIND_IN_DUNGEONSEC_NFY = 99,
 		GS_CHAR_CHALLENGE_COMPLETE_REWARD_REQ = 100,
 		GS_CHAR_CHRISTMAS_DAILY_REWARD_ITEM_ADD_REQ = 101,
+		// the holiday attendance sent on entering, which the files give no number for
+		GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY = 84002,
 		GS_CHAR_DAILY_REWARD_ITEM_ADD_REQ = 102,
+		// the answer of the request above and the attendance sent on entering, which the files give no number for
+		GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK = 84001,
+		GS_CHAR_DAILY_REWARD_INFO_NFY = 84000,
 		GS_CHAR_DETAIL_INFO_NFY = 103,
 		GS_CHAR_FORGE_GOLD_MAKEEND_REQ = 104,
 		GS_CHAR_FORGE_PIECE_ADD_REQ = 105,

@@ -1,0 +1,79 @@
+using PROTOCOL.GAME;
+using Protocol.Plugin.Define;
+
+namespace PROTOCOL
+{
+	/// <summary>
+	/// The events' answers and notices from the game server (the daily attendance, the events and
+	/// their rewards, the rankings, coupons and friends), handed to the managers the windows read.
+	/// </summary>
+	internal partial class NrReceiveGame
+	{
+		/// <summary>
+		/// The avatar's attendance on entering: the days taken, then a DAILY_REWARD_INFO for each
+		/// of the seven days.
+		/// </summary>
+		public static void GS_CHAR_DAILY_REWARD_INFO_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_DAILY_REWARD_INFO_NFY packet = kDeserializePacket.GetPacket<GS_CHAR_DAILY_REWARD_INFO_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			for (int day = 0; day < Daily_RewardManager.DAY_COUNT && kDeserializePacket.RemainSize > 0; day++)
+			{
+				DAILY_REWARD_INFO info = kDeserializePacket.GetPacket<DAILY_REWARD_INFO>();
+				if (info == null)
+				{
+					break;
+				}
+				Daily_RewardManager.SetReward(day, info.rewardUnique, info.rewardNum);
+			}
+			Daily_RewardManager.SetData(packet.lastCheckIndex, packet.byTodayCheckEnd != 0, packet.byNewbie != 0);
+		}
+
+		/// <summary>
+		/// Today's attendance taken: the day becomes the last taken and its items come after the
+		/// head; a refused take changes nothing.
+		/// </summary>
+		public static void GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK packet = kDeserializePacket.GetPacket<GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK>();
+			if (packet == null || packet.i32Result != 0)
+			{
+				return;
+			}
+			Daily_RewardManager.SetCheckToday(packet.selectIndex);
+			SetChangedItems(kDeserializePacket);
+			RefreshInventory();
+		}
+
+		/// <summary>
+		/// The holiday attendance on entering: refused while the event cannot be used, else the
+		/// days taken and a CHRISTMAS_DAILY_REWARD_INFO for each of the seven days.
+		/// </summary>
+		public static void GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY packet = kDeserializePacket.GetPacket<GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			if (packet.i32Result != 0)
+			{
+				Christmas_Daily_RewardManager.SetFailed();
+				return;
+			}
+			for (int day = 0; day < Christmas_Daily_RewardManager.DAY_COUNT && kDeserializePacket.RemainSize > 0; day++)
+			{
+				CHRISTMAS_DAILY_REWARD_INFO info = kDeserializePacket.GetPacket<CHRISTMAS_DAILY_REWARD_INFO>();
+				if (info == null)
+				{
+					break;
+				}
+				Christmas_Daily_RewardManager.SetReward(day, info.rewardUnique, info.rewardNum);
+			}
+			Christmas_Daily_RewardManager.SetData(packet.lastCheckIndex, packet.byTodayCheckEnd != 0);
+		}
+	}
+}
