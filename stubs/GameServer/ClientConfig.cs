@@ -63,6 +63,8 @@ namespace GameServer
         public List<NewMail> NewAvatarMails { get; } = new List<NewMail>();
         /// <summary>The daily attendance's seven days of rewards ([standin_daily_reward]: day 1-7, items "kind:count" apart by spaces, up to five).</summary>
         public List<List<KeyValuePair<long, int>>> DailyRewards { get; } = new List<List<KeyValuePair<long, int>>>();
+        /// <summary>The coupons the stand-in is given ([standin_coupon]: code, mail type, items "kind:count" apart by spaces, text).</summary>
+        public List<Coupon> Coupons { get; } = new List<Coupon>();
         /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
         public string SmsCode { get; private set; } = string.Empty;
 
@@ -142,6 +144,16 @@ namespace GameServer
             foreach (string[] day in (daily?.Rows ?? new List<string[]>()).OrderBy(r => int.Parse(Cell(daily, r, "day"))))
                 DailyRewards.Add((Cell(daily, day, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
                     .Select(item => new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1]))).ToList());
+            Section coupons = Get("[standin_coupon]");
+            foreach (string[] coupon in coupons?.Rows ?? new List<string[]>())
+                Coupons.Add(new Coupon
+                {
+                    Code = Cell(coupons, coupon, "code"),
+                    MailType = int.Parse(Cell(coupons, coupon, "type")),
+                    Items = (Cell(coupons, coupon, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(item => new MailItem { Unique = long.Parse(item.Split(':')[0]), Num = int.Parse(item.Split(':')[1]) }).ToList(),
+                    Text = Cell(coupons, coupon, "text") ?? string.Empty,
+                });
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
                 SmsCode = sms.Trim();
         }

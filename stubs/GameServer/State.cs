@@ -326,6 +326,8 @@ namespace GameServer
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
         public WorldMap World { get; set; } = new WorldMap();
+        /// <summary>The coupons the stand-in was given (its config's [standin_coupon], or a test's own), each used once.</summary>
+        public List<Coupon> Coupons { get; set; } = new List<Coupon>();
 
         string m_File;
 
@@ -432,5 +434,15 @@ namespace GameServer
         public int DailyLastIndex { get; set; } = -1;
         public long DailyDay { get; set; }
         public int DailyRounds { get; set; }
+    }
+
+    /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>
+    public class Coupon
+    {
+        public string Code { get; set; }
+        public int MailType { get; set; }
+        public string Text { get; set; } = string.Empty;
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public long UsedBy { get; set; }
     }
 }

@@ -3,12 +3,15 @@
 // attendance: seven days of rewards (the config's [standin_daily_reward]), one day taken a day in
 // order, its items given; the first round of seven is a new ruler's (the newbie attendance), and
 // after the seventh day a new round starts the next day. The holiday attendance is kept by no one
-// here: it is answered as an event that cannot be used now. The avatar's part is kept with it
-// (AvatarEvents) and sent when it enters.
+// here: it is answered as an event that cannot be used now. A coupon is one the stand-in was given
+// (its config's [standin_coupon], or a test's own, kept in State.Coupons): used once, its gift is
+// mailed; any other code is no coupon. The avatar's part is kept with it (AvatarEvents) and sent
+// when it enters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Protocol.Plugin.Define;
 
@@ -47,6 +50,27 @@ namespace GameServer
                     Log("{0}'s daily reward of day {1} refused ({2})", avatar.Name, req.selectIndex + 1, events.DailyDay == Today() ? "taken today" : "not the next day");
                 link.Send(ePACKET_ID.GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK, new GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK { i32Result = ok ? EVENT_OK : EVENT_FAIL, selectIndex = req.selectIndex },
                     Changes(avatar, before));
+            });
+
+            On<GS_COUPON_USE_REQ>(ePACKET_ID.GU_COUPON_USE_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                foreach (Coupon given in m_Server.Config.Coupons.Where(c => State.Coupons.All(k => k.Code != c.Code)))
+                    State.Coupons.Add(new Coupon { Code = given.Code, MailType = given.MailType, Text = given.Text, Items = given.Items.ToList() });
+                string code = TKString.NEWString(req.couponCode).Trim();
+                Coupon coupon = State.Coupons.FirstOrDefault(c => string.Equals(c.Code, code, StringComparison.OrdinalIgnoreCase));
+                GS_COUPON_USE_ACK ack = new GS_COUPON_USE_ACK { result = (int)(coupon == null ? eResultCoupon.R_FAIL_NO_COUPON : coupon.UsedBy != 0 ? eResultCoupon.R_FAIL_ALREADY : eResultCoupon.R_OK) };
+                if (ack.result == (int)eResultCoupon.R_OK)
+                {
+                    coupon.UsedBy = avatar.CID;
+                    Mail mail = SendMail(avatar, coupon.MailType, string.Empty, coupon.Text, coupon.Items.Select(i => new KeyValuePair<long, int>(i.Unique, i.Num)));
+                    ack.mailID = mail.ID;
+                    ack.itemKind = coupon.Items.FirstOrDefault()?.Unique ?? 0;
+                    ack.itemNum = coupon.Items.FirstOrDefault()?.Num ?? 0;
+                    State.Save();
+                }
+                Log("{0} used coupon \"{1}\": {2}", avatar.Name, code, (eResultCoupon)ack.result);
+                link.Send(ePACKET_ID.GS_COUPON_USE_ACK, ack);
             });
         }
 

@@ -87,5 +87,57 @@ namespace Game.Tests
             m_Territory.RunFor(0.5f);
             Assert.False(Ui.IsVisible(G_ID.DAILY_REWARD_DLG));
         }
+        /// <summary>The label of that name shown in an open window, or null.</summary>
+        static UILabel Shown(string name) =>
+            UnityEngine.Object.FindObjectsOfType<UILabel>().FirstOrDefault(l => l.name == name && l.gameObject.activeInHierarchy);
+
+        void Until(string label, string text) =>
+            m_Territory.RunUntil(() => Shown(label)?.text == text, 15, label + " never showed \"" + text + "\" (it shows \"" + Shown(label)?.text + "\")");
+
+        void UseCoupon(string code)
+        {
+            m_Territory.Click("TF_Cupon");
+            PlayerInput.Type(code);
+            m_Territory.Click("BT_OK");
+        }
+
+        /// <summary>
+        /// A coupon the stand-in was given, typed in the system window's coupon window, mails its
+        /// gift and is used up: typed again it is refused, as is a code the stand-in was never given.
+        /// </summary>
+        [Fact]
+        public void ACouponGivenToTheStandInIsUsedOnce()
+        {
+            Coupon coupon = new Coupon { Code = "EVENTS-TEST", MailType = 102, Text = "A test's gift.", Items = { new MailItem { Unique = 700072L, Num = 7 } } };
+            lock (Server.State) Server.State.Coupons.Add(coupon);
+            // The System row, the seventh of the main menu's rows.
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            m_Territory.Click("BT_Coupon");
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DLG_COUPON), 15, "the coupon window did not open");
+
+            UseCoupon("EVENTS-TEST");
+            Until("Label_Note", "The coupon's gift was sent to your mailbox.");
+            lock (Server.State)
+            {
+                Assert.Equal(Hero.CID, coupon.UsedBy);
+                Mail gift = Hero.Mails.Single(m => m.Text == "A test's gift.");
+                Assert.Equal(102, gift.Type);
+                Assert.Equal(new[] { (700072L, 7) }, gift.Items.Select(i => (i.Unique, i.Num)));
+            }
+            Assert.Equal(string.Empty, Ui.Get<DLG_Coupon>(G_ID.DLG_COUPON).GetControl<UIInput>("TF_Cupon").value);
+            m_Territory.Click("Button_OK");
+
+            UseCoupon("EVENTS-TEST");
+            Until("Label_Note", "That coupon has been used.");
+            m_Territory.Click("Button_OK");
+            UseCoupon("NO-SUCH-COUPON");
+            Until("Label_Note", "There is no such coupon.");
+            m_Territory.Click("Button_OK");
+            lock (Server.State) Assert.Single(Hero.Mails, m => m.Text == "A test's gift.");
+
+            Ui.Close(G_ID.DLG_COUPON);
+            Ui.Close(G_ID.SYSTEM_MAIN_DLG);
+            m_Territory.RunFor(0.5f);
+        }
     }
 }

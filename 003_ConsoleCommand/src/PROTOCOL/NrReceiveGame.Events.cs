@@ -75,5 +75,30 @@ namespace PROTOCOL
 			}
 			Christmas_Daily_RewardManager.SetData(packet.lastCheckIndex, packet.byTodayCheckEnd != 0);
 		}
+
+		/// <summary>
+		/// A coupon used: its result shown (its text in the Notify group under "coupon_" and the
+		/// eResultCoupon name); a gift went to the mailbox, whose count is asked again, and the
+		/// coupon window's field is cleared.
+		/// </summary>
+		public static void GS_COUPON_USE_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_COUPON_USE_ACK packet = kDeserializePacket.GetPacket<GS_COUPON_USE_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("coupon_" + (eResultCoupon)packet.result), SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+			if (packet.result != (int)eResultCoupon.R_OK)
+			{
+				return;
+			}
+			NrTSingleton<MailBoxManager>.Instance.Check_NewMail_Count();
+			DLG_Coupon coupon = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Coupon>(G_ID.DLG_COUPON);
+			if (coupon != null)
+			{
+				coupon.InitTextField();
+			}
+		}
 	}
 }
