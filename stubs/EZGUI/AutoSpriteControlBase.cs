@@ -564,6 +564,10 @@ public partial class AutoSpriteControlBase : SpriteRoot, IUIObject
             case POINTER_INFO.INPUT_EVENT.PRESS:
                 UIManager.instance.pressUI = true;
                 UIManager.instance.CurPressObject = this;
+                // As EZ GUI's manager does, a press moves the keyboard focus: a control that takes
+                // none (a button) takes it from the field that had it, which is told it lost it.
+                if (!(this is IKeyFocusable))
+                    UIManager.instance.FocusObject = null;
                 OnPress();
                 break;
             case POINTER_INFO.INPUT_EVENT.TAP:

@@ -434,6 +434,8 @@ namespace GameServer
         public int DailyLastIndex { get; set; } = -1;
         public long DailyDay { get; set; }
         public int DailyRounds { get; set; }
+        /// <summary>The avatar's friends (CIDs); a request to be one is a mail of FRIEND_REQUEST_MAIL from who asked.</summary>
+        public List<long> Friends { get; set; } = new List<long>();
     }
 
     /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>

@@ -5,7 +5,10 @@
 // after the seventh day a new round starts the next day. The holiday attendance is kept by no one
 // here: it is answered as an event that cannot be used now. A coupon is one the stand-in was given
 // (its config's [standin_coupon], or a test's own, kept in State.Coupons): used once, its gift is
-// mailed; any other code is no coupon. The avatar's part is kept with it (AvatarEvents) and sent
+// mailed; any other code is no coupon. Friends: a ruler asked by name finds the request in its
+// mailbox (a mail of type 1011, the community's invitations) and accepts or refuses it; accepted,
+// each is the other's friend (sent whole when an avatar enters, and to who accepts at once); a
+// friend deleted is no more either's. The avatar's part is kept with it (AvatarEvents) and sent
 // when it enters.
 using System;
 using System.Collections.Generic;
@@ -25,6 +28,9 @@ namespace GameServer
         const int DAILY_DAYS = 7;
         // EVENT_DATA.buttonVisibleState: 1 the event window's button opens the event's own window.
         const int EVENT_BUTTON_WINDOW = 1;
+
+        // The mail type of a friend request (CommunityUI_DLG lists these as its invitations).
+        const int FRIEND_REQUEST_MAIL = 1011;
 
         readonly long m_EventsStart = Today();
 
@@ -72,6 +78,59 @@ namespace GameServer
                 Log("{0} used coupon \"{1}\": {2}", avatar.Name, code, (eResultCoupon)ack.result);
                 link.Send(ePACKET_ID.GS_COUPON_USE_ACK, ack);
             });
+
+            On<GS_FRIEND_SEARCH_REQ>(ePACKET_ID.GS_FRIEND_SEARCH_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                string name = TKString.NEWString(req.name).Trim();
+                Avatar target = State.FindAvatar(name);
+                GS_FRIEND_SEARCH_ACK ack = new GS_FRIEND_SEARCH_ACK { i32SrcWorldID = m_WorldID, i64SrcCid = avatar.CID, i32SrcLevel = avatar.Level };
+                if (target == null || target == avatar)
+                    ack.Result = (int)eRESULT.NONE_USER;
+                else if (avatar.Events.Friends.Contains(target.CID) || target.Mails.Any(m => m.Type == FRIEND_REQUEST_MAIL && m.From == avatar.Name))
+                    ack.Result = (int)eRESULT.ALREADY_USER;
+                else
+                {
+                    SendMail(target, FRIEND_REQUEST_MAIL, avatar.Name, string.Empty, null);
+                    ack.i32TargetWorldID = m_WorldID;
+                    ack.i64TargetCid = target.CID;
+                    ack.i32TargetLevel = target.Level;
+                    TKString.StringChar(target.Name, ref ack.Name);
+                }
+                Log("{0} asked \"{1}\" to be a friend: {2}", avatar.Name, name, ack.Result == 0 ? "sent" : ((eRESULT)ack.Result).ToString());
+                link.Send(ePACKET_ID.GS_FRIEND_SEARCH_ACK, ack);
+            });
+
+            On<GS_FRIEND_APPLY_YES_NO_REQ>(ePACKET_ID.GS_FRIEND_APPLY_YES_NO_REQ, (link, s, req) =>
+            {
+                // ui8YesNo 0 accepts, anything else refuses; the request goes either way.
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                string name = TKString.NEWString(req.Name);
+                Avatar asker = State.FindAvatar(name);
+                bool asked = avatar.Mails.RemoveAll(m => m.Type == FRIEND_REQUEST_MAIL && m.From == name) > 0;
+                State.Save();
+                if (!asked || asker == null || req.ui8YesNo != 0)
+                {
+                    Log("{0} refused \"{1}\" as a friend{2}", avatar.Name, name, asked ? string.Empty : " (no such request)");
+                    return;
+                }
+                if (!avatar.Events.Friends.Contains(asker.CID))
+                    avatar.Events.Friends.Add(asker.CID);
+                if (!asker.Events.Friends.Contains(avatar.CID))
+                    asker.Events.Friends.Add(avatar.CID);
+                State.Save();
+                Log("{0} and {1} are friends", avatar.Name, asker.Name);
+                link.Send(ePACKET_ID.GS_ADD_FRIEND_ACK, new GS_ADD_FRIEND_ACK { Result = 0, i64Cid = asker.CID, pFriend = FriendInfo(asker) });
+            });
+
+            On<GS_DEL_FRIEND_REQ>(ePACKET_ID.GS_DEL_FRIEND_REQ, (link, s, req) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                bool removed = avatar.Events.Friends.Remove(req.i64FriendCID);
+                State.FindAvatar(req.i64FriendCID)?.Events.Friends.Remove(avatar.CID);
+                State.Save();
+                link.Send(ePACKET_ID.GS_DEL_FRIEND_ACK, new GS_DEL_FRIEND_ACK { Result = removed ? 0 : (int)eRESULT.NONE_USER, i64FriendPersonID = req.i64FriendCID });
+            });
         }
 
         /// <summary>What the avatar has of the events, sent when it enters.</summary>
@@ -102,7 +161,18 @@ namespace GameServer
                 return (object)info;
             }).ToArray());
 
+            List<Avatar> friends = events.Friends.Select(cid => State.FindAvatar(cid)).Where(f => f != null).ToList();
+            link.Send(ePACKET_ID.GS_FRIEND_LIST_NFY, new GS_FRIEND_LIST_NFY { byFriendInfoCount = (byte)friends.Count }, friends.Select(f => (object)FriendInfo(f)).ToArray());
+
             link.Send(ePACKET_ID.GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY, new GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY { i32Result = EVENT_FAIL, lastCheckIndex = -1 });
+        }
+
+        /// <summary>A friend as the friend notices send it: its level, and since when it is away (its last entering).</summary>
+        static USER_FRIEND_INFO FriendInfo(Avatar friend)
+        {
+            USER_FRIEND_INFO info = new USER_FRIEND_INFO { i64CID = friend.CID, i16Level = friend.Level, i64LogOutTime = friend.LastLoginTime };
+            TKString.StringChar(friend.Name, ref info.szName);
+            return info;
         }
 
         /// <summary>The events of the schedule, each run for a week from the day the stand-in started.</summary>

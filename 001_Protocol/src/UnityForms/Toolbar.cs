@@ -43,7 +43,8 @@ namespace UnityForms
         }
 
         /// <summary>
-        /// Makes the tabs, side by side across the toolbar's width (the UI file's ToolbarCount).
+        /// Makes the tabs, side by side across the toolbar's width (the UI file's ToolbarCount), each
+        /// with its page (panel) numbered from 0.
         /// </summary>
         public void MakeTabs(int count)
         {
@@ -57,6 +58,10 @@ namespace UnityForms
                 go.transform.localPosition = new Vector3(tabWidth * i, 0f, -0.01f);
                 UIPanelTab tab = go.AddComponent<UIPanelTab>();
                 tab.SetSize(tabWidth, height);
+                // The page a tab stands for, which the windows tell apart by its index.
+                tab.panel = new GameObject(name + "_Panel" + i).AddComponent<UIPanelBase>();
+                tab.panel.transform.parent = transform;
+                tab.panel.index = i;
                 Control_Tab[i] = tab;
             }
         }
@@ -66,17 +71,21 @@ namespace UnityForms
         /// </summary>
         public void FirstSetting()
         {
-            SetFirstTab(0);
-        }
-
-        public void SetFirstTab(int index)
-        {
-            UIPanelTab tab = Tab(index);
+            UIPanelTab tab = Tab(0);
             if (tab == null)
                 return;
             tab.Value = true;
             if (tab.ButtonClick != null)
                 tab.ButtonClick(tab);
+        }
+
+        /// <summary>
+        /// Chooses the tab, telling no one: the window calls it before it binds the controls its
+        /// handlers fill, and shows the tab's page itself (CommunityUI_DLG).
+        /// </summary>
+        public void SetFirstTab(int index)
+        {
+            SetSelectTabIndexNoAction(index);
         }
 
         public void SetSelectTabIndexNoAction(int index)

@@ -100,5 +100,65 @@ namespace PROTOCOL
 				coupon.InitTextField();
 			}
 		}
+
+		/// <summary>
+		/// A friend asked by name: the request went to the avatar of that name (its name in the
+		/// answer), or the result's message (no such avatar, already a friend or asked).
+		/// </summary>
+		public static void GS_FRIEND_SEARCH_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_FRIEND_SEARCH_ACK packet = kDeserializePacket.GetPacket<GS_FRIEND_SEARCH_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			if (packet.Result != 0)
+			{
+				NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)packet.Result, 0, 0, 0L);
+				return;
+			}
+			string text = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, NrTSingleton<TableText>.Instance.GetTextByNotify("friend_apply_sent"), "name", TKString.NEWString(packet.Name));
+			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+		}
+
+		/// <summary>
+		/// A friend added (a request accepted): kept with the player's friends, and the community
+		/// window's friend list drawn again.
+		/// </summary>
+		public static void GS_ADD_FRIEND_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ADD_FRIEND_ACK packet = kDeserializePacket.GetPacket<GS_ADD_FRIEND_ACK>();
+			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+			if (packet == null || packet.Result != 0 || myCharInfo == null)
+			{
+				return;
+			}
+			myCharInfo.m_kFriendInfo.SetFriend(packet.pFriend);
+			CommunityUI_DLG community = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+			if (community != null)
+			{
+				community.Set_FriendList();
+			}
+		}
+
+		/// <summary>
+		/// A friend deleted: gone from the player's friends and from the community window's list.
+		/// </summary>
+		public static void GS_DEL_FRIEND_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_DEL_FRIEND_ACK packet = kDeserializePacket.GetPacket<GS_DEL_FRIEND_ACK>();
+			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+			if (packet == null || packet.Result != 0 || myCharInfo == null)
+			{
+				return;
+			}
+			myCharInfo.m_kFriendInfo.DelFriend(packet.i64FriendPersonID);
+			CommunityUI_DLG community = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+			if (community != null)
+			{
+				community.Set_FriendList();
+			}
+		}
 	}
 }

@@ -27,6 +27,12 @@ namespace PROTOCOL
                 mails.Add(info);
             }
             NrTSingleton<MailBoxManager>.Instance.SetMailBoxList(packet, mails);
+            // The community window asks for its friend requests with the same request.
+            CommunityUI_DLG community = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            if (community != null)
+            {
+                community.Set_ReceiveList(mails.ToArray());
+            }
         }
 
         public static void GS_NEW_MAILBOX_COUNT_ACK(NkDeserializePacket kDeserializePacket)
