@@ -65,6 +65,12 @@ namespace GameServer
         public List<List<KeyValuePair<long, int>>> DailyRewards { get; } = new List<List<KeyValuePair<long, int>>>();
         /// <summary>The coupons the stand-in is given ([standin_coupon]: code, mail type, items "kind:count" apart by spaces, text).</summary>
         public List<Coupon> Coupons { get; } = new List<Coupon>();
+        /// <summary>The soldiers a new avatar starts with, kind and count ([standin] new_avatar_soldiers, "kind:count" apart by spaces).</summary>
+        public List<KeyValuePair<int, int>> NewAvatarSoldiers { get; } = new List<KeyValuePair<int, int>>();
+        /// <summary>The dragon jade a general on offer at the pub costs ([standin] pub_price).</summary>
+        public int PubPrice { get; private set; } = 100;
+        /// <summary>The minutes after which the pub's offer is drawn anew for free ([standin] pub_refresh_minutes).</summary>
+        public int PubRefreshMinutes { get; private set; } = 180;
         /// <summary>The code the stand-in's text to a phone carries ([standin] sms_code); empty: a new random one each time.</summary>
         public string SmsCode { get; private set; } = string.Empty;
 
@@ -89,6 +95,11 @@ namespace GameServer
         }
 
         Section Get(string name) => m_Sections.FirstOrDefault(s => s.Name == name);
+
+        /// <summary>The rows of one of the stand-in's own sections, each by its head's column names; none for a section not there.</summary>
+        public List<Dictionary<string, string>> Rows(string name) =>
+            Get(name)?.Rows.Select(row => Enumerable.Range(0, Math.Min(row.Length, Get(name).Head.Length)).ToDictionary(i => Get(name).Head[i], i => row[i])).ToList()
+            ?? new List<Dictionary<string, string>>();
 
         static string Cell(Section section, string[] row, string column)
         {
@@ -154,6 +165,13 @@ namespace GameServer
                         .Select(item => new MailItem { Unique = long.Parse(item.Split(':')[0]), Num = int.Parse(item.Split(':')[1]) }).ToList(),
                     Text = Cell(coupons, coupon, "text") ?? string.Empty,
                 });
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_soldiers") is string soldiers)
+                foreach (string soldier in soldiers.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    NewAvatarSoldiers.Add(new KeyValuePair<int, int>(int.Parse(soldier.Split(':')[0]), int.Parse(soldier.Split(':')[1])));
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "pub_price") is string price)
+                PubPrice = int.Parse(price);
+            if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "pub_refresh_minutes") is string minutes)
+                PubRefreshMinutes = int.Parse(minutes);
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "sms_code") is string sms)
                 SmsCode = sms.Trim();
         }

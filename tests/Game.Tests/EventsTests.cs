@@ -56,7 +56,7 @@ namespace Game.Tests
 
             m_Territory.Click("BT_BDSelect7");
             MainBottom_Dlg bottom = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
-            Assert.Equal("Daily reward", bottom.GetControl<UITextButton>("BT_BuildingMenu3").text);
+            Assert.Equal("Daily Reward", bottom.GetControl<UITextButton>("BT_BuildingMenu3").text);
             m_Territory.Click("BT_BuildingMenu3");
             m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DAILY_REWARD_DLG), 15, "the daily reward did not open");
             Daily_Reward_Dlg daily = Ui.Get<Daily_Reward_Dlg>(G_ID.DAILY_REWARD_DLG, string.Empty);
