@@ -63,6 +63,10 @@ namespace GameServer
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
         /// <summary>The mails a new avatar finds in its mailbox ([standin_mail]: type, items "kind:count" apart by spaces, text).</summary>
         public List<NewMail> NewAvatarMails { get; } = new List<NewMail>();
+        /// <summary>The daily attendance's seven days of rewards ([standin_daily_reward]: day 1-7, items "kind:count" apart by spaces, up to five).</summary>
+        public List<List<KeyValuePair<long, int>>> DailyRewards { get; } = new List<List<KeyValuePair<long, int>>>();
+        /// <summary>The coupons the stand-in is given ([standin_coupon]: code, mail type, items "kind:count" apart by spaces, text).</summary>
+        public List<Coupon> Coupons { get; } = new List<Coupon>();
         /// <summary>The soldiers a new avatar starts with, kind and count ([standin] new_avatar_soldiers, "kind:count" apart by spaces).</summary>
         public List<KeyValuePair<int, int>> NewAvatarSoldiers { get; } = new List<KeyValuePair<int, int>>();
         /// <summary>The dragon jade a general on offer at the pub costs ([standin] pub_price).</summary>
@@ -151,6 +155,20 @@ namespace GameServer
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
+            Section daily = Get("[standin_daily_reward]");
+            foreach (string[] day in (daily?.Rows ?? new List<string[]>()).OrderBy(r => int.Parse(Cell(daily, r, "day"))))
+                DailyRewards.Add((Cell(daily, day, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                    .Select(item => new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1]))).ToList());
+            Section coupons = Get("[standin_coupon]");
+            foreach (string[] coupon in coupons?.Rows ?? new List<string[]>())
+                Coupons.Add(new Coupon
+                {
+                    Code = Cell(coupons, coupon, "code"),
+                    MailType = int.Parse(Cell(coupons, coupon, "type")),
+                    Items = (Cell(coupons, coupon, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(item => new MailItem { Unique = long.Parse(item.Split(':')[0]), Num = int.Parse(item.Split(':')[1]) }).ToList(),
+                    Text = Cell(coupons, coupon, "text") ?? string.Empty,
+                });
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_soldiers") is string soldiers)
                 foreach (string soldier in soldiers.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarSoldiers.Add(new KeyValuePair<int, int>(int.Parse(soldier.Split(':')[0]), int.Parse(soldier.Split(':')[1])));

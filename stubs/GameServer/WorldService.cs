@@ -70,6 +70,7 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnEvents();
             OnStore();
             OnTrade();
             OnExchange();
@@ -315,6 +316,7 @@ namespace GameServer
             SendCashStore(link, s.Avatar);
             SendGoldReward(link, s.Avatar);
             SendTriggers(link, s.Avatar);
+            SendEvents(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
