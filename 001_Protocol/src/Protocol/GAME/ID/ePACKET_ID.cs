@@ -173,10 +173,17 @@ namespace PROTOCOL.GAME.ID
 		GS_CHARACTER_SETUSERCHATBLOCK_ACK = 96,
 		GS_CHARACTER_SUBCHARKIND_SET_ACK = 97,
 		GS_CHARGED_ITEM_COUNT_REQ = 98,
+		// the answer of the request above, which the files give no number for
+		GS_CHARGED_ITEM_COUNT_ACK = 80009,
 		GS_CHARKIND_IN_DUNGEONSEC_NFY = 99,
 		GS_CHAR_CHALLENGE_COMPLETE_REWARD_REQ = 100,
 		GS_CHAR_CHRISTMAS_DAILY_REWARD_ITEM_ADD_REQ = 101,
+		// the holiday attendance sent on entering, which the files give no number for
+		GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY = 84002,
 		GS_CHAR_DAILY_REWARD_ITEM_ADD_REQ = 102,
+		// the answer of the request above and the attendance sent on entering, which the files give no number for
+		GS_CHAR_DAILY_REWARD_ITEM_ADD_ACK = 84001,
+		GS_CHAR_DAILY_REWARD_INFO_NFY = 84000,
 		GS_CHAR_DETAIL_INFO_NFY = 103,
 		GS_CHAR_FORGE_GOLD_MAKEEND_REQ = 104,
 		GS_CHAR_FORGE_PIECE_ADD_REQ = 105,
@@ -191,6 +198,11 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_CHAR_TRADE_ITEM_ADD_ACK = 60214,
 		GS_CHAR_TRADE_REFRESH_REQ = 114,
+		// the answer of the request above, which the files give no number for
+		GS_CHAR_TRADE_REFRESH_ACK = 80002,
+		// the trader's offers and the time to their next refresh, told when the avatar enters; the files give them no number
+		GS_CHAR_TRADE_SET_NFY = 80003,
+		GS_CHAR_TRADE_AUTO_REFRESH_NFY = 80004,
 		GS_CHATMACRO_NFY = 115,
 		GS_CHATMACRO_SET_ACK = 116,
 		GS_CHAT_REQ = 117,
@@ -307,6 +319,9 @@ namespace PROTOCOL.GAME.ID
 		GS_GM_COMMAND_VALDATEC_RELOAD_RESULT_NFY = 215,
 		GS_GM_CONSOLE_OUTPUT_NFY = 216,
 		GS_GOLD_REWARD_GET_REQ = 217,
+		// the answer of the request above, and the month's gold purchase reward state told when the avatar enters; the files give them no number
+		GS_GOLD_REWARD_GET_ACK = 80010,
+		GS_GOLD_REWARD_NFY = 80011,
 		GS_GOONZUBODYSTYLE_ACK = 218,
 		GS_GOONZUPORTRAIT_EXIST_GET_ACK = 219,
 		GS_GOONZU_COMMENT_SET_REQ = 220,
@@ -423,8 +438,21 @@ namespace PROTOCOL.GAME.ID
 		GS_PVPSHOP_ITEM_BUY_REQ = 303,
 		GS_PVPSHOP_POINT_INFO_REQ = 304,
 		GS_QUEST_ACCECPT_REQ = 305,
+		// the answer of the request above, which the files give no number for
+		GS_QUEST_ACCECPT_ACK = 75000,
 		GS_QUEST_COMPLETE_ACCEPT_REQ = 306,
+		// the answer of the request above and of the one below (a quest turned in, and the next one
+		// accepted when the request names one), which the files give no number for
+		GS_QUEST_COMPLETE_ACCEPT_ACK = 75001,
 		GS_QUEST_COMPLETE_REQ = 307,
+		// the avatar's quests under way and its groups' records, sent on entering, and the quests'
+		// notices, which the files give no number for
+		GS_CURRENT_QUEST_NFY = 75002,
+		GS_COMPLETED_QUEST_NFY = 75003,
+		GS_QUEST_GROUP_UPDATE_ACK = 75004,
+		GS_QUEST_FAIL_NFY = 75005,
+		GS_QUEST_TIME_NFY = 75006,
+		GS_QUEST_INIT_BY_TYPE_NFY = 75007,
 		GS_RANKING_GET_REQ = 308,
 		GS_RECAST_LIST_GET_REQ = 309,
 		GS_RECOMMENDFRIEND_LOGIN_ACK = 310,
@@ -445,6 +473,14 @@ namespace PROTOCOL.GAME.ID
 		GS_SOCIAL_ANIMATION_ACK = 321,
 		GS_SOLDIER_FIRE_REQ = 322,
 		GS_STORE_BUY_ITEM_REQ = 323,
+		// the answer of the request above, which the files give no number for
+		GS_STORE_BUY_ITEM_ACK = 80000,
+		// what the store sells, told when the avatar enters; the files give it no number
+		GS_STORE_ITEM_NFY = 80001,
+		// the avatar's VIP state, told when it enters; the files give it no number
+		GS_VIP_GET_NFY = 80005,
+		// the cash store's products and what the avatar bought of them, told when it enters; the files give it no number
+		GS_CASHSTORE_ITEM_NFY = 80008,
 		GS_SYNTHETIC_ITEM_RANK_GET_ACK = 324,
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
@@ -554,13 +590,19 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_WORLD_ENTHRONE_FLAG_SET_ACK = 72016,
 		GU_BILLING_CHECK_VALIDATE_REQ = 382,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_CHECK_VALIDATE_ACK = 80006,
 		GU_BILLING_LOG_BUY_NFY = 383,
 		GU_BILLING_LOG_RESTORE_NFY = 384,
 		GU_BILLING_LOG_SUCCESS_NFY = 385,
 		GU_BILLING_SERVERNAME_REQ = 386,
+		// the answer of the request above, which the files give no number for
+		GU_BILLING_SERVERNAME_ACK = 80007,
 		GU_CHARNAME_CHANGE_REQ = 387,
 		GU_CHARNAME_CHANGE_USEITEM_REQ = 388,
 		GU_COUPON_USE_REQ = 389,
+		// the answer of the request above, which the files give no number for
+		GS_COUPON_USE_ACK = 84003,
 		GU_ITEM_QUEST_ACCEPT_REQ = 390,
 		GU_LEARNGENERAL_SET_REQ = 391,
 		PACKET_NEWGUILD_INVITE_REQ = 392,
@@ -577,13 +619,21 @@ namespace PROTOCOL.GAME.ID
 		GS_MAILBOX_LIST_GET_REQ = 3002,
 		GS_GUILDBUILDING_WAREHOUSE_INIT_REQ = 6519,
 		GS_FRIEND_SEARCH_REQ = 10004,
+		// the answers of the friend requests, which the files give no number for
+		GS_FRIEND_SEARCH_ACK = 84004,
+		GS_ADD_FRIEND_ACK = 84005,
+		GS_DEL_FRIEND_ACK = 84006,
 		GS_FRIEND_APPLY_YES_NO_REQ = 10007,
 		GS_DEL_FRIEND_REQ = 10009,
 		GS_GUIDE_INVITE_FRIEND_REQ = 10011,
 		GS_FRIEND_HELPSOL_SET_REQ = 10015,
 		GS_FRIEND_HELPSOL_UNSET_REQ = 10017,
 		GS_QUEST_UPDATE_PARAMVAL_REQ = 14007,
+		// the answer of the request above, and the notice of a counter the server counted
+		GS_QUEST_PARAM_UPDATE_NFY = 14008,
 		GS_QUEST_CANCLE_REQ = 14009,
+		// the answer of the request above
+		GS_QUEST_CANCLE_ACK = 14010,
 		GS_QUEST_RESET_REQ = 14011,
 		GS_QUEST_CHAPTER_SELECT_REQ = 14039,
 		GS_TIMESHOP_ITEMLIST_INFO_REQ = 51013,

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using GameServer;
+using PROTOCOL;
+using PROTOCOL.GAME.ID;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The events from the territory, as the player reaches them: the daily reward, the event
+    /// window and its rewards, the rankings, a coupon and a friend.
+    /// </summary>
+    [Collection("Territory")]
+    public class EventsTests
+    {
+        readonly TerritoryEntry m_Territory;
+
+        public EventsTests(TerritoryEntry territory)
+        {
+            m_Territory = territory;
+        }
+
+        StandIn Server => m_Territory.Server;
+
+        Avatar Hero
+        {
+            get { lock (Server.State) return Server.State.FindAvatar("Hero1"); }
+        }
+
+        static UIMgr Ui => MonoBehaviour_Singleton<UIMgr>.Instance;
+
+        int Logs(string text)
+        {
+            lock (m_Territory.Log) return m_Territory.Log.Count(line => line.Contains(text));
+        }
+
+        /// <summary>
+        /// The daily reward shown on entering was taken (the entry's input): the stand-in kept the
+        /// day and gave its gold. Opened again from the harbour's menu it shows the day taken, its
+        /// take button off, so a second click sends nothing; a second take sent the same day is
+        /// refused. The newbie attendance shows a day's rewards in its detail.
+        /// </summary>
+        [Fact]
+        public void TheDailyRewardIsTakenOnceADayAndShowsItsDays()
+        {
+            Assert.Equal(1, Logs("Hero1 took the daily reward of day 1"));
+            lock (Server.State)
+            {
+                Assert.Equal(0, Hero.Events.DailyLastIndex);
+                Assert.Contains(Hero.Items, i => i.Unique == 700001L && i.Count >= 1100);
+            }
+            Assert.True(Daily_RewardManager.GetIsTodayCheckEnd());
+            Assert.Equal(0, Daily_RewardManager.GetLastCheckIndex());
+            Assert.False(Ui.IsVisible(G_ID.DAILY_REWARD_DLG));
+
+            m_Territory.Click("BT_BDSelect7");
+            MainBottom_Dlg bottom = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
+            Assert.Equal("Daily Reward", bottom.GetControl<UITextButton>("BT_BuildingMenu3").text);
+            m_Territory.Click("BT_BuildingMenu3");
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DAILY_REWARD_DLG), 15, "the daily reward did not open");
+            Daily_Reward_Dlg daily = Ui.Get<Daily_Reward_Dlg>(G_ID.DAILY_REWARD_DLG, string.Empty);
+            m_Territory.RunFor(0.5f);
+            Assert.Equal("Attendance for new rulers", daily.GetControl<UILabel>("LB_title").text);
+            Assert.Equal("1 days taken", daily.GetControl<UILabel>("Label_DayCount").text);
+            Assert.True(daily.GetControl<UISprite>("DrawTexture_Complete01").gameObject.activeSelf);
+            Assert.False(daily.GetControl<UISprite>("DrawTexture_Complete02").gameObject.activeSelf);
+            Assert.False(daily.GetControl<UITextButton>("Button_OK").isEnabled);
+            m_Territory.Click("Button_OK");
+            m_Territory.RunFor(1f);
+            Assert.Equal(1, Logs("GS_CHAR_DAILY_REWARD_ITEM_ADD_REQ from"));
+
+            // The next day's take sent the same day, as the window would send it.
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_CHAR_DAILY_REWARD_ITEM_ADD_REQ, new GS_CHAR_DAILY_REWARD_ITEM_ADD_REQ { selectIndex = 1 });
+            m_Territory.RunUntil(() => Logs("Hero1's daily reward of day 2 refused (taken today)") == 1, 15, "the second take was not refused");
+            m_Territory.RunFor(0.5f);
+            Assert.Equal(0, Daily_RewardManager.GetLastCheckIndex());
+            lock (Server.State) Assert.Equal(0, Hero.Events.DailyLastIndex);
+
+            m_Territory.Click("Button_RewardInfo01");
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DAILY_REWARD_DETAIL_DLG), 15, "the day's detail did not open");
+            Daily_Reward_Detail_Dlg detail = Ui.Get<Daily_Reward_Detail_Dlg>(G_ID.DAILY_REWARD_DETAIL_DLG, string.Empty);
+            Assert.Equal("Gold", detail.GetControl<UILabel>("Label_ItemName01").text);
+            Assert.Equal("x100", detail.GetControl<UILabel>("Label_ItemNum01").text);
+            m_Territory.Click("Button_Close");
+            daily.Close();
+            m_Territory.RunFor(0.5f);
+            Assert.False(Ui.IsVisible(G_ID.DAILY_REWARD_DLG));
+        }
+        /// <summary>The label of that name shown in an open window, or null.</summary>
+        static UILabel Shown(string name) =>
+            UnityEngine.Object.FindObjectsOfType<UILabel>().FirstOrDefault(l => l.name == name && l.gameObject.activeInHierarchy);
+
+        void Until(string label, string text) =>
+            m_Territory.RunUntil(() => Shown(label)?.text == text, 15, label + " never showed \"" + text + "\" (it shows \"" + Shown(label)?.text + "\")");
+
+        void UseCoupon(string code)
+        {
+            m_Territory.Click("TF_Cupon");
+            PlayerInput.Type(code);
+            m_Territory.Click("BT_OK");
+        }
+
+        /// <summary>
+        /// A coupon the stand-in was given, typed in the system window's coupon window, mails its
+        /// gift and is used up: typed again it is refused, as is a code the stand-in was never given.
+        /// </summary>
+        [Fact]
+        public void ACouponGivenToTheStandInIsUsedOnce()
+        {
+            Coupon coupon = new Coupon { Code = "EVENTS-TEST", MailType = 102, Text = "A test's gift.", Items = { new MailItem { Unique = 700072L, Num = 7 } } };
+            lock (Server.State) Server.State.Coupons.Add(coupon);
+            // The System row, the seventh of the main menu's rows.
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            m_Territory.Click("BT_Coupon");
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DLG_COUPON), 15, "the coupon window did not open");
+
+            UseCoupon("EVENTS-TEST");
+            Until("Label_Note", "The coupon's gift was sent to your mailbox.");
+            lock (Server.State)
+            {
+                Assert.Equal(Hero.CID, coupon.UsedBy);
+                Mail gift = Hero.Mails.Single(m => m.Text == "A test's gift.");
+                Assert.Equal(102, gift.Type);
+                Assert.Equal(new[] { (700072L, 7) }, gift.Items.Select(i => (i.Unique, i.Num)));
+            }
+            Assert.Equal(string.Empty, Ui.Get<DLG_Coupon>(G_ID.DLG_COUPON).GetControl<UIInput>("TF_Cupon").value);
+            m_Territory.Click("Button_OK");
+
+            UseCoupon("EVENTS-TEST");
+            Until("Label_Note", "That coupon has been used.");
+            m_Territory.Click("Button_OK");
+            UseCoupon("NO-SUCH-COUPON");
+            Until("Label_Note", "There is no such coupon.");
+            m_Territory.Click("Button_OK");
+            lock (Server.State) Assert.Single(Hero.Mails, m => m.Text == "A test's gift.");
+
+            Ui.Close(G_ID.DLG_COUPON);
+            Ui.Close(G_ID.SYSTEM_MAIN_DLG);
+            m_Territory.RunFor(0.5f);
+        }
+    }
+}
