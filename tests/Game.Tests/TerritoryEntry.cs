@@ -179,6 +179,9 @@ namespace Game.Tests
             ForgetConnectors();
             PlayerLoopHost.Reset();
             NmMainFrameWork.Is1stRunPassed = false;
+            // The territory's effects (its cells' idle and work effects) stay with the effect
+            // manager, which is one a process: the next test finds it empty.
+            BaseEffectManager.GetInstance().Clear();
             Server?.Dispose();
             Server = null;
             if (DataFolder != null && Directory.Exists(DataFolder))

@@ -140,8 +140,8 @@ namespace Game.Tests
             long gold = Common_Item.GetItemNum(GOLD);
             m_Territory.Click("BT_OK");
             RunUntil(() => At(1).BuildingStatus == 3, "the castle's upgrade did not start");
-            Assert.Equal(0, Common_Item.GetItemNum(RICE));
-            Assert.Equal(gold - (6000 - rice + 999) / 1000, Common_Item.GetItemNum(GOLD));
+            // The items come after the upgrade's answer.
+            RunUntil(() => Common_Item.GetItemNum(RICE) == 0 && Common_Item.GetItemNum(GOLD) == gold - (6000 - rice + 999) / 1000, "the rice bought was not spent on the upgrade");
 
             PickMenu("BT_BDSelect12", "Use gold");
             m_Territory.Click("BT_OK");
@@ -215,6 +215,10 @@ namespace Game.Tests
             m_Territory.Click("BT_OK");
             RunUntil(() => office.GetStaffOfficeResearch(2001L)?.GetLevel() == 1, "the research was not finished");
             Assert.False(office.GetStaffOfficeResearchWork().IsWork());
+            if (UI.IsVisible(G_ID.DLG_STAFF_OFFICE_DETAIL))
+                m_Territory.Click("BT_Close2");
+            m_Territory.Click("BT_Close");
+            RunUntil(() => !UI.IsVisible(G_ID.DLG_STAFF_OFFICE), "the research board did not close");
         }
     }
 }
