@@ -66,6 +66,7 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTerritory();
             OnTriggers();
             OnGenerals();
             OnSystem();

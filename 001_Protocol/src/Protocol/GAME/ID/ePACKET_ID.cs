@@ -343,6 +343,8 @@ namespace PROTOCOL.GAME.ID
 		GS_HOSPITAL_FULL_INFO_ACK = 82000,
 		GS_HOSPTAL_HISTORY_NFY = 236,
 		GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ = 237,
+		// the answer of the request above, which the files give no number for
+		GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK = 71011,
 		GS_INDIVIDUALBATTLE_GET_REQ = 238,
 		GS_ITEM_LEVELMODIFY_REQ = 239,
 		GS_ITEM_LEVELUP_REQ = 240,
@@ -456,6 +458,8 @@ namespace PROTOCOL.GAME.ID
 		GS_RECOMMENDFRIEND_LOGIN_ACK = 310,
 		GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY = 311,
 		GS_RESEARCH_WORK_START_REQ = 312,
+		// the answer of the request above, which the files give no number for
+		GS_RESEARCH_WORK_START_ACK = 71010,
 		GS_SCENE_CHANGE_LOG_NFY = 313,
 		GS_SCOUT_HISTORY_REQ = 314,
 		GS_SCOUT_HISTORY_ACK = 82001,
@@ -481,24 +485,44 @@ namespace PROTOCOL.GAME.ID
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
 		GS_TERRITORY_ADD_BUILDING_REQ = 327,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_ADD_BUILDING_ACK = 71000,
 		GS_TERRITORY_ALLIANCEMILITARYINFO_GET_ACK = 328,
 		GS_TERRITORY_BUILDING_DELETE_REQ = 329,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_DELETE_ACK = 71001,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DELETE_NFY = 71006,
 		GS_TERRITORY_BUILDING_FIRSTENTER_REQ = 330,
 		// the answer of the request above, which the files give no number for
 		GS_TERRITORY_BUILDING_FIRSTENTER_ACK = 70253,
 		GS_TERRITORY_BUILDING_GENERAL_SET_REQ = 331,
 		GS_TERRITORY_BUILDING_UPGRADE_REQ = 332,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_UPGRADE_ACK = 71002,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DATA_NFY = 71005,
+		// a notice of the territory's work slots, which the files give no number for
+		GS_TERRITORY_WORKCELL_DATA_NFY = 71013,
 		GS_TERRITORY_CONSCRIPTION_CACEL_REQ = 333,
 		GS_TERRITORY_CONSCRIPTION_START_REQ = 334,
 		GS_TERRITORY_DEFENCE_BUY_REQ = 335,
 		GS_TERRITORY_FREE_COMPLETE_REQ = 336,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_FREE_COMPLETE_ACK = 71003,
 		GS_TERRITORY_GET_SOLDIER_REQ = 337,
 		GS_TERRITORY_HARVEST_REQ = 338,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_HARVEST_ACK = 71007,
 		GS_TERRITORY_MOVE_ACK = 339,
 		GS_TERRITORY_MYMILITARYINFO_GET_ACK = 340,
 		GS_TERRITORY_RESOURCE_EXPANSION_REQ = 341,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_RESOURCE_EXPANSION_ACK = 71008,
 		GS_TERRITORY_SOL_UPGRADE_START_REQ = 342,
 		GS_TERRITORY_USE_GOLD_REQ = 343,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_USE_GOLD_ACK = 71004,
 		GS_TERRITORY_WORK_CANCEL_REQ = 344,
 		GS_TIMESHOP_ACK = 345,
 		GS_TIMESHOP_ITEMLIST_INFO_ACK = 346,
@@ -629,6 +653,8 @@ namespace PROTOCOL.GAME.ID
 		GS_CHAR_STORYMODE_SWEEP_STEP_REWARD_REQ = 51099,
 		GS_GOONZU_ACTIVE_SKILL_USE_REQ = 51200,
 		GS_RESEARCH_WORK_COMPLETE_REQ = 51206,
+		// the answer of the request above, which the files give no number for
+		GS_RESEARCH_WORK_COMPLETE_ACK = 71012,
 		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ = 51248,
 		// the answer of the request above, which the files give no number for
 		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK = 72015,
@@ -712,6 +738,8 @@ namespace PROTOCOL.GAME.ID
 		GS_ALLYBATTLE_GATHER_CHANGE_NFY = 60035,
 		GS_CONTENTLIMIT_INFO_NFY = 60036,
 		GS_TERRITORY_BUY_RESOURCE_REQ = 60037,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUY_RESOURCE_ACK = 71009,
 		GAME_MEDI_COM_REQ = 60038,
 		GS_EXPEDITION_LIST_NFY = 60039,
 		GS_EXPEDITION_ADD_NFY = 60040,
