@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The HUD's right menu: buttons with notice badges (the challenges, generals that can grow, the
 /// guild's battles and applicants, item pieces ready to combine, other players' wars), and the
-/// challenge reward effect.
+/// challenge reward effect. The challenge button opens the challenges at the tab with the most rewards.
 /// </summary>
 public class MainRight_Dlg : Form
 {
@@ -30,11 +30,13 @@ public class MainRight_Dlg : Form
             SetNotice(i, 0);
         }
         m_BT_Challenge = GetControl<UITextButton>("BT_Challenge");
+        m_BT_Challenge.Click = (UITextButton obj) => NrTSingleton<ChallengeManager>.Instance.GetChallengeOpenReward();
     }
 
     public override void OnInitData()
     {
         UpdateOthersWarList();
+        NrTSingleton<ChallengeManager>.Instance.RefreshMainRightNotice(this);
     }
 
     public override void OnEnter()

@@ -40,6 +40,20 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        public List<ChallengeProgress> Challenges { get; set; } = new List<ChallengeProgress>();
+        public int[] ChallengeCompleteRewarded { get; set; } = new int[6];
+        public long ChallengeDay { get; set; }
+        public long ChallengeWeek { get; set; }
+    }
+
+    /// <summary>An avatar's progress on one challenge goal (group, code, target) and the rewards taken, a bit an order.</summary>
+    public class ChallengeProgress
+    {
+        public short Group { get; set; }
+        public int Type { get; set; }
+        public int Target { get; set; }
+        public long Value { get; set; }
+        public long RewardFlag { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

@@ -68,6 +68,7 @@ namespace GameServer
             OnBattle();
             OnSystem();
             OnWorld();
+            OnStory();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -299,6 +300,7 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStory(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 

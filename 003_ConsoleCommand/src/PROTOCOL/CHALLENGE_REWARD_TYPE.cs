@@ -1,11 +1,12 @@
 namespace PROTOCOL
 {
 	/// <summary>
-	/// What a challenge rewards (an item, experience); each a value of its own.
+	/// What a challenge rewards (an item, experience), as the challenge table's reward type holds
+	/// it (ChallengeTable.RewardInfo, ChallengeDlg: 1 an item, 2 experience; 0 no reward).
 	/// </summary>
 	public enum CHALLENGE_REWARD_TYPE
 	{
-		TYPE_ITEM = 0,
-		TYPE_EXP = 1,
+		TYPE_ITEM = 1,
+		TYPE_EXP = 2,
 	}
 }
