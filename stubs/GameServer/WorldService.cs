@@ -66,6 +66,7 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTriggers();
             OnSystem();
             OnWorld();
             OnStory();
@@ -301,6 +302,7 @@ namespace GameServer
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
             SendStory(link, s.Avatar);
+            SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
