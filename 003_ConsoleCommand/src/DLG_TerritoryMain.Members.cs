@@ -586,6 +586,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		case 12:
 			cellData.AddMenuBtn(eBuildingMenuType.BarrackSet, OnGeneralSet, a_nCellpos, tableText.GetTextByInterface("124"));
 			cellData.AddMenuBtn(eBuildingMenuType.CastleWall, OnClickCastleWall, a_nCellpos, tableText.GetTextByInterface("1199"));
+			cellData.AddMenuBtn(eBuildingMenuType.StoryMode, OnClickStoryMode, a_nCellpos, tableText.GetTextByInterface("2500"));
 			break;
 		case 17:
 			cellData.AddMenuBtn(eBuildingMenuType.Expedition, OnExpedition, a_nCellpos, tableText.GetTextByInterface("693"));

@@ -150,10 +150,13 @@ public class StoryModeDlg : Form
 
 		public void RefreshSweepButtonEnable()
 		{
+			SweepButtonEnable(dlg.userStoryModeInfo.IsClearMission(dlg.difficulty, dlg.selectedUnique, dlg.selectedIndex));
 		}
 
 		public void SweepButtonEnable(bool enable)
 		{
+			((Component)BT_Sweep).gameObject.SetActive(enable);
+			BT_Sweep.Click = OnClickSweep;
 		}
 
 		/// <summary>

@@ -52,6 +52,28 @@ namespace GameServer
         public int[] ChallengeCompleteRewarded { get; set; } = new int[6];
         public long ChallengeDay { get; set; }
         public long ChallengeWeek { get; set; }
+        public List<StoryRecord> Stories { get; set; } = new List<StoryRecord>();
+        public StoryFight StoryFight { get; set; }
+        public long ActionPower { get; set; } = -1;
+    }
+
+    /// <summary>An avatar's record of one story: each mission's clear rank (3 bits a mission, LEVEL1 apart) and each difficulty's all-clear step.</summary>
+    public class StoryRecord
+    {
+        public int Unique { get; set; }
+        public long EachPassInfo { get; set; }
+        public long EachPassInfoExpand { get; set; }
+        public short PassStep { get; set; }
+    }
+
+    /// <summary>The story battle fought last: its mission, its reward cards (reward table indexes) and those taken.</summary>
+    public class StoryFight
+    {
+        public short Difficulty { get; set; }
+        public int Unique { get; set; }
+        public short Index { get; set; }
+        public List<short> Cards { get; set; } = new List<short>();
+        public List<short> Taken { get; set; } = new List<short>();
     }
 
     /// <summary>An avatar's progress on one challenge goal (group, code, target) and the rewards taken, a bit an order.</summary>

@@ -1,14 +1,24 @@
-// Stand-in for the game's servers: the challenges. An avatar's progress on each goal of the
+// Stand-in for the game's servers: the challenges and story mode. An avatar's progress on each goal of the
 // challenge table (group, code, target) is kept with it: the goals measured from its state (a
 // building's level, the colosseum's fights) are measured again as it enters, the goals counted
 // (the story's battles, the expeditions) grow as it does them, and each change is sent. A goal's
 // reward is given once it is reached and not taken (its order's bit), a group's completion
 // reward once as many of its goals are reached as challenge_complete's step asks; the daily goals
 // start over each day, the weekly ones each week (from Monday).
+// Its stories are kept as the client reads them (StoryMode_User_Info): a mission is playable when
+// the one before it (or the story before) is cleared; its battle is the colosseum's fight
+// (ResolveFight) of the generals sent against the mission's boss (storymode_detail), a win keeps
+// the rank of its time (storymode_rank) and clearing a story's last mission its all-clear step;
+// five of the mission's six rewards (storymode_reward) are dealt as cards, two taken free and more
+// for gold (storymode_gold_cost), or all for common_constant's SP2_STORY_REWARD_COST. A replay and
+// each sweep of a cleared mission cost its action power (the avatar starts with ACTION_MAX); a
+// free sweep gives two cards a run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Protocol.Plugin.Define;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 
 namespace GameServer
@@ -18,6 +28,9 @@ namespace GameServer
         // The challenge answers read 0 as done.
         const int CHALLENGE_OK = 0;
         const int CHALLENGE_NOT_EARNED = 1;
+        // eSTORYMODE_SWEEP_RESULT's values the sweep answers with.
+        const int SWEEP_OK = 0, SWEEP_NOT_ENOUGH_RANK = -1, SWEEP_NOT_ENOUGH_ACTIONPOWER = -3;
+        const int STORY_CARDS = 5, STORY_FREE_CARDS = 2;
 
         void OnStory()
         {
@@ -73,12 +86,120 @@ namespace GameServer
                 ack.i32ItemCount = given.Count;
                 link.Send(ePACKET_ID.GS_CHAR_CHALLENGE_COMPLETE_REWARD_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
             });
+
+            On<GS_CHAR_STORYMODE_BATTLE_REQ>(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_REQ, (link, s, req) => StoryBattle(link, s, req));
+
+            OnEmpty(ePACKET_ID.GS_CHAR_STORYMODE_REWARD_REQ, (link, s) =>
+            {
+                GS_CHAR_STORYMODE_REWARD_ACK ack = new GS_CHAR_STORYMODE_REWARD_ACK { i32Result = (int)eStoryModeResult.CHECK_REWARD_CONDITION };
+                List<Item> given = new List<Item>();
+                StoryFight fight = s.Avatar?.StoryFight;
+                if (fight != null && fight.Taken.Count < fight.Cards.Count)
+                {
+                    int cost = fight.Taken.Count < STORY_FREE_CARDS ? 0 : GoldCost(fight.Taken.Count);
+                    if (cost > 0 && ItemNum(s.Avatar, GOLD_UNIQUE) < cost)
+                        ack.i32Result = (int)eStoryModeResult.NOT_ENOUGH_GOLD;
+                    else
+                    {
+                        List<short> untaken = fight.Cards.ToList();
+                        foreach (short t in fight.Taken)
+                            untaken.Remove(t);
+                        short card;
+                        lock (m_Random)
+                            card = untaken[m_Random.Next(untaken.Count)];
+                        fight.Taken.Add(card);
+                        if (cost > 0)
+                            given.Add(AddItem(s.Avatar, GOLD_UNIQUE, -cost));
+                        given.AddRange(GiveStoryReward(s.Avatar, fight, card, 1));
+                        State.Save();
+                        ack.i32Result = (int)eStoryModeResult.SUCCESS;
+                        ack.i32RewardIndex = card;
+                        Log("{0} took the story reward card {1}", s.Avatar.Name, card);
+                    }
+                }
+                ack.i32ItemCount = given.Count;
+                link.Send(ePACKET_ID.GS_CHAR_STORYMODE_REWARD_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
+            });
+
+            OnEmpty(ePACKET_ID.GS_CHAR_STORYMODE_REWARDALL_REQ, (link, s) =>
+            {
+                GS_CHAR_STORYMODE_REWARDALL_ACK ack = new GS_CHAR_STORYMODE_REWARDALL_ACK { i32Result = (int)eStoryModeResult.CHECK_REWARD_CONDITION };
+                List<Item> given = new List<Item>();
+                StoryFight fight = s.Avatar?.StoryFight;
+                if (fight != null && fight.Cards.Count > 0 && fight.Taken.Count == 0)
+                {
+                    int cost = CommonConstant("SP2_STORY_REWARD_COST");
+                    if (ItemNum(s.Avatar, GOLD_UNIQUE) < cost)
+                        ack.i32Result = (int)eStoryModeResult.NOT_ENOUGH_GOLD;
+                    else
+                    {
+                        if (cost > 0)
+                            given.Add(AddItem(s.Avatar, GOLD_UNIQUE, -cost));
+                        foreach (short card in fight.Cards)
+                        {
+                            fight.Taken.Add(card);
+                            given.AddRange(GiveStoryReward(s.Avatar, fight, card, 1));
+                        }
+                        State.Save();
+                        ack.i32Result = (int)eStoryModeResult.SUCCESS;
+                    }
+                }
+                ack.i32ItemCount = given.Count;
+                link.Send(ePACKET_ID.GS_CHAR_STORYMODE_REWARDALL_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
+            });
+
+            On<GS_CHAR_STORYMODE_SWEEP_REQ>(ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REQ, (link, s, req) =>
+            {
+                GS_CHAR_STORYMODE_SWEEP_ACK ack = new GS_CHAR_STORYMODE_SWEEP_ACK { i32Result = SWEEP_NOT_ENOUGH_RANK };
+                for (int i = 0; i < ack.rewardIndexes.Length; i++)
+                    ack.rewardIndexes[i] = -1;
+                List<Item> given = new List<Item>();
+                StoryModeDifficultyDetailTable detail = StoryDetail(req.difficulty, req.storyModeUnique, req.storyModeIndex);
+                int runs = Math.Max((int)req.mopupCount, 0);
+                if (s.Avatar != null && detail != null && runs > 0 && ClearRank(s.Avatar, req.difficulty, req.storyModeUnique, req.storyModeIndex) != 0)
+                {
+                    long ap = ActionPower(s.Avatar);
+                    int gold = req.useGold ? runs * CommonConstant("WAR_MOPUP_GOLD") : 0;
+                    if (ap < (long)detail.costAP * runs)
+                        ack.i32Result = SWEEP_NOT_ENOUGH_ACTIONPOWER;
+                    else if (gold > 0 && ItemNum(s.Avatar, GOLD_UNIQUE) < gold)
+                        ack.i32Result = (int)eStoryModeResult.NOT_ENOUGH_GOLD;
+                    else
+                    {
+                        s.Avatar.ActionPower = ap - (long)detail.costAP * runs;
+                        if (gold > 0)
+                            given.Add(AddItem(s.Avatar, GOLD_UNIQUE, -gold));
+                        StoryFight sweep = new StoryFight { Difficulty = req.difficulty, Unique = req.storyModeUnique, Index = req.storyModeIndex };
+                        int[] counts = new int[ack.rewardCounts.Length];
+                        for (int run = 0; run < runs; run++)
+                            foreach (short card in DealCards(s.Avatar, sweep).Take(req.useGold ? STORY_CARDS : STORY_FREE_CARDS))
+                                counts[card]++;
+                        for (short i = 0; i < counts.Length; i++)
+                        {
+                            if (counts[i] == 0)
+                                continue;
+                            ack.rewardIndexes[i] = i;
+                            ack.rewardCounts[i] = counts[i];
+                            given.AddRange(GiveStoryReward(s.Avatar, sweep, i, counts[i]));
+                        }
+                        State.Save();
+                        ack.i32Result = SWEEP_OK;
+                        Log("{0} swept mission {1}-{2} {3} times", s.Avatar.Name, req.storyModeUnique, req.storyModeIndex, runs);
+                        SendActionPower(link, s.Avatar);
+                    }
+                }
+                ack.i32ItemCount = given.Count;
+                link.Send(ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_ACK, ack, given.Select(ItemInfo).Cast<object>().ToArray());
+            });
         }
 
         /// <summary>Everything the avatar's challenges and stories hold, as it enters.</summary>
         void SendStory(GameLink link, Avatar avatar)
         {
             SendChallenges(link, avatar, Challenges(avatar));
+            link.Send(ePACKET_ID.GS_CHAR_STORYMODE_INFO_NFY, new GS_CHAR_STORYMODE_INFO_NFY { i32Count = avatar.Stories.Count },
+                avatar.Stories.Select(r => (object)StoryInfo(r)).ToArray());
+            SendActionPower(link, avatar);
         }
 
         void SendChallenges(GameLink link, Avatar avatar, List<ChallengeProgress> changed)
@@ -178,5 +299,180 @@ namespace GameServer
 
         /// <summary>The start of this week (Monday, 00:00 UTC).</summary>
         static long Week() => Today() - (Today() / 86400L + 3) % 7 * 86400L;
+
+        /// <summary>
+        /// A story battle: the mission must be playable and the generals the avatar's; the fight is
+        /// resolved as the colosseum's, a win kept in the story's record, and the cards dealt.
+        /// </summary>
+        void StoryBattle(GameLink link, Session s, GS_CHAR_STORYMODE_BATTLE_REQ req)
+        {
+            GS_CHAR_STORYMODE_BATTLE_ACK ack = new GS_CHAR_STORYMODE_BATTLE_ACK { difficulty = req.difficulty, unique = req.unique, index = req.index };
+            StoryModeDifficultyDetailTable detail = StoryDetail(req.difficulty, req.unique, req.index);
+            General[] team = s.Avatar == null ? new General[TEAM_SIZE] : req.gid.Select(id => id > 0 ? GeneralsOf(s.Avatar).FirstOrDefault(g => g.ID == id) : null).ToArray();
+            bool replay = s.Avatar != null && ClearRank(s.Avatar, req.difficulty, req.unique, req.index) != 0;
+            if (s.Avatar == null || detail == null)
+                ack.i32Result = (int)eStoryModeResult.CHECK_VALDATEC_VALUE;
+            else if (!Playable(s.Avatar, req.difficulty, req.unique, req.index))
+                ack.i32Result = (int)eStoryModeResult.CHECK_PREVIOUS_MISSION;
+            else if (team.All(g => g == null) || req.gid.Any(id => id > 0 && team.All(g => g?.ID != id)))
+                ack.i32Result = (int)eStoryModeResult.NOT_VALID_GENERAL;
+            else if (replay && ActionPower(s.Avatar) < detail.costAP)
+                ack.i32Result = (int)eStoryModeResult.FAILED_ETC;
+            if (ack.i32Result != (int)eStoryModeResult.SUCCESS)
+            {
+                Log("story battle {0}-{1} refused: {2}", req.unique, req.index, (eStoryModeResult)ack.i32Result);
+                link.Send(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_ACK, ack);
+                return;
+            }
+
+            General boss = new General { Kind = (int)detail.bossKind, Level = 1 };
+            General[] enemies = new General[TEAM_SIZE];
+            enemies[0] = boss;
+            Fight fight = ResolveFight(team, enemies);
+            bool win = fight.WinSide == 0 && fight.Result.battleResult == (short)eStoryModeResult.SUCCESS;
+            if (replay)
+                s.Avatar.ActionPower = ActionPower(s.Avatar) - detail.costAP;
+            StoryRecord record = StoryRecordOf(s.Avatar, req.unique);
+            if (win)
+            {
+                int rank = StoryRank(req.difficulty, fight.ClearTime);
+                int old = ClearRank(s.Avatar, req.difficulty, req.unique, req.index);
+                if (old == 0 || rank < old)
+                    SetClearRank(record, req.difficulty, req.index, rank);
+                int shift = (req.difficulty - 1) * 2;
+                if (req.index == StoryMissions(req.unique) - 1 && ((record.PassStep >> shift) & 3) == 0)
+                    record.PassStep = (short)(record.PassStep | (1 << shift));
+            }
+            s.Avatar.StoryFight = new StoryFight { Difficulty = req.difficulty, Unique = req.unique, Index = req.index };
+            if (win)
+                s.Avatar.StoryFight.Cards = DealCards(s.Avatar, s.Avatar.StoryFight).Take(STORY_CARDS).ToList();
+            State.Save();
+            Log("{0} fought story mission {1}-{2}: {3} in {4} attacks over {5} s", s.Avatar.Name, req.unique, req.index, win ? "won" : "lost", fight.Attacks.Count, fight.ClearTime);
+
+            ack.stBattleInfo = BattleInfo(team, enemies);
+            ack.stResultInfo = fight.Result;
+            for (int i = 0; i < ack.rewards.Length; i++)
+                ack.rewards[i] = i < s.Avatar.StoryFight.Cards.Count ? s.Avatar.StoryFight.Cards[i] : (short)0;
+            ack.info = StoryInfo(record);
+            ack.i32AttackCount = fight.Attacks.Count;
+            link.Send(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_ACK, ack, fight.Attacks.Cast<object>().ToArray());
+            if (replay)
+                SendActionPower(link, s.Avatar);
+            if (win)
+            {
+                Achieve(link, s.Avatar, ChallengeManager.CHALLENGECODE.STORYMODE_CLEAR, req.unique, req.index + 1, true);
+                Achieve(link, s.Avatar, ChallengeManager.CHALLENGECODE.STORYMODE_CLEAR_COUNT, req.unique, 1);
+            }
+        }
+
+        /// <summary>The mission's reward table indexes that hold an item, in a random order.</summary>
+        List<short> DealCards(Avatar avatar, StoryFight fight)
+        {
+            StoryModeRewardTable reward = StoryReward(fight);
+            List<short> cards = reward == null ? new List<short>() : Enumerable.Range(0, StoryModeRewardTable.REWARD_NUM)
+                .Where(i => reward.rewardInfos[i].itemUnique > 0).Select(i => (short)i).ToList();
+            lock (m_Random)
+                return cards.OrderBy(c => m_Random.Next()).ToList();
+        }
+
+        /// <summary>A reward card's item of the mission's reward table, as many times as given.</summary>
+        IEnumerable<Item> GiveStoryReward(Avatar avatar, StoryFight fight, short card, int times)
+        {
+            StoryModeRewardTable.RewardInfo info = StoryReward(fight)?.rewardInfos[card];
+            if (info == null || info.itemUnique <= 0)
+                return Enumerable.Empty<Item>();
+            return new[] { AddItem(avatar, info.itemUnique, (int)info.itemNum * times) };
+        }
+
+        StoryModeRewardTable StoryReward(StoryFight fight)
+        {
+            StoryModeDifficultyDetailTable detail = StoryDetail(fight.Difficulty, fight.Unique, fight.Index);
+            return detail == null ? null : Table("storymode/storymode_reward", row => { StoryModeRewardTable t = new StoryModeRewardTable(); t.SetData(row); return t; })
+                .FirstOrDefault(t => t.unique == detail.normalRewardUnique);
+        }
+
+        StoryModeDifficultyDetailTable StoryDetail(short difficulty, int unique, short index) =>
+            Table("storymode/storymode_detail", row => { StoryModeDifficultyDetailTable t = new StoryModeDifficultyDetailTable(); t.SetData(row); return t; })
+                .FirstOrDefault(t => t.difficulty == difficulty && t.unique == unique && t.index == index);
+
+        List<StoryModeTable> StoryMissionsOf(int unique) =>
+            Table("storymode/storymode_info", row => { StoryModeTable t = new StoryModeTable(); t.SetData(row); return t; }).Where(t => t.unique == unique).ToList();
+
+        int StoryMissions(int unique) => StoryMissionsOf(unique).Count;
+
+        /// <summary>
+        /// A mission is playable when the one before it is cleared; a story's first when the story
+        /// before it is cleared to its last mission, or it has none.
+        /// </summary>
+        bool Playable(Avatar avatar, short difficulty, int unique, short index)
+        {
+            List<StoryModeTable> missions = StoryMissionsOf(unique);
+            if (index < 0 || index >= missions.Count)
+                return false;
+            if (index > 0)
+                return ClearRank(avatar, difficulty, unique, (short)(index - 1)) != 0;
+            int pre = missions[0].preUnique;
+            return pre <= 0 || ClearRank(avatar, difficulty, pre, (short)(StoryMissions(pre) - 1)) != 0;
+        }
+
+        /// <summary>The mission's clear rank (1 S .. 4 C) as the client reads it, 0 not cleared.</summary>
+        static int ClearRank(Avatar avatar, short difficulty, int unique, short index)
+        {
+            StoryRecord record = avatar.Stories.FirstOrDefault(r => r.Unique == unique);
+            if (record == null || index < 0)
+                return 0;
+            long bits = difficulty == 1 ? record.EachPassInfo : record.EachPassInfoExpand;
+            int shift = (difficulty == 1 ? 0 : (difficulty - 2) * 15) + index * 3;
+            int rank = (int)((bits >> shift) & 7);
+            return rank >= 5 ? 0 : rank;
+        }
+
+        static void SetClearRank(StoryRecord record, short difficulty, short index, int rank)
+        {
+            int shift = (difficulty == 1 ? 0 : (difficulty - 2) * 15) + index * 3;
+            long mask = ~(7L << shift), value = (long)rank << shift;
+            if (difficulty == 1)
+                record.EachPassInfo = (record.EachPassInfo & mask) | value;
+            else
+                record.EachPassInfoExpand = (record.EachPassInfoExpand & mask) | value;
+        }
+
+        /// <summary>The rank of a clear time: the first of storymode_rank's times (S to C) it is within, C past them.</summary>
+        int StoryRank(short difficulty, short clearTime)
+        {
+            StoryModeRankTable rank = Table("storymode/storymode_rank", row => { StoryModeRankTable t = new StoryModeRankTable(); t.SetData(row); return t; })
+                .FirstOrDefault(t => t.difficulty == difficulty);
+            if (rank == null)
+                return StoryModeManager.RANK_NUM;
+            for (int i = 0; i < rank.rankTime.Length; i++)
+                if (clearTime <= rank.rankTime[i])
+                    return i + 1;
+            return StoryModeManager.RANK_NUM;
+        }
+
+        static StoryRecord StoryRecordOf(Avatar avatar, int unique)
+        {
+            StoryRecord record = avatar.Stories.FirstOrDefault(r => r.Unique == unique);
+            if (record == null)
+            {
+                record = new StoryRecord { Unique = unique };
+                avatar.Stories.Add(record);
+            }
+            return record;
+        }
+
+        static StoryMode_User_Info StoryInfo(StoryRecord r) =>
+            new StoryMode_User_Info { unique = r.Unique, eachPassInfo = r.EachPassInfo, eachPassInfoExpand = r.EachPassInfoExpand, passStep = r.PassStep };
+
+        /// <summary>The avatar's action power, ACTION_MAX until it spends some.</summary>
+        long ActionPower(Avatar avatar)
+        {
+            if (avatar.ActionPower < 0)
+                avatar.ActionPower = CommonConstant("ACTION_MAX");
+            return avatar.ActionPower;
+        }
+
+        void SendActionPower(GameLink link, Avatar avatar) =>
+            link.Send(ePACKET_ID.GS_NEW_ACTIONPOWER_UPDATE_NFY, new GS_NEW_ACTIONPOWER_UPDATE_NFY { i64ActionPower = ActionPower(avatar) });
     }
 }
