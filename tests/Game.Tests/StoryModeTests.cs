@@ -1,0 +1,91 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Territory")]
+    public class StoryModeTests
+    {
+        readonly TerritoryEntry m_Territory;
+
+        public StoryModeTests(TerritoryEntry territory)
+        {
+            m_Territory = territory;
+        }
+
+        /// <summary>
+        /// The castle's story entry opens story mode; Start plays the first mission's dialogue,
+        /// then the generals picked start the battle, which the stand-in fights: the battle window
+        /// plays it to its result, a reward card is taken, and the mission is kept cleared. A
+        /// second start from the same general window is asked again (its start ended with the
+        /// answer). The cleared mission is then swept for its free cards, for its action power.
+        /// </summary>
+        [Fact]
+        public void AStoryMissionsDialogueBattleAndRewardRunFromTheCastleAndTheClearedMissionIsSwept()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            UserStoryModeInfo stories = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetUserStoryModeInfo();
+            long gold = Common_Item.GetItemNum(700001L);
+            OpenStoryMode();
+            m_Territory.Click("Button_Start");
+            m_Territory.RunFor(1f);
+            DialogueDLG dialogue = ui.Get<DialogueDLG>(G_ID.DLG_Dialogue);
+            Assert.NotNull(dialogue);
+            Assert.Equal("Bandits gather at the pass. We ride at dawn.", dialogue.GetControl<UILabel>("La_Dialogue").text);
+            m_Territory.Click("Button_Next");
+            m_Territory.RunFor(1f);
+            m_Territory.Click("Button_Next");
+            m_Territory.RunFor(1f);
+            StoryModeGeneralDlg generals = ui.Get<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General);
+            Assert.NotNull(generals);
+
+            m_Territory.Click("BT_AutoSelect");
+            m_Territory.Click("BT_GWStart");
+            m_Territory.RunUntil(() => m_Territory.Logged("fought story mission 1-0: won"), 20, "no story battle fought");
+            m_Territory.RunUntil(() => ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result) != null, 60, "no battle result");
+            Assert.False(generals.isBusyOnClickStart);
+            m_Territory.RunUntil(() =>
+            {
+                PlayerInput.Click("Button_CardStart");
+                m_Territory.RunFor(1f);
+                PlayerInput.Click("Button_Reward_Select_0");
+                m_Territory.RunFor(0.5f);
+                return m_Territory.Logged("took the story reward card");
+            }, 60, "no reward card taken");
+            m_Territory.RunFor(2f);
+            Assert.True(stories.IsClearMission(StoryModeManager.eDifficulty.LEVEL1, 1, 0));
+            Assert.True(Common_Item.GetItemNum(700001L) > gold || Common_Item.GetItemNum(700072L) > 0);
+
+            m_Territory.Click("Button_Close");
+            m_Territory.RunFor(1f);
+            ui.Get<DialogueDLG>(G_ID.DLG_Dialogue)?.Close();
+            m_Territory.RunFor(1f);
+
+            OpenStoryMode();
+            m_Territory.Click("Button_G5_1");
+            m_Territory.Click("Button_Sweep");
+            m_Territory.Click("CheckBox_2");
+            m_Territory.Click("BT_SweepStart");
+            m_Territory.RunUntil(() => m_Territory.Logged("swept mission 1-0"), 20, "no sweep");
+            m_Territory.RunUntil(() => ui.Get<StoryMode_Sweep_Result>(G_ID.DLG_StoryMode_Sweep_Result) != null, 30, "no sweep result");
+            Assert.True(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetNewActionPow() < 100);
+            m_Territory.Click("Button_SWReward");
+            ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main)?.Close();
+            m_Territory.RunFor(1f);
+            Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
+        }
+
+        /// <summary>The castle picked shows its menu on MAINBOTTOM, whose story entry opens story mode.</summary>
+        void OpenStoryMode()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            m_Territory.RunUntil(() =>
+            {
+                PlayerInput.Click("BT_BDSelect12");
+                m_Territory.RunFor(0.5f);
+                PlayerInput.Click("BT_BuildingMenu4");
+                m_Territory.RunFor(1f);
+                return ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main) != null;
+            }, 30, "no story mode from the castle's menu");
+        }
+    }
+}
