@@ -67,9 +67,16 @@ namespace GameServer
             OnItems();
             OnBattle();
             OnTriggers();
+            OnGenerals();
             OnSystem();
             OnWorld();
             OnStory();
+            OnStore();
+            OnTrade();
+            OnExchange();
+            OnBilling();
+            OnGoldReward();
+            OnQuests();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -302,6 +309,11 @@ namespace GameServer
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
             SendStory(link, s.Avatar);
+            SendStore(link, s.Avatar);
+            SendTrade(link, s.Avatar);
+            SendVip(link, s.Avatar);
+            SendCashStore(link, s.Avatar);
+            SendGoldReward(link, s.Avatar);
             SendTriggers(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
