@@ -29,7 +29,10 @@ namespace Game.Tests
             Assert.NotNull(challenges);
             Assert.Contains(challenges.gameobject.GetComponentsInChildren<UILabel>(), l => l.name == "LB_MissonTitle" && l.text == "Raise the castle to level 1");
 
-            m_Territory.Click("BT_Reward");
+            // The castle goal's reward button, among the goals' (a story cleared before offers its own too).
+            int castle = challenges.gameobject.GetComponentsInChildren<UITextButton>().Where(b => b.name == "BT_Reward" && b.gameObject.activeInHierarchy)
+                .Select(b => b.data).ToList().IndexOf(1) + 1;
+            Assert.True(PlayerInput.Click("BT_Reward", castle));
             m_Territory.RunUntil(() => m_Territory.Logged("took the reward of challenge 1"), 10, "no reward taken");
             m_Territory.RunFor(1f);
             Assert.Equal(gold + 50, Common_Item.GetItemNum(700001L));

@@ -32,7 +32,7 @@ namespace Game.Tests
             string[] menu = Enumerable.Range(0, MainBottom_Dlg.BUILDING_MENU_MAX)
                 .Select(i => bottom.GetControl<UITextButton>("BT_BuildingMenu" + i))
                 .Where(b => b.gameObject.activeSelf).Select(b => b.text).ToArray();
-            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall" }, menu);
+            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall", "Story" }, menu);
 
             m_Territory.Click("BT_BDSelect20");
             m_Territory.RunFor(0.5f);
