@@ -65,6 +65,8 @@ namespace GameServer
         public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
         /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
         public List<QuestGroupRecord> QuestGroups { get; set; } = new List<QuestGroupRecord>();
+        /// <summary>The avatar's part in the events: attendance, rewards taken, coupons, friends.</summary>
+        public AvatarEvents Events { get; set; } = new AvatarEvents();
         /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
         public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
         /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
@@ -398,6 +400,20 @@ namespace GameServer
         public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
         public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
         public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+        /// <summary>The guild's chat, oldest first: the lines its members said (GS_NEWGUILD_CHAT_GET_REQ reads the last ones).</summary>
+        public List<GuildChat> Chats { get; set; } = new List<GuildChat>();
+    }
+
+    /// <summary>A line of a guild's chat: who said it, when and what.</summary>
+    public class GuildChat
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long Time { get; set; }
+        /// <summary>CHAT_TYPE of the line.</summary>
+        public int Type { get; set; }
+        public string Text { get; set; }
     }
 
     /// <summary>
@@ -482,6 +498,10 @@ namespace GameServer
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
         public WorldMap World { get; set; } = new WorldMap();
+        /// <summary>The replays of the fights resolved, each by its path under the CDN address (replay/world/yyyymmdd/report id.txt): its text.</summary>
+        public Dictionary<string, string> Replays { get; set; } = new Dictionary<string, string>();
+        /// <summary>The coupons the stand-in was given (its config's [standin_coupon], or a test's own), each used once.</summary>
+        public List<Coupon> Coupons { get; set; } = new List<Coupon>();
 
         string m_File;
 
@@ -579,5 +599,26 @@ namespace GameServer
         /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
         public long ThroneCID { get; set; }
         public long ThroneSince { get; set; }
+    }
+
+    /// <summary>What an avatar has done in the events.</summary>
+    public class AvatarEvents
+    {
+        /// <summary>The daily attendance: the last of the seven days taken (-1 none), the day it was taken (unix seconds at its start) and the rounds of seven done.</summary>
+        public int DailyLastIndex { get; set; } = -1;
+        public long DailyDay { get; set; }
+        public int DailyRounds { get; set; }
+        /// <summary>The avatar's friends (CIDs); a request to be one is a mail of FRIEND_REQUEST_MAIL from who asked.</summary>
+        public List<long> Friends { get; set; } = new List<long>();
+    }
+
+    /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>
+    public class Coupon
+    {
+        public string Code { get; set; }
+        public int MailType { get; set; }
+        public string Text { get; set; } = string.Empty;
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public long UsedBy { get; set; }
     }
 }

@@ -98,6 +98,7 @@ namespace GameServer
                     {
                         Mail mail = SendMail(recipient, (int)req.i32MailType, s.Avatar.Name, TKString.NEWString(req.szMSG), null);
                         mail.SubType = (int)req.i32MailSubType;
+                        MailArrived(recipient, s.Avatar.Name);
                     }
                     s.Avatar.MailsSent++;
                     left--;

@@ -71,12 +71,14 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnStory();
+            OnEvents();
             OnStore();
             OnTrade();
             OnExchange();
             OnBilling();
             OnGoldReward();
             OnQuests();
+            OnChat();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -303,6 +305,7 @@ namespace GameServer
             link.Send(ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { i64PacketKey = req.i64PacketKey, Result = ok ? OK : FAIL });
             if (!ok)
                 return;
+            EnterGame(link, s);
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
             SendGenerals(link, s.Avatar);
@@ -315,6 +318,7 @@ namespace GameServer
             SendCashStore(link, s.Avatar);
             SendGoldReward(link, s.Avatar);
             SendTriggers(link, s.Avatar);
+            SendEvents(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
