@@ -4,7 +4,8 @@ using UnityEngine;
 /// The expedition hall's main window (Expedition/dlg_Expedition_main_mobile): the player's
 /// expeditions as ExpeditionManager holds them, one row each with its name and a button. An
 /// expedition not yet out opens its detail window (Expedition_detail_Dlg) to pick its generals;
-/// one whose time is up asks for its reward; one still out has its button off.
+/// one whose time is up opens the reward window, which asks for its reward; one still out has its
+/// button off.
 /// </summary>
 public class ExpeditionMain_Dlg : Form
 {
@@ -89,7 +90,7 @@ public class ExpeditionMain_Dlg : Form
 		}
 		else if (Plugin_Common.Is_End_Time(data.complete_time))
 		{
-			NrTSingleton<ExpeditionManager>.Instance.Requset_EXPEDITION_COMPLETE(data);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Open<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG, string.Empty);
 		}
 	}
 }

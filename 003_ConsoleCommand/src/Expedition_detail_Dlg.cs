@@ -4,7 +4,7 @@ using PROTOCOL.GAME.ID;
 
 /// <summary>
 /// One expedition before it starts: the generals picked for it (three places, filled by the
-/// general picker) and the start button, which sends them off.
+/// general picker that BT_General opens) and the start button, which sends them off.
 /// </summary>
 public class Expedition_detail_Dlg : Form
 {
@@ -24,6 +24,7 @@ public class Expedition_detail_Dlg : Form
 		}
 		m_BT_Start = GetControl<UITextButton>("BT_Start");
 		m_BT_Start.Click = OnClickStart;
+		GetControl<UITextButton>("BT_General").Click = OnClickGeneral;
 		SetCloseButton(GetControl<UITextButton>("BT_Close"));
 	}
 
@@ -44,6 +45,15 @@ public class Expedition_detail_Dlg : Form
 			m_La_GName[i].text = (general == null) ? string.Empty : general.GetName();
 		}
 		m_BT_Start.isEnabled = m_lGeneralID[0] > 0L;
+	}
+
+	private void OnClickGeneral(UITextButton obj)
+	{
+		SubGeneral_Select_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (dlg != null)
+		{
+			dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION, 1);
+		}
 	}
 
 	private void OnClickStart(UITextButton obj)

@@ -274,6 +274,15 @@ public class SubGeneral_Select_Dlg : Form
 			}
 			break;
 		}
+		case OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION:
+		{
+			Expedition_detail_Dlg dlg = uiMgr.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
+			if (dlg != null)
+			{
+				dlg.SetGeneralList(new NrGeneral[] { NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID) });
+			}
+			break;
+		}
 		case OpenMode.BUILDING:
 			Common_Building_Manager.Set_Buiding_General(m_nCellPos, generalID);
 			break;

@@ -60,6 +60,7 @@ namespace GameServer
         public long ChallengeWeek { get; set; }
         public List<StoryRecord> Stories { get; set; } = new List<StoryRecord>();
         public StoryFight StoryFight { get; set; }
+        public List<Expedition> Expeditions { get; set; } = new List<Expedition>();
         public long ActionPower { get; set; } = -1;
         /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
         public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
@@ -197,6 +198,16 @@ namespace GameServer
         public short Index { get; set; }
         public List<short> Cards { get; set; } = new List<short>();
         public List<short> Taken { get; set; } = new List<short>();
+    }
+
+    /// <summary>An expedition of the avatar: its row, when it comes back (client ticks; 0 while not out), the generals sent, its cool time.</summary>
+    public class Expedition
+    {
+        public int Unique { get; set; }
+        public int Group { get; set; }
+        public long CompleteTime { get; set; }
+        public long[] Generals { get; set; } = new long[3];
+        public long CoolTime { get; set; }
     }
 
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>

@@ -71,6 +71,7 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnStory();
+            OnExpedition();
             OnEvents();
             OnStore();
             OnTrade();
@@ -312,6 +313,7 @@ namespace GameServer
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
             SendStory(link, s.Avatar);
+            SendExpeditions(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);

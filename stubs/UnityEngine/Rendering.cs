@@ -314,8 +314,10 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
+        Mesh m_Mesh;
+        // As the engine does: a filter with no mesh gives a new one when its mesh is asked for.
+        public Mesh mesh { get => m_Mesh ?? (m_Mesh = new Mesh()); set => m_Mesh = value; }
+        public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
     }
 
     /// <summary>

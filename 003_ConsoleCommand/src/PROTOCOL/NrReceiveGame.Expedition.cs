@@ -41,6 +41,7 @@ namespace PROTOCOL
                 return;
             }
             NrTSingleton<ExpeditionManager>.Instance.AddExpedition(packet.add_info);
+            MonoBehaviour_Singleton<UIMgr>.Instance.Refresh(G_ID.EXPEDITION_MAIN_DLG);
         }
 
         public static void GS_EXPEDITION_START_ACK(NkDeserializePacket kDeserializePacket)
@@ -51,6 +52,7 @@ namespace PROTOCOL
                 return;
             }
             NrTSingleton<ExpeditionManager>.Instance.StartExpedition(packet.expedition_unqiue, packet.complete_time, packet.gid);
+            MonoBehaviour_Singleton<UIMgr>.Instance.Refresh(G_ID.EXPEDITION_MAIN_DLG);
         }
 
         public static void GS_EXPEDITION_COMPLETE_ACK(NkDeserializePacket kDeserializePacket)
