@@ -71,6 +71,8 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnStory();
+            OnExpedition();
             OnEvents();
             OnStore();
             OnTrade();
@@ -311,6 +313,8 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStory(link, s.Avatar);
+            SendExpeditions(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);

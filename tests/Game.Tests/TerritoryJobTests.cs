@@ -52,7 +52,7 @@ namespace Game.Tests
         public void BuildingAndEmptyCellShowTheirMenus()
         {
             m_Territory.Click("BT_BDSelect12");
-            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall" }, Menu());
+            Assert.Equal(new[] { "Details", "Upgrade", "Commander", "Castle wall", "Story" }, Menu());
 
             m_Territory.Click("BT_BDSelect21");
             RunUntil(() => UI.IsVisible(G_ID.BUILDLIST_DLG), "no building list");
