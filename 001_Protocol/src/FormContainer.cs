@@ -900,6 +900,7 @@ public class FormContainer
                 case G_ID.MAILBOX_MONBATTLE_DLG: path = "Mail/dlg_Monster_mail_mobile"; break;
                 case G_ID.WARHISTORY_DLG:
                 case G_ID.MONSTERINVADE_DLG: path = "Mail/dlg_Battle_mail_mobile"; break;
+                case G_ID.LOGIN_SERVER_SELECT_DLG:
                 case G_ID.DLG_SERVER_SELECT: path = "World/DLG_Server_Select_mobile"; break;
                 case G_ID.DLG_TIME_REWARD_GETITEM: path = "MsgBox/DLG_MsgBox_GetItem_mobile"; break;
                 case G_ID.GROWTHEVENT2_DETAIL_DLG:

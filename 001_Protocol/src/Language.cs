@@ -75,6 +75,7 @@ public class Language : NrTSingleton<Language>
 		// 저장된 언어 셋팅이 없으면... (처음 상태라면...)
 		if (string.IsNullOrEmpty(m_language))
 		{
+			NeedLangSelect = true;
 			// 그 다음은 디바이스의 시스템 언어에 따른다
 			switch (Application.systemLanguage)
 			{

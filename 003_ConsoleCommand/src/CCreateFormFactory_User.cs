@@ -172,6 +172,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.ITEM_SELL_DLG, "Item_Sell_Dlg" },
 		{ G_ID.ITEM_USE_DLG, "Item_Use_Dlg" },
 		{ G_ID.LANG_SELECT_DLG, "Lang_Select_Dlg" },
+		{ G_ID.LOGIN_SERVER_SELECT_DLG, "DLG_Server_Select" },
 		{ G_ID.LOGOUT_MAINDLG, "Logout_Dlg" },
 		{ G_ID.MAILBOX, "MailBox_Hideout_Dlg" },
 		{ G_ID.MAILBOX_DLG, "MailBox_Dlg" },

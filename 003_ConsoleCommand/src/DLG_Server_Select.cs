@@ -42,6 +42,9 @@ public class DLG_Server_Select : Form
 
     public override void OnInitData()
     {
+        // Opened as the login's server choice (after the first start's language), a pick logs in.
+        if (formId == G_ID.LOGIN_SERVER_SELECT_DLG)
+            m_eState = State.Login;
         SetServerList();
     }
 

@@ -353,6 +353,8 @@ public class StgTerritory : AStage
 		}
 
 		System_Config_Dlg.SetVolume();
+		// Logged in again and entered, as the dungeon stage clears it: a later ReLogin runs again.
+		NrTSingleton<NrMainSystem>.Instance.m_ReLogin = false;
 
 		BillingManager.Instance.getBillingBase().BillingInit();
 

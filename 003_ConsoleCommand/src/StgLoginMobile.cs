@@ -261,6 +261,13 @@ public class StgLoginMobile : AStage
 	public bool EnableMobileLogin()
 	{
 		Debug.Log("[EnableMobileLogin] ====================");
+		// The first start asks for the language, which opens the login's server choice.
+		if (NrTSingleton<Language>.Instance.NeedLangSelect)
+		{
+			m_LoginDlg.Hide();
+			NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.LANG_SELECT_DLG);
+			return true;
+		}
 		if (TsPlatform.IsEditor)
 		{
 			Debug.Log("Editor Mode");

@@ -69,6 +69,8 @@ namespace Game.Tests
             Application.logMessageReceived += OnClientLog;
             if (FirstScene.Load(DataFolder) == null)
                 throw new InvalidOperationException("the first scene has no startup script");
+            // A first start: the fresh folder keeps no language yet, so the game asks for one.
+            NrTSingleton<Language>.Instance.LoadLanguage();
         }
 
         /// <summary>
@@ -82,6 +84,10 @@ namespace Game.Tests
             Click("BT_Login_Guest");
             RunFor(3f);
             Click("BT_OK");
+            // The first start's language (the one the device gives, kept), then the login's server.
+            Click("BT_OK");
+            RunFor(1f);
+            Click("BT_Server");
             RunFor(3f);
             Click("BTN_OK");
             Stage("StgSelectAvatarMobile", 60);
