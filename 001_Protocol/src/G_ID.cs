@@ -60,6 +60,8 @@ public enum G_ID
 	MAIN_UI_MONARCHINFO,
 	DLG_TERRITORYBUTTONS,
 	MAIN_DLG_ACTIONPOWER,
+	// MAIN_QUEST, RIGHTMENU_QUEST_WND, RIGHT_QUESTMENU_DLG and RIGHT_QUEST_DLG named the quest menu, which
+	// the files open as RIGHTMENU_QUEST_DLG; they stay only so that the ids after them keep their numbers.
 	MAIN_QUEST,
 	MAIN_UI_AUTO_MOVE,
 	MAIN_UI_QUEST_DLG_BTN,

@@ -44,6 +44,8 @@ namespace GameServer
         public int BillingPort { get; private set; }
         public List<World> Worlds { get; } = new List<World>();
         public int FirstWorldID => Worlds.Count > 0 ? Worlds[0].Id : 1;
+        /// <summary>The path of the CDN address of the [server] rows (and_cdn), under which the config host serves the replays.</summary>
+        public string CdnPath { get; private set; } = string.Empty;
         /// <summary>The client version of the [app] rows: an older client patches its data.</summary>
         public int AppVersion { get; private set; }
         /// <summary>The kind a new avatar is made as ([standin] new_avatar_kind): the make request names none.</summary>
@@ -61,6 +63,10 @@ namespace GameServer
         public List<KeyValuePair<long, int>> NewAvatarItems { get; } = new List<KeyValuePair<long, int>>();
         /// <summary>The mails a new avatar finds in its mailbox ([standin_mail]: type, items "kind:count" apart by spaces, text).</summary>
         public List<NewMail> NewAvatarMails { get; } = new List<NewMail>();
+        /// <summary>The daily attendance's seven days of rewards ([standin_daily_reward]: day 1-7, items "kind:count" apart by spaces, up to five).</summary>
+        public List<List<KeyValuePair<long, int>>> DailyRewards { get; } = new List<List<KeyValuePair<long, int>>>();
+        /// <summary>The coupons the stand-in is given ([standin_coupon]: code, mail type, items "kind:count" apart by spaces, text).</summary>
+        public List<Coupon> Coupons { get; } = new List<Coupon>();
         /// <summary>The soldiers a new avatar starts with, kind and count ([standin] new_avatar_soldiers, "kind:count" apart by spaces).</summary>
         public List<KeyValuePair<int, int>> NewAvatarSoldiers { get; } = new List<KeyValuePair<int, int>>();
         /// <summary>The dragon jade a general on offer at the pub costs ([standin] pub_price).</summary>
@@ -92,6 +98,11 @@ namespace GameServer
 
         Section Get(string name) => m_Sections.FirstOrDefault(s => s.Name == name);
 
+        /// <summary>The rows of one of the stand-in's own sections, each by its head's column names; none for a section not there.</summary>
+        public List<Dictionary<string, string>> Rows(string name) =>
+            Get(name)?.Rows.Select(row => Enumerable.Range(0, Math.Min(row.Length, Get(name).Head.Length)).ToDictionary(i => Get(name).Head[i], i => row[i])).ToList()
+            ?? new List<Dictionary<string, string>>();
+
         static string Cell(Section section, string[] row, string column)
         {
             int i = section.Column(column);
@@ -109,6 +120,8 @@ namespace GameServer
             AuthManagerPort = PortOf(Cell(server, row, "auth_manager"));
             AuthPort = PortOf(Cell(server, row, "auth_server"));
             BillingPort = PortOf(Cell(server, row, "billing_server"));
+            if (Uri.TryCreate(Cell(server, row, "and_cdn"), UriKind.Absolute, out Uri cdn))
+                CdnPath = cdn.AbsolutePath.TrimEnd('/');
             for (int n = 1; Cell(server, row, "world_server_" + n) is string world; n++)
             {
                 string[] parts = world.Split(':');
@@ -142,6 +155,20 @@ namespace GameServer
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_items") is string items)
                 foreach (string item in items.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarItems.Add(new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1])));
+            Section daily = Get("[standin_daily_reward]");
+            foreach (string[] day in (daily?.Rows ?? new List<string[]>()).OrderBy(r => int.Parse(Cell(daily, r, "day"))))
+                DailyRewards.Add((Cell(daily, day, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                    .Select(item => new KeyValuePair<long, int>(long.Parse(item.Split(':')[0]), int.Parse(item.Split(':')[1]))).ToList());
+            Section coupons = Get("[standin_coupon]");
+            foreach (string[] coupon in coupons?.Rows ?? new List<string[]>())
+                Coupons.Add(new Coupon
+                {
+                    Code = Cell(coupons, coupon, "code"),
+                    MailType = int.Parse(Cell(coupons, coupon, "type")),
+                    Items = (Cell(coupons, coupon, "items") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(item => new MailItem { Unique = long.Parse(item.Split(':')[0]), Num = int.Parse(item.Split(':')[1]) }).ToList(),
+                    Text = Cell(coupons, coupon, "text") ?? string.Empty,
+                });
             if (rules != null && rules.Rows.Count > 0 && Cell(rules, rules.Rows[0], "new_avatar_soldiers") is string soldiers)
                 foreach (string soldier in soldiers.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                     NewAvatarSoldiers.Add(new KeyValuePair<int, int>(int.Parse(soldier.Split(':')[0]), int.Parse(soldier.Split(':')[1])));
@@ -155,9 +182,10 @@ namespace GameServer
 
         /// <summary>
         /// The text served: every row for the client's service code, the server addresses at the
-        /// ports the stand-in listens on, without the [standin...] sections.
+        /// ports the stand-in listens on (the CDN address at the config host's), without the
+        /// [standin...] sections.
         /// </summary>
-        public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts)
+        public string Serve(string serviceCode, int authManagerPort, int authPort, int billingPort, IList<int> worldPorts, int configPort)
         {
             StringBuilder text = new StringBuilder();
             foreach (Section section in m_Sections.Where(s => !s.Name.StartsWith("[standin")))
@@ -170,6 +198,7 @@ namespace GameServer
                     Set(section, row, "auth_manager", StandIn.Host + ":" + authManagerPort);
                     Set(section, row, "auth_server", StandIn.Host + ":" + authPort);
                     Set(section, row, "billing_server", StandIn.Host + ":" + billingPort);
+                    Set(section, row, "and_cdn", "http://" + StandIn.Host + ":" + configPort + CdnPath);
                     for (int n = 0; n < Worlds.Count; n++)
                         Set(section, row, "world_server_" + (n + 1), $"{Worlds[n].Id}:{Worlds[n].Name}:{StandIn.Host}:{worldPorts[n]}");
                     text.Append(string.Join("\t", row)).Append('\n');

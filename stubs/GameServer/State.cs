@@ -54,6 +54,71 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
+        public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
+        /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
+        public List<QuestGroupRecord> QuestGroups { get; set; } = new List<QuestGroupRecord>();
+        /// <summary>The avatar's part in the events: attendance, rewards taken, coupons, friends.</summary>
+        public AvatarEvents Events { get; set; } = new AvatarEvents();
+        /// <summary>The trader's eight offers at the dock, a bought one emptied (item 0).</summary>
+        public List<TradeOffer> TradeOffers { get; set; } = new List<TradeOffer>();
+        /// <summary>When the offers were set, and when they are set anew by themselves (unix seconds).</summary>
+        public long TradeSetTime { get; set; }
+        public long TradeRefreshTime { get; set; }
+        /// <summary>The refreshes asked for since the offers were last set by themselves.</summary>
+        public int TradeRefreshCount { get; set; }
+        /// <summary>The exchange shop's goods the avatar exchanged for, each when (unix seconds).</summary>
+        public List<ExchangeBuy> ExchangeBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The cash store's products the avatar bought (Goods: the product), each when (unix seconds).</summary>
+        public List<ExchangeBuy> CashBuys { get; set; } = new List<ExchangeBuy>();
+        /// <summary>The month (1-12) of GoldRewardNum, the gold purchase rewards taken in it.</summary>
+        public int GoldRewardMonth { get; set; }
+        public int GoldRewardNum { get; set; }
+        /// <summary>The avatar's VIP experience, the end of its VIP buff (unix seconds), the days in a row it entered and the day it last entered (unix seconds at its start, UTC).</summary>
+        public long VipExp { get; set; }
+        public long VipBuffTime { get; set; }
+        public int VipDaily { get; set; }
+        public long VipDay { get; set; }
+    }
+
+    /// <summary>An exchange made at the exchange shop, or a product bought: the goods and when (unix seconds).</summary>
+    public class ExchangeBuy
+    {
+        public long Goods { get; set; }
+        public long Time { get; set; }
+    }
+
+    /// <summary>An offer of the trader: the item and count, the item and count it costs, the price it is shown against, special, its slot's colour.</summary>
+    public class TradeOffer
+    {
+        public int Item { get; set; }
+        public int Count { get; set; }
+        public int PriceItem { get; set; }
+        public int Price { get; set; }
+        public int ViewCash { get; set; }
+        public bool Special { get; set; }
+        public short Color { get; set; }
+    }
+
+    /// <summary>A quest under way: its unique and group, the grade it was accepted at and its three conditions' counts.</summary>
+    public class QuestProgress
+    {
+        public string Unique { get; set; }
+        public int Group { get; set; }
+        public int Grade { get; set; }
+        public long[] Counts { get; set; } = new long[3];
+        /// <summary>Unix seconds it was accepted at.</summary>
+        public long Time { get; set; }
+    }
+
+    /// <summary>A quest group's record: the last quest of it turned in, the grades, whether all of it is done.</summary>
+    public class QuestGroupRecord
+    {
+        public int Group { get; set; }
+        public string LastQuest { get; set; }
+        public int CurrentGrade { get; set; }
+        public int LastGrade { get; set; }
+        public bool Cleared { get; set; }
     }
 
     /// <summary>The avatar's pub: the generals on offer, the refreshes paid since the last free one and when the offer is drawn anew.</summary>
@@ -299,6 +364,20 @@ namespace GameServer
         public List<GuildApplicant> Applicants { get; set; } = new List<GuildApplicant>();
         public List<GuildSkill> Skills { get; set; } = new List<GuildSkill>();
         public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
+        /// <summary>The guild's chat, oldest first: the lines its members said (GS_NEWGUILD_CHAT_GET_REQ reads the last ones).</summary>
+        public List<GuildChat> Chats { get; set; } = new List<GuildChat>();
+    }
+
+    /// <summary>A line of a guild's chat: who said it, when and what.</summary>
+    public class GuildChat
+    {
+        public long CID { get; set; }
+        public string Name { get; set; }
+        /// <summary>Unix seconds.</summary>
+        public long Time { get; set; }
+        /// <summary>CHAT_TYPE of the line.</summary>
+        public int Type { get; set; }
+        public string Text { get; set; }
     }
 
     /// <summary>
@@ -383,6 +462,10 @@ namespace GameServer
         public long NextBuildingID { get; set; } = 1;
         public List<Account> Accounts { get; set; } = new List<Account>();
         public WorldMap World { get; set; } = new WorldMap();
+        /// <summary>The replays of the fights resolved, each by its path under the CDN address (replay/world/yyyymmdd/report id.txt): its text.</summary>
+        public Dictionary<string, string> Replays { get; set; } = new Dictionary<string, string>();
+        /// <summary>The coupons the stand-in was given (its config's [standin_coupon], or a test's own), each used once.</summary>
+        public List<Coupon> Coupons { get; set; } = new List<Coupon>();
 
         string m_File;
 
@@ -480,5 +563,26 @@ namespace GameServer
         /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
         public long ThroneCID { get; set; }
         public long ThroneSince { get; set; }
+    }
+
+    /// <summary>What an avatar has done in the events.</summary>
+    public class AvatarEvents
+    {
+        /// <summary>The daily attendance: the last of the seven days taken (-1 none), the day it was taken (unix seconds at its start) and the rounds of seven done.</summary>
+        public int DailyLastIndex { get; set; } = -1;
+        public long DailyDay { get; set; }
+        public int DailyRounds { get; set; }
+        /// <summary>The avatar's friends (CIDs); a request to be one is a mail of FRIEND_REQUEST_MAIL from who asked.</summary>
+        public List<long> Friends { get; set; } = new List<long>();
+    }
+
+    /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>
+    public class Coupon
+    {
+        public string Code { get; set; }
+        public int MailType { get; set; }
+        public string Text { get; set; } = string.Empty;
+        public List<MailItem> Items { get; set; } = new List<MailItem>();
+        public long UsedBy { get; set; }
     }
 }

@@ -70,6 +70,14 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnEvents();
+            OnStore();
+            OnTrade();
+            OnExchange();
+            OnBilling();
+            OnGoldReward();
+            OnQuests();
+            OnChat();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
@@ -296,12 +304,19 @@ namespace GameServer
             link.Send(ePACKET_ID.GS_AUTH_SESSION_ACK, new GS_AUTH_SESSION_ACK { i64PacketKey = req.i64PacketKey, Result = ok ? OK : FAIL });
             if (!ok)
                 return;
+            EnterGame(link, s);
             link.Send(ePACKET_ID.GS_LOAD_CHAR_NFY, LoadChar(req.i64PacketKey, s.Avatar));
             SendGuildInfo(link, s.Avatar);
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStore(link, s.Avatar);
+            SendTrade(link, s.Avatar);
+            SendVip(link, s.Avatar);
+            SendCashStore(link, s.Avatar);
+            SendGoldReward(link, s.Avatar);
             SendTriggers(link, s.Avatar);
+            SendEvents(link, s.Avatar);
             link.Send(ePACKET_ID.GS_CLIENT_INIT_END_NFY, Packets.New("GS_CLIENT_INIT_END_NFY"));
         }
 
