@@ -95,8 +95,8 @@ namespace Game.Tests
             Assert.DoesNotContain(lines, l => l.Contains("Button_Cancel") || l.Contains("BT_Lang4") || l.Contains("DT_Check"));
             int window = Array.IndexOf(lines, "window LANG_SELECT_DLG (Lang_Select_Dlg)");
             Assert.True(window > 1);
-            Assert.Equal("  La_title Label \"[#EFE685]\"", lines[window + 1]);
-            Assert.Equal("  BT_Lang1 Button", lines[window + 2]);
+            Assert.Equal("  La_title Label \"[#EFE685]Language\"", lines[window + 1]);
+            Assert.Equal("  BT_Lang1 Button \"Korean\"", lines[window + 2]);
             forms.CloseForm(G_ID.LANG_SELECT_DLG);
         }
     }
