@@ -484,6 +484,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	void OnClickClosseumShow( UITextButton obj )
 	{
+		OnClickHallOfBattle( obj );
 	}
 
 //callback
