@@ -26,6 +26,7 @@ public class Colosseum_Main_DLG : Form
 	private UITextButton m_BT_Battle;
 	private UITextButton m_BT_GenSetting;
 	private UITextButton m_BT_History;
+	private UITextButton m_BT_RankingReward;
 
 	// The battle window's effects, loaded once here and lent to it for each fight (as the story
 	// window lends its own).
@@ -165,6 +166,11 @@ public class Colosseum_Main_DLG : Form
 		if (m_BT_History != null)
 		{
 			m_BT_History.Click = OnClickHistory;
+		}
+		m_BT_RankingReward = GetControl<UITextButton>("BT_RankingReward");
+		if (m_BT_RankingReward != null)
+		{
+			m_BT_RankingReward.Click = OnClickRankingReward;
 		}
 		SetCloseButton(GetControl<UITextButton>("BT_Close"));
 
@@ -366,6 +372,14 @@ public class Colosseum_Main_DLG : Form
 	void OnClickHistory(UITextButton obj)
 	{
 		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG);
+	}
+
+	/// <summary>
+	/// The rewards of the rank grades (pvp_rankingreward), beside the player's rank.
+	/// </summary>
+	void OnClickRankingReward(UITextButton obj)
+	{
+		MonoBehaviour_Singleton<UIMgr>.Instance.Open<Colosseum_RankingReward_DLG>(G_ID.COLOSSEUM_RANKING_REWARD_DLG);
 	}
 
 	/// <summary>

@@ -22,6 +22,9 @@ namespace Game.Tests
 
         static UIMgr UI => MonoBehaviour_Singleton<UIMgr>.Instance;
 
+        static string[] Labels(Form form, string name) =>
+            form.root.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
+
         void Until(Func<bool> done, string failure, int seconds = 15) => m_Territory.RunUntil(() => { lock (Server.State) return done(); }, seconds, failure);
 
         /// <summary>
@@ -29,8 +32,8 @@ namespace Game.Tests
         /// show (a ranked rival), the fight refused without a team shows the code's message, the
         /// team is set from the generals the avatar holds, the fight the stand-in resolved plays
         /// its turns in the battle window under the player loop, the result window shows the
-        /// winner, a reward card taken adds its item to the avatar's inventory, and the history
-        /// lists the fight.
+        /// winner and the rank it gave, a reward card taken adds its item to the avatar's
+        /// inventory, the history lists the fight and the ranking's rewards show each grade.
         /// </summary>
         [Fact]
         public void ColosseumFightFromTheArenaCellToTheRewardAndHistory()
@@ -91,6 +94,9 @@ namespace Game.Tests
                 bool won = colosseum.GetBattleResultInfo().winSide == (short)StoryModeBattleDlg.eTeam.ASIDE;
                 Assert.Equal(won ? "I_FightSuccess" : "I_FightFail", result.GetControl<UISprite>("DT_Result").spriteName);
                 Assert.Equal(1, colosseum.GetBattleCnt());
+                // Unranked when the window opened (the team set since), so the rank shows without a change.
+                Assert.Equal(0, colosseum.GetBeforeRanking());
+                Assert.Equal("Colosseum rank " + colosseum.GetRanking(), result.GetControl<UILabel>("La_MyRank").text);
                 lock (Server.State)
                     Assert.True(Server.State.ColosseumRanking.IndexOf(hero.CID) < Server.State.ColosseumRanking.IndexOf(rival.CID) == won);
 
@@ -125,13 +131,24 @@ namespace Game.Tests
                     && UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UILabel>().Any(l => l.name == "La_EnemyName" && l.text == "Rival"), 15, "the history does not list the fight");
                 UISprite mark = UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UISprite>().First(s => s.name == "DrawTexture_Result");
                 Assert.Equal(won ? "Win_I_WinIcon" : "Win_I_LoseIcon", mark.spriteName);
-                m_Territory.Click("BT_Close");
+                UI.Close(G_ID.COLOSSEUM_HISTORY_DLG);
+
+                // The rank grades' rewards beside the player's rank: each band as its type shows it.
+                m_Territory.Click("BT_RankingReward");
+                m_Territory.RunUntil(() => UI.Get<Colosseum_RankingReward_DLG>(G_ID.COLOSSEUM_RANKING_REWARD_DLG) != null, 15, "the ranking's rewards never opened");
+                Colosseum_RankingReward_DLG rewards = UI.Get<Colosseum_RankingReward_DLG>(G_ID.COLOSSEUM_RANKING_REWARD_DLG);
+                m_Territory.RunFor(0.5f);
+                Assert.Equal("Rank " + colosseum.GetRanking(), rewards.GetControl<UILabel>("La_MyRank1").text);
+                Assert.Equal(new[] { "1", "2~10", "~top 50%", "11 and below" }, Labels(rewards, "La_Rank"));
+                Assert.Equal(new[] { "Gold x1,000", "Gold x500", "Gold x300", "Gold x100" }, Labels(rewards, "La_RewardInfo_0"));
+                Assert.Equal(new[] { "Rice x300", "Rice x200", "Rice x100", "" }, Labels(rewards, "La_RewardInfo_1"));
+                UI.Close(G_ID.COLOSSEUM_RANKING_REWARD_DLG);
                 m_Territory.Click("BT_Close");
                 Assert.False(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
             }
             finally
             {
-                foreach (G_ID id in new[] { G_ID.COLOSSEUM_HISTORY_DLG, G_ID.DLG_StoryMode_Battle_Result, G_ID.DLG_StoryMode_Battle, G_ID.COLOSSEUM_GENERAL_SELECT_DLG, G_ID.COLOSSEUM_MAIN_DLG })
+                foreach (G_ID id in new[] { G_ID.COLOSSEUM_RANKING_REWARD_DLG, G_ID.COLOSSEUM_HISTORY_DLG, G_ID.DLG_StoryMode_Battle_Result, G_ID.DLG_StoryMode_Battle, G_ID.COLOSSEUM_GENERAL_SELECT_DLG, G_ID.COLOSSEUM_MAIN_DLG })
                     UI.Close(id);
                 m_Territory.RunFor(0.5f);
                 // The ranking as it was, for the other tests' fights.
