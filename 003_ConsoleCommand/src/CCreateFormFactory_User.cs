@@ -126,6 +126,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.ENTHRONE_REWARD_DLG, "DLG_Enthrone_Reward" },
 		{ G_ID.EQUIP_SIMPLE_DLG, "DLG_Equipsimple" },
 		{ G_ID.EVENTRANKING_DLG, "DLG_EventRanking" },
+		{ G_ID.EVENT_DLG, "Event_Dlg" },
 		{ G_ID.EV_ITEM, "DLG_EventItem" },
 		{ G_ID.EV_ITEM_NOTIFY, "DLG_EventItemNotify" },
 		{ G_ID.FACE_BOOK_RANKING, "NewGuild_Hideout_Dlg" },

@@ -70,7 +70,7 @@ public static class Common_Main_Menu
     //----------------------------------------------------------------
     public static void Menu_Click(int a_nIndex)
     {
-        // Indices with no mapping, including TERRITORY_EXIT, NOTICE and PLUNDER, yield G_ID.NONE,
+        // Indices with no mapping, including TERRITORY_EXIT and PLUNDER, yield G_ID.NONE,
         // which is still passed to ShowForm.
         G_ID id = Get_GID(a_nIndex);
         NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(id);
@@ -123,6 +123,11 @@ public static class Common_Main_Menu
                 {
                     id = G_ID.SYSTEM_MAIN_DLG;
                 }
+                break;
+
+            // NOTICE shows the game's notices: the events running and announced.
+            case E_INDEX.NOTICE:
+                id = G_ID.EVENT_DLG;
                 break;
 
             #region RECRUIT
