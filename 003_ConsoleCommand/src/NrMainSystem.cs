@@ -204,6 +204,7 @@ public class NrMainSystem : NrTSingleton<NrMainSystem>
 
         NrTSingleton<ThiefManager>.Instance.Update();
 		NrTSingleton<SeasonManager>.Instance.Update();
+		NrTSingleton<NrEventInfoManager>.Instance.Update();
         Teldetec.Framework.Stage.StageSystem.Update();
 	}
 	

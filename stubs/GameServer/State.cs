@@ -574,6 +574,11 @@ namespace GameServer
         public int DailyRounds { get; set; }
         /// <summary>The avatar's friends (CIDs); a request to be one is a mail of FRIEND_REQUEST_MAIL from who asked.</summary>
         public List<long> Friends { get; set; } = new List<long>();
+        /// <summary>The opening gift taken; the growth plan's pass bought (GrowthOpen) and the steps taken of the growth events (their IDX).</summary>
+        public bool OpenEventTaken { get; set; }
+        public bool GrowthOpen { get; set; }
+        public List<int> GrowthSteps { get; set; } = new List<int>();
+        public List<int> Growth2Steps { get; set; } = new List<int>();
     }
 
     /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>

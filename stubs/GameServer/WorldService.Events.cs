@@ -136,10 +136,8 @@ namespace GameServer
         /// <summary>What the avatar has of the events, sent when it enters.</summary>
         void SendEvents(GameLink link, Avatar avatar)
         {
-            List<EVENT_DATA> running = Events();
-            dynamic list = Packets.New("GS_GAME_EVENT_ADD_NFY");
-            list.i16EventNum = (short)running.Count;
-            link.Send(ePACKET_ID.GS_GAME_EVENT_ADD_NFY, list, running.Cast<object>().ToArray());
+            SendEventList(link, avatar);
+            SendEventRewards(link, avatar);
 
             AvatarEvents events = avatar.Events;
             NewDailyRound(events);
@@ -165,6 +163,15 @@ namespace GameServer
             link.Send(ePACKET_ID.GS_FRIEND_LIST_NFY, new GS_FRIEND_LIST_NFY { byFriendInfoCount = (byte)friends.Count }, friends.Select(f => (object)FriendInfo(f)).ToArray());
 
             link.Send(ePACKET_ID.GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY, new GS_CHAR_CHRISTMAS_DAILY_REWARD_INFO_NFY { i32Result = EVENT_FAIL, lastCheckIndex = -1 });
+        }
+
+        /// <summary>The events the avatar takes part in: those of the schedule, but the opening gift once it is taken.</summary>
+        void SendEventList(GameLink link, Avatar avatar)
+        {
+            List<EVENT_DATA> running = Events().Where(e => !(avatar.Events.OpenEventTaken && TKString.NEWString(e.event_Code) == OPEN_EVENT)).ToList();
+            dynamic list = Packets.New("GS_GAME_EVENT_ADD_NFY");
+            list.i16EventNum = (short)running.Count;
+            link.Send(ePACKET_ID.GS_GAME_EVENT_ADD_NFY, list, running.Cast<object>().ToArray());
         }
 
         /// <summary>A friend as the friend notices send it: its level, and since when it is away (its last entering).</summary>

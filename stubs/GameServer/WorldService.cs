@@ -71,6 +71,7 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnEvents();
+            OnEventRewards();
             OnStore();
             OnTrade();
             OnExchange();

@@ -139,5 +139,61 @@ namespace Game.Tests
             Ui.Close(G_ID.SYSTEM_MAIN_DLG);
             m_Territory.RunFor(0.5f);
         }
+
+        void ClickNth(string name, int nth) => m_Territory.RunUntil(() => PlayerInput.Click(name, nth), 15, "no " + name + " " + nth);
+
+        /// <summary>
+        /// The main menu's Events row opens the event window with the stand-in's events; the
+        /// opening gift's button opens its box, whose OK takes the gift once: its items given, the
+        /// event gone from the list, a second take refused. The growth plan's steps stay locked
+        /// while its pass is not bought (a take sent anyway is refused); the second growth event's
+        /// first step (castle level 1) is taken once.
+        /// </summary>
+        [Fact]
+        public void TheEventWindowListsTheEventsAndTheirRewardsAreTakenOnce()
+        {
+            int gold;
+            lock (Server.State) gold = Hero.Items.Where(i => i.Unique == 700001L).Sum(i => i.Count);
+            ClickNth("BT_Menu", 11);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
+            m_Territory.RunFor(0.5f);
+            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
+
+            ClickNth("BT_Detail", 1);
+            m_Territory.Click("BT_OK");
+            m_Territory.RunUntil(() => Logs("Hero1 took the opening gift") == 1, 15, "the gift was not taken");
+            m_Territory.RunUntil(() => NrTSingleton<EventManager>.Instance.GetEventData("open_event") == null, 15, "the gift stayed in the list");
+            lock (Server.State)
+            {
+                Assert.True(Hero.Events.OpenEventTaken);
+                Assert.Equal(gold + 500, Hero.Items.Where(i => i.Unique == 700001L).Sum(i => i.Count));
+            }
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_OPENEVENT_ITEM_ADD_REQ, new GS_OPENEVENT_ITEM_ADD_REQ());
+            m_Territory.RunUntil(() => Logs("Hero1's opening gift refused (taken)") == 1, 15, "the second take was not refused");
+
+            m_Territory.RunFor(0.5f);
+            ClickNth("BT_Detail", 1);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.GROWTHEVENT_DLG), 15, "the growth plan did not open");
+            Assert.False(NrTSingleton<GrowthEventManager>.Instance.IsOpen());
+            ClickNth("BT_Reward", 1);
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GROWTHEVENT_ITEM_ADD_REQ, new GS_GROWTHEVENT_ITEM_ADD_REQ { IDX = 1 });
+            m_Territory.RunUntil(() => Logs("Hero1's growth plan step 1 refused (the plan is not bought)") == 1, 15, "the locked step was not refused");
+            Ui.Close(G_ID.GROWTHEVENT_DLG);
+
+            m_Territory.RunFor(0.5f);
+            ClickNth("BT_Detail", 2);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.GROWTHEVENT2_DLG), 15, "the second growth event did not open");
+            m_Territory.RunFor(0.5f);
+            ClickNth("BT_Reward", 1);
+            m_Territory.RunUntil(() => NrTSingleton<GrowthEvent2Manager>.Instance.IsCheckEnd(1), 15, "the step was not taken");
+            Assert.Equal(1, Logs("Hero1 took growth event 2 step 1"));
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GROWTHEVENT2_ITEM_ADD_REQ, new GS_GROWTHEVENT2_ITEM_ADD_REQ { IDX = 1 });
+            m_Territory.RunUntil(() => Logs("Hero1's growth event 2 step 1 refused (taken)") == 1, 15, "the second take was not refused");
+            lock (Server.State) Assert.Equal(new[] { 1 }, Hero.Events.Growth2Steps);
+
+            Ui.Close(G_ID.GROWTHEVENT2_DLG);
+            Ui.Close(G_ID.EVENT_DLG);
+            m_Territory.RunFor(0.5f);
+        }
     }
 }

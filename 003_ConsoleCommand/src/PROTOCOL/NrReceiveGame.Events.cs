@@ -160,5 +160,40 @@ namespace PROTOCOL
 				community.Set_FriendList();
 			}
 		}
+
+		/// <summary>
+		/// The opening gift: when its box opens (the seconds left, kept as the local time it opens)
+		/// and its items; an open gift window shows it again.
+		/// </summary>
+		public static void GS_OPENEVENT_INFO_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_OPENEVENT_INFO_NFY packet = kDeserializePacket.GetPacket<GS_OPENEVENT_INFO_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			NrTSingleton<OpenEventManager>.Instance.SetData(Plugin_Common.LossSecond_To_Ticks(packet.i64LeftSecond), packet.i64ItemUnique, packet.i32ItemNum);
+		}
+
+		/// <summary>
+		/// The second growth event's steps taken; its window, when shown, draws them again.
+		/// </summary>
+		public static void GS_GROWTHEVENT2_DATA_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_GROWTHEVENT2_DATA_NFY packet = kDeserializePacket.GetPacket<GS_GROWTHEVENT2_DATA_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			NrTSingleton<GrowthEvent2Manager>.Instance.SetData(packet.checkEndIDX, packet.checkEndIDXCount);
+			if (UIMgr.Instance.IsVisible(G_ID.GROWTHEVENT2_DLG))
+			{
+				GrowthEvent2_Dlg dlg = UIMgr.Instance.Get<GrowthEvent2_Dlg>(G_ID.GROWTHEVENT2_DLG, string.Empty);
+				if (dlg != null)
+				{
+					dlg.SetData();
+				}
+			}
+		}
 	}
 }
