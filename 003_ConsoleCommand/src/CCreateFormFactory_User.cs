@@ -103,6 +103,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.DLG_PLUNDERBROADCAST_DUEL, "DLG_PlunderBroadcast_Duel" },
 		{ G_ID.DLG_PROTECTMESSAGE, "DLG_ProtectMessage" },
 		{ G_ID.DLG_PassInput, "InputPassDlg" },
+		{ G_ID.DLG_RANKING, "DLG_Ranking" },
 		{ G_ID.DLG_RECAST_LIST, "DLG_Recast_List" },
 		{ G_ID.DLG_SEARCHINGENEMY, "DLG_SearchingEnemy" },
 		{ G_ID.DLG_SECONDPASS_CONFIRM, "DLG_SencondPass_Confirm" },

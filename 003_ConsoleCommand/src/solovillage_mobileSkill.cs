@@ -130,6 +130,11 @@ public static class Common_Main_Menu
                 id = G_ID.EVENT_DLG;
                 break;
 
+            // PROGRESS shows how the rulers stand: the rankings.
+            case E_INDEX.PROGRESS:
+                id = G_ID.DLG_RANKING;
+                break;
+
             #region RECRUIT
             case E_INDEX.RECRUIT:        //--------------------------------------------------------
                 id = G_ID.PUB_DLG;

@@ -72,6 +72,7 @@ namespace GameServer
             OnWorld();
             OnEvents();
             OnEventRewards();
+            OnRankings();
             OnStore();
             OnTrade();
             OnExchange();

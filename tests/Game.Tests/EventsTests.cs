@@ -195,5 +195,44 @@ namespace Game.Tests
             Ui.Close(G_ID.EVENT_DLG);
             m_Territory.RunFor(0.5f);
         }
+
+        /// <summary>
+        /// The main menu's Rankings row opens the rankings; a ruler's ranking lists the stand-in's
+        /// avatars from its state (a ruler of a higher level first) and shows the player's own
+        /// rank; a ranking the stand-in keeps no figures for lists no one: not ranked.
+        /// </summary>
+        [Fact]
+        public void TheRankingsListTheStandInsAvatars()
+        {
+            lock (Server.State)
+            {
+                Account account = Server.State.AddAccount("events-tests-ranker", string.Empty, 0, Server.Config.FirstWorldID);
+                account.Avatars.Add(new Avatar { CID = Server.State.NextCID++, Name = "Ranker", Slot = 1, Level = 9 });
+            }
+            ClickNth("BT_Menu", 12);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.DLG_RANKING), 15, "the rankings did not open");
+            DLG_Ranking ranking = Ui.Get<DLG_Ranking>(G_ID.DLG_RANKING, string.Empty);
+
+            m_Territory.Click("Toggle6_Player_Lv_Rank");
+            m_Territory.RunUntil(() => ranking.GetControl<UILabel>("Label_MyRank02").text.StartsWith("Rank"), 15, "no rank shown");
+            Assert.Equal(1, Logs("Hero1 asked the ranking RT_LEVEL_PLAYER"));
+            BindScrollView levels = ranking.GetControl<BindScrollView>("NLB6_Player_Lv_Rank");
+            DLG_Ranking.RankData[] rows = levels.loopManager.itemDatas.Cast<DLG_Ranking.RankCellData>().Select(c => c.rankData).ToArray();
+            Assert.Equal("Ranker", rows[0].nick);
+            Assert.Equal(9, rows[0].charLv);
+            int mine = Array.FindIndex(rows, r => r.nick == "Hero1") + 1;
+            Assert.True(mine > 1);
+            Assert.Equal("Rank " + mine, ranking.GetControl<UILabel>("Label_MyRank02").text);
+
+            // The send lock of the window's tabs lasts three seconds.
+            m_Territory.RunFor(3.5f);
+            m_Territory.Click("Toggle3_Player_Power_Rank");
+            m_Territory.RunUntil(() => Logs("Hero1 asked the ranking RT_POWER_PLAYER: 0 rows, not ranked") == 1, 15, "the power ranking was not asked");
+            m_Territory.RunUntil(() => ranking.GetControl<UILabel>("Label_MyRank02").text == "Not ranked", 15, "still ranked");
+            Assert.Empty(ranking.GetControl<BindScrollView>("NLB3_Player_Power_Rank").loopManager.itemDatas);
+
+            Ui.Close(G_ID.DLG_RANKING);
+            m_Territory.RunFor(0.5f);
+        }
     }
 }

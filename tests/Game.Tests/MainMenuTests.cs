@@ -27,7 +27,7 @@ namespace Game.Tests
             Main_Menu_Dlg menu = Assert.IsType<Main_Menu_Dlg>(forms.GetForm(G_ID.MAIN_MENU_DLG));
             Assert.True(menu.Visible);
             NewListBox list = menu.Get_MainList();
-            string[] names = { "Quests", "Generals", "Inventory", "Map", "Mail", "Community", "System", "Recruit", "Learn", "Guild", "Events" };
+            string[] names = { "Quests", "Generals", "Inventory", "Map", "Mail", "Community", "System", "Recruit", "Learn", "Guild", "Events", "Rankings" };
             Assert.Equal(names.Length, list.Count);
             for (int i = 0; i < names.Length; i++)
                 Assert.Equal(names[i], ((Label)((UIListItemContainer)list.GetItem(i)).GetElement(0)).Text);

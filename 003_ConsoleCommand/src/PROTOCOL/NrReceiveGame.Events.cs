@@ -195,5 +195,56 @@ namespace PROTOCOL
 				}
 			}
 		}
+
+		static readonly System.Collections.Generic.List<DLG_Ranking.RankData> s_kRankPages = new System.Collections.Generic.List<DLG_Ranking.RankData>();
+
+		/// <summary>
+		/// A page of a ranking (rankType, cnt rows of that ranking's record); on the last page the
+		/// ranking window lists the rows and shows the player's own rank (its row, or none: not
+		/// ranked, or for a guild ranking, no guild).
+		/// </summary>
+		public static void GS_RANKING_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_RANKING_GET_ACK packet = kDeserializePacket.GetPacket<GS_RANKING_GET_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			eRankingType type = (eRankingType)packet.rankType;
+			for (int i = 0; i < packet.cnt && kDeserializePacket.RemainSize > 0; i++)
+			{
+				switch (type)
+				{
+					case eRankingType.RT_POWER_GUILD: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_GUILD_MILITARY>())); break;
+					case eRankingType.RT_KILL_GUILD: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_GUILD_KILLPOINT>())); break;
+					case eRankingType.RT_POWER_PLAYER: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_USER_MILITARY>())); break;
+					case eRankingType.RT_KILL_PLAYER: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_USER_KILLPOINT>())); break;
+					case eRankingType.RT_CASTLE_PLAYER: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_USER_CASTLE_LV>())); break;
+					case eRankingType.RT_LEVEL_PLAYER: s_kRankPages.Add(new DLG_Ranking.RankData(kDeserializePacket.GetPacket<RANK_USER_CHAR_LV>())); break;
+				}
+			}
+			if (packet.isEnd == 0)
+			{
+				return;
+			}
+			DLG_Ranking dlg = UIMgr.Instance.Get<DLG_Ranking>(G_ID.DLG_RANKING, string.Empty);
+			if (dlg != null)
+			{
+				NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+				bool guild = type == eRankingType.RT_POWER_GUILD || type == eRankingType.RT_KILL_GUILD;
+				DLG_Ranking.RankData mine = guild ? new DLG_Ranking.RankData(new RANK_GUILD_MILITARY()) : new DLG_Ranking.RankData(new RANK_USER_CHAR_LV());
+				foreach (DLG_Ranking.RankData data in s_kRankPages)
+				{
+					dlg.AddNlbList(data);
+					if (guild ? (data.guildID > 0 && data.guildID == NrTSingleton<NewGuildManager>.Instance.GetGuildID()) : data.charID == myCharInfo.m_CID)
+					{
+						mine = data;
+					}
+				}
+				dlg.SetNlbList();
+				dlg.SetMyRank(mine);
+			}
+			s_kRankPages.Clear();
+		}
 	}
 }
