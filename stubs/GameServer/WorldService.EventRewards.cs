@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the events' own rewards. The opening gift (open_event): its box
-// opens OPEN_EVENT_REWARD_TIME hours (event/event_constant) after the events start; its items are the
-// event's rows of event/event_reward (event code, item, count); taken once, the event is no more the
-// avatar's. The growth plan (growth_event, event/growth_plan): a step is taken once, when the plan's
+// opens OPEN_EVENT_REWARD_TIME hours (event/event_constant) after the events start; its items are those
+// of the mail kind of the event's event/event_reward row (mail/mail_detail); taken once, the event is no
+// more the avatar's. The growth plan (growth_event, event/growth_plan): a step is taken once, when the plan's
 // pass is bought (the cash store's, which stays unpaid here) and the ruler's level reaches the step's.
 // The second growth event (growth_event2, event/growth_plan_2): a step is taken once, when the
 // building on the territory's first cell reaches the step's level; its four items are given. What is
@@ -120,9 +120,16 @@ namespace GameServer
             return Math.Max(0L, m_EventsStart + long.Parse(hours ?? "0") * 3600L - Now());
         }
 
-        /// <summary>The opening gift's items: the open_event rows of event/event_reward (event code, item, count).</summary>
-        List<KeyValuePair<long, int>> OpenEventItems() => Table("event/event_reward", row => row)
-            .Where(row => row.GetColumn(0) == OPEN_EVENT)
-            .Select(row => new KeyValuePair<long, int>(long.Parse(row.GetColumn(1)), int.Parse(row.GetColumn(2)))).ToList();
+        /// <summary>
+        /// The opening gift's items: the mail kind of the open event's reward row in event/event_reward
+        /// (its event index the schedule's open_event row), its items in mail/mail_detail.
+        /// </summary>
+        List<KeyValuePair<long, int>> OpenEventItems()
+        {
+            int idx = Table("event/event_schedule_info", row => { EventScheduleInfo e = new EventScheduleInfo(); e.SetData(row); return e; }).FirstOrDefault(e => e.EventCode == OPEN_EVENT)?.IDX ?? -1;
+            HashSet<int> kinds = new HashSet<int>(Table("event/event_reward", row => { DataEventReward r = new DataEventReward(); r.SetData(row); return r; }).Where(r => r.eventIdx == idx).Select(r => r.mailKind));
+            return Table("mail/mail_detail", row => { NrDataMailDetail m = new NrDataMailDetail(); m.SetData(row); return m; }).Where(m => kinds.Contains(m.kind))
+                .SelectMany(m => Enumerable.Range(0, m.itemKind.Length).Where(i => m.itemKind[i] != 0 && m.itemNum[i] > 0).Select(i => new KeyValuePair<long, int>(m.itemKind[i], m.itemNum[i]))).ToList();
+        }
     }
 }
