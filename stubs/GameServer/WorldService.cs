@@ -74,6 +74,8 @@ namespace GameServer
             OnStory();
             OnExpedition();
             OnEvents();
+            OnEventRewards();
+            OnRankings();
             OnStore();
             OnTrade();
             OnExchange();
