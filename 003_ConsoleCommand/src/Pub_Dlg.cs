@@ -366,7 +366,7 @@ public class Pub_Dlg : Form, IUpdateable
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("6"),
             "dragonball",
-            Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(780106L))
+            Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(700072L))
         });
         this.m_LB_DragonJadeRemain.text = empty;
     }

@@ -28,12 +28,11 @@ namespace GameServer
 {
     public sealed partial class WorldService
     {
-        // The items the paths spend: Pub_Dlg's dragon jade, General_Evolution_Dlg's silver and its
-        // kingdoms' awakening stones.
-        const long JADE_UNIQUE = 780106;
+        // The items the paths spend: the dragon jade (Plugin_Item's INVEN_DRAGONBALL, what Pub_Dlg,
+        // the store and DLG_Pickup_Gacha count), General_Evolution_Dlg's silver and its kingdoms'
+        // awakening stones.
+        const long JADE_UNIQUE = 700072;
         const long SILVER_UNIQUE = 600041;
-        // What DLG_Pickup_Gacha counts its cards' cost in.
-        const long PICKUP_COST_UNIQUE = 700072;
         static readonly Dictionary<eCOUNTRY, long> StoneUnique = new Dictionary<eCOUNTRY, long>
         {
             { eCOUNTRY.eCOUNTRY_WEI, 700904 }, { eCOUNTRY.eCOUNTRY_SHU, 700905 }, { eCOUNTRY.eCOUNTRY_WU, 700906 }, { eCOUNTRY.OTHER, 700907 },
@@ -499,11 +498,11 @@ namespace GameServer
                 int cost = picked.Count * CommonConstant("PICKUP_GACHA_DRAGON_COST");
                 if (picked.Count == 0 || picked.Count != count || picked.Any(c => c == null))
                     Log("pick-up gacha of slots {0}: not all face down in the pool: refused", string.Join(",", req.i32ArrSlotIdx.Take(Math.Max(0, count))));
-                else if (ItemNum(s.Avatar, PICKUP_COST_UNIQUE) < cost)
+                else if (ItemNum(s.Avatar, JADE_UNIQUE) < cost)
                     ack.i32Result = GEN_SHORT;
                 else
                 {
-                    AddItem(s.Avatar, PICKUP_COST_UNIQUE, -cost);
+                    AddItem(s.Avatar, JADE_UNIQUE, -cost);
                     foreach (PickupCard card in picked)
                     {
                         card.Drawn = true;

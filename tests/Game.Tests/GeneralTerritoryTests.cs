@@ -42,9 +42,9 @@ namespace Game.Tests
             Avatar hero;
             lock (m_Territory.Server.State)
                 hero = m_Territory.Server.State.FindAvatar("Hero1");
-            // A new avatar has no dragon jade; the stand-in keeps what it is given.
+            // More dragon jade than a new avatar has; the stand-in keeps what it is given.
             lock (m_Territory.Server.State)
-                hero.Items.Add(new GameServer.Item { ID = m_Territory.Server.State.NextItemID++, Unique = 780106, Count = 100, Level = 1, PosType = Plugin_Item.GetPosType(780106), Pos = 90 });
+                hero.Items.Add(new GameServer.Item { ID = m_Territory.Server.State.NextItemID++, Unique = 700072, Count = 100, Level = 1, PosType = Plugin_Item.GetPosType(700072), Pos = 90 });
 
             ClickMenuRow("Recruit");
             m_Territory.RunUntil(() => ui.Get<Pub_Dlg>(G_ID.PUB_DLG) != null && NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemListCount() > 0, 10, "no pub offer");

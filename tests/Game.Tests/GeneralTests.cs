@@ -14,7 +14,7 @@ namespace Game.Tests
     [Collection("Game")]
     public class GeneralTests
     {
-        const long JADE = 780106;
+        const long JADE = 700072;
 
         /// <summary>
         /// The UI manager as the first scene holds it (its root and the territory camera), and the
@@ -152,6 +152,7 @@ namespace Game.Tests
                         generals = hero.Generals.Count;
                     }
                     Assert.True(jade >= offer.Price);
+                    Assert.Contains(Plugin_Common.Decimal_Number_Format(jade), pub.GetControl<UILabel>("LB_DragonJadeRemain").text);
                     Click("BT_Purchase");
                     Click("BT_OK");
                     Run(() => { lock (server.State) return hero.Pub.Offers[0].Bought; }, 10);
