@@ -4,7 +4,8 @@
 // first two parameters), a box opened (item_box_detail's rows: all of them, the one picked or one
 // at random, by the box's type), equipment moved onto a general and back, sold (item_sell's price
 // in gold), deleted, upgraded with other equipment (item_exp's experience, item_rank's silver) and
-// merged into a rank higher (item_merge_cost's silver). Each answer carries its result and then the
+// merged into a rank higher (item_merge_cost's silver), pieces merged all at once into the items
+// they make (item_piece). Each answer carries its result and then the
 // items it changed, a place left empty as a record of count 0. The player's own general (the avatar,
 // general 0) is sent on entering before the items, which are its.
 using System;
@@ -178,6 +179,29 @@ namespace GameServer
                 }
                 link.Send(ePACKET_ID.GS_ITEM_MERGE_ACK, new GS_ITEM_MERGE_ACK { m_nResult = ok ? ITEM_OK : ITEM_FAIL, m_NewItem = ok ? ItemInfo(target) : new Plugin_Item.GameItem() },
                     Changes(avatar, before));
+            });
+
+            // Every piece stack makes as many of its table's complete item as its count holds the
+            // pieces each needs (item_piece), which are used; what is over stays.
+            OnEmpty(ePACKET_ID.GS_ITEM_PIECE_USE_ALL_REQ, (link, s) =>
+            {
+                Avatar avatar = s.Avatar ?? throw new UnansweredException("no avatar entered");
+                List<Item> before = Snapshot(avatar);
+                int made = 0;
+                foreach (Item piece in avatar.Items.Where(i => i.GeneralID == 0 && i.PosType == (byte)Plugin_Item.E_ITEM_POSTYPE.INVEN_PIECE).ToList())
+                {
+                    Item_Total_Info info = ItemTable(piece.Unique);
+                    int count = info == null || info.m_Need_ItemNum <= 0 || ItemTable(info.m_Complete_Unique) == null ? 0 : piece.Count / info.m_Need_ItemNum;
+                    if (count <= 0)
+                        continue;
+                    Take(avatar, piece, count * info.m_Need_ItemNum);
+                    AddItem(avatar, info.m_Complete_Unique, count);
+                    made += count;
+                    Log("{0} merged {1} pieces {2} into {3} of item {4}", avatar.Name, count * info.m_Need_ItemNum, piece.Unique, count, info.m_Complete_Unique);
+                }
+                if (made > 0)
+                    State.Save();
+                link.Send(ePACKET_ID.GS_ITEM_PIECE_USE_ALL_ACK, new GS_ITEM_PIECE_USE_ALL_ACK { m_nResult = made > 0 ? ITEM_OK : ITEM_FAIL }, Changes(avatar, before));
             });
 
             // The inventory window asks, as it opens, for the items whose time is up to be taken

@@ -30,7 +30,7 @@ namespace Game.Tests
                 new NrTable_Item_Supplies(CDefinePath.s_strItemSuppliesURL), new NrTable_Item_Box(CDefinePath.s_strItemBoxURL),
                 new NrTable_BoxItem(CDefinePath.BOXITEM_DETAIL_URL), new NrTable_Item_Exp(CDefinePath.s_strItemExpURL),
                 new NrTable_Item_Rank(CDefinePath.s_strItemRankURL), new NrTable_Item_Merge_Cost(CDefinePath.s_steItemMergeCostURL),
-                new NrTable_Item_Sell(CDefinePath.s_strItemSellURL),
+                new NrTable_Item_Sell(CDefinePath.s_strItemSellURL), new NrTable_Item_Piece(CDefinePath.s_strItemPieceURL),
             })
                 Assert.True(StageHelper.TableInspector.LoadTable(table), table.GetType().Name);
             NrTSingleton<FormsManager>.Instance.SetCreateFactory(new CCreateFormFactory_User());
@@ -165,7 +165,7 @@ namespace Game.Tests
                 }
                 finally
                 {
-                    foreach (G_ID id in new[] { G_ID.ITEM_MERGE_DLG, G_ID.ITEMLIST_DLG, G_ID.ITEM_UPGRADE_DLG, G_ID.ITEM_UPGRADE_RESULT_DLG, G_ID.INVENTORY_TOOLTIP_DLG, G_ID.INVENTORY_DLG })
+                    foreach (G_ID id in new[] { G_ID.ITEM_MERGE_DLG, G_ID.ITEMLIST_DLG, G_ID.ITEM_UPGRADE_DLG, G_ID.ITEM_UPGRADE_RESULT_DLG, G_ID.DLG_AutoPieceMerge_Result, G_ID.INVENTORY_TOOLTIP_DLG, G_ID.INVENTORY_DLG })
                         ui.Get(id)?.Close();
                     foreach (G_ID id in new[] { G_ID.ITEM_SELECT_DLG, G_ID.ITEM_SELL_DLG, G_ID.USE_BOXITEM_DLG, G_ID.eWINDOW_COM_GENERAL_LIST })
                         NrTSingleton<FormsManager>.Instance.CloseForm(id);
@@ -340,6 +340,35 @@ namespace Game.Tests
                 PlayerLoopHost.RunFrames(20, 0.05f);
                 Assert.True(Shown("La_ItemName", "Bronze Spear"));
                 Assert.Equal(2, Common_Item.GetItem((byte)Plugin_Item.E_ITEM_POSTYPE.INVENTORY, spear.ID).m_shRank);
+            });
+        }
+
+        /// <summary>
+        /// The pieces tab's merge-all lists the swords the avatar's twelve sword pieces make (two,
+        /// of five each); its OK merges them: ten pieces spent, two swords in the equipment bag,
+        /// the window closed, and so at the next login.
+        /// </summary>
+        [Fact]
+        public void PiecesAreMergedAllAtOnceIntoTheItemsTheyMake()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                int swords = Held(1001L);
+                Assert.Equal(12, Held(1100001L));
+                Do(OpenInventory(ui, 2), "BT_AutoMerge");
+                DLG_AutoPieceMerge_Result merge = ui.Get<DLG_AutoPieceMerge_Result>(G_ID.DLG_AutoPieceMerge_Result);
+                LoopBaseItem row = merge.GetControl<BindScrollView>("NLB_MergeResult").GetItem(0);
+                Assert.Equal("Iron Sword Piece", row.Get<UILabel>("La_PieceName").text);
+                Assert.Equal("10", row.Get<UILabel>("La_PieceNum").text);
+                Assert.Equal("2", row.Get<UILabel>("La_ItemNum").text);
+                Do(merge, "BT_OK");
+                Assert.Null(ui.Get<DLG_AutoPieceMerge_Result>(G_ID.DLG_AutoPieceMerge_Result));
+                Assert.Equal(2, Held(1100001L));
+                Assert.Equal(swords + 2, Held(1001L));
+
+                Enter(server, avatar);
+                Assert.Equal(2, Held(1100001L));
+                Assert.Equal(swords + 2, Held(1001L));
             });
         }
     }

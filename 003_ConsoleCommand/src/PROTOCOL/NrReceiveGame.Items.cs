@@ -173,5 +173,24 @@ namespace PROTOCOL
 			}
 			InvenRefreshLock.Unlock();
 		}
+
+		/// <summary>
+		/// The pieces merged all at once into the items they make: the merge-all window closes and
+		/// the inventory shows what is left and what was made.
+		/// </summary>
+		public static void GS_ITEM_PIECE_USE_ALL_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ITEM_PIECE_USE_ALL_ACK packet = kDeserializePacket.GetPacket<GS_ITEM_PIECE_USE_ALL_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			SetChangedItems(kDeserializePacket);
+			if (packet.m_nResult == 0)
+			{
+				MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_AutoPieceMerge_Result);
+			}
+			RefreshInventory();
+		}
 	}
 }

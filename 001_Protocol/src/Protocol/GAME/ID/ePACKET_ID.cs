@@ -760,5 +760,7 @@ namespace PROTOCOL.GAME.ID
 		GS_ITEM_LEVELUP_ACK = 79005,
 		GS_ITEM_LEVELMODIFY_ACK = 79006,
 		GS_ITEM_MERGE_ACK = 79007,
+		// the pieces merged all at once: its result and then the items it changed
+		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}
 }
