@@ -802,5 +802,7 @@ namespace PROTOCOL.GAME.ID
 		GS_CHAR_STORYMODE_REWARDALL_ACK = 74006,
 		GS_CHAR_STORYMODE_SWEEP_ACK = 74007,
 		GS_NEW_ACTIONPOWER_UPDATE_NFY = 74008,
+		// the pieces merged all at once: its result and then the items it changed
+		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}
 }
