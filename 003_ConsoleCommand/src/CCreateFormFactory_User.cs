@@ -207,6 +207,7 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.NEWGUILD_BUILDING_MAIN_DLG, "NewGuild_Building_Main_DLG" },
 		{ G_ID.NEWGUILD_HIDEOUT_DLG, "NewGuild_Hideout_Dlg" },
 		{ G_ID.NEWGUILD_MAIN_DLG, "NewGuild_Main_Dlg" },
+		{ G_ID.NEWGUILD_MAIN_MYGUILD_DLG, "NewGuild_Main_MyGuild_Dlg" },
 		{ G_ID.NEWGUILD_SUB_NAME_DLG, "NewGuild_GuildSubName_Dlg" },
 		{ G_ID.NEW_GUILD_HIDEOUT_LIST_DLG, "NewGuild_Hideout_Dlg" },
 		{ G_ID.NEW_MOBILE_DIALOG, "DLG_MobileEvent_mobile" },

@@ -772,7 +772,7 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
         if (NrTSingleton<WarManager>.Instance.GetWarCount() >= WarrCount)
         {
             // 918	출진중인 부대수가 최대 출진 횟수에 도달했습니다.
-            NrTSingleton<Common_ResultCode>.Instance.show_message((eRESULT)ID.ePACKET_ID.GS_ALLYBATTLE_START_FAIL_AT_ATTACKER_NUM_WAR, 0, 0, 0);
+            NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.GS_ALLYBATTLE_START_FAIL_AT_ATTACKER_NUM_WAR, 0, 0, 0);
             return;
         }
 

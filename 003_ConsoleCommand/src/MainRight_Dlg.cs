@@ -18,6 +18,7 @@ public class MainRight_Dlg : Form
     private UILabel[] m_La_Notice = new UILabel[NOTICE_NUM];
     private UISprite[] m_DT_Notice = new UISprite[NOTICE_NUM];
     private UITextButton m_BT_Challenge;
+    private UITextButton m_BT_Alliance;
     private BaseEffect m_RewardEffect;
 
     public override void OnInitComponent()
@@ -30,6 +31,10 @@ public class MainRight_Dlg : Form
             SetNotice(i, 0);
         }
         m_BT_Challenge = GetControl<UITextButton>("BT_Challenge");
+        // The guild button (the one the guild challenges point at), under the guild's badge: the
+        // guild as the main menu's guild row opens it.
+        m_BT_Alliance = GetControl<UITextButton>("BT_Alliance");
+        m_BT_Alliance.Click = (UITextButton obj) => Common_Main_Menu.Menu_Click((int)Common_Main_Menu.E_INDEX.COMMUNITY_NEW);
     }
 
     public override void OnInitData()

@@ -143,7 +143,8 @@ public static class Common_Main_Menu
             #endregion
             case E_INDEX.COMMUNITY_NEW:  //--------------------------------------------------------
                 {
-                    id = G_ID.NEWGUILD_MAIN_DLG;
+                    // A member's row opens the member's guild, one without a guild the guild list.
+                    id = NrTSingleton<NewGuildManager>.Instance.IsExistGuild() ? G_ID.NEWGUILD_MAIN_MYGUILD_DLG : G_ID.NEWGUILD_MAIN_DLG;
                 }
                 break;
         }
