@@ -571,6 +571,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		case 5:
 			cellData.AddMenuBtn(eBuildingMenuType.HallOfBattle, OnClickHallOfBattle, a_nCellpos, tableText.GetTextByInterface("3121"));
 			break;
+		case 6:
+			cellData.AddMenuBtn(eBuildingMenuType.Training, OnTrainingButton, a_nCellpos, tableText.GetTextByInterface("202"));
+			break;
 		case 7:
 			cellData.AddMenuBtn(eBuildingMenuType.GetGold, OnShowGoldGet, a_nCellpos, tableText.GetTextByInterface("1548"));
 			cellData.AddMenuBtn(eBuildingMenuType.DailyEvent, OnShowDailyReward, a_nCellpos, tableText.GetTextByInterface("995"));

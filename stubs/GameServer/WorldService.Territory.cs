@@ -56,6 +56,7 @@ namespace GameServer
                 WatchWorks(link, s);
             };
 
+            OnTraining();
             On<GS_TERRITORY_ADD_BUILDING_REQ>(ePACKET_ID.GS_TERRITORY_ADD_BUILDING_REQ, AddBuilding);
             On<GS_TERRITORY_BUILDING_UPGRADE_REQ>(ePACKET_ID.GS_TERRITORY_BUILDING_UPGRADE_REQ, UpgradeBuilding);
             On<GS_TERRITORY_BUILDING_DELETE_REQ>(ePACKET_ID.GS_TERRITORY_BUILDING_DELETE_REQ, DeleteBuilding);

@@ -186,6 +186,40 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The sword training ground built at once, its menu's Train opens the training window; with
+        /// a general picked to lead it (BT_Gselect), the count the base cap allows (5) trained for
+        /// its rice and wood; after its time the collect button takes the soldiers into the army.
+        /// </summary>
+        [Fact]
+        public void SoldiersTrainedAndTakenIntoTheArmy()
+        {
+            if (At(12) == null)
+            {
+                m_Territory.Click("BT_BDSelect6");
+                m_Territory.Click("BT_Built01");
+                m_Territory.Click("BT_OK");
+                RunUntil(() => At(12) != null && At(12).BuildingStatus == 0, "the training ground was not built");
+            }
+            NrSoldierList soldiers = NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().m_kSoldierList;
+            int held = soldiers.GetSolCount(1);
+            long rice = Common_Item.GetItemNum(RICE);
+            PickMenu("BT_BDSelect6", "Train");
+            RunUntil(() => UI.IsVisible(G_ID.BUILD_TRAINING), "no training window");
+            m_Territory.Click("BT_Gselect");
+            m_Territory.Click("BT_Select");
+            Assert.Equal("5", UI.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING).GetControl<UIInput>("TF_Solnum").value);
+            m_Territory.Click("BT_make");
+            RunUntil(() => At(12).Make_Unique == 1 && At(12).Make_Num == 5, "the training did not start");
+            RunUntil(() => Common_Item.GetItemNum(RICE) == rice - 50, "the training's rice was not taken");
+            Assert.False(UI.IsVisible(G_ID.BUILD_TRAINING));
+
+            RunUntil(() => Plugin_Common.Is_End_Time(At(12).LastCollectTime), "the training did not end", 40);
+            m_Territory.Click("BT_Collection6");
+            RunUntil(() => soldiers.GetSolCount(1) == held + 5, "the soldiers were not taken");
+            Assert.Equal(0, At(12).Make_Unique);
+        }
+
+        /// <summary>
         /// From the staff office's menu (Research) its board, a research's detail and start: the
         /// office is at work on its first level for the level's iron; finished at once for gold
         /// (BT_AccStart and the confirm box), the research has its level.

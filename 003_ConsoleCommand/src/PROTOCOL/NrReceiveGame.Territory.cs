@@ -163,6 +163,30 @@ namespace PROTOCOL
 			}
 		}
 
+		/// <summary> Soldiers in training at a training ground: its kind, count and time to come. </summary>
+		public static void GS_TERRITORY_CONSCRIPTION_START_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TERRITORY_CONSCRIPTION_START_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_CONSCRIPTION_START_ACK>();
+			if (packet == null || !TerritoryResult("GS_TERRITORY_CONSCRIPTION_START_ACK", packet.i32Result, packet.Building.Cellpos))
+			{
+				return;
+			}
+			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
+			RefreshTerritoryCell(packet.Building.Cellpos);
+		}
+
+		/// <summary> The trained soldiers taken (the soldiers come with GS_SOLDIERS_NFY): the training ground is free. </summary>
+		public static void GS_TERRITORY_GET_SOLDIER_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TERRITORY_GET_SOLDIER_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_GET_SOLDIER_ACK>();
+			if (packet == null || !TerritoryResult("GS_TERRITORY_GET_SOLDIER_ACK", packet.i32Result, packet.Building.Cellpos))
+			{
+				return;
+			}
+			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
+			RefreshTerritoryCell(packet.Building.Cellpos);
+		}
+
 		/// <summary> A research started: the staff office's work (its windows follow it each frame). </summary>
 		public static void GS_RESEARCH_WORK_START_ACK(NkDeserializePacket kDeserializePacket)
 		{

@@ -22,5 +22,6 @@ namespace Protocol.Plugin.Define
 		CastleWall = 14,
 		Expedition = 15,
 		Development = 16,
+		Training = 17,
 	}
 }
