@@ -23,5 +23,6 @@ namespace Protocol.Plugin.Define
 		Expedition = 15,
 		Development = 16,
 		StoryMode = 17,
+		Training = 18,
 	}
 }
