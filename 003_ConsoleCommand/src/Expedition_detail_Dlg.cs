@@ -52,7 +52,9 @@ public class Expedition_detail_Dlg : Form
 		SubGeneral_Select_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		if (dlg != null)
 		{
-			dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION, 1);
+			dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION,
+				NrTSingleton<NrTableExpeditionManager>.Instance.GetExpeditionGeneralCount(m_nExpeditionUnique));
+			dlg.SetStoryModeGeneralList((long[])m_lGeneralID.Clone());
 		}
 	}
 

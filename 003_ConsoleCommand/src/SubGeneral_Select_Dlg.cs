@@ -7,8 +7,8 @@ using PROTOCOL.GAME.ID;
 /// <summary>
 /// The general picker: the player's active generals in the order the opener asks for. In the
 /// one-pick modes a tap hands the general to the window (or building) that opened the picker and
-/// closes it; in the hero mode and the colosseum the taps fill the opener's own list, up to the
-/// count it allows, and OK hands the list back. In the sub-general mode the pick is sent to the
+/// closes it; in the hero mode, the colosseum and an expedition the taps fill the opener's own
+/// list, up to the count it allows, and OK hands the list back. In the sub-general mode the pick is sent to the
 /// server as the main general's sub general (the one in the slot is taken out first).
 /// </summary>
 public class SubGeneral_Select_Dlg : Form
@@ -117,7 +117,8 @@ public class SubGeneral_Select_Dlg : Form
 
 	private bool IsMultiPick()
 	{
-		return m_eOpenMode == OpenMode.STORYMODE_SELECT_GENERAL || m_eOpenMode == OpenMode.COLOSSEUM_CHAGNE_GENERAL;
+		return m_eOpenMode == OpenMode.STORYMODE_SELECT_GENERAL || m_eOpenMode == OpenMode.COLOSSEUM_CHAGNE_GENERAL
+			|| m_eOpenMode == OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION;
 	}
 
 	private void SetGeneralItem(LoopBaseItem item, object data)
@@ -205,6 +206,22 @@ public class SubGeneral_Select_Dlg : Form
 				dlg.Update_General_UI();
 			}
 		}
+		else if (m_eOpenMode == OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION)
+		{
+			Expedition_detail_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
+			if (dlg != null)
+			{
+				List<NrGeneral> generals = new List<NrGeneral>();
+				foreach (long generalID in m_SelectList)
+				{
+					if (generalID > 0L)
+					{
+						generals.Add(NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID));
+					}
+				}
+				dlg.SetGeneralList(generals.ToArray());
+			}
+		}
 		base.Close();
 	}
 
@@ -271,15 +288,6 @@ public class SubGeneral_Select_Dlg : Form
 			if (dlg != null)
 			{
 				dlg.SetGeneralComponent(generalID);
-			}
-			break;
-		}
-		case OpenMode.to_DLD_GENERAL_INFO_TY_EXPEDITION:
-		{
-			Expedition_detail_Dlg dlg = uiMgr.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
-			if (dlg != null)
-			{
-				dlg.SetGeneralList(new NrGeneral[] { NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID) });
 			}
 			break;
 		}

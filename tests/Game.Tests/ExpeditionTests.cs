@@ -9,7 +9,7 @@ namespace Game.Tests
     [Collection("Territory")]
     public class ExpeditionTests
     {
-        const long WOOD = 600001L;
+        const long RICE = 600001L;
         readonly TerritoryEntry m_Territory;
 
         public ExpeditionTests(TerritoryEntry territory)
@@ -18,8 +18,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The general office's menu lists the expeditions; the first one's detail takes a general
-        /// from the picker and sends it off; once it is back the office opens the reward window,
+        /// The general office's menu lists the expeditions; the first one's detail takes its three
+        /// generals from the picker and sends them off; once it is back the office opens the reward window,
         /// whose button asks for the reward: the fight plays to its result, a win's items are in
         /// the bag, and the expedition is listed again, not out.
         /// </summary>
@@ -33,16 +33,18 @@ namespace Game.Tests
                 .GetComponentsInChildren<UILabel>().First(l => l.name == "La_ExpeditionName").text);
             m_Territory.Click("BT_Expedition");
             m_Territory.Click("BT_General");
-            m_Territory.Click("BT_Select");
+            for (int i = 1; i <= 3; i++)
+                Assert.True(PlayerInput.Click("BT_Select", i));
+            m_Territory.Click("BT_Ok");
             Expedition_detail_Dlg detail = ui.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG);
-            Assert.NotEqual(string.Empty, detail.GetControl<UILabel>("La_GName1").text);
+            Assert.NotEqual(string.Empty, detail.GetControl<UILabel>("La_GName3").text);
             m_Territory.Click("BT_Start");
             m_Territory.RunUntil(() => expeditions.GetExpeditionData(101).complete_time != 0L, 20, "no expedition sent");
             Assert.True(m_Territory.Logged("sent expedition 101"));
             ui.Close(G_ID.EXPEDITION_MAIN_DLG);
 
             m_Territory.RunUntil(() => expeditions.GetCompleteExpedition() >= 1, 20, "the expedition did not come back");
-            long wood = Common_Item.GetItemNum(WOOD);
+            long rice = Common_Item.GetItemNum(RICE);
             m_Territory.Click("BT_BDSelect17");
             m_Territory.RunUntil(() => ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG) != null, 10, "no reward window");
             m_Territory.Click("BT_ClearView");
@@ -50,9 +52,9 @@ namespace Game.Tests
             ExpeditionReward_Dlg reward = ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG);
             m_Territory.RunUntil(() => reward.GetControl<UILabel>("La_ExpNUM").text == "50", 20, "no result shown");
             if (m_Territory.Logged("took the reward of expedition 101: won"))
-                m_Territory.RunUntil(() => Common_Item.GetItemNum(WOOD) == wood + 300, 10, "the win's items are not in the bag");
+                m_Territory.RunUntil(() => Common_Item.GetItemNum(RICE) == rice + 300, 10, "the win's items are not in the bag");
             else
-                Assert.Equal(wood, Common_Item.GetItemNum(WOOD));
+                Assert.Equal(rice, Common_Item.GetItemNum(RICE));
             Assert.Equal(0L, expeditions.GetExpeditionData(101).complete_time);
             m_Territory.Click("BT_Close");
             m_Territory.RunFor(0.5f);
