@@ -38,6 +38,11 @@ namespace GameServer
         public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The territory's expansion areas (territory_expansion's index) the avatar has opened.</summary>
+        public List<int> OpenAreas { get; set; } = new List<int>();
+        /// <summary>The staff office's researches done, and the one at work (null for none).</summary>
+        public List<Research> Researches { get; set; } = new List<Research>();
+        public Research ResearchWork { get; set; }
         /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
         public int TutorialStep { get; set; }
         /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
@@ -294,6 +299,20 @@ namespace GameServer
         public long AccelStart { get; set; }
         public long AccelEnd { get; set; }
         public int AccelRate { get; set; }
+        /// <summary>The territory's work slot (0-5, the client's TERRITORY_INFO.ai32WorkPos) its work takes; -1 for none.</summary>
+        public int WorkPos { get; set; } = -1;
+    }
+
+    /// <summary>
+    /// A research of the staff office (staffoffice_kind's index) at its level; at work, the level
+    /// it leads to, when it is done (unix seconds) and its general.
+    /// </summary>
+    public class Research
+    {
+        public long Index { get; set; }
+        public int Level { get; set; }
+        public long CompleteTime { get; set; }
+        public long GeneralID { get; set; }
     }
 
     /// <summary>An item of the avatar, as the client's Plugin_Item.GameItem holds it.</summary>
@@ -621,6 +640,11 @@ namespace GameServer
         public int DailyRounds { get; set; }
         /// <summary>The avatar's friends (CIDs); a request to be one is a mail of FRIEND_REQUEST_MAIL from who asked.</summary>
         public List<long> Friends { get; set; } = new List<long>();
+        /// <summary>The opening gift taken; the growth plan's pass bought (GrowthOpen) and the steps taken of the growth events (their IDX).</summary>
+        public bool OpenEventTaken { get; set; }
+        public bool GrowthOpen { get; set; }
+        public List<int> GrowthSteps { get; set; } = new List<int>();
+        public List<int> Growth2Steps { get; set; } = new List<int>();
     }
 
     /// <summary>A coupon: its code, the mail its gift comes in (mail type, text, items) and the avatar that used it (0: none yet).</summary>

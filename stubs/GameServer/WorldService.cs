@@ -66,6 +66,7 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTerritory();
             OnTriggers();
             OnGenerals();
             OnSystem();
@@ -73,6 +74,8 @@ namespace GameServer
             OnStory();
             OnExpedition();
             OnEvents();
+            OnEventRewards();
+            OnRankings();
             OnStore();
             OnTrade();
             OnExchange();
