@@ -25,6 +25,8 @@ namespace Game.Tests
         static string[] Labels(Form form, string name) =>
             form.root.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
 
+        static int Depth(string view) => UnityEngine.Object.FindObjectsOfType<UIPanel>().First(p => p.name == view + "(Clone)").depth;
+
         void Until(Func<bool> done, string failure, int seconds = 15) => m_Territory.RunUntil(() => { lock (Server.State) return done(); }, seconds, failure);
 
         /// <summary>
@@ -79,6 +81,7 @@ namespace Game.Tests
 
                 // The team: five of the generals the avatar holds, picked automatically.
                 m_Territory.Click("BT_GenSetting");
+                Assert.True(Depth("DLG_PVP_GenSetting_mobile") > Depth("DLG_PVP_Main_mobile"), "the team window is under the colosseum");
                 m_Territory.Click("BT_AutoSelect");
                 m_Territory.Click("BT_SelectOK");
                 m_Territory.RunUntil(() => colosseum.GetGeneralInfo(4).i32GeneralKind > 0, 15, "the team was not set");
@@ -131,7 +134,10 @@ namespace Game.Tests
                     && UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UILabel>().Any(l => l.name == "La_EnemyName" && l.text == "Rival"), 15, "the history does not list the fight");
                 UISprite mark = UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UISprite>().First(s => s.name == "DrawTexture_Result");
                 Assert.Equal(won ? "Win_I_WinIcon" : "Win_I_LoseIcon", mark.spriteName);
-                UI.Close(G_ID.COLOSSEUM_HISTORY_DLG);
+                // Each window opened over the colosseum is above it: its close button is the one clicked.
+                m_Territory.Click("BT_Close");
+                Assert.Null(UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG));
+                Assert.True(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
 
                 // The rank grades' rewards beside the player's rank: each band as its type shows it.
                 m_Territory.Click("BT_RankingReward");
@@ -142,7 +148,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "1", "2~10", "~top 50%", "11 and below" }, Labels(rewards, "La_Rank"));
                 Assert.Equal(new[] { "Gold x1,000", "Gold x500", "Gold x300", "Gold x100" }, Labels(rewards, "La_RewardInfo_0"));
                 Assert.Equal(new[] { "Rice x300", "Rice x200", "Rice x100", "" }, Labels(rewards, "La_RewardInfo_1"));
-                UI.Close(G_ID.COLOSSEUM_RANKING_REWARD_DLG);
+                m_Territory.Click("BT_Close");
+                Assert.Null(UI.Get<Colosseum_RankingReward_DLG>(G_ID.COLOSSEUM_RANKING_REWARD_DLG));
                 m_Territory.Click("BT_Close");
                 Assert.False(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
             }
