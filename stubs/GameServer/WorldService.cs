@@ -66,11 +66,16 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTerritory();
             OnTriggers();
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnStory();
+            OnExpedition();
             OnEvents();
+            OnEventRewards();
+            OnRankings();
             OnStore();
             OnTrade();
             OnExchange();
@@ -310,6 +315,8 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStory(link, s.Avatar);
+            SendExpeditions(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);
