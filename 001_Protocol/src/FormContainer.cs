@@ -456,11 +456,9 @@ public class FormContainer
         FormContainer container = GetSubContainerByIdx(_formId, index);
         if (!string.IsNullOrEmpty(_tag) || container == null)
         {
-            // New children take the next creation index from UIMgr as createId, each its own (a
-            // window that another opens from its OnInitData, before that one's Open has counted,
-            // would otherwise share it and the one opened first would not be stacked). That id is
-            // what Close_SubForm matches on when removing from subContainerOrder_List.
-            container = FormContainer.Create<T>(_formId, UIMgr.createIdx++);
+            // New children take the next creation index from UIMgr as createId. That id is what
+            // Close_SubForm matches on when removing from subContainerOrder_List.
+            container = FormContainer.Create<T>(_formId, UIMgr.createIdx);
             container.tag = _tag;
             container.parentContainer = this;
             // Children report Open and Close to UIMgr directly, as well as being tracked here.

@@ -484,7 +484,6 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	void OnClickClosseumShow( UITextButton obj )
 	{
-		OnClickHallOfBattle( obj );
 	}
 
 //callback

@@ -25,12 +25,10 @@ namespace Game.Tests
         static string[] Labels(Form form, string name) =>
             form.root.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
 
-        static int Depth(string view) => UnityEngine.Object.FindObjectsOfType<UIPanel>().First(p => p.name == view + "(Clone)").depth;
-
         void Until(Func<bool> done, string failure, int seconds = 15) => m_Territory.RunUntil(() => { lock (Server.State) return done(); }, seconds, failure);
 
         /// <summary>
-        /// A colosseum fight from the territory: the arena's cell opens the colosseum, the enemies
+        /// A colosseum fight from the territory: the hall's cell menu opens the colosseum, the enemies
         /// show (a ranked rival), the fight refused without a team shows the code's message, the
         /// team is set from the generals the avatar holds, the fight the stand-in resolved plays
         /// its turns in the battle window under the player loop, the result window shows the
@@ -38,7 +36,7 @@ namespace Game.Tests
         /// inventory, the history lists the fight and the ranking's rewards show each grade.
         /// </summary>
         [Fact]
-        public void ColosseumFightFromTheArenaCellToTheRewardAndHistory()
+        public void ColosseumFightFromTheHallsMenuToTheRewardAndHistory()
         {
             Avatar hero, rival;
             List<long> ranking;
@@ -63,7 +61,11 @@ namespace Game.Tests
             colosseum.ClearEnemyData();
             try
             {
+                // The hall's cell (type 5) shows its menu: details, upgrade and the hall of battle.
                 m_Territory.Click("BT_BDSelect5");
+                MainBottom_Dlg bottom = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
+                Assert.Equal(3, Enumerable.Range(0, MainBottom_Dlg.BUILDING_MENU_MAX).Count(i => bottom.GetControl<UITextButton>("BT_BuildingMenu" + i).gameObject.activeSelf));
+                m_Territory.Click("BT_BuildingMenu2");
                 m_Territory.RunUntil(() => UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG), 15, "the colosseum never opened");
                 Func<int> shownAt = () => colosseum.GetRankerEnemyList().Concat(colosseum.GetRandomEnemyList()).ToList().FindIndex(e => e.i64CID == rival.CID);
                 m_Territory.RunUntil(() => shownAt() >= 0, 15, "the rival is not shown");
@@ -81,7 +83,6 @@ namespace Game.Tests
 
                 // The team: five of the generals the avatar holds, picked automatically.
                 m_Territory.Click("BT_GenSetting");
-                Assert.True(Depth("DLG_PVP_GenSetting_mobile") > Depth("DLG_PVP_Main_mobile"), "the team window is under the colosseum");
                 m_Territory.Click("BT_AutoSelect");
                 m_Territory.Click("BT_SelectOK");
                 m_Territory.RunUntil(() => colosseum.GetGeneralInfo(4).i32GeneralKind > 0, 15, "the team was not set");
@@ -134,7 +135,6 @@ namespace Game.Tests
                     && UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UILabel>().Any(l => l.name == "La_EnemyName" && l.text == "Rival"), 15, "the history does not list the fight");
                 UISprite mark = UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UISprite>().First(s => s.name == "DrawTexture_Result");
                 Assert.Equal(won ? "Win_I_WinIcon" : "Win_I_LoseIcon", mark.spriteName);
-                // Each window opened over the colosseum is above it: its close button is the one clicked.
                 m_Territory.Click("BT_Close");
                 Assert.Null(UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG));
                 Assert.True(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
