@@ -191,6 +191,7 @@ public class Pub_Dlg : Form, IUpdateable
         dataBindContext.Get<UITextButton>("BT_Refresh").Click = delegate(UITextButton obj) { Click_Refresh(null); };
 
         m_BT_DragonJadeBuy = dataBindContext.Get<UITextButton>("BT_DragonJadeBuy");
+        m_BT_DragonJadeBuy.Click = new System.Action<UITextButton>(Click_DragonJadeBuy);
 
         m_La_Txt = dataBindContext.Get<UILabel>("La_Txt");
         m_DT_COMMANDER = dataBindContext.Get<UITexture>("DT_COMMANDER");

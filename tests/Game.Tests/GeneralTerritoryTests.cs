@@ -32,7 +32,8 @@ namespace Game.Tests
 
         /// <summary>
         /// From the territory: the main menu's Recruit row opens the pub with the stand-in's offer,
-        /// the general bought with the avatar's dragon jade joins it, and the Generals row
+        /// the avatar's dragon jade shown, its buy button leading to the store; the general bought
+        /// with the jade joins it, and the Generals row
         /// opens the general book, which lists it.
         /// </summary>
         [Fact]
@@ -53,6 +54,12 @@ namespace Game.Tests
             lock (m_Territory.Server.State)
                 offer = hero.Pub.Offers[0];
             Assert.Equal(offer.Price.ToString(), pub.GetControl<UILabel>("LB_Price").text);
+            Assert.Contains(Plugin_Common.Decimal_Number_Format(Common_Item.GetItemNum(700072)), pub.GetControl<UILabel>("LB_DragonJadeRemain").text);
+            // The jade's buy button opens the store.
+            m_Territory.Click("BT_DragonJadeBuy");
+            Assert.NotNull(ui.Get<Store_Dlg>(G_ID.STORE_DLG));
+            ui.Close(G_ID.STORE_DLG);
+            m_Territory.RunFor(0.5f);
             m_Territory.Click("BT_Purchase");
             m_Territory.Click("BT_OK");
             m_Territory.RunUntil(() => pub.GetControl<UILabel>("La_Soldout").gameObject.activeSelf, 10, "the offer was not bought");
