@@ -32,7 +32,8 @@ namespace Game.Tests
 
         /// <summary>
         /// From the territory: the main menu's Recruit row opens the pub with the stand-in's offer,
-        /// the avatar's dragon jade shown, its buy button leading to the store; the general bought
+        /// the avatar's dragon jade shown, its buy button leading to the store (whose generals tab
+        /// leads to the pick-up gacha); the general bought
         /// with the jade joins it, and the Generals row
         /// opens the general book, which lists it.
         /// </summary>
@@ -58,6 +59,11 @@ namespace Game.Tests
             // The jade's buy button opens the store.
             m_Territory.Click("BT_DragonJadeBuy");
             Assert.NotNull(ui.Get<Store_Dlg>(G_ID.STORE_DLG));
+            // Its generals tab's pick-up row opens the pick-up gacha on the stand-in's cards.
+            m_Territory.Click("TabButton_2");
+            Assert.True(PlayerInput.Click("BT_Purchase", 3));
+            m_Territory.RunUntil(() => ui.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA)?.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]50[-]/50", 10, "no pick-up cards");
+            ui.Close(G_ID.DLG_PICKUP_GACHA);
             ui.Close(G_ID.STORE_DLG);
             m_Territory.RunFor(0.5f);
             m_Territory.Click("BT_Purchase");
