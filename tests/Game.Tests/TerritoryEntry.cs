@@ -70,6 +70,8 @@ namespace Game.Tests
             Application.logMessageReceived += OnClientLog;
             if (FirstScene.Load(DataFolder) == null)
                 throw new InvalidOperationException("the first scene has no startup script");
+            // A first start: the fresh folder keeps no language yet, so the game asks for one.
+            NrTSingleton<Language>.Instance.LoadLanguage();
         }
 
         /// <summary>
@@ -83,6 +85,10 @@ namespace Game.Tests
             Click("BT_Login_Guest");
             RunFor(3f);
             Click("BT_OK");
+            // The first start's language (the one the device gives, kept), then the login's server.
+            Click("BT_OK");
+            RunFor(1f);
+            Click("BT_Server");
             RunFor(3f);
             Click("BTN_OK");
             Stage("StgSelectAvatarMobile", 60);
@@ -179,6 +185,9 @@ namespace Game.Tests
             ForgetConnectors();
             PlayerLoopHost.Reset();
             NmMainFrameWork.Is1stRunPassed = false;
+            // The territory's effects (its cells' idle and work effects) stay with the effect
+            // manager, which is one a process: the next test finds it empty.
+            BaseEffectManager.GetInstance().Clear();
             Server?.Dispose();
             Server = null;
             if (DataFolder != null && Directory.Exists(DataFolder))

@@ -329,6 +329,7 @@ namespace PROTOCOL.GAME.ID
 		GS_GOONZU_SKILL_INIT_REQ = 222,
 		GS_GOONZU_SKILL_SET_REQ = 223,
 		GS_GROWTHEVENT2_ITEM_ADD_REQ = 224,
+		GS_GROWTHEVENT2_DATA_NFY = 84501,
 		GS_GROWTHEVENT_DATA_NFY = 225,
 		GS_GROWTHEVENT_ITEM_ADD_REQ = 226,
 		GS_GUILDBUILDING_BATTLEINFO_GET_REQ = 227,
@@ -343,6 +344,8 @@ namespace PROTOCOL.GAME.ID
 		GS_HOSPITAL_FULL_INFO_ACK = 82000,
 		GS_HOSPTAL_HISTORY_NFY = 236,
 		GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ = 237,
+		// the answer of the request above, which the files give no number for
+		GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_ACK = 71011,
 		GS_INDIVIDUALBATTLE_GET_REQ = 238,
 		GS_ITEM_LEVELMODIFY_REQ = 239,
 		GS_ITEM_LEVELUP_REQ = 240,
@@ -424,6 +427,7 @@ namespace PROTOCOL.GAME.ID
 		GS_NPC_GUILD_PERSONAL_INFO_REQ = 293,
 		GS_NPC_TALK_REQ = 294,
 		GS_OPENEVENT_ITEM_ADD_REQ = 295,
+		GS_OPENEVENT_INFO_NFY = 84500,
 		GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK = 296,
 		GS_OTHER_GOONZU_INFO_REQ = 297,
 		// the answer of the request above, which the files give no number for
@@ -452,10 +456,13 @@ namespace PROTOCOL.GAME.ID
 		GS_QUEST_TIME_NFY = 75006,
 		GS_QUEST_INIT_BY_TYPE_NFY = 75007,
 		GS_RANKING_GET_REQ = 308,
+		GS_RANKING_GET_ACK = 84502,
 		GS_RECAST_LIST_GET_REQ = 309,
 		GS_RECOMMENDFRIEND_LOGIN_ACK = 310,
 		GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY = 311,
 		GS_RESEARCH_WORK_START_REQ = 312,
+		// the answer of the request above, which the files give no number for
+		GS_RESEARCH_WORK_START_ACK = 71010,
 		GS_SCENE_CHANGE_LOG_NFY = 313,
 		GS_SCOUT_HISTORY_REQ = 314,
 		GS_SCOUT_HISTORY_ACK = 82001,
@@ -481,24 +488,44 @@ namespace PROTOCOL.GAME.ID
 		GS_SYNTHETIC_ITEM_RANK_SET_ACK = 325,
 		GS_SYSTEM_ON_OFF_NFY = 326,
 		GS_TERRITORY_ADD_BUILDING_REQ = 327,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_ADD_BUILDING_ACK = 71000,
 		GS_TERRITORY_ALLIANCEMILITARYINFO_GET_ACK = 328,
 		GS_TERRITORY_BUILDING_DELETE_REQ = 329,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_DELETE_ACK = 71001,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DELETE_NFY = 71006,
 		GS_TERRITORY_BUILDING_FIRSTENTER_REQ = 330,
 		// the answer of the request above, which the files give no number for
 		GS_TERRITORY_BUILDING_FIRSTENTER_ACK = 70253,
 		GS_TERRITORY_BUILDING_GENERAL_SET_REQ = 331,
 		GS_TERRITORY_BUILDING_UPGRADE_REQ = 332,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUILDING_UPGRADE_ACK = 71002,
+		// a notice of the work above, which the files give no number for
+		GS_BUILDING_DATA_NFY = 71005,
+		// a notice of the territory's work slots, which the files give no number for
+		GS_TERRITORY_WORKCELL_DATA_NFY = 71013,
 		GS_TERRITORY_CONSCRIPTION_CACEL_REQ = 333,
 		GS_TERRITORY_CONSCRIPTION_START_REQ = 334,
 		GS_TERRITORY_DEFENCE_BUY_REQ = 335,
 		GS_TERRITORY_FREE_COMPLETE_REQ = 336,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_FREE_COMPLETE_ACK = 71003,
 		GS_TERRITORY_GET_SOLDIER_REQ = 337,
 		GS_TERRITORY_HARVEST_REQ = 338,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_HARVEST_ACK = 71007,
 		GS_TERRITORY_MOVE_ACK = 339,
 		GS_TERRITORY_MYMILITARYINFO_GET_ACK = 340,
 		GS_TERRITORY_RESOURCE_EXPANSION_REQ = 341,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_RESOURCE_EXPANSION_ACK = 71008,
 		GS_TERRITORY_SOL_UPGRADE_START_REQ = 342,
 		GS_TERRITORY_USE_GOLD_REQ = 343,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_USE_GOLD_ACK = 71004,
 		GS_TERRITORY_WORK_CANCEL_REQ = 344,
 		GS_TIMESHOP_ACK = 345,
 		GS_TIMESHOP_ITEMLIST_INFO_ACK = 346,
@@ -629,6 +656,8 @@ namespace PROTOCOL.GAME.ID
 		GS_CHAR_STORYMODE_SWEEP_STEP_REWARD_REQ = 51099,
 		GS_GOONZU_ACTIVE_SKILL_USE_REQ = 51200,
 		GS_RESEARCH_WORK_COMPLETE_REQ = 51206,
+		// the answer of the request above, which the files give no number for
+		GS_RESEARCH_WORK_COMPLETE_ACK = 71012,
 		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ = 51248,
 		// the answer of the request above, which the files give no number for
 		GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK = 72015,
@@ -712,6 +741,8 @@ namespace PROTOCOL.GAME.ID
 		GS_ALLYBATTLE_GATHER_CHANGE_NFY = 60035,
 		GS_CONTENTLIMIT_INFO_NFY = 60036,
 		GS_TERRITORY_BUY_RESOURCE_REQ = 60037,
+		// the answer of the request above, which the files give no number for
+		GS_TERRITORY_BUY_RESOURCE_ACK = 71009,
 		GAME_MEDI_COM_REQ = 60038,
 		GS_EXPEDITION_LIST_NFY = 60039,
 		GS_EXPEDITION_ADD_NFY = 60040,
@@ -760,6 +791,17 @@ namespace PROTOCOL.GAME.ID
 		GS_ITEM_LEVELUP_ACK = 79005,
 		GS_ITEM_LEVELMODIFY_ACK = 79006,
 		GS_ITEM_MERGE_ACK = 79007,
+		// the challenges' answers and notices (UserChallengeInfo, ChallengeManager)
+		GS_CHAR_CHALLENGE_INFO_NFY = 74000,
+		GS_CHAR_CHALLENGE_REWARD_ACK = 74001,
+		GS_CHAR_CHALLENGE_COMPLETE_REWARD_ACK = 74002,
+		// story mode's answers and notices (UserStoryModeInfo, the story windows) and the action power
+		GS_CHAR_STORYMODE_INFO_NFY = 74003,
+		GS_CHAR_STORYMODE_BATTLE_ACK = 74004,
+		GS_CHAR_STORYMODE_REWARD_ACK = 74005,
+		GS_CHAR_STORYMODE_REWARDALL_ACK = 74006,
+		GS_CHAR_STORYMODE_SWEEP_ACK = 74007,
+		GS_NEW_ACTIONPOWER_UPDATE_NFY = 74008,
 		// the pieces merged all at once: its result and then the items it changed
 		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}
