@@ -40,6 +40,8 @@ public class MainRight_Dlg : Form
     public override void OnInitData()
     {
         UpdateOthersWarList();
+        // The guild (sent on entering) arrives before the HUD opens: its battles and applicants.
+        SetGuildBattleCount(NrTSingleton<GuildWarManager>.Instance.GetGuildWarCount() + NrTSingleton<NewGuildManager>.Instance.GetApplicantCount());
     }
 
     public override void OnEnter()
