@@ -366,6 +366,21 @@ namespace GameServer
         public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
         /// <summary>The guild's chat, oldest first: the lines its members said (GS_NEWGUILD_CHAT_GET_REQ reads the last ones).</summary>
         public List<GuildChat> Chats { get; set; } = new List<GuildChat>();
+        /// <summary>The flag its master or sub-master set (null: none yet, the basic flag shows).</summary>
+        public GuildFlag Flag { get; set; }
+        /// <summary>The flag parts (guild_flag IDX) the guild bought with its points.</summary>
+        public List<int> BoughtFlags { get; set; } = new List<int>();
+    }
+
+    /// <summary>A guild's flag: its flag and pattern parts (guild_flag IDX) with their hues, and its edge.</summary>
+    public class GuildFlag
+    {
+        public int FlagIDX { get; set; }
+        public short FlagHue { get; set; }
+        public int PatternIDX { get; set; }
+        public short PatternHue { get; set; }
+        public byte EdgeLock { get; set; }
+        public short EdgeHue { get; set; }
     }
 
     /// <summary>A line of a guild's chat: who said it, when and what.</summary>

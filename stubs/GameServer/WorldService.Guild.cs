@@ -341,6 +341,8 @@ namespace GameServer
                 ack.i32SupportReqNum = calls.Count;
             }
             link.Send(ePACKET_ID.GS_NEWGUILD_INFO_ACK, ack, records.ToArray());
+            if (guild != null)
+                SendGuildFlag(link, guild);
         }
 
         NewGuildDefine.eNEWGUILD_RESULT CreateResult(Avatar avatar, string name, string shortName)

@@ -63,6 +63,7 @@ namespace GameServer
             OnMail();
             OnContent();
             OnGuild();
+            OnGuildFlag();
             OnAvatar();
             OnItems();
             OnBattle();

@@ -210,6 +210,61 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The master sets the guild's flag in the flag designer (the second flag of the table,
+        /// then OK and the confirmation): the stand-in keeps it and takes the gold the confirmation
+        /// shows; a part that costs guild points is locked in the designer until the guild buys it
+        /// (the confirmation in its buying mode, as a locked part opens it), which takes its points
+        /// from the guild's fund, the fund a skill research gave.
+        /// </summary>
+        [Fact]
+        public void AGuildFlagIsSetForGoldAndAPartBoughtWithTheGuildsPoints()
+        {
+            UIMgr ui = SetUpUi();
+            NrTableGuildFlag parts = new NrTableGuildFlag(CDefinePath.GUILD_FLAG_PATH);
+            parts.LoadFromVALDATEC(parts.m_strFilePath);
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar master = NewAvatar(server, "Hero1");
+                Enter(server, master);
+                MakeGuild(ui, "Lions", "LIO");
+                NewGuildManager guilds = NrTSingleton<NewGuildManager>.Instance;
+                GuildFlagManager flags = NrTSingleton<GuildFlagManager>.Instance;
+                long gold = Common_Item.GetItemNum(700001L);
+
+                NewGuild_Flag_Main_DLG designer = ui.Open<NewGuild_Flag_Main_DLG>(G_ID.NEWGUILD_FLAG_MAIN_DLG);
+                LoopBaseItem row = designer.GetControl<BindScrollView>("NLB_guild_Flag").GetItem(0);
+                Assert.False(row.Get<UITextButton>("BT_Select_2").isEnabled);
+                row.Get<UITextButton>("BT_Select_1").SendMessage("OnClick");
+                designer.GetControl<UITextButton>("BT_OK").SendMessage("OnClick");
+                ui.Get<NewGuild_Flag_Msg_DLG>(G_ID.NEWGUILD_FLAG_MSG_DLG).GetControl<UITextButton>("Button_Positive").SendMessage("OnClick");
+                Settle();
+
+                Assert.Equal(102, flags.GetGuildFlag(guilds.GetGuildID()).FlagIDX);
+                Assert.Equal(102, server.State.Guilds.Single().Flag.FlagIDX);
+                Assert.Equal(gold - 100, Common_Item.GetItemNum(700001L));
+                Assert.False(ui.IsVisible(G_ID.NEWGUILD_FLAG_MAIN_DLG));
+
+                NewGuild_Main_MyGuild_Dlg mine = ui.Open<NewGuild_Main_MyGuild_Dlg>(G_ID.NEWGUILD_MAIN_MYGUILD_DLG);
+                mine.GetControl<UITextButton>("BT_Skill").SendMessage("OnClick");
+                ui.Get<NewGuild_Skill_Dlg>(G_ID.NEWGUILD_SKILL_DLG).GetControl<BindScrollView>("NLB_Skill").GetItem(0).Get<UITextButton>("BT_Skill").SendMessage("OnClick");
+                ui.Get<NewGuild_Skill_Detail_Dlg>(G_ID.NEWGUILD_SKILL_DETAIL_DLG).GetControl<UITextButton>("BT_Donate1").SendMessage("OnClick");
+                Settle();
+                Assert.Equal(10L, guilds.GetGuildFund());
+
+                NewGuild_Flag_Msg_DLG buy = ui.Open<NewGuild_Flag_Msg_DLG>(G_ID.NEWGUILD_FLAG_MSG_DLG);
+                buy.SetMode(NewGuild_Flag_Msg_DLG.FlagMode.BUY, 103);
+                buy.GetControl<UITextButton>("Button_Positive").SendMessage("OnClick");
+                Settle();
+
+                Assert.True(flags.IsGuildBuyFlag(103));
+                Assert.Equal(0L, guilds.GetGuildFund());
+                Assert.Equal(new[] { 103 }, server.State.Guilds.Single().BoughtFlags);
+                Assert.Equal(0L, server.State.Guilds.Single().Fund);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
         /// A member calls the guild to support a building at work (as the territory's support
         /// button sends it); another member opens the calls from the support menu and gives a
         /// support, which takes the table's seconds off the building's work and one from the
