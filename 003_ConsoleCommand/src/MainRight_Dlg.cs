@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The HUD's right menu: buttons with notice badges (the challenges, generals that can grow, the
 /// guild's battles and applicants, item pieces ready to combine, other players' wars), and the
-/// challenge reward effect.
+/// challenge reward effect. The challenge button opens the challenges at the tab with the most rewards.
 /// </summary>
 public class MainRight_Dlg : Form
 {
@@ -31,6 +31,7 @@ public class MainRight_Dlg : Form
             SetNotice(i, 0);
         }
         m_BT_Challenge = GetControl<UITextButton>("BT_Challenge");
+        m_BT_Challenge.Click = (UITextButton obj) => NrTSingleton<ChallengeManager>.Instance.GetChallengeOpenReward();
         // The guild button (the one the guild challenges point at), under the guild's badge: the
         // guild as the main menu's guild row opens it.
         m_BT_Alliance = GetControl<UITextButton>("BT_Alliance");
@@ -42,6 +43,7 @@ public class MainRight_Dlg : Form
         UpdateOthersWarList();
         // The guild (sent on entering) arrives before the HUD opens: its battles and applicants.
         SetGuildBattleCount(NrTSingleton<GuildWarManager>.Instance.GetGuildWarCount() + NrTSingleton<NewGuildManager>.Instance.GetApplicantCount());
+        NrTSingleton<ChallengeManager>.Instance.RefreshMainRightNotice(this);
     }
 
     public override void OnEnter()
