@@ -17,7 +17,7 @@ public class MainLeft_Dlg : Form
         m_BT_Territory = GetControl<UITextButton>("BT_Territory");
         m_BT_Territory.Click = (UITextButton obj) => MoveTerritory();
         m_BT_WarList = GetControl<UITextButton>("BT_WarList");
-        m_BT_WarList.Click = (UITextButton obj) => ShowWarList();
+        m_BT_WarList.Click = (UITextButton obj) => NrTSingleton<MailBoxManager>.Instance.Open_WarList();
     }
 
     public override void OnInitData()
@@ -65,10 +65,11 @@ public class MainLeft_Dlg : Form
     }
 
     /// <summary>
-    /// The list of war reports: the mailbox on its war category.
+    /// A march set out or changed (WarManager.Set): the menu is shown again as the scene has it. The war
+    /// reports (the mailbox on its war category) open from BT_WarList alone, not at every march.
     /// </summary>
     public void ShowWarList()
     {
-        NrTSingleton<MailBoxManager>.Instance.Open_WarList();
+        Refresh();
     }
 }

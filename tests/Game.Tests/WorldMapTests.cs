@@ -23,7 +23,7 @@ namespace Game.Tests
         /// tiles and monsters it laid around the castle are drawn with their kind, level and
         /// amount, and a tile's menu asks the stand-in for the tile and opens the march window.
         /// </summary>
-        [Fact(Skip = "coming home from the world leaves the territory without its HUD, which the collection's other tests read; run alone it passes")]
+        [Fact]
         public void TheWorldMapShowsTheCastleAndItsTilesAndATileOpensTheMarch()
         {
             t.Click("BT_World");
@@ -52,9 +52,7 @@ namespace Game.Tests
             Assert.True(t.Logged("GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ"));
 
             MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SELECT_SOL_DLG);
-            // What BT_Territory's handler (MainLeft_Dlg.MoveTerritory) does: the HUD's left menu is not
-            // yet open in the world.
-            GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.TERRITORY);
+            t.Click("BT_Territory");
             t.Stage("StgTerritory", 60);
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.TERRITORY_MAIN_DLG), 30, "the territory window did not come back");
         }

@@ -565,7 +565,7 @@ namespace UnityForms
         /// <summary>
         /// A window that is a UIMgr Form (the factory names its class) is shown through UIMgr: the
         /// open one is shown, any other is opened, but for the HUD's menus, which the HUD opens
-        /// when it opens. False for the other ids, which are EzForm windows.
+        /// when it opens (a menu asked for opens the HUD). False for the other ids, which are EzForm windows.
         /// </summary>
         private bool ShowUIMgrForm(G_ID windowID)
         {
@@ -590,6 +590,11 @@ namespace UnityForms
                 {
                     System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 }
+            }
+            else
+            {
+                // A HUD menu while no HUD is open (the world's stage opens none): the HUD opens, and its menus with it.
+                MonoBehaviour_Singleton<UIMgr>.Instance.Open<Hud_Dlg>(G_ID.HUD);
             }
             return true;
         }
