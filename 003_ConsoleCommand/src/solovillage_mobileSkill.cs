@@ -70,7 +70,7 @@ public static class Common_Main_Menu
     //----------------------------------------------------------------
     public static void Menu_Click(int a_nIndex)
     {
-        // Indices with no mapping, including TERRITORY_EXIT, NOTICE and PLUNDER, yield G_ID.NONE,
+        // Indices with no mapping, including TERRITORY_EXIT and PLUNDER, yield G_ID.NONE,
         // which is still passed to ShowForm.
         G_ID id = Get_GID(a_nIndex);
         NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(id);
@@ -125,6 +125,16 @@ public static class Common_Main_Menu
                 }
                 break;
 
+            // NOTICE shows the game's notices: the events running and announced.
+            case E_INDEX.NOTICE:
+                id = G_ID.EVENT_DLG;
+                break;
+
+            // PROGRESS shows how the rulers stand: the rankings.
+            case E_INDEX.PROGRESS:
+                id = G_ID.DLG_RANKING;
+                break;
+
             #region RECRUIT
             case E_INDEX.RECRUIT:        //--------------------------------------------------------
                 id = G_ID.PUB_DLG;
@@ -143,7 +153,8 @@ public static class Common_Main_Menu
             #endregion
             case E_INDEX.COMMUNITY_NEW:  //--------------------------------------------------------
                 {
-                    id = G_ID.NEWGUILD_MAIN_DLG;
+                    // A member's row opens the member's guild, one without a guild the guild list.
+                    id = NrTSingleton<NewGuildManager>.Instance.IsExistGuild() ? G_ID.NEWGUILD_MAIN_MYGUILD_DLG : G_ID.NEWGUILD_MAIN_DLG;
                 }
                 break;
         }

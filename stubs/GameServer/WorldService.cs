@@ -71,7 +71,11 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnStory();
+            OnExpedition();
             OnEvents();
+            OnEventRewards();
+            OnRankings();
             OnStore();
             OnTrade();
             OnExchange();
@@ -311,6 +315,8 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStory(link, s.Avatar);
+            SendExpeditions(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);
