@@ -513,6 +513,29 @@ namespace GameServer
         public string WebOtp { get; set; } = string.Empty;
     }
 
+    /// <summary>The world raid: who found and who finished its boss at each level, and each avatar's contributions.</summary>
+    public class Raid
+    {
+        public List<RaidKill> Discoverers { get; set; } = new List<RaidKill>();
+        public List<RaidKill> Finishers { get; set; } = new List<RaidKill>();
+        public List<RaidContribution> Contributions { get; set; } = new List<RaidContribution>();
+    }
+
+    /// <summary>The avatar that found or finished the raid's boss at a level.</summary>
+    public class RaidKill
+    {
+        public int Level { get; set; }
+        public long CID { get; set; }
+    }
+
+    /// <summary>What an avatar dealt the raid's boss at a level.</summary>
+    public class RaidContribution
+    {
+        public int Level { get; set; }
+        public long CID { get; set; }
+        public long Amount { get; set; }
+    }
+
     public class State
     {
         public long NextSN { get; set; } = 1;
@@ -532,6 +555,8 @@ namespace GameServer
         public Dictionary<string, string> Replays { get; set; } = new Dictionary<string, string>();
         /// <summary>The coupons the stand-in was given (its config's [standin_coupon], or a test's own), each used once.</summary>
         public List<Coupon> Coupons { get; set; } = new List<Coupon>();
+        /// <summary>The world raid: who found and who finished its boss at each level, and each avatar's contributions.</summary>
+        public Raid Raid { get; set; } = new Raid();
 
         string m_File;
 

@@ -73,6 +73,7 @@ namespace GameServer
             OnWorld();
             OnStory();
             OnExpedition();
+            OnRaid();
             OnEvents();
             OnEventRewards();
             OnRankings();

@@ -157,7 +157,7 @@ namespace Game.Tests
             ClickNth("BT_Menu", 11);
             m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
             m_Territory.RunFor(0.5f);
-            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
+            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2", "hideout00" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
 
             ClickNth("BT_Detail", 1);
             m_Territory.Click("BT_OK");
