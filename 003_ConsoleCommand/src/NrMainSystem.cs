@@ -83,6 +83,7 @@ public class NrMainSystem : NrTSingleton<NrMainSystem>
         NrDebugInspector.SetDebugLevelType(NrDebugInspector.eDebugLevelType.Max);
 
         NrTSingleton<NrTextMgr>.Instance.Start();	// 각종 Text 매니져 시작.
+        NrTSingleton<tk2dManager>.Instance.Initialize();	// its pool and active list, which every sprite user (world map, monster window, territory) reads
 
 		m_kMainCore = new Main();		// 전체 프로그램 동작.
 		m_kMainCore.Start();

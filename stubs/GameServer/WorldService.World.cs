@@ -47,6 +47,7 @@ namespace GameServer
             On<GS_WORLDMAP_UNIT_REQ>(ePACKET_ID.WORLDMAP_UNIT_REQ, UnitAt);
             On<GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ>(ePACKET_ID.GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ, TargetResourceInfo);
             On<GS_WAR_START_REQ>(ePACKET_ID.GS_WAR_START_REQ, WarStart);
+            On<GS_WORLDMAP_FIND_NEAR_MON_REQ>(ePACKET_ID.GS_WORLDMAP_FIND_NEAR_MON_REQ, FindNearMonster);
         }
 
         /// <summary>
@@ -235,6 +236,23 @@ namespace GameServer
                     break;
             }
             return info;
+        }
+
+        /// <summary>
+        /// The monster of the asked level nearest the asked place (of the highest level below it when there is
+        /// none of that level); none at or below the level fails.
+        /// </summary>
+        void FindNearMonster(GameLink link, Session s, GS_WORLDMAP_FIND_NEAR_MON_REQ req)
+        {
+            WorldUnit monster = State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER && u.Level <= req.find_mon_lv)
+                .OrderByDescending(u => u.Level).ThenBy(u => Math.Pow(u.X - req.x, 2) + Math.Pow(u.Y - req.y, 2)).FirstOrDefault();
+            GS_WORLDMAP_FIND_NEAR_MON_ACK ack = new GS_WORLDMAP_FIND_NEAR_MON_ACK { result = monster != null ? WORLD_OK : WORLD_FAIL, find_mon_lv = req.find_mon_lv, x = req.x, y = req.y };
+            if (monster != null)
+            {
+                ack.find_mon = UnitInfo(monster);
+                Log("the monster of level {0} nearest ({1},{2}): unit {3} at ({4},{5})", req.find_mon_lv, req.x, req.y, monster.ID, monster.X, monster.Y);
+            }
+            link.Send(ePACKET_ID.GS_WORLDMAP_FIND_NEAR_MON_ACK, ack);
         }
 
         /// <summary>The resource tile as it is now, and whether another avatar's march is on its way to it.</summary>

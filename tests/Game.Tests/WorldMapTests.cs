@@ -41,8 +41,8 @@ namespace Game.Tests
             string[] names = { "Rice", "Wood", "Copper", "Iron" };
             WorldUnit[] tiles = t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.USER_RESOURCE).ToArray();
             Assert.Equal(4, tiles.Length);
-            foreach (WorldUnit tile in tiles)
-                Assert.Contains(string.Format("Lv.{0} {1}({2:N0})", tile.Level, names[tile.ResourceType], tile.Amount), Labels());
+            string[] shown = tiles.Select(tile => string.Format("Lv.{0} {1}({2:N0})", tile.Level, names[tile.ResourceType], tile.Amount)).ToArray();
+            t.RunUntil(() => shown.All(Labels().Contains), 10, "the tiles are not drawn as the stand-in has them: " + string.Join("|", shown));
             Assert.Equal(t.Server.State.World.Units.Count(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER),
                 UnityEngine.Object.FindObjectsOfType<Transform>().Count(x => x.name == "BT_Monster" && x.gameObject.activeInHierarchy));
 
@@ -53,9 +53,7 @@ namespace Game.Tests
             Assert.True(t.Logged("GS_WORLDMAP_TARGET_RESOURCE_INFO_REQ"));
 
             MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SELECT_SOL_DLG);
-            t.Click("BT_Territory");
-            t.Stage("StgTerritory", 60);
-            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.TERRITORY_MAIN_DLG), 30, "the territory window did not come back");
+            GoHome();
         }
 
         /// <summary>
@@ -86,10 +84,12 @@ namespace Game.Tests
             Assert.Equal(Rice() - rice, before.Sum() - after.Sum());
             Assert.Single(before.Zip(after, (b, a) => b != a), changed => changed);
             GoHome();
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
 
         /// <summary>
-        /// A monster attacked from its info window: the march sets out to it, the stand-in fights it from
+        /// A monster attacked from its info window (its next target found by the stand-in first): the march sets out to it, the stand-in fights it from
         /// the monster's soldiers and the march brings its load home.
         /// </summary>
         [Fact]
@@ -100,6 +100,10 @@ namespace Game.Tests
 
             t.Click("BT_Monster");
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.WORLD_MONSTER_INFO_DLG), 10, "no monster window");
+            t.Click("BT_NextTarget");
+            t.RunUntil(() => t.Logged("nearest"), 10, "no monster found");
+            t.RunFor(1f);
+            Assert.Contains(t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER).Select(u => u.X + ", " + u.Y), Labels().Contains);
             t.Click("BT_Attack");
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
             t.Click("BT_select");
@@ -109,6 +113,8 @@ namespace Game.Tests
             t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 10, "the march stayed on the march list");
             t.Click("Button_Close");
             GoHome();
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
 
         void EnterWorld()
@@ -124,6 +130,8 @@ namespace Game.Tests
             t.Click("BT_Territory");
             t.Stage("StgTerritory", 60);
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.TERRITORY_MAIN_DLG), 30, "the territory window did not come back");
+            // The territory window opens the HUD again once its cells are made: the next test clicks on that one.
+            t.RunFor(3f);
         }
 
         int[] Tiles() =>

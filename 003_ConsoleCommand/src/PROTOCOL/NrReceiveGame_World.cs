@@ -352,6 +352,28 @@ namespace PROTOCOL
                 dlg.RefreshCurCell();
         }
 
+        /// <summary>
+        /// The monster found for the monster window's next target: the map moves to it and the window shows
+        /// it, as a tap on it does; the search's spinner closes.
+        /// </summary>
+        public static void GS_WORLDMAP_FIND_NEAR_MON_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GAME.GS_WORLDMAP_FIND_NEAR_MON_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WORLDMAP_FIND_NEAR_MON_ACK>();
+            LoadingSpin_Dlg.Show_LoadingSpin(false);
+            if (packet.result != 0)
+                return;
+            World_Main_Dlg world = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG);
+            if (world != null)
+                world.move_view_tween(packet.find_mon.pos.m_iPosX * WorldCellManager.CELL_WIDTH, packet.find_mon.pos.m_iPosY * WorldCellManager.CELL_HEIGHT, true);
+            NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo = packet.find_mon;
+            World_Monster_Info_Dlg infoDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO_DLG);
+            if (infoDlg != null)
+            {
+                infoDlg.SetMonster(packet.find_mon);
+                infoDlg.Open<World_Monster_Info_Dlg>();
+            }
+        }
+
         /// <summary>A march is home: it leaves the march list.</summary>
         public static void GS_WAR_RETURN_COMPLETE_NFY(NkDeserializePacket kDeserializePacket)
         {
