@@ -571,6 +571,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		case 5:
 			cellData.AddMenuBtn(eBuildingMenuType.HallOfBattle, OnClickHallOfBattle, a_nCellpos, tableText.GetTextByInterface("3121"));
 			break;
+		case 6:
+			cellData.AddMenuBtn(eBuildingMenuType.Training, OnTrainingButton, a_nCellpos, tableText.GetTextByInterface("202"));
+			break;
 		case 7:
 			cellData.AddMenuBtn(eBuildingMenuType.GetGold, OnShowGoldGet, a_nCellpos, tableText.GetTextByInterface("1548"));
 			cellData.AddMenuBtn(eBuildingMenuType.DailyEvent, OnShowDailyReward, a_nCellpos, tableText.GetTextByInterface("995"));
@@ -586,6 +589,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		case 12:
 			cellData.AddMenuBtn(eBuildingMenuType.BarrackSet, OnGeneralSet, a_nCellpos, tableText.GetTextByInterface("124"));
 			cellData.AddMenuBtn(eBuildingMenuType.CastleWall, OnClickCastleWall, a_nCellpos, tableText.GetTextByInterface("1199"));
+			cellData.AddMenuBtn(eBuildingMenuType.StoryMode, OnClickStoryMode, a_nCellpos, tableText.GetTextByInterface("2500"));
 			break;
 		case 17:
 			cellData.AddMenuBtn(eBuildingMenuType.Expedition, OnExpedition, a_nCellpos, tableText.GetTextByInterface("693"));

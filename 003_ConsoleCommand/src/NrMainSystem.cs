@@ -83,7 +83,7 @@ public class NrMainSystem : NrTSingleton<NrMainSystem>
         NrDebugInspector.SetDebugLevelType(NrDebugInspector.eDebugLevelType.Max);
 
         NrTSingleton<NrTextMgr>.Instance.Start();	// 각종 Text 매니져 시작.
-        NrTSingleton<tk2dManager>.Instance.Initialize();	// its pool and active list, which every sprite user (world map, monster window, territory) reads
+        NrTSingleton<tk2dManager>.Instance.Initialize();
 
 		m_kMainCore = new Main();		// 전체 프로그램 동작.
 		m_kMainCore.Start();
@@ -205,6 +205,7 @@ public class NrMainSystem : NrTSingleton<NrMainSystem>
 
         NrTSingleton<ThiefManager>.Instance.Update();
 		NrTSingleton<SeasonManager>.Instance.Update();
+		NrTSingleton<NrEventInfoManager>.Instance.Update();
         Teldetec.Framework.Stage.StageSystem.Update();
 	}
 	

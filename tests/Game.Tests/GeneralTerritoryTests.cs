@@ -32,7 +32,9 @@ namespace Game.Tests
 
         /// <summary>
         /// From the territory: the main menu's Recruit row opens the pub with the stand-in's offer,
-        /// the general bought with the avatar's dragon jade joins it, and the Generals row
+        /// the avatar's dragon jade shown, its buy button leading to the store (whose generals tab
+        /// leads to the pick-up gacha); the general bought
+        /// with the jade joins it, and the Generals row
         /// opens the general book, which lists it.
         /// </summary>
         [Fact]
@@ -42,9 +44,9 @@ namespace Game.Tests
             Avatar hero;
             lock (m_Territory.Server.State)
                 hero = m_Territory.Server.State.FindAvatar("Hero1");
-            // A new avatar has no dragon jade; the stand-in keeps what it is given.
+            // More dragon jade than a new avatar has; the stand-in keeps what it is given.
             lock (m_Territory.Server.State)
-                hero.Items.Add(new GameServer.Item { ID = m_Territory.Server.State.NextItemID++, Unique = 780106, Count = 100, Level = 1, PosType = Plugin_Item.GetPosType(780106), Pos = 90 });
+                hero.Items.Add(new GameServer.Item { ID = m_Territory.Server.State.NextItemID++, Unique = 700072, Count = 100, Level = 1, PosType = Plugin_Item.GetPosType(700072), Pos = 90 });
 
             ClickMenuRow("Recruit");
             m_Territory.RunUntil(() => ui.Get<Pub_Dlg>(G_ID.PUB_DLG) != null && NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemListCount() > 0, 10, "no pub offer");
@@ -53,6 +55,17 @@ namespace Game.Tests
             lock (m_Territory.Server.State)
                 offer = hero.Pub.Offers[0];
             Assert.Equal(offer.Price.ToString(), pub.GetControl<UILabel>("LB_Price").text);
+            Assert.Contains(Plugin_Common.Decimal_Number_Format(Common_Item.GetItemNum(700072)), pub.GetControl<UILabel>("LB_DragonJadeRemain").text);
+            // The jade's buy button opens the store.
+            m_Territory.Click("BT_DragonJadeBuy");
+            Assert.NotNull(ui.Get<Store_Dlg>(G_ID.STORE_DLG));
+            // Its generals tab's pick-up row opens the pick-up gacha on the stand-in's cards.
+            m_Territory.Click("TabButton_2");
+            Assert.True(PlayerInput.Click("BT_Purchase", 3));
+            m_Territory.RunUntil(() => ui.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA)?.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]50[-]/50", 10, "no pick-up cards");
+            ui.Close(G_ID.DLG_PICKUP_GACHA);
+            ui.Close(G_ID.STORE_DLG);
+            m_Territory.RunFor(0.5f);
             m_Territory.Click("BT_Purchase");
             m_Territory.Click("BT_OK");
             m_Territory.RunUntil(() => pub.GetControl<UILabel>("La_Soldout").gameObject.activeSelf, 10, "the offer was not bought");

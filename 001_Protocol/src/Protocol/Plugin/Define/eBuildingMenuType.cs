@@ -22,5 +22,7 @@ namespace Protocol.Plugin.Define
 		CastleWall = 14,
 		Expedition = 15,
 		Development = 16,
+		StoryMode = 17,
+		Training = 18,
 	}
 }
