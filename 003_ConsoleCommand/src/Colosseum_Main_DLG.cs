@@ -202,9 +202,10 @@ public class Colosseum_Main_DLG : Form
 	public override void OnInitData()
 	{
 		// The window opens on what the manager already keeps; the manager's answers refresh it,
-		// the enemies to pick among them.
+		// the enemies to pick among them (asked for once the record that its opener asks for has
+		// come: a request sent while the window opens shows the loading spinner inside this
+		// window's opening, where the spinner's window would take this one's place on the stack).
 		Update_UI();
-		NrTSingleton<ColosseumManager>.Instance.Send_GS_COLOSSEUM_ENEMYINFO_GET_REQ();
 	}
 
 	public override void OnShow()

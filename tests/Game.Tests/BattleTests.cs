@@ -25,6 +25,8 @@ namespace Game.Tests
         static string[] Labels(Form form, string name) =>
             form.root.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
 
+        static int Depth(string view) => UnityEngine.Object.FindObjectsOfType<UIPanel>().First(p => p.name == view + "(Clone)").depth;
+
         void Until(Func<bool> done, string failure, int seconds = 15) => m_Territory.RunUntil(() => { lock (Server.State) return done(); }, seconds, failure);
 
         /// <summary>
@@ -83,6 +85,7 @@ namespace Game.Tests
 
                 // The team: five of the generals the avatar holds, picked automatically.
                 m_Territory.Click("BT_GenSetting");
+                Assert.True(Depth("DLG_PVP_GenSetting_mobile") > Depth("DLG_PVP_Main_mobile"), "the team window is under the colosseum");
                 m_Territory.Click("BT_AutoSelect");
                 m_Territory.Click("BT_SelectOK");
                 m_Territory.RunUntil(() => colosseum.GetGeneralInfo(4).i32GeneralKind > 0, 15, "the team was not set");

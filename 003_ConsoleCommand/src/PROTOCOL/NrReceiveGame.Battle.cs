@@ -36,6 +36,11 @@ namespace PROTOCOL
 				manager.SetGeneralInfo(i, info);
 			}
 			manager.Update_UI();
+			// The colosseum's window, opened with this request, then asks for its enemies.
+			if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<Colosseum_Main_DLG>(G_ID.COLOSSEUM_MAIN_DLG) != null)
+			{
+				manager.Send_GS_COLOSSEUM_ENEMYINFO_GET_REQ();
+			}
 		}
 
 		public static void GS_COLOSSEUM_ENEMYINFO_GET_ACK(NkDeserializePacket kDeserializePacket)
