@@ -432,6 +432,21 @@ namespace GameServer
         public List<GuildSupportReq> SupportReqs { get; set; } = new List<GuildSupportReq>();
         /// <summary>The guild's chat, oldest first: the lines its members said (GS_NEWGUILD_CHAT_GET_REQ reads the last ones).</summary>
         public List<GuildChat> Chats { get; set; } = new List<GuildChat>();
+        /// <summary>The flag its master or sub-master set (null: none yet, the basic flag shows).</summary>
+        public GuildFlag Flag { get; set; }
+        /// <summary>The flag parts (guild_flag IDX) the guild bought with its points.</summary>
+        public List<int> BoughtFlags { get; set; } = new List<int>();
+    }
+
+    /// <summary>A guild's flag: its flag and pattern parts (guild_flag IDX) with their hues, and its edge.</summary>
+    public class GuildFlag
+    {
+        public int FlagIDX { get; set; }
+        public short FlagHue { get; set; }
+        public int PatternIDX { get; set; }
+        public short PatternHue { get; set; }
+        public byte EdgeLock { get; set; }
+        public short EdgeHue { get; set; }
     }
 
     /// <summary>A line of a guild's chat: who said it, when and what.</summary>
@@ -513,6 +528,29 @@ namespace GameServer
         public string WebOtp { get; set; } = string.Empty;
     }
 
+    /// <summary>The world raid: who found and who finished its boss at each level, and each avatar's contributions.</summary>
+    public class Raid
+    {
+        public List<RaidKill> Discoverers { get; set; } = new List<RaidKill>();
+        public List<RaidKill> Finishers { get; set; } = new List<RaidKill>();
+        public List<RaidContribution> Contributions { get; set; } = new List<RaidContribution>();
+    }
+
+    /// <summary>The avatar that found or finished the raid's boss at a level.</summary>
+    public class RaidKill
+    {
+        public int Level { get; set; }
+        public long CID { get; set; }
+    }
+
+    /// <summary>What an avatar dealt the raid's boss at a level.</summary>
+    public class RaidContribution
+    {
+        public int Level { get; set; }
+        public long CID { get; set; }
+        public long Amount { get; set; }
+    }
+
     public class State
     {
         public long NextSN { get; set; } = 1;
@@ -532,6 +570,8 @@ namespace GameServer
         public Dictionary<string, string> Replays { get; set; } = new Dictionary<string, string>();
         /// <summary>The coupons the stand-in was given (its config's [standin_coupon], or a test's own), each used once.</summary>
         public List<Coupon> Coupons { get; set; } = new List<Coupon>();
+        /// <summary>The world raid: who found and who finished its boss at each level, and each avatar's contributions.</summary>
+        public Raid Raid { get; set; } = new Raid();
 
         string m_File;
 

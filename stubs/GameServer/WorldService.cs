@@ -63,6 +63,7 @@ namespace GameServer
             OnMail();
             OnContent();
             OnGuild();
+            OnGuildFlag();
             OnAvatar();
             OnItems();
             OnBattle();
@@ -73,6 +74,7 @@ namespace GameServer
             OnWorld();
             OnStory();
             OnExpedition();
+            OnRaid();
             OnEvents();
             OnEventRewards();
             OnRankings();
