@@ -157,7 +157,7 @@ namespace Game.Tests
             ClickNth("BT_Menu", 11);
             m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
             m_Territory.RunFor(0.5f);
-            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
+            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2", "king_event" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
 
             ClickNth("BT_Detail", 1);
             m_Territory.Click("BT_OK");
@@ -232,6 +232,45 @@ namespace Game.Tests
             Assert.Empty(ranking.GetControl<BindScrollView>("NLB3_Player_Power_Rank").loopManager.itemDatas);
 
             Ui.Close(G_ID.DLG_RANKING);
+            m_Territory.RunFor(0.5f);
+        }
+
+        /// <summary>
+        /// The ranking event's button in the event window opens the event ranking on its week's
+        /// tab (the week's events the stand-in answered on entering): the stand-in's avatars ranked
+        /// by their points (level times the event's ratio), the player's own rank and points.
+        /// </summary>
+        [Fact]
+        public void TheEventRankingRanksTheStandInsAvatarsByTheirPoints()
+        {
+            lock (Server.State)
+            {
+                Account account = Server.State.AddAccount("events-tests-racer", string.Empty, 0, Server.Config.FirstWorldID);
+                account.Avatars.Add(new Avatar { CID = Server.State.NextCID++, Name = "Racer", Slot = 1, Level = 20 });
+            }
+            Assert.True(DLG_EventRanking.IsEventEnable(1));
+            Assert.False(DLG_EventRanking.IsEventEnable(2));
+            ClickNth("BT_Menu", 11);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
+            m_Territory.RunFor(0.5f);
+            int button = Array.FindIndex(NrTSingleton<EventManager>.Instance.GetEventData(true), e => TKString.NEWString(e.event_Code) == "king_event") + 1;
+            ClickNth("BT_Detail", button);
+            m_Territory.RunUntil(() => Logs("Hero1 asked the event ranking of week 1 (king_event)") == 1, 15, "the week's ranking was not asked");
+            UnityForms.FormsManager forms = NrTSingleton<UnityForms.FormsManager>.Instance;
+            DLG_EventRanking ranking = (DLG_EventRanking)forms.GetForm(G_ID.EVENTRANKING_DLG);
+            UnityForms.Label myRank = (UnityForms.Label)ranking.GetControl("Label_MyRank02");
+            m_Territory.RunUntil(() => myRank.Text.StartsWith("Rank"), 15, "no rank shown");
+            int level;
+            lock (Server.State) level = Hero.Level;
+            Assert.Equal((level * 10) + " points", ((UnityForms.Label)ranking.GetControl("Label_MyPoint02")).Text);
+            string asked;
+            lock (m_Territory.Log) asked = m_Territory.Log.Last(l => l.Contains("Hero1 asked the event ranking"));
+            int rank = int.Parse(asked.Split(new[] { "ranked " }, StringSplitOptions.None)[1].Split(' ')[0]);
+            Assert.True(rank > 1, asked);
+            Assert.Equal("Rank " + rank, myRank.Text);
+
+            ranking.Close();
+            Ui.Close(G_ID.EVENT_DLG);
             m_Territory.RunFor(0.5f);
         }
     }

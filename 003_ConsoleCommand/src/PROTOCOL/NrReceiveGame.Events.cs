@@ -246,5 +246,53 @@ namespace PROTOCOL
 			}
 			s_kRankPages.Clear();
 		}
+
+		/// <summary>
+		/// The ranking events of the week, asked on entering the territory: kept by the event
+		/// ranking window (its tabs, their ends, the next ranking).
+		/// </summary>
+		public static void GS_EVENT_RANKING_DATA_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_EVENT_RANKING_DATA_GET_ACK packet = kDeserializePacket.GetPacket<GS_EVENT_RANKING_DATA_GET_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			DLG_EventRanking.SetRankData(packet);
+		}
+
+		/// <summary>
+		/// A week's event ranking (week, its ranking event, cnt KINGEVENT_USER_RANK rows): the event
+		/// ranking window lists the rows and shows the player's own rank and points (its row, or
+		/// none: not ranked).
+		/// </summary>
+		public static void GS_EVENT_RANKING_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_EVENT_RANKING_GET_ACK packet = kDeserializePacket.GetPacket<GS_EVENT_RANKING_GET_ACK>();
+			if (packet == null)
+			{
+				return;
+			}
+			UnityForms.FormsManager forms = NrTSingleton<UnityForms.FormsManager>.Instance;
+			DLG_EventRanking dlg = (forms.GetForm(G_ID.EVENTRANKING_DLG) ?? forms.GetForm(G_ID.DLG_EVENT_RANKINGDLG)) as DLG_EventRanking;
+			if (dlg == null)
+			{
+				return;
+			}
+			dlg.SetShowNLB(packet.week, packet.rankType);
+			KINGEVENT_USER_RANK mine = new KINGEVENT_USER_RANK();
+			long myCID = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID;
+			for (int i = 0; i < packet.cnt && kDeserializePacket.RemainSize > 0; i++)
+			{
+				KINGEVENT_USER_RANK row = kDeserializePacket.GetPacket<KINGEVENT_USER_RANK>();
+				dlg.AddNlbList(row);
+				if (row.charID == myCID)
+				{
+					mine = row;
+				}
+			}
+			dlg.SetNlbList();
+			dlg.SetMyRank(mine);
+		}
 	}
 }
