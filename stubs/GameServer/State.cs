@@ -38,6 +38,11 @@ namespace GameServer
         public List<short> PushOptions { get; set; } = new List<short>();
         public List<General> Generals { get; set; } = new List<General>();
         public Colosseum Colosseum { get; set; } = new Colosseum();
+        /// <summary>The territory's expansion areas (territory_expansion's index) the avatar has opened.</summary>
+        public List<int> OpenAreas { get; set; } = new List<int>();
+        /// <summary>The staff office's researches done, and the one at work (null for none).</summary>
+        public List<Research> Researches { get; set; } = new List<Research>();
+        public Research ResearchWork { get; set; }
         /// <summary>The tutorial step the client saved last (0: a new avatar's).</summary>
         public int TutorialStep { get; set; }
         /// <summary>The watched game dramas' bits, 63 an element, as the client's GameDramaFlag lays them out.</summary>
@@ -54,6 +59,14 @@ namespace GameServer
         public int CastleY { get; set; }
         /// <summary>The avatar's marches on the world map, under way or coming home.</summary>
         public List<March> Marches { get; set; } = new List<March>();
+        public List<ChallengeProgress> Challenges { get; set; } = new List<ChallengeProgress>();
+        public int[] ChallengeCompleteRewarded { get; set; } = new int[6];
+        public long ChallengeDay { get; set; }
+        public long ChallengeWeek { get; set; }
+        public List<StoryRecord> Stories { get; set; } = new List<StoryRecord>();
+        public StoryFight StoryFight { get; set; }
+        public List<Expedition> Expeditions { get; set; } = new List<Expedition>();
+        public long ActionPower { get; set; } = -1;
         /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
         public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();
         /// <summary>The avatar's record of each quest group it has turned a quest of in.</summary>
@@ -163,6 +176,45 @@ namespace GameServer
         public short Level { get; set; }
     }
 
+    /// <summary>An avatar's progress on one challenge goal (group, code, target) and the rewards taken, a bit an order.</summary>
+    public class ChallengeProgress
+    {
+        public short Group { get; set; }
+        public int Type { get; set; }
+        public int Target { get; set; }
+        public long Value { get; set; }
+        public long RewardFlag { get; set; }
+    }
+
+    /// <summary>An avatar's record of one story: each mission's clear rank (3 bits a mission, LEVEL1 apart) and each difficulty's all-clear step.</summary>
+    public class StoryRecord
+    {
+        public int Unique { get; set; }
+        public long EachPassInfo { get; set; }
+        public long EachPassInfoExpand { get; set; }
+        public short PassStep { get; set; }
+    }
+
+    /// <summary>The story battle fought last: its mission, its reward cards (reward table indexes) and those taken.</summary>
+    public class StoryFight
+    {
+        public short Difficulty { get; set; }
+        public int Unique { get; set; }
+        public short Index { get; set; }
+        public List<short> Cards { get; set; } = new List<short>();
+        public List<short> Taken { get; set; } = new List<short>();
+    }
+
+    /// <summary>An expedition of the avatar: its row, when it comes back (client ticks; 0 while not out), the generals sent, its cool time.</summary>
+    public class Expedition
+    {
+        public int Unique { get; set; }
+        public int Group { get; set; }
+        public long CompleteTime { get; set; }
+        public long[] Generals { get; set; } = new long[3];
+        public long CoolTime { get; set; }
+    }
+
     /// <summary>A general the avatar holds: its kind, level, grade, place and soldiers.</summary>
     public class General
     {
@@ -247,6 +299,20 @@ namespace GameServer
         public long AccelStart { get; set; }
         public long AccelEnd { get; set; }
         public int AccelRate { get; set; }
+        /// <summary>The territory's work slot (0-5, the client's TERRITORY_INFO.ai32WorkPos) its work takes; -1 for none.</summary>
+        public int WorkPos { get; set; } = -1;
+    }
+
+    /// <summary>
+    /// A research of the staff office (staffoffice_kind's index) at its level; at work, the level
+    /// it leads to, when it is done (unix seconds) and its general.
+    /// </summary>
+    public class Research
+    {
+        public long Index { get; set; }
+        public int Level { get; set; }
+        public long CompleteTime { get; set; }
+        public long GeneralID { get; set; }
     }
 
     /// <summary>An item of the avatar, as the client's Plugin_Item.GameItem holds it.</summary>

@@ -66,10 +66,13 @@ namespace GameServer
             OnAvatar();
             OnItems();
             OnBattle();
+            OnTerritory();
             OnTriggers();
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnStory();
+            OnExpedition();
             OnEvents();
             OnEventRewards();
             OnRankings();
@@ -312,6 +315,8 @@ namespace GameServer
             SendGenerals(link, s.Avatar);
             SendAvatar(link, s.Avatar);
             SendWorld(link, s.Avatar);
+            SendStory(link, s.Avatar);
+            SendExpeditions(link, s.Avatar);
             SendStore(link, s.Avatar);
             SendTrade(link, s.Avatar);
             SendVip(link, s.Avatar);
