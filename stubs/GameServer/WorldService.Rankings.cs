@@ -1,8 +1,9 @@
 // Stand-in for the game's servers: the rankings window's rankings, from the stand-in's avatars. The
 // rulers by level (the higher first, the older avatar first among equals) and by the level of the
 // building on their territory's first cell (GROWTH2_CELL, the castle's; the building's level, then
-// the older avatar); a ranking of figures the stand-in keeps for no one (power, war points, the
-// guilds') has no rows. A ranking is sent as one page.
+// the older avatar); the guilds by their military points (the older guild first among equals); a
+// ranking of figures the stand-in keeps for no one (the rulers' power and war points, the guilds'
+// war points) has no rows. A ranking is sent as one page.
 // The ranking events (event/ranking_event): the rows of group 0 are the week's events, each on the
 // tab of its day (1-6) and run duringDay days from the day the events start; the row of index
 // OVERALL_RANKING is the overall ranking (asked as week 7). A ruler's points in a ranking event are its
@@ -10,6 +11,7 @@
 // the sum of the week's. The next ranking is sorted on the next hour.
 using System.Collections.Generic;
 using System.Linq;
+using NEWGUILD;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -91,8 +93,20 @@ namespace GameServer
                             rows.Add(row);
                         }
                         break;
+                    case eRankingType.RT_POWER_GUILD:
+                        foreach (Guild g in State.Guilds.OrderByDescending(g => g.MilitaryPoint).ThenBy(g => g.CreateDate).ThenBy(g => g.ID))
+                        {
+                            Avatar master = State.FindAvatar(g.Members.FirstOrDefault(m => m.Rank == (byte)NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER)?.CID ?? 0);
+                            RANK_GUILD_MILITARY row = new RANK_GUILD_MILITARY { rank = rows.Count + 1, guildID = g.ID, militaryPoint = g.MilitaryPoint, masterCharID = master?.CID ?? 0 };
+                            TKString.StringChar(g.Name, ref row.guildName);
+                            TKString.StringChar(g.ShortName ?? string.Empty, ref row.guildSubName);
+                            TKString.StringChar(master?.Name ?? string.Empty, ref row.guildMaster);
+                            rows.Add(row);
+                        }
+                        break;
                 }
-                int mine = rows.FindIndex(r => (r as RANK_USER_CHAR_LV)?.charID == avatar.CID || (r as RANK_USER_CASTLE_LV)?.charID == avatar.CID) + 1;
+                long myGuild = State.GuildOf(avatar.CID)?.ID ?? -1;
+                int mine = rows.FindIndex(r => (r as RANK_GUILD_MILITARY)?.guildID == myGuild || (r as RANK_USER_CHAR_LV)?.charID == avatar.CID || (r as RANK_USER_CASTLE_LV)?.charID == avatar.CID) + 1;
                 Log("{0} asked the ranking {1}: {2} rows, {3}", avatar.Name, (eRankingType)req.rankType, rows.Count, mine > 0 ? "ranked " + mine : "not ranked");
                 link.Send(ePACKET_ID.GS_RANKING_GET_ACK, new GS_RANKING_GET_ACK { rankType = req.rankType, cnt = rows.Count, divideCnt = rows.Count, isEnd = 1 }, rows.ToArray());
             });

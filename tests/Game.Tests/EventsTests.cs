@@ -199,7 +199,8 @@ namespace Game.Tests
         /// <summary>
         /// The main menu's Rankings row opens the rankings; a ruler's ranking lists the stand-in's
         /// avatars from its state (a ruler of a higher level first) and shows the player's own
-        /// rank; a ranking the stand-in keeps no figures for lists no one: not ranked.
+        /// rank; a ranking the stand-in keeps no figures for lists no one: not ranked; the guilds'
+        /// ranking lists its guilds by military points, a guild's button asking its details.
         /// </summary>
         [Fact]
         public void TheRankingsListTheStandInsAvatars()
@@ -230,6 +231,29 @@ namespace Game.Tests
             m_Territory.RunUntil(() => Logs("Hero1 asked the ranking RT_POWER_PLAYER: 0 rows, not ranked") == 1, 15, "the power ranking was not asked");
             m_Territory.RunUntil(() => ranking.GetControl<UILabel>("Label_MyRank02").text == "Not ranked", 15, "still ranked");
             Assert.Empty(ranking.GetControl<BindScrollView>("NLB3_Player_Power_Rank").loopManager.itemDatas);
+
+            // The guilds by their military points; a guild's button asks its details.
+            long guildID;
+            lock (Server.State)
+            {
+                Avatar master = Server.State.FindAvatar("Ranker");
+                Guild guild = new Guild { ID = Server.State.NextGuildID++, Name = "Rankers", ShortName = "RK", MilitaryPoint = int.MaxValue };
+                guild.Members.Add(new GuildMember { CID = master.CID, Rank = (byte)NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER });
+                Server.State.Guilds.Add(guild);
+                guildID = guild.ID;
+            }
+            m_Territory.RunFor(3.5f);
+            m_Territory.Click("Toggle1_Guild_Power_Rank");
+            m_Territory.RunUntil(() => Logs("Hero1 asked the ranking RT_POWER_GUILD") == 1, 15, "the guild ranking was not asked");
+            BindScrollView guilds = ranking.GetControl<BindScrollView>("NLB1_Guild_Power_Rank");
+            m_Territory.RunUntil(() => guilds.loopManager.itemDatas.Count > 0, 15, "no guild listed");
+            DLG_Ranking.RankData first = ((DLG_Ranking.RankCellData)guilds.loopManager.itemDatas[0]).rankData;
+            Assert.Equal("Rankers", first.guildName);
+            Assert.Equal(guildID, first.guildID);
+            m_Territory.Click("BT_GuildInfo");
+            m_Territory.RunUntil(() => Logs("GS_NEWGUILD_DETAILINFO_REQ from") > 0, 15, "the guild's details were not asked");
+            m_Territory.RunFor(1f);
+            Ui.Close(G_ID.NEWGUILD_GUILDINFO_DLG);
 
             Ui.Close(G_ID.DLG_RANKING);
             m_Territory.RunFor(0.5f);
