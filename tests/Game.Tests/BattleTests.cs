@@ -28,7 +28,7 @@ namespace Game.Tests
         void Until(Func<bool> done, string failure, int seconds = 15) => m_Territory.RunUntil(() => { lock (Server.State) return done(); }, seconds, failure);
 
         /// <summary>
-        /// A colosseum fight from the territory: the arena's cell opens the colosseum, the enemies
+        /// A colosseum fight from the territory: the hall's cell menu opens the colosseum, the enemies
         /// show (a ranked rival), the fight refused without a team shows the code's message, the
         /// team is set from the generals the avatar holds, the fight the stand-in resolved plays
         /// its turns in the battle window under the player loop, the result window shows the
@@ -36,7 +36,7 @@ namespace Game.Tests
         /// inventory, the history lists the fight and the ranking's rewards show each grade.
         /// </summary>
         [Fact]
-        public void ColosseumFightFromTheArenaCellToTheRewardAndHistory()
+        public void ColosseumFightFromTheHallsMenuToTheRewardAndHistory()
         {
             Avatar hero, rival;
             List<long> ranking;
@@ -61,7 +61,11 @@ namespace Game.Tests
             colosseum.ClearEnemyData();
             try
             {
+                // The hall's cell (type 5) shows its menu: details, upgrade and the hall of battle.
                 m_Territory.Click("BT_BDSelect5");
+                MainBottom_Dlg bottom = Hud_Dlg.GetMenu<MainBottom_Dlg>(G_ID.MAINBOTTOM_DLG);
+                Assert.Equal(3, Enumerable.Range(0, MainBottom_Dlg.BUILDING_MENU_MAX).Count(i => bottom.GetControl<UITextButton>("BT_BuildingMenu" + i).gameObject.activeSelf));
+                m_Territory.Click("BT_BuildingMenu2");
                 m_Territory.RunUntil(() => UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG), 15, "the colosseum never opened");
                 Func<int> shownAt = () => colosseum.GetRankerEnemyList().Concat(colosseum.GetRandomEnemyList()).ToList().FindIndex(e => e.i64CID == rival.CID);
                 m_Territory.RunUntil(() => shownAt() >= 0, 15, "the rival is not shown");
@@ -131,7 +135,9 @@ namespace Game.Tests
                     && UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UILabel>().Any(l => l.name == "La_EnemyName" && l.text == "Rival"), 15, "the history does not list the fight");
                 UISprite mark = UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG).root.GetComponentsInChildren<UISprite>().First(s => s.name == "DrawTexture_Result");
                 Assert.Equal(won ? "Win_I_WinIcon" : "Win_I_LoseIcon", mark.spriteName);
-                UI.Close(G_ID.COLOSSEUM_HISTORY_DLG);
+                m_Territory.Click("BT_Close");
+                Assert.Null(UI.Get<Colosseum_History_DLG>(G_ID.COLOSSEUM_HISTORY_DLG));
+                Assert.True(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
 
                 // The rank grades' rewards beside the player's rank: each band as its type shows it.
                 m_Territory.Click("BT_RankingReward");
@@ -142,7 +148,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "1", "2~10", "~top 50%", "11 and below" }, Labels(rewards, "La_Rank"));
                 Assert.Equal(new[] { "Gold x1,000", "Gold x500", "Gold x300", "Gold x100" }, Labels(rewards, "La_RewardInfo_0"));
                 Assert.Equal(new[] { "Rice x300", "Rice x200", "Rice x100", "" }, Labels(rewards, "La_RewardInfo_1"));
-                UI.Close(G_ID.COLOSSEUM_RANKING_REWARD_DLG);
+                m_Territory.Click("BT_Close");
+                Assert.Null(UI.Get<Colosseum_RankingReward_DLG>(G_ID.COLOSSEUM_RANKING_REWARD_DLG));
                 m_Territory.Click("BT_Close");
                 Assert.False(UI.IsVisible(G_ID.COLOSSEUM_MAIN_DLG));
             }
