@@ -74,6 +74,7 @@ namespace GameServer
             OnWorld();
             OnStory();
             OnExpedition();
+            OnRaid();
             OnEvents();
             OnEventRewards();
             OnRankings();
