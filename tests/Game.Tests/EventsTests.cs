@@ -157,7 +157,7 @@ namespace Game.Tests
             ClickNth("BT_Menu", 11);
             m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
             m_Territory.RunFor(0.5f);
-            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2", "hideout00" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
+            Assert.Equal(new[] { "open_event", "growth_event", "growth_event2", "hideout00", "king_event" }, NrTSingleton<EventManager>.Instance.GetEventData(true).Select(e => TKString.NEWString(e.event_Code)));
 
             ClickNth("BT_Detail", 1);
             m_Territory.Click("BT_OK");
@@ -199,7 +199,8 @@ namespace Game.Tests
         /// <summary>
         /// The main menu's Rankings row opens the rankings; a ruler's ranking lists the stand-in's
         /// avatars from its state (a ruler of a higher level first) and shows the player's own
-        /// rank; a ranking the stand-in keeps no figures for lists no one: not ranked.
+        /// rank; a ranking the stand-in keeps no figures for lists no one: not ranked; the guilds'
+        /// ranking lists its guilds by military points, a guild's button asking its details.
         /// </summary>
         [Fact]
         public void TheRankingsListTheStandInsAvatars()
@@ -231,7 +232,69 @@ namespace Game.Tests
             m_Territory.RunUntil(() => ranking.GetControl<UILabel>("Label_MyRank02").text == "Not ranked", 15, "still ranked");
             Assert.Empty(ranking.GetControl<BindScrollView>("NLB3_Player_Power_Rank").loopManager.itemDatas);
 
+            // The guilds by their military points; a guild's button asks its details.
+            long guildID;
+            lock (Server.State)
+            {
+                Avatar master = Server.State.FindAvatar("Ranker");
+                Guild guild = new Guild { ID = Server.State.NextGuildID++, Name = "Rankers", ShortName = "RK", MilitaryPoint = int.MaxValue };
+                guild.Members.Add(new GuildMember { CID = master.CID, Rank = (byte)NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER });
+                Server.State.Guilds.Add(guild);
+                guildID = guild.ID;
+            }
+            m_Territory.RunFor(3.5f);
+            m_Territory.Click("Toggle1_Guild_Power_Rank");
+            m_Territory.RunUntil(() => Logs("Hero1 asked the ranking RT_POWER_GUILD") == 1, 15, "the guild ranking was not asked");
+            BindScrollView guilds = ranking.GetControl<BindScrollView>("NLB1_Guild_Power_Rank");
+            m_Territory.RunUntil(() => guilds.loopManager.itemDatas.Count > 0, 15, "no guild listed");
+            DLG_Ranking.RankData first = ((DLG_Ranking.RankCellData)guilds.loopManager.itemDatas[0]).rankData;
+            Assert.Equal("Rankers", first.guildName);
+            Assert.Equal(guildID, first.guildID);
+            m_Territory.Click("BT_GuildInfo");
+            m_Territory.RunUntil(() => Logs("GS_NEWGUILD_DETAILINFO_REQ from") > 0, 15, "the guild's details were not asked");
+            m_Territory.RunFor(1f);
+            Ui.Close(G_ID.NEWGUILD_GUILDINFO_DLG);
+
             Ui.Close(G_ID.DLG_RANKING);
+            m_Territory.RunFor(0.5f);
+        }
+
+        /// <summary>
+        /// The ranking event's button in the event window opens the event ranking on its week's
+        /// tab (the week's events the stand-in answered on entering): the stand-in's avatars ranked
+        /// by their points (level times the event's ratio), the player's own rank and points.
+        /// </summary>
+        [Fact]
+        public void TheEventRankingRanksTheStandInsAvatarsByTheirPoints()
+        {
+            lock (Server.State)
+            {
+                Account account = Server.State.AddAccount("events-tests-racer", string.Empty, 0, Server.Config.FirstWorldID);
+                account.Avatars.Add(new Avatar { CID = Server.State.NextCID++, Name = "Racer", Slot = 1, Level = 20 });
+            }
+            Assert.True(DLG_EventRanking.IsEventEnable(1));
+            Assert.False(DLG_EventRanking.IsEventEnable(2));
+            ClickNth("BT_Menu", 11);
+            m_Territory.RunUntil(() => Ui.IsVisible(G_ID.EVENT_DLG), 15, "the event window did not open");
+            m_Territory.RunFor(0.5f);
+            int button = Array.FindIndex(NrTSingleton<EventManager>.Instance.GetEventData(true), e => TKString.NEWString(e.event_Code) == "king_event") + 1;
+            ClickNth("BT_Detail", button);
+            m_Territory.RunUntil(() => Logs("Hero1 asked the event ranking of week 1 (king_event)") == 1, 15, "the week's ranking was not asked");
+            UnityForms.FormsManager forms = NrTSingleton<UnityForms.FormsManager>.Instance;
+            DLG_EventRanking ranking = (DLG_EventRanking)forms.GetForm(G_ID.EVENTRANKING_DLG);
+            UnityForms.Label myRank = (UnityForms.Label)ranking.GetControl("Label_MyRank02");
+            m_Territory.RunUntil(() => myRank.Text.StartsWith("Rank"), 15, "no rank shown");
+            int level;
+            lock (Server.State) level = Hero.Level;
+            Assert.Equal((level * 10) + " points", ((UnityForms.Label)ranking.GetControl("Label_MyPoint02")).Text);
+            string asked;
+            lock (m_Territory.Log) asked = m_Territory.Log.Last(l => l.Contains("Hero1 asked the event ranking"));
+            int rank = int.Parse(asked.Split(new[] { "ranked " }, StringSplitOptions.None)[1].Split(' ')[0]);
+            Assert.True(rank > 1, asked);
+            Assert.Equal("Rank " + rank, myRank.Text);
+
+            ranking.Close();
+            Ui.Close(G_ID.EVENT_DLG);
             m_Territory.RunFor(0.5f);
         }
     }
