@@ -5,7 +5,10 @@
 // forms) and EZ GUI panels (FormsManager's windows); hidden objects and controls are left out, and
 // so is plain art (EZ GUI DrawTextures, NGUI sprites and textures that take no clicks). Then the
 // shown effects made by key (BaseEffectManager's objects, named by their key): each under its holder
-// (the object's path), with the scripts its bundle's copy runs, and the particles emitters let go.
+// (the object's path), with the scripts its bundle's copy runs, and the particles emitters let go
+// (with the scripts that move them);
+// under each, its copy's shown objects, one a line: name, place (local), turn (world) and, for a drawn
+// one, its texture offset and whether its renderer shows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,18 +42,41 @@ public static class PlayerScreen
     {
         var lines = new List<string>();
         int particles = 0;
+        var particleScripts = new SortedSet<string>();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.parent != null && t.parent.name == "__effectInstant") particles++;
+            if (t.parent != null && t.parent.name == "__effectInstant")
+            {
+                particles++;
+                foreach (MonoBehaviour c in t.GetComponents<MonoBehaviour>()) particleScripts.Add(c.GetType().Name);
+            }
             if (t.parent == null || NrTSingleton<NrEffectPFUnitManager>.Instance.GetBase(t.name) == null) continue;
             var scripts = new SortedSet<string>();
             foreach (Transform loaded in t)
                 if (loaded.name.EndsWith("(Clone)"))
                     foreach (MonoBehaviour c in loaded.GetComponentsInChildren<MonoBehaviour>()) scripts.Add(c.GetType().Name);
-            if (scripts.Count > 0) lines.Add($"effect {t.name} under {PathOf(t.parent)} [{string.Join(", ", scripts)}]");
+            if (scripts.Count == 0) continue;
+            lines.Add($"effect {t.name} under {PathOf(t.parent)} [{string.Join(", ", scripts)}]");
+            foreach (Transform loaded in t)
+                if (loaded.name.EndsWith("(Clone)")) Objects(loaded, "  ", lines);
         }
-        output.WriteLine($"look: {lines.Count} effects, {particles} particles");
+        output.WriteLine($"look: {lines.Count} effects, {particles} particles" + (particleScripts.Count > 0 ? $" [{string.Join(", ", particleScripts)}]" : ""));
         foreach (string line in lines) output.WriteLine(line);
+    }
+
+    static void Objects(Transform t, string indent, List<string> lines)
+    {
+        if (!t.gameObject.activeSelf) return;
+        Vector3 p = t.localPosition, r = t.eulerAngles;
+        string line = $"{indent}object {t.name} at ({p.x:0.##}, {p.y:0.##}, {p.z:0.##}) turned ({r.x:0.#}, {r.y:0.#}, {r.z:0.#})";
+        Renderer renderer = t.GetComponent<Renderer>();
+        if (renderer != null && renderer.material != null)
+        {
+            Vector2 uv = renderer.material.mainTextureOffset;
+            line += $" uv ({uv.x:0.##}, {uv.y:0.##}) {(renderer.enabled ? "shown" : "hidden")}";
+        }
+        lines.Add(line);
+        foreach (Transform child in t) Objects(child, indent + "  ", lines);
     }
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
