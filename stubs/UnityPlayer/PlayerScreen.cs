@@ -41,7 +41,7 @@ public static class PlayerScreen
     static void Effects(TextWriter output)
     {
         var lines = new List<string>();
-        int particles = 0;
+        int particles = 0, effects = 0;
         var particleScripts = new SortedSet<string>();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
@@ -56,11 +56,12 @@ public static class PlayerScreen
                 if (loaded.name.EndsWith("(Clone)"))
                     foreach (MonoBehaviour c in loaded.GetComponentsInChildren<MonoBehaviour>()) scripts.Add(c.GetType().Name);
             if (scripts.Count == 0) continue;
+            effects++;
             lines.Add($"effect {t.name} under {PathOf(t.parent)} [{string.Join(", ", scripts)}]");
             foreach (Transform loaded in t)
                 if (loaded.name.EndsWith("(Clone)")) Objects(loaded, "  ", lines);
         }
-        output.WriteLine($"look: {lines.Count} effects, {particles} particles" + (particleScripts.Count > 0 ? $" [{string.Join(", ", particleScripts)}]" : ""));
+        output.WriteLine($"look: {effects} effects, {particles} particles" + (particleScripts.Count > 0 ? $" [{string.Join(", ", particleScripts)}]" : ""));
         foreach (string line in lines) output.WriteLine(line);
     }
 
