@@ -96,14 +96,16 @@ namespace Game.Tests
             OpenDock(4);
             Trade_Dlg trade = UI.Get<Trade_Dlg>(G_ID.TRADE_DLG);
             Assert.Equal(8, Labels(trade, "La_ItemName").Length);
-            int item = TradeManager.GetItemUnique(0), count = TradeManager.GetItemNum(0), price = TradeManager.GetNeedItemNum(0);
-            long priceItem = TradeManager.GetNeedItemUnique(0);
+            // The offers are drawn at random: the first the bags can pay for (the buy box opens for it).
+            int offer = Enumerable.Range(0, 8).First(i => Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(i)) >= TradeManager.GetNeedItemNum(i));
+            int item = TradeManager.GetItemUnique(offer), count = TradeManager.GetItemNum(offer), price = TradeManager.GetNeedItemNum(offer);
+            long priceItem = TradeManager.GetNeedItemUnique(offer);
             long held = Held(item), paid = Held(priceItem);
 
-            m_Territory.Click("BT_Purchase");
+            Assert.True(PlayerInput.Click("BT_Purchase", offer + 1));
             m_Territory.RunFor(1f);
             m_Territory.Click("Button_OK02");
-            m_Territory.RunUntil(() => m_Territory.Logged("bought the trader's offer 0"), 10, "the offer was not bought");
+            m_Territory.RunUntil(() => m_Territory.Logged("bought the trader's offer " + offer), 10, "the offer was not bought");
             m_Territory.RunFor(1f);
             Assert.Equal(held + count - (item == priceItem ? price : 0), Held(item));
             Assert.Equal(paid - price + (item == priceItem ? count : 0), Held(priceItem));
