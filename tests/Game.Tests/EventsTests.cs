@@ -133,7 +133,8 @@ namespace Game.Tests
             UseCoupon("NO-SUCH-COUPON");
             Until("Label_Note", "There is no such coupon.");
             m_Territory.Click("Button_OK");
-            lock (Server.State) Assert.Single(Hero.Mails, m => m.Text == "A test's gift.");
+            lock (Server.State) Assert.Equal(1, Hero.Mails.RemoveAll(m => m.Text == "A test's gift."));
+            NrTSingleton<MailBoxManager>.Instance.Check_NewMail_Count();
 
             Ui.Close(G_ID.DLG_COUPON);
             Ui.Close(G_ID.SYSTEM_MAIN_DLG);

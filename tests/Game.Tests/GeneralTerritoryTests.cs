@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.NotNull(ui.Get<Store_Dlg>(G_ID.STORE_DLG));
             // Its generals tab's pick-up row opens the pick-up gacha on the stand-in's cards.
             m_Territory.Click("TabButton_2");
-            Assert.True(PlayerInput.Click("BT_Purchase", 3));
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Purchase", 3), 10, "no pick-up row");
             m_Territory.RunUntil(() => ui.Get<DLG_Pickup_Gacha>(G_ID.DLG_PICKUP_GACHA)?.GetControl<UILabel>("La_PickupCardCount").text == "[ffcc00]50[-]/50", 10, "no pick-up cards");
             ui.Close(G_ID.DLG_PICKUP_GACHA);
             ui.Close(G_ID.STORE_DLG);

@@ -171,7 +171,7 @@ namespace Game.Tests
                 Assert.NotEqual(report.Win, rival.WarReports[0].Win);
                 won = report.Win;
             }
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UIMgr.Instance.Get<StoryModeBattleDlg>(G_ID.DLG_StoryMode_Battle) != null, 15, "the battle never started");
             UIMgr.Instance.Close(G_ID.DLG_StoryMode_Battle);
             UIMgr.Instance.Close(G_ID.COLOSSEUM_MAIN_DLG);
             m_Territory.RunFor(0.5f);

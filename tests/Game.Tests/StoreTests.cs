@@ -64,7 +64,7 @@ namespace Game.Tests
             long gold = Common_Item.GetItemNum(GOLD), rice = Common_Item.GetItemNum(600001L);
 
             m_Territory.Click("BT_Purchase");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG) != null, 10, "no buy box");
             Assert.Equal("Rice Sack", UI.Get<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG).GetControl<UILabel>("La_ItemName").text);
             m_Territory.Click("Button_OK");
             m_Territory.RunUntil(() => Common_Item.GetItemNum(600001L) == rice + 1000, 10, "no rice came");
@@ -170,7 +170,7 @@ namespace Game.Tests
             OpenStore("TabButton_1");
             long gold = Common_Item.GetItemNum(GOLD), jade = Common_Item.GetItemNum(700072L);
             m_Territory.Click("BT_Purchase");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG) != null, 10, "no product box");
             Assert.Equal("Gold Pouch", UI.Get<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG).GetControl<UILabel>("LB_ProductName").text);
             m_Territory.Click("Button_OK");
             m_Territory.RunFor(1f);
