@@ -120,7 +120,7 @@ namespace Game.Tests
             Assert.False(trade.GetControl<UITextButton>("BT_Refresh_FREE").gameObject.activeSelf);
             Assert.Equal("20", trade.GetControl<UILabel>("La_GoldNum").text);
             m_Territory.Click("BT_Refresh");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG) != null, 10, "no buy box");
             Assert.NotNull(UI.Get<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG));
             CloseAll(G_ID.MSGBOX_BUY_DLG, G_ID.TRADE_DLG);
         }
