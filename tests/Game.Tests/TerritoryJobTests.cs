@@ -139,7 +139,7 @@ namespace Game.Tests
             Assert.EndsWith(Plugin_Common.Number_Format(6000 - rice), UI.Get<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG).GetControl<UILabel>("La_BuyResource0").text);
             long gold = Common_Item.GetItemNum(GOLD);
             m_Territory.Click("BT_OK");
-            RunUntil(() => At(1).BuildingStatus == 3, "the castle's upgrade did not start");
+            RunUntil(() => At(1).BuildingStatus == 1, "the castle's upgrade did not start");
             // The items come after the upgrade's answer.
             RunUntil(() => Common_Item.GetItemNum(RICE) == 0 && Common_Item.GetItemNum(GOLD) == gold - (6000 - rice + 999) / 1000, "the rice bought was not spent on the upgrade");
 
