@@ -452,7 +452,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			break;
 		case 8:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_BLACKSMITH", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			if (Plugin_Common.Is_End_Time(ForgeManager.ForgeWorkEndTime))
+			if ((ForgeManager.IsReinforcing || ForgeManager.GetWorkIndex() != ForgeManager.NO_WORK) && Plugin_Common.Is_End_Time(ForgeManager.ForgeWorkEndTime))
 			{
 				OnGetForgeButton(uITextButton);
 			}

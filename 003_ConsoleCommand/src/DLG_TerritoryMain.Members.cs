@@ -580,6 +580,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			cellData.AddMenuBtn(eBuildingMenuType.Trade, OnShowTrade, a_nCellpos, tableText.GetTextByInterface("753"));
 			cellData.AddMenuBtn(eBuildingMenuType.ItemShop, OnClickExchange, a_nCellpos, tableText.GetTextByInterface("2984"));
 			break;
+		case 8:
+			cellData.AddMenuBtn(eBuildingMenuType.Forge, OnShowForgeReinforce, a_nCellpos, tableText.GetTextByInterface("forge_reinforce"));
+			break;
 		case 9:
 			cellData.AddMenuBtn(eBuildingMenuType.BarrackSet, OnGeneralSet, a_nCellpos, tableText.GetTextByInterface("124"));
 			break;

@@ -5,7 +5,8 @@ using UnityEngine;
 /// the equipment being reinforced, what it turns into and the time left, and nothing can be
 /// started; otherwise the player picks a piece of equipment (SetTargetItem), sees how many
 /// matching items the inventory holds as material (Common_Item.GetReinforcableMateralItems) and
-/// sends it to be reinforced, as the merge window does (GS_ITEM_REINFORCE_REQ).
+/// sends it to be reinforced, as the merge window does (GS_ITEM_REINFORCE_REQ); the window stays to
+/// show the item the answer brings.
 /// </summary>
 public class Forge_Reinforce_Dlg : Form, IUpdateable
 {
@@ -88,6 +89,5 @@ public class Forge_Reinforce_Dlg : Form, IUpdateable
 		PROTOCOL.GAME.GS_ITEM_REINFORCE_REQ req = new PROTOCOL.GAME.GS_ITEM_REINFORCE_REQ();
 		req.m_TargetItem.Set_Item(m_TargetItem);
 		PROTOCOL.SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.ePACKET_ID.GS_ITEM_REINFORCE_REQ, req);
-		Close();
 	}
 }

@@ -7,7 +7,8 @@ using static Plugin_Item;
 /// or take off and change for equipment worn) in its place, and for equipment the upgrade window while it is
 /// below its table's top level (Is_UpGrade) and the merge window once it is there (Is_Enhance: the
 /// mark the inventory puts on such an item), which look for the tooltip as they show. The tooltip
-/// follows the item held and closes when it is gone.
+/// follows the item held and closes when it is gone. Equipment shown while the forge's reinforcing
+/// window is open is the one that window is to reinforce.
 /// </summary>
 public class Inventory_Tooltip_Dlg : Form
 {
@@ -51,6 +52,11 @@ public class Inventory_Tooltip_Dlg : Form
 		m_Item = item;
 		m_lItemUnique = (item == null) ? 0L : item.m_lUnique;
 		ShowItem((item == null) ? 0 : item.m_nNum, showButton && item != null && item.m_nNum > 0);
+		Forge_Reinforce_Dlg forge = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Reinforce_Dlg>(G_ID.FORGE_REINFORCE_DLG);
+		if (forge != null && showButton && item != null && Is_EquipItem(item.m_lUnique))
+		{
+			forge.SetTargetItem(item);
+		}
 	}
 
 	/// <summary>

@@ -66,6 +66,7 @@ namespace GameServer
             OnGuildFlag();
             OnAvatar();
             OnItems();
+            OnForge();
             OnBattle();
             OnTerritory();
             OnTriggers();

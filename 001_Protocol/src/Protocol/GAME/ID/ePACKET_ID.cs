@@ -793,6 +793,8 @@ namespace PROTOCOL.GAME.ID
 		GS_ITEM_LEVELUP_ACK = 79005,
 		GS_ITEM_LEVELMODIFY_ACK = 79006,
 		GS_ITEM_MERGE_ACK = 79007,
+		// the forge's answer: the item reinforced (its levels before and after), then the items it changed
+		GS_ITEM_REINFORCE_ACK = 79600,
 		// the challenges' answers and notices (UserChallengeInfo, ChallengeManager)
 		GS_CHAR_CHALLENGE_INFO_NFY = 74000,
 		GS_CHAR_CHALLENGE_REWARD_ACK = 74001,
