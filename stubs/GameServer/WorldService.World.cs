@@ -303,7 +303,12 @@ namespace GameServer
             BATTLE_INFO info = req.battle_info;
             Avatar avatar = s.Avatar;
             GS_WAR_START_ACK ack = new GS_WAR_START_ACK { result = WORLD_FAIL, battle_info = info };
-            WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == info.target_id);
+            // The target by its id and its cell: another avatar's castle is asked for by its unit id, the
+            // avatar's CID, which a tile's id may equal.
+            WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == info.target_id && u.X == info.to_pos.m_iPosX && u.Y == info.to_pos.m_iPosY);
+            Avatar castle = target == null ? Castles().FirstOrDefault(c => c.CID == info.target_id && c != avatar && c.CastleX == info.to_pos.m_iPosX && c.CastleY == info.to_pos.m_iPosY) : null;
+            if (castle != null)
+                target = new WorldUnit { ID = castle.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = castle.CastleX, Y = castle.CastleY };
             Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
             if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0)
             {
@@ -475,6 +480,9 @@ namespace GameServer
         void Arrive(GameLink link, Avatar avatar, March march, long now)
         {
             WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == march.TargetID);
+            Avatar castle = march.TargetType == (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE ? Castles().FirstOrDefault(c => c.CID == march.TargetID) : null;
+            if (castle != null)
+                target = null;
             march.State = (int)WAR_STATE.BATTLE;
             link.Send(ePACKET_ID.GS_WORLDMAP_BATTLE_START_NFY, new GS_WORLDMAP_BATTLE_START_NFY { result = WORLD_OK, battle_info = BattleInfo(avatar, march) });
 
@@ -488,6 +496,15 @@ namespace GameServer
                     Gather(march, target);
                 else if (target.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER)
                     FightMonster(march, target);
+            }
+            if (castle != null)
+            {
+                result.enemy_info.unit_type = march.TargetType;
+                result.enemy_info.mon_id = castle.CID;
+                result.enemy_info.mon_level = castle.Level;
+                Fill(result.enemy_info.castle_owner_name, castle.Name);
+                Fill(result.castle_leader_name, castle.Name);
+                FightCastle(link, avatar, march, castle);
             }
             result.win = (byte)(march.Won ? 1 : 0);
             link.Send(ePACKET_ID.GS_WORLDMAP_BATTLE_RESULT_NFY, result);
@@ -551,6 +568,61 @@ namespace GameServer
             }
             else
                 monster.Amount = Math.Max(left.Values.Sum(), 1);
+        }
+
+        /// <summary>
+        /// The march against the soldiers the castle's avatar keeps (strengths and losses as with a
+        /// monster); the defender's losses leave its soldiers. Both avatars keep a war report: each
+        /// side's leader with its soldiers alive and dead, the attacking general and the defending
+        /// generals with the soldiers they led.
+        /// </summary>
+        void FightCastle(GameLink link, Avatar attacker, March march, Avatar defender)
+        {
+            Dictionary<int, SoldierStats> stats = SoldierTable();
+            long Strength(IEnumerable<KeyValuePair<int, int>> side) => side.Sum(k => (long)k.Value * (stats.TryGetValue(k.Key, out SoldierStats st) ? Math.Max(st.Strength, 1) : 1));
+
+            Dictionary<int, int> sent = march.Soldiers;
+            Dictionary<int, int> enemy = defender.Soldiers.Where(x => x.Count > 0).GroupBy(x => x.Kind).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
+            long mine = Strength(sent), theirs = Strength(enemy);
+            march.Won = mine > theirs;
+            march.Soldiers = Lose(sent, mine == 0 ? 1.0 : Math.Min(1.0, (double)theirs / mine));
+            Dictionary<int, int> left = Lose(enemy, theirs == 0 ? 1.0 : Math.Min(1.0, (double)mine / theirs));
+            Dictionary<long, int> defenderDead = new Dictionary<long, int>();
+            foreach (KeyValuePair<int, int> kind in enemy)
+            {
+                int lost = kind.Value - left[kind.Key];
+                foreach (Soldier soldier in defender.Soldiers.Where(x => x.Kind == kind.Key && x.Count > 0))
+                {
+                    int take = Math.Min(lost, soldier.Count);
+                    soldier.Count -= take;
+                    lost -= take;
+                    defenderDead[soldier.GeneralID] = (defenderDead.TryGetValue(soldier.GeneralID, out int d) ? d : 0) + take;
+                }
+            }
+
+            int sentNum = sent.Values.Sum(), aliveNum = march.Soldiers.Values.Sum();
+            int enemyNum = enemy.Values.Sum(), enemyLeft = left.Values.Sum();
+            List<WarSide> sides = new List<WarSide>
+            {
+                new WarSide { CID = attacker.CID, Name = attacker.Name, PortraitKind = attacker.CharKind, Level = attacker.Level, Attack = true, Win = march.Won, Alive = aliveNum, Dead = sentNum - aliveNum, Kill = enemyNum - enemyLeft },
+                new WarSide { CID = defender.CID, Name = defender.Name, PortraitKind = defender.CharKind, Level = defender.Level, Attack = false, Win = !march.Won, Alive = enemyLeft, Dead = enemyNum - enemyLeft, Kill = sentNum - aliveNum },
+            };
+            General general = attacker.Generals.FirstOrDefault(g => g.ID == march.GeneralID);
+            List<WarUnit> units = new List<WarUnit>
+            {
+                new WarUnit { CID = attacker.CID, Name = attacker.Name, Attack = true, CharType = 1, GeneralKind = general?.Kind ?? 0, SolKind = sent.Keys.FirstOrDefault(), Alive = aliveNum, Dead = sentNum - aliveNum },
+            };
+            foreach (IGrouping<long, Soldier> led in defender.Soldiers.Where(x => x.GeneralID != 0).GroupBy(x => x.GeneralID))
+            {
+                General leader = defender.Generals.FirstOrDefault(g => g.ID == led.Key);
+                int dead = defenderDead.TryGetValue(led.Key, out int d) ? d : 0;
+                units.Add(new WarUnit { CID = defender.CID, Name = defender.Name, Attack = false, CharType = 1, GeneralKind = leader?.Kind ?? 0, SolKind = led.First().Kind, Alive = led.Sum(x => x.Count), Dead = dead });
+            }
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            foreach (Avatar side in new[] { attacker, defender })
+                side.WarReports.Add(new WarReport { ID = State.NextWarReportID++, HistoryType = (byte)WAR_HISTORY_TYPE.ATTACK, Attack = side == attacker, Win = (side == attacker) == march.Won, Time = now, Sides = sides, Units = units });
+            Log("avatar {0} attacks {1}'s castle: {2} against {3}, {4}; war report kept for both", attacker.Name, defender.Name, mine, theirs, march.Won ? "won" : "lost");
+            link.Send(ePACKET_ID.GS_WAR_HISTORY_RECEIVE_NFY, new GS_WAR_HISTORY_RECEIVE_NFY { war_history_type = (long)WAR_HISTORY_TYPE.ATTACK });
         }
 
         static Dictionary<int, int> Lose(Dictionary<int, int> side, double share) =>

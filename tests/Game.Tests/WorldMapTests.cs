@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using Protocol.Plugin.Define;
@@ -112,6 +113,54 @@ namespace Game.Tests
             Assert.Contains(t.Log, line => line.Contains("at unit") && line.Contains("won"));
             t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 10, "the march stayed on the march list");
             t.Click("Button_Close");
+            GoHome();
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>
+        /// Another avatar's castle beside the player's, as the stand-in keeps every avatar's castle: its
+        /// menu's attack sends a march the stand-in resolves against the soldiers that avatar keeps,
+        /// the defender losing what the fight took; both avatars keep the war report and the client hears of it.
+        /// </summary>
+        [Fact]
+        public void AnotherAvatarsCastleIsAttackedAndBothKeepTheWarReport()
+        {
+            Avatar hero, rival;
+            lock (t.Server.State)
+            {
+                hero = t.Server.State.FindAvatar("Hero1");
+                Account account = t.Server.State.AddAccount("world-tests-rival", string.Empty, 0, t.Server.Config.FirstWorldID);
+                rival = new Avatar { CID = t.Server.State.NextCID++, Name = "Rival", Slot = 1, Level = 1, CharKind = 1, HasCastle = true };
+                account.Avatars.Add(rival);
+                General general = new General { ID = t.Server.State.NextGeneralID++, Kind = 101, Level = 1 };
+                rival.Generals.Add(general);
+                rival.Soldiers.Add(new Soldier { Kind = 1, Count = 2, GeneralID = general.ID });
+                (rival.CastleX, rival.CastleY) = Enumerable.Range(1, 8).Select(d => (hero.CastleX + d, hero.CastleY + 1))
+                    .First(c => t.Server.State.World.Units.All(u => Math.Abs(u.X - c.Item1) > 1 || Math.Abs(u.Y - c.Item2) > 1));
+            }
+            EnterWorld();
+            int reports = hero.WarReports.Count;
+
+            bool menu = false;
+            for (int nth = 1; !menu && PlayerInput.Click("BT_Castle", nth); nth++)
+            {
+                t.RunFor(0.5f);
+                menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy);
+            }
+            Assert.True(menu, "no menu of the other castle");
+            t.Click("BT_Attack");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
+            t.Click("BT_select");
+            t.RunUntil(() => t.Logged("(USER_CASTLE)"), 10, "no march to the castle");
+            t.RunUntil(() => t.Logged("attacks Rival's castle"), 60, "the castle was not fought");
+            Assert.Contains(t.Log, line => line.Contains("attacks Rival's castle") && line.Contains("won"));
+            Assert.Equal(0, rival.Soldiers.Sum(x => x.Count));
+            Assert.Equal(reports + 1, hero.WarReports.Count);
+            WarReport report = rival.WarReports.Single();
+            Assert.False(report.Attack || report.Win);
+            Assert.Equal(2, report.Sides.Single(side => !side.Attack).Dead);
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
             GoHome();
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
