@@ -376,6 +376,12 @@ namespace GameServer
         public bool Read { get; set; }
         public List<WarSide> Sides { get; set; } = new List<WarSide>();
         public List<WarUnit> Units { get; set; } = new List<WarUnit>();
+        /// <summary>A scout report's: the castle's cell, its generals, the soldiers and the four resources seen.</summary>
+        public int SeenX { get; set; }
+        public int SeenY { get; set; }
+        public int SeenGenerals { get; set; }
+        public List<Soldier> SeenSoldiers { get; set; } = new List<Soldier>();
+        public List<int> SeenResources { get; set; } = new List<int>();
     }
 
     /// <summary>One side of a fight: its leader and the totals of its units.</summary>

@@ -479,6 +479,11 @@ namespace GameServer
         /// <summary>The march reaches its target, is resolved, and turns for home.</summary>
         void Arrive(GameLink link, Avatar avatar, March march, long now)
         {
+            if (march.Scout)
+            {
+                Scouted(link, avatar, march, now);
+                return;
+            }
             WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == march.TargetID);
             Avatar castle = march.TargetType == (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE ? Castles().FirstOrDefault(c => c.CID == march.TargetID) : null;
             if (castle != null)

@@ -72,6 +72,7 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnScout();
             OnStory();
             OnExpedition();
             OnRaid();

@@ -126,22 +126,80 @@ namespace Game.Tests
         [Fact]
         public void AnotherAvatarsCastleIsAttackedAndBothKeepTheWarReport()
         {
-            Avatar hero, rival;
+            Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            EnterWorld();
+            int reports = hero.WarReports.Count;
+            OpenNeighbourMenu();
+            t.Click("BT_Attack");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
+            t.Click("BT_select");
+            t.RunUntil(() => t.Logged("(USER_CASTLE)"), 10, "no march to the castle");
+            t.RunUntil(() => t.Logged("attacks Neighbour's castle"), 60, "the castle was not fought");
+            Assert.Contains(t.Log, line => line.Contains("attacks Neighbour's castle") && line.Contains("won"));
+            Assert.Equal(0, rival.Soldiers.Sum(x => x.Count));
+            Assert.Equal(reports + 1, hero.WarReports.Count);
+            WarReport report = rival.WarReports.Single(r => r.HistoryType == (byte)WAR_HISTORY_TYPE.ATTACK);
+            Assert.False(report.Attack || report.Win);
+            Assert.Equal(2, report.Sides.Single(side => !side.Attack).Dead);
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
+            GoHome();
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>
+        /// The neighbour's castle scouted from its menu: the scout window's scout sends the scout for its
+        /// rice, the stand-in looks at the castle as it keeps it and the scouter keeps what it saw as a
+        /// report (the neighbour's soldiers and resources), whose coming the client hears of.
+        /// </summary>
+        [Fact]
+        public void AnotherAvatarsCastleIsScoutedFromItsState()
+        {
+            Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            EnterWorld();
+            long rice = hero.Items.Where(i => i.Unique == 600001).Sum(i => (long)i.Count);
+            int mailCounts = t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ"));
+            OpenNeighbourMenu();
+            t.Click("BT_Scout");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MSGBOX_SCOUT_DLG), 10, "no scout window");
+            t.Click("BT_Scout");
+            t.RunUntil(() => t.Logged("scouts Neighbour's castle"), 10, "no scout sent");
+            Assert.True(hero.Items.Where(i => i.Unique == 600001).Sum(i => (long)i.Count) < rice);
+            t.RunUntil(() => t.Logged("scout saw Neighbour's castle"), 60, "the scout did not arrive");
+            WarReport report = hero.WarReports.Last(r => r.HistoryType == (byte)WAR_HISTORY_TYPE.KNOW_TARGET_HISTORY);
+            Assert.Equal((rival.CastleX, rival.CastleY), (report.SeenX, report.SeenY));
+            Assert.Equal(rival.Soldiers.Sum(x => x.Count), report.SeenSoldiers.Sum(x => x.Count));
+            t.RunUntil(() => t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ")) > mailCounts, 10, "the client did not hear of the scout's report");
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the scout did not come home");
+            GoHome();
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>A second avatar's castle beside the player's (made once), with a general and the soldiers it leads, as the stand-in keeps every avatar's castle.</summary>
+        Avatar Neighbour()
+        {
             lock (t.Server.State)
             {
-                hero = t.Server.State.FindAvatar("Hero1");
-                Account account = t.Server.State.AddAccount("world-tests-rival", string.Empty, 0, t.Server.Config.FirstWorldID);
-                rival = new Avatar { CID = t.Server.State.NextCID++, Name = "Rival", Slot = 1, Level = 1, CharKind = 1, HasCastle = true };
+                Avatar rival = t.Server.State.FindAvatar("Neighbour");
+                if (rival != null)
+                    return rival;
+                Avatar hero = t.Server.State.FindAvatar("Hero1");
+                Account account = t.Server.State.AddAccount("world-tests-neighbour", string.Empty, 0, t.Server.Config.FirstWorldID);
+                rival = new Avatar { CID = t.Server.State.NextCID++, Name = "Neighbour", Slot = 1, Level = 1, CharKind = 1, HasCastle = true };
                 account.Avatars.Add(rival);
                 General general = new General { ID = t.Server.State.NextGeneralID++, Kind = 101, Level = 1 };
                 rival.Generals.Add(general);
                 rival.Soldiers.Add(new Soldier { Kind = 1, Count = 2, GeneralID = general.ID });
                 (rival.CastleX, rival.CastleY) = Enumerable.Range(1, 8).Select(d => (hero.CastleX + d, hero.CastleY + 1))
                     .First(c => t.Server.State.World.Units.All(u => Math.Abs(u.X - c.Item1) > 1 || Math.Abs(u.Y - c.Item2) > 1));
+                return rival;
             }
-            EnterWorld();
-            int reports = hero.WarReports.Count;
+        }
 
+        /// <summary>Taps the castles on the map until the other avatar's menu (its scout button) shows.</summary>
+        void OpenNeighbourMenu()
+        {
             bool menu = false;
             for (int nth = 1; !menu && PlayerInput.Click("BT_Castle", nth); nth++)
             {
@@ -149,21 +207,6 @@ namespace Game.Tests
                 menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy);
             }
             Assert.True(menu, "no menu of the other castle");
-            t.Click("BT_Attack");
-            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
-            t.Click("BT_select");
-            t.RunUntil(() => t.Logged("(USER_CASTLE)"), 10, "no march to the castle");
-            t.RunUntil(() => t.Logged("attacks Rival's castle"), 60, "the castle was not fought");
-            Assert.Contains(t.Log, line => line.Contains("attacks Rival's castle") && line.Contains("won"));
-            Assert.Equal(0, rival.Soldiers.Sum(x => x.Count));
-            Assert.Equal(reports + 1, hero.WarReports.Count);
-            WarReport report = rival.WarReports.Single();
-            Assert.False(report.Attack || report.Win);
-            Assert.Equal(2, report.Sides.Single(side => !side.Attack).Dead);
-            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
-            GoHome();
-            t.RunFor(2f);
-            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
 
         void EnterWorld()
