@@ -172,6 +172,17 @@ namespace Game.Tests
             t.RunUntil(() => t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ")) > mailCounts, 10, "the client did not hear of the scout's report");
             t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the scout did not come home");
             GoHome();
+
+            // The report, newest in the mailbox's war category, opens on what the scout saw.
+            t.Click("BT_WarList");
+            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
+            t.Click("BT_ViewMail");
+            t.RunUntil(() => UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty) != null, 15, "the scout report never opened");
+            t.RunUntil(() => Labels().Contains("Neighbour"), 10, "the report does not name the castle's owner: " + string.Join("|", Labels()));
+            Assert.Contains(report.SeenSoldiers.Sum(x => x.Count).ToString(), Labels());
+            Assert.True(report.Read);
+            UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty).Close();
+            UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
