@@ -68,6 +68,7 @@ namespace Game.Tests
             EnterWorld();
             int[] before = Tiles();
             int rice = Rice();
+            int starts = t.Log.Count(line => line.Contains("GS_WAR_START_REQ"));
 
             t.Click("BT_Resource");
             t.Click("BT_Attack1");
@@ -75,7 +76,7 @@ namespace Game.Tests
             t.Click("BT_Auto");
             t.Click("BT_select");
             t.RunUntil(() => Labels().Contains("Choose the soldiers to send."), 5, "no notice of the soldiers: " + string.Join("|", Labels()));
-            Assert.False(t.Logged("GS_WAR_START_REQ"));
+            Assert.Equal(starts, t.Log.Count(line => line.Contains("GS_WAR_START_REQ")));
 
             t.Click("BT_Auto");
             t.Click("BT_select");
