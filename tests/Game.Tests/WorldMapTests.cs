@@ -128,6 +128,7 @@ namespace Game.Tests
         public void AnotherAvatarsCastleIsAttackedAndBothKeepTheWarReport()
         {
             Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            long firstReport = t.Server.State.NextWarReportID;
             EnterWorld();
             int reports = hero.WarReports.Count;
             OpenNeighbourMenu();
@@ -144,6 +145,7 @@ namespace Game.Tests
             Assert.Equal(2, report.Sides.Single(side => !side.Attack).Dead);
             t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
             GoHome();
+            ForgetReports(firstReport, hero, rival);
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
@@ -157,6 +159,7 @@ namespace Game.Tests
         public void AnotherAvatarsCastleIsScoutedFromItsState()
         {
             Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            long firstReport = t.Server.State.NextWarReportID;
             EnterWorld();
             long rice = hero.Items.Where(i => i.Unique == 600001).Sum(i => (long)i.Count);
             int mailCounts = t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ"));
@@ -184,6 +187,7 @@ namespace Game.Tests
             Assert.True(report.Read);
             UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty).Close();
             UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
+            ForgetReports(firstReport, hero, rival);
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
@@ -207,6 +211,14 @@ namespace Game.Tests
                     .First(c => t.Server.State.World.Units.All(u => Math.Abs(u.X - c.Item1) > 1 || Math.Abs(u.Y - c.Item2) > 1));
                 return rival;
             }
+        }
+
+        /// <summary>The reports a test made leave the stand-in's state: the mail tests after count the hero's own.</summary>
+        void ForgetReports(long firstReport, params Avatar[] avatars)
+        {
+            lock (t.Server.State)
+                foreach (Avatar avatar in avatars)
+                    avatar.WarReports.RemoveAll(r => r.ID >= firstReport);
         }
 
         /// <summary>Taps the castles on the map until the other avatar's menu (its scout button) shows.</summary>
