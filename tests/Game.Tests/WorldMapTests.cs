@@ -69,6 +69,7 @@ namespace Game.Tests
             int[] before = Tiles();
             int rice = Rice();
             int starts = t.Log.Count(line => line.Contains("GS_WAR_START_REQ"));
+            int homes = t.Log.Count(line => line.Contains("is home with"));
 
             t.Click("BT_Resource");
             t.Click("BT_Attack1");
@@ -80,7 +81,7 @@ namespace Game.Tests
 
             t.Click("BT_Auto");
             t.Click("BT_select");
-            t.RunUntil(() => t.Logged("is home with"), 60, "the march did not come home");
+            t.RunUntil(() => t.Log.Count(line => line.Contains("is home with")) > homes, 60, "the march did not come home");
             t.RunUntil(() => Rice() > rice, 10, "the rice did not grow");
             int[] after = Tiles();
             Assert.Equal(Rice() - rice, before.Sum() - after.Sum());
