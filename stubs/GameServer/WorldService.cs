@@ -73,6 +73,7 @@ namespace GameServer
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnScout();
             OnStory();
             OnExpedition();
             OnRaid();
