@@ -346,9 +346,9 @@ public class NewGuild_Building_Main_DLG : EzForm
 			}
 		}
 
-		// Placement cannot start while the world scene is already current. The player gets a
-		// notice and the window stays open.
-		if (Scene.IsCurScene(Scene.Type.WORLD))
+		// Placement is made on the world map (the build window follows its centre): elsewhere the
+		// player gets a notice and the window stays open.
+		if (!Scene.IsCurScene(Scene.Type.WORLD))
 		{
 			strMsgName = NrTSingleton<TableText>.Instance.GetTextByNotify("310");
 			Main_UI_SystemMessage.ADDMessage(strMsgName, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
@@ -370,7 +370,7 @@ public class NewGuild_Building_Main_DLG : EzForm
 
 
 		//건설 대기
-		DLG_World_GuildBuilding_Build kBuild = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.WORLD_GUILDBUILDING_BUILDWINDOW_DLG) as DLG_World_GuildBuilding_Build;
+		DLG_World_GuildBuilding_Build kBuild = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.WORLD_GUILD_BUILDING_BUILD) as DLG_World_GuildBuilding_Build;
 		if (kBuild != null)
 		{
 			kBuild.SetGuildBuildingUnique(data.i32GBUnique);

@@ -20,6 +20,7 @@ public class NewGuild_Main_MyGuild_Dlg : Form
 		base.dataBindContext.Get<UITextButton>("BT_Skill").Click = (UITextButton obj) => MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Skill_Dlg>(G_ID.NEWGUILD_SKILL_DLG, string.Empty);
 		base.dataBindContext.Get<UITextButton>("BT_Option").Click = (UITextButton obj) => MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Option_Dlg>(G_ID.NEWGUILD_OPTION_DLG, string.Empty);
 		base.dataBindContext.Get<UITextButton>("BT_Battle").Click = (UITextButton obj) => MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Info_DLG>(G_ID.NEWGUILD_BATTLE_INFO_DLG, string.Empty);
+		base.dataBindContext.Get<UITextButton>("BT_Building").Click = (UITextButton obj) => { NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_BUILDING_MAIN_DLG); NrTSingleton<GuildBuildingManager>.Instance.Send_GS_GUILDBUILDING_INFO_GET_REQ(); };
 		base.dataBindContext.Get<UITextButton>("BT_Support").Click = (UITextButton obj) => NrTSingleton<NewGuildManager>.Instance.Send_GS_NEWGUILD_SUPPORT_INFO_GET_REQ(true);
 		m_La_GuildName = GetControl<UILabel>("La_GuildName");
 		m_La_Master = GetControl<UILabel>("La_Master");

@@ -1,5 +1,5 @@
-// Stand-in for EZ GUI's panel tab: a radio button that, when clicked, brings its panel in through
-// its panel manager, then raises ButtonClick and its value-changed delegate.
+// Stand-in for EZ GUI's panel tab: a radio button that, when clicked, raises ButtonClick, brings its
+// panel in through its panel manager, then raises its value-changed delegate.
 using UnityEngine;
 
 public class UIPanelTab : UIRadioBtn
@@ -15,8 +15,10 @@ public class UIPanelTab : UIRadioBtn
     protected override void OnClick()
     {
         Value = true;
-        if (panelManager != null && panel != null) panelManager.BringIn(panel);
+        // The handlers first, while the manager's current panel is still the one shown before (the
+        // windows tell a click on the open tab by it), then the tab's panel is brought in.
         if (ButtonClick != null) ButtonClick(this);
+        if (panelManager != null && panel != null) panelManager.BringIn(panel);
         RaiseValueChanged();
     }
 }

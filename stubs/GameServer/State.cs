@@ -442,6 +442,36 @@ namespace GameServer
         public GuildFlag Flag { get; set; }
         /// <summary>The flag parts (guild_flag IDX) the guild bought with its points.</summary>
         public List<int> BoughtFlags { get; set; } = new List<int>();
+        /// <summary>The guild's buildings on the world map.</summary>
+        public List<GuildBuilding> Buildings { get; set; } = new List<GuildBuilding>();
+    }
+
+    /// <summary>
+    /// A guild building: its row (guildbuilding_build_info's unique and level), its cell, when its
+    /// building began and how long it takes; what each member stores in it, by CID.
+    /// </summary>
+    public class GuildBuilding
+    {
+        public long ID { get; set; }
+        public int Unique { get; set; }
+        public int Level { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int HP { get; set; }
+        public long BuildStart { get; set; }
+        public int BuildSeconds { get; set; }
+        public List<GuildWarehouseSave> Saves { get; set; } = new List<GuildWarehouseSave>();
+    }
+
+    /// <summary>The resources a member keeps in a guild warehouse, and since when.</summary>
+    public class GuildWarehouseSave
+    {
+        public long CID { get; set; }
+        public int Rice { get; set; }
+        public int Wood { get; set; }
+        public int Copper { get; set; }
+        public int Iron { get; set; }
+        public long SaveTime { get; set; }
     }
 
     /// <summary>A guild's flag: its flag and pattern parts (guild_flag IDX) with their hues, and its edge.</summary>

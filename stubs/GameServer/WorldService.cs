@@ -64,6 +64,7 @@ namespace GameServer
             OnContent();
             OnGuild();
             OnGuildFlag();
+            OnGuildBuilding();
             OnAvatar();
             OnItems();
             OnForge();

@@ -49,6 +49,9 @@ namespace UnityForms
         public void MakeTabs(int count)
         {
             Control_Tab = new UIPanelTab[count];
+            // The tabs' panels stand under the toolbar's own manager, the first panel current.
+            UIPanelManager manager = UIPanelManager.Create(name + "_Panels", Vector3.zero);
+            manager.transform.parent = transform;
             float tabWidth = count > 0 ? width / count : 0f;
             for (int i = 0; i < count; i++)
             {
@@ -62,8 +65,12 @@ namespace UnityForms
                 tab.panel = new GameObject(name + "_Panel" + i).AddComponent<UIPanelBase>();
                 tab.panel.transform.parent = transform;
                 tab.panel.index = i;
+                tab.panelManager = manager;
+                manager.AddPanel(tab.panel);
                 Control_Tab[i] = tab;
             }
+            if (count > 0)
+                manager.BringIn(Control_Tab[0].panel);
         }
 
         /// <summary>
@@ -92,7 +99,11 @@ namespace UnityForms
         {
             UIPanelTab tab = Tab(index);
             if (tab != null)
+            {
                 tab.Value = true;
+                if (tab.panelManager != null && tab.panel != null)
+                    tab.panelManager.BringIn(tab.panel);
+            }
         }
 
         /// <summary>

@@ -336,8 +336,12 @@ namespace PROTOCOL.GAME.ID
 		GS_GROWTHEVENT_ITEM_ADD_REQ = 226,
 		GS_GUILDBUILDING_BATTLEINFO_GET_REQ = 227,
 		GS_GUILDBUILDING_BUILD_REQ = 228,
+		// the answer of the request above, which the files give no number for
+		GS_GUILDBUILDING_BUILD_ACK = 81800,
 		GS_GUILDBUILDING_DEL_REQ = 229,
 		GS_GUILDBUILDING_INFO_GET_REQ = 230,
+		// the answer of the request above, which the files give no number for
+		GS_GUILDBUILDING_INFO_GET_ACK = 81801,
 		GS_GUILDBUILDING_SUPPORT_INFO_REQ = 231,
 		GS_GUILDBUILDING_UPGRADE_REQ = 232,
 		GS_GUILD_3PUMTALKSTATE_NFY = 233,
@@ -578,6 +582,8 @@ namespace PROTOCOL.GAME.ID
 		GS_WHISPER_RESULTMSG_ACK = 373,
 		GS_WORLDMAP_GUILDBUILDING_RESOURCEINFO_GET_REQ = 374,
 		GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_REQ = 375,
+		// the answer of the request above, which the files give no number for
+		GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_ACK = 81802,
 		GS_WORLDMAP_RECALL_REQ = 376,
 		// the answer of the request above, which the files give no number for
 		GS_WORLDMAP_RECALL_ACK = 72008,
