@@ -119,6 +119,8 @@ namespace GameServer
                     State.Save();
                     if (guild.AutoJoin)
                         SendGuildInfo(link, s.Avatar);
+                    else
+                        ApplicantCame(guild);
                 }
                 link.Send(ePACKET_ID.GS_NEWGUILD_MEMBER_APPLY_ACK, new GS_NEWGUILD_MEMBER_APPLY_ACK { i32Result = (int)result, i64GuildID = req.i64GuildID });
             });
@@ -247,6 +249,7 @@ namespace GameServer
                     ack.SupportMemberInfo = SupportMemberInfo(guild, call, s.Avatar.CID);
                     ack.SupportInfo = SupportInfo(guild, call);
                     Log("avatar {0} supported building {1} of avatar {2}", s.Avatar.CID, call.BuildingID, call.CID);
+                    SupportArrived(guild, call);
                 }
                 ack.i32Result = (int)result;
                 link.Send(ePACKET_ID.GS_NEWGUILD_SUPPORT_SET_ACK, ack);
@@ -284,6 +287,8 @@ namespace GameServer
                     }
                     State.Save();
                     Log("avatar {0} {1} avatar {2} in guild {3}", s.Avatar.CID, req.byIsJoin == 1 ? "took" : "turned away", applicant.CID, guild.ID);
+                    if (req.byIsJoin == 1)
+                        SendGuildTo(applicant.CID);
                 }
                 ack.i32Result = (int)result;
                 link.Send(ePACKET_ID.GS_NEWGUILD_MEMBER_JOIN_ACK, ack);

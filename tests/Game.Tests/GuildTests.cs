@@ -1,11 +1,14 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using GameServer;
 using NEWGUILD;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
+using PROTOCOL.WORLD;
 using UnityEngine;
 using Xunit;
 
@@ -306,6 +309,87 @@ namespace Game.Tests
                 Assert.Equal(2, NrTSingleton<NewGuildManager>.Instance.GetSupportReqInfo(building.ID).GetSupportCount());
                 Assert.Equal(end - 60, building.BuildEnd);
                 BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
+        /// Two avatars in the game at once, the second on its own connection as the client makes
+        /// it: its application reaches the master at once, and taken in from the master's member
+        /// window it is sent its guild at once. The master calls for support on its building at
+        /// work and opens the calls; the other gives a support, and the master's open window shows
+        /// the call with one support fewer to take, the building's work the table's seconds shorter.
+        /// </summary>
+        [Fact]
+        public void ASupportGivenByAMemberInTheGameReachesTheCaller()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                Avatar master = NewAvatar(server, "Hero1");
+                Avatar other = NewAvatar(server, "Hero2");
+                NewGuildManager guilds = NrTSingleton<NewGuildManager>.Instance;
+                Enter(server, master);
+                MakeGuild(ui, "Lions", "LIO");
+                ui.CloseAll();
+
+                Account account = server.State.Accounts.First(a => a.Avatars.Contains(other));
+                socket.Connect(IPAddress.Loopback, server.Worlds[0].Port);
+                GameLink link = new GameLink(socket);
+                WS_USER_LOGIN_REQ login = new WS_USER_LOGIN_REQ { i64SN = account.SN };
+                TKString.StringChar(account.AuthKey, ref login.szSSOKey);
+                link.Send(ePACKET_ID.WS_USER_LOGIN_REQ, login);
+                WS_USER_LOGIN_ACK loggedIn = Next<WS_USER_LOGIN_ACK>(socket, link, ePACKET_ID.WS_USER_LOGIN_ACK);
+                link.Send(ePACKET_ID.WS_CONNECT_GAMESERVER_REQ, new WS_CONNECT_GAMESERVER_REQ { CID = other.CID });
+                Next<WS_CONNECT_GAMESERVER_ACK>(socket, link, ePACKET_ID.WS_CONNECT_GAMESERVER_ACK);
+                link.Send(ePACKET_ID.GS_AUTH_SESSION_REQ, new GS_AUTH_SESSION_REQ { CID = other.CID, UID = account.SN, SessionKey = loggedIn.SessionKey });
+                Next<GS_CLIENT_INIT_END_NFY>(socket, link, ePACKET_ID.GS_CLIENT_INIT_END_NFY);
+
+                link.Send(ePACKET_ID.GS_NEWGUILD_MEMBER_APPLY_REQ, new GS_NEWGUILD_MEMBER_APPLY_REQ { i64GuildID = guilds.GetGuildID() });
+                Pump(() => guilds.GetApplicantCount() == 1);
+                NewGuild_Main_MyGuild_Dlg mine = ui.Open<NewGuild_Main_MyGuild_Dlg>(G_ID.NEWGUILD_MAIN_MYGUILD_DLG);
+                mine.GetControl<UITextButton>("BT_Member").SendMessage("OnClick");
+                ui.Get<NewGuild_Member_Dlg>(G_ID.NEWGUILD_MEMBER_DLG).GetControl<BindScrollView>("NLB_Applicant").GetItem(0).Get<UITextButton>("BT_Accept").SendMessage("OnClick");
+                GS_NEWGUILD_INFO_ACK joined = Next<GS_NEWGUILD_INFO_ACK>(socket, link, ePACKET_ID.GS_NEWGUILD_INFO_ACK);
+                Assert.Equal(guilds.GetGuildID(), joined.GuildInfo.i64GuildID);
+                Assert.Equal(2, joined.i32MemberNum);
+                mine.Close();
+
+                GameServer.Building building = master.Buildings.First();
+                long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
+                building.BuildEnd = end;
+                SendPacket.GetInstance().SendObject(ePACKET_ID.GS_NEWGUILD_SUPPORTREQ_SET_REQ,
+                    new GS_NEWGUILD_SUPPORTREQ_SET_REQ { i64BuildingID = building.ID, bySupportType = (byte)NewGuildDefine.eNEWGUILD_SUPPORT_TYPE.eNEWGUILD_ST_BUILDING_UPGRADE });
+                Settle();
+                guilds.Send_GS_NEWGUILD_SUPPORT_INFO_GET_REQ(true);
+                Settle();
+                BindScrollView calls = ui.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG).GetControl<BindScrollView>("NLB_SupportList");
+                Assert.Equal("3/3", calls.GetItem(0).Get<UILabel>("La_SupportNUM1").text);
+
+                link.Send(ePACKET_ID.GS_NEWGUILD_SUPPORT_SET_REQ, new GS_NEWGUILD_SUPPORT_SET_REQ { i64BuildingID = building.ID, i64TargetCID = master.CID });
+                Assert.Equal(0, Next<GS_NEWGUILD_SUPPORT_SET_ACK>(socket, link, ePACKET_ID.GS_NEWGUILD_SUPPORT_SET_ACK).i32Result);
+                Settle();
+                Assert.Equal("2/3", calls.GetItem(0).Get<UILabel>("La_SupportNUM1").text);
+                Assert.Equal(end - 60, building.BuildEnd);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>The next packet of that id on the other avatar's connection, the game's own connection run meanwhile (10 s at most).</summary>
+        static T Next<T>(Socket socket, GameLink link, ePACKET_ID id)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (true)
+            {
+                while (!socket.Poll(0, SelectMode.SelectRead))
+                {
+                    Assert.True(clock.ElapsedMilliseconds < 10000, "no " + id + " came");
+                    BaseNet_Game.GetInstance().Update();
+                    System.Threading.Thread.Sleep(5);
+                }
+                Assert.True(link.Receive(out int got, out byte[] body), "the stand-in closed the connection before " + id);
+                if (got == (int)id)
+                    return new NkDeserializePacket(got, body).GetPacket<T>();
             }
         }
 
