@@ -22,13 +22,8 @@ namespace PROTOCOL
 			}
 			NrQuestSystem kQuestSystem = NrTSingleton<NrQuestSystem>.Instance;
 			kQuestSystem.ClearCurrentQuest();
-			for (int i = 0; i < (int)packet.i8QuestCount; i++)
+			foreach (USER_CURRENT_QUEST_INFO_PACKET kQuest in ReadRecords<USER_CURRENT_QUEST_INFO_PACKET>(kDeserializePacket, packet.i8QuestCount))
 			{
-				USER_CURRENT_QUEST_INFO_PACKET kQuest = kDeserializePacket.GetPacket<USER_CURRENT_QUEST_INFO_PACKET>();
-				if (kQuest == null)
-				{
-					break;
-				}
 				kQuestSystem.AddCurrentQuest(kQuest);
 			}
 			kQuestSystem.SortCurrentQuest();
@@ -44,13 +39,8 @@ namespace PROTOCOL
 			}
 			NrQuestSystem kQuestSystem = NrTSingleton<NrQuestSystem>.Instance;
 			kQuestSystem.ClearCompleteQuest();
-			for (int i = 0; i < (int)packet.i8QuestCount; i++)
+			foreach (USER_QUEST_COMPLETE_INFO_PACKET kGroup in ReadRecords<USER_QUEST_COMPLETE_INFO_PACKET>(kDeserializePacket, packet.i8QuestCount))
 			{
-				USER_QUEST_COMPLETE_INFO_PACKET kGroup = kDeserializePacket.GetPacket<USER_QUEST_COMPLETE_INFO_PACKET>();
-				if (kGroup == null)
-				{
-					break;
-				}
 				kQuestSystem.AddCompleteQuest(kGroup);
 			}
 			RefreshQuestWindows();

@@ -42,22 +42,16 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
-			RefreshTerritoryCell(packet.Building.Cellpos);
+			ResetBuilding(packet.Building);
 		}
 
 		/// <summary> The work is finished free; the building at its end comes with GS_BUILDING_DATA_NFY. </summary>
 		public static void GS_TERRITORY_FREE_COMPLETE_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_TERRITORY_FREE_COMPLETE_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_FREE_COMPLETE_ACK>();
-			if (packet == null || !TerritoryResult("GS_TERRITORY_FREE_COMPLETE_ACK", packet.i32Result, packet.Building.Cellpos))
+			if (packet != null && TerritoryResult("GS_TERRITORY_FREE_COMPLETE_ACK", packet.i32Result, packet.Building.Cellpos))
 			{
-				return;
-			}
-			DLG_TerritoryMain territoryMain = UIMgr.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain != null)
-			{
-				territoryMain.Set_FreeComplete(packet.Building.Cellpos);
+				WorkFinished(packet.Building.Cellpos);
 			}
 		}
 
@@ -65,14 +59,9 @@ namespace PROTOCOL
 		public static void GS_TERRITORY_USE_GOLD_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_TERRITORY_USE_GOLD_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_USE_GOLD_ACK>();
-			if (packet == null || !TerritoryResult("GS_TERRITORY_USE_GOLD_ACK", packet.i32Result, packet.Building.Cellpos))
+			if (packet != null && TerritoryResult("GS_TERRITORY_USE_GOLD_ACK", packet.i32Result, packet.Building.Cellpos))
 			{
-				return;
-			}
-			DLG_TerritoryMain territoryMain = UIMgr.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain != null)
-			{
-				territoryMain.Set_FreeComplete(packet.Building.Cellpos);
+				WorkFinished(packet.Building.Cellpos);
 			}
 		}
 
@@ -120,8 +109,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
-			RefreshTerritoryCell(packet.Building.Cellpos);
+			ResetBuilding(packet.Building);
 		}
 
 		/// <summary>
@@ -167,24 +155,20 @@ namespace PROTOCOL
 		public static void GS_TERRITORY_CONSCRIPTION_START_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_TERRITORY_CONSCRIPTION_START_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_CONSCRIPTION_START_ACK>();
-			if (packet == null || !TerritoryResult("GS_TERRITORY_CONSCRIPTION_START_ACK", packet.i32Result, packet.Building.Cellpos))
+			if (packet != null && TerritoryResult("GS_TERRITORY_CONSCRIPTION_START_ACK", packet.i32Result, packet.Building.Cellpos))
 			{
-				return;
+				ResetBuilding(packet.Building);
 			}
-			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
-			RefreshTerritoryCell(packet.Building.Cellpos);
 		}
 
 		/// <summary> The trained soldiers taken (the soldiers come with GS_SOLDIERS_NFY): the training ground is free. </summary>
 		public static void GS_TERRITORY_GET_SOLDIER_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_TERRITORY_GET_SOLDIER_ACK packet = kDeserializePacket.GetPacket<GS_TERRITORY_GET_SOLDIER_ACK>();
-			if (packet == null || !TerritoryResult("GS_TERRITORY_GET_SOLDIER_ACK", packet.i32Result, packet.Building.Cellpos))
+			if (packet != null && TerritoryResult("GS_TERRITORY_GET_SOLDIER_ACK", packet.i32Result, packet.Building.Cellpos))
 			{
-				return;
+				ResetBuilding(packet.Building);
 			}
-			Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
-			RefreshTerritoryCell(packet.Building.Cellpos);
 		}
 
 		/// <summary> A research started: the staff office's work (its windows follow it each frame). </summary>
@@ -232,6 +216,23 @@ namespace PROTOCOL
 			{
 				UserTerritroyManager.Set_TerritoryWork(packet.i32WorkType, packet.i32WorkCell);
 			}
+		}
+
+		/// <summary> The cell's work finished free or for gold, on the territory window. </summary>
+		static void WorkFinished(int cellPos)
+		{
+			DLG_TerritoryMain territoryMain = UIMgr.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+			if (territoryMain != null)
+			{
+				territoryMain.Set_FreeComplete(cellPos);
+			}
+		}
+
+		/// <summary> The building as the answer has it, and its cell shown again. </summary>
+		static void ResetBuilding(Building building)
+		{
+			Common_Building_Manager.Set_BuildingInfo_Reset(building);
+			RefreshTerritoryCell(building.Cellpos);
 		}
 
 		/// <summary> The cell's work has ended: the work slot it took is free again. </summary>

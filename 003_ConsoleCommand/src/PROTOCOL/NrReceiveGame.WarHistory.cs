@@ -28,6 +28,30 @@ namespace PROTOCOL
 			return records;
 		}
 
+		/// <summary>
+		/// A report's soldiers, count of them after the answer's head, shown under its id.
+		/// </summary>
+		private static void ShowSoldiers(NkDeserializePacket kDeserializePacket, long warHistoryId, int count)
+		{
+			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
+			foreach (WAR_HISTORY_SOLDIER soldier in ReadRecords<WAR_HISTORY_SOLDIER>(kDeserializePacket, count))
+			{
+				manager.add_soldier_detail(soldier);
+			}
+			manager.Show_WAR_HISTORY_SOLDIER_DETAIL(warHistoryId);
+		}
+
+		/// <summary>
+		/// The report marked read and the mailbox's counts drawn again; the manager, to show it.
+		/// </summary>
+		private static WarHistoryManager SetRead(long warHistoryId)
+		{
+			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
+			manager.set_read(warHistoryId);
+			RefreshMailBox();
+			return manager;
+		}
+
 		private static void RefreshMailBox()
 		{
 			MailBox_Dlg dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
@@ -69,25 +93,17 @@ namespace PROTOCOL
 			{
 				manager.add_detail(info);
 			}
-			manager.set_read(packet.war_history_id);
-			RefreshMailBox();
-			manager.Show_WAR_HISTORY_INFO(packet.war_history_id);
+			SetRead(packet.war_history_id).Show_WAR_HISTORY_INFO(packet.war_history_id);
 		}
 
 		public static void GS_WAR_HISTORY_SOLDIER_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_WAR_HISTORY_SOLDIER_ACK packet = kDeserializePacket.GetPacket<GS_WAR_HISTORY_SOLDIER_ACK>();
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
-			if (packet == null)
+			if (packet != null)
 			{
-				return;
+				ShowSoldiers(kDeserializePacket, packet.war_history_id, packet.cnt);
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			foreach (WAR_HISTORY_SOLDIER soldier in ReadRecords<WAR_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt))
-			{
-				manager.add_soldier_detail(soldier);
-			}
-			manager.Show_WAR_HISTORY_SOLDIER_DETAIL(packet.war_history_id);
 		}
 
 		public static void GS_WARRESOURCE_HISTORY_INFO_ACK(NkDeserializePacket kDeserializePacket)
@@ -98,26 +114,17 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			manager.set_read(packet.war_history_id);
-			RefreshMailBox();
-			manager.Show_WARRESOURCE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARRESOURCE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
+			SetRead(packet.war_history_id).Show_WARRESOURCE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARRESOURCE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
 		public static void GS_WARRESOURCE_HISTORY_SOLDIER_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_WARRESOURCE_HISTORY_SOLDIER_ACK packet = kDeserializePacket.GetPacket<GS_WARRESOURCE_HISTORY_SOLDIER_ACK>();
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
-			if (packet == null)
+			if (packet != null)
 			{
-				return;
+				ShowSoldiers(kDeserializePacket, packet.war_history_id, packet.cnt);
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			foreach (WAR_HISTORY_SOLDIER soldier in ReadRecords<WAR_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt))
-			{
-				manager.add_soldier_detail(soldier);
-			}
-			manager.Show_WAR_HISTORY_SOLDIER_DETAIL(packet.war_history_id);
 		}
 
 		public static void GS_WARENTHRONE_HISTORY_INFO_ACK(NkDeserializePacket kDeserializePacket)
@@ -128,26 +135,17 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			manager.set_read(packet.war_history_id);
-			RefreshMailBox();
-			manager.Show_WARENTHRONE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARENTHRONE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
+			SetRead(packet.war_history_id).Show_WARENTHRONE_HISTORY_INFO(packet.war_history_id, ReadRecords<WARENTHRONE_HISTORY_INFO>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
 		public static void GS_WARENTHRONE_HISTORY_SOLDIER_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_WARENTHRONE_HISTORY_SOLDIER_ACK packet = kDeserializePacket.GetPacket<GS_WARENTHRONE_HISTORY_SOLDIER_ACK>();
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
-			if (packet == null)
+			if (packet != null)
 			{
-				return;
+				ShowSoldiers(kDeserializePacket, packet.war_history_id, packet.cnt);
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			foreach (WAR_HISTORY_SOLDIER soldier in ReadRecords<WAR_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt))
-			{
-				manager.add_soldier_detail(soldier);
-			}
-			manager.Show_WAR_HISTORY_SOLDIER_DETAIL(packet.war_history_id);
 		}
 
 		public static void GS_HOSPITAL_FULL_INFO_ACK(NkDeserializePacket kDeserializePacket)
@@ -158,10 +156,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			manager.set_read(packet.war_history_id);
-			RefreshMailBox();
-			manager.Show_HOSPITAL_FULL_HISTORY(ReadRecords<HOSPITAL_FULL_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt).ToArray());
+			SetRead(packet.war_history_id).Show_HOSPITAL_FULL_HISTORY(ReadRecords<HOSPITAL_FULL_HISTORY_SOLDIER>(kDeserializePacket, packet.cnt).ToArray());
 		}
 
 		/// <summary>
@@ -175,10 +170,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			manager.set_read(packet.HistoryInfo.WarHistoryID);
-			RefreshMailBox();
-			manager.Show_SCOUT_HISTORY(packet.HistoryInfo, ReadRecords<SOLDIER_INFO>(kDeserializePacket, packet.SolListCount).ToArray());
+			SetRead(packet.HistoryInfo.WarHistoryID).Show_SCOUT_HISTORY(packet.HistoryInfo, ReadRecords<SOLDIER_INFO>(kDeserializePacket, packet.SolListCount).ToArray());
 		}
 
 		public static void GS_SCOUT_TRY_HISTORY_ACK(NkDeserializePacket kDeserializePacket)
@@ -189,10 +181,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
-			manager.set_read(packet.Info.WarHistoryID);
-			RefreshMailBox();
-			manager.Show_SCOUT_TRY_HISTORY(packet.Info);
+			SetRead(packet.Info.WarHistoryID).Show_SCOUT_TRY_HISTORY(packet.Info);
 		}
 
 		public static void GS_WAR_HISTORY_DELETE_ACK(NkDeserializePacket kDeserializePacket)
