@@ -15,7 +15,7 @@ public class UIPanelManager : MonoBehaviour
     /// <summary>Whether moving on from the last panel goes past the end (rather than wrapping to the first).</summary>
     public bool advancePastEnd;
 
-    /// <summary>The manager made or woken last.</summary>
+    /// <summary>The first manager woken (the UI's own; a toolbar's pages have their own manager too).</summary>
     public static UIPanelManager instance
     {
         get { return s_Instance; }
@@ -145,7 +145,7 @@ public class UIPanelManager : MonoBehaviour
 
     void Awake()
     {
-        s_Instance = this;
+        if (s_Instance == null) s_Instance = this;
     }
 
     void OnDestroy()

@@ -1,5 +1,6 @@
-// Stand-in for EZ GUI's panel tab: a radio button that, when clicked, brings its panel in through
-// its panel manager, then raises ButtonClick and its value-changed delegate.
+// Stand-in for EZ GUI's panel tab: a radio button that, when clicked, raises ButtonClick (while the
+// panel shown before is still the manager's current one), brings its panel in through its panel
+// manager, then raises its value-changed delegate.
 using UnityEngine;
 
 public class UIPanelTab : UIRadioBtn
@@ -15,8 +16,8 @@ public class UIPanelTab : UIRadioBtn
     protected override void OnClick()
     {
         Value = true;
-        if (panelManager != null && panel != null) panelManager.BringIn(panel);
         if (ButtonClick != null) ButtonClick(this);
+        if (panelManager != null && panel != null) panelManager.BringIn(panel);
         RaiseValueChanged();
     }
 }

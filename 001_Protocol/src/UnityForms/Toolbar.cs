@@ -44,11 +44,13 @@ namespace UnityForms
 
         /// <summary>
         /// Makes the tabs, side by side across the toolbar's width (the UI file's ToolbarCount), each
-        /// with its page (panel) numbered from 0.
+        /// with its page (panel) numbered from 0, the pages under the toolbar's own panel manager.
         /// </summary>
         public void MakeTabs(int count)
         {
             Control_Tab = new UIPanelTab[count];
+            UIPanelManager pages = UIPanelManager.Create(name + "_Pages", Vector3.zero);
+            pages.transform.parent = transform;
             float tabWidth = count > 0 ? width / count : 0f;
             for (int i = 0; i < count; i++)
             {
@@ -60,10 +62,13 @@ namespace UnityForms
                 tab.SetSize(tabWidth, height);
                 // The page a tab stands for, which the windows tell apart by its index.
                 tab.panel = new GameObject(name + "_Panel" + i).AddComponent<UIPanelBase>();
-                tab.panel.transform.parent = transform;
+                tab.panel.transform.parent = pages.transform;
                 tab.panel.index = i;
+                tab.panelManager = pages;
                 Control_Tab[i] = tab;
             }
+            if (count > 0)
+                pages.BringIn(Control_Tab[0].panel);
         }
 
         /// <summary>
@@ -91,8 +96,10 @@ namespace UnityForms
         public void SetSelectTabIndexNoAction(int index)
         {
             UIPanelTab tab = Tab(index);
-            if (tab != null)
-                tab.Value = true;
+            if (tab == null)
+                return;
+            tab.Value = true;
+            tab.panelManager.BringIn(tab.panel);
         }
 
         /// <summary>

@@ -52,11 +52,6 @@ namespace PROTOCOL
             s_ReceiveFunctions[(int)id] = function;
         }
 
-        public static bool IsRegistered(int iPacketID)
-        {
-            return s_ReceiveFunctions.ContainsKey(iPacketID);
-        }
-
         /// <summary>
         /// Hands a received game packet to its receive function; false when none is registered.
         /// The table is built here if nothing has registered it yet.
