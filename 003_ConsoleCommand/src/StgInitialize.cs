@@ -384,6 +384,10 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         //인게임 월드개인성 NPC 테이블
         ti.Regist(new NrTableWorldHideout(CDefinePath.WORLD_HIDEOUT));
 
+        // The dungeons, their sections and portals (DUNGEON_Manager, DUNGEON_SECTION_Manager, DUNGEON_PORTAL_Manager).
+        ti.RegistSerial(new NrTableDungeonSection(CDefinePath.DUNGEON_SECTION_PATH), new NrTableDungeon(CDefinePath.DUNGEON_PATH),
+            new NrTableDungeonPortal(CDefinePath.DUNGEON__PORTAL_PATH));
+
         // 2015-08-19 업적리스트
         ti.Regist(new NrTable_ChallengeTable(CDefinePath.CHALLENGE_PATH));
 

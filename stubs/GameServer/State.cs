@@ -66,6 +66,8 @@ namespace GameServer
         public List<StoryRecord> Stories { get; set; } = new List<StoryRecord>();
         public StoryFight StoryFight { get; set; }
         public List<Expedition> Expeditions { get; set; } = new List<Expedition>();
+        /// <summary>The user dungeons open for the avatar: the dungeon's unique by its warp mode (occupy, infinity tower).</summary>
+        public Dictionary<int, long> Dungeons { get; set; } = new Dictionary<int, long>();
         public long ActionPower { get; set; } = -1;
         /// <summary>The quests the avatar has accepted and not yet turned in or given up.</summary>
         public List<QuestProgress> Quests { get; set; } = new List<QuestProgress>();

@@ -74,6 +74,7 @@ namespace GameServer
             OnWorld();
             OnStory();
             OnExpedition();
+            OnDungeon();
             OnRaid();
             OnEvents();
             OnEventRewards();

@@ -804,6 +804,9 @@ namespace PROTOCOL.GAME.ID
 		GS_CHAR_STORYMODE_REWARDALL_ACK = 74006,
 		GS_CHAR_STORYMODE_SWEEP_ACK = 74007,
 		GS_NEW_ACTIONPOWER_UPDATE_NFY = 74008,
+		// the user dungeons' answers and notices (Common_User_Dungeon)
+		GS_USER_DUNGEON_OPEN_ACK = 74500,
+		GS_USER_DUNGEON_UNIQUE_NFY = 74501,
 		// the pieces merged all at once: its result and then the items it changed
 		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}

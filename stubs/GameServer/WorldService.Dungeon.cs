@@ -1,0 +1,48 @@
+// Stand-in for the game's servers: the user dungeons. An avatar keeps one dungeon open a warp
+// mode (occupy, infinity tower), by its unique: opening one of a mode with none open keeps it and
+// tells the client its unique (GS_USER_DUNGEON_UNIQUE_NFY) before the answer; a second of the same
+// mode is refused. Closing a dungeon (the client names it by its unique) drops it and tells the
+// client its mode has none (unique 0).
+using System.Linq;
+using PROTOCOL;
+using PROTOCOL.GAME.ID;
+
+namespace GameServer
+{
+    public sealed partial class WorldService
+    {
+        // The open answer reads 0 as done.
+        const int DUNGEON_OK = 0, DUNGEON_OPEN_ALREADY = 1;
+
+        void OnDungeon()
+        {
+            On<GS_USER_DUNGEON_OPEN_REQ>(ePACKET_ID.GS_USER_DUNGEON_OPEN_REQ, (link, s, req) =>
+            {
+                GS_USER_DUNGEON_OPEN_ACK ack = new GS_USER_DUNGEON_OPEN_ACK { m_nResult = DUNGEON_OPEN_ALREADY, m_nType = req.m_nType };
+                if (s.Avatar != null && !s.Avatar.Dungeons.ContainsKey(req.m_nType))
+                {
+                    s.Avatar.Dungeons[req.m_nType] = req.m_lUnique;
+                    State.Save();
+                    ack.m_nResult = DUNGEON_OK;
+                    link.Send(ePACKET_ID.GS_USER_DUNGEON_UNIQUE_NFY, new GS_USER_DUNGEON_UNIQUE_NFY { m_nType = req.m_nType, m_lUnique = req.m_lUnique });
+                    Log("{0} opened dungeon {1} ({2}, section {3})", s.Avatar.Name, req.m_lUnique, req.m_shDungeonID, req.m_bySectionID);
+                }
+                else if (s.Avatar != null)
+                    Log("{0} asked to open dungeon {1}: one of its kind is open already", s.Avatar.Name, req.m_lUnique);
+                link.Send(ePACKET_ID.GS_USER_DUNGEON_OPEN_ACK, ack);
+            });
+            On<GS_USER_DUNGEON_CLOSE_REQ>(ePACKET_ID.GS_USER_DUNGEON_CLOSE_REQ, (link, s, req) =>
+            {
+                if (s.Avatar == null)
+                    return;
+                foreach (int type in s.Avatar.Dungeons.Where(d => d.Value == req.m_lUnique).Select(d => d.Key).ToList())
+                {
+                    s.Avatar.Dungeons.Remove(type);
+                    link.Send(ePACKET_ID.GS_USER_DUNGEON_UNIQUE_NFY, new GS_USER_DUNGEON_UNIQUE_NFY { m_nType = type, m_lUnique = 0 });
+                    Log("{0} closed dungeon {1}", s.Avatar.Name, req.m_lUnique);
+                }
+                State.Save();
+            });
+        }
+    }
+}
