@@ -1,4 +1,5 @@
 using Protocol.Plugin.Define;
+using UnityForms;
 using Xunit;
 
 namespace Game.Tests
@@ -24,15 +25,19 @@ namespace Game.Tests
             const int OCCUPY = (int)eWARP_MODE.OCCUPY;
             Assert.NotNull(DUNGEON_SECTION_Manager.Get_Instance().Get_Value(1, 1));
             Assert.True(Common_User_Dungeon.Is_First(OCCUPY));
-            Common_User_Dungeon.Open(OCCUPY, 7);
+            User_Dungeon_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.USER_DUNGEON_DLG) as User_Dungeon_Dlg;
+            dlg.Set_Unique(7, OCCUPY);
+            m_Territory.Click("Button_Enter");
             m_Territory.RunUntil(() => Common_User_Dungeon.Get_Unique(OCCUPY) == 7, 20, "no dungeon opened");
             Assert.True(m_Territory.Logged("opened dungeon 7"));
-            Common_User_Dungeon.Open(OCCUPY, 8);
+            dlg.Set_Unique(8, OCCUPY);
+            m_Territory.Click("Button_Enter");
             m_Territory.RunUntil(() => m_Territory.Logged("asked to open dungeon 8: one of its kind is open already"), 20, "a second dungeon not refused");
             Assert.Equal(7, Common_User_Dungeon.Get_Unique(OCCUPY));
             Common_User_Dungeon.Send_Close(7);
             m_Territory.RunUntil(() => Common_User_Dungeon.Is_First(OCCUPY), 20, "the dungeon not closed");
             Assert.True(m_Territory.Logged("closed dungeon 7"));
+            dlg.Close();
         }
     }
 }
