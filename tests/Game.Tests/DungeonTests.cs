@@ -23,7 +23,7 @@ namespace Game.Tests
         public void ADungeonIsOpenedOnceAndClosed()
         {
             const int OCCUPY = (int)eWARP_MODE.OCCUPY;
-            Assert.NotNull(DUNGEON_SECTION_Manager.Get_Instance().Get_Value(1, 1));
+            Assert.NotNull(DUNGEON_SECTION_Manager.Get_Instance().Get_Value(2, 1));
             Assert.True(Common_User_Dungeon.Is_First(OCCUPY));
             User_Dungeon_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.USER_DUNGEON_DLG) as User_Dungeon_Dlg;
             dlg.Set_Unique(7, OCCUPY);
