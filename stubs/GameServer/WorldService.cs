@@ -66,12 +66,14 @@ namespace GameServer
             OnGuildFlag();
             OnAvatar();
             OnItems();
+            OnForge();
             OnBattle();
             OnTerritory();
             OnTriggers();
             OnGenerals();
             OnSystem();
             OnWorld();
+            OnScout();
             OnStory();
             OnExpedition();
             OnDungeon();

@@ -64,7 +64,7 @@ namespace Game.Tests
             long gold = Common_Item.GetItemNum(GOLD), rice = Common_Item.GetItemNum(600001L);
 
             m_Territory.Click("BT_Purchase");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG) != null, 10, "no buy box");
             Assert.Equal("Rice Sack", UI.Get<MsgBox_BuyItem_Dlg>(G_ID.MSGBOX_BUYITEM_DLG).GetControl<UILabel>("La_ItemName").text);
             m_Territory.Click("Button_OK");
             m_Territory.RunUntil(() => Common_Item.GetItemNum(600001L) == rice + 1000, 10, "no rice came");
@@ -96,14 +96,16 @@ namespace Game.Tests
             OpenDock(4);
             Trade_Dlg trade = UI.Get<Trade_Dlg>(G_ID.TRADE_DLG);
             Assert.Equal(8, Labels(trade, "La_ItemName").Length);
-            int item = TradeManager.GetItemUnique(0), count = TradeManager.GetItemNum(0), price = TradeManager.GetNeedItemNum(0);
-            long priceItem = TradeManager.GetNeedItemUnique(0);
+            // The offers are drawn at random: the first the bags can pay for (the buy box opens for it).
+            int offer = Enumerable.Range(0, 8).First(i => Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(i)) >= TradeManager.GetNeedItemNum(i));
+            int item = TradeManager.GetItemUnique(offer), count = TradeManager.GetItemNum(offer), price = TradeManager.GetNeedItemNum(offer);
+            long priceItem = TradeManager.GetNeedItemUnique(offer);
             long held = Held(item), paid = Held(priceItem);
 
-            m_Territory.Click("BT_Purchase");
+            Assert.True(PlayerInput.Click("BT_Purchase", offer + 1));
             m_Territory.RunFor(1f);
             m_Territory.Click("Button_OK02");
-            m_Territory.RunUntil(() => m_Territory.Logged("bought the trader's offer 0"), 10, "the offer was not bought");
+            m_Territory.RunUntil(() => m_Territory.Logged("bought the trader's offer " + offer), 10, "the offer was not bought");
             m_Territory.RunFor(1f);
             Assert.Equal(held + count - (item == priceItem ? price : 0), Held(item));
             Assert.Equal(paid - price + (item == priceItem ? count : 0), Held(priceItem));
@@ -118,7 +120,7 @@ namespace Game.Tests
             Assert.False(trade.GetControl<UITextButton>("BT_Refresh_FREE").gameObject.activeSelf);
             Assert.Equal("20", trade.GetControl<UILabel>("La_GoldNum").text);
             m_Territory.Click("BT_Refresh");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG) != null, 10, "no buy box");
             Assert.NotNull(UI.Get<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG));
             CloseAll(G_ID.MSGBOX_BUY_DLG, G_ID.TRADE_DLG);
         }
@@ -168,7 +170,7 @@ namespace Game.Tests
             OpenStore("TabButton_1");
             long gold = Common_Item.GetItemNum(GOLD), jade = Common_Item.GetItemNum(700072L);
             m_Territory.Click("BT_Purchase");
-            m_Territory.RunFor(1f);
+            m_Territory.RunUntil(() => UI.Get<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG) != null, 10, "no product box");
             Assert.Equal("Gold Pouch", UI.Get<Store_BuyInfo_Dlg>(G_ID.STORE_BUYINFO_DLG).GetControl<UILabel>("LB_ProductName").text);
             m_Territory.Click("Button_OK");
             m_Territory.RunFor(1f);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using Protocol.Plugin.Define;
@@ -67,6 +68,8 @@ namespace Game.Tests
             EnterWorld();
             int[] before = Tiles();
             int rice = Rice();
+            int starts = t.Log.Count(line => line.Contains("GS_WAR_START_REQ"));
+            int homes = t.Log.Count(line => line.Contains("is home with"));
 
             t.Click("BT_Resource");
             t.Click("BT_Attack1");
@@ -74,11 +77,11 @@ namespace Game.Tests
             t.Click("BT_Auto");
             t.Click("BT_select");
             t.RunUntil(() => Labels().Contains("Choose the soldiers to send."), 5, "no notice of the soldiers: " + string.Join("|", Labels()));
-            Assert.False(t.Logged("GS_WAR_START_REQ"));
+            Assert.Equal(starts, t.Log.Count(line => line.Contains("GS_WAR_START_REQ")));
 
             t.Click("BT_Auto");
             t.Click("BT_select");
-            t.RunUntil(() => t.Logged("is home with"), 60, "the march did not come home");
+            t.RunUntil(() => t.Log.Count(line => line.Contains("is home with")) > homes, 60, "the march did not come home");
             t.RunUntil(() => Rice() > rice, 10, "the rice did not grow");
             int[] after = Tiles();
             Assert.Equal(Rice() - rice, before.Sum() - after.Sum());
@@ -115,6 +118,120 @@ namespace Game.Tests
             GoHome();
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>
+        /// Another avatar's castle beside the player's, as the stand-in keeps every avatar's castle: its
+        /// menu's attack sends a march the stand-in resolves against the soldiers that avatar keeps,
+        /// the defender losing what the fight took; both avatars keep the war report and the client hears of it.
+        /// </summary>
+        [Fact]
+        public void AnotherAvatarsCastleIsAttackedAndBothKeepTheWarReport()
+        {
+            Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            long firstReport = t.Server.State.NextWarReportID;
+            EnterWorld();
+            int reports = hero.WarReports.Count;
+            OpenNeighbourMenu();
+            t.Click("BT_Attack");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
+            t.Click("BT_select");
+            t.RunUntil(() => t.Logged("(USER_CASTLE)"), 10, "no march to the castle");
+            t.RunUntil(() => t.Logged("attacks Neighbour's castle"), 60, "the castle was not fought");
+            Assert.Contains(t.Log, line => line.Contains("attacks Neighbour's castle") && line.Contains("won"));
+            Assert.Equal(0, rival.Soldiers.Sum(x => x.Count));
+            Assert.Equal(reports + 1, hero.WarReports.Count);
+            WarReport report = rival.WarReports.Single(r => r.HistoryType == (byte)WAR_HISTORY_TYPE.ATTACK);
+            Assert.False(report.Attack || report.Win);
+            Assert.Equal(2, report.Sides.Single(side => !side.Attack).Dead);
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
+            GoHome();
+            ForgetReports(firstReport, hero, rival);
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>
+        /// The neighbour's castle scouted from its menu: the scout window's scout sends the scout for its
+        /// rice, the stand-in looks at the castle as it keeps it and the scouter keeps what it saw as a
+        /// report (the neighbour's soldiers and resources), whose coming the client hears of.
+        /// </summary>
+        [Fact]
+        public void AnotherAvatarsCastleIsScoutedFromItsState()
+        {
+            Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            long firstReport = t.Server.State.NextWarReportID;
+            EnterWorld();
+            long rice = hero.Items.Where(i => i.Unique == 600001).Sum(i => (long)i.Count);
+            int mailCounts = t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ"));
+            OpenNeighbourMenu();
+            t.Click("BT_Scout");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MSGBOX_SCOUT_DLG), 10, "no scout window");
+            t.Click("BT_Scout");
+            t.RunUntil(() => t.Logged("scouts Neighbour's castle"), 10, "no scout sent");
+            Assert.True(hero.Items.Where(i => i.Unique == 600001).Sum(i => (long)i.Count) < rice);
+            t.RunUntil(() => t.Logged("scout saw Neighbour's castle"), 60, "the scout did not arrive");
+            WarReport report = hero.WarReports.Last(r => r.HistoryType == (byte)WAR_HISTORY_TYPE.KNOW_TARGET_HISTORY);
+            Assert.Equal((rival.CastleX, rival.CastleY), (report.SeenX, report.SeenY));
+            Assert.Equal(rival.Soldiers.Sum(x => x.Count), report.SeenSoldiers.Sum(x => x.Count));
+            t.RunUntil(() => t.Log.Count(line => line.Contains("GS_NEW_MAILBOX_COUNT_REQ")) > mailCounts, 10, "the client did not hear of the scout's report");
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the scout did not come home");
+            GoHome();
+
+            // The report, newest in the mailbox's war category, opens on what the scout saw.
+            t.Click("BT_WarList");
+            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
+            t.Click("BT_ViewMail");
+            t.RunUntil(() => UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty) != null, 15, "the scout report never opened");
+            t.RunUntil(() => Labels().Contains("Neighbour"), 10, "the report does not name the castle's owner: " + string.Join("|", Labels()));
+            Assert.Contains(report.SeenSoldiers.Sum(x => x.Count).ToString(), Labels());
+            Assert.True(report.Read);
+            UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty).Close();
+            UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
+            ForgetReports(firstReport, hero, rival);
+            t.RunFor(2f);
+            Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>A second avatar's castle beside the player's (made once), with a general and the soldiers it leads, as the stand-in keeps every avatar's castle.</summary>
+        Avatar Neighbour()
+        {
+            lock (t.Server.State)
+            {
+                Avatar rival = t.Server.State.FindAvatar("Neighbour");
+                if (rival != null)
+                    return rival;
+                Avatar hero = t.Server.State.FindAvatar("Hero1");
+                Account account = t.Server.State.AddAccount("world-tests-neighbour", string.Empty, 0, t.Server.Config.FirstWorldID);
+                rival = new Avatar { CID = t.Server.State.NextCID++, Name = "Neighbour", Slot = 1, Level = 1, CharKind = 1, HasCastle = true };
+                account.Avatars.Add(rival);
+                General general = new General { ID = t.Server.State.NextGeneralID++, Kind = 101, Level = 1 };
+                rival.Generals.Add(general);
+                rival.Soldiers.Add(new Soldier { Kind = 1, Count = 2, GeneralID = general.ID });
+                (rival.CastleX, rival.CastleY) = Enumerable.Range(1, 8).Select(d => (hero.CastleX + d, hero.CastleY + 1))
+                    .First(c => t.Server.State.World.Units.All(u => Math.Abs(u.X - c.Item1) > 1 || Math.Abs(u.Y - c.Item2) > 1));
+                return rival;
+            }
+        }
+
+        /// <summary>The reports a test made leave the stand-in's state: the mail tests after count the hero's own.</summary>
+        void ForgetReports(long firstReport, params Avatar[] avatars)
+        {
+            lock (t.Server.State)
+                foreach (Avatar avatar in avatars)
+                    avatar.WarReports.RemoveAll(r => r.ID >= firstReport);
+        }
+
+        /// <summary>Taps the castles on the map until the other avatar's menu (its scout button) shows.</summary>
+        void OpenNeighbourMenu()
+        {
+            bool menu = false;
+            for (int nth = 1; !menu && PlayerInput.Click("BT_Castle", nth); nth++)
+            {
+                t.RunFor(0.5f);
+                menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy);
+            }
+            Assert.True(menu, "no menu of the other castle");
         }
 
         void EnterWorld()
