@@ -77,6 +77,7 @@ public static class CDefinePath
 	public static string DUNGEON_SECTION_PATH			= ms_strCustomSerializeDir + "dungeon_section";
 	public static string DUNGEON_PATH					= ms_strCustomSerializeDir + "dungeon";
 	public static string DUNGEON__PORTAL_PATH			= ms_strCustomSerializeDir + "dungeon_portal";
+	public static string DUNGEON_TOI_PATH				= ms_strCustomSerializeDir + "dungeon_toi";
 	public static string SYSTEM_CONSTANT_PATH			= ms_strCustomSerializeDir + "system_constant";
 
 	/// <summary>

@@ -570,8 +570,8 @@ public static class Common_User_Dungeon
 
     public static void Show_Dungeon_UI()
     {
-        // The dialog is only opened in the game scene.
-        if(Scene.IsCurScene(Scene.Type.GAME) == false)
+        // The dialog is only opened in the dungeon scene.
+        if(Scene.IsCurScene(Scene.Type.DUNGEON) == false)
             return;
 
         if(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType == (int)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)

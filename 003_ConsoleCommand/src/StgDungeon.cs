@@ -296,6 +296,7 @@ public class StgDungeon : AStage
         // Event Condition MapIn 진입 처리
         NrTSingleton<EventConditionHandler>.Instance.MapIn.OnTrigger();
         NrTSingleton<NrBattleEnter>.Instance.InDungeon();
+        Common_User_Dungeon.Show_Dungeon_UI();
 
         // Quest auto path resumes only after a battle, only when no mini direction is showing, and
         // only when auto path info exists.

@@ -387,6 +387,8 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         // The dungeons, their sections and portals (DUNGEON_Manager, DUNGEON_SECTION_Manager, DUNGEON_PORTAL_Manager).
         ti.RegistSerial(new NrTableDungeonSection(CDefinePath.DUNGEON_SECTION_PATH), new NrTableDungeon(CDefinePath.DUNGEON_PATH),
             new NrTableDungeonPortal(CDefinePath.DUNGEON__PORTAL_PATH));
+        // The infinity tower's floors (NrTable_Infinity_Tower_Manager).
+        ti.Regist(new NrTable_Infinity_Tower(CDefinePath.DUNGEON_TOI_PATH));
 
         // 2015-08-19 업적리스트
         ti.Regist(new NrTable_ChallengeTable(CDefinePath.CHALLENGE_PATH));

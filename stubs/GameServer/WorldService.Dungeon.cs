@@ -2,9 +2,13 @@
 // mode (occupy, infinity tower), by its unique: opening one of a mode with none open keeps it and
 // tells the client its unique (GS_USER_DUNGEON_UNIQUE_NFY) before the answer; a second of the same
 // mode is refused. Closing a dungeon (the client names it by its unique) drops it and tells the
-// client its mode has none (unique 0).
+// client its mode has none (unique 0). Opening one warps the avatar into the dungeon's section
+// (GS_WARP_ACK, a user dungeon's map type), closing an open one warps it back to its territory
+// (the main map).
 using System.Linq;
 using PROTOCOL;
+using PROTOCOL.GAME;
+using Protocol.Plugin.Define;
 using PROTOCOL.GAME.ID;
 
 namespace GameServer
@@ -30,6 +34,8 @@ namespace GameServer
                 else if (s.Avatar != null)
                     Log("{0} asked to open dungeon {1}: one of its kind is open already", s.Avatar.Name, req.m_lUnique);
                 link.Send(ePACKET_ID.GS_USER_DUNGEON_OPEN_ACK, ack);
+                if (ack.m_nResult == DUNGEON_OK)
+                    Warp(link, s, CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON, req.m_shDungeonID, req.m_bySectionID);
             });
             On<GS_USER_DUNGEON_CLOSE_REQ>(ePACKET_ID.GS_USER_DUNGEON_CLOSE_REQ, (link, s, req) =>
             {
@@ -40,9 +46,16 @@ namespace GameServer
                     s.Avatar.Dungeons.Remove(type);
                     link.Send(ePACKET_ID.GS_USER_DUNGEON_UNIQUE_NFY, new GS_USER_DUNGEON_UNIQUE_NFY { m_nType = type, m_lUnique = 0 });
                     Log("{0} closed dungeon {1}", s.Avatar.Name, req.m_lUnique);
+                    Warp(link, s, CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_MAINMAP, 0, 0);
                 }
                 State.Save();
             });
+        }
+
+        void Warp(GameLink link, Session s, CharDefine.CHAR_MAPTYPE type, short map, byte section)
+        {
+            link.Send(ePACKET_ID.GS_WARP_ACK, new GS_WARP_ACK { MapType = (byte)type, MapIdx = map, SecIdx = section });
+            Log("{0} warped to map {1} ({2}, section {3})", s.Avatar.Name, type, map, section);
         }
     }
 }

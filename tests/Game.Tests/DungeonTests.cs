@@ -1,4 +1,5 @@
 using Protocol.Plugin.Define;
+using Teldetec.Framework.Stage;
 using UnityForms;
 using Xunit;
 
@@ -15,29 +16,31 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The dungeon tables are loaded; a dungeon opened from the territory is kept by the
-        /// stand-in and its unique comes back to Common_User_Dungeon; a second of the same kind
-        /// is refused while it is open; closed, the kind has none open again.
+        /// The tower's first floor (dungeon 2, section 1) opened from its window in the territory:
+        /// the stand-in keeps it and warps the avatar in, the game enters StgDungeon and shows the
+        /// floor's window there (Show_Dungeon_UI), whose button now leaves: the dungeon is closed
+        /// and the avatar warped back to the territory.
         /// </summary>
         [Fact]
-        public void ADungeonIsOpenedOnceAndClosed()
+        public void ADungeonIsOpenedEnteredAndLeft()
         {
-            const int OCCUPY = (int)eWARP_MODE.OCCUPY;
-            Assert.NotNull(DUNGEON_SECTION_Manager.Get_Instance().Get_Value(2, 1));
-            Assert.True(Common_User_Dungeon.Is_First(OCCUPY));
+            const int TOWER = (int)eWARP_MODE.INFINITY_TOWER;
             User_Dungeon_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.USER_DUNGEON_DLG) as User_Dungeon_Dlg;
-            dlg.Set_Unique(7, OCCUPY);
+            dlg.Set_Unique((long)E_INFINITY_TOWER_ID.FIRST, TOWER);
             m_Territory.Click("Button_Enter");
-            m_Territory.RunUntil(() => Common_User_Dungeon.Get_Unique(OCCUPY) == 7, 20, "no dungeon opened");
-            Assert.True(m_Territory.Logged("opened dungeon 7"));
-            dlg.Set_Unique(8, OCCUPY);
+            m_Territory.Stage("StgDungeon", 60);
+            Assert.True(m_Territory.Logged("opened dungeon 1 (2, section 1)"));
+            Assert.Equal(1, Common_User_Dungeon.Get_Unique(TOWER));
+            m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.IsShow(G_ID.USER_DUNGEON_DLG), 60, "the dungeon's window not shown in the dungeon");
+            Assert.Equal(Scene.Type.DUNGEON, Scene.CurScene);
+            Assert.True(Common_User_Dungeon.Is_User_Dungeon());
+
             m_Territory.Click("Button_Enter");
-            m_Territory.RunUntil(() => m_Territory.Logged("asked to open dungeon 8: one of its kind is open already"), 20, "a second dungeon not refused");
-            Assert.Equal(7, Common_User_Dungeon.Get_Unique(OCCUPY));
-            Common_User_Dungeon.Send_Close(7);
-            m_Territory.RunUntil(() => Common_User_Dungeon.Is_First(OCCUPY), 20, "the dungeon not closed");
-            Assert.True(m_Territory.Logged("closed dungeon 7"));
-            dlg.Close();
+            m_Territory.Stage("StgTerritory", 60);
+            Assert.True(m_Territory.Logged("closed dungeon 1"));
+            Assert.True(Common_User_Dungeon.Is_First(TOWER));
+            Assert.False(Common_User_Dungeon.Is_User_Dungeon());
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.USER_DUNGEON_DLG);
         }
     }
 }

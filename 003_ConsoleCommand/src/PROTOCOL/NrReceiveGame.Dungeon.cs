@@ -1,10 +1,13 @@
 using UnityForms;
+using Protocol.Plugin.Define;
+using Teldetec.Framework.Stage;
 
 namespace PROTOCOL
 {
 	/// <summary>
 	/// The user dungeons' answers and notices: the dungeon open for a type (its unique) goes to
-	/// Common_User_Dungeon, and the dungeon window, if shown, is filled again from it.
+	/// Common_User_Dungeon, and the dungeon window, if shown, is filled again from it. A warp's
+	/// answer sets the map the own character stands in.
 	/// </summary>
 	internal partial class NrReceiveGame
 	{
@@ -29,6 +32,35 @@ namespace PROTOCOL
 			if (cBase != null)
 			{
 				cBase.InitData();
+			}
+		}
+
+		/// <summary>
+		/// A warp into or out of a user dungeon moves to the dungeon's stage or back to the
+		/// territory; any other warp goes to the current stage (its GS_WARP_ACK).
+		/// </summary>
+		public static void GS_WARP_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GAME.GS_WARP_ACK packet = kDeserializePacket.GetPacket<GAME.GS_WARP_ACK>();
+			if (packet == null || packet.m_byResult != 0)
+			{
+				return;
+			}
+			NrCharMapInfo kMapInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo;
+			bool bWasDungeon = Common_User_Dungeon.Is_User_Dungeon(kMapInfo.m_siMapType);
+			kMapInfo.m_siMapType = packet.MapType;
+			kMapInfo.m_siMapIndex = packet.MapIdx;
+			kMapInfo.m_siSectionID = packet.SecIdx;
+			kMapInfo.m_iBattleMapIdx = packet.BattleMapIdx;
+			bool bDungeon = Common_User_Dungeon.Is_User_Dungeon(packet.MapType);
+			if (bDungeon != bWasDungeon)
+			{
+				GameMessage.Private.FacadeHandler.MoveStage(bDungeon ? Scene.Type.STG_DUNGEON : Scene.Type.TERRITORY);
+			}
+			else
+			{
+				GameMessage.Private.FacadeHandler.Rcv_GS_WARP_ACK(packet.Mode == (byte)global::GAME.eWARP_MODE.WARP_REFRESH,
+					packet.MapType == (byte)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_MAINMAP);
 			}
 		}
 	}

@@ -811,6 +811,8 @@ namespace PROTOCOL.GAME.ID
 		// the user dungeons' answers and notices (Common_User_Dungeon)
 		GS_USER_DUNGEON_OPEN_ACK = 74500,
 		GS_USER_DUNGEON_UNIQUE_NFY = 74501,
+		// a warp's answer: the map the own character now stands in (StgTerritory/StgDungeon.GS_WARP_ACK)
+		GS_WARP_ACK = 74502,
 		// the pieces merged all at once: its result and then the items it changed
 		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}
