@@ -76,6 +76,7 @@ namespace GameServer
             OnScout();
             OnStory();
             OnExpedition();
+            OnDungeon();
             OnRaid();
             OnEvents();
             OnEventRewards();
