@@ -582,6 +582,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			break;
 		case 9:
 			cellData.AddMenuBtn(eBuildingMenuType.BarrackSet, OnGeneralSet, a_nCellpos, tableText.GetTextByInterface("124"));
+			cellData.AddMenuBtn(eBuildingMenuType.Medicalcorps, OnClickMedicalcorps, a_nCellpos, tableText.GetTextByInterface("1500"));
 			break;
 		case 10:
 			cellData.AddMenuBtn(eBuildingMenuType.ArmySet, On_OpenSoldierInfoDLG, a_nCellpos, tableText.GetTextByInterface("225"));
@@ -610,6 +611,17 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		SetShowLayer_SubDLG(a_nCellPos, (int)eTerritory_LayerIndex.BUTTON, true);
 		ShowAccelStatusIcon(a_nCellPos, true);
 		m_arrCellData[a_nCellPos].m_laBDName.text = Common_Building_Manager.Get_UserBuilding_LevelName(a_nCellPos);
+	}
+
+	/// <summary> The medical corps' window, for the building picked (DLG_Medicalcorps.SetBuilding: its cell is the cure's). </summary>
+	private void OnClickMedicalcorps(UITextButton obj)
+	{
+		Set_Visible_Button();
+		DLG_Medicalcorps dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS);
+		if (dlg != null)
+		{
+			dlg.SetBuilding(Common_Building_Manager.Get_UserBuilding((int)obj.data));
+		}
 	}
 
 	private void OnClickBuffState(UITextButton obj)

@@ -51,6 +51,9 @@ namespace GameServer
         /// <summary>The pick-up gacha's cards (PICKUP_GACHA_INFO: the slot and the general kind, shown once drawn).</summary>
         public List<PickupCard> PickupCards { get; set; } = new List<PickupCard>();
         public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
+        /// <summary>The soldiers fights have wounded, by kind, and the medical corps' cure at work (null for none).</summary>
+        public List<Soldier> Wounded { get; set; } = new List<Soldier>();
+        public Cure Cure { get; set; }
         /// <summary>True once the avatar has been given the soldiers a new one starts with.</summary>
         public bool SoldiersGiven { get; set; }
         /// <summary>Whether the avatar's castle stands on the world map yet, at CastleX, CastleY (cells).</summary>
@@ -159,6 +162,15 @@ namespace GameServer
         public int Slot { get; set; }
         public int Kind { get; set; }
         public bool Drawn { get; set; }
+    }
+
+    /// <summary>A cure of wounded soldiers: when it is over (unix seconds), its time, the building it started from and its soldiers.</summary>
+    public class Cure
+    {
+        public long CompleteTime { get; set; }
+        public long TotalTime { get; set; }
+        public long BuildingID { get; set; }
+        public List<Soldier> Soldiers { get; set; } = new List<Soldier>();
     }
 
     /// <summary>Soldiers of a kind the avatar keeps, and the general they follow (0: none).</summary>

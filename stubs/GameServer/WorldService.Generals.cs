@@ -372,8 +372,10 @@ namespace GameServer
                 avatar.SoldiersGiven = true;
                 State.Save();
             }
-            link.Send(ePACKET_ID.GS_SOLDIERS_NFY, new GS_SOLDIERS_NFY { Cnt = (short)avatar.Soldiers.Count },
-                avatar.Soldiers.Select(x => (object)new SOLDIER_INFO { Sol_Kind = (short)x.Kind, PosType = (byte)eSOLDIER_POSTYPE.STOCK, Sol_Cnt = x.Count }).ToArray());
+            link.Send(ePACKET_ID.GS_SOLDIERS_NFY, new GS_SOLDIERS_NFY { Cnt = (short)(avatar.Soldiers.Count + avatar.Wounded.Count) },
+                avatar.Soldiers.Select(x => (object)new SOLDIER_INFO { Sol_Kind = (short)x.Kind, PosType = (byte)eSOLDIER_POSTYPE.STOCK, Sol_Cnt = x.Count })
+                    .Concat(avatar.Wounded.Select(x => (object)new SOLDIER_INFO { Sol_Kind = (short)x.Kind, PosType = (byte)eSOLDIER_POSTYPE.INJURY, Sol_Cnt = x.Count })).ToArray());
+            SendMedi(link, avatar);
         }
 
         void SendItems(GameLink link, Avatar avatar) =>

@@ -356,6 +356,7 @@ namespace GameServer
             ack.info = StoryInfo(record);
             ack.i32AttackCount = fight.Attacks.Count;
             link.Send(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_ACK, ack, fight.Attacks.Cast<object>().ToArray());
+            WoundInFight(link, s.Avatar, team, fight);
             if (replay)
                 SendActionPower(link, s.Avatar);
             if (win)

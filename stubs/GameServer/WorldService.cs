@@ -85,6 +85,7 @@ namespace GameServer
             OnGoldReward();
             OnQuests();
             OnChat();
+            OnMedi();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>

@@ -93,6 +93,9 @@ namespace PROTOCOL.GAME.ID
 		GAME_GS_SERVEREVENT_CHECK_REQ = 22,
 		GAME_ITEM_MILITARY_UNITY_POINT_SET_REQ = 23,
 		GAME_MEDI_BUY_REQ = 24,
+		// the answer of the request above and the medical corps' notice, which the files give no number for
+		GS_MEDI_BUY_ACK = 71500,
+		GS_MEDI_DATA_NFY = 71502,
 		GS2C_ENTHRONE_OCCUPANCY_RANK_LIST_GET_ACK = 25,
 		GS2C_GUILD_HIDEOUT_LIST_GET_ACK = 26,
 		GS2C_HIDEOUT_TOTAL_CONTRIBUTE_RANKING_GET_ACK = 27,
@@ -746,6 +749,8 @@ namespace PROTOCOL.GAME.ID
 		// the answer of the request above, which the files give no number for
 		GS_TERRITORY_BUY_RESOURCE_ACK = 71009,
 		GAME_MEDI_COM_REQ = 60038,
+		// the answer of the request above, which the files give no number for
+		GS_MEDI_COM_ACK = 71501,
 		GS_EXPEDITION_LIST_NFY = 60039,
 		GS_EXPEDITION_ADD_NFY = 60040,
 		GS_EXPEDITION_START_REQ = 60041,

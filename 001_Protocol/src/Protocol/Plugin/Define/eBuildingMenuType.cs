@@ -24,5 +24,6 @@ namespace Protocol.Plugin.Define
 		Development = 16,
 		StoryMode = 17,
 		Training = 18,
+		Medicalcorps = 19,
 	}
 }
