@@ -115,6 +115,7 @@ namespace GameServer
                 ack.result = EXPEDITION_OK;
                 Log("{0} took the reward of expedition {1}: {2} against monster {3}", s.Avatar.Name, expedition.Unique, win ? "won" : "lost", row.mon_Kind);
                 link.Send(ePACKET_ID.GS_EXPEDITION_COMPLETE_ACK, ack);
+                WoundInFight(link, s.Avatar, team, fight);
                 if (win)
                 {
                     SendItems(link, s.Avatar);

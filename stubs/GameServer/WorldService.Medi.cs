@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the medical corps. The wounded are the soldiers a fight cost
 // the avatar: after a story battle, the share of its team's hit points the enemy took is the share
-// of each kind of its soldiers (those following no general) that leave the stock wounded. They are
+// of each kind of its soldiers (those following no general, rounded up as a march's losses are)
+// that leave the stock wounded. They are
 // kept in the avatar's state and sent with the soldiers (GS_SOLDIERS_NFY, PosType INJURY). A cure
 // (GAME_MEDI_BUY_REQ) of up to twelve kinds costs each soldier its kind's resources and make time
 // (soldier_kind) times common_constant's CURE_RESOURCE_RATE and CURE_TIME_RATE (1/10000); with
@@ -42,7 +43,7 @@ namespace GameServer
                 return;
             foreach (Soldier stock in avatar.Soldiers.Where(x => x.GeneralID == 0 && x.Count > 0))
             {
-                int lost = (int)(stock.Count * taken / hp);
+                int lost = (int)Math.Ceiling((double)stock.Count * taken / hp);
                 if (lost <= 0)
                     continue;
                 stock.Count -= lost;

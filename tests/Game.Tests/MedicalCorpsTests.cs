@@ -1,0 +1,66 @@
+using System.Linq;
+using PROTOCOL;
+using PROTOCOL.GAME.ID;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The medical corps from the territory: a story battle fought by one general alone wounds the share of the soldiers its hit points lost (the stand-in keeps them, the game
+    /// lists them as PosType 1); the corps built on its cell (type 9, cell 8) and picked shows its
+    /// menu's medical entry, whose window lists the wounded; the cure bought with gold brings them
+    /// back into the stock at once.
+    /// </summary>
+    [Collection("Territory")]
+    public class MedicalCorpsTests
+    {
+        const long GOLD = 700001;
+        readonly TerritoryEntry m_Territory;
+
+        public MedicalCorpsTests(TerritoryEntry territory)
+        {
+            m_Territory = territory;
+        }
+
+        static int Soldiers(int posType) => NrTSingleton<NrCharacterManager>.Instance.GetSoldierList().Where(x => x.PosType == posType).Sum(x => x.Sol_Cnt);
+
+        [Fact]
+        public void WoundedOfAFightAreCuredWithGoldAtTheMedicalCorps()
+        {
+            for (int tries = 0; tries < 5 && Soldiers(1) == 0; tries++)
+            {
+                GS_CHAR_STORYMODE_BATTLE_REQ req = new GS_CHAR_STORYMODE_BATTLE_REQ { difficulty = 1, unique = 1, index = 0 };
+                req.gid[0] = NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().GetActiveGeneralList().First(g => g.GetGeneralID() > 0).GetGeneralID();
+                int fought = m_Territory.Log.Count(l => l.Contains("fought story mission"));
+                PROTOCOL.SendPacket.GetInstance().SendObject(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_REQ, req);
+                m_Territory.RunUntil(() => m_Territory.Log.Count(l => l.Contains("fought story mission")) > fought, 20, "no story battle fought");
+                m_Territory.RunFor(1f);
+            }
+            int wounded = Soldiers(1), stock = Soldiers(0);
+            Assert.True(wounded > 0, "no soldiers wounded in five fights");
+
+            if (Common_Building_Manager.Get_UserBuilding(8) == null)
+            {
+                m_Territory.Click("BT_BDSelect9");
+                m_Territory.Click("BT_Built01");
+                m_Territory.Click("BT_OK");
+                m_Territory.RunUntil(() => Common_Building_Manager.Get_UserBuilding(8) != null, 20, "the medical corps was not built");
+            }
+            m_Territory.Click("BT_BDSelect9");
+            m_Territory.Click("BT_BuildingMenu3");
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            m_Territory.RunUntil(() => ui.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS) != null, 20, "no medical corps window");
+            DLG_Medicalcorps corps = ui.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS);
+            Assert.Equal(wounded.ToString("n0"), corps.GetControl<UILabel>("La_SolMax").text);
+
+            long gold = Common_Item.GetItemNum(GOLD);
+            m_Territory.Click("BT_InstantCure");
+            m_Territory.Click("BT_OK");
+            m_Territory.RunUntil(() => m_Territory.Logged("cured soldiers are back"), 20, "the cure was not bought");
+            m_Territory.RunUntil(() => Soldiers(1) == 0 && Soldiers(0) == stock + wounded, 20, "the cured soldiers are not back");
+            Assert.True(Common_Item.GetItemNum(GOLD) < gold);
+            Assert.Equal(0L, NrTSingleton<UserData>.Instance.Medi.GetCompleteTime());
+            Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
+        }
+    }
+}
