@@ -27,13 +27,17 @@ namespace Game.Tests
         [Fact]
         public void WoundedOfAFightAreCuredWithGoldAtTheMedicalCorps()
         {
+            // The first mission, or (once it is cleared and a replay's action power spent) the next.
+            short index = 0;
             for (int tries = 0; tries < 5 && Soldiers(1) == 0; tries++)
             {
-                GS_CHAR_STORYMODE_BATTLE_REQ req = new GS_CHAR_STORYMODE_BATTLE_REQ { difficulty = 1, unique = 1, index = 0 };
+                GS_CHAR_STORYMODE_BATTLE_REQ req = new GS_CHAR_STORYMODE_BATTLE_REQ { difficulty = 1, unique = 1, index = index };
                 req.gid[0] = NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().GetActiveGeneralList().First(g => g.GetGeneralID() > 0).GetGeneralID();
-                int fought = m_Territory.Log.Count(l => l.Contains("fought story mission"));
+                int answered = m_Territory.Log.Count(l => l.Contains("story mission") || l.Contains("story battle"));
                 PROTOCOL.SendPacket.GetInstance().SendObject(ePACKET_ID.GS_CHAR_STORYMODE_BATTLE_REQ, req);
-                m_Territory.RunUntil(() => m_Territory.Log.Count(l => l.Contains("fought story mission")) > fought, 20, "no story battle fought");
+                m_Territory.RunUntil(() => m_Territory.Log.Count(l => l.Contains("story mission") || l.Contains("story battle")) > answered, 20, "no story battle answered");
+                if (m_Territory.Log.Last(l => l.Contains("story mission") || l.Contains("story battle")).Contains("refused"))
+                    index++;
                 m_Territory.RunFor(1f);
             }
             int wounded = Soldiers(1), stock = Soldiers(0);
