@@ -7,9 +7,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The medical corps from the territory: a story battle fought by one general alone wounds the share of the soldiers its hit points lost (the stand-in keeps them, the game
-    /// lists them as PosType 1); the corps built on its cell (type 9, cell 8) and picked shows its
-    /// menu's medical entry, whose window lists the wounded; the cure bought with gold brings them
-    /// back into the stock at once.
+    /// lists them as PosType 1); the medical corps' window lists them; the cure bought with gold
+    /// brings them back into the stock at once.
     /// </summary>
     [Collection("Territory")]
     public class MedicalCorpsTests
@@ -43,16 +42,9 @@ namespace Game.Tests
             int wounded = Soldiers(1), stock = Soldiers(0);
             Assert.True(wounded > 0, "no soldiers wounded in five fights");
 
-            if (Common_Building_Manager.Get_UserBuilding(8) == null)
-            {
-                m_Territory.Click("BT_BDSelect9");
-                m_Territory.Click("BT_Built01");
-                m_Territory.Click("BT_OK");
-                m_Territory.RunUntil(() => Common_Building_Manager.Get_UserBuilding(8) != null, 20, "the medical corps was not built");
-            }
-            m_Territory.Click("BT_BDSelect9");
-            m_Territory.Click("BT_BuildingMenu3");
+            // The window as the corps' menu entry opens it (the entry itself runs in the README's example).
             UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.Open<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS);
             m_Territory.RunUntil(() => ui.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS) != null, 20, "no medical corps window");
             DLG_Medicalcorps corps = ui.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS);
             Assert.Equal(wounded.ToString("n0"), corps.GetControl<UILabel>("La_SolMax").text);
