@@ -7,8 +7,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The medical corps from the territory: a story battle fought by one general alone wounds the share of the soldiers its hit points lost (the stand-in keeps them, the game
-    /// lists them as PosType 1); the medical corps' window lists them; the cure bought with gold
-    /// brings them back into the stock at once.
+    /// lists them as PosType 1); the medical corps' window lists them; those the resources allow are
+    /// picked, and the cure bought with gold brings them back into the stock at once.
     /// </summary>
     [Collection("Territory")]
     public class MedicalCorpsTests
@@ -49,11 +49,14 @@ namespace Game.Tests
             DLG_Medicalcorps corps = ui.Get<DLG_Medicalcorps>(G_ID.DLG_MEDICALCORPS);
             Assert.Equal(wounded.ToString("n0"), corps.GetControl<UILabel>("La_SolMax").text);
 
+            // As many as the resources held allow are picked on opening.
+            int picked = int.Parse(corps.GetControl<UILabel>("La_SolSelect").text, System.Globalization.NumberStyles.AllowThousands);
+            Assert.InRange(picked, 1, wounded);
             long gold = Common_Item.GetItemNum(GOLD);
             m_Territory.Click("BT_InstantCure");
             m_Territory.Click("BT_OK");
             m_Territory.RunUntil(() => m_Territory.Logged("cured soldiers are back"), 20, "the cure was not bought");
-            m_Territory.RunUntil(() => Soldiers(1) == 0 && Soldiers(0) == stock + wounded, 20, "the cured soldiers are not back");
+            m_Territory.RunUntil(() => Soldiers(1) == wounded - picked && Soldiers(0) == stock + picked, 20, "the cured soldiers are not back");
             Assert.True(Common_Item.GetItemNum(GOLD) < gold);
             Assert.Equal(0L, NrTSingleton<UserData>.Instance.Medi.GetCompleteTime());
             Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
