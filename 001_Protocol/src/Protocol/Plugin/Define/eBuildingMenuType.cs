@@ -24,6 +24,7 @@ namespace Protocol.Plugin.Define
 		Development = 16,
 		StoryMode = 17,
 		Training = 18,
-		Medicalcorps = 19,
+		Forge = 19,
+		Medicalcorps = 20,
 	}
 }
