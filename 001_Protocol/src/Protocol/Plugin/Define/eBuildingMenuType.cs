@@ -25,5 +25,6 @@ namespace Protocol.Plugin.Define
 		StoryMode = 17,
 		Training = 18,
 		Forge = 19,
+		Medicalcorps = 20,
 	}
 }
