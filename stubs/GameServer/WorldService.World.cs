@@ -235,6 +235,7 @@ namespace GameServer
                     info.mon_info.level = unit.Level;
                     break;
             }
+            FillEnthrone(info, unit);
             return info;
         }
 

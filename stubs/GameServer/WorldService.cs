@@ -74,6 +74,7 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnScout();
+            OnEnthrone();
             OnStory();
             OnExpedition();
             OnRaid();

@@ -219,5 +219,78 @@ namespace PROTOCOL
             target.rewardIdx = packet.targetRewardIdx;
             dlg.AddRewardTarget(target);
         }
+
+        /// <summary>
+        /// The flags set on the map, as many as the count after the head: the cell manager keeps
+        /// them, and the flag window that asked shows them on its minimap.
+        /// </summary>
+        public static void GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            for (int i = 0; i < packet.i32Count && kDeserializePacket.RemainSize > 0; i++)
+            {
+                WORLDMAP_UNIT_INFO info = kDeserializePacket.GetPacket<WORLDMAP_UNIT_INFO>();
+                if (info == null)
+                {
+                    break;
+                }
+                NrTSingleton<WorldCellManager>.Instance.AddUnitList(info, false);
+            }
+            DLG_World_Flag_SetMenu dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.WORLD_FLAG_SET_MENU) as DLG_World_Flag_SetMenu;
+            if (dlg != null)
+            {
+                dlg.ShowMinimap();
+            }
+        }
+
+        /// <summary>
+        /// The flag was set: the world map adds and draws it, with its effect.
+        /// </summary>
+        public static void GS_WORLD_ENTHRONE_FLAG_SET_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_SET_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_SET_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.i32Result != 0)
+            {
+                ShowEnthroneResult("GS_WORLD_ENTHRONE_FLAG_SET_ACK", packet.i32Result);
+                return;
+            }
+            World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
+            if (dlg != null)
+            {
+                dlg.ChangeUnitInfo(packet.flag_info);
+                dlg.SetEnthroneFlagDeployEffect(packet.flag_info.unit_id);
+            }
+        }
+
+        /// <summary>
+        /// The flag was demolished: the world map plays its effect and leaves it.
+        /// </summary>
+        public static void GS_WORLD_ENTHRONE_FLAG_DESTROY_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DESTROY_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DESTROY_ACK>();
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.i32Result != 0)
+            {
+                ShowEnthroneResult("GS_WORLD_ENTHRONE_FLAG_DESTROY_ACK", packet.i32Result);
+                return;
+            }
+            World_Main_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
+            if (dlg != null)
+            {
+                dlg.SetEnthroneFlagDemolishEffect(packet.i64EnthroneFlagID);
+                dlg.RemoveEnthroneFlag(packet.i64EnthroneFlagID);
+            }
+        }
     }
 }
