@@ -328,7 +328,7 @@ public class DLG_Enthrone_Main : Form
 			{
 				dLG_World_Flag_SetMenu.SetBuildingKind(buildingKind);
 			}
-			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.ENTHRONE_DLG);
+			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_ENTHRONE_MAIN, string.Empty);
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.WORLD_ISLESVIEW_DLG, string.Empty);
 		}
 	}

@@ -25,9 +25,9 @@ namespace GameServer
         const int THRONE_CAPITAL = 1;
         const int THRONE_TYPE_CATAPULT = 3;
 
-        /// <summary>The flag's resources (WORLD_ENTHRONE_FLAG_RESORCE_TYPE): rice 1 to iron 4.</summary>
-        const int FLAG_RICE = 1;
-        const int FLAG_IRON = 4;
+        /// <summary>The flag's resources (WORLD_ENTHRONE_FLAG_RESORCE_TYPE, as eRESOURCE_TYPE): rice 0 to iron 3.</summary>
+        const int FLAG_RICE = 0;
+        const int FLAG_IRON = 3;
 
         void OnEnthrone()
         {
