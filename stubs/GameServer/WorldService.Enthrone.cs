@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the throne and its flags. The world's throne buildings stand
 // on the map where the world throne table puts them (world/world_enthrone: kind, start cell,
-// size; its type 3 a catapult), placed once when the world is first served; the capital (kind 1)
+// size; its type 3 a catapult), placed when the stand-in starts unless its world holds them; the capital (kind 1)
 // is the throne, held by the avatar the world keeps as its holder (WorldMap.ThroneCID, since
 // ThroneSince), every other building by the avatar it keeps on the unit. A building's reign is
 // its holder's since-time and the occupation time of its enthrone/enthrone_castleinfo row; the
