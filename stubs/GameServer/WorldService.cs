@@ -77,6 +77,7 @@ namespace GameServer
             OnEnthrone();
             OnStory();
             OnExpedition();
+            OnDungeon();
             OnRaid();
             OnEvents();
             OnEventRewards();
@@ -88,6 +89,7 @@ namespace GameServer
             OnGoldReward();
             OnQuests();
             OnChat();
+            OnMedi();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
