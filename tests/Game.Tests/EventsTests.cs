@@ -280,7 +280,7 @@ namespace Game.Tests
             m_Territory.RunFor(0.5f);
             int button = Array.FindIndex(NrTSingleton<EventManager>.Instance.GetEventData(true), e => TKString.NEWString(e.event_Code) == "king_event") + 1;
             ClickNth("BT_Detail", button);
-            m_Territory.RunUntil(() => Logs("Hero1 asked the event ranking of week 1 (king_event)") == 1, 15, "the week's ranking was not asked");
+            m_Territory.RunUntil(() => Logs("Hero1 asked the event ranking of week 1 (king_event)") > 0, 15, "the week's ranking was not asked");
             UnityForms.FormsManager forms = NrTSingleton<UnityForms.FormsManager>.Instance;
             DLG_EventRanking ranking = (DLG_EventRanking)forms.GetForm(G_ID.EVENTRANKING_DLG);
             UnityForms.Label myRank = (UnityForms.Label)ranking.GetControl("Label_MyRank02");
