@@ -4,7 +4,10 @@
 // mode is refused. Closing a dungeon (the client names it by its unique) drops it and tells the
 // client its mode has none (unique 0). Opening one warps the avatar into the dungeon's section
 // (GS_WARP_ACK, a user dungeon's map type), closing an open one warps it back to its territory
-// (the main map).
+// (the main map). A warp asked for (GS_WARP_REQ: a quest's way to its place) into a section the
+// tower's table names is a user dungeon: the floor is kept open as the open request keeps it
+// (refused while another floor is open) and the avatar warped in; a section no table names is
+// refused.
 using System.Linq;
 using PROTOCOL;
 using PROTOCOL.GAME;
@@ -49,6 +52,25 @@ namespace GameServer
                     Warp(link, s, CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_MAINMAP, 0, 0);
                 }
                 State.Save();
+            });
+            On<GS_WARP_REQ>(ePACKET_ID.GS_WARP_REQ, (link, s, req) =>
+            {
+                if (s.Avatar == null)
+                    return;
+                const int TOWER = (int)eWARP_MODE.INFINITY_TOWER;
+                Infinity_Tower floor = Table("dungeon_toi", row => { Infinity_Tower t = new Infinity_Tower(); t.SetData(row); return t; })
+                    .FirstOrDefault(t => t.m_shDungeonID == req.m_shCastleID && t.m_bySectionID == req.m_bySectionID);
+                if (floor == null || (s.Avatar.Dungeons.TryGetValue(TOWER, out long open) && open != floor.m_lUnique))
+                {
+                    link.Send(ePACKET_ID.GS_WARP_ACK, new GS_WARP_ACK { m_byResult = 1 });
+                    Log("{0} asked to warp to {1}, section {2}: refused", s.Avatar.Name, req.m_shCastleID, req.m_bySectionID);
+                    return;
+                }
+                s.Avatar.Dungeons[TOWER] = floor.m_lUnique;
+                State.Save();
+                link.Send(ePACKET_ID.GS_USER_DUNGEON_UNIQUE_NFY, new GS_USER_DUNGEON_UNIQUE_NFY { m_nType = TOWER, m_lUnique = floor.m_lUnique });
+                Log("{0} opened dungeon {1} ({2}, section {3}) by a warp of kind {4}", s.Avatar.Name, floor.m_lUnique, req.m_shCastleID, req.m_bySectionID, req.Mode);
+                Warp(link, s, CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON, req.m_shCastleID, req.m_bySectionID);
             });
         }
 

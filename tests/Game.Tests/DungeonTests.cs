@@ -1,3 +1,4 @@
+using System;
 using Protocol.Plugin.Define;
 using Teldetec.Framework.Stage;
 using UnityForms;
@@ -41,6 +42,35 @@ namespace Game.Tests
             Assert.True(Common_User_Dungeon.Is_First(TOWER));
             Assert.False(Common_User_Dungeon.Is_User_Dungeon());
             NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.USER_DUNGEON_DLG);
+        }
+
+        /// <summary>
+        /// The way a quest points (the quest list's Go on quest 10001 under way: its condition's
+        /// place is the tower's first floor, dungeon 2 section 1): the quest system asks for the
+        /// warp (GS_WARP_REQ), the stand-in keeps the floor open and warps the avatar in, the game
+        /// enters StgDungeon. The dungeon's loading then waits for the own character's object
+        /// (CommonTasks.WaitMyCharacterReadyToAction), which nothing sets yet, so the floor's
+        /// window is not reached: the floor is closed as its button closes it (Send_Close), and
+        /// the avatar is warped back to the territory.
+        /// </summary>
+        [Fact]
+        public void AQuestsWayLeadsIntoTheDungeonAndOut()
+        {
+            CQuest quest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique("10001");
+            CSelQuestInfo way = new CSelQuestInfo { m_SelQuest = quest, bType = 1, m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[0] };
+            // The quest system is internal to the game: its auto path is called as the quest list's Go calls it.
+            Type system = typeof(CQuestManager).Assembly.GetType("NrQuestSystem");
+            object instance = typeof(NrTSingleton<>).MakeGenericType(system).GetProperty("Instance").GetValue(null);
+            system.GetMethod("QuestAutoPath").Invoke(instance, new object[] { way });
+            m_Territory.Stage("StgDungeon", 60);
+            Assert.True(m_Territory.Logged("opened dungeon 1 (2, section 1) by a warp"));
+            Assert.Equal(1, Common_User_Dungeon.Get_Unique((int)eWARP_MODE.INFINITY_TOWER));
+            Assert.True(Common_User_Dungeon.Is_User_Dungeon());
+
+            Common_User_Dungeon.Send_Close(1);
+            m_Territory.Stage("StgTerritory", 60);
+            Assert.True(Common_User_Dungeon.Is_First((int)eWARP_MODE.INFINITY_TOWER));
+            Assert.False(Common_User_Dungeon.Is_User_Dungeon());
         }
     }
 }
