@@ -74,6 +74,7 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnScout();
+            OnEnthrone();
             OnStory();
             OnExpedition();
             OnDungeon();
@@ -88,6 +89,7 @@ namespace GameServer
             OnGoldReward();
             OnQuests();
             OnChat();
+            OnMedi();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
