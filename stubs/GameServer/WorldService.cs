@@ -75,8 +75,10 @@ namespace GameServer
             OnSystem();
             OnWorld();
             OnScout();
+            OnEnthrone();
             OnStory();
             OnExpedition();
+            OnDungeon();
             OnRaid();
             OnEvents();
             OnEventRewards();
@@ -88,6 +90,7 @@ namespace GameServer
             OnGoldReward();
             OnQuests();
             OnChat();
+            OnMedi();
         }
 
         void On<TRequest>(ePACKET_ID id, Action<GameLink, Session, TRequest> handler) =>
