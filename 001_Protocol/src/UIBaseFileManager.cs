@@ -286,11 +286,14 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 	}
 
 	/// <summary>
-	/// The window CreateControl puts the next controls in.
+	/// The window CreateControl puts the next controls in; made (loaded, and given its panel when its
+	/// class makes none) when it is not open yet, as the world map's sub-dialogs name their window.
 	/// </summary>
 	public void ForceSet_Dlg(G_ID windowID)
 	{
-		m_Form = NrTSingleton<FormsManager>.Instance.GetForm(windowID);
+		m_Form = NrTSingleton<FormsManager>.Instance.LoadForm(windowID);
+		if (m_Form != null && m_Form.InteractivePanel == null)
+			m_Form.CreateInteractivePanel(windowID, Vector3.zero, false, false);
 		if (m_Form == null)
 		{
 			TsLog.LogWarning("UIBaseFileManager: ForceSet_Dlg({0}): no such window", windowID);

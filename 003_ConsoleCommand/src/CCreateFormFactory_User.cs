@@ -308,8 +308,13 @@ public class CCreateFormFactory_User : ICreateFormFactory
 		{ G_ID.WORLD_CONTRIBUTION_RANKING_DLG, "World_Contributor_Ranking_Dlg" },
 		{ G_ID.WORLD_FLAGMENU_SETMENU, "DLG_World_Flag_SetMenu" },
 		{ G_ID.WORLD_FLAG_SET_MENU, "DLG_World_Flag_SetMenu" },
+		{ G_ID.WORLD_GUIDLBUILDING_WAREHOUSE_DLG, "UnityForms.EzForm" },
+		{ G_ID.WORLD_GUIDLBUILDING_WAREHOUSE_MENU_DLG, "UnityForms.EzForm" },
 		{ G_ID.WORLD_GUILDBUILDING_BUILDWINDOW_DLG, "DLG_World_GuildBuilding_Build" },
+		{ G_ID.WORLD_GUILDRESOURCE_SUB_DLG, "UnityForms.EzForm" },
 		{ G_ID.WORLD_GUILD_BUILDING_BUILD, "DLG_World_GuildBuilding_Build" },
+		{ G_ID.WORLD_LIST_DLG, "UnityForms.EzForm" },
+		{ G_ID.WORLD_SUBDLG, "UnityForms.EzForm" },
 		{ G_ID.W_DLG_GB_DETAIL_INFO, "Dlg_GuildBuilding_DetailInfo" },
 		{ G_ID.eWINDOW_COM_GENERAL_LIST, "Common_GeneralList_Dlg" },
 	};

@@ -618,11 +618,15 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
 	public void UseOff_GuildBuildingMenu()
 	{
+		this.m_subdlg_guildcastle_menu.UseOff();
+		this.m_subdlg_guildattacktower_menu.UseOff();
+		this.m_subdlg_guildresource_menu.UseOff();
+		this.m_subdlg_guildwarehouse_menu.UseOff();
 	}
 
 	private bool IsUseGuildBuildingMenu()
 	{
-		return false;
+		return this.m_subdlg_guildcastle_menu.IsUse || this.m_subdlg_guildattacktower_menu.IsUse || this.m_subdlg_guildresource_menu.IsUse || this.m_subdlg_guildwarehouse_menu.IsUse;
 	}
 
 	public bool IsShowGuildBuilding()

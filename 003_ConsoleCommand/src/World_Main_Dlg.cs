@@ -179,6 +179,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
             m_subdlg_FlagMenu = DLG_World_FlagMenu.Create();
 			m_subdlg_FlagMenu.SetPosZ(BUFFER_ISSURE.GetDepth(eBUFFER_TYPE.MENU));
 		}
+		CreateGuildBuildingMenu();
 	}
 	public override void OnInitData()
     {

@@ -3,8 +3,9 @@
 // members keep in a warehouse, and answers from them: the guild's buildings; a building put up by a
 // member (the row's members, guild points and gold checked and the points and gold taken, on a cell
 // that no castle, unit or other guild building holds; building for the row's BD_Time seconds, then
-// standing); a warehouse's menu on the world map (the warehouse as it stands and what the asking
-// member keeps in it).
+// standing); the buildings within the world map's view; a warehouse's menu on the world map (the
+// warehouse as it stands and what the asking member keeps in it).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using PROTOCOL;
@@ -92,6 +93,10 @@ namespace GameServer
                 link.Send(ePACKET_ID.GS_WORLDMAP_GUILDBUILDING_WAREHOUSEINFO_GET_ACK, ack);
             });
         }
+
+        /// <summary>The guilds' buildings standing within the view, as the world map draws them.</summary>
+        IEnumerable<WORLDMAP_UNIT_INFO> GuildBuildingUnits(Func<int, int, bool> inView) =>
+            State.Guilds.SelectMany(g => g.Buildings.Where(b => inView(b.X, b.Y)).Select(b => GuildBuildingUnitInfo(g, b)));
 
         NrDataGuildBuildingBuildInfo GuildBuildingRow(int unique, int level) =>
             WorldTable<NrDataGuildBuildingBuildInfo>("guildbuilding/guildbuilding_build_info").FirstOrDefault(r => r.m_nGB_Idx == unique && r.m_nGB_Level == level);

@@ -178,7 +178,7 @@ namespace GameServer
             int cx = req.pos.m_iPosX, cy = req.pos.m_iPosY;
             bool InView(int x, int y) => Math.Abs(x - cx) <= VIEW_CELLS_X / 2 + 2 && Math.Abs(y - cy) <= VIEW_CELLS_Y / 2 + 2;
             List<WORLDMAP_UNIT_INFO> units = Castles().Where(c => InView(c.CastleX, c.CastleY)).Select(CastleInfo)
-                .Concat(State.World.Units.Where(u => InView(u.X, u.Y)).Select(UnitInfo)).ToList();
+                .Concat(State.World.Units.Where(u => InView(u.X, u.Y)).Select(UnitInfo)).Concat(GuildBuildingUnits(InView)).ToList();
             GS_WORLDMAP_UNITLIST_ACK ack = new GS_WORLDMAP_UNITLIST_ACK
             {
                 result = WORLD_OK,

@@ -229,7 +229,7 @@ namespace Game.Tests
             for (int nth = 1; !menu && PlayerInput.Click("BT_Castle", nth); nth++)
             {
                 t.RunFor(0.5f);
-                menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy);
+                menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy && !(x.GetComponent<AutoSpriteControlBase>()?.IsHidden() ?? false));
             }
             Assert.True(menu, "no menu of the other castle");
         }
