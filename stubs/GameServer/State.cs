@@ -708,6 +708,8 @@ namespace GameServer
         public bool Won { get; set; }
         /// <summary>A scout: it only looks, and comes home with what it saw.</summary>
         public bool Scout { get; set; }
+        /// <summary>The resources a march carries to its guild's warehouse to keep there (null: none).</summary>
+        public GuildWarehouseSave Saving { get; set; }
     }
 
     /// <summary>The world map's units and its throne.</summary>

@@ -4,7 +4,8 @@
 // member (the row's members, guild points and gold checked and the points and gold taken, on a cell
 // that no castle, unit or other guild building holds; building for the row's BD_Time seconds, then
 // standing); the buildings within the world map's view; a warehouse's menu on the world map (the
-// warehouse as it stands and what the asking member keeps in it).
+// warehouse as it stands and what the asking member keeps in it); a march that saves resources into the
+// warehouse (they and its gold taken when it sets out, kept for the member when it arrives).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -97,6 +98,88 @@ namespace GameServer
         /// <summary>The guilds' buildings standing within the view, as the world map draws them.</summary>
         IEnumerable<WORLDMAP_UNIT_INFO> GuildBuildingUnits(Func<int, int, bool> inView) =>
             State.Guilds.SelectMany(g => g.Buildings.Where(b => inView(b.X, b.Y)).Select(b => GuildBuildingUnitInfo(g, b)));
+
+        /// <summary>Select_Sol_Dlg's war type of a march that saves resources into its guild's warehouse.</summary>
+        const int WAR_WAREHOUSE_SAVE = 17;
+        static readonly long[] s_WarehouseResources = { 600001, 600011, 600021, 600031 };
+
+        /// <summary>The building of the avatar's guild that a warehouse march names (by its id and cell), as a unit to march to; null for none.</summary>
+        WorldUnit GuildWarehouseTarget(Avatar avatar, BATTLE_INFO info)
+        {
+            Guild guild = avatar == null || info.war_type != WAR_WAREHOUSE_SAVE ? null : State.GuildOf(avatar.CID);
+            GuildBuilding building = guild?.Buildings.FirstOrDefault(b => b.ID == info.target_id && b.X == info.to_pos.m_iPosX && b.Y == info.to_pos.m_iPosY);
+            return building == null ? null : new WorldUnit { ID = building.ID, Type = GuildBuildingUnitType(building.Unique), X = building.X, Y = building.Y };
+        }
+
+        /// <summary>
+        /// A march that saves into the guild's warehouse takes what it carries and its gold from the
+        /// avatar (guildbuilding_warehouse: GoldCost gold for each whole ResourceNum_Value of a kind,
+        /// one gold besides); an avatar short of them is refused. True for any other march.
+        /// </summary>
+        bool LoadForWarehouse(GameLink link, Avatar avatar, BATTLE_INFO info, March march, GS_WAR_START_ACK ack)
+        {
+            if (info.war_type != WAR_WAREHOUSE_SAVE)
+                return true;
+            BATTLE_SAVE_RESOURCE_INFO asked = info.save_resource_info;
+            int[] amounts = { asked.i32SaveRiceNum, asked.i32SaveWoodNum, asked.i32SaveCopperNum, asked.i32SaveIronNum };
+            List<NrDataGuildBuildingWareHouse> rows = WorldTable<NrDataGuildBuildingWareHouse>("guildbuilding/guildbuilding_warehouse").ToList();
+            long gold = 1 + Enumerable.Range(0, 4).Sum(i => rows.Where(r => r.m_nResourceType == s_WarehouseResources[i] && r.m_nResourceNum_Value > 0)
+                .Sum(r => (long)(amounts[i] / r.m_nResourceNum_Value) * r.m_nGoldCost));
+            if (amounts.Any(n => n < 0) || amounts.Sum() == 0 || Enumerable.Range(0, 4).Any(i => ItemCount(avatar, s_WarehouseResources[i]) < amounts[i]) || ItemCount(avatar, GOLD) < gold)
+            {
+                Log("march to guild warehouse {0} with {1}: nothing carried, or short of it or of its {2} gold: refused", march.TargetID, string.Join("/", amounts), gold);
+                link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
+                return false;
+            }
+            for (int i = 0; i < 4; i++)
+                TakeItem(avatar, s_WarehouseResources[i], amounts[i]);
+            TakeItem(avatar, GOLD, gold);
+            march.Saving = new GuildWarehouseSave { CID = avatar.CID, Rice = amounts[0], Wood = amounts[1], Copper = amounts[2], Iron = amounts[3] };
+            Log("avatar {0} carries {1} rice, {2} wood, {3} copper, {4} iron to guild warehouse {5} for {6} gold", avatar.CID, amounts[0], amounts[1], amounts[2], amounts[3], march.TargetID, gold);
+            SendItems(link, avatar);
+            return true;
+        }
+
+        /// <summary>
+        /// A warehouse march that has arrived leaves what it carries in the warehouse, kept for the
+        /// avatar from now on (given back when the warehouse is gone), and turns for home. False for
+        /// any other march.
+        /// </summary>
+        bool StoreInWarehouse(GameLink link, Avatar avatar, March march, long now)
+        {
+            GuildWarehouseSave carried = march.Saving;
+            if (carried == null)
+                return false;
+            GuildBuilding building = State.GuildOf(avatar.CID)?.Buildings.FirstOrDefault(b => b.ID == march.TargetID);
+            if (building != null)
+            {
+                GuildWarehouseSave kept = building.Saves.FirstOrDefault(w => w.CID == avatar.CID);
+                if (kept == null)
+                    building.Saves.Add(kept = new GuildWarehouseSave { CID = avatar.CID });
+                kept.Rice += carried.Rice;
+                kept.Wood += carried.Wood;
+                kept.Copper += carried.Copper;
+                kept.Iron += carried.Iron;
+                kept.SaveTime = now;
+                Log("avatar {0}'s march {1} keeps {2} rice, {3} wood, {4} copper, {5} iron in guild warehouse {6}: {7} rice, {8} wood, {9} copper, {10} iron kept",
+                    avatar.CID, march.WarID, carried.Rice, carried.Wood, carried.Copper, carried.Iron, building.ID, kept.Rice, kept.Wood, kept.Copper, kept.Iron);
+            }
+            else
+            {
+                int[] back = { carried.Rice, carried.Wood, carried.Copper, carried.Iron };
+                for (int i = 0; i < 4; i++)
+                    if (back[i] > 0)
+                        AddItem(avatar, s_WarehouseResources[i], back[i]);
+                Log("avatar {0}'s march {1}: guild warehouse {2} is gone, what it carried is given back", avatar.CID, march.WarID, march.TargetID);
+            }
+            march.Saving = null;
+            march.State = (int)WAR_STATE.RETURN;
+            march.StartTime = now;
+            march.ArriveTime = now + MoveSeconds(march);
+            State.Save();
+            SendWarList(link, avatar);
+            return true;
+        }
 
         NrDataGuildBuildingBuildInfo GuildBuildingRow(int unique, int level) =>
             WorldTable<NrDataGuildBuildingBuildInfo>("guildbuilding/guildbuilding_build_info").FirstOrDefault(r => r.m_nGB_Idx == unique && r.m_nGB_Level == level);

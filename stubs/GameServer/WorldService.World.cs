@@ -310,6 +310,7 @@ namespace GameServer
             Avatar castle = target == null ? Castles().FirstOrDefault(c => c.CID == info.target_id && c != avatar && c.CastleX == info.to_pos.m_iPosX && c.CastleY == info.to_pos.m_iPosY) : null;
             if (castle != null)
                 target = new WorldUnit { ID = castle.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = castle.CastleX, Y = castle.CastleY };
+            target = target ?? GuildWarehouseTarget(avatar, info);
             Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
             if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0)
             {
@@ -341,6 +342,8 @@ namespace GameServer
                 Soldiers = soldiers,
             };
             march.ArriveTime = now + MoveSeconds(march);
+            if (!LoadForWarehouse(link, avatar, info, march, ack))
+                return;
             avatar.Marches.Add(march);
             State.Save();
             Log("avatar {0}'s general {1} marches to unit {2} ({3}) at ({4},{5}), arriving in {6} s", avatar.CID, march.GeneralID, target.ID, (eWORLDMAP_UNIT_TYPE)target.Type, target.X, target.Y, march.ArriveTime - now);
@@ -485,6 +488,8 @@ namespace GameServer
                 Scouted(link, avatar, march, now);
                 return;
             }
+            if (StoreInWarehouse(link, avatar, march, now))
+                return;
             WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == march.TargetID);
             Avatar castle = march.TargetType == (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE ? Castles().FirstOrDefault(c => c.CID == march.TargetID) : null;
             if (castle != null)
