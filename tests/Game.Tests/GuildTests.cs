@@ -277,6 +277,8 @@ namespace Game.Tests
         public void ASupportCalledForIsGivenByAnotherMember()
         {
             UIMgr ui = SetUpUi();
+            NrTable_Building_Kind kinds = new NrTable_Building_Kind(CDefinePath.s_strBuilding_KindURL);
+            kinds.LoadFromVALDATEC(kinds.m_strFilePath);
             using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
             {
                 Avatar caller = NewAvatar(server, "Hero1");
@@ -302,6 +304,7 @@ namespace Game.Tests
                 NewGuild_Support_Dlg support = ui.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG);
                 LoopBaseItem row = support.GetControl<BindScrollView>("NLB_SupportList").GetItem(0);
                 Assert.Equal("3/3", row.Get<UILabel>("La_SupportNUM1").text);
+                Assert.Equal("Castle building work", row.Get<UILabel>("La_Explain1").text);
                 row.Get<UITextButton>("BT_Support1").SendMessage("OnClick");
                 Settle();
 

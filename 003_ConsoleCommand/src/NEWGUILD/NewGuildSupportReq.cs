@@ -46,11 +46,11 @@ namespace NEWGUILD
 		}
 
 		/// <summary>
-		/// What the support is for: the building's name at its level and the kind of work.
+		/// What the support is for: the territory building's name and the kind of work.
 		/// </summary>
 		public string GetExplain()
 		{
-			string buildingName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName(this.m_Info.i32BuildingUnique, this.m_Info.i32BuildingLevel);
+			string buildingName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.m_Info.i32BuildingUnique);
 			string supportText = NrTSingleton<NewGuildManager>.Instance.Get_SupportTypeText(this.m_Info.ui8SupportType);
 			return string.Format("{0} {1}", buildingName, supportText);
 		}
