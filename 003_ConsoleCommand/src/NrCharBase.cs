@@ -393,7 +393,8 @@ public class NrCharBase : ICharacter
 		switch (m_e3DCharStep)
 		{
 			case e3DCharStep.NONE:
-				if (IsReayCreateCharInfo())
+				// Not while a stage changes scene (CharLoadTask's gate): the scene switch would drop the model.
+				if (IsReayCreateCharInfo() && StageHelper.CharLoadTask.IsEnableLoad)
 					Create3DGraphicData();
 				break;
 

@@ -6,8 +6,8 @@
 // (GS_WARP_ACK, a user dungeon's map type), closing an open one warps it back to its territory
 // (the main map). A warp asked for (GS_WARP_REQ: a quest's way to its place) into a section the
 // tower's table names is a user dungeon: the floor is kept open as the open request keeps it
-// (refused while another floor is open) and the avatar warped in; a section no table names is
-// refused.
+// (refused while another floor is open) and the avatar warped in, its own character made there
+// (GS_MAKE_CHAR_NFY); a section no table names is refused.
 using System.Linq;
 using PROTOCOL;
 using PROTOCOL.GAME;
@@ -78,6 +78,17 @@ namespace GameServer
         {
             link.Send(ePACKET_ID.GS_WARP_ACK, new GS_WARP_ACK { MapType = (byte)type, MapIdx = map, SecIdx = section });
             Log("{0} warped to map {1} ({2}, section {3})", s.Avatar.Name, type, map, section);
+            if (type != CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_DUNGEON)
+                return;
+            // The avatar's own character, made in the dungeon's map (the one character there).
+            GS_MAKE_CHAR_NFY make = new GS_MAKE_CHAR_NFY();
+            make.MakeCharInfo.CharUnique = 1;
+            make.MakeCharInfo.CID = s.Avatar.CID;
+            make.MakeCharInfo.CharKind = s.Avatar.CharKind;
+            TKString.StringChar(s.Avatar.Name, ref make.MakeCharInfo.CharName);
+            make.MakeCharInfo.Level[0] = s.Avatar.Level;
+            make.MakeCharInfo.Direction.z = 1f;
+            link.Send(ePACKET_ID.GS_MAKE_CHAR_NFY, make);
         }
     }
 }

@@ -36,6 +36,20 @@ namespace PROTOCOL
 		}
 
 		/// <summary>
+		/// A character made in the map the own character stands in: the own one is made anew
+		/// there, and its model, once loaded in the dungeon, is the object the stage waits for.
+		/// </summary>
+		public static void GS_MAKE_CHAR_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GAME.GS_MAKE_CHAR_NFY packet = kDeserializePacket.GetPacket<GAME.GS_MAKE_CHAR_NFY>();
+			if (packet == null)
+			{
+				return;
+			}
+			NrTSingleton<NrCharacterManager>.Instance.SetChar(packet.MakeCharInfo, true);
+		}
+
+		/// <summary>
 		/// A warp into or out of a user dungeon moves to the dungeon's stage or back to the
 		/// territory; any other warp goes to the current stage (its GS_WARP_ACK).
 		/// </summary>

@@ -824,6 +824,8 @@ namespace PROTOCOL.GAME.ID
 		GS_USER_DUNGEON_UNIQUE_NFY = 74501,
 		// a warp's answer: the map the own character now stands in (StgTerritory/StgDungeon.GS_WARP_ACK)
 		GS_WARP_ACK = 74502,
+		// the own character made anew in the map a warp took it to (NrCharacterManager.SetChar)
+		GS_MAKE_CHAR_NFY = 74503,
 		// the pieces merged all at once: its result and then the items it changed
 		GS_ITEM_PIECE_USE_ALL_ACK = 79500,
 	}
