@@ -62,12 +62,11 @@ public class StgInitialize : Teldetec.Framework.Stage.AStage
         ///! @note 씬 덕트테이프 로딩 작업 시작
         StartTaskSerial(StageHelper.CommonTasks.InitializeChangeScene());
         
-        // AddComponent does not run Start at once; Unity calls it before the component's first
-        // Update. The event trigger load therefore begins in a later frame, not inside OnEnter.
-        new GameObject("@EventTrigger_Async").AddComponent<EventTriggerLoad_Async>();
         StartTaskSerial(_DownloadMobileTables());
         StartTaskSerial(_Download_Character());
         StartTaskSerial(_Download_ValdatecInfo());
+        // Once the tables are in: the trigger sections are made from the dungeon section table.
+        StartTaskSerial(_DownloadEventTrigger());
 
         // 씬 덕트테이프 로딩 작업 종료. 최대한 마지막에서 호출
         StartTaskSerial(StageHelper.CommonTasks.FinalizeChangeScene(false));

@@ -33,6 +33,9 @@ namespace StageHelper
 
 			if (!string.IsNullOrEmpty(m_strMapPath))
 				yield return CommonTasks.LoadLevelSubScene(m_strMapPath, TsBundle.Option.defaultStackName);
+
+			// The section's event triggers, which the stage's post-load work waits for.
+			yield return CommonTasks.LoadEventTrigger(m_i16MapIndex, m_bySectionID);
 		}
 
 		/// <summary>Forgets the map, so that a later StartLoadMap loads nothing.</summary>
