@@ -755,8 +755,7 @@ public class EventTriggerDungeonManager : MonoBehaviour
 
 	public IEnumerator RunPostLoadWork()
 	{
-		// This pairs with IncreaseProgress(1f) at the end. If readComplete is never set, the
-		// loading screen never receives that step.
+		// This pairs with IncreaseProgress(1f) at the end.
 		NrLoadPageScreen.AddLoadingItemCnt(1);
 
 		yield return true;
@@ -770,7 +769,9 @@ public class EventTriggerDungeonManager : MonoBehaviour
 		// Cleared so that each post-load action runs only once per stage load.
 		m_PostLoadList.Clear();
 
-		while (!EventTriggerLoader.readComplete)
+		// Waits for the section read under way; with none (a territory entered again, its section
+		// already read) it goes on, instead of taking the next stage's read from that stage.
+		while (!EventTriggerLoader.readComplete && LoadingTrigger)
 		{
 			yield return true;
 		}
