@@ -17,8 +17,8 @@ namespace Game.Tests
         /// The event window's hideout row asks the raid's info: the raid window opens on the level
         /// the stand-in's raid has reached (its boss named, its end counted down, the later levels
         /// not reached), with the ranking of all levels, where the player has no rank yet; the
-        /// level's tab asks that level's ranking. The boss not yet found, the state button offers
-        /// the way to the world.
+        /// level's tab asks that level's ranking; the help names the pick-up generals' raid damage
+        /// bonus. The boss not yet found, the state button offers the way to the world.
         /// </summary>
         [Fact]
         public void TheHideoutEventOpensTheRaidWithItsBossAndRankings()
@@ -42,6 +42,11 @@ namespace Game.Tests
 
             m_Territory.Click("TabButton_1");
             m_Territory.RunUntil(() => m_Territory.Logged("asked the raid's ranking of level 1"), 20, "the level's ranking was not asked");
+            m_Territory.Click("BT_Help");
+            m_Territory.RunUntil(() => ui.Get<DLG_Raid_Help>(G_ID.HELP_RAID) != null, 10, "no raid help");
+            string first = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)NrTSingleton<NrTablePickupRate>.Instance.GetList()[0].charKind);
+            Assert.Equal(first + ": raid damage +1%", ui.Get<DLG_Raid_Help>(G_ID.HELP_RAID).dataBindContext.Get<UILabel>("Label_9").text);
+            ui.Close(G_ID.HELP_RAID);
             m_Territory.Click("BT_RaidState");
             m_Territory.RunUntil(() => ui.Get<MsgBoxUI>(G_ID.MSGBOXUI_DLG) != null, 10, "no way to the world offered");
             ui.Close(G_ID.MSGBOXUI_DLG);
