@@ -3,7 +3,8 @@
 // by. It holds the startup object "MainFramework" with NmMainFrameWork, the splash objects
 // NmMainFrameWork finds (WelcomeImage, WelcomeText) with blank placeholder art, the NGUI root
 // "UI Root (2D)" the windows go under with its camera "Camera VIEW_UI", the UIMgr pointed at that
-// root as the scene's inspector sets it, and the territory camera with the CameraMgr pointed at it.
+// root as the scene's inspector sets it, and the territory camera (under its scaled root) with the
+// CameraMgr pointed at it.
 // Scripts are named as a scene names them, so one that is not in the build yet is reported rather
 // than stopping the player from building. As the page hosting the player did, it then hands the
 // startup object its base path code (GetBasePathCode "local": the game's files from the data folder).
@@ -96,7 +97,13 @@ public static class FirstScene
 
         // The camera the territory and world maps pan and zoom (its CameraHandler), and the
         // CameraMgr pointed at it as the scene's inspector sets it: opening a window locks its moves.
+        // It stands under a root scaled as an NGUI root scales what it holds (2 / its height in UI
+        // units): the camera moves in the maps' units (its local position) and is kept on the map
+        // in the root's (CameraHandler.GetLimitPosition), and the code reads its parent's space.
+        var territoryRoot = new GameObject("UI Root (TERRITORY)");
+        territoryRoot.transform.localScale = Vector3.one * (2f / uiRoot.activeHeight);
         var territoryCamera = new GameObject("Camera TERRITORY");
+        territoryCamera.transform.parent = territoryRoot.transform;
         territoryCamera.AddComponent<Camera>();
         UICamera territoryUICamera = territoryCamera.AddComponent<UICamera>();
         AddScript(territoryCamera, "CameraHandler");
