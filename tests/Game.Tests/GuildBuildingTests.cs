@@ -9,8 +9,8 @@ namespace Game.Tests
     /// <summary>
     /// A guild building from the territory entered in-process: on the world map, the guild
     /// window's buildings button opens the guild's buildings (asked of the stand-in), the
-    /// warehouse tab's build button the placing window; a place the world map hands it that a
-    /// castle holds is refused by the code's own check, a free one is confirmed and built: the
+    /// warehouse tab's build button the placing window; the map moved by its GPS window to a place
+    /// that a castle holds is refused by the code's own check, to a free one is confirmed and built: the
     /// stand-in keeps it for the guild and the buildings window lists it being built.
     /// </summary>
     [Collection("Territory")]
@@ -59,16 +59,17 @@ namespace Game.Tests
             Assert.NotNull(build);
             Assert.Null(forms.GetForm(G_ID.NEWGUILD_BUILDING_MAIN_DLG));
 
-            // The world map hands the window its centre as it moves: first the castle's cell, then a free one.
+            // The world map hands the window its centre as the player moves it (the GPS window: the
+            // map centred on a castle's place there, its middle cell): first the castle's cell, then a free one.
             Avatar avatar = t.Server.State.FindAvatar("Hero1");
-            build.SetCoord(new Vector2(avatar.CastleX, avatar.CastleY));
+            GoTo(build, avatar.CastleX - 1, avatar.CastleY - 1);
             t.Click("Button_OK");
             t.RunUntil(() => Shown("A guild building cannot stand there."), 5, "no notice of the taken place");
             t.Click("Button_OK");
             Assert.False(t.Logged("GS_GUILDBUILDING_BUILD_REQ"));
 
             int x = avatar.CastleX + 8, y = avatar.CastleY + 8;
-            build.SetCoord(new Vector2(x, y));
+            GoTo(build, x - 1, y - 1);
             t.Click("Button_OK");
             t.RunUntil(() => Shown("Build Guild warehouse for 0 guild points and 100 gold? Its HP fills up in 0 days."), 5, "no confirmation");
             t.Click("Button_OK");
@@ -94,6 +95,19 @@ namespace Game.Tests
             t.Click("BT_Territory");
             t.Stage("StgTerritory", 60);
             t.RunFor(3f);
+        }
+
+        void GoTo(DLG_World_GuildBuilding_Build build, int x, int y)
+        {
+            t.Click("Button_GPS");
+            t.Click("TF_X");
+            PlayerInput.Type(x.ToString());
+            t.Click("TF_Y");
+            PlayerInput.Type(y.ToString());
+            t.Click("BT_Move");
+            string cell = string.Format("({0}, {1})", x + 1, y + 1);
+            t.RunUntil(() => ((UnityForms.Label)build.GetControl("La_GPS")).Text == cell, 10, "the map is not at " + cell);
+            t.RunFor(0.5f);
         }
 
         static bool Shown(string text) =>
