@@ -23,6 +23,16 @@ namespace GameServer
 
         void OnGuild()
         {
+            // The big map asks where the guild's members' castles stand (the request holds nothing).
+            OnEmpty(ePACKET_ID.GS_NEWGUILD_CASTLE_POS_REQ, (link, s) =>
+            {
+                Guild guild = s.Avatar == null ? null : State.GuildOf(s.Avatar.CID);
+                List<NEWGUILD_CASTLE_POS> castles = (guild?.Members ?? new List<GuildMember>()).Select(m => State.FindAvatar(m.CID))
+                    .Where(a => a != null && a.HasCastle).Select(a => new NEWGUILD_CASTLE_POS { i64PersonID = a.CID, i32PosX = a.CastleX, i32PosY = a.CastleY }).ToList();
+                Log("{0} asked the guild's castles: {1}", s.Avatar?.Name, guild == null ? "in no guild" : castles.Count + " of " + guild.Members.Count + " members");
+                link.Send(ePACKET_ID.GS_NEWGUILD_CASTLE_POS_ACK, new GS_NEWGUILD_CASTLE_POS_ACK { i32Count = castles.Count }, castles.Cast<object>().ToArray());
+            });
+
             On<GS_NEWGUILD_LIST_REQ>(ePACKET_ID.GS_NEWGUILD_LIST_REQ, (link, s, req) =>
             {
                 string name = TKString.NEWString(req.strGuildName).Trim();

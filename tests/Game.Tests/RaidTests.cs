@@ -18,7 +18,8 @@ namespace Game.Tests
         /// the stand-in's raid has reached (its boss named, its end counted down, the later levels
         /// not reached), with the ranking of all levels, where the player has no rank yet; the
         /// level's tab asks that level's ranking; the help names the pick-up generals' raid damage
-        /// bonus. The boss not yet found, the state button offers the way to the world.
+        /// bonus. The boss not yet found, the state button offers the way to the world, where the big map opens;
+        /// a throne region picked on it closes it over the world map.
         /// </summary>
         [Fact]
         public void TheHideoutEventOpensTheRaidWithItsBossAndRankings()
@@ -49,10 +50,24 @@ namespace Game.Tests
             ui.Close(G_ID.HELP_RAID);
             m_Territory.Click("BT_RaidState");
             m_Territory.RunUntil(() => ui.Get<MsgBoxUI>(G_ID.MSGBOXUI_DLG) != null, 10, "no way to the world offered");
-            ui.Close(G_ID.MSGBOXUI_DLG);
-            ui.Close(G_ID.EVENT_RAID);
-            ui.Close(G_ID.EVENT_DLG);
+            // To the world: once it is up, the big map opens over it with the player's castle marked
+            // and asks where the guild's castles stand; a throne region picked moves the world there.
+            m_Territory.Click("Button_OK");
+            m_Territory.Stage("StgWorldNew", 60);
+            m_Territory.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.DLG_World_BigMap), 30, "the big map did not open");
+            m_Territory.RunUntil(() => m_Territory.Logged("Hero1 asked the guild's castles: in no guild"), 20, "the guild's castles were not asked");
+            DLG_World_BigMap bigMap = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_World_BigMap>();
+            Assert.True(bigMap.GetControl<UITextButton>("Mark_MyCastle").gameObject.activeInHierarchy);
+            Assert.False(bigMap.GetControl<UITextButton>("BT_nakyang").gameObject.activeInHierarchy);
+            m_Territory.Click("CB_Enthrone");
             m_Territory.RunFor(0.5f);
+            m_Territory.Click("BT_nakyang");
+            m_Territory.RunUntil(() => !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.DLG_World_BigMap), 10, "the big map did not close");
+            Assert.True(MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.WORLD_MAIN_DLG));
+            m_Territory.Click("BT_Territory");
+            m_Territory.Stage("StgTerritory", 60);
+            m_Territory.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.TERRITORY_MAIN_DLG), 30, "the territory window did not come back");
+            m_Territory.RunFor(3f);
             Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
         }
     }

@@ -244,5 +244,25 @@ namespace PROTOCOL
             guildManager.SetSupportReqInfo(packet.SupportInfo);
             guildManager.OnRecv_All_GuildSupport_Recv(packet.IsSupportAll, packet.IsSupportEnd);
         }
+
+        /// <summary>
+        /// The guild members' castles, as many as the count after the head: the big map that asked
+        /// marks them (by member, at the server's cells).
+        /// </summary>
+        public static void GS_NEWGUILD_CASTLE_POS_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_NEWGUILD_CASTLE_POS_ACK packet = kDeserializePacket.GetPacket<GS_NEWGUILD_CASTLE_POS_ACK>();
+            System.Collections.Generic.Dictionary<long, UnityEngine.Vector2> positions = new System.Collections.Generic.Dictionary<long, UnityEngine.Vector2>();
+            for (int i = 0; packet != null && i < packet.i32Count && kDeserializePacket.RemainSize > 0; i++)
+            {
+                NEWGUILD_CASTLE_POS pos = kDeserializePacket.GetPacket<NEWGUILD_CASTLE_POS>();
+                positions[pos.i64PersonID] = new UnityEngine.Vector2(pos.i32PosX, pos.i32PosY);
+            }
+            DLG_World_BigMap bigMap = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_World_BigMap>(G_ID.DLG_World_BigMap, string.Empty);
+            if (bigMap != null)
+            {
+                bigMap.SetGuildInfoMarkers(positions);
+            }
+        }
     }
 }

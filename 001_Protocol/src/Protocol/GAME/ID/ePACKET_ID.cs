@@ -385,6 +385,8 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_ASSIST_HISTORY_LIST_GET_REQ = 265,
 		GS_NEWGUILD_ASSIST_SET_REQ = 266,
 		GS_NEWGUILD_CASTLE_POS_REQ = 267,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_CASTLE_POS_ACK = 74700,
 		GS_NEWGUILD_CHAT_GET_REQ = 268,
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_CHAT_GET_ACK = 60207,
