@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 
 namespace ValtaNix.Net.Serialization
@@ -149,6 +150,14 @@ namespace ValtaNix.Net.Serialization
 
 		private void ReadFields(BinaryReader reader, Type type, object target)
 		{
+			if (IsPacked(type))
+			{
+				byte[] bytes = ReadBytes(reader, Marshal.SizeOf(type), false);
+				GCHandle box = GCHandle.Alloc(target, GCHandleType.Pinned);
+				Marshal.Copy(bytes, 0, box.AddrOfPinnedObject(), bytes.Length);
+				box.Free();
+				return;
+			}
 			foreach (FieldInfo fi in GetSerialFields(type))
 			{
 				object current = fi.GetValue(target);
@@ -161,6 +170,15 @@ namespace ValtaNix.Net.Serialization
 		{
 			if (value == null)
 				value = CreateInstance(type);
+			if (IsPacked(type))
+			{
+				byte[] bytes = new byte[Marshal.SizeOf(type)];
+				GCHandle buffer = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+				Marshal.StructureToPtr(value, buffer.AddrOfPinnedObject(), false);
+				buffer.Free();
+				writer.Write(bytes);
+				return;
+			}
 			foreach (FieldInfo fi in GetSerialFields(type))
 				WriteValue(writer, fi.FieldType, fi.GetValue(value), GetFixedLength(fi), fi.IsDefined(typeof(rawAttribute), false));
 		}
@@ -280,6 +298,15 @@ namespace ValtaNix.Net.Serialization
 			for (int i = 0; i < count; i++)
 				sb.Append(BitConverter.ToChar(ReadBytes(reader, 2, raw), 0));
 			return sb.ToString();
+		}
+
+		/// <summary>
+		/// A struct of Pack = 1 goes through its memory, which is its wire bytes in this machine's
+		/// order: on some machines (arm64) a reflection access to its misaligned fields faults.
+		/// </summary>
+		private bool IsPacked(Type type)
+		{
+			return type.IsValueType && type.StructLayoutAttribute != null && type.StructLayoutAttribute.Pack == 1 && !Swap(false);
 		}
 
 		private bool Swap(bool raw)
