@@ -30,6 +30,36 @@ namespace Game.Tests
 
         static QUEST_CONST.eQUESTSTATE State(string quest) => Forms.iCreater.GetQuestState(quest);
 
+        /// <summary>
+        /// Entered by the automatic sign-in (the logout, then the guest's login, which connects its
+        /// last avatar at once), with no character left from the avatar choice, as a second start
+        /// finds none: the own character stands under its name and its quest is accepted (then
+        /// given up again for the tests that follow).
+        /// </summary>
+        [Fact]
+        public void EnteredByTheAutomaticSignInTheOwnCharacterIsNamedAndAcceptsAQuest()
+        {
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 30, "no System row");
+            m_Territory.Click("BT_Account");
+            m_Territory.Click("BT_LogOut");
+            m_Territory.Click("Button_OK");
+            m_Territory.Stage("StgLoginMobile", 30);
+            // A second start's process holds no characters: those of the avatar choice go.
+            NrTSingleton<NrCharacterManager>.Instance.Init(false);
+            m_Territory.RunFor(10f);
+            m_Territory.Click("BT_Login_Guest");
+            m_Territory.Click("BT_OK");
+            m_Territory.Stage("StgTerritory", 60);
+            m_Territory.RunFor(3f);
+
+            Assert.Equal("Hero1", NrTSingleton<NrCharacterManager>.Instance.Get_Name());
+            QuestList_DLG list = Accept("10001", 2);
+            m_Territory.Click("Button_Delete1");
+            m_Territory.Click("Button_OK");
+            m_Territory.RunUntil(() => State("10001") == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE, 10, "quest 10001 not given up");
+            list.Close();
+        }
+
         [Fact]
         public void TheQuestListShowsAnAcceptableQuestWhichItsNpcsTalkAccepts()
         {
@@ -153,12 +183,13 @@ namespace Game.Tests
             return list;
         }
 
-        /// <summary>The quest accepted from its group's list, through its giver's talk (one line).</summary>
-        QuestList_DLG Accept(string quest)
+        /// <summary>The quest accepted from its group's list, through its giver's talk (one line, or the lines given).</summary>
+        QuestList_DLG Accept(string quest, int lines = 1)
         {
             QuestList_DLG list = OpenGroup();
             m_Territory.Click("Button_Start");
-            m_Territory.Click("Button_Next");
+            for (int i = 0; i < lines; i++)
+                m_Territory.Click("Button_Next");
             m_Territory.RunUntil(() => State(quest) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING, 10, "quest " + quest + " not accepted");
             return list;
         }

@@ -42,6 +42,16 @@ namespace PROTOCOL
 			myCharInfo.m_i64NewGuildLeaveTime = packet.i64NewGuildLeaveTime;
 			myCharInfo.m_i64CastleMoveTime = packet.i64CastleMoveTime;
 
+			// The own character (ID 1, slot 0's in the avatar choice) is made of the character
+			// list's record of this CID, unless it stands: the automatic sign-in (WS_CHARLIST_ACK
+			// connecting the last avatar) made none, the avatar choice the first slot's.
+			NrCharBase kChar = NrTSingleton<NrCharacterManager>.Instance.GetChar();
+			foreach (PROTOCOL.WORLD.NEW_CHAR_INFO kInfo in NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo.m_kCharInfo)
+			{
+				if (kInfo != null && kInfo.CID == packet.CID && (kChar == null || kChar.GetCharID() != packet.CID))
+					NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(0, kInfo);
+			}
+
 			// Set last: StgInitialize waits for the avatar's id before it goes on.
 			myCharInfo.m_CID = packet.CID;
 		}
