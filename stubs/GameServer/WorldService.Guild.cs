@@ -167,6 +167,7 @@ namespace GameServer
                     guild.Members.First(m => m.CID == s.Avatar.CID).Contribute += contribute;
                     guild.Fund += contribute;
                     State.Save();
+                    FundChanged(guild, s.Avatar.CID);
                     ack.SkillInfo = SkillInfo(guild, skill);
                     Log("avatar {0} gave {1} of item {2} to skill {3} of guild {4}: {5} exp", s.Avatar.CID, need.i32ItemNum, need.i64ItemUnique, skill.MagicKind, guild.ID, skill.Exp);
                 }

@@ -61,6 +61,7 @@ namespace GameServer
                     if (gold != null)
                         gold.Count -= row.m_nNeedGold;
                     State.Save();
+                    FundChanged(guild, s.Avatar.CID);
                     ack.stGBInfo = GuildBuildingInfo(guild, building);
                     ack.i64GuildFund = guild.Fund;
                     Log("guild {0} builds {1} at ({2},{3}): {4} guild points, {5} gold, standing in {6} s", guild.ID, building.Unique, building.X, building.Y, row.m_nNeedGuildPoint, row.m_nNeedGold, building.BuildSeconds);

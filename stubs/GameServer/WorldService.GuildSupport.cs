@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: what a guild member in the game is told of another's doing.
 // The guild's master and sub-master are sent the guild with a new applicant; an applicant the
-// master took in is sent its guild at once (as on entering); a member whose call for support
+// master took in is sent its guild at once (as on entering), as are the other members when one
+// changes the guild's fund (a skill research, a guild building); a member whose call for support
 // another member answered is sent the guild's calls and supports as they now stand (the
 // background form of the support list's answer, which the client takes with no window asked
 // for). The caller's building's work, shortened by the support, then ends the earlier.
@@ -30,6 +31,13 @@ namespace GameServer
             Avatar avatar = State.FindAvatar(cid);
             foreach (GameLink link in InGame(a => a.CID == cid).ToList())
                 SendOrForget(link, () => SendGuildInfo(link, avatar));
+        }
+
+        /// <summary>A member changed the guild's fund: the other members in the game get their guild with it.</summary>
+        void FundChanged(Guild guild, long cid)
+        {
+            foreach (GuildMember member in guild.Members.Where(m => m.CID != cid).ToList())
+                SendGuildTo(member.CID);
         }
 
         /// <summary>A member answered the avatar's call: if it is in the game, it gets its guild's calls and supports as they stand.</summary>
