@@ -4,7 +4,8 @@ using Protocol.Plugin.Define;
 /// <summary>
 /// The guild's battles: the wars it attacks with, the wars against its members and the ally
 /// battle gatherings it can join (asked of the server when the window opens). A battle's button
-/// takes the world map to its target.
+/// takes the world map to its target; a gathering's opens its troops in the military info window,
+/// where the player joins it.
 /// </summary>
 public class NewGuild_Battle_Info_DLG : Form
 {
@@ -27,6 +28,9 @@ public class NewGuild_Battle_Info_DLG : Form
 		m_NLB_Battle.Init(base.container.depth, (int)UnityDefine.TsLayer.GUI);
 		m_NLB_Battle.OnChange += SetBattleItem;
 		m_TB_Type = GetControl<UITabBar>("ToolBar_Type");
+		m_TB_Type.GetTabInfo((uint)TAB.ATTACK).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("731");
+		m_TB_Type.GetTabInfo((uint)TAB.DEFEND).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("1561");
+		m_TB_Type.GetTabInfo((uint)TAB.ALLYBATTLE).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("730");
 		for (int i = 0; i < m_TB_Type.tabInfo_List.Count; i++)
 		{
 			m_TB_Type.GetTabInfo((uint)i).callback = OnClickTab;
@@ -122,6 +126,7 @@ public class NewGuild_Battle_Info_DLG : Form
 	private void SetBattleItem(LoopBaseItem item, object data)
 	{
 		WAR_GUILD_INFO war = data as WAR_GUILD_INFO;
+		item.Get<UITextButton>("BT_Join", data, OnClickJoin).gameObject.SetActive(war == null);
 		if (war != null)
 		{
 			SetBattleText(item, war.AttackName, war.AttackGuildSubName, war.TargetName, war.TargetGuildSubName, war.TargetPos_X, war.TargetPos_Y);
@@ -143,6 +148,18 @@ public class NewGuild_Battle_Info_DLG : Form
 	{
 		string guild = TKString.NEWString(guildSubName);
 		return string.IsNullOrEmpty(guild) ? TKString.NEWString(name) : string.Format("[{0}] {1}", guild, TKString.NEWString(name));
+	}
+
+	private void OnClickJoin(UITextButton obj)
+	{
+		ALLYBATTLE_GATHER_GS allyBattle = (ALLYBATTLE_GATHER_GS)obj.data;
+		DLG_Guild_Military_Info dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Guild_Military_Info>(G_ID.GUILD_MILITARY_INFO);
+		if (dlg != null)
+		{
+			dlg.SetTargetID(allyBattle.AttackCharID);
+			dlg.SetType(DLG_Guild_Military_Info.eType.AllyBattle);
+			dlg.req_GS_ALLYBATTLE_GATHER_MEMBER(allyBattle.AllyBattleID);
+		}
 	}
 
 	private void OnClickMove(UITextButton obj)

@@ -458,6 +458,24 @@ namespace GameServer
         public List<int> BoughtFlags { get; set; } = new List<int>();
         /// <summary>The guild's buildings on the world map.</summary>
         public List<GuildBuilding> Buildings { get; set; } = new List<GuildBuilding>();
+        /// <summary>The joint attacks its members gathered; their troops are the marches of each (March.AllyBattleID).</summary>
+        public List<GuildGathering> Gatherings { get; set; } = new List<GuildGathering>();
+    }
+
+    /// <summary>
+    /// A joint attack a member set on another avatar's castle: its leader, its target, when its
+    /// gathering ends (unix seconds) and the soldiers it takes at most.
+    /// </summary>
+    public class GuildGathering
+    {
+        public long ID { get; set; }
+        public long LeaderCID { get; set; }
+        public long TargetCID { get; set; }
+        public int TargetX { get; set; }
+        public int TargetY { get; set; }
+        public int GatherMinute { get; set; }
+        public long EndTime { get; set; }
+        public int GatherSolNum { get; set; }
     }
 
     /// <summary>
@@ -710,6 +728,8 @@ namespace GameServer
         public bool Scout { get; set; }
         /// <summary>The resources a march carries to its guild's warehouse to keep there (null: none).</summary>
         public GuildWarehouseSave Saving { get; set; }
+        /// <summary>The guild's gathering the march is a troop of (0: none).</summary>
+        public long AllyBattleID { get; set; }
     }
 
     /// <summary>The world map's units and its throne.</summary>
@@ -717,6 +737,7 @@ namespace GameServer
     {
         public long NextUnitID { get; set; } = 1;
         public long NextWarID { get; set; } = 1;
+        public long NextAllyBattleID { get; set; } = 1;
         public List<WorldUnit> Units { get; set; } = new List<WorldUnit>();
         /// <summary>The avatar holding the throne (0: none yet) and since when (unix seconds).</summary>
         public long ThroneCID { get; set; }

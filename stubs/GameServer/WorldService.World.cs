@@ -310,7 +310,7 @@ namespace GameServer
             Avatar castle = target == null ? Castles().FirstOrDefault(c => c.CID == info.target_id && c != avatar && c.CastleX == info.to_pos.m_iPosX && c.CastleY == info.to_pos.m_iPosY) : null;
             if (castle != null)
                 target = new WorldUnit { ID = castle.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = castle.CastleX, Y = castle.CastleY };
-            target = target ?? GuildWarehouseTarget(avatar, info);
+            target = target ?? GuildWarehouseTarget(avatar, info) ?? GatheringPlace(avatar, info);
             Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
             if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0)
             {
@@ -340,6 +340,7 @@ namespace GameServer
                 StartTime = now,
                 State = (int)WAR_STATE.LEAVE,
                 Soldiers = soldiers,
+                AllyBattleID = info.allybattle_id,
             };
             march.ArriveTime = now + MoveSeconds(march);
             if (!LoadForWarehouse(link, avatar, info, march, ack))
@@ -415,6 +416,7 @@ namespace GameServer
                 arrive_time = march.ArriveTime,
                 state = (byte)march.State,
                 gid = march.GeneralID,
+                allybattle_id = march.AllyBattleID,
             };
             General general = avatar.Generals.FirstOrDefault(g => g.ID == march.GeneralID);
             if (general != null)
@@ -473,7 +475,7 @@ namespace GameServer
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             foreach (March march in avatar.Marches.Where(m => m.ArriveTime <= now).ToList())
             {
-                if (march.State == (int)WAR_STATE.LEAVE)
+                if (march.State == (int)WAR_STATE.LEAVE || march.State == (int)WAR_STATE.STAY)
                     Arrive(link, avatar, march, now);
                 else if (march.State == (int)WAR_STATE.RETURN)
                     ComeHome(link, avatar, march);
@@ -489,6 +491,8 @@ namespace GameServer
                 return;
             }
             if (StoreInWarehouse(link, avatar, march, now))
+                return;
+            if (Gathered(link, avatar, march, now))
                 return;
             WorldUnit target = State.World.Units.FirstOrDefault(u => u.ID == march.TargetID);
             Avatar castle = march.TargetType == (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE ? Castles().FirstOrDefault(c => c.CID == march.TargetID) : null;

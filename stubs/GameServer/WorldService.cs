@@ -65,6 +65,7 @@ namespace GameServer
             OnGuild();
             OnGuildFlag();
             OnGuildBuilding();
+            OnGuildBattle();
             OnAvatar();
             OnItems();
             OnForge();

@@ -40,6 +40,10 @@ namespace PROTOCOL
             }
             guildManager.NewGuildSubNameCheck();
             guildManager.Update_UI();
+            if (guildManager.IsExistGuild())
+            {
+                NrTSingleton<GuildWarManager>.Instance.REQ_ALLYBATTLE_GATHER_COUNT();
+            }
             NrTSingleton<GuildWarManager>.Instance.GuildWarCountReNew();
         }
 

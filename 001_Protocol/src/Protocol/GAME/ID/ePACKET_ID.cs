@@ -112,7 +112,11 @@ namespace PROTOCOL.GAME.ID
 		GS_ADDROOM_CHAR_INTROMSG_GET_ACK = 37,
 		GS_ALLIANCE_TERRITORYINFO_GET_ACK = 38,
 		GS_ALLYBATTLE_GATHER_COUNT_REQ = 39,
+		// the answer of the request above, which the files give no number for
+		GS_ALLYBATTLE_GATHER_COUNT_ACK = 60310,
 		GS_ALLYBATTLE_GATHER_MEMBER_REQ = 40,
+		// the answer of the request above, which the files give no number for
+		GS_ALLYBATTLE_GATHER_MEMBER_ACK = 60311,
 		GS_ALLYBATTLE_GATHER_MINUTE_VALUE_NFY = 41,
 		GS_ALLYBATTLE_START_FAIL_AT_ATTACKER_NUM_WAR = 42,
 		GS_ALTAR_BUY_REQ = 43,
@@ -416,6 +420,8 @@ namespace PROTOCOL.GAME.ID
 		GS_NEWGUILD_STORE_SELL_SET_REQ = 279,
 		GS_NEWGUILD_SUBNAME_CREATE_REQ = 280,
 		GS_NEWGUILD_SUGGESTION_INFO_REQ = 281,
+		// the answer of the request above, which the files give no number for
+		GS_NEWGUILD_SUGGESTION_INFO_ACK = 81020,
 		GS_NEWGUILD_SUPPORTREQ_SET_REQ = 282,
 		// the answer of the request above, which the files give no number for
 		GS_NEWGUILD_SUPPORTREQ_SET_ACK = 81008,
@@ -680,6 +686,8 @@ namespace PROTOCOL.GAME.ID
 		GS_TUTORIAL_MONSTER_MAIL_REQ = 51345,
 		GS_THIEF_CATCH_REQ = 51350,
 		GS_ALLYBATTLE_GATHER_SET_REQ = 51368,
+		// the answer of the request above, which the files give no number for
+		GS_ALLYBATTLE_GATHER_SET_ACK = 51369,
 		GS_GUILD_FLAG_BUY_REQ = 51392,
 		GS_GUILD_FLAG_SET_REQ = 51394,
 		GS_GENERAL_AWAKEN_REQ = 51500,
