@@ -536,7 +536,7 @@ public class General_Evolution_Dlg : Form
 
 				if (Common_Item.GetItemNum(700904L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWICost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("3322");
+					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wei");
 					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
@@ -554,7 +554,7 @@ public class General_Evolution_Dlg : Form
 
 				if (Common_Item.GetItemNum(700905L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneSHUCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("3323");
+					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_shu");
 					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
@@ -568,7 +568,7 @@ public class General_Evolution_Dlg : Form
 			case eCOUNTRY.eCOUNTRY_WU:
 				if (Common_Item.GetItemNum(700906L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWUCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("3324");
+					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wu");
 					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
@@ -582,7 +582,7 @@ public class General_Evolution_Dlg : Form
 			case eCOUNTRY.OTHER:
 				if (Common_Item.GetItemNum(700907L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneGUNCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("3325");
+					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_other");
 					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 

@@ -2299,7 +2299,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             return;
         }
         rewardinfo.imgLoder[bNum] = Item_Total_Manager.Get_Instance().Get_Item_Texture(777777L);
-        rewardinfo.str1[bNum] = NrTSingleton<TableText>.Instance.GetText("Interface", "232");
+        rewardinfo.str1[bNum] = NrTSingleton<TableText>.Instance.GetText("Interface", "949");
         rewardinfo.str2[bNum] = ANNUALIZED.Convert(i64Exp);
         rewardinfo.bType[bNum] = 1;
     }

@@ -2,8 +2,9 @@
 // A building is added on an empty cell of its kind's cell type (building_kind) once the
 // conditions and costs of its level 1 (building_detail) are met; it is built, upgraded or pulled
 // down over the time the table gives (a tenth of its level's time to pull down), or at once for
-// gold (common_constant's GOLD_ONE_MINIT seconds a gold, BUILDING_DELETE_NOW to pull down), and
-// a work in its last SET_INSTANTLY_CONSTRUCT_TIME minutes is finished free when the player asks.
+// gold (common_constant's GOLD_ONE_MINIT seconds a gold, INSTANT_BUILDING_COMPLETION to upgrade,
+// BUILDING_DELETE_NOW to pull down), and a work in its last SET_INSTANTLY_CONSTRUCT_TIME minutes
+// is finished free when the player asks.
 // While the avatar is in the territory, the works whose time is over are finished a second after
 // and the client is told (GS_BUILDING_DATA_NFY, GS_BUILDING_DELETE_NFY). A building that makes a
 // resource (make type 3) has it ready again as long after each harvest as its level took to
@@ -334,7 +335,7 @@ namespace GameServer
                 : building.Status != BUILD_REST ? "the building is at work"
                 : next == null ? "no next level"
                 : Unmet(avatar, next);
-            long gold = req.ui8NowUpgrade == 1 && next != null ? GoldFor(next.m_lBuild_Time) : 0;
+            long gold = req.ui8NowUpgrade == 1 && next != null ? GoldFor(next.m_lBuild_Time, "INSTANT_BUILDING_COMPLETION") : 0;
             if (refusal == null && ItemCount(avatar, GOLD_UNIQUE) < gold)
                 refusal = "not enough gold";
             if (refusal != null)
@@ -603,8 +604,8 @@ namespace GameServer
             }
         }
 
-        /// <summary>The gold a work of that many seconds costs to finish at once: a gold each GOLD_ONE_MINIT seconds begun.</summary>
-        long GoldFor(long seconds) => seconds <= 0 ? 0 : (long)Math.Ceiling((double)seconds / Math.Max(1, CommonConstant("GOLD_ONE_MINIT")));
+        /// <summary>The gold a work of that many seconds costs to finish at once: a gold each GOLD_ONE_MINIT (or the rate named) seconds begun.</summary>
+        long GoldFor(long seconds, string rate = "GOLD_ONE_MINIT") => seconds <= 0 ? 0 : (long)Math.Ceiling((double)seconds / Math.Max(1, CommonConstant(rate)));
 
         /// <summary>A cell of an expansion area is open once the area is (the avatar's OpenAreas).</summary>
         bool CellOpen(Avatar avatar, int cell)

@@ -20,8 +20,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The forge's menu opens the reinforcing window; the equipment picked in the inventory is
-        /// the one it reinforces, to the next level of item_rank_info (the answer's levels told);
-        /// once no row holds the level after that, the stand-in refuses and the item stays.
+        /// the one it reinforces, to the next level of item_rank_info (the answer's levels told),
+        /// and again to the level after.
         /// </summary>
         [Fact]
         public void EquipmentPickedInTheInventoryIsReinforcedAtTheForge()
@@ -46,9 +46,8 @@ namespace Game.Tests
             m_Territory.Click("Button_OK");
 
             m_Territory.Click("BT_Reinforce");
-            m_Territory.RunUntil(() => m_Territory.Logged("(quality level") && m_Territory.Logged("+" + (level + 1) + "): not held, no item_rank_info row"), 20, "a level with no row was not refused");
-            m_Territory.RunFor(1f);
-            Assert.Equal(level + 1, Held(item.m_lID).m_Reinforce);
+            m_Territory.RunUntil(() => Held(item.m_lID).m_Reinforce == level + 2, 20, "the second reinforce was refused");
+            m_Territory.Click("Button_OK");
             m_Territory.Click("BT_Close");
             Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
         }

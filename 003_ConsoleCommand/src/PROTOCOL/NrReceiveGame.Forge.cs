@@ -5,7 +5,8 @@ namespace PROTOCOL
 	/// <summary>
 	/// The forge's answer to a reinforcement: the item records after its head go to Common_Item,
 	/// the reinforcing window shows the item as it is now, and the levels before and after are
-	/// told in the words the rank-up result uses (2836 raised or lowered, 2837 kept).
+	/// told in the words the rank-up result uses (2836 raised or lowered, 2837 kept); a refusal in
+	/// the notice the merge window's reinforcing gives when it cannot be paid (2448).
 	/// </summary>
 	internal partial class NrReceiveGame
 	{
@@ -34,6 +35,10 @@ namespace PROTOCOL
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, NrTSingleton<TableText>.Instance.GetTextByInterface("2836"), "CurrRank", packet.m_ExReinforece, "NowRank", packet.m_CurReinforce);
 				}
 				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+			}
+			else
+			{
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2448"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
 			}
 			InvenRefreshLock.Unlock();
 		}
