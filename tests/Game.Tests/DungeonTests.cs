@@ -48,6 +48,7 @@ namespace Game.Tests
             Assert.Equal(1, Common_User_Dungeon.Get_Unique((int)eWARP_MODE.INFINITY_TOWER));
             Assert.True(Common_User_Dungeon.Is_User_Dungeon());
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.IsShow(G_ID.USER_DUNGEON_DLG), 60, "the dungeon's window not shown in the dungeon");
+            Assert.StartsWith("Monsters ", ((Label)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.USER_DUNGEON_DLG).GetControl("Label_MonsterCount")).Text);
 
             m_Territory.Click("Button_Enter");
             m_Territory.Stage("StgTerritory", 60);

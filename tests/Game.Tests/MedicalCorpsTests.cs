@@ -116,6 +116,7 @@ namespace Game.Tests
             Assert.InRange(picked, 1, wounded);
             long gold = Common_Item.GetItemNum(GOLD);
             m_Territory.Click("BT_InstantCure");
+            Assert.NotEmpty(ui.Get<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG).GetControl<UILabel>("Label_Title").text);
             m_Territory.Click("BT_OK");
             m_Territory.RunUntil(() => m_Territory.Logged("cured soldiers are back"), 20, "the cure was not bought");
             m_Territory.RunUntil(() => Soldiers(1) == wounded - picked && Soldiers(0) == stock + picked, 20, "the cured soldiers are not back");

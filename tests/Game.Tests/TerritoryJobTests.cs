@@ -111,6 +111,7 @@ namespace Game.Tests
             long gold = Common_Item.GetItemNum(GOLD), copper = Common_Item.GetItemNum(COPPER);
             PickMenu("BT_BDSelect2", "Upgrade");
             m_Territory.Click("BT_Built01");
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "Label_Gold" && l.text == "1");
             m_Territory.Click("BT_OK");
             RunUntil(() => At(2).Level == 2 && At(2).BuildingStatus == 0, "the altar was not upgraded");
             RunUntil(() => Common_Item.GetItemNum(GOLD) == gold - 1 && Common_Item.GetItemNum(COPPER) == copper - 500, "the upgrade's costs were not taken");

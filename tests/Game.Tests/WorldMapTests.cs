@@ -107,6 +107,7 @@ namespace Game.Tests
             t.RunUntil(() => t.Logged("nearest"), 10, "no monster found");
             t.RunFor(1f);
             Assert.Contains(t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER).Select(u => u.X + ", " + u.Y), Labels().Contains);
+            Assert.Contains(Labels(), text => text == "Lv.1 Wolves" || text == "Lv.3 Bandits");
             t.Click("BT_Attack");
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
             t.Click("BT_select");
