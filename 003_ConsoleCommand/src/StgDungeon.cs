@@ -61,6 +61,8 @@ public class StgDungeon : AStage
     {
         NrTSingleton<NrQuestSystem>.Instance.ClearClientNpc();
         NrTSingleton<NrAutoPath>.Instance.ClearRPPoint();
+
+        NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.USER_DUNGEON_DLG);
     }
 
     protected override void OnUpdateAfterStagePrework()

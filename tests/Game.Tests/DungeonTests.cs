@@ -22,7 +22,8 @@ namespace Game.Tests
         /// warp (GS_WARP_REQ), the stand-in keeps the floor open, warps the avatar in and makes its
         /// character there; the game enters StgDungeon, whose loading ends once that character
         /// stands there and the section's triggers are read, and shows the floor's window, whose
-        /// button leaves: the floor is closed and the avatar warped back to the territory.
+        /// button leaves: the floor is closed, the avatar warped back to the territory and the
+        /// floor's window closed with the stage.
         /// The way starts after a trip to the world map and home: the territory entered again
         /// starts its triggers' post-load with no read under way, which must not wait for the
         /// dungeon's read and take it.
@@ -54,7 +55,7 @@ namespace Game.Tests
             Assert.True(m_Territory.Logged("closed dungeon 1"));
             Assert.True(Common_User_Dungeon.Is_First((int)eWARP_MODE.INFINITY_TOWER));
             Assert.False(Common_User_Dungeon.Is_User_Dungeon());
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.USER_DUNGEON_DLG);
+            Assert.False(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.USER_DUNGEON_DLG));
         }
     }
 }
