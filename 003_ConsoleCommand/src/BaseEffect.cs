@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Teldetec.Memory;
@@ -695,7 +696,8 @@ public class BaseEffect
 		UnityEngine.Object cached = ResourceCache.GetResource(path);
 		if (cached != null)
 		{
-			Attach(cached, holder, bBase);
+			// Put in on the next frame, as a read one is: callers set the load callbacks after making the effect.
+			TsImmortal.bundleService.StartCoroutine(AttachNextFrame(cached, holder, bBase));
 			return;
 		}
 
@@ -703,6 +705,12 @@ public class BaseEffect
 		{
 			Attach(wItem.isSuccess ? wItem.mainAsset : null, holder, bBase);
 		}, null, TsBundle.Option.defaultStackName);
+	}
+
+	IEnumerator AttachNextFrame(UnityEngine.Object asset, GameObject holder, bool bBase)
+	{
+		yield return null;
+		Attach(asset, holder, bBase);
 	}
 
 	void Attach(UnityEngine.Object asset, GameObject holder, bool bBase)
