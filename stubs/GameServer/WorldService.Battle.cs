@@ -379,9 +379,9 @@ namespace GameServer
             return (int)((long)(stat.CMD * BattleConstant(13)) + (long)(stat.STR * BattleConstant(14)) + (long)(stat.INT * BattleConstant(15)) + (long)(stat.POL * BattleConstant(16)));
         }
 
-        /// <summary>The general's row of general_info at its level (its kind's nearest lower level), or none (all 0).</summary>
+        /// <summary>The general's row of general_info at its level (its kind's nearest lower level), or else a monster's own (MonsterAbility).</summary>
         General_Info_Data Ability(General g) =>
-            Table<General_Info_Data>("char/general_info").Where(r => r.CHARKIND == g.Kind && r.LV <= g.Level).OrderBy(r => r.LV).LastOrDefault() ?? new General_Info_Data();
+            Table<General_Info_Data>("char/general_info").Where(r => r.CHARKIND == g.Kind && r.LV <= g.Level).OrderBy(r => r.LV).LastOrDefault() ?? MonsterAbility(g);
 
         COLOSSEUM_BATTLE_INFO BattleInfo(General[] a, General[] b)
         {

@@ -7,7 +7,7 @@
 // sent the row's experience. An expedition whose reward is taken is listed again, not out, at
 // once (GS_EXPEDITION_ADD_NFY), its cool time (expedition_CoolTime seconds) told with it. Times
 // are sent as the client reads them: the ticks of its local clock. The challenges of sending and
-// of winning an expedition are counted.
+// of winning an expedition are counted. The monster fights with its own row of monster_info.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -119,6 +119,7 @@ namespace GameServer
                 if (win)
                 {
                     SendItems(link, s.Avatar);
+                    Achieve(link, s.Avatar, ChallengeManager.CHALLENGECODE.EXPEDITION_DONE_COUNT_ONCE, 0, 1, true);
                     Achieve(link, s.Avatar, ChallengeManager.CHALLENGECODE.EXPEDITION_DONE_COUNT, 0, 1);
                 }
                 link.Send(ePACKET_ID.GS_EXPEDITION_ADD_NFY, new GS_EXPEDITION_ADD_NFY { add_info = ExpeditionInfo(expedition) });
@@ -153,6 +154,13 @@ namespace GameServer
             Table<Expedition_Data>("expedition/expedition_info").Where(r => r.expedition_Unique > 0 && r.mon_Kind > 0 && r.General_Num > 0);
 
         Expedition_Data ExpeditionRow(int unique) => ExpeditionRows().FirstOrDefault(r => r.expedition_Unique == unique);
+
+        /// <summary>A monster's abilities: its own row of monster_info, of its level or the highest below (none: all 0).</summary>
+        General_Info_Data MonsterAbility(General g)
+        {
+            NrDataMonsterInfo row = Table<NrDataMonsterInfo>("char/monster_info").Where(r => r.kind == g.Kind && r.monLv <= g.Level).OrderBy(r => r.monLv).LastOrDefault();
+            return row == null ? new General_Info_Data() : new General_Info_Data { CHARKIND = row.kind, LV = row.monLv, CMD = row.statCmd, STR = row.statStr, INT = row.statInt, POL = row.statPol };
+        }
 
         static USER_EXPEDITION ExpeditionInfo(Expedition e) => new USER_EXPEDITION
         {

@@ -20,8 +20,9 @@ namespace Game.Tests
         /// <summary>
         /// The general office's menu lists the expeditions; the first one's detail takes its three
         /// generals from the picker and sends them off; once it is back the office opens the reward window,
-        /// whose button asks for the reward: the fight plays to its result, a win's items are in
-        /// the bag, and the expedition is listed again, not out.
+        /// whose button asks for the reward: the fight plays to its result against the row's monster,
+        /// a win's items are in the bag and its challenge reached, and the expedition is listed
+        /// again, not out. Sent again, its second reward window of the session plays as the first.
         /// </summary>
         [Fact]
         public void AnExpeditionIsSentFromTheGeneralOfficeAndItsRewardTakenOnceItIsBack()
@@ -41,24 +42,42 @@ namespace Game.Tests
             m_Territory.Click("BT_Start");
             m_Territory.RunUntil(() => expeditions.GetExpeditionData(101).complete_time != 0L, 20, "no expedition sent");
             Assert.True(m_Territory.Logged("sent expedition 101"));
+            GS_EXPEDITION_START_REQ again = new GS_EXPEDITION_START_REQ { expedition_unique = 101, gid = expeditions.GetExpeditionData(101).act_gid.ToArray() };
             ui.Close(G_ID.EXPEDITION_MAIN_DLG);
 
             m_Territory.RunUntil(() => expeditions.GetCompleteExpedition() >= 1, 20, "the expedition did not come back");
             long rice = Common_Item.GetItemNum(RICE);
-            m_Territory.Click("BT_BDSelect17");
-            m_Territory.RunUntil(() => ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG) != null, 10, "no reward window");
-            m_Territory.Click("BT_ClearView");
-            m_Territory.RunUntil(() => m_Territory.Logged("took the reward of expedition 101"), 20, "no reward taken");
-            ExpeditionReward_Dlg reward = ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG);
-            m_Territory.RunUntil(() => reward.GetControl<UILabel>("La_ExpNUM").text == "50", 20, "no result shown");
+            ExpeditionReward_Dlg reward = TakeReward();
+            Assert.Equal("River bandit leader", reward.GetControl<UILabel>("La_EnemyName").text);
             if (m_Territory.Logged("took the reward of expedition 101: won"))
+            {
                 m_Territory.RunUntil(() => Common_Item.GetItemNum(RICE) == rice + 300, 10, "the win's items are not in the bag");
+                Assert.True(NrTSingleton<ChallengeManager>.Instance.IsRewardCondition(3));
+            }
             else
                 Assert.Equal(rice, Common_Item.GetItemNum(RICE));
             Assert.Equal(0L, expeditions.GetExpeditionData(101).complete_time);
             m_Territory.Click("BT_Close");
+
+            // The same generals sent again: the second reward window of the session plays its fight to its result too.
+            SendPacket.GetInstance().SendObject(ePACKET_ID.GS_EXPEDITION_START_REQ, again);
+            m_Territory.RunUntil(() => expeditions.GetCompleteExpedition() >= 1, 20, "the second expedition did not come back");
+            TakeReward();
+            m_Territory.Click("BT_Close");
             m_Territory.RunFor(0.5f);
             Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
+        }
+
+        /// <summary>The general office opens the reward window of the expedition back; its button plays the fight to its result.</summary>
+        ExpeditionReward_Dlg TakeReward()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            m_Territory.Click("BT_BDSelect17");
+            m_Territory.RunUntil(() => ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG) != null, 10, "no reward window");
+            m_Territory.Click("BT_ClearView");
+            ExpeditionReward_Dlg reward = ui.Get<ExpeditionReward_Dlg>(G_ID.EXPEDITION_REWARD_DLG);
+            m_Territory.RunUntil(() => reward.GetControl<UILabel>("La_ExpNUM").text == "50", 20, "no result shown");
+            return reward;
         }
 
         /// <summary>
