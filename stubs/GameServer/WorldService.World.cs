@@ -4,15 +4,16 @@
 // (world/world_resource_detail: kind, level, amount; world/world_monster: the monsters), on the
 // free cells nearest the castle. The units around the place the client asks about are answered
 // from that state.
-// The marches: a march sets out from the avatar's castle with one of its generals and the
-// soldiers it is given; it takes, each way, the cells between castle and target times the slowest
-// of its soldier kinds' move speed (soldier/soldier_detail, at least a second a cell). On arriving
-// it is resolved from the state and the tables: a resource tile is gathered (what its soldiers
-// carry, soldier_detail's loadage, up to what the tile holds), a monster is fought (each side's
-// strength the sum over its soldiers of attack, defence and HP from soldier_detail, the monster's
-// soldiers from monster_soldier_detail; the stronger side wins and each side loses its soldiers in
-// the ratio of the other's strength to its own). Coming home it hands its load to the avatar's
-// items. A clock of the connection pushes each step when its time has come.
+// The marches: a march sets out from the avatar's castle with one of its generals and the soldiers
+// it is given, taken from the avatar's (no more than it holds); it takes, each way, the cells
+// between castle and target times the slowest of its soldier kinds' move speed
+// (soldier/soldier_detail, at least a second a cell). On arriving it is resolved from the state and
+// the tables: a resource tile is gathered (what its soldiers carry, soldier_detail's loadage, up to
+// what the tile holds), a monster is fought (each side's strength the sum over its soldiers of
+// attack, defence and HP from soldier_detail, the monster's soldiers from monster_soldier_detail;
+// the stronger side wins and each side loses its soldiers in the ratio of the other's strength to
+// its own). Coming home it hands its load to the avatar's items and the soldiers it has left to the
+// avatar's soldiers. A clock of the connection pushes each step when its time has come.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -312,9 +313,10 @@ namespace GameServer
                 target = new WorldUnit { ID = castle.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = castle.CastleX, Y = castle.CastleY };
             target = target ?? GuildWarehouseTarget(avatar, info);
             Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
-            if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0)
+            if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0
+                || soldiers.Any(k => avatar.Soldiers.Where(x => x.Kind == k.Key).Sum(x => x.Count) < k.Value))
             {
-                Log("war start of general {0} to unit {1}: no such target or general, the general away, or no soldiers: refused", info.gid, info.target_id);
+                Log("war start of general {0} to unit {1}: no such target or general, the general away, or no soldiers or more than held: refused", info.gid, info.target_id);
                 link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
                 return;
             }
@@ -344,6 +346,16 @@ namespace GameServer
             march.ArriveTime = now + MoveSeconds(march);
             if (!LoadForWarehouse(link, avatar, info, march, ack))
                 return;
+            foreach (KeyValuePair<int, int> kind in soldiers)
+            {
+                int left = kind.Value;
+                foreach (Soldier held in avatar.Soldiers.Where(x => x.Kind == kind.Key))
+                {
+                    int take = Math.Min(left, held.Count);
+                    held.Count -= take;
+                    left -= take;
+                }
+            }
             avatar.Marches.Add(march);
             State.Save();
             Log("avatar {0}'s general {1} marches to unit {2} ({3}) at ({4},{5}), arriving in {6} s", avatar.CID, march.GeneralID, target.ID, (eWORLDMAP_UNIT_TYPE)target.Type, target.X, target.Y, march.ArriveTime - now);
@@ -352,6 +364,7 @@ namespace GameServer
             ack.battle_info = BattleInfo(avatar, march);
             link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
             SendWarList(link, avatar);
+            SendSoldiers(link, avatar);
             StartMarchClock(link, avatar);
         }
 
@@ -646,17 +659,26 @@ namespace GameServer
             return all <= total ? side : side.ToDictionary(k => k.Key, k => (int)((long)k.Value * total / all));
         }
 
-        /// <summary>The march is home: its load joins the avatar's items, and the client hears of both.</summary>
+        /// <summary>The march is home: its load joins the avatar's items, the soldiers it has left the avatar's, and the client hears of them.</summary>
         void ComeHome(GameLink link, Avatar avatar, March march)
         {
             avatar.Marches.Remove(march);
             march.State = (int)WAR_STATE.BATTLE_END;
             if (march.LoadUnique != 0 && march.LoadNum > 0)
                 AddItem(avatar, march.LoadUnique, (int)march.LoadNum);
+            foreach (KeyValuePair<int, int> kind in march.Soldiers.Where(k => k.Value > 0))
+            {
+                Soldier held = avatar.Soldiers.FirstOrDefault(x => x.Kind == kind.Key && x.GeneralID == 0);
+                if (held == null)
+                    avatar.Soldiers.Add(new Soldier { Kind = kind.Key, Count = kind.Value });
+                else
+                    held.Count += kind.Value;
+            }
             State.Save();
             Log("avatar {0}'s march {1} is home with {2} of item {3}", avatar.CID, march.WarID, march.LoadNum, march.LoadUnique);
             link.Send(ePACKET_ID.GS_WAR_RETURN_COMPLETE_NFY, new GS_WAR_RETURN_COMPLETE_NFY { result = WORLD_OK, battle_info = BattleInfo(avatar, march) });
             link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK }, avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
+            SendSoldiers(link, avatar);
             SendWarList(link, avatar);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Protocol.Plugin.Define;
@@ -118,6 +119,40 @@ namespace Game.Tests
             GoHome();
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
+        }
+
+        /// <summary>
+        /// A march's losses: the soldiers the march window sends leave the avatar's (the client's
+        /// soldier list hears of it), those the fight left come home, and the window then shows
+        /// fewer waiting; a window that shows soldiers the avatar has lost since sends more than
+        /// it holds, which is refused.
+        /// </summary>
+        [Fact]
+        public void AMarchTakesItsSoldiersAndBringsHomeThoseTheFightLeft()
+        {
+            Avatar hero = t.Server.State.FindAvatar("Hero1");
+            EnterWorld();
+            int held = Waiting(), homes = t.Log.Count(line => line.Contains("is home with"));
+            OpenMonsterMarch();
+            t.Click("BT_select");
+            t.RunUntil(() => Waiting() < held, 10, "the march's soldiers did not leave");
+            t.RunUntil(() => t.Log.Count(line => line.Contains("is home with")) > homes, 60, "the march did not come home");
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 10, "the march stayed on the march list");
+            Assert.True(Waiting() < held);
+            Assert.Equal(hero.Soldiers.Sum(x => x.Count), Waiting());
+
+            OpenMonsterMarch();
+            Assert.Equal(Waiting().ToString(), UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.name == "La_WaitSolNum").text);
+            List<Soldier> kept = hero.Soldiers;
+            lock (t.Server.State)
+                hero.Soldiers = new List<Soldier>();
+            t.Click("BT_select");
+            t.RunUntil(() => t.Logged("more than held: refused"), 10, "a march of more soldiers than held was not refused");
+            Assert.Empty(hero.Marches);
+            lock (t.Server.State)
+                hero.Soldiers = kept;
+            t.Click("Button_Close");
+            GoHome();
         }
 
         /// <summary>
@@ -250,6 +285,18 @@ namespace Game.Tests
             // The territory window opens the HUD again once its cells are made: the next test clicks on that one.
             t.RunFor(3f);
         }
+
+        /// <summary>The first monster's march window, its soldiers filled in.</summary>
+        void OpenMonsterMarch()
+        {
+            t.Click("BT_Monster");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.WORLD_MONSTER_INFO_DLG), 10, "no monster window");
+            t.Click("BT_Attack");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
+        }
+
+        /// <summary>The soldiers waiting in the client's soldier list.</summary>
+        static int Waiting() => NrTSingleton<NrCharacterManager>.Instance.GetSoldierList().Where(x => x.PosType == 0).Sum(x => x.Sol_Cnt);
 
         int[] Tiles() =>
             t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.USER_RESOURCE).OrderBy(u => u.ID).Select(u => u.Amount).ToArray();
