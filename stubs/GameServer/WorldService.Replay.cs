@@ -18,15 +18,31 @@ namespace GameServer
         /// The replay of a fight AddWarReport has just reported, kept for the newest report of each
         /// side. The war report names the fight an attack on a castle (WAR_HISTORY_TYPE.ATTACK),
         /// so the replay opens a castle battle, the attacker against the defender. A general's
-        /// squad is its slot in the team (1-5); its soldiers fall with it, as the report counts
-        /// them, so an attack's count after is none when its strike beat the general, else as
-        /// before.
+        /// squad is its slot in the team (1-5), leading its avatar's soldiers up to its command (the
+        /// soldiers a general leads), of the first kind with soldiers left, as a march's window
+        /// fills a general's place (one left with none has no soldier line); its soldiers fall in the
+        /// share of its hit points each attack takes, none left when its strike beat the general.
         /// </summary>
         void AddReplay(Avatar attacker, Avatar defender, General[] attackTeam, General[] defenceTeam, Fight fight)
         {
             Dictionary<int, SoldierStats> soldiers = SoldierTable();
             General[] all = attackTeam.Concat(defenceTeam).ToArray();
             long CID(int slot) => slot < TEAM_SIZE ? attacker.CID : defender.CID;
+            int[] kinds = new int[all.Length], nums = new int[all.Length];
+            for (int side = 0; side < 2; side++)
+            {
+                Dictionary<int, int> left = (side == 0 ? attacker : defender).Soldiers.Where(x => x.Count > 0).GroupBy(x => x.Kind).OrderBy(g => g.Key).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
+                for (int slot = side * TEAM_SIZE; slot < (side + 1) * TEAM_SIZE; slot++)
+                {
+                    KeyValuePair<int, int> kind = left.FirstOrDefault(k => k.Value > 0);
+                    if (all[slot] == null || kind.Value == 0)
+                        continue;
+                    kinds[slot] = kind.Key;
+                    nums[slot] = Math.Min(Math.Max(1, (int)Ability(all[slot]).CMD), kind.Value);
+                    left[kind.Key] -= nums[slot];
+                }
+            }
+            int Standing(int slot, int hp) => (int)Math.Ceiling((double)nums[slot] * Math.Max(hp, 0) / Math.Max(fight.Result.hp[slot], 1));
             StringBuilder text = new StringBuilder();
             text.Append("BattleOpen Type=Castle\n");
             for (int side = 0; side < 2; side++)
@@ -38,11 +54,12 @@ namespace GameServer
                     side == 0 ? attacker.CID : defender.CID, side == 0 ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
                 for (int i = 0; i < team.Length; i++)
                 {
-                    if (team[i] == null)
+                    int slot = side * TEAM_SIZE + i;
+                    if (nums[slot] == 0)
                         continue;
-                    soldiers.TryGetValue(team[i].SoldierKind, out SoldierStats st);
+                    soldiers.TryGetValue(kinds[slot], out SoldierStats st);
                     text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
-                        side == 0 ? attacker.CID : defender.CID, team[i].SoldierKind, i + 1, team[i].Soldiers, st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
+                        side == 0 ? attacker.CID : defender.CID, kinds[slot], i + 1, nums[slot], st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
                 }
             }
 
@@ -60,10 +77,9 @@ namespace GameServer
                 }
                 int offense = attack.offenseID, target = (int)(attack.enemyTargetID & 0xFF);
                 hp[target] -= attack.value;
-                General striker = all[offense], struck = all[target];
                 text.AppendFormat("Attack TYPE=Normal AtkCID={0} AtkKind={1} AtkLv={2} AtkSquad={3} DefCID={4} DefKind={5} DefNum={6};{7} DefSquad={8}\n",
-                    CID(offense), striker.SoldierKind, striker.Level, offense % TEAM_SIZE + 1,
-                    CID(target), struck.SoldierKind, struck.Soldiers, hp[target] > 0 ? struck.Soldiers : 0, target % TEAM_SIZE + 1);
+                    CID(offense), kinds[offense], all[offense].Level, offense % TEAM_SIZE + 1,
+                    CID(target), kinds[target], Standing(target, hp[target] + attack.value), Standing(target, hp[target]), target % TEAM_SIZE + 1);
             }
             text.AppendFormat("Result Win={0}\n", fight.WinSide == 0 ? 1 : 0);
 

@@ -36,6 +36,7 @@ namespace Game.Tests
         {
             Avatar hero, rival;
             List<long> ranking;
+            List<Soldier> heroSoldiers;
             lock (Server.State)
             {
                 ranking = Server.State.ColosseumRanking.ToList();
@@ -43,12 +44,14 @@ namespace Game.Tests
                 Account account = Server.State.AddAccount("replay-tests-rival", string.Empty, 0, Server.Config.FirstWorldID);
                 rival = new Avatar { CID = Server.State.NextCID++, Name = "Challenger", Slot = 1, Level = 1, CharKind = 1 };
                 account.Avatars.Add(rival);
+                // The generals lead their avatars' soldiers: the rival's spearmen, the hero's archers.
+                rival.Soldiers.Add(new Soldier { Kind = 1, Count = 50 });
+                heroSoldiers = hero.Soldiers;
+                hero.Soldiers = new List<Soldier> { new Soldier { Kind = 2, Count = 100 } };
                 for (int i = 0; i < 5; i++)
                 {
-                    rival.Generals.Add(new General { ID = Server.State.NextGeneralID++, Kind = 101 + i, Level = 1, Position = i + 1, SoldierKind = 1, Soldiers = 10 });
+                    rival.Generals.Add(new General { ID = Server.State.NextGeneralID++, Kind = 101 + i, Level = 1, Position = i + 1 });
                     rival.Colosseum.Team[i] = rival.Generals[i].ID;
-                    hero.Generals[i].SoldierKind = 2;
-                    hero.Generals[i].Soldiers = 20;
                     hero.Colosseum.Team[i] = hero.Generals[i].ID;
                 }
                 Server.State.ColosseumRanking.Add(rival.CID);
@@ -119,11 +122,12 @@ namespace Game.Tests
             m_Territory.Click("BT_Receive1");
             Until(() => hero.WarReports.Count == 0, "the report was not deleted");
             UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
-            // The ranking as it was, for the other tests' fights.
+            // The ranking and the hero's soldiers as they were, for the other tests.
             lock (Server.State)
             {
                 Server.State.ColosseumRanking.Clear();
                 Server.State.ColosseumRanking.AddRange(ranking);
+                hero.Soldiers = heroSoldiers;
             }
         }
 
