@@ -32,6 +32,75 @@ namespace Game.Tests
         [Fact]
         public void AuthManagerOfTheServedConfigAnswersTheWorldRequest()
         {
+            WithServedConfig(server =>
+            {
+                Assert.Equal(server.AuthManager.Port, TKConfig.I.AuthManager.Port);
+
+                WorldAnswer handler = new WorldAnswer();
+                Assert.True(ValtaNix.AuthManager.Connector.Start(handler));
+                ValtaNix.AuthManager.Connector.Instance.WorldID_Get("tester");
+                Stopwatch clock = Stopwatch.StartNew();
+                while (handler.Ack == null && clock.ElapsedMilliseconds < 10000)
+                {
+                    ValtaNix.AuthManager.Connector.Instance.RecvUpdate();
+                    ValtaNix.AuthManager.Connector.Instance.SendUpdate();
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                Assert.NotNull(handler.Ack);
+                Assert.Equal(server.Config.FirstWorldID, handler.Ack.Value.worldID);
+                Assert.Equal(StandIn.Host, handler.Ack.Value.serverIP);
+                Assert.Equal(server.Auth.Port, handler.Ack.Value.serverPort);
+                Assert.Equal(0, handler.Ack.Value.IsTermsConsent);
+            });
+        }
+
+        private class LoginAnswer : ValtaNix.AuthServer.AuthServerHandler
+        {
+            public int Acks;
+
+            public override void OnLogin_3P2(ValtaNix.AuthServer.PROTOCOL.CU_3P2_LOGIN_ACK packet)
+            {
+                Acks++;
+            }
+        }
+
+        /// <summary>
+        /// Logins after the first, as a login again takes them: the auth manager's connector and
+        /// the auth server's are started again on their sockets closed since (the session's end,
+        /// the idle timeout), and each answer comes, time after time.
+        /// </summary>
+        [Fact]
+        public void TheAuthConnectorsStartedAgainGetEachAnswer()
+        {
+            WithServedConfig(server =>
+            {
+                WorldAnswer world = new WorldAnswer();
+                LoginAnswer login = new LoginAnswer();
+                for (int i = 0; i < 40; i++)
+                {
+                    ValtaNix.AuthManager.Connector.Start(world);
+                    ValtaNix.AuthManager.Connector.Instance.WorldID_Get("tester");
+                    Pump(() => world.Ack != null, ValtaNix.AuthManager.Connector.Instance.RecvUpdate, ValtaNix.AuthManager.Connector.Instance.SendUpdate);
+                    world.Ack = null;
+                    ValtaNix.AuthManager.Connector.Instance.AuthManagerEnd();
+                    ValtaNix.AuthManager.Connector.Instance.SendUpdate();
+
+                    ValtaNix.AuthServer.Connector.Start("AuthServer", "AuthServer", StandIn.Host, server.Auth.Port, login, string.Empty, false, false, true);
+                    ValtaNix.AuthServer.Connector.Instance.Login_3P2("tester", "tester", 0, 0, "tester", 0, 0, string.Empty);
+                    int acks = login.Acks;
+                    Pump(() => login.Acks > acks, ValtaNix.AuthServer.Connector.Instance.RecvUpdate, ValtaNix.AuthServer.Connector.Instance.SendUpdate);
+                    ValtaNix.AuthServer.Connector.Instance.SockClose();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The stand-in started in this process at free ports, the config read from the address of
+        /// the build settings pointed at it, no connector made yet.
+        /// </summary>
+        static void WithServedConfig(Action<StandIn> test)
+        {
             string data = Path.Combine(Path.GetTempPath(), "ServerTests-" + Guid.NewGuid().ToString("N"));
             string buildSetting = Path.Combine(data, "Resources", "Fenbetix", "buildsetting.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(buildSetting));
@@ -45,25 +114,8 @@ namespace Game.Tests
                     File.WriteAllText(buildSetting, "service=dev\ncdn_url=http://127.0.0.1:" + server.ConfigHost.Port + "/clientconfig\n");
                     PlayerLoopHost.DataFolder = data;
                     TKConfig.I.Init();
-                    Assert.Equal(server.AuthManager.Port, TKConfig.I.AuthManager.Port);
-
-                    WorldAnswer handler = new WorldAnswer();
                     ForgetAuthManagerConnector();
-                    Assert.True(ValtaNix.AuthManager.Connector.Start(handler));
-                    ValtaNix.AuthManager.Connector.Instance.WorldID_Get("tester");
-                    Stopwatch clock = Stopwatch.StartNew();
-                    while (handler.Ack == null && clock.ElapsedMilliseconds < 10000)
-                    {
-                        ValtaNix.AuthManager.Connector.Instance.RecvUpdate();
-                        ValtaNix.AuthManager.Connector.Instance.SendUpdate();
-                        System.Threading.Thread.Sleep(10);
-                    }
-
-                    Assert.NotNull(handler.Ack);
-                    Assert.Equal(server.Config.FirstWorldID, handler.Ack.Value.worldID);
-                    Assert.Equal(StandIn.Host, handler.Ack.Value.serverIP);
-                    Assert.Equal(server.Auth.Port, handler.Ack.Value.serverPort);
-                    Assert.Equal(0, handler.Ack.Value.IsTermsConsent);
+                    test(server);
                 }
                 finally
                 {
@@ -74,14 +126,28 @@ namespace Game.Tests
             }
         }
 
+        static void Pump(Func<bool> done, Action recv, Action send)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.ElapsedMilliseconds < 2000, "no answer");
+                send();
+                recv();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
         /// <summary>
-        /// The connector keeps its one instance, and the address it was made with, for the whole
-        /// run: the test starts from none and leaves none behind.
+        /// The connectors keep their one instance, and the address it was made with, for the whole
+        /// run: a test starts from none and leaves none behind.
         /// </summary>
         private static void ForgetAuthManagerConnector()
         {
             ValtaNix.AuthManager.Connector.Stop();
             typeof(ValtaNix.AuthManager.Connector).GetField("_connector", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ValtaNix.AuthServer.Connector.Stop();
+            typeof(ValtaNix.AuthServer.Connector).GetField("_connector", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 }

@@ -256,7 +256,9 @@ namespace ValtaNix.AuthManager
             {
                 this.Connect();
             }
-            else if(milSec == 0 && _autoReconnect == false)
+            // Only a reset watch asks for a connect: one just started by Connect (from Open on
+            // the game's thread) also reads 0 ms, and connecting again would drop that socket.
+            else if(!_stopwatch_connect.IsRunning && _autoReconnect == false)
             {
                 this.Connect();
             }

@@ -540,7 +540,9 @@ namespace ValtaNix.AuthServer
 			{
 				Connect();
             }
-			else if(timer == 0 && !_autoReconnect)
+			// Only a reset watch asks for a connect: one just started by Connect (from Open on the
+			// game's thread) also reads 0 ms, and connecting again would drop that socket.
+			else if(!_stopwatch_connect.IsRunning && !_autoReconnect)
             {
 				Connect();
             }
