@@ -74,6 +74,7 @@ public class NrSubStageCreateAvatar_Mobile : NrSubStage
 			m_Form.Toggle_button3.CheckedChanged += this.setC;
 			m_Form.Toggle_button4.CheckedChanged += this.setD;
 			m_Form.re_button.Click += this.ClickCancel;
+			m_Form.GetCloseButton().Click += this.ClickCancel;
 
 			m_Form.name_Textfield.ColorText = NrTSingleton<CTextParser>.Instance.GetTextColor("1101");
 
