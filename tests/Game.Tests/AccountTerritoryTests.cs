@@ -1,0 +1,88 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The account window's jobs that replace the avatar entered. The runner takes the classes of
+    /// the collection in reverse order of their names, so this one comes last; it gives the entry's
+    /// avatar back all the same.
+    /// </summary>
+    [Collection("Territory")]
+    public class AccountTerritoryTests
+    {
+        readonly TerritoryEntry m_Territory;
+
+        public AccountTerritoryTests(TerritoryEntry territory)
+        {
+            m_Territory = territory;
+        }
+
+        /// <summary>The guest's login again from the login stage, up to the territory entered.</summary>
+        void LogInAgain()
+        {
+            m_Territory.Stage("StgLoginMobile", 30);
+            m_Territory.RunFor(2f);
+            m_Territory.Click("BT_Login_Guest");
+            m_Territory.RunFor(1f);
+            m_Territory.Click("BT_OK");
+            m_Territory.Stage("StgTerritory", 60);
+            m_Territory.RunFor(3f);
+        }
+
+        /// <summary>
+        /// The system window's free character reset from the territory, then the box's BT_Buy: the
+        /// game goes back to the login, the guest logs in again (the auth manager's and the auth
+        /// server's connectors started again) and the territory of the avatar the stand-in made
+        /// anew is entered.
+        /// </summary>
+        [Fact]
+        public void AfterACharacterResetTheLoginLeadsToTheNewAvatarsTerritory()
+        {
+            TerritoryEntry t = m_Territory;
+            Account account;
+            Avatar old;
+            lock (t.Server.State)
+            {
+                old = t.Server.State.FindAvatar("Hero1");
+                account = t.Server.State.Accounts.First(a => a.Avatars.Contains(old));
+            }
+            t.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            t.Click("BT_Account");
+            t.Click("BT_CharReset");
+            t.Click("BT_FreeReset");
+            t.Click("TextField_NowDelete");
+            PlayerInput.Type("RESET");
+            t.Click("Button_ok");
+            t.RunUntil(() => t.Logged("reset avatar " + old.CID), 10, "no reset");
+
+            t.Click("BT_Buy");
+            LogInAgain();
+
+            Avatar fresh;
+            lock (t.Server.State)
+                fresh = t.Server.State.FindAvatar("Hero1");
+            Assert.NotEqual(old.CID, fresh.CID);
+            Assert.True(fresh.LastLoginTime > 0);
+            Assert.Equal(fresh.CID, NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID);
+
+            // The collection's tests go on with the entry's avatar: the stand-in's account holds it
+            // again, the game logs out and in to it, and its own character, which the automatic
+            // connect makes none of, stands as the avatar choice makes it.
+            lock (t.Server.State)
+            {
+                account.Avatars[account.Avatars.IndexOf(fresh)] = old;
+                account.LastCID = old.CID;
+            }
+            t.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            t.Click("BT_Account");
+            t.Click("BT_LogOut");
+            t.Click("Button_OK");
+            LogInAgain();
+            Assert.Equal(old.CID, NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID);
+            NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
+            NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(0, info.m_kCharInfo.First(c => c != null && c.CID == old.CID));
+        }
+    }
+}
