@@ -117,6 +117,18 @@ namespace GameServer
                 CompleteCure(link, avatar);
         }
 
+        /// <summary>The cure of all the wounded (as many kinds as the request holds) at the medical corps on the cell, bought with resources.</summary>
+        GS_MEDI_BUY_REQ WoundedCure(Avatar avatar, int cureType, int cell)
+        {
+            GS_MEDI_BUY_REQ req = new GS_MEDI_BUY_REQ { cureType = cureType, i64StartBuildingID = avatar.Buildings.FirstOrDefault(b => b.Cell == cell)?.ID ?? 0 };
+            for (int i = 0; i < avatar.Wounded.Count && i < req.unitKind.Length; i++)
+            {
+                req.unitKind[i] = avatar.Wounded[i].Kind;
+                req.unitNum[i] = avatar.Wounded[i].Count;
+            }
+            return req;
+        }
+
         /// <summary>A cure whose time is over: its soldiers join the stock again.</summary>
         void CompleteCure(GameLink link, Avatar avatar)
         {

@@ -163,6 +163,7 @@ namespace GameServer
         // (MsgBox_BuyResource_Dlg.Set_Tasking's callers), done once they are bought.
         const int TASK_ADD_BUILDING = 50015;
         const int TASK_UPGRADE_BUILDING = 50021;
+        const int TASK_TRAINING = 50023;
 
         /// <summary>
         /// Resources bought with gold: each the gold of guildbuilding_warehouse's row for it (its
@@ -231,6 +232,14 @@ namespace GameServer
                     ui8NowUpgrade = req.m_ui8NowState,
                     i64WorkGeneralID = req.m_i64Work_GeneralID,
                 });
+            else if (req.m_nPACKET_ID == TASK_TRAINING)
+                StartTraining(link, s, new GS_TERRITORY_CONSCRIPTION_START_REQ { i32Cellpos = req.m_i32CellPos, i32Building_Unique = req.i32Building_Unique, i32SolKind = req.m_i32SolKind, i32Sol_Num = req.m_i32Sol_Num, ui8NowGetSol = req.m_ui8NowState, i64WorkGeneralID = req.m_i64Work_GeneralID });
+            else if (req.m_nPACKET_ID == (int)ePACKET_ID.GAME_MEDI_BUY_REQ)
+                BuyCure(link, s, WoundedCure(avatar, req.m_ui8NowState, req.m_i32CellPos));
+            else if (req.m_nPACKET_ID == (int)ePACKET_ID.GS_RESEARCH_WORK_START_REQ)
+                StartResearch(link, s, new GS_RESEARCH_WORK_START_REQ { i64ResearchIDX = req.m_i64ResearchIDX, i64GeneralID = req.m_i64Work_GeneralID });
+            else if (req.m_nPACKET_ID == (int)ePACKET_ID.GS_IMMEDIATE_RESEARCH_WORK_COMPLETE_REQ)
+                CompleteResearch(link, s, req.m_i64ResearchIDX, true);
             else if (req.m_nPACKET_ID != 0)
                 Log("buying resources: task {0} is not done here", req.m_nPACKET_ID);
         }

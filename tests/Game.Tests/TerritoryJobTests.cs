@@ -13,7 +13,7 @@ namespace Game.Tests
     [Collection("Territory")]
     public class TerritoryJobTests
     {
-        const long GOLD = 700001, RICE = 600001, COPPER = 600021, IRON = 600031;
+        const long GOLD = 700001, RICE = 600001, WOOD = 600011, COPPER = 600021, IRON = 600031;
         readonly TerritoryEntry m_Territory;
 
         public TerritoryJobTests(TerritoryEntry territory)
@@ -139,7 +139,7 @@ namespace Game.Tests
             Assert.EndsWith(Plugin_Common.Number_Format(6000 - rice), UI.Get<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG).GetControl<UILabel>("La_BuyResource0").text);
             long gold = Common_Item.GetItemNum(GOLD);
             m_Territory.Click("BT_OK");
-            RunUntil(() => At(1).BuildingStatus == 1, "the castle's upgrade did not start");
+            RunUntil(() => At(1).BuildingStatus == 3, "the castle's upgrade did not start");
             // The items come after the upgrade's answer.
             RunUntil(() => Common_Item.GetItemNum(RICE) == 0 && Common_Item.GetItemNum(GOLD) == gold - (6000 - rice + 999) / 1000, "the rice bought was not spent on the upgrade");
 
@@ -193,13 +193,7 @@ namespace Game.Tests
         [Fact]
         public void SoldiersTrainedAndTakenIntoTheArmy()
         {
-            if (At(12) == null)
-            {
-                m_Territory.Click("BT_BDSelect6");
-                m_Territory.Click("BT_Built01");
-                m_Territory.Click("BT_OK");
-                RunUntil(() => At(12) != null && At(12).BuildingStatus == 0, "the training ground was not built");
-            }
+            BuildTrainingGround();
             NrSoldierList soldiers = NrTSingleton<NrCharacterManager>.Instance.GetMyPersonInfo().m_kSoldierList;
             int held = soldiers.GetSolCount(1);
             long rice = Common_Item.GetItemNum(RICE);
@@ -217,6 +211,57 @@ namespace Game.Tests
             m_Territory.Click("BT_Collection6");
             RunUntil(() => soldiers.GetSolCount(1) == held + 5, "the soldiers were not taken");
             Assert.Equal(0, At(12).Make_Unique);
+        }
+
+        void BuildTrainingGround()
+        {
+            if (At(12) != null)
+                return;
+            m_Territory.Click("BT_BDSelect6");
+            m_Territory.Click("BT_Built01");
+            m_Territory.Click("BT_OK");
+            RunUntil(() => At(12) != null && At(12).BuildingStatus == 0, "the training ground was not built");
+        }
+
+        /// <summary>
+        /// A training short of wood: the buy box buys the wood with gold, and the stand-in carries
+        /// out the task the buy carries, the training's request; its soldiers are taken after it.
+        /// </summary>
+        [Fact]
+        public void TrainingShortOfWoodStartsOnceTheWoodIsBought()
+        {
+            BuildTrainingGround();
+            Plugin_Item.GameItem wood = Common_Item.GetItem(WOOD).Get_Clone();
+            GameServer.Avatar hero = m_Territory.Server.State.FindAvatar("Hero1");
+            GameServer.Item kept = hero.Items.First(i => i.Unique == WOOD);
+            try
+            {
+                lock (m_Territory.Server.State)
+                    hero.Items.Remove(kept);
+                Common_Item.SetItemNum(WOOD, 0);
+                PickMenu("BT_BDSelect6", "Train");
+                RunUntil(() => UI.IsVisible(G_ID.BUILD_TRAINING), "no training window");
+                m_Territory.Click("BT_Gselect");
+                m_Territory.Click("BT_Select");
+                for (int i = 0; i < 5; i++)
+                    m_Territory.Click("BT_HSPlus");
+                m_Territory.Click("BT_make");
+                RunUntil(() => UI.IsVisible(G_ID.MSGBOX_BUYRESOURCE_DLG), "no buy box");
+                m_Territory.Click("BT_OK");
+                RunUntil(() => At(12).Make_Unique == 1 && At(12).Make_Num == 5, "the training did not start");
+                RunUntil(() => Plugin_Common.Is_End_Time(At(12).LastCollectTime), "the training did not end", 40);
+                m_Territory.Click("BT_Collection6");
+                RunUntil(() => At(12).Make_Unique == 0, "the soldiers were not taken");
+            }
+            finally
+            {
+                lock (m_Territory.Server.State)
+                {
+                    hero.Items.RemoveAll(i => i.Unique == WOOD);
+                    hero.Items.Add(kept);
+                }
+                Common_Item.SetItem(wood);
+            }
         }
 
         /// <summary>
