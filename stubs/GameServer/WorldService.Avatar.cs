@@ -125,8 +125,7 @@ namespace GameServer
             Building_Unique = building.Unique,
             Cellpos = building.Cell,
             Level = building.Level,
-            // An upgrade is at work as the client's REQUEST, the status its guild support button reads.
-            BuildingStatus = building.Status == BUILD_UPGRADE ? BUILD_NEW : building.Status,
+            BuildingStatus = building.Status,
             BuildingTime = SecondsLeft(building.BuildEnd, now),
             LastCollectTime = SecondsLeft(building.CollectEnd, now),
             LastCollectTime_Sec = building.LastCollect,
