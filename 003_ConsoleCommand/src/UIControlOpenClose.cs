@@ -76,18 +76,19 @@ public class UIControlOpenClose : MonoBehaviour
 		size					= uiControl.localSize;
 		localPosition			= _transform.localPosition;
 		
-		// 자식 정리
-		_childTransform			= (new GameObject("spinMiddleParent")).transform;
-		_childTransform.parent	= _transform;
-		
 		// Children are collected first because reparenting inside the index loop would shift
-		// childCount and skip entries.
+		// childCount and skip entries, and before the middle parent is added, which is not
+		// moved under itself.
 		List<Transform>	childTransforms = new List<Transform>();
 		
 		for(int i = 0; i < _transform.childCount; ++i)
 		{
 			childTransforms.Add(_transform.GetChild(i));
 		}
+		
+		// 자식 정리
+		_childTransform			= (new GameObject("spinMiddleParent")).transform;
+		_childTransform.parent	= _transform;
 		
 		foreach(Transform childTransform in childTransforms)
 		{
