@@ -942,7 +942,7 @@ public class UI_WorldMap : EzForm
 		m_kCharMapInfo		= null;
 
 		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.WORLDMAP_SETTING );
-		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.MILITARYUNITY_SCORE_UI );
+		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.MILITARY_UNITE );
 		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.MILITARYUNITY_INFO_UI );
 	}
 
@@ -1170,13 +1170,13 @@ public class UI_WorldMap : EzForm
 
 	void ClickMilitaryUnity(IUIObject obj)
 	{
-		if( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.MILITARYUNITY_SCORE_UI) == true )
+		if( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.MILITARY_UNITE) == true )
 		{
-			NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.MILITARYUNITY_SCORE_UI );
+			NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.MILITARY_UNITE );
 		}
 		else
 		{
-			this.SetChildForm( G_ID.MILITARYUNITY_SCORE_UI );
+			this.SetChildForm( G_ID.MILITARY_UNITE );
 		}
 	}
 	
