@@ -40,10 +40,6 @@ public class World_Monster_Info_Dlg : Form
     private long tk2dID;
 
     private Protocol.Plugin.Define.WORLDMAP_UNIT_INFO m_monster_info = new Protocol.Plugin.Define.WORLDMAP_UNIT_INFO();
-    /// <summary>
-    /// This value is never reset, so a second SetMonsterList or SetMonster call on the same dialog
-    /// adds onto the previous total before scaling.
-    /// </summary>
     private double m_MonsterBattlePoint;
 
     public World_Monster_Info_Dlg()
@@ -418,6 +414,7 @@ public class World_Monster_Info_Dlg : Form
     public void SetMonSoldierList()
     {
         m_NLB_MonList.Clear();
+        m_MonsterBattlePoint = 0;
 
         WORLD_MONSTER monster = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(m_monster_info.unique);
         if (monster == null)
