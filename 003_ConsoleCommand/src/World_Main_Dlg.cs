@@ -294,6 +294,11 @@ public partial class World_Main_Dlg : Form, IUpdateable
     {
         m_updateCount++;
 
+        // A place asked for while the world map was open (a guild building's or a report's Go: WORLDCHECK) is
+        // moved to here; the move's end asks for the units there.
+        if (NrTSingleton<BookMarkManager>.Instance.WORLDCHECK)
+            NrTSingleton<BookMarkManager>.Instance.WorldMapMove();
+
         bool isChangePos = false;
         switch (MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.touchState)
         {
@@ -441,7 +446,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
     private void MoveTwenEnd()
     {
-        Vector2 _pos = Get_ScreenCenter_Position();
+        Vector2 _pos = Convert_MidCenterTo_TopLeft(Get_ScreenCenter_Position(), new Vector2(100, 100));
         m_center_cellpos = NrTSingleton<WorldCellManager>.Instance.Convert_Sacle_Client_ToServerPos(_pos.x, _pos.y);
         // Negative server coordinates skip the refresh and leave isOnMove set to true.
         if (m_center_cellpos.x < 0 || m_center_cellpos.y < 0)
