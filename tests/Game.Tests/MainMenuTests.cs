@@ -40,5 +40,22 @@ namespace Game.Tests
             Assert.True(ui.IsVisible(G_ID.NEWGUILD_MAIN_DLG));
             ui.Close(G_ID.NEWGUILD_MAIN_DLG);
         }
+
+        /// <summary>
+        /// The Map row (the fourth) opens the map window from its UI file; its unity button opens the
+        /// military unity window as its child, and its close button closes both.
+        /// </summary>
+        [Fact]
+        public void TheMapRowOpensTheMapWindow()
+        {
+            FormsManager forms = NrTSingleton<FormsManager>.Instance;
+            Assert.True(PlayerInput.Click("BT_Menu", 4));
+            m_Territory.RunFor(0.5f);
+            Assert.True(Assert.IsType<UI_WorldMap>(forms.GetForm(G_ID.WORLDMAP_DLG)).Visible);
+            m_Territory.Click("worldmap_unity");
+            Assert.True(forms.IsShow(G_ID.MILITARY_UNITE));
+            m_Territory.Click("worldmap_close");
+            Assert.False(forms.IsShow(G_ID.WORLDMAP_DLG) || forms.IsShow(G_ID.MILITARY_UNITE));
+        }
     }
 }

@@ -107,6 +107,15 @@ namespace Game.Tests
             t.RunUntil(() => t.Logged("nearest"), 10, "no monster found");
             t.RunFor(1f);
             Assert.Contains(t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.MONSTER).Select(u => u.X + ", " + u.Y), Labels().Contains);
+            // Its soldiers are listed; the same monster found again shows the same battle point, the map (not moved) its units.
+            Assert.Contains(Shown("La_SolName"), name => name.Length > 0);
+            string bp = Shown("Label_BP").Single();
+            int found = t.Log.Count(line => line.Contains("nearest"));
+            t.Click("BT_NextTarget");
+            t.RunUntil(() => t.Log.Count(line => line.Contains("nearest")) > found, 10, "no monster found again");
+            t.RunFor(1f);
+            Assert.Equal(bp, Shown("Label_BP").Single());
+            Assert.NotEqual(0, NrTSingleton<WorldCellManager>.Instance.GetUnitListCount());
             t.Click("BT_Attack");
             t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
             t.Click("BT_select");
@@ -257,6 +266,9 @@ namespace Game.Tests
         static int Rice() =>
             int.Parse(UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.name == "La_Rice" && l.gameObject.activeInHierarchy).text,
                 System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+
+        static string[] Shown(string name) =>
+            UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.name == name && l.gameObject.activeInHierarchy).Select(l => l.text).ToArray();
 
         static string[] Labels() =>
             UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text).ToArray();
