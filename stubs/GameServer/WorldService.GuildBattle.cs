@@ -69,9 +69,9 @@ namespace GameServer
             General general = avatar?.Generals.FirstOrDefault(g => g.ID == info.gid);
             GS_ALLYBATTLE_GATHER_SET_ACK ack = new GS_ALLYBATTLE_GATHER_SET_ACK { result = WORLD_FAIL };
             if (guild == null || !avatar.HasCastle || target == null || State.GuildOf(target.CID) == guild || general == null || avatar.Marches.Any(m => m.GeneralID == general.ID)
-                || soldiers.Count == 0 || soldiers.Values.Sum() > GatherSolNum(avatar) || req.gather_minute <= 0)
+                || soldiers.Count == 0 || soldiers.Values.Sum() > GatherSolNum(avatar) || !Holds(avatar, soldiers) || req.gather_minute <= 0)
             {
-                Log("gathering of general {0} on castle {1}: in no guild, no such castle or general, the general away, or no soldiers or too many: refused", info.gid, info.target_id);
+                Log("gathering of general {0} on castle {1}: in no guild, no such castle or general, the general away, or no soldiers, too many or more than held: refused", info.gid, info.target_id);
                 link.Send(ePACKET_ID.GS_ALLYBATTLE_GATHER_SET_ACK, ack);
                 return;
             }
@@ -94,6 +94,7 @@ namespace GameServer
                 GatherSolNum = GatherSolNum(avatar),
             };
             guild.Gatherings.Add(gathering);
+            TakeOut(avatar, soldiers);
             avatar.Marches.Add(new March
             {
                 WarID = State.World.NextWarID++,
@@ -118,6 +119,7 @@ namespace GameServer
             ack.gather_info = GatherInfo(gathering);
             link.Send(ePACKET_ID.GS_ALLYBATTLE_GATHER_SET_ACK, ack);
             SendWarList(link, avatar);
+            SendSoldiers(link, avatar);
             StartMarchClock(link, avatar);
         }
 

@@ -314,7 +314,7 @@ namespace GameServer
             target = target ?? GuildWarehouseTarget(avatar, info) ?? GatheringPlace(avatar, info);
             Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
             if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0
-                || soldiers.Any(k => avatar.Soldiers.Where(x => x.Kind == k.Key).Sum(x => x.Count) < k.Value))
+                || !Holds(avatar, soldiers))
             {
                 Log("war start of general {0} to unit {1}: no such target or general, the general away, or no soldiers or more than held: refused", info.gid, info.target_id);
                 link.Send(ePACKET_ID.GS_WAR_START_ACK, ack);
@@ -347,16 +347,7 @@ namespace GameServer
             march.ArriveTime = now + MoveSeconds(march);
             if (!LoadForWarehouse(link, avatar, info, march, ack))
                 return;
-            foreach (KeyValuePair<int, int> kind in soldiers)
-            {
-                int left = kind.Value;
-                foreach (Soldier held in avatar.Soldiers.Where(x => x.Kind == kind.Key))
-                {
-                    int take = Math.Min(left, held.Count);
-                    held.Count -= take;
-                    left -= take;
-                }
-            }
+            TakeOut(avatar, soldiers);
             avatar.Marches.Add(march);
             State.Save();
             Log("avatar {0}'s general {1} marches to unit {2} ({3}) at ({4},{5}), arriving in {6} s", avatar.CID, march.GeneralID, target.ID, (eWORLDMAP_UNIT_TYPE)target.Type, target.X, target.Y, march.ArriveTime - now);
@@ -367,6 +358,25 @@ namespace GameServer
             SendWarList(link, avatar);
             SendSoldiers(link, avatar);
             StartMarchClock(link, avatar);
+        }
+
+        /// <summary>Whether the avatar holds the soldiers of each kind a march asks for.</summary>
+        bool Holds(Avatar avatar, Dictionary<int, int> soldiers) =>
+            soldiers.All(k => avatar.Soldiers.Where(x => x.Kind == k.Key).Sum(x => x.Count) >= k.Value);
+
+        /// <summary>Takes the soldiers of a march setting out out of the avatar's.</summary>
+        void TakeOut(Avatar avatar, Dictionary<int, int> soldiers)
+        {
+            foreach (KeyValuePair<int, int> kind in soldiers)
+            {
+                int left = kind.Value;
+                foreach (Soldier held in avatar.Soldiers.Where(x => x.Kind == kind.Key))
+                {
+                    int take = Math.Min(left, held.Count);
+                    held.Count -= take;
+                    left -= take;
+                }
+            }
         }
 
         /// <summary>The seconds a march takes one way: the cells times the slowest soldier kind's speed (a second a cell at least).</summary>
