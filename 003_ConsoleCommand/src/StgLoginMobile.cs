@@ -230,9 +230,9 @@ public class StgLoginMobile : AStage
 
     public void ShowLoginDLG()
     {
-        // Reopens the dialog if it was never opened or has been destroyed, so callers can rely on
-        // m_LoginDlg being set afterwards.
-        if (m_LoginDlg == null || (m_LoginDlg != null && m_LoginDlg.isDestory))
+        // Reopens the dialog if it was never opened or has been destroyed (closed, or its layout
+        // gone with a scene loaded whole), so callers can rely on m_LoginDlg being set afterwards.
+        if (m_LoginDlg == null || (m_LoginDlg != null && m_LoginDlg.isDestory) || m_LoginDlg.container.formUI == null)
         {
             m_LoginDlg = UIMgr.Instance.Open<MobileLoginDlg>(G_ID.DLG_MOBILE_LOGIN, string.Empty);
         }
