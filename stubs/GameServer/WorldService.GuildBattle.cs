@@ -65,7 +65,7 @@ namespace GameServer
             Avatar avatar = s.Avatar;
             Guild guild = avatar == null ? null : State.GuildOf(avatar.CID);
             Avatar target = Castles().FirstOrDefault(c => c.CID == info.target_id && c.CastleX == info.to_pos.m_iPosX && c.CastleY == info.to_pos.m_iPosY);
-            Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
+            Dictionary<int, int> soldiers = MarchSoldiers(info);
             General general = avatar?.Generals.FirstOrDefault(g => g.ID == info.gid);
             GS_ALLYBATTLE_GATHER_SET_ACK ack = new GS_ALLYBATTLE_GATHER_SET_ACK { result = WORLD_FAIL };
             if (guild == null || !avatar.HasCastle || target == null || State.GuildOf(target.CID) == guild || general == null || avatar.Marches.Any(m => m.GeneralID == general.ID)
@@ -147,7 +147,7 @@ namespace GameServer
         {
             GuildGathering gathering = info.allybattle_id == 0 ? null : OpenGatherings(avatar).FirstOrDefault(g => g.ID == info.allybattle_id);
             Avatar leader = gathering == null || Troops(gathering).Any(t => t.avatar == avatar) ? null : State.FindAvatar(gathering.LeaderCID);
-            if (leader == null || Troops(gathering).Sum(t => t.march.Soldiers.Values.Sum()) + info.soldiers.Where(x => x != null && x.solnum > 0).Sum(x => x.solnum) > gathering.GatherSolNum)
+            if (leader == null || Troops(gathering).Sum(t => t.march.Soldiers.Values.Sum()) + MarchSoldiers(info).Values.Sum() > gathering.GatherSolNum)
                 return null;
             return new WorldUnit { ID = leader.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = leader.CastleX, Y = leader.CastleY };
         }

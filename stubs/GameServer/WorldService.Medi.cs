@@ -142,11 +142,7 @@ namespace GameServer
             for (int i = 0; i < cure.Soldiers.Count && i < ack.unitKind.Length; i++)
             {
                 Soldier c = cure.Soldiers[i];
-                Soldier held = avatar.Soldiers.FirstOrDefault(x => x.Kind == c.Kind && x.GeneralID == 0);
-                if (held == null)
-                    avatar.Soldiers.Add(new Soldier { Kind = c.Kind, Count = c.Count });
-                else
-                    held.Count += c.Count;
+                AddSoldiers(avatar, c.Kind, c.Count);
                 ack.unitKind[i] = c.Kind;
                 ack.unitNum[i] = c.Count;
             }

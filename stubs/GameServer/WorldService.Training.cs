@@ -107,11 +107,7 @@ namespace GameServer
                 return;
             }
             int kind = (int)building.MakeUnique, count = building.MakeNum;
-            Soldier held = avatar.Soldiers.FirstOrDefault(x => x.Kind == kind && x.GeneralID == 0);
-            if (held == null)
-                avatar.Soldiers.Add(new Soldier { Kind = kind, Count = count });
-            else
-                held.Count += count;
+            AddSoldiers(avatar, kind, count);
             ack.i64WorkGeneralID = building.WorkGeneralID;
             building.MakeUnique = 0;
             building.MakeNum = 0;

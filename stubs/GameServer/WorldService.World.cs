@@ -312,7 +312,7 @@ namespace GameServer
             if (castle != null)
                 target = new WorldUnit { ID = castle.CID, Type = (int)eWORLDMAP_UNIT_TYPE.USER_CASTLE, X = castle.CastleX, Y = castle.CastleY };
             target = target ?? GuildWarehouseTarget(avatar, info) ?? GatheringPlace(avatar, info);
-            Dictionary<int, int> soldiers = info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
+            Dictionary<int, int> soldiers = MarchSoldiers(info);
             if (avatar == null || !avatar.HasCastle || target == null || avatar.Generals.All(g => g.ID != info.gid) || avatar.Marches.Any(m => m.GeneralID == info.gid) || soldiers.Count == 0
                 || !Holds(avatar, soldiers))
             {
@@ -360,9 +360,23 @@ namespace GameServer
             StartMarchClock(link, avatar);
         }
 
+        /// <summary>The soldiers a march asks for, by kind.</summary>
+        static Dictionary<int, int> MarchSoldiers(BATTLE_INFO info) =>
+            info.soldiers.Where(x => x != null && x.solnum > 0).GroupBy(x => x.solkind).ToDictionary(g => g.Key, g => g.Sum(x => x.solnum));
+
         /// <summary>Whether the avatar holds the soldiers of each kind a march asks for.</summary>
         bool Holds(Avatar avatar, Dictionary<int, int> soldiers) =>
             soldiers.All(k => avatar.Soldiers.Where(x => x.Kind == k.Key).Sum(x => x.Count) >= k.Value);
+
+        /// <summary>Soldiers join the avatar's stock (those led by no general).</summary>
+        static void AddSoldiers(Avatar avatar, int kind, int count)
+        {
+            Soldier held = avatar.Soldiers.FirstOrDefault(x => x.Kind == kind && x.GeneralID == 0);
+            if (held == null)
+                avatar.Soldiers.Add(new Soldier { Kind = kind, Count = count });
+            else
+                held.Count += count;
+        }
 
         /// <summary>Takes the soldiers of a march setting out out of the avatar's.</summary>
         void TakeOut(Avatar avatar, Dictionary<int, int> soldiers)
@@ -681,13 +695,7 @@ namespace GameServer
             if (march.LoadUnique != 0 && march.LoadNum > 0)
                 AddItem(avatar, march.LoadUnique, (int)march.LoadNum);
             foreach (KeyValuePair<int, int> kind in march.Soldiers.Where(k => k.Value > 0))
-            {
-                Soldier held = avatar.Soldiers.FirstOrDefault(x => x.Kind == kind.Key && x.GeneralID == 0);
-                if (held == null)
-                    avatar.Soldiers.Add(new Soldier { Kind = kind.Key, Count = kind.Value });
-                else
-                    held.Count += kind.Value;
-            }
+                AddSoldiers(avatar, kind.Key, kind.Value);
             State.Save();
             Log("avatar {0}'s march {1} is home with {2} of item {3}", avatar.CID, march.WarID, march.LoadNum, march.LoadUnique);
             link.Send(ePACKET_ID.GS_WAR_RETURN_COMPLETE_NFY, new GS_WAR_RETURN_COMPLETE_NFY { result = WORLD_OK, battle_info = BattleInfo(avatar, march) });
