@@ -291,7 +291,11 @@ namespace GameServer
             link.Send(ePACKET_ID.WS_DELETE_CHAR_ACK, ack);
         }
 
-        /// <summary>A CID of 0 asks for the avatar played last.</summary>
+        /// <summary>
+        /// A CID of 0 asks for the avatar played last. The avatar choice's enter sends 0 too: its
+        /// pick comes with the connect after the sign-in that follows, so with none played last (it
+        /// was deleted) an account that has an avatar is let on, none connected yet.
+        /// </summary>
         void ConnectGameServer(GameLink link, Session s, WS_CONNECT_GAMESERVER_REQ req)
         {
             long cid = req.CID > 0 ? req.CID : s.Account?.LastCID ?? 0;
@@ -303,7 +307,8 @@ namespace GameServer
                 avatar.LastLoginTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 State.Save();
             }
-            link.Send(ePACKET_ID.WS_CONNECT_GAMESERVER_ACK, new WS_CONNECT_GAMESERVER_ACK { i64PacketKey = req.i64PacketKey, Result = avatar != null ? OK : FAIL });
+            bool ok = avatar != null || cid == 0 && s.Account?.Avatars.Count > 0;
+            link.Send(ePACKET_ID.WS_CONNECT_GAMESERVER_ACK, new WS_CONNECT_GAMESERVER_ACK { i64PacketKey = req.i64PacketKey, Result = ok ? OK : FAIL });
         }
 
         /// <summary>

@@ -84,5 +84,63 @@ namespace Game.Tests
             NrCharAccountInfo info = NrTSingleton<NrCharacterManager>.Instance.CharAccountInfo;
             NrTSingleton<NrCharacterManager>.Instance.SetSelectChar(0, info.m_kCharInfo.First(c => c != null && c.CID == old.CID));
         }
+
+        /// <summary>
+        /// At the avatar choice (the logout, then the guest's login of an account whose avatar played
+        /// last is gone) a second avatar is made and deleted, then the first, picked, is entered: its
+        /// name in the top bar, and the stand-in keeps it as the one the next sign-in enters.
+        /// </summary>
+        [Fact]
+        public void AfterTheLastAvatarIsDeletedTheOtherPickedAtTheChoiceIsEntered()
+        {
+            TerritoryEntry t = m_Territory;
+            Account account;
+            Avatar hero;
+            lock (t.Server.State)
+            {
+                hero = t.Server.State.FindAvatar("Hero1");
+                account = t.Server.State.Accounts.First(a => a.Avatars.Contains(hero));
+            }
+            t.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            t.Click("BT_Account");
+            t.Click("BT_LogOut");
+            t.Click("Button_OK");
+            t.Stage("StgLoginMobile", 30);
+            lock (t.Server.State)
+                account.LastCID = 0;
+            t.RunFor(2f);
+            t.Click("BT_Login_Guest");
+            t.RunFor(1f);
+            t.Click("BT_OK");
+            t.Stage("StgSelectAvatarMobile", 60);
+            t.RunFor(2f);
+            t.Click("Button_Button0");
+            t.RunFor(4f);
+            t.Click("name_Textfield");
+            t.RunFor(2f);
+            PlayerInput.Type("Hero2");
+            t.RunFor(2f);
+            for (int tries = 0; !t.Logged("\"Hero2\""); tries++)
+            {
+                Assert.True(tries < 5, "no Hero2 made" + t.Tail());
+                t.Click("Button_Button0");
+                t.RunFor(2f);
+            }
+            t.RunFor(3f);
+            t.Click("CharSelection2_Button");
+            t.Click("Button_Button2");
+            t.Click("Button_OK");
+            t.RunUntil(() => { lock (t.Server.State) return account.Avatars.Count == 1; }, 10, "Hero2 not deleted");
+            t.RunFor(1f);
+            t.Click("Button_OK");
+            t.Click("CharSelection1_Button");
+            t.Click("Button_Button1");
+            t.Stage("StgTerritory", 60);
+            t.RunFor(3f);
+
+            Assert.Equal("Hero1", Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG).GetControl<UILabel>("La_Name").text);
+            lock (t.Server.State)
+                Assert.Equal(hero.CID, account.LastCID);
+        }
     }
 }
