@@ -1,7 +1,8 @@
 // The player's input, one line at a time (from standard input in the player example): a line is
 // typed into the focused field and followed by Return; "click NAME" clicks the control of that
 // name in the topmost open window ("click NAME N" the N-th of that name there, as "look" lists
-// them: a list's rows name their controls alike); "look" prints the shown windows and controls
+// them: a list's rows name their controls alike; counted on through the windows below when it
+// shows fewer); "look" prints the shown windows and controls
 // (PlayerScreen).
 using System;
 using UnityEngine;
@@ -61,7 +62,8 @@ public static class PlayerInput
 
     /// <summary>
     /// Clicks the nth (from 1) shown object of that name in the topmost open window that shows
-    /// one, in the window's order (the order "look" prints).
+    /// one, in the window's order (the order "look" prints); past its last, on through the windows
+    /// below it in look's order (another window's control of a name the one above also shows).
     /// </summary>
     public static bool Click(string name, int nth)
     {
@@ -81,6 +83,11 @@ public static class PlayerInput
                 if (t.GetComponent<UIPanel>() != null || t.GetComponent<UIPanelBase>() != null) window = t;
             var shown = new System.Collections.Generic.List<GameObject>();
             Collect(window, name, shown);
+            if (nth > shown.Count)
+            {
+                System.Collections.Generic.List<GameObject> windows = PlayerScreen.Windows();
+                for (int i = windows.IndexOf(window.gameObject) + 1; i < windows.Count; i++) Collect(windows[i].transform, name, shown);
+            }
             if (nth < 1 || nth > shown.Count) return false;
             best = shown[nth - 1];
         }

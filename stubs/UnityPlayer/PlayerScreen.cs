@@ -19,6 +19,20 @@ public static class PlayerScreen
 {
     public static void Look(TextWriter output)
     {
+        List<GameObject> windows = Windows();
+        output.WriteLine($"look: {windows.Count} windows, top first");
+        foreach (GameObject window in windows)
+        {
+            EzFormPanel ez = window.GetComponent<EzFormPanel>();
+            output.WriteLine($"window {window.name}{(ez != null && ez.form != null ? " (" + ez.form.GetType().Name + ")" : "")}");
+            foreach (Transform child in window.transform) Controls(child.gameObject, "  ", output);
+        }
+        Effects(output);
+    }
+
+    /// <summary>The shown windows (the outermost panels), top first.</summary>
+    public static List<GameObject> Windows()
+    {
         var windows = new List<GameObject>();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
@@ -28,14 +42,7 @@ public static class PlayerScreen
             if (p == null) windows.Add(t.gameObject);
         }
         windows.Sort((a, b) => PlayerInput.Rank(b).CompareTo(PlayerInput.Rank(a)));
-        output.WriteLine($"look: {windows.Count} windows, top first");
-        foreach (GameObject window in windows)
-        {
-            EzFormPanel ez = window.GetComponent<EzFormPanel>();
-            output.WriteLine($"window {window.name}{(ez != null && ez.form != null ? " (" + ez.form.GetType().Name + ")" : "")}");
-            foreach (Transform child in window.transform) Controls(child.gameObject, "  ", output);
-        }
-        Effects(output);
+        return windows;
     }
 
     static void Effects(TextWriter output)

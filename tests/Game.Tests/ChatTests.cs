@@ -194,6 +194,28 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The chat closed with its BT_Close opens again from the chat button, the second
+        /// Button_Chat as look lists them (the small chat, which stays, shows one of its own above).
+        /// </summary>
+        [Fact]
+        public void TheChatClosedOpensAgainFromTheChatButton()
+        {
+            OpenChat();
+            try
+            {
+                m_Territory.Click("BT_Close");
+                Assert.False(MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.CHAT_MAIN_DLG));
+                m_Territory.RunUntil(() => PlayerInput.Click("Button_Chat", 2), 10, "no chat button below the small chat");
+                m_Territory.RunFor(0.5f);
+                Assert.True(MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.CHAT_MAIN_DLG));
+            }
+            finally
+            {
+                CloseChat();
+            }
+        }
+
+        /// <summary>
         /// A guild line reaches the guild's members in the game and no one else; the stand-in
         /// keeps it, and a member asking for the guild's chat gets it; the line shows on Hero1's
         /// guild tab, not on its normal tab.
