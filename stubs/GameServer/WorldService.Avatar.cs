@@ -48,14 +48,20 @@ namespace GameServer
                 StartAvatar(avatar);
                 State.Save();
             }
-            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            link.Send(ePACKET_ID.GS_TERRITORY_INFO_NFY, new GS_TERRITORY_INFO_NFY { Result = AVATAR_OK, Cnt = (short)avatar.Buildings.Count },
-                avatar.Buildings.Select(b => (object)BuildingInfo(b, now)).ToArray());
+            SendBuildings(link, avatar);
             link.Send(ePACKET_ID.GS_BUILDING_FIRSTENTER_NFY, new GS_BUILDING_FIRSTENTER_NFY { Cnt = avatar.EnteredBuildings.Count },
                 avatar.EnteredBuildings.Select(u => (object)new BUILDING_FIRSTENTER { buildingUnique = u }).ToArray());
             SendOwnGeneral(link, avatar);
             link.Send(ePACKET_ID.GS_ITEM_RELOAD_USER_NFY, new GS_ITEM_RELOAD_USER_NFY { result = AVATAR_OK },
                 avatar.Items.Select(i => (object)ItemInfo(i)).ToArray());
+        }
+
+        /// <summary>The avatar's buildings as they stand, which replace the ones the client keeps.</summary>
+        void SendBuildings(GameLink link, Avatar avatar)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            link.Send(ePACKET_ID.GS_TERRITORY_INFO_NFY, new GS_TERRITORY_INFO_NFY { Result = AVATAR_OK, Cnt = (short)avatar.Buildings.Count },
+                avatar.Buildings.Select(b => (object)BuildingInfo(b, now)).ToArray());
         }
 
         /// <summary>What a new avatar starts with: the tables' fixed buildings and the config's items.</summary>

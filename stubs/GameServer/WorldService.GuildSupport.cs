@@ -4,7 +4,7 @@
 // changes the guild's fund (a skill research, a guild building); a member whose call for support
 // another member answered is sent the guild's calls and supports as they now stand (the
 // background form of the support list's answer, which the client takes with no window asked
-// for). The caller's building's work, shortened by the support, then ends the earlier.
+// for) and its buildings as on entering, the supported one's work shortened by the support.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,12 +40,12 @@ namespace GameServer
                 SendGuildTo(member.CID);
         }
 
-        /// <summary>A member answered the avatar's call: if it is in the game, it gets its guild's calls and supports as they stand.</summary>
+        /// <summary>A member answered the avatar's call: if it is in the game, it gets its guild's calls and supports as they stand, and its buildings (the one supported with its shorter work).</summary>
         void SupportArrived(Guild guild, GuildSupportReq call)
         {
             Avatar avatar = State.FindAvatar(call.CID);
             foreach (GameLink link in InGame(a => a.CID == call.CID).ToList())
-                SendOrForget(link, () => SendSupportInfo(link, guild, avatar, 0));
+                SendOrForget(link, () => { SendSupportInfo(link, guild, avatar, 0); SendBuildings(link, avatar); });
         }
 
         /// <summary>The guild's open calls and the avatar's supports to them, as GS_NEWGUILD_SUPPORT_INFO_GET_ACK lists them.</summary>

@@ -320,7 +320,8 @@ namespace Game.Tests
         /// it: its application reaches the master at once, and taken in from the master's member
         /// window it is sent its guild at once. The master calls for support on its building at
         /// work and opens the calls; the other gives a support, and the master's open window shows
-        /// the call with one support fewer to take, the building's work the table's seconds shorter.
+        /// the call with one support fewer to take, the building's work the table's seconds shorter
+        /// (its end as the master's territory reads it too).
         /// </summary>
         [Fact]
         public void ASupportGivenByAMemberInTheGameReachesTheCaller()
@@ -374,6 +375,8 @@ namespace Game.Tests
                 Settle();
                 Assert.Equal("2/3", calls.GetItem(0).Get<UILabel>("La_SupportNUM1").text);
                 Assert.Equal(end - 60, building.BuildEnd);
+                long left = end - 60 - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                Assert.InRange(Plugin_Common.Ticks_To_LossSecond(Common_Building_Manager.Get_UserBuilding_byID(building.ID).BuildingTime), left - 5, left);
                 BaseNet_Game.GetInstance().Quit();
             }
         }
