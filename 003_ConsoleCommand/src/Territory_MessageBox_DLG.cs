@@ -62,7 +62,7 @@ public class Territory_MessageBox_DLG : Form
     /// <summary>
     /// Sets the question: the answers and the objects they get back, the cell it is about and its
     /// kind. The kinds that finish a work at once carry the gold in okObject and the time saved in
-    /// noObject.
+    /// noObject; a research finished now (eSTAFF_OFFICE_SHORTEN) shows those of the staff office's.
     /// </summary>
     public void Data_Init(Action<Territory_MessageBox_DLG, object> onOK, object okObject, Action<Territory_MessageBox_DLG, object> onNO, object noObject, int cellPos, eTerritoryMsgBox_Type type)
     {
@@ -79,13 +79,44 @@ public class Territory_MessageBox_DLG : Form
         bool bNow = type == eTerritoryMsgBox_Type.eBUILDING_NOW_ADD
             || type == eTerritoryMsgBox_Type.eBUILDING_NOW_UPGRADE
             || type == eTerritoryMsgBox_Type.eSOLDIER_NOW_TRAINING;
-        m_Label_Gold.gameObject.SetActive(bNow);
-        m_Label_Time.gameObject.SetActive(bNow);
+        bool bResearch = type == eTerritoryMsgBox_Type.eSTAFF_OFFICE_SHORTEN;
+        m_Label_Gold.gameObject.SetActive(bNow || bResearch);
+        m_Label_Time.gameObject.SetActive(bNow || bResearch);
         if (bNow)
         {
             m_Label_Gold.text = Plugin_Common.Number_Format(Convert.ToInt64(okObject));
             m_Label_Time.text = Plugin_Common.ConvertTime(Convert.ToInt64(noObject));
         }
+        else if (bResearch)
+        {
+            long needTime = ResearchNeedTime();
+            m_Label_Gold.text = Plugin_Common.Number_Format(needTime / COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TIME_RESOURCE_RATION));
+            m_Label_Time.text = Plugin_Common.ConvertTime(needTime);
+        }
+    }
+
+    /// <summary>
+    /// The time a research finished now saves, as the staff office's detail window counts its gold:
+    /// what the research at work still needs, or else the next level's time of the research the
+    /// detail window shows, for the general picked.
+    /// </summary>
+    private long ResearchNeedTime()
+    {
+        StaffOfficeManager staffOffice = NrTSingleton<StaffOfficeManager>.Instance;
+        StaffOfficeResearchWork work = staffOffice.GetStaffOfficeResearchWork();
+        if (work.IsWork())
+        {
+            return work.GetCompleteTime() - Plugin_Common.GetCurTime();
+        }
+        DlgStaffOfficeDetail detail = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
+        long researchIdx = detail != null ? detail.GetSelectedResearchIdx() : 0L;
+        StaffOfficeResearch research = staffOffice.GetStaffOfficeResearch(researchIdx);
+        STAFF_OFFICE_DETAIL detailInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetDetailInfo(researchIdx, research != null ? research.GetLevel() + 1 : 1);
+        if (detailInfo == null)
+        {
+            return 0L;
+        }
+        return (long)Math.Max(0, detailInfo.TIME * staffOffice.GetResearchTimeDecreaseRate(staffOffice.GetSelectedGeneralID(), false));
     }
 
     /// <summary>

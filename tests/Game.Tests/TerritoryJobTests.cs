@@ -225,6 +225,33 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The training ground's upgrade while its condition (the castle at level 2; the castle held
+        /// at level 1 for it) is not met: the code's message names the castle, the arrow points at
+        /// the castle's cell and no upgrade is asked for.
+        /// </summary>
+        [Fact]
+        public void UpgradeRefusedForItsCondition()
+        {
+            BuildTrainingGround();
+            byte castleLevel = At(1).Level;
+            int asked = m_Territory.Log.Count(line => line.Contains("GS_TERRITORY_BUILDING_UPGRADE_REQ"));
+            try
+            {
+                At(1).Level = 1;
+                PickMenu("BT_BDSelect6", "Upgrade");
+                m_Territory.Click("BT_Built02");
+                RunUntil(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "Label_Note" && l.text == "Castle must be upgraded first."), "no message for the condition");
+                Assert.Equal("BT_BDSelect12", FocusEffect.RecommendChallengeEffectParent.transform.parent.name);
+                m_Territory.Click("Button_OK");
+            }
+            finally
+            {
+                At(1).Level = castleLevel;
+            }
+            Assert.Equal(asked, m_Territory.Log.Count(line => line.Contains("GS_TERRITORY_BUILDING_UPGRADE_REQ")));
+        }
+
+        /// <summary>
         /// A training short of wood: the buy box buys the wood with gold, and the stand-in carries
         /// out the task the buy carries, the training's request; its soldiers are taken after it.
         /// </summary>
@@ -268,7 +295,8 @@ namespace Game.Tests
         /// <summary>
         /// From the staff office's menu (Research) its board, a research's detail and start: the
         /// office is at work on its first level for the level's iron; finished at once for gold
-        /// (BT_AccStart and the confirm box), the research has its level.
+        /// (BT_AccStart and the confirm box, showing the gold), the research has its level, shown
+        /// in the detail and on the board.
         /// </summary>
         [Fact]
         public void ResearchStartedAndFinishedWithGold()
@@ -292,9 +320,13 @@ namespace Game.Tests
             RunUntil(() => Common_Item.GetItemNum(IRON) == iron - 500, "the research's iron was not taken");
 
             m_Territory.Click("BT_AccStart");
+            UILabel cost = UI.Get<Territory_MessageBox_DLG>(G_ID.MSGBOX_TERRITORY_DLG).GetControl<UILabel>("Label_Gold");
+            Assert.True(cost.gameObject.activeSelf && int.Parse(cost.text) > 0, "the box shows no gold: " + cost.text);
             m_Territory.Click("BT_OK");
             RunUntil(() => office.GetStaffOfficeResearch(2001L)?.GetLevel() == 1, "the research was not finished");
             Assert.False(office.GetStaffOfficeResearchWork().IsWork());
+            Assert.Equal("Shield wall Lv.1/2", UI.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL).GetControl<UILabel>("La_Researchname").text);
+            RunUntil(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "La_SkillLearn1" && l.text.EndsWith("1/2")), "the board does not show the level");
             if (UI.IsVisible(G_ID.DLG_STAFF_OFFICE_DETAIL))
                 m_Territory.Click("BT_Close2");
             m_Territory.Click("BT_Close");

@@ -200,12 +200,17 @@ namespace PROTOCOL
 			}
 		}
 
-		/// <summary> The research at work is done: its level is kept and the office is free. </summary>
+		/// <summary> The research at work is done: its level is kept, the office is free and the open research detail shows it. </summary>
 		static void ResearchDone(long researchIdx, int level)
 		{
 			StaffOfficeManager staffOffice = NrTSingleton<StaffOfficeManager>.Instance;
 			staffOffice.SetStaffOfficeResearch(researchIdx, level);
 			staffOffice.ReleaseStaffOfficeResearchWork();
+			DlgStaffOfficeDetail detail = UIMgr.Instance.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
+			if (detail != null)
+			{
+				detail.UpdateData();
+			}
 		}
 
 		/// <summary> A work slot of the territory taken by the work of a cell (i32WorkType the slot, i32WorkCell the cell). </summary>
