@@ -502,6 +502,12 @@ public class Common_ResultCode : NrTSingleton<Common_ResultCode>
 
             }break;
 
+        case eRESULT.UR_FAIL_SANGBYUNG_LIMIT:	// more soldiers than can be sent
+            {
+                Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("181"), SYSTEM_MESSAGE_TYPE.MESSAGE_1);
+            }
+            break;
+
         default:
             string str_tmp_value = string.Format("{0} {1} {2}", _result_code.ToString(), _param1.ToString(), _param2.ToString());
             Main_UI_SystemMessage.ADDMessage(str_tmp_value, SYSTEM_MESSAGE_TYPE.MESSAGE_1);

@@ -135,7 +135,7 @@ namespace Game.Tests
         /// A march's losses: the soldiers the march window sends leave the avatar's (the client's
         /// soldier list hears of it), those the fight left come home, and the window then shows
         /// fewer waiting; a window that shows soldiers the avatar has lost since sends more than
-        /// it holds, which is refused.
+        /// it holds, which is refused with the refusal's notice.
         /// </summary>
         [Fact]
         public void AMarchTakesItsSoldiersAndBringsHomeThoseTheFightLeft()
@@ -158,6 +158,7 @@ namespace Game.Tests
                 hero.Soldiers = new List<Soldier>();
             t.Click("BT_select");
             t.RunUntil(() => t.Logged("more than held: refused"), 10, "a march of more soldiers than held was not refused");
+            t.RunUntil(() => Labels().Contains("No more soldiers can be sent."), 10, "no notice of the refusal: " + string.Join("|", Labels()));
             Assert.Empty(hero.Marches);
             lock (t.Server.State)
                 hero.Soldiers = kept;
