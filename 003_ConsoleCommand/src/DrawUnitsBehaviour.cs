@@ -89,11 +89,11 @@ public class DrawUnitsBehaviour : MonoBehaviour
         if (dlg != null)
         {
 			
-			// The first pass draws every unit; later passes go through DrawUnits_Async.
+			// The first pass draws every unit; later passes go through DrawUnits_Async once one
+			// has drawn them all (a pass stopped by a newer one has not).
 			if (dlg.m_IsAllLoadingEnd == false)
 			{
 				yield return StartCoroutine( dlg.DrawUnitsAll_Async() );
-				dlg.m_IsAllLoadingEnd = true;
 			}
 			else
 			{

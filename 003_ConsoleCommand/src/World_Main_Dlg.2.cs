@@ -284,6 +284,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
                 yield return true;
             }
         }
+        m_IsAllLoadingEnd = true;
 
         yield return true;
     }

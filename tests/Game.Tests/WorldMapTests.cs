@@ -61,7 +61,8 @@ namespace Game.Tests
         /// <summary>
         /// A march to a resource tile: with no soldiers picked (auto-fill off) the march window says so and
         /// nothing is sent; with them, the march sets out, the stand-in resolves it at the tile and it comes
-        /// home, the tile's amount falling by what the rice on the top menu grows by.
+        /// home, the tile's amount falling by what the rice on the top menu grows by, and the map showing
+        /// the tile as the stand-in holds it after the gathering.
         /// </summary>
         [Fact]
         public void AMarchGathersATileAndOneWithoutSoldiersIsRefused()
@@ -87,6 +88,9 @@ namespace Game.Tests
             int[] after = Tiles();
             Assert.Equal(Rice() - rice, before.Sum() - after.Sum());
             Assert.Single(before.Zip(after, (b, a) => b != a), changed => changed);
+            WorldUnit tile = t.Server.State.World.Units.Where(u => u.Type == (int)eWORLDMAP_UNIT_TYPE.USER_RESOURCE).OrderBy(u => u.ID).ElementAt(Enumerable.Range(0, before.Length).Single(i => before[i] != after[i]));
+            string shown = string.Format("Lv.{0} {1}({2:N0})", tile.Level, new[] { "Rice", "Wood", "Copper", "Iron" }[tile.ResourceType], tile.Amount);
+            t.RunUntil(() => Labels().Contains(shown), 10, "the gathered tile is not drawn as the stand-in has it: " + shown);
             GoHome();
             t.RunFor(2f);
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
