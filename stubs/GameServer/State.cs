@@ -412,6 +412,9 @@ namespace GameServer
         public int Alive { get; set; }
         public int Dead { get; set; }
         public int LoseBP { get; set; }
+        /// <summary>A castle fight's: the side's castle cell.</summary>
+        public int CastleX { get; set; }
+        public int CastleY { get; set; }
     }
 
     /// <summary>A unit that fought: a general (CharType 1) and the soldiers it led, alive or dead after.</summary>

@@ -188,6 +188,8 @@ namespace GameServer
                 WarTime = report.Time,
                 i32PortraitCharKind = side.PortraitKind,
             };
+            info.CastlePos.m_iPosX = side.CastleX;
+            info.CastlePos.m_iPosY = side.CastleY;
             Fill(info.CharName, side.Name);
             return info;
         }

@@ -404,12 +404,12 @@ namespace GameServer
 
         sealed class SoldierStats
         {
-            public int Attack, Defence, HP, Loadage;
+            public int Attack, Defence, HP, Loadage, BattlePoint;
             public float MoveSpeed;
             public long Strength => (long)Attack + Defence + HP;
         }
 
-        /// <summary>soldier/soldier_detail by kind: columns 3-5 attack, defence, HP, 7 loadage, 13 move speed (as Base_Soldier reads them).</summary>
+        /// <summary>soldier/soldier_detail by kind: columns 3-5 attack, defence, HP, 7 loadage, 8 battle point, 13 move speed (as Base_Soldier reads them).</summary>
         Dictionary<int, SoldierStats> SoldierTable()
         {
             Dictionary<int, SoldierStats> stats = new Dictionary<int, SoldierStats>();
@@ -421,6 +421,7 @@ namespace GameServer
                 row.GetColumn(4, out st.Defence);
                 row.GetColumn(5, out st.HP);
                 row.GetColumn(7, out st.Loadage);
+                row.GetColumn(8, out st.BattlePoint);
                 row.GetColumn(13, out st.MoveSpeed);
                 stats[kind] = st;
             }
@@ -623,53 +624,102 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The march against the soldiers the castle's avatar keeps (strengths and losses as with a
-        /// monster); the defender's losses leave its soldiers. Both avatars keep a war report: each
-        /// side's leader with its soldiers alive and dead, the attacking general and the defending
-        /// generals with the soldiers they led.
+        /// A squad of a castle fight: its avatar, the general leading it (none: soldiers led by no
+        /// general, under the avatar itself), the soldiers it draws on (those led by that general ID,
+        /// 0 the unled), their kind, its soldiers and those the fight left.
+        /// </summary>
+        sealed class Squad
+        {
+            public Avatar Owner;
+            public General General;
+            public long From;
+            public int Kind, Num, Left;
+        }
+
+        /// <summary>
+        /// The castle's defence: each general with the soldiers it leads (those it is given, else the
+        /// avatar's unled ones up to its command, of the first kind with soldiers left, as the
+        /// colosseum's squads are led); the unled soldiers left over defend under the avatar itself.
+        /// </summary>
+        List<Squad> DefenceSquads(Avatar defender)
+        {
+            List<Squad> squads = defender.Soldiers.Where(x => x.Count > 0 && x.GeneralID != 0).GroupBy(x => (x.GeneralID, x.Kind)).Select(g => new Squad
+            {
+                Owner = defender, General = defender.Generals.FirstOrDefault(gen => gen.ID == g.Key.GeneralID), From = g.Key.GeneralID, Kind = g.Key.Kind, Num = g.Sum(x => x.Count),
+            }).ToList();
+            Dictionary<int, int> unled = defender.Soldiers.Where(x => x.Count > 0 && x.GeneralID == 0).GroupBy(x => x.Kind).OrderBy(g => g.Key).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
+            foreach (General general in defender.Generals.Where(g => squads.All(sq => sq.From != g.ID)).ToList())
+            {
+                KeyValuePair<int, int> kind = unled.FirstOrDefault(k => k.Value > 0);
+                if (kind.Value == 0)
+                    break;
+                int num = Math.Min(Math.Max(1, (int)Ability(general).CMD), kind.Value);
+                squads.Add(new Squad { Owner = defender, General = general, Kind = kind.Key, Num = num });
+                unled[kind.Key] -= num;
+            }
+            squads.AddRange(unled.Where(k => k.Value > 0).Select(k => new Squad { Owner = defender, Kind = k.Key, Num = k.Value }));
+            return squads;
+        }
+
+        /// <summary>A side's losses of each kind fall on its squads of that kind in turn.</summary>
+        static void Fall(List<Squad> squads, Dictionary<int, int> left)
+        {
+            foreach (IGrouping<int, Squad> kind in squads.GroupBy(sq => sq.Kind))
+            {
+                int lost = kind.Sum(sq => sq.Num) - left[kind.Key];
+                foreach (Squad squad in kind)
+                {
+                    int take = Math.Min(lost, squad.Num);
+                    squad.Left = squad.Num - take;
+                    lost -= take;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The march (its general leading a squad of each kind it took) against the castle's
+        /// defence (DefenceSquads); strengths and losses as with a monster, the defender's losses
+        /// leaving its soldiers. Both avatars keep a war report (each side's leader with its castle's
+        /// cell, its soldiers alive and dead and the battle points they were worth, its squads).
         /// </summary>
         void FightCastle(GameLink link, Avatar attacker, March march, Avatar defender)
         {
             Dictionary<int, SoldierStats> stats = SoldierTable();
             long Strength(IEnumerable<KeyValuePair<int, int>> side) => side.Sum(k => (long)k.Value * (stats.TryGetValue(k.Key, out SoldierStats st) ? Math.Max(st.Strength, 1) : 1));
 
+            General general = attacker.Generals.FirstOrDefault(g => g.ID == march.GeneralID);
             Dictionary<int, int> sent = march.Soldiers;
-            Dictionary<int, int> enemy = defender.Soldiers.Where(x => x.Count > 0).GroupBy(x => x.Kind).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
+            List<Squad> attack = sent.Select(k => new Squad { Owner = attacker, General = general, Kind = k.Key, Num = k.Value }).ToList();
+            List<Squad> defence = DefenceSquads(defender);
+            Dictionary<int, int> enemy = defence.GroupBy(sq => sq.Kind).ToDictionary(g => g.Key, g => g.Sum(sq => sq.Num));
             long mine = Strength(sent), theirs = Strength(enemy);
             march.Won = mine > theirs;
             march.Soldiers = Lose(sent, mine == 0 ? 1.0 : Math.Min(1.0, (double)theirs / mine));
-            Dictionary<int, int> left = Lose(enemy, theirs == 0 ? 1.0 : Math.Min(1.0, (double)mine / theirs));
-            Dictionary<long, int> defenderDead = new Dictionary<long, int>();
-            foreach (KeyValuePair<int, int> kind in enemy)
+            Fall(attack, march.Soldiers);
+            Fall(defence, Lose(enemy, theirs == 0 ? 1.0 : Math.Min(1.0, (double)mine / theirs)));
+            foreach (Squad squad in defence)
             {
-                int lost = kind.Value - left[kind.Key];
-                foreach (Soldier soldier in defender.Soldiers.Where(x => x.Kind == kind.Key && x.Count > 0))
+                int lost = squad.Num - squad.Left;
+                foreach (Soldier soldier in defender.Soldiers.Where(x => x.Kind == squad.Kind && x.GeneralID == squad.From))
                 {
                     int take = Math.Min(lost, soldier.Count);
                     soldier.Count -= take;
                     lost -= take;
-                    defenderDead[soldier.GeneralID] = (defenderDead.TryGetValue(soldier.GeneralID, out int d) ? d : 0) + take;
                 }
             }
 
-            int sentNum = sent.Values.Sum(), aliveNum = march.Soldiers.Values.Sum();
-            int enemyNum = enemy.Values.Sum(), enemyLeft = left.Values.Sum();
+            int Alive(List<Squad> side) => side.Sum(sq => sq.Left);
+            int Dead(List<Squad> side) => side.Sum(sq => sq.Num - sq.Left);
+            int LoseBP(List<Squad> side) => side.Sum(sq => (sq.Num - sq.Left) * (stats.TryGetValue(sq.Kind, out SoldierStats st) ? st.BattlePoint : 0));
             List<WarSide> sides = new List<WarSide>
             {
-                new WarSide { CID = attacker.CID, Name = attacker.Name, PortraitKind = attacker.CharKind, Level = attacker.Level, Attack = true, Win = march.Won, Alive = aliveNum, Dead = sentNum - aliveNum, Kill = enemyNum - enemyLeft },
-                new WarSide { CID = defender.CID, Name = defender.Name, PortraitKind = defender.CharKind, Level = defender.Level, Attack = false, Win = !march.Won, Alive = enemyLeft, Dead = enemyNum - enemyLeft, Kill = sentNum - aliveNum },
+                new WarSide { CID = attacker.CID, Name = attacker.Name, PortraitKind = attacker.CharKind, Level = attacker.Level, Attack = true, Win = march.Won, Alive = Alive(attack), Dead = Dead(attack), Kill = Dead(defence), LoseBP = LoseBP(attack), CastleX = attacker.CastleX, CastleY = attacker.CastleY },
+                new WarSide { CID = defender.CID, Name = defender.Name, PortraitKind = defender.CharKind, Level = defender.Level, Attack = false, Win = !march.Won, Alive = Alive(defence), Dead = Dead(defence), Kill = Dead(attack), LoseBP = LoseBP(defence), CastleX = defender.CastleX, CastleY = defender.CastleY },
             };
-            General general = attacker.Generals.FirstOrDefault(g => g.ID == march.GeneralID);
-            List<WarUnit> units = new List<WarUnit>
+            List<WarUnit> units = attack.Concat(defence).Select(sq => new WarUnit
             {
-                new WarUnit { CID = attacker.CID, Name = attacker.Name, Attack = true, CharType = 1, GeneralKind = general?.Kind ?? 0, SolKind = sent.Keys.FirstOrDefault(), Alive = aliveNum, Dead = sentNum - aliveNum },
-            };
-            foreach (IGrouping<long, Soldier> led in defender.Soldiers.Where(x => x.GeneralID != 0).GroupBy(x => x.GeneralID))
-            {
-                General leader = defender.Generals.FirstOrDefault(g => g.ID == led.Key);
-                int dead = defenderDead.TryGetValue(led.Key, out int d) ? d : 0;
-                units.Add(new WarUnit { CID = defender.CID, Name = defender.Name, Attack = false, CharType = 1, GeneralKind = leader?.Kind ?? 0, SolKind = led.First().Kind, Alive = led.Sum(x => x.Count), Dead = dead });
-            }
+                CID = sq.Owner.CID, Name = sq.Owner.Name, Attack = sq.Owner == attacker, CharType = (byte)(sq.General != null ? 1 : 0), GeneralKind = sq.General?.Kind ?? 0, SolKind = sq.Kind, Alive = sq.Left, Dead = sq.Num - sq.Left,
+            }).ToList();
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             foreach (Avatar side in new[] { attacker, defender })
                 side.WarReports.Add(new WarReport { ID = State.NextWarReportID++, HistoryType = (byte)WAR_HISTORY_TYPE.ATTACK, Attack = side == attacker, Win = (side == attacker) == march.Won, Time = now, Sides = sides, Units = units });
