@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the replays. Each colosseum fight the stand-in resolves is
+// Stand-in for the game's servers: the replays. Each colosseum or castle fight it resolves is
 // written down in the lines the replay window reads (ReplayParser's: the battle opened, each
 // side's user and its squads, a general each leading its soldiers, the turns and their attacks in
 // the order fought, the result), kept once for each side's war report of it under the report's
@@ -82,15 +82,63 @@ namespace GameServer
                     CID(target), kinds[target], Standing(target, hp[target] + attack.value), Standing(target, hp[target]), target % TEAM_SIZE + 1);
             }
             text.AppendFormat("Result Win={0}\n", fight.WinSide == 0 ? 1 : 0);
+            KeepReplay(text.ToString(), attacker, defender);
+            Log("replay of {0}'s fight with {1} kept: {2} turns, {3} attacks", attacker.Name, defender.Name, turn, fight.Attacks.Count);
+        }
 
-            foreach (Avatar avatar in new[] { attacker, defender })
+        /// <summary>
+        /// The replay of a castle fight FightCastle has just reported, kept for the newest report of
+        /// each side: the march's general and its squads against the defender's leader and squads
+        /// (DefenceSquads), then one turn of blows struck at once as the fight was resolved: each
+        /// squad that lost soldiers struck by a squad of the other side in turn, falling to what the
+        /// fight left of it; then the result.
+        /// </summary>
+        void AddCastleReplay(Avatar attacker, Avatar defender, List<Squad> attack, List<Squad> defence, bool won)
+        {
+            Dictionary<int, SoldierStats> soldiers = SoldierTable();
+            StringBuilder text = new StringBuilder();
+            text.Append("BattleOpen Type=Castle\n");
+            foreach (List<Squad> side in new[] { attack, defence })
+            {
+                Avatar avatar = side == attack ? attacker : defender;
+                General leader = side.Select(sq => sq.General).FirstOrDefault(g => g != null);
+                General_Info_Data stat = leader == null ? new General_Info_Data() : Ability(leader);
+                text.AppendFormat("User CID={0} Type={1} GenID={2} GenKind={3} Cmd={4} Str={5} Int={6}\n",
+                    avatar.CID, side == attack ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
+                for (int i = 0; i < side.Count; i++)
+                {
+                    soldiers.TryGetValue(side[i].Kind, out SoldierStats st);
+                    text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
+                        avatar.CID, side[i].Kind, i + 1, side[i].Num, st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
+                }
+            }
+            text.Append("Turn Count=1\n");
+            int attacks = 0;
+            foreach ((List<Squad> strikers, List<Squad> struck) in new[] { (attack, defence), (defence, attack) })
+            {
+                List<Squad> fallen = struck.Where(sq => sq.Left < sq.Num).ToList();
+                for (int i = 0; i < fallen.Count && strikers.Count > 0; i++, attacks++)
+                {
+                    Squad by = strikers[i % strikers.Count];
+                    text.AppendFormat("Attack TYPE=Normal AtkCID={0} AtkKind={1} AtkLv={2} AtkSquad={3} DefCID={4} DefKind={5} DefNum={6};{7} DefSquad={8}\n",
+                        by.Owner.CID, by.Kind, by.General?.Level ?? 1, strikers.IndexOf(by) + 1, fallen[i].Owner.CID, fallen[i].Kind, fallen[i].Num, fallen[i].Left, struck.IndexOf(fallen[i]) + 1);
+                }
+            }
+            text.AppendFormat("Result Win={0}\n", won ? 1 : 0);
+            KeepReplay(text.ToString(), attacker, defender);
+            Log("replay of {0}'s castle fight with {1} kept: {2} squads against {3}, {4} attacks", attacker.Name, defender.Name, attack.Count, defence.Count, attacks);
+        }
+
+        /// <summary>A replay's text kept under the path of each side's newest war report (the day as the client reads the report's time).</summary>
+        void KeepReplay(string text, params Avatar[] sides)
+        {
+            foreach (Avatar avatar in sides)
             {
                 WarReport report = avatar.WarReports.Last();
                 DateTime day = Plugin_Common.GetDueDate(report.Time);
-                State.Replays[string.Format("replay/{0}/{1:yyyyMMdd}/{2}.txt", m_WorldID, day, report.ID)] = text.ToString();
+                State.Replays[string.Format("replay/{0}/{1:yyyyMMdd}/{2}.txt", m_WorldID, day, report.ID)] = text;
             }
             State.Save();
-            Log("replay of {0}'s fight with {1} kept: {2} turns, {3} attacks", attacker.Name, defender.Name, turn, fight.Attacks.Count);
         }
     }
 }

@@ -680,7 +680,8 @@ namespace GameServer
         /// The march (its general leading a squad of each kind it took) against the castle's
         /// defence (DefenceSquads); strengths and losses as with a monster, the defender's losses
         /// leaving its soldiers. Both avatars keep a war report (each side's leader with its castle's
-        /// cell, its soldiers alive and dead and the battle points they were worth, its squads).
+        /// cell, its soldiers alive and dead and the battle points they were worth, its squads) and
+        /// its replay.
         /// </summary>
         void FightCastle(GameLink link, Avatar attacker, March march, Avatar defender)
         {
@@ -723,6 +724,7 @@ namespace GameServer
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             foreach (Avatar side in new[] { attacker, defender })
                 side.WarReports.Add(new WarReport { ID = State.NextWarReportID++, HistoryType = (byte)WAR_HISTORY_TYPE.ATTACK, Attack = side == attacker, Win = (side == attacker) == march.Won, Time = now, Sides = sides, Units = units });
+            AddCastleReplay(attacker, defender, attack, defence, march.Won);
             Log("avatar {0} attacks {1}'s castle: {2} against {3}, {4}; war report kept for both", attacker.Name, defender.Name, mine, theirs, march.Won ? "won" : "lost");
             link.Send(ePACKET_ID.GS_WAR_HISTORY_RECEIVE_NFY, new GS_WAR_HISTORY_RECEIVE_NFY { war_history_type = (long)WAR_HISTORY_TYPE.ATTACK });
         }

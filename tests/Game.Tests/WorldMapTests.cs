@@ -243,6 +243,62 @@ namespace Game.Tests
             Assert.True(!t.ClientLog.Any(line => line.StartsWith("Exception")), t.ClientLog.FirstOrDefault(line => line.StartsWith("Exception")));
         }
 
+        /// <summary>
+        /// A castle fight's replay, kept for both sides' war reports as the stand-in resolved the fight:
+        /// the march's soldiers against the defender's (a general with the soldiers it leads, the unled
+        /// ones under the avatar itself); the attacker's report, reading both castles' cells, plays it to
+        /// its result.
+        /// </summary>
+        [Fact]
+        public void ACastleFightsReplayIsKeptForBothAndPlaysFromTheReport()
+        {
+            Avatar hero = t.Server.State.FindAvatar("Hero1"), rival = Neighbour();
+            long firstReport = t.Server.State.NextWarReportID;
+            List<Soldier> kept = rival.Soldiers;
+            lock (t.Server.State)
+                rival.Soldiers = new List<Soldier> { new Soldier { Kind = 1, Count = 2, GeneralID = rival.Generals[0].ID }, new Soldier { Kind = 2, Count = 3 } };
+            EnterWorld();
+            int reports = hero.WarReports.Count;
+            OpenNeighbourMenu();
+            t.Click("BT_Attack");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG), 10, "no march window");
+            t.Click("BT_select");
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 1, 10, "no march to the castle");
+            Dictionary<int, int> sent = NrTSingleton<WarManager>.Instance.GetWarListArray().Single().battle_info.soldiers.Where(x => x.solnum > 0).ToDictionary(x => x.solkind, x => x.solnum);
+            t.RunUntil(() => { lock (t.Server.State) return hero.WarReports.Count > reports; }, 60, "the castle was not fought");
+
+            string Replay(Avatar avatar)
+            {
+                lock (t.Server.State)
+                    return t.Server.State.Replays.Single(r => r.Key.EndsWith("/" + avatar.WarReports.Last().ID + ".txt")).Value;
+            }
+            Assert.Equal(Replay(hero), Replay(rival));
+            ReplayParser.Soldier[] squads = Replay(hero).Split('\n').Select(ReplayParser.MSG.Parse).OfType<ReplayParser.Soldier>().ToArray();
+            Dictionary<int, int> Side(long cid) => squads.Where(x => x.CID == cid).GroupBy(x => x.Kind).ToDictionary(g => g.Key, g => g.Sum(x => x.Num));
+            Assert.Equal(sent.OrderBy(k => k.Key), Side(hero.CID).OrderBy(k => k.Key));
+            Assert.Equal(new Dictionary<int, int> { { 1, 2 }, { 2, 3 } }.OrderBy(k => k.Key), Side(rival.CID).OrderBy(k => k.Key));
+            bool won = hero.WarReports.Last().Win;
+            t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
+            GoHome();
+
+            t.Click("BT_WarList");
+            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
+            t.Click("BT_ViewMail");
+            t.RunUntil(() => UIMgr.Instance.Get<WarHistory_Dlg>(G_ID.WARHISTORY_DLG, string.Empty) != null, 15, "the report never opened");
+            t.RunUntil(() => Labels().Contains(string.Format("({0}, {1})", rival.CastleX, rival.CastleY)), 10, "the report does not read the castle's cell: " + string.Join("|", Labels()));
+            t.Click("BT_Replay");
+            t.RunUntil(() => NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG) != null, 60, "the replay never ended");
+            Assert.True(t.Logged("/" + hero.WarReports.Last().ID + ".txt: 200 OK"), "the replay was not fetched");
+            Assert.Equal(won ? "Victory" : "Defeat", ((UnityForms.Label)NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG).GetControl("La_BattleEnd")).text);
+            t.Click("Button_OK");
+            t.RunUntil(() => NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) == null, 15, "the replay stayed open");
+            UIMgr.Instance.Get<WarHistory_Dlg>(G_ID.WARHISTORY_DLG, string.Empty).Close();
+            UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
+            ForgetReports(firstReport, hero, rival);
+            lock (t.Server.State)
+                rival.Soldiers = kept;
+        }
+
         /// <summary>A second avatar's castle beside the player's (made once), with a general and the soldiers it leads, as the stand-in keeps every avatar's castle.</summary>
         Avatar Neighbour()
         {
