@@ -1346,6 +1346,7 @@ public static class Common_Item
 
                     // 본인에게 사용하는 아이템
                     case Plugin_Item.E_SUPPLY_FUNCTION.EVENT_ITEM:
+                    case Plugin_Item.E_SUPPLY_FUNCTION.VALUE_CHECK_28:
                     case Plugin_Item.E_SUPPLY_FUNCTION.DEF_ZERO_SEAL:
                     case Plugin_Item.E_SUPPLY_FUNCTION.STAGE_REARRANGE:
                     case Plugin_Item.E_SUPPLY_FUNCTION.STAGE_TIME_ADD:

@@ -60,18 +60,13 @@ public class StoreManager : NrTSingleton<StoreManager>
 	}
 
 	/// <summary>
-	/// The first store item that sells this item kind.
+	/// The first store item that sells this item kind: the one whose voucher gives it (its own
+	/// item is what it costs).
 	/// </summary>
 	public STORE_ITEM GetItemByKind(int itemKind)
 	{
-		foreach (STORE_ITEM item in m_Items.Values)
-		{
-			if (item.m_nItemUnique == itemKind)
-			{
-				return item;
-			}
-		}
-		return null;
+		ITEM_VOUCHER_DATA voucher = (m_ItemVoucherData == null) ? null : m_ItemVoucherData.Find((ITEM_VOUCHER_DATA v) => v.i32ItemUnique == itemKind && m_Items.ContainsKey(v.i64StoreID));
+		return (voucher == null) ? null : m_Items[voucher.i64StoreID];
 	}
 
 	public void SetStoreItemData(STORE_ITEM_BASE_DATA data)

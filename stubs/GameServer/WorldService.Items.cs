@@ -7,7 +7,8 @@
 // merged into a rank higher (item_merge_cost's silver), pieces merged all at once into the items
 // they make (item_piece). Each answer carries its result and then the
 // items it changed, a place left empty as a record of count 0. The player's own general (the avatar,
-// general 0) is sent on entering before the items, which are its.
+// general 0) is sent on entering before the items, which are its. An item of the action power
+// function the story window lists (VALUE_CHECK_28) used gives the action power of its first parameter.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,11 +37,18 @@ namespace GameServer
                 Item_Total_Info info = item == null ? null : ItemTable(item.Unique);
                 int use = Math.Max(req.m_nUseItemNum, 1);
                 List<Item> before = Snapshot(avatar);
-                bool ok = info != null && item.Count >= use && info.m_byFunctions == (int)Plugin_Item.E_SUPPLY_FUNCTION.EVENT_ITEM && info.m_laParam[0] > 0;
+                bool actionPower = info != null && info.m_byFunctions == (int)Plugin_Item.E_SUPPLY_FUNCTION.VALUE_CHECK_28;
+                bool ok = info != null && item.Count >= use && (info.m_byFunctions == (int)Plugin_Item.E_SUPPLY_FUNCTION.EVENT_ITEM || actionPower) && info.m_laParam[0] > 0;
                 if (ok)
                 {
                     Take(avatar, item, use);
-                    AddItem(avatar, info.m_laParam[0], (int)Math.Max(info.m_laParam[1], 1) * use);
+                    if (actionPower)
+                    {
+                        avatar.ActionPower = ActionPower(avatar) + info.m_laParam[0] * use;
+                        SendActionPower(link, avatar);
+                    }
+                    else
+                        AddItem(avatar, info.m_laParam[0], (int)Math.Max(info.m_laParam[1], 1) * use);
                     State.Save();
                     CountQuest(link, avatar, (int)QUEST_CONST.eQUESTCODE.QUESTCODE_USEITEM, req.m_cItem.m_lUnique, use);
                 }

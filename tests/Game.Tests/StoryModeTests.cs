@@ -3,6 +3,7 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("Territory")]
+    [TestCaseOrderer("Game.Tests.QuestTests+InOrder", "Game.Tests")]
     public class StoryModeTests
     {
         readonly TerritoryEntry m_Territory;
@@ -72,6 +73,38 @@ namespace Game.Tests
             ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main)?.Close();
             m_Territory.RunFor(1f);
             Assert.DoesNotContain(m_Territory.ClientLog, line => line.StartsWith("Exception"));
+        }
+
+        /// <summary>
+        /// Goes on from the sweep, which spent the action power: the cleared mission's start offers
+        /// the action power items, the potion is bought there for jade and used, its action power
+        /// comes back and the mission starts again.
+        /// </summary>
+        [Fact]
+        public void TheStartShortOfActionPowerOffersThePotionThatGivesItBack()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            NrMyCharInfo me = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
+            long actionPower = me.GetNewActionPow();
+            OpenStoryMode();
+            m_Territory.Click("Button_G5_1");
+            StoryModeDlg story = ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main);
+            Assert.Equal("Get action power", story.GetControl<UILabel>("Label_BT_Title").text);
+            m_Territory.Click("Button_Start");
+            m_Territory.Click("BT_golduse");
+            m_Territory.Click("Button_OK");
+            m_Territory.RunUntil(() => Common_Item.GetItemNum(700101L) == 1, 20, "no potion bought");
+            m_Territory.Click("Button_Start");
+            m_Territory.Click("BT_itemuse");
+            m_Territory.Click("BT_Use");
+            m_Territory.Click("Button_Func_1");
+            m_Territory.RunUntil(() => me.GetNewActionPow() == actionPower + 50, 20, "no action power back");
+            Assert.Equal($"{actionPower + 50}/100", story.GetControl<UILabel>("La_APNUM").text);
+            m_Territory.Click("Button_G5_1");
+            Assert.Equal("Start", story.GetControl<UILabel>("Label_BT_Title").text);
+            ui.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM)?.Close();
+            story.Close();
+            m_Territory.RunFor(1f);
         }
 
         /// <summary>The castle picked shows its menu on MAINBOTTOM, whose story entry opens story mode.</summary>
