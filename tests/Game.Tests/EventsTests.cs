@@ -108,7 +108,7 @@ namespace Game.Tests
         [Fact]
         public void ACouponGivenToTheStandInIsUsedOnce()
         {
-            Coupon coupon = new Coupon { Code = "EVENTS-TEST", MailType = 102, Text = "A test's gift.", Items = { new MailItem { Unique = 700072L, Num = 7 } } };
+            Coupon coupon = new Coupon { Code = "EVENTS-TEST", MailType = 103, Text = "A test's gift.", Items = { new MailItem { Unique = 700072L, Num = 7 } } };
             lock (Server.State) Server.State.Coupons.Add(coupon);
             // The System row, the seventh of the main menu's rows.
             m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
@@ -121,7 +121,7 @@ namespace Game.Tests
             {
                 Assert.Equal(Hero.CID, coupon.UsedBy);
                 Mail gift = Hero.Mails.Single(m => m.Text == "A test's gift.");
-                Assert.Equal(102, gift.Type);
+                Assert.Equal(103, gift.Type);
                 Assert.Equal(new[] { (700072L, 7) }, gift.Items.Select(i => (i.Unique, i.Num)));
             }
             Assert.Equal(string.Empty, Ui.Get<DLG_Coupon>(G_ID.DLG_COUPON).GetControl<UIInput>("TF_Cupon").value);
