@@ -33,14 +33,8 @@ namespace GameServer
             {
                 Dictionary<int, int> left = (side == 0 ? attacker : defender).Soldiers.Where(x => x.Count > 0).GroupBy(x => x.Kind).OrderBy(g => g.Key).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
                 for (int slot = side * TEAM_SIZE; slot < (side + 1) * TEAM_SIZE; slot++)
-                {
-                    KeyValuePair<int, int> kind = left.FirstOrDefault(k => k.Value > 0);
-                    if (all[slot] == null || kind.Value == 0)
-                        continue;
-                    kinds[slot] = kind.Key;
-                    nums[slot] = Math.Min(Math.Max(1, (int)Ability(all[slot]).CMD), kind.Value);
-                    left[kind.Key] -= nums[slot];
-                }
+                    if (all[slot] != null)
+                        nums[slot] = Lead(all[slot], left, out kinds[slot]);
             }
             int Standing(int slot, int hp) => (int)Math.Ceiling((double)nums[slot] * Math.Max(hp, 0) / Math.Max(fight.Result.hp[slot], 1));
             StringBuilder text = new StringBuilder();
@@ -48,19 +42,9 @@ namespace GameServer
             for (int side = 0; side < 2; side++)
             {
                 General[] team = side == 0 ? attackTeam : defenceTeam;
-                General leader = team.FirstOrDefault(g => g != null);
-                General_Info_Data stat = leader == null ? new General_Info_Data() : Ability(leader);
-                text.AppendFormat("User CID={0} Type={1} GenID={2} GenKind={3} Cmd={4} Str={5} Int={6}\n",
-                    side == 0 ? attacker.CID : defender.CID, side == 0 ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
-                for (int i = 0; i < team.Length; i++)
-                {
-                    int slot = side * TEAM_SIZE + i;
-                    if (nums[slot] == 0)
-                        continue;
-                    soldiers.TryGetValue(kinds[slot], out SoldierStats st);
-                    text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
-                        side == 0 ? attacker.CID : defender.CID, kinds[slot], i + 1, nums[slot], st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
-                }
+                int first = side * TEAM_SIZE;
+                AppendSide(text, soldiers, side == 0 ? attacker : defender, side == 0, team.FirstOrDefault(g => g != null),
+                    Enumerable.Range(0, team.Length).Where(i => nums[first + i] > 0).Select(i => (i + 1, kinds[first + i], nums[first + i])));
             }
 
             // The hit points each general has left as the attacks go, and the turns: the attacks
@@ -99,19 +83,8 @@ namespace GameServer
             StringBuilder text = new StringBuilder();
             text.Append("BattleOpen Type=Castle\n");
             foreach (List<Squad> side in new[] { attack, defence })
-            {
-                Avatar avatar = side == attack ? attacker : defender;
-                General leader = side.Select(sq => sq.General).FirstOrDefault(g => g != null);
-                General_Info_Data stat = leader == null ? new General_Info_Data() : Ability(leader);
-                text.AppendFormat("User CID={0} Type={1} GenID={2} GenKind={3} Cmd={4} Str={5} Int={6}\n",
-                    avatar.CID, side == attack ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
-                for (int i = 0; i < side.Count; i++)
-                {
-                    soldiers.TryGetValue(side[i].Kind, out SoldierStats st);
-                    text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
-                        avatar.CID, side[i].Kind, i + 1, side[i].Num, st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
-                }
-            }
+                AppendSide(text, soldiers, side == attack ? attacker : defender, side == attack, side.Select(sq => sq.General).FirstOrDefault(g => g != null),
+                    side.Select((sq, i) => (i + 1, sq.Kind, sq.Num)));
             text.Append("Turn Count=1\n");
             int attacks = 0;
             foreach ((List<Squad> strikers, List<Squad> struck) in new[] { (attack, defence), (defence, attack) })
@@ -127,6 +100,35 @@ namespace GameServer
             text.AppendFormat("Result Win={0}\n", won ? 1 : 0);
             KeepReplay(text.ToString(), attacker, defender);
             Log("replay of {0}'s castle fight with {1} kept: {2} squads against {3}, {4} attacks", attacker.Name, defender.Name, attack.Count, defence.Count, attacks);
+        }
+
+        /// <summary>
+        /// A general's squad of the soldiers left: up to its command, of the first kind with soldiers
+        /// left, taken from them (none left: 0 soldiers).
+        /// </summary>
+        int Lead(General general, Dictionary<int, int> left, out int kind)
+        {
+            KeyValuePair<int, int> first = left.FirstOrDefault(k => k.Value > 0);
+            kind = first.Key;
+            if (first.Value == 0)
+                return 0;
+            int num = Math.Min(Math.Max(1, (int)Ability(general).CMD), first.Value);
+            left[first.Key] -= num;
+            return num;
+        }
+
+        /// <summary>A side's opening lines: its user with its leader's stats, then each squad's soldiers (squad, kind, number).</summary>
+        void AppendSide(StringBuilder text, Dictionary<int, SoldierStats> soldiers, Avatar avatar, bool attack, General leader, IEnumerable<(int Squad, int Kind, int Num)> squads)
+        {
+            General_Info_Data stat = leader == null ? new General_Info_Data() : Ability(leader);
+            text.AppendFormat("User CID={0} Type={1} GenID={2} GenKind={3} Cmd={4} Str={5} Int={6}\n",
+                avatar.CID, attack ? "Attacker" : "Defender", leader?.ID ?? 0, leader?.Kind ?? 0, (int)stat.CMD, (int)stat.STR, (int)stat.INT);
+            foreach ((int squad, int kind, int num) in squads)
+            {
+                soldiers.TryGetValue(kind, out SoldierStats st);
+                text.AppendFormat("Soldier CID={0} Kind={1} squad={2} Num={3} Hp={4} Atk={5} Def={6}\n",
+                    avatar.CID, kind, squad, num, st?.HP ?? 0, st?.Attack ?? 0, st?.Defence ?? 0);
+            }
         }
 
         /// <summary>A replay's text kept under the path of each side's newest war report (the day as the client reads the report's time).</summary>

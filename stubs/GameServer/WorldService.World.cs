@@ -650,12 +650,10 @@ namespace GameServer
             Dictionary<int, int> unled = defender.Soldiers.Where(x => x.Count > 0 && x.GeneralID == 0).GroupBy(x => x.Kind).OrderBy(g => g.Key).ToDictionary(g => g.Key, g => g.Sum(x => x.Count));
             foreach (General general in defender.Generals.Where(g => squads.All(sq => sq.From != g.ID)).ToList())
             {
-                KeyValuePair<int, int> kind = unled.FirstOrDefault(k => k.Value > 0);
-                if (kind.Value == 0)
+                int num = Lead(general, unled, out int kind);
+                if (num == 0)
                     break;
-                int num = Math.Min(Math.Max(1, (int)Ability(general).CMD), kind.Value);
-                squads.Add(new Squad { Owner = defender, General = general, Kind = kind.Key, Num = num });
-                unled[kind.Key] -= num;
+                squads.Add(new Squad { Owner = defender, General = general, Kind = kind, Num = num });
             }
             squads.AddRange(unled.Where(k => k.Value > 0).Select(k => new Squad { Owner = defender, Kind = k.Key, Num = k.Value }));
             return squads;
