@@ -991,10 +991,12 @@ public class StoryModeDlg : Form
 	}
 
 	/// <summary>
-	/// Undoes what OnInitComponent and SetBGM set up.
+	/// Undoes what OnInitComponent and SetBGM set up, and closes the action power potion list
+	/// that OnClickConsumItemUse opened without its own close.
 	/// </summary>
 	public override void OnClose()
 	{
+		OnClickConsumItemClose(BT_Close);
 		ReleaseAudio();
 		if (offAmbientOnStart)
 		{

@@ -78,7 +78,8 @@ namespace Game.Tests
         /// <summary>
         /// Goes on from the sweep, which spent the action power: the cleared mission's start offers
         /// the action power items, the potion is bought there for jade and used, its action power
-        /// comes back and the mission starts again.
+        /// comes back and the mission starts again. The list, which has no close of its own there,
+        /// closes with the story window.
         /// </summary>
         [Fact]
         public void TheStartShortOfActionPowerOffersThePotionThatGivesItBack()
@@ -102,8 +103,10 @@ namespace Game.Tests
             Assert.Equal($"{actionPower + 50}/100", story.GetControl<UILabel>("La_APNUM").text);
             m_Territory.Click("Button_G5_1");
             Assert.Equal("Start", story.GetControl<UILabel>("Label_BT_Title").text);
-            ui.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM)?.Close();
-            story.Close();
+            Assert.NotNull(ui.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM));
+            m_Territory.Click("BT_Close");
+            Assert.Null(ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main));
+            Assert.Null(ui.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM));
             m_Territory.RunFor(1f);
         }
 
