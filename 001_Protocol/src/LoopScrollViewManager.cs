@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The rows of a BindScrollView: one row made from the cell prefab under the grid for each item of
-/// itemDatas. A refresh reuses the rows it already made (spare ones are hidden), gives each its
-/// index and selection, and hands each row with its item to OnChange, where the window fills it.
+/// itemDatas. A refresh reuses the rows it already made (those past the items are destroyed, so
+/// itemScripts holds the rows on show), gives each its index and selection, and hands each row with
+/// its item to OnChange, where the window fills it.
 /// A tap on a row selects it when selection is on (one row, or several with multi-select); with
 /// clicks off, the rows take no taps.
 /// </summary>
@@ -30,6 +31,14 @@ public class LoopScrollViewManager : MonoBehaviour
     {
         selectItemIdxs.RemoveAll(idx => idx >= itemDatas.Count);
 
+        while (itemScripts.Count > itemDatas.Count)
+        {
+            LoopBaseItem spare = itemScripts[itemScripts.Count - 1];
+            itemScripts.RemoveAt(itemScripts.Count - 1);
+            mGrid.RemoveChild(spare.transform);
+            NGUITools.Destroy(spare.gameObject);
+        }
+
         while (itemScripts.Count < itemDatas.Count && prefab != null && mGrid != null)
         {
             itemScripts.Add(CreateItem());
@@ -38,11 +47,6 @@ public class LoopScrollViewManager : MonoBehaviour
         for (int i = 0; i < itemScripts.Count; i++)
         {
             LoopBaseItem item = itemScripts[i];
-            bool used = i < itemDatas.Count;
-            item.gameObject.SetActive(used);
-            if (!used)
-                continue;
-
             item.index = i;
             item.isSelect = selectItemIdxs.Contains(i);
             Collider collider = item.GetComponent<Collider>();

@@ -988,8 +988,8 @@ public class Store_Dlg : Form, IUpdateable
 	}
 
 	/// <summary>
-	/// Walks the visible row scripts and treats each purchase button's data as cash item data. The
-	/// cast fails if a visible row holds a STORE_ITEM.
+	/// Walks the visible row scripts and treats each purchase button's data as cash item data: on
+	/// the cash tabs the rows on show hold cash items only.
 	/// </summary>
 	private void updateCashItemNextResetTime()
 	{

@@ -91,6 +91,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCashTabAfterALongerListWalksOnlyItsOwnRowsShownAsWhenOpenedStraight()
+        {
+            Store_Dlg store = OpenStore("TabButton_6");
+            LoopScrollViewManager rows = store.GetControl<BindScrollView>("NLB_BuyResource").loopManager;
+            Assert.Equal(3, rows.itemScripts.Count);
+            int logged = m_Territory.ClientLog.Count;
+            m_Territory.Click("TabButton_1");
+            m_Territory.RunFor(1f);
+
+            Assert.Equal(2, rows.itemScripts.Count);
+            Assert.DoesNotContain(m_Territory.ClientLog.Skip(logged), line => line.StartsWith("Exception"));
+            Assert.Equal(new[] { "500 gold and 10 jade.", "3,000 gold." }, Labels(store, "La_DetailTxt"));
+            Assert.Equal(2, store.root.GetComponentsInChildren<UITextButton>().Count(b => b.name == "BT_Tooltip"));
+            CloseAll(G_ID.STORE_DLG, G_ID.TRADE_DLG);
+        }
+
+        [Fact]
         public void ATradersOfferBoughtGivesItsGoodsAndTheOffersRefreshFreeThenForGold()
         {
             OpenDock(4);
