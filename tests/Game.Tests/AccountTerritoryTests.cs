@@ -19,6 +19,20 @@ namespace Game.Tests
             m_Territory = territory;
         }
 
+        /// <summary>The entry's avatar (Hero1) and its account at the stand-in; the System row's account window opened.</summary>
+        Avatar OpenAccountWindow(out Account account)
+        {
+            Avatar hero;
+            lock (m_Territory.Server.State)
+            {
+                hero = m_Territory.Server.State.FindAvatar("Hero1");
+                account = m_Territory.Server.State.Accounts.First(a => a.Avatars.Contains(hero));
+            }
+            m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
+            m_Territory.Click("BT_Account");
+            return hero;
+        }
+
         /// <summary>The guest's login again from the login stage, up to the territory entered.</summary>
         void LogInAgain()
         {
@@ -41,15 +55,7 @@ namespace Game.Tests
         public void AfterACharacterResetTheLoginLeadsToTheNewAvatarsTerritory()
         {
             TerritoryEntry t = m_Territory;
-            Account account;
-            Avatar old;
-            lock (t.Server.State)
-            {
-                old = t.Server.State.FindAvatar("Hero1");
-                account = t.Server.State.Accounts.First(a => a.Avatars.Contains(old));
-            }
-            t.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
-            t.Click("BT_Account");
+            Avatar old = OpenAccountWindow(out Account account);
             t.Click("BT_CharReset");
             t.Click("BT_FreeReset");
             t.Click("TextField_NowDelete");
@@ -94,15 +100,7 @@ namespace Game.Tests
         public void AfterTheLastAvatarIsDeletedTheOtherPickedAtTheChoiceIsEntered()
         {
             TerritoryEntry t = m_Territory;
-            Account account;
-            Avatar hero;
-            lock (t.Server.State)
-            {
-                hero = t.Server.State.FindAvatar("Hero1");
-                account = t.Server.State.Accounts.First(a => a.Avatars.Contains(hero));
-            }
-            t.RunUntil(() => PlayerInput.Click("BT_Menu", 7), 15, "no System row");
-            t.Click("BT_Account");
+            Avatar hero = OpenAccountWindow(out Account account);
             t.Click("BT_LogOut");
             t.Click("Button_OK");
             t.Stage("StgLoginMobile", 30);

@@ -229,10 +229,7 @@ namespace Game.Tests
             GoHome();
 
             // The report, newest in the mailbox's war category, opens on what the scout saw.
-            t.Click("BT_WarList");
-            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
-            t.Click("BT_ViewMail");
-            t.RunUntil(() => UIMgr.Instance.Get<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG, string.Empty) != null, 15, "the scout report never opened");
+            OpenNewestReport<WarHistory_Scout_Dlg>(G_ID.WARHISTORY_SCOUT_DLG);
             t.RunUntil(() => Labels().Contains("Neighbour"), 10, "the report does not name the castle's owner: " + string.Join("|", Labels()));
             Assert.Contains(report.SeenSoldiers.Sum(x => x.Count).ToString(), Labels());
             Assert.True(report.Read);
@@ -281,10 +278,7 @@ namespace Game.Tests
             t.RunUntil(() => NrTSingleton<WarManager>.Instance.GetWarCount() == 0, 60, "the march did not come home");
             GoHome();
 
-            t.Click("BT_WarList");
-            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
-            t.Click("BT_ViewMail");
-            t.RunUntil(() => UIMgr.Instance.Get<WarHistory_Dlg>(G_ID.WARHISTORY_DLG, string.Empty) != null, 15, "the report never opened");
+            OpenNewestReport<WarHistory_Dlg>(G_ID.WARHISTORY_DLG);
             t.RunUntil(() => Labels().Contains(string.Format("({0}, {1})", rival.CastleX, rival.CastleY)), 10, "the report does not read the castle's cell: " + string.Join("|", Labels()));
             t.Click("BT_Replay");
             t.RunUntil(() => NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG) != null, 60, "the replay never ended");
@@ -338,6 +332,15 @@ namespace Game.Tests
                 menu = UnityEngine.Object.FindObjectsOfType<Transform>().Any(x => x.name == "BT_Scout" && x.gameObject.activeInHierarchy && !(x.GetComponent<AutoSpriteControlBase>()?.IsHidden() ?? false));
             }
             Assert.True(menu, "no menu of the other castle");
+        }
+
+        /// <summary>The HUD's war reports (the mailbox's war category), the newest opened in its window.</summary>
+        void OpenNewestReport<T>(G_ID report)
+        {
+            t.Click("BT_WarList");
+            t.RunUntil(() => UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty) != null, 15, "no mailbox");
+            t.Click("BT_ViewMail");
+            t.RunUntil(() => UIMgr.Instance.Get<T>(report, string.Empty) != null, 15, "the report never opened");
         }
 
         void EnterWorld()
