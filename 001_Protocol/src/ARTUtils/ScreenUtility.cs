@@ -13,10 +13,10 @@ namespace ARTUtils
 		/// </summary>
 		public static float ScreenToUIHeight = (float)GameObject.Find("UI Root (2D)").GetComponent<UIRoot>().activeHeight/Screen.height ;
 		/// <summary>
-		/// Screen.width/Screen.height is an integer division, so 2436/1125 gives 2, not about 2.17.
-		/// This value is therefore not the true per-pixel width scale.
+		/// Screen.width/Screen.height is a floating-point division, so 2436/1125 gives about 2.17.
+		/// This value is not the true per-pixel width scale.
 		/// </summary>
-		public static float ScreenToUIWidth = ScreenToUIHeight / (Screen.width/Screen.height) ;
+		public static float ScreenToUIWidth = ScreenToUIHeight / ((float)Screen.width/Screen.height) ;
 		public static bool	IsLobbyNight = false;
 		
 		const float _fAreaSize = 20.0f;
@@ -250,7 +250,7 @@ namespace ARTUtils
 					return tex;
 				}
 
-				AssetBundle bundle = AssetBundle.LoadFromFile(_pathPrefix.ToLower());
+				AssetBundle bundle = AssetBundle.LoadFromFile(_pathPrefix);
 				if (null == bundle) {
 					return null;
 				}
