@@ -141,16 +141,19 @@ public class BindScrollView : UIWidget, IObservable
 
     public void OnChanged(ContextInfo _contextInfo)
     {
-        // The list is cleared first, so a value that is not a BindableList<object> leaves it
+        // The list is cleared first, so a value that is not a BindableList leaves it
         // empty, and the refresh still runs.
         loopManager.itemDatas.Clear();
 
-        if (_contextInfo.value is BindableList<object>)
+        object value = _contextInfo.value;
+        Type valueType = value != null ? value.GetType() : null;
+        if (valueType != null && valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(BindableList<>))
         {
-            BindableList<object> objCell = (BindableList<object>)_contextInfo.value;
-            for (int i = 0; i < objCell.Count; i++)
+            int count = (int)valueType.GetProperty("Count").GetValue(value, null);
+            var indexer = valueType.GetProperty("Item", new Type[] { typeof(int) });
+            for (int i = 0; i < count; i++)
             {
-                object obj = objCell[i];
+                object obj = indexer.GetValue(value, new object[] { i });
                 loopManager.itemDatas.Add(obj);
             }
         }
@@ -216,6 +219,7 @@ public class BindScrollView : UIWidget, IObservable
             loopManager.mScrollView = scrollView;
             loopManager.mGrid = scrollView_Grid;
         }
+        loopManager.OnChange -= this.OnChangeItem;
         loopManager.OnChange += this.OnChangeItem;
 
         loopManager.prefab = cellprefab_Go;
