@@ -30,12 +30,12 @@ public class BindableDropDown : MonoBehaviour, IBindNotifyChanged
         get
         {
             // The getter reads whichever popup list NGUI is currently dispatching for, not
-            // popup_List, and falls back to 0 when no popup event is running.
+            // popup_List, and falls back to the stored index when no popup event is running.
             if (UIPopupList.current != null)
             {
                 return UIPopupList.current.items.IndexOf(UIPopupList.current.value);
             }
-            return 0;
+            return _selectedIndex;
         }
         set
         {
@@ -53,11 +53,11 @@ public class BindableDropDown : MonoBehaviour, IBindNotifyChanged
     {
         get
         {
-            // Looks up the selected value string inside itemData, so this only finds a match when
-            // the stored data objects are those same strings.
+            // Returns the itemData entry stored at the position of the selected value in items.
             if (UIPopupList.current != null)
             {
-                return UIPopupList.current.itemData.IndexOf(UIPopupList.current.value);
+                int index = UIPopupList.current.items.IndexOf(UIPopupList.current.value);
+                return index >= 0 ? UIPopupList.current.itemData[index] : null;
             }
             return null;
         }
