@@ -26,7 +26,10 @@ public class BlinkObject : MonoBehaviour
 	public static BlinkObject SetBlinkObject(GameObject targetObj)
 	{
 		// Reuses an existing component so one object never carries two blink effects.
-		return targetObj.GetComponent<BlinkObject>() ?? targetObj.AddComponent<BlinkObject>();
+		BlinkObject blinkObj = targetObj.GetComponent<BlinkObject>();
+		if (blinkObj == null)
+			blinkObj = targetObj.AddComponent<BlinkObject>();
+		return blinkObj;
 	}
 
 	public void Release()
@@ -145,6 +148,8 @@ public class BlinkObject : MonoBehaviour
     {
         this.powerMin   = powerMin;
         this.powerMax   = powerMax;
+        if (tween != null)
+            SetTween();
     }
 
     public void SetLoopTime(float time)

@@ -15,14 +15,18 @@ public class DirectionObject : MonoBehaviour
     public static DirectionObject SetGray(GameObject targetObj)
     {
         // Reuses an existing component so repeated calls share one effect material.
-        DirectionObject effect = targetObj.GetComponent<DirectionObject>() ?? targetObj.AddComponent<DirectionObject>();
+        DirectionObject effect = targetObj.GetComponent<DirectionObject>();
+        if (effect == null)
+            effect = targetObj.AddComponent<DirectionObject>();
         effect.SetGray(true);
         return effect;
     }
 
     public static DirectionObject SetAlpha(GameObject targetObj, float alpha)
     {
-        DirectionObject effect = targetObj.GetComponent<DirectionObject>() ?? targetObj.AddComponent<DirectionObject>();
+        DirectionObject effect = targetObj.GetComponent<DirectionObject>();
+        if (effect == null)
+            effect = targetObj.AddComponent<DirectionObject>();
         effect.SetAlpha(alpha);
         return effect;
     }
