@@ -43,7 +43,10 @@ public class ByteBlock
         }
 
 		if(retByte != null)
+		{
+			DestBuffer = (byte[])DestBuffer.Clone();
 			retByte.Delete();
+		}
 
         Clear();
 
