@@ -289,7 +289,7 @@ public class CameraHandler : MonoBehaviour
         cam.cachedCamera.orthographicSize = zoomInSize;
 
         // Re-clamps position because the limits depend on the new size.
-        SetPoition(this.transform.position);
+        SetPoition(lastPosition);
     }
 
     /// <summary>
