@@ -197,8 +197,7 @@ public class CharBuffBillboardSprite : MonoBehaviour
 	{
 		float pX = 1.0f;
 		float pY = 1.0f;
-		if (NrTSingleton<UnityForms.FormsManager>.Instance.iCreater.GetNPCTalkState() == true)
-			bForceHide = true;
+		bForceHide = (NrTSingleton<UnityForms.FormsManager>.Instance.iCreater.GetNPCTalkState() == true);
 
 		Transform plane0 = transform.FindChild("BuffPlane0");
 		if (plane0 != null)
