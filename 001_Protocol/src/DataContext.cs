@@ -67,7 +67,16 @@ public class DataContext
         if (ContainsKey(_key))
         {
             // Keeps the existing observers and group key; only the value changes.
+            var oldNotify = contextInfo_Dic[_key].value as IBindNotifyChanged;
+            if (oldNotify != null)
+            {
+                oldNotify.onNotifyChanged -= contextChanged;
+            }
             contextInfo_Dic[_key].value = _value;
+            if (_value is IBindNotifyChanged)
+            {
+                ((IBindNotifyChanged) _value).onNotifyChanged += contextChanged;
+            }
         }
         else
         {
