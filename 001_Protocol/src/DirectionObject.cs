@@ -81,6 +81,9 @@ public class DirectionObject : MonoBehaviour
 		if (m_renderer == null || m_renderer.material.shader != Shader.Find (shaderName))
 			InitMaterial ();
 
+		if (m_renderer == null)
+			return;
+
 		if (active)
 			m_renderer.material.SetFloat ("_Grayscale", 1);
 		else
@@ -91,6 +94,9 @@ public class DirectionObject : MonoBehaviour
     {
         if(m_renderer == null || m_renderer.material.shader != Shader.Find (shaderName))
             InitMaterial ();
+
+        if (m_renderer == null)
+            return;
 
         m_renderer.material.SetFloat("_Alpha", value);
     }
