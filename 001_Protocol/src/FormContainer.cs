@@ -499,7 +499,7 @@ public class FormContainer
                 }
             }
         }
-        container.order = index;
+        container.order = Get_SubContainerLastIdx(_formId);
         // subContainerOrder_List records children in load order. Close_AllSubForm walks it from
         // the end.
         subContainerOrder_List.Add(container);
@@ -559,9 +559,7 @@ public class FormContainer
         {
             if (isUseTag)
             {
-                // Removing the tag first means that when the child's own Close later calls back
-                // into this parent, the tag lookup finds nothing and the second removal is
-                // skipped.
+                // Removing the tag first means the tag lookup no longer finds the child.
                 subContainerTag_Dic[_formId].Remove(_tag);
             }
 
@@ -600,10 +598,11 @@ public class FormContainer
                 subContainerOrder_List.RemoveAt(remove_Idx);
             }
 
-            // Close runs after the bookkeeping is gone. The child's parentContainer is still set,
-            // so its Close calls back here, but it finds nothing to remove.
+            // Close runs after the bookkeeping is gone. The child's parentContainer is cleared
+            // first, so its Close does not call back here.
             if (!_isOnlyRemove)
             {
+                container.parentContainer = null;
                 container.Close();
             }
         }
