@@ -82,7 +82,7 @@ public class Item_Rank_Manager
 		if ( null == ritem )
 			return rate;
 
-		rate = ( ritem.m_Performancerate[index] - 100 ) / 100.0f;
+		rate = ritem.m_Performancerate[index] / 100.0f;
 
 		return rate;
 	}
