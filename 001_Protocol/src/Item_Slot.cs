@@ -119,8 +119,8 @@ public class Item_Slot : MonoBehaviour
         item_Texture.mainTexture = _tex;
         item_Texture.width = widget.width;
         item_Texture.height = widget.height;
-        // The texture takes the base depth, the same as the background.
-        item_Texture.depth = this.depth;
+        // The texture sits one above the base depth, the same as the icon sprite.
+        item_Texture.depth = this.depth + 1;
         if (item_Sprite != null)
         {
             // Texture and icon sprite are shown one at a time; setting one hides the other.
