@@ -293,10 +293,11 @@ public class Language : NrTSingleton<Language>
 
 	string GetLanguageFolder()
 	{
-		// An empty language looks up an ENG folder, which is not among the folder keys.
+		// An empty language loads the stored or device language first.
 		if (string.IsNullOrEmpty(m_language))
 		{
-			return m_languageFolders["ENG"];
+			LoadLanguage();
+			return m_languageFolders[m_language];
 		}
 		else
 		{
@@ -309,7 +310,8 @@ public class Language : NrTSingleton<Language>
 		string strFolderPath	= string.Empty;
 		if (string.IsNullOrEmpty(m_language))
 		{
-			strFolderPath	= m_languageFolders["ENG"];
+			LoadLanguage();
+			strFolderPath	= m_languageFolders[m_language];
 		}
 		else
 		{
