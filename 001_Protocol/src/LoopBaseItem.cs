@@ -130,9 +130,12 @@ public class LoopBaseItem : MonoBehaviour
 
         // Only one source gets the click: the toggle if there is one, else the button. The
         // Contains checks keep repeated Init calls from adding it twice.
-        if (selectItem_Toggle != null && selectItem_Toggle.onChange.Contains(clkEvent) == false)
+        if (selectItem_Toggle != null)
         {
-            selectItem_Toggle.onChange.Add(clkEvent);
+            if (selectItem_Toggle.onChange.Contains(clkEvent) == false)
+            {
+                selectItem_Toggle.onChange.Add(clkEvent);
+            }
         }
         else if (itemBtn_Button != null && itemBtn_Button.onClick.Contains(clkEvent) == false)
         {
