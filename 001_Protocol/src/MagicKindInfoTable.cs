@@ -219,6 +219,7 @@ public class MagicKindInfoTable
 
         // A bad multi-type or effect name falls back to NONE for all three type fields and logs
         // the error instead of stopping the load.
+        int afterTypeColumns = index + 4;
         try
         {
             row.GetColumn(index++, out effectType);
@@ -246,6 +247,7 @@ public class MagicKindInfoTable
             typeInfo.target = eMagicTarget.NONE;
             typeInfo.effect = eMagicEffect.NONE;
             Debug.LogError(e);
+            index = afterTypeColumns;
         }
 
         // With the NONE fallback this is false; renaming an effect to add or drop "_RATE" changes
@@ -259,8 +261,8 @@ public class MagicKindInfoTable
             isRateType = false;
         }
 
-        // Reading continues at the same index after a parse failure, because every try branch
-        // advances it before anything can throw, up to the failing read.
+        // Reading continues past the type columns after a parse failure, because the catch moves
+        // the index to the column after the effect.
         row.GetColumn(index++, out time);
         row.GetColumn(index++, out value);
         row.GetColumn(index++, out statusRate);
