@@ -423,6 +423,7 @@ namespace NewAStar
 			// Walks PrevNode back from the last closed node, then reverses so the start comes
 			// first.
 			last = closeList[closeList.Count-1];
+			result.Clear();
 			
 			while( last != null )
 			{
