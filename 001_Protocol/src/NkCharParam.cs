@@ -377,7 +377,7 @@ public class GeneralMsgManager
     {
         if (wItem.isSuccess)
         {
-            NrTableBase cNrNkDataTableAssetBundle = new NrBuildingTable(null);
+            NrTableBase cNrNkDataTableAssetBundle = new NrTableTextMessage(null);
             NrTableBase cTable = cNrNkDataTableAssetBundle;
 
             cTable.ParseWWWItem(ref wItem);
