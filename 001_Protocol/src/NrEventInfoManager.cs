@@ -152,6 +152,10 @@ public class NrEventInfoManager : NrTSingleton<NrEventInfoManager>
         // Whole hours of the duration add hundreds and leftover minutes add units. Start 1000 with
         // duration 90 gives 1030, then 1130.
         int m = _StartTime + (_DurationTime % 60);
+        if (_StartTime % 100 + _DurationTime % 60 >= 60)
+        {
+            m += 40;
+        }
         int h = m + (_DurationTime / 60) * 100;
         short result = (short)h;
         return result;
