@@ -149,9 +149,8 @@ public class NrLevelMgr : NrTSingleton<NrLevelMgr>
             }
         }
 
-        // Experience beyond every checked row, or an empty grade, gives zero rather than the max
-        // level.
-        return 0;
+        // Experience beyond every checked row gives the max level; an empty grade gives zero.
+        return m_level_max[_grade];
     }
 
     public int GetMaxLevel(int grade)

@@ -111,6 +111,27 @@ namespace Game.Tests
         static int Held(Avatar avatar, long unique) => avatar.Items.Where(i => i.Unique == unique && i.GeneralID == 0).Sum(i => i.Count);
 
         /// <summary>
+        /// A general's experience past the last row of its grade (level_exp, grade 6: levels 1 to 3)
+        /// puts it at the grade's top level, and counts the levels gained up to it.
+        /// </summary>
+        [Fact]
+        public void ExperiencePastTheGradesLastRowGivesItsTopLevel()
+        {
+            SetUpUi();
+            try
+            {
+                NrGeneral general = new NrGeneral();
+                general.SetExp(25, 6);
+                Assert.Equal(3, general.GetLevel());
+                Assert.Equal(2, NrTSingleton<NrLevelMgr>.Instance.GetAddLevel(1, 25, 6));
+            }
+            finally
+            {
+                PlayerLoopHost.Reset();
+            }
+        }
+
+        /// <summary>
         /// The pub: the stand-in's offer shows with the general's table
         /// stats and price; bought through the jade box, the general (of a kind the avatar had
         /// not) joins the avatar's generals here and on the stand-in, the jade is spent and the
