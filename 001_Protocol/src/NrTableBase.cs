@@ -123,7 +123,7 @@ public class ECO
 
     public string[] strCharCode = new string[6];
 
-    public short[] i16CharLevel = new short[5];
+    public short[] i16CharLevel = new short[30];
 
     public short i16MaxNum;
 
@@ -214,7 +214,7 @@ public class ECO
 
             for (short k = 0; k < 5; k++)
             {
-                tsRow.GetColumn(i++, out i16CharLevel[k]);
+                tsRow.GetColumn(i++, out i16CharLevel[j * 5 + k]);
             }
         }
 
