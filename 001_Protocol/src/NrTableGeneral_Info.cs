@@ -89,15 +89,15 @@ public class NrTableGeneralInfoManager : NrTSingleton<NrTableGeneralInfoManager>
         // Linear scan per insert, so loading N rows costs O(N squared).
         for (int i = 0; i < ListGeneralInfo.Count; i++)
         {
-            if (ListGeneralInfo[i].CHARKIND == _pData.CHARKIND)
+            if (ListGeneralInfo[i].CHARKIND == _pData.CHARKIND && ListGeneralInfo[i].LV == _pData.LV && ListGeneralInfo[i].Grade == _pData.Grade)
             {
                 isChk = true;
                 break;
             }
         }
 
-        // Only the first row per CHARKIND is kept, so later rows for other levels or grades of the
-        // same hero are dropped from the list.
+        // Only the first row per CHARKIND, level and grade is kept; rows for other levels or grades
+        // of the same hero are stored as well.
         if (!isChk)
         {
             ListGeneralInfo.Add(_pData);
