@@ -90,15 +90,16 @@ public class NrTable_Making_Skill_Manager : NrTSingleton<NrTable_Making_Skill_Ma
             }
         }
 
-        // The comparer only checks whether the second argument is a quest skill, so ordering is
-        // not a consistent total order and results can depend on the sort algorithm. Each
+        // The comparer puts quest skills after the others, then orders by unique. Each
         // comparison also rescans the list through Is_Quest_Skill.
         lstAkillUnique.Sort(delegate (int a_sX, int a_sY)
         {
             // 일반 퀘스트는 맨 뒤로
-            if(Is_Quest_Skill(a_sY) == true)
+            bool bQuestX = Is_Quest_Skill(a_sX);
+            bool bQuestY = Is_Quest_Skill(a_sY);
+            if(bQuestX != bQuestY)
             {
-                return 1;
+                return bQuestX ? 1 : -1;
             }
 
             return a_sX.CompareTo(a_sY);
@@ -134,9 +135,11 @@ public class NrTable_Making_Skill_Manager : NrTSingleton<NrTable_Making_Skill_Ma
         lstMakingSkill.Sort(delegate (MAKING_SKILL a_sX, MAKING_SKILL a_sY)
         {
             // 일반 퀘스트는 맨 뒤로
-            if(a_sY.m_bySkillType == (byte)eSKILL_TYPE_TOOLTIP_KIND.TOOLTIP_KIND_QUEST)
+            bool bQuestX = a_sX.m_bySkillType == (byte)eSKILL_TYPE_TOOLTIP_KIND.TOOLTIP_KIND_QUEST;
+            bool bQuestY = a_sY.m_bySkillType == (byte)eSKILL_TYPE_TOOLTIP_KIND.TOOLTIP_KIND_QUEST;
+            if(bQuestX != bQuestY)
             {
-                return 1;
+                return bQuestX ? 1 : -1;
             }
 
             return a_sX.m_nSkillUnique.CompareTo(a_sY.m_nSkillUnique);
