@@ -100,7 +100,7 @@ public class NrTextMgr : NrTSingleton<NrTextMgr>
         {
             bool bSuccess = false;
             NDataReader kVALDATECReader = new NDataReader();
-            if (kVALDATECReader.LoadFrom(szTableName))
+            if (kVALDATECReader.Load(kTable.m_strFilePath))
             {
                 bSuccess = kTable.ParseDataFromVALDATEC(kVALDATECReader);
             }
