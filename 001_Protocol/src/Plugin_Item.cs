@@ -129,8 +129,8 @@ public static class Plugin_Item
                 m_shRank                = info.m_shRank;
                 m_lEndTime              = info.m_lEndTime;
                 m_bySealInfo            = info.m_bySealInfo;
-                // The option array is shared, not copied. m_Reinforce is not among the fields
-                // copied here.
+                m_Reinforce             = info.m_Reinforce;
+                // The option array is shared, not copied.
                 m_Option                = info.m_Option;
             }
         }
