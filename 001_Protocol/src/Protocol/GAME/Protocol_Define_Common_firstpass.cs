@@ -720,6 +720,7 @@ namespace PROTOCOL.GAME
 			this.Sol_Info[2] = new RECRUIT_SOLDIER_INFO_RESULT();
 			this.Sol_Info[3] = new RECRUIT_SOLDIER_INFO_RESULT();
 			this.Sol_Info[4] = new RECRUIT_SOLDIER_INFO_RESULT();
+			this.Sol_Info[5] = new RECRUIT_SOLDIER_INFO_RESULT();
         }
 	}
 }
