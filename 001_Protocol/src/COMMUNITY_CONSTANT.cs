@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityForms;
 using Protocol;
+using System.Globalization;
 
 /// <summary>
 /// One row of the community constants table. The value is kept as text and parsed only when read.
@@ -64,7 +65,7 @@ public class COMMUNITY_CONSTANT_Manager : NrTableBase
         COMMUNITY_CONSTANT cconstItem = GetInfo(Const);
         if( cconstItem != null )
         {
-            float.TryParse(cconstItem.VALUE, out constValue);
+            float.TryParse(cconstItem.VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out constValue);
         }
         return constValue;
     }

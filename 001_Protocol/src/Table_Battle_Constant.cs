@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class BATTLE_CONSTANT : NrTableData
@@ -70,7 +71,7 @@ public class BATTLE_CONSTANT_Manager : NrTableBase
         BATTLE_CONSTANT TableData = GetInfo(Const);
         if (TableData != null)
         {
-            float.TryParse(TableData.VALUE, out fValue);
+            float.TryParse(TableData.VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out fValue);
         }
 
         return fValue;

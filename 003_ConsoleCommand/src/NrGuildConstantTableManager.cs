@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using ValtaNix;
 
 /// <summary>
@@ -66,7 +67,7 @@ public class NEWGUILD_CONSTANT_Manager : NrTableBase
         NEWGUILD_CONSTANT pInfo = GetInfo(Const);
         if (pInfo != null)
         {
-            float.TryParse(pInfo.VALUE, out fRetVal);
+            float.TryParse(pInfo.VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out fRetVal);
         }
         return fRetVal;
     }
