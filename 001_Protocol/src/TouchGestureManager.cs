@@ -94,6 +94,7 @@ public class TouchGestureManager : GestureManager
         {
             OnSingleTouch = true;
             firstFrame = currentFrame;
+            onFlingFrameCount = 0;
             return false;
         }
 
