@@ -414,7 +414,7 @@ public class UIMgr : MonoBehaviour_Singleton<UIMgr>
 
 					G_ID parentFormId = G_ID.NONE;
 					int parentCreateId = -1;
-					if (activeContainer_List.Count > 2)
+					if (activeContainer_List.Count > 0)
 					{
 						int parentIndex = activeContainer_List.Count - 1;
 						var fContainer = activeContainer_List[parentIndex];
