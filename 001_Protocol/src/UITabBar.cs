@@ -94,9 +94,9 @@ public class UITabBar : UIWidget
 	}
 
 	/// <summary>
-	/// With _isUpdate set and the index already present, the existing TabInfo is edited and then
-	/// added to the list a second time. UpdateTabMenu then sees one more info than buttons and
-	/// builds another button for it.
+	/// With _isUpdate set and the index already present, the existing TabInfo is edited in place
+	/// and kept once in the list. UpdateTabMenu then sees equal counts and refreshes the existing
+	/// buttons.
 	/// </summary>
 	public bool AddTab(uint _index, string _tabName, Action<uint> _callback, List<GameObject> _activeGo_List = null, TabBtnStatus _status = TabBtnStatus.Active, bool _isUpdate = false)
 	{
@@ -113,7 +113,10 @@ public class UITabBar : UIWidget
 		tabInfo.status = _status;
 		tabInfo.callback = _callback;
 		tabInfo.activeGo_List = _activeGo_List;
-		tabInfo_List.Add(tabInfo);
+		if (!tabInfo_List.Contains(tabInfo))
+		{
+			tabInfo_List.Add(tabInfo);
+		}
 		UpdateTabMenu();
 		return true;
 	}
