@@ -296,9 +296,9 @@ public class UITabButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The button is re-enabled first so that only Deactive leaves it disabled. Deactive and Select
-	/// set tweenTarget from their own sprite without a null check, so that sprite must exist when
-	/// either status is used.
+	/// The button is re-enabled first so that only Deactive leaves it disabled. Deactive sets
+	/// tweenTarget from its own sprite without a null check, so that sprite must exist when that
+	/// status is used. Select falls back to the active sprite when no selected sprite exists.
 	/// </summary>
 	public void SetStatus(UITabBar.TabBtnStatus _status)
 	{
@@ -341,7 +341,7 @@ public class UITabButton : MonoBehaviour
 			{
 				select_Sprite.gameObject.SetActive(true);
 			}
-			button.tweenTarget = select_Sprite.gameObject;
+			button.tweenTarget = (select_Sprite != null ? select_Sprite : active_Sprite).gameObject;
 			break;
 		}
 	}
