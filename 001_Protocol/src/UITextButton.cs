@@ -389,7 +389,10 @@ public class UITextButton : UIButton {
 	{
 		if(MonoBehaviour_Singleton<UIMgr>.Instance.IsPromptingExit())
 		{
-			base.OnClick ();
+			base.OnPress (isDown);
+			if (Press != null) {
+				Press (this, isDown);
+			}
 			return;
 		}
 		if (UIManager.instance.FocusUIInfo != null && UIManager.instance.FocusUIInfo.IsActive()) {
