@@ -188,6 +188,7 @@ namespace UnityForms
         /// run reduced the scale to 1 and the finish step cleared the mode.
         /// </summary>
         public void StartAnimation() {
+            RestoreFlowText();
             m_bSetAnimation     = true;
             m_fScaleSize        = m_fScaleSizeOrignal;
             m_eMode             = m_eModeOrignal;
@@ -228,7 +229,15 @@ namespace UnityForms
             }
         }
 
+        private void RestoreFlowText() {
+            if (m_bSetAnimation && m_eRoop == eAnimationRoop.e02_RUN && null != spriteText &&
+                (m_eMode == eLabelAnimationMode.eFLOW_LEFT || m_eMode == eLabelAnimationMode.eFLOW_RIGHT)) {
+                spriteText.transform.localPosition = v3PosOrignal;
+            }
+        }
+
         private void StartAnimationSetting(eLabelAnimationMode eMode, float fScaleSize, float fDelayTime) {
+            RestoreFlowText();
             m_bSetAnimation = true;
             SetAnimationDefaultSetting(eMode, fScaleSize, fDelayTime);
         }
@@ -535,9 +544,11 @@ namespace UnityForms
 					SetAlpha(1f);
 					
 					m_fAdd			= this.width / 10.0f;
-					// The resting local position. newPos keeps its y and z from earlier frames and
-					// is only given a new x.
+					m_fAddTotal		= 0.0f;
+					// The resting local position. newPos takes its y and z from it and is given a
+					// new x.
 					v3PosOrignal	= spriteText.transform.localPosition;
+					newPos			= v3PosOrignal;
 					newPos.x		= spriteText.transform.localPosition.x + this.width;
 					spriteText.transform.localPosition = newPos;
 					
@@ -601,7 +612,9 @@ namespace UnityForms
 					SetAlpha(1f);
 					
 					m_fAdd			= this.width / 10.0f;
+					m_fAddTotal		= 0.0f;
 					v3PosOrignal	= spriteText.transform.localPosition;
+					newPos			= v3PosOrignal;
 					newPos.x		= spriteText.transform.localPosition.x - this.width;
 					spriteText.transform.localPosition = newPos;
 					
