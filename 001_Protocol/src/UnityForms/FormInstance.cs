@@ -81,7 +81,8 @@ namespace UnityForms
 			if(null != go)
 			{
 				Collider easyTouch = go.GetComponent<Collider>();
-				colliderList.Add(easyTouch);
+				if (null != easyTouch)
+					colliderList.Add(easyTouch);
 
 				Collider[] childrenColliders = go.GetComponentsInChildren<Collider>();
 				foreach( Collider c in childrenColliders )
