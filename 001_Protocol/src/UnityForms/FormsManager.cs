@@ -1037,7 +1037,7 @@ namespace UnityForms
                 if (panelManager.IsTopMost(formList[key].InteractivePanel))
                 {
                     formList[key].CloseForm(null);
-                    break;
+                    return;
                 }
                 else
                 {
