@@ -50,6 +50,7 @@ namespace UnityForms
             {
                 if (this.visible != value)
                 {
+                    this.visible = value;
                     if (value)
                     {
                         this.Show();
