@@ -65,9 +65,9 @@ namespace ValtaNix.AuthManager
             _serverName = serverName;
             _serverType = serverType;
 
-            // A literal address is used as is; anything else goes through DNS, and the loop keeps
-            // the last address once an IPv4 one has been chosen, stepping over later entries only
-            // after an IPv6 address was taken.
+            // A literal address is used as is; anything else goes through DNS, and the loop takes
+            // the first address, then lets any later IPv4 address replace it, stepping over later
+            // IPv6 entries.
             if (IPAddress.TryParse(connectIP, out _connectIP) == false)
             {
                 IPHostEntry entry = Dns.GetHostEntry(connectIP);
@@ -80,7 +80,7 @@ namespace ValtaNix.AuthManager
                 {
                     // 다중 IP 일 경우 Bind를 하면 Exception 발생
                     // IPv6차단용 IP6에서 IP4대역으로 IP변환
-                    if (_connectIP != null && _connectIP.AddressFamily == AddressFamily.InterNetworkV6)
+                    if (_connectIP != null && aftIP.AddressFamily == AddressFamily.InterNetworkV6)
                     {
                         continue;
                     }
@@ -140,6 +140,7 @@ namespace ValtaNix.AuthManager
             {
                 _coreThread = new Thread(CoreUpdateThread);
                 _coreThread.Name = _serverType + "_connector_Core";
+                _coreRun = true;
                 _coreThread.Start();
             }
             else
@@ -225,7 +226,6 @@ namespace ValtaNix.AuthManager
 
         private void CoreUpdateThread()
         {
-            _coreRun = true;
             while (this._coreRun)
             {
                 CoreUpdate();

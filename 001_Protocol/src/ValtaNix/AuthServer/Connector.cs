@@ -344,8 +344,9 @@ namespace ValtaNix.AuthServer
 			this._serverName = serverName;
 			this._serverType = serverType;
 
-			// A literal address is used as given; otherwise DNS is queried and the loop keeps the
-			// last address, stopping once an IPv6 address has been chosen.
+			// A literal address is used as given; otherwise DNS is queried and the loop takes the
+			// first address, then lets any later IPv4 address replace it, stepping over later IPv6
+			// entries.
 			if (!IPAddress.TryParse(connectIP, out _connectIP))
 			{              
 				IPHostEntry entry = Dns.GetHostEntry(connectIP);
@@ -353,7 +354,7 @@ namespace ValtaNix.AuthServer
 			     {
 					foreach(IPAddress ipAddr in entry.AddressList)
 					{
-						if (_connectIP != null && _connectIP.AddressFamily == AddressFamily.InterNetworkV6)
+						if (_connectIP != null && ipAddr.AddressFamily == AddressFamily.InterNetworkV6)
 							continue;
 						_connectIP = ipAddr;
 					}

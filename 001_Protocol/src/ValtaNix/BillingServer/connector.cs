@@ -69,9 +69,9 @@ namespace ValtaNix.BillingServer
             _serverName = serverName;
             _serverType = serverType;
 
-			// A literal address is used as is. Otherwise the host is resolved and the last listed
-			// address is kept, except that once an IPv6 address is taken, later entries are
-			// skipped.
+			// A literal address is used as is. Otherwise the host is resolved and the first listed
+			// address is taken, then any later IPv4 address replaces it, while later IPv6 entries
+			// are skipped.
 			if (!IPAddress.TryParse(connectIP, out _connectIP))
 			{
 				IPHostEntry ipHostEntry = Dns.GetHostEntry(connectIP);
@@ -79,7 +79,7 @@ namespace ValtaNix.BillingServer
 
 				foreach (IPAddress ip in ipHostEntry.AddressList)
 				{
-                    if (_connectIP != null && _connectIP.AddressFamily == AddressFamily.InterNetworkV6)
+                    if (_connectIP != null && ip.AddressFamily == AddressFamily.InterNetworkV6)
                     {
                         continue;
 					}
