@@ -377,6 +377,7 @@ namespace ValtaNix.AuthServer
 
 		private bool _useRecvThread = true;
 		private bool _autoReconnect = true;
+		private readonly object _connectLock = new object();
 
 		private static ParallelServer m_parallelServer = new ParallelServer();
 
@@ -420,6 +421,7 @@ namespace ValtaNix.AuthServer
 			{
 				this._coreThread = new Thread(new ThreadStart(this.CoreUpdateThread));
 				this._coreThread.Name = _serverType + "_connector_Core";
+				this._coreRun = true;
 				this._coreThread.Start();
 			}
 			else
@@ -473,39 +475,41 @@ namespace ValtaNix.AuthServer
 		/// </summary>
 		private void Connect()
 		{
-			try
+			lock (_connectLock)
 			{
-				if (this._sock == null)
+				try
 				{
-					this._sock = new Socket(_connectAddressFamily, SocketType.Stream, ProtocolType.Tcp);
-					this._sock.ReceiveBufferSize = 32000;
+					if (this._sock == null)
+					{
+						this._sock = new Socket(_connectAddressFamily, SocketType.Stream, ProtocolType.Tcp);
+						this._sock.ReceiveBufferSize = 32000;
+					}
+					else if (this._sock != null && this._sock.LocalEndPoint != null)
+					{
+						this._sock.Close();
+						this._sock = new Socket(_connectAddressFamily, SocketType.Stream, ProtocolType.Tcp);
+					}
+
+					_stopwatch_connect.Stop();
+					_stopwatch_connect.Reset();
+					// The connect stopwatch starts before the blocking Connect so that CoreUpdate can
+					// space out retries.
+					_stopwatch_connect.Start();
+
+					this._sock.Connect(_connectIP, _connectPort);
+
+					isInitialized = true;
+					// A successful connect starts a new 40 s timeout window.
+					StartTimeoutCheck();
 				}
-				else if (this._sock != null && this._sock.LocalEndPoint != null)
-				{
-					this._sock.Close();
-					this._sock = new Socket(_connectAddressFamily, SocketType.Stream, ProtocolType.Tcp);
+				catch (SocketException ex){
+					Console.WriteLine(" [{0}] >> {1}", _serverName, ex.Message);
 				}
-
-				_stopwatch_connect.Stop();
-				_stopwatch_connect.Reset();
-				// The connect stopwatch starts before the blocking Connect so that CoreUpdate can
-				// space out retries.
-				_stopwatch_connect.Start();
-
-				this._sock.Connect(_connectIP, _connectPort);
-
-				isInitialized = true;
-				// A successful connect starts a new 40 s timeout window.
-				StartTimeoutCheck();
-			}
-			catch (SocketException ex){
-				Console.WriteLine(" [{0}] >> {1}", _serverName, ex.Message);
 			}
 		}
 
 		private void CoreUpdateThread()
 		{
-			this._coreRun = true;
 			while (this._coreRun) {
 				this.CoreUpdate();
 				Thread.Sleep (10);
@@ -699,9 +703,12 @@ namespace ValtaNix.AuthServer
 				return open;
 			}
 
-			if (!Connector._connector._sock.Connected)
+			lock (Connector._connector._connectLock)
 			{
-				Connector._connector.Connect();
+				if (Connector._connector._sock == null || !Connector._connector._sock.Connected)
+				{
+					Connector._connector.Connect();
+				}
 			}
 			return true;
 
