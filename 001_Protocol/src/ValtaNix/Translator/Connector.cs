@@ -97,8 +97,8 @@ namespace ValtaNix.Translator
             }
 
             _connectPort = connectPort;
-            // Every socket made later uses this family, including after ReConnectToAnotherServer
-            // changes the address.
+            // Every socket made later uses this family, until ReConnectToAnotherServer changes
+            // the address and its family.
             _connectAddressFamily = _connectIP.AddressFamily;
 
             _handler = handler;
@@ -447,6 +447,7 @@ namespace ValtaNix.Translator
             }
 
             _connectIP = IPAddress.Parse(m_parallelServer.GetIP());
+            _connectAddressFamily = _connectIP.AddressFamily;
             _connectPort = m_parallelServer.GetPORT();
 
             return true;
