@@ -64,12 +64,13 @@ namespace ValtaNix.AuthManager
                     if(_eRecvState == RecvState.Recv_Body)
                     {
                         // A zero size or a command outside the CUM range means the stream is out
-                        // of step; the state stays on body, so each later call reports the error
-                        // again until the connection is replaced.
+                        // of step; the state returns to header, so the next call reads a new
+                        // header.
                         if( _recvheader.Size == 0 || _recvheader.Command < (ushort)COMMAND.BEGIN_PACKET || _recvheader.Command > (ushort)COMMAND.END_PACKET)
                         {
                             // 오염된 패킷
                             _parent.Handle.Occur_PacketError(PACKETERRORTYPE.RECVERR);
+                            _eRecvState = RecvState.Recv_Header;
                             return;
                         }
 

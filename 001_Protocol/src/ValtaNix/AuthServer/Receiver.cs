@@ -89,6 +89,7 @@ namespace ValtaNix.AuthServer
 					if (_recvheader.Size < Constants.HEADER_SIZE || _recvheader.Command <= (ushort)COMMAND.BEGIN_AU_PACKET || _recvheader.Command >= (ushort)COMMAND.END_AU_PACKET)
 					{
 						_parent.Handle.Occur_PacketError(PACKETERRORTYPE.RECVERR);
+						_eRecvState = RecvState.Recv_Header;
 						return;
 					}
 

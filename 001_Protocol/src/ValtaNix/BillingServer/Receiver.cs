@@ -58,11 +58,12 @@ namespace ValtaNix.BillingServer
                     //Body받기
                     if (_eRecvState == RecvState.Recv_Body)
                     {
-                        // A zero size cannot frame a packet. The state stays Recv_Body, so every
-                        // later call reports this error again.
+                        // A zero size cannot frame a packet. The state returns to Recv_Header, so
+                        // the next call reads a new header.
                         if (_recvheader.Size == 0)
                         {
                             _parent.Handle.Occur_PacketError(PACKETERRORTYPE.RECVERR);
+                            _eRecvState = RecvState.Recv_Header;
                             return;
                         }
                         // The body length is the header's Size minus 5. For example, Size 37 gives

@@ -59,12 +59,13 @@ namespace ValtaNix.Translator
                     if (_eRecvState == RecvState.Recv_Body)
                     {
                         // On a zero size or a command outside 8000–10000, RECVERR is reported. The
-                        // state stays Recv_Body, so the same header is checked again next pass.
+                        // state returns to Recv_Header, so the next pass reads a new header.
                         if ((_recvheader.Size == 0) ||
                             (_recvheader.Command < 8000) ||
                             (_recvheader.Command > 10000))
                         {
                             _parent.Handle.Occur_PacketError(PROTOCOL.PACKETERRORTYPE.RECVERR);
+                            _eRecvState = RecvState.Recv_Header;
                             return;
                         }
 
