@@ -250,7 +250,18 @@ namespace ValtaNix.Translator
             if (8000 < (UInt16)command && 10000 > (UInt16)command)
             {
                 header = new byte[5];
-                size = SerializePacket(body, packet);
+                try
+                {
+                    size = SerializePacket(body, packet);
+                }
+                catch (Exception e)
+                {
+                    // A packet that cannot be serialized is dropped so the queue keeps moving.
+                    errorMessage = e.Message;
+                    _isBusy = false;
+                    _isFinish = true;
+                    return;
+                }
                 SerializeHeader(header, size, (UInt16)command);
             }
             else
