@@ -124,7 +124,7 @@ public class NkATBParse
 			}
 		}
 
-		if (iText > nStart + 1)
+		if (iText > nStart)
 		{
 			strCode = strCodeContents.Substring(nStart, iText - nStart);
 			nCode |= GetValue(strCode.Trim());
