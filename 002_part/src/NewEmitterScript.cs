@@ -127,9 +127,8 @@ public class NewEmitterScript : MonoBehaviour
                 particle.cBillboard = this.cBillboard;
                 particle.useColor = this.useColor;
                 particle.grow = this.grow;
-                // localAxis is not passed in a burst, so these particles keep false and move in
-                // world space.
                 particle.pGravity = this.pGravity;
+                particle.localAxis = this.localAxis;
             }
         }
     }

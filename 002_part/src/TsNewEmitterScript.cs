@@ -58,10 +58,13 @@ public class TsNewEmitterScript : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator Start()
     {
-        // LifeTime becomes an end time compared with Time.time, which counts from startup, not
-        // from this emitter's creation. DelayTime 1 with LifeTime 2 emits until Time.time 3, and
-        // LifeTime 0 with a delay no longer means unlimited.
-        this.LifeTime = this.LifeTime + this.DelayTime;
+        // A positive LifeTime becomes an end time compared with Time.time, counted from this
+        // emitter's creation. DelayTime 1 with LifeTime 2 emits until 3 seconds after creation,
+        // and LifeTime 0 stays unlimited.
+        if (this.LifeTime > 0)
+        {
+            this.LifeTime = UnityEngine.Time.time + this.LifeTime + this.DelayTime;
+        }
         if (this.DelayTime > 0)
         {
             yield return new UnityEngine.WaitForSeconds(this.DelayTime);
@@ -129,6 +132,7 @@ public class TsNewEmitterScript : UnityEngine.MonoBehaviour
                 particle.useColor = this.useColor;
                 particle.grow = this.grow;
                 particle.pGravity = this.pGravity;
+                particle.localAxis = this.localAxis;
                 i++;
             }
         }
