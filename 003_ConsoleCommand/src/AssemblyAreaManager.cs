@@ -132,10 +132,11 @@ public class AssemblyAreaManager
 				return;
 
 			int num = Mathf.Min(unitTk2DIDs.Count, unitNumToRemove);
-			for (int idx = num-1; idx >= 0; --idx)
+			int firstIdx = unitTk2DIDs.Count - num;
+			for (int idx = unitTk2DIDs.Count-1; idx >= firstIdx; --idx)
 			{
 				NrTSingleton<tk2dManager>.Instance.DisableTk2dObj(unitTk2DIDs[idx], false);
-				unitTk2DIDs.Remove(unitTk2DIDs[idx]);
+				unitTk2DIDs.RemoveAt(idx);
 			}
 		}
 
