@@ -199,7 +199,7 @@ public class BaseEffectManager
 
 			// Only units with a cell size below 2 and without ATB flag 64 are turned. Both the
 			// effect's parent and the target must still exist.
-			if (_Target.GetCellSize() < 2 && !_Target.IsBattleUnitATB(64) && (Base.mParent && _TargetObject))
+			if ((Base.mParent && _TargetObject) && _Target.GetCellSize() < 2 && !_Target.IsBattleUnitATB(64))
 			{
 				P_State pCur = _Target.GetPlayerState();
 
@@ -1032,6 +1032,7 @@ public class BaseEffectManager
 		{
 			// 키에 있는 인스턴스 키를 삭제한다.
 			RemoveInstantEffect(key);
+			RemoveInstantEffectKey(key);
 		}
 
 		EffectPFUnit effectBase = NrTSingleton<NrEffectPFUnitManager>.Instance.GetBase(effectName);

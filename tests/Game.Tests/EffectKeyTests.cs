@@ -63,5 +63,31 @@ namespace Game.Tests
             Assert.True(manager.ContainsInstantEffectKey("research"));
             manager.Clear();
         }
+
+        /// <summary>
+        /// An instant effect made again under the key of one still showing replaces it: the old
+        /// one ends, the new one is found by the key.
+        /// </summary>
+        [Fact]
+        public void AnInstantEffectMadeAgainUnderItsLiveKeyReplacesIt()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = DataRoot();
+            NrGlobalReference.Instance.localWWW = true;
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot() + "/");
+            BASE_EFFECT_UNIT_Manager table = BASE_EFFECT_UNIT_Manager.GetInstance();
+            Assert.True(table.LoadFromVALDATEC(table.m_strFilePath));
+            BaseEffectManager manager = BaseEffectManager.GetInstance();
+            var cell = new GameObject("cell");
+
+            BaseEffect first = manager.MakeInstantEffect("research", "Fx_Research_btn", cell, float.PositiveInfinity, Vector3.zero);
+            BaseEffect second = manager.MakeInstantEffect("research", "Fx_Research_btn", cell, float.PositiveInfinity, Vector3.zero);
+            Assert.NotNull(second);
+            Assert.False(first.IsActive());
+            Frame();
+            Assert.True(manager.ContainsInstantEffectKey("research"));
+            Assert.True(second.IsActive());
+            manager.Clear();
+        }
     }
 }
