@@ -1254,16 +1254,22 @@ public class Battle : NrBehaviour, System.IDisposable
             if (pkCPlayer.GetCharKindInfo().GetCharKind() != _charinfo.CharKind)            // 계약했거나 천하일 통을 받은 경우
             {
                 DeletePlayer(pkCPlayer);
+                pkCPlayer = null;
             }
             else if (pkCPlayer.GetCharInfo().GetCharUnique() != _charinfo.CharUnique)     // 이미 존재하는 캐쏙터 인 경우
             {
                 DeletePlayer(pkCPlayer);
+                pkCPlayer = null;
             }
         }
 
         // Characters sit 0.5 above the sampled terrain height, so the model does not clip into the
         // ground. The grid centre uses the raw height.
         NrTSingleton<NrCharacterManager>.Instance.SetChar(_charinfo);
+        if (null == pkCPlayer)
+        {
+            return;
+        }
         float fPosY = NrTerrain.Instance.SampleHeight(new Vector3(_charinfo.CharPos.x, 0f, _charinfo.CharPos.z));
         Vector3 pos = new Vector3(_charinfo.CharPos.x, fPosY + 0.5f, _charinfo.CharPos.z);
         pkCPlayer.SetPosition(pos);
@@ -1902,6 +1908,7 @@ public class Battle : NrBehaviour, System.IDisposable
         m_GridMgr.Init();
 
         /// 재접속 정보에 없는 유닛은 정보를 파괴
+        List<CPlayer> ListDelete = new List<CPlayer>();
         foreach (KeyValuePair<int, CPlayer> pair in PlayerMap)
         {
             CPlayer p = pair.Value;
@@ -1933,8 +1940,13 @@ public class Battle : NrBehaviour, System.IDisposable
 
             if (bCheck)
             {
-                DeletePlayer(p);
+                ListDelete.Add(p);
             }
+        }
+
+        for (int i = 0; i < ListDelete.Count; ++i)
+        {
+            DeletePlayer(ListDelete[i]);
         }
     }
 
