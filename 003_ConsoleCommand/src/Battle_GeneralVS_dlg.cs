@@ -541,6 +541,10 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                 flag = true;
             }
             this.m_cCommand[this.m_nCurInputIndex].Set_Visible(false);
+            if (this.m_nCurInputIndex == DEFENSE_COMMAND_INDEX)
+            {
+                this.m_nDefencComIdx = -1;
+            }
             if (!TsPlatform.IsEditor && TsPlatform.IsAndroid)
             {
                 Handheld.Vibrate();
@@ -591,7 +595,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             if (!this.m_cCommand[i].Get_Visible())
             {
                 this.m_nDefencComIdx = i;
-                if (this.m_eAttackType == eATTACK_MODE.E_SLASH_LEFT_TO_RIGHT)
+                if (this.m_eAttackType == eATTACK_MODE.E_SLASH_LEFT_TO_RIGHT || this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
                 {
                     // The accumulated rotation is undone here because Rotate_Slash skips this step
                     // for defence prompts.
@@ -924,7 +928,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             this.m_vMouseDownPoint = this.m_UIcamera.ScreenToWorldPoint(this.m_vMouseDownPoint);
             for (int i = 0; i < 5; i++)
             {
-                if (Vector2.Distance(this.m_vMouseDownPoint, this.m_dtArrTouch[i].GetLocation()) < 50f)
+                if (this.m_cCommand[i].Get_Visible() && Vector2.Distance(this.m_vMouseDownPoint, this.m_dtArrTouch[i].GetLocation()) < 50f)
                 {
                     this.m_nCurInputIndex = i;
                     this.Set_CommandResult(true);
@@ -1158,7 +1162,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             bFCOMBOEFFECT = BF_COMBO_EFFECT;
             this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, bFCOMBOEFFECT, -1f);
         }
-        if (this.m_nCombo > 0 && this.m_goComboEffectStep[this.m_nCombo - 1] == null)
+        if (this.m_nCombo > 0 && this.m_nCombo <= 10 && this.m_goComboEffectStep[this.m_nCombo - 1] == null)
         {
             this.m_goComboEffectStep[this.m_nCombo - 1] = NrUtil.GetChild(this.m_lbComboCount.transform, string.Format("ef_combo_no{0}", this.m_nCombo));
         }
@@ -1168,7 +1172,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         }
         // A Transform is compared through Unity's implicit bool conversion, so destroyed children
         // count as missing.
-        if (this.m_nCombo > 0 && this.m_goComboEffectStep[this.m_nCombo - 1])
+        if (this.m_nCombo > 0 && this.m_nCombo <= 10 && this.m_goComboEffectStep[this.m_nCombo - 1])
         {
             this.m_goComboEffectStep[this.m_nCombo - 1].gameObject.SetActive(false);
         }
