@@ -19,7 +19,6 @@ public class Behavior_ActorEmoticon : EventTriggerItem_Behavior, IEventTrigger_A
 	public override void Init()
 	{
 		NrTSingleton<EventTriggerMiniDirection>.Instance.ShowChatEmoticon( m_ActorName, m_Emoticon, m_ShowSecond );
-		m_ShowSecond = 5.0f;
 		_StartTime = Time.time;
 	}
 
