@@ -39,7 +39,7 @@ public class Behavior_CharAniList_TimeAfterActive : EventTriggerItem_Behavior, E
             }
 
             // The first clip starts in the same frame as the wait ends; a null or unadded first
-            // clip leaves CurAniEndTime at 0, which stalls the sequence below.
+            // clip leaves CurAniEndTime at 0, so the sequence below moves on at once.
             PlayAniClip(CurrentAniListIndex);
             CurrentAniListIndex++;
             bInit = true;
@@ -51,7 +51,7 @@ public class Behavior_CharAniList_TimeAfterActive : EventTriggerItem_Behavior, E
 
             // CurAniEndTime is moved ahead by the fade length so each next clip cross-fades in
             // before the previous one ends.
-            if (Ani != null && CurAniEndTime > 0 && Time.time >= CurAniEndTime)
+            if (Ani != null && Time.time >= CurAniEndTime)
             {
                 if (CurrentAniListIndex < Ani.Length)
                 {
