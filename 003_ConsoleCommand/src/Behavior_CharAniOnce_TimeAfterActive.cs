@@ -62,7 +62,7 @@ public class Behavior_CharAniOnce_TimeAfterActive : EventTriggerItem_Behavior, E
         }
         else if (m_Excute == true && Time.time >= CurAniEndTime)
         {
-            if (m_AniEndTime > m_AniStartTime)
+            if (m_AniEndTime > m_AniStartTime && Ani != null)
             {
                 // Stopping is needed only for a trimmed end; an untrimmed clip stops by itself
                 // under WrapMode.Once.
