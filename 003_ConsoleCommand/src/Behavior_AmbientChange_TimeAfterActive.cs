@@ -16,6 +16,7 @@ public class Behavior_AmbientChange_TimeAfterActive : EventTriggerItem_Behavior,
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

@@ -12,6 +12,7 @@ public class Behavior_AnimateVisible_TimeAfterActive : Behavior_AnimateVisible, 
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

@@ -13,6 +13,7 @@ public class Behavior_AnimationRewind_TimeAfterActive : EventTriggerItem_Behavio
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

@@ -16,6 +16,7 @@ public class Behavior_BloomAndFlaresOn_TimeAfterActive : EventTriggerItem_Behavi
 	public override void Init ()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 		MonoBehaviour tEffect = gameObject.GetComponent<BloomAndFlares>();
 		// Both the template effect and this object's own camera are turned off so that only the
 		// main camera draws the effect.

@@ -14,6 +14,7 @@ public class Behavior_CameraDivideVertical_TimeAfterActive : Behavior_CameraDivi
 	public override void Init ()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 	//동작이 실행중 일때 호출된다.
 	//이 메스드가 false 값을 리턴하면, 다음 동작을 실행하도록 한다.

@@ -11,6 +11,7 @@ public class Behavior_CameraFadeInOff_TimeAfterActive : EventTriggerItem_Behavio
 	public override void Init ()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 	
 	public override bool Excute ()

@@ -22,6 +22,7 @@ public class Behavior_CharFaceLookAt_TimeAfterActive : Behavior_CharFaceLookAt
 	public override void Init()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 
 	public override bool Excute()

@@ -24,6 +24,7 @@ public class Behavior_CharRotate_TimeAfterActive : Behavior_ObjectRotate
 	public override void Init()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 
 	public override bool Excute()

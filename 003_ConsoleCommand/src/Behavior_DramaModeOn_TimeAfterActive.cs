@@ -12,6 +12,7 @@ public class Behavior_DramaModeOn_TimeAfterActive : Behavior_DramaModeOn, EventT
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

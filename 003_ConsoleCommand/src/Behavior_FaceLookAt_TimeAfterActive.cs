@@ -21,6 +21,7 @@ public class Behavior_FaceLookAt_TimeAfterActive : Behavior_FaceLookAt
 	public override void Init()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 
 	public override bool Excute()

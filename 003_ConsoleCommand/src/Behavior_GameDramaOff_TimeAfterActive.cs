@@ -12,6 +12,7 @@ public class Behavior_GameDramaOff_TimeAfterActive : EventTriggerItem_Behavior, 
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

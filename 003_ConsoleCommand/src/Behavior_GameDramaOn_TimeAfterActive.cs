@@ -14,6 +14,7 @@ public class Behavior_GameDramaOn_TimeAfterActive : EventTriggerItem_Behavior, E
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

@@ -26,6 +26,7 @@ public class Behavior_ImagePaint_TimeAfterActive : EventTriggerItem_Behavior, Ev
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

@@ -24,6 +24,7 @@ public class Behavior_MeshOffScreenUpdateOff_TimeAfterActive : EventTriggerItem_
         // The start time is taken at Init. If Init is never called the wait counts from zero, so
         // it may end at once.
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -97,6 +98,7 @@ public class Behavior_MeshOffScreenUpdateOn_TimeAfterActive : EventTriggerItem_B
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -168,6 +170,7 @@ public class Behavior_ObjectActiveWithChild_TimeAfterActive : Behavior_ObjectAct
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -215,6 +218,7 @@ public class Behavior_ObjectActive_TimeAfterActive : Behavior_ObjectActive,Event
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -260,6 +264,7 @@ public class Behavior_ObjectAniSet_TimeAfterActive : Behavior_ObjectAniSet,Event
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -305,6 +310,7 @@ public class Behavior_ObjectAttach_TimeAfterActive : Behavior_ObjectAttach,Event
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -352,6 +358,7 @@ public class Behavior_ObjectColliderDisable_TimeAfterActive : EventTriggerItem_B
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -430,6 +437,7 @@ public class Behavior_ObjectColliderEnable_TimeAfterActive : EventTriggerItem_Be
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -513,6 +521,7 @@ public class Behavior_ObjectCreate_TimeAfterActive : EventTriggerItem_Behavior,E
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -583,6 +592,7 @@ public class Behavior_ObjectDeActiveWithChild_TimeAfterActive : Behavior_ObjectD
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -628,6 +638,7 @@ public class Behavior_ObjectDeActive_TimeAfterActive : Behavior_ObjectDeActive,E
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -681,6 +692,7 @@ public class Behavior_ObjectDestory_TimeAfterActive : EventTriggerItem_Behavior,
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -741,6 +753,7 @@ public class Behavior_ObjectMoveRotate_TimeAfterActive : Behavior_ObjectMoveRota
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -786,6 +799,7 @@ public class Behavior_ObjectMove_TimeAfterActive : Behavior_ObjectMove,EventTrig
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -831,6 +845,7 @@ public class Behavior_ObjectRotate_TimeAfterActive : Behavior_ObjectRotate,Event
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -879,6 +894,7 @@ public class Behavior_SoundPlayLoop_TimeAfterActive : Behavior_SoundPlayLoop,Eve
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -1027,6 +1043,7 @@ public class Behavior_Voice_TimeAfterActive : EventTriggerItem_Behavior,EventTri
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {
@@ -1204,6 +1221,7 @@ public class Behavior_CaptionName_TimeAfterActive : EventTriggerItem_Behavior,Ev
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
     public override bool Excute()
     {

@@ -17,6 +17,7 @@ public class Behavior_MapObjectDeActive_TimeAfterActive : Behavior_MapObjectDeAc
 	public override void Init()
 	{
 		m_fWaitStartTime = Time.time;
+		m_bExcute = false;
 	}
 
 	public override bool Excute()

@@ -12,6 +12,7 @@ public class Behavior_Narration_TimeAfterActive : Behavior_Narration, EventTrigg
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()

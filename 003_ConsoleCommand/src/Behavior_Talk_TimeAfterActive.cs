@@ -12,6 +12,7 @@ public class Behavior_Talk_TimeAfterActive : Behavior_Talk, EventTriggerItem_Tim
     public override void Init()
     {
         m_fWaitStartTime = Time.time;
+        m_bExcute = false;
     }
 
     public override bool Excute()
