@@ -386,9 +386,9 @@ public class Behavior_ObjectColliderDisable_TimeAfterActive : EventTriggerItem_B
                     collider.enabled = false;
             }
 
-            // This action always returns true and never reports that it has finished, so it
-            // reapplies the colliders on every call.
+            // This action reports that it has finished once the colliders are set.
             m_Excute = true;
+            return false;
         }
 
         return true;
@@ -464,6 +464,7 @@ public class Behavior_ObjectColliderEnable_TimeAfterActive : EventTriggerItem_Be
             }
 
             m_Excute = true;
+            return false;
         }
 
         return true;
@@ -532,13 +533,12 @@ public class Behavior_ObjectCreate_TimeAfterActive : EventTriggerItem_Behavior,E
         }
         else
         {
-            // Local position and rotation of m_Position are passed as world values. These match
-            // only when m_Position has no transformed parent. The spawned object is kept so a
+            // World position and rotation of m_Position are used. The spawned object is kept so a
             // destroy action can find it.
             m_CreateObject = Instantiate(
                 m_Object,
-                m_Position.transform.localPosition,
-                m_Position.transform.localRotation) as GameObject;
+                m_Position.transform.position,
+                m_Position.transform.rotation) as GameObject;
 
             return false;
         }
