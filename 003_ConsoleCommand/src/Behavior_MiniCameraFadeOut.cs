@@ -27,7 +27,7 @@ public class Behavior_MiniCameraFadeOut : EventTriggerItem_Behavior
 		if ( Math.Abs( _StartTime - Time.time ) >= m_ActionTime )
 			return false;
 
-		return false;
+		return true;
 	}
 
 	public override bool IsPopNext()
