@@ -24,6 +24,7 @@ public class Behavior_NarationPrint : EventTriggerItem_Behavior
 		if ( null != _Talk )
 		{
 			string talk = NrTSingleton<NrTextMgr>.Instance.GetTextQuestDialogMini( m_NarationKey );
+			_TalkText = talk;
 			_Talk.SetText( talk );
 		}
 
@@ -43,10 +44,10 @@ public class Behavior_NarationPrint : EventTriggerItem_Behavior
 					_Talk.SetText( string.Empty );
 			}	
 
-			return true;
+			return false;
 		}
 
-		return false;
+		return true;
 	}
 
 	public override bool IsPopNext()
