@@ -31,9 +31,9 @@ public class Behavior_SoundPlayLoop : Behavior_SoundPlay
 			{
 				goAudioSource = EventTriggerHelper.SoundPlay(gameObject.name, Sound, false);
 				Destroy(goAudioSource, Sound.length);
-				// The step finishes when the count is passed, so with LoopCount 2 it plays three
+				// The step finishes when the count is reached, so with LoopCount 2 it plays two
 				// times before returning false.
-				if(m_iCurLoopCount > LoopCount)
+				if(m_iCurLoopCount >= LoopCount)
 				{
 					return false;
 				}else
