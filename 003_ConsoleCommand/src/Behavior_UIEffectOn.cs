@@ -209,7 +209,7 @@ public class Behavior_UIEffectOn : EventTriggerItem_Behavior
 			// quietly.
 			if(formID != G_ID.TUTORIAL_DECK_CHANGE_DLG)
 			{
-				TsLog.LogError("폼 {0}에서 {1} 이름으로된 {2}을(를) 찾을 수 없어, 이펙트를 부착하는데에 실패하였습니다.", _OpenForm.dataBindContext.bindGroupKey, _parserName, "UIWidget");
+				TsLog.LogError("폼 {0}에서 {1} 이름으로된 {2}을(를) 찾을 수 없어, 이펙트를 부착하는데에 실패하였습니다.", _OpenForm != null ? (object)_OpenForm.dataBindContext.bindGroupKey : formID, _parserName, "UIWidget");
 			}
 			return false;
 		}
