@@ -554,7 +554,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 		int num = 0;
 		int.TryParse(this.m_tfSolAmount.value, out num);
-		int num2 = --num;
+		int num2 = Math.Max(1, --num);
 		this.m_tfSolAmount.value = num2.ToString();
 		this._InPut_Text();
 	}
@@ -1319,7 +1319,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		Set_Training_Count();
 		// If no position-0 general is active, nrGeneral can be null here while m_lGeneralId is
 		// positive.
-		if (this.m_lGeneralId > 0L && nrGeneral.GetPosType() == 0)
+		if (this.m_lGeneralId > 0L && nrGeneral != null && nrGeneral.GetPosType() == 0)
 		{
 			this.m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(this.m_lGeneralId);
 			string empty = string.Empty;

@@ -214,6 +214,25 @@ namespace Game.Tests
             Assert.Equal(0, At(12).Make_Unique);
         }
 
+        /// <summary>
+        /// The training window's minus button stops at a count of 1: pressed as often as the count
+        /// the cap allows (5), the count shows 1, not 0.
+        /// </summary>
+        [Fact]
+        public void TrainingCountStopsAtOneOnMinus()
+        {
+            BuildTrainingGround();
+            PickMenu("BT_BDSelect6", "Train");
+            RunUntil(() => UI.IsVisible(G_ID.BUILD_TRAINING), "no training window");
+            m_Territory.Click("BT_Gselect");
+            m_Territory.Click("BT_Select");
+            for (int i = 0; i < 5; i++)
+                m_Territory.Click("BT_HSMinus");
+            Assert.Equal("1", UI.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING).GetControl<UIInput>("TF_Solnum").value);
+            m_Territory.Click("BT_Close");
+            Assert.False(UI.IsVisible(G_ID.BUILD_TRAINING));
+        }
+
         void BuildTrainingGround()
         {
             if (At(12) != null)
