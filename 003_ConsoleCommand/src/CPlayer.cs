@@ -3326,10 +3326,11 @@ public class CPlayer : MonoBehaviour
 
 	public void OrderDirectAnimation(string _Ani)
 	{
-		if (this.mMonoAniArray != null)
+		if (this.mMonoAniArray == null)
 		{
-			this.OnWeaponTrail(_Ani);
+			return;
 		}
+		this.OnWeaponTrail(_Ani);
 		CAnicontrol[] array = this.mMonoAniArray;
 		foreach (CAnicontrol canicontrol in array)
 		{
