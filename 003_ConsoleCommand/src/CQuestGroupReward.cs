@@ -180,6 +180,9 @@ public class CQuestGroupReward : EzForm
 		if( m_i64Start - m_i64End < 1000 )
 			return;
 
+		if( m_kGroup == null )
+			return;
+
 		if( m_bEnd == false )
 		{
 			//------------------------------------
