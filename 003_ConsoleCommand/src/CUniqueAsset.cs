@@ -104,9 +104,11 @@ public class CUniqueAsset
         AnimationState animationState = gobject.GetComponent<Animation>()[_UniqueAsset.m_CurrentAnimation];
         if (null == animationState)
             TsLog.LogWarning("DevComment2011/11/28/ : ActivateAsset::animationState is Null");
-
-        animationState.wrapMode = WrapMode.Loop;
-        gobject.GetComponent<Animation>().Play(_UniqueAsset.m_CurrentAnimation);
+        else
+        {
+            animationState.wrapMode = WrapMode.Loop;
+            gobject.GetComponent<Animation>().Play(_UniqueAsset.m_CurrentAnimation);
+        }
 
         m_listActiveGob.Add(gobject);
     }
