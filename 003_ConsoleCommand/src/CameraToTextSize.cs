@@ -19,8 +19,8 @@ public class CameraToTextSize : MonoBehaviour {
 			myText = transform.parent.name;			
 		}
 		myCamera = Camera.main;
-        MiddleSize = transform.Find("Middle").GetComponent<TextMeshSetting>();
-        LargeSize = transform.Find("Large").GetComponent<TextMeshSetting>();
+        MiddleSize = FindLabel("Middle");
+        LargeSize = FindLabel("Large");
 
         if( MiddleSize )
         {   
@@ -43,19 +43,25 @@ public class CameraToTextSize : MonoBehaviour {
             Search = true;
         }
        
-        // Runs even when a child was not found, so a missing Middle or Large child throws here.
-        MiddleSize.SetRender( false );
-        LargeSize.SetRender( true );
+        // Applies only to the children that were found.
+        if( MiddleSize ) MiddleSize.SetRender( false );
+        if( LargeSize ) LargeSize.SetRender( true );
 	}
 
+
+    private TextMeshSetting FindLabel( string childName )
+    {
+        Transform child = transform.Find( childName );
+        return child ? child.GetComponent<TextMeshSetting>() : null;
+    }
 
     void Update()
     {
         // Retries the child lookup each frame until one of the children is found.
         if( Search == false )
         {
-            MiddleSize = transform.Find("Middle").GetComponent<TextMeshSetting>();
-            LargeSize = transform.Find("Large").GetComponent<TextMeshSetting>();
+            MiddleSize = FindLabel("Middle");
+            LargeSize = FindLabel("Large");
             if( MiddleSize )
             {
                 MiddleSize.SetContent( myText );
@@ -83,18 +89,18 @@ public class CameraToTextSize : MonoBehaviour {
             if( myCamera.GetComponent<WorldCameraController>().m_fDistance > 300.0f )
             {               
                 // Checking isRender first avoids toggling both labels every frame.
-                if( LargeSize.isRender() == false )
+                if( LargeSize && LargeSize.isRender() == false )
                 {    
-                    MiddleSize.SetRender( false );
+                    if( MiddleSize ) MiddleSize.SetRender( false );
                     LargeSize.SetRender( true );
                 }
             }
             else
             {
-                if( MiddleSize.isRender() == false )
+                if( MiddleSize && MiddleSize.isRender() == false )
                 {    
                     MiddleSize.SetRender( true );
-                    LargeSize.SetRender( false );
+                    if( LargeSize ) LargeSize.SetRender( false );
                 }
             }
         }
