@@ -24,14 +24,13 @@ class CastleNames : MonoBehaviour
 		{
 			if( Vector3.Distance( m_CastleList[i].transform.position, m_Camera.position ) > 150.0f )
 			{
-				// The check reads the entry itself but toggles its parent, so the entry's
-				// activeSelf must track the parent for this to switch.
-				if ( m_CastleList[i].activeSelf == true )
+				// The check reads the parent's own flag, the same object it toggles.
+				if ( m_CastleList[i].transform.parent.gameObject.activeSelf == true )
 					m_CastleList[i].transform.parent.gameObject.SetActive(false);
 			}
 			else
 			{
-				if( m_CastleList[i].activeSelf == false )
+				if( m_CastleList[i].transform.parent.gameObject.activeSelf == false )
 					m_CastleList[i].transform.parent.gameObject.SetActive(true);
 			}
 		}
