@@ -573,7 +573,16 @@ public class ChallengeDlg : Form
 		_cell.dataContext.Get<UILabel>("LB_MissonTitle").text = _data.title;
 
 		//. 보상용 아이템
-		_cell.dataContext.Get<UITexture>("DT_ItemImage").mainTexture = AtlasMgr.Instance.GetTexture2D(item_manager.Get_Item_SpriteName(rewardInfo[0].param1));
+		var rewardItemUnique = rewardInfo[0].param1;
+		for (int i = 0; i < rewardInfo.Length; ++i)
+		{
+			if (rewardInfo[i].type <= 0)
+				continue;
+
+			rewardItemUnique = (rewardInfo[i].type == 2) ? 700091 : rewardInfo[i].param1;
+			break;
+		}
+		_cell.dataContext.Get<UITexture>("DT_ItemImage").mainTexture = AtlasMgr.Instance.GetTexture2D(item_manager.Get_Item_SpriteName(rewardItemUnique));
 		_cell.dataContext.Get<UILabel>("LB_ItemName").text = _data.itemInfos[0];
 
 		//. 진행도
