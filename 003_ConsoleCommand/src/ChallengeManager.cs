@@ -693,9 +693,9 @@ public class ChallengeManager : NrTSingleton< ChallengeManager >
             UserChallengeInfo myChallengeInfo = myInfo.GetUserChallengeInfo();
             // Only groups 1 to 3 (ONEDAY, CONTINUE, MONTHLY) are checked for a claimable
             // completion reward. WEEKLY and SPECIAL are not.
-            for (int i = 1; i <= (int)GROUP.MONTHLY; ++i)
+            for (int i = 1; myChallengeInfo != null && i <= (int)GROUP.MONTHLY; ++i)
             {
-                // GetUserChallengeInfo is not null-checked before this call.
+                // GetUserChallengeInfo is null-checked in the loop condition.
                 isViewRewardEffect = myChallengeInfo.CanGetChallengeCompleteReward((GROUP)i);
                 if (isViewRewardEffect == true)
                     break;
@@ -785,7 +785,8 @@ public class ChallengeManager : NrTSingleton< ChallengeManager >
             return eSPECIAL_QUEST_STATUS.DONE;
 
         UserChallengeInfo userChallenge = myCharInfo.GetUserChallengeInfo();
-        // userChallenge is not null-checked here, unlike the other callers.
+        if(null == userChallenge)
+            return eSPECIAL_QUEST_STATUS.DONE;
         bool canReward = userChallenge.CanGetChallengeCompleteReward(GROUP.SPECIAL);
         int rewardCount = CalcRewardNoticeCountByGroup(GROUP.SPECIAL);
 
