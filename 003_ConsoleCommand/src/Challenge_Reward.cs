@@ -105,11 +105,13 @@ public class Challenge_Reward : Form
             {
                 long itemUnique = rewardInfos[i].param1;
                 long itemNum = rewardInfos[i].param2;
+                SetSlotVisible(parserIndex);
                 SetItemReward(itemUnique, itemNum, parserIndex);
             }
             else if (rewardInfos[i].type == (int)PROTOCOL.CHALLENGE_REWARD_TYPE.TYPE_EXP)
             {
                 long exp = rewardInfos[i].param1;
+                SetSlotVisible(parserIndex);
                 SetExpReward(exp, parserIndex);
             }
 
@@ -118,12 +120,12 @@ public class Challenge_Reward : Form
             parserIndex++;
         }
 
-        // Slots after the last used one are hidden. Slots that were filled keep whatever active
-        // state they already had.
+        // Slots after the last used one are hidden. Slots that were filled with an item or
+        // experience were shown again above.
         for (int i = parserIndex; i < ChallengeTable.maxRewardNum; ++i)
         {
             SetInvisible(DT_IconBG[i]);
-            SetInvisible(IT_ItemIcon[i].widget);
+            if (IT_ItemIcon[i] != null) SetInvisible(IT_ItemIcon[i].widget);
             SetInvisible(DT_Piece[i]);
             SetInvisible(DT_ItemOpBG[i]);
             SetInvisible(LB_ItemName[i]);
@@ -135,6 +137,19 @@ public class Challenge_Reward : Form
     private void SetInvisible(UIWidget target)
     {
         if (target != null) target.gameObject.SetActive(false);
+    }
+
+    private void SetVisible(UIWidget target)
+    {
+        if (target != null) target.gameObject.SetActive(true);
+    }
+
+    private void SetSlotVisible(int index)
+    {
+        SetVisible(DT_IconBG[index]);
+        if (IT_ItemIcon[index] != null) SetVisible(IT_ItemIcon[index].widget);
+        SetVisible(LB_ItemName[index]);
+        SetVisible(LB_ItemNum[index]);
     }
 
     private void SetItemReward(long itemUnique, long itemNum, int itemIndex)
