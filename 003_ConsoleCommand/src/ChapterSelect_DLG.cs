@@ -591,7 +591,7 @@ public class ChapterSelect_DLG : EzForm
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3364")
 					});
 				}
-				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, null, this.m_i16CurChapter, string.Empty, string_2);
+				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.ShowLastMsgBox), null, null, this.m_i16CurChapter, string.Empty, string_2);
 				return;
 			}
 			this.ShowLastMsgBox(null, null);
