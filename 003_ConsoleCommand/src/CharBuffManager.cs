@@ -473,7 +473,7 @@ public class CharBuffManager : NrTSingleton<CharBuffManager>
 			buffValue += GetBuffValueSum( 0, (int)Protocol.Plugin.Define.eMY_BUFF_FUNC.eMY_BUFF_FUNC_TRADE_INCOME_UP );
 		}
 		
-		int fTotalValue = sourceItemNum + (int)((double)sourceItemNum * (double)buffValue * 0.0001f);
+		int fTotalValue = sourceItemNum + (int)((double)sourceItemNum * (double)buffValue / 10000.0);
 		
 		return fTotalValue;
 	}
