@@ -251,6 +251,11 @@ public class Colosseum_RankingEnemyInfo_DLG : Form
             EnemyGeneralInfo[i].SetEnemyInfo(listGeneralData[i]);
         }
 
+        for (int i = listGeneralData.Count; i < 5; ++i)
+        {
+            EnemyGeneralInfo[i].SetEnemyInfo(null);
+        }
+
         SetName(strName);
         SetLevel(stEnemyDetailInfo.i32CharLevel);
         SetGuildName(strGuildName);
