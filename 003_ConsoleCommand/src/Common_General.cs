@@ -336,7 +336,7 @@ public static class Common_General
 	public static string GetGradeFrameImgKey(long a_lGeneralID)
 	{
 		int _Grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralID);
-		return GetGradeFrameLineImgKey_ByGrade(_Grade);
+		return GetGradeFrameImgKey_ByGrade(_Grade);
 	}
 
 	/// <summary>
