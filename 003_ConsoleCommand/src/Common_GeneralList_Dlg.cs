@@ -344,6 +344,18 @@ public class Common_GeneralList_Dlg : EzForm
 			s_bySortType = 1;
 		}
 		InitSortType();
+		if (m_saShowList != null)
+		{
+			// Rows are drawn in array order, so row i holds m_saShowList[i]; keep its current mark.
+			for (int i = 0; i < m_saShowList.Length && i < m_lbGeneralList.Count; i++)
+			{
+				DrawTexture drawTexture = m_lbGeneralList.Get_Element<DrawTexture>(i, 9);
+				if (drawTexture != null)
+				{
+					m_saShowList[i].m_bSelect = drawTexture.Visible;
+				}
+			}
+		}
 		SortGeneralList();
 		InitGeneralList();
 	}
