@@ -1164,6 +1164,8 @@ public static class Common_Item
                             // The chosen building's ID becomes the target carried in the request.
                             a_lTarget = l_cBuilding.BuildingID;
                         }
+                        if (a_cGeneral == null)
+                            a_cGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral();
                         break;
 
                     #endregion
@@ -3412,15 +3414,15 @@ public static class Common_Item
             {
                 attack += attack * atk_rate;
             }
-            else if (def_rate != 0)
+            if (def_rate != 0)
             {
                 defense += defense * def_rate;
             }
-            else if (magic_atk_rate != 0)
+            if (magic_atk_rate != 0)
             {
                 magic_attack += magic_attack * magic_atk_rate;
             }
-            else if (magic_def_rate != 0)
+            if (magic_def_rate != 0)
             {
                 magic_defense += magic_defense * magic_def_rate;
             }
