@@ -180,7 +180,7 @@ namespace ConsoleCommand
             // Any second argument other than "0" or "1" leaves the state at 0. The first argument
             // is never read.
             int state = 0;
-            if(args[1] == "0")
+            if(args.Count < 2 || args[1] == "0")
             {
                 state = 0;
             }
