@@ -33,9 +33,9 @@ namespace ConsoleCommand
 
         public void DoCommand(List<string> args)
         {
-            // With fewer than two arguments the list name "predownloadlist" is used; otherwise the
+            // With no arguments the list name "predownloadlist" is used; otherwise the
             // first argument names the list.
-            string reportListName = (args.Count < 2) ? "predownloadlist" : args[0];
+            string reportListName = (args.Count < 1) ? "predownloadlist" : args[0];
             // The report arrives through this callback, so printing happens whenever the callback
             // runs, not necessarily before DoCommand returns.
             PreDownloader.ReportNoCached(reportListName, delegate(string listFileName, float cachedRate, StringBuilder reportLogText)
