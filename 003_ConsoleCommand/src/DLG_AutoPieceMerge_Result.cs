@@ -128,6 +128,7 @@ public class DLG_AutoPieceMerge_Result : Form
 		}
 		Dictionary<int, List<DLG_AutoPieceMerge_Result.pieceItemInfo>> piecesByOrder = this.GetpiecesByOrder();
 		this.NLB_Item.Clear();
+		int remainSlot = this.equippedRemainSlot;
 		// Orders 0 to 24 are visited in ascending order, so rows list by kind first, then by rank
 		// within each kind; an order outside this range is never shown.
 		for (int i = 0; i < 25; i++)
@@ -145,6 +146,15 @@ public class DLG_AutoPieceMerge_Result : Form
 					int num3 = pieceItemInfo.num / num2;
 					if (num3 > 0)
 					{
+						if (!Item_Total_Manager.Get_Instance().IsPackage(pieceItemInfo.unique))
+						{
+							if (num3 > remainSlot)
+							{
+								num3 = remainSlot;
+							}
+							remainSlot -= num3;
+							pieceItemInfo.num = num3 * num2;
+						}
 						this.NLB_Item.AddItem(pieceItemInfo);
 					}
 					num++;
@@ -181,10 +191,8 @@ public class DLG_AutoPieceMerge_Result : Form
 			{
 				num3 = this.equippedRemainSlot;
 			}
-			// Each non-package row uses up equipment slots, so rows drawn later see fewer slots.
-			// Because this runs as rows are bound, the counts shown depend on binding order and on
-			// rebinding.
-			this.equippedRemainSlot -= num3;
+			// Each non-package row uses up equipment slots, so rows later in the list see fewer
+			// slots. That share is set once in list order when the list is filled.
 		}
 		string itemNameByItemID2 = Item_Total_Manager.Get_Instance().GetItemNameByItemID(unique);
 		// The piece count shown is only what the capped item count uses, for example 2 items at 3
