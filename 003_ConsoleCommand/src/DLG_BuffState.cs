@@ -139,8 +139,8 @@ public class DLG_BuffState : Form, IUpdateable
 				flag = true;
 				break;
 			}
-			// Row 0 uses indices 0 and 1; later rows use index + slot + 1, so row 1 gives 2 and 3.
-			int num = _item.index + i + 1;
+			// Each row owns two indices: row * 2 + slot, so row 0 gives 0 and 1, row 1 gives 2 and 3.
+			int num = _item.index * MAX_SLOT + i;
 			if (_item.index == 0)
 			{
 				num = _item.index + i;
