@@ -1849,7 +1849,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 				// each call moves them again.
 				m_laFuc_Value1.transform.localPosition = AddLoationPosY(m_laFuc_Value1.transform, -40f);
 
-				m_BT_LeftSide.transform.localPosition = AddLoationPosY(m_laFuc_Value1.transform, 40f);
+				m_BT_LeftSide.transform.localPosition = AddLoationPosY(m_BT_LeftSide.transform, 40f);
 				m_BT_RightSide.transform.localPosition = AddLoationPosY(m_BT_RightSide.transform, 40f);
 				m_DT_Researchicon.transform.localPosition = AddLoationPosY(m_DT_Researchicon.transform, 40f);
 				m_La_Researchname.transform.localPosition = AddLoationPosY(m_La_Researchname.transform, 40f);
