@@ -54,6 +54,8 @@ public class DLG_Build_List : Form
 
     private UILabel m_laNowBuild;
 
+    private Color m_colNowBuild;
+
     private UILabel m_laBuilt01;
 
     private UITextButton m_btBuild;
@@ -140,6 +142,7 @@ public class DLG_Build_List : Form
         this.m_btNowBuild = base.dataBindContext.Get<UITextButton>("BT_Built01");
         this.m_btNowBuild.Click = new Action<UITextButton>(this.OnNowBuilding);
         this.m_laNowBuild = base.dataBindContext.Get<UILabel>("La_BuiltNum01");
+        this.m_colNowBuild = this.m_laNowBuild.color;
         this.m_laBuilt01 = base.dataBindContext.Get<UILabel>("La_Built01");
         this.m_laBuilt01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("53");
         this.m_btBuild = base.dataBindContext.Get<UITextButton>("BT_Built02");
@@ -659,12 +662,15 @@ public class DLG_Build_List : Form
         // up, so any part of a unit costs a whole gold. For example, a time of 130 with a divisor
         // of 60 gives 2.17, which becomes 3 gold. A zero build time costs 0 gold.
         double num2 = Math.Ceiling((double)num / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.GOLD_ONE_MINIT));
-        // The gold count is compared against the rounded double. The warning colour is only ever
-        // set here and never put back, so after the label has been coloured once, choosing a
-        // cheaper building later leaves it coloured.
+        // The gold count is compared against the rounded double. The warning colour is set here
+        // when gold is short, and otherwise the label's original colour is put back.
         if (Common_Item.GetItemNum(700001L) < num2)
         {
             this.m_laNowBuild.color = NrTSingleton<CTextParser>.Instance.GetTextColorInfo("1204");
+        }
+        else
+        {
+            this.m_laNowBuild.color = this.m_colNowBuild;
         }
         this.m_laNowBuild.text = num2.ToString();
         // These two values are what the instant-build confirmation box receives. They must be
