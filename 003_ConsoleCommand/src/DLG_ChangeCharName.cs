@@ -98,6 +98,7 @@ public class DLG_ChangeCharName : EzForm
 
 	public void CharNameCheck(WS_NAME_DUPLICATION_CHECK_ACK ACK)
 	{
+		m_btChangeNameCheck.SetEnabled(true);
 		if (ACK.Result == (int)ID.eUNIQUE_CHANGENAME_MSG.UserName_CAN_USE)
 		{
 			string	temp	= NrTSingleton<TableText>.Instance.GetText("Notify", "1");
