@@ -58,7 +58,7 @@ public class DLG_Enthrone_Military_Support : UnityForms.EzForm
 
 	void OnClickOk(IUIObject obj)
 	{
-		if (unitInfo == null)
+		if (unitInfo == null || occupyInfo == null)
 		{
 			return;
 		}
@@ -87,8 +87,8 @@ public class DLG_Enthrone_Military_Support : UnityForms.EzForm
 		Select_Sol_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG);
 		if (dlg != null)
 		{
-			// This needs SetOccupyInfo to have been called; unitInfo is checked for null but
-			// occupyInfo is not.
+			// This needs SetOccupyInfo to have been called; unitInfo and occupyInfo are
+			// checked for null above.
 			dlg.SetEnthroneSupport(unitInfo, occupyInfo.solNumNow, occupyInfo.solNumMax);
 			dlg.SetMissionCapableGeneralList();
 			dlg.InitData();
