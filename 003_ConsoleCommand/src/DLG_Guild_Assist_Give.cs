@@ -289,14 +289,14 @@ public class DLG_Guild_Assist_Give : Form
 		Resource_Slider rs = (Resource_Slider)_NLB_ResourceGive.loopManager.itemDatas[i32Index];
 		if (rs == null) return;
 
-		if(rs.i32ResourceCur >= rs.i32Resource)
-			return;
-
 		if (0 >= rs.i32ResourceCur) return;
 		
 		string val = item.dataContext.Get<UIInput>("Tf_SolNum").text;
 		int num = 0;
 		int.TryParse(val, out num);
+
+		if(num >= rs.i32ResourceCur)
+			return;
 
 		num += 1;
 
@@ -360,6 +360,8 @@ public class DLG_Guild_Assist_Give : Form
 		if (0 >= val2)
 		{
 			tf_SolNum.characterLimit = 0;
+			if(val != 0)
+				tf_SolNum.value = "0";
 		}
 		else
 		{
