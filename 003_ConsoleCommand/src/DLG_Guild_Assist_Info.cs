@@ -255,7 +255,7 @@ public class DLG_Guild_Assist_Info : Form
 			_assistCtrlIdx.Remove(data.i64InfoID);
 			SetAssistNlb();
 			// 삭제된 만큼 인덱스 갱신
-			foreach (long key in _assistCtrlIdx.Keys)
+			foreach (long key in new List<long>(_assistCtrlIdx.Keys))
 			{
 				if (i32ServerIdx <= _assistCtrlIdx[key])
 				{
