@@ -66,8 +66,8 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
 
     private long m_EnthroneUnitID = 0;						// 옥좌	UnitId
     /// <summary>
-    /// Set true once any added row belongs to the local character, and never reset here. On a
-    /// reused dialog it therefore stays true across InitSupportNlb calls.
+    /// Set true once any added row belongs to the local character, and cleared again by
+    /// InitSupportNlb before each fresh batch.
     /// </summary>
     private bool m_alreadySupportEnthrone = false;			// 옥좌	이미 지원유무
 
@@ -349,6 +349,7 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
     public void InitSupportNlb()
     {
         totalSolNum = 0;
+        m_alreadySupportEnthrone = false;
         NLB_MilitaryInfo.Clear();
         supportList.Clear();
     }
