@@ -250,7 +250,7 @@ public class DLG_MGMG_Buy : Form
 			else
 			{
 				// 컨셉별 판매상인 이름이름(숫자)위
-				int tabIndex		= selectedSeller - MGMG_InfoTable.SELLER_START_INDEX;
+				int tabIndex		= GetCurrentSeller();
 				string sellerName	= NrTSingleton<TableText>.Instance.GetTextByInterface(TAB_TEXT_KEIES[tabIndex]);
 				jobBuyCondText		= NrTSingleton<TableText>.Instance.GetTextByInterface("1934");
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref jobBuyCondText, jobBuyCondText,
@@ -528,8 +528,7 @@ public class DLG_MGMG_Buy : Form
 		}
 
 		// Only the first seller's name is shown, even when several sellers offer the job; its
-		// value indexes TAB_TEXT_KEIES directly, without the SELLER_START_INDEX offset used in
-		// SetJobListItem.
+		// value indexes TAB_TEXT_KEIES directly, as in SetJobListItem.
 		string sellerName		= NrTSingleton<TableText>.Instance.GetTextByInterface(TAB_TEXT_KEIES[sellerArray[0]]);
 
 
