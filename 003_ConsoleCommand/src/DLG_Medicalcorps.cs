@@ -536,6 +536,9 @@ public class DLG_Medicalcorps : Form, IUpdateable
 		else
 		{
 			this.LbNotice.gameObject.SetActive(false);
+			this.noneSoldier = false;
+			this.BtAllSelect.gameObject.SetActive(true);
+			this.LbAllSelect.gameObject.SetActive(true);
 		}
 		this.InitMediData();
 		this.NlListBox.Repostiion();
