@@ -90,7 +90,7 @@ public class DLG_MobileEventEnter_mobile : EzForm
 			}
 		}
 
-		if (wItem.mainAsset != null)
+		if (wItem != null && wItem.mainAsset != null)
 		{
 			result = wItem.mainAsset as Texture2D;
 		}

@@ -341,7 +341,7 @@ public class DLG_MobileEvent_mobile : EzForm
 
         // Null means the texture is still loading, not that it failed. The caller must wait for
         // the callback.
-        if (wItem.mainAsset == null)
+        if (wItem == null || wItem.mainAsset == null)
         {
             return null;
         }
