@@ -115,7 +115,7 @@ public class DLG_MobileEvent_mobile : EzForm
         // sets it when the download arrives.
         if (m_TextureList.Count != 0)
         {
-            if(m_TextureList[eEVENT_TEXTURE.mobile_event1_mobile.ToString()] != null)
+            if(m_TextureList.ContainsKey(eEVENT_TEXTURE.mobile_event1_mobile.ToString()) && m_TextureList[eEVENT_TEXTURE.mobile_event1_mobile.ToString()] != null)
             {
                 m_txImg.SetTexture(m_TextureList[eEVENT_TEXTURE.mobile_event1_mobile.ToString()]);
             }
@@ -210,7 +210,8 @@ public class DLG_MobileEvent_mobile : EzForm
                     if (Input.acceleration.magnitude > 1.7f)
                     {
                         Count += 5;
-                        m_txImg.SetTexture(m_TextureList[eEVENT_TEXTURE.mobile_event2_mobile.ToString()]);
+                        if (m_TextureList.ContainsKey(eEVENT_TEXTURE.mobile_event2_mobile.ToString()))
+                            m_txImg.SetTexture(m_TextureList[eEVENT_TEXTURE.mobile_event2_mobile.ToString()]);
                     }
 
                     // The clamp keeps the gauge and the percentage from passing 100 if the last
@@ -243,7 +244,8 @@ public class DLG_MobileEvent_mobile : EzForm
                     // later frames.
                     if (!m_bEventEnd)
                     {
-                        m_txImg.SetTexture(m_TextureList[eEVENT_TEXTURE.mobile_event3_mobile.ToString()]);
+                        if (m_TextureList.ContainsKey(eEVENT_TEXTURE.mobile_event3_mobile.ToString()))
+                            m_txImg.SetTexture(m_TextureList[eEVENT_TEXTURE.mobile_event3_mobile.ToString()]);
                         m_lbTalk.Visible = true;
 
                         SetShowLayer(1, false);
@@ -476,7 +478,7 @@ public class DLG_MobileEvent_mobile : EzForm
 
                 if (null != backupBGM)
                 {
-                    backupBGM.Play();
+                    backupBGM.FadeOut();
                 }
 
                 TsAudioBGM.SaveCurrentBGMPlayTime();

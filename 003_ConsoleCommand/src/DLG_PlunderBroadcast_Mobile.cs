@@ -962,7 +962,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 			backupBGM = TsAudioBGM.CurrentBGM;
 			if (null != backupBGM)
 			{
-				backupBGM.Play();
+				backupBGM.FadeOut();
 			}
 			TsAudioBGM.SaveCurrentBGMPlayTime();	// KEEP BGM 작업.
 
