@@ -515,7 +515,7 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			this.selItem = item;
 			// For construction the finishing threshold is subtracted, as the dialog closes once
 			// that is reached anyway.
-			this.leftTime = Plugin_Common.Ticks_To_LossSecond(this.makeTime) - UPDATE_LEFT_BUILD_TIMECHECK;
+			this.leftTime = Plugin_Common.Ticks_To_LossSecond(this.makeTime) - ((this.statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding) ? UPDATE_LEFT_BUILD_TIMECHECK : 0L);
 			this.itemTime = Item_Total_Manager.Get_Instance().Get_Param(item.m_lUnique, 0);
 			bool flag = false;
 			// Ceiling division: 1000 seconds with 300-second items gives 3 + 1 = 4.
