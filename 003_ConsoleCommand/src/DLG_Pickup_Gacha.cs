@@ -180,7 +180,7 @@ public class DLG_Pickup_Gacha : Form
 			// back, and the portrait widgets are left untouched.
 			if (nlb_Cardlist_Info.info_Array[i].i32GeneralIdx <= 0)
 			{
-				uISprite.gameObject.SetActive(false);
+				uISprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == nlb_Cardlist_Info.info_Array[i].i32SlotIdx));
 				uITextButton.enabled = true;
 				uITextButton.gameObject.SetActive(true);
 				continue;
