@@ -114,7 +114,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 
 		m_i64BattleUnique = 0;
 
-		// m_eventdata is not cleared here, so event blocks stay in the list across calls.
+		m_eventdata.Clear();
 		m_actiondata.Clear();
 		// Clearing the close data stops DrawEndCast from running again on the next frame.
 		m_closedata = null;
