@@ -131,6 +131,7 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		else if (raid.i64FirstCharID == (long)0)
 		{
 			this.m_btState.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3360");
+			this.m_btState.gameObject.SetActive(true);
 			this.m_btState.defaultColor = Color.gray;
 		}
 		else if (raid.i64FirstCharID != (long)0 && raid.i32PosX > 0 && raid.i32PosY > 0)
