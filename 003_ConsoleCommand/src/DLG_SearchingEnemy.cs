@@ -53,10 +53,11 @@ public class DLG_SearchingEnemy : UnityForms.EzForm
 
 	private void Draw()
 	{
+		init();
 		Plunder_Target_List list = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.plunder_targeT_list;
 		int index = 0;
 		// Slots are packed: skipped null or empty targets do not consume a row, so index can trail
-		// i and rows past the last valid target keep their old text and button data.
+		// i and rows past the last valid target are left blank.
 		for( int i = 0; i < 3 ; ++i )
 		{
 			Plunder_Target plunder_target = list.get_list( i );
