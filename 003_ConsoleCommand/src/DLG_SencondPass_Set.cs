@@ -285,7 +285,6 @@ public class DLG_SencondPass_Set : EzForm
     public void ShowPassConfirm(MsgBoxUI a_cthis, object a_oObject)
     {
         this.SetState((int)eDLG_STATE.eDLG_STATE_SECONDPASS_CONFIRM);
-        this.Close();
     }
 
     /// <summary>
