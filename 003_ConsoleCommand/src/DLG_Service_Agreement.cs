@@ -11,7 +11,7 @@ public class DLG_Service_Agreement : Form
 {
     /// <summary>
     /// One flag per checkbox, in the same order as _check1 to _check3. The array starts as all
-    /// true.
+    /// false.
     /// </summary>
     private bool[] _checks;
 
@@ -32,7 +32,7 @@ public class DLG_Service_Agreement : Form
 
     public override void OnInitComponent()
     {
-        _checks = new bool[3] { true, true, true };
+        _checks = new bool[3] { false, false, false };
 
         {
             LB_CheckBox_ProviTITLE = this.dataBindContext.Get<UILabel>("LB_CheckBox_ProviTITLE");
@@ -105,7 +105,7 @@ public class DLG_Service_Agreement : Form
     }
 
     /// <summary>
-    /// OK is enabled only when no entry in _checks is true. For example, {false,false,false}
+    /// OK is enabled only when every entry in _checks is true. For example, {true,true,true}
     /// enables it, while {true,false,false} disables it.
     /// </summary>
     void UpdateUI()
@@ -113,7 +113,7 @@ public class DLG_Service_Agreement : Form
         bool accept = true;
         for(int i=0; i<_checks.Length; ++i)
         {
-            if(_checks[i])
+            if(!_checks[i])
             {
                 accept = false;
                 break;

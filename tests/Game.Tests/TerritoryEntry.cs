@@ -90,6 +90,10 @@ namespace Game.Tests
             RunFor(1f);
             Click("BT_Server");
             RunFor(3f);
+            // The terms: each of the three boxes ticked, then OK.
+            Click("CheckBox_ProviCheckBox1");
+            Click("CheckBox_CheckBox_ProviCheckBox2");
+            Click("CheckBox_CheckBox_ProviCheckBox3");
             Click("BTN_OK");
             Stage("StgSelectAvatarMobile", 60);
             RunFor(2f);
