@@ -242,6 +242,8 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
         m_nCellPos          = a_nCellPos;
 
         m_nBaseRate         = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_BaseRate(m_nNext_SolKind);
+        m_nTotalRate        = Mathf.Min(100, m_nBaseRate + m_nAddRate);
+        m_laWinRate.text    = string.Format("{0}%", m_nTotalRate);
 
         SetBackGround();
         Set_MineItemNum();
@@ -734,8 +736,10 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
     {
         int[] anNeedItemCNT = new int[4];
 
-        // Uses the uncapped sum of base and bonus, unlike m_nTotalRate, which is clamped to 100.
-        m_nRealUpgrad_Num = (int)(m_nUpgrade_Num / 100f * (m_nBaseRate + m_nAddRate));
+        // Uses m_nTotalRate, which is clamped to 100, the same as the expected result shown.
+        m_nRealUpgrad_Num = (int)(m_nUpgrade_Num / 100f * m_nTotalRate);
+        if (m_nTotalRate >= 100)
+            m_nRealUpgrad_Num = m_nUpgrade_Num;
         anNeedItemCNT[0] = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_NeedRice(m_nNext_SolKind) * m_nRealUpgrad_Num;
         anNeedItemCNT[1] = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_NeedWood(m_nNext_SolKind) * m_nRealUpgrad_Num;
         anNeedItemCNT[2] = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_NeedCopper(m_nNext_SolKind) * m_nRealUpgrad_Num;
