@@ -175,6 +175,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private int[] m_WarDrawIndex;
 
+	private bool m_bWarExpiredRebuilt;
+
 	public override void OnInitComponent()
 	{
 		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
@@ -230,8 +232,9 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	public override void OnEnter()
 	{
-		// Selects the first tab on every entry. If that tab is already selected, OnClickToolbar
-		// skips the rebuild and the lists keep their earlier contents.
+		// Selects the first tab on every entry. The stored tab is reset first so OnClickToolbar
+		// always rebuilds the lists, even when that tab is already selected.
+		this.m_SelecetedTap = DLG_Soldier_Info_Moblie.TB_INDEX.MAX;
 		this.m_TB_ToolBar.Clk_TabBtn(0u);
 	}
 
@@ -294,27 +297,35 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	public void Update()
 	{
+		if (this.m_WarList == null)
+		{
+			return;
+		}
+		bool flag = false;
 		for (int i = 0; i < this.m_NLB_MilitaryInfo.loopManager.itemScripts.Count; i++)
 		{
 			LoopBaseItem loopBaseItem = this.m_NLB_MilitaryInfo.loopManager.itemScripts[i];
 			UILabel uILabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
-			if (!(uILabel == null))
+			int index = loopBaseItem.index;
+			if (!(uILabel == null) && index >= 0 && index < this.m_WarList.Length)
 			{
-				// m_WarList is indexed with the position of the item script, not the war the item
-				// is showing. This pairing holds only while there is one item script per war, in
-				// the same order.
-				long remaintime = this.m_WarList[i].get_remain_sec();
+				// m_WarList is indexed with the war index the item is showing.
+				long remaintime = this.m_WarList[index].get_remain_sec();
 				uILabel.text = Plugin_Common.TimeToText_Detail(remaintime);
-				// State 1 with no time left triggers a full rebuild of the battle list. The
-				// rebuild replaces m_WarList and m_WarDrawIndex while this loop is still
-				// iterating.
-				if (this.m_WarList[i].battle_info.state == 1 && remaintime <= 0L)
+				// State 1 with no time left marks the battle list for a full rebuild after
+				// this loop.
+				if (this.m_WarList[index].battle_info.state == 1 && remaintime <= 0L)
 				{
-					this.m_NLB_MilitaryInfo.Clear();
-					this.SetBattleSoliderList();
+					flag = true;
 				}
 			}
 		}
+		if (flag && !this.m_bWarExpiredRebuilt)
+		{
+			this.m_NLB_MilitaryInfo.Clear();
+			this.SetBattleSoliderList();
+		}
+		this.m_bWarExpiredRebuilt = flag;
 	}
 
 	/// <summary>
@@ -905,7 +916,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			// Fewer than 10 troops of this kind shows notice 1458 instead of opening the upgrade
 			// dialog. The notice is also skipped while the minimum-soldier confirm window is
 			// visible.
-			if (soldierInfo != null && soldierInfo.Sol_Cnt < 10)
+			if (soldierInfo == null || soldierInfo.Sol_Cnt < 10)
 			{
 				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
