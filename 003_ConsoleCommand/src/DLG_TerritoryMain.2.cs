@@ -177,6 +177,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		else if (null == m_arrCellData[a_nCellPos].m_btSelect)
 		{
 			TsLog.LogError("NULL CellPos:{0} CellType:{1}", a_nCellPos, m_arrCellData[a_nCellPos].m_i16CellType);
+			return;
 		}
 		else
 		{
@@ -211,7 +212,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			Init_Cell(a_nCellPos);
 		}
 		// This runs for every branch that did not return early, so m_btSelect is touched after the
-		// placed, empty or logged cases alike.
+		// placed and empty cases alike.
 		if (null != m_arrCellData[a_nCellPos].m_btSelect.bg_Texture)
 		{
 			m_arrCellData[a_nCellPos].m_btSelect.bg_Texture.gameObject.SetActive(true);
