@@ -141,7 +141,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else if (false == Plugin_Common.Is_End_Time(l_BuildingData.LastCollectTime))
 			{
-				cellData.AddMenuBtn(Protocol.Plugin.Define.eBuildingMenuType.GoldUse_Build, OnGoldUse_Building, a_nCellpos,
+				cellData.AddMenuBtn(Protocol.Plugin.Define.eBuildingMenuType.GoldUse_Build, OnGoldUse_Training, a_nCellpos,
 					tableText.GetTextByInterface("273"));
 			}
 
@@ -188,9 +188,9 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 				tableText.GetTextByInterface("272"));
 			break;
 		case 15:
-			// This entry uses the barrack-set type and label but opens the detail handler, unlike
+			// This entry uses the barrack-set type and label and opens the general-set handler, like
 			// cell types 9 and 12.
-			cellData.AddMenuBtn(Protocol.Plugin.Define.eBuildingMenuType.BarrackSet, OnDetailButton, a_nCellpos,
+			cellData.AddMenuBtn(Protocol.Plugin.Define.eBuildingMenuType.BarrackSet, OnGeneralSet, a_nCellpos,
 				tableText.GetTextByInterface("124"));
 			cellData.AddMenuBtn(Protocol.Plugin.Define.eBuildingMenuType.Detail, OnDetailButton, a_nCellpos,
 				tableText.GetTextByInterface("271"));
