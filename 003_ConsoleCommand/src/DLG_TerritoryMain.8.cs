@@ -363,13 +363,13 @@ public partial class DLG_TerritoryMain : Form , IUpdateable, IDragInertiaPanel
         NrTSingleton<StaffOfficeManager>.Instance.SetCellPos(staffOffice_CellPos);
 
         bool     bIsWork     = false;
-        long    lLeftTime   = 0;
+        long    lLeftTime   = -1;
         long    lTotalTime  = 0;
         long    lGeneralID  = 0;
         
 
-        // With no work object, lLeftTime stays 0, which falls into the progress branch rather than
-        // the idle one.
+        // With no work object, lLeftTime stays -1, which falls into the idle branch rather than
+        // the progress one.
         StaffOfficeResearchWork work = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearchWork();
         if(work != null)
         {
@@ -491,8 +491,7 @@ public partial class DLG_TerritoryMain : Form , IUpdateable, IDragInertiaPanel
 
 
             // Gauge math matches the forge. For example, 300 s left of 1200 s gives 0.25, so the
-            // gauge reads 0.75. With no work object both values are 0, which yields 0/0 and a NaN
-            // gauge.
+            // gauge reads 0.75. A zero total time would divide by zero.
             long lTime   = lLeftTime;
             float fTime  = (float)lTime / (float)lTotalTime;
 
