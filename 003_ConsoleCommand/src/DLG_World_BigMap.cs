@@ -212,11 +212,12 @@ public class DLG_World_BigMap : Form, IUpdateable
     public override void OnInitData()
     {
         world = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
-        // Close does not return, so the steps below still run with a null world. SetDefaultData
-        // and SetCommonMarkers dereference world.
+        // Close does not return by itself, so the method returns after it. SetDefaultData and
+        // SetCommonMarkers dereference world.
         if (null == world)
         {
             Close();
+            return;
         }
         // Guild markers start hidden. They only reappear when SetGuildInfoMarkers receives the
         // reply to the request sent next.
