@@ -228,7 +228,7 @@ public class DLG_World_Npc_Castle_Menu : Form
 		// data.
 		if (bookmarkDlg != null)
 		{
-            if (unitInfo == null)
+            if (unitInfo == null || npcCastleInfo == null)
             {
                 return;
             }
