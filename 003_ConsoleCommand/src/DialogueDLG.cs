@@ -976,6 +976,11 @@ public class DialogueDLG : Form, IUpdateable
 
 		private bool ValueUpdate()
 		{
+			bool timed = GetTimeLimit() > 0f;
+			if (!timed)
+			{
+				timeRate = 1f;
+			}
 			float num = 0f;
 			switch (type)
 			{
@@ -1002,9 +1007,9 @@ public class DialogueDLG : Form, IUpdateable
 			{
 				dlg.SetBGShaderFloat(num, propertyName);
 			}
-			// This returns true so that only the time check decides when the fade ends. Without a
-			// time limit the fade ends on its first frame.
-			return true;
+			// A timed fade returns true so that only the time check decides when the fade ends.
+			// Without a time limit the fade ends on its first frame.
+			return timed;
 		}
 	}
 
