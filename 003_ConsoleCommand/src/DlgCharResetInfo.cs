@@ -263,24 +263,24 @@ public class DlgCharResetInfo : Form
 
                 NrGeneral general = m_drawGeneralList[i];
 
-                _item.Get<UITexture>(string.Format("DT_SolImage_0{0}", i), i % MAX_NEW_LIST_ITEM).mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(general.GetCharKind(), eCHAR_IMG_TYPE.PORTRAIT) as Texture;
+                _item.Get<UITexture>(string.Format("DT_SolImage_0{0}", i % MAX_NEW_LIST_ITEM + 1)).mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(general.GetCharKind(), eCHAR_IMG_TYPE.PORTRAIT) as Texture;
 
                 // Five star sprites, each chosen by its position and the general's grade.
                 for (int j = 0; j < 5; ++j)
                 {
-                    _item.Get<UISprite>(string.Format("DT_Star{0}_0{1}", i % MAX_NEW_LIST_ITEM, i)).spriteName = Common_General.GetGeneralStarSpriteName(j, general.GetGrade());
+                    _item.Get<UISprite>(string.Format("DT_Star{0}_0{1}", j, i % MAX_NEW_LIST_ITEM + 1)).spriteName = Common_General.GetGeneralStarSpriteName(j, general.GetGrade());
                 }
 
                 //국가 
                 eCOUNTRY country = (eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(general.GetCharKind());
 
-                _item.Get<UISprite>(string.Format("DrawTexture_Nation_0{0}", i % MAX_NEW_LIST_ITEM), i % MAX_NEW_LIST_ITEM).spriteName = Common_General.GetNationImageName(country);
+                _item.Get<UISprite>(string.Format("DrawTexture_Nation_0{0}", i % MAX_NEW_LIST_ITEM + 1)).spriteName = Common_General.GetNationImageName(country);
 
                 string strMsg = string.Empty;
 
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strMsg, (new object[] { NrTSingleton<TableText>.Instance.GetTextByInterface("7"), "generalname", NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(general.GetCharKind()) }));
 
-                _item.Get<UILabel>(string.Format("Label_Solname0{0}_0{1}", i % MAX_NEW_LIST_ITEM, i)).text = strMsg;
+                _item.Get<UILabel>(string.Format("Label_Solname01_0{0}", i % MAX_NEW_LIST_ITEM + 1)).text = strMsg;
             }
             else
             {
