@@ -1408,13 +1408,14 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			m_La_ResearchEffect.gameObject.SetActive(false);
 		}
 
+		LeanTween.cancel(m_La_Researching.gameObject);
 		SetDotAnimation();
 	}
 
 	void SetDotAnimation()
 	{
 		// Tweens 0..4 over 1.2 seconds and restarts itself on completion, so the dots loop
-		// forever. Each SetResearchInfo call starts another tween chain on the same object.
+		// forever. Each SetResearchInfo call replaces the running tween chain on the same object.
 		LeanTween.value(m_La_Researching.gameObject, ValueUpdate, 0.0f, 4.0f, 1.2f).setOnComplete(SetDotAnimation);
 	}
 
