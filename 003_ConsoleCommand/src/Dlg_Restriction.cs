@@ -180,6 +180,11 @@ public class Dlg_Restriction : Form
 
 	private void OnClickClose(UITextButton obj)
 	{
+		if (restrictionInfo == null)
+		{
+			Close();
+			return;
+		}
 		switch (restrictionInfo.function)
 		{
 		case 3:
@@ -213,7 +218,7 @@ public class Dlg_Restriction : Form
 	{
 		// Functions 1 and 2 open a web view that waits for the address in the GS_WEB_URL_REQ
 		// reply; every other function opens the cafe domain directly.
-		if (restrictionInfo.function == 1 || restrictionInfo.function == 2)
+		if (restrictionInfo != null && (restrictionInfo.function == 1 || restrictionInfo.function == 2))
 		{
 			NrWebViewManager.I.Wait(Protocol.Plugin.Define.eWebViewAction.RESTRICTION, false, NrTSingleton<NrCharacterManager>.Instance.Get_Name());
 			PROTOCOL.GAME.GS_WEB_URL_REQ packet = new PROTOCOL.GAME.GS_WEB_URL_REQ();
