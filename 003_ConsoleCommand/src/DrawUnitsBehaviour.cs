@@ -66,8 +66,7 @@ public class DrawUnitsBehaviour : MonoBehaviour
         else
         {
 			
-            // A call while drawing sets isReset and starts another pass; the running coroutine is
-            // not stopped here.
+            // A call while drawing stops the running coroutine and starts another pass.
             ReStartProcess();
         }
     }
@@ -75,7 +74,7 @@ public class DrawUnitsBehaviour : MonoBehaviour
     public void ReStartProcess()
     {
 
-		isReset = true;
+		StopAllCoroutines();
         isDoing = false;
         StartProcess();
     }

@@ -65,8 +65,8 @@ public class DrawUnitsMoveTypeBehaviour : MonoBehaviour
         else
         {
 			
-            // A call while drawing sets isReset and starts another pass; the running coroutine is
-            // not stopped here.
+            // A call while drawing sets isReset, stops the running coroutine and starts another
+            // pass.
             ReStartProcess();
         }
     }
@@ -75,6 +75,7 @@ public class DrawUnitsMoveTypeBehaviour : MonoBehaviour
     {
 
 		isReset = true;
+        StopAllCoroutines();
         isDoing = false;
         StartProcess();
     }
