@@ -241,6 +241,8 @@ public class EventTriggerDungeonManager : MonoBehaviour
 		if (_DungeonTriggerInfo.Count <= 0)
 		{
 			MakeDungeonInfo();
+			if (_DungeonTriggerInfo.Count <= 0)
+				return;
 			this.LoadDungeonTrigger(GENERAL_DUNGEONID, GENARAL_SECTIONID);
 		}
 
@@ -683,19 +685,18 @@ public class EventTriggerDungeonManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the three callbacks at once, in order. The wait result is discarded, and nothing is
-	/// added to the stored lists.
+	/// Stores the three callbacks in the lists that the stage load coroutines run.
 	/// </summary>
 	public void SetRetuenStageFunc(System.Action preload,System.Func<bool> standbywait, System.Action postload)
 	{
 		if(preload != null)
-			preload();
+			m_PreLoadList.Add(preload);
 
 		if(standbywait != null)
-			standbywait();
+			m_StandbyWaitList.Add(standbywait);
 
 		if(postload != null)
-			postload();
+			m_PostLoadList.Add(postload);
 	}
 
 	// Live until something switches the triggers off (SetTriggerActive); a stage load's RunPostLoadWork
@@ -742,6 +743,7 @@ public class EventTriggerDungeonManager : MonoBehaviour
 			if (func != null)
 				func();
 		}
+		m_PreLoadList.Clear();
 
 
 		// In a Unity coroutine, a yielded bool waits one frame. Each wait callback therefore runs
@@ -751,6 +753,7 @@ public class EventTriggerDungeonManager : MonoBehaviour
 			if (func != null)
 				yield return func();
 		}
+		m_StandbyWaitList.Clear();
 	}
 
 	public IEnumerator RunPostLoadWork()
