@@ -402,8 +402,7 @@ public class Event_Dlg : Form, IUpdateable
 
     /// <summary>
     /// Registers a handler or replaces the existing one, keyed by the lowercased code.
-    /// OnClick_OpenEvent looks up the code exactly as stored on the button, so only lowercase codes
-    /// find a handler.
+    /// OnClick_OpenEvent lowercases the code stored on the button before the lookup.
     /// </summary>
     public static void SetEventButton(string eventCode, Action func)
     {
@@ -460,7 +459,7 @@ public class Event_Dlg : Form, IUpdateable
             return;
         }
 
-        string eventCode = (string)obj.data;
+        string eventCode = ((string)obj.data).ToLower();
 
         Action voidFunc;
         // If both maps hold the code, the handler without an argument wins. An unregistered code
