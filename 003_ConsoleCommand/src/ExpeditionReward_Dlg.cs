@@ -359,14 +359,20 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
                 // Only the first expedition whose time has ended is requested.
                 // Request_CompleteTime re-enables the button for each one skipped, so a click is
                 // not left dead.
+                bool bSent = false;
                 for (int i = 0; i < arrDatas.Length; i++)
                 {
                     if (arrDatas[i].complete_time != 0)
                     {
                         if (Request_CompleteTime(arrDatas[i]))
+                        {
+                            bSent = true;
                             break;
+                        }
                     }
                 }
+                if (!bSent)
+                    bButtonChecke = true;
             }
         }
     }
@@ -504,8 +510,8 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
 
                 if (m_GeneralLevelEffect != null) {
                     var go = m_GeneralLevelEffect.GetEffect();
-                    if (go == null) return;
-                    go.SetActive(false);
+                    if (go != null)
+                        go.SetActive(false);
                 }
 
                 RewardEnd();
@@ -545,12 +551,13 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
                 m_GeneralLevelEffect = BaseEffectManager.GetInstance().CreateUnit(container.formId, container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, DT_WinRate.gameObject, "ef_levup_expedition", float.PositiveInfinity);
             } else {
                 var go = m_GeneralLevelEffect.GetEffect();
-                if (go == null) return;
-                go.SetActive(true);
+                if (go != null) {
+                    go.SetActive(true);
 
-                Animation ani = go.transform.GetComponentInChildren<Animation>();
-                if (null != ani) {
-                    ani.Play();
+                    Animation ani = go.transform.GetComponentInChildren<Animation>();
+                    if (null != ani) {
+                        ani.Play();
+                    }
                 }
             }
 
@@ -562,8 +569,8 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
         {
             if (m_GeneralLevelEffect != null) {
                 var go = m_GeneralLevelEffect.GetEffect();
-                if (go == null) return;
-                go.SetActive(false);
+                if (go != null)
+                    go.SetActive(false);
             }
         }
 
@@ -587,6 +594,7 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
                 exp.speed = 0f;
 
                 m_ExpList.Add(exp);
+                m_AddLevel = 0;
                 break;
             }
 
@@ -636,8 +644,13 @@ public class ExpeditionReward_Dlg : Form, IUpdateable
         m_Complete_Ack = ack;
         InitExpData();
         m_ExpeditionData = NrTSingleton<ExpeditionManager>.Instance.GetExpeditionData(ack.expedition_unique);
-        // m_ExpeditionData is dereferenced here before the null check below, so a missing
-        // expedition throws at this line.
+        // A missing expedition is handled here, before m_ExpeditionData is dereferenced below.
+        if (m_ExpeditionData == null) {
+            NrTSingleton<ExpeditionManager>.Instance.DeleateExpedition(m_Complete_Ack.expedition_unique);
+            RewardLayerSetting();
+            RewardEnd();
+            return;
+        }
         int userKind = NrTSingleton<NrCharacterManager>.Instance.GetCharKind(m_ExpeditionData.act_gid[0]);
         int bossKind = m_ExpeditionData.baseExpediton.mon_Kind;
         directionInfo.userKind = userKind;
