@@ -31,8 +31,8 @@ public class FPS_Dlg : EzForm
 
     public override IEnumerator SetComponentAsync()
     {
-        this.SetComponent();
         loadComplete = true;
+        this.SetComponent();
         yield return true;
     }
 
@@ -41,6 +41,7 @@ public class FPS_Dlg : EzForm
         m_lbFPS = GetControl("La_FPS") as Label;
         if (m_lbFPS == null)
         {
+            loadComplete = false;
             return;
         }
 
