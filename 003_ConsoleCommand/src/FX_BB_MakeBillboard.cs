@@ -24,7 +24,7 @@ public class FX_BB_MakeBillboard : MonoBehaviour
 	void Update()
 	{
 		// 현재 해당 파티클 모델의 각도를 카메라가 보는 각도로 셋팅한다.
-		if( Camera.current != null )
+		if( _mainCameraTransf != null )
 			transform.LookAt( _mainCameraTransf );
 	}
 
