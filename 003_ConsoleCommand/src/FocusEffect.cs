@@ -66,9 +66,8 @@ public class FocusEffect
 
     public static void CreateFocusEffect(Transform effectParent, Vector3 effectLocalPos, float effectTime = float.PositiveInfinity)
     {
-        // An earlier arrow whose effect object has no children is destroyed before creating a new
-        // one; one with children is left in place.
-        if (baseEffect != null && baseEffect.GetEffect() != null && baseEffect.GetEffect().transform.childCount <= 0)
+        // An earlier arrow is destroyed before creating a new one.
+        if (baseEffect != null && baseEffect.GetEffect() != null)
         {
             baseEffect.DestroyInstant();
             baseEffect = null;
@@ -86,7 +85,7 @@ public class FocusEffect
 
     public static void CreateFocusEffectOnUI(Transform effectParent, Vector3 effectLocalPos, float effectTime = float.PositiveInfinity)
     {
-        if (baseEffect != null && baseEffect.GetEffect() != null && baseEffect.GetEffect().transform.childCount <= 0)
+        if (baseEffect != null && baseEffect.GetEffect() != null)
         {
             baseEffect.DestroyInstant();
             baseEffect = null;
