@@ -57,6 +57,10 @@ public class GMGameDramaCheckManager : MonoBehaviour
 
                     LoadIndx++;
                 }
+                else
+                {
+                    LoadIndx++;
+                }
             }
             else
             {
