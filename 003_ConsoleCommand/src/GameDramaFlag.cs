@@ -42,8 +42,8 @@ public class GameDramaFlag
     public void Set(long index)
     {
         _FlagArrayIndex = (short)(index / MAX_FLAG);
-        // Subtracts the array index before the modulo, so Get() may not return the original index;
-        // for example, index 64 gives array 1 and bit 0, and Get() returns 63.
+        // Subtracts the array index before the modulo; Get() adds it back to recover the original index.
+        // For example, index 64 gives array 1 and bit 0, and Get() returns 64.
         _FlagIndex = (short)((index - _FlagArrayIndex) % MAX_FLAG);
 
         // Guards the table lookup; an out-of-range bit falls back to bit 0 and is logged.
@@ -56,7 +56,7 @@ public class GameDramaFlag
 
     public long Get()
     {
-        return _FlagArrayIndex * MAX_FLAG + _FlagIndex;
+        return (long)_FlagArrayIndex * MAX_FLAG + (_FlagIndex + _FlagArrayIndex) % MAX_FLAG;
     }
 
     public bool IsFlag(long[] FlagArray)
