@@ -348,10 +348,10 @@ public class General_Evolution_Dlg : Form
 			La_Awakening_Explain.gameObject.SetActive(true);
 			La_Evolution.gameObject.SetActive(false);
 			La_Awakening.gameObject.SetActive(true);
-			// The cost text here always uses the GUN stone cost. The icon on the next line follows
-			// the general's nation. OnClickGeneralAwakening checks the cost for each nation
+			// The cost text and the icon on the next line follow the general's nation.
+			// OnClickGeneralAwakening checks the cost for each nation
 			// separately.
-			m_La_goldnum.text = NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneGUNCost(general.GetGrade()).ToString();
+			m_La_goldnum.text = GetMoohonStoneCostText(general);
 			DT_GoldIcon.spriteName = Common_General.GetNationMoohonStoneImageName( (eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(general.GetCharKind()));			
 			// This return skips the gold branch. The awakening page still keeps the stat rows that
 			// were filled in above.
@@ -474,7 +474,7 @@ public class General_Evolution_Dlg : Form
 		La_ChagneMaxLevel_1.text = "Lv." + NrTSingleton<NrLevelMgr>.Instance.GetMaxLevel(general.GetGrade()).ToString();
 		La_ChagneMaxLevel_2.text = "Lv." + NrTSingleton<NrLevelMgr>.Instance.GetMaxLevel(general.GetGrade() + 1).ToString();
 
-		La_Upstone_Num.text = NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWICost(general.GetGrade()).ToString();
+		La_Upstone_Num.text = GetMoohonStoneCostText(general);
 		DT_IconUpstone.spriteName = Common_General.GetNationMoohonStoneImageName( (eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(general.GetCharKind()));
 	}
 	
@@ -601,6 +601,21 @@ public class General_Evolution_Dlg : Form
 		m_BT_Evolution.isEnabled = value;
 	}
 
+	private string GetMoohonStoneCostText(NrGeneral general)
+	{
+		switch ((eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(general.GetCharKind()))
+		{
+			case eCOUNTRY.eCOUNTRY_WEI:
+				return NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWICost(general.GetGrade()).ToString();
+			case eCOUNTRY.eCOUNTRY_SHU:
+				return NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneSHUCost(general.GetGrade()).ToString();
+			case eCOUNTRY.eCOUNTRY_WU:
+				return NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWUCost(general.GetGrade()).ToString();
+			default:
+				return NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneGUNCost(general.GetGrade()).ToString();
+		}
+	}
+
 	public void SetEvolutionResult()
 	{
 		// Layer 4 is not hidden here, unlike in SetAwakeningResult.
@@ -629,17 +644,16 @@ public class General_Evolution_Dlg : Form
 
 		if (Common_General.GetGeneralUnitsDigit(general.GetGrade()) > 5)
 		{
-			DT_icon_awakening_A.gameObject.SetActive(true);
-			La_awakening_level_A.gameObject.SetActive(true);	
-			// The condition tests the current grade, but the text shows the units digit of
-			// GetGrade()+1 minus 5. These controls are the "after" widgets of layer 1, not the
-			// result layer.
-			La_awakening_level_A.text = string.Format("{0}",(Common_General.GetGeneralUnitsDigit(general.GetGrade() + 1) - 5)); 
+			DT_icon_awakening_F.gameObject.SetActive(true);
+			La_awakening_level_F.gameObject.SetActive(true);	
+			// The text shows the units digit of the current grade minus 5, on the result layer
+			// widgets.
+			La_awakening_level_F.text = string.Format("{0}",(Common_General.GetGeneralUnitsDigit(general.GetGrade()) - 5)); 
 		}
 		else
 		{
-			DT_icon_awakening_A.gameObject.SetActive(false);
-			La_awakening_level_A.gameObject.SetActive(false);
+			DT_icon_awakening_F.gameObject.SetActive(false);
+			La_awakening_level_F.gameObject.SetActive(false);
 		}
 
 		string CMD = string.Empty;
