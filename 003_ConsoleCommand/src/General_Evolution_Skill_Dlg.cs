@@ -150,9 +150,9 @@ public class General_Evolution_Skill_Dlg : Form
 	public void Init(long generalId, int retainedSoulCount)
 	{
 		this.LevelText = NrTSingleton<TableText>.Instance.GetTextByInterface("1140");
-		// The count is baked into this template here. RefreshRetainedSoulCount later fills the
+		// Only the template is stored here. RefreshRetainedSoulCount later fills the
 		// "num" token from the stored template.
-		this.RetainedSoulText = string.Format("{0} {1}", NrTSingleton<TableText>.Instance.GetTextByInterface("3317"), retainedSoulCount);
+		this.RetainedSoulText = NrTSingleton<TableText>.Instance.GetTextByInterface("3317");
 		this.RetainedDragonBallText = NrTSingleton<TableText>.Instance.GetTextByInterface("6016");
 		this.GeneralId = generalId;
 		// GeneralId must be set before this lookup and before InitEvolutionSkillList runs.
@@ -415,6 +415,7 @@ public class General_Evolution_Skill_Dlg : Form
 				// -1 marks a slot with no skill id, and OnClickLearn rejects it.
 				skill_btn.data = (short)(-1);
 				skill_btn.isEnabled = false;
+				this.EvolutionSkillLevelComponents.Add(component);
 			}
 		}
 	}
