@@ -225,7 +225,7 @@ public class CharInfo
         // below 10, and 0 otherwise. mWeaponType is then overwritten with that index.
         if (kPartInfo == null)
         {
-            if (kCharKindInfo.CHARKIND < 10)
+            if (kCharKindInfo != null && kCharKindInfo.CHARKIND < 10)
             {
                 iWeaponIndex = (int)mWeaponType;
             }
