@@ -41,8 +41,8 @@ public class HexMap : MonoBehaviour
 			nX = _x % colSize;
 			
 			// A row above the top shifts the column by half the width plus an offset. With colSize
-			// 10, rowSize 6 and x 2 this gives 2 + 5 + 2 = 9. Results of colSize or more are
-			// logged and return null.
+			// 10, rowSize 6 and x 2 this gives 2 + 5 + 2 = 9. Results outside 0..colSize-1 are
+			// wrapped back into range.
 			if (_y < 0) // 음수줄일때
 			{
 				if (colSize >= rowSize)
@@ -52,6 +52,7 @@ public class HexMap : MonoBehaviour
 
 				
 				nX += (colSize/2) + nAddedOffsetMove;
+				nX = ((nX % colSize) + colSize) % colSize;
 			}
 			else if (nX < 0)
 			{
