@@ -83,6 +83,7 @@ class IconUIManager : NrTSingleton<IconUIManager>
             // Each visible icon's right edge is placed at the anchor x, so its left edge sits at
             // the anchor x minus the icon's own width.
             iconForm.SetLocation(vPos.x - iconForm.GetSize().x, vPos.y, G_UI_LAYER.CHAR_PORTRAIT);
+            vPos.x -= iconForm.GetSize().x;
         }
     }
      public void EventCaptureShowIcon(EzForm _Icon)
