@@ -250,14 +250,18 @@ public static class InputModule
 					{
 						float fOldRotate	= s_v3PositionDown.x - s_sInputState.m_v3Position.x;
 
-						// The rotate value is computed only while s_fOldRotate is still zero.
-						// Otherwise the previous m_fValue is kept.
-						if( s_fOldRotate == 0 )
+						// The rotate value is computed only once s_fOldRotate holds a previous sample.
+						// Otherwise no rotation is applied this frame.
+						if( s_fOldRotate != 0 )
 						{
 							if( s_v3PositionDown.x < 0 )
 								s_sInputState.m_fValue		= (s_fOldRotate - fOldRotate);
 							else
 								s_sInputState.m_fValue			= (s_fOldRotate - fOldRotate) * -1.0f;
+						}
+						else
+						{
+							s_sInputState.m_fValue		= 0;
 						}
 
 						s_fOldRotate		= fOldRotate;
