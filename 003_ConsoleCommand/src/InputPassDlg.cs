@@ -189,7 +189,10 @@ public class InputPassDlg : EzForm
 		// slots.
 		for (long num2 = 0L; num2 < 14L; num2 += 1L)
 		{
-			this.m_vecBtLocation[num2] = this.m_btNum[num2].GetLocation();
+			if (this.m_btNum[num2] != null)
+			{
+				this.m_vecBtLocation[num2] = this.m_btNum[num2].GetLocation();
+			}
 		}
 		this.m_btApply = (base.GetControl("Button_Button15") as Button);
 		UnityForms.Button btApply = this.m_btApply;
@@ -204,8 +207,12 @@ public class InputPassDlg : EzForm
 		{
 			this.m_eMode = InputPassDlg.eINPUTMODE.eINPUTMODE_SECONDPASS;
 			this.SetTextMode(4, false);
+			this.PassRefresh();
 		}
-		this.PassRefresh();
+		else
+		{
+			this.m_btApply.controlIsEnabled = true;
+		}
 	}
 
 	public void ButtonRandomArrange()
