@@ -81,7 +81,8 @@ public class Item_Box_All_Dlg : EzForm
 			}
 			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(this.m_cItem.m_lUnique);
 			// A zero unique marks an empty slot.
-			long num = (item_Total_Info == null) ? 0L : item_Total_Info.m_laBoxItemUnique[this.m_lbListBox.SelectIndex];
+			int slotIndex = (item_Total_Info == null) ? -1 : this.GetSlotIndex(item_Total_Info, this.m_lbListBox.SelectIndex);
+			long num = (slotIndex < 0) ? 0L : item_Total_Info.m_laBoxItemUnique[slotIndex];
 			if (item_Total_Info == null || num == 0L)
 			{
 				string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
@@ -94,7 +95,7 @@ public class Item_Box_All_Dlg : EzForm
 				Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.ALARM_MESSAGE);
 				return;
 			}
-			select_index = this.m_lbListBox.SelectIndex;
+			select_index = slotIndex;
 			break;
 		}
 		case Plugin_Item.E_BOX_TYPE.Item_2:
@@ -102,6 +103,23 @@ public class Item_Box_All_Dlg : EzForm
 		}
 		Protocol_Item_Box.Send_Box(this.m_cItem, select_index);
 		base.Close();
+	}
+
+	private int GetSlotIndex(Item_Total_Info info, int row)
+	{
+		int count = 0;
+		for (int i = 0; i < 10; i++)
+		{
+			if (info.m_laBoxItemUnique[i] > 0L)
+			{
+				if (count == row)
+				{
+					return i;
+				}
+				count++;
+			}
+		}
+		return -1;
 	}
 
 	/// <summary>
