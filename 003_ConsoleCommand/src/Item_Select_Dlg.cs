@@ -266,6 +266,8 @@ public class Item_Select_Dlg : EzForm
 			// For equipment, m_eType picks the button pair; with E_NONE or E_END neither label is
 			// set here. For other items, the left button is delete and the right button is use,
 			// each disabled when the item does not allow it.
+			this.m_buLeft.SetEnabled(true);
+			this.m_buRight.SetEnabled(true);
 			if (this.Is_Equip())
 			{
 				switch (this.m_eType)

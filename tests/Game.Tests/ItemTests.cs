@@ -227,6 +227,21 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The item window shown for the nails (no use) and, still open, for the silver pouch:
+        /// its use button is live again and uses the pouch.
+        /// </summary>
+        [Fact]
+        public void TheItemWindowShownForAnotherItemOffersThatItemsUse()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 600101L), "BT_Use");
+                Do(Tooltip(ui, 0, i => i.m_lUnique == 700100L), "BT_Use", "Button_Func_1");
+                Assert.Equal(1000, Held(600041L));
+            });
+        }
+
+        /// <summary>
         /// A sword equipped from its window on a general picked from the list goes onto that
         /// general's weapon slot and out of the bag, in the game and the stand-in, and stays there
         /// at the next login; taken off from its window, it comes back to the bag.
