@@ -59,6 +59,8 @@ public static class LossFocusing
 		}
 		else
 		{
+			bool wasLost			= m_RestoreSettings;
+			MonoBehaviour prevDOF = DOF, prevBloom = Bloom, prevSSAO = SSAO;
 			m_RestoreSettings		= true;
 			Camera cam				= Camera.main;
 			if( cam != null ) {
@@ -71,7 +73,7 @@ public static class LossFocusing
 					if(DOF.enabled == true)
 					{
 						DOF.enabled = false;
-					}else
+					}else if( DOF != prevDOF )
 					{
 						DOF				= null;
 					}	
@@ -82,7 +84,7 @@ public static class LossFocusing
 					if(Bloom.enabled == true)
 					{
 						Bloom.enabled = false;
-					}else
+					}else if( Bloom != prevBloom )
 					{
 						Bloom				= null;
 					}	
@@ -94,7 +96,7 @@ public static class LossFocusing
 					if(SSAO.enabled == true)
 					{
 						SSAO.enabled = false;
-					}else
+					}else if( SSAO != prevSSAO )
 					{
 						SSAO				= null;
 					}
@@ -102,7 +104,8 @@ public static class LossFocusing
 			}
 			// Shadows are turned off by zeroing the distance, and the saved value is put back on
 			// focus.
-			memoriedShadowDist = QualitySettings.shadowDistance;
+			if( wasLost == false )
+				memoriedShadowDist = QualitySettings.shadowDistance;
 			QualitySettings.shadowDistance = 0;
 			
 			TsLog.Log ("OnFocus(false) ... fps={0}", Application.targetFrameRate);
