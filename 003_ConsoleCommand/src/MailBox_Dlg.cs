@@ -902,8 +902,8 @@ public class MailBox_Dlg : Form, IUpdateable
         {
             // The current page held only the mail being removed, so the view steps back one page.
             // It reloads from the last ID of the page before that one. For example, on page 3 it
-            // uses the key stored for page 1 and then shows page 2. Pages at or below 0 are
-            // clamped to 1.
+            // uses the key stored for page 1 and then shows page 2. On page 2 it reloads page 1
+            // from the start.
             int nPrevPage = m_CurPage - 2;
 
             if ( 0 >= nPrevPage )
@@ -913,7 +913,7 @@ public class MailBox_Dlg : Form, IUpdateable
 
             m_i64FirstMailID = 0;
             // Throws KeyNotFoundException if Set_PrevPage never stored this page number.
-            m_i64LastMailID = m_dic_PrePage[nPrevPage];
+            m_i64LastMailID = ( m_CurPage - 2 <= 0 ) ? 0 : m_dic_PrePage[nPrevPage];
 
             m_CurPage -= 1;
         }
