@@ -47,6 +47,7 @@ public class Main_UI_MonarchInfo : EzForm
 
 	public override void SetComponent()
 	{
+		m_DtMonarchInfoPortrait = GetControl("MonarchInfo_Portrait") as DrawTexture;
 		m_LblMonarchInfoLv = GetControl("MonarchInfo_Lv") as UnityForms.Label;
 		m_LblMonarchInfoName = GetControl("MonarchInfo_Name") as UnityForms.Label;
 		m_LblMonarchInfoTerritory = GetControl("MonarchInfo_Territory") as UnityForms.Label;
