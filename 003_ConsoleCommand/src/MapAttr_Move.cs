@@ -249,6 +249,7 @@ public class MapAttr_Move : NewAStar.IMapAttr
 
 			TsLog.Log("WWW LOAD " + wItem.assetPath + "S: " + wItem.safeString);
 			MAP_TILEINFO baseData = (MAP_TILEINFO)NrXmlSerializer.DeserializeObjectFromTextReader(strContents, contentsType);
+			m_usMapCharAttr = new ushort[ baseData.heightcnt , baseData.widthcnt ];
 			
 			m_usMapAttr = new ushort[ baseData.heightcnt , baseData.widthcnt ];
 			
@@ -278,6 +279,8 @@ public class MapAttr_Move : NewAStar.IMapAttr
 				}
 			}
 			
+			m_CompleteLoad = true;
+
 			_SetWideColl();
 			_MakePathFinder();
 		}
@@ -336,6 +339,11 @@ public class MapAttr_Move : NewAStar.IMapAttr
 			return 1;
 		}
 
+		if(x >= m_usMapAttr.GetLength(1) || y >= m_usMapAttr.GetLength(0))
+		{
+			return 0;
+		}
+
 		return m_usMapAttr[y , x];
 	}
 	public ushort GetPosAttr( float x , float y ) 
@@ -359,6 +367,11 @@ public class MapAttr_Move : NewAStar.IMapAttr
 			return;
 		}
 
+		if(x >= m_usMapCharAttr.GetLength(1) || y >= m_usMapCharAttr.GetLength(0))
+		{
+			return;
+		}
+
 		TsLog.Log("m_usMapCharAttr: " + x+", "+y+" = "+attr);
 		m_usMapCharAttr[y , x] = attr;
 	}
@@ -371,6 +384,11 @@ public class MapAttr_Move : NewAStar.IMapAttr
 		}
 
 		if(0 > x || 0 > y )
+		{
+			return 0;
+		}
+
+		if(x >= m_usMapCharAttr.GetLength(1) || y >= m_usMapCharAttr.GetLength(0))
 		{
 			return 0;
 		}
@@ -390,8 +408,8 @@ public class MapAttr_Move : NewAStar.IMapAttr
 			vec = kMyCharInfo.m_vLastWorldPos;
 		
 		
-		// This uses a fixed cell size of 4, so a position of x 10, z 21 reads cell [5, 2].
-		return m_usMapAttr[(int)vec.z/4, (int)vec.x/4];
+		// This uses the loaded cell size, so with a size of 4 a position of x 10, z 21 reads cell [5, 2].
+		return GetPosAttr(vec.x / m_CellSize, vec.z / m_CellSize);
 	}
 
 	public ushort GetMouseAttr()
