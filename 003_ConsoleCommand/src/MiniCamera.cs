@@ -7,8 +7,7 @@ using System;
 public class MiniCamera : EventTriggerCamera
 {
     /// <summary>
-    /// Null until StandBy has attached a MiniCameraController; the methods below then do nothing,
-    /// but Cut does not check.
+    /// Null until StandBy has attached a MiniCameraController; the methods below then do nothing.
     /// </summary>
     private MiniCameraController Contorller
     {
@@ -27,7 +26,10 @@ public class MiniCamera : EventTriggerCamera
     public override void Cut(Action action)
 
     {
-        Contorller.Cut(action);
+        if (Contorller != null)
+        {
+            Contorller.Cut(action);
+        }
     }
 
     public override void CutEnd(Action action)

@@ -31,7 +31,10 @@ public class MiniDirectionCamera : EventTriggerCamera
 
     public override void Cut(System.Action action)
     {
-        Contorller.Cut(action);
+        if (Contorller != null)
+        {
+            Contorller.Cut(action);
+        }
     }
 
     public override void CutEnd(System.Action action)
