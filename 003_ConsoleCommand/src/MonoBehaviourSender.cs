@@ -65,10 +65,10 @@ public class MonoBehaviourSender : MonoBehaviour
     {
         if (m_PostDelegate != null)
         {
-            // The delegate is cleared only after it runs, so a callback that registers a new one
-            // is rejected.
-            m_PostDelegate();
+            // The delegate is cleared before it runs, so a callback may register a new one.
+            PostDelegate del = m_PostDelegate;
             m_PostDelegate = null;
+            del();
         }
     }
 
