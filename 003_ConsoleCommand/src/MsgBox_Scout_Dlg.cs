@@ -431,6 +431,9 @@ public class MsgBox_Scout_Dlg : Form
             return;
         }
 
+        if (m_unit_info == null)
+            return;
+
         GS_WAR_SCOUT_START_REQ send = new GS_WAR_SCOUT_START_REQ();
         send.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
         send.battle_info.target_id = m_unit_info.unit_id;
