@@ -177,7 +177,7 @@ public class NewGuild_Building_Main_DLG : EzForm
 				}
 
 				//길드 빌딩 업그레이드
-				NrDataGuildBuildingBuildInfo kBuildInfo = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(CD.i32GBUnique, CD.i32GBLevel);
+				NrDataGuildBuildingBuildInfo kBuildInfo = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(CD.i32GBUnique, CD.i32GBLevel + 1);
 				if (kBuildInfo == null)
 					return;
 
