@@ -73,6 +73,9 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     private Texture2D m_PatternTexture = null;
     private Texture2D m_EdgeTexture = null;
 
+    private Texture2D m_PreviewTexture = null;
+    private Material m_PreviewMaterial = null;
+
     private int m_BasicFlagHue = 0;
     private int m_BasicPatternHue = 0;
     private int m_BasicEdgeHue = 0;
@@ -366,11 +369,11 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
         {
             // 깃발 문양이 변경되었는지 비교
             if (_Info.FlagIDX != NrTSingleton<GuildFlagManager>.Instance.Get_IDX(m_FlagTexture.name)
-                || _Info.FlagHue != Convert.ToInt32(m_TF_HueNum_1.value))
+                || _Info.FlagHue != ParseHueText(m_TF_HueNum_1.value))
                 return false;
 
             if (_Info.PatternIDX != NrTSingleton<GuildFlagManager>.Instance.Get_IDX(m_PatternTexture.name)
-                || _Info.PatternHue != Convert.ToInt32(m_TF_HueNum_2.value))
+                || _Info.PatternHue != ParseHueText(m_TF_HueNum_2.value))
                 return false;
 
             byte bEdge = 0;
@@ -386,7 +389,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
             // 테두리 사용할 경우만
             if (bEdge == 1)
             {
-                if (_Info.EdgeHue != Convert.ToInt32(m_TF_HueNum_3.value))
+                if (_Info.EdgeHue != ParseHueText(m_TF_HueNum_3.value))
                     return false;
             }
                       
@@ -395,11 +398,11 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
         {
             // 기본 깃발 문양인 경우
             if (m_BasicFlagName != m_FlagTexture.name
-                || m_BasicFlagHue != Convert.ToInt32(m_TF_HueNum_1.value))
+                || m_BasicFlagHue != ParseHueText(m_TF_HueNum_1.value))
                 return false;
 
             if (m_BasicPatternName != m_PatternTexture.name
-                || m_BasicPatternHue != Convert.ToInt32(m_TF_HueNum_2.value))
+                || m_BasicPatternHue != ParseHueText(m_TF_HueNum_2.value))
                 return false;
 
             byte bEdge = 0;
@@ -408,7 +411,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
                 bEdge = 1;
             }
             // The basic emblem always has an outline, so an unchecked outline counts as a change.
-            if (bEdge != 1 || m_BasicEdgeHue != Convert.ToInt32(m_TF_HueNum_3.value))
+            if (bEdge != 1 || m_BasicEdgeHue != ParseHueText(m_TF_HueNum_3.value))
                 return false;
 
         }
@@ -626,8 +629,15 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
         if (m_DT_GImage == null)
             return;
 
-        m_DT_GImage.mainTexture = new Texture2D((int)NrTSingleton<GuildFlagManager>.Instance.WIDTH, (int)NrTSingleton<GuildFlagManager>.Instance.HIGHT, TextureFormat.RGBA32, false, true);
-        m_DT_GImage.material = new Material(Shader.Find(m_ShaderName));
+        if (m_PreviewTexture != null)
+            UnityEngine.Object.Destroy(m_PreviewTexture);
+        if (m_PreviewMaterial != null)
+            UnityEngine.Object.Destroy(m_PreviewMaterial);
+
+        m_PreviewTexture = new Texture2D((int)NrTSingleton<GuildFlagManager>.Instance.WIDTH, (int)NrTSingleton<GuildFlagManager>.Instance.HIGHT, TextureFormat.RGBA32, false, true);
+        m_PreviewMaterial = new Material(Shader.Find(m_ShaderName));
+        m_DT_GImage.mainTexture = m_PreviewTexture;
+        m_DT_GImage.material = m_PreviewMaterial;
 
         int nValue = 0;
 
@@ -720,13 +730,13 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
         // texture matching the new flag. The pattern tab replaces only the pattern texture.
         if (m_SelectedTB == TB_INDEX.FLAG)
         {
-            nValue = Convert.ToInt32( m_TF_HueNum_1.value);
+            nValue = ParseHueText(m_TF_HueNum_1.value);
             m_HSlider_Hue_1.value = nValue / NrTSingleton<GuildFlagManager>.Instance.HUECOLORFLAGMAXVALUE;
             m_FlagTexture = NrTSingleton<GuildFlagManager>.Instance.GetFlagTexture(_Flag.name);
 
             if (m_CheckBox_OutLine.value == true)
             {
-                nValue = Convert.ToInt32(m_TF_HueNum_3.value);
+                nValue = ParseHueText(m_TF_HueNum_3.value);
                 m_HSlider_Hue_3.value = nValue / NrTSingleton<GuildFlagManager>.Instance.HUECOLORMAXVALUE;
 
                 m_EdgeTexture = NrTSingleton<GuildFlagManager>.Instance.GetEdgeTextureByFlag(_Flag.name);
@@ -734,7 +744,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
         }
         else
         {                        
-            nValue = Convert.ToInt32(m_TF_HueNum_2.value);
+            nValue = ParseHueText(m_TF_HueNum_2.value);
             m_HSlider_Hue_2.value = nValue / NrTSingleton<GuildFlagManager>.Instance.HUECOLORMAXVALUE;
             m_PatternTexture = NrTSingleton<GuildFlagManager>.Instance.GetPatternTexture(_Flag.name);    
 
@@ -759,7 +769,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
 
             if (m_FlagTexture != null)
             {
-                int nValue = Convert.ToInt32(m_TF_HueNum_3.value);
+                int nValue = ParseHueText(m_TF_HueNum_3.value);
                 m_HSlider_Hue_3.value = nValue / NrTSingleton<GuildFlagManager>.Instance.HUECOLORMAXVALUE;
                 m_EdgeTexture = NrTSingleton<GuildFlagManager>.Instance.GetEdgeTextureByFlag(m_FlagTexture.name);
 
@@ -784,7 +794,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     // 헤드 Hue
     private void OnClickHuePlus_1(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_1.value) + 1;
+        int nValue = ParseHueText(m_TF_HueNum_1.value) + 1;
         nValue = CheckFlagHueValue(nValue);
 
         m_TF_HueNum_1.text = nValue.ToString();
@@ -795,7 +805,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     }
     private void OnClickHueMinus_1(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_1.value) - 1;
+        int nValue = ParseHueText(m_TF_HueNum_1.value) - 1;
         nValue = CheckFlagHueValue(nValue);
 
         m_TF_HueNum_1.value = nValue.ToString();
@@ -808,7 +818,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     // 몸통 Hue
     private void OnClickHuePlus_2(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_2.value) + 1;
+        int nValue = ParseHueText(m_TF_HueNum_2.value) + 1;
         nValue = CheckHueValue(nValue);
 
         m_TF_HueNum_2.value = nValue.ToString();
@@ -819,7 +829,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     }
     private void OnClickHueMinus_2(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_2.value) - 1;
+        int nValue = ParseHueText(m_TF_HueNum_2.value) - 1;
         nValue = CheckHueValue(nValue);
 
         m_TF_HueNum_2.value = nValue.ToString();
@@ -833,7 +843,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     // 테두리 Hue
     private void OnClickHuePlus_3(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_3.value) + 1;
+        int nValue = ParseHueText(m_TF_HueNum_3.value) + 1;
         nValue = CheckHueValue(nValue);
 
         m_TF_HueNum_3.text = nValue.ToString();
@@ -844,7 +854,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     }
     private void OnClickHueMinus_3(UITextButton obj)
     {        
-        int nValue = Convert.ToInt32(m_TF_HueNum_3.value) - 1;
+        int nValue = ParseHueText(m_TF_HueNum_3.value) - 1;
         nValue = CheckHueValue(nValue);
 
         m_TF_HueNum_3.text = nValue.ToString();
@@ -916,6 +926,16 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
     }
 
     /// <summary>
+    /// Reads a hue field as an integer. Text that does not parse, including an empty field, gives 0.
+    /// </summary>
+    private int ParseHueText(string _text)
+    {
+        int nValue = 0;
+        int.TryParse(_text, out nValue);
+        return nValue;
+    }
+
+    /// <summary>
     /// Clamps a pattern or edge hue into 0..HUECOLORMAXVALUE. For example, -3 becomes 0.
     /// </summary>
     private int CheckHueValue(int _hueValue)
@@ -970,14 +990,14 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
             _FlagInfo.GuildID = NrTSingleton<NewGuildManager>.Instance.GetGuildID();
             _FlagInfo.FlagIDX = NrTSingleton<GuildFlagManager>.Instance.Get_IDX(m_FlagTexture.name);
 
-            short nValue = Convert.ToInt16(m_TF_HueNum_1.value);
+            short nValue = (short)ParseHueText(m_TF_HueNum_1.value);
             _FlagInfo.FlagHue = nValue;
 
             if (m_PatternTexture != null)
             {
                 _FlagInfo.PatternIDX = NrTSingleton<GuildFlagManager>.Instance.Get_IDX(m_PatternTexture.name);
 
-                nValue = Convert.ToInt16(m_TF_HueNum_2.value);
+                nValue = (short)ParseHueText(m_TF_HueNum_2.value);
                 _FlagInfo.PatternHue = nValue;
             }
             else
@@ -991,7 +1011,7 @@ public class NewGuild_Flag_Main_DLG : Form, IUpdateable
             {
                 _FlagInfo.EdgeLock = 1;
 
-                nValue = Convert.ToInt16(m_TF_HueNum_3.value);
+                nValue = (short)ParseHueText(m_TF_HueNum_3.value);
                 _FlagInfo.EdgeHue = nValue;
             }
             else

@@ -268,6 +268,36 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The outline's hue field emptied by the master does not stop the flag: the first flag
+        /// chosen with a pattern hue typed, OK and the confirmation set it, the outline's hue as 0.
+        /// </summary>
+        [Fact]
+        public void AGuildFlagIsSetWithAnEmptiedHueFieldAsHueZero()
+        {
+            UIMgr ui = SetUpUi();
+            NrTableGuildFlag parts = new NrTableGuildFlag(CDefinePath.GUILD_FLAG_PATH);
+            parts.LoadFromVALDATEC(parts.m_strFilePath);
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Enter(server, NewAvatar(server, "Hero1"));
+                MakeGuild(ui, "Lions", "LIO");
+
+                NewGuild_Flag_Main_DLG designer = ui.Open<NewGuild_Flag_Main_DLG>(G_ID.NEWGUILD_FLAG_MAIN_DLG);
+                designer.GetControl<UIInput>("TF_HueNum_2").value = "7";
+                designer.GetControl<UIInput>("TF_HueNum_3").value = string.Empty;
+                designer.GetControl<BindScrollView>("NLB_guild_Flag").GetItem(0).Get<UITextButton>("BT_Select_0").SendMessage("OnClick");
+                designer.GetControl<UITextButton>("BT_OK").SendMessage("OnClick");
+                ui.Get<NewGuild_Flag_Msg_DLG>(G_ID.NEWGUILD_FLAG_MSG_DLG).GetControl<UITextButton>("Button_Positive").SendMessage("OnClick");
+                Settle();
+
+                Assert.Equal(101, server.State.Guilds.Single().Flag.FlagIDX);
+                Assert.Equal(7, server.State.Guilds.Single().Flag.PatternHue);
+                Assert.Equal(0, server.State.Guilds.Single().Flag.EdgeHue);
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+
+        /// <summary>
         /// A member calls the guild to support a building at work (as the territory's support
         /// button sends it); another member opens the calls from the support menu and gives a
         /// support, which takes the table's seconds off the building's work and one from the
