@@ -365,7 +365,7 @@ public class NewGuild_GPRank_Dlg : Form
 		{
 			return -1;
 		}
-		return 0;
+		return (a.GetJoinDate() > b.GetJoinDate()) ? 1 : 0;
 	}
 
 	/// <summary>
@@ -385,7 +385,7 @@ public class NewGuild_GPRank_Dlg : Form
 		{
 			return -1;
 		}
-		return 0;
+		return (a.GetJoinDate() > b.GetJoinDate()) ? 1 : 0;
 	}
 
 	/// <summary>
@@ -405,7 +405,7 @@ public class NewGuild_GPRank_Dlg : Form
 		{
 			return -1;
 		}
-		return 0;
+		return (a.GetJoinDate() > b.GetJoinDate()) ? 1 : 0;
 	}
 
 	/// <summary>
