@@ -183,9 +183,9 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 			{
 				num2 = memberInfoFromPersonID.GetContribute();
 			}
-			// The upper bound for claiming is contribution divided by the Buy price, capped by the
+			// The upper bound for claiming is contribution divided by the Sell price, capped by the
 			// current stock. The price shown and checked later is the Sell value, set just below.
-			this.m_i32MaxItemNum = (int)(num2 / data.m_lGPValue_Buy);
+			this.m_i32MaxItemNum = (int)(num2 / data.m_lGPValue_Sell);
 			if (this.m_i32MaxItemNum >= num)
 			{
 				this.m_i32MaxItemNum = num;
