@@ -134,8 +134,8 @@ public class NmCaptureCam : MonoBehaviour {
 		if( null != msShotTexture )
 			msShotTexture.Release() ;
 
-		// Depth 0 means no depth buffer.
-		msShotTexture						= new RenderTexture( iWidth, iHeight, 0, RenderTextureFormat.RGB565 );
+		// Depth 24 gives the shot camera a depth buffer.
+		msShotTexture						= new RenderTexture( iWidth, iHeight, 24, RenderTextureFormat.RGB565 );
 
 		msShotTexture.filterMode			= FilterMode	.Bilinear	;
 		msShotTexture.wrapMode				= TextureWrapMode.Clamp		;
