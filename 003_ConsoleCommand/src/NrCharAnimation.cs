@@ -581,9 +581,9 @@ public class NrCharAnimation
     }
 
 	/// <summary>
-	/// ConvertToRideState : 탈 것이 있는 캐릭터 일 경우에 novehicleAni 전환이라 판단, sourceAniType의 list에서 novehicleAni 가 있다면 aniType_토큰제거 / novehicleAni 없다면 novehicleAni_aniType  
+	/// ConvertToRideState : 탈 것이 있는 캐릭터 일 경우에 novehicleAni 전환이라 판단, sourceAniType의 list에서 novehicleAni 가 있다면 aniType_토큰제거 / novehicleAni 없다면 aniType_novehicleAni  
 	/// </summary>
-	/// <example> ConvertToRideState(eCharAnimationType.IdleAni)의 return 값 : novehicleAni 가 있다면 IdleAni / novehicleAni 없다면 novehicleAni_IdleAni  
+	/// <example> ConvertToRideState(eCharAnimationType.IdleAni)의 return 값 : novehicleAni 가 있다면 IdleAni / novehicleAni 없다면 IdleAni_novehicleAni  
 	/// </example>
 	/// <param  name = "sourceanitype" > 현재 Animation Type</param>
 	/// <returns>eCharAnimationType</returns>
@@ -606,9 +606,9 @@ public class NrCharAnimation
 		{
 			if (keyStr.Contains("novehicle") == false)
 			{
-				// Not riding: use the "novehicle_" variant only if that enum name exists,
+				// Not riding: use the "_novehicle" variant only if that enum name exists,
 				// otherwise keep the original type.
-				resultStr = "novehicle_" + keyStr;
+				resultStr = keyStr + "_novehicle";
 				if(Enum.IsDefined(typeof (NrCharDefine.eCharAnimationType), resultStr) == true)
 				{
 					NewAnitype = (NrCharDefine.eCharAnimationType)Enum.Parse(typeof (NrCharDefine.eCharAnimationType), resultStr, true);
@@ -617,8 +617,8 @@ public class NrCharAnimation
 		}
 		else if(keyStr.Contains("novehicle") == true)
 		{
-			// Riding: drop the prefix and use the base type if it exists.
-			resultStr = resultStr.Replace("novehicle_", string.Empty);
+			// Riding: drop the suffix and use the base type if it exists.
+			resultStr = resultStr.Replace("_novehicle", string.Empty);
 			
 			if(Enum.IsDefined (typeof (NrCharDefine.eCharAnimationType), resultStr) == true)
 			{
