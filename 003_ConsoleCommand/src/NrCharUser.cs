@@ -1145,10 +1145,13 @@ public class NrCharUser : NrCharBase
         if (IsCreated() == false)
                 return;
 
-        // Once one queued state entry has been consumed, m_bCharPartsChange stays true here. Later
-        // entries for this character are left in the manager's queue.
+        // Once one queued state entry has been consumed, the next frame is skipped and the flag
+        // is cleared. Later entries for this character are then read on the following frames.
         if (m_bCharPartsChange == true)
+        {
+            m_bCharPartsChange = false;
             return;
+        }
 
         NrExtensionStateInfo nrExtensionStateInfo = NrTSingleton<NrCharacterManager>.Instance.GetExtensionStateInfo(GetCharUnique());
 
