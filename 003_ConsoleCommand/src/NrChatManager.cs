@@ -996,9 +996,11 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 					string szCmp = str.Substring(nFind, 11);
 					str = str.Replace(szCmp, string.Empty);
 				}
-				// The search always moves past the found position. Removals shrink the string, so
-				// the check at the top ends the loop once the position passes the end.
-				++nFind;
+				// The search moves past the found position only when nothing was removed there.
+				// Removals shrink the string, so the check at the top ends the loop once the
+				// position passes the end.
+				else
+					++nFind;
 			}
 		} while(nFind != -1);
 
@@ -1024,7 +1026,8 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 					string szCmp =  str.Substring(nFind, nFindCloseKey-nFind+1);
 					str = str.Replace(szCmp, string.Empty);
 				}
-				++nFind;
+				else
+					++nFind;
 			}
 		} while(nFind != -1);
 		return str;		
