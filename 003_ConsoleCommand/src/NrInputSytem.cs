@@ -115,6 +115,8 @@ public class NrInputSytem : NrTSingleton<NrInputSytem>
         UpdateGetKey(KeyCode.Keypad6);
         UpdateGetKey(KeyCode.Keypad8);
 
+        UpdateGetKey(KeyCode.RightControl);
+
         // This runs after the per-key updates, so a Numlock press clears all eight states, even
         // one pressed on this same frame. They come back only with a fresh key-down.
         if (UnityEngine.Input.GetKeyDown(KeyCode.Numlock) == true)
