@@ -385,9 +385,9 @@ public class NrPersonBase
 			{
 				continue;
 			}
-			// Compares the grade against the max level the grade allows, and keeps only generals
+			// Compares the level against the max level the grade allows, and keeps only generals
 			// where these match.
-			if (Common_General.GetGeneralMaxLevelByGrade(value.GetGrade()) != value.GetGrade())
+			if (Common_General.GetGeneralMaxLevelByGrade(value.GetGrade()) != value.GetLevel())
 			{
 				continue;
 			}
