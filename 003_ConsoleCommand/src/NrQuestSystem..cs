@@ -2928,7 +2928,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                     NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
                                     short siMapIndex = myCharInfo.m_kCharMapInfo.m_siMapIndex;
                                     SortedDictionary<byte, DUNGEON_SECTION> dungeonSectionVector = DUNGEON_SECTION_Manager.Get_Instance().Get_Value(siMapIndex);
-                                    using (SortedDictionary<byte, DUNGEON_SECTION>.ValueCollection.Enumerator enumerator = dungeonSectionVector.Values.GetEnumerator())
+                                    using (SortedDictionary<byte, DUNGEON_SECTION>.ValueCollection.Enumerator enumerator = (dungeonSectionVector ?? new SortedDictionary<byte, DUNGEON_SECTION>()).Values.GetEnumerator())
                                     {
                                         while (enumerator.MoveNext())
                                         {
