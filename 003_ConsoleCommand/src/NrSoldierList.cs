@@ -318,7 +318,8 @@ public class NrSoldierList
 		for (int i = 0; i < m_hashSoldierList.Count; ++i)
 		{
 			int iWeaponType = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(m_hashSoldierList[i].SOLKind);
-			if (iWeaponType == (int)Define.eSOLDIER_WEAPON_TYPE.TRAP)
+			if (iWeaponType == (int)Define.eSOLDIER_WEAPON_TYPE.TRAP &&
+				m_hashSoldierList[i].PosType == (byte)Define.eSOLDIER_POSTYPE.STOCK)
 			{
 				NrSoldierInfo sinfo = GetSoldierInfo(m_hashSoldierList[i].SOLKind);
 				if (sinfo != null)
