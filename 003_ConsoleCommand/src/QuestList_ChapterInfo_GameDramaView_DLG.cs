@@ -102,10 +102,13 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		this.m_DropDownList_2.RepositionItems();
 		this.m_DropDownList_2.SetFirstItem();
 		this.m_DropDownList_2.AddValueChangedDelegate(new EZValueChangedDelegate(this.DropDownList_QuestPageChange));
-		// Throws if the chosen chapter has no important groups, because the page list is then
-		// empty.
-		UnityForms.ListItem listItem5 = this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem;
-		this.m_CurQuestGroup = (listItem5.Key as CQuestGroup);
+		// Leaves the current group unset if the chosen chapter has no important groups, because
+		// the page list is then empty.
+		if (this.m_DropDownList_2.SelectedItem != null)
+		{
+			UnityForms.ListItem listItem5 = this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem;
+			this.m_CurQuestGroup = (listItem5.Key as CQuestGroup);
+		}
 		this.SetDrama();
 	}
 
@@ -143,6 +146,8 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		this.m_DropDownList_2.SetViewArea(5);
 		this.m_DropDownList_2.RepositionItems();
 		this.m_DropDownList_2.SetFirstItem();
+		UnityForms.ListItem listItem3 = (this.m_DropDownList_2.SelectedItem != null) ? (this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem) : null;
+		this.m_CurQuestGroup = (listItem3 != null) ? (listItem3.Key as CQuestGroup) : null;
 		this.SetDrama();
 	}
 
@@ -165,6 +170,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 	/// </summary>
 	private void SetDrama()
 	{
+		this.m_NewListBox_NewListBox28.Clear();
 		if (this.m_CurQuestGroup == null)
 		{
 			return;
