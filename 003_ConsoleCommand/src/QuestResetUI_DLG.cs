@@ -634,7 +634,7 @@ public class QuestResetUI_DLG : EzForm
         // The list row key is the chapter unique stored as a short when the list is built in
         // SetComponent. The cast back to short relies on that stored type, so changing the key
         // type there breaks this unboxing.
-        this.m_CurChapterUnique = (short)((IEZDragDrop)selectItem).Data;
+        this.m_CurChapterUnique = (short)(((IEZDragDrop)selectItem).Data as ListItem).Key;
         // SetGrade must run before SetDlgInfo. It rebuilds the grade list for the new chapter and
         // selects its first item, so the displayed price and rewards line up with the visible
         // selection.
