@@ -15,14 +15,18 @@ public class DirectionObject : MonoBehaviour
     public static DirectionObject SetGray(GameObject targetObj)
     {
         // Reuses an existing component so repeated calls share one effect material.
-        DirectionObject effect = targetObj.GetComponent<DirectionObject>() ?? targetObj.AddComponent<DirectionObject>();
+        DirectionObject effect = targetObj.GetComponent<DirectionObject>();
+        if (effect == null)
+            effect = targetObj.AddComponent<DirectionObject>();
         effect.SetGray(true);
         return effect;
     }
 
     public static DirectionObject SetAlpha(GameObject targetObj, float alpha)
     {
-        DirectionObject effect = targetObj.GetComponent<DirectionObject>() ?? targetObj.AddComponent<DirectionObject>();
+        DirectionObject effect = targetObj.GetComponent<DirectionObject>();
+        if (effect == null)
+            effect = targetObj.AddComponent<DirectionObject>();
         effect.SetAlpha(alpha);
         return effect;
     }
@@ -77,6 +81,9 @@ public class DirectionObject : MonoBehaviour
 		if (m_renderer == null || m_renderer.material.shader != Shader.Find (shaderName))
 			InitMaterial ();
 
+		if (m_renderer == null)
+			return;
+
 		if (active)
 			m_renderer.material.SetFloat ("_Grayscale", 1);
 		else
@@ -87,6 +94,9 @@ public class DirectionObject : MonoBehaviour
     {
         if(m_renderer == null || m_renderer.material.shader != Shader.Find (shaderName))
             InitMaterial ();
+
+        if (m_renderer == null)
+            return;
 
         m_renderer.material.SetFloat("_Alpha", value);
     }
