@@ -297,12 +297,8 @@ public class Language : NrTSingleton<Language>
 		if (string.IsNullOrEmpty(m_language))
 		{
 			LoadLanguage();
-			return m_languageFolders[m_language];
 		}
-		else
-		{
-			return m_languageFolders[m_language];
-		}
+		return m_languageFolders[m_language];
 	}
 
 	string GetAPKFolder()
@@ -311,12 +307,8 @@ public class Language : NrTSingleton<Language>
 		if (string.IsNullOrEmpty(m_language))
 		{
 			LoadLanguage();
-			strFolderPath	= m_languageFolders[m_language];
 		}
-		else
-		{
-			strFolderPath	= m_languageFolders[m_language];
-		}
+		strFolderPath	= m_languageFolders[m_language];
 		
 		strFolderPath = string.Format("Fenbetix/Korea/Mobile/Valdatec/{0}", strFolderPath);
 		return strFolderPath;

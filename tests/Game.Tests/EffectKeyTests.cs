@@ -23,6 +23,18 @@ namespace Game.Tests
             NrTSingleton<NrUpdaeProcessor>.Instance.MainUpdate();
         }
 
+        /// <summary>A fresh player loop over the shipped data, with the effect table loaded.</summary>
+        static BaseEffectManager LoadedManager()
+        {
+            PlayerLoopHost.Reset();
+            PlayerLoopHost.DataFolder = DataRoot();
+            NrGlobalReference.Instance.localWWW = true;
+            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot() + "/");
+            BASE_EFFECT_UNIT_Manager table = BASE_EFFECT_UNIT_Manager.GetInstance();
+            Assert.True(table.LoadFromVALDATEC(table.m_strFilePath));
+            return BaseEffectManager.GetInstance();
+        }
+
         /// <summary>
         /// The manager's rules by key, over the shipped effect table: a key the table lacks makes
         /// nothing; an instant effect is found by its own key until it is removed, and the key
@@ -32,13 +44,7 @@ namespace Game.Tests
         [Fact]
         public void EffectsAreMadeFoundAndEndedByTheirKeys()
         {
-            PlayerLoopHost.Reset();
-            PlayerLoopHost.DataFolder = DataRoot();
-            NrGlobalReference.Instance.localWWW = true;
-            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot() + "/");
-            BASE_EFFECT_UNIT_Manager table = BASE_EFFECT_UNIT_Manager.GetInstance();
-            Assert.True(table.LoadFromVALDATEC(table.m_strFilePath));
-            BaseEffectManager manager = BaseEffectManager.GetInstance();
+            BaseEffectManager manager = LoadedManager();
             var cell = new GameObject("cell");
 
             Assert.Null(manager.CreateUnit(cell, "no_such_effect"));
@@ -71,13 +77,7 @@ namespace Game.Tests
         [Fact]
         public void AnInstantEffectMadeAgainUnderItsLiveKeyReplacesIt()
         {
-            PlayerLoopHost.Reset();
-            PlayerLoopHost.DataFolder = DataRoot();
-            NrGlobalReference.Instance.localWWW = true;
-            TsBundle.Option.SetProtocolRootPath(TsBundle.Protocol.FILE, DataRoot() + "/");
-            BASE_EFFECT_UNIT_Manager table = BASE_EFFECT_UNIT_Manager.GetInstance();
-            Assert.True(table.LoadFromVALDATEC(table.m_strFilePath));
-            BaseEffectManager manager = BaseEffectManager.GetInstance();
+            BaseEffectManager manager = LoadedManager();
             var cell = new GameObject("cell");
 
             BaseEffect first = manager.MakeInstantEffect("research", "Fx_Research_btn", cell, float.PositiveInfinity, Vector3.zero);
