@@ -110,7 +110,7 @@ public class QuestTimeAttack_DLG : UnityForms.EzForm
                         if (this.m_fAlpha > 0.5f)
                         {
                             this.m_fAlpha = this.m_fAlpha - 0.05f;
-                            m_Label_Timer.SetAlpha(1.0f);
+                            m_Label_Timer.SetAlpha(this.m_fAlpha);
                         }
                         else
                         {
@@ -120,7 +120,7 @@ public class QuestTimeAttack_DLG : UnityForms.EzForm
                     else if (this.m_fAlpha < 1.0f)
                     {
                         this.m_fAlpha = this.m_fAlpha + 0.05f;
-                        m_Label_Timer.SetAlpha(1.0f);
+                        m_Label_Timer.SetAlpha(this.m_fAlpha);
                     }
                     else
                     {
@@ -243,7 +243,7 @@ public class QuestTimeAttack_DLG : UnityForms.EzForm
                     strInfo[ iLoop ] = string.Empty;
                     strInfo[ iLoop ] = quest.GetConditionText( pkQuestInfo.i64ParamVal[ iLoop ], iLoop );
 
-                    if( string.Empty != strInfo[ iLoop ] )
+                    if( null != child && string.Empty != strInfo[ iLoop ] )
                     {
                         child.AddChild( str1101 + strInfo[ iLoop ], null );
                     }
