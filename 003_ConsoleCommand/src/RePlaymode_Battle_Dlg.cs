@@ -2554,6 +2554,7 @@ public class RePlaymode_Battle_Dlg : EzForm
                 string oneNum = numString.Substring(i, 1);
                 string style = string.Format(STYLE_FONT, oneNum);
 
+                numbers[i].mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(style);
                 var render = numbers[i].GetComponent<MeshRenderer>();
                 if (render != null)
                 {
