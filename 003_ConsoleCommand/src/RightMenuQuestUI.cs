@@ -288,6 +288,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 				}
 				treeNode = this._itemTree.InsertChildRoot(text, cSelQuestInfo, false);
 			}
+			if (treeNode == null)
+			{
+				return;
+			}
 			USER_CURRENT_QUEST_INFO currentQuest = NrTSingleton<NrQuestSystem>.Instance.GetCurrentQuest(kQuest.GetQuestUnique());
 			if (currentQuest == null)
 			{
