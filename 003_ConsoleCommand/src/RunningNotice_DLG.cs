@@ -65,7 +65,7 @@ public class RunningNotice_DLG : EzForm
             }
             else
             {
-                TerritoryBtn.Hide();
+                if (TerritoryBtn != null) TerritoryBtn.Hide();
             }
 
         }
