@@ -906,8 +906,13 @@ public class Select_Sol_Dlg : Form
         m_TotalSolNum_Cur = 0;
         List<Transform> gridChildren = m_grid.GetChildList();
         int sliderCount = m_sol_slider_list.Count;
-        for (int i = 0; i < sliderCount; i++)
+        int rowIndex = 0;
+        for (int i = 0; i < soldiers.Length; i++)
         {
+            if (soldiers[i] == null || soldiers[i].PosType != 0 || !m_sol_slider_list.ContainsKey(soldiers[i].SOLKind))
+            {
+                continue;
+            }
             // Creates items from the prefab only when the grid is empty; otherwise existing
             // children are rebound in order.
             if (gridChildren.Count <= 0)
@@ -917,9 +922,10 @@ public class Select_Sol_Dlg : Form
             }
             else
             {
-                SetScrollItem(gridChildren[i].gameObject, soldiers[i]);
+                SetScrollItem(gridChildren[rowIndex].gameObject, soldiers[i]);
             }
             m_sol_slider_list[soldiers[i].SOLKind].info = soldiers[i];
+            rowIndex++;
         }
         // With fewer than 6 rows the list fits without scrolling, so the scroll view is removed.
         // DestroyImmediate takes effect before Reposition below.
@@ -1787,6 +1793,9 @@ public class Select_Sol_Dlg : Form
                     selectDlg.SetOpenMode(OpenMode.SELECT_WORLDMAP, 1, GENERAL_SORT_SUBGENRAL.SORT_CMD, 0);
                     break;
                 case eOpenMode.GUILDBUILDING_SUPPORT:
+                    selectDlg.SetOpenMode(OpenMode.SELECT_WORLDMAP, 1, GENERAL_SORT_SUBGENRAL.SORT_CMD, 0);
+                    break;
+                case eOpenMode.GUILDBUILDING_RESOURCE:
                     selectDlg.SetOpenMode(OpenMode.SELECT_WORLDMAP, 1, GENERAL_SORT_SUBGENRAL.SORT_LOADAGE, 3);
                     break;
                 case eOpenMode.ENTHRONE_COLLECT:
