@@ -193,7 +193,7 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
         // The first four guild buff entries are copied one to one into the per-slot guild rates.
         if (guildBuffs.Count > 0)
         {
-            for (int i = 0; i < GuildBuffs.Length; ++i)
+            for (int i = 0; i < GuildBuffs.Length && i < this.ReplayGuildBuffs.Count; ++i)
                 GuildBuffs[i] = this.ReplayGuildBuffs[i].value;
         }
 
@@ -351,10 +351,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_HORSEMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_ARCHER_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_CATAPULT_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_SWORDMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_1, eBUFF_FUNCTION.NONE);
             }
             else if (this.m_EnemeyCharinfo_Info.Country == 2)
             {
@@ -362,10 +362,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_HORSEMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_ARCHER_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_CATAPULT_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_SWORDMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_2, eBUFF_FUNCTION.NONE);
             }
             else if (this.m_EnemeyCharinfo_Info.Country == 3)
             {
@@ -373,10 +373,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_HORSEMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_ARCHER_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_CATAPULT_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_SWORDMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_3, eBUFF_FUNCTION.NONE);
             }
             else if (this.m_EnemeyCharinfo_Info.Country == 4)
             {
@@ -384,10 +384,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_HORSEMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_ARCHER_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].AttackRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.ATTACK_RATE_CATAPULT_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.BowMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_BOWMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
                 this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_SWORDMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
-                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SwordMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.HorseMan] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_HORSEMAN_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
+                this.WarBuffs[order].DefenseRate[(int)SoldierOrder.SiegeWeapon] += this.GetBuffValue(from, eBUFF_FUNCTION.DEFENSERATE_CATAPULT_VS_COUNTRY_4, eBUFF_FUNCTION.NONE);
             }
         }
 

@@ -132,6 +132,25 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A replay whose side has fewer guild buff values than the four weapon slots still shows
+        /// that side's soldiers with their buffs (a guild buff of zero leaves their attack as it was).
+        /// </summary>
+        [Fact]
+        public void AReplayWithOneGuildBuffShowsItsSoldiersBuffs()
+        {
+            Soldier_BuffInfo_Dlg buffs = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+            buffs.SetGeneralInfo(new ReplayParser.User { GenKind = 101, Str = 50 }, new ReplayParser.User { GenKind = 102 }, 0, false);
+            buffs.SetInfo(new List<ReplayParser.Soldier> { new ReplayParser.Soldier { Kind = 2, Num = 100, Hp = 1, Atk = 1, Def = 1 } }, null,
+                new List<ReplayParser.GuildBuff> { new ReplayParser.GuildBuff { value = 0f } });
+            NewListBox kinds = (NewListBox)buffs.GetControl("NLB_Solinfo");
+            Assert.Equal(1, kinds.Count);
+            Func<string, string> shown = name => ((Component)kinds.GetItem(0)).GetComponentsInChildren<Label>().Single(l => l.name == name).text;
+            Assert.Equal("Archers", shown("La_SolName1"));
+            Assert.Equal(Plugin_Common.Number_Format(1f + 50f / 1000f) + " (base 1)", shown("La_attnum1"));
+            buffs.Close();
+        }
+
+        /// <summary>
         /// A replay the config host does not hold (a report of which no fight was written down)
         /// is not played: the window asked for it closes, and the loading spinner with it.
         /// </summary>
