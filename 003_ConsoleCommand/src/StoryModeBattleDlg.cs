@@ -103,9 +103,6 @@ public class StoryModeBattleDlg : Form, IUpdateable
 	public void SetEffectPreloadInfo( StoryModeEffectManager _effectManager, UIPanel _presetEffectParent)
 	{
 		effectManager = _effectManager;
-		// The container is assigned before the null check, so a null _effectManager throws here
-		// before the fallback below can run.
-		effectManager.container = container;
 
 		presetEffectParent = _presetEffectParent;
 		// Without a preset manager and parent, a new manager is built and its hit, buff and
@@ -117,6 +114,8 @@ public class StoryModeBattleDlg : Form, IUpdateable
 			effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.BUFF_EFFECT);
 			effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.MAGIC_CUTSCENE);
 		}
+		// The container is assigned once a manager is known to exist.
+		effectManager.container = container;
 	}
 
 	public void SetDefaultInfo(eMode _mode, string _bsideName, Texture _bsidePortrait, Texture _bgImage, bool _useSkipButton)
@@ -480,7 +479,7 @@ public class StoryModeBattleDlg : Form, IUpdateable
 				}
 				else
 				{
-					generalIndex += generalOffset;
+					generalIndex = GetBSideGeneralIndex(i) + generalOffset;
 				}
 			}
 
@@ -814,6 +813,15 @@ public class StoryModeBattleDlg : Form, IUpdateable
 		}
 
 		return 0;
+	}
+
+	int GetBSideGeneralIndex(int position)
+	{
+		if (BSideGeneralNum < 1 || BSideGeneralNum > generalPositionArray.Length)
+			return 0;
+
+		int found = Array.IndexOf(generalPositionArray[BSideGeneralNum - 1], position);
+		return found < 0 ? 0 : found;
 	}
 
 	void SetTimeElapse(int time)
@@ -1314,9 +1322,9 @@ public class StoryModeBattleDlg : Form, IUpdateable
 
 			battleInfo.ASideGeneralNum = dlg.ASideGeneralNum;
 			battleInfo.BSideStartIndex = NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM;
-			// The B side is counted as one general no matter the mode, so in five-on-five one
-			// enemy death is enough to satisfy WAIT_BUFF and BattleEndHandle.
-			battleInfo.BSideGeneralNum = 1;
+			// Five-on-one counts the boss as the single B general. Five-on-five counts every live
+			// B general.
+			battleInfo.BSideGeneralNum = (dlg.mode == eMode.FIVE_VS_FIVE) ? dlg.BSideGeneralNum : (short)1;
 
 
 			// The attack timers must be seeded before the HP totals and the first step.
