@@ -1098,8 +1098,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 	
 	/// <summary>
 	/// When the clock expires during selection, the free picks are made automatically. The card
-	/// index is taken from the current count, so the first auto-pick is card 0 and the second is
-	/// card 1. Once only paid picks remain, the cards are sent away instead.
+	/// picked is the first one not yet confirmed. Once only paid picks remain, the cards are sent
+	/// away instead.
 	/// </summary>
 	private void OnTimeZero()
 	{
@@ -1107,9 +1107,11 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			if( userStoryModeInfo.CurrentRewardCount <= 1 ) // 2번보다 적음
 			{
-				// Passing the count as a card index assumes that card has not already been picked
-				// by hand.
-				OnClickRewardSelect( userStoryModeInfo.CurrentRewardCount );		
+				// The first card not yet confirmed is picked.
+				int autoIndex = 0;
+				while( autoIndex < rewardCards.Length - 1 && rewardCards[autoIndex].confirm )
+					autoIndex++;
+				OnClickRewardSelect( autoIndex );		
 			}
 			else
 			{

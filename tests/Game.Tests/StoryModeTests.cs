@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -107,6 +109,47 @@ namespace Game.Tests
             m_Territory.Click("BT_Close");
             Assert.Null(ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main));
             Assert.Null(ui.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM));
+            m_Territory.RunFor(1f);
+        }
+
+        /// <summary>
+        /// Goes on from the potion used: the cleared mission fought again, its second card picked by
+        /// hand; when the selection clock runs out, the free pick left is made on the first card.
+        /// </summary>
+        [Fact]
+        public void TheClocksFreePickTakesACardNotPickedByHand()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            OpenStoryMode();
+            m_Territory.Click("Button_G5_1");
+            m_Territory.Click("Button_Start");
+            m_Territory.RunUntil(() =>
+            {
+                PlayerInput.Click("Button_Next");
+                m_Territory.RunFor(0.5f);
+                return ui.Get<StoryModeGeneralDlg>(G_ID.DLG_StoryMode_General) != null;
+            }, 30, "no general window");
+            m_Territory.Click("BT_AutoSelect");
+            m_Territory.Click("BT_GWStart");
+            m_Territory.RunUntil(() => ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result) != null, 90, "no battle result");
+            StoryModeBattleResultDlg result = ui.Get<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result);
+            Func<int> taken = () => { lock (m_Territory.Log) return m_Territory.Log.Count(line => line.Contains("took the story reward card")); };
+            int before = taken();
+            m_Territory.RunUntil(() =>
+            {
+                PlayerInput.Click("Button_CardStart");
+                m_Territory.RunFor(1f);
+                PlayerInput.Click("Button_Reward_Select_1");
+                m_Territory.RunFor(0.5f);
+                return taken() == before + 1;
+            }, 60, "no reward card taken");
+            m_Territory.RunUntil(() => taken() == before + 2, 45, "no free pick when the clock ran out");
+            m_Territory.RunFor(1f);
+            Assert.False(result.GetControl<UITextButton>("Button_Reward_Select_0").isEnabled);
+            ui.Close(G_ID.DLG_StoryMode_Battle_Result);
+            ui.Close(G_ID.DLG_StoryMode_Battle);
+            ui.Get<DialogueDLG>(G_ID.DLG_Dialogue)?.Close();
+            ui.Get<StoryModeDlg>(G_ID.DLG_StoryMode_Main)?.Close();
             m_Territory.RunFor(1f);
         }
 
