@@ -46,9 +46,6 @@ public class StoryMopdeBattleSample : MonoBehaviour
         // the dialog.
         PreSetting ();
         dlg.SetEffectPreloadInfo ( effectManager, parent );
-        // This second call passes nulls after the real values, so whatever the dialog keeps from
-        // it is what takes effect.
-        dlg.SetEffectPreloadInfo ( null, null );
         dlg.SetDefaultInfo ( mode, name, portrait, map, isBoss );
         ResultInfo info = new ResultInfo ();
         // The result text is built here and only read back in EndBattle through the callback's
