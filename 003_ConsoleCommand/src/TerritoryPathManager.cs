@@ -70,7 +70,7 @@ class DijkstraPathFinder
             int smallest = nodes[0];
             nodes.Remove(smallest);
 
-            if (smallest == finish)
+            if (smallest == finish && distances[smallest] != int.MaxValue)
             {
                 path = new Stack<int>();
                 // start has no previous entry, so the walk stops there and start is pushed
@@ -509,9 +509,9 @@ public class TerritoryPathManager : NrTSingleton<TerritoryPathManager>
     {
         try
         {
-            // float.Parse uses the current culture, as do the float ToString calls in GetNodeInfo,
-            // so saved and loaded files agree only under the same culture setting.
-            result = float.Parse(value);
+            // float.Parse uses the invariant culture, as do the float ToString calls in GetNodeInfo,
+            // so saved and loaded files agree under any culture setting.
+            result = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception e)
         {

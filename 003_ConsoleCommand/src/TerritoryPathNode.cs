@@ -76,9 +76,9 @@ public class TerritoryPathNode
         int info_num = (int) TerritoryPathManager.eColumType.LINKED_NODES + linkedNodes.Count;
         string[] values = new string[info_num];
         values[(int)TerritoryPathManager.eColumType.NODE_ID] = nodeId.ToString();
-        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_X] = localPosition.x.ToString();
-        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_Y] = localPosition.y.ToString();
-        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_Z] = localPosition.z.ToString();
+        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_X] = localPosition.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_Y] = localPosition.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        values[(int)TerritoryPathManager.eColumType.LOCAL_POS_Z] = localPosition.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
         for (int i = 0; i < linkedNodes.Count; ++i)
         {
             values[(int)TerritoryPathManager.eColumType.LINKED_NODES + i] = linkedNodes[i].ToString();
