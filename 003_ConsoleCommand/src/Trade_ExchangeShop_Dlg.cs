@@ -416,9 +416,9 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
     }
 
     UITextButton exhangeButton = _item.Get<UITextButton>("BT_Exchange");
-    // With limited stock, a stock count of 0 still enables the button even when materials are
-    // short.
-    if (buyPossible || (ExchangeShopManager.LimitedType.None != Data.LimitedType && 0 == shopData.stockCount))
+    // With limited stock, a stock count of 0 disables the button even when materials are
+    // enough.
+    if (buyPossible && (ExchangeShopManager.LimitedType.None == Data.LimitedType || 0 != shopData.stockCount))
     {
       exhangeButton.isEnabled = true;
       GoodsIntents intents = new GoodsIntents();
@@ -502,9 +502,9 @@ public class Trade_ExchangeShop_Dlg : Form, IUpdateable
       }
 
       UITextButton exhangeButton = item.Get<UITextButton>("BT_Exchange");
-      // Set only from materials, which can turn a button back on after RefreshData disabled it at
-      // zero stock or after the deadline check disabled it.
-      exhangeButton.isEnabled = buyPossible;
+      // Materials can only turn a button off here, so disabling at zero stock or after the
+      // deadline check stays.
+      exhangeButton.isEnabled = exhangeButton.isEnabled && buyPossible;
     }
   }
 
