@@ -103,7 +103,7 @@ public class TsPackDataManager
         {
             foreach ( string strFile in packData.m_kFileNameList )
             {
-                if(strFile.ToLower().Equals(strFile.ToLower()))
+                if(strFile.ToLower().Equals(strFileName.ToLower()))
                 {
                     return true;
                 }
