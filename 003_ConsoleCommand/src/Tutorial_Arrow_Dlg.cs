@@ -147,7 +147,10 @@ public class Tutorial_Arrow_Dlg : EzForm
         m_nTotalPageNum = 0;
         m_nCurPageNum = 0;
         m_GoTargetUI = null;
-        Set_ArrowActive(false);
+        if (m_dtArrowHand.Visible)
+        {
+            Set_ArrowActive(false);
+        }
         Set_TutorialMain_Info();
         Set_TutoArrow();
         Set_TutoPage();
