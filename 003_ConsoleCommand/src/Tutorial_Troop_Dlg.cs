@@ -208,6 +208,9 @@ public class Tutorial_Troop_Dlg : EzForm
 				sp.y += fHalfHeight;
 				ep.y += fHalfHeight;
 
+				InteractivePanel.transform.localPosition = sp;
+				LeanTween.moveLocal(InteractivePanel.gameObject, ep, remainTime).setEase(LeanTweenType.linear);
+
 				if( m_move_info != null )
 				{
 					if( eMoveState == WAR_STATE.WAR_MARCH_WAIT || m_move_info.war_type == (int)WAR_TYPE.RESIST )
@@ -240,7 +243,7 @@ public class Tutorial_Troop_Dlg : EzForm
 				if( m_move_info != null && m_move_info.state == (int)WAR_STATE.WAR_RETREAT )
 				{
 					MyWarInfoClient myInfo= NrTSingleton<WarManager>.Instance.GetWarInfoAllyOrSupport( m_move_info );		
-					if( m_move_info.arrive_time < myInfo.battle_info.arrive_time )
+					if( myInfo != null && m_move_info.arrive_time < myInfo.battle_info.arrive_time )
 					{
 						if( myInfo.MoveGeneral.move_dlg != null )
 						{
@@ -260,7 +263,7 @@ public class Tutorial_Troop_Dlg : EzForm
 						ep.x = ep.x - 70.0f ;
 						InteractivePanel.transform.localPosition = ep;
 					}
-					else
+					else if( myInfo != null )
 					{
 						if( myInfo.MoveGeneral.move_dlg != null )
 						{
