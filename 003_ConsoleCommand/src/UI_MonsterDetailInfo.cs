@@ -123,8 +123,8 @@ public class UI_MonsterDetailInfo : UnityForms.EzForm
 			return;
 				
 		
-		// The title uses m_strCharName, which this method never assigns; the charname parameter is
-		// not used.
+		// The title uses m_strCharName, taken from the charname parameter.
+		m_strCharName = charname;
 		m_Label_title.SetText(m_strCharName);
 						
 		PROTOCOL.GAME.GS_LOAD_MONSTER_GENERAL_BASEINFO_REQ packet = new PROTOCOL.GAME.GS_LOAD_MONSTER_GENERAL_BASEINFO_REQ();
