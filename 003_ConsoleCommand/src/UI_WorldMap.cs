@@ -978,9 +978,8 @@ public class UI_WorldMap : EzForm
 			m_LbWorldmap_List.Clear();
 			
 			m_nSelectDungeonID = itemKey;
-			// Sections are fetched by the button's Tag, while the dungeon is looked up by
-			// TabIndex. Both must identify the same dungeon.
-			SortedDictionary<byte, DUNGEON_SECTION> listTable = DUNGEON_SECTION_Manager.Get_Instance().Get_Value( (short)button.Tag );		
+			// Sections and the dungeon are both looked up by the button's TabIndex.
+			SortedDictionary<byte, DUNGEON_SECTION> listTable = DUNGEON_SECTION_Manager.Get_Instance().Get_Value( itemKey );		
 
 			if(listTable == null)
 				return;
@@ -1052,10 +1051,10 @@ public class UI_WorldMap : EzForm
 			foreach( DUNGEON_SECTION data_section in m_DungeonSectionList )
 			{
 				UnityForms.ListItem item	= new UnityForms.ListItem();
-				// The item key packs the dungeon tag and section as tag*100 + SEC_ID. The warp
+				// The item key packs the dungeon ID and section as ID*100 + SEC_ID. The warp
 				// methods decode it with /100 and %100, so SEC_ID must stay below 100 or the two
 				// values run together.
-				item.Key = (int)((short)button.Tag * 100 + data_section.SEC_ID);
+				item.Key = (int)(itemKey * 100 + data_section.SEC_ID);
 
 				string strName		= m_textMgr.GetText( data_section.LANG_TYPE, data_section.LANG_IDX );
 
@@ -2170,7 +2169,7 @@ public class UI_WorldMap : EzForm
 		// This centres the view on the player, halving the world coordinates. Y is flipped against
 		// the scaled SIZE.
 		m_fMapMoveX = m_v3UserPos.x*fMinMapSizeWeight*0.5f - ( GUICamera.width*0.5f );
-		m_fMapMoveY = SIZE*fMinMapSizeWeight - m_v3UserPos.z*0.5f - ( GUICamera.height*0.5f );
+		m_fMapMoveY = SIZE*fMinMapSizeWeight - m_v3UserPos.z*fMinMapSizeWeight*0.5f - ( GUICamera.height*0.5f );
 	}
 
 	void CalcBoundForWorld()
