@@ -160,6 +160,7 @@ public class Use_BoxItem_Dlg : EzForm
 		m_HS_Solnum.Value = 0.0f;
 		
 		m_BoxUnique = boxUnique;
+		m_selectIndex = 0;
 
 		BoxItem[] items = NrTSingleton<NrTable_BoxItem_Manager>.Instance.GetBoxDetail(boxUnique);
 		
@@ -322,7 +323,7 @@ public class Use_BoxItem_Dlg : EzForm
 	
 	/// <summary>
 	/// Shows the entry at m_selectIndex. It reads the table again by index, so it needs a non-empty
-	/// box and an index within its contents; the index is not reset when a new box is set.
+	/// box and an index within its contents; the index is reset to 0 when a new box is set.
 	/// </summary>
 	private void SetInfo()
 	{
