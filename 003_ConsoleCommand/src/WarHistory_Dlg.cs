@@ -436,7 +436,7 @@ public class WarHistory_Dlg : Form
             this.m_Label_Role02.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1261");
         }
         // Only an attacking enemy gets a portrait. A defending enemy turns on the castle
-        // background, but bundleName is never loaded here.
+        // background and loads bundleName when one was chosen.
         if (_draw_info.IsAttack == 1)
         {
             this.m_DT_Enemy.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(_draw_info.i32PortraitCharKind, eCHAR_IMG_TYPE.eCHAR_IMG_TYPE_PORTRAIT);
@@ -444,6 +444,10 @@ public class WarHistory_Dlg : Form
         }
         else
         {
+            if (bundleName != string.Empty)
+            {
+                BundleLoadManager.Load(this.m_DT_Enemy, bundleName, this, true);
+            }
             this.m_DT_ENEMYCASTLEBG.gameObject.SetActive(true);
         }
         this.m_La_EnemyName.text = enemyName;
