@@ -94,10 +94,9 @@ public class WarHistory_HospitalFull_Dlg : Form
         _item.Get<UITexture>(WarHistory_HospitalFull_Dlg.Nlb.DT_SolIcon1).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(soldier.SolKind);
         _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_SolName1).text = Base_Soldier_Manager.Get_Instance().Get_SolName(soldier.SolKind);
         _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_DeadSolNum1).text = Plugin_Common.Number_Format((long)soldier.DeadCnt);
-        // Negates the shared record in place. After a row is bound, a later ShowInfo total uses
-        // the flipped value, and rebinding the same row flips it again.
-        soldier.LoseBP *= -1;
-        _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_BPNum1).text = Plugin_Common.Number_Format((long)soldier.LoseBP);
+        // Shows the BP negated without changing the shared record, so totals and rebinding
+        // always use the raw value.
+        _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_BPNum1).text = Plugin_Common.Number_Format(-(long)soldier.LoseBP);
         _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_InjuryNum1).text = Plugin_Common.Number_Format((long)soldier.WoundCnt);
         _item.Get<UILabel>(WarHistory_HospitalFull_Dlg.Nlb.La_Tier1).text = Base_Soldier_Manager.Get_Instance().Get_Tier(soldier.SolKind).ToString();
     }
