@@ -865,12 +865,14 @@ public class WarHistory_Scout_Dlg : Form
             return name + (slot + 1).ToString();
         };
 
-        for (slot = 0; slot < m_NLB_MilitaryInfo.loopManager.itemScripts.Count; ++slot)
+        for (int itemPos = 0; itemPos < m_NLB_MilitaryInfo.loopManager.itemScripts.Count; ++itemPos)
         {
-            LoopBaseItem item = m_NLB_MilitaryInfo.loopManager.itemScripts[slot];
+            LoopBaseItem item = m_NLB_MilitaryInfo.loopManager.itemScripts[itemPos];
             if (item.index != listIdx)
                 continue;
 
+            for (slot = 0; slot < ShowMaxSolNum; ++slot)
+            {
             bool isActive = true;
             UISprite ui_solBG = item.Get<UISprite>(slotChk(DT_SolBG));
             UISprite ui_tierBG = item.Get<UISprite>(slotChk(DT_TierBG));
@@ -904,6 +906,7 @@ public class WarHistory_Scout_Dlg : Form
             ui_tier.gameObject.SetActive(isActive);
             ui_solName.gameObject.SetActive(isActive);
             ui_solNum.gameObject.SetActive(isActive);
+            }
 
             UITextButton btnLeft = item.Get<UITextButton>(BT_ArrowL);
             UITextButton btnRight = item.Get<UITextButton>(BT_ArrowR); 
