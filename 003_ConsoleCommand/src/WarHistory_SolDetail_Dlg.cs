@@ -102,6 +102,10 @@ public class WarHistory_SolDetail_Dlg : Form
 
     private List<WAR_HISTORY_SOLDIER> m_defense_sol_list;
 
+    private WAR_HISTORY_SOLDIER[] m_attack_sorted = new WAR_HISTORY_SOLDIER[0];
+
+    private WAR_HISTORY_SOLDIER[] m_defense_sorted = new WAR_HISTORY_SOLDIER[0];
+
     public WarHistory_SolDetail_Dlg()
     {
         m_attack_sol_list = new List<WAR_HISTORY_SOLDIER>();
@@ -185,6 +189,7 @@ public class WarHistory_SolDetail_Dlg : Form
                                             return result;
                                         });
         // Clearing first keeps a repeated ShowInfo from adding duplicate rows.
+        m_attack_sorted = array;
         m_NLB_Attack.Clear();
         for (int i = 0; i < array.Length; i++)
         {
@@ -203,7 +208,7 @@ public class WarHistory_SolDetail_Dlg : Form
     void SetNLB_DefenceItem(LoopBaseItem _item, object _data)
     {
         WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = (WAR_HISTORY_SOLDIER)_data;
-        long id = 0L;
+        long id = PrevCharID(m_defense_sorted, war_HISTORY_SOLDIER);
 
         if (id != war_HISTORY_SOLDIER.CharID)
         {
@@ -324,6 +329,7 @@ public class WarHistory_SolDetail_Dlg : Form
                                             }
                                             return result;
                                         });
+        m_defense_sorted = array;
         m_NLB_Defence.Clear();
         for (int i = 0; i < array.Length; i++)
         {
@@ -344,7 +350,7 @@ public class WarHistory_SolDetail_Dlg : Form
     void SetNLB_AttackItem(LoopBaseItem _item, object _data)
     {
         WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = (WAR_HISTORY_SOLDIER)_data;
-        long id = 0L;
+        long id = PrevCharID(m_attack_sorted, war_HISTORY_SOLDIER);
 
         if (id != war_HISTORY_SOLDIER.CharID)
         {
@@ -433,7 +439,7 @@ public class WarHistory_SolDetail_Dlg : Form
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier2).text = Base_Soldier_Manager.Get_Instance().Get_Tier(war_HISTORY_SOLDIER.SolKind).ToString();
 
             long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(war_HISTORY_SOLDIER.SolKind) * war_HISTORY_SOLDIER.AliveCnt;
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum2, Plugin_Common.Number_Format(bp));
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum2).text = Plugin_Common.Number_Format(bp);
         }
     }
 
@@ -451,6 +457,19 @@ public class WarHistory_SolDetail_Dlg : Form
     public void AddDefenseSol(WAR_HISTORY_SOLDIER _info)
     {
         m_defense_sol_list.Add(_info);
+    }
+
+    private static long PrevCharID(WAR_HISTORY_SOLDIER[] sorted, WAR_HISTORY_SOLDIER sol)
+    {
+        int index = Array.IndexOf(sorted, sol);
+        for (int i = index - 1; i >= 0; i--)
+        {
+            if (sorted[i] != null && sorted[i].SolKind > 0)
+            {
+                return sorted[i].CharID;
+            }
+        }
+        return 0L;
     }
 
     private void OnClick_Close(UITextButton obj)

@@ -206,5 +206,31 @@ namespace Game.Tests
             Assert.Single(rival.WarReports);
             UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty).Close();
         }
+
+        /// <summary>
+        /// A report's units of one owner are listed under the owner's name once: the first row
+        /// shows the owner's layer, the next one the plain layer under it.
+        /// </summary>
+        [Fact]
+        public void AReportsUnitsOfOneOwnerShowTheOwnersNameOnce()
+        {
+            WarHistoryManager manager = NrTSingleton<WarHistoryManager>.Instance;
+            for (int kind = 1; kind <= 2; kind++)
+                manager.add_soldier_detail(new WAR_HISTORY_SOLDIER { WarHistoryID = 68, CharID = 7, IsAttack = (byte)WAR_HISTORY_ISATTACK.ATTACK, SolKind = kind, AliveCnt = 10 });
+            manager.Show_WAR_HISTORY_SOLDIER_DETAIL(68);
+            WarHistory_SolDetail_Dlg detail = UIMgr.Instance.Get<WarHistory_SolDetail_Dlg>(G_ID.WARHISTORY_SOLDETAIL_DLG, string.Empty);
+            try
+            {
+                LoopScrollViewManager rows = detail.GetControl<BindScrollView>("NLB_Attack").loopManager;
+                Assert.Equal(2, rows.itemScripts.Count);
+                Assert.True(rows.itemScripts[0].GetLayer(0).activeSelf);
+                Assert.False(rows.itemScripts[1].GetLayer(0).activeSelf);
+                Assert.True(rows.itemScripts[1].GetLayer(1).activeSelf);
+            }
+            finally
+            {
+                detail.Close();
+            }
+        }
     }
 }
