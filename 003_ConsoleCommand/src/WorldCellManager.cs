@@ -470,12 +470,16 @@ public class WorldCellManager : NrTSingleton<WorldCellManager>
     }
 
     /// <summary>
-    /// Order puts type 16 first, then 2, then 1, then the rest in ascending type. Ties never return
-    /// 0, and two units of the same leading type compare as 1 both ways, so equal elements get no
-    /// stable order.
+    /// Order puts type 16 first, then 2, then 1, then the rest in ascending type. Units of the same
+    /// type compare as 0, and since the sort is not stable their relative order is unspecified.
     /// </summary>
     private int unitListSort(WORLDMAP_UNIT_INFO x ,  WORLDMAP_UNIT_INFO y)
     {
+        if (x.unit_type == y.unit_type)
+        {
+            return 0;
+        }
+
         if(y.unit_type == 16)
         {   // 국기일 경우
             return 1;
