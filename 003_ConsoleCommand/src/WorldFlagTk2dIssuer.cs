@@ -150,11 +150,12 @@ public class WorldFlagTk2dIssuer : NrTSingleton<WorldFlagTk2dIssuer> {
 		
 		string key = GetKey(cellPos);
 		
-		// The object is disabled but its id stays in the map, so a later issue for this cell
-		// reparents that same disabled id.
+		// The object is disabled and its id leaves the map, so a later issue for this cell
+		// creates a new flag.
 		if(this.flagTk2dIds.ContainsKey(key))
 		{
 			NrTSingleton<tk2dManager>.Instance.DisableTk2dObj(this.flagTk2dIds[key], false);
+			this.flagTk2dIds.Remove(key);
 		}
 	}
 	

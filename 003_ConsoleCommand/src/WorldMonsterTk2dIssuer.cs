@@ -214,7 +214,10 @@ public class WorldMonsterTk2dIssuer : NrTSingleton<WorldMonsterTk2dIssuer>
 
         //딕셔너리에 있는 경우, 비활성화한다.
         if (monsterTk2dIds.ContainsKey(key))
+        {
             NrTSingleton<tk2dManager>.Instance.DisableTk2dObj(monsterTk2dIds[key]);
+            monsterTk2dIds.Remove(key);
+        }
     }
 
 
