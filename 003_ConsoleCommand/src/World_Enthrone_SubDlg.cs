@@ -358,7 +358,7 @@ public class World_Enthrone_SubDlg : FieldObject
 			LocalPos.y = 515;
 			this.La_TimeExplain.transform.localPosition = LocalPos;
 			
-			Vector3 LocalTime = this.La_TimeExplain.transform.localPosition;
+			Vector3 LocalTime = this.La_Time.transform.localPosition;
 			LocalTime.y = 535;
 			this.La_Time.transform.localPosition = LocalTime;
 
