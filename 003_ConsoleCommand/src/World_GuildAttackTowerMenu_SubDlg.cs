@@ -33,6 +33,7 @@ public class World_GuildAttackTowerMenu_SubDlg
 
     WORLDMAP_UNIT_INFO m_unit_info = null;
     bool m_bIsAlreadySupport = false;
+    string m_strDefaultSupportText = string.Empty;
 
     bool bUse;
     public bool IsUse
@@ -143,6 +144,7 @@ public class World_GuildAttackTowerMenu_SubDlg
 
         BaseFileManager.CreateControl(ref La_BuildSupport, "La_BuildSupport");
         La_BuildSupport.transform.parent = DT_World_UserMenu_Base.transform;
+        m_strDefaultSupportText = La_BuildSupport.Text;
 
         BaseFileManager.CreateControl(ref La_Building_HP, "La_Building_HP");
         La_Building_HP.transform.parent = DT_World_UserMenu_Base.transform;
@@ -190,6 +192,10 @@ public class World_GuildAttackTowerMenu_SubDlg
         if (m_bIsAlreadySupport)
         {
             La_BuildSupport.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3121");
+        }
+        else
+        {
+            La_BuildSupport.Text = m_strDefaultSupportText;
         }
 
         SetVisibleControl(_data.gb_info.ui8State);
