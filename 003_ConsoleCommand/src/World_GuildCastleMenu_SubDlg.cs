@@ -34,6 +34,7 @@ public class World_GuildCastleMenu_SubDlg
 
     private Protocol.Plugin.Define.WORLDMAP_UNIT_INFO m_unit_info = null;
     private bool m_bIsAlreadySupport = false;
+    private string m_strDefaultSupportText = string.Empty;
 
     public bool IsUse
     {
@@ -187,6 +188,7 @@ public class World_GuildCastleMenu_SubDlg
 
         uibaseFileMgr.CreateControl(ref La_BuildSupport, "La_BuildSupport");
         La_BuildSupport.transform.parent = DT_World_UserMenu_Base.transform;
+        m_strDefaultSupportText = La_BuildSupport.Text;
 
         uibaseFileMgr.CreateControl(ref DT_Building_HP_BG, "DT_Building_HP_BG");
         DT_Building_HP_BG.transform.parent = DT_World_UserMenu_Base.transform;
@@ -227,11 +229,15 @@ public class World_GuildCastleMenu_SubDlg
         La_Coordinate.Text = TableText;
 
         m_bIsAlreadySupport = NrTSingleton<WarManager>.Instance.GuildBuildingSupportCheck(_data.unit_id);
-        // The label text is only replaced when support already exists. Otherwise it keeps whatever
-        // text it had before, including text left over from a previous SetData call.
+        // The label shows the 'already supported' text when support exists. Otherwise it shows the
+        // text the layout file gave it.
         if (m_bIsAlreadySupport == true)
         {
             La_BuildSupport.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3121");
+        }
+        else
+        {
+            La_BuildSupport.Text = m_strDefaultSupportText;
         }
 
         SetBuildingHP();

@@ -55,6 +55,7 @@ public class World_GuildWareHouseMenu_SubDlg
 	/// supporter list or sends a new support request.
 	/// </summary>
 	bool m_bIsAlreadySupport = false;
+	string m_strDefaultSupportText = string.Empty;
 	/// <summary>
 	/// Reported through IsUse. UseOn and UseOff are the only writers, so it tracks whether the
 	/// pooled menu is currently showing.
@@ -238,6 +239,7 @@ public class World_GuildWareHouseMenu_SubDlg
 		La_Save.transform.parent = DT_World_UserMenu_Base.transform;
 		fileManager.CreateControl(ref La_BuildSupport, "La_BuildSupport");
 		La_BuildSupport.transform.parent = DT_World_UserMenu_Base.transform;
+		m_strDefaultSupportText = La_BuildSupport.Text;
 		fileManager.CreateControl(ref La_Preview, "La_Preview");
 		La_Preview.transform.parent = DT_World_UserMenu_Base.transform;
 		
@@ -288,9 +290,12 @@ public class World_GuildWareHouseMenu_SubDlg
 
 		if( m_bIsAlreadySupport == true )
 		{
-			// Swaps the support caption only when support is already in place. Nothing resets it
-			// when the check is false, so a reused menu can keep the earlier text.
+			// Swaps in the 'already supported' caption; otherwise the layout's caption is shown.
 			La_BuildSupport.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3121");
+		}
+		else
+		{
+			La_BuildSupport.Text = m_strDefaultSupportText;
 		}
 		
 		// Must run before the resource check below, which can hide withdraw again after this call
