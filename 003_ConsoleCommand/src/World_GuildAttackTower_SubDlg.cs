@@ -181,12 +181,14 @@ public class World_GuildAttackTower_SubDlg
             {
                 DT_LvPanel.Visible = false;
             }
+            DT_LvC.Visible = false;
             return;
         }
 
         if (DT_LvPanel != null)
         {
             string strPrefix = "I_Level_";
+            DT_LvPanel.Visible = true;
 
             DT_LvC.Visible = true;
 

@@ -167,8 +167,8 @@ public class World_GuildCastle_SubDlg
     }
 
     /// <summary>
-    /// A level below 1 hides the panel. For a level of 1 or more, only DT_LvC is shown and its
-    /// texture is set, while DT_LvPanel's visibility is left unchanged.
+    /// A level below 1 hides the panel and DT_LvC. For a level of 1 or more, DT_LvPanel and DT_LvC
+    /// are shown and the texture of DT_LvC is set.
     /// </summary>
     public void SetBuildingLevelPanel(int level)
     {
@@ -180,6 +180,7 @@ public class World_GuildCastle_SubDlg
                 {
                     this.DT_LvPanel.Visible = false;
                 }
+                this.DT_LvC.Visible = false;
             }
 
             return;
@@ -189,6 +190,7 @@ public class World_GuildCastle_SubDlg
         if (this.DT_LvPanel != null)
         {
             string LevelBaseName = "I_Level_";
+            this.DT_LvPanel.Visible = true;
             this.DT_LvC.Visible = true;
             // Example: level 3 gives the texture key "I_Level_3".
             string LevelResource = string.Format("{0}{1}", LevelBaseName, level);

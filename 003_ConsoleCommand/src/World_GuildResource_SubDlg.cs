@@ -183,12 +183,14 @@ public class World_GuildResource_SubDlg  {
 		{
 			if (DT_LvPanel != null && DT_LvPanel.Visible )
 				DT_LvPanel.Visible = false;
+			DT_LvC.Visible = false;
 			return;
 		}
 
 		if (DT_LvPanel != null) 
 		{
 			string levelString	= "I_Level_";
+			DT_LvPanel.Visible	= true;
 			DT_LvC.Visible	= true;
 			// Builds a texture key from the prefix and the level number, for example level 3 gives
 			// "I_Level_3".

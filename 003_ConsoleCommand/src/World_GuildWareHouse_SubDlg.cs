@@ -183,7 +183,7 @@ public class World_GuildWareHouse_SubDlg
 
 	public void SetBuildingLevelPanel( int level )
 	{
-		// A level below 1 hides only the panel. DT_LvC keeps its current visibility.
+		// A level below 1 hides the panel and DT_LvC.
 		if( level < 1 )
 		{
 			if( null != DT_LvPanel )
@@ -191,12 +191,14 @@ public class World_GuildWareHouse_SubDlg
 				if( true == DT_LvPanel.Visible )
 					DT_LvPanel.Visible = false;
 			}
+			DT_LvC.Visible = false;
 			return;
 		}
 
 		if( null != DT_LvPanel )
 		{
 			string strKey = "I_Level_";
+			DT_LvPanel.Visible = true;
 
 			DT_LvC.Visible = true;
 
