@@ -56,6 +56,7 @@ public class World_GuildResourceMenu_SubDlg
 	/// </summary>
 	bool m_bIsAlreadySupport;
 	bool m_bIsAlreadyResource;
+	string m_strDefaultSupportText = string.Empty;
 	
 	/// <summary>
 	/// Mirrors the visibility last applied by SetAllVisible; callers use IsUse to tell whether this
@@ -92,6 +93,7 @@ public class World_GuildResourceMenu_SubDlg
 		La_Collect.Visible							= a_bIsUse;
 		La_BuildSupport.Visible						= a_bIsUse;
 		La_ResourceNum.Visible						= a_bIsUse;
+		DT_ResourceNum_bg.Visible					= a_bIsUse;
 
 		BT_BDInfo.Visible							= a_bIsUse;
 		BT_BookMark.Visible							= a_bIsUse;
@@ -190,6 +192,7 @@ public class World_GuildResourceMenu_SubDlg
 
 		instance.CreateControl( ref La_BuildSupport, "La_BuildSupport");
 		La_BuildSupport.transform.parent 				= DT_World_UserMenu_Base.transform;
+		m_strDefaultSupportText = La_BuildSupport.Text;
 
 		instance.CreateControl( ref La_ResourceNum, "La_ResourceNum");
 		La_ResourceNum.transform.parent 				= DT_World_UserMenu_Base.transform;
@@ -299,11 +302,15 @@ public class World_GuildResourceMenu_SubDlg
 		La_Coordinate.Text = strTitle;
 
 
-		// When already supporting, the button is relabelled; otherwise it keeps the layout's
+		// When already supporting, the button is relabelled; otherwise it shows the layout's
 		// default text.
 		if (m_bIsAlreadySupport)
 		{
 			La_BuildSupport.Text = NrTSingleton<TableText>.Instance.GetTextByInterface("3121");
+		}
+		else
+		{
+			La_BuildSupport.Text = m_strDefaultSupportText;
 		}
 
 
