@@ -89,6 +89,7 @@ public partial class World_Main_Dlg {
         }
 
         Vector2 client_pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(unit_info.pos.m_iPosX, unit_info.pos.m_iPosY);
+        sub_dlg.SetPosition(client_pos);
 
         long end_protect_time = unit_info.enthrone_info.protectTime;
         long current_time = Plugin_Common.GetCurTime();
