@@ -250,7 +250,7 @@ public partial class World_Main_Dlg : Form, IUpdateable
         if (WorldEmptyDlg != null ||
             WorldFlagDlg != null ||
             WorldGuildBuildingDlg != null ||
-            WorldAllyDlg != null ||
+            WorldAllyDlg.IsUse == true ||
             WorldResourceDlg != null ||
             m_subdlg_other_user_menu.IsUse == true ||
             m_subdlg_FlagMenu.IsUse == true ||
