@@ -495,7 +495,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		float l_minY = 0;
 		float l_maxY = 1979f - l_Size.y * (1 - container.formUI.transform.localScale.x);
 
-		// On 4:3 screens the y range is shifted by the top menu's local x position, while on 16:10
+		// On 4:3 screens the y range is shifted by the top menu's local y position, while on 16:10
 		// screens x and y are shifted by its x and y. When the menu is not open, the offset stays
 		// 0 and the plain bounds apply.
 		if (FrameSizeManager.Instance().Is4to3())
@@ -503,7 +503,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			MainTop_Dlg l_Dlg = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 			float tempY = 0;
 			if (l_Dlg != null)
-				tempY = l_Dlg.container.formUI.transform.localPosition.x;
+				tempY = l_Dlg.container.formUI.transform.localPosition.y;
 
 			sourcePosition.x = Mathf.Clamp(sourcePosition.x, l_minX, l_maxX);
 			sourcePosition.y = Mathf.Clamp(sourcePosition.y, l_minY - tempY, l_maxY - tempY);

@@ -67,8 +67,8 @@ public partial class World_Main_Dlg : Form, IUpdateable
 			float topOffset = 0f;
 			if (menu != null)
 			{
-				// The top offset is read from localPosition.x but applied to the y range.
-				topOffset = menu.container.formUI.transform.localPosition.x;
+				// The top offset is read from localPosition.y and applied to the y range.
+				topOffset = menu.container.formUI.transform.localPosition.y;
 			}
 			sourcePosition.x = Mathf.Clamp(sourcePosition.x, minX, maxX);
 			sourcePosition.y = Mathf.Clamp(sourcePosition.y, minY - topOffset, maxY - topOffset);
