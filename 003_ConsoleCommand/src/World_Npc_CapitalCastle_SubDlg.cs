@@ -91,6 +91,7 @@ public class World_Npc_CapitalCastle_SubDlg : World_Npc_Castle_SubDlg
         // instead of keeping its world position.
         goDlg.transform.SetParent(worldMainDlg.transform, false);
         goDlg.transform.localScale = Vector3.one;
+        dataBindContext = goDlg.GetComponent<DataBindContext>();
 
         DT_World_User_Base = dataBindContext.Get<UITexture>("DT_World_Npc_Base");
         DT_Castle = dataBindContext.Get<UITexture>("DT_Castle");

@@ -107,6 +107,7 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 		// parent.
 		goDlg.transform.SetParent(world_Main_Dlg.transform, false);
 		goDlg.transform.localScale = Vector3.one;
+		dataBindContext = goDlg.GetComponent<DataBindContext>();
 		DT_World_User_Base = dataBindContext.Get<UITexture>("DT_World_User_Base");
 		DT_Castle = dataBindContext.Get<UITexture>("DT_Castle");
 		DT_Castle.transform.parent = DT_World_User_Base.transform;
