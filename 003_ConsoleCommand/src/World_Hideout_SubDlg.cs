@@ -226,6 +226,9 @@ public class World_Hideout_SubDlg : RAID.IObserver
 			{
 				LvPanelImage.gameObject.SetActive(false);
             }
+			LvCenterImage.gameObject.SetActive(false);
+			LvLeftImage.gameObject.SetActive(false);
+			LvRightImage.gameObject.SetActive(false);
 			return;
         }
 

@@ -224,6 +224,9 @@ public class World_MainUser_SubDlg
 			{
 				DT_LvPanel.gameObject.SetActive(false);
 			}
+			DT_LvC.gameObject.SetActive(false);
+			DT_LvL.gameObject.SetActive(false);
+			DT_LvR.gameObject.SetActive(false);
 			return;
 		}
 		

@@ -216,6 +216,9 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 			{
 				DT_LvPanel.gameObject.SetActive(false);
 			}
+			DT_LvC.gameObject.SetActive(false);
+			DT_LvL.gameObject.SetActive(false);
+			DT_LvR.gameObject.SetActive(false);
 		}
 		else if (DT_LvPanel != null)
 		{

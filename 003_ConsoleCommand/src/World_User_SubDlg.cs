@@ -233,6 +233,9 @@ public class World_User_SubDlg
             {
                 this.DT_LvPanel.gameObject.SetActive(false);
             }
+            this.DT_LvC.gameObject.SetActive(false);
+            this.DT_LvL.gameObject.SetActive(false);
+            this.DT_LvR.gameObject.SetActive(false);
             return;
         }
 
