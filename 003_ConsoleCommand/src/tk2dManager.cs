@@ -451,6 +451,7 @@ public class tk2dManager : NrTSingleton<tk2dManager>
         }
         public void SetDefault(eState state = eState.idle)
         {
+            this.state = state;
             // If the current state/direction has no clip, falls back to idle facing SouthWest, the
             // one combination assumed to exist for every sprite.
             int findIdx = animator.GetClipIdByName(GetCurrentAniName());
@@ -461,9 +462,8 @@ public class tk2dManager : NrTSingleton<tk2dManager>
             }
             else
             {
-                // This assigns the parameter, not the field, so the object's own state is
-                // unchanged by the fallback.
-                state = eState.idle;
+                // This resets the object's own state to idle along with the direction.
+                this.state = eState.idle;
                 direction = eDirection.SouthWest;
                 animator.DefaultClipId = animator.GetClipIdByName(GetCurrentAniName());
                 animator.Play(animator.DefaultClip);
@@ -508,6 +508,12 @@ public class tk2dManager : NrTSingleton<tk2dManager>
         {
 		    animator.Stop();
             mover.MoveCancel();
+
+            foreach (tk2dManager.Tk2dObjectTimer timer in tk2dObject.GetComponents<tk2dManager.Tk2dObjectTimer>())
+            {
+                timer.enabled = false;
+                UnityEngine.Object.Destroy(timer);
+            }
 
             if (remove)
             {
@@ -629,14 +635,19 @@ public class tk2dManager : NrTSingleton<tk2dManager>
 
             animator.AnimationCompleted = null;
 
-            if (null != animationCompleteCallback)
+            System.Action callback = animationCompleteCallback;
+            System.Action<long> callbackId = animationCompleteCallbackId;
+            animationCompleteCallback = null;
+            animationCompleteCallbackId = null;
+
+            if (null != callback)
             {
-                animationCompleteCallback();
+                callback();
             }
 
-            if (null != animationCompleteCallbackId)
+            if (null != callbackId)
             {
-                animationCompleteCallbackId(id);
+                callbackId(id);
             }
         }
 
@@ -658,6 +669,7 @@ public class tk2dManager : NrTSingleton<tk2dManager>
                 animator.Play(sprite);
             }
 
+            movePath = null;
             mover.MoveStop();
         }
 
@@ -689,7 +701,7 @@ public class tk2dManager : NrTSingleton<tk2dManager>
             // PlayAndStop does not restart an idle loop.
             if (null != animator && animator.DefaultClipId >= 0)
             {
-                SetDefault();
+                SetDefault(state);
             }
         }
 
@@ -1107,15 +1119,16 @@ public class tk2dManager : NrTSingleton<tk2dManager>
 
             bool releaseStackData = true;
 
-            foreach (Tk2dObject obj in cached.Value)
+            foreach (Tk2dObject obj in cached.Value.ToArray())
             {
                 if (null == obj)
                 {
+                    cached.Value.Pop();
                     continue;
                 }
 
-                // A stack holding any dontRelease object is left intact, but objects before it in
-                // the stack have already been destroyed.
+                // A stack holding any dontRelease object keeps it and the objects below it; the
+                // objects above it are destroyed and popped.
                 if (obj.DontRelease == true)
                 {
                     releaseStackData = false;
@@ -1124,6 +1137,7 @@ public class tk2dManager : NrTSingleton<tk2dManager>
 
                 obj.SetDisable(true);
                 UnityEngine.Object.Destroy(obj.tk2Obj);
+                cached.Value.Pop();
             }
             
             if (releaseStackData)
