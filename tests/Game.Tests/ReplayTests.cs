@@ -85,15 +85,8 @@ namespace Game.Tests
             // The attacker's soldiers with their buffs: one kind, the hero's archers.
             m_Territory.Click("BT_BuffInfo1");
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) != null, 15, "the soldiers' buffs never opened");
-            EzForm buffs = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG);
-            NewListBox kinds = (NewListBox)buffs.GetControl("NLB_Solinfo");
-            Assert.Equal(1, kinds.Count);
-            Func<string, string> shown = name => ((Component)kinds.GetItem(0)).GetComponentsInChildren<Label>().Single(l => l.name == name).text;
-            Assert.Equal("Archers", shown("La_SolName1"));
-            // No buff came with the fight: the leading general's strength (50) alone adds to an
-            // archer's attack (1), by battle_constant 58's rate (1000).
-            Assert.Equal(Plugin_Common.Number_Format(1f + 50f / 1000f) + " (base 1)", shown("La_attnum1"));
-            buffs.Close();
+            // No buff came with the fight.
+            AssertArchersLedByStrength50(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG));
 
             // The turns play under the player loop, a line each attack, then the result.
             m_Territory.RunUntil(() => NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAY_RESULT_DLG) != null, 120, "the replay never ended");
@@ -142,6 +135,15 @@ namespace Game.Tests
             buffs.SetGeneralInfo(new ReplayParser.User { GenKind = 101, Str = 50 }, new ReplayParser.User { GenKind = 102 }, 0, false);
             buffs.SetInfo(new List<ReplayParser.Soldier> { new ReplayParser.Soldier { Kind = 2, Num = 100, Hp = 1, Atk = 1, Def = 1 } }, null,
                 new List<ReplayParser.GuildBuff> { new ReplayParser.GuildBuff { value = 0f } });
+            AssertArchersLedByStrength50(buffs);
+        }
+
+        /// <summary>
+        /// The buff window lists one kind, the archers, and closes: the leading general's strength
+        /// (50) alone adds to an archer's attack (1), by battle_constant 58's rate (1000).
+        /// </summary>
+        static void AssertArchersLedByStrength50(EzForm buffs)
+        {
             NewListBox kinds = (NewListBox)buffs.GetControl("NLB_Solinfo");
             Assert.Equal(1, kinds.Count);
             Func<string, string> shown = name => ((Component)kinds.GetItem(0)).GetComponentsInChildren<Label>().Single(l => l.name == name).text;
