@@ -732,10 +732,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
-            bool flag = false;
-            bool flag2 = true;
-            bool flag3 = false;
-            bool flag4 = false;
+            bool anyEnded = false;
+            bool allEnded = true;
+            bool anyStarted = false;
+            bool anyAcceptable = false;
             if (questGroupByGroupID != null)
             {
                 using (List<QUEST_SORTID>.Enumerator enumerator = questGroupByGroupID.m_QuestList.GetEnumerator())
@@ -748,39 +748,39 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         // above marks the group as started.
                         if (6 <= (int)questState)
                         {
-                            flag3 = true;
+                            anyStarted = true;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
-                            flag4 = true;
+                            anyAcceptable = true;
                         }
                         if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag2 = false;
+                            allEnded = false;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag = true;
+                            anyEnded = true;
                         }
                     }
                 }
             }
             // If every quest in the group is CLEAR, the group is CLEAR. If none is cleared and
             // none started, it is HIDE. A group with no quest list also reaches HIDE, because
-            // flag2 stays true only when the loop runs.
-            if (flag2)
+            // allEnded stays true only when the loop runs.
+            if (allEnded)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
-            else if (!flag && !flag3)
+            else if (!anyEnded && !anyStarted)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             }
-            else if (flag4)
+            else if (anyAcceptable)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            else if (flag3)
+            else if (anyStarted)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
@@ -802,10 +802,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
-            bool flag = false;
-            bool flag2 = true;
-            bool flag3 = false;
-            bool flag4 = false;
+            bool anyEnded = false;
+            bool allEnded = true;
+            bool anyStarted = false;
+            bool anyAcceptable = false;
             if (questGroupByGroupID != null)
             {
                 using (List<QUEST_SORTID>.Enumerator enumerator = questGroupByGroupID.m_QuestList.GetEnumerator())
@@ -823,33 +823,33 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             {
                                 strQuestUnique = current.m_strQuestUnique;
                             }
-                            flag3 = true;
+                            anyStarted = true;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
-                            flag4 = true;
+                            anyAcceptable = true;
                             strQuestUnique = current.m_strQuestUnique;
                         }
                         if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag2 = false;
+                            allEnded = false;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag = true;
+                            anyEnded = true;
                         }
                     }
                 }
             }
-            if (flag2)
+            if (allEnded)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
-            else if (!flag && !flag3)
+            else if (!anyEnded && !anyStarted)
             {
                 // Unlike the overload above, a group with only READY quests reports POSSIBLE
                 // instead of HIDE.
-                if (flag4)
+                if (anyAcceptable)
                 {
                     e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
                 }
@@ -858,11 +858,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
                 }
             }
-            else if (flag4)
+            else if (anyAcceptable)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
             }
-            else if (flag3)
+            else if (anyStarted)
             {
                 e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
@@ -973,19 +973,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public short GetClientNpcUnique()
     {
-        short num = 0;
-        short num2 = 31300;
+        short freeUnique = 0;
+        short charUnique = 31300;
         // Client-made NPCs take char uniques 31300..31400 inclusive; the first free one is used.
         // Returns 0 when all 101 are taken.
-        while ((int)num2 <= 31400)
+        while ((int)charUnique <= 31400)
         {
-            NrCharBase charByCharUnique = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(num2);
+            NrCharBase charByCharUnique = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(charUnique);
             if (charByCharUnique == null)
             {
-                num = num2;
-                return num;
+                freeUnique = charUnique;
+                return freeUnique;
             }
-            num2 += 1;
+            charUnique += 1;
         }
         return 0;
     }
@@ -1025,9 +1025,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList((int)siMapIndex);
         if (clientNpcPosList != null)
         {
-            for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+            for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
             {
-                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                 if (evraVexNpcInfo != null)
                 {
                     if ((int)evraVexNpcInfo.i32DungeonUnique == (int)siMapIndex)
@@ -1037,19 +1037,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (this.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                             {
                                 CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(evraVexNpcInfo.strCharCode);
-                                bool flag = false;
+                                bool limitReached = false;
                                 for (int k = 0; k < this.m_ClientNpcList.Count; k++)
                                 {
-                                    NrQuestNpcCheckInfo nrQuestNpcCheckInfo2 = this.m_ClientNpcList[k];
+                                    NrQuestNpcCheckInfo spawnedGroup = this.m_ClientNpcList[k];
                                     // Spawning stops once this char code already has as many live
                                     // instances as the table entry's i32Count.
-                                    if (nrQuestNpcCheckInfo2.charCode == evraVexNpcInfo.strCharCode && nrQuestNpcCheckInfo2.kList.Count >= evraVexNpcInfo.i32Count)
+                                    if (spawnedGroup.charCode == evraVexNpcInfo.strCharCode && spawnedGroup.kList.Count >= evraVexNpcInfo.i32Count)
                                     {
-                                        flag = true;
+                                        limitReached = true;
                                         break;
                                     }
                                 }
-                                if (!flag)
+                                if (!limitReached)
                                 {
                                     if (charKindInfo != null)
                                     {
@@ -1063,15 +1063,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         // 0.0174532924 is about π/180. The facing becomes a unit
                                         // vector (sin, 0, cos). For example, 90 degrees gives (1,
                                         // 0, 0) and 0 degrees gives (0, 0, 1).
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         POS3D targetPos = new POS3D
                                         {
-                                            x = 1f * Mathf.Sin(num2),
+                                            x = 1f * Mathf.Sin(facingRadians),
                                             y = 0f,
-                                            z = 1f * Mathf.Cos(num2)
+                                            z = 1f * Mathf.Cos(facingRadians)
                                         };
                                         EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
-                                        bool flag2 = false;
+                                        bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
                                             i16Unique = iDSet.m_si16UID,
@@ -1079,23 +1079,23 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
-                                        NrQuestNpcCheckInfo nrQuestNpcCheckInfo3 = null;
+                                        NrQuestNpcCheckInfo targetGroup = null;
                                         for (int l = 0; l < this.m_ClientNpcList.Count; l++)
                                         {
-                                            nrQuestNpcCheckInfo3 = this.m_ClientNpcList[l];
-                                            if (nrQuestNpcCheckInfo3.charCode == evraVexNpcInfo.strCharCode)
+                                            targetGroup = this.m_ClientNpcList[l];
+                                            if (targetGroup.charCode == evraVexNpcInfo.strCharCode)
                                             {
-                                                nrQuestNpcCheckInfo3.kList.Add(item);
-                                                flag2 = true;
+                                                targetGroup.kList.Add(item);
+                                                groupFound = true;
                                                 break;
                                             }
                                         }
-                                        if (!flag2)
+                                        if (!groupFound)
                                         {
-                                            nrQuestNpcCheckInfo3 = new NrQuestNpcCheckInfo();
-                                            nrQuestNpcCheckInfo3.charCode = evraVexNpcInfo.strCharCode;
-                                            nrQuestNpcCheckInfo3.kList.Add(item);
-                                            this.m_ClientNpcList.Add(nrQuestNpcCheckInfo3);
+                                            targetGroup = new NrQuestNpcCheckInfo();
+                                            targetGroup.charCode = evraVexNpcInfo.strCharCode;
+                                            targetGroup.kList.Add(item);
+                                            this.m_ClientNpcList.Add(targetGroup);
                                         }
                                     }
                                 }
@@ -1259,9 +1259,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         if (clientNpcPosList != null)
         {
             this.SetSubCharCount();
-            for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+            for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
             {
-                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                 if (evraVexNpcInfo != null)
                 {
                     if ((int)evraVexNpcInfo.i32DungeonUnique == (int)i32DunUnique)
@@ -1271,17 +1271,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (this.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                             {
                                 CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(evraVexNpcInfo.strCharCode);
-                                bool flag = false;
+                                bool limitReached = false;
                                 for (int i = 0; i < this.m_ClientNpcList.Count; i++)
                                 {
-                                    NrQuestNpcCheckInfo nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
-                                    if (nrQuestNpcCheckInfo.charCode == evraVexNpcInfo.strCharCode && nrQuestNpcCheckInfo.kList.Count >= evraVexNpcInfo.i32Count)
+                                    NrQuestNpcCheckInfo spawnedGroup = this.m_ClientNpcList[i];
+                                    if (spawnedGroup.charCode == evraVexNpcInfo.strCharCode && spawnedGroup.kList.Count >= evraVexNpcInfo.i32Count)
                                     {
-                                        flag = true;
+                                        limitReached = true;
                                         break;
                                     }
                                 }
-                                if (!flag)
+                                if (!limitReached)
                                 {
                                     if (charKindInfo != null)
                                     {
@@ -1291,15 +1291,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             y = 0f,
                                             z = evraVexNpcInfo.fFixPosY
                                         };
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         POS3D targetPos = new POS3D
                                         {
-                                            x = 1f * Mathf.Sin(num2),
+                                            x = 1f * Mathf.Sin(facingRadians),
                                             y = 0f,
-                                            z = 1f * Mathf.Cos(num2)
+                                            z = 1f * Mathf.Cos(facingRadians)
                                         };
                                         EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
-                                        bool flag2 = false;
+                                        bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
                                             i16Unique = iDSet.m_si16UID,
@@ -1307,23 +1307,23 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
-                                        NrQuestNpcCheckInfo nrQuestNpcCheckInfo2 = null;
+                                        NrQuestNpcCheckInfo targetGroup = null;
                                         for (int j = 0; j < this.m_ClientNpcList.Count; j++)
                                         {
-                                            nrQuestNpcCheckInfo2 = this.m_ClientNpcList[j];
-                                            if (nrQuestNpcCheckInfo2.charCode == evraVexNpcInfo.strCharCode)
+                                            targetGroup = this.m_ClientNpcList[j];
+                                            if (targetGroup.charCode == evraVexNpcInfo.strCharCode)
                                             {
-                                                nrQuestNpcCheckInfo2.kList.Add(item);
-                                                flag2 = true;
+                                                targetGroup.kList.Add(item);
+                                                groupFound = true;
                                                 break;
                                             }
                                         }
-                                        if (!flag2)
+                                        if (!groupFound)
                                         {
-                                            nrQuestNpcCheckInfo2 = new NrQuestNpcCheckInfo();
-                                            nrQuestNpcCheckInfo2.charCode = evraVexNpcInfo.strCharCode;
-                                            nrQuestNpcCheckInfo2.kList.Add(item);
-                                            this.m_ClientNpcList.Add(nrQuestNpcCheckInfo2);
+                                            targetGroup = new NrQuestNpcCheckInfo();
+                                            targetGroup.charCode = evraVexNpcInfo.strCharCode;
+                                            targetGroup.kList.Add(item);
+                                            this.m_ClientNpcList.Add(targetGroup);
                                         }
                                     }
                                 }
@@ -1579,7 +1579,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             i = 9;
         }
-        string text = string.Empty;
+        string conditionText = string.Empty;
         if (questByQuestUnique != null)
         {
             for (int j = 0; j < 3; j++)
@@ -1589,20 +1589,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // silent. The stored value is then advanced so each step is announced once.
                 if (0 < this.m_ParamNyf[i].kQuestUpdateInfo[j].i32QuestCode)
                 {
-                    bool flag = questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref kCondition[j].i64ParamVal, j);
+                    bool conditionCleared = questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref kCondition[j].i64ParamVal, j);
                     if (this.m_ParamNyf[i].kQuestUpdateInfo[j].i64PreParamVal < kCondition[j].i64ParamVal)
                     {
-                        text = questByQuestUnique.GetConditionText(kCondition[j].i64ParamVal, j);
-                        if (flag)
+                        conditionText = questByQuestUnique.GetConditionText(kCondition[j].i64ParamVal, j);
+                        if (conditionCleared)
                         {
-                            string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "119");
-                            text += text2;
-                            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.QUEST);
+                            string clearedSuffix = NrTSingleton<TableText>.Instance.GetText("Notify", "119");
+                            conditionText += clearedSuffix;
+                            Main_UI_SystemMessage.ADDMessage(conditionText, SYSTEM_MESSAGE_TYPE.QUEST);
                             TsAudioManager.Container.RequestAudioClip("UI_SFX", "QUEST", "CONDITIONCLEAR", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
                         }
                         else
                         {
-                            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL);
+                            Main_UI_SystemMessage.ADDMessage(conditionText, SYSTEM_MESSAGE_TYPE.NORMAL);
                         }
                         this.m_ParamNyf[i].kQuestUpdateInfo[j].i64PreParamVal = kCondition[j].i64ParamVal;
                     }
@@ -2716,9 +2716,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             if (clientNpcPosList != null)
             {
                 CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(kPointInfo.CharKInd);
-                for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+                for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
                 {
-                    EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                    EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                     if (evraVexNpcInfo != null)
                     {
                         if ((int)evraVexNpcInfo.i32DungeonUnique == kPointInfo.nDesMapIndex)
@@ -2732,14 +2732,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         kPointInfo.nDesMapIndex = evraVexNpcInfo.i32DungeonUnique;
                                         kPointInfo.sDesX = (short)evraVexNpcInfo.fFixPosX;
                                         kPointInfo.sDesY = (short)evraVexNpcInfo.fFixPosY;
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         // The guide target sits 6 units ahead of the NPC along its
                                         // facing, so the player stops in front of the NPC rather
                                         // than on it. For example, at 0 degrees sDesY grows by 6
                                         // and sDesX is unchanged. The casts to short truncate
                                         // toward zero.
-                                        kPointInfo.sDesX += (short)(6f * Mathf.Sin(num2));
-                                        kPointInfo.sDesY += (short)(6f * Mathf.Cos(num2));
+                                        kPointInfo.sDesX += (short)(6f * Mathf.Sin(facingRadians));
+                                        kPointInfo.sDesY += (short)(6f * Mathf.Cos(facingRadians));
                                         kPointInfo.nDesSecIndex = (int)evraVexNpcInfo.i16SectionUnique;
                                         kPointInfo.nDesMapIndexSum = kPointInfo.nDesMapIndex * 100 + kPointInfo.nDesSecIndex;
                                         questAutoPathInfo.i32CharKind = kPointInfo.CharKInd;
@@ -2766,15 +2766,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             USER_CURRENT_QUEST_INFO currentQuest = this.GetCurrentQuest(selQuestInfo.m_SelQuest.GetQuestUnique());
             if (currentQuest != null && currentQuest.bFailed == 1)
             {
-                string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
-                string empty = string.Empty;
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                string failFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
+                string failMessage = string.Empty;
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref failMessage, new object[]
                 {
-                    text,
+                    failFormat,
                     "questname",
                     selQuestInfo.m_SelQuest.GetQuestTitle()
                 });
-                Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
+                Main_UI_SystemMessage.ADDMessage(failMessage, SYSTEM_MESSAGE_TYPE.NORMAL);
                 QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
                 if (questFailAlarm_DLG != null)
                 {
@@ -2793,8 +2793,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 if (questMovePoint == -1)
                 {
-                    string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "2101");
-                    Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.NORMAL);
+                    string noPointMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2101");
+                    Main_UI_SystemMessage.ADDMessage(noPointMessage, SYSTEM_MESSAGE_TYPE.NORMAL);
                 }
                 else if (questMovePoint == -2)
                 {
@@ -2854,28 +2854,28 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void QuestAutoPathStartPlace(CQuest kQuest)
     {
-        int num = -1;
-        int num2 = -1;
-        int num3 = 0;
-        short num4 = 0;
-        short num5 = 0;
-        int num6 = 0;
-        num = kQuest.GetQuestCommon().iCastleUnique;
-        num4 = (short)kQuest.GetQuestCommon().fSourceX;
-        num5 = (short)kQuest.GetQuestCommon().fSourceZ;
-        num2 = kQuest.GetQuestCommon().iSectionUnique;
-        num3 = num * 100 + num2;
-        num6 = kQuest.GetQuestCommon().i32QuestCharKind;
+        int mapIndex = -1;
+        int sectionId = -1;
+        int mapIndexSum = 0;
+        short destX = 0;
+        short destY = 0;
+        int questCharKind = 0;
+        mapIndex = kQuest.GetQuestCommon().iCastleUnique;
+        destX = (short)kQuest.GetQuestCommon().fSourceX;
+        destY = (short)kQuest.GetQuestCommon().fSourceZ;
+        sectionId = kQuest.GetQuestCommon().iSectionUnique;
+        mapIndexSum = mapIndex * 100 + sectionId;
+        questCharKind = kQuest.GetQuestCommon().i32QuestCharKind;
         NrTSingleton<NrAutoPath>.Instance.bGoNPC = true;
         // A key of 0 is left as is and passed to the warp unchanged.
-        if (num3 == 0)
+        if (mapIndexSum == 0)
         {
-            num3 = 0;
+            mapIndexSum = 0;
         }
-        if (0 < num && (num4 != 0 || num5 != 0))
+        if (0 < mapIndex && (destX != 0 || destY != 0))
         {
             QuestAutoPathInfo questAutoPathInfo = new QuestAutoPathInfo();
-            questAutoPathInfo.i32CharKind = num6;
+            questAutoPathInfo.i32CharKind = questCharKind;
             questAutoPathInfo.kCurSelCondition = new CSelQuestInfo();
             questAutoPathInfo.kCurSelCondition.m_bComplete = true;
             NrCharBase nrCharBase = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
@@ -2884,46 +2884,46 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo);
             }
         }
-        else if (num4 == 0 && num5 == 0 && 0 < num6)
+        else if (destX == 0 && destY == 0 && 0 < questCharKind)
         {
-            EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(num);
+            EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(mapIndex);
             if (clientNpcPosList == null)
             {
                 return;
             }
-            CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(num6);
+            CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questCharKind);
             for (int i = 0; i < clientNpcPosList.ClientNpcPosList.Count; i++)
             {
                 EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[i];
                 if (evraVexNpcInfo != null)
                 {
-                    if ((int)evraVexNpcInfo.i32DungeonUnique == num)
+                    if ((int)evraVexNpcInfo.i32DungeonUnique == mapIndex)
                     {
-                        if ((int)evraVexNpcInfo.i16SectionUnique == num2)
+                        if ((int)evraVexNpcInfo.i16SectionUnique == sectionId)
                         {
                             // Only the first matching spawn entry is used. An auto path found on
                             // the current map then replaces the spawn position.
                             if (charKindInfo.CHARCODE == evraVexNpcInfo.strCharCode)
                             {
-                                num = evraVexNpcInfo.i32DungeonUnique;
-                                num4 = (short)evraVexNpcInfo.fFixPosX;
-                                num5 = (short)evraVexNpcInfo.fFixPosY;
-                                float num7 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
-                                num4 += (short)(6f * Mathf.Sin(num7));
-                                num5 += (short)(6f * Mathf.Cos(num7));
-                                num2 = (int)evraVexNpcInfo.i16SectionUnique;
-                                num3 = num * 100 + num2;
-                                QuestAutoPathInfo questAutoPathInfo2 = new QuestAutoPathInfo();
-                                questAutoPathInfo2.i32CharKind = num6;
-                                questAutoPathInfo2.kCurSelCondition = new CSelQuestInfo();
-                                questAutoPathInfo2.kCurSelCondition.m_bComplete = true;
-                                NrCharBase nrCharBase2 = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
-                                if (nrCharBase2 == null || nrCharBase2.m_kCharMove == null)
+                                mapIndex = evraVexNpcInfo.i32DungeonUnique;
+                                destX = (short)evraVexNpcInfo.fFixPosX;
+                                destY = (short)evraVexNpcInfo.fFixPosY;
+                                float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                destX += (short)(6f * Mathf.Sin(facingRadians));
+                                destY += (short)(6f * Mathf.Cos(facingRadians));
+                                sectionId = (int)evraVexNpcInfo.i16SectionUnique;
+                                mapIndexSum = mapIndex * 100 + sectionId;
+                                QuestAutoPathInfo questAutoPathInfo = new QuestAutoPathInfo();
+                                questAutoPathInfo.i32CharKind = questCharKind;
+                                questAutoPathInfo.kCurSelCondition = new CSelQuestInfo();
+                                questAutoPathInfo.kCurSelCondition.m_bComplete = true;
+                                NrCharBase nrCharBase = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
+                                if (nrCharBase == null || nrCharBase.m_kCharMove == null)
                                 {
                                     return;
                                 }
-                                CHARKIND_INFO charKindInfo2 = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questAutoPathInfo2.i32CharKind);
-                                if (charKindInfo2 != null)
+                                CHARKIND_INFO autoPathCharKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questAutoPathInfo.i32CharKind);
+                                if (autoPathCharKindInfo != null)
                                 {
                                     NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
                                     short siMapIndex = myCharInfo.m_kCharMapInfo.m_siMapIndex;
@@ -2934,18 +2934,18 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         {
                                             DUNGEON_SECTION current = enumerator.Current;
                                             byte sec_ID = current.SEC_ID;
-                                            QUEST_AUTO_PATH_POS_CHARCODE autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, charKindInfo2.CHARCODE);
+                                            QUEST_AUTO_PATH_POS_CHARCODE autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, autoPathCharKindInfo.CHARCODE);
                                             if (autoPath != null)
                                             {
-                                                num3 = (int)(siMapIndex * 100 + (short)sec_ID);
-                                                num4 = autoPath.i16DesX;
-                                                num5 = autoPath.i16DesY;
+                                                mapIndexSum = (int)(siMapIndex * 100 + (short)sec_ID);
+                                                destX = autoPath.i16DesX;
+                                                destY = autoPath.i16DesY;
                                                 break;
                                             }
                                         }
                                     }
                                 }
-                                NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo2);
+                                NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo);
                                 break;
                             }
                         }
@@ -2953,7 +2953,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 }
             }
         }
-        NrTSingleton<Warp>.Instance.direct_warp_to_dungeon(eWARP_TYPE.WARP_TYPE_MOVE, num3, num4, num5);
+        NrTSingleton<Warp>.Instance.direct_warp_to_dungeon(eWARP_TYPE.WARP_TYPE_MOVE, mapIndexSum, destX, destY);
     }
 
     public CSelQuestInfo QuestAutoPathOnQuestState(CSelQuestInfo selectedCondition)
@@ -3177,8 +3177,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
         NrQuestSystem.QuestPointInfo questPointInfo = new NrQuestSystem.QuestPointInfo();
-        bool flag = true;
-        bool flag2 = false;
+        bool noPathFound = true;
+        bool secondPass = false;
         for (int j = 0; j < 3; j++)
         {
             if (0 < questByQuestUnique.GetQuestCommon().cQuestCondition[j].i32QuestCode)
@@ -3189,7 +3189,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     // unmet condition, including code 95.
                     if (questByQuestUnique.GetQuestCommon().cQuestCondition[j].i32QuestCode == 95)
                     {
-                        flag2 = true;
+                        secondPass = true;
                         break;
                     }
                     cSelQuestInfo.Init();
@@ -3202,14 +3202,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         if (questPointInfo.nDesMapIndexSum > 0)
                         {
                             NrTSingleton<NrWayPointManager>.Instance.FindGuidePathAndDraw(questPointInfo.nDesMapIndexSum, questPointInfo.sDesX, questPointInfo.sDesY);
-                            flag = false;
+                            noPathFound = false;
                             break;
                         }
                     }
                 }
             }
         }
-        if (flag2)
+        if (secondPass)
         {
             currentQuest = this.GetCurrentQuest(strQuestUnique);
             if (currentQuest == null)
@@ -3242,7 +3242,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (questPointInfo.nDesMapIndexSum > 0)
                             {
                                 NrTSingleton<NrWayPointManager>.Instance.FindGuidePathAndDraw(questPointInfo.nDesMapIndexSum, questPointInfo.sDesX, questPointInfo.sDesY);
-                                flag = false;
+                                noPathFound = false;
                                 break;
                             }
                         }
@@ -3251,7 +3251,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
         }
         // When no unmet condition produced a path, the guide points at the turn-in place.
-        if (flag)
+        if (noPathFound)
         {
             cSelQuestInfo.Init();
             cSelQuestInfo.m_bComplete = true;
