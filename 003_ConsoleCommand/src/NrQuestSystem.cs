@@ -1815,19 +1815,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 {
                     if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.QUESTTIMEATTACK_DLG))
                     {
-                        QuestTimeAttack_DLG questTimeAttack_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
-                        if (questTimeAttack_DLG != null)
+                        QuestTimeAttack_DLG timeAttackDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
+                        if (timeAttackDlg != null)
                         {
-                            questTimeAttack_DLG.SetLocationDlg();
+                            timeAttackDlg.SetLocationDlg();
                         }
                     }
                     else
                     {
-                        QuestTimeAttack_DLG questTimeAttack_DLG2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
-                        if (questTimeAttack_DLG2 != null)
+                        QuestTimeAttack_DLG timeAttackDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
+                        if (timeAttackDlg != null)
                         {
-                            questTimeAttack_DLG2.SetLocationDlg();
-                            questTimeAttack_DLG2.Show();
+                            timeAttackDlg.SetLocationDlg();
+                            timeAttackDlg.Show();
                         }
                     }
                 }
