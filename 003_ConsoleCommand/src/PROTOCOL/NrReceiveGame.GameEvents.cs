@@ -234,42 +234,42 @@ namespace PROTOCOL
 					UI_HospitalWindow ui_HospitalWindow = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.HOSPITAL_WND) as UI_HospitalWindow;
 					ui_HospitalWindow.SetData();
 				}
-				bool flag = false;
-				bool flag2 = false;
-				bool flag3 = false;
-				string empty = string.Empty;
+				bool showNotice = false;
+				bool useOtherNotice = false;
+				bool showTargetNotice = false;
+				string targetName = string.Empty;
 				if (nrCharUser != null)
 				{
 					for (int i = 0; i < 6; i++)
 					{
 					}
 				}
-				if (flag)
+				if (showNotice)
 				{
-					// flag2 picks between two notify keys. While a battle is running, the text
+					// useOtherNotice picks between two notify keys. While a battle is running, the text
 					// goes to the battle system message instead, and no effect is played.
-					string key = (!flag2) ? "113" : "114";
-					string text = NrTSingleton<TableText>.Instance.GetText("Notify", key);
+					string key = (!useOtherNotice) ? "113" : "114";
+					string message = NrTSingleton<TableText>.Instance.GetText("Notify", key);
 					if (!NrTSingleton<NrCharacterManager>.Instance.IsGameBattle())
 					{
-						Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
+						Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
 						BaseEffectManager.GetInstance().CreateUnit(nrCharUser, "heal_hit");
-						if (flag3)
+						if (showTargetNotice)
 						{
-							text = string.Empty;
-							string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "275");
-							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+							message = string.Empty;
+							string targetNameFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "275");
+							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 							{
-								text2,
+								targetNameFormat,
 								"targetname",
-								empty
+								targetName
 							});
-							Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
+							Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
 						}
 					}
 					else
 					{
-						Main_UI_SystemMessage.ADD_BATTLE_SYSTEM(text);
+						Main_UI_SystemMessage.ADD_BATTLE_SYSTEM(message);
 					}
 				}
 			}
@@ -317,19 +317,19 @@ namespace PROTOCOL
 							// other table type stays false.
 							if (eventGiveItem.iStep == 0)
 							{
-								eEVENTGIVETYPE eeventgivetype = (eEVENTGIVETYPE)eventGiveItem.iType;
-								if (eeventgivetype != eEVENTGIVETYPE.None)
+								eEVENTGIVETYPE tableGiveType = (eEVENTGIVETYPE)eventGiveItem.iType;
+								if (tableGiveType != eEVENTGIVETYPE.None)
 								{
-									if (eeventgivetype != eEVENTGIVETYPE.PackageOpen)
+									if (tableGiveType != eEVENTGIVETYPE.PackageOpen)
 									{
-										if (eeventgivetype == eEVENTGIVETYPE.PackageGot)
+										if (tableGiveType == eEVENTGIVETYPE.PackageGot)
 										{
-											eEVENTGIVETYPE eeventgivetype2 = (eEVENTGIVETYPE)array[num].ui8GiveType;
-											if (eeventgivetype2 != eEVENTGIVETYPE.None)
+											eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)array[num].ui8GiveType;
+											if (receivedGiveType != eEVENTGIVETYPE.None)
 											{
-												if (eeventgivetype2 != eEVENTGIVETYPE.PackageOpen)
+												if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
 												{
-													if (eeventgivetype2 == eEVENTGIVETYPE.PackageGot)
+													if (receivedGiveType == eEVENTGIVETYPE.PackageGot)
 													{
 														bEventGive = false;
 													}
@@ -361,12 +361,12 @@ namespace PROTOCOL
 								}
 								// With step 1, every branch leaves bEventGive false, so only the
 								// give type is recorded.
-								eEVENTGIVETYPE eeventgivetype3 = (eEVENTGIVETYPE)array[num].ui8GiveType;
-								if (eeventgivetype3 != eEVENTGIVETYPE.None)
+								eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)array[num].ui8GiveType;
+								if (receivedGiveType != eEVENTGIVETYPE.None)
 								{
-									if (eeventgivetype3 != eEVENTGIVETYPE.PackageOpen)
+									if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
 									{
-										if (eeventgivetype3 == eEVENTGIVETYPE.PackageGot)
+										if (receivedGiveType == eEVENTGIVETYPE.PackageGot)
 										{
 											bEventGive = false;
 										}
