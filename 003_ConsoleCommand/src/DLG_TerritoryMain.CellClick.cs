@@ -48,14 +48,14 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		{
 			return;
 		}
-		bool flag = true;
+		bool checkStatus = true;
 		// Building 2500 bypasses the status check and can always open commander assignment. Every
 		// other building must have status 0 before a commander can be set.
 		if (2500 == building.Building_Unique)
 		{
-			flag = false;
+			checkStatus = false;
 		}
-		if (flag && building.BuildingStatus != 0)
+		if (checkStatus && building.BuildingStatus != 0)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("838");
 			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
@@ -83,8 +83,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		// The building's function type overrides the caller's sortTarget. Type 25 lists tower
 		// commanders, and the listed training and production types list education commanders. Any
 		// other type keeps the passed value, ALL by default.
-		int num = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
-		switch (num)
+		int functionType = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
+		switch (functionType)
 		{
 		case 25:
 			sortTarget = GENERAL_SORT_SUBGENRAL.TOWER;
@@ -133,13 +133,13 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// Every placed building routes clicks to OnOpenDlg, whatever its function type. The
 			// per-type behaviour is decided at click time, not here.
 			m_arrCellData[a_nCellPos].m_btSelect.Click = OnOpenDlg;
-			int num = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
+			int functionType = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
 			// Status 3 selects the second artwork variant (the fourth BundleDownload argument is
 			// 1). Function types 24 and 25 instead keep variant 0 on the base image and show
 			// variant 1 on the separate work overlay.
 			if (building.BuildingStatus == 3)
 			{
-				if (num == 24 || num == 25)
+				if (functionType == 24 || functionType == 25)
 				{
 					m_arrCellData[a_nCellPos].m_dtBDIMG_Work.gameObject.SetActive(true);
 					BundleDownload(m_arrCellData[a_nCellPos].m_dtBDIMG_Work, building.Building_Unique, building.Level, 1, true);
@@ -154,7 +154,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				// The work overlay is only used by function types 24 and 25, so only those need it
 				// hidden again once the status leaves 3.
-				if (num == 25 || num == 24)
+				if (functionType == 25 || functionType == 24)
 				{
 					m_arrCellData[a_nCellPos].m_dtBDIMG_Work.gameObject.SetActive(false);
 				}
@@ -237,12 +237,12 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
 		if (null != m_arrCellData[cellPos] && null != building)
 		{
-			int num = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-			if (num == 18)
+			int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+			if (functionType == 18)
 			{
 				Set_Barracks_Button(cellPos, a_bState);
 			}
-			else if (num == 19)
+			else if (functionType == 19)
 			{
 				Set_Medicalcorps_Button(cellPos, building, m_arrCellData[cellPos], a_bState);
 			}
@@ -354,8 +354,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		{
 			return false;
 		}
-		int num = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch (num)
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch (functionType)
 		{
 		case 5:
 		case 6:
@@ -405,12 +405,12 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	{
 		Set_Visible_Button();
 		UITextButton uITextButton = obj;
-		// num is the cell position. It is stored as the last selected cell at the end, after
+		// cellPos is the cell position. It is stored as the last selected cell at the end, after
 		// Set_Visible_Button has reset it to 0 at the start.
-		int num = (int)uITextButton.data;
-		Building building = Common_Building_Manager.Get_UserBuilding(num);
-		int num2 = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch (num2)
+		int cellPos = (int)uITextButton.data;
+		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch (functionType)
 		{
 		case 15:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -431,8 +431,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				// A negative remaining time means the research has already finished, so the click
 				// claims it instead of showing the menu. At exactly 0 the menu is still shown.
-				long num3 = staffOfficeResearchWork.GetCompleteTime() - Plugin_Common.GetCurTime();
-				if (0 > num3)
+				long researchRemainTime = staffOfficeResearchWork.GetCompleteTime() - Plugin_Common.GetCurTime();
+				if (0 > researchRemainTime)
 				{
 					OnConfirmStaffOfficeButton(uITextButton);
 				}
@@ -543,7 +543,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// sent. This keeps a second request from going out for the same harvest.
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
@@ -554,7 +554,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_IRONMINE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
@@ -565,7 +565,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_WOOD", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
@@ -576,7 +576,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_RICE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
@@ -637,7 +637,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect6", (int)uITextButton.data);
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect7", (int)uITextButton.data);
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect", (int)uITextButton.data);
-		NrTSingleton<UserData>.Instance.lastSelectBuildingCellPos = num;
+		NrTSingleton<UserData>.Instance.lastSelectBuildingCellPos = cellPos;
 	}
 
 	public void PanelMoveByFunctionButton(int cellPos)
