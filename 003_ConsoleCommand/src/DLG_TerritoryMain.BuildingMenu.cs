@@ -593,7 +593,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	/// </summary>
 	public void BundleDownload(UITexture a_dtBuildingIMG, string l_strPath)
 	{
-		string l_strPath1 = string.Empty;
+		string l_strBundlePath = string.Empty;
 
 		string l_Path = l_strPath;
 
@@ -604,14 +604,14 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 		if (TsPlatform.IsAndroid)
 		{
-			l_strPath1 = string.Format("bundle/{0}_mobile_and.assetbundle", l_Path);
+			l_strBundlePath = string.Format("bundle/{0}_mobile_and.assetbundle", l_Path);
 		}
 		else
 		{
-			l_strPath1 = string.Format("bundle/{0}_mobile_ios.assetbundle", l_Path);
+			l_strBundlePath = string.Format("bundle/{0}_mobile_ios.assetbundle", l_Path);
 		}
 
-		BundleLoadManager.Load(a_dtBuildingIMG, l_strPath1, this, true);
+		BundleLoadManager.Load(a_dtBuildingIMG, l_strBundlePath, this, true);
 	}
 
 	#region 이펙트 관련 함수
