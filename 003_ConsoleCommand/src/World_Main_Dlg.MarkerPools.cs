@@ -73,13 +73,13 @@ public partial class World_Main_Dlg : Form, IUpdateable
 
         Vector2 line_Direction = end - start;
         line_Direction = line_Direction.normalized;
-        Vector2 line_Direction2 = line_value[1] - line_value[0];
-        line_Direction2 = line_Direction2.normalized;
+        Vector2 clipped_Direction = line_value[1] - line_value[0];
+        clipped_Direction = clipped_Direction.normalized;
 
         // GetLinePosition may return the clipped segment in either order. If its direction differs
         // from start-to-end, the two points are swapped so index 0 stays on the start side and
         // index 1 on the end side, which the endpoint overrides below depend on.
-        if (line_Direction != line_Direction2)
+        if (line_Direction != clipped_Direction)
         {
             Vector2 temp_Point = line_value[0];
             line_value[0] = line_value[1];
