@@ -63,25 +63,25 @@ public partial class World_Main_Dlg : Form, IUpdateable
 		// clamp applies.
 		if (FrameSizeManager.Instance().Is4to3())
 		{
-			MainTop_Dlg menu = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
+			MainTop_Dlg topMenu = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 			float topOffset = 0f;
-			if (menu != null)
+			if (topMenu != null)
 			{
 				// The top offset is read from localPosition.y and applied to the y range.
-				topOffset = menu.container.formUI.transform.localPosition.y;
+				topOffset = topMenu.container.formUI.transform.localPosition.y;
 			}
 			sourcePosition.x = Mathf.Clamp(sourcePosition.x, minX, maxX);
 			sourcePosition.y = Mathf.Clamp(sourcePosition.y, minY - topOffset, maxY - topOffset);
 		}
 		else if (FrameSizeManager.Instance().Is16to10())
 		{
-			MainTop_Dlg menu2 = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
+			MainTop_Dlg topMenu = Hud_Dlg.GetMenu<MainTop_Dlg>(G_ID.MAINTOP_DLG);
 			float offsetX = 0f;
 			float offsetY = 0f;
-			if (menu2 != null)
+			if (topMenu != null)
 			{
-				offsetX = menu2.container.formUI.transform.localPosition.x;
-				offsetY = menu2.GetOrigLocationY();
+				offsetX = topMenu.container.formUI.transform.localPosition.x;
+				offsetY = topMenu.GetOrigLocationY();
 			}
 			sourcePosition.y = Mathf.Clamp(sourcePosition.y, minY - offsetY, maxY - offsetY);
 			// On 16:10, the x range is widened on both sides by the menu's x offset, while the y
