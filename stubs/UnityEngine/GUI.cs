@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout): it draws nothing; a button
-// is never clicked, as the brief for this stand-in sets (controls return their defaults).
+// is never clicked (controls return their defaults).
 namespace UnityEngine
 {
     public sealed class GUILayoutOption { }
