@@ -66,8 +66,8 @@ public class QuestResetUI_DLG : EzForm
         this.m_Questreset_windowtitle = base.GetControl("Questreset_windowtitle") as UnityForms.Label;
         this.m_ListBox_questlist = base.GetControl("ListBox_questlist") as ListBox;
         this.m_Questreset_gradeinfo_price = base.GetControl("Questreset_gradeinfo_price") as UnityForms.Label;
-        UnityForms.Button expr_A3 = this.m_Button_Button6;
-        expr_A3.Click = (EZValueChangedDelegate)Delegate.Combine(expr_A3.Click, new EZValueChangedDelegate(this.BtnInit));
+        UnityForms.Button pageInfoButton = this.m_Button_Button6;
+        pageInfoButton.Click = (EZValueChangedDelegate)Delegate.Combine(pageInfoButton.Click, new EZValueChangedDelegate(this.BtnInit));
         // Five columns, one per star, each 20 units wide and spaced 22 apart, make up one grade
         // row.
         this.m_DropDownList_DropDownList37.ColumnNum = 5;
@@ -81,42 +81,42 @@ public class QuestResetUI_DLG : EzForm
         // SetGrade is called before the value-changed delegate is attached, so filling the list
         // does not trigger OnDown.
         this.SetGrade();
-        UnityForms.Button expr_16F = this.m_Button_Button38;
-        expr_16F.Click = (EZValueChangedDelegate)Delegate.Combine(expr_16F.Click, new EZValueChangedDelegate(this.OnReset));
+        UnityForms.Button resetButton = this.m_Button_Button38;
+        resetButton.Click = (EZValueChangedDelegate)Delegate.Combine(resetButton.Click, new EZValueChangedDelegate(this.OnReset));
         this.m_DropDownList_DropDownList37.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnDown));
         this.m_DropDownList_DropDownList37.RepositionItems();
         this.m_DropDownList_DropDownList37.SetFirstItem();
         // This resets to grade 1 to match SetFirstItem. SetGroupInfo sets it again anyway.
         this.m_i32SelGrade = 1;
         this.SetGroupInfo();
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "663");
-        string empty = string.Empty;
+        string chapterFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "663");
+        string chapterLabel = string.Empty;
         this.m_ListBox_questlist.UseColumnRect = true;
         this.m_ListBox_questlist.ColumnNum = 1;
         this.m_ListBox_questlist.SetColumnRect(0, 9, 0, 212, 30, SpriteText.Anchor_Pos.Middle_Left, 15f);
-        foreach (QUEST_CHAPTER current in NrTSingleton<CQuestManager>.Instance.GetHashQuestChapter().Values)
+        foreach (QUEST_CHAPTER chapter in NrTSingleton<CQuestManager>.Instance.GetHashQuestChapter().Values)
         {
             // Chapters with a unique of zero or less are not listed.
-            if (current.i16QuestChapterUnique > 0)
+            if (chapter.i16QuestChapterUnique > 0)
             {
                 ListItem listItem = new ListItem();
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref chapterLabel, new object[]
                 {
-                    text,
+                    chapterFormat,
                     "targetname1",
-                    current.i16QuestChapterUnique
+                    chapter.i16QuestChapterUnique
                 });
                 // Colour 1102 marks chapters whose pages are not all cleared, and colour 1205
                 // marks chapters where they are.
-                if (!NrTSingleton<NrQuestSystem>.Instance.IsClearChapterPageALL(current.i16QuestChapterUnique))
+                if (!NrTSingleton<NrQuestSystem>.Instance.IsClearChapterPageALL(chapter.i16QuestChapterUnique))
                 {
-                    listItem.SetColumnStr(0, string.Format("{0} {1}", empty, current.GetChapterTitle()), this.str1102);
+                    listItem.SetColumnStr(0, string.Format("{0} {1}", chapterLabel, chapter.GetChapterTitle()), this.str1102);
                 }
                 else
                 {
-                    listItem.SetColumnStr(0, string.Format("{0} {1}", empty, current.GetChapterTitle()), this.str1205);
+                    listItem.SetColumnStr(0, string.Format("{0} {1}", chapterLabel, chapter.GetChapterTitle()), this.str1205);
                 }
-                listItem.Key = current.i16QuestChapterUnique;
+                listItem.Key = chapter.i16QuestChapterUnique;
                 this.m_ListBox_questlist.Add(listItem);
             }
         }
@@ -131,15 +131,15 @@ public class QuestResetUI_DLG : EzForm
     private void SetGrade()
     {
         USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(this.m_CurChapterUnique);
-        int num = 0;
+        int lastGrade = 0;
         if (completeQuestInfo != null)
         {
-            num = completeQuestInfo.i32LastGrade;
+            lastGrade = completeQuestInfo.i32LastGrade;
         }
         QUEST_RESET_LIMIT_INFO questResetLimitInfo = NrTSingleton<CQuestManager>.Instance.GetQuestResetLimitInfo(this.m_CurChapterUnique);
         if (questResetLimitInfo == null)
         {
-            num = 1;
+            lastGrade = 1;
         }
         else
         {
@@ -148,216 +148,216 @@ public class QuestResetUI_DLG : EzForm
             // as reset, the list falls back to showing progress as if only grade 1 were reached.
             if (questResetLimitInfo.i32IsReset[this.m_i32SelGrade - 1] == 1)
             {
-                num = 1;
+                lastGrade = 1;
             }
         }
         // Both a missing progress record and a last grade of 0 are treated as grade 1.
-        if (num <= 0)
+        if (lastGrade <= 0)
         {
-            num = 1;
+            lastGrade = 1;
         }
         this.m_DropDownList_DropDownList37.Clear();
         // A chapter that is not reset-cleared gets a fixed star pattern. Otherwise the Star21
-        // icons mark the grades already reached, based on num.
+        // icons mark the grades already reached, based on lastGrade.
         if (NrTSingleton<NrQuestSystem>.Instance.IsClearChapterReset(this.m_CurChapterUnique) == false)
         {
-            ListItem listItem = new ListItem();
-            listItem.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-            listItem.SetColumnGUIContent(1, string.Empty, "Com_I_Star22");
-            listItem.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-            listItem.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-            listItem.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-            listItem.Key = 1;
-            this.m_DropDownList_DropDownList37.Add(listItem);
-            ListItem listItem2 = new ListItem();
-            listItem2.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-            listItem2.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-            listItem2.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-            listItem2.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-            listItem2.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-            listItem2.Key = 2;
-            this.m_DropDownList_DropDownList37.Add(listItem2);
-            ListItem listItem3 = new ListItem();
-            listItem3.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-            listItem3.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-            listItem3.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-            listItem3.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-            listItem3.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-            listItem3.Key = 3;
-            this.m_DropDownList_DropDownList37.Add(listItem3);
-            ListItem listItem4 = new ListItem();
-            listItem4.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-            listItem4.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-            listItem4.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-            listItem4.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-            listItem4.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-            listItem4.Key = 4;
-            this.m_DropDownList_DropDownList37.Add(listItem4);
-            ListItem listItem5 = new ListItem();
-            listItem5.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-            listItem5.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-            listItem5.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-            listItem5.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-            listItem5.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
-            listItem5.Key = 5;
-            this.m_DropDownList_DropDownList37.Add(listItem5);
+            ListItem grade1Row = new ListItem();
+            grade1Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+            grade1Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+            grade1Row.Key = 1;
+            this.m_DropDownList_DropDownList37.Add(grade1Row);
+            ListItem grade2Row = new ListItem();
+            grade2Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+            grade2Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+            grade2Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+            grade2Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+            grade2Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+            grade2Row.Key = 2;
+            this.m_DropDownList_DropDownList37.Add(grade2Row);
+            ListItem grade3Row = new ListItem();
+            grade3Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+            grade3Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+            grade3Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+            grade3Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+            grade3Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+            grade3Row.Key = 3;
+            this.m_DropDownList_DropDownList37.Add(grade3Row);
+            ListItem grade4Row = new ListItem();
+            grade4Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+            grade4Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+            grade4Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+            grade4Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+            grade4Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+            grade4Row.Key = 4;
+            this.m_DropDownList_DropDownList37.Add(grade4Row);
+            ListItem grade5Row = new ListItem();
+            grade5Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+            grade5Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+            grade5Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+            grade5Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+            grade5Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
+            grade5Row.Key = 5;
+            this.m_DropDownList_DropDownList37.Add(grade5Row);
         }
         else
         {
-            ListItem listItem6 = new ListItem();
-            listItem6.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-            listItem6.SetColumnGUIContent(1, string.Empty, "Com_I_Star22");
-            listItem6.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-            listItem6.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-            listItem6.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-            listItem6.Key = 1;
-            this.m_DropDownList_DropDownList37.Add(listItem6);
-            // Values of num above 5 match no case, which leaves only the grade 1 row in the list.
-            switch (num)
+            ListItem grade1Row = new ListItem();
+            grade1Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+            grade1Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+            grade1Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+            grade1Row.Key = 1;
+            this.m_DropDownList_DropDownList37.Add(grade1Row);
+            // Values of lastGrade above 5 match no case, which leaves only the grade 1 row in the list.
+            switch (lastGrade)
             {
                 case 1:
                 {
-                    ListItem listItem7 = new ListItem();
-                    listItem7.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem7.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem7.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-                    listItem7.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem7.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem7.Key = 2;
-                    this.m_DropDownList_DropDownList37.Add(listItem7);
-                    ListItem listItem8 = new ListItem();
-                    listItem8.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem8.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem8.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem8.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem8.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem8.Key = 3;
-                    this.m_DropDownList_DropDownList37.Add(listItem8);
-                    ListItem listItem9 = new ListItem();
-                    listItem9.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem9.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem9.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem9.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-                    listItem9.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem9.Key = 4;
-                    this.m_DropDownList_DropDownList37.Add(listItem9);
-                    ListItem listItem10 = new ListItem();
-                    listItem10.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem10.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem10.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem10.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-                    listItem10.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
-                    listItem10.Key = 5;
-                    this.m_DropDownList_DropDownList37.Add(listItem10);
+                    ListItem grade2Row = new ListItem();
+                    grade2Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade2Row.Key = 2;
+                    this.m_DropDownList_DropDownList37.Add(grade2Row);
+                    ListItem grade3Row = new ListItem();
+                    grade3Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade3Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade3Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade3Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade3Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade3Row.Key = 3;
+                    this.m_DropDownList_DropDownList37.Add(grade3Row);
+                    ListItem grade4Row = new ListItem();
+                    grade4Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade4Row.Key = 4;
+                    this.m_DropDownList_DropDownList37.Add(grade4Row);
+                    ListItem grade5Row = new ListItem();
+                    grade5Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
+                    grade5Row.Key = 5;
+                    this.m_DropDownList_DropDownList37.Add(grade5Row);
                     break;
                 }
                 case 2:
                 {
-                    ListItem listItem11 = new ListItem();
-                    listItem11.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem11.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem11.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-                    listItem11.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem11.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem11.Key = 2;
-                    this.m_DropDownList_DropDownList37.Add(listItem11);
-                    ListItem listItem12 = new ListItem();
-                    listItem12.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem12.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem12.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem12.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem12.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem12.Key = 3;
-                    this.m_DropDownList_DropDownList37.Add(listItem12);
-                    ListItem listItem13 = new ListItem();
-                    listItem13.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem13.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem13.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem13.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-                    listItem13.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem13.Key = 4;
-                    this.m_DropDownList_DropDownList37.Add(listItem13);
-                    ListItem listItem14 = new ListItem();
-                    listItem14.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem14.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem14.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem14.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-                    listItem14.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
-                    listItem14.Key = 5;
-                    this.m_DropDownList_DropDownList37.Add(listItem14);
+                    ListItem grade2Row = new ListItem();
+                    grade2Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade2Row.Key = 2;
+                    this.m_DropDownList_DropDownList37.Add(grade2Row);
+                    ListItem grade3Row = new ListItem();
+                    grade3Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade3Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade3Row.Key = 3;
+                    this.m_DropDownList_DropDownList37.Add(grade3Row);
+                    ListItem grade4Row = new ListItem();
+                    grade4Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+                    grade4Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade4Row.Key = 4;
+                    this.m_DropDownList_DropDownList37.Add(grade4Row);
+                    ListItem grade5Row = new ListItem();
+                    grade5Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
+                    grade5Row.Key = 5;
+                    this.m_DropDownList_DropDownList37.Add(grade5Row);
                     break;
                 }
                 case 3:
                 {
-                    ListItem listItem15 = new ListItem();
-                    listItem15.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem15.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem15.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-                    listItem15.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem15.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem15.Key = 2;
-                    this.m_DropDownList_DropDownList37.Add(listItem15);
-                    ListItem listItem16 = new ListItem();
-                    listItem16.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem16.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem16.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem16.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem16.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem16.Key = 3;
-                    this.m_DropDownList_DropDownList37.Add(listItem16);
-                    ListItem listItem17 = new ListItem();
-                    listItem17.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem17.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem17.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem17.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
-                    listItem17.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem17.Key = 4;
-                    this.m_DropDownList_DropDownList37.Add(listItem17);
-                    ListItem listItem18 = new ListItem();
-                    listItem18.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
-                    listItem18.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
-                    listItem18.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
-                    listItem18.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
-                    listItem18.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
-                    listItem18.Key = 5;
-                    this.m_DropDownList_DropDownList37.Add(listItem18);
+                    ListItem grade2Row = new ListItem();
+                    grade2Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade2Row.Key = 2;
+                    this.m_DropDownList_DropDownList37.Add(grade2Row);
+                    ListItem grade3Row = new ListItem();
+                    grade3Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade3Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade3Row.Key = 3;
+                    this.m_DropDownList_DropDownList37.Add(grade3Row);
+                    ListItem grade4Row = new ListItem();
+                    grade4Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade4Row.Key = 4;
+                    this.m_DropDownList_DropDownList37.Add(grade4Row);
+                    ListItem grade5Row = new ListItem();
+                    grade5Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star24");
+                    grade5Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star24");
+                    grade5Row.Key = 5;
+                    this.m_DropDownList_DropDownList37.Add(grade5Row);
                     break;
                 }
                 case 4:
                 case 5:
                 {
-                    ListItem listItem19 = new ListItem();
-                    listItem19.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem19.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem19.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
-                    listItem19.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem19.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem19.Key = 2;
-                    this.m_DropDownList_DropDownList37.Add(listItem19);
-                    ListItem listItem20 = new ListItem();
-                    listItem20.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem20.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem20.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem20.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
-                    listItem20.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem20.Key = 3;
-                    this.m_DropDownList_DropDownList37.Add(listItem20);
-                    ListItem listItem21 = new ListItem();
-                    listItem21.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem21.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem21.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem21.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
-                    listItem21.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
-                    listItem21.Key = 4;
-                    this.m_DropDownList_DropDownList37.Add(listItem21);
-                    ListItem listItem22 = new ListItem();
-                    listItem22.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
-                    listItem22.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
-                    listItem22.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
-                    listItem22.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
-                    listItem22.SetColumnGUIContent(4, string.Empty, "Com_I_Star21");
-                    listItem22.Key = 5;
-                    this.m_DropDownList_DropDownList37.Add(listItem22);
+                    ListItem grade2Row = new ListItem();
+                    grade2Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade2Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade2Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade2Row.Key = 2;
+                    this.m_DropDownList_DropDownList37.Add(grade2Row);
+                    ListItem grade3Row = new ListItem();
+                    grade3Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade3Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star22");
+                    grade3Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade3Row.Key = 3;
+                    this.m_DropDownList_DropDownList37.Add(grade3Row);
+                    ListItem grade4Row = new ListItem();
+                    grade4Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
+                    grade4Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star22");
+                    grade4Row.Key = 4;
+                    this.m_DropDownList_DropDownList37.Add(grade4Row);
+                    ListItem grade5Row = new ListItem();
+                    grade5Row.SetColumnGUIContent(0, string.Empty, "Com_I_Star21");
+                    grade5Row.SetColumnGUIContent(1, string.Empty, "Com_I_Star21");
+                    grade5Row.SetColumnGUIContent(2, string.Empty, "Com_I_Star21");
+                    grade5Row.SetColumnGUIContent(3, string.Empty, "Com_I_Star21");
+                    grade5Row.SetColumnGUIContent(4, string.Empty, "Com_I_Star21");
+                    grade5Row.Key = 5;
+                    this.m_DropDownList_DropDownList37.Add(grade5Row);
                     break;
                 }
             }
@@ -413,46 +413,46 @@ public class QuestResetUI_DLG : EzForm
     /// </summary>
     private void SetDlgInfo()
     {
-        long num = 0L;
-        long num2 = 0L;
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "663");
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        long totalMoney = 0L;
+        long totalExp = 0L;
+        string titleFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "663");
+        string titleText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref titleText, new object[]
         {
-            text,
+            titleFormat,
             "targetname1",
             this.m_CurChapterUnique
         });
-        this.m_Questreset_windowtitle.Text = empty;
+        this.m_Questreset_windowtitle.Text = titleText;
         this.m_i64Cost = NrTSingleton<CQuestManager>.Instance.GetChapterResetPrice(this.m_CurChapterUnique, this.m_i32SelGrade);
         this.m_Questreset_gradeinfo_price.Text = this.m_i64Cost.ToString();
         // For chapter 0 the title and price are updated but the reward labels keep their earlier
         // text.
         if (this.m_CurChapterUnique != 0)
         {
-            using (List<CQuestGroup>.Enumerator enumerator = NrTSingleton<CQuestManager>.Instance.GetQuestGroupSortList().GetEnumerator())
+            using (List<CQuestGroup>.Enumerator groupEnumerator = NrTSingleton<CQuestManager>.Instance.GetQuestGroupSortList().GetEnumerator())
             {
-                while (enumerator.MoveNext())
+                while (groupEnumerator.MoveNext())
                 {
-                    CQuestGroup current = enumerator.Current;
-                    if (this.m_CurChapterUnique == current.GetChapterUnique())
+                    CQuestGroup questGroup = groupEnumerator.Current;
+                    if (this.m_CurChapterUnique == questGroup.GetChapterUnique())
                     {
-                        using (List<QUEST_SORTID>.Enumerator enumerator2 = current.m_QuestList.GetEnumerator())
+                        using (List<QUEST_SORTID>.Enumerator questEnumerator = questGroup.m_QuestList.GetEnumerator())
                         {
-                            while (enumerator2.MoveNext())
+                            while (questEnumerator.MoveNext())
                             {
-                                QUEST_SORTID current2 = enumerator2.Current;
-                                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(current2.m_strQuestUnique);
+                                QUEST_SORTID questSortId = questEnumerator.Current;
+                                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questSortId.m_strQuestUnique);
                                 if (questByQuestUnique != null)
                                 {
                                     // cQuestRewardItem is indexed by grade minus one, so the
                                     // selected grade must be between 1 and the array length. A
                                     // null slot adds nothing to the totals instead of failing.
-                                    QEUST_REWARD_ITEM qEUST_REWARD_ITEM = questByQuestUnique.GetQuestCommon().cQuestRewardItem[this.m_i32SelGrade - 1];
-                                    if (qEUST_REWARD_ITEM != null)
+                                    QEUST_REWARD_ITEM rewardItem = questByQuestUnique.GetQuestCommon().cQuestRewardItem[this.m_i32SelGrade - 1];
+                                    if (rewardItem != null)
                                     {
-                                        num += qEUST_REWARD_ITEM.i64RewardMoney;
-                                        num2 += qEUST_REWARD_ITEM.i64RewardExp;
+                                        totalMoney += rewardItem.i64RewardMoney;
+                                        totalExp += rewardItem.i64RewardExp;
                                     }
                                 }
                             }
@@ -460,8 +460,8 @@ public class QuestResetUI_DLG : EzForm
                     }
                 }
             }
-            this.m_Questreset_gradeinfo_exp.Text = ANNUALIZED.Convert(num2);
-            this.m_Questreset_gradeinfo_money.Text = ANNUALIZED.Convert(num);
+            this.m_Questreset_gradeinfo_exp.Text = ANNUALIZED.Convert(totalExp);
+            this.m_Questreset_gradeinfo_money.Text = ANNUALIZED.Convert(totalMoney);
         }
     }
 
@@ -474,44 +474,44 @@ public class QuestResetUI_DLG : EzForm
         {
             if (!NrTSingleton<NrQuestSystem>.Instance.IsExistChapter(this.m_CurChapterUnique))
             {
-                string text = NrTSingleton<TableText>.Instance.GetText("Notify", "657");
-                Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+                string notice = NrTSingleton<TableText>.Instance.GetText("Notify", "657");
+                Main_UI_SystemMessage.ADDMessage(notice, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
             }
             else
             {
                 if (this.m_i32SelGrade == 1 && !NrTSingleton<NrQuestSystem>.Instance.IsClearChapterPageALL(this.m_CurChapterUnique))
                 {
-                    string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "2089");
-                    string empty = string.Empty;
+                    string pageNoticeFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2089");
+                    string pageNotice = string.Empty;
                     TsLog.Log("2089 = {0}", new object[]
                     {
-                        text2
+                        pageNoticeFormat
                     });
-                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pageNotice, new object[]
                     {
-                        text2,
+                        pageNoticeFormat,
                         "Count1",
                         this.m_CurChapterUnique
                     });
-                    Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+                    Main_UI_SystemMessage.ADDMessage(pageNotice, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                 }
                 else
                 {
                     if (!NrTSingleton<NrQuestSystem>.Instance.IsClearChapterReset(this.m_CurChapterUnique))
                     {
-                        string text3 = NrTSingleton<TableText>.Instance.GetText("Notify", "103");
-                        Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+                        string notice = NrTSingleton<TableText>.Instance.GetText("Notify", "103");
+                        Main_UI_SystemMessage.ADDMessage(notice, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                     }
                     else
                     {
                         if (NrTSingleton<NrCharacterManager>.Instance.Get_Money() < this.m_i64Cost)
                         {
-                            string text4 = NrTSingleton<TableText>.Instance.GetText("Notify", "102");
-                            Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+                            string notice = NrTSingleton<TableText>.Instance.GetText("Notify", "102");
+                            Main_UI_SystemMessage.ADDMessage(notice, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                         }
                         else
                         {
-                            bool flag = false;
+                            bool canReset = false;
                             CQuestGroup questGroup = NrTSingleton<CQuestManager>.Instance.GetQuestGroup(this.m_CurChapterUnique, 1);
                             // Without a first group, the button does nothing and shows no message.
                             if (questGroup == null)
@@ -529,7 +529,7 @@ public class QuestResetUI_DLG : EzForm
                                     // may not exceed the last recorded one.
                                     if (completeQuestInfo.i32LastGrade + 1 >= this.m_i32SelGrade)
                                     {
-                                        flag = true;
+                                        canReset = true;
                                     }
                                 }
                             }
@@ -539,7 +539,7 @@ public class QuestResetUI_DLG : EzForm
                                 {
                                     if (completeQuestInfo.i32LastGrade >= this.m_i32SelGrade)
                                     {
-                                        flag = true;
+                                        canReset = true;
                                     }
                                 }
                                 else
@@ -550,26 +550,26 @@ public class QuestResetUI_DLG : EzForm
                                     if (completeQuestInfo == null)
                                     {
                                         this.m_i32SelGrade = 1;
-                                        flag = true;
+                                        canReset = true;
                                     }
                                 }
                             }
-                            if (flag)
+                            if (canReset)
                             {
                                 // A grade different from the character's current difficulty first
                                 // shows a notice, and On_Ok2 does nothing. Only the
                                 // equal-difficulty path reaches ShowLastMsgBox and the send below.
                                 if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetDifficulty() != this.m_i32SelGrade)
                                 {
-                                    string text5 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
-                                    string empty2 = string.Empty;
-                                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+                                    string difficultyFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
+                                    string difficultyNotice = string.Empty;
+                                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyNotice, new object[]
                                     {
-                                        text5,
+                                        difficultyFormat,
                                         "count",
                                         this.m_i32SelGrade
                                     });
-                                    MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, null, this.m_CurChapterUnique, string.Empty, empty2);
+                                    MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, null, this.m_CurChapterUnique, string.Empty, difficultyNotice);
                                 }
                                 else
                                 {
@@ -585,18 +585,18 @@ public class QuestResetUI_DLG : EzForm
 
     private void ShowLastMsgBox(MsgBoxUI a_cthis, object a_oObject)
     {
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "658");
-        string text2 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "63");
+        string title = NrTSingleton<TableText>.Instance.GetText("Interface", "658");
+        string messageFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "63");
         CQuest firstQuestInChapter = NrTSingleton<CQuestManager>.Instance.GetFirstQuestInChapter(this.m_CurChapterUnique);
         string targetname = string.Empty;
         if (firstQuestInChapter != null)
         {
             targetname = firstQuestInChapter.GetQuestTitle();
         }
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        string message = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
         {
-            text2,
+            messageFormat,
             "count1",
             this.m_CurChapterUnique,
             "count2",
@@ -604,7 +604,7 @@ public class QuestResetUI_DLG : EzForm
             "Targetname1",
             targetname
         });
-        MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok), this.m_CurChapterUnique, text, empty, eMsgType.MB_OK_CANCEL);
+        MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok), this.m_CurChapterUnique, title, message, eMsgType.MB_OK_CANCEL);
     }
 
     private void On_Ok2(MsgBoxUI a_cthis, object a_oObject)
@@ -647,14 +647,14 @@ public class QuestResetUI_DLG : EzForm
         // This reads the chosen row's Key, which is the grade from 1 to 5.
         ListItem listItem = ((IUIListObject)this.m_DropDownList_DropDownList37.SelectedItem).Data as ListItem;
         this.m_i32SelGrade = (int)listItem.Key;
-        bool flag = true;
+        bool allowed = true;
         // While not all pages are cleared, only grade 1 is allowed.
         if (!NrTSingleton<NrQuestSystem>.Instance.IsClearChapterPageALL(this.m_CurChapterUnique))
         {
             if (2 <= this.m_i32SelGrade)
             {
                 this.m_i32SelGrade = 1;
-                flag = false;
+                allowed = false;
             }
         }
         else
@@ -669,7 +669,7 @@ public class QuestResetUI_DLG : EzForm
                     // last grade of 2 allows grades 1 to 3, and picking 4 is refused.
                     if (completeQuestInfo.i32LastGrade + 1 < this.m_i32SelGrade)
                     {
-                        flag = false;
+                        allowed = false;
                     }
                 }
                 else
@@ -677,14 +677,14 @@ public class QuestResetUI_DLG : EzForm
                     // With no completion record, the grade is forced to 1 and the choice is
                     // reported as refused.
                     this.m_i32SelGrade = 1;
-                    flag = false;
+                    allowed = false;
                 }
             }
         }
         QUEST_RESET_LIMIT_INFO questResetLimitInfo = NrTSingleton<CQuestManager>.Instance.GetQuestResetLimitInfo(this.m_CurChapterUnique);
         if (questResetLimitInfo == null)
         {
-            flag = false;
+            allowed = false;
             this.m_i32SelGrade = 1;
         }
         else
@@ -694,34 +694,34 @@ public class QuestResetUI_DLG : EzForm
             // the list to its first row.
             if (questResetLimitInfo.i32IsReset[this.m_i32SelGrade - 1] == 1)
             {
-                flag = false;
+                allowed = false;
                 this.m_i32SelGrade = 1;
             }
         }
         // A refused choice shows notice 454 and moves the list back to the corrected grade, either
         // 1 or the one picked when only the upper-grade rule failed.
-        if (!flag)
+        if (!allowed)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
-            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+            string notice = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
+            Main_UI_SystemMessage.ADDMessage(notice, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
             this.m_DropDownList_DropDownList37.SetIndex(this.m_i32SelGrade - 1);
         }
         else
         {
             if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetDifficulty() != this.m_i32SelGrade)
             {
-                string text2 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
-                string empty = string.Empty;
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                string difficultyFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
+                string difficultyNotice = string.Empty;
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyNotice, new object[]
                 {
-                    text2,
+                    difficultyFormat,
                     "count",
                     this.m_i32SelGrade
                 });
                 // Here the second callback goes to ShowLastMsgBox, so after the difficulty notice
                 // the player still gets the final confirm. In OnReset that slot is null, so the
                 // notice there ends the flow.
-                MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, new Action<MsgBoxUI, object>(this.ShowLastMsgBox), this.m_CurChapterUnique, string.Empty, empty);
+                MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, new Action<MsgBoxUI, object>(this.ShowLastMsgBox), this.m_CurChapterUnique, string.Empty, difficultyNotice);
             }
         }
         // This always refreshes the display, including after a refusal, so the price matches
