@@ -147,42 +147,42 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		NrTSingleton<NrQuestSystem>.Instance.ScrollPos = this._itemTree.ScrollPosition;
 		this.m_DrawTexture_DrawTexture3.Visible = true;
 		this.m_Button_Button2.Visible = false;
-		float num = this.m_siBaseHeight;
+		float formHeight = this.m_siBaseHeight;
 		if (null == this._itemTree)
 		{
 			return;
 		}
 		this._itemTree.InitTreeData();
-		int num2 = 0;
+		int questCount = 0;
 		List<USER_CURRENT_QUEST_INFO> list = new List<USER_CURRENT_QUEST_INFO>();
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator = NrTSingleton<NrQuestSystem>.Instance.GetMainlist().GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator mainEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetMainlist().GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (mainEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current = enumerator.Current;
-				list.Add(current);
+				USER_CURRENT_QUEST_INFO mainQuest = mainEnumerator.Current;
+				list.Add(mainQuest);
 			}
 		}
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator2 = NrTSingleton<NrQuestSystem>.Instance.GetSublist().GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator subEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetSublist().GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (subEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current2 = enumerator2.Current;
-				list.Add(current2);
+				USER_CURRENT_QUEST_INFO subQuest = subEnumerator.Current;
+				list.Add(subQuest);
 			}
 		}
 		// Main quests are listed before side quests. Null entries and entries with an empty unique
 		// are skipped.
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator3 = list.GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator questEnumerator = list.GetEnumerator())
 		{
-			while (enumerator3.MoveNext())
+			while (questEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current3 = enumerator3.Current;
-				if (current3 != null)
+				USER_CURRENT_QUEST_INFO questInfo = questEnumerator.Current;
+				if (questInfo != null)
 				{
-					if (!(current3.strQuestUnique == string.Empty))
+					if (!(questInfo.strQuestUnique == string.Empty))
 					{
-						this.SetTree(current3, ref num2, ref num);
+						this.SetTree(questInfo, ref questCount, ref formHeight);
 					}
 				}
 			}
@@ -208,15 +208,15 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		if (this._itemTree.Count == 0)
 		{
 			this.m_DrawTexture_DrawTexture3.Visible = false;
-			using (Dictionary<string, CQuest>.ValueCollection.Enumerator enumerator4 = NrTSingleton<CQuestManager>.Instance.GetQuestList().Values.GetEnumerator())
+			using (Dictionary<string, CQuest>.ValueCollection.Enumerator allQuestEnumerator = NrTSingleton<CQuestManager>.Instance.GetQuestList().Values.GetEnumerator())
 			{
-				while (enumerator4.MoveNext())
+				while (allQuestEnumerator.MoveNext())
 				{
-					CQuest current4 = enumerator4.Current;
-					if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(current4.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
+					CQuest quest = allQuestEnumerator.Current;
+					if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
 					{
 						this.m_Button_Button2.Visible = true;
-						this.m_Button_Button2.Data = current4;
+						this.m_Button_Button2.Data = quest;
 						break;
 					}
 				}
@@ -251,11 +251,11 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			text = kQuest.GetGiveQuestNpcName();
 			if (text != string.Empty)
 			{
-				CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
-				cSelQuestInfo.m_bComplete = true;
-				cSelQuestInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[0];
-				cSelQuestInfo.m_SelQuest = kQuest;
-				cSelQuestInfo.bType = QUEST_CONST.QUEST_TITLE;
+				CSelQuestInfo titleInfo = new CSelQuestInfo();
+				titleInfo.m_bComplete = true;
+				titleInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[0];
+				titleInfo.m_SelQuest = kQuest;
+				titleInfo.bType = QUEST_CONST.QUEST_TITLE;
 				CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(kQuest.GetQuestUnique());
 				if (questGroupByQuestUnique != null)
 				{
@@ -286,7 +286,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 						text = this.m_ColorTitle + questGroupByQuestUnique.GetGroupTitle();
 					}
 				}
-				treeNode = this._itemTree.InsertChildRoot(text, cSelQuestInfo, false);
+				treeNode = this._itemTree.InsertChildRoot(text, titleInfo, false);
 			}
 			if (treeNode == null)
 			{
@@ -310,28 +310,28 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					{
 						string inString = array[i];
 						NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(inString, ref array[i]);
-						CSelQuestInfo cSelQuestInfo2 = new CSelQuestInfo();
+						CSelQuestInfo conditionInfo = new CSelQuestInfo();
 						// The progress value is passed by ref, so the check may write back into
 						// the stored current-quest info.
 						if (kQuest.CheckCondition(kQuest.GetQuestCommon().cQuestCondition[i].i64Param, ref currentQuest.i64ParamVal[i], i))
 						{
-							cSelQuestInfo2.m_bComplete = true;
-							cSelQuestInfo2.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
-							cSelQuestInfo2.m_SelQuest = kQuest;
-							cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorComplte + array[i], cSelQuestInfo2);
+							conditionInfo.m_bComplete = true;
+							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
+							conditionInfo.m_SelQuest = kQuest;
+							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+							treeNode.AddChild(this.m_ColorComplte + array[i], conditionInfo);
 						}
 						else
 						{
-							cSelQuestInfo2.m_bComplete = false;
-							cSelQuestInfo2.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
-							cSelQuestInfo2.m_SelQuest = kQuest;
-							cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorNormal + array[i], cSelQuestInfo2);
+							conditionInfo.m_bComplete = false;
+							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
+							conditionInfo.m_SelQuest = kQuest;
+							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+							treeNode.AddChild(this.m_ColorNormal + array[i], conditionInfo);
 						}
 						if (i == 0)
 						{
-							this.m_SelectedCondition = cSelQuestInfo2;
+							this.m_SelectedCondition = conditionInfo;
 						}
 					}
 				}
@@ -437,8 +437,8 @@ public class RightMenuQuestUI : UnityForms.EzForm
 
 	private void SetTree(USER_CURRENT_QUEST_INFO kInfoTemp, ref int i32, ref float siFormHeight)
 	{
-		string text = kInfoTemp.strQuestUnique;
-		CQuest temp = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(text);
+		string questUnique = kInfoTemp.strQuestUnique;
+		CQuest temp = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
 		if (temp == null)
 		{
 			return;
@@ -450,18 +450,18 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		// The sort number is the quest's position inside its group, shown after the title as
 		// "Title - 3".
-		int questSortNum = questGroupByQuestUnique.GetQuestSortNum(text);
+		int questSortNum = questGroupByQuestUnique.GetQuestSortNum(questUnique);
 		UnityForms.TreeView.TreeNode treeNode = null;
-		string text2 = string.Empty;
+		string titleText = string.Empty;
 		string[] array = new string[3];
-		text2 = temp.GetGiveQuestNpcName();
-		if (text2 != string.Empty)
+		titleText = temp.GetGiveQuestNpcName();
+		if (titleText != string.Empty)
 		{
-			CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
-			cSelQuestInfo.m_bComplete = true;
-			cSelQuestInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[0];
-			cSelQuestInfo.m_SelQuest = temp;
-			cSelQuestInfo.bType = QUEST_CONST.QUEST_TITLE;
+			CSelQuestInfo titleInfo = new CSelQuestInfo();
+			titleInfo.m_bComplete = true;
+			titleInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[0];
+			titleInfo.m_SelQuest = temp;
+			titleInfo.bType = QUEST_CONST.QUEST_TITLE;
 			string currentUnique = string.Empty;
 			// Important groups (value 1) put the chapter page string in front of the group title.
 			// strCon keeps a shorter label without colour or sort number, which is used for the
@@ -470,7 +470,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			{
 				if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 				{
-					text2 = string.Format("{0}{1} {2} - {3} ({4})", new object[]
+					titleText = string.Format("{0}{1} {2} - {3} ({4})", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetCharpterPageString(),
@@ -482,7 +482,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 				}
 				else
 				{
-					text2 = string.Format("{0}{1} {2} - {3}", new object[]
+					titleText = string.Format("{0}{1} {2} - {3}", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetCharpterPageString(),
@@ -491,14 +491,14 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					});
 					currentUnique = string.Format("{0}", questGroupByQuestUnique.GetCharpterPageString());
 				}
-				treeNode = this._itemTree.InsertChildRoot(text2, cSelQuestInfo, false);
-				cSelQuestInfo.strCon = currentUnique;
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
+				titleInfo.strCon = currentUnique;
 			}
 			else
 			{
 				if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 				{
-					text2 = string.Format("{0}{1} - {2} ({3})", new object[]
+					titleText = string.Format("{0}{1} - {2} ({3})", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetGroupTitle(),
@@ -509,11 +509,11 @@ public class RightMenuQuestUI : UnityForms.EzForm
 				}
 				else
 				{
-					text2 = string.Format("{0}{1} - {2}", this.m_ColorTitle, questGroupByQuestUnique.GetGroupTitle(), questSortNum);
+					titleText = string.Format("{0}{1} - {2}", this.m_ColorTitle, questGroupByQuestUnique.GetGroupTitle(), questSortNum);
 					currentUnique = string.Format("{0}", questGroupByQuestUnique.GetGroupTitle());
 				}
-				treeNode = this._itemTree.InsertChildRoot(text2, cSelQuestInfo, false);
-				cSelQuestInfo.strCon = currentUnique;
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
+				titleInfo.strCon = currentUnique;
 			}
 			// Height grows by one line for the title here and one more when the node is inserted,
 			// so each quest adds two line heights.
@@ -538,16 +538,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 				if (string.Empty != array[i])
 				{
 					string conditionText = temp.GetConditionText(kInfoTemp.i64ParamVal[i], i);
-					bool flag = false;
-					string text3 = string.Empty;
-					flag = NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(conditionText, ref text3);
+					bool isTitle = false;
+					string parsedConditionText = string.Empty;
+					isTitle = NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(conditionText, ref parsedConditionText);
 					// With the unique toggle on, the condition code is appended, e.g.
 					// "text(1234)".
 					if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 					{
 						array[i] = string.Concat(new object[]
 						{
-							text3,
+							parsedConditionText,
 							"(",
 							temp.GetQuestCommon().cQuestCondition[i].i32QuestCode,
 							")"
@@ -555,47 +555,47 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					}
 					else
 					{
-						array[i] = text3;
+						array[i] = parsedConditionText;
 					}
-					CSelQuestInfo cSelQuestInfo2 = new CSelQuestInfo();
+					CSelQuestInfo conditionInfo = new CSelQuestInfo();
 					// A met condition gets the complete colour only while bFailed is 0. bFailed ==
 					// 1 gets the fail colour but still sets m_bComplete. Any other case, including
 					// met with another bFailed value, gets the normal colour.
 					if (temp.CheckCondition(temp.GetQuestCommon().cQuestCondition[i].i64Param, ref kInfoTemp.i64ParamVal[i], i) && kInfoTemp.bFailed == 0)
 					{
-						cSelQuestInfo2.m_bComplete = true;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorComplte + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = true;
+						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = temp;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorComplte + array[i], conditionInfo);
 					}
 					else if (kInfoTemp.bFailed == 1)
 					{
-						cSelQuestInfo2.m_bComplete = true;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorFail + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = true;
+						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = temp;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorFail + array[i], conditionInfo);
 					}
 					else
 					{
-						cSelQuestInfo2.m_bComplete = false;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorNormal + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = false;
+						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = temp;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorNormal + array[i], conditionInfo);
 					}
 					// i32 counts quests fully added, so only the first condition of the first
 					// listed quest becomes the default selection.
 					if (i32 == 0 && i == 0)
 					{
-						this.m_SelectedCondition = cSelQuestInfo2;
+						this.m_SelectedCondition = conditionInfo;
 					}
 				}
 				if (array[i] == string.Empty)
@@ -607,7 +607,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					});
 					TsLog.LogWarning("RightMenuQuestList strUnique = {0}, j = {1}", new object[]
 					{
-						text,
+						questUnique,
 						i
 					});
 					TsLog.LogWarning("RightMenuQuestList Param = {0}", new object[]
@@ -626,14 +626,14 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	{
 		// Collapsing leaves a 26 px strip on screen. With a 300 px panel on a 1280 px screen, it
 		// moves from x 980 to x 1254, and the next call moves it back.
-		float num = (float)GUICamera.width - base.GetSize().x;
+		float shownX = (float)GUICamera.width - base.GetSize().x;
 		if (this.m_bView)
 		{
-			base.SetLocation(num + (base.GetSize().x - 26f), 36f, G_UI_LAYER.LAYER_2);
+			base.SetLocation(shownX + (base.GetSize().x - 26f), 36f, G_UI_LAYER.LAYER_2);
 		}
 		else
 		{
-			base.SetLocation(num, 36f, G_UI_LAYER.LAYER_2);
+			base.SetLocation(shownX, 36f, G_UI_LAYER.LAYER_2);
 		}
 		this.m_bView = !this.m_bView;
 	}
