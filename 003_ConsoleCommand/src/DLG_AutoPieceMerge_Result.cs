@@ -135,29 +135,29 @@ public class DLG_AutoPieceMerge_Result : Form
 		{
 			if (piecesByOrder.ContainsKey(i))
 			{
-				int num = 0;
-				while (num < piecesByOrder[i].Count)
+				int pieceIdx = 0;
+				while (pieceIdx < piecesByOrder[i].Count)
 				{
-					DLG_AutoPieceMerge_Result.pieceItemInfo pieceItemInfo = piecesByOrder[i][num];
-					int num2 = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(pieceItemInfo.unique);
+					DLG_AutoPieceMerge_Result.pieceItemInfo pieceItemInfo = piecesByOrder[i][pieceIdx];
+					int needNum = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(pieceItemInfo.unique);
 					// Integer division: a row is added only when at least one whole item can be
 					// made, for example 7 pieces with 3 needed gives 2, while 2 pieces give 0 and
 					// the row is skipped.
-					int num3 = pieceItemInfo.num / num2;
-					if (num3 > 0)
+					int mergeCount = pieceItemInfo.num / needNum;
+					if (mergeCount > 0)
 					{
 						if (!Item_Total_Manager.Get_Instance().IsPackage(pieceItemInfo.unique))
 						{
-							if (num3 > remainSlot)
+							if (mergeCount > remainSlot)
 							{
-								num3 = remainSlot;
+								mergeCount = remainSlot;
 							}
-							remainSlot -= num3;
-							pieceItemInfo.num = num3 * num2;
+							remainSlot -= mergeCount;
+							pieceItemInfo.num = mergeCount * needNum;
 						}
 						this.NLB_Item.AddItem(pieceItemInfo);
 					}
-					num++;
+					pieceIdx++;
 				}
 			}
 		}
@@ -168,65 +168,65 @@ public class DLG_AutoPieceMerge_Result : Form
 	{
 		DLG_AutoPieceMerge_Result.pieceItemInfo pieceItemInfo = (DLG_AutoPieceMerge_Result.pieceItemInfo)_data;
 		Texture2D texture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(pieceItemInfo.unique);
-		string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(pieceItemInfo.unique);
-		int num = pieceItemInfo.num;
+		string pieceName = Item_Total_Manager.Get_Instance().GetItemNameByItemID(pieceItemInfo.unique);
+		int pieceNum = pieceItemInfo.num;
 		long unique = Item_Total_Manager.Get_Instance().Get_Complete_Unique(pieceItemInfo.unique);
-		bool flag = Item_Total_Manager.Get_Instance().IsPackage(pieceItemInfo.unique);
-		int num2 = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(pieceItemInfo.unique);
-		int num3 = pieceItemInfo.num / num2;
-		if (flag)
+		bool isPackage = Item_Total_Manager.Get_Instance().IsPackage(pieceItemInfo.unique);
+		int needNum = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(pieceItemInfo.unique);
+		int mergeCount = pieceItemInfo.num / needNum;
+		if (isPackage)
 		{
 			int itemNum = Common_Item.GetItemNum(unique);
 			// Packages are capped so the count already held plus the new ones stays at or below
 			// 9999999, for example 9999990 held allows at most 9 more.
-			int num4 = 9999999 - itemNum;
-			if (num3 > num4)
+			int maxAddNum = 9999999 - itemNum;
+			if (mergeCount > maxAddNum)
 			{
-				num3 = num4;
+				mergeCount = maxAddNum;
 			}
 		}
 		else
 		{
-			if (num3 > this.equippedRemainSlot)
+			if (mergeCount > this.equippedRemainSlot)
 			{
-				num3 = this.equippedRemainSlot;
+				mergeCount = this.equippedRemainSlot;
 			}
 			// Each non-package row uses up equipment slots, so rows later in the list see fewer
 			// slots. That share is set once in list order when the list is filled.
 		}
-		string itemNameByItemID2 = Item_Total_Manager.Get_Instance().GetItemNameByItemID(unique);
+		string itemName = Item_Total_Manager.Get_Instance().GetItemNameByItemID(unique);
 		// The piece count shown is only what the capped item count uses, for example 2 items at 3
 		// each shows 6 even when 7 are held.
-		int num5 = num3 * num2;
+		int usedPieceNum = mergeCount * needNum;
 		_item.Get<UITexture>("DT_PieceIcn").mainTexture = texture;
-		_item.Get<UILabel>("La_PieceName").text = itemNameByItemID;
-		_item.Get<UILabel>("La_PieceNum").text = num5.ToString("n0");
+		_item.Get<UILabel>("La_PieceName").text = pieceName;
+		_item.Get<UILabel>("La_PieceNum").text = usedPieceNum.ToString("n0");
 		_item.Get<UITexture>("DT_ItemIcn").mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(unique);
-		_item.Get<UILabel>("La_ItemName").text = itemNameByItemID2;
-		_item.Get<UILabel>("La_ItemNum").text = num3.ToString("n0");
+		_item.Get<UILabel>("La_ItemName").text = itemName;
+		_item.Get<UILabel>("La_ItemNum").text = mergeCount.ToString("n0");
 		if (Item_Total_Manager.Get_Instance().IsShowStar(pieceItemInfo.unique))
 		{
 			int pieceItemType = Item_Total_Manager.Get_Instance().GetPieceItemType(pieceItemInfo.unique);
-			int num6 = 0;
+			int grade = 0;
 			// Types 0 and 2 take their star sprite per slot from the complete grade. Other types
 			// show filled stars up to the rank, and that rank is set only for event pieces, so
 			// other types show five empty stars.
 			if (pieceItemType == 0 || pieceItemType == 2)
 			{
-				num6 = Item_Total_Manager.Get_Instance().GetItemCompleteGrade(pieceItemInfo.unique);
+				grade = Item_Total_Manager.Get_Instance().GetItemCompleteGrade(pieceItemInfo.unique);
 			}
 			else if (Plugin_Item.Get_Item_Area(pieceItemInfo.unique) == Plugin_Item.E_ITEM_AREA.E_EVENT_PIECE)
 			{
-				num6 = Item_Total_Manager.Get_Instance().Get_Rank(unique);
+				grade = Item_Total_Manager.Get_Instance().Get_Rank(unique);
 			}
 			string generalStarKey = string.Empty;
 			for (int i = 0; i < 5; i++)
 			{
 				if (pieceItemType == 0 || pieceItemType == 2)
 				{
-					generalStarKey = Plugin_Item.GetGeneralStarKey(i, num6);
+					generalStarKey = Plugin_Item.GetGeneralStarKey(i, grade);
 				}
-				else if (i < num6)
+				else if (i < grade)
 				{
 					generalStarKey = "Win_I_Star";
 				}
@@ -255,16 +255,16 @@ public class DLG_AutoPieceMerge_Result : Form
 		Dictionary<int, List<DLG_AutoPieceMerge_Result.pieceItemInfo>> dictionary = new Dictionary<int, List<DLG_AutoPieceMerge_Result.pieceItemInfo>>();
 		// Scans piece slots 0 to 699 of inventory kind 14; empty slots return null and are
 		// skipped.
-		for (short num = 0; num < 700; num += 1)
+		for (short itemPos = 0; itemPos < 700; itemPos += 1)
 		{
-			Plugin_Item.GameItem item = Common_Item.GetItem(14, num);
+			Plugin_Item.GameItem item = Common_Item.GetItem(14, itemPos);
 			if (item != null)
 			{
 				long m_lUnique = item.m_lUnique;
 				int m_nNum = item.m_nNum;
 				long unique = Item_Total_Manager.Get_Instance().Get_Complete_Unique(m_lUnique);
-				int num2 = Item_Total_Manager.Get_Instance().Get_Rank(unique);
-				int num3 = 0;
+				int rank = Item_Total_Manager.Get_Instance().Get_Rank(unique);
+				int order = 0;
 				Plugin_Item.E_ITEM_AREA item_Area = Plugin_Item.Get_Item_Area(unique);
 				switch (item_Area)
 				{
@@ -272,7 +272,7 @@ public class DLG_AutoPieceMerge_Result : Form
 				// rank, for example soul rank 2 gives 6 and artifact rank 2 gives 16. The bands
 				// stay apart only while ranks stay small enough not to overlap the next band.
 				case Plugin_Item.E_ITEM_AREA.E_CHAR_PIECE:
-					num3 = num2;
+					order = rank;
 					break;
 				default:
 					if (item_Area != Plugin_Item.E_ITEM_AREA.E_SOUL_PIECE)
@@ -289,32 +289,32 @@ public class DLG_AutoPieceMerge_Result : Form
 								}
 								else
 								{
-									num3 = num2 + 19;
+									order = rank + 19;
 								}
 							}
 							else
 							{
-								num3 = num2 + 14;
+								order = rank + 14;
 							}
 						}
 						else
 						{
-							num3 = num2 + 9;
+							order = rank + 9;
 						}
 					}
 					else
 					{
-						num3 = num2 + 4;
+						order = rank + 4;
 					}
 					break;
 				}
-				if (!dictionary.ContainsKey(num3))
+				if (!dictionary.ContainsKey(order))
 				{
-					dictionary[num3] = new List<DLG_AutoPieceMerge_Result.pieceItemInfo>();
+					dictionary[order] = new List<DLG_AutoPieceMerge_Result.pieceItemInfo>();
 				}
 				// Each piece slot adds its own entry, so two slots holding the same piece become
 				// two rows.
-				dictionary[num3].Add(new DLG_AutoPieceMerge_Result.pieceItemInfo(m_lUnique, m_nNum));
+				dictionary[order].Add(new DLG_AutoPieceMerge_Result.pieceItemInfo(m_lUnique, m_nNum));
 			}
 		}
 		return dictionary;
@@ -323,8 +323,8 @@ public class DLG_AutoPieceMerge_Result : Form
 	private void OnClickOK(UITextButton obj)
 	{
 		// The request carries no piece list; the preview above does not limit what gets merged.
-		GS_ITEM_PIECE_USE_ALL_REQ gS_ITEM_PIECE_USE_ALL_REQ = new GS_ITEM_PIECE_USE_ALL_REQ();
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ITEM_PIECE_USE_ALL_REQ, gS_ITEM_PIECE_USE_ALL_REQ);
+		GS_ITEM_PIECE_USE_ALL_REQ request = new GS_ITEM_PIECE_USE_ALL_REQ();
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ITEM_PIECE_USE_ALL_REQ, request);
 	}
 
 	private void CloseDialog()
