@@ -187,8 +187,8 @@ public class Trade_Dlg : Form, IUpdateable
 		// showing its last value.
 		if (!Plugin_Common.Is_End_Time(TradeManager.GetAutoRefreshEndTick()))
 		{
-			long num = Plugin_Common.Ticks_To_LossSecond(TradeManager.GetAutoRefreshEndTick());
-			m_La_RemainTime02.text = Plugin_Common.CustomConvertTime_Ing(num);
+			long remainSeconds = Plugin_Common.Ticks_To_LossSecond(TradeManager.GetAutoRefreshEndTick());
+			m_La_RemainTime02.text = Plugin_Common.CustomConvertTime_Ing(remainSeconds);
 		}
 	}
 
@@ -265,51 +265,51 @@ public class Trade_Dlg : Form, IUpdateable
 
 	private void SetNLBItem(DataBindContext context, int index)
 	{
-		UISprite uISprite = context.Get<UISprite>("DT_ITEMBG");
+		UISprite slotBg = context.Get<UISprite>("DT_ITEMBG");
 		// Cached so the spin helpers can reach each slot's background after RefreshPrice has run.
-		arrItemBG[index] = uISprite;
-		UISprite uISprite2 = context.Get<UISprite>("DT_ItemOpBG");
-		UITexture uITexture = context.Get<UITexture>("DT_Item");
-		UILabel uILabel = context.Get<UILabel>("La_ItemOp");
-		UILabel uILabel2 = context.Get<UILabel>("La_ItemName");
-		UITextButton uITextButton = context.Get<UITextButton>("BT_Purchase");
-		UISprite uISprite3 = context.Get<UISprite>("DT_NeedItem");
-		UILabel uILabel3 = context.Get<UILabel>("La_Price");
-		UILabel uILabel4 = context.Get<UILabel>("La_Price02");
-		UILabel uILabel5 = context.Get<UILabel>("La_Price03");
-		UISprite uISprite4 = context.Get<UISprite>("DT_ArrowPrice");
-		UITexture uITexture2 = context.Get<UITexture>("DT_Sale");
-		UILabel uILabel6 = context.Get<UILabel>("La_ItemNum");
-		uISprite.spriteName = TradeManager.GetSlotTexture(index);
-		uISprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(uISprite.spriteName);
-		uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(TradeManager.GetItemUnique(index));
+		arrItemBG[index] = slotBg;
+		UISprite optionBg = context.Get<UISprite>("DT_ItemOpBG");
+		UITexture itemIcon = context.Get<UITexture>("DT_Item");
+		UILabel optionLabel = context.Get<UILabel>("La_ItemOp");
+		UILabel nameLabel = context.Get<UILabel>("La_ItemName");
+		UITextButton purchaseButton = context.Get<UITextButton>("BT_Purchase");
+		UISprite needItemIcon = context.Get<UISprite>("DT_NeedItem");
+		UILabel priceLabel = context.Get<UILabel>("La_Price");
+		UILabel viewCashLabel = context.Get<UILabel>("La_Price02");
+		UILabel needPriceLabel = context.Get<UILabel>("La_Price03");
+		UISprite arrowSprite = context.Get<UISprite>("DT_ArrowPrice");
+		UITexture saleTexture = context.Get<UITexture>("DT_Sale");
+		UILabel itemNumLabel = context.Get<UILabel>("La_ItemNum");
+		slotBg.spriteName = TradeManager.GetSlotTexture(index);
+		slotBg.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(slotBg.spriteName);
+		itemIcon.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(TradeManager.GetItemUnique(index));
 		if (Plugin_Item.Get_Item_Area(TradeManager.GetItemUnique(index)) == Plugin_Item.E_ITEM_AREA.MATERIAL)
 		{
 			// int.Parse throws if the contents language index is not numeric; a value of zero or
 			// less hides the option text.
 			if (int.Parse(Item_Total_Manager.Get_Instance().GetItemContantLangIdx(TradeManager.GetItemUnique(index))) > 0)
 			{
-				uISprite2.gameObject.SetActive(true);
-				uILabel.gameObject.SetActive(true);
-				string text = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType(TradeManager.GetItemUnique(index)), Item_Total_Manager.Get_Instance().GetItemContantLangIdx(TradeManager.GetItemUnique(index)));
-				text = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1107")}{text}";
-				uILabel.text = text;
+				optionBg.gameObject.SetActive(true);
+				optionLabel.gameObject.SetActive(true);
+				string optionText = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType(TradeManager.GetItemUnique(index)), Item_Total_Manager.Get_Instance().GetItemContantLangIdx(TradeManager.GetItemUnique(index)));
+				optionText = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1107")}{optionText}";
+				optionLabel.text = optionText;
 			}
 			else
 			{
-				uISprite2.gameObject.SetActive(false);
-				uILabel.gameObject.SetActive(false);
+				optionBg.gameObject.SetActive(false);
+				optionLabel.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			uISprite2.gameObject.SetActive(false);
-			uILabel.gameObject.SetActive(false);
+			optionBg.gameObject.SetActive(false);
+			optionLabel.gameObject.SetActive(false);
 		}
-		uILabel2.text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(TradeManager.GetItemUnique(index));
-		uITextButton.data = index;
-		uITextButton.Click = OnClick_BuyItem;
-		string empty = string.Empty;
+		nameLabel.text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(TradeManager.GetItemUnique(index));
+		purchaseButton.data = index;
+		purchaseButton.Click = OnClick_BuyItem;
+		string needItemSprite = string.Empty;
 		long needItemUnique = TradeManager.GetNeedItemUnique(index);
 		// Gold (700001) is matched in the default branch; any other unknown currency leaves the
 		// icon sprite name empty.
@@ -318,70 +318,70 @@ public class Trade_Dlg : Form, IUpdateable
 		default:
 			if (needItemUnique == 700001)
 			{
-				empty = "Win_I_Goldbar";
+				needItemSprite = "Win_I_Goldbar";
 			}
 			break;
 		case 600001L:
-			empty = "Win_I_RiceIcon";
+			needItemSprite = "Win_I_RiceIcon";
 			break;
 		case 600011L:
-			empty = "Win_I_WoodIcon";
+			needItemSprite = "Win_I_WoodIcon";
 			break;
 		case 600021L:
-			empty = "Win_I_CopperIcon";
+			needItemSprite = "Win_I_CopperIcon";
 			break;
 		case 600031L:
-			empty = "Win_I_IronIcon";
+			needItemSprite = "Win_I_IronIcon";
 			break;
 		}
-		uISprite3.spriteName = empty;
-		uISprite3.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(uISprite3.spriteName);
+		needItemIcon.spriteName = needItemSprite;
+		needItemIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(needItemIcon.spriteName);
 		// Special offers show the view cash value in La_Price02 and the real cost in La_Price03;
 		// normal offers show only the cost in La_Price.
 		if (TradeManager.GetIsSpecial(index))
 		{
-			long itemNum = Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(index));
-			string text2 = string.Empty;
+			long heldNeedNum = Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(index));
+			string priceText = string.Empty;
 			// The cost turns colour 1207 when the player holds less than the price, e.g. 300 rice
 			// owned against a cost of 500.
-			text2 = ((itemNum >= TradeManager.GetNeedItemNum(index)) ? Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index)) : $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index))}");
-			uILabel3.gameObject.SetActive(false);
-			uILabel4.gameObject.SetActive(true);
-			uILabel5.gameObject.SetActive(true);
+			priceText = ((heldNeedNum >= TradeManager.GetNeedItemNum(index)) ? Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index)) : $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index))}");
+			priceLabel.gameObject.SetActive(false);
+			viewCashLabel.gameObject.SetActive(true);
+			needPriceLabel.gameObject.SetActive(true);
 			// The price arrow is shown only for gold-priced offers.
 			if (needItemUnique != 700001)
 			{
-				uISprite4.gameObject.SetActive(false);
+				arrowSprite.gameObject.SetActive(false);
 			}
 			else
 			{
-				uISprite4.gameObject.SetActive(true);
+				arrowSprite.gameObject.SetActive(true);
 			}
-			uILabel4.text = Plugin_Common.Decimal_Number_Format(TradeManager.GetViewCash(index));
-			uILabel5.text = text2;
+			viewCashLabel.text = Plugin_Common.Decimal_Number_Format(TradeManager.GetViewCash(index));
+			needPriceLabel.text = priceText;
 		}
 		else
 		{
-			long itemNum2 = Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(index));
-			string text3 = string.Empty;
-			text3 = ((itemNum2 >= TradeManager.GetNeedItemNum(index)) ? Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index)) : $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index))}");
-			uILabel3.gameObject.SetActive(true);
-			uILabel4.gameObject.SetActive(false);
-			uILabel5.gameObject.SetActive(false);
+			long heldNeedNum = Common_Item.GetItemNum(TradeManager.GetNeedItemUnique(index));
+			string priceText = string.Empty;
+			priceText = ((heldNeedNum >= TradeManager.GetNeedItemNum(index)) ? Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index)) : $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{Plugin_Common.Decimal_Number_Format(TradeManager.GetNeedItemNum(index))}");
+			priceLabel.gameObject.SetActive(true);
+			viewCashLabel.gameObject.SetActive(false);
+			needPriceLabel.gameObject.SetActive(false);
 			if (needItemUnique != 700001)
 			{
-				uISprite4.gameObject.SetActive(false);
+				arrowSprite.gameObject.SetActive(false);
 			}
 			else
 			{
-				uISprite4.gameObject.SetActive(true);
+				arrowSprite.gameObject.SetActive(true);
 			}
-			uILabel3.text = text3;
+			priceLabel.text = priceText;
 		}
 		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("745");
 		string ret = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref ret, textByInterface, "itemnum", Plugin_Common.Number_Format(TradeManager.GetItemNum(index)));
-		uILabel6.text = $"x{ret}";
+		itemNumLabel.text = $"x{ret}";
 	}
 
 	private void SetUI()
@@ -433,20 +433,20 @@ public class Trade_Dlg : Form, IUpdateable
 
 	private Texture GetMerchantTexture(string merchantName)
 	{
-		string empty = string.Empty;
-		string text = string.Empty;
+		string bundlePath = string.Empty;
+		string bundleSuffix = string.Empty;
 		// Platforms other than Android and iPhone get no suffix, so the path becomes
 		// bundle/portrait/512/michook.
 		if (TsPlatform.IsAndroid)
 		{
-			text = "_512_mobile_and.assetbundle";
+			bundleSuffix = "_512_mobile_and.assetbundle";
 		}
 		else if (TsPlatform.IsIPhone)
 		{
-			text = "_512_mobile_ios.assetbundle";
+			bundleSuffix = "_512_mobile_ios.assetbundle";
 		}
-		empty = $"bundle/portrait/512/{merchantName}{text}";
-		return TsPlatform.Operator.GetTextureAtFile(empty);
+		bundlePath = $"bundle/portrait/512/{merchantName}{bundleSuffix}";
+		return TsPlatform.Operator.GetTextureAtFile(bundlePath);
 	}
 
 	private int GetListBoxIndex(int itemIndex)
@@ -552,9 +552,9 @@ public class Trade_Dlg : Form, IUpdateable
 			MsgBox_Buy_Dlg msgBox_Buy_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
 			if (msgBox_Buy_Dlg != null)
 			{
-				string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("636");
-				string textByMessageBox2 = NrTSingleton<TableText>.Instance.GetTextByMessageBox("637");
-				msgBox_Buy_Dlg.Set_TextMessage(textByMessageBox, textByMessageBox2, TradeManager.GetRefreshCost());
+				string title = NrTSingleton<TableText>.Instance.GetTextByMessageBox("636");
+				string message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("637");
+				msgBox_Buy_Dlg.Set_TextMessage(title, message, TradeManager.GetRefreshCost());
 				msgBox_Buy_Dlg.Set_BtnOkEvent(UseGold, 0);
 				msgBox_Buy_Dlg.Show();
 			}
@@ -568,10 +568,10 @@ public class Trade_Dlg : Form, IUpdateable
 	private void UseGold(object obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-		PROTOCOL.GS_CHAR_TRADE_REFRESH_REQ gS_CHAR_TRADE_REFRESH_REQ = new PROTOCOL.GS_CHAR_TRADE_REFRESH_REQ();
+		PROTOCOL.GS_CHAR_TRADE_REFRESH_REQ request = new PROTOCOL.GS_CHAR_TRADE_REFRESH_REQ();
 		// The current refresh count is sent with the request; the server's reply is expected to
 		// update the offers through TradeManager's flags.
-		gS_CHAR_TRADE_REFRESH_REQ.refreshCount = TradeManager.GetRefreshCount();
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_TRADE_REFRESH_REQ, gS_CHAR_TRADE_REFRESH_REQ);
+		request.refreshCount = TradeManager.GetRefreshCount();
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_TRADE_REFRESH_REQ, request);
 	}
 }
