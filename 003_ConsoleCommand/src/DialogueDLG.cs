@@ -800,27 +800,27 @@ public class DialogueDLG : Form, IUpdateable
 			{
 				return false;
 			}
-			bool flag = true;
+			bool stillRunning = true;
 			// All update functions run every frame so each one can apply its side effect, such as
 			// a shader value. Any single false marks the direction done.
-			for (int num = updateFuncs.Count - 1; num >= 0; num--)
+			for (int i = updateFuncs.Count - 1; i >= 0; i--)
 			{
-				bool flag2 = updateFuncs[num]();
-				if (!flag2)
+				bool funcRunning = updateFuncs[i]();
+				if (!funcRunning)
 				{
-					flag = flag2;
+					stillRunning = funcRunning;
 				}
 			}
 			// On the frame a timed direction expires, the functions run once more. By then
 			// timeRate has been clamped to 1, so fades land exactly on their final value.
-			if (IsTimeLimitType() && !flag)
+			if (IsTimeLimitType() && !stillRunning)
 			{
 				foreach (UpdateFunc updateFunc in updateFuncs)
 				{
 					updateFunc();
 				}
 			}
-			return flag;
+			return stillRunning;
 		}
 
 		protected virtual float GetTimeLimit()
@@ -834,10 +834,10 @@ public class DialogueDLG : Form, IUpdateable
 
 		private bool Update_TimeCheck()
 		{
-			long num = DateTime.Now.Ticks - startTick;
+			long elapsedTicks = DateTime.Now.Ticks - startTick;
 			// This is progress from 0 to 1 through the time limit. After 0.75 s of a 1.5 s limit
 			// it reads 0.5.
-			timeRate = Mathf.Clamp01((float)num / (float)timeTick);
+			timeRate = Mathf.Clamp01((float)elapsedTicks / (float)timeTick);
 			if (Plugin_Common.Is_End_Time(endTick))
 			{
 				return false;
@@ -902,8 +902,8 @@ public class DialogueDLG : Form, IUpdateable
 			{
 				// Parameters 2 to 4 hold one character kind per portrait slot. IN ignores values
 				// of 0 or less, while OUT hides the slot whatever the value.
-				int directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, i + 2);
-				callFunc(i, directionParamData);
+				int generalKind = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, i + 2);
+				callFunc(i, generalKind);
 			}
 		}
 	}
@@ -923,24 +923,24 @@ public class DialogueDLG : Form, IUpdateable
 		{
 			base.Excute(_dlg, _directionUnique, _order);
 			updateFuncs.Add(ValueUpdate);
-			float num = 0f;
+			float startValue = 0f;
 			switch (type)
 			{
 			case eDirectionType.FADE_IN:
 				propertyName = "_Alpha";
-				num = 0f;
+				startValue = 0f;
 				break;
 			case eDirectionType.FADE_OUT:
 				propertyName = "_Alpha";
-				num = 1f;
+				startValue = 1f;
 				break;
 			case eDirectionType.WHITE_IN:
 				propertyName = "_White";
-				num = 0f;
+				startValue = 0f;
 				break;
 			case eDirectionType.WHITE_OUT:
 				propertyName = "_White";
-				num = 1f;
+				startValue = 1f;
 				break;
 			}
 			if (string.IsNullOrEmpty(propertyName))
@@ -952,24 +952,24 @@ public class DialogueDLG : Form, IUpdateable
 			// WHITE_IN keep the current one.
 			if (targetType == DialogueDLG.Direction.eTargetType.GENERAL_N_BG && (type == eDirectionType.FADE_IN || type == eDirectionType.WHITE_OUT))
 			{
-				string directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
-				dlg.BackgroundImageChange(directionParamData);
-				dlg.SetBGShaderFloat(num, propertyName);
+				string bgImageKey = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
+				dlg.BackgroundImageChange(bgImageKey);
+				dlg.SetBGShaderFloat(startValue, propertyName);
 			}
-			for (short num2 = 0; num2 < GENERAL_NUM; num2 = (short)(num2 + 1))
+			for (short generalIdx = 0; generalIdx < GENERAL_NUM; generalIdx = (short)(generalIdx + 1))
 			{
-				int directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, num2 + 2);
-				if (directionParamData > 0)
+				int generalKind = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, generalIdx + 2);
+				if (generalKind > 0)
 				{
-					targetIndexes.Add(num2);
+					targetIndexes.Add(generalIdx);
 					// Portraits are re-created only for the directions that reveal them. Setting
 					// the portrait resets _Alpha, _White and _Grayscale, so the start value is
 					// applied afterwards.
 					if (type == eDirectionType.FADE_IN || type == eDirectionType.WHITE_OUT)
 					{
-						dlg.SetGeneralPortrait(num2, directionParamData);
+						dlg.SetGeneralPortrait(generalIdx, generalKind);
 					}
-					dlg.SetGeneralShaderFloat(num2, num, propertyName);
+					dlg.SetGeneralShaderFloat(generalIdx, startValue, propertyName);
 				}
 			}
 		}
@@ -981,31 +981,31 @@ public class DialogueDLG : Form, IUpdateable
 			{
 				timeRate = 1f;
 			}
-			float num = 0f;
+			float shaderValue = 0f;
 			switch (type)
 			{
 			case eDirectionType.FADE_IN:
-				num = Mathf.Clamp(1f * timeRate, 0f, 1f);
+				shaderValue = Mathf.Clamp(1f * timeRate, 0f, 1f);
 				break;
 			case eDirectionType.FADE_OUT:
-				num = Mathf.Clamp(1f - 1f * timeRate, 0f, 1f);
+				shaderValue = Mathf.Clamp(1f - 1f * timeRate, 0f, 1f);
 				break;
 			case eDirectionType.WHITE_IN:
 				// White effects peak at 0.6, not 1. Halfway through WHITE_OUT the value is 0.6 -
 				// 0.3 = 0.3.
-				num = Mathf.Clamp(0.6f * timeRate, 0f, 0.6f);
+				shaderValue = Mathf.Clamp(0.6f * timeRate, 0f, 0.6f);
 				break;
 			case eDirectionType.WHITE_OUT:
-				num = Mathf.Clamp(0.6f - 0.6f * timeRate, 0f, 0.6f);
+				shaderValue = Mathf.Clamp(0.6f - 0.6f * timeRate, 0f, 0.6f);
 				break;
 			}
 			for (int i = 0; i < targetIndexes.Count; i++)
 			{
-				dlg.SetGeneralShaderFloat(targetIndexes[i], num, propertyName);
+				dlg.SetGeneralShaderFloat(targetIndexes[i], shaderValue, propertyName);
 			}
 			if (targetType == DialogueDLG.Direction.eTargetType.GENERAL_N_BG)
 			{
-				dlg.SetBGShaderFloat(num, propertyName);
+				dlg.SetBGShaderFloat(shaderValue, propertyName);
 			}
 			// A timed fade returns true so that only the time check decides when the fade ends.
 			// Without a time limit the fade ends on its first frame.
@@ -1022,28 +1022,28 @@ public class DialogueDLG : Form, IUpdateable
 		public override void Excute(DialogueDLG _dlg, long _directionUnique, int _order)
 		{
 			base.Excute(_dlg, _directionUnique, _order);
-			float num = 0f;
+			float grayValue = 0f;
 			switch (type)
 			{
 			case eDirectionType.GRAY_IN:
-				num = 1f;
+				grayValue = 1f;
 				break;
 			case eDirectionType.GRAY_OUT:
-				num = 0f;
+				grayValue = 0f;
 				break;
 			}
-			string text = "_Grayscale";
+			string grayProperty = "_Grayscale";
 			if (targetType == DialogueDLG.Direction.eTargetType.GENERAL_N_BG)
 			{
-				dlg.SetBGShaderFloat(num, text);
+				dlg.SetBGShaderFloat(grayValue, grayProperty);
 			}
-			for (short num2 = 0; num2 < GENERAL_NUM; num2 = (short)(num2 + 1))
+			for (short generalIdx = 0; generalIdx < GENERAL_NUM; generalIdx = (short)(generalIdx + 1))
 			{
-				int directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, num2 + 2);
-				if (directionParamData > 0)
+				int generalKind = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, generalIdx + 2);
+				if (generalKind > 0)
 				{
-					dlg.SetGeneralPortrait(num2, directionParamData);
-					dlg.SetGeneralShaderFloat(num2, num, text);
+					dlg.SetGeneralPortrait(generalIdx, generalKind);
+					dlg.SetGeneralShaderFloat(generalIdx, grayValue, grayProperty);
 				}
 			}
 		}
@@ -1064,15 +1064,15 @@ public class DialogueDLG : Form, IUpdateable
 		public override void Excute(DialogueDLG _dlg, long _directionUnique, int _order)
 		{
 			base.Excute(_dlg, _directionUnique, _order);
-			float directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<float>(directionUnique, order, 1);
-			float directionParamData2 = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<float>(directionUnique, order, 5);
+			float shakeDuration = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<float>(directionUnique, order, 1);
+			float shakeScale = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<float>(directionUnique, order, 5);
 			// Parameter 5 scales the shake amplitude in x and y only, with a further factor of
 			// 0.1. A value of 2 gives (0.2, 0.2, 0).
-			Vector3 vector = new Vector3(1f, 1f, 0f) * directionParamData2;
-			vector *= 0.1f;
+			Vector3 shakeAmount = new Vector3(1f, 1f, 0f) * shakeScale;
+			shakeAmount *= 0.1f;
 			if (targetType == DialogueDLG.Direction.eTargetType.GENERAL_N_BG)
 			{
-				dlg.ShakeBG(vector, directionParamData);
+				dlg.ShakeBG(shakeAmount, shakeDuration);
 				Transform bGTransform = dlg.GetBGTransform();
 				if (bGTransform != null)
 				{
@@ -1082,15 +1082,15 @@ public class DialogueDLG : Form, IUpdateable
 					targetOrigPositions.Add(bGTransform.position);
 				}
 			}
-			for (short num = 0; num < GENERAL_NUM; num = (short)(num + 1))
+			for (short generalIdx = 0; generalIdx < GENERAL_NUM; generalIdx = (short)(generalIdx + 1))
 			{
-				int directionParamData3 = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, num + 2);
-				if (directionParamData3 <= 0)
+				int generalKind = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, generalIdx + 2);
+				if (generalKind <= 0)
 				{
 					continue;
 				}
-				dlg.ShakePortraitGameObject(num, vector, directionParamData);
-				Transform portraitTransform = dlg.GetPortraitTransform(num);
+				dlg.ShakePortraitGameObject(generalIdx, shakeAmount, shakeDuration);
+				Transform portraitTransform = dlg.GetPortraitTransform(generalIdx);
 				if (!(portraitTransform == null))
 				{
 					targetTransforms.Add(portraitTransform);
@@ -1098,7 +1098,7 @@ public class DialogueDLG : Form, IUpdateable
 				}
 			}
 			// The dialogue label always shakes, whatever the target type.
-			dlg.ShakeLabel(vector, directionParamData);
+			dlg.ShakeLabel(shakeAmount, shakeDuration);
 			GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", "UI_SFX", "DIRECTION", "QUEST-SHAKE");
 		}
 
@@ -1136,18 +1136,18 @@ public class DialogueDLG : Form, IUpdateable
 			string dialogTextReplaced = NrTSingleton<TableText>.Instance.GetTextByInterface(dialogText);
 			dlg.SetDialogueText(dialogTextReplaced);
 			dlg.SetIntoTypeInvisible();
-			for (short num = 0; num < GENERAL_NUM; num = (short)(num + 1))
+			for (short generalIdx = 0; generalIdx < GENERAL_NUM; generalIdx = (short)(generalIdx + 1))
 			{
-				int directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, num + 2);
-				if (directionParamData > 0)
+				int generalKind = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, generalIdx + 2);
+				if (generalKind > 0)
 				{
-					string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(directionParamData);
-					string genenralSubName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(directionParamData);
-					dlg.SetGeneralName(num, generalName, genenralSubName, isIntroType);
+					string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(generalKind);
+					string genenralSubName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(generalKind);
+					dlg.SetGeneralName(generalIdx, generalName, genenralSubName, isIntroType);
 				}
 				else
 				{
-					dlg.SetGeneralName(num, string.Empty, string.Empty, isIntroType);
+					dlg.SetGeneralName(generalIdx, string.Empty, string.Empty, isIntroType);
 				}
 			}
 		}
@@ -1188,18 +1188,18 @@ public class DialogueDLG : Form, IUpdateable
 			{
 			case eDirectionType.SOUND:
 			{
-				string directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
-				string domain2;
-				string category2;
-				string key2;
-				SplitAudioKey(directionParamData, out domain2, out category2, out key2);
-				GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", domain2, category2, key2);
+				string audioKey = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
+				string domain;
+				string category;
+				string key;
+				SplitAudioKey(audioKey, out domain, out category, out key);
+				GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", domain, category, key);
 				break;
 			}
 			case eDirectionType.BACKGROUND_CHANGE:
 			{
-				string directionParamData2 = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
-				dlg.BackgroundImageChange(directionParamData2);
+				string bgImageKey = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
+				dlg.BackgroundImageChange(bgImageKey);
 				break;
 			}
 			}
@@ -1215,8 +1215,8 @@ public class DialogueDLG : Form, IUpdateable
 		public override void Excute(DialogueDLG _dlg, long _directionUnique, int _order)
 		{
 			base.Excute(_dlg, _directionUnique, _order);
-			int directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, 2);
-			dlg.SetDialogueFontSize(directionParamData);
+			int fontSize = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<int>(directionUnique, order, 2);
+			dlg.SetDialogueFontSize(fontSize);
 		}
 
 		public override void Release()
@@ -1224,8 +1224,8 @@ public class DialogueDLG : Form, IUpdateable
 			base.Release();
 			// The font size reverts only for timed changes. An untimed change persists into later
 			// steps.
-			float num = GetTimeLimit();
-			if (num > 0f)
+			float limitTime = GetTimeLimit();
+			if (limitTime > 0f)
 			{
 				dlg.RevertDialogueFontSize();
 			}
@@ -1294,15 +1294,15 @@ public class DialogueDLG : Form, IUpdateable
 		public void ActiveMovie(MsgBoxUI a_cthis, object a_oObject)
 		{
 			mainFramework.onMovieEnd += OnMovieEnd;
-			string directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
-			string text = TKConfig.I.MovieAddress + "/dialouge/" + directionParamData + ".mp4";
-			float num = 0f;
+			string movieName = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
+			string movieUrl = TKConfig.I.MovieAddress + "/dialouge/" + movieName + ".mp4";
+			float bgmVolume = 0f;
 			// The video plays at the current BGM volume, or silent when BGM is muted.
 			if (TsAudio.IsMuteAudio(EAudioType.BGM))
-				num = 0f;
+				bgmVolume = 0f;
 			else
-				num = TsAudio.GetVolumeOfAudio(EAudioType.BGM);
-			NrTSingleton<NrUserDeviceInfo>.Instance.PlayMovieURL(text, Color.clear, true, num);
+				bgmVolume = TsAudio.GetVolumeOfAudio(EAudioType.BGM);
+			NrTSingleton<NrUserDeviceInfo>.Instance.PlayMovieURL(movieUrl, Color.clear, true, bgmVolume);
 			CreateBlackBG();
 		}
 
@@ -1325,11 +1325,11 @@ public class DialogueDLG : Form, IUpdateable
 		public override void Excute(DialogueDLG _dlg, long _directionUnique, int _order)
 		{
 			base.Excute(_dlg, _directionUnique, _order);
-			string directionParamData = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
+			string bgmKey = NrTSingleton<StoryModeManager>.Instance.GetDirectionParamData<string>(directionUnique, order, 5);
 			string domain;
 			string category;
 			string key;
-			SplitAudioKey(directionParamData, out domain, out category, out key);
+			SplitAudioKey(bgmKey, out domain, out category, out key);
 			long id = NrTSingleton<BGM_Register>.Instance.RegisterBGM(domain, category, key, true, true);
 			// Registered IDs are kept so that OnClose releases every BGM the scene started.
 			dlg.bgmIDs.Add(id);
