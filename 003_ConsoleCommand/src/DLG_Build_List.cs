@@ -228,18 +228,18 @@ public class DLG_Build_List : Form
         // applied only if a_nSelectIndex is one of the building kinds allowed for that cell's
         // type; otherwise the first kind stays selected.
         this.InitData((int)a_nButton.data);
-        int num = Territory_Total_Manager.Get_Instance().Get_CellType(this.m_nCellPos);
-        int[] array = Territory_Total_Manager.Get_Instance().Get_BuildingKind_byCellType(num);
-        int num3 = -1;
-        for (int i = 0; i < array.Length; i++)
+        int cellType = Territory_Total_Manager.Get_Instance().Get_CellType(this.m_nCellPos);
+        int[] buildingKinds = Territory_Total_Manager.Get_Instance().Get_BuildingKind_byCellType(cellType);
+        int kindIdx = -1;
+        for (int i = 0; i < buildingKinds.Length; i++)
         {
-            if (array[i] == a_nSelectIndex)
+            if (buildingKinds[i] == a_nSelectIndex)
             {
-                num3 = i;
+                kindIdx = i;
                 break;
             }
         }
-        if (num3 < 0)
+        if (kindIdx < 0)
         {
             return;
         }
@@ -287,13 +287,13 @@ public class DLG_Build_List : Form
         {
             return;
         }
-        long num = (long)obj.data;
+        long itemUnique = (long)obj.data;
         // Rice, wood, copper and iron open the store on the material tab, and the gold id opens
         // the cash tab. Any other id returns after the store has already been opened, leaving it
         // on its default tab.
-        if (num != 600001L && num != 600011L && num != 600021L && num != 600031L)
+        if (itemUnique != 600001L && itemUnique != 600011L && itemUnique != 600021L && itemUnique != 600031L)
         {
-            if (num != 700001L)
+            if (itemUnique != 700001L)
             {
                 return;
             }
@@ -393,42 +393,42 @@ public class DLG_Build_List : Form
 
     public Texture2D Building_BundleDownload(int a_nBuildingKind, int a_nBuildingLevel)
     {
-        string text = string.Empty;
-        string text2 = Territory_Total_Manager.Get_Instance().Get_Building_128ImagePath(a_nBuildingKind, a_nBuildingLevel);
+        string bundlePath = string.Empty;
+        string imagePath = Territory_Total_Manager.Get_Instance().Get_Building_128ImagePath(a_nBuildingKind, a_nBuildingLevel);
         // A path of "0" means the building has no image, so no bundle is loaded. The bundle name
         // ends in _and on Android and _ios on every other platform, including the editor.
-        if (text2 == "0")
+        if (imagePath == "0")
         {
             return null;
         }
         if (TsPlatform.IsAndroid)
         {
-            text = string.Format("bundle/{0}_mobile_and.assetbundle", text2);
+            bundlePath = string.Format("bundle/{0}_mobile_and.assetbundle", imagePath);
         }
         else
         {
-            text = string.Format("bundle/{0}_mobile_ios.assetbundle", text2);
+            bundlePath = string.Format("bundle/{0}_mobile_ios.assetbundle", imagePath);
         }
-        return TsPlatform.Operator.GetTextureAtFile(text);
+        return TsPlatform.Operator.GetTextureAtFile(bundlePath);
     }
 
     public void BundleDownload(UITexture a_dtBuildingIMG, int a_nBuildingKind, int a_nBuildingLevel)
     {
-        string text = string.Empty;
-        string text2 = Territory_Total_Manager.Get_Instance().Get_Building_512ImagePath(a_nBuildingKind, a_nBuildingLevel);
-        if (text2 == "0")
+        string bundlePath = string.Empty;
+        string imagePath = Territory_Total_Manager.Get_Instance().Get_Building_512ImagePath(a_nBuildingKind, a_nBuildingLevel);
+        if (imagePath == "0")
         {
             return;
         }
         if (TsPlatform.IsAndroid)
         {
-            text = string.Format("bundle/{0}_mobile_and.assetbundle", text2);
+            bundlePath = string.Format("bundle/{0}_mobile_and.assetbundle", imagePath);
         }
         else
         {
-            text = string.Format("bundle/{0}_mobile_ios.assetbundle", text2);
+            bundlePath = string.Format("bundle/{0}_mobile_ios.assetbundle", imagePath);
         }
-        BundleLoadManager.Load(a_dtBuildingIMG, text, this, true);
+        BundleLoadManager.Load(a_dtBuildingIMG, bundlePath, this, true);
     }
 
     public void Set_MineItemNum()
@@ -442,11 +442,11 @@ public class DLG_Build_List : Form
 
     private void Set_BuildList(bool isInitData)
     {
-        int num = Territory_Total_Manager.Get_Instance().Get_CellType(this.m_nCellPos);
-        int[] array = Territory_Total_Manager.Get_Instance().Get_BuildingKind_byCellType(num);
+        int cellType = Territory_Total_Manager.Get_Instance().Get_CellType(this.m_nCellPos);
+        int[] buildingKinds = Territory_Total_Manager.Get_Instance().Get_BuildingKind_byCellType(cellType);
         // If the cell type allows no building kinds, the method returns here. The list and the
         // selection keep whatever they held before.
-        if (array.Length == 0)
+        if (buildingKinds.Length == 0)
         {
             return;
         }
@@ -454,16 +454,16 @@ public class DLG_Build_List : Form
         // selection even if it is no longer in the list.
         if (isInitData)
         {
-            this.m_nSelectIndex = array[0];
+            this.m_nSelectIndex = buildingKinds[0];
         }
         // The detail panel is filled before the list is rebuilt. Each call also plays the tab
         // sound.
         this.Set_BuildingInfo();
         this.buildInfo_List.Clear();
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < buildingKinds.Length; i++)
         {
             DLG_Build_List.BuildInfo buildInfo = new DLG_Build_List.BuildInfo();
-            buildInfo.buildId = array[i];
+            buildInfo.buildId = buildingKinds[i];
             this.buildInfo_List.Add(buildInfo);
         }
         this.Set_BuildConditionList();
@@ -471,34 +471,34 @@ public class DLG_Build_List : Form
 
     private void Set_BuildConditionList()
     {
-        long[] array = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.m_nSelectIndex, 1);
+        long[] needItemUniques = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.m_nSelectIndex, 1);
         this.conditionInfo_List.Clear();
         // Each building has up to four slots for required buildings and four for required items,
         // all read at level 1. Building requirements are added to the list before item
         // requirements.
         for (int i = 0; i < 4; i++)
         {
-            int num = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.m_nSelectIndex, 1, i);
-            int num2 = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.m_nSelectIndex, 1, i);
+            int conditionIdx = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.m_nSelectIndex, 1, i);
+            int conditionLevel = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.m_nSelectIndex, 1, i);
             // Both sides of this test read the condition index, so the level is never checked. A
             // condition with a nonzero index is listed even when its level is 0.
-            if (num != 0 && num != 0)
+            if (conditionIdx != 0 && conditionIdx != 0)
             {
-                DLG_Build_List.ConditionInfo conditionInfo = new DLG_Build_List.ConditionInfo();
-                conditionInfo.a_nNext_ConditionIDX = num;
-                conditionInfo.a_nNext_ConditionLevel = num2;
-                this.conditionInfo_List.Add(conditionInfo);
+                DLG_Build_List.ConditionInfo buildingConditionInfo = new DLG_Build_List.ConditionInfo();
+                buildingConditionInfo.a_nNext_ConditionIDX = conditionIdx;
+                buildingConditionInfo.a_nNext_ConditionLevel = conditionLevel;
+                this.conditionInfo_List.Add(buildingConditionInfo);
             }
         }
-        // This reads array[0] to array[3] without checking the length, so Get_Need_ItemUnique must
+        // This reads needItemUniques[0] to [3] without checking the length, so Get_Need_ItemUnique must
         // return at least four entries.
         for (int j = 0; j < 4; j++)
         {
-            if (this.IsMakeCondition(array[j]))
+            if (this.IsMakeCondition(needItemUniques[j]))
             {
-                DLG_Build_List.ConditionInfo conditionInfo2 = new DLG_Build_List.ConditionInfo();
-                conditionInfo2.a_lItemUnique = array[j];
-                this.conditionInfo_List.Add(conditionInfo2);
+                DLG_Build_List.ConditionInfo itemConditionInfo = new DLG_Build_List.ConditionInfo();
+                itemConditionInfo.a_lItemUnique = needItemUniques[j];
+                this.conditionInfo_List.Add(itemConditionInfo);
             }
         }
     }
@@ -509,26 +509,26 @@ public class DLG_Build_List : Form
     /// </summary>
     private bool IsMakeCondition(long a_lItemUnique)
     {
-        int num = 0;
+        int needCount = 0;
         switch (a_lItemUnique)
         {
             case 600001L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600011L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600021L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             case 600031L:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
             default:
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
                 break;
         }
-        return num != 0;
+        return needCount != 0;
     }
 
     /// <summary>
@@ -538,54 +538,54 @@ public class DLG_Build_List : Form
     /// </summary>
     private bool Make_BuildConditionList_Item(LoopBaseItem _cell, long a_lItemUnique)
     {
-        string text = string.Empty;
-        int num = 0;
-        string text2 = string.Empty;
+        string iconSprite = string.Empty;
+        int needCount = 0;
+        string needText = string.Empty;
         switch (a_lItemUnique)
         {
             case 600001L:
-                text = "Win_I_RiceS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
-                text2 = Plugin_Common.Number_Format((long)num);
+                iconSprite = "Win_I_RiceS";
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needText = Plugin_Common.Number_Format((long)needCount);
                 break;
             case 600011L:
-                text = "Win_I_WoodS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
-                text2 = Plugin_Common.Number_Format((long)num);
+                iconSprite = "Win_I_WoodS";
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needText = Plugin_Common.Number_Format((long)needCount);
                 break;
             case 600021L:
-                text = "Win_I_CopperS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
-                text2 = Plugin_Common.Number_Format((long)num);
+                iconSprite = "Win_I_CopperS";
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needText = Plugin_Common.Number_Format((long)needCount);
                 break;
             case 600031L:
-                text = "Win_I_IronS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
-                text2 = Plugin_Common.Number_Format((long)num);
+                iconSprite = "Win_I_IronS";
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                needText = Plugin_Common.Number_Format((long)needCount);
                 break;
             default:
-                text = "Win_I_SilverS";
-                num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
-                string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("897");
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+                iconSprite = "Win_I_SilverS";
+                needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.m_nSelectIndex, 1, a_lItemUnique);
+                string needFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("897");
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref needText, new object[]
 				{
-					textByInterface,
+					needFormat,
 					"itemname",
 					Item_Total_Manager.Get_Instance().GetItemNameByItemID(a_lItemUnique),
 					"itemnum",
-					num
+					needCount
 				});
                 break;
         }
-        if (num == 0)
+        if (needCount == 0)
         {
             return false;
         }
-        _cell.dataContext.Get<UISprite>(this.DT_ConditionIcon).spriteName = text;
-        _cell.dataContext.Get<UILabel>(this.La_ConditionNum).text = text2;
+        _cell.dataContext.Get<UISprite>(this.DT_ConditionIcon).spriteName = iconSprite;
+        _cell.dataContext.Get<UILabel>(this.La_ConditionNum).text = needText;
         // A requirement counts as met when the held amount is at least the required count. If it
         // is not met, a buy button is shown that opens the item list for that resource.
-        if (Common_Item.GetItemNum(a_lItemUnique) >= num)
+        if (Common_Item.GetItemNum(a_lItemUnique) >= needCount)
         {
             _cell.dataContext.Get<UISprite>(this.DT_Check).spriteName = "Win_I_CheckOn";
             _cell.dataContext.Get<UITextButton>(this.BT_Condition).gameObject.SetActive(false);
@@ -594,16 +594,16 @@ public class DLG_Build_List : Form
         else
         {
             _cell.dataContext.Get<UISprite>(this.DT_Check).spriteName = "Win_I_CheckOut";
-            UITextButton uITextButton = _cell.dataContext.Get<UITextButton>(this.BT_Condition);
-            uITextButton.gameObject.SetActive(true);
+            UITextButton buyButton = _cell.dataContext.Get<UITextButton>(this.BT_Condition);
+            buyButton.gameObject.SetActive(true);
             // The item id is stored as an int, while OnClick_BuyResource stores ids as long.
             // OnClickSlideBuy casts it back with (int), so the two types must not be mixed.
-            uITextButton.data = (int)a_lItemUnique;
-            uITextButton.Click = new Action<UITextButton>(this.OnClickSlideBuy);
-            string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("59");
-            UILabel uILabel = _cell.dataContext.Get<UILabel>(this.La_ConditionBT);
-            uILabel.text = textByInterface2;
-            uILabel.gameObject.SetActive(true);
+            buyButton.data = (int)a_lItemUnique;
+            buyButton.Click = new Action<UITextButton>(this.OnClickSlideBuy);
+            string buttonText = NrTSingleton<TableText>.Instance.GetTextByInterface("59");
+            UILabel buttonLabel = _cell.dataContext.Get<UILabel>(this.La_ConditionBT);
+            buttonLabel.text = buttonText;
+            buttonLabel.gameObject.SetActive(true);
         }
         return true;
     }
@@ -656,15 +656,15 @@ public class DLG_Build_List : Form
         this.m_laBuildingName.text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.m_nSelectIndex);
         this.BundleDownload(this.m_dtBuildingIMG, this.m_nSelectIndex, 1);
         this.m_laBuildingText.text = Territory_Total_Manager.Get_Instance().Get_BuildingExplain(this.m_nSelectIndex);
-        long num = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1);
-        this.m_laBuild.text = Plugin_Common.TimeToText_Normal(num);
+        long buildTime = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1);
+        this.m_laBuild.text = Plugin_Common.TimeToText_Normal(buildTime);
         // Gold for instant build is the build time divided by the GOLD_ONE_MINIT constant, rounded
         // up, so any part of a unit costs a whole gold. For example, a time of 130 with a divisor
         // of 60 gives 2.17, which becomes 3 gold. A zero build time costs 0 gold.
-        double num2 = Math.Ceiling((double)num / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.GOLD_ONE_MINIT));
+        double needGold = Math.Ceiling((double)buildTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.GOLD_ONE_MINIT));
         // The gold count is compared against the rounded double. The warning colour is set here
         // when gold is short, and otherwise the label's original colour is put back.
-        if (Common_Item.GetItemNum(700001L) < num2)
+        if (Common_Item.GetItemNum(700001L) < needGold)
         {
             this.m_laNowBuild.color = NrTSingleton<CTextParser>.Instance.GetTextColorInfo("1204");
         }
@@ -672,12 +672,12 @@ public class DLG_Build_List : Form
         {
             this.m_laNowBuild.color = this.m_colNowBuild;
         }
-        this.m_laNowBuild.text = num2.ToString();
+        this.m_laNowBuild.text = needGold.ToString();
         // These two values are what the instant-build confirmation box receives. They must be
         // updated whenever the selection changes, or the box quotes the price of the building
         // chosen before.
-        this.m_i32NeedGold = (int)num2;
-        this.m_lBuildTime = num;
+        this.m_i32NeedGold = (int)needGold;
+        this.m_lBuildTime = buildTime;
     }
 
     private void OnClickMoveTarget(UITextButton obj)
@@ -699,10 +699,10 @@ public class DLG_Build_List : Form
                 // If the required building has not been built, the territory screen is asked for a
                 // cell to focus on. A result of 0 or less leaves this dialog open and does
                 // nothing.
-                int num = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(a_nBuildUnique);
-                if (num > 0)
+                int cellPos = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(a_nBuildUnique);
+                if (cellPos > 0)
                 {
-                    dLG_TerritoryMain.PanelMoveAndFocusToBuild(num, true);
+                    dLG_TerritoryMain.PanelMoveAndFocusToBuild(cellPos, true);
                     base.Close();
                 }
             }
