@@ -657,18 +657,18 @@ namespace PROTOCOL
 				// The same call handles both adding and removing a sub hero; the server decides
 				// what is in the slot.
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.SetSubGeneralTap();
-					kDlg1.Set_Select_General(kRecv.m_GeneralID);
+					kListDlg.SetSubGeneralTap();
+					kListDlg.Set_Select_General(kRecv.m_GeneralID);
 				}
 
-				General_Book_Dlg kDlg2 = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
-				if (kDlg2 != null)
+				General_Book_Dlg kBookDlg = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
+				if (kBookDlg != null)
 				{
-					kDlg2.GeneralListReNewal();
-					kDlg2.GeneralUpgradePossibeVisible();
+					kBookDlg.GeneralListReNewal();
+					kBookDlg.GeneralUpgradePossibeVisible();
 				}
 
 				if( kDlg != null )
@@ -706,7 +706,7 @@ namespace PROTOCOL
 			if( kRecv.m_nResult == 0 )
 			{
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					// When this removal was part of swapping a sub hero, the set request for the
@@ -719,20 +719,20 @@ namespace PROTOCOL
 					}
 					else
 					{
-						if( kDlg1 != null )
+						if( kListDlg != null )
 						{
-							kDlg1.SetSubGeneralTap();
-							kDlg1.Set_Select_General(kRecv.m_GeneralID);
+							kListDlg.SetSubGeneralTap();
+							kListDlg.Set_Select_General(kRecv.m_GeneralID);
 						}
 						kDlg.Close();
 					}
 				}
 
-				General_Book_Dlg kDlg2 = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
-				if (kDlg2 != null)
+				General_Book_Dlg kBookDlg = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
+				if (kBookDlg != null)
 				{
-					kDlg2.GeneralListReNewal();
-					kDlg2.GeneralUpgradePossibeVisible();
+					kBookDlg.GeneralListReNewal();
+					kBookDlg.GeneralUpgradePossibeVisible();
 				}
 			}
 			else
@@ -765,10 +765,10 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.Close();
+					kListDlg.Close();
 				}
 
 				NrGeneral kGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(kRecv.m_GeneralID);
@@ -806,10 +806,10 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.Close();
+					kListDlg.Close();
 				}
 
 				NrGeneral kGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(kRecv.m_GeneralID);
