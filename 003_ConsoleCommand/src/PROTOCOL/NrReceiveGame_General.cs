@@ -27,7 +27,7 @@ namespace PROTOCOL
             }
 
             // 부장 모집 상점 다이얼로그에 가지고 있는 기존 정보 갱신.
-            Store_Dlg kStoreDlg = UIMgr.Instance.Get<Store_Dlg>((G_ID)G_ID.STORE_DLG, string.Empty);
+            Store_Dlg kStoreDlg = UIMgr.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
 
             // UI 조작시 발동하는 '쓸데없는 딴지' 방지용.
             if (kStoreDlg != null)
@@ -103,7 +103,7 @@ namespace PROTOCOL
                         }
                         else
                         {
-                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>((G_ID)G_ID.GACHA_RESULT11_DLG, string.Empty);
+                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
                             if (kDlg != null)
                             {
                                 kDlg.Set_Data(akGeneralDB, kRecv.general_cnt, kRecv.ComposeGID);
@@ -615,7 +615,7 @@ namespace PROTOCOL
 
 				// Fires the nation select button trigger so event conditions waiting on that click
 				// can advance after the server has confirmed the choice.
-				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)G_ID.NATION_DLG, "BT_Select", null);                
+				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.NATION_DLG, "BT_Select", null);                
 
 				//AF_CHAR_CREATE
                 //AF
