@@ -340,19 +340,19 @@ public class DLG_World_BigMap : Form, IUpdateable
         {
             return;
         }
-        bool flag = true;
+        bool canPlace = true;
         if (guildMemberPositions == null || guildMemberPositions.Count <= 0)
         {
-            flag = false;
+            canPlace = false;
         }
         List<NEWGUILD.NewGuildMember> memberList = NrTSingleton<NewGuildManager>.Instance.GetMemberList();
         // BT_MarkGuildCatsle is only a gate here and is never shown. If it is missing, no guild
         // markers are placed at all.
         if (memberList == null || null == BT_MarkGuildCatsle || memberList.Count <= 0)
         {
-            flag = false;
+            canPlace = false;
         }
-        if (!flag)
+        if (!canPlace)
         {
             return;
         }
@@ -374,13 +374,13 @@ public class DLG_World_BigMap : Form, IUpdateable
             {
                 continue;
             }
-            Vector2 vector = guildMemberPositions[personID];
-            Vector2 vector2 = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(vector.x, vector.y);
-            vector2 = NrTSingleton<WorldCellManager>.Instance.Convert_TopLeft_To_MidCenter(vector2, new Vector2(100f, 100f));
+            Vector2 serverPos = guildMemberPositions[personID];
+            Vector2 markerPos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(serverPos.x, serverPos.y);
+            markerPos = NrTSingleton<WorldCellManager>.Instance.Convert_TopLeft_To_MidCenter(markerPos, new Vector2(100f, 100f));
             Vector2 myCastlePosition = world.GetMyCastlePosition();
             // The check uses the raw server position, not the converted one. A negative coordinate
             // is skipped after conversion has already been done.
-            if (vector.x < 0f || vector.y < 0f)
+            if (serverPos.x < 0f || serverPos.y < 0f)
             {
                 continue;
             }
@@ -392,13 +392,13 @@ public class DLG_World_BigMap : Form, IUpdateable
                 }
                 // A member sharing the player's own castle position is hidden, so the castle
                 // marker is not covered.
-                if (myCastlePosition == vector2)
+                if (myCastlePosition == markerPos)
                 {
                     BT_MarkGuildMaster.gameObject.SetActive(false);
                 }
                 else
                 {
-                    SetMarker(BT_MarkGuildMaster, vector2, -4f);
+                    SetMarker(BT_MarkGuildMaster, markerPos, -4f);
                     guildMarkerList.Add(BT_MarkGuildMaster);
                 }
             }
@@ -408,18 +408,18 @@ public class DLG_World_BigMap : Form, IUpdateable
                 {
                     continue;
                 }
-                UITextButton uITextButton = stack.Pop();
-                if (null == uITextButton)
+                UITextButton memberMarker = stack.Pop();
+                if (null == memberMarker)
                 {
                     continue;
                 }
-                if (myCastlePosition == vector2)
+                if (myCastlePosition == markerPos)
                 {
-                    uITextButton.gameObject.SetActive(false);
+                    memberMarker.gameObject.SetActive(false);
                     continue;
                 }
-                SetMarker(uITextButton, vector2);
-                guildMarkerList.Add(uITextButton);
+                SetMarker(memberMarker, markerPos);
+                guildMarkerList.Add(memberMarker);
             }
         }
         if (stack == null)
@@ -429,10 +429,10 @@ public class DLG_World_BigMap : Form, IUpdateable
         // Clones left over because members were skipped are hidden, not destroyed.
         while (stack.Count > 0)
         {
-            UITextButton uITextButton2 = stack.Pop();
-            if (null != uITextButton2)
+            UITextButton spareMarker = stack.Pop();
+            if (null != spareMarker)
             {
-                uITextButton2.gameObject.SetActive(false);
+                spareMarker.gameObject.SetActive(false);
             }
         }
     }
@@ -602,23 +602,23 @@ public class DLG_World_BigMap : Form, IUpdateable
             Touch touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Began)
             {
-                Vector3 position = UICamera.mainCamera.ScreenToWorldPoint(touch.position);
-                position.z = 0f;
-                marker.transform.position = position;
+                Vector3 touchPoint = UICamera.mainCamera.ScreenToWorldPoint(touch.position);
+                touchPoint.z = 0f;
+                marker.transform.position = touchPoint;
             }
         }
         else if (Input.GetMouseButtonDown(0))
         {
-            Vector3 position2 = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-            position2.z = 0f;
-            marker.transform.position = position2;
+            Vector3 clickPoint = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+            clickPoint.z = 0f;
+            marker.transform.position = clickPoint;
         }
         // This is the inverse of GetMarkerCenter, without the form-scale factor. The tap's world
         // position is multiplied by the per-axis ratio to get a camera position.
-        Vector2 vector = new Vector2(marker.transform.position.x * touchAreaToWorld.x, marker.transform.position.y * touchAreaToWorld.y);
+        Vector2 camPos = new Vector2(marker.transform.position.x * touchAreaToWorld.x, marker.transform.position.y * touchAreaToWorld.y);
         // Sets the territory camera directly, unlike the flag and region handlers, which go
         // through world.move_view.
-        MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.cam.transform.position = vector;
+        MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.cam.transform.position = camPos;
         SetMarkScreen();
         SetZoomInEffect(Vector3.zero);
     }
@@ -638,20 +638,20 @@ public class DLG_World_BigMap : Form, IUpdateable
 
     private void OnClickMarker(UITextButton button)
     {
-        Vector2 vector;
+        Vector2 markerPos;
         try
         {
             // The implicit Vector3-to-Vector2 conversion drops z. A destroyed button throws here,
             // and the handler then only logs.
-            vector = button.transform.position;
+            markerPos = button.transform.position;
         }
         catch (System.Exception ex)
         {
             TsLog.Log(string.Format("OnClickMarker: {0}", ex));
             return;
         }
-        Vector2 vector2 = new Vector2(vector.x * touchAreaToWorld.x, vector.y * touchAreaToWorld.y);
-        MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.cam.transform.position = vector2;
+        Vector2 camPos = new Vector2(markerPos.x * touchAreaToWorld.x, markerPos.y * touchAreaToWorld.y);
+        MonoBehaviour_Singleton<CameraMgr>.Instance.territoryCamHander.cam.transform.position = camPos;
         SetMarkScreen();
         SetZoomInEffect(Vector3.zero);
     }
@@ -721,17 +721,17 @@ public class DLG_World_BigMap : Form, IUpdateable
             return;
         }
         // The unboxing cast assumes data was set as an int in OnInitComponent.
-        int num = (int)obj.data;
-        TsLog.Log("OnClickEnthroneBuilding " + num);
-        WORLD_ENTHRONE data = NrTSingleton<NrTableWorldEnthrone_Manager>.Instance.GetData(num);
+        int enthroneId = (int)obj.data;
+        TsLog.Log("OnClickEnthroneBuilding " + enthroneId);
+        WORLD_ENTHRONE data = NrTSingleton<NrTableWorldEnthrone_Manager>.Instance.GetData(enthroneId);
         if (data != null)
         {
             // Moves to (start + size - 3) on both axes. For example, a region starting at (100,
             // 200) with size 10 targets cell (107, 207), which is then shifted to its mid-centre.
-            int num2 = data.size - 3;
-            Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(data.xStart + num2, data.yStart + num2);
-            vector = NrTSingleton<WorldCellManager>.Instance.Convert_TopLeft_To_MidCenter(vector, new Vector2(100f, 100f));
-            world.move_view(vector.x, vector.y);
+            int offset = data.size - 3;
+            Vector2 targetPos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(data.xStart + offset, data.yStart + offset);
+            targetPos = NrTSingleton<WorldCellManager>.Instance.Convert_TopLeft_To_MidCenter(targetPos, new Vector2(100f, 100f));
+            world.move_view(targetPos.x, targetPos.y);
             SetMarkScreen();
             SetZoomInEffect(obj.transform.localPosition);
         }
