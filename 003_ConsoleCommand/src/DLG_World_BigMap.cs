@@ -472,9 +472,7 @@ public class DLG_World_BigMap : Form, IUpdateable
         }
         float x = base.transform.localScale.x;
         worldPosition *= x;
-        Vector2 vector = new Vector2(worldPosition.x / touchAreaToWorld.x, worldPosition.y / touchAreaToWorld.y);
-        Vector2 vector2 = vector;
-        return vector2;
+        return new Vector2(worldPosition.x / touchAreaToWorld.x, worldPosition.y / touchAreaToWorld.y);
     }
 
     private Stack<UITextButton> CloneGuildMember(int count)
