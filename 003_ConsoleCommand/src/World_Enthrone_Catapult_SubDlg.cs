@@ -302,16 +302,16 @@ public class World_Enthrone_Catapult_SubDlg : FieldObject
 			return;
 		}
 
-		long guildID = castleDlg.GetGuildID();
-        long guildID2 = 0;
+		long castleGuildID = castleDlg.GetGuildID();
+        long unitGuildID = 0;
         if(unitInfo != null)
-            guildID2 = unitInfo.enthrone_info.guild_id;
+            unitGuildID = unitInfo.enthrone_info.guild_id;
 
         // Nothing is fired when either side has no guild, which is a guild id of 0 or less.
-        if (guildID <= 0 || guildID2 <= 0)
+        if (castleGuildID <= 0 || unitGuildID <= 0)
             return;
 
-        if (guildID == guildID2)
+        if (castleGuildID == unitGuildID)
             return;
         
         long protectTime = castleDlg.GetProtectTime();
@@ -330,22 +330,22 @@ public class World_Enthrone_Catapult_SubDlg : FieldObject
 			// this, the callback finds the marker again by enthroneID instead of holding on to
 			// this instance, since the marker may have been reused or removed by the time it runs.
 			LeanTween.value(dlg.container.formUI,0,1.0f,Random.Range(0f,1f)).setOnComplete(()=>{
-					World_Enthrone_Catapult_SubDlg dlg2 = dlg.GetEnthroneCatapultDlg(enthroneID);
-					if(dlg2 != null)
+					World_Enthrone_Catapult_SubDlg catapultDlg = dlg.GetEnthroneCatapultDlg(enthroneID);
+					if(catapultDlg != null)
 					{
 						// Slots with no sprite, such as ids 0 or lower, make no sound and play no
 						// attack animation. The effect below still depends only on whether the
 						// texture is active.
-						if(dlg2.tk2dID[dlg2.tk2dObjIdx] > 0)
+						if(catapultDlg.tk2dID[catapultDlg.tk2dObjIdx] > 0)
 						{
-							NrTSingleton<tk2dManager>.Instance.SetState(dlg2.tk2dID[dlg2.tk2dObjIdx], tk2dManager.Tk2dObject.eState.attack, false);
+							NrTSingleton<tk2dManager>.Instance.SetState(catapultDlg.tk2dID[catapultDlg.tk2dObjIdx], tk2dManager.Tk2dObject.eState.attack, false);
 							NrSound.ImmedatePlay("SFX","CATAPULT","ATTACK",true);
 						}
 				
-						if(dlg2.DT_Catapult[dlg2.tk2dObjIdx].gameObject.activeSelf == true)
+						if(catapultDlg.DT_Catapult[catapultDlg.tk2dObjIdx].gameObject.activeSelf == true)
 						{
-							BaseEffect effect = dlg.DrawEffect(data.effectKey,enthroneID,dlg2.DT_Catapult[dlg2.tk2dObjIdx],
-				                                          3.0f,1,1,1,true,dlg2.tk2dObjIdx);
+							BaseEffect effect = dlg.DrawEffect(data.effectKey,enthroneID,catapultDlg.DT_Catapult[catapultDlg.tk2dObjIdx],
+				                                          3.0f,1,1,1,true,catapultDlg.tk2dObjIdx);
 
 							if(effect != null)
 							{
@@ -378,7 +378,7 @@ public class World_Enthrone_Catapult_SubDlg : FieldObject
 						}						
 						// Wraps around 0..4, so five callbacks visit every slot once, including
 						// the hidden ones.
-						dlg2.tk2dObjIdx = (dlg2.tk2dObjIdx + 1) % CATAPULT_UNIT_NUM;
+						catapultDlg.tk2dObjIdx = (catapultDlg.tk2dObjIdx + 1) % CATAPULT_UNIT_NUM;
 				}
 				});
         }
