@@ -261,31 +261,31 @@ public class NewGuild_GPRank_Dlg : Form
 		{
 			_item.Get<UITexture>("DT_Portrait").mainTexture = texture2D;
 		}
-		UILabel uILabel = _item.Get<UILabel>("La_UserName_MG");
-		UILabel uILabel2 = _item.Get<UILabel>("La_UserName");
-		UISprite uISprite = _item.Get<UISprite>("DT_MG");
+		UILabel jobNameLabel = _item.Get<UILabel>("La_UserName_MG");
+		UILabel nameLabel = _item.Get<UILabel>("La_UserName");
+		UISprite jobGradeSprite = _item.Get<UISprite>("DT_MG");
 		// "N0" puts separators in the score, so 1500 becomes "1,500".
-		string text = string.Format("{0:N0}", a_point);
+		string scoreText = string.Format("{0:N0}", a_point);
 		short jobID = a_member_data.GetJobID();
 		// Members who hold a job use the colored job-and-name label plus a grade sprite. All other
 		// members use the plain name label with the sprite hidden. Each branch blanks the other
 		// label because rows are reused.
 		if (NrTSingleton<MGMGManager>.Instance.HasJob(jobID, a_member_data.GetPersonID()))
 		{
-			string text2 = string.Format("{0}", a_member_data.GetCharJobAndNameWithColor(false));
-			uILabel.text = text2;
-			uILabel2.text = string.Empty;
-			uISprite.gameObject.SetActive(true);
-			uISprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(jobID, a_member_data.GetPersonID());
+			string jobNameText = string.Format("{0}", a_member_data.GetCharJobAndNameWithColor(false));
+			jobNameLabel.text = jobNameText;
+			nameLabel.text = string.Empty;
+			jobGradeSprite.gameObject.SetActive(true);
+			jobGradeSprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(jobID, a_member_data.GetPersonID());
 		}
 		else
 		{
-			string text3 = string.Format("{0}", a_member_data.GetCharName());
-			uILabel.text = string.Empty;
-			uILabel2.text = text3;
-			uISprite.gameObject.SetActive(false);
+			string nameText = string.Format("{0}", a_member_data.GetCharName());
+			jobNameLabel.text = string.Empty;
+			nameLabel.text = nameText;
+			jobGradeSprite.gameObject.SetActive(false);
 		}
-		_item.Get<UILabel>("LA_GuildScore").text = text;
+		_item.Get<UILabel>("LA_GuildScore").text = scoreText;
 	}
 
 	/// <summary>
@@ -299,31 +299,31 @@ public class NewGuild_GPRank_Dlg : Form
 		{
 			return;
 		}
-		UISprite uISprite = _item.Get<UISprite>("DT_Rank");
-		UISprite uISprite2 = _item.Get<UISprite>("DT_Rank1");
-		UILabel uILabel = _item.Get<UILabel>("La_Rank");
-		uISprite.gameObject.SetActive(true);
+		UISprite rankBg = _item.Get<UISprite>("DT_Rank");
+		UISprite medalSprite = _item.Get<UISprite>("DT_Rank1");
+		UILabel rankLabel = _item.Get<UILabel>("La_Rank");
+		rankBg.gameObject.SetActive(true);
 		switch (a_nRank)
 		{
 		case 1:
-			uISprite2.gameObject.SetActive(true);
-			uILabel.gameObject.SetActive(false);
-			uISprite2.spriteName = "I_1st";
+			medalSprite.gameObject.SetActive(true);
+			rankLabel.gameObject.SetActive(false);
+			medalSprite.spriteName = "I_1st";
 			break;
 		case 2:
-			uISprite2.gameObject.SetActive(true);
-			uILabel.gameObject.SetActive(false);
-			uISprite2.spriteName = "I_2nd";
+			medalSprite.gameObject.SetActive(true);
+			rankLabel.gameObject.SetActive(false);
+			medalSprite.spriteName = "I_2nd";
 			break;
 		case 3:
-			uISprite2.gameObject.SetActive(true);
-			uILabel.gameObject.SetActive(false);
-			uISprite2.spriteName = "I_3rd";
+			medalSprite.gameObject.SetActive(true);
+			rankLabel.gameObject.SetActive(false);
+			medalSprite.spriteName = "I_3rd";
 			break;
 		default:
-			uISprite2.gameObject.SetActive(false);
-			uILabel.gameObject.SetActive(true);
-			uILabel.text = a_nRank.ToString();
+			medalSprite.gameObject.SetActive(false);
+			rankLabel.gameObject.SetActive(true);
+			rankLabel.text = a_nRank.ToString();
 			break;
 		}
 	}
@@ -335,10 +335,10 @@ public class NewGuild_GPRank_Dlg : Form
 	private Texture2D _GetFaceInfo(NewGuildMember a_member_data)
 	{
 		Texture2D result = null;
-		int num = a_member_data.GetFaceCharKind();
-		if (num > 0)
+		int faceCharKind = a_member_data.GetFaceCharKind();
+		if (faceCharKind > 0)
 		{
-			result = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(num, eCHAR_IMG_TYPE.eCHAR_IMG_TYPE_INVEN);
+			result = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(faceCharKind, eCHAR_IMG_TYPE.eCHAR_IMG_TYPE_INVEN);
 		}
 		else
 		{
