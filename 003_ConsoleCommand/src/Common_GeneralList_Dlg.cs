@@ -285,14 +285,14 @@ public class Common_GeneralList_Dlg : EzForm
 		newListItem.Data = a_lGeneralID;
 		// Columns 0, 1 and 6 are skipped on purpose. The writes land at 2 portrait, 3 name, 4
 		// level, 5 equipment or weapon, 7 exp, 8 grade, 9 selection.
-		int num = 0;
-		num++;
-		num++;
-		newListItem.SetListItemData(num++, Common_General.Get_Portrait_Small(a_lGeneralID));
+		int column = 0;
+		column++;
+		column++;
+		newListItem.SetListItemData(column++, Common_General.Get_Portrait_Small(a_lGeneralID));
 		string generalName = NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(a_lGeneralID);
-		newListItem.SetListItemData(num++, generalName);
+		newListItem.SetListItemData(column++, generalName);
 		int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralID);
-		newListItem.SetListItemData(num++, Plugin_Common.Get_Lv(level));
+		newListItem.SetListItemData(column++, Plugin_Common.Get_Lv(level));
 		if (m_cItem != null)
 		{
 			// With an item given, the slot shows what this character wears in that item's
@@ -301,38 +301,38 @@ public class Common_GeneralList_Dlg : EzForm
 			Plugin_Item.GameItem item = Common_Item.GetItem(10, equipmentPos, a_lGeneralID);
 			if (item != null)
 			{
-				newListItem.SetListItemData(num++, item);
+				newListItem.SetListItemData(column++, item);
 			}
 			else
 			{
-				newListItem.SetListItemData(num++, "bg_grey_itemslot_03");
+				newListItem.SetListItemData(column++, "bg_grey_itemslot_03");
 			}
 		}
 		else
 		{
 			string weaponImgKey = Common_General.Get_WeaponImgKey(a_lGeneralID);
-			newListItem.SetListItemData(num++, weaponImgKey);
+			newListItem.SetListItemData(column++, weaponImgKey);
 		}
-		num++;
-		newListItem.SetListItemData(num++, Common_General.Get_Exp_Percent(a_lGeneralID));
+		column++;
+		newListItem.SetListItemData(column++, Common_General.Get_Exp_Percent(a_lGeneralID));
 		string gradeImgKey = Common_General.GetGradeImgKey(a_lGeneralID);
-		newListItem.SetListItemData(num++, gradeImgKey);
-		newListItem.SetListItemData(num++, a_bIsSelect);
+		newListItem.SetListItemData(column++, gradeImgKey);
+		newListItem.SetListItemData(column++, a_bIsSelect);
 		m_lbGeneralList.Add(newListItem);
 	}
 
 	private int SelectCount()
 	{
-		int num = 0;
+		int selectedCount = 0;
 		for (int i = 0; i < m_lbGeneralList.Count; i++)
 		{
 			DrawTexture drawTexture = m_lbGeneralList.Get_Element<DrawTexture>(i, 9);
 			if (drawTexture != null && drawTexture.Visible)
 			{
-				num++;
+				selectedCount++;
 			}
 		}
-		return num;
+		return selectedCount;
 	}
 
 	private void OnSortChange(IUIObject a_cUIObject)
@@ -378,47 +378,47 @@ public class Common_GeneralList_Dlg : EzForm
 
 	private int General_Sort(long a_lGeneralIDX, long a_lGeneralIDY)
 	{
-		int num = 0;
+		int result = 0;
 		switch ((E_GENERAL_SORT_TYPE)s_bySortType)
 		{
 		case E_GENERAL_SORT_TYPE.LEVEL_HIGH:
 		{
-			int level5 = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDX);
-			int level6 = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDY);
+			int levelX = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDX);
+			int levelY = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDY);
 			// Y compared to X gives descending order; the LOW cases compare X to Y for ascending.
-			num = level6.CompareTo(level5);
+			result = levelY.CompareTo(levelX);
 			break;
 		}
 		case E_GENERAL_SORT_TYPE.LEVEL_LOW:
 		{
-			int level3 = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDX);
-			int level4 = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDY);
-			num = level3.CompareTo(level4);
+			int levelX = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDX);
+			int levelY = NrTSingleton<NrCharacterManager>.Instance.GetLevel(a_lGeneralIDY);
+			result = levelX.CompareTo(levelY);
 			break;
 		}
 		case E_GENERAL_SORT_TYPE.GRADE_HIGH:
 		{
-			int grade3 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDX);
-			int grade4 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDY);
-			num = grade4.CompareTo(grade3);
+			int gradeX = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDX);
+			int gradeY = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDY);
+			result = gradeY.CompareTo(gradeX);
 			break;
 		}
 		case E_GENERAL_SORT_TYPE.GRADE_LOW:
 		{
-			int grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDX);
-			int grade2 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDY);
-			num = grade.CompareTo(grade2);
+			int gradeX = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDX);
+			int gradeY = NrTSingleton<NrCharacterManager>.Instance.GetGrade(a_lGeneralIDY);
+			result = gradeX.CompareTo(gradeY);
 			break;
 		}
 		}
 		// Ties fall back to name order so the result is stable between sorts.
-		if (num == 0)
+		if (result == 0)
 		{
 			string strA = NrTSingleton<NrCharacterManager>.Instance.Get_Name(a_lGeneralIDX);
 			string strB = NrTSingleton<NrCharacterManager>.Instance.Get_Name(a_lGeneralIDY);
-			num = strA.CompareTo(strB);
+			result = strA.CompareTo(strB);
 		}
-		return num;
+		return result;
 	}
 
 	private void ShowCount()
