@@ -100,7 +100,7 @@ public class NewGuild_Support_Dlg : Form
 		}
 		this.m_La_Explain.gameObject.SetActive(false);
 		List<NEWGUILD.NewGuildSupportReq> supportReqList = NrTSingleton<NewGuildManager>.Instance.GetSupportReqList();
-		int num = 2;
+		int slotsPerRow = 2;
 		int num2 = 0;
 		this.m_NLB_SupportList.Clear();
 		// The outer index is advanced by the inner loop, so each row takes the next two requests;
@@ -109,7 +109,7 @@ public class NewGuild_Support_Dlg : Form
 		while (i < supportReqList.Count)
 		{
 			NewGuild_Support_Dlg.NLB_SupportList_Info nLB_SupportList_Info = new NewGuild_Support_Dlg.NLB_SupportList_Info();
-			for (int j = 0; j < num; j++, i++)
+			for (int j = 0; j < slotsPerRow; j++, i++)
 			{
 				if (i < supportReqList.Count)
 				{
@@ -141,22 +141,22 @@ public class NewGuild_Support_Dlg : Form
 		NewGuild_Support_Dlg.NLB_SupportList_Info nLB_SupportList_Info = (NewGuild_Support_Dlg.NLB_SupportList_Info)_data;
 		for (int i = 0; i < nLB_SupportList_Info.info_Array.Length; i++)
 		{
-			NEWGUILD.NewGuildSupportReq newGuildSupportReq = nLB_SupportList_Info.info_Array[i];
-			if (newGuildSupportReq == null)
+			NEWGUILD.NewGuildSupportReq slotEntry = nLB_SupportList_Info.info_Array[i];
+			if (slotEntry == null)
 			{
 				_item.SetShowLayer(i, false);
 			}
 			else
 			{
 				_item.SetShowLayer(i, true);
-				NEWGUILD.NewGuildSupportReq newGuildSupportReq2 = nLB_SupportList_Info.info_Array[i];
-				NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(newGuildSupportReq2.GetCharID());
-				int num = i + 1;
+				NEWGUILD.NewGuildSupportReq supportReq = nLB_SupportList_Info.info_Array[i];
+				NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(supportReq.GetCharID());
+				int slotNo = i + 1;
 				string charJobAndNameWithColor = memberInfoFromPersonID.GetCharJobAndNameWithColor(false);
-				string explain = newGuildSupportReq2.GetExplain();
-				int maxSupportCount = NrTSingleton<NrTableNewGuildSupport>.Instance.GetMaxSupportCount(newGuildSupportReq2.GetSupportLevel());
-				int supportCount = newGuildSupportReq2.GetSupportCount();
-				string text = string.Format("{0}/{1}", supportCount, maxSupportCount);
+				string explain = supportReq.GetExplain();
+				int maxSupportCount = NrTSingleton<NrTableNewGuildSupport>.Instance.GetMaxSupportCount(supportReq.GetSupportLevel());
+				int supportCount = supportReq.GetSupportCount();
+				string countText = string.Format("{0}/{1}", supportCount, maxSupportCount);
 				// Guards the division so a zero max count shows an empty gauge; e.g. 3 of 10 gives
 				// 0.3.
 				float value = 0f;
@@ -175,15 +175,15 @@ public class NewGuild_Support_Dlg : Form
 				{
 					main = Common_General.GetNationGeneralPortrait(memberInfoFromPersonID.GetCountry());
 				}
-				_item.Get<UILabel>(string.Format("La_UserName{0}", num)).text = charJobAndNameWithColor;
-				_item.Get<UILabel>(string.Format("La_Explain{0}", num)).text = explain;
-				_item.Get<UITexture>(string.Format("DT_User{0}", num)).mainTexture = main;
-				_item.Get<UISlider>(string.Format("PB_SupportGage{0}", num)).value = value;
-				_item.Get<UILabel>(string.Format("La_SupportNUM{0}", num)).text = text;
-				UITextButton uITextButton = _item.Get<UITextButton>(string.Format("BT_Support{0}", num));
+				_item.Get<UILabel>(string.Format("La_UserName{0}", slotNo)).text = charJobAndNameWithColor;
+				_item.Get<UILabel>(string.Format("La_Explain{0}", slotNo)).text = explain;
+				_item.Get<UITexture>(string.Format("DT_User{0}", slotNo)).mainTexture = main;
+				_item.Get<UISlider>(string.Format("PB_SupportGage{0}", slotNo)).value = value;
+				_item.Get<UILabel>(string.Format("La_SupportNUM{0}", slotNo)).text = countText;
+				UITextButton uITextButton = _item.Get<UITextButton>(string.Format("BT_Support{0}", slotNo));
 				// The request is stored on the button so the click handler knows which building
 				// and character to help.
-				uITextButton.data = newGuildSupportReq2;
+				uITextButton.data = supportReq;
 				uITextButton.Click = new Action<UITextButton>(this.OnClick_Support);
 			}
 		}
@@ -234,12 +234,12 @@ public class NewGuild_Support_Dlg : Form
 	/// </summary>
 	private int Get_NLB_LineCnt(int a_nCount)
 	{
-		int num = a_nCount / 2;
-		int num2 = a_nCount % 2;
-		if (num2 != 0)
+		int lineCount = a_nCount / 2;
+		int remainder = a_nCount % 2;
+		if (remainder != 0)
 		{
-			num++;
+			lineCount++;
 		}
-		return num;
+		return lineCount;
 	}
 }
