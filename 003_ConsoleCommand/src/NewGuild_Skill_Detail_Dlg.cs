@@ -69,16 +69,16 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 
 		public SkillResearchInfo_UI(NewGuild_Skill_Detail_Dlg a_dlg, int a_nIndex)
 		{
-			string arg = $"DT_Icon{a_nIndex}";
-			string arg2 = $"La_ExpNum{a_nIndex}";
-			string arg3 = $"La_GPointNum{a_nIndex}";
-			string arg4 = $"BT_Donate{a_nIndex}";
-			string arg5 = $"DT_UseItem{a_nIndex}";
-			DT_Icon = a_dlg.GetControl<UISprite>(arg);
-			La_AddExpNum = a_dlg.GetControl<UILabel>(arg2);
-			La_Contribute = a_dlg.GetControl<UILabel>(arg3);
-			BT_Donate = a_dlg.GetControl<UITextButton>(arg4);
-			DT_ResourceIcon = a_dlg.GetControl<UISprite>(arg5);
+			string iconName = $"DT_Icon{a_nIndex}";
+			string expNumName = $"La_ExpNum{a_nIndex}";
+			string gPointNumName = $"La_GPointNum{a_nIndex}";
+			string donateName = $"BT_Donate{a_nIndex}";
+			string useItemName = $"DT_UseItem{a_nIndex}";
+			DT_Icon = a_dlg.GetControl<UISprite>(iconName);
+			La_AddExpNum = a_dlg.GetControl<UILabel>(expNumName);
+			La_Contribute = a_dlg.GetControl<UILabel>(gPointNumName);
+			BT_Donate = a_dlg.GetControl<UITextButton>(donateName);
+			DT_ResourceIcon = a_dlg.GetControl<UISprite>(useItemName);
 		}
 	}
 
@@ -384,7 +384,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			return;
 		}
 		m_bIsLimitOver = NrTSingleton<NewGuildManager>.Instance.IsSkillLimitOver();
-		bool flag = IsSkillCompleteCheck(m_MagicKind);
+		bool isComplete = IsSkillCompleteCheck(m_MagicKind);
 		for (int i = 0; i < 3; i++)
 		{
 			int research_AddExp = GetResearch_AddExp(i);
@@ -398,7 +398,7 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			// Button 0 is always offered unless the skill is complete; buttons 1 and 2 only when
 			// the server value for that button is above zero. If no need item is found, the button
 			// keeps its previous text, icon and enabled state, but its data is marked closed.
-			if ((i == 0 || cBtnData.byBtnValue > 0) && !flag)
+			if ((i == 0 || cBtnData.byBtnValue > 0) && !isComplete)
 			{
 				SIMPLE_ITEM needItemInfo = nrDataNewGuildSkillDetail.GetNeedItemInfo(i, cBtnData.byBtnValue);
 				if (needItemInfo != null)
@@ -556,15 +556,15 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			TsLog.LogError("NrDataNewGuildSkill is null!!");
 			return true;
 		}
-		int num = 0;
+		int magicExp = 0;
 		NewGuildSkill guildSkill = NrTSingleton<NewGuildManager>.Instance.GetGuildSkill(a_nMagicKind);
 		if (guildSkill != null)
 		{
-			num = guildSkill.GetMagicExp();
+			magicExp = guildSkill.GetMagicExp();
 		}
 		// A missing table entry returns true, so the donation is refused rather than sent for an
 		// unknown skill.
-		if (num >= nrDataNewGuildSkill.m_nSkillExp_Max)
+		if (magicExp >= nrDataNewGuildSkill.m_nSkillExp_Max)
 		{
 			return true;
 		}
