@@ -432,10 +432,10 @@ public class StgTerritory : AStage
 					// re-entering does not leave a second guide NPC.
 					i16CharUnique = 29000;
 
-					NrCharBase charBase1 = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(i16CharUnique);
-					if (charBase1 != null)
+					NrCharBase oldChar = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(i16CharUnique);
+					if (oldChar != null)
 					{
-						NrTSingleton<NrCharacterManager>.Instance.DeleteChar(charBase1.GetID());
+						NrTSingleton<NrCharacterManager>.Instance.DeleteChar(oldChar.GetID());
 					}
 
 					_CharkindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo("HyeonRi");
@@ -445,10 +445,10 @@ public class StgTerritory : AStage
 			case (int)NkUserCharInfo.CAMP_OCCUPY_RESULT.ONE_KINGDOM_CASTLE:
 				{
 					i16CharUnique = 29001;
-					NrCharBase charBase1 = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(i16CharUnique);
-					if (charBase1 != null)
+					NrCharBase oldChar = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(i16CharUnique);
+					if (oldChar != null)
 					{
-						NrTSingleton<NrCharacterManager>.Instance.DeleteChar(charBase1.GetID());
+						NrTSingleton<NrCharacterManager>.Instance.DeleteChar(oldChar.GetID());
 					}
 					 _CharkindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo("HyeonRi");
                     break;
