@@ -72,9 +72,9 @@ public class World_PerfectGet_Dlg : Form
 		RewardListBox.Clear();
 		int groupDropItemId = NrTSingleton<TableWorldResourceDetail>.Instance.GetGroupDropItemId(type, level);
 		itemList = NrTSingleton<NrTableGroupDropItems_Manager>.Instance.GetData(groupDropItemId);
-		int num = itemList.Count();
-		int num2 = num / 4 + ((num % 4 == 0) ? 0 : 1);
-		for (int i = 0; i < num2; i++)
+		int itemCount = itemList.Count();
+		int rowCount = itemCount / 4 + ((itemCount % 4 == 0) ? 0 : 1);
+		for (int i = 0; i < rowCount; i++)
 		{
 			RewardListBox.AddItem(i);
 		}
@@ -90,30 +90,30 @@ public class World_PerfectGet_Dlg : Form
 		int index = _item.index;
 		for (int i = 0; i < 4; i++)
 		{
-			int num = index * 4 + i;
-			if (num < itemList.Count())
+			int itemIdx = index * 4 + i;
+			if (itemIdx < itemList.Count())
 			{
 				_item.SetShowLayer(i, true);
-				long num2 = itemList.Get(num).ItemUnique;
-				ItemInfo = Item_Total_Manager.Get_Instance().Get_Value(num2);
-				UITexture obj = _item.Get<UITexture>("DT_ItemIcon_", i);
+				long itemUnique = itemList.Get(itemIdx).ItemUnique;
+				ItemInfo = Item_Total_Manager.Get_Instance().Get_Value(itemUnique);
+				UITexture iconTexture = _item.Get<UITexture>("DT_ItemIcon_", i);
 				// Items whose function value is 27 show the soldier portrait for their first
 				// parameter instead of the item icon.
 				if (ItemInfo.m_byFunctions != 27)
 				{
-					obj.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(num2);
+					iconTexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(itemUnique);
 				}
 				else
 				{
-					obj.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture((int)ItemInfo.m_laParam[0]);
+					iconTexture.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture((int)ItemInfo.m_laParam[0]);
 				}
-				_item.Get<UILabel>("La_ItemName_", i).text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(num2);
-				int itemNum_Min = itemList.Get(num).ItemNum_Min;
-				int itemNum_Max = itemList.Get(num).ItemNum_Max;
+				_item.Get<UILabel>("La_ItemName_", i).text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(itemUnique);
+				int itemNum_Min = itemList.Get(itemIdx).ItemNum_Min;
+				int itemNum_Max = itemList.Get(itemIdx).ItemNum_Max;
 				// Shows a single amount when min equals max; otherwise shows a "min~max" range,
 				// grouped with the current culture's separators.
-				string text = (itemNum_Min == itemNum_Max) ? itemNum_Max.ToString("n0") : (itemNum_Min.ToString("n0") + "~" + itemNum_Max.ToString("n0"));
-				_item.Get<UILabel>("La_ItemNum_", i).text = text;
+				string numText = (itemNum_Min == itemNum_Max) ? itemNum_Max.ToString("n0") : (itemNum_Min.ToString("n0") + "~" + itemNum_Max.ToString("n0"));
+				_item.Get<UILabel>("La_ItemNum_", i).text = numText;
 			}
 			else
 			{
