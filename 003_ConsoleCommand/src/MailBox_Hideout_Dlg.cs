@@ -168,22 +168,22 @@ public class MailBox_Hideout_Dlg : EzForm
 			// Entries with sol_kind 0 or below are skipped and appear in neither list.
 			if (bATTLE_SOL.sol_kind > 0)
 			{
-				NewListItem newListItem = new NewListItem(this.SuppressEnemyListBox.ColumnNum, true);
-				newListItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
-				newListItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
-				newListItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)bATTLE_SOL.wound_num)));
-				this.SuppressEnemyListBox.Add(newListItem);
+				NewListItem suppressedItem = new NewListItem(this.SuppressEnemyListBox.ColumnNum, true);
+				suppressedItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
+				suppressedItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
+				suppressedItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)bATTLE_SOL.wound_num)));
+				this.SuppressEnemyListBox.Add(suppressedItem);
 				// The surviving-enemy list is filled only on a loss. On a win it stays empty after
 				// the Clear above.
 				if (!isWin)
 				{
-					NewListItem newListItem2 = new NewListItem(this.AliveEnemyListBox.ColumnNum, true);
-					newListItem2.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
-					newListItem2.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
+					NewListItem aliveItem = new NewListItem(this.AliveEnemyListBox.ColumnNum, true);
+					aliveItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
+					aliveItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
 					// Survivors per enemy type are total minus wounded. For example, a total of 10
 					// with 4 wounded shows 6.
-					newListItem2.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)(bATTLE_SOL.total_num - bATTLE_SOL.wound_num))));
-					this.AliveEnemyListBox.Add(newListItem2);
+					aliveItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)(bATTLE_SOL.total_num - bATTLE_SOL.wound_num))));
+					this.AliveEnemyListBox.Add(aliveItem);
 				}
 			}
 		}
