@@ -81,19 +81,19 @@ public class NrMilitaryList
 	/// </summary>
 	public NrMilitaryinfo GetMilitaryInfo(int count)
 	{
-		int num = 0;
-		int num2 = 0;
-		while (num2 < 100)
+		int foundCount = 0;
+		int key = 0;
+		while (key < 100)
 		{
-			if (this.m_UnitList.ContainsKey(num2))
+			if (this.m_UnitList.ContainsKey(key))
 			{
-				if (num == count)
+				if (foundCount == count)
 				{
-					return this.m_UnitList[num2];
+					return this.m_UnitList[key];
 				}
-				num++;
+				foundCount++;
 			}
-			num2++;
+			key++;
 		}
 		return null;
 	}
