@@ -28,8 +28,8 @@ public class NkArithmetic
 
     public static double Distance2DFromVec3(Vector3 v1, Vector3 v2)
     {
-        Vector3 v3 = v1 - v2;
-        return System.Math.Sqrt((double)(v3.x * v3.x + v3.z * v3.z));
+        Vector3 delta = v1 - v2;
+        return System.Math.Sqrt((double)(delta.x * delta.x + delta.z * delta.z));
     }
 
     /// <summary>
@@ -76,10 +76,10 @@ public class NkArithmetic
     public static Vector3 RotateAngle(Vector3 pt, double angle)
     {
         double rotateAngle = angle * 3.141592653589793 / 180.0;
-        Vector3 pt2 = Vector3.zero;
-        pt2.x = (float)((double)pt.x * System.Math.Cos(rotateAngle) - (double)pt.z * System.Math.Sin(rotateAngle));
-        pt2.z = (float)((double)pt.x * System.Math.Sin(rotateAngle) + (double)pt.z * System.Math.Cos(rotateAngle));
-        return pt2;
+        Vector3 rotated = Vector3.zero;
+        rotated.x = (float)((double)pt.x * System.Math.Cos(rotateAngle) - (double)pt.z * System.Math.Sin(rotateAngle));
+        rotated.z = (float)((double)pt.x * System.Math.Sin(rotateAngle) + (double)pt.z * System.Math.Cos(rotateAngle));
+        return rotated;
     }
  
     /// <summary>
