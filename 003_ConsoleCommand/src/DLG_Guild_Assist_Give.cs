@@ -353,11 +353,11 @@ public class DLG_Guild_Assist_Give : Form
 		if (rs == null) return;
 
 		
-		int val2 = Mathf.RoundToInt(rs.i32ResourceCur * slider.value);
+		int sliderNum = Mathf.RoundToInt(rs.i32ResourceCur * slider.value);
 		
 		
 		UIInput tf_SolNum = _item.dataContext.Get<UIInput>("Tf_SolNum");
-		if (0 >= val2)
+		if (0 >= sliderNum)
 		{
 			tf_SolNum.characterLimit = 0;
 			if(val != 0)
@@ -365,8 +365,8 @@ public class DLG_Guild_Assist_Give : Form
 		}
 		else
 		{
-			if(val != val2)
-				tf_SolNum.value = val2.ToString();
+			if(val != sliderNum)
+				tf_SolNum.value = sliderNum.ToString();
 		}
 	}
 
