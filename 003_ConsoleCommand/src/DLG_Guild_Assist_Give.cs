@@ -344,7 +344,7 @@ public class DLG_Guild_Assist_Give : Form
 	{
 		UISlider slider = _item.Get<UISlider>(HS_Solnum);
 		
-		if ((UnityEngine.Object)slider == (UnityEngine.Object)null)
+		if (slider == null)
 		{
 			return;
 		}
