@@ -33,11 +33,11 @@ public class DLG_EventItem : EzForm
 		this.m_dtItem = (base.GetControl("BuildingTime_Item2") as DrawTexture);
 		this.m_lbSubText1 = (base.GetControl("BuildingTime_Lable2") as Label);
 		this.m_btOK = (base.GetControl("BuildingTime_btn1") as Button);
-		Button expr_9C = this.m_btOK;
-		expr_9C.Click = (EZValueChangedDelegate)Delegate.Combine(expr_9C.Click, new EZValueChangedDelegate(this.OnClickOK));
+		Button okButton = this.m_btOK;
+		okButton.Click = (EZValueChangedDelegate)Delegate.Combine(okButton.Click, new EZValueChangedDelegate(this.OnClickOK));
 		this.m_btCancel = (base.GetControl("BuildingTime_btn2") as Button);
-		Button expr_D4 = this.m_btCancel;
-		expr_D4.Click = (EZValueChangedDelegate)Delegate.Combine(expr_D4.Click, new EZValueChangedDelegate(this.OnClickCancel));
+		Button cancelButton = this.m_btCancel;
+		cancelButton.Click = (EZValueChangedDelegate)Delegate.Combine(cancelButton.Click, new EZValueChangedDelegate(this.OnClickCancel));
 		this.m_lbSubText1.SetText(NrTSingleton<TableText>.Instance.GetTextByMessageBox("228"));
 		this.m_btOK.SetText(NrTSingleton<TableText>.Instance.GetTextByInterface("12"));
 		this.m_btCancel.SetText(NrTSingleton<TableText>.Instance.GetTextByInterface("11"));
@@ -80,9 +80,9 @@ public class DLG_EventItem : EzForm
 	{
 		this.m_lbTitle.SetText(NrTSingleton<TableText>.Instance.GetTextByMessageBox(EventGiveItem.iTitleTextKey.ToString()));
 		this.m_dtItem.SetTexture(Item_Total_Manager.Get_Instance().Get_Item_Texture((long)EventGiveItem.iItemUnique));
-		string empty = string.Empty;
+		string message = string.Empty;
 		string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)EventGiveItem.iItemUnique);
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByMessageBox("260"),
 			"ItemName",
@@ -94,9 +94,9 @@ public class DLG_EventItem : EzForm
 		// shows the name and count alone.
 		if (EventGiveItem.iType == 3 && ui8GiveType == 0)
 		{
-			empty = empty + "\n" + NrTSingleton<TableText>.Instance.GetTextByMessageBox("262");
+			message = message + "\n" + NrTSingleton<TableText>.Instance.GetTextByMessageBox("262");
 		}
-		this.m_lbText.SetText(empty);
+		this.m_lbText.SetText(message);
 		// Ids are stored after the text is built, so the OK and tooltip handlers use the item last
 		// passed in. Until this runs they stay 0, which sends event 0 and suppresses the tooltip.
 		this.m_iEventUnique = EventGiveItem.iEventUnique;
@@ -148,8 +148,8 @@ public class DLG_EventItemNotify : EzForm
 		this.m_lbItem = (base.GetControl("BuildingTime_Lable2") as Label);
 		this.m_cbRefreshNotify = (base.GetControl("CheckBox_Never") as CheckBox);
 		this.m_btOK = (base.GetControl("BuildingTime_btn1") as Button);
-		Button expr_79 = this.m_btOK;
-		expr_79.Click = (EZValueChangedDelegate)Delegate.Combine(expr_79.Click, new EZValueChangedDelegate(this.OnClickOK));
+		Button okButton = this.m_btOK;
+		okButton.Click = (EZValueChangedDelegate)Delegate.Combine(okButton.Click, new EZValueChangedDelegate(this.OnClickOK));
 		this.m_dtItem.AddMouseOverDelegate(new EZValueChangedDelegate(this.OnMouseOver));
 		this.m_dtItem.AddMouseOutDelegate(new EZValueChangedDelegate(this.OnMouseOut));
 	}
@@ -182,18 +182,18 @@ public class DLG_EventItemNotify : EzForm
 	public void SetEventGiveInfo(EVENTGIVEITEM EventGiveItem, byte ui8GiveType)
 	{
 		this.m_dtItem.SetTexture(Item_Total_Manager.Get_Instance().Get_Item_Texture((long)EventGiveItem.iItemUnique));
-		string empty = string.Empty;
+		string itemText = string.Empty;
 		string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)EventGiveItem.iItemUnique);
 		string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("335");
 		// The placeholder key here is lowercase "itemname", unlike the reward dialog's "ItemName";
 		// it must match the text table entry.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref itemText, new object[]
 		{
 			textByMessageBox,
 			"itemname",
 			itemNameByItemID
 		});
-		this.m_lbItem.SetText(empty);
+		this.m_lbItem.SetText(itemText);
 		this.m_iEventUnique = EventGiveItem.iEventUnique;
 		this.m_ItemUnique = EventGiveItem.iItemUnique;
 	}
@@ -267,15 +267,15 @@ public class DLG_Gacha_Main : EzForm
 
 	public override void SetComponent()
 	{
-		for (short num = 0; num < 5; num += 1)
+		for (short i = 0; i < 5; i += 1)
 		{
-			this.m_Button_Type[(int)num] = (base.GetControl(string.Format("Button_Type_{0}", num)) as Button);
+			this.m_Button_Type[(int)i] = (base.GetControl(string.Format("Button_Type_{0}", i)) as Button);
 			// The index is stored as a boxed short; the click handler casts it back to short, so a
 			// different type here would throw there.
-			this.m_Button_Type[(int)num].Data = num;
-			Button expr_3F = this.m_Button_Type[(int)num];
-			expr_3F.Click = (EZValueChangedDelegate)Delegate.Combine(expr_3F.Click, new EZValueChangedDelegate(this.Click_Type_0));
-			this.m_Label_info[(int)num] = (base.GetControl(string.Format("Label_info_{0}", num)) as Label);
+			this.m_Button_Type[(int)i].Data = i;
+			Button typeButton = this.m_Button_Type[(int)i];
+			typeButton.Click = (EZValueChangedDelegate)Delegate.Combine(typeButton.Click, new EZValueChangedDelegate(this.Click_Type_0));
+			this.m_Label_info[(int)i] = (base.GetControl(string.Format("Label_info_{0}", i)) as Label);
 		}
 		this.m_Label_Dragonball = (base.GetControl("Label_Dragonball") as Label);
 		this.m_Label_EventItem = (base.GetControl("Label_EventItem") as Label);
@@ -288,8 +288,8 @@ public class DLG_Gacha_Main : EzForm
 		this.SetInfo();
 		this.set_show_discount();
 		long value = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_CONTACT_GAEMA);
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		string contactText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref contactText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("1709"),
 			"num",
@@ -317,15 +317,15 @@ public class DLG_Gacha_Main : EzForm
 			// the countdown stops updating.
 			if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.is_gacha_discount_time())
 			{
-				long num = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.gacha_discount_leftsec();
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				long leftSec = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.gacha_discount_leftsec();
+				string timeText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref timeText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("310"),
 					"Time",
-					Plugin_Common.ConvertTime_ms(num)
+					Plugin_Common.ConvertTime_ms(leftSec)
 				});
-				this.m_Label_Discount_Time.Text = empty;
+				this.m_Label_Discount_Time.Text = timeText;
 			}
 			else
 			{
@@ -336,32 +336,32 @@ public class DLG_Gacha_Main : EzForm
 
 	public void SetInfo()
 	{
-		string empty = string.Empty;
+		string labelText = string.Empty;
 		// The same empty string is passed by reference to each ReplaceParam call in this method,
 		// each result being stored in a label before the next call.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("1384"),
 			"itemnum",
 			Common_Item.GetItemNum(700072L)
 		});
-		this.m_Label_Dragonball.Text = empty;
-		long num = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_KEY);
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		this.m_Label_Dragonball.Text = labelText;
+		long eventItemUnique = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_KEY);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("1384"),
 			"itemnum",
-			Common_Item.GetItemNum(num)
+			Common_Item.GetItemNum(eventItemUnique)
 		});
-		this.m_Label_EventItem.Text = empty;
+		this.m_Label_EventItem.Text = labelText;
 		long charDetail = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetCharDetail(9005);
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("1041"),
 			"count",
 			charDetail
 		});
-		this.m_Label_Point.Text = empty;
+		this.m_Label_Point.Text = labelText;
 	}
 
 	public void set_show_discount()
@@ -372,26 +372,26 @@ public class DLG_Gacha_Main : EzForm
 			this.m_Label_Discount_Time.Visible = true;
 			// The displayed discounted cost is the base cost minus the rate constant; with cost
 			// 100 and rate 20 the value is 80.
-			long num = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_COST) - BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_RATE);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			long discountCost = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_COST) - BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_RATE);
+			string costText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref costText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("1269"),
 				"num",
-				num
+				discountCost
 			});
 		}
 		else
 		{
 			this.discount_on = false;
 			this.m_Label_Discount_Time.Visible = false;
-			long num2 = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_COST);
-			string empty2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+			long baseCost = BASE_SYSTEM_CONSTANT_Manger.GetInstance().Get_Value(eSYSTEM_CONSTANT.SC_GACHA_EVENTITEM_DISCOUNT_COST);
+			string costText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref costText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("1269"),
 				"num",
-				num2
+				baseCost
 			});
 		}
 	}
