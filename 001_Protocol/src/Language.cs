@@ -91,18 +91,18 @@ public class Language : NrTSingleton<Language>
 	public string GetAPKText(string strDataPath )
 	{
 		string strPath = string.Format("{0}{1}", GetAPKFolder(), strDataPath);
-		TextAsset asset = Resources.Load(strPath) as TextAsset;
-		if (asset != null)
+		TextAsset langAsset = Resources.Load(strPath) as TextAsset;
+		if (langAsset != null)
 		{
-			return asset.text;
+			return langAsset.text;
 		}
 
 		// Falls back to the same file name outside any language folder.
 		strPath = string.Format("Fenbetix/Korea/Mobile/Valdatec/{0}", strDataPath);
-		TextAsset asset2 = Resources.Load(strPath) as TextAsset;
-		if (asset2 != null)
+		TextAsset fallbackAsset = Resources.Load(strPath) as TextAsset;
+		if (fallbackAsset != null)
 		{
-			return asset2.text;
+			return fallbackAsset.text;
 		}
 
 		return null;
