@@ -429,8 +429,8 @@ public class DummyMonster : MonoBehaviour
 		}
 		else
 		{
-			tk2dManager.eTK2D_TYPE kind = NrTSingleton<tk2dManager>.Instance.GetTypeName(WorldMonsterData.imagepath_TK2D);
-			subDlg.SetMonsterImage(m_Unit_info.pos, kind, tk2dManager.Tk2dObject.eState.idle);
+			tk2dManager.eTK2D_TYPE tk2dType = NrTSingleton<tk2dManager>.Instance.GetTypeName(WorldMonsterData.imagepath_TK2D);
+			subDlg.SetMonsterImage(m_Unit_info.pos, tk2dType, tk2dManager.Tk2dObject.eState.idle);
 		}
 
 		
@@ -441,9 +441,9 @@ public class DummyMonster : MonoBehaviour
 		subDlg.BT_Monster.data = m_Unit_info;
 		subDlg.BT_Monster.Click = dlgWorld.Click_Monster;
 
-		CHARKIND_INFO kind2 = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(m_Unit_info.unique);
+		CHARKIND_INFO charKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(m_Unit_info.unique);
 
-		if (null == kind2)
+		if (null == charKindInfo)
 			return;
 
 		string szMessage = string.Empty;
@@ -451,12 +451,12 @@ public class DummyMonster : MonoBehaviour
 			ref szMessage,
 			NrTSingleton<TableText>.Instance.GetTextByInterface("265"),
 			"MonLV", m_Unit_info.mon_info.level,
-			"MonName", kind2.GetName());
+			"MonName", charKindInfo.GetName());
 
 		subDlg.La_MonsterName.text = szMessage;
 		
-		Vector2 vPos2 = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(m_Unit_info.pos.m_iPosX, m_Unit_info.pos.m_iPosY);
-		subDlg.SetPos(vPos2);
+		Vector2 vPos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(m_Unit_info.pos.m_iPosX, m_Unit_info.pos.m_iPosY);
+		subDlg.SetPos(vPos);
 	}
 
 	void _OnImageProcess(TsBundle.IDownloadedItem wItem, object obj)
