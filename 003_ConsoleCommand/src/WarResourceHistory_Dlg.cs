@@ -146,11 +146,11 @@ public class WarResourceHistory_Dlg : Form
 		//맵이동 연결
 		if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.WORLD) != false)
 		{
-			Hud_Dlg form = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
+			Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
 
-			if (form != null && form.leftMenu != null)
+			if (hudDlg != null && hudDlg.leftMenu != null)
 			{
-				form.leftMenu.MoveWorld();
+				hudDlg.leftMenu.MoveWorld();
 				// Set only when the HUD path ran. If the HUD or its menu is missing, nothing
 				// moves, but both dialogs still close.
 				NrTSingleton<BookMarkManager>.Instance.WORLDCHECK = true;
@@ -163,11 +163,11 @@ public class WarResourceHistory_Dlg : Form
 
 		this.Close();
 		// The mailbox dialog is closed as well, if it is open.
-		MailBox_Dlg form2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
+		MailBox_Dlg mailBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
 
-		if (form2 != null)
+		if (mailBoxDlg != null)
 		{
-			form2.Close();
+			mailBoxDlg.Close();
 		}
 	}  //Method OnClick_Go
 
