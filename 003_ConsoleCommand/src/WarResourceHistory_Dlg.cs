@@ -223,10 +223,10 @@ public class WarResourceHistory_Dlg : Form
 			this.m_DrawTexture_Win.gameObject.SetActive(false);
 		}
 
-		string Time = Plugin_Common.GetDueDatetoString(this.m_my_info.WarTime);
-		this.m_La_Day.text = Time;
-		string Time1 = Plugin_Common.GetDueDateString_HMS(this.m_my_info.WarTime);
-		this.m_La_Time.text = Time1;
+		string dayText = Plugin_Common.GetDueDatetoString(this.m_my_info.WarTime);
+		this.m_La_Day.text = dayText;
+		string timeText = Plugin_Common.GetDueDateString_HMS(this.m_my_info.WarTime);
+		this.m_La_Time.text = timeText;
 		this.m_La_UserName.text = TKString.NEWString(this.m_my_info.CharName);
 		string Position = string.Empty;
 		// Fills the table-text template with the X and Y params from the record.
