@@ -180,10 +180,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
         // starting the raid request.
         if( eventDLG.IS_WAIT_EVENT )
         {
-            string text = NrTSingleton<TableText>.Instance.GetTextByMessageBox( "2" );		// 이벤트를 확인하는 중입니다. 잠시만 기다려주세요.
-            string text2 = NrTSingleton<TableText>.Instance.GetTextByNotify( "910" );		// 이벤트 보상이 없습니다.
+            string title = NrTSingleton<TableText>.Instance.GetTextByMessageBox( "2" );		// 이벤트를 확인하는 중입니다. 잠시만 기다려주세요.
+            string message = NrTSingleton<TableText>.Instance.GetTextByNotify( "910" );		// 이벤트 보상이 없습니다.
 
-            MsgBoxUI.CreateOnce( text, text2 );
+            MsgBoxUI.CreateOnce( title, message );
         }
         else
         {
