@@ -1189,28 +1189,28 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		if(ChatType == CHAT_TYPE.CHAT_TYPE_NOTICE)//새로 추가된 방송 메시, 방송 필터 기능이 한문장만 나올 때 무조건 공지만 나오는 문제. 공지 타입 아니어도 이름을 가져올수있어서 타입 조건 걸어둠. 방송 메시지 클라 수정으로 기존 서버로는 보낼 수 있을지 모름.
 		{
 			string SenderName = TKString.NEWString(a_ChatMsg.SenderName);
-			string[] Params = SenderName.Split(new char[1]{'_'});
+			string[] nameParts = SenderName.Split(new char[1]{'_'});
 			// A notice name of the form "!@INT@!_key" is replaced by the interface text for key.
 			// For example "!@INT@!_3077" becomes that text entry. Any other name is shown as sent.
-			if(Params[0] != "!@INT@!" || Params.Length < 2){//!@INT@!표시를 맨 앞에 한번 붙여서  서버로 보낸다. 인덱스가 1부터 시작하는 설정이라 공지 Params[0] 값은 항상 int값이 들어온다.
+			if(nameParts[0] != "!@INT@!" || nameParts.Length < 2){//!@INT@!표시를 맨 앞에 한번 붙여서  서버로 보낸다. 인덱스가 1부터 시작하는 설정이라 공지 nameParts[0] 값은 항상 int값이 들어온다.
 				strReceiveName = TKString.NEWString(a_ChatMsg.SenderName);
 			}else{
-				strReceiveName= NrTSingleton<TableText>.Instance.GetTextByInterface(Params[1]);//받으면 로그에 적혀있지 않는 부분은 대체 텍스트. <인덱스, 파라미터값> 구분
+				strReceiveName= NrTSingleton<TableText>.Instance.GetTextByInterface(nameParts[1]);//받으면 로그에 적혀있지 않는 부분은 대체 텍스트. <인덱스, 파라미터값> 구분
 			}
 			
 			string filtear = strReceiveChatMSG;
-			string[] Params2 = filtear.Split(new char[1]{'_'});
-			string[] str = (Params2.Length > 2) ? Params2[2].Split(new char[1]{'='}) : null;
+			string[] msgParts = filtear.Split(new char[1]{'_'});
+			string[] assignParts = (msgParts.Length > 2) ? msgParts[2].Split(new char[1]{'='}) : null;
 			// A notice body of the form "!@INT@!_key_x=name" becomes the key's text with
 			// "username" replaced by name. Bodies without a '=' part are used as sent.
-			if(Params2[0] != "!@INT@!" || str == null || str.Length < 2){//필터링 기준
+			if(msgParts[0] != "!@INT@!" || assignParts == null || assignParts.Length < 2){//필터링 기준
 				strReceiveChatMSG = NrTSingleton<MGMGManager>.Instance.GetJobAndCharName(a_ChatMsg.SenderCID, strReceiveChatMSG, a_ChatMsg.m_jobID, true);
 			}else{
 				
-				strReceiveChatMSG = str[1]; //보내주는 값 캐릭터 이름. 보내는 값이 들어가는 곳.
+				strReceiveChatMSG = assignParts[1]; //보내주는 값 캐릭터 이름. 보내는 값이 들어가는 곳.
 				string title = string.Empty;
 				string newChat = string.Empty;
-				title = NrTSingleton<TableText>.Instance.GetTextByInterface(Params2[1]); //서버로 보낸 메시지가 들어가 있는 부분. 하나로 할 땐 difinne 키 값 입력 방법으로 출력 에러
+				title = NrTSingleton<TableText>.Instance.GetTextByInterface(msgParts[1]); //서버로 보낸 메시지가 들어가 있는 부분. 하나로 할 땐 difinne 키 값 입력 방법으로 출력 에러
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref newChat, new object[]{title, "username", strReceiveChatMSG});
 				
 				strReceiveChatMSG = NrTSingleton<MGMGManager>.Instance.GetJobAndCharName(a_ChatMsg.SenderCID, newChat, a_ChatMsg.m_jobID, true); //잡 치환 말줄임표 기능 삽입
@@ -1225,8 +1225,8 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 		// is changed to GUILD. The local ChatType used below stays SYSTEMPOPUP.
 		if(ChatType ==CHAT_TYPE.CHAT_TYPE_SYSTEMPOPUP)
 		{
-			string msg1 = ReservedWordTexFromNormalText(TKString.NEWString(a_ChatMsg.Msg));
-			Main_UI_SystemMessage.ADDMessage(msg1, SYSTEM_MESSAGE_TYPE.CENTER_PRINT);
+			string popupMsg = ReservedWordTexFromNormalText(TKString.NEWString(a_ChatMsg.Msg));
+			Main_UI_SystemMessage.ADDMessage(popupMsg, SYSTEM_MESSAGE_TYPE.CENTER_PRINT);
 			a_ChatMsg.ChatType = (byte)CHAT_TYPE.CHAT_TYPE_GUILD;
 		}else if(ChatType == CHAT_TYPE.CHAT_TYPE_WORLD)
 		{
