@@ -1198,8 +1198,7 @@ public class NrChatManager:NrTSingleton<NrChatManager>
 				strReceiveName= NrTSingleton<TableText>.Instance.GetTextByInterface(nameParts[1]);//받으면 로그에 적혀있지 않는 부분은 대체 텍스트. <인덱스, 파라미터값> 구분
 			}
 			
-			string filtear = strReceiveChatMSG;
-			string[] msgParts = filtear.Split(new char[1]{'_'});
+			string[] msgParts = strReceiveChatMSG.Split(new char[1]{'_'});
 			string[] assignParts = (msgParts.Length > 2) ? msgParts[2].Split(new char[1]{'='}) : null;
 			// A notice body of the form "!@INT@!_key_x=name" becomes the key's text with
 			// "username" replaced by name. Bodies without a '=' part are used as sent.
