@@ -677,10 +677,10 @@ public class StoryModeDlg : Form
 					}
 					else if (sweepInfo.type == eCHECKBOX_TYPE.GET_ALL)
 					{
-						string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("90");
-						string textByMessageBox2 = NrTSingleton<TableText>.Instance.GetTextByMessageBox("89");
+						string message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("90");
+						string title = NrTSingleton<TableText>.Instance.GetTextByMessageBox("89");
 						MsgBox_Buy_Dlg msgBox_Buy_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
-						msgBox_Buy_Dlg.Set_TextMessage(textByMessageBox2, textByMessageBox, GetGoldCost());
+						msgBox_Buy_Dlg.Set_TextMessage(title, message, GetGoldCost());
 						msgBox_Buy_Dlg.Set_BtnOkEvent(SweepStartUseGold, null);
 						postProcess = false;
 					}
