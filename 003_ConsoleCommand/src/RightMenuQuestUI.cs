@@ -6,7 +6,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	private const int MAX_RIGHT_MENU_QUEST_COUNT = 10;
 
 	/// <summary>
-	/// Same value as the 240 px height cap written out in QuestUpdate.
+	/// The 240 px height cap that QuestUpdate applies to the list and its backdrop.
 	/// </summary>
 	private const float MAX_UI_HIEGHT = 240f;
 
@@ -190,7 +190,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		// Rows are 36 px high (set in SetComponent), so 5 rows give a 180 px list and a 187 px
 		// backdrop, which is 7 px taller. At 7 rows (252 px) or more, list and backdrop are both
 		// capped at 240 px and the list scrolls.
-		if (this._itemTree.Count * this._itemTree.LineHeight < 240f)
+		if (this._itemTree.Count * this._itemTree.LineHeight < MAX_UI_HIEGHT)
 		{
 			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, (float)this._itemTree.Count * this._itemTree.LineHeight);
 			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, (float)this._itemTree.Count * this._itemTree.LineHeight + 7f);
@@ -198,9 +198,9 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		else
 		{
-			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, 240f);
-			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, 240f);
-			this.SizeY = 240f;
+			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, MAX_UI_HIEGHT);
+			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, MAX_UI_HIEGHT);
+			this.SizeY = MAX_UI_HIEGHT;
 		}
 		// With no rows, the backdrop is hidden and the button instead points at the first quest,
 		// in the manager's dictionary order, whose state is complete. OnGo reads that quest back
