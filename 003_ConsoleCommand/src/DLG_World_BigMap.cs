@@ -241,9 +241,9 @@ public class DLG_World_BigMap : Form, IUpdateable
             BT_ServerSelect.gameObject.SetActive(false);
         }
         PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ obj = new PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ();
-        // The packet id is a raw number here, while SendGuildMemberCastlePosReq uses the
-        // ePACKET_ID enum.
-        PROTOCOL.SendPacket.GetInstance().SendObject(51248, obj);
+        // The packet id is passed as an int here, while SendGuildMemberCastlePosReq uses the
+        // ePACKET_ID overload.
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ, obj);
     }
 
     public override void OnHide()

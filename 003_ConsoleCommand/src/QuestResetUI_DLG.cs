@@ -616,7 +616,7 @@ public class QuestResetUI_DLG : EzForm
         // This sends the reset request with the chapter and grade held when the confirm is
         // pressed. If the selection changed while the box was open, the newer values are sent.
         // Packet id 14011 has to match the server's handler for GS_QUEST_RESET_REQ.
-        PROTOCOL.SendPacket.GetInstance().SendObject(14011, new GS_QUEST_RESET_REQ
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_QUEST_RESET_REQ, new GS_QUEST_RESET_REQ
         {
             i16CharUnique = this.m_shCharUnique,
             i16ChapterUnique = this.m_CurChapterUnique,

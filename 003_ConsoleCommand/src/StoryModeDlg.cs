@@ -661,7 +661,7 @@ public class StoryModeDlg : Form
 						stepRewardReq.difficulty = (short)dlg.difficulty;
 						stepRewardReq.storyModeUnique = dlg.selectedUnique;
 						stepRewardReq.storyModeIndex = dlg.selectedIndex;
-						SendPacket.GetInstance().SendObject(51099, stepRewardReq);
+						SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_STEP_REWARD_REQ, stepRewardReq);
 					}
 					else if (sweepInfo.type == eCHECKBOX_TYPE.GET_FREE)
 					{
@@ -673,7 +673,7 @@ public class StoryModeDlg : Form
 						// Free mode sends the whole count in one request. The short cast assumes
 						// counts fit 16 bits.
 						sweepReq.mopupCount = (short)sweepInfo.currentCount;
-						SendPacket.GetInstance().SendObject(51097, sweepReq);
+						SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REQ, sweepReq);
 					}
 					else if (sweepInfo.type == eCHECKBOX_TYPE.GET_ALL)
 					{
@@ -703,7 +703,7 @@ public class StoryModeDlg : Form
 			sweepReq.storyModeIndex = dlg.selectedIndex;
 			sweepReq.useGold = true;
 			sweepReq.mopupCount = (short)sweepInfo.currentCount;
-			SendPacket.GetInstance().SendObject(51097, sweepReq);
+			SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REQ, sweepReq);
 			PostProcessOnSweepStart();
 		}
 
@@ -1831,7 +1831,7 @@ public class StoryModeDlg : Form
 				allClearReq.difficulty = (short)difficulty;
 				allClearReq.storyModeUnique = storyUnique;
 				allClearReq.rewardUnique = NrTSingleton<StoryModeManager>.Instance.GetAllClearRewardUnique(storyUnique);
-				SendPacket.GetInstance().SendObject(51091, allClearReq);
+				SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_ALLCLEAR_REQ, allClearReq);
 				isBusyOnClickBuyAllClearReward = true;
 				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORYMODE_DLG, "Button_ACReward");
 			}

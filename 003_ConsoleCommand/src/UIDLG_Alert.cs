@@ -60,7 +60,7 @@ public class DLG_EventItem : EzForm
 		gS_EVENTITEM_REQ.bRefreshNotify = true;
 		// Packet id 140 is the same one the notify dialog sends; both dialogs share one request
 		// shape.
-		SendPacket.GetInstance().SendObject(140, gS_EVENTITEM_REQ);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, gS_EVENTITEM_REQ);
 		NrTSingleton<FormsManager>.Instance.CloseForm((G_ID)base.WindowID);
 	}
 
@@ -165,7 +165,7 @@ public class DLG_EventItemNotify : EzForm
 		gS_EVENTITEM_REQ.i16EventUnique = (short)this.m_iEventUnique;
 		// The checkbox state is sent as is; its label decides what checked means to the player.
 		gS_EVENTITEM_REQ.bRefreshNotify = this.m_cbRefreshNotify.isChecked();
-		SendPacket.GetInstance().SendObject(140, gS_EVENTITEM_REQ);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, gS_EVENTITEM_REQ);
 		NrTSingleton<FormsManager>.Instance.CloseForm((G_ID)base.WindowID);
 	}
 
