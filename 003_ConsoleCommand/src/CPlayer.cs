@@ -656,14 +656,14 @@ public class CPlayer : MonoBehaviour
 			this.mBlinker.Init(this);
 			this.mVisibleState = NmVisibleState.AddState(this.mModelRoot);
 			this.mDecorate = TBSUTIL.Attach("mDecorate", base.gameObject);
-			bool flag = this.IsBossType();
-			bool flag2 = E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_OBSERVER == this.GetCharInfo().GetGeneral().GetTeamType();
-			bool flag3 = false;
+			bool isBoss = this.IsBossType();
+			bool isObserver = E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_OBSERVER == this.GetCharInfo().GetGeneral().GetTeamType();
+			bool isLeagueOrPlunder = false;
 			if (Battle.GetClient() != null && (Battle.GetClient().IsLeagueRoomType() || Battle.GetClient().GetBattleRoomType() == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER))
 			{
-				flag3 = true;
+				isLeagueOrPlunder = true;
 			}
-			if (flag2 && !flag3 && flag)
+			if (isObserver && !isLeagueOrPlunder && isBoss)
 			{
 				BATTLEBOSSCHAR_DATA battleBossCharData = this.GetBattleBossCharData();
 				if (battleBossCharData != null)
@@ -691,8 +691,8 @@ public class CPlayer : MonoBehaviour
 			TBSUTIL.Attach(this.mSubGen, this.mModelRoot);
 			TBSUTIL.Initilize(this.mSubGen);
 		}
-		Collider[] componentsInChildren = this.mModelRoot.GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren)
+		Collider[] colliders = this.mModelRoot.GetComponentsInChildren<Collider>();
+		foreach (Collider collider in colliders)
 		{
 			UnityEngine.Object.DestroyImmediate(collider);
 		}
@@ -702,31 +702,31 @@ public class CPlayer : MonoBehaviour
 		if (!this.m_bCursorUnit)
 		{
 			float radius = 10f;
-			GameObject gameObject = ResourceCache.LoadFromResourcesWithClone("Player/PlayerCollider", base.gameObject);
-			this.mCollider = gameObject.GetComponent<CPlayerCollider>();
+			GameObject colliderObject = ResourceCache.LoadFromResourcesWithClone("Player/PlayerCollider", base.gameObject);
+			this.mCollider = colliderObject.GetComponent<CPlayerCollider>();
 			this.mCollider.SetSize(radius);
 		}
-		Animation[] componentsInChildren2 = this.mModelRoot.GetComponentsInChildren<Animation>();
+		Animation[] animations = this.mModelRoot.GetComponentsInChildren<Animation>();
 		List<CAnicontrol> list = new List<CAnicontrol>();
-		foreach (Animation animation in componentsInChildren2)
+		foreach (Animation animation in animations)
 		{
-			GameObject gameObject2 = animation.gameObject;
-			bool flag = false;
-			if (null != gameObject2)
+			GameObject animationObject = animation.gameObject;
+			bool addAniControl = false;
+			if (null != animationObject)
 			{
 				// IndexOf returns 0 only when the name starts with "trail", so such a name is not
 				// excluded.
-				flag = (2 < animation.GetClipCount());
-				if (0 < gameObject2.name.IndexOf("trail"))
+				addAniControl = (2 < animation.GetClipCount());
+				if (0 < animationObject.name.IndexOf("trail"))
 				{
-					flag = false;
+					addAniControl = false;
 				}
 			}
-			if (flag)
+			if (addAniControl)
 			{
-				NrCharInfoAdaptor nrCharInfoAdaptor = NrUtil.GuarranteeComponent<NrCharInfoAdaptor>(gameObject2);
+				NrCharInfoAdaptor nrCharInfoAdaptor = NrUtil.GuarranteeComponent<NrCharInfoAdaptor>(animationObject);
 				nrCharInfoAdaptor.SetCharInfoInterface(new NrCharInfoLogic(this.GetCharInfo().GetGeneral()));
-				CAnicontrol canicontrol = NrUtil.GuarranteeComponent<CAnicontrol>(gameObject2);
+				CAnicontrol canicontrol = NrUtil.GuarranteeComponent<CAnicontrol>(animationObject);
 				bool isDestination = animation.transform.parent == this.mSubGen.transform;
 				if (isDestination)
 				{
@@ -1035,9 +1035,9 @@ public class CPlayer : MonoBehaviour
 		}
 		if (this.m_fRotateStartClock != 0f)
 		{
-			float num = Time.time - this.m_fRotateStartClock;
-			float num2 = num / this.m_fRotateDurningClock;
-			if (num2 >= 1f)
+			float elapsedTime = Time.time - this.m_fRotateStartClock;
+			float rotateProgress = elapsedTime / this.m_fRotateDurningClock;
+			if (rotateProgress >= 1f)
 			{
 				base.gameObject.transform.rotation = this.m_EndQuaternion;
 				this.m_fRotateStartClock = 0f;
@@ -1045,7 +1045,7 @@ public class CPlayer : MonoBehaviour
 			}
 			else
 			{
-				Quaternion rotation = Quaternion.Lerp(this.m_StartQuaternion, this.m_EndQuaternion, num2);
+				Quaternion rotation = Quaternion.Lerp(this.m_StartQuaternion, this.m_EndQuaternion, rotateProgress);
 				base.gameObject.transform.rotation = rotation;
 				this.SetRotate(true);
 			}
@@ -1467,18 +1467,18 @@ public class CPlayer : MonoBehaviour
 
 	public void ShowPlayerModel(bool _bShow)
 	{
-		SkinnedMeshRenderer[] componentsInChildren = this.mModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
-		if (componentsInChildren != null)
+		SkinnedMeshRenderer[] skinnedRenderers = this.mModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
+		if (skinnedRenderers != null)
 		{
-			foreach (SkinnedMeshRenderer skinnedMeshRenderer in componentsInChildren)
+			foreach (SkinnedMeshRenderer skinnedMeshRenderer in skinnedRenderers)
 			{
 				skinnedMeshRenderer.enabled = _bShow;
 			}
 		}
-		MeshRenderer[] componentsInChildren2 = this.mModelRoot.GetComponentsInChildren<MeshRenderer>();
-		if (componentsInChildren2 != null)
+		MeshRenderer[] meshRenderers = this.mModelRoot.GetComponentsInChildren<MeshRenderer>();
+		if (meshRenderers != null)
 		{
-			foreach (MeshRenderer meshRenderer in componentsInChildren2)
+			foreach (MeshRenderer meshRenderer in meshRenderers)
 			{
 				meshRenderer.enabled = _bShow;
 			}
@@ -1507,22 +1507,22 @@ public class CPlayer : MonoBehaviour
 		list.Clear();
 		int battleSizeX = this.GetCharKindInfo().GetBattleSizeX();
 		int battleSizeY = this.GetCharKindInfo().GetBattleSizeY();
-		int num = (int)(nGridPos % battleGrid.m_nWidthCount);
-		int num2 = (int)(nGridPos / battleGrid.m_nWidthCount);
+		int gridX = (int)(nGridPos % battleGrid.m_nWidthCount);
+		int gridY = (int)(nGridPos / battleGrid.m_nWidthCount);
 		for (int i = 0; i < battleSizeY; i++)
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * battleGrid.m_nWidthCount;
-				// Dividing by the width confirms the cell is still on row num2 + i. A unit placed
+				int gridIndex = gridX + j + (gridY + i) * battleGrid.m_nWidthCount;
+				// Dividing by the width confirms the cell is still on row gridY + i. A unit placed
 				// at the right edge would otherwise spill onto the start of the next row.
-				if (num3 / battleGrid.m_nWidthCount == num2 + i)
+				if (gridIndex / battleGrid.m_nWidthCount == gridY + i)
 				{
-					if (num3 >= 0)
+					if (gridIndex >= 0)
 					{
-						if (num3 < battleGrid.m_nHeightCount * battleGrid.m_nWidthCount)
+						if (gridIndex < battleGrid.m_nHeightCount * battleGrid.m_nWidthCount)
 						{
-							list.Add(num3);
+							list.Add(gridIndex);
 						}
 					}
 				}
@@ -1719,26 +1719,26 @@ public class CPlayer : MonoBehaviour
 		{
 			return -1;
 		}
-		short num = -1;
-		int num2 = this.CanAttack(_Target, nGridPos, veAttackPos, ref num);
+		short attackGrid = -1;
+		int canAttackResult = this.CanAttack(_Target, nGridPos, veAttackPos, ref attackGrid);
 		int result = 1;
-		if (num2 == -1)
+		if (canAttackResult == -1)
 		{
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("29"), SYSTEM_MESSAGE_TYPE.BATTLE_NOTIFY);
 			return -1;
 		}
-		if (num2 == -2)
+		if (canAttackResult == -2)
 		{
 			this.SetNextOrder(eBATTLE_ORDER.BO_ATTACK);
 			this.SetNextOrderTarget((short)_Target.GetBUID());
-			this.OrderReq(eBATTLE_ORDER.BO_MOVE, _Target.GetBUID(), num);
+			this.OrderReq(eBATTLE_ORDER.BO_MOVE, _Target.GetBUID(), attackGrid);
 		}
-		else if (num2 == 1)
+		else if (canAttackResult == 1)
 		{
-			this.OrderReq(eBATTLE_ORDER.BO_ATTACK, _Target.GetBUID(), num);
+			this.OrderReq(eBATTLE_ORDER.BO_ATTACK, _Target.GetBUID(), attackGrid);
 			this.SetPlayerState(P_State.WAIT);
 		}
-		else if (num2 == -3)
+		else if (canAttackResult == -3)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
@@ -1882,24 +1882,24 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num = 0;
-		int num2 = 0;
+		int skillUnique = 0;
+		int skillLevel = 0;
 		if (iBattleSkillIndex == -1)
 		{
 			if (ItemBattleSkillUnique <= 0 || ItemBattleSkillLevel <= 0)
 			{
 				return false;
 			}
-			num = ItemBattleSkillUnique;
-			num2 = ItemBattleSkillLevel;
+			skillUnique = ItemBattleSkillUnique;
+			skillLevel = ItemBattleSkillLevel;
 		}
-		if (iBattleSkillIndex > -1 && num == 0)
+		if (iBattleSkillIndex > -1 && skillUnique == 0)
 		{
-			num = this.SelectBattleSkillByWeapon();
-			num2 = this.GetCharKindInfo().GetBattleSkillLevel(num);
+			skillUnique = this.SelectBattleSkillByWeapon();
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
-		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(num);
-		BATTLESKILL_DETAIL battleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, num2);
+		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
+		BATTLESKILL_DETAIL battleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, skillLevel);
 		if (battleSkillBase == null || battleSkillDetail == null)
 		{
 			return false;
@@ -1909,16 +1909,16 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num3 = 0;
+		int canSkillResult = 0;
 		bool result = false;
-		num3 = this.CanBattleSkill(pkTargetChar, pos, battleSkillBase, battleSkillDetail);
-		if (num3 == -1)
+		canSkillResult = this.CanBattleSkill(pkTargetChar, pos, battleSkillBase, battleSkillDetail);
+		if (canSkillResult == -1)
 		{
 			return false;
 		}
 		// Out of reach: the skill is remembered as current so OrderReq can put its unique into
 		// iPara[4] of the move request.
-		if (num3 == -2)
+		if (canSkillResult == -2)
 		{
 			this.SetNextOrder(eBATTLE_ORDER.BO_SKILL);
 			this.SetNextOrderTarget((short)pkTargetChar.GetBUID());
@@ -1926,42 +1926,42 @@ public class CPlayer : MonoBehaviour
 			this.OrderReq(eBATTLE_ORDER.BO_MOVE, pkTargetChar.GetBUID(), nGridPos);
 			result = true;
 		}
-		else if (num3 == 1)
+		else if (canSkillResult == 1)
 		{
 			this.OrderReq(eBATTLE_ORDER.BO_SKILL, pkTargetChar.GetBUID(), nGridPos);
 			this.SetPlayerState(P_State.WAIT);
 			result = true;
 		}
-		else if (num3 == -3)
+		else if (canSkillResult == -3)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
 			result = false;
 		}
-		else if (num3 == -5)
+		else if (canSkillResult == -5)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
-			string empty = string.Empty;
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("353");
-			if (empty != string.Empty)
+			string notifyText = string.Empty;
+			notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("353");
+			if (notifyText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
+				Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
 			}
 			result = false;
 		}
-		else if (num3 == -6)
+		else if (canSkillResult == -6)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
-			string empty2 = string.Empty;
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByNotify("352");
-			if (empty2 != string.Empty)
+			string notifyText = string.Empty;
+			notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("352");
+			if (notifyText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(empty2, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
+				Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
 			}
 			result = false;
 		}
@@ -2192,15 +2192,15 @@ public class CPlayer : MonoBehaviour
 		}
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
-		int num = (int)(nGridPos % start_pos.m_nWidthCount);
-		int num2 = (int)(nGridPos / start_pos.m_nWidthCount);
+		int gridX = (int)(nGridPos % start_pos.m_nWidthCount);
+		int gridY = (int)(nGridPos / start_pos.m_nWidthCount);
 		// These bounds checks run before the cell loop, so a unit can never wrap around a row edge
 		// into the next row.
-		if (num + battleSizeX > start_pos.m_nWidthCount)
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return false;
 		}
-		if (num2 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return false;
 		}
@@ -2208,20 +2208,20 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * start_pos.m_nWidthCount;
-				if (num3 < 0)
+				int gridIndex = gridX + j + (gridY + i) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return false;
 				}
-				if (num3 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return false;
 				}
-				if (start_pos.m_veBUID[num3] > -1 && start_pos.m_veBUID[num3] != nExceptBUID && start_pos.m_veBUID[num3] != nMyBUID)
+				if (start_pos.m_veBUID[gridIndex] > -1 && start_pos.m_veBUID[gridIndex] != nExceptBUID && start_pos.m_veBUID[gridIndex] != nMyBUID)
 				{
 					return false;
 				}
-				if (!start_pos.m_vebActive[num3])
+				if (!start_pos.m_vebActive[gridIndex])
 				{
 					return false;
 				}
@@ -2252,24 +2252,24 @@ public class CPlayer : MonoBehaviour
 		}
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
-		int num = battleSizeX * battleSizeY;
-		int num2 = (int)(nGridPos % start_pos.m_nWidthCount);
-		int num3 = (int)(nGridPos / start_pos.m_nWidthCount);
-		if (num2 + battleSizeX > start_pos.m_nWidthCount)
+		int cellCount = battleSizeX * battleSizeY;
+		int gridX = (int)(nGridPos % start_pos.m_nWidthCount);
+		int gridY = (int)(nGridPos / start_pos.m_nWidthCount);
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return -1;
 		}
-		if (num3 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return -1;
 		}
-		// num4 walks the footprint in row-major order, so veBUID[i] lines up with footprint cell
+		// cellIdx walks the footprint in row-major order, so veBUID[i] lines up with footprint cell
 		// i. The swap check in OrderChangePosReq relies on that order.
-		int num4 = 0;
-		int num5 = 0;
+		int cellIdx = 0;
+		int otherUnitCount = 0;
 		veBUID.Clear();
 		// Every cell is pre-filled with -1, so cells the loop never writes read as empty.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < cellCount; i++)
 		{
 			veBUID.Add(-1);
 		}
@@ -2277,28 +2277,28 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int k = 0; k < battleSizeX; k++)
 			{
-				int num6 = num2 + k + (num3 + j) * start_pos.m_nWidthCount;
-				if (num6 < 0)
+				int gridIndex = gridX + k + (gridY + j) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return -1;
 				}
-				if (num6 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return -1;
 				}
-				if (start_pos.m_veBUID[num6] > -1 && start_pos.m_veBUID[num6] != this.GetBUID())
+				if (start_pos.m_veBUID[gridIndex] > -1 && start_pos.m_veBUID[gridIndex] != this.GetBUID())
 				{
-					veBUID[num4] = (short)start_pos.m_veBUID[num6];
-					num5++;
+					veBUID[cellIdx] = (short)start_pos.m_veBUID[gridIndex];
+					otherUnitCount++;
 				}
-				if (!start_pos.m_vebActive[num6])
+				if (!start_pos.m_vebActive[gridIndex])
 				{
 					return -1;
 				}
-				num4++;
+				cellIdx++;
 			}
 		}
-		return num5;
+		return otherUnitCount;
 	}
 
 	/// <summary>
@@ -2321,17 +2321,17 @@ public class CPlayer : MonoBehaviour
 		}
 		List<int> list = new List<int>();
 		list.Clear();
-		List<int> list2 = new List<int>();
-		list2.Clear();
+		List<int> targetGridList = new List<int>();
+		targetGridList.Clear();
 		int battleSizeX = pkTargetKindInfo.GetBattleSizeX();
 		int battleSizeY = pkTargetKindInfo.GetBattleSizeY();
-		int num = (int)(nTargetMoveGrid % start_pos.m_nWidthCount);
-		int num2 = (int)(nTargetMoveGrid / start_pos.m_nWidthCount);
-		if (num + battleSizeX > start_pos.m_nWidthCount)
+		int gridX = (int)(nTargetMoveGrid % start_pos.m_nWidthCount);
+		int gridY = (int)(nTargetMoveGrid / start_pos.m_nWidthCount);
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return false;
 		}
-		if (num2 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return false;
 		}
@@ -2339,23 +2339,23 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * start_pos.m_nWidthCount;
-				if (num3 < 0)
+				int gridIndex = gridX + j + (gridY + i) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return false;
 				}
-				if (num3 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return false;
 				}
-				list2.Add(num3);
+				targetGridList.Add(gridIndex);
 			}
 		}
 		for (int k = 0; k < list.Count; k++)
 		{
-			for (int l = 0; l < list2.Count; l++)
+			for (int l = 0; l < targetGridList.Count; l++)
 			{
-				if (list[k] == list2[l])
+				if (list[k] == targetGridList[l])
 				{
 					return false;
 				}
@@ -2425,10 +2425,10 @@ public class CPlayer : MonoBehaviour
 			{
 				if (this.GetAttackInfo().nJobType != 2)
 				{
-					int num = _OrderACK.iPara[4];
-					if (0 < num && num < 9)
+					int hitCount = _OrderACK.iPara[4];
+					if (0 < hitCount && hitCount < 9)
 					{
-						for (int i = 0; i < num; i++)
+						for (int i = 0; i < hitCount; i++)
 						{
 							this.EnActionUnique(iOrderUnique);
 						}
@@ -2438,9 +2438,9 @@ public class CPlayer : MonoBehaviour
 							// Effects that do not track as INSTANCE are started from the animation
 							// event, so they are created inactive and the action callback is set
 							// up.
-							bool flag = E_EFECT_TACK.INSTANCE != effectElement.Track;
+							bool byAnimationEvent = E_EFECT_TACK.INSTANCE != effectElement.Track;
 							BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateEffectElement(effectElement, base.gameObject, playerByBUID.gameObject, iOrderUnique);
-							this.SetActionFunc(baseEffect, flag);
+							this.SetActionFunc(baseEffect, byAnimationEvent);
 						}
 					}
 				}
@@ -2459,7 +2459,7 @@ public class CPlayer : MonoBehaviour
 			{
 				client.m_bLastAttacker = true;
 			}
-			int num2 = _OrderACK.iPara[2];
+			int skillUnique = _OrderACK.iPara[2];
 			this.LookTarget(playerByBUID);
 			// The first pass starts a one-second wait that shows the skill name and moves the
 			// camera. Later passes return false until the second is up, then run the skill. A
@@ -2470,14 +2470,14 @@ public class CPlayer : MonoBehaviour
 				this.m_fTime = Time.time;
 				if (!client.m_bLastAttacker)
 				{
-					bool flag2 = true;
+					bool showSkillAction = true;
 					if (client.BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 					{
-						flag2 = false;
+						showSkillAction = false;
 					}
-					if (_OrderACK.iPara[0] != 1 && flag2)
+					if (_OrderACK.iPara[0] != 1 && showSkillAction)
 					{
-						BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(num2);
+						BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
 						if (battleSkillBase != null)
 						{
 							DLG_SkillAction dlg_SkillAction = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKILLFORM) as DLG_SkillAction;
@@ -2532,8 +2532,8 @@ public class CPlayer : MonoBehaviour
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
-						int angerlyPoint2 = _OrderACK.iPara[4];
-						ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint2);
+						int angerlyPoint = _OrderACK.iPara[4];
+						ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint);
 						ui_PlunderBattleControll.UpdateBattleSkillData();
 					}
 				}
@@ -2547,15 +2547,15 @@ public class CPlayer : MonoBehaviour
 					{
 						if (client.GetMyAlly() == this.mAlly && client.MyStartPosIndex == this.GetStartPosIndex())
 						{
-							int angerlyPoint3 = _OrderACK.iPara[4];
-							ui_BattleControll.SetAngerlyPoint(angerlyPoint3);
+							int angerlyPoint = _OrderACK.iPara[4];
+							ui_BattleControll.SetAngerlyPoint(angerlyPoint);
 							ui_BattleControll.UpdateBattleSkillData();
 						}
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
-						int angerlyPoint4 = _OrderACK.iPara[4];
-						ui_BattleControll.SetAngerlyPoint(angerlyPoint4);
+						int angerlyPoint = _OrderACK.iPara[4];
+						ui_BattleControll.SetAngerlyPoint(angerlyPoint);
 						ui_BattleControll.UpdateBattleSkillData();
 					}
 				}
@@ -2833,40 +2833,40 @@ public class CPlayer : MonoBehaviour
 			return false;
 		}
 		int nWidthCount = battleGrid.m_nWidthCount;
-		short num = pkTarget.GetGridPos();
+		short originGrid = pkTarget.GetGridPos();
 		// When the caller's nGridPos is a cell the target also covers (a multi-cell unit), that
 		// cell is used as the origin instead of the target's stored grid position.
-		if (num != nGridPos && nGridPos >= 0)
+		if (originGrid != nGridPos && nGridPos >= 0)
 		{
 			if (battleGrid.m_veBUID[(int)nGridPos] == pkTarget.GetBUID())
 			{
-				num = nGridPos;
+				originGrid = nGridPos;
 			}
 		}
-		int num2 = (int)(num / nWidthCount);
+		int originRow = (int)(originGrid / nWidthCount);
 		// A target in the front row (row 0) has nothing before it and is always in range.
-		if (num2 <= 0)
+		if (originRow <= 0)
 		{
 			return true;
 		}
-		int num3 = 0;
-		for (int i = 0; i < num2; i++)
+		int blockerCount = 0;
+		for (int i = 0; i < originRow; i++)
 		{
-			int num4 = num - (i + 1) * nWidthCount;
-			if (num4 < 0)
+			int frontGrid = originGrid - (i + 1) * nWidthCount;
+			if (frontGrid < 0)
 			{
 				break;
 			}
-			if (battleGrid.m_veBUID[num4] > -1 && pkTarget.GetBUID() != battleGrid.m_veBUID[num4])
+			if (battleGrid.m_veBUID[frontGrid] > -1 && pkTarget.GetBUID() != battleGrid.m_veBUID[frontGrid])
 			{
-				CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(battleGrid.m_veBUID[num4]);
+				CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(battleGrid.m_veBUID[frontGrid]);
 				if (!(playerByBUID == null))
 				{
-					num3++;
+					blockerCount++;
 				}
 			}
 		}
-		if (nAttackRange <= num3)
+		if (nAttackRange <= blockerCount)
 		{
 			return false;
 		}
@@ -2884,17 +2884,17 @@ public class CPlayer : MonoBehaviour
 		// CanAttackRange has found the same grid.
 		BATTLE_POS_GRID battleGrid = Battle.GetClient().GetBattleGrid(pkTarget.mAlly, pkTarget.GetStartPosIndex());
 		int nWidthCount = battleGrid.m_nWidthCount;
-		short num = nGridPos;
-		short num2 = pkTarget.GetGridPos();
-		if (num2 != nGridPos && nGridPos >= 0)
+		short attackGrid = nGridPos;
+		short originGrid = pkTarget.GetGridPos();
+		if (originGrid != nGridPos && nGridPos >= 0)
 		{
 			if (battleGrid.m_veBUID[(int)nGridPos] == pkTarget.GetBUID())
 			{
-				num2 = nGridPos;
+				originGrid = nGridPos;
 			}
 		}
-		int num3 = (int)(num2 / nWidthCount);
-		if (num3 <= 0)
+		int originRow = (int)(originGrid / nWidthCount);
+		if (originRow <= 0)
 		{
 			return nGridPos;
 		}
@@ -2902,19 +2902,19 @@ public class CPlayer : MonoBehaviour
 		{
 			return nGridPos;
 		}
-		for (int i = 0; i < num3; i++)
+		for (int i = 0; i < originRow; i++)
 		{
-			int num4 = num2 - (i + 1) * nWidthCount;
-			if (num4 < 0)
+			int frontGrid = originGrid - (i + 1) * nWidthCount;
+			if (frontGrid < 0)
 			{
 				break;
 			}
-			if (battleGrid.m_veBUID[num4] > -1 && pkTarget.GetBUID() == battleGrid.m_veBUID[num4])
+			if (battleGrid.m_veBUID[frontGrid] > -1 && pkTarget.GetBUID() == battleGrid.m_veBUID[frontGrid])
 			{
-				num = (short)num4;
+				attackGrid = (short)frontGrid;
 			}
 		}
-		return num;
+		return attackGrid;
 	}
 
 	/// <summary>
@@ -3060,24 +3060,24 @@ public class CPlayer : MonoBehaviour
 				{
 					return -1;
 				}
-				Vector3 vector = battleGrid.GetCenterFront();
-				vector.y = 0f;
-				float num = Vector3.Distance(position, vector);
-				if (num > 1f)
+				Vector3 centerFront = battleGrid.GetCenterFront();
+				centerFront.y = 0f;
+				float distance = Vector3.Distance(position, centerFront);
+				if (distance > 1f)
 				{
 					// Assigning veHitPos changes only the local copy, because the parameter is
 					// passed by value. The caller sees only the -2.
-					veHitPos = vector;
+					veHitPos = centerFront;
 					return -2;
 				}
 			}
 			else
 			{
-				Vector3 position2 = this.GetPosition();
-				position2.y = 0f;
-				Vector3 vector2 = veHitPos;
-				vector2.y = 0f;
-				float num2 = Vector3.Distance(position2, vector2);
+				Vector3 position = this.GetPosition();
+				position.y = 0f;
+				Vector3 hitPos = veHitPos;
+				hitPos.y = 0f;
+				float distance = Vector3.Distance(position, hitPos);
 				if (this.GetCharKindInfo() != null)
 				{
 					if (this.GetCharKindInfo().GetCHARKIND_ATTACKINFO() != null)
@@ -3086,22 +3086,22 @@ public class CPlayer : MonoBehaviour
 						// when it is positive. Either way, the 1-unit slack still applies.
 						if (BSkillBase.m_nSkillMoveRange > 0f)
 						{
-							if (num2 > BSkillBase.m_nSkillMoveRange + 1f)
+							if (distance > BSkillBase.m_nSkillMoveRange + 1f)
 							{
 								return -2;
 							}
 						}
-						else if (num2 > this.GetAttackRange() + 1f)
+						else if (distance > this.GetAttackRange() + 1f)
 						{
 							return -2;
 						}
 					}
-					else if (num2 > 2f)
+					else if (distance > 2f)
 					{
 						return -2;
 					}
 				}
-				else if (num2 > 2f)
+				else if (distance > 2f)
 				{
 					return -2;
 				}
