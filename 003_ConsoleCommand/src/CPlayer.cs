@@ -1507,8 +1507,8 @@ public class CPlayer : MonoBehaviour
 		list.Clear();
 		int battleSizeX = this.GetCharKindInfo().GetBattleSizeX();
 		int battleSizeY = this.GetCharKindInfo().GetBattleSizeY();
-		int gridX = (int)(nGridPos % battleGrid.m_nWidthCount);
-		int gridY = (int)(nGridPos / battleGrid.m_nWidthCount);
+		int gridX = nGridPos % battleGrid.m_nWidthCount;
+		int gridY = nGridPos / battleGrid.m_nWidthCount;
 		for (int i = 0; i < battleSizeY; i++)
 		{
 			for (int j = 0; j < battleSizeX; j++)
@@ -2192,8 +2192,8 @@ public class CPlayer : MonoBehaviour
 		}
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
-		int gridX = (int)(nGridPos % start_pos.m_nWidthCount);
-		int gridY = (int)(nGridPos / start_pos.m_nWidthCount);
+		int gridX = nGridPos % start_pos.m_nWidthCount;
+		int gridY = nGridPos / start_pos.m_nWidthCount;
 		// These bounds checks run before the cell loop, so a unit can never wrap around a row edge
 		// into the next row.
 		if (gridX + battleSizeX > start_pos.m_nWidthCount)
@@ -2253,8 +2253,8 @@ public class CPlayer : MonoBehaviour
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
 		int cellCount = battleSizeX * battleSizeY;
-		int gridX = (int)(nGridPos % start_pos.m_nWidthCount);
-		int gridY = (int)(nGridPos / start_pos.m_nWidthCount);
+		int gridX = nGridPos % start_pos.m_nWidthCount;
+		int gridY = nGridPos / start_pos.m_nWidthCount;
 		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return -1;
@@ -2288,7 +2288,7 @@ public class CPlayer : MonoBehaviour
 				}
 				if (start_pos.m_veBUID[gridIndex] > -1 && start_pos.m_veBUID[gridIndex] != this.GetBUID())
 				{
-					veBUID[cellIdx] = (short)start_pos.m_veBUID[gridIndex];
+					veBUID[cellIdx] = start_pos.m_veBUID[gridIndex];
 					otherUnitCount++;
 				}
 				if (!start_pos.m_vebActive[gridIndex])
@@ -2325,8 +2325,8 @@ public class CPlayer : MonoBehaviour
 		targetGridList.Clear();
 		int battleSizeX = pkTargetKindInfo.GetBattleSizeX();
 		int battleSizeY = pkTargetKindInfo.GetBattleSizeY();
-		int gridX = (int)(nTargetMoveGrid % start_pos.m_nWidthCount);
-		int gridY = (int)(nTargetMoveGrid / start_pos.m_nWidthCount);
+		int gridX = nTargetMoveGrid % start_pos.m_nWidthCount;
+		int gridY = nTargetMoveGrid / start_pos.m_nWidthCount;
 		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return false;
@@ -2843,7 +2843,7 @@ public class CPlayer : MonoBehaviour
 				originGrid = nGridPos;
 			}
 		}
-		int originRow = (int)(originGrid / nWidthCount);
+		int originRow = originGrid / nWidthCount;
 		// A target in the front row (row 0) has nothing before it and is always in range.
 		if (originRow <= 0)
 		{
@@ -2893,7 +2893,7 @@ public class CPlayer : MonoBehaviour
 				originGrid = nGridPos;
 			}
 		}
-		int originRow = (int)(originGrid / nWidthCount);
+		int originRow = originGrid / nWidthCount;
 		if (originRow <= 0)
 		{
 			return nGridPos;
