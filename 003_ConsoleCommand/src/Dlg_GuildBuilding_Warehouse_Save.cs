@@ -79,13 +79,13 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 		{
 			if (IsOver)
 			{
-				string text = string.Format("{0}{1:N0}/{2:N0}", NrTSingleton<CTextParser>.Instance.GetTextColor("1112"), this.i32ItemNum_Cur, this.i32ItemNum_Max);
-				this.La_ResNum.SetText(text);
+				string resNumText = string.Format("{0}{1:N0}/{2:N0}", NrTSingleton<CTextParser>.Instance.GetTextColor("1112"), this.i32ItemNum_Cur, this.i32ItemNum_Max);
+				this.La_ResNum.SetText(resNumText);
 			}
 			else
 			{
-				string text2 = string.Format("{0:N0}/{1:N0}", this.i32ItemNum_Cur, this.i32ItemNum_Max);
-				this.La_ResNum.SetText(text2);
+				string resNumText = string.Format("{0:N0}/{1:N0}", this.i32ItemNum_Cur, this.i32ItemNum_Max);
+				this.La_ResNum.SetText(resNumText);
 			}
 		}
 	}
@@ -130,36 +130,36 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 			// With nothing chosen the plain stored/cap text is shown without color.
 			if (a_nResourceNum_Cur > 0)
 			{
-				string text = string.Empty;
-				int num = 0;
+				string colorText = string.Empty;
+				int resultNum = 0;
 				if (a_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_SAVE)
 				{
-					num = this.i32ItemNum_Cur + a_nResourceNum_Cur;
+					resultNum = this.i32ItemNum_Cur + a_nResourceNum_Cur;
 				}
 				else if (a_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_WITHDRAW)
 				{
-					num = this.i32ItemNum_Cur - a_nResourceNum_Cur;
-					if (num < 0)
+					resultNum = this.i32ItemNum_Cur - a_nResourceNum_Cur;
+					if (resultNum < 0)
 					{
-						num = 0;
+						resultNum = 0;
 					}
 				}
 				// Only a save can go over the cap; a withdraw result is at most the stored amount.
-				if (num > this.i32ItemNum_Max)
+				if (resultNum > this.i32ItemNum_Max)
 				{
-					text = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
+					colorText = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
 				}
 				else
 				{
-					text = NrTSingleton<CTextParser>.Instance.GetTextColor("1106");
+					colorText = NrTSingleton<CTextParser>.Instance.GetTextColor("1106");
 				}
-				string text2 = string.Format("{0}{1:N0}/{2:N0}", text, num, this.i32ItemNum_Max);
-				this.La_SaveResNum.SetText(text2);
+				string saveResNumText = string.Format("{0}{1:N0}/{2:N0}", colorText, resultNum, this.i32ItemNum_Max);
+				this.La_SaveResNum.SetText(saveResNumText);
 			}
 			else
 			{
-				string text3 = string.Format("{0:N0}/{1:N0}", this.i32ItemNum_Cur + a_nResourceNum_Cur, this.i32ItemNum_Max);
-				this.La_SaveResNum.SetText(text3);
+				string saveResNumText = string.Format("{0:N0}/{1:N0}", this.i32ItemNum_Cur + a_nResourceNum_Cur, this.i32ItemNum_Max);
+				this.La_SaveResNum.SetText(saveResNumText);
 			}
 		}
 	}
@@ -414,7 +414,7 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 
 	private int CalTotalResourceLoadageNum(int a_nExceptPos = -1)
 	{
-		int num = 0;
+		int totalLoadage = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (a_nExceptPos == -1 || i != a_nExceptPos)
@@ -422,21 +422,21 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 				int i32ItemNum_Cur = this.m_arrResourceUI[i].i32ItemNum_Cur;
 				int resource_type = Plugin_Common.get_resource_type(this.m_arrResourceUI[i].i64ItemUnique);
 				int resource_weight = Plugin_Common.get_resource_weight(resource_type);
-				int num2 = i32ItemNum_Cur * resource_weight;
-				num += num2;
+				int loadage = i32ItemNum_Cur * resource_weight;
+				totalLoadage += loadage;
 			}
 		}
-		return num;
+		return totalLoadage;
 	}
 
 	private int CalTotalResourceGoldCost()
 	{
-		int num = 0;
+		int totalGoldCost = 0;
 		if (this.m_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_SAVE)
 		{
 			// Saving starts at 1 gold, so a save with no resources chosen still shows a cost of 1;
 			// withdrawing always returns 0.
-			num = 1;
+			totalGoldCost = 1;
 			for (int i = 0; i < 4; i++)
 			{
 				NrDataGuildBuildingWareHouse nrDataGuildBuildingWareHouse = NrTSingleton<NrTableGuildBuildingWareHouse>.Instance.Get(this.m_arrResourceUI[i].i64ItemUnique);
@@ -445,32 +445,32 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 					// Integer division charges only for whole blocks of m_nResourceNum_Value; e.g.
 					// 2,500 with a block of 1,000 and cost 3 adds 2*3 = 6, and the remaining 500
 					// is free.
-					int num2 = this.m_arrResourceUI[i].i32ItemNum_Cur / nrDataGuildBuildingWareHouse.m_nResourceNum_Value * nrDataGuildBuildingWareHouse.m_nGoldCost;
-					num += num2;
+					int goldCost = this.m_arrResourceUI[i].i32ItemNum_Cur / nrDataGuildBuildingWareHouse.m_nResourceNum_Value * nrDataGuildBuildingWareHouse.m_nGoldCost;
+					totalGoldCost += goldCost;
 				}
 			}
 		}
-		return num;
+		return totalGoldCost;
 	}
 
 	private void Init_Info_UI()
 	{
-		string text = string.Empty;
-		string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
-		string text3 = NrTSingleton<TableText>.Instance.GetTextByInterface("2696");
+		string infoText = string.Empty;
+		string lockTimeText = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
+		string loadageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2696");
 		if (this.m_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_SAVE)
 		{
-			int num = Common_Item.GetItemNum(600001L);
-			int num2 = Common_Item.GetItemNum(600011L);
-			int num3 = Common_Item.GetItemNum(600021L);
-			int num4 = Common_Item.GetItemNum(600031L);
+			int riceNum = Common_Item.GetItemNum(600001L);
+			int woodNum = Common_Item.GetItemNum(600011L);
+			int copperNum = Common_Item.GetItemNum(600021L);
+			int ironNum = Common_Item.GetItemNum(600031L);
 			// In save mode the amount available for each row is what the player holds; chosen
 			// amounts start at 0.
-			this.m_arrResourceUI[0].SetData(0, num);
-			this.m_arrResourceUI[1].SetData(0, num2);
-			this.m_arrResourceUI[2].SetData(0, num3);
-			this.m_arrResourceUI[3].SetData(0, num4);
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("2692");
+			this.m_arrResourceUI[0].SetData(0, riceNum);
+			this.m_arrResourceUI[1].SetData(0, woodNum);
+			this.m_arrResourceUI[2].SetData(0, copperNum);
+			this.m_arrResourceUI[3].SetData(0, ironNum);
+			infoText = NrTSingleton<TableText>.Instance.GetTextByInterface("2692");
 		}
 		else if (this.m_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_WITHDRAW)
 		{
@@ -479,11 +479,11 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 			this.m_arrResourceUI[1].SetData(0, this.m_WarehouseInfo.i32SaveWoodNum);
 			this.m_arrResourceUI[2].SetData(0, this.m_WarehouseInfo.i32SaveCopperNum);
 			this.m_arrResourceUI[3].SetData(0, this.m_WarehouseInfo.i32SaveIronNum);
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("2865");
+			infoText = NrTSingleton<TableText>.Instance.GetTextByInterface("2865");
 		}
-		this.La_Info.SetText(text);
-		this.La_LockTimeTxt.SetText(text2);
-		this.La_ResloadageText.SetText(text3);
+		this.La_Info.SetText(infoText);
+		this.La_LockTimeTxt.SetText(lockTimeText);
+		this.La_ResloadageText.SetText(loadageText);
 	}
 
 	private void Init_SaveInfo_UI()
@@ -515,86 +515,86 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 
 	private void OnMoveSlider(IUIObject obj)
 	{
-		int num = (int)((IEZDragDrop)obj).Data;
+		int rowIndex = (int)((IEZDragDrop)obj).Data;
 		// The slider value is a 0..1 fraction of the available amount; e.g. 0.25 of 40,000 rounds
 		// to 10,000.
-		int num2 = (int)Mathf.Round((float)this.m_arrResourceUI[num].i32ItemNum_Max * this.m_arrResourceUI[num].HS_Slide.Value);
-		int resource_type = Plugin_Common.get_resource_type(this.m_arrResourceUI[num].i64ItemUnique);
+		int itemNum = (int)Mathf.Round((float)this.m_arrResourceUI[rowIndex].i32ItemNum_Max * this.m_arrResourceUI[rowIndex].HS_Slide.Value);
+		int resource_type = Plugin_Common.get_resource_type(this.m_arrResourceUI[rowIndex].i64ItemUnique);
 		int resource_weight = Plugin_Common.get_resource_weight(resource_type);
-		int num3 = num2 * resource_weight;
+		int loadage = itemNum * resource_weight;
 		// Free capacity excludes this row's own weight, so the row can use everything the other
 		// three rows leave.
-		int num4 = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(num);
+		int freeLoadage = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(rowIndex);
 		// Uses >=, so a request that exactly fills the capacity is recomputed too; the result is
 		// the same amount, only the slider is re-snapped.
-		if (num3 >= num4)
+		if (loadage >= freeLoadage)
 		{
 			// The division is integer, so the float cast and Floor change nothing; e.g. 1,000 free
 			// capacity at weight 3 gives 333, leaving 1 unused.
-			num2 = (int)Mathf.Floor((float)(num4 / resource_weight));
+			itemNum = (int)Mathf.Floor((float)(freeLoadage / resource_weight));
 			// Writing Value back moves the knob to the capped amount so slider and label agree;
 			// this divides by i32ItemNum_Max, which is zero when nothing is available.
-			this.m_arrResourceUI[num].HS_Slide.Value = (float)num2 / (float)this.m_arrResourceUI[num].i32ItemNum_Max;
+			this.m_arrResourceUI[rowIndex].HS_Slide.Value = (float)itemNum / (float)this.m_arrResourceUI[rowIndex].i32ItemNum_Max;
 		}
-		this.m_arrResourceUI[num].SetData(num2);
+		this.m_arrResourceUI[rowIndex].SetData(itemNum);
 		this.Update_UI();
 	}
 
 	private void OnClickPlus(IUIObject obj)
 	{
-		int num = (int)((IEZDragDrop)obj).Data;
+		int rowIndex = (int)((IEZDragDrop)obj).Data;
 		// Each press adds a fixed 5,000, never past the available amount; e.g. 38,000 of 40,000
 		// goes to 40,000, not 43,000.
-		int num2 = Mathf.Min(this.m_arrResourceUI[num].i32ItemNum_Cur + 5000, this.m_arrResourceUI[num].i32ItemNum_Max);
-		int resource_type = Plugin_Common.get_resource_type(this.m_arrResourceUI[num].i64ItemUnique);
+		int itemNum = Mathf.Min(this.m_arrResourceUI[rowIndex].i32ItemNum_Cur + 5000, this.m_arrResourceUI[rowIndex].i32ItemNum_Max);
+		int resource_type = Plugin_Common.get_resource_type(this.m_arrResourceUI[rowIndex].i64ItemUnique);
 		int resource_weight = Plugin_Common.get_resource_weight(resource_type);
-		int num3 = num2 * resource_weight;
+		int loadage = itemNum * resource_weight;
 		// Same capacity rule as the slider: the other rows' weight is subtracted first, then the
 		// amount is cut to what still fits.
-		int num4 = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(num);
-		if (num3 >= num4)
+		int freeLoadage = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(rowIndex);
+		if (loadage >= freeLoadage)
 		{
-			num2 = (int)Mathf.Floor((float)(num4 / resource_weight));
+			itemNum = (int)Mathf.Floor((float)(freeLoadage / resource_weight));
 		}
-		this.m_arrResourceUI[num].SetData(num2);
-		this.m_arrResourceUI[num].HS_Slide.Value = (float)num2 / (float)this.m_arrResourceUI[num].i32ItemNum_Max;
+		this.m_arrResourceUI[rowIndex].SetData(itemNum);
+		this.m_arrResourceUI[rowIndex].HS_Slide.Value = (float)itemNum / (float)this.m_arrResourceUI[rowIndex].i32ItemNum_Max;
 		this.Update_UI();
 	}
 
 	private void OnClickMinus(IUIObject obj)
 	{
-		int num = (int)((IEZDragDrop)obj).Data;
+		int rowIndex = (int)((IEZDragDrop)obj).Data;
 		// Minus needs no capacity check because lowering an amount can only free capacity; it
 		// stops at 0.
-		int num2 = Mathf.Max(this.m_arrResourceUI[num].i32ItemNum_Cur - 5000, 0);
-		this.m_arrResourceUI[num].SetData(num2);
-		this.m_arrResourceUI[num].HS_Slide.Value = (float)num2 / (float)this.m_arrResourceUI[num].i32ItemNum_Max;
+		int itemNum = Mathf.Max(this.m_arrResourceUI[rowIndex].i32ItemNum_Cur - 5000, 0);
+		this.m_arrResourceUI[rowIndex].SetData(itemNum);
+		this.m_arrResourceUI[rowIndex].HS_Slide.Value = (float)itemNum / (float)this.m_arrResourceUI[rowIndex].i32ItemNum_Max;
 		this.Update_UI();
 	}
 
 	private void OnClickSave(IUIObject obj)
 	{
-		int num = 0;
-		bool flag = false;
+		int goldCost = 0;
+		bool isTimeLocked = false;
 		// While the lock is running the button offers a paid reset instead of a save or withdraw.
 		if (this.m_WarehouseInfo.i64SaveTime > 0L)
 		{
 			long warehouseRemainTime = NrTSingleton<GuildBuildingManager>.Instance.GetWarehouseRemainTime(this.m_WarehouseInfo.i64SaveTime);
 			if (warehouseRemainTime > 0L)
 			{
-				flag = true;
-				num = this.GetDelayGoldCost(warehouseRemainTime);
+				isTimeLocked = true;
+				goldCost = this.GetDelayGoldCost(warehouseRemainTime);
 			}
 			else
 			{
-				num = this.CalTotalResourceGoldCost();
+				goldCost = this.CalTotalResourceGoldCost();
 			}
 		}
 		else
 		{
-			num = this.CalTotalResourceGoldCost();
+			goldCost = this.CalTotalResourceGoldCost();
 		}
-		if (flag)
+		if (isTimeLocked)
 		{
 			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_BATTLE_READY_DLG, string.Empty);
 			if (territory_MessageBox_DLG != null)
@@ -605,18 +605,18 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 		}
 		else
 		{
-			int num2 = this.CalTotalResourceLoadageNum(-1);
+			int totalLoadage = this.CalTotalResourceLoadageNum(-1);
 			// Nothing chosen: the request is not sent and the dialog stays open.
-			if (num2 <= 0)
+			if (totalLoadage <= 0)
 			{
 				TsLog.LogError("No LoadAge", new object[0]);
 			}
 			else
 			{
-				int num3 = this.m_nTotal_Loadage - num2;
+				int remainLoadage = this.m_nTotal_Loadage - totalLoadage;
 				// Cannot normally happen because the handlers cap the amounts, but an
 				// over-capacity request is still refused here.
-				if (num3 < 0)
+				if (remainLoadage < 0)
 				{
 					TsLog.LogError("Max LoadAge", new object[0]);
 				}
@@ -624,14 +624,14 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 				{
 					if (this.m_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_SAVE)
 					{
-						if (num <= 0)
+						if (goldCost <= 0)
 						{
 							TsLog.LogError("NoGoldCost", new object[0]);
 							return;
 						}
 						// Saving needs the gold item in at least the computed amount; otherwise a
 						// notice is shown and nothing is sent.
-						if (!Common_Item.IsItem(700001L, num))
+						if (!Common_Item.IsItem(700001L, goldCost))
 						{
 							string textNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("244");
 							DLG_Notify_Message_mobile.SetNotifyMsg(textNotify);
@@ -646,7 +646,7 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 					this.m_BattleInfo.save_resource_info.i32SaveCopperNum = this.m_arrResourceUI[2].i32ItemNum_Cur;
 					this.m_BattleInfo.save_resource_info.i32SaveIronNum = this.m_arrResourceUI[3].i32ItemNum_Cur;
 					this.m_BattleInfo.save_resource_info.i64UseItemUnique = 700001L;
-					this.m_BattleInfo.save_resource_info.i32UseItemNum = num;
+					this.m_BattleInfo.save_resource_info.i32UseItemNum = goldCost;
 					if (this.m_eState == Dlg_GuildBuilding_Warehouse_Save.E_WAREHOUSE_MODE.E_WAREHOUSE_SAVE)
 					{
 						MsgBox_Buy_Dlg msgBox_Buy_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
@@ -654,7 +654,7 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 						{
 							string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2694");
 							string textMessageBoxByKind = NrTSingleton<TableText>.Instance.GetTextByMessageBox("96");
-							msgBox_Buy_Dlg.Set_TextMessage(textByInterface, textMessageBoxByKind, num);
+							msgBox_Buy_Dlg.Set_TextMessage(textByInterface, textMessageBoxByKind, goldCost);
 							// Saving goes through a purchase confirmation first; withdrawing sends
 							// straight away with no gold check.
 							msgBox_Buy_Dlg.Set_BtnOkEvent(new MsgBox_Buy_Dlg.FUNC_ACT(this.OnSave), this.m_BattleInfo);
