@@ -229,33 +229,33 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			{
 				// Param 1 is a classification id whose list names the buildings the item works on;
 				// param 2 is the timer kind, where 0 means any kind.
-				int value = (int)Item_Total_Manager.Get_Instance().Get_Param(itemByFunc[i].m_lUnique, 1);
-				int value2 = (int)Item_Total_Manager.Get_Instance().Get_Param(itemByFunc[i].m_lUnique, 2);
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InMedi && value2 != 0 && value2 != 3)
+				int classifyId = (int)Item_Total_Manager.Get_Instance().Get_Param(itemByFunc[i].m_lUnique, 1);
+				int timerKind = (int)Item_Total_Manager.Get_Instance().Get_Param(itemByFunc[i].m_lUnique, 2);
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InMedi && timerKind != 0 && timerKind != 3)
 				{
 					continue;
 				}
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InForge && value2 != 0 && value2 != 5)
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InForge && timerKind != 0 && timerKind != 5)
 				{
 					continue;
 				}
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InStaffOfficeResearch && value2 != 0 && value2 != 1)
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InStaffOfficeResearch && timerKind != 0 && timerKind != 1)
 				{
 					continue;
 				}
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding && value2 != 0 && value2 != 4)
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding && timerKind != 0 && timerKind != 4)
 				{
 					continue;
 				}
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InWork && value2 != 0 && value2 != 2)
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InWork && timerKind != 0 && timerKind != 2)
 				{
 					continue;
 				}
-				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InReinforcement && value2 != 0 && value2 != 6)
+				if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InReinforcement && timerKind != 0 && timerKind != 6)
 				{
 					continue;
 				}
-				NrDataClassification data = NrTSingleton<NrTableClassification>.Instance.GetData(value);
+				NrDataClassification data = NrTSingleton<NrTableClassification>.Instance.GetData(classifyId);
 				if (data != null)
 				{
 					// A classification entry of 0 allows any building; break keeps an item from
@@ -347,13 +347,13 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 	/// </summary>
 	private void UpdateLeftTimeCheck()
     {
-        long num = Plugin_Common.Ticks_To_LossSecond(makeTime);
-        float num2 = 1f;
+        long remainSecond = Plugin_Common.Ticks_To_LossSecond(makeTime);
+        float closeSecond = 1f;
         if (statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding)
         {
-            num2 = UPDATE_LEFT_BUILD_TIMECHECK;
+            closeSecond = UPDATE_LEFT_BUILD_TIMECHECK;
         }
-        if (num < num2)
+        if (remainSecond < closeSecond)
         {
             if (statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding && itemUseCheck < Time.time)
             {
@@ -401,14 +401,14 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
     {
         // Remaining seconds after the chosen items, floored at 0; e.g. 1000 left minus 3 items of
         // 300 gives 100.
-        long num = ((Plugin_Common.Ticks_To_LossSecond(makeTime) - selItemUseNum * itemTime <= 0) ? 0 : (Plugin_Common.Ticks_To_LossSecond(makeTime) - selItemUseNum * itemTime));
+        long pushLeftTime = ((Plugin_Common.Ticks_To_LossSecond(makeTime) - selItemUseNum * itemTime <= 0) ? 0 : (Plugin_Common.Ticks_To_LossSecond(makeTime) - selItemUseNum * itemTime));
         if (TsPlatform.IsEditor || Plugin_Common.Ticks_To_LossSecond(makeTime) <= 0 || !System_Config_Dlg.IsSetPushFlag(System_Config_Dlg.PushOption.MakeEnd))
         {
             return;
         }
         // When the items cover the whole timer, the scheduled push for this cell is cancelled
         // instead.
-        if (num > 0)
+        if (pushLeftTime > 0)
         {
             switch (statusType)
             {
@@ -421,51 +421,51 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
                 {
                     if (Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique) == 3 || Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique) == 4)
                     {
-                        string text3 = string.Empty;
-                        string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
-                        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, textByInterface2, "solname", Base_Soldier_Manager.Get_Instance().Get_SolName((int)building.Make_Unique), "solnum", building.Make_Num);
-                        NrUtil.SendLocalPush(selBuilding.Cellpos, num, text3);
+                        string pushText = string.Empty;
+                        string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
+                        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, pushFormat, "solname", Base_Soldier_Manager.Get_Instance().Get_SolName((int)building.Make_Unique), "solnum", building.Make_Num);
+                        NrUtil.SendLocalPush(selBuilding.Cellpos, pushLeftTime, pushText);
                     }
                     else
                     {
-                        string text4 = string.Empty;
-                        string textByInterface3 = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
-                        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text4, textByInterface3, "solname", Base_Soldier_Manager.Get_Instance().Get_SolName((int)building.Make_Unique), "solnum", building.Make_Num);
-                        NrUtil.SendLocalPush(selBuilding.Cellpos, num, text4);
+                        string pushText = string.Empty;
+                        string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
+                        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, pushFormat, "solname", Base_Soldier_Manager.Get_Instance().Get_SolName((int)building.Make_Unique), "solnum", building.Make_Num);
+                        NrUtil.SendLocalPush(selBuilding.Cellpos, pushLeftTime, pushText);
                     }
                 }
                 break;
             }
             case Protocol.Plugin.Define.eStatusByItem.InMedi:
             {
-                string text5 = NrTSingleton<TableText>.Instance.GetTextByInterface("3020");
-                NrUtil.SendLocalPush(selBuilding.Cellpos, num, text5);
+                string pushText = NrTSingleton<TableText>.Instance.GetTextByInterface("3020");
+                NrUtil.SendLocalPush(selBuilding.Cellpos, pushLeftTime, pushText);
                 break;
             }
             case Protocol.Plugin.Define.eStatusByItem.InBuilding:
             {
-                string text2 = string.Empty;
-                string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3007");
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, textByInterface, "buildname", Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(selBuilding.Building_Unique), "Lv", selBuilding.Level + 1);
-                NrUtil.SendLocalPush(selBuilding.Cellpos, num, text2);
+                string pushText = string.Empty;
+                string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3007");
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, pushFormat, "buildname", Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(selBuilding.Building_Unique), "Lv", selBuilding.Level + 1);
+                NrUtil.SendLocalPush(selBuilding.Cellpos, pushLeftTime, pushText);
                 break;
             }
             case Protocol.Plugin.Define.eStatusByItem.InForge:
             {
-                string text = string.Empty;
-                string textByInterface4 = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, textByInterface4, "solname", Item_Total_Manager.Get_Instance().GetItemNameByItemID(ForgeManager.GetWorkItemUnique()), "solnum", ForgeManager.GetWorkItemCountSum(ForgeManager.GetSoldierID()));
+                string pushText = string.Empty;
+                string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, pushFormat, "solname", Item_Total_Manager.Get_Instance().GetItemNameByItemID(ForgeManager.GetWorkItemUnique()), "solnum", ForgeManager.GetWorkItemCountSum(ForgeManager.GetSoldierID()));
                 // Forge and reinforcement pushes use the forge job's own time, not the computed
                 // remainder.
-                NrUtil.SendLocalPush(selBuilding.Cellpos, ForgeManager.GetItemMakeTime(ForgeManager.GetWorkIndex()), text);
+                NrUtil.SendLocalPush(selBuilding.Cellpos, ForgeManager.GetItemMakeTime(ForgeManager.GetWorkIndex()), pushText);
                 break;
             }
             case Protocol.Plugin.Define.eStatusByItem.InReinforcement:
             {
-                string text6 = string.Empty;
-                string textByInterface6 = NrTSingleton<TableText>.Instance.GetTextByInterface("3225");
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text6, textByInterface6, "solname", Item_Total_Manager.Get_Instance().GetItemNameByItemID(ForgeManager.GetWorkItemUnique()), "solnum", 1);
-                NrUtil.SendLocalPush(selBuilding.Cellpos, ForgeManager.GetItemMakeTime(ForgeManager.GetWorkIndex()), text6);
+                string pushText = string.Empty;
+                string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3225");
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, pushFormat, "solname", Item_Total_Manager.Get_Instance().GetItemNameByItemID(ForgeManager.GetWorkItemUnique()), "solnum", 1);
+                NrUtil.SendLocalPush(selBuilding.Cellpos, ForgeManager.GetItemMakeTime(ForgeManager.GetWorkIndex()), pushText);
                 break;
             }
             }
@@ -517,32 +517,32 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			// that is reached anyway.
 			this.leftTime = Plugin_Common.Ticks_To_LossSecond(this.makeTime) - ((this.statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding) ? UPDATE_LEFT_BUILD_TIMECHECK : 0L);
 			this.itemTime = Item_Total_Manager.Get_Instance().Get_Param(item.m_lUnique, 0);
-			bool flag = false;
+			bool isEnoughItem = false;
 			// Ceiling division: 1000 seconds with 300-second items gives 3 + 1 = 4.
-			int num = (int)(this.leftTime / this.itemTime) + ((this.leftTime % this.itemTime <= 0L) ? 0 : 1);
-			if (num > (int)item.m_nNum)
+			int useItemNum = (int)(this.leftTime / this.itemTime) + ((this.leftTime % this.itemTime <= 0L) ? 0 : 1);
+			if (useItemNum > (int)item.m_nNum)
 			{
-				num = (int)item.m_nNum;
+				useItemNum = (int)item.m_nNum;
 			}
 			else
 			{
-				flag = true;
+				isEnoughItem = true;
 			}
-			this.limitItemUseNum = (this.selItemUseNum = num);
+			this.limitItemUseNum = (this.selItemUseNum = useItemNum);
 			// When owned items can cover the timer and each gives over 300 seconds, one fewer is
 			// preselected so the last item is not spent past the end.
-			if (this.selItemUseNum > 1 && flag && this.itemTime > 300L)
+			if (this.selItemUseNum > 1 && isEnoughItem && this.itemTime > 300L)
 			{
 				this.selItemUseNum--;
 			}
 			this.LbSelectItemNum.text = Plugin_Common.Number_Format((long)this.selItemUseNum);
 			this.SetItemTimeText();
-			float num3 = 0f;
+			float sliderValue = 0f;
 			if (this.limitItemUseNum != 0)
 			{
-				num3 = (float)this.selItemUseNum / (float)this.limitItemUseNum;
+				sliderValue = (float)this.selItemUseNum / (float)this.limitItemUseNum;
 			}
-			this.HsItemNum.value = num3;
+			this.HsItemNum.value = sliderValue;
 		}
 	}
 
