@@ -69,47 +69,47 @@ public class Dlg_Restriction : Form
 		{
 			return;
 		}
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string titleText = string.Empty;
+		string messageText = string.Empty;
 		// Modes 1 and 25 are tested before function, so they always get the plain warning text
 		// with only the reason filled in, whatever their function value.
 		if (blockMode == 1 || blockMode == 25)
 		{
-			text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1316");
-			text2 = NrTSingleton<TableTextBeforePatch>.Instance.GetText("91");
-			string text3 = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			titleText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1316");
+			messageText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("91");
+			string reasonText = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
 			{
-				text2,
+				messageText,
 				"Text",
-				text3
+				reasonText
 			});
 		}
 		else if (restrictionInfo.function == 1)
 		{
-			text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1317");
-			text2 = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1321");
-			string text3 = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			titleText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1317");
+			messageText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1321");
+			string reasonText = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
 			{
-				text2,
+				messageText,
 				"Text",
-				text3
+				reasonText
 			});
 		}
 		else if (restrictionInfo.function == 2)
 		{
-			text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1323");
-			text2 = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1324");
-			string text3 = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
+			titleText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1323");
+			messageText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1324");
+			string reasonText = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
 			// The date from unblockDate fills YYYY/MM/DD/HH/MM2; MM2 is the minute, kept apart
 			// from the month placeholder MM.
 			System.DateTime dueDate = Plugin_Common.GetDueDate(unblockDate);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
 			{
-				text2,
+				messageText,
 				"Text",
-				text3,
+				reasonText,
 				"YYYY",
 				dueDate.Year,
 				"MM",
@@ -124,25 +124,25 @@ public class Dlg_Restriction : Form
 		}
 		else if (restrictionInfo.function == 3)
 		{
-			text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1316");
-			text2 = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1320");
-			string text3 = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
-			System.DateTime dueDate2 = Plugin_Common.GetDueDate(unblockDate);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			titleText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1316");
+			messageText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("1320");
+			string reasonText = NrTSingleton<TableText>.Instance.GetText(restrictionInfo.strLang_Type, restrictionInfo.strLang_Idx);
+			System.DateTime dueDate = Plugin_Common.GetDueDate(unblockDate);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
 			{
-				text2,
+				messageText,
 				"Text",
-				text3,
+				reasonText,
 				"YYYY",
-				dueDate2.Year,
+				dueDate.Year,
 				"MM",
-				dueDate2.Month,
+				dueDate.Month,
 				"DD",
-				dueDate2.Day,
+				dueDate.Day,
 				"HH",
-				dueDate2.Hour,
+				dueDate.Hour,
 				"MM2",
-				dueDate2.Minute
+				dueDate.Minute
 			});
 			// Functions 3 and 4 hide the support link, so BT_Yes, which quits the game, is the
 			// only way out.
@@ -150,21 +150,21 @@ public class Dlg_Restriction : Form
 		}
 		else if (restrictionInfo.function == 4)
 		{
-			text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("19");
-			text2 = NrTSingleton<TableTextBeforePatch>.Instance.GetText("18");
+			titleText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("19");
+			messageText = NrTSingleton<TableTextBeforePatch>.Instance.GetText("18");
 			// Here the end date ignores unblockDate and is blockDate plus a fixed 691200; for
 			// example, blockDate 1000 gives 692200. Only year, month and day are shown.
-			long unblockDate2 = blockDate + 691200L;
-			System.DateTime dueDate3 = Plugin_Common.GetDueDate(unblockDate2);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			long blockEndDate = blockDate + 691200L;
+			System.DateTime dueDate = Plugin_Common.GetDueDate(blockEndDate);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
 			{
-				text2,
+				messageText,
 				"YYYY",
-				dueDate3.Year,
+				dueDate.Year,
 				"MM",
-				dueDate3.Month,
+				dueDate.Month,
 				"DD",
-				dueDate3.Day
+				dueDate.Day
 			});
 			BT_Hyperlink.gameObject.SetActive(false);
 		}
@@ -174,8 +174,8 @@ public class Dlg_Restriction : Form
 			Close();
 			return;
 		}
-		La_Title.text = text;
-		La_ChatWindow.text = text2;
+		La_Title.text = titleText;
+		La_ChatWindow.text = messageText;
 	}
 
 	private void OnClickClose(UITextButton obj)
