@@ -103,26 +103,26 @@ public class DLG_BuffState : Form, IUpdateable
 				continue;
 			}
 			_item.SetShowLayer(i, true);
-			string empty = string.Empty;
+			string nameSuffix = string.Empty;
 			// Slot 0's controls have no name suffix; slot 1's use the suffix "1".
 			if (i != 0)
 			{
-				empty = i.ToString();
+				nameSuffix = i.ToString();
 			}
-			Item_Slot item_Slot = _item.dataContext.Get<Item_Slot>($"DT_ItemIcn{empty}");
-			UILabel uILabel = _item.dataContext.Get<UILabel>($"La_Itemname{empty}");
-			UILabel uILabel2 = _item.dataContext.Get<UILabel>($"La_ItemExplain{empty}");
-			UISprite uISprite = _item.dataContext.Get<UISprite>($"DT_ItemBG{empty}");
-			UILabel uILabel3 = _item.dataContext.Get<UILabel>($"La_TimeExplain{empty}");
-			UILabel uILabel4 = _item.dataContext.Get<UILabel>($"La_Time{empty}");
-			UISprite uISprite2 = _item.dataContext.Get<UISprite>($"DT_BlackFG{empty}");
-			UITextButton uITextButton = _item.dataContext.Get<UITextButton>($"BT_Slideitem{empty}");
-			UITexture uITexture = _item.dataContext.Get<UITexture>($"DT_MGMG{empty}");
-			uITextButton.data = nrDataBuffState;
-			uITextButton.Click = OnClickBuffActive;
-			uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface(nrDataBuffState.langIdx);
-			uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface(nrDataBuffState.langIdxDetail);
-			string text = string.Empty;
+			Item_Slot item_Slot = _item.dataContext.Get<Item_Slot>($"DT_ItemIcn{nameSuffix}");
+			UILabel nameLabel = _item.dataContext.Get<UILabel>($"La_Itemname{nameSuffix}");
+			UILabel explainLabel = _item.dataContext.Get<UILabel>($"La_ItemExplain{nameSuffix}");
+			UISprite itemBG = _item.dataContext.Get<UISprite>($"DT_ItemBG{nameSuffix}");
+			UILabel timeExplainLabel = _item.dataContext.Get<UILabel>($"La_TimeExplain{nameSuffix}");
+			UILabel timeLabel = _item.dataContext.Get<UILabel>($"La_Time{nameSuffix}");
+			UISprite blackFG = _item.dataContext.Get<UISprite>($"DT_BlackFG{nameSuffix}");
+			UITextButton slideItemButton = _item.dataContext.Get<UITextButton>($"BT_Slideitem{nameSuffix}");
+			UITexture mgmgTexture = _item.dataContext.Get<UITexture>($"DT_MGMG{nameSuffix}");
+			slideItemButton.data = nrDataBuffState;
+			slideItemButton.Click = OnClickBuffActive;
+			nameLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface(nrDataBuffState.langIdx);
+			explainLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface(nrDataBuffState.langIdxDetail);
+			string timeExplainText = string.Empty;
 			string text2 = string.Empty;
 			bool flag = false;
 			item_Slot.Set_ItemSprite(nrDataBuffState.icon);
@@ -140,39 +140,39 @@ public class DLG_BuffState : Form, IUpdateable
 				break;
 			}
 			// Each row owns two indices: row * 2 + slot, so row 0 gives 0 and 1, row 1 gives 2 and 3.
-			int num = _item.index * MAX_SLOT + i;
+			int slotIndex = _item.index * MAX_SLOT + i;
 			if (_item.index == 0)
 			{
-				num = _item.index + i;
+				slotIndex = _item.index + i;
 			}
 			long leftBuffTime = GetLeftBuffTime(nrDataBuffState);
 			// Stored before subtracting the current time, so the array keeps the end time.
-			leftTimes[num] = leftBuffTime;
+			leftTimes[slotIndex] = leftBuffTime;
 			leftBuffTime -= curTime;
-			string value = string.Empty;
+			string leftTimeText = string.Empty;
 			// Expired or unknown: hides the countdown, shows the item button and dark overlay, and
 			// drops the label from live updates.
 			if (leftBuffTime <= 0)
 			{
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("1457");
+				timeExplainText = NrTSingleton<TableText>.Instance.GetTextByInterface("1457");
 				leftBuffTime = 0L;
-				value = "-";
-				uILabel3.text = text;
-				uILabel4.gameObject.SetActive(false);
-				uITextButton.gameObject.SetActive(true);
-				uISprite2.gameObject.SetActive(true);
-				LbLeftTimes[num] = null;
+				leftTimeText = "-";
+				timeExplainLabel.text = timeExplainText;
+				timeLabel.gameObject.SetActive(false);
+				slideItemButton.gameObject.SetActive(true);
+				blackFG.gameObject.SetActive(true);
+				LbLeftTimes[slotIndex] = null;
 			}
 			else
 			{
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("1456");
-				value = Plugin_Common.TimeToText_Detail(leftBuffTime);
-				uILabel3.text = text;
-				uILabel4.gameObject.SetActive(true);
-				uILabel4.text = value;
-				uITextButton.gameObject.SetActive(false);
-				uISprite2.gameObject.SetActive(false);
-				LbLeftTimes[num] = uILabel4;
+				timeExplainText = NrTSingleton<TableText>.Instance.GetTextByInterface("1456");
+				leftTimeText = Plugin_Common.TimeToText_Detail(leftBuffTime);
+				timeExplainLabel.text = timeExplainText;
+				timeLabel.gameObject.SetActive(true);
+				timeLabel.text = leftTimeText;
+				slideItemButton.gameObject.SetActive(false);
+				blackFG.gameObject.SetActive(false);
+				LbLeftTimes[slotIndex] = timeLabel;
 			}
 		}
 	}
@@ -219,26 +219,26 @@ public class DLG_BuffState : Form, IUpdateable
 	/// </summary>
 	private void CheckActiveBuff()
 	{
-		bool flag = false;
+		bool isChanged = false;
 		long curTime = Plugin_Common.GetCurTime();
 		System.Collections.Generic.List<NrDataBuffState> list = NrTSingleton<NrTableBuffState>.Instance.GetList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			long leftBuffTime = GetLeftBuffTime(list[i]);
 			// Active only when the end time is strictly after now.
-			bool flag2 = ((leftBuffTime <= curTime) ? false : true);
+			bool isActive = ((leftBuffTime <= curTime) ? false : true);
 			if (!lastActiveBuff.ContainsKey(list[i].kind))
 			{
-				lastActiveBuff.Add(list[i].kind, flag2);
+				lastActiveBuff.Add(list[i].kind, isActive);
 				continue;
 			}
-			if (flag2 != lastActiveBuff[list[i].kind])
+			if (isActive != lastActiveBuff[list[i].kind])
 			{
-				flag = true;
-				lastActiveBuff[list[i].kind] = flag2;
+				isChanged = true;
+				lastActiveBuff[list[i].kind] = isActive;
 			}
 		}
-		if (flag)
+		if (isChanged)
 		{
 			RefreshData();
 		}
@@ -276,8 +276,8 @@ public class DLG_BuffState : Form, IUpdateable
 			}
 			else if (list[i].from == 52)
 			{
-				CharBuffInfo buffInfoKind2 = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, list[i].contentKind, list[i].from);
-				if (buffInfoKind2 == null || buffInfoKind2.DestroyTime < nowTime || list[i].enthroneBuffIdx != NrTSingleton<UserData>.Instance.Enthrone.buffIdx)
+				CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, list[i].contentKind, list[i].from);
+				if (buffInfoKind == null || buffInfoKind.DestroyTime < nowTime || list[i].enthroneBuffIdx != NrTSingleton<UserData>.Instance.Enthrone.buffIdx)
 				{
 					list.RemoveAt(i);
 					i--;
@@ -288,25 +288,25 @@ public class DLG_BuffState : Form, IUpdateable
 		// sortNum 5 precedes an expired one with sortNum 1.
 		list.Sort(delegate(NrDataBuffState buff1, NrDataBuffState buff2)
 		{
-			int num = ((GetLeftBuffTime(buff1) > nowTime) ? 1 : 0);
-			int num2 = ((GetLeftBuffTime(buff2) > nowTime) ? 1 : 0);
-			return (num == num2) ? (buff1.sortNum - buff2.sortNum) : (num2 - num);
+			int buff1Active = ((GetLeftBuffTime(buff1) > nowTime) ? 1 : 0);
+			int buff2Active = ((GetLeftBuffTime(buff2) > nowTime) ? 1 : 0);
+			return (buff1Active == buff2Active) ? (buff1.sortNum - buff2.sortNum) : (buff2Active - buff1Active);
 		});
 		// Slots per row; must not exceed info_Array's length of 2.
-		int num3 = 2;
+		int slotCount = 2;
 		int num4 = 0;
 		NlbBuffItem.Clear();
-		int num5 = 0;
-		while (num5 < list.Count)
+		int listIdx = 0;
+		while (listIdx < list.Count)
 		{
 			Nlb_Buffitem_Info nlb_Buffitem_Info = new Nlb_Buffitem_Info();
-			// num5 advances with i, so each row takes two list entries; slots past the end are set
+			// listIdx advances with i, so each row takes two list entries; slots past the end are set
 			// null and hidden.
-			for (int i = 0; i < num3; i++, num5++)
+			for (int i = 0; i < slotCount; i++, listIdx++)
 			{
-				if (num5 < list.Count)
+				if (listIdx < list.Count)
 				{
-					NrDataBuffState nrDataBuffState = list[num5];
+					NrDataBuffState nrDataBuffState = list[listIdx];
 					if (nrDataBuffState == null)
 					{
 						continue;
@@ -414,10 +414,10 @@ public class DLG_BuffState : Form, IUpdateable
 		}
 		else if (info.from == 52)
 		{
-			CharBuffInfo buffInfoKind2 = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, info.contentKind, info.from);
-			if (buffInfoKind2 != null)
+			CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, info.contentKind, info.from);
+			if (buffInfoKind != null)
 			{
-				result = buffInfoKind2.DestroyTime;
+				result = buffInfoKind.DestroyTime;
 			}
 		}
 		return result;
