@@ -391,15 +391,15 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		if (itemData.Discount_Rate > 0)
 		{
 			base.SetShowLayer(3, true);
-			string text = NrTSingleton<TableText>.Instance.GetTextByInterface("2241");
-			string text2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			string saleFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2241");
+			string saleText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref saleText, new object[]
 			{
-				text,
+				saleFormat,
 				"count",
 				itemData.Discount_Rate
 			});
-			this.m_LB_SALES02.text = text2;
+			this.m_LB_SALES02.text = saleText;
 		}
 		else
 		{
@@ -416,15 +416,15 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		}
 		else
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1879");
-			string text3 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, new object[]
+			string timeFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1879");
+			string timeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref timeText, new object[]
 			{
-				textByInterface,
+				timeFormat,
 				"time",
 				Plugin_Common.CustomConvertTime_Ing(Plugin_Common.Ticks_To_LossSecond(NrTSingleton<CashStoreManager>.Instance.CashStore.GetNextResetTick(Store_BuyInfo_Group_Dlg.nowCanBuyItemData.IDX)))
 			});
-			this.m_La_Time.text = text3;
+			this.m_La_Time.text = timeText;
 			base.SetShowLayer(2, true);
 		}
 		// A SaleNum of zero or below hides the stock line rather than showing a count of 0.
@@ -434,16 +434,16 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 		}
 		else
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2120");
-			string text4 = string.Empty;
+			string countFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2120");
+			string countText = string.Empty;
 			int saleNum = Store_BuyInfo_Group_Dlg.nowCanBuyItemData.SaleNum;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text4, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
 			{
-				textByInterface2,
+				countFormat,
 				"count",
 				saleNum
 			});
-			this.m_La_Count.text = text4;
+			this.m_La_Count.text = countText;
 			this.m_La_Count.gameObject.SetActive(true);
 		}
 		string path = string.Format("bundle/ui_image/Card_Basic{0}{1}", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
@@ -505,85 +505,85 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 	private void SetNLBItem(LoopBaseItem _item, object _data)
 	{
 		ITEM_CASHVOUCHER_DATA iTEM_CASHVOUCHER_DATA = (ITEM_CASHVOUCHER_DATA)_data;
-		UITexture uITexture = _item.Get<UITexture>(this.DT_Icon);
+		UITexture iconTexture = _item.Get<UITexture>(this.DT_Icon);
 		// Icon lookup order matters. Function 27 items use the recruit texture, character cards
 		// use the portrait of their completed character, and everything else uses the plain item
 		// texture.
 		if (Item_Total_Manager.Get_Instance().Get_Function((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == 27)
 		{
-			uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
+			iconTexture.mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
 		}
 		else if (Plugin_Item.Get_Item_Area((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == Plugin_Item.E_ITEM_AREA.CHAR_CARD)
 		{
 			long completeUnique = Item_Total_Manager.Get_Instance().Get_Complete_Unique((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
-			uITexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)completeUnique, eCHAR_IMG_TYPE.CHARCARD_IMG);
+			iconTexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)completeUnique, eCHAR_IMG_TYPE.CHARCARD_IMG);
 		}
 		else
 		{
-			uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
+			iconTexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
 		}
 		_item.Get<UILabel>(this.LB_ItemName).text = Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique);
 		_item.Get<UILabel>(this.LB_ItemNum).text = "x" + iTEM_CASHVOUCHER_DATA.i32ItemNum.ToString("n0");
-		UISprite uISprite = _item.Get<UISprite>(this.DT_ItemOpBG);
-		UILabel uILabel = _item.Get<UILabel>(this.LB_ItemOp);
+		UISprite itemOpBG = _item.Get<UISprite>(this.DT_ItemOpBG);
+		UILabel itemOpLabel = _item.Get<UILabel>(this.LB_ItemOp);
 		// Option text appears only for these two item areas, and only when the item's language
 		// index parses to a positive number. A non-numeric index would throw here.
 		if (Plugin_Item.Get_Item_Area((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == Plugin_Item.E_ITEM_AREA.LEGEND_ROULETTE || Plugin_Item.Get_Item_Area((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == Plugin_Item.E_ITEM_AREA.ORDNANCE)
 		{
 			if (int.Parse(Item_Total_Manager.Get_Instance().GetItemContantLangIdx((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique)) > 0)
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique), Item_Total_Manager.Get_Instance().GetItemContantLangIdx((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique));
-				text = string.Format("{0}{1}", NrTSingleton<CTextParser>.Instance.GetTextColor("1107"), text);
-				uISprite.gameObject.SetActive(true);
-				uILabel.gameObject.SetActive(true);
-				uILabel.text = text;
+				string itemOpText = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique), Item_Total_Manager.Get_Instance().GetItemContantLangIdx((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique));
+				itemOpText = string.Format("{0}{1}", NrTSingleton<CTextParser>.Instance.GetTextColor("1107"), itemOpText);
+				itemOpBG.gameObject.SetActive(true);
+				itemOpLabel.gameObject.SetActive(true);
+				itemOpLabel.text = itemOpText;
 			}
 			else
 			{
-				uISprite.gameObject.SetActive(false);
-				uILabel.gameObject.SetActive(false);
+				itemOpBG.gameObject.SetActive(false);
+				itemOpLabel.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(false);
-			uILabel.gameObject.SetActive(false);
+			itemOpBG.gameObject.SetActive(false);
+			itemOpLabel.gameObject.SetActive(false);
 		}
-		UISprite uISprite2 = _item.Get<UISprite>(this.DT_Piece);
+		UISprite pieceSprite = _item.Get<UISprite>(this.DT_Piece);
 		if (Plugin_Item.Get_Item_Area((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == Plugin_Item.E_ITEM_AREA.CHAR_CARD || Plugin_Item.Get_Item_Area((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) == Plugin_Item.E_ITEM_AREA.EQUIPMENT)
 		{
-			uISprite2.gameObject.SetActive(true);
+			pieceSprite.gameObject.SetActive(true);
 		}
 		else
 		{
-			uISprite2.gameObject.SetActive(false);
+			pieceSprite.gameObject.SetActive(false);
 		}
-		UILabel uILabel2 = _item.Get<UILabel>(this.LB_Itemlevel);
+		UILabel itemLevelLabel = _item.Get<UILabel>(this.LB_Itemlevel);
 		if (Item_Total_Manager.Get_Instance().GetItemMaxLevel((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique) > 0)
 		{
-			uILabel2.gameObject.SetActive(true);
-			string text2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+			itemLevelLabel.gameObject.SetActive(true);
+			string itemLevelText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref itemLevelText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("155"),
 				"GLV",
 				Item_Total_Manager.Get_Instance().GetItemMaxLevel((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique)
 			});
-			uILabel2.text = text2;
+			itemLevelLabel.text = itemLevelText;
 		}
 		else
 		{
-			uILabel2.gameObject.SetActive(false);
+			itemLevelLabel.gameObject.SetActive(false);
 		}
 		// Five star slots are always walked. For items that draw stars, the first Get_Rank slots
 		// are filled and the rest show the empty background, so a rank of 3 gives three filled and
 		// two empty. A rank above 5 is capped by the slot count.
 		for (int i = 0; i < 5; i++)
 		{
-			UISprite uISprite3 = _item.Get<UISprite>("DT_Star_", i);
+			UISprite starSprite = _item.Get<UISprite>("DT_Star_", i);
 			if (Plugin_Item.Is_NeedDrawStar((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique))
 			{
-				uISprite3.gameObject.SetActive(true);
+				starSprite.gameObject.SetActive(true);
 				string spriteName = string.Empty;
 				if (i < Item_Total_Manager.Get_Instance().Get_Rank((long)iTEM_CASHVOUCHER_DATA.i32ItemUnique))
 				{
@@ -593,11 +593,11 @@ public class Store_BuyInfo_Group_Dlg : Form, IUpdateable
 				{
 					spriteName = "Win_I_StarBG";
 				}
-				uISprite3.spriteName = spriteName;
+				starSprite.spriteName = spriteName;
 			}
 			else
 			{
-				uISprite3.gameObject.SetActive(false);
+				starSprite.gameObject.SetActive(false);
 			}
 		}
 		// The item unique is kept as the click data so the tooltip can reopen the same item.
