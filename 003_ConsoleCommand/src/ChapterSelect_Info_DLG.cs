@@ -15,10 +15,10 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 	/// </summary>
 	public void SetInfo(short i16ChapterUnique, int i32Grade)
 	{
-		int num = 1;
-		CHARKIND_INFO cHARKIND_INFO = null;
-		long num2 = 0L;
-		long num3 = 0L;
+		int recruitCount = 1;
+		CHARKIND_INFO pendingCharKind = null;
+		long totalRewardMoney = 0L;
+		long totalRewardExp = 0L;
 		// A chapter unique of zero leaves the list and labels as they were.
 		if (i16ChapterUnique == 0)
 		{
@@ -26,26 +26,26 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 		}
 		// Cleared first so reopening for another chapter or grade does not append to the old rows.
 		this.m_Questreset_gradeinfo_recruitlist.Clear();
-		foreach (CQuestGroup current in NrTSingleton<CQuestManager>.Instance.GetQuestGroupSortList())
+		foreach (CQuestGroup questGroup in NrTSingleton<CQuestManager>.Instance.GetQuestGroupSortList())
 		{
-			if (i16ChapterUnique != current.GetChapterUnique())
+			if (i16ChapterUnique != questGroup.GetChapterUnique())
 			{
 				continue;
 			}
-			foreach (QUEST_SORTID current2 in current.m_QuestList)
+			foreach (QUEST_SORTID questSortId in questGroup.m_QuestList)
 			{
 				// Entries with an empty or "0" unique are placeholders and are skipped.
-				if (current2 != null && !(current2.m_strQuestUnique == string.Empty) && !current2.m_strQuestUnique.Equals("0"))
+				if (questSortId != null && !(questSortId.m_strQuestUnique == string.Empty) && !questSortId.m_strQuestUnique.Equals("0"))
 				{
-					CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(current2.m_strQuestUnique);
+					CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questSortId.m_strQuestUnique);
 					if (questByQuestUnique != null)
 					{
 						QEUST_REWARD_ITEM qEUST_REWARD_ITEM = questByQuestUnique.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
 						if (qEUST_REWARD_ITEM != null)
 						{
-							num2 += qEUST_REWARD_ITEM.i64RewardMoney;
-							num3 += qEUST_REWARD_ITEM.i64RewardExp;
-							CHARKIND_INFO cHARKIND_INFO2 = null;
+							totalRewardMoney += qEUST_REWARD_ITEM.i64RewardMoney;
+							totalRewardExp += qEUST_REWARD_ITEM.i64RewardExp;
+							CHARKIND_INFO rewardCharKind = null;
 							// Each reward holds five item slots, and every one is checked.
 							for (int i = 0; i < 5; i++)
 							{
@@ -56,30 +56,30 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 									// m_laParam[0] holds its character kind.
 									if (item_Total_Info.m_byFunctions == 1000016)
 									{
-										cHARKIND_INFO2 = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO((int)item_Total_Info.m_laParam[0]);
-										if (cHARKIND_INFO2 != null)
+										rewardCharKind = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO((int)item_Total_Info.m_laParam[0]);
+										if (rewardCharKind != null)
 										{
 											// Odd counts park the character until a partner
 											// arrives; even counts write both into one row. For
 											// example, three characters give one full row and
 											// leave the third pending.
-											if (num % 2 == 1)
+											if (recruitCount % 2 == 1)
 											{
-												cHARKIND_INFO = cHARKIND_INFO2;
+												pendingCharKind = rewardCharKind;
 											}
-											else if (num % 2 == 0)
+											else if (recruitCount % 2 == 0)
 											{
-												UnityForms.ListItem listItem = new UnityForms.ListItem();
-												listItem.SetColumnGUIContent(0, string.Empty, cHARKIND_INFO.GetCharImg(eCHAR_IMG_TYPE.FACE));
-												listItem.SetColumnGUIContent(1, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + cHARKIND_INFO.CHARNAME);
-												listItem.SetColumnGUIContent(2, string.Empty, cHARKIND_INFO2.GetCharImg(eCHAR_IMG_TYPE.FACE));
-												listItem.SetColumnGUIContent(3, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + cHARKIND_INFO2.CHARNAME);
-												this.m_Questreset_gradeinfo_recruitlist.Add(listItem);
-												cHARKIND_INFO = null;
+												UnityForms.ListItem rowItem = new UnityForms.ListItem();
+												rowItem.SetColumnGUIContent(0, string.Empty, pendingCharKind.GetCharImg(eCHAR_IMG_TYPE.FACE));
+												rowItem.SetColumnGUIContent(1, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + pendingCharKind.CHARNAME);
+												rowItem.SetColumnGUIContent(2, string.Empty, rewardCharKind.GetCharImg(eCHAR_IMG_TYPE.FACE));
+												rowItem.SetColumnGUIContent(3, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + rewardCharKind.CHARNAME);
+												this.m_Questreset_gradeinfo_recruitlist.Add(rowItem);
+												pendingCharKind = null;
 											}
 											// Counts only characters that resolved, so an unknown
 											// kind does not shift the pairing.
-											num++;
+											recruitCount++;
 										}
 									}
 								}
@@ -90,22 +90,22 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 			}
 		}
 		// An odd total leaves one character unpaired; it gets its own row with a blank right half.
-		if (cHARKIND_INFO != null)
+		if (pendingCharKind != null)
 		{
-			UnityForms.ListItem listItem2 = new UnityForms.ListItem();
-			listItem2.SetColumnGUIContent(0, string.Empty, cHARKIND_INFO.GetCharImg(eCHAR_IMG_TYPE.FACE));
-			listItem2.SetColumnGUIContent(1, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + cHARKIND_INFO.CHARNAME);
-			listItem2.SetColumnGUIContent(2, string.Empty, "Win_T_Transparant");
-			listItem2.SetColumnGUIContent(3, string.Empty);
-			this.m_Questreset_gradeinfo_recruitlist.Add(listItem2);
+			UnityForms.ListItem rowItem = new UnityForms.ListItem();
+			rowItem.SetColumnGUIContent(0, string.Empty, pendingCharKind.GetCharImg(eCHAR_IMG_TYPE.FACE));
+			rowItem.SetColumnGUIContent(1, NrTSingleton<CTextParser>.Instance.GetTextColor("1202") + pendingCharKind.CHARNAME);
+			rowItem.SetColumnGUIContent(2, string.Empty, "Win_T_Transparant");
+			rowItem.SetColumnGUIContent(3, string.Empty);
+			this.m_Questreset_gradeinfo_recruitlist.Add(rowItem);
 		}
-		this.m_Label_45.Text = ANNUALIZED.Convert(num2);
-		this.m_Label_46.Text = ANNUALIZED.Convert(num3);
+		this.m_Label_45.Text = ANNUALIZED.Convert(totalRewardMoney);
+		this.m_Label_46.Text = ANNUALIZED.Convert(totalRewardExp);
 		// Called once after all rows are added rather than per row.
 		this.m_Questreset_gradeinfo_recruitlist.RepositionItems();
 		// The format "0#" pads to two digits, so chapter 3 looks up the key "Chapter03".
-		string text = string.Format("Chapter{0}", i16ChapterUnique.ToString("0#"));
-		this.m_FlashLabel_FlashLabel30.SetFlashLabel(NrTSingleton<TableText>.Instance.GetText("Interface", text));
+		string chapterKey = string.Format("Chapter{0}", i16ChapterUnique.ToString("0#"));
+		this.m_FlashLabel_FlashLabel30.SetFlashLabel(NrTSingleton<TableText>.Instance.GetText("Interface", chapterKey));
 	}
 
 	public override void InitializeComponent()
