@@ -72,18 +72,18 @@ public class Colosseum_GeneralSelect_DLG : Form
 			{
 				this.DT_GeneralStar[i].spriteName = Common_General.GetGeneralStarKey(i, this.GeneralGrade);
 			}
-			string text = string.Empty;
-			string text2 = NrTSingleton<TableText>.Instance.GetText("Interface", "378");
-			string text3 = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(this.GeneralKind);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			string nameText = string.Empty;
+			string nameFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "378");
+			string charName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(this.GeneralKind);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref nameText, new object[]
 			{
-				text2,
+				nameFormat,
 				"GLV",
 				this.GeneralLevel,
 				"GName",
-				text3
+				charName
 			});
-			this.La_GeneralName.text = text;
+			this.La_GeneralName.text = nameText;
 		}
 
 		/// <summary>
@@ -124,18 +124,18 @@ public class Colosseum_GeneralSelect_DLG : Form
 
 		public void SetGeneralLevel(int GeneralKind, int GeneralLevel)
 		{
-			string text = string.Empty;
-			string text2 = NrTSingleton<TableText>.Instance.GetText("Interface", "378");
-			string text3 = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(GeneralKind);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			string nameText = string.Empty;
+			string nameFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "378");
+			string charName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(GeneralKind);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref nameText, new object[]
 			{
-				text2,
+				nameFormat,
 				"GLV",
 				GeneralLevel,
 				"GName",
-				text3
+				charName
 			});
-			this.La_GeneralName.text = text;
+			this.La_GeneralName.text = nameText;
 		}
 
 		public void InitInfo()
@@ -292,16 +292,16 @@ public class Colosseum_GeneralSelect_DLG : Form
 		}
 		Array.Sort<NrGeneral>(activeGeneralList, delegate(NrGeneral gen_1, NrGeneral gen_2)
 		{
-			float num = gen_2.Get_STR(gen_2.GetGrade(), 0);
-			float num2 = gen_1.Get_STR(gen_1.GetGrade(), 0);
-			float num3 = gen_2.Get_CMD(gen_2.GetGrade(), 0);
-			float num4 = gen_1.Get_CMD(gen_1.GetGrade(), 0);
-			float num5 = gen_2.Get_INT(gen_2.GetGrade(), 0);
-			float num6 = gen_1.Get_INT(gen_1.GetGrade(), 0);
-			float num7 = num + num3 + num5;
-			float num8 = num2 + num4 + num6;
+			float gen2Str = gen_2.Get_STR(gen_2.GetGrade(), 0);
+			float gen1Str = gen_1.Get_STR(gen_1.GetGrade(), 0);
+			float gen2Cmd = gen_2.Get_CMD(gen_2.GetGrade(), 0);
+			float gen1Cmd = gen_1.Get_CMD(gen_1.GetGrade(), 0);
+			float gen2Int = gen_2.Get_INT(gen_2.GetGrade(), 0);
+			float gen1Int = gen_1.Get_INT(gen_1.GetGrade(), 0);
+			float gen2Total = gen2Str + gen2Cmd + gen2Int;
+			float gen1Total = gen1Str + gen1Cmd + gen1Int;
 			// Compares gen_2 to gen_1, so the sort is descending and the strongest come first.
-			return num7.CompareTo(num8);
+			return gen2Total.CompareTo(gen1Total);
 		});
 		this.ClearGeneralArray();
 		for (int i = 0; i < 5; i++)
