@@ -161,37 +161,37 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		}
 		// Re-selecting the current tab keeps the tab bar in step with the data shown.
 		this.TB_ToolBar.Clk_TabBtn(this.m_curLevel);
-		string str = TKString.NEWString(ranking.szFirstCharName).Trim();
-		string str1 = TKString.NEWString(ranking.szFinalCharName).Trim();
-		if (string.IsNullOrEmpty(str))
+		string discovererName = TKString.NEWString(ranking.szFirstCharName).Trim();
+		string finisherName = TKString.NEWString(ranking.szFinalCharName).Trim();
+		if (string.IsNullOrEmpty(discovererName))
 		{
 			// An empty discoverer name gets the text 2081 only for a boss level already passed, or
 			// for the current level once state is 2 or the first char id is -1; tab 0 and levels
 			// not reached show "-".
 			if (this.m_curLevel != 0 && ((long)this.m_curLevel < raid.i32LastLevel || ((long)this.m_curLevel == raid.i32LastLevel && (raid.i8State == 2 || raid.i64FirstCharID == (long)-1))))
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
+				discovererName = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
 			}
 			else
 			{
-				str = "-";
+				discovererName = "-";
 			}
 		}
-		if (string.IsNullOrEmpty(str1))
+		if (string.IsNullOrEmpty(finisherName))
 		{
 			// Same rule for the finisher, except the current level counts once state is anything
 			// but 1.
 			if (this.m_curLevel != 0 && ((long)this.m_curLevel < raid.i32LastLevel || ((long)this.m_curLevel == raid.i32LastLevel && raid.i8State != 1)))
 			{
-				str1 = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
+				finisherName = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
 			}
 			else
 			{
-				str1 = "-";
+				finisherName = "-";
 			}
 		}
-		this.m_lbDiscovererUserName.text = str;
-		this.m_lbFinisherUserName.text = str1;
+		this.m_lbDiscovererUserName.text = discovererName;
+		this.m_lbFinisherUserName.text = finisherName;
 		DataWorldHideout worldHideout = NrTSingleton<TableWorldHideout>.Instance.GetWorldHideout(raid.i64HideoutUnique);
 		if (worldHideout != null)
 		{
@@ -310,20 +310,20 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			uITabBar.UpdateTabMenu();
 			this.TB_ToolBar = uITabBar;
 
-			UILabel uILabel1 = base.dataBindContext.Get<UILabel>("LB_SubTitle01");
-			if (uILabel1 != null)
+			UILabel subTitle01Label = base.dataBindContext.Get<UILabel>("LB_SubTitle01");
+			if (subTitle01Label != null)
 			{
-				uILabel1.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1116");
+				subTitle01Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1116");
 			}
-			UILabel uILabel2 = base.dataBindContext.Get<UILabel>("LB_SubTitle03");
-			if (uILabel2 != null)
+			UILabel subTitle03Label = base.dataBindContext.Get<UILabel>("LB_SubTitle03");
+			if (subTitle03Label != null)
 			{
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1118");
+				subTitle03Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1118");
 			}
-			UILabel uILabel3 = base.dataBindContext.Get<UILabel>("LB_SubTitle02");
-			if (uILabel3 != null)
+			UILabel subTitle02Label = base.dataBindContext.Get<UILabel>("LB_SubTitle02");
+			if (subTitle02Label != null)
 			{
-				uILabel3.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1127");
+				subTitle02Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1127");
 			}
 
 			this.m_lbBossName = base.dataBindContext.Get<UILabel>("La_GeneralName");
@@ -343,19 +343,19 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			{
 				if (RaidSystem.Instance.RAID_FLOW_STATE == eRAID_STATE.BEGIN && RaidSystem.m_raidPacketInfo.i64FirstCharID == (long)0)
 				{
-					string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("4687");
-					string str = NrTSingleton<TableText>.Instance.GetTextByInterface("4688");
-					string textByInterface1 = NrTSingleton<TableText>.Instance.GetTextByInterface("4689");
+					string titleText = NrTSingleton<TableText>.Instance.GetTextByInterface("4687");
+					string messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("4688");
+					string okText = NrTSingleton<TableText>.Instance.GetTextByInterface("4689");
 					this.NLB_Rank.gameObject.SetActive(false);
 					MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>((MsgBoxUI sender2, object obj) =>
 					{
 						RaidSystem.Instance.IS_OPEN_BIGMAP = true;
 						RaidSystem.Instance.CloseEventUI();
 						RaidSystem.Instance.GoToWorld(false);
-					}), null, textByInterface, str);
+					}), null, titleText, messageText);
 					MsgBoxUI closeEvent = msgBoxUI;
 					closeEvent.CloseEvent = (CLOSE_EVENT)Delegate.Combine(closeEvent.CloseEvent, new CLOSE_EVENT((object sender2) => this.NLB_Rank.gameObject.SetActive(true)));
-					msgBoxUI.SetButtonOKText(textByInterface1);
+					msgBoxUI.SetButtonOKText(okText);
 				}
 				else
 				{
@@ -365,8 +365,8 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			};
 			// Boss image bundle path: the event's bundle path, then the platform postfix, then the
 			// asset extension.
-			string str1 = string.Format("bundle/{0}{1}{2}", NrTSingleton<EventManager>.Instance.GetBundlePath((int)RaidSystem.m_raidPacketInfo.i64EventIndex), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-			BundleLoadManager.Load(this.m_bossImage, str1, this, true);
+			string bossImagePath = string.Format("bundle/{0}{1}{2}", NrTSingleton<EventManager>.Instance.GetBundlePath((int)RaidSystem.m_raidPacketInfo.i64EventIndex), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			BundleLoadManager.Load(this.m_bossImage, bossImagePath, this, true);
 			if (this.m_bossImage != null)
 			{
 				base.StartCoroutine(this.SetPortrait());
