@@ -111,10 +111,10 @@ public class UserStoryModeInfo
 		}
 		// Each difficulty has two bits in passStep. For difficulty 3 the shift is 4 and the mask
 		// is 0x30.
-		int num = ((int)difficulty - 1) * 2;
-		short num2 = (short)(3 << num);
-		int i = num2 & m_kStoryModeInfo[unique].passStep;
-		i >>= num;
+		int bitShift = ((int)difficulty - 1) * 2;
+		short stepMask = (short)(3 << bitShift);
+		int i = stepMask & m_kStoryModeInfo[unique].passStep;
+		i >>= bitShift;
 		return (eALLCLEAR_STEP)i;
 	}
 
@@ -187,30 +187,30 @@ public class UserStoryModeInfo
 			return StoryModeManager.eRank.NONE;
 		}
 		StoryMode_User_Info storyMode_User_Info = m_kStoryModeInfo[unique];
-		long num;
-		int num2 = 0;
+		long passInfo;
+		int blockIndex = 0;
 		// Each mission has three bits. LEVEL1 reads eachPassInfo, and higher difficulties share
 		// eachPassInfoExpand in 15-bit blocks, five missions each. For LEVEL3 index 2 the shift is
 		// 15 + 6 = 21.
 		if (difficulty == StoryModeManager.eDifficulty.LEVEL1)
 		{
-			num = storyMode_User_Info.eachPassInfo;
+			passInfo = storyMode_User_Info.eachPassInfo;
 		}
 		else
 		{
-			num = storyMode_User_Info.eachPassInfoExpand;
-			num2 = (int)(difficulty - 2);
+			passInfo = storyMode_User_Info.eachPassInfoExpand;
+			blockIndex = (int)(difficulty - 2);
 		}
-		int num3 = num2 * 15;
-		int num4 = index * 3 + num3;
-		long num5 = num & (7L << num4);
-		num5 >>= num4;
+		int blockShift = blockIndex * 15;
+		int bitShift = index * 3 + blockShift;
+		long rankValue = passInfo & (7L << bitShift);
+		rankValue >>= bitShift;
 		// Raw values 5..7 are read as no rank.
-		if (num5 < 0 || num5 >= 5)
+		if (rankValue < 0 || rankValue >= 5)
 		{
 			return StoryModeManager.eRank.NONE;
 		}
-		return (StoryModeManager.eRank)num5;
+		return (StoryModeManager.eRank)rankValue;
 	}
 
 	public bool CanBattleStart(StoryModeManager.eDifficulty difficulty, int unique, short index)
@@ -257,16 +257,16 @@ public class UserStoryModeInfo
 		}
 		// Scans from the last mission down. Returns the mission after the highest cleared one, or
 		// the last mission when every mission is cleared.
-		for (int num = missionNum - 1; num >= 0; num--)
+		for (int missionIdx = missionNum - 1; missionIdx >= 0; missionIdx--)
 		{
-			if (IsClearMission(difficulty, storyUnique, num))
+			if (IsClearMission(difficulty, storyUnique, missionIdx))
 			{
-				int num2 = num + 1;
-				if (num2 >= missionNum)
+				int nextIdx = missionIdx + 1;
+				if (nextIdx >= missionNum)
 				{
-					return (short)num;
+					return (short)missionIdx;
 				}
-				return (short)num2;
+				return (short)nextIdx;
 			}
 		}
 		return 0;
