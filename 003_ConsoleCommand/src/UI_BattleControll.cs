@@ -148,12 +148,12 @@ public class UI_BattleControll : EzForm
 		this.btn_CameraChange = (base.GetControl("Button_CameraChange") as Button);
 		this.btn_GeneralVS = (base.GetControl("Button_GeneralBattle") as Button);
 		this.btn_GeneralVS.Visible = false;
-		Button button = this.btn_TurnOver;
-		button.Click = (EZValueChangedDelegate)Delegate.Combine(button.Click, new EZValueChangedDelegate(this.Event_TurnOver));
-		Button button2 = this.btn_End;
-		button2.Click = (EZValueChangedDelegate)Delegate.Combine(button2.Click, new EZValueChangedDelegate(this.Event_End));
-		CheckBox checkBox = this.checkbox_Auto;
-		checkBox.CheckedChanged = (EZValueChangedDelegate)Delegate.Combine(checkBox.CheckedChanged, new EZValueChangedDelegate(this.Event_Auto));
+		Button turnOverButton = this.btn_TurnOver;
+		turnOverButton.Click = (EZValueChangedDelegate)Delegate.Combine(turnOverButton.Click, new EZValueChangedDelegate(this.Event_TurnOver));
+		Button endButton = this.btn_End;
+		endButton.Click = (EZValueChangedDelegate)Delegate.Combine(endButton.Click, new EZValueChangedDelegate(this.Event_End));
+		CheckBox autoCheckBox = this.checkbox_Auto;
+		autoCheckBox.CheckedChanged = (EZValueChangedDelegate)Delegate.Combine(autoCheckBox.CheckedChanged, new EZValueChangedDelegate(this.Event_Auto));
 		this.btn_Summon.Click = new EZValueChangedDelegate(this.BtnClickSummon);
 		this.btn_SkillPlain.Click = new EZValueChangedDelegate(this.OnClickSkillPlain);
 		this.btn_ChangePos.Click = new EZValueChangedDelegate(this.OnClickChangePos);
@@ -176,8 +176,8 @@ public class UI_BattleControll : EzForm
 		this.SetAngryText();
 		this.m_dwSkillIcon = (base.GetControl("skill_icon01") as DrawTexture);
 		this.m_btSkill = (base.GetControl("btn01") as Button);
-		Button button3 = this.m_btSkill;
-		button3.Click = (EZValueChangedDelegate)Delegate.Combine(button3.Click, new EZValueChangedDelegate(this.OnClickBattleSkill));
+		Button skillButton = this.m_btSkill;
+		skillButton.Click = (EZValueChangedDelegate)Delegate.Combine(skillButton.Click, new EZValueChangedDelegate(this.OnClickBattleSkill));
 		// Tutorial battles close the panel before any layer, effect or auto-battle setup.
 		if (Battle.GetClient() != null && Battle.GetClient().IsFirstTutorial())
 		{
@@ -392,11 +392,11 @@ public class UI_BattleControll : EzForm
 		// Observers get a leave prompt with its own OK text, and no retreat sound is played.
 		if (client != null && client.IsObserver())
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
-			string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("102");
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1044");
-			MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, textByInterface, textByMessageBox, eMsgType.MB_OK_CANCEL);
-			msgBoxUI.SetButtonOKText(textByInterface2);
+			string leaveTitle = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
+			string leaveMessage = NrTSingleton<TableText>.Instance.GetTextByMessageBox("102");
+			string leaveOkText = NrTSingleton<TableText>.Instance.GetTextByInterface("1044");
+			MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, leaveTitle, leaveMessage, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.SetButtonOKText(leaveOkText);
 			return;
 		}
 		MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, this.strEndTitle, this.strEndMessage, eMsgType.MB_OK_CANCEL);
@@ -603,7 +603,7 @@ public class UI_BattleControll : EzForm
 	private void SetAngryText()
 	{
 		this.m_lbNowAngerNum.SetText(this.m_nNowGetAngerlyPoint.ToString());
-		int num = 0;
+		int skillUnique = 0;
 		int nSkillNeedAngerlyPoint = 0;
 		BATTLESKILL_DETAIL battleSkill = null;
 		CPlayer cPlayer = Battle.GetClient().SelectBattleSkillChar();
@@ -611,13 +611,13 @@ public class UI_BattleControll : EzForm
 		{
 			for (int i = 0; i < 1; i++)
 			{
-				num = cPlayer.SelectBattleSkillByWeapon();
+				skillUnique = cPlayer.SelectBattleSkillByWeapon();
 				// A skill id of 0 or less means the weapon has no battle skill, and the need label
 				// keeps its previous text.
-				if (num > 0)
+				if (skillUnique > 0)
 				{
-					int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(num);
-					battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, battleSkillLevel);
+					int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+					battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, battleSkillLevel);
 					if (battleSkill != null)
 					{
 						nSkillNeedAngerlyPoint = battleSkill.m_nSkillNeedAngerlyPoint;
@@ -627,30 +627,30 @@ public class UI_BattleControll : EzForm
 				}
 			}
 		}
-		float value = BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		float num2 = 0f;
+		float maxAngerlyPoint = BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		float angerFillRate = 0f;
 		// At the cap the exact alpha is used, so a full gauge does not depend on float division.
-		if ((float)this.m_nNowGetAngerlyPoint == value)
+		if ((float)this.m_nNowGetAngerlyPoint == maxAngerlyPoint)
 		{
-			num2 = this.m_fAngerPrgressAlpha;
+			angerFillRate = this.m_fAngerPrgressAlpha;
 		}
 		else
 		{
 			// The fill fraction is scaled by the layout alpha, so the bar height is height * alpha
 			// * (point / max). For example, alpha 0.8 with 50 of 100 points gives 0.4 of the
 			// height.
-			num2 = this.m_fAngerPrgressAlpha * ((float)this.m_nNowGetAngerlyPoint / value);
+			angerFillRate = this.m_fAngerPrgressAlpha * ((float)this.m_nNowGetAngerlyPoint / maxAngerlyPoint);
 		}
 		// The texture is rebuilt only when the fraction changes. The field starts at -1, so the
 		// first call always draws.
-		if (this.m_fBeforeAngerPercent != num2)
+		if (this.m_fBeforeAngerPercent != angerFillRate)
 		{
-			this.m_dwNeedAngerPrg.SetTextureUVs(new Vector2(1577f, 260f), new Vector2(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * num2));
-			this.m_dwNeedAngerPrg.SetSize(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * num2);
+			this.m_dwNeedAngerPrg.SetTextureUVs(new Vector2(1577f, 260f), new Vector2(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * angerFillRate));
+			this.m_dwNeedAngerPrg.SetSize(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * angerFillRate);
 			// Moves the bar down by the height it lost so that it grows upward from a fixed bottom
 			// edge.
 			this.m_dwNeedAngerPrg.SetLocationY(this.m_fAngerPrgressLocationY + (this.m_fAngerPrgressHeight - this.m_dwNeedAngerPrg.height));
-			this.m_fBeforeAngerPercent = num2;
+			this.m_fBeforeAngerPercent = angerFillRate;
 		}
 	}
 
