@@ -218,11 +218,11 @@ public class DLG_Enthrone_Main : Form
 		{
 			return;
 		}
-		NrDataEnthroneCastleInfo data2 = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
-		if (data2 != null)
+		NrDataEnthroneCastleInfo castleInfo = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
+		if (castleInfo != null)
 		{
 			// Only type 5 castles can release the buff button; for every other type it stays gray.
-			if (data2.type == 5)
+			if (castleInfo.type == 5)
 			{
 				if (NrTSingleton<ContentLimitManager>.Instance.CanUseContent(ContentLimitManager.eCONTENT_LIMIT_TYPE.eCONTENT_LIMIT_ENTHRONE_BUFF))
 				{
@@ -258,18 +258,18 @@ public class DLG_Enthrone_Main : Form
 		TsLog.Log("OnClickBuff");
 		if (!NrTSingleton<ContentLimitManager>.Instance.CanUseContent(ContentLimitManager.eCONTENT_LIMIT_TYPE.eCONTENT_LIMIT_ENTHRONE_BUFF))
 		{
-			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
-			Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (occupyCharID <= 0)
 		{
-			string textByNotify2 = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
-			Main_UI_SystemMessage.ADDMessage(textByNotify2, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (buildingKind != 1)
 		{
-			string textByNotify3 = NrTSingleton<TableText>.Instance.GetTextByNotify("203");
-			Main_UI_SystemMessage.ADDMessage(textByNotify3, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("203");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else
 		{
@@ -285,13 +285,13 @@ public class DLG_Enthrone_Main : Form
 		TsLog.Log("OnClickReward");
 		if (!NrTSingleton<ContentLimitManager>.Instance.CanUseContent(ContentLimitManager.eCONTENT_LIMIT_TYPE.eCONTENT_LIMIT_ENTHRONE_REWARD))
 		{
-			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
-			Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (occupyCharID <= 0)
 		{
-			string textByNotify2 = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
-			Main_UI_SystemMessage.ADDMessage(textByNotify2, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_REWARD_DLG) is DLG_Enthrone_Reward dLG_Enthrone_Reward)
 		{
@@ -303,18 +303,18 @@ public class DLG_Enthrone_Main : Form
 	{
 		if (!NrTSingleton<ContentLimitManager>.Instance.CanUseContent(ContentLimitManager.eCONTENT_LIMIT_TYPE.eCONTENT_LIMIT_ENTHRONE_FLAG))
 		{
-			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
-			Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("193");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (occupyCharID != NrTSingleton<NrCharacterManager>.Instance.GetCharID())
 		{
-			string textByNotify2 = NrTSingleton<TableText>.Instance.GetTextByNotify("192");
-			Main_UI_SystemMessage.ADDMessage(textByNotify2, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("192");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else if (NrTSingleton<WorldCellManager>.Instance.GetEnthroneFlagInfoByBuildingKind(buildingKind) != null)
 		{
-			string textByNotify3 = NrTSingleton<TableText>.Instance.GetTextByNotify("204");
-			Main_UI_SystemMessage.ADDMessage(textByNotify3, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
+			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("204");
+			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
 		else
 		{
