@@ -977,10 +977,10 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
                 }
                 else
                 {
-                    long exp = NrTSingleton<NrCharacterManager>.Instance.GetExp(Select);
-                    long exp2 = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdata[i]);
+                    long selectExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(Select);
+                    long candidateExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdata[i]);
 
-                    if (exp2 < exp)
+                    if (candidateExp < selectExp)
                     {
                         Select = longdata[i];
                     }
@@ -993,12 +993,12 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         List<long> list = new List<long>();
         for (int j = 0; j < longdataWait.Length; j++)
         {
-            long exp3 = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
-            int grade3 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
+            long waitExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
+            int waitGrade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
 
             // Only waiting characters with no experience and a grade below GR_B are offered as
             // fodder.
-            if (exp3 <= 0 && grade3 < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
+            if (waitExp <= 0 && waitGrade < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
                 list.Add(longdataWait[j]);
             }
@@ -1032,7 +1032,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
         for (int i = 0; i < longdataBattle.Length; i++)
         {
-            long exp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataBattle[i]);
+            long candidateExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataBattle[i]);
 
             int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(longdataBattle[i]);
             int Grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataBattle[i]);
@@ -1047,9 +1047,9 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             }
             else
             {
-                long exp2 = NrTSingleton<NrCharacterManager>.Instance.GetExp(Select);
+                long selectExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(Select);
 
-                if (exp < exp2)
+                if (candidateExp < selectExp)
                 {
                     Select = longdataBattle[i];
                 }
@@ -1060,9 +1060,9 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         List<long> list = new List<long>();
         for (int j = 0; j < longdataWait.Length; j++)
         {
-            long exp3 = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
-            int grade3 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
-            if (exp3 <= 0 && grade3 < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
+            long waitExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
+            int waitGrade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
+            if (waitExp <= 0 && waitGrade < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
                 list.Add(longdataWait[j]);
             }
