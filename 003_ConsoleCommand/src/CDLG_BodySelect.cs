@@ -61,13 +61,13 @@ public class CDLG_BodySelect : EzForm
 	/// </summary>
 	private void RepositionUI()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float posX = 0f;
+		float posY = 0f;
 		// Example: screen 1024x768 and panel 624x168 give a margin of 6, so x = 200 and y = 594.
-		float num3 = (GUICamera.height - base.GetSize().y) * 0.01f;
-		num = (GUICamera.width - base.GetSize().x) * 0.5f;
-		num2 = GUICamera.height - base.GetSize().y - num3;
-		base.SetLocation(num, num2);
+		float margin = (GUICamera.height - base.GetSize().y) * 0.01f;
+		posX = (GUICamera.width - base.GetSize().x) * 0.5f;
+		posY = GUICamera.height - base.GetSize().y - margin;
+		base.SetLocation(posX, posY);
 	}
 
 	/// <summary>
@@ -188,14 +188,14 @@ public class CDLG_BodySelect : EzForm
 	/// </summary>
 	public void SetBodyInfo(Nr3DCharDef.eBodyStyle _BodyStyle)
 	{
-		string text = CDLG_BodySelect.GetstrMonarchBuffTitle(_BodyStyle);
-		string text2 = CDLG_BodySelect.GetstrMonarchBuffName(_BodyStyle);
-		string text3 = CDLG_BodySelect.GetstrMonarchBuffStory(_BodyStyle);
-		string text4 = CDLG_BodySelect.GetstrMonarchBuffInfo(_BodyStyle);
-		this.m_lb_title.SetText(text);
-		this.Label_buff_name.SetText(text2);
-		this.Label_story.SetText(text3);
-		this.Label_buff_info.SetText(text4);
+		string titleText = CDLG_BodySelect.GetstrMonarchBuffTitle(_BodyStyle);
+		string buffNameText = CDLG_BodySelect.GetstrMonarchBuffName(_BodyStyle);
+		string storyText = CDLG_BodySelect.GetstrMonarchBuffStory(_BodyStyle);
+		string buffInfoText = CDLG_BodySelect.GetstrMonarchBuffInfo(_BodyStyle);
+		this.m_lb_title.SetText(titleText);
+		this.Label_buff_name.SetText(buffNameText);
+		this.Label_story.SetText(storyText);
+		this.Label_buff_info.SetText(buffInfoText);
 		// Repositioned after being shown, so the placement uses the current screen size.
 		base.Visible = true;
 		this.RepositionUI();
