@@ -404,8 +404,8 @@ public class Pub_Dlg : Form, IUpdateable
         }
         else if (11 <= list[0].item_info.Grade && list[0].item_info.Grade <= 20)
         {
-            string path2 = string.Format("bundle/UI_Image/{0}{1}{2}", "card_silver", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-            BundleLoadManager.Load(m_DT_ITEMBG, path2, this, true);
+            string path = string.Format("bundle/UI_Image/{0}{1}{2}", "card_silver", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+            BundleLoadManager.Load(m_DT_ITEMBG, path, this, true);
         }
 
         // Both name labels show the same character name.
@@ -752,10 +752,10 @@ public class Pub_Dlg : Form, IUpdateable
         MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
         if (msgBoxUI != null)
         {
-            string text = NrTSingleton<TableText>.Instance.GetTextByMessageBox("4");
-            string text2 = string.Empty;
+            string titleText = NrTSingleton<TableText>.Instance.GetTextByMessageBox("4");
+            string messageText = string.Empty;
             
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
             {
                 NrTSingleton<TableText>.Instance.GetTextByMessageBox("5"), 
                 "cost",
@@ -765,7 +765,7 @@ public class Pub_Dlg : Form, IUpdateable
             // The refresh data is passed as the box's payload. Request_Refresh casts it back and
             // ignores anything else.
             msgBoxUI.SetMsg(new System.Action<MsgBoxUI, object>(this.Request_Refresh), timeShopRefreshData, null, 
-                null, text, text2, string.Empty, eMsgType.MB_OK_CANCEL);
+                null, titleText, messageText, string.Empty, eMsgType.MB_OK_CANCEL);
             
             msgBoxUI.Open<MsgBoxUI>();
         }
@@ -915,14 +915,14 @@ public class Pub_Dlg : Form, IUpdateable
         }
         else
         {
-            var dlgGenFromInfo2 =
+            var genFromInfoDlg =
                 MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_GenFromInfo>(G_ID.DLG_GenFromInfo, string.Empty);
 
-            if (dlgGenFromInfo2 != null)
+            if (genFromInfoDlg != null)
             {
                 // The graph is restored on close however the popup is dismissed. The null check
                 // covers a popup that outlives this dialog after OnClose destroyed the graph.
-                dlgGenFromInfo2.CloseEvent = delegate(object sender)
+                genFromInfoDlg.CloseEvent = delegate(object sender)
                 {
                     if (graph != null)
                     {
@@ -930,8 +930,8 @@ public class Pub_Dlg : Form, IUpdateable
                     }
                 };
 
-                dlgGenFromInfo2.SetCategory(category, list[0].item_info.CharKind);
-                dlgGenFromInfo2.SetLocation(loc);
+                genFromInfoDlg.SetCategory(category, list[0].item_info.CharKind);
+                genFromInfoDlg.SetLocation(loc);
                 this.graph.gameObject.SetActive(false);
             }
         }
