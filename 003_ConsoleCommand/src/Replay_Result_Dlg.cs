@@ -75,20 +75,20 @@ public class Replay_Result_Dlg : UnityForms.EzForm
 		// may already be gone, so each lookup is null-checked.
 		Close();
 
-		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
-		if( null != dlg )
+		Soldier_BuffInfo_Dlg buffInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+		if( null != buffInfoDlg )
 		{
-			dlg.Close();
+			buffInfoDlg.Close();
 		}
-		BattleChat_Dlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
-		if( null != dlg2 )
+		BattleChat_Dlg battleChatDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECHAT_DLG) as BattleChat_Dlg;
+		if( null != battleChatDlg )
 		{
-			dlg2.Close();
+			battleChatDlg.Close();
 		}
-		RePlaymode_Battle_Dlg dlg3 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
-		if( null != dlg3 )
+		RePlaymode_Battle_Dlg replayBattleDlg =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		if( null != replayBattleDlg )
 		{
-			dlg3.Close();
+			replayBattleDlg.Close();
 		}
 	}
 
@@ -99,17 +99,17 @@ public class Replay_Result_Dlg : UnityForms.EzForm
 	{
 		Close();
 
-		Soldier_BuffInfo_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
-		if( null != dlg )
+		Soldier_BuffInfo_Dlg buffInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BUFFINFO_DLG) as Soldier_BuffInfo_Dlg;
+		if( null != buffInfoDlg )
 		{
-			dlg.Close();
+			buffInfoDlg.Close();
 		}
-		RePlaymode_Battle_Dlg dlg2 =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
-		if( null != dlg2 )
+		RePlaymode_Battle_Dlg replayBattleDlg =  NrTSingleton<FormsManager>.Instance.GetForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		if( null != replayBattleDlg )
 		{
 			// There is no UI sender here, so null is passed to open the battle log through the
 			// replay window's own chat handler.
-			dlg2.OnClickBattleChat(null);
+			replayBattleDlg.OnClickBattleChat(null);
 		}
 	}
 	#endregion
