@@ -2748,7 +2748,7 @@ public class Battle : NrBehaviour, System.IDisposable
     public CPlayer SelectBattleSkillChar()
     {
         CPlayer pkPlayer = null;
-        CPlayer pkPlayer2 = null;
+        CPlayer pkHighestPlayer = null;
 
         if (m_SelectCharList.Count > 0)
         {
@@ -2762,15 +2762,15 @@ public class Battle : NrBehaviour, System.IDisposable
 
                 if (null != pkPlayer)
                 {
-                    if (null == pkPlayer2 || pkPlayer.GetBUID() > pkPlayer2.GetBUID())
+                    if (null == pkHighestPlayer || pkPlayer.GetBUID() > pkHighestPlayer.GetBUID())
                     {
-                        pkPlayer2 = pkPlayer;
+                        pkHighestPlayer = pkPlayer;
                     }
                 }
             }
         }
 
-        return pkPlayer2;
+        return pkHighestPlayer;
     }
 
 	public int m_iBattleSkillIndex = -1;
@@ -3595,19 +3595,19 @@ public class Battle : NrBehaviour, System.IDisposable
 			{
 				/// 현재 시작 카메라 위치에서 향해야 하는 앞전선 카메라 위치
 				
-				Vector3 v1 = CameraTBS.GetCamera().GetPos();
-				Vector3 v2 = GetPlayerMgr().GetCenterPosOfAllMyLivePlayer();
+				Vector3 vCameraPos = CameraTBS.GetCamera().GetPos();
+				Vector3 vFrontPos = GetPlayerMgr().GetCenterPosOfAllMyLivePlayer();
 				
-				TsLog.LogWarning("UpdateNextStage StartCameraMove 2 : " + v1.ToString() + v2.ToString() );
-				fTime = Vector3.Distance(v2, v1);
+				TsLog.LogWarning("UpdateNextStage StartCameraMove 2 : " + vCameraPos.ToString() + vFrontPos.ToString() );
+				fTime = Vector3.Distance(vFrontPos, vCameraPos);
 				TsLog.LogWarning("UpdateNextStage StartCameraMove 2 : " + fTime );
-				fTime = Vector3.Distance(v1, v2);
+				fTime = Vector3.Distance(vCameraPos, vFrontPos);
 				TsLog.LogWarning("UpdateNextStage StartCameraMove 2 : " + fTime );
 				fTime /= 120f;
 				
 				TsLog.LogWarning("UpdateNextStage StartCameraMove 2 : " + fTime);
 
-				CameraTBS.GetCamera().SetAction( CameraTBS.eACTIONTYPE.eACTIONTYPE_CAMERAMOVE, v2, Vector3.zero, fTime , false );
+				CameraTBS.GetCamera().SetAction( CameraTBS.eACTIONTYPE.eACTIONTYPE_CAMERAMOVE, vFrontPos, Vector3.zero, fTime , false );
 			}
 
 			m_fNextStageUpdateTime[ 1 ] = 0;
