@@ -765,14 +765,14 @@ public class ColosseumManager : NrTSingleton<ColosseumManager>
 		StoryModeBattleResultDlg resultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<StoryModeBattleResultDlg>(G_ID.DLG_StoryMode_Battle_Result);
 		if( resultDlg != null )
 		{
-			StoryModeBattleResultDlg.PVPResultInfo resultInfo2 = new StoryModeBattleResultDlg.PVPResultInfo();
+			StoryModeBattleResultDlg.PVPResultInfo pvpResultInfo = new StoryModeBattleResultDlg.PVPResultInfo();
 
-			resultInfo2.clearTime = m_PVPBattleResultInfo.clearTime;
-			resultInfo2.TryCount = GetBattleCnt();
-			resultInfo2.winSide = (StoryModeBattleDlg.eTeam)m_PVPBattleResultInfo.winSide;
-			resultInfo2.BeforeRanking = GetBeforeRanking();
-			resultInfo2.AfterRanking = GetRanking();
-			resultDlg.SetPVPResultData(resultInfo2);
+			pvpResultInfo.clearTime = m_PVPBattleResultInfo.clearTime;
+			pvpResultInfo.TryCount = GetBattleCnt();
+			pvpResultInfo.winSide = (StoryModeBattleDlg.eTeam)m_PVPBattleResultInfo.winSide;
+			pvpResultInfo.BeforeRanking = GetBeforeRanking();
+			pvpResultInfo.AfterRanking = GetRanking();
+			resultDlg.SetPVPResultData(pvpResultInfo);
 		}
 
 		// Must run before ClearEnemyDetailInfo, because the announcement reads the enemy's name
