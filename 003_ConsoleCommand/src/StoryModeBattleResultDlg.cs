@@ -1849,8 +1849,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 
 		GameObject effectRoot = starEffects[index].GetEffect();
 
-		float scale1 = GetStarScale(index);		
-		effectRoot.transform.localScale = new Vector3(scale1, scale1, scale1);
+		float starScale = GetStarScale(index);		
+		effectRoot.transform.localScale = new Vector3(starScale, starScale, starScale);
 
 		if( DT_ClearStar == null ||
 			DT_ClearStar.Length <= index ||
