@@ -479,19 +479,19 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     {
         this.m_fCommandTime = Time.realtimeSinceStartup;
         // The upper bound is exclusive, so this yields 0 to 3.
-        int num = UnityEngine.Random.Range(0, 4);
-        if (this.m_cCommand[num].Get_Visible() || num == this.m_nDefencComIdx)
+        int commandIdx = UnityEngine.Random.Range(0, 4);
+        if (this.m_cCommand[commandIdx].Get_Visible() || commandIdx == this.m_nDefencComIdx)
         {
             for (int i = 0; i < 4; i++)
             {
                 if (!this.m_cCommand[i].Get_Visible() && i != this.m_nDefencComIdx)
                 {
-                    num = i;
+                    commandIdx = i;
                     break;
                 }
             }
         }
-        if (this.m_cCommand[num].Get_Visible() || num == this.m_nDefencComIdx)
+        if (this.m_cCommand[commandIdx].Get_Visible() || commandIdx == this.m_nDefencComIdx)
         {
             return;
         }
@@ -499,16 +499,16 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         {
             // Picks one of the eight slash directions that Set_CommandArea and Rotate_Slash
             // understand.
-            int num2 = UnityEngine.Random.Range(0, 8);
-            this.Set_CommandArea(num2, this.m_cCommand[num]);
+            int slashIdx = UnityEngine.Random.Range(0, 8);
+            this.Set_CommandArea(slashIdx, this.m_cCommand[commandIdx]);
         }
         else
         {
             float x = UnityEngine.Random.Range((float)Camera.main.pixelWidth * 0.25f, (float)Camera.main.pixelWidth * 0.75f);
             float y = UnityEngine.Random.Range((float)Camera.main.pixelHeight * 0.25f, (float)Camera.main.pixelHeight * 0.75f);
-            this.m_cCommand[num].Set_LocalPosition(x, y);
+            this.m_cCommand[commandIdx].Set_LocalPosition(x, y);
         }
-        this.m_cCommand[num].Set_Visible(true);
+        this.m_cCommand[commandIdx].Set_Visible(true);
     }
 
     /// <summary>
@@ -1106,10 +1106,10 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private float Get_Gradient(Vector3 _v1, Vector3 _v2)
     {
-        float num = _v1.x - _v2.x;
-        float num1 = _v1.y - _v2.y;
+        float dx = _v1.x - _v2.x;
+        float dy = _v1.y - _v2.y;
         // The x test comes first, so a drag with both legs under 100 counts as vertical.
-        if (Mathf.Abs(num) < 100f)
+        if (Mathf.Abs(dx) < 100f)
         {
             if (_v1.y > _v2.y)
             {
@@ -1117,7 +1117,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             return 270f;
         }
-        if (Mathf.Abs(num1) < 100f)
+        if (Mathf.Abs(dy) < 100f)
         {
             if (_v1.x < _v2.x)
             {
@@ -1140,7 +1140,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         // Only the case where _v1 is right of and below _v2 skips this branch and returns 225.
         if (_v1.x <= _v2.x || _v1.y >= _v2.y)
         {
-            return num / num1;
+            return dx / dy;
         }
         return 225f;
     }
@@ -1189,25 +1189,25 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Show_SuccessEffect(string _EffectKey, GameObject _EffectObj)
     {
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector31 = Vector3.zero;
+        Vector3 effectPos = Vector3.zero;
+        Vector3 effectAngles = Vector3.zero;
         if (Battle.GetClient().GetBattleRoomSubState() == eBATTLE_ROOM_SUBSTATE.E_FEVER)
         {
-            vector3 = new Vector3(this.m_cCommand[2].Get_LocalPosition().x, this.m_cCommand[2].Get_LocalPosition().y, 325f);
-            vector31 = new Vector3(0f, 0f, (float)UnityEngine.Random.Range(0, 360));
+            effectPos = new Vector3(this.m_cCommand[2].Get_LocalPosition().x, this.m_cCommand[2].Get_LocalPosition().y, 325f);
+            effectAngles = new Vector3(0f, 0f, (float)UnityEngine.Random.Range(0, 360));
         }
         else
         {
-            vector3 = new Vector3(this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().x, this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().y, 325f);
-            vector31 = new Vector3(0f, 0f, this.m_cCommand[this.m_nCurInputIndex].Get_Rotate().z + 270f);
+            effectPos = new Vector3(this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().x, this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().y, 325f);
+            effectAngles = new Vector3(0f, 0f, this.m_cCommand[this.m_nCurInputIndex].Get_Rotate().z + 270f);
         }
         if (_EffectObj == null)
         {
             _EffectObj = new GameObject(_EffectKey);
             NrEffectRoot.AddRoot(_EffectObj);
             Transform transforms = _EffectObj.transform;
-            transforms.position = vector3;
-            transforms.localEulerAngles = vector31;
+            transforms.position = effectPos;
+            transforms.localEulerAngles = effectAngles;
             BaseEffectManager.GetInstance().CreateUnit(_EffectObj, _EffectKey, -1f);
             if (this.m_eAttackType == eATTACK_MODE.E_SLASH_LEFT_TO_RIGHT || this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
             {
@@ -1220,8 +1220,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         }
         else
         {
-            _EffectObj.transform.position = vector3;
-            _EffectObj.transform.localEulerAngles = vector31;
+            _EffectObj.transform.position = effectPos;
+            _EffectObj.transform.localEulerAngles = effectAngles;
             // Toggling the active state off and on restarts the effect.
             _EffectObj.SetActive(false);
             _EffectObj.SetActive(true);
