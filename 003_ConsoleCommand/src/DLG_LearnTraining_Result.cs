@@ -208,18 +208,18 @@ public class DLG_LearnTraining_Result : EzForm
 		this.Show();
 		// Moves the effect texture 5 in front of the form on z.
 		this.m_dtEffect.SetLocation(this.m_dtEffect.GetLocation().x, this.m_dtEffect.GetLocationY(), this.GetLocation().z - 5f);
-		Vector3 vector = this.m_dtEffect.GetLocation();
+		Vector3 effectPos = this.m_dtEffect.GetLocation();
 		// Adds half the size to x and subtracts it from y. Example: location (100, -40) and size
 		// (200, 80) give (200, -80), and then the form's location is added.
-		Vector2 vector2 = this.m_dtEffect.GetSize() / 2f;
-		vector.x += vector2.x;
-		vector.y -= vector2.y;
-		vector += this.GetLocation();
+		Vector2 halfSize = this.m_dtEffect.GetSize() / 2f;
+		effectPos.x += halfSize.x;
+		effectPos.y -= halfSize.y;
+		effectPos += this.GetLocation();
 		this.m_gStayEffect = new GameObject("DLG_GENERAL_LEARN_EFFECT");
 		NrEffectRoot.AddRoot(this.m_gStayEffect);
 		NrUtil.SetAllChildLayer(this.m_gStayEffect, GUICamera.UILayer);
 		Transform transform = this.m_gStayEffect.transform;
-		transform.position = new Vector3(vector.x, vector.y, this.GetLocation().z - 5f);
+		transform.position = new Vector3(effectPos.x, effectPos.y, this.GetLocation().z - 5f);
 		// Parented so the effect moves with the form's panel.
 		this.m_gStayEffect.transform.parent = base.InteractivePanel.gameObject.transform;
 		if (this.m_byLucky == 1)
@@ -232,8 +232,8 @@ public class DLG_LearnTraining_Result : EzForm
 		}
 		else
 		{
-			BaseEffect baseEffect2 = BaseEffectManager.GetInstance().CreateUnit(this.m_gStayEffect, "ef_general_learn_success");
-			baseEffect2.SetDestroyTime(float.PositiveInfinity);
+			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_gStayEffect, "ef_general_learn_success");
+			baseEffect.SetDestroyTime(float.PositiveInfinity);
 			NrSound.ImmedatePlay("UI_SFX", "ETC", "LEARN-SUCCESS");
 		}
 	}
