@@ -508,20 +508,20 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 	public string GetLoginDate(long i64LoginDate)
 	{
 		string result = string.Empty;
-		long num = Plugin_Common.GetCurTime() - i64LoginDate;
-		if (num < 86400L)
+		long elapsedTime = Plugin_Common.GetCurTime() - i64LoginDate;
+		if (elapsedTime < 86400L)
 		{
 			result = NrTSingleton<TableText>.Instance.GetTextByInterface("1671");
 		}
 		else
 		{
-			int num2 = (int)(num / 86400L);
+			int elapsedDays = (int)(elapsedTime / 86400L);
 			string daysText = NrTSingleton<TableText>.Instance.GetTextByInterface("1672");
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref result, new object[]
 			{
 				daysText,
 				"day",
-				num2.ToString()
+				elapsedDays.ToString()
 			});
 		}
 		return result;
@@ -1084,10 +1084,10 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		else
 		{
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
-			NewGuild_Support_Dlg newGuild_Support_Dlg2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG, string.Empty);
-			if (newGuild_Support_Dlg2 != null)
+			NewGuild_Support_Dlg newGuild_Support_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG, string.Empty);
+			if (newGuild_Support_Dlg != null)
 			{
-				newGuild_Support_Dlg2.Update_UI();
+				newGuild_Support_Dlg.Update_UI();
 			}
 		}
 	}
