@@ -203,21 +203,21 @@ public class System_Account_Dlg : Form
 
     public void SetData()
     {
-        string txt = NrTSingleton<TableText>.Instance.GetTextByInterface("1348");// 유저 [name]('[server]')
-        string output = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref output, new object[]{
-            txt, "Username", NrTSingleton<NrCharacterManager>.Instance.Get_Name(),
+        string userIdFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1348");// 유저 [name]('[server]')
+        string userIdText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref userIdText, new object[]{
+            userIdFormat, "Username", NrTSingleton<NrCharacterManager>.Instance.Get_Name(),
             "Servername", NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_szServerName
         });
-        m_La_UserID.text = output;
+        m_La_UserID.text = userIdText;
 
         int government_Lv = Common_Building_Manager.Get_Building_Level((int)eBuildingKind.GOVERNMENT);
-        string txt2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1349"); // 소속 관청 : [GovermentLv]
-        string output2 = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref output2, new object[]{
-            txt2, "GovermentLv", government_Lv
+        string governmentFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1349"); // 소속 관청 : [GovermentLv]
+        string governmentText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref governmentText, new object[]{
+            governmentFormat, "GovermentLv", government_Lv
         });
-        m_La_government_Lv.text = output2;
+        m_La_government_Lv.text = governmentText;
 
         SetAccountLabel();
     }
