@@ -840,7 +840,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 		}
 		m_Label_turn_font.SetText(string.Empty);
 		
-		string strText2 = string.Empty;
+		string strProgress = string.Empty;
 
 		string strName = string.Empty;
 
@@ -857,12 +857,12 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 			strName = TKString.NEWString(castinfo.GetAlly(m_closedata.win_ally).battle_ally_name);
 		}
 		
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText2, new object[]{NrTSingleton<TableText>.Instance.GetTextByInterface("1804"),
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strProgress, new object[]{NrTSingleton<TableText>.Instance.GetTextByInterface("1804"),
 			"mainplayer", strName});
 		
 		// win_ally is used directly as an index into the two-element arrays, so it must be 0 or 1.
 		m_Label_progress[m_closedata.win_ally].Visible = true;
-		m_Label_progress[m_closedata.win_ally].SetText(strText2);
+		m_Label_progress[m_closedata.win_ally].SetText(strProgress);
 
 		// The cast is removed before init clears the battle id, since init sets that id to 0.
 		NrTSingleton<MilitaryBroadcast>.Instance.RemoveCast(m_i64BattleUnique);
