@@ -54,17 +54,17 @@ public class Dlg_GuildBuilding_Warehouse_PreView : EzForm
 
 		public void Update_UI()
 		{
-			string text = string.Empty;
+			string colorText = string.Empty;
 			// A current amount that reaches or passes the limit is coloured; below it the text
 			// keeps the default colour.
 			if (this.i32ItemNum_Cur >= this.i32ItemNum_Max)
 			{
-				text = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
+				colorText = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
 			}
 			// For example, current 12000 and maximum 10000 shows "12,000/10,000" with the limit
 			// colour in front.
-			string text2 = string.Format("{0}{1:N0}/{2:N0}", text, this.i32ItemNum_Cur, this.i32ItemNum_Max);
-			this.La_SaveResNum.SetText(text2);
+			string saveResNumText = string.Format("{0}{1:N0}/{2:N0}", colorText, this.i32ItemNum_Cur, this.i32ItemNum_Max);
+			this.La_SaveResNum.SetText(saveResNumText);
 		}
 	}
 
