@@ -45,16 +45,16 @@ public class NrInjuryList
 		SortedDictionary<INJURY_TYPE, SortedDictionary<int, Injury_Unit>> injuryList = pkList.GetInjuryList();
 		if (injuryList.Count != 0)
 		{
-			foreach (SortedDictionary<int, Injury_Unit> current in injuryList.Values)
+			foreach (SortedDictionary<int, Injury_Unit> typeUnits in injuryList.Values)
 			{
-				if (current.Count == 0)
+				if (typeUnits.Count == 0)
 				{
 					continue;
 				}
-				foreach (Injury_Unit current2 in current.Values)
+				foreach (Injury_Unit srcUnit in typeUnits.Values)
 				{
 					Injury_Unit injury_Unit = new Injury_Unit();
-					injury_Unit.Set(current2);
+					injury_Unit.Set(srcUnit);
 					if (!this.m_InjuryList.ContainsKey(injury_Unit.m_Type))
 					{
 						this.m_InjuryList.Add(injury_Unit.m_Type, new SortedDictionary<int, Injury_Unit>());
