@@ -601,7 +601,7 @@ public class Battle : NrBehaviour, System.IDisposable
 
 	public void StartGame()
 	{
-		if( Global.Client.GetInstance().IsUnionWorldServer( (int)Global.Client.m_MyWS ) )
+		if( Global.Client.GetInstance().IsUnionWorldServer( Global.Client.m_MyWS ) )
 		{
 			NrTSingleton<UnityForms.FormsManager>.Instance.Hide(G_ID.MINIMAP_DLG);
 		}
@@ -4799,7 +4799,7 @@ public class Battle : NrBehaviour, System.IDisposable
 			}
 		}
 
-		if( null != NrTSingleton<NrQuestSystem>.Instance.TimeQuestInfo && GetShowTimeAttack() && false == Global.Client.GetInstance().IsUnionWorldServer( (int)Global.Client.m_MyWS ) )
+		if( null != NrTSingleton<NrQuestSystem>.Instance.TimeQuestInfo && GetShowTimeAttack() && false == Global.Client.GetInstance().IsUnionWorldServer( Global.Client.m_MyWS ) )
 		{
 			if( NrTSingleton<UnityForms.FormsManager>.Instance.IsShow( G_ID.QUEST_TIMEATTACK_DLG ) )
 			{
