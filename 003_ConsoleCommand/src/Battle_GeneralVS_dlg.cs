@@ -274,7 +274,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     public override void SetComponent()
     {
-        for (int i = 0; i < (int)this.m_dtCount.Length; i++)
+        for (int i = 0; i < this.m_dtCount.Length; i++)
         {
             this.m_dtCount[i] = this.GetControl(string.Format("DrawTexture_count{0}", (i + 1).ToString())) as UnityForms.DrawTexture;
             (this.m_dtCount[i] as AutoSpriteControlBase).Visible = false;
@@ -286,7 +286,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         this.m_lbComboCount.Visible = false;
         this.m_dtFever = this.GetControl("DrawTexture_feveron") as UnityForms.DrawTexture;
         (this.m_dtFever as AutoSpriteControlBase).Visible = false;
-        for (int j = 0; j < (int)this.m_dtArrSlash.Length; j++)
+        for (int j = 0; j < this.m_dtArrSlash.Length; j++)
         {
             this.m_dtArrSlash[j] = this.GetControl(string.Format("DrawTexture_slash{0}", j + 1)) as UnityForms.DrawTexture;
             this.m_dtArrTouch[j] = this.GetControl(string.Format("DrawTexture_touch{0}", j + 1)) as UnityForms.DrawTexture;
@@ -303,7 +303,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         this.m_goComboEffectStep = new Transform[10];
         // Input is converted to world space with the first camera whose name contains "UI".
         Camera[] allCameras = Camera.allCameras;
-        for (int k = 0; k < (int)allCameras.Length; k++)
+        for (int k = 0; k < allCameras.Length; k++)
         {
             Camera camera = allCameras[k];
             if (camera.name.Contains("UI"))
@@ -424,7 +424,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     public void Set_GeneralVS_Start()
     {
         this.m_fSettingTime = Time.realtimeSinceStartup;
-        for (int i = 0; i < (int)this.m_dtCount.Length; i++)
+        for (int i = 0; i < this.m_dtCount.Length; i++)
         {
             (this.m_dtCount[i] as AutoSpriteControlBase).Visible = true;
         }
