@@ -3275,8 +3275,8 @@ public static class Common_Item
 
                     pieceGradeTexture.SetTexture(baseLoader);
 
-                    pieceGradeTexture.width = (int)gradeInfo.size;
-                    pieceGradeTexture.height = (int)gradeInfo.size;
+                    pieceGradeTexture.width = gradeInfo.size;
+                    pieceGradeTexture.height = gradeInfo.size;
 
                     // 간격 조정
                     Vector3 newPieceGradePosition = new Vector3(gradeInfo.offset.x + (j * gradeInfo.gap), gradeInfo.offset.y, gradeInfo.offset.z);
