@@ -520,9 +520,9 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			bool isEnoughItem = false;
 			// Ceiling division: 1000 seconds with 300-second items gives 3 + 1 = 4.
 			int useItemNum = (int)(this.leftTime / this.itemTime) + ((this.leftTime % this.itemTime <= 0L) ? 0 : 1);
-			if (useItemNum > (int)item.m_nNum)
+			if (useItemNum > item.m_nNum)
 			{
-				useItemNum = (int)item.m_nNum;
+				useItemNum = item.m_nNum;
 			}
 			else
 			{
