@@ -248,7 +248,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 	/// </summary>
 	public override void SetBattleSupportAlly(sbyte ally, short turn_num)
 	{
-		for (int i = 0; i < (int)2; ++i)
+		for (int i = 0; i < 2; ++i)
 		{
 			if (i == ally)
 			{
@@ -290,7 +290,7 @@ public class DLG_PlunderBroadcast_Mobile : Broadcast_DLG
 		m_ListBox[ally].Clear();
 		// A side holds at most 10 militaries. Empty slots are skipped, so list rows do not line up
 		// with slot indices.
-		for (int i = 0; i < (int)10; ++i)
+		for (int i = 0; i < 10; ++i)
 		{
 			BATTLE_CAST_MILITARY_INFO militaryinfo = castinfo.GetAlly(ally).GetBattleMilitary(i);
 			if (militaryinfo != null)
