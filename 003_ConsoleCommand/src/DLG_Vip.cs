@@ -487,7 +487,7 @@ public class DLG_Vip : Form, IUpdateable
         vipExp.Sort(delegate(NrDataVipDetail info1, NrDataVipDetail info2)
         {
             // Descending by vipSort. The cast of the difference assumes the values fit in an int.
-            return (int)(info2.vipSort - info1.vipSort);
+            return info2.vipSort - info1.vipSort;
         });
 
         NlVipBuff.Clear();
