@@ -120,7 +120,7 @@ public class Dlg_GuildBuilding_Warehouse_PreView : EzForm
 	private void Init_SaveInfo_UI()
 	{
 		int a_nGBUnique = (int)this.m_UnitInfo.unique;
-		int a_nGBLevel = (int)this.m_UnitInfo.gb_info.i32Level;
+		int a_nGBLevel = this.m_UnitInfo.gb_info.i32Level;
 		NrDataGuildBuildingDetail nrDataGuildBuildingDetail = NrTSingleton<NrTableGuildBuildingDetail>.Instance.Get(a_nGBUnique, a_nGBLevel);
 		if (nrDataGuildBuildingDetail == null)
 		{
