@@ -162,7 +162,7 @@ public class NrMainMenuSubManager : NrTSingleton<NrMainMenuSubManager>
 			NrMainMenuSub cModel_WS = new NrMainMenuSub();
 			// On a union world server, the entry shows the name of the player's origin world
 			// server instead of the generic label.
-			if(Client.GetInstance().IsUnionWorldServer((int)Client.m_MyWS) == true)
+			if(Client.GetInstance().IsUnionWorldServer(Client.m_MyWS) == true)
 			{
 				cModel_WS.m_strName		= Client.GetInstance().Get_WorldServerName_InfoFromID(Client.m_MyOriginWS);
 			}
