@@ -790,7 +790,7 @@ public class Pub_Dlg : Form, IUpdateable
 
         // Slot indexes start at 0, so index N is locked when N is at least the unlocked slot
         // count.
-        if (itemIndex > (int)(this.m_i8SlotCount - 1))
+        if (itemIndex > this.m_i8SlotCount - 1)
         {
             string text = "잠겨있는 슬롯 선택함";
             Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.IMPORTANT_1);
