@@ -460,7 +460,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( BT_CloseLose != null )
         {
 			BT_CloseLose.Click = OnClickClose;
-			BT_CloseLose.data = (int)0;
+			BT_CloseLose.data = 0;
         }
 		
 		if( BT_RetryLose != null )
@@ -471,7 +471,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( BT_Close != null )
         {
 			BT_Close.Click = OnClickClose;
-			BT_Close.data = (int)1;
+			BT_Close.data = 1;
 		}
 		
 		if( BT_Retry != null )
@@ -887,7 +887,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 	{
 		if ( sourceSecond >= 60 )
 		{
-			minute = (int)( sourceSecond / 60 );
+			minute = sourceSecond / 60;
 			second = sourceSecond % 60;
 		}
 		else
