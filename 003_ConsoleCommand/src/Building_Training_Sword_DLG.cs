@@ -404,11 +404,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			// Maps the slider's 0..1 value onto 0..m_nMaxTrainingNum and truncates. With max 40
 			// and value 0.5, 0.5*100/(100/40) = 20. When max is 0 the divisor is infinite and the
 			// result is 0.
-			int num = (int)(this.m_hslSolAmount.value * 100f / (100f / (float)this.m_nMaxTrainingNum));
+			int sliderCount = (int)(this.m_hslSolAmount.value * 100f / (100f / (float)this.m_nMaxTrainingNum));
 			// Any int modulo 1 is 0, so this branch is always taken.
-			if (num % 1 == 0)
+			if (sliderCount % 1 == 0)
 			{
-				this.m_nTrainingNum = num;
+				this.m_nTrainingNum = sliderCount;
 				// The slider resting at the far left still reports at least one unit, so the field
 				// never shows 0 from dragging.
 				if (this.m_nTrainingNum == 0)
@@ -426,10 +426,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// corrected here.
 		if (this.m_tfSolAmount.value != string.Empty)
 		{
-			int num2 = 0;
+			int typedCount = 0;
 			// A non-numeric or overflowing entry parses to 0 and passes the cap check.
-			int.TryParse(this.m_tfSolAmount.value, out num2);
-			if (num2 > this.m_nMaxTrainingNum)
+			int.TryParse(this.m_tfSolAmount.value, out typedCount);
+			if (typedCount > this.m_nMaxTrainingNum)
 			{
 				this.m_tfSolAmount.value = this.m_nMaxTrainingNum.ToString();
 			}
@@ -542,20 +542,20 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private void On_Plus_Button(UITextButton obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		int num2 = ++num;
-		this.m_tfSolAmount.value = num2.ToString();
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		int nextCount = ++typedCount;
+		this.m_tfSolAmount.value = nextCount.ToString();
 		this._InPut_Text();
 	}
 
 	private void On_Minus_Button(UITextButton obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		int num2 = Math.Max(1, --num);
-		this.m_tfSolAmount.value = num2.ToString();
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		int nextCount = Math.Max(1, --typedCount);
+		this.m_tfSolAmount.value = nextCount.ToString();
 		this._InPut_Text();
 	}
 
@@ -710,8 +710,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		Transform[] componentsInChildren = _item.GetComponentsInChildren<Transform>();
 		UITextButton component = _item.GetComponent<UITextButton>();
 		UITexture utexture = null;
-		UILabel uLabel = null;
-		UILabel uLabel2 = null;
+		UILabel nameLabel = null;
+		UILabel tierLabel = null;
 		UISprite uISprite = null;
 		UISprite DT_Select = null;
 		for (int i = 0; i < componentsInChildren.Length; i++)
@@ -723,11 +723,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			}
 			else if (transform.name.CompareTo("La_Solname") == 0)
 			{
-				uLabel = transform.GetComponent<UILabel>();
+				nameLabel = transform.GetComponent<UILabel>();
 			}
 			else if (transform.name.CompareTo("La_Tier") == 0)
 			{
-				uLabel2 = transform.GetComponent<UILabel>();
+				tierLabel = transform.GetComponent<UILabel>();
 			}
 			else if (transform.name.CompareTo("DT_LockIcon") == 0)
 			{
@@ -744,8 +744,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// hides the previously selected one through m_selectSlot.
 		component.Click = delegate(UITextButton sender)
 		{
-			int solKind2 = (int)sender.data;
-			On_SelectSoldier(solKind2);
+			int selectedKind = (int)sender.data;
+			On_SelectSoldier(selectedKind);
 			if (m_selectSlot != null)
 			{
 				m_selectSlot.gameObject.SetActive(false);
@@ -754,8 +754,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			m_selectSlot = DT_Select;
 		};
 		utexture.mainTexture = SolList_128BundleDownload(num);
-		uLabel.text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
-		uLabel2.text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
+		nameLabel.text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
+		tierLabel.text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
 		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(num, this.m_nSelectBDLevel))
 		{
 			uISprite.gameObject.SetActive(false);
@@ -831,21 +831,21 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// units held by WarManager.
 		int solCount = nrSoldierList.GetSolCount(this.m_i32SelectSolKind);
 		solCount += NrTSingleton<WarManager>.Instance.GetSoldierNumBykind(this.m_i32SelectSolKind);
-		string empty = string.Empty;
-		string empty2 = string.Empty;
+		string haveSolText = string.Empty;
+		string haveSolFormat = string.Empty;
 		// Function types 3 and 4 use the "COUNT" text and the others use "solnum". Only type 3
 		// also shows the trap cap line and the extra info button.
 		if (this.m_nBuildingType == 3 || this.m_nBuildingType == 4)
 		{
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByInterface("699");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty2, "COUNT", solCount);
+			haveSolFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("699");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref haveSolText, haveSolFormat, "COUNT", solCount);
 		}
 		else
 		{
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByInterface("204");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty2, "solnum", solCount);
+			haveSolFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("204");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref haveSolText, haveSolFormat, "solnum", solCount);
 		}
-		this.m_laHavesolnum.text = empty;
+		this.m_laHavesolnum.text = haveSolText;
 		if (this.m_nBuildingType == 3)
 		{
 			this.m_btFired.gameObject.SetActive(true);
@@ -853,9 +853,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laHavesol02.gameObject.SetActive(true);
 			int trapCount = nrSoldierList.GetTrapCount();
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("876");
-			string empty3 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, textByInterface, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
-			this.m_laMaxSolNum.text = empty3;
+			string trapCountText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapCountText, textByInterface, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
+			this.m_laMaxSolNum.text = trapCountText;
 		}
 	}
 
@@ -902,7 +902,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_nBuildingType == 3)
 		{
 			this.m_nMaxTrainingNum = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.m_nSelectBDIndex, this.m_nSelectBDLevel);
-			int num = Common_Building_Manager.Get_MaxTrap_Num();
+			int maxTrapNum = Common_Building_Manager.Get_MaxTrap_Num();
 			NrSoldierList nrSoldierList = null;
 			NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
 			if (nrCharUser != null)
@@ -910,13 +910,13 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				nrSoldierList = nrCharUser.GetPersonInfo().m_kSoldierList;
 			}
 			int trapCount = nrSoldierList.GetTrapCount();
-			if (trapCount > num)
+			if (trapCount > maxTrapNum)
 			{
 				this.m_nMaxTrainingNum = 0;
 			}
-			else if (num - trapCount < this.m_nMaxTrainingNum)
+			else if (maxTrapNum - trapCount < this.m_nMaxTrainingNum)
 			{
-				this.m_nMaxTrainingNum = num - trapCount;
+				this.m_nMaxTrainingNum = maxTrapNum - trapCount;
 			}
 			if (this.m_nMaxTrainingNum < 0)
 			{
@@ -927,8 +927,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			this.m_nMaxTrainingNum = Common_Building_Manager.Get_MaxTraining_Num(this.m_lGeneralId);
 		}
-		int num2 = Training_Num_Item();
-		this.Set_PrograssBar(num2);
+		int affordableCount = Training_Num_Item();
+		this.Set_PrograssBar(affordableCount);
 	}
 
 	/// <summary>
@@ -943,29 +943,29 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		// The time is computed from m_nTrainingNum before that value is re-read from the input
 		// field a few lines below. Callers must set it first.
-		long num = Base_Soldier_Manager.Get_Instance().Get_MakeTime(this.m_i32SelectSolKind) * this.m_nTrainingNum;
+		long makeTime = Base_Soldier_Manager.Get_Instance().Get_MakeTime(this.m_i32SelectSolKind) * this.m_nTrainingNum;
 		float trainingTimeDecreaseRate = Common_General.GetTrainingTimeDecreaseRate(this.m_lGeneralId, this.m_nCellPos, this.m_i32SelectSolKind, false);
 		// The rate is a multiplier on time, and the shown percent is its complement. A rate of 0.8
 		// shows 20.
-		int num2 = (int)Math.Round((1f - trainingTimeDecreaseRate) * 100f);
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", num2);
-		this.m_laStat.text = empty;
+		int decreasePercent = (int)Math.Round((1f - trainingTimeDecreaseRate) * 100f);
+		string statText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statText, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", decreasePercent);
+		this.m_laStat.text = statText;
 		// Clamped at zero so a rate above 1 or a negative product cannot produce a negative time.
-		long num3 = (long)Mathf.Max(0f, (float)num * trainingTimeDecreaseRate);
-		this.m_laCon.text = Plugin_Common.TimeToText_Normal(num3);
+		long conTime = (long)Mathf.Max(0f, (float)makeTime * trainingTimeDecreaseRate);
+		this.m_laCon.text = Plugin_Common.TimeToText_Normal(conTime);
 		// Gold is the time divided by SPEEDUP_GOLD_POINT, rounded up. For 125 time units with 60
 		// per gold point, 125/60 = 2.08, so 3 gold.
-		double num4 = Math.Ceiling((double)num3 / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.SPEEDUP_GOLD_POINT));
-		if ((double)Common_Item.GetItemNum(700001L) < num4)
+		double needGold = Math.Ceiling((double)conTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.SPEEDUP_GOLD_POINT));
+		if ((double)Common_Item.GetItemNum(700001L) < needGold)
 		{
 			// The warning color is only ever set here and never reset when gold becomes
 			// sufficient.
 			this.m_laNowCon.color = NrTSingleton<CTextParser>.Instance.GetTextColorInfo("1204");
 		}
-		this.m_laNowCon.text = num4.ToString();
-		this.m_i32NeedGold = (int)num4;
-		this.m_lConTime = num3;
+		this.m_laNowCon.text = needGold.ToString();
+		this.m_i32NeedGold = (int)needGold;
+		this.m_lConTime = conTime;
 		int.TryParse(this.m_tfSolAmount.value, out this.m_nTrainingNum);
 		if (this.m_nTrainingNum == 0)
 		{
@@ -1044,7 +1044,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private int Training_Num_Item()
 	{
-		int num = this.m_nMaxTrainingNum;
+		int maxCount = this.m_nMaxTrainingNum;
 		int[] array = new int[4];
 		array[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind);
 		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind);
@@ -1056,25 +1056,25 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				// Integer division gives whole units. With 1,050 rice at 100 each, 10 units.
 				int b = this.m_anGetItemCNT[i] / array[i];
-				num = Math.Min(num, b);
+				maxCount = Math.Min(maxCount, b);
 			}
 		}
-		int num2 = num;
-		if (num2 > 0)
+		int trainCount = maxCount;
+		if (trainCount > 0)
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				int num3 = this.AddTrainNum(num2);
-				if (num3 > 0)
+				int addCount = this.AddTrainNum(trainCount);
+				if (addCount > 0)
 				{
-					num2 += num3;
+					trainCount += addCount;
 					continue;
 				}
 				break;
 			}
 		}
-		num = num2;
-		return Math.Min(num, this.m_nMaxTrainingNum);
+		maxCount = trainCount;
+		return Math.Min(maxCount, this.m_nMaxTrainingNum);
 	}
 
 	/// <summary>
@@ -1082,7 +1082,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// resources buy. It returns the smallest such count across the needed resources, capped at
 	/// l_nTrainingNum, so the total can at most double per step. It returns 0 as soon as any needed
 	/// resource has no leftover or cannot fund one more unit. With l_nTrainingNum 0 the divisions
-	/// throw, which the caller's num2 &gt; 0 guard prevents.
+	/// throw, which the caller's trainCount &gt; 0 guard prevents.
 	/// </summary>
 	private int AddTrainNum(int l_nTrainingNum)
 	{
@@ -1100,26 +1100,26 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			if (needMaterials[i] != 0)
 			{
-				int num = this.m_anGetItemCNT[i] - needMaterials[i];
-				if (num > 0)
+				int leftover = this.m_anGetItemCNT[i] - needMaterials[i];
+				if (leftover > 0)
 				{
-					int num2 = 0;
+					int extraCount = 0;
 					if (array[i] <= 0)
 					{
-						num2 = 0;
+						extraCount = 0;
 					}
 					else
 					{
-						num2 = num / array[i];
+						extraCount = leftover / array[i];
 					}
-					if (num2 > 0)
+					if (extraCount > 0)
 					{
 						if (!flag)
 						{
 							flag = true;
 							result = l_nTrainingNum;
 						}
-						result = Math.Min(result, num2);
+						result = Math.Min(result, extraCount);
 					}
 					else
 					{
@@ -1146,13 +1146,13 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	{
 		this.m_nTrainingNum = num;
 		this.m_tfSolAmount.value = this.m_nTrainingNum.ToString();
-		float num2 = 0f;
+		float sliderValue = 0f;
 		if (this.m_nMaxTrainingNum != 0)
 		{
-			num2 = (float)this.m_nTrainingNum / 100f * (100f / (float)this.m_nMaxTrainingNum);
+			sliderValue = (float)this.m_nTrainingNum / 100f * (100f / (float)this.m_nMaxTrainingNum);
 		}
-		this.m_hslSolAmount.value = num2;
-		this.m_fOldTrainingValue = num2;
+		this.m_hslSolAmount.value = sliderValue;
+		this.m_fOldTrainingValue = sliderValue;
 	}
 
 	/// <summary>
@@ -1167,81 +1167,81 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind) * trainingCount;
 		array[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind) * trainingCount;
 		array[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind) * trainingCount;
-		float num = 1f;
+		float buffRate = 1f;
 		eGeneralAddStatType addStatType = default(eGeneralAddStatType);
 		if (this.m_nBuildingType == 3)
 		{
 			// Type 3 uses a single buff value for all four resources. The other types use one buff
 			// per resource, passed as the base into a second, type-wide buff lookup.
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 18800);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 18800);
+			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		else if (this.m_nBuildingType == 5)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 6)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 7)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 4)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		int generalStatForTerritory = Common_General.GetGeneralStatForTerritory(this.m_nCellPos, this.m_lGeneralId);
@@ -1250,16 +1250,16 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// percent. A value of 1,500 is 0.15. If the cap is 10, the rate is limited to 0.10.
 		if (generalStatForTerritory >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_GENERAL_STAT_BETWEEN_2))
 		{
-			float num2 = (float)(Common_General.GetGeneralAddStatForResourceRate(addStatType, this.m_nCellPos, this.m_lGeneralId) / 10000.0);
-			float num3 = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_START_GENERAL_ADD_STAT_DECREASE1) / 100f;
-			if (num2 > num3)
+			float generalRate = (float)(Common_General.GetGeneralAddStatForResourceRate(addStatType, this.m_nCellPos, this.m_lGeneralId) / 10000.0);
+			float maxGeneralRate = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_START_GENERAL_ADD_STAT_DECREASE1) / 100f;
+			if (generalRate > maxGeneralRate)
 			{
-				num2 = num3;
+				generalRate = maxGeneralRate;
 			}
-			array[0] = (int)((float)array[0] - (float)array[0] * num2);
-			array[1] = (int)((float)array[1] - (float)array[1] * num2);
-			array[2] = (int)((float)array[2] - (float)array[2] * num2);
-			array[3] = (int)((float)array[3] - (float)array[3] * num2);
+			array[0] = (int)((float)array[0] - (float)array[0] * generalRate);
+			array[1] = (int)((float)array[1] - (float)array[1] * generalRate);
+			array[2] = (int)((float)array[2] - (float)array[2] * generalRate);
+			array[3] = (int)((float)array[3] - (float)array[3] * generalRate);
 		}
 		return array;
 	}
@@ -1273,8 +1273,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		long generalID = NrTSingleton<UserData>.Instance.FirstActingGeneral.GetGeneralID(this.m_nSelectBDID);
 		NrGeneral nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 		NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
-		float num = 0f;
-		float num2 = 0f;
+		float bestRate = 0f;
+		float rate = 0f;
 		if (nrGeneral == null)
 		{
 			// This first loop exits after the first position-0 general, so it only ever checks
@@ -1283,10 +1283,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[i].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						generalID = activeGeneralList[i].GetGeneralID();
 						nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 					}
@@ -1303,10 +1303,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[j].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[j].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[j].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						generalID = activeGeneralList[j].GetGeneralID();
 						nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 					}
@@ -1402,8 +1402,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laComment.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1213");
 			break;
 		}
-		float num = 0f;
-		float num2 = 0f;
+		float bestRate = 0f;
+		float rate = 0f;
 		NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
 		// Only a negative id triggers the fallback search. An id of 0 skips both the search and
 		// the stat display.
@@ -1413,10 +1413,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[i].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						this.m_lGeneralId = activeGeneralList[i].GetGeneralID();
 						break;
 					}
@@ -1438,80 +1438,80 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				});
 				return;
 			}
-			float num3 = 0f;
-			float num4 = 0f;
-			float num5 = 0f;
+			float totalStat = 0f;
+			float baseStat = 0f;
+			float addStat = 0f;
 			for (int j = 0; j < 2; j++)
 			{
 				if (array[j] == 1)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("113");
-					num3 = general.Get_CMD(general.GetGrade(), 0);
-					num4 = general.Get_CMD(general.GetGrade(), 1);
+					totalStat = general.Get_CMD(general.GetGrade(), 0);
+					baseStat = general.Get_CMD(general.GetGrade(), 1);
 					// Index 0 is read as the total and index 1 as the base, so the difference is
 					// the bonus. The same pattern is used for each stat below.
-					num5 = num3 - num4;
-					string empty = string.Empty;
-					if (num5 > 0f)
+					addStat = totalStat - baseStat;
+					string cmdText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref cmdText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty = Plugin_Common.Number_Format(num3);
+						cmdText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty;
+					this.m_laGeneral_State[j].text = cmdText;
 				}
 				else if (array[j] == 2)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("114");
-					num3 = general.Get_STR(general.GetGrade(), 0);
-					num4 = general.Get_STR(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty2 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_STR(general.GetGrade(), 0);
+					baseStat = general.Get_STR(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string strText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty2 = Plugin_Common.Number_Format(num3);
+						strText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty2;
+					this.m_laGeneral_State[j].text = strText;
 				}
 				else if (array[j] == 3)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("115");
-					num3 = general.Get_INT(general.GetGrade(), 0);
-					num4 = general.Get_INT(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty3 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_INT(general.GetGrade(), 0);
+					baseStat = general.Get_INT(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string intText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref intText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty3 = Plugin_Common.Number_Format(num3);
+						intText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty3;
+					this.m_laGeneral_State[j].text = intText;
 				}
 				else if (array[j] == 4)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("116");
-					num3 = general.Get_POL(general.GetGrade(), 0);
-					num4 = general.Get_POL(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty4 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_POL(general.GetGrade(), 0);
+					baseStat = general.Get_POL(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string polText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty4, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref polText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty4 = Plugin_Common.Number_Format(num3);
+						polText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty4;
+					this.m_laGeneral_State[j].text = polText;
 				}
 			}
 		}
