@@ -366,23 +366,23 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
 		// Row count is the item count divided by two, rounded up, so an odd item still gets a row
 		// of its own.
-		int num = array.Length / 2;
+		int rowCount = array.Length / 2;
 		if (array.Length % 2 == 1)
 		{
-			num++;
+			rowCount++;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < rowCount; i++)
 		{
 			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
 			for (int j = 0; j < 2; j++)
 			{
 				// Rows are filled column-major: row i takes item i in the left slot and item i +
-				// num in the right slot. With 5 items, num is 3, so the rows are (0,3), (1,4),
+				// rowCount in the right slot. With 5 items, rowCount is 3, so the rows are (0,3), (1,4),
 				// (2); the sort order reads down the left column first, then down the right.
-				int num2 = i + j * num;
-				if (num2 < array.Length)
+				int itemIdx = i + j * rowCount;
+				if (itemIdx < array.Length)
 				{
-					NrSoldierInfo item = array[num2];
+					NrSoldierInfo item = array[itemIdx];
 					if (item != null)
 					{
 						nLB_Solinfo_CellData.info_list.Add(item);
@@ -402,7 +402,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
 		for (int i = 0; i < 2; i++)
 		{
-			int num = i + 1;
+			int slotNo = i + 1;
 			// Show layers 0 and 1 are the left and right slot; named controls use the suffix i +
 			// 1. A row holding only one troop hides the right slot.
 			if (i >= nLB_Solinfo_CellData.info_list.Count)
@@ -413,25 +413,25 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				_item.SetShowLayer(i, true);
 				NrSoldierInfo nrSoldierInfo = nLB_Solinfo_CellData.info_list[i];
-				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", num));
-				uITextButton.data = nrSoldierInfo;
-				uITextButton.Click = new Action<UITextButton>(this.OnClickFireSol);
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				UITextButton fireButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", slotNo));
+				fireButton.data = nrSoldierInfo;
+				fireButton.Click = new Action<UITextButton>(this.OnClickFireSol);
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
-				string empty2 = string.Empty;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+				string solNumText = string.Empty;
 				short sol_Weapon_type = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(nrSoldierInfo.SOLKind);
 				// Weapon types 4 and 5 use a different count text (699 with COUNT) from the other
 				// types (210 with solnum).
 				if (sol_Weapon_type == 4 || sol_Weapon_type == 5)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("699"),
 						"COUNT",
@@ -440,15 +440,15 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				}
 				else
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("210"),
 						"solnum",
 						Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt)
 					});
 				}
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = empty2;
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = solNumText;
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
 				// Building 47 is the same value as ASSEMBLY_PLACE_CELLPOS. Without that building,
 				// the explain label and upgrade button keep whatever state the recycled cell last
 				// had.
@@ -457,60 +457,60 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				{
 					Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
 					int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(nrSoldierInfo.SOLKind, (int)country);
-					UILabel uILabel = _item.dataContext.Get<UILabel>(string.Format("La_Explain{0}", num));
-					UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>(string.Format("BT_Upgrade{0}", num));
+					UILabel explainLabel = _item.dataContext.Get<UILabel>(string.Format("La_Explain{0}", slotNo));
+					UITextButton upgradeButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Upgrade{0}", slotNo));
 					// A next kind of 0 means there is no upgrade, so both the explain label and
 					// the button are hidden.
 					if (nextSolKind == 0)
 					{
-						uILabel.gameObject.SetActive(false);
-						uITextButton2.gameObject.SetActive(false);
+						explainLabel.gameObject.SetActive(false);
+						upgradeButton.gameObject.SetActive(false);
 					}
 					else
 					{
 						int buildingLevel = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetBuildingLevel(nextSolKind);
-						string empty3 = string.Empty;
+						string explainText = string.Empty;
 						// When the building level is too low, the label shows the required level
 						// and the button is hidden. The label's active flag is not set here, so it
 						// keeps its previous state.
 						if (building.Level >= buildingLevel)
 						{
-							int num2 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+							int nextSolCountry = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
 							// A next kind tied to a country (non-zero) that differs from the
 							// player's country hides the upgrade.
-							if (num2 != 0 && (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY != num2)
+							if (nextSolCountry != 0 && (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY != nextSolCountry)
 							{
-								uILabel.gameObject.SetActive(false);
-								uITextButton2.gameObject.SetActive(false);
+								explainLabel.gameObject.SetActive(false);
+								upgradeButton.gameObject.SetActive(false);
 							}
 							else
 							{
-								uILabel.gameObject.SetActive(true);
-								uITextButton2.gameObject.SetActive(true);
-								NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+								explainLabel.gameObject.SetActive(true);
+								upgradeButton.gameObject.SetActive(true);
+								NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 								{
 									NrTSingleton<TableText>.Instance.GetTextByInterface("3065"),
 									"nextsolname",
 									Base_Soldier_Manager.Get_Instance().Get_SolName(nextSolKind)
 								});
 								string tStr = string.Format("{0}{1}", NrTSingleton<CTextParser>.Instance.GetTextColor("1603"), NrTSingleton<TableText>.Instance.GetTextByInterface("320"));
-								uILabel.text = empty3;
-								uITextButton2.Init_Label(tStr, 0);
-								uITextButton2.Init_BgSprite("Win_B_common06");
-								uITextButton2.data = nrSoldierInfo.SOLKind;
-								uITextButton2.Click = new Action<UITextButton>(this.OnClickSolUpgrade);
+								explainLabel.text = explainText;
+								upgradeButton.Init_Label(tStr, 0);
+								upgradeButton.Init_BgSprite("Win_B_common06");
+								upgradeButton.data = nrSoldierInfo.SOLKind;
+								upgradeButton.Click = new Action<UITextButton>(this.OnClickSolUpgrade);
 							}
 						}
 						else
 						{
-							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 							{
 								NrTSingleton<TableText>.Instance.GetTextByInterface("3066"),
 								"buildingLV",
 								buildingLevel
 							});
-							uILabel.text = empty3;
-							uITextButton2.gameObject.SetActive(false);
+							explainLabel.text = explainText;
+							upgradeButton.gameObject.SetActive(false);
 						}
 					}
 				}
@@ -574,36 +574,36 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		// that matched both 7 and the enthrone test would get the first text.
 		if (myWarInfoClient.battle_info.war_type == 7)
 		{
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("2050"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty;
+			uILabel.text = generalText;
 		}
 		else if (Plugin_Common.IsEnthroneWar(myWarInfoClient.battle_info.war_type))
 		{
-			string empty2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty2;
+			uILabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 4)
 		{
-			string empty3 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("2674"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty3;
+			uILabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 5)
 		{
@@ -613,14 +613,14 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				if (myWarInfoClient.battle_info.state == 0)
 				{
-					string empty4 = string.Empty;
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty4, new object[]
+					string generalText = string.Empty;
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("3070"),
 						"GName",
 						NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 					});
-					uILabel.text = empty4;
+					uILabel.text = generalText;
 				}
 				else
 				{
@@ -645,47 +645,47 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		});
 		// The total counts every non-zero group, including groups beyond the eight drawn slots. It
 		// is summed in an int.
-		int num = 0;
+		int totalSolNum = 0;
 		for (int i = 0; i < battleSol.Length; i++)
 		{
-			num += battleSol[i].solnum;
+			totalSolNum += battleSol[i].solnum;
 		}
-		_item.dataContext.Get<UILabel>("La_TotalSolNum").text = Plugin_Common.Number_Format((long)num);
+		_item.dataContext.Get<UILabel>("La_TotalSolNum").text = Plugin_Common.Number_Format((long)totalSolNum);
 		long remaintime = myWarInfoClient.get_remain_sec();
 		_item.dataContext.Get<UILabel>("Label_Time").text = Plugin_Common.TimeToText_Detail(remaintime);
 		// There are eight soldier slots, each on show layer j + 1. Once the sort is descending,
 		// the eight largest groups are shown and any group beyond eight is not drawn.
 		for (int j = 0; j < 8; j++)
 		{
-			int num2 = j + 1;
+			int slotNo = j + 1;
 			if (j >= battleSol.Length)
 			{
-				_item.SetShowLayer(num2, false);
+				_item.SetShowLayer(slotNo, false);
 			}
 			else
 			{
-				_item.SetShowLayer(num2, true);
+				_item.SetShowLayer(slotNo, true);
 				UnityEngine.Texture texture = this.SolList_128BundleDownload(battleSol[j].solkind);
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num2)).mainTexture = texture;
-				string empty5 = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty5, new object[]
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = texture;
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(battleSol[j].solkind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num2)).text = empty5;
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num2)).text = Plugin_Common.Number_Format((long)battleSol[j].solnum);
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num2)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(battleSol[j].solkind).ToString();
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = Plugin_Common.Number_Format((long)battleSol[j].solnum);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(battleSol[j].solkind).ToString();
 			}
 		}
 		// m_WarDrawIndex is indexed by _item.index. It is sized to m_WarList in
 		// SetBattleSoliderList, so an item index must stay below the war count.
 		this.m_WarDrawIndex[_item.index] = 0;
-		UITextButton uITextButton = _item.dataContext.Get<UITextButton>("BT_ArrowL");
-		UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>("BT_ArrowR");
-		uITextButton.gameObject.SetActive(false);
-		uITextButton2.gameObject.SetActive(false);
+		UITextButton leftArrowButton = _item.dataContext.Get<UITextButton>("BT_ArrowL");
+		UITextButton rightArrowButton = _item.dataContext.Get<UITextButton>("BT_ArrowR");
+		leftArrowButton.gameObject.SetActive(false);
+		rightArrowButton.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -694,15 +694,15 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	private Protocol.Plugin.Define.BATTLE_SOL_INFO[] GetBattleSol(Protocol.Plugin.Define.BATTLE_SOL_INFO[] list)
 	{
-		List<Protocol.Plugin.Define.BATTLE_SOL_INFO> list2 = new List<Protocol.Plugin.Define.BATTLE_SOL_INFO>();
+		List<Protocol.Plugin.Define.BATTLE_SOL_INFO> nonEmptyList = new List<Protocol.Plugin.Define.BATTLE_SOL_INFO>();
 		for (int i = 0; i < list.Length; i++)
 		{
 			if (list[i].solnum != 0)
 			{
-				list2.Add(list[i]);
+				nonEmptyList.Add(list[i]);
 			}
 		}
-		return list2.ToArray();
+		return nonEmptyList.ToArray();
 	}
 
 	/// <summary>
@@ -780,20 +780,20 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		// Traps with a zero count are dropped after sorting by SOLKind. The row layout below
 		// matches the wait list: rows are filled column-major and the row count is rounded up.
 		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
-		int num = array.Length / 2;
+		int rowCount = array.Length / 2;
 		if (array.Length % 2 == 1)
 		{
-			num++;
+			rowCount++;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < rowCount; i++)
 		{
 			DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = new DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData();
 			for (int j = 0; j < 2; j++)
 			{
-				int num2 = i + j * num;
-				if (num2 < array.Length)
+				int itemIdx = i + j * rowCount;
+				if (itemIdx < array.Length)
 				{
-					NrSoldierInfo item = array[num2];
+					NrSoldierInfo item = array[itemIdx];
 					nLB_TrapInfo_CellData.info_list.Add(item);
 				}
 			}
@@ -918,11 +918,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			// visible.
 			if (soldierInfo == null || soldierInfo.Sol_Cnt < 10)
 			{
-				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+				if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 				{
-					string tMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage);
+					string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
+					notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 					NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "MISSION_COMPLETE");
 				}
 			}
@@ -930,8 +930,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
 				int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(soldierInfo.SOLKind, (int)country);
-				int num = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
-				if (num == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == num)
+				int nextSolCountry = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+				if (nextSolCountry == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == nextSolCountry)
 				{
 					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
 					if (dLG_Sol_Upgrade != null)
@@ -943,20 +943,20 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		else if (!Plugin_Common.Is_End_Time(building.BuildingTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-			if (dLG_Notify_Message_mobile2 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
-				string tMessage2 = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
-				dLG_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage2);
+				string message = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}
 		}
 		else if (!Plugin_Common.Is_End_Time(building.LastCollectTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-			if (dLG_Notify_Message_mobile3 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
-				string tMessage3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
-				dLG_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage3);
+				string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}
 		}
 	}
@@ -977,28 +977,28 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	{
 		// A positive value in data steps the draw index forward; zero or a negative value steps it
 		// back. The war used is the first selected index, or 0 when nothing is selected.
-		int num = int.Parse(obj.data.ToString());
-		int num2 = 0;
+		int step = int.Parse(obj.data.ToString());
+		int warIdx = 0;
 		if (this.m_NLB_MilitaryInfo.selectIdxs.Count > 0)
 		{
-			num2 = this.m_NLB_MilitaryInfo.selectIdxs[0];
+			warIdx = this.m_NLB_MilitaryInfo.selectIdxs[0];
 		}
-		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(this.m_WarList[num2].battle_info.soldiers);
+		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(this.m_WarList[warIdx].battle_info.soldiers);
 		Array.Sort<Protocol.Plugin.Define.BATTLE_SOL_INFO>(battleSol, delegate(Protocol.Plugin.Define.BATTLE_SOL_INFO solList_1, Protocol.Plugin.Define.BATTLE_SOL_INFO solList_2)
 		{
 			return solList_2.solnum.CompareTo(solList_1.solnum);
 		});
-		if (num > 0)
+		if (step > 0)
 		{
-			int num3 = this.m_WarDrawIndex[num2] + 1;
-			this.BattleInfoUpdate(battleSol, num2, num3);
-			this.m_WarDrawIndex[num2] = num3;
+			int nextDrawIndex = this.m_WarDrawIndex[warIdx] + 1;
+			this.BattleInfoUpdate(battleSol, warIdx, nextDrawIndex);
+			this.m_WarDrawIndex[warIdx] = nextDrawIndex;
 		}
 		else
 		{
-			int num4 = this.m_WarDrawIndex[num2] - 1;
-			this.BattleInfoUpdate(battleSol, num2, num4);
-			this.m_WarDrawIndex[num2] = num4;
+			int prevDrawIndex = this.m_WarDrawIndex[warIdx] - 1;
+			this.BattleInfoUpdate(battleSol, warIdx, prevDrawIndex);
+			this.m_WarDrawIndex[warIdx] = prevDrawIndex;
 		}
 	}
 
@@ -1023,64 +1023,64 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	public void ShowAcquireResourceNotification()
 	{
-		// Item ids in the same order as array2: rice, wood, copper, iron.
-		int[] array = new int[]
+		// Item ids in the same order as amounts: rice, wood, copper, iron.
+		int[] itemIds = new int[]
 		{
 			600001,
 			600011,
 			600021,
 			600031
 		};
-		int[] array2 = new int[]
+		int[] amounts = new int[]
 		{
 			this._nAcquireRice,
 			this._nAcquireWood,
 			this._nAcquireCooper,
 			this._nAcquireIron
 		};
-		string[] array3 = new string[]
+		string[] lines = new string[]
 		{
 			string.Empty,
 			string.Empty,
 			string.Empty,
 			string.Empty
 		};
-		int num = 0;
-		int num2 = 0;
-		for (int i = 0; i < array.Length; i++)
+		int resourceCount = 0;
+		int lastIdx = 0;
+		for (int i = 0; i < itemIds.Length; i++)
 		{
-			if (array2[i] > 0)
+			if (amounts[i] > 0)
 			{
-				num++;
-				num2 = i;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref array3[i], new object[]
+				resourceCount++;
+				lastIdx = i;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref lines[i], new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("268"),
 					"rewardnum",
-					array2[i],
+					amounts[i],
 					"itemname",
-					Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)array[i])
+					Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)itemIds[i])
 				});
 			}
 			else
 			{
-				array[i] = 0;
+				itemIds[i] = 0;
 			}
 		}
-		if (num > 0)
+		if (resourceCount > 0)
 		{
 			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if (dLG_Notify_Message_mobile != null)
 			{
 				// With two or more resources, all four arrays are passed for the list form. With
-				// one resource, only its own line, id and index num2 are passed.
-				if (num > 1)
+				// one resource, only its own line, id and index lastIdx are passed.
+				if (resourceCount > 1)
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, array3, array, array2, false, string.Empty, string.Empty, string.Empty);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, lines, itemIds, amounts, false, string.Empty, string.Empty, string.Empty);
 				}
 				else
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, array3[num2], array[num2], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, lines[lastIdx], itemIds[lastIdx], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				}
 			}
 			// The stored amounts are reset only when a notice was due, even if the dialog failed
