@@ -445,20 +445,20 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		{
 			if (0 < detailInfo.NEED_RESEARCH_IDX[i] && 0 < detailInfo.NEED_RESEARCH_LEVEL[i])
 			{
-				STAFF_OFFICE_KIND info2 = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (info2 == null)
+				STAFF_OFFICE_KIND needInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needInfo == null)
 					continue;
 
 				// 연구 기술 레벨
-				int level2 = 0;
+				int needLevel = 0;
 
-				StaffOfficeResearch research2 = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (research2 != null)
+				StaffOfficeResearch needResearch = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needResearch != null)
 				{
-					level2 = research2.GetLevel();
+					needLevel = needResearch.GetLevel();
 				}
 
-				if (level2 < detailInfo.NEED_RESEARCH_LEVEL[i])
+				if (needLevel < detailInfo.NEED_RESEARCH_LEVEL[i])
 				{
 					isContainResearch = false;
 					break;
@@ -737,20 +737,20 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		{
 			if (0 < detailInfo.NEED_RESEARCH_IDX[i] && 0 < detailInfo.NEED_RESEARCH_LEVEL[i])
 			{
-				STAFF_OFFICE_KIND info2 = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (info2 == null)
+				STAFF_OFFICE_KIND needInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needInfo == null)
 					continue;
 
 				// 연구 기술 레벨
-				int level2 = 0;
+				int needLevel = 0;
 
-				StaffOfficeResearch research2 = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (research2 != null)
+				StaffOfficeResearch needResearch = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needResearch != null)
 				{
-					level2 = research2.GetLevel();
+					needLevel = needResearch.GetLevel();
 				}
 
-				if (level2 < detailInfo.NEED_RESEARCH_LEVEL[i])
+				if (needLevel < detailInfo.NEED_RESEARCH_LEVEL[i])
 				{
 					isContainResearch = false;
 					break;
@@ -1029,8 +1029,8 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 	/// </summary>
 	public void SetGeneralInfo(NrGeneral general)
 	{
-		string str = string.Empty;
-		string str2 = string.Empty;
+		string templateText = string.Empty;
+		string labelText = string.Empty;
 		if (general != null)
 		{
 			// 장수 ID 저장.
@@ -1058,17 +1058,17 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 			if (null != m_La_GeneralName)
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
-				str2 = string.Empty;
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
+				labelText = string.Empty;
 
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2,
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText,
 																new object[] {
-                                                        str,
+                                                        templateText,
                                                         "GLV",  general.GetLevel(),
                                                         "GName",general.GetName()
 					});
 
-				m_La_GeneralName.text = str2;
+				m_La_GeneralName.text = labelText;
 				m_La_GeneralName.gameObject.SetActive(true);
 			}
 
@@ -1091,18 +1091,18 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 				// (base + add)" format.
 				float addINT = INT - baseINT;
 
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("161");
-				str2 = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "BaseINT", baseINT });
-				m_Label_INT02.text = str2;
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("161");
+				labelText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "BaseINT", baseINT });
+				m_Label_INT02.text = labelText;
 				// A base stat of zero or less hides the label altogether.
 				if (baseINT > 0)
 				{
 					if (addINT > 0)
 					{
-						str = NrTSingleton<TableText>.Instance.GetTextByInterface("1214");
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "total", INT, "base", baseINT, "add", addINT });
-						m_Label_INT02.text = str2;
+						templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("1214");
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "total", INT, "base", baseINT, "add", addINT });
+						m_Label_INT02.text = labelText;
 					}
 					else
 					{
@@ -1127,17 +1127,17 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 				float basePOL = general.Get_POL(general.GetGrade(), 1);
 				float addPOL = POL - basePOL;
 
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("163");
-				str2 = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "BasePOL", basePOL });
-				m_Label_POL02.text = str2;
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("163");
+				labelText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "BasePOL", basePOL });
+				m_Label_POL02.text = labelText;
 				if (basePOL > 0)
 				{
 					if (addPOL > 0)
 					{
-						str = NrTSingleton<TableText>.Instance.GetTextByInterface("1214");
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "total", POL, "base", basePOL, "add", addPOL });
-						m_Label_POL02.text = str2;
+						templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("1214");
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "total", POL, "base", basePOL, "add", addPOL });
+						m_Label_POL02.text = labelText;
 					}
 					else
 					{
@@ -1217,8 +1217,8 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void SetResearchInfo()
 	{
-		string str = string.Empty;
-		string str2 = string.Empty;
+		string templateText = string.Empty;
+		string labelText = string.Empty;
 		// 연구 상세 가져오기.
 		STAFF_OFFICE_KIND info = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(m_i64SelectedResearchIdx);
 		if (info == null)
@@ -1302,12 +1302,12 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		m_La_ResearchMaxLevel.gameObject.SetActive(isMaxLevel);
 
 		//연구 이름
-		str2 = string.Empty;
-		str = NrTSingleton<TableText>.Instance.GetTextByInterface("726");
+		labelText = string.Empty;
+		templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("726");
 		String name = NrTSingleton<TableText>.Instance.GetText(info.LANG_TYPE, info.LANG_IDX);
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "Name", name, "Value1", level, "Value2", maxLevel });
-		m_La_ResearchName.text = str2;
-		m_La_Researchname_C.text = str2;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "Name", name, "Value1", level, "Value2", maxLevel });
+		m_La_ResearchName.text = labelText;
+		m_La_Researchname_C.text = labelText;
 
 		//연구 설명
 		m_La_ResearchExplain.text = NrTSingleton<TableText>.Instance.GetText(info.LANG_TYPE_EXPLAIN, info.LANG_IDX_EXPLAIN);
@@ -1355,8 +1355,8 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 		float fNowValue = 0;
 		float fNewValue = 0;
-		str = string.Empty;
-		str2 = string.Empty;
+		templateText = string.Empty;
+		labelText = string.Empty;
 		// IsPercent 0 stores PARAM1 in hundredths, so 1500 shows as 15. IsPercent 1 shows PARAM1
 		// as is. IsPercent 2 hides the effect line.
 		if (buff_kind_research.IsPercent == 0)
@@ -1364,21 +1364,21 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			m_La_ResearchEffect.gameObject.SetActive(true);
 			if (!isMaxLevel)
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("999");
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("999");
 				if (NowBuffdetailinfo != null) fNowValue = NowBuffdetailinfo.PARAM1 / 100.0f;
 				if (NewBuffdetailinfo != null) fNewValue = NewBuffdetailinfo.PARAM1 / 100.0f;
 
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "num1", fNowValue.ToString("G0"), "num2", fNewValue.ToString("G0") });
-				m_La_ResearchEffect.text = str2;
-				m_La_Researcheffect_C.text = str2;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "num1", fNowValue.ToString("G0"), "num2", fNewValue.ToString("G0") });
+				m_La_ResearchEffect.text = labelText;
+				m_La_Researcheffect_C.text = labelText;
 			}
 			else
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("809");
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("809");
 				if (NowBuffdetailinfo != null) fNowValue = NowBuffdetailinfo.PARAM1 / 100.0f;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "num", fNowValue.ToString("G0") });
-				m_La_ResearchEffect.text = str2;
-				m_La_Researcheffect_C.text = str2;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "num", fNowValue.ToString("G0") });
+				m_La_ResearchEffect.text = labelText;
+				m_La_Researcheffect_C.text = labelText;
 			}
 		}
 		else if (buff_kind_research.IsPercent == 1)
@@ -1386,21 +1386,21 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			m_La_ResearchEffect.gameObject.SetActive(true);
 			if (!isMaxLevel)
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("998");
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("998");
 				if (NowBuffdetailinfo != null) fNowValue = NowBuffdetailinfo.PARAM1;
 				if (NewBuffdetailinfo != null) fNewValue = NewBuffdetailinfo.PARAM1;
 
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "num1", fNowValue.ToString("N0"), "num2", fNewValue.ToString("N0") });
-				m_La_ResearchEffect.text = str2;
-				m_La_Researcheffect_C.text = str2;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "num1", fNowValue.ToString("N0"), "num2", fNewValue.ToString("N0") });
+				m_La_ResearchEffect.text = labelText;
+				m_La_Researcheffect_C.text = labelText;
 			}
 			else
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("810");
+				templateText = NrTSingleton<TableText>.Instance.GetTextByInterface("810");
 				if (NowBuffdetailinfo != null) fNowValue = NowBuffdetailinfo.PARAM1;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str2, new object[] { str, "num", fNowValue.ToString("N0") });
-				m_La_ResearchEffect.text = str2;
-				m_La_Researcheffect_C.text = str2;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[] { templateText, "num", fNowValue.ToString("N0") });
+				m_La_ResearchEffect.text = labelText;
+				m_La_Researcheffect_C.text = labelText;
 			}
 		}
 		else if (buff_kind_research.IsPercent == 2)
@@ -1484,29 +1484,29 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		{
 			if (0 < detailInfo.NEED_RESEARCH_IDX[i] && 0 < detailInfo.NEED_RESEARCH_LEVEL[i])
 			{
-				STAFF_OFFICE_KIND info2 = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (info2 == null)
+				STAFF_OFFICE_KIND needInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.Get(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needInfo == null)
 					continue;
 
 				// 연구 기술 레벨
-				int level2 = 0;
+				int needLevel = 0;
 
-				StaffOfficeResearch research2 = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
-				if (research2 != null)
+				StaffOfficeResearch needResearch = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(detailInfo.NEED_RESEARCH_IDX[i]);
+				if (needResearch != null)
 				{
-					level2 = research2.GetLevel();
+					needLevel = needResearch.GetLevel();
 				}
 
 				ConditionInfo setData = new ConditionInfo();
 
 				setData.iconName = "Win_B_Magnifier";
-				string lvName = NrTSingleton<TableText>.Instance.GetText(info2.LANG_TYPE, info2.LANG_IDX);
+				string lvName = NrTSingleton<TableText>.Instance.GetText(needInfo.LANG_TYPE, needInfo.LANG_IDX);
 				string txt = string.Format("Lv.{0} {1}", detailInfo.NEED_RESEARCH_LEVEL[i], lvName);
 				setData.numTxt = txt;
 
 				// Unmet prerequisites get a button whose data is the prerequisite index. The
 				// button jumps to that research.
-				if (level2 >= detailInfo.NEED_RESEARCH_LEVEL[i])
+				if (needLevel >= detailInfo.NEED_RESEARCH_LEVEL[i])
 				{
 					setData.checkIconName = "Win_I_CheckOn";
 					setData.isEnableBT = false;
@@ -1762,21 +1762,21 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		int maxLevel = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetMaxLevel(m_i64SelectedResearchIdx);
 
 		int level = 0;
-		// level2 picks the cost row: the next level, or the running job's level. level is the
+		// costLevel picks the cost row: the next level, or the running job's level. level is the
 		// current level and is used for the max-level test.
-		int level2 = 1;
+		int costLevel = 1;
 		bool isMaxLevel = false;
 
 		StaffOfficeResearch research = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(m_i64SelectedResearchIdx);
 		if (research != null)
 		{
-			level2 = research.GetLevel() + 1;
+			costLevel = research.GetLevel() + 1;
 			level = research.GetLevel();
 		}
 
 		if (work != null && work.IsWork())
 		{
-			level2 = work.GetLevel();
+			costLevel = work.GetLevel();
 		}
 
 		if (level >= maxLevel)
@@ -1806,7 +1806,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		m_La_Stat_Detail.gameObject.SetActive(!(isWork || isMaxLevel));
 		m_DT_GoldBG.gameObject.SetActive(((isWork == false || isWorkedSelectedResearch == true) && isMaxLevel == false));
 
-		STAFF_OFFICE_DETAIL detailInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetDetailInfo(m_i64SelectedResearchIdx, level2);
+		STAFF_OFFICE_DETAIL detailInfo = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetDetailInfo(m_i64SelectedResearchIdx, costLevel);
 		if (detailInfo == null)
 			return;
 
