@@ -115,15 +115,15 @@ public class Item_Select_Dlg : EzForm
 		// marking it as the item the other panel is compared to.
 		if (base.WindowID == (int)G_ID.ITEM_COMPARE_MAIN_DLG)
 		{
-			string empty = string.Empty;
-			string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3605");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			string nameText = string.Empty;
+			string nameFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "3605");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref nameText, new object[]
 			{
-				text,
+				nameFormat,
 				"itemname",
 				Item_Total_Manager.Get_Instance().GetItemNameByItemID(this.m_cItem)
 			});
-			this.m_laItemName.Text = empty;
+			this.m_laItemName.Text = nameText;
 		}
 		else
 		{
@@ -136,20 +136,20 @@ public class Item_Select_Dlg : EzForm
 		case Plugin_Item.E_ITEM_AREA.E_ACCESSORY:
 		{
 			this.m_laItemStatName1.Text = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
-			string text2 = Plugin_Common.Get_Wave(Common_Item.Get_Min_Damage(this.m_cItem), Common_Item.Get_Max_Damage(this.m_cItem));
+			string damageText = Plugin_Common.Get_Wave(Common_Item.Get_Min_Damage(this.m_cItem), Common_Item.Get_Max_Damage(this.m_cItem));
 			// Only the sub panel shows a gap, always measured against the item held by the open
 			// main panel. For weapons only minimum damage is compared: min 12 against 15 shows
 			// "(-3)" in the negative colour.
 			if (base.WindowID == (int)G_ID.ITEM_COMPARE_SUB_DLG)
 			{
-				Plugin_Item.GameItem compare_Main_Item = this.Get_Compare_Main_Item();
-				if (compare_Main_Item != null)
+				Plugin_Item.GameItem mainItem = this.Get_Compare_Main_Item();
+				if (mainItem != null)
 				{
-					int value = Common_Item.Get_Min_Damage(this.m_cItem) - Common_Item.Get_Min_Damage(compare_Main_Item);
-					text2 = this.Get_Gap_Stat(text2, value);
+					int damageGap = Common_Item.Get_Min_Damage(this.m_cItem) - Common_Item.Get_Min_Damage(mainItem);
+					damageText = this.Get_Gap_Stat(damageText, damageGap);
 				}
 			}
-			this.m_laItemStat1.Text = text2;
+			this.m_laItemStat1.Text = damageText;
 			this.m_laItemStatName2.Text = string.Empty;
 			this.m_laItemStat2.Text = string.Empty;
 			break;
@@ -159,54 +159,54 @@ public class Item_Select_Dlg : EzForm
 		{
 			this.m_laItemStatName1.Text = NrTSingleton<TableText>.Instance.GetText("Interface", "243");
 			this.m_laItemStatName2.Text = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
-			string text3 = Common_Item.Get_Defense_String(this.m_cItem);
-			string text4 = Common_Item.Get_Magic_Defense_String(this.m_cItem);
+			string defenseText = Common_Item.Get_Defense_String(this.m_cItem);
+			string magicDefenseText = Common_Item.Get_Magic_Defense_String(this.m_cItem);
 			if (base.WindowID == (int)G_ID.ITEM_COMPARE_SUB_DLG)
 			{
-				Plugin_Item.GameItem compare_Main_Item2 = this.Get_Compare_Main_Item();
-				if (compare_Main_Item2 != null)
+				Plugin_Item.GameItem mainItem = this.Get_Compare_Main_Item();
+				if (mainItem != null)
 				{
-					int value2 = Common_Item.Get_Defense(this.m_cItem) - Common_Item.Get_Defense(compare_Main_Item2);
-					text3 = this.Get_Gap_Stat(text3, value2);
-					value2 = Common_Item.Get_Magic_Defense(this.m_cItem) - Common_Item.Get_Magic_Defense(compare_Main_Item2);
-					text4 = this.Get_Gap_Stat(text4, value2);
+					int defenseGap = Common_Item.Get_Defense(this.m_cItem) - Common_Item.Get_Defense(mainItem);
+					defenseText = this.Get_Gap_Stat(defenseText, defenseGap);
+					defenseGap = Common_Item.Get_Magic_Defense(this.m_cItem) - Common_Item.Get_Magic_Defense(mainItem);
+					magicDefenseText = this.Get_Gap_Stat(magicDefenseText, defenseGap);
 				}
 			}
-			this.m_laItemStat1.Text = text3;
-			this.m_laItemStat2.Text = text4;
+			this.m_laItemStat1.Text = defenseText;
+			this.m_laItemStat2.Text = magicDefenseText;
 			break;
 		}
 		// The first positive bonus among CMD, STR and INT decides the label; if none is positive,
 		// the label stays empty and the value shows 0.
 		case Plugin_Item.E_ITEM_AREA.E_BOOSTING_ITEM:
 		{
-			string text5 = string.Empty;
-			int num = 0;
-			if ((num = Item_Total_Manager.Get_Instance().Get_CMD(this.m_cItem.m_lUnique)) > 0)
+			string statName = string.Empty;
+			int statValue = 0;
+			if ((statValue = Item_Total_Manager.Get_Instance().Get_CMD(this.m_cItem.m_lUnique)) > 0)
 			{
-				text5 = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
+				statName = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
 			}
-			else if ((num = Item_Total_Manager.Get_Instance().Get_STR(this.m_cItem.m_lUnique)) > 0)
+			else if ((statValue = Item_Total_Manager.Get_Instance().Get_STR(this.m_cItem.m_lUnique)) > 0)
 			{
-				text5 = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
+				statName = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
 			}
-			else if ((num = Item_Total_Manager.Get_Instance().Get_INT(this.m_cItem.m_lUnique)) > 0)
+			else if ((statValue = Item_Total_Manager.Get_Instance().Get_INT(this.m_cItem.m_lUnique)) > 0)
 			{
-				text5 = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
+				statName = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
 			}
-			this.m_laItemStatName1.Text = text5;
-			string text6 = Plugin_Common.Number_Format((long)num);
+			this.m_laItemStatName1.Text = statName;
+			string statText = Plugin_Common.Number_Format((long)statValue);
 			if (base.WindowID == (int)G_ID.ITEM_COMPARE_SUB_DLG)
 			{
-				Plugin_Item.GameItem compare_Main_Item3 = this.Get_Compare_Main_Item();
-				if (compare_Main_Item3 != null)
+				Plugin_Item.GameItem mainItem = this.Get_Compare_Main_Item();
+				if (mainItem != null)
 				{
 					// The gap here is always 0, so boosting items show "(0)" whatever the main
 					// item holds.
-					text6 = this.Get_Gap_Stat(text6, 0);
+					statText = this.Get_Gap_Stat(statText, 0);
 				}
 			}
-			this.m_laItemStat1.Text = text6;
+			this.m_laItemStat1.Text = statText;
 			this.m_laItemStatName2.Text = string.Empty;
 			this.m_laItemStat2.Text = string.Empty;
 			break;
@@ -226,22 +226,22 @@ public class Item_Select_Dlg : EzForm
 			this.m_laItemStat2.Text = string.Empty;
 			break;
 		}
-		// num2 packs the positive options upward, so an item with options only at slots 0 and 2
+		// optionRow packs the positive options upward, so an item with options only at slots 0 and 2
 		// fills rows 0 and 1 and clears row 2.
-		int num2 = 0;
+		int optionRow = 0;
 		for (int i = 0; i < this.m_laaItemOptionName.Length; i++)
 		{
-			int num3 = Common_Item.Get_Option(this.m_cItem, i);
-			if (num3 > 0)
+			int optionValue = Common_Item.Get_Option(this.m_cItem, i);
+			if (optionValue > 0)
 			{
-				this.m_laaItemOptionName[num2].Text = Common_Item.Get_Option_Text(i);
-				this.m_laaItemOption[num2].Text = Plugin_Common.Number_Format((long)num3);
-				num2++;
+				this.m_laaItemOptionName[optionRow].Text = Common_Item.Get_Option_Text(i);
+				this.m_laaItemOption[optionRow].Text = Plugin_Common.Number_Format((long)optionValue);
+				optionRow++;
 			}
 		}
 		// Rows left over from a previous item must be blanked, because the same labels are reused
 		// on every InitData.
-		for (int j = num2; j < 3; j++)
+		for (int j = optionRow; j < 3; j++)
 		{
 			this.m_laaItemOptionName[j].Text = string.Empty;
 			this.m_laaItemOption[j].Text = string.Empty;
@@ -349,12 +349,12 @@ public class Item_Select_Dlg : EzForm
 	/// </summary>
 	private string Get_Gap_Stat(string a_strText, int a_nValue)
 	{
-		string text = NrTSingleton<CTextParser>.Instance.GetTextColor("1304");
+		string gapColor = NrTSingleton<CTextParser>.Instance.GetTextColor("1304");
 		if (a_nValue < 0)
 		{
-			text = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
+			gapColor = NrTSingleton<CTextParser>.Instance.GetTextColor("1112");
 		}
-		return string.Format("{0} {1}({2})", a_strText, text, a_nValue);
+		return string.Format("{0} {1}({2})", a_strText, gapColor, a_nValue);
 	}
 
 	private bool Is_Equip()
@@ -381,9 +381,9 @@ public class Item_Select_Dlg : EzForm
 			{
 				if (this.m_cItem.m_shRank >= 7)
 				{
-					string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3601");
-					string text2 = NrTSingleton<TableText>.Instance.GetText("Interface", "3600");
-					MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Item_Sell_Ok), null, new Action<MsgBoxUI, object>(this.On_Item_Sell_No), null, text, text2);
+					string title = NrTSingleton<TableText>.Instance.GetText("Interface", "3601");
+					string message = NrTSingleton<TableText>.Instance.GetText("Interface", "3600");
+					MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Item_Sell_Ok), null, new Action<MsgBoxUI, object>(this.On_Item_Sell_No), null, title, message);
 				}
 				else
 				{
