@@ -296,34 +296,34 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 	}
 	private void UpdateValue()
 	{
-		float num = UnityEngine.Time.time - this.StartTime;
+		float elapsed = UnityEngine.Time.time - this.StartTime;
 		if (this.FADE_MODE == UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_OUT)
 		{
 			// In fade-out, time is measured from the start of the fade window, EndTime -
-			// FADE_OUT_TIME. Before that point num is negative and alpha stays at 1.
-			num = UnityEngine.Time.time - (this.EndTime - this.FADE_OUT_TIME);
+			// FADE_OUT_TIME. Before that point elapsed is negative and alpha stays at 1.
+			elapsed = UnityEngine.Time.time - (this.EndTime - this.FADE_OUT_TIME);
 		}
-		float a = UnityEngine.Mathf.Min(num / this.FADE_ALPHA_TIME, 1f);
-		float a2 = UnityEngine.Mathf.Min(num / this.FADE_SCALE_TIME, 1f);
+		float alphaRatio = UnityEngine.Mathf.Min(elapsed / this.FADE_ALPHA_TIME, 1f);
+		float scaleRatio = UnityEngine.Mathf.Min(elapsed / this.FADE_SCALE_TIME, 1f);
 		if (this.FADE_MODE == UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_IN || this.RaiseMode == UI_DLG_BF_BattleEffect_off.UI_RAISE_MODE.RAISE_BOUNCE_DOWN)
 		{
 			// Max, not Min: alpha never drops below 0.7 in fade-in or bounce mode. It is not
 			// capped at 1 here; line 301 keeps an alpha that is already above 1.
-			a = UnityEngine.Mathf.Max(num / this.FADE_ALPHA_TIME, 0.7f);
+			alphaRatio = UnityEngine.Mathf.Max(elapsed / this.FADE_ALPHA_TIME, 0.7f);
 		}
 		switch (this.FADE_MODE)
 		{
 		case UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_IN:
-			this.AlphaValue = ((1f < this.AlphaValue) ? this.AlphaValue : a);
+			this.AlphaValue = ((1f < this.AlphaValue) ? this.AlphaValue : alphaRatio);
 			if (this.RaiseMode == UI_DLG_BF_BattleEffect_off.UI_RAISE_MODE.RAISE_UP)
 			{
 				// Scale shrinks from SCALE_SIZE_MAX toward 0 over FADE_SCALE_TIME. Once it falls
 				// below 1 it snaps to 1, and line 311 clamps it so it never goes below 1.
-				this.ScaleValue = ((this.ScaleValue >= 1f) ? (this.SCALE_SIZE_MAX * (1f - a2)) : 1f);
+				this.ScaleValue = ((this.ScaleValue >= 1f) ? (this.SCALE_SIZE_MAX * (1f - scaleRatio)) : 1f);
 			}
 			break;
 		case UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_OUT:
-			this.AlphaValue = 1f - a;
+			this.AlphaValue = 1f - alphaRatio;
 			break;
 		}
 		this.ScaleValue = UnityEngine.Mathf.Max(1f, this.ScaleValue);
@@ -349,50 +349,50 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 			// Bounce timeline, measured from StartTime: drop until 0.15 s, squash until 0.2 s,
 			// hold until 1.1 s, swell until 1.5 s. Each branch below returns or ends, so only one
 			// phase runs per frame.
-			float num = 0.15f;
-			float num2 = num + 0.05f;
-			float num3 = num2 + 0.9f;
-			float num4 = num3 + 0.4f;
-			if (this.StartTime + num >= UnityEngine.Time.time)
+			float dropEnd = 0.15f;
+			float squashEnd = dropEnd + 0.05f;
+			float holdEnd = squashEnd + 0.9f;
+			float swellEnd = holdEnd + 0.4f;
+			if (this.StartTime + dropEnd >= UnityEngine.Time.time)
 			{
-				float num5 = 1.3f;
-				float num6 = 0.2f;
-				float num7 = -100f;
+				float dropStartScale = 1.3f;
+				float dropScaleGrow = 0.2f;
+				float dropHeight = -100f;
 				// The 0.0001 offset keeps the division below finite on the first frame, when
 				// Time.time equals StartTime.
-				float num8 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num9 = num / num8;
-				// num/elapsed falls from very large toward 1 as elapsed nears 0.15 s, so y drops
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float dropRatio = dropEnd / elapsed;
+				// dropEnd/elapsed falls from very large toward 1 as elapsed nears 0.15 s, so y drops
 				// from far below toward 0. At elapsed 0.075 s, y is -100 * (2 - 1) = -100.
-				this.mPixelRange.y = num7 * (num9 - 1f);
-				float num10 = num8 / num;
+				this.mPixelRange.y = dropHeight * (dropRatio - 1f);
+				float progress = elapsed / dropEnd;
 				// Scale grows linearly from 1.3 to 1.5 across the drop phase.
-				this.ScaleValue = num5 + num6 * num10;
+				this.ScaleValue = dropStartScale + dropScaleGrow * progress;
 				return;
 			}
-			if (this.StartTime + num2 >= UnityEngine.Time.time)
+			if (this.StartTime + squashEnd >= UnityEngine.Time.time)
 			{
-				float num11 = 1.4f;
-				float num12 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num13 = num12 / num2;
-				float num14 = -10f;
+				float squashScale = 1.4f;
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float progress = elapsed / squashEnd;
+				float squashStep = -10f;
 				// This adds -10 every frame instead of setting a value, so the total shift depends
 				// on how many frames fall inside the 0.05 s window.
-				this.mPixelRange.y = this.mPixelRange.y + num14;
+				this.mPixelRange.y = this.mPixelRange.y + squashStep;
 				// Elapsed/0.2 runs from 0.75 to 1 here, so scale goes from about 1.15 to 1.4.
-				this.ScaleValue = num11 + (num13 - 1f);
+				this.ScaleValue = squashScale + (progress - 1f);
 				return;
 			}
-			if (this.StartTime + num3 >= UnityEngine.Time.time)
+			if (this.StartTime + holdEnd >= UnityEngine.Time.time)
 			{
 				return;
 			}
-			if (this.StartTime + num4 >= UnityEngine.Time.time)
+			if (this.StartTime + swellEnd >= UnityEngine.Time.time)
 			{
-				float num15 = 1.4f;
-				float num16 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num17 = num16 / num4;
-				this.ScaleValue = num15 + num17 * 0.1f;
+				float swellScale = 1.4f;
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float progress = elapsed / swellEnd;
+				this.ScaleValue = swellScale + progress * 0.1f;
 				// All three fade times are set to 0.4 s in the last phase, so the fade-out that
 				// Update starts near EndTime, and UpdateValue's alpha and scale ramps, run at this
 				// slower rate from now on.
