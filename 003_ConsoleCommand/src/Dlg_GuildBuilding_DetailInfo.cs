@@ -104,36 +104,36 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 		{
 			return;
 		}
-		string text = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingKind.m_nGBName_Type, nrDataGuildBuildingKind.m_strGBName_Key);
-		this.m_La_BuildingName.SetText(text);
-		string text2 = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingKind.m_nExplain_LangType, nrDataGuildBuildingKind.m_strExplain_LangTextKey);
-		this.m_La_Explain.SetText(text2);
-		string text3 = string.Empty;
+		string buildingName = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingKind.m_nGBName_Type, nrDataGuildBuildingKind.m_strGBName_Key);
+		this.m_La_BuildingName.SetText(buildingName);
+		string explainText = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingKind.m_nExplain_LangType, nrDataGuildBuildingKind.m_strExplain_LangTextKey);
+		this.m_La_Explain.SetText(explainText);
+		string lineText = string.Empty;
 		string format = string.Empty;
 		int basicGuildBuildingCount = NrTSingleton<GuildBuildingManager>.Instance.GetBasicGuildBuildingCount(a_nBasicUnique);
 		format = NrTSingleton<TableText>.Instance.GetTextByInterface("2642");
-		// ReplaceParam writes into text3 by reference; the same buffer is reused for the level
+		// ReplaceParam writes into lineText by reference; the same buffer is reused for the level
 		// line below, so each label must be set before the next replacement.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref lineText, new object[]
 		{
 			format,
 			"BDName",
-			text,
+			buildingName,
 			"Num",
 			basicGuildBuildingCount.ToString()
 		});
-		this.m_La_BDCnt.SetText(text3);
+		this.m_La_BDCnt.SetText(lineText);
 		int guildBuildingBestLevel = NrTSingleton<GuildBuildingManager>.Instance.GetGuildBuildingBestLevel(a_nBasicUnique);
 		format = NrTSingleton<TableText>.Instance.GetTextByInterface("2643");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref lineText, new object[]
 		{
 			format,
 			"BDName",
-			text,
+			buildingName,
 			"Level",
 			guildBuildingBestLevel.ToString()
 		});
-		this.m_La_BDMaxLv.SetText(text3);
+		this.m_La_BDMaxLv.SetText(lineText);
 		// The best level can be zero when none is built; SetBDImage treats that as level 1.
 		this.SetBDImage(a_nBasicUnique, guildBuildingBestLevel);
 		for (int i = 0; i < 4; i++)
@@ -237,9 +237,9 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 					NrDataGuildBuildingSkillKind nrDataGuildBuildingSkillKind = NrTSingleton<NrTableGuildBuildingSkillKind>.Instance.Get(nrDataGuildBuildingSkillDetail.m_nParamType);
 					if (nrDataGuildBuildingSkillKind != null)
 					{
-						string text = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingSkillKind.m_nLangType, nrDataGuildBuildingSkillKind.m_strLangIdx);
-						string text2 = string.Format("{0} {1}+{2}%", text, NrTSingleton<CTextParser>.Instance.GetTextColor("1104"), nrDataGuildBuildingSkillDetail.m_nParamValue);
-						this.La_BDInfo_arr[i].SetText(text2);
+						string skillName = NrTSingleton<TableText>.Instance.GetText(nrDataGuildBuildingSkillKind.m_nLangType, nrDataGuildBuildingSkillKind.m_strLangIdx);
+						string infoText = string.Format("{0} {1}+{2}%", skillName, NrTSingleton<CTextParser>.Instance.GetTextColor("1104"), nrDataGuildBuildingSkillDetail.m_nParamValue);
+						this.La_BDInfo_arr[i].SetText(infoText);
 					}
 				}
 			}
@@ -252,27 +252,27 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 			{
 				return;
 			}
-			string text = string.Empty;
-			string text2 = string.Empty;
-			int num = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(95);
+			string infoText = string.Empty;
+			string format = string.Empty;
+			int killMultiplier = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(95);
 			// The shown arrow count is the table's per-level kill maximum times battle constant
 			// 95; for example 12 kills times 3 gives 36.
-			int num2 = nrDataGuildBuildingWatchTower.m_nSolKill_Max * num;
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2723");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int arrowCount = nrDataGuildBuildingWatchTower.m_nSolKill_Max * killMultiplier;
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2723");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"ArrowNum",
-				num2.ToString()
+				arrowCount.ToString()
 			});
 			this.La_BDInfo.Visible = true;
-			this.La_BDInfo.SetText(text);
+			this.La_BDInfo.SetText(infoText);
 		}
 
 		public void SetData_GuildResource(int a_nGBLevel)
 		{
-			string text = string.Empty;
-			string text2 = string.Empty;
+			string infoText = string.Empty;
+			string format = string.Empty;
 			// Each line uses its own building kind at the same level: 300, 302 and 303 fill lines
 			// 0, 1 and 2, and line 3 shows the speed buff of kind 300.
 			NrDataGuildBuildingDetail nrDataGuildBuildingDetail = NrTSingleton<NrTableGuildBuildingDetail>.Instance.Get(300, a_nGBLevel);
@@ -280,22 +280,22 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 			{
 				return;
 			}
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2644");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2644");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"ResourceNum",
 				nrDataGuildBuildingDetail.m_nResourceNum
 			});
-			this.La_BDInfo_arr[0].SetText(text);
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2647");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			this.La_BDInfo_arr[0].SetText(infoText);
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2647");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"BuffValue",
 				nrDataGuildBuildingDetail.m_nResource_SpeedBuff
 			});
-			this.La_BDInfo_arr[3].SetText(text);
+			this.La_BDInfo_arr[3].SetText(infoText);
 			nrDataGuildBuildingDetail = NrTSingleton<NrTableGuildBuildingDetail>.Instance.Get(302, a_nGBLevel);
 			// A missing row for 302 or 303 returns early, so the lines after it keep their earlier
 			// text.
@@ -303,27 +303,27 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 			{
 				return;
 			}
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2645");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2645");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"ResourceNum",
 				nrDataGuildBuildingDetail.m_nResourceNum
 			});
-			this.La_BDInfo_arr[1].SetText(text);
+			this.La_BDInfo_arr[1].SetText(infoText);
 			nrDataGuildBuildingDetail = NrTSingleton<NrTableGuildBuildingDetail>.Instance.Get(303, a_nGBLevel);
 			if (nrDataGuildBuildingDetail == null)
 			{
 				return;
 			}
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2646");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2646");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"ResourceNum",
 				nrDataGuildBuildingDetail.m_nResourceNum
 			});
-			this.La_BDInfo_arr[2].SetText(text);
+			this.La_BDInfo_arr[2].SetText(infoText);
 		}
 
 		/// <summary>
@@ -336,40 +336,40 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 			{
 				return;
 			}
-			string text = string.Empty;
-			string text2 = string.Empty;
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2724");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			string infoText = string.Empty;
+			string format = string.Empty;
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2724");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"RiceMax",
 				nrDataGuildBuildingDetail.m_nProtect_Resource_Rice.ToString()
 			});
-			this.La_BDInfo_arr[0].SetText(text);
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2725");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			this.La_BDInfo_arr[0].SetText(infoText);
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2725");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"WoodMax",
 				nrDataGuildBuildingDetail.m_nProtect_Resource_Wood.ToString()
 			});
-			this.La_BDInfo_arr[1].SetText(text);
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2726");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			this.La_BDInfo_arr[1].SetText(infoText);
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2726");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"CopperMax",
 				nrDataGuildBuildingDetail.m_nProtect_Resource_Copper.ToString()
 			});
-			this.La_BDInfo_arr[2].SetText(text);
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2727");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			this.La_BDInfo_arr[2].SetText(infoText);
+			format = NrTSingleton<TableText>.Instance.GetTextByInterface("2727");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref infoText, new object[]
 			{
-				text2,
+				format,
 				"IronMax",
 				nrDataGuildBuildingDetail.m_nProtect_Resource_Iron.ToString()
 			});
-			this.La_BDInfo_arr[3].SetText(text);
+			this.La_BDInfo_arr[3].SetText(infoText);
 		}
 	}
 }
