@@ -329,8 +329,8 @@ public static class Common_Building_Manager
 	{
 		if (a_lGeneralID == 0L)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string noGeneralText = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
+			Main_UI_SystemMessage.ADDMessage(noGeneralText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		Building building = Common_Building_Manager.Get_UserBuilding(a_nCellPos);
@@ -338,8 +338,8 @@ public static class Common_Building_Manager
 		int buildingLevel = building.Level;
 		if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(a_i32Kind, buildingUnique, buildingLevel))
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1434");
-			Main_UI_SystemMessage.ADDMessage(textByInterface2, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string cannotMakeText = NrTSingleton<TableText>.Instance.GetTextByInterface("1434");
+			Main_UI_SystemMessage.ADDMessage(cannotMakeText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		int maxNum = 0;
@@ -572,10 +572,10 @@ public static class Common_Building_Manager
 					if (functionType == 3 || functionType == 4)
 					{
 						string message = string.Empty;
-						string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
+						string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
 						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
-							textByInterface,
+							pushFormat,
 							"solname",
 							Base_Soldier_Manager.Get_Instance().Get_SolName(a_i32Kind),
 							"solnum",
@@ -586,10 +586,10 @@ public static class Common_Building_Manager
 					else
 					{
 						string message = string.Empty;
-						string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
+						string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
 						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
-							textByInterface2,
+							pushFormat,
 							"solname",
 							Base_Soldier_Manager.Get_Instance().Get_SolName(a_i32Kind),
 							"solnum",
@@ -640,14 +640,14 @@ public static class Common_Building_Manager
 	{
 		if (a_lGeneralID == 0L)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1388");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string noGeneralText = NrTSingleton<TableText>.Instance.GetTextByInterface("1388");
+			Main_UI_SystemMessage.ADDMessage(noGeneralText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		if (a_nNum < 10)
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
-			Main_UI_SystemMessage.ADDMessage(textByInterface2, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string tooFewText = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
+			Main_UI_SystemMessage.ADDMessage(tooFewText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		Building building = Common_Building_Manager.Get_UserBuilding(a_nCellPos);
@@ -1043,11 +1043,11 @@ public static class Common_Building_Manager
 					}
 					else if (Common_Building_Manager.m_UserBuilding[i].BuildingStatus == 2)
 					{
-						DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-						if (territoryMain2 != null)
+						DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+						if (territoryMain != null)
 						{
-							territoryMain2.Show_Effect_Demolish(Common_Building_Manager.m_UserBuilding[i].Cellpos);
-							territoryMain2.Clean_WorkUI(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+							territoryMain.Show_Effect_Demolish(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+							territoryMain.Clean_WorkUI(Common_Building_Manager.m_UserBuilding[i].Cellpos);
 						}
 					}
 				}
@@ -1931,22 +1931,22 @@ public static class Common_Building_Manager
 					territoryMain.Set_CellSeal();
 				}
 			}
-			DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain2 != null)
+			DLG_TerritoryMain territoryMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+			if (territoryMainDlg != null)
 			{
-				territoryMain2.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
-				territoryMain2.Set_FreeComplete(building.Cellpos);
+				territoryMainDlg.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
+				territoryMainDlg.Set_FreeComplete(building.Cellpos);
 			}
 		}
 		else if (status == 1)
 		{
 			Common_Building_Manager.Set_BuildingInfo_Reset(building);
-			DLG_TerritoryMain territoryMain3 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain3 != null)
+			DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+			if (territoryMain != null)
 			{
-				territoryMain3.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
-				territoryMain3.Set_FreeComplete(building.Cellpos);
-				territoryMain3.factoryManager.CheckAndSetFactory(building);
+				territoryMain.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
+				territoryMain.Set_FreeComplete(building.Cellpos);
+				territoryMain.factoryManager.CheckAndSetFactory(building);
 			}
 			GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", new object[]
 			{
@@ -1963,10 +1963,10 @@ public static class Common_Building_Manager
 			if (currentBuilding.Building_Unique == building.Building_Unique)
 			{
 				Common_Building_Manager.Set_BuildingInfo_Reset(building);
-				DLG_TerritoryMain territoryMain4 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-				if (territoryMain4 != null)
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+				if (territoryMain != null)
 				{
-					territoryMain4.Set_FreeComplete(building.Cellpos);
+					territoryMain.Set_FreeComplete(building.Cellpos);
 				}
 			}
 		}
@@ -2020,12 +2020,12 @@ public static class Common_Building_Manager
 
 	public static void Not_Enough_VIPTime(int a_nBuildingUnique, int a_nBuilding_level, long errorTime)
 	{
-		long time = NrTSingleton<UserData>.Instance.Vip.GetBuffTime() - Plugin_Common.GetCurTime();
-		long time2 = errorTime;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1441");
-		string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1442");
+		long leftTime = NrTSingleton<UserData>.Instance.Vip.GetBuffTime() - Plugin_Common.GetCurTime();
+		long newTime = errorTime;
+		string leftTimeName = NrTSingleton<TableText>.Instance.GetTextByInterface("1441");
+		string newTimeName = NrTSingleton<TableText>.Instance.GetTextByInterface("1442");
 		string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("44");
-		MsgBox_Dlg.SetMsgBuffActive(textByMessageBox, textByInterface, textByInterface2, time, time2, new MsgBox_Dlg.FUNC_ACT(Common_Building_Manager.On_VIP_OK), null, new MsgBox_Dlg.FUNC_CANCEL(Common_Building_Manager.On_VIP_NO), null);
+		MsgBox_Dlg.SetMsgBuffActive(textByMessageBox, leftTimeName, newTimeName, leftTime, newTime, new MsgBox_Dlg.FUNC_ACT(Common_Building_Manager.On_VIP_OK), null, new MsgBox_Dlg.FUNC_CANCEL(Common_Building_Manager.On_VIP_NO), null);
 	}
 
 	public static void On_VIP_OK(object obj)
