@@ -537,15 +537,15 @@ public class UI_WorldMap : EzForm
 				label.Text = strDunName;
 
 				#region 이벤트 도시 초기화
-				UnityForms.DrawTexture dtemp		= null;
-				uiBaseFileManager.CreateControl( ref dtemp, "DrawTexture_eventbg2" );
-				dtemp.SetLocation( ( button.GetLocation().x ), button.GetLocationY() );
-				dtemp.name = strEventBgName;
+				UnityForms.DrawTexture dtEventBG		= null;
+				uiBaseFileManager.CreateControl( ref dtEventBG, "DrawTexture_eventbg2" );
+				dtEventBG.SetLocation( ( button.GetLocation().x ), button.GetLocationY() );
+				dtEventBG.name = strEventBgName;
 
-				UnityForms.DrawTexture dtemp2		= null;
-				uiBaseFileManager.CreateControl( ref dtemp2, "DrawTexture_Event_tooltipBG" );
-				dtemp2.SetLocation( ( button.GetLocation().x ), button.GetLocationY() );
-				dtemp2.name = strEventBgTooltipName;
+				UnityForms.DrawTexture dtEventTooltipBG		= null;
+				uiBaseFileManager.CreateControl( ref dtEventTooltipBG, "DrawTexture_Event_tooltipBG" );
+				dtEventTooltipBG.SetLocation( ( button.GetLocation().x ), button.GetLocationY() );
+				dtEventTooltipBG.name = strEventBgTooltipName;
 
 				UnityForms.Label lbtemp				= null;
 	
@@ -557,10 +557,10 @@ public class UI_WorldMap : EzForm
 				mapData.m_Button				= button;
 				mapData.m_Label					= label;
 				mapData.m_strDunName			= strDunName;
-				mapData.m_dtEventBG				= dtemp;
+				mapData.m_dtEventBG				= dtEventBG;
 
 #region 액자 드로우 텍스처.
-				mapData.m_dtEventTooltipBG		= dtemp2;
+				mapData.m_dtEventTooltipBG		= dtEventTooltipBG;
 #endregion
 				mapData.m_lblEventCity			= lbtemp;
 
@@ -1339,15 +1339,15 @@ public class UI_WorldMap : EzForm
 		{
 			foreach( MapData mapData in m_CastleList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
 				// When the stored name has a ']' past index 0, only the text after the first ']'
 				// is compared, and it ends three characters before the last '['. Without a ']' the
 				// whole name is compared. The same rule is used in every name lookup below.
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1360,12 +1360,12 @@ public class UI_WorldMap : EzForm
 
 			foreach( MapData mapData in m_DungeonList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1378,12 +1378,12 @@ public class UI_WorldMap : EzForm
 
 			foreach( MapData mapData in m_MineList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1662,12 +1662,12 @@ public class UI_WorldMap : EzForm
 		{
 			foreach( MapData mapData in m_CastleList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1679,12 +1679,12 @@ public class UI_WorldMap : EzForm
 
 			foreach( MapData mapData in m_DungeonList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1696,12 +1696,12 @@ public class UI_WorldMap : EzForm
 
 			foreach( MapData mapData in m_MineList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1731,12 +1731,12 @@ public class UI_WorldMap : EzForm
 		{
 			foreach( MapData mapData in m_CastleList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1748,12 +1748,12 @@ public class UI_WorldMap : EzForm
 
 			foreach( MapData mapData in m_DungeonList )
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
@@ -1765,12 +1765,12 @@ public class UI_WorldMap : EzForm
 
 			foreach(MapData mapData in m_MineList)
 			{
-				int iGetIndex = mapData.m_strDunName.IndexOf( "]" );
-				int iGetIndex2 = mapData.m_strDunName.LastIndexOf( "[" );
+				int iCloseBracketIndex = mapData.m_strDunName.IndexOf( "]" );
+				int iOpenBracketIndex = mapData.m_strDunName.LastIndexOf( "[" );
 
 				string resultDunName = null;
-				if( iGetIndex > 0 )
-					resultDunName = mapData.m_strDunName.Substring( iGetIndex+1, iGetIndex2- iGetIndex - 3 );
+				if( iCloseBracketIndex > 0 )
+					resultDunName = mapData.m_strDunName.Substring( iCloseBracketIndex+1, iOpenBracketIndex- iCloseBracketIndex - 3 );
 				else
 					resultDunName = mapData.m_strDunName;
 				if( resultDunName == strDunName )
