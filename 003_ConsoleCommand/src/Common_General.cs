@@ -1624,33 +1624,33 @@ public static class Common_General
 				retVal = (int)stateValue1 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_25) + (int)stateValue2 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_26);
 
 				// 보병 부대는 훈련하는 병사의 수가 늘어나는 것이 아니라 훈련 시간을 감소시키기 때문에 일반적인 타일 시설물과 다르게, 여기에 CharBuff를 계산하여 합산해주어야한다.
-				float fgGeneralAbil = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11600);
-				fgGeneralAbil *= 0.01f;
-				retVal += (int)fgGeneralAbil;
+				float fgInfantryBuff = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11600);
+				fgInfantryBuff *= 0.01f;
+				retVal += (int)fgInfantryBuff;
 				break;
 			case Protocol.Plugin.Define.eBUILDINGTYPE.SD_BT_CAVALRY_CORPS:	// 기병부대
 				retVal = (int)stateValue1 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_27) + (int)stateValue2 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_28);
 
 				// 보병 부대는 훈련하는 병사의 수가 늘어나는 것이 아니라 훈련 시간을 감소시키기 때문에 일반적인 타일 시설물과 다르게, 여기에 CharBuff를 계산하여 합산해주어야한다.
-				float fgGeneralAbil1 = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11800);
-				fgGeneralAbil1 *= 0.01f;
-				retVal += (int)fgGeneralAbil1;
+				float fgCavalryBuff = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11800);
+				fgCavalryBuff *= 0.01f;
+				retVal += (int)fgCavalryBuff;
 				break;
 			case Protocol.Plugin.Define.eBUILDINGTYPE.SD_BT_ARTILLERY_CORPS:	// 포병부대
 				retVal = (int)stateValue1 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_29) + (int)stateValue2 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_30);
 
 				// 보병 부대는 훈련하는 병사의 수가 늘어나는 것이 아니라 훈련 시간을 감소시키기 때문에 일반적인 타일 시설물과 다르게, 여기에 CharBuff를 계산하여 합산해주어야한다.
-				float fgGeneralAbil2 = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11400);
-				fgGeneralAbil2 *= 0.01f;
-				retVal += (int)fgGeneralAbil2;
+				float fgArtilleryBuff = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11400);
+				fgArtilleryBuff *= 0.01f;
+				retVal += (int)fgArtilleryBuff;
 				break;
 			case Protocol.Plugin.Define.eBUILDINGTYPE.SD_BT_TECHNOLOGY_DIVISION:	// 기술병부대
 				retVal = (int)stateValue1 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_31) + (int)stateValue2 * COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_32);
 
 				// 보병 부대는 훈련하는 병사의 수가 늘어나는 것이 아니라 훈련 시간을 감소시키기 때문에 일반적인 타일 시설물과 다르게, 여기에 CharBuff를 계산하여 합산해주어야한다.
-				float fgGeneralAbil3 = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11200);
-				fgGeneralAbil3 *= 0.01f;
-				retVal += (int)fgGeneralAbil3;
+				float fgTechnologyBuff = NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(selectID, 11200);
+				fgTechnologyBuff *= 0.01f;
+				retVal += (int)fgTechnologyBuff;
 				break;
 		}
 		return retVal;
@@ -1675,14 +1675,14 @@ public static class Common_General
 	/// </summary>
 	public static float GetBuildingUpgradeTimeDecreaseRate(long generalId, bool isGeneralOnly = false)
 	{
-        float stat = 0;
-        float stat2 = 0;
+        float buildTimeBuff = 0;
+        float guildBuildTimeStat = 0;
         float tkMonsterValue = 0.0f;
         float tkGeneralValue = 0.0f;
 
         if (!isGeneralOnly)
         {
-            stat = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(stat
+            buildTimeBuff = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(buildTimeBuff
                    , 0, 13600);
 
             tkMonsterValue = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0, 0, 37000);
@@ -1690,11 +1690,11 @@ public static class Common_General
             // GetGeneralStateForBuildigUpgrade returns a percent, so this turns it into a
             // fraction. Example: 15 gives 0.15.
             tkGeneralValue = GetGeneralStateForBuildigUpgrade(generalId) * 0.01f;
-            stat2 = NrTSingleton<NewGuildManager>.Instance.GetGuildSkillStat(NEWGUILD.NewGuildDefine.eNEWGUILD_SKILL_TYPE.eNEWGUILD_SKILL_BUILDTIME_PER);
+            guildBuildTimeStat = NrTSingleton<NewGuildManager>.Instance.GetGuildSkillStat(NEWGUILD.NewGuildDefine.eNEWGUILD_SKILL_TYPE.eNEWGUILD_SKILL_BUILDTIME_PER);
         }
-        stat = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(stat, generalId, 13600);
+        buildTimeBuff = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(buildTimeBuff, generalId, 13600);
 
-        return (1f - stat + tkMonsterValue) * (1f - tkGeneralValue)* (1f - stat2);
+        return (1f - buildTimeBuff + tkMonsterValue) * (1f - tkGeneralValue)* (1f - guildBuildTimeStat);
     }
 
 	/// <summary>
