@@ -437,12 +437,12 @@ public class WarHistory_Scout_Dlg : Form
 			}
 		}
 
-		string text = NrTSingleton<TableText>.Instance.GetTextByInterface("2640");
-		string text2 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text2, text, 
+		string titleFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2640");
+		string titleText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref titleText, titleFormat, 
 			"Castlename", name);
 
-		m_Label_TITLE.text = text2;
+		m_Label_TITLE.text = titleText;
 
 		string position = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref position, NrTSingleton<TableText>.Instance.GetTextByInterface("249"), "X", m_scout_info.Pos_X, "Y", m_scout_info.Pos_Y );
