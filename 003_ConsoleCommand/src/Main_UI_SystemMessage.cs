@@ -390,18 +390,18 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			if (!m_bIsLoaing)
 			{
 				m_bIsLoaing = true;
-				float realtimeSinceStartup = Time.realtimeSinceStartup;
+				float pauseTime = Time.realtimeSinceStartup;
 				using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						SystemMessageInfo current = enumerator.Current;
-						if (current.Visible)
+						SystemMessageInfo messageInfo = enumerator.Current;
+						if (messageInfo.Visible)
 						{
 							// Converts the absolute start time into seconds already shown, so time
 							// spent loading does not count.
-							current.StartTime = realtimeSinceStartup - current.StartTime;
-							current.Visible = false;
+							messageInfo.StartTime = pauseTime - messageInfo.StartTime;
+							messageInfo.Visible = false;
 						}
 					}
 				}
@@ -410,34 +410,34 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		}
 		if (m_bIsLoaing)
 		{
-			float realtimeSinceStartup2 = Time.realtimeSinceStartup;
+			float resumeTime = Time.realtimeSinceStartup;
 			using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					SystemMessageInfo current2 = enumerator.Current;
+					SystemMessageInfo messageInfo = enumerator.Current;
 					// Slots with StartTime 0, cleared in DecreaseIndex, stay hidden after loading.
-					if (!(0f >= current2.StartTime))
+					if (!(0f >= messageInfo.StartTime))
 					{
 						// Turns the saved elapsed seconds back into a start time relative to now.
-						current2.StartTime = realtimeSinceStartup2 - current2.StartTime;
-						current2.Visible = true;
+						messageInfo.StartTime = resumeTime - messageInfo.StartTime;
+						messageInfo.Visible = true;
 					}
 				}
 			}
 		}
 		m_bIsLoaing = false;
 		int nVisibleCount = 0;
-		float realtimeSinceStartup3 = Time.realtimeSinceStartup;
+		float now = Time.realtimeSinceStartup;
 		float fElapsed = 0f;
 		using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				SystemMessageInfo current3 = enumerator.Current;
-				if (current3.Visible)
+				SystemMessageInfo messageInfo = enumerator.Current;
+				if (messageInfo.Visible)
 				{
-					fElapsed = realtimeSinceStartup3 - current3.StartTime;
+					fElapsed = now - messageInfo.StartTime;
 					// A notice lives 8 seconds in total (ALPHA_START_TIME 3 + ALPHA_DURATION_TIME
 					// 5), counted in real time.
 					if (!(fElapsed >= 3f + 5f))
@@ -446,7 +446,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 					}
 					else
 					{
-						current3.Visible = false;
+						messageInfo.Visible = false;
 					}
 				}
 			}
@@ -492,14 +492,14 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 	{
 		DecreaseIndex();
 		// Line breaks are stripped so the notice stays on one line.
-		string text = strMessage.Replace("\r\n", string.Empty);
-		string text2 = string.Empty;
-		text2 = GetColor(messageType);
+		string singleLine = strMessage.Replace("\r\n", string.Empty);
+		string colorPrefix = string.Empty;
+		colorPrefix = GetColor(messageType);
 		// The shared builder is cleared before reuse. Its content is the colour prefix followed by
 		// the text.
 		m_strBuilder.Remove(0, m_strBuilder.Length);
-		m_strBuilder.Append(text2);
-		m_strBuilder.Append(text);
+		m_strBuilder.Append(colorPrefix);
+		m_strBuilder.Append(singleLine);
 		AddSystemMessageInfo(m_strBuilder.ToString(), 2);
 		CalcPostionY();
 	}
