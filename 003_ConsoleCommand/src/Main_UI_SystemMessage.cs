@@ -440,7 +440,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 					fElapsed = now - messageInfo.StartTime;
 					// A notice lives 8 seconds in total (ALPHA_START_TIME 3 + ALPHA_DURATION_TIME
 					// 5), counted in real time.
-					if (!(fElapsed >= 3f + 5f))
+					if (!(fElapsed >= ALPHA_START_TIME + ALPHA_DURATION_TIME))
 					{
 						nVisibleCount++;
 					}
