@@ -152,48 +152,48 @@ public class DLG_MGMG_Ranking : Form
 		// The cast throws if the view passes anything other than a rank entry.
 		PROTOCOL.MGMG_USER_RANK_INFO mGMG_USER_RANK_INFO = (PROTOCOL.MGMG_USER_RANK_INFO)_data;
 		Texture2D portrait_Small = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(mGMG_USER_RANK_INFO.portrait);
-		string text = string.Empty;
+		string guildName = string.Empty;
 		// A guild ID of zero or less means no guild, so table text replaces the name.
 		if (mGMG_USER_RANK_INFO.guildID > 0L)
 		{
-			text = TKString.NEWString(mGMG_USER_RANK_INFO.guildName);
+			guildName = TKString.NEWString(mGMG_USER_RANK_INFO.guildName);
 		}
 		else
 		{
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("1478");
+			guildName = NrTSingleton<TableText>.Instance.GetTextByInterface("1478");
 		}
 		MGMG_InfoTable mGMGInfoTable = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(mGMG_USER_RANK_INFO.mgmgInfoUnique);
-		string text2;
+		string jobName;
 		// With no table entry for the job unique, the job shows fallback text and the time cell
 		// stays blank.
 		if (mGMGInfoTable != null)
 		{
-			text2 = NrTSingleton<MGMGManager>.Instance.GetJobName(mGMG_USER_RANK_INFO.mgmgInfoUnique, false, -1L);
+			jobName = NrTSingleton<MGMGManager>.Instance.GetJobName(mGMG_USER_RANK_INFO.mgmgInfoUnique, false, -1L);
 		}
 		else
 		{
-			text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2039");
+			jobName = NrTSingleton<TableText>.Instance.GetTextByInterface("2039");
 		}
-		string text3;
+		string jobTimeText;
 		if (mGMGInfoTable != null)
 		{
 			// Zero or negative time left shows fixed table text instead of a duration.
 			if (mGMG_USER_RANK_INFO.remainTime_Second <= 0L)
 			{
-				text3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1991");
+				jobTimeText = NrTSingleton<TableText>.Instance.GetTextByInterface("1991");
 			}
 			else
 			{
-				text3 = string.Format("{0}{1}", NrTSingleton<TableText>.Instance.GetTextByInterface("119"), Plugin_Common.CustomConvertTime(mGMG_USER_RANK_INFO.remainTime_Second));
+				jobTimeText = string.Format("{0}{1}", NrTSingleton<TableText>.Instance.GetTextByInterface("119"), Plugin_Common.CustomConvertTime(mGMG_USER_RANK_INFO.remainTime_Second));
 			}
 		}
 		else
 		{
-			text3 = string.Empty;
+			jobTimeText = string.Empty;
 		}
 		// Shows only the friendship counted inside the current grade, not the raw total.
 		int currentGradeFriendship = NrTSingleton<MGMGManager>.Instance.GetCurrentGradeFriendship(mGMG_USER_RANK_INFO.friendship);
-		string text4 = Plugin_Common.Number_Format((long)currentGradeFriendship);
+		string friendshipNumText = Plugin_Common.Number_Format((long)currentGradeFriendship);
 		short grade = NrTSingleton<MGMGManager>.Instance.GetGrade(mGMG_USER_RANK_INFO.friendship);
 		string friendShipGradeName = NrTSingleton<MGMGManager>.Instance.GetFriendShipGradeName(grade);
 		string jobGradeTextureNameByUnique = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(mGMG_USER_RANK_INFO.mgmgInfoUnique, mGMG_USER_RANK_INFO.charID);
@@ -212,10 +212,10 @@ public class DLG_MGMG_Ranking : Form
 		}
 		_item.Get<UILabel>(this.LB_UserName).text = TKString.NEWString(mGMG_USER_RANK_INFO.userName);
 		_item.Get<UITexture>(this.DT_Portrait).mainTexture = portrait_Small;
-		_item.Get<UILabel>(this.LB_Job).text = text2;
-		_item.Get<UILabel>(this.LB_JobTime).text = text3;
+		_item.Get<UILabel>(this.LB_Job).text = jobName;
+		_item.Get<UILabel>(this.LB_JobTime).text = jobTimeText;
 		_item.Get<UILabel>(this.LB_FriendshipGrade).text = friendShipGradeName;
-		_item.Get<UILabel>(this.LB_FriendshipNum).text = text4;
+		_item.Get<UILabel>(this.LB_FriendshipNum).text = friendshipNumText;
 	}
 
 	private void SetRankTexture(ref LoopBaseItem _item, int rank, string dtParser, string lbParser)
@@ -275,30 +275,30 @@ public class DLG_MGMG_Ranking : Form
 			if (userMGMGInfo != null)
 			{
 				int myRank = userMGMGInfo.GetMyRank(seller);
-				string text;
+				string myRankText;
 				// A rank of zero or less means the player is unranked for this trader.
 				if (myRank <= 0)
 				{
-					text = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
+					myRankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
 				}
 				else
 				{
-					text = NrTSingleton<TableText>.Instance.GetTextByInterface("1933");
+					myRankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1933");
 					// The text replaces the myrank tag in itself with the rank number.
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref myRankText, new object[]
 					{
-						text,
+						myRankText,
 						"myrank",
 						myRank
 					});
 				}
 				long sellerTotalFriendship = userMGMGInfo.GetSellerTotalFriendship(seller);
 				int currentGradeFriendship = NrTSingleton<MGMGManager>.Instance.GetCurrentGradeFriendship(sellerTotalFriendship);
-				string text2 = Plugin_Common.Number_Format((long)currentGradeFriendship);
+				string friendshipNumText = Plugin_Common.Number_Format((long)currentGradeFriendship);
 				string friendShipGradeName = NrTSingleton<MGMGManager>.Instance.GetFriendShipGradeName(NrTSingleton<MGMGManager>.Instance.GetGrade(sellerTotalFriendship));
 				if (this.LB_MyRank1 != null)
 				{
-					this.LB_MyRank1.text = text;
+					this.LB_MyRank1.text = myRankText;
 				}
 				if (this.LB_MyRank2 != null)
 				{
@@ -306,7 +306,7 @@ public class DLG_MGMG_Ranking : Form
 				}
 				if (this.LB_MyRankNum != null)
 				{
-					this.LB_MyRankNum.text = text2;
+					this.LB_MyRankNum.text = friendshipNumText;
 				}
 			}
 		}
