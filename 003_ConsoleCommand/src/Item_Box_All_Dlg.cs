@@ -75,8 +75,8 @@ public class Item_Box_All_Dlg : EzForm
 			// 10 matches the number of box slots read in InIt.
 			if (this.m_lbListBox.SelectIndex < 0 || this.m_lbListBox.SelectIndex >= 10)
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
 				return;
 			}
 			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(this.m_cItem.m_lUnique);
@@ -85,14 +85,14 @@ public class Item_Box_All_Dlg : EzForm
 			long num = (slotIndex < 0) ? 0L : item_Total_Info.m_laBoxItemUnique[slotIndex];
 			if (item_Total_Info == null || num == 0L)
 			{
-				string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
-				Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
 				return;
 			}
 			if (Common_Item.CanAddItem(this.m_cItem) < 0)
 			{
-				string text3 = NrTSingleton<TableText>.Instance.GetText("Notify", "46");
-				Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.ALARM_MESSAGE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "46");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.ALARM_MESSAGE);
 				return;
 			}
 			select_index = slotIndex;
@@ -135,34 +135,34 @@ public class Item_Box_All_Dlg : EzForm
 		this.m_lbListBox.Clear();
 		this.m_laTitle.Text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(this.m_cItem);
 		Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(this.m_cItem.m_lUnique);
-		int num = 0;
+		int rowCount = 0;
 		for (int i = 0; i < 10; i++)
 		{
 			if (item_Total_Info.m_laBoxItemUnique[i] > 0L)
 			{
-				num++;
-				ListItem listItem = new ListItem();
-				listItem.SetColumnGUIContent(0, string.Empty, "Win_T_ItemEmpty");
+				rowCount++;
+				ListItem itemRow = new ListItem();
+				itemRow.SetColumnGUIContent(0, string.Empty, "Win_T_ItemEmpty");
 				UIBaseInfoLoder itemTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture(item_Total_Info.m_laBoxItemUnique[i]);
-				listItem.SetColumnGUIContent(1, string.Empty, itemTexture, Protocol_Item_Box.Get_Item_Temp(this.m_cItem.m_lUnique, i));
+				itemRow.SetColumnGUIContent(1, string.Empty, itemTexture, Protocol_Item_Box.Get_Item_Temp(this.m_cItem.m_lUnique, i));
 				string itemName = Item_Total_Manager.Get_Instance().GetItemNameByItemID(item_Total_Info.m_laBoxItemUnique[i], (short)item_Total_Info.m_nBoxRank);
-				string textColor = NrTSingleton<CTextParser>.Instance.GetTextColor("1202");
-				listItem.SetColumnStr(2, itemName, textColor);
-				string text = Plugin_Common.Get_Num(item_Total_Info.m_naBoxItemNumber[i]);
-				string textColor2 = NrTSingleton<CTextParser>.Instance.GetTextColor("1205");
-				listItem.SetColumnStr(3, text, textColor2);
-				this.m_lbListBox.Add(listItem);
+				string nameColor = NrTSingleton<CTextParser>.Instance.GetTextColor("1202");
+				itemRow.SetColumnStr(2, itemName, nameColor);
+				string numText = Plugin_Common.Get_Num(item_Total_Info.m_naBoxItemNumber[i]);
+				string numColor = NrTSingleton<CTextParser>.Instance.GetTextColor("1205");
+				itemRow.SetColumnStr(3, numText, numColor);
+				this.m_lbListBox.Add(itemRow);
 			}
 		}
-		while (num < 3)
+		while (rowCount < 3)
 		{
-			ListItem listItem2 = new ListItem();
-			listItem2.SetColumnGUIContent(0, string.Empty, "Win_T_ItemEmpty");
-			listItem2.SetColumnGUIContent(1, string.Empty);
-			listItem2.SetColumnGUIContent(2, string.Empty);
-			listItem2.SetColumnGUIContent(3, string.Empty);
-			this.m_lbListBox.Add(listItem2);
-			num++;
+			ListItem emptyRow = new ListItem();
+			emptyRow.SetColumnGUIContent(0, string.Empty, "Win_T_ItemEmpty");
+			emptyRow.SetColumnGUIContent(1, string.Empty);
+			emptyRow.SetColumnGUIContent(2, string.Empty);
+			emptyRow.SetColumnGUIContent(3, string.Empty);
+			this.m_lbListBox.Add(emptyRow);
+			rowCount++;
 		}
 		this.m_lbListBox.RepositionItems();
 	}
