@@ -434,8 +434,8 @@ public class NrPersonBase
 						}
 						else
 						{
-							Plugin_Item.GameItem item = general.GetItem(itemPos);
-							if (item == null)
+							Plugin_Item.GameItem subGeneralItem = general.GetItem(itemPos);
+							if (subGeneralItem == null)
 							{
 								list.Add(general);
 							}
@@ -444,8 +444,8 @@ public class NrPersonBase
 				}
 				if (value.GetPosType() != 0)
 				{
-					Plugin_Item.GameItem item2 = value.GetItem(itemPos);
-					if (item2 != null)
+					Plugin_Item.GameItem ownItem = value.GetItem(itemPos);
+					if (ownItem != null)
 					{
 						continue;
 					}
@@ -605,7 +605,7 @@ public class NrPersonBase
 	/// </summary>
 	public void CheckPlunderTime()
 	{
-		foreach (NrPlunderMessage item in m_kPlunderMessageList.Get_PlunderNrMessageList())
+		foreach (NrPlunderMessage plunderMessage in m_kPlunderMessageList.Get_PlunderNrMessageList())
 		{
 			for (int i = 0; i < 8; i++)
 			{
@@ -613,18 +613,18 @@ public class NrPersonBase
 				{
 					continue;
 				}
-				if (item.IsBroadcastCheck(i))
+				if (plunderMessage.IsBroadcastCheck(i))
 				{
 					continue;
 				}
 				// Time left is treated as seconds: 170 s against 3 * 60 = 180 fires, and the
 				// notice shows 170 / 60 = 2 minutes.
-				int num = (int)item.GetLeftTime();
-				int num2 = m_dicPlunderALARM[(NrPersonBase.ePlunder_ALARM)i] * 60;
-				if (num <= num2)
+				int leftSeconds = (int)plunderMessage.GetLeftTime();
+				int alarmSeconds = m_dicPlunderALARM[(NrPersonBase.ePlunder_ALARM)i] * 60;
+				if (leftSeconds <= alarmSeconds)
 				{
-					SetRunningNotice(item, num / 60);
-					item.SetBroadcastCheck(i, true);
+					SetRunningNotice(plunderMessage, leftSeconds / 60);
+					plunderMessage.SetBroadcastCheck(i, true);
 					break;
 				}
 			}
@@ -639,24 +639,24 @@ public class NrPersonBase
 	{
 		if (msg.i64CID_DefenseUsr == GetCID())
 		{
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetText("Broadcast", "2"), "minutes", minute);
-			RunningNotice_DLG runningNotice_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
-			if (runningNotice_DLG != null)
+			string noticeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, NrTSingleton<TableText>.Instance.GetText("Broadcast", "2"), "minutes", minute);
+			RunningNotice_DLG noticeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
+			if (noticeDlg != null)
 			{
-				runningNotice_DLG.SetString(empty);
-				runningNotice_DLG.Show();
+				noticeDlg.SetString(noticeText);
+				noticeDlg.Show();
 			}
 		}
 		else if (msg.i64CID_AttackUser == GetCID() || msg.bBattleUser)
 		{
-			string empty2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, NrTSingleton<TableText>.Instance.GetText("Broadcast", "1"), "minutes", minute);
-			RunningNotice_DLG runningNotice_DLG2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
-			if (runningNotice_DLG2 != null)
+			string noticeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, NrTSingleton<TableText>.Instance.GetText("Broadcast", "1"), "minutes", minute);
+			RunningNotice_DLG noticeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
+			if (noticeDlg != null)
 			{
-				runningNotice_DLG2.SetString(empty2);
-				runningNotice_DLG2.Show();
+				noticeDlg.SetString(noticeText);
+				noticeDlg.Show();
 			}
 		}
 	}
