@@ -578,10 +578,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
 
         // Weapon type minus one selects the SoldierOrder slot. For example, weapon type 1 maps to
         // slot 0.
-        int wType = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(ReplaySoldierList[index].Kind) - 1;
-        item.SetListItemData(SOLDIER1_ATTACK_LABEL, GetAttackBuff(ReplaySoldierList[index].Atk, wType));
-        item.SetListItemData(SOLDIER1_DEFENSE_LABEL, GetDefenseBuff(ReplaySoldierList[index].Def, wType));
-        item.SetListItemData(SOLDIER1_HP_LABEL, GetHpBuff(ReplaySoldierList[index].Hp, wType));
+        int firstWeaponSlot = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(ReplaySoldierList[index].Kind) - 1;
+        item.SetListItemData(SOLDIER1_ATTACK_LABEL, GetAttackBuff(ReplaySoldierList[index].Atk, firstWeaponSlot));
+        item.SetListItemData(SOLDIER1_DEFENSE_LABEL, GetDefenseBuff(ReplaySoldierList[index].Def, firstWeaponSlot));
+        item.SetListItemData(SOLDIER1_HP_LABEL, GetHpBuff(ReplaySoldierList[index].Hp, firstWeaponSlot));
 
         // On an odd-length list, the last row hides its second soldier layer and leaves that
         // slot's labels unset.
@@ -595,10 +595,10 @@ public class Soldier_BuffInfo_Dlg : UnityForms.EzForm
         item.SetListItemData(SOLDIER2_NAME_LABEL, Base_Soldier_Manager.Get_Instance().Get_SolName(ReplaySoldierList[index + 1].Kind));
         item.SetListItemData(SOLDIER2_TIER_LABEL, Base_Soldier_Manager.Get_Instance().Get_Tier(ReplaySoldierList[index + 1].Kind).ToString());
 
-        int wType2 = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(ReplaySoldierList[index + 1].Kind) - 1;
-        item.SetListItemData(SOLDIER2_ATTACK_LABEL, GetAttackBuff(ReplaySoldierList[index + 1].Atk, wType2));
-        item.SetListItemData(SOLDIER2_DEFENSE_LABEL, GetDefenseBuff(ReplaySoldierList[index + 1].Def, wType2));
-        item.SetListItemData(SOLDIER2_HP_LABEL, GetHpBuff(ReplaySoldierList[index + 1].Hp, wType2));
+        int secondWeaponSlot = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(ReplaySoldierList[index + 1].Kind) - 1;
+        item.SetListItemData(SOLDIER2_ATTACK_LABEL, GetAttackBuff(ReplaySoldierList[index + 1].Atk, secondWeaponSlot));
+        item.SetListItemData(SOLDIER2_DEFENSE_LABEL, GetDefenseBuff(ReplaySoldierList[index + 1].Def, secondWeaponSlot));
+        item.SetListItemData(SOLDIER2_HP_LABEL, GetHpBuff(ReplaySoldierList[index + 1].Hp, secondWeaponSlot));
     }
 
     /// <summary>
