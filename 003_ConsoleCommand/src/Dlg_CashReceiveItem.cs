@@ -235,13 +235,13 @@ private const int MAX_CONTENTS = 2;
 		{
 			++i16CurrentCount;
 		}
-		string strText1 = m_i32CurPage.ToString() +" / "+ i16CurrentCount.ToString();
-		box_PageView.SetText(strText1);
-		string strText2 = NrTSingleton<TableText>.Instance.GetText("Interface","2679");
-		string strText3 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText3, new object[]{strText2, "count1", m_i32TotalCount
+		string strPageText = m_i32CurPage.ToString() +" / "+ i16CurrentCount.ToString();
+		box_PageView.SetText(strPageText);
+		string strTitleFormat = NrTSingleton<TableText>.Instance.GetText("Interface","2679");
+		string strTitleText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strTitleText, new object[]{strTitleFormat, "count1", m_i32TotalCount
 			});
-		m_Label_title_C.Text = strText3;
+		m_Label_title_C.Text = strTitleText;
 		
 	}
 	
