@@ -119,9 +119,9 @@ public override void SetComponent ()
 			//대기가 없다면
 			if(data_main.GetAlly(m_ally).GetStandbyMilitaryCount() <= 0)
 			{
-				UnityForms.ListItem item = new UnityForms.ListItem();
-        		item.SetColumnStr(1, NrTSingleton<TableText>.Instance.GetTextByInterface("2562"));
-        		m_ListBox_wait_list.Add(item);
+				UnityForms.ListItem emptyRow = new UnityForms.ListItem();
+        		emptyRow.SetColumnStr(1, NrTSingleton<TableText>.Instance.GetTextByInterface("2562"));
+        		m_ListBox_wait_list.Add(emptyRow);
 				break;
 			}
 			
@@ -131,15 +131,15 @@ public override void SetComponent ()
 				continue;
 			}
 
-			UnityForms.ListItem item2 = new UnityForms.ListItem();
-            item2.SetColumnStr(0, (index + 1).ToString(), NrTSingleton<CTextParser>.Instance.GetTextColor("1204"));
-            item2.SetColumnStr(1, TKString.NEWString(data_standy.user_name), NrTSingleton<CTextParser>.Instance.GetTextColor("1201"));
+			UnityForms.ListItem standbyRow = new UnityForms.ListItem();
+            standbyRow.SetColumnStr(0, (index + 1).ToString(), NrTSingleton<CTextParser>.Instance.GetTextColor("1204"));
+            standbyRow.SetColumnStr(1, TKString.NEWString(data_standy.user_name), NrTSingleton<CTextParser>.Instance.GetTextColor("1201"));
 			string szText = string.Empty;
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref szText, new object[] { NrTSingleton<TableText>.Instance.GetTextByInterface("2370"), "generalname",
                                                             NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(data_standy.leader_charkind), 
                                                             "nownum", data_standy.GetUnitAliveCount().ToString(), "maxnum", data_standy.GetUnitCount().ToString() });
-            item2.SetColumnStr(2, szText);
-        	m_ListBox_wait_list.Add(item2);
+            standbyRow.SetColumnStr(2, szText);
+        	m_ListBox_wait_list.Add(standbyRow);
 		}
 
 		m_ListBox_wait_list.RepositionItems();
