@@ -85,22 +85,22 @@ public class Dlg_GuildBuilding_Support : EzForm
 	public void SetSupportUnit(int nowNum, int maxNum)
 	{
 		int consortiaBuildingLv = Common_Building_Manager.Get_Building_Level_byKind(1300);
-		int num2 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, consortiaBuildingLv);
-		if (num2 > maxNum)
+		int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, consortiaBuildingLv);
+		if (saveMaxCount > maxNum)
 		{
-			maxNum = num2;
+			maxNum = saveMaxCount;
 		}
-		string text = string.Empty;
-		string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("423");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+		string solNumText = string.Empty;
+		string solNumFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("423");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 		{
-			text2,
+			solNumFormat,
 			"solnum",
 			Plugin_Common.Number_Format((long)nowNum),
 			"maxsolnum",
 			Plugin_Common.Number_Format((long)maxNum)
 		});
-		this.La_SolNUM.Text = text;
+		this.La_SolNUM.Text = solNumText;
 		this.supportNowNum = nowNum;
 		this.supportMaxNum = maxNum;
 	}
