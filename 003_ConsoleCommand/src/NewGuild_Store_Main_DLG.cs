@@ -220,22 +220,22 @@ public class NewGuild_Store_Main_DLG : Form
 		}
 		// This is how many units the fund can afford, as of when the list was drawn. Zero or less
 		// shows the not-enough-fund message and does not open the dialog.
-		int num = (int)(cButtonData.i64GuildPoint / cButtonData.i64GPValue);
-		if (num <= 0)
+		int affordableCount = (int)(cButtonData.i64GuildPoint / cButtonData.i64GPValue);
+		if (affordableCount <= 0)
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
 			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
 			return;
 		}
-		int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
-		int num2 = 0;
+		int maxStoreCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
+		int storedCount = 0;
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(cButtonData.i32GuildStoreKind);
 		if (guildStoreInfo != null)
 		{
-			num2 = guildStoreInfo.i32ItemNum;
+			storedCount = guildStoreInfo.i32ItemNum;
 			// A full storehouse is rejected here, before the dialog opens. A missing store info
 			// counts as empty.
-			if (num2 >= value)
+			if (storedCount >= maxStoreCount)
 			{
 				string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
 				Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
@@ -258,20 +258,20 @@ public class NewGuild_Store_Main_DLG : Form
 			TsLog.LogError("data is null", new object[0]);
 			return;
 		}
-		int num = 0;
+		int storedCount = 0;
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(cButtonData.i32GuildStoreKind);
 		if (guildStoreInfo != null)
 		{
-			num = guildStoreInfo.i32ItemNum;
+			storedCount = guildStoreInfo.i32ItemNum;
 		}
-		if (num <= 0)
+		if (storedCount <= 0)
 		{
 			return;
 		}
 		// Claiming needs stock first, which returns silently if there is none, and then
 		// affordability at the Sell price.
-		int num2 = (int)(cButtonData.i32GuildMemberPoint / cButtonData.i64GPValue);
-		if (num2 <= 0)
+		int affordableCount = (int)(cButtonData.i32GuildMemberPoint / cButtonData.i64GPValue);
+		if (affordableCount <= 0)
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
 			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
@@ -358,15 +358,15 @@ public class NewGuild_Store_Main_DLG : Form
 			}
 			else
 			{
-				int num = 0;
+				int storedCount = 0;
 				NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(nrDataNewGuildStore.m_nStoreKind);
 				if (guildStoreInfo != null)
 				{
-					num = guildStoreInfo.i32ItemNum;
+					storedCount = guildStoreInfo.i32ItemNum;
 				}
 				this.m_GuildStoreListUIInfo[i].DT_SoldOut.gameObject.SetActive(false);
 				this.m_GuildStoreListUIInfo[i].SetItemInfo(nrDataNewGuildStore.m_lItemUnique);
-				this.m_GuildStoreListUIInfo[i].SetItemNum(num);
+				this.m_GuildStoreListUIInfo[i].SetItemNum(storedCount);
 				this.m_GuildStoreListUIInfo[i].SetBtnText(nrDataNewGuildStore.m_lGPValue_Buy);
 				// Buttons are always enabled in manage mode. Capacity and fund are checked on
 				// click.
@@ -419,17 +419,17 @@ public class NewGuild_Store_Main_DLG : Form
 			}
 			else
 			{
-				int num = 0;
+				int storedCount = 0;
 				NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(nrDataNewGuildStore.m_nStoreKind);
 				if (guildStoreInfo != null)
 				{
-					num = guildStoreInfo.i32ItemNum;
+					storedCount = guildStoreInfo.i32ItemNum;
 				}
 				// An entry with no stock shows sold out and disables its button.
-				bool active = (num > 0) ? false : true;
+				bool active = (storedCount > 0) ? false : true;
 				this.m_GuildStoreListUIInfo[i].DT_SoldOut.gameObject.SetActive(active);
 				this.m_GuildStoreListUIInfo[i].SetItemInfo(nrDataNewGuildStore.m_lItemUnique);
-				this.m_GuildStoreListUIInfo[i].SetItemNum(num);
+				this.m_GuildStoreListUIInfo[i].SetItemNum(storedCount);
 				this.m_GuildStoreListUIInfo[i].SetBtnText(nrDataNewGuildStore.m_lGPValue_Sell);
 				this.m_GuildStoreListUIInfo[i].BT_Buy.Click = new Action<UITextButton>(this.OnClick_Sell);
 				this.m_GuildStoreListUIInfo[i].BT_Buy.isEnabled = !active;
