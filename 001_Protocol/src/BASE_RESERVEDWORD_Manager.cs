@@ -44,7 +44,7 @@ public class BASE_RESERVEDWORD_Manager : NrTableBase
     /// </summary>
     public string ReservedWordKey(string _InputText)
     {
-        string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3099");
+        string replaceText = NrTSingleton<TableText>.Instance.GetTextByInterface("3099");
         // The shared buffer is reset before each use; a result is only valid until the next call.
         this.m_convert.Length = 0;
         this.m_convert.Append(_InputText);
@@ -52,20 +52,20 @@ public class BASE_RESERVEDWORD_Manager : NrTableBase
         {
             while (enumerator.MoveNext())
             {
-                ReservedWord current = enumerator.Current;
+                ReservedWord reservedWord = enumerator.Current;
                 try
                 {
                     // Words are replaced one after another, so a replacement text that itself
                     // contains a later banned word is replaced again.
-                    this.m_convert.Replace(current.Word, textByInterface);
+                    this.m_convert.Replace(reservedWord.Word, replaceText);
                 }
                 catch (ArgumentOutOfRangeException exception)
                 {
-                    TsLog.LogError("[ReversedWord] ReservedWordKey() => not enough string buffer({1}) : {0}", new object[] { exception, current.Word });
+                    TsLog.LogError("[ReversedWord] ReservedWordKey() => not enough string buffer({1}) : {0}", new object[] { exception, reservedWord.Word });
                 }
-                catch (ArgumentException exception2)
+                catch (ArgumentException exception)
                 {
-                    TsLog.LogError("[ReversedWord] ReservedWordKey() => oldString length is 0 : {0}", new object[] { exception2 });
+                    TsLog.LogError("[ReversedWord] ReservedWordKey() => oldString length is 0 : {0}", new object[] { exception });
                 }
             }
         }
@@ -85,23 +85,23 @@ public class BASE_RESERVEDWORD_Manager : NrTableBase
         {
             while (enumerator.MoveNext())
             {
-                ReservedWord current = enumerator.Current;
+                ReservedWord reservedWord = enumerator.Current;
                 try
                 {
                     builder.Length = 0;
-                    for (int i = 0; i < current.Word.Length; i++)
+                    for (int i = 0; i < reservedWord.Word.Length; i++)
                     {
                         builder.Append("*");
                     }
-                    this.m_convert.Replace(current.Word, builder.ToString());
+                    this.m_convert.Replace(reservedWord.Word, builder.ToString());
                 }
                 catch (ArgumentOutOfRangeException exception)
                 {
-                    TsLog.LogError("[ReversedWord] ReservedWordKey() => not enough string buffer({1}) : {0}", new object[] { exception, current.Word });
+                    TsLog.LogError("[ReversedWord] ReservedWordKey() => not enough string buffer({1}) : {0}", new object[] { exception, reservedWord.Word });
                 }
-                catch (ArgumentException exception2)
+                catch (ArgumentException exception)
                 {
-                    TsLog.LogError("[ReversedWord] ReservedWordKey() => oldString length is 0 : {0}", new object[] { exception2 });
+                    TsLog.LogError("[ReversedWord] ReservedWordKey() => oldString length is 0 : {0}", new object[] { exception });
                 }
             }
         }
