@@ -27,8 +27,8 @@ public class AutoMove_DLG : EzForm
 	public override void SetComponent()
 	{
 		this.m_Button_Quest_Questlist = (base.GetControl("Button_Quest_Questlist") as Button);
-		Button expr_23 = this.m_Button_Quest_Questlist;
-		expr_23.Click = (EZValueChangedDelegate)Delegate.Combine(expr_23.Click, new EZValueChangedDelegate(this.BtnQuestList));
+		Button questListButton = this.m_Button_Quest_Questlist;
+		questListButton.Click = (EZValueChangedDelegate)Delegate.Combine(questListButton.Click, new EZValueChangedDelegate(this.BtnQuestList));
 		this.m_Button_Quest_Questlist.ToolTip = NrTSingleton<TableText>.Instance.GetText("ToolTip", "31");
 	}
 
@@ -89,11 +89,11 @@ public class AutoMove_DLG : EzForm
 			}
 			else
 			{
-				QuestTimeAttack_DLG questTimeAttack_DLG2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_TIMEATTACK_DLG) as QuestTimeAttack_DLG;
-				if (questTimeAttack_DLG2 != null)
+				QuestTimeAttack_DLG questTimeAttack_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_TIMEATTACK_DLG) as QuestTimeAttack_DLG;
+				if (questTimeAttack_DLG != null)
 				{
-					questTimeAttack_DLG2.SetLocationDlg();
-					questTimeAttack_DLG2.Show();
+					questTimeAttack_DLG.SetLocationDlg();
+					questTimeAttack_DLG.Show();
 				}
 			}
 		}
