@@ -125,21 +125,21 @@ public class SelectCharDlg : EzForm
 	{
 		// Example: screen width 1280 and designed width 1024 give an offset of 128, so a button
 		// designed at x 300 moves to 428.
-		float num = (GUICamera.width - this.m_originalFormSize.x) * 0.5f;
+		float offsetX = (GUICamera.width - this.m_originalFormSize.x) * 0.5f;
 		// All three buttons share this y: one and a half times the start button's height above the
 		// bottom. A 60-pixel button gives screen height minus 90.
 		float y = GUICamera.height - (((AutoSpriteControlBase)this._start).GetSize().y + ((AutoSpriteControlBase)this._start).GetSize().y / 2f);
-		int x = (int)(this._start_OriginalCoordination.x + num);
-		int x2 = (int)(this._create_OriginalCoordination.x + num);
-		int x3 = (int)(this._delete_OriginalCoordination.x + num);
+		int startX = (int)(this._start_OriginalCoordination.x + offsetX);
+		int createX = (int)(this._create_OriginalCoordination.x + offsetX);
+		int deleteX = (int)(this._delete_OriginalCoordination.x + offsetX);
 		// The option button sits at 89% of the screen width and 1% of the height below the other
 		// buttons.
-		int num2 = (int)ScreenUtil.GUIScreenToPercentX(89f);
-		int num3 = (int)(y + ScreenUtil.GUIScreenToPercentY(1f));
-		((AutoSpriteControlBase)this._start).SetLocation((float)x, y);
-		((AutoSpriteControlBase)this._create).SetLocation((float)x2, y);
-		((AutoSpriteControlBase)this._delete).SetLocation((float)x3, y);
-		((AutoSpriteControlBase)this._System_Option).SetLocation((float)num2, (float)num3);
+		int optionX = (int)ScreenUtil.GUIScreenToPercentX(89f);
+		int optionY = (int)(y + ScreenUtil.GUIScreenToPercentY(1f));
+		((AutoSpriteControlBase)this._start).SetLocation((float)startX, y);
+		((AutoSpriteControlBase)this._create).SetLocation((float)createX, y);
+		((AutoSpriteControlBase)this._delete).SetLocation((float)deleteX, y);
+		((AutoSpriteControlBase)this._System_Option).SetLocation((float)optionX, (float)optionY);
 	}
 
 	public override void Update()
