@@ -483,8 +483,8 @@ public class Common_ResultCode : NrTSingleton<Common_ResultCode>
             DLG_Notify_Message_mobile NotifyMessageDlg2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
             if (NotifyMessageDlg2 != null)
             {
-                string strMsg2 = NrTSingleton<TableText>.Instance.GetTextByNotify("772");
-                NotifyMessageDlg2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMsg2);
+                string strMsg = NrTSingleton<TableText>.Instance.GetTextByNotify("772");
+                NotifyMessageDlg2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMsg);
             }
             break;
         #endregion
@@ -497,8 +497,8 @@ public class Common_ResultCode : NrTSingleton<Common_ResultCode>
 
         case eRESULT.NONE_CASH_ITEM_USE_COUNT:	// 더이상 사용할수 있는 아이템이 없을때
             {
-                string strMsg2 = NrTSingleton<TableText>.Instance.GetTextByNotify("209");
-                Main_UI_SystemMessage.ADDMessage(strMsg2, SYSTEM_MESSAGE_TYPE.MESSAGE_1);
+                string strMsg = NrTSingleton<TableText>.Instance.GetTextByNotify("209");
+                Main_UI_SystemMessage.ADDMessage(strMsg, SYSTEM_MESSAGE_TYPE.MESSAGE_1);
 
             }break;
 
