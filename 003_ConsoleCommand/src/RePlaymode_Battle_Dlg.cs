@@ -416,13 +416,13 @@ public class RePlaymode_Battle_Dlg : EzForm
 
         string kind = string.Empty;
 
-        Vector3 pos = ani.transform.localScale;
-        pos.x = 1.0f;
-        ani.transform.localScale = pos;
+        Vector3 scale = ani.transform.localScale;
+        scale.x = 1.0f;
+        ani.transform.localScale = scale;
 
-        Vector3 pos2 = ani.transform.localPosition;
-        pos2.z = (-500.0f);
-        ani.transform.localPosition = pos2;
+        Vector3 localPos = ani.transform.localPosition;
+        localPos.z = (-500.0f);
+        ani.transform.localPosition = localPos;
 
         CopyToCastAniTexture();
 
