@@ -177,8 +177,8 @@ public class UITabBar : UIWidget
 			for (int k = 0; k < tabBtn_List.Count; k++)
 			{
 				UITabButton tabBtn_Tmp = tabBtn_List[k];
-				TabInfo tabInfo_Tmp2 = tabInfo_List[k];
-				Update_UITabButton(ref tabBtn_Tmp, tabInfo_Tmp2, false);
+				TabInfo tabInfo_Tmp = tabInfo_List[k];
+				Update_UITabButton(ref tabBtn_Tmp, tabInfo_Tmp, false);
 			}
 		}
 		if (tabTable != null)
