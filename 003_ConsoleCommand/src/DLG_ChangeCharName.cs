@@ -101,19 +101,19 @@ public class DLG_ChangeCharName : EzForm
 		m_btChangeNameCheck.SetEnabled(true);
 		if (ACK.Result == (int)ID.eUNIQUE_CHANGENAME_MSG.UserName_CAN_USE)
 		{
-			string	temp	= NrTSingleton<TableText>.Instance.GetText("Notify", "1");
-			Main_UI_SystemMessage.ADDMessage(temp);
+			string	message	= NrTSingleton<TableText>.Instance.GetText("Notify", "1");
+			Main_UI_SystemMessage.ADDMessage(message);
 			TLCustomizingStateManager.Instance.isCharNameOverlapMessage	= true;
 			SetEnable(true);
 		}
 		else if (ACK.Result == (int)ID.eUNIQUE_CHANGENAME_MSG.UserName_DoesExist)
 		{
-			string temp = string.Empty;
-			string temp2 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "50");
+			string message = string.Empty;
+			string messageFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "50");
 			
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref temp, new object[] { temp2,
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[] { messageFormat,
 			                                                                    "Char_Name", TKString.NEWString(ACK.szCharName) });
-			Main_UI_SystemMessage.ADDMessage(temp);
+			Main_UI_SystemMessage.ADDMessage(message);
 		}
 		else if (ACK.Result == (int)ID.eUNIQUE_CHANGENAME_MSG.UserName_IsProhibited)
 		{
