@@ -796,10 +796,10 @@ public class Item_Upgrade_Dlg : Form
 			}
 
 			// 총 경험치 갱신
-			long qualitylevel2 = Item_Total_Manager.Get_Instance().GetItemQualityLevel(m_ItemList[i].m_lUnique);
+			long materialQualityLevel = Item_Total_Manager.Get_Instance().GetItemQualityLevel(m_ItemList[i].m_lUnique);
 			// A material gives its own stored experience plus the level-1 base experience for its
 			// quality and rank.
-			long addExp = m_ItemList[i].m_lExp + NrTSingleton<Item_Exp_Manager>.Instance.Get_ItemExp(qualitylevel2, m_ItemList[i].m_shRank, 1);
+			long addExp = m_ItemList[i].m_lExp + NrTSingleton<Item_Exp_Manager>.Instance.Get_ItemExp(materialQualityLevel, m_ItemList[i].m_shRank, 1);
 			m_TotalExp += addExp;
 
 			if (m_TotalExp > itemNeedExp)
