@@ -211,20 +211,20 @@ public class WarAlarmManager : NrTSingleton<WarAlarmManager>
 
         m_sbTemp.Length = 0;
         m_sbTemp.AppendFormat(KEY_FORMAT_CASTLE, cid);
-        string key = m_sbTemp.ToString();
+        string alarmKey = m_sbTemp.ToString();
 
         m_sbTemp.Length = 0;
         m_sbTemp.AppendFormat(KEY_FORMAT_CASTLE_SOL_NUM, cid);
-        string key2 = m_sbTemp.ToString();
+        string solNumKey = m_sbTemp.ToString();
 
         if (isAlarmOn)
         {    
-            PlayerPrefs.DeleteKey(key);
-            PlayerPrefs.DeleteKey(key2);
+            PlayerPrefs.DeleteKey(alarmKey);
+            PlayerPrefs.DeleteKey(solNumKey);
         }
         else
         {   
-            PlayerPrefs.SetInt(key, 1);
+            PlayerPrefs.SetInt(alarmKey, 1);
         }
     }
 
