@@ -156,8 +156,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	public override void OnInitComponent()
 	{
 		UITexture uITexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
-		string text = "Texture/Territory/";
-		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(text + "territory_pub_bg") as Texture2D;
+		string bgPath = "Texture/Territory/";
+		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(bgPath + "territory_pub_bg") as Texture2D;
 		if (texture2D != null)
 		{
 			uITexture.mainTexture = texture2D;
@@ -320,17 +320,17 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	public void InitData(UITextButton a_nButton, int a_nSelectSolKind)
 	{
 		this.InitData((int)a_nButton.data);
-		int[] array = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
-		int num = -1;
-		for (int i = 0; i < array.Length; i++)
+		int[] makeSolKinds = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
+		int slotIdx = -1;
+		for (int i = 0; i < makeSolKinds.Length; i++)
 		{
-			if (array[i] == a_nSelectSolKind)
+			if (makeSolKinds[i] == a_nSelectSolKind)
 			{
-				num = i;
+				slotIdx = i;
 				break;
 			}
 		}
-		if (num >= 0)
+		if (slotIdx >= 0)
 		{
 			this.On_SelectSoldier(a_nSelectSolKind);
 		}
@@ -352,10 +352,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			this.m_grid.gameObject.SetActive(true);
 		};
-		long num = (long)obj.data;
-		if (num != 600001 && num != 600011 && num != 600021 && num != 600031)
+		long itemUnique = (long)obj.data;
+		if (itemUnique != 600001 && itemUnique != 600011 && itemUnique != 600021 && itemUnique != 600031)
 		{
-			if (num != 700001)
+			if (itemUnique != 700001)
 			{
 				return;
 			}
@@ -370,31 +370,31 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	public Texture2D SolList_128BundleDownload(int a_nSolKind)
 	{
 		string image_Index = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
-		string text = string.Empty;
+		string bundleName = string.Empty;
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("{0}_and.assetbundle", image_Index);
+			bundleName = string.Format("{0}_and.assetbundle", image_Index);
 		}
 		else
 		{
-			text = string.Format("{0}_ios.assetbundle", image_Index);
+			bundleName = string.Format("{0}_ios.assetbundle", image_Index);
 		}
-		return TsPlatform.Operator.GetTextureAtFile(text);
+		return TsPlatform.Operator.GetTextureAtFile(bundleName);
 	}
 
 	public void BundleDownload(UITexture a_dtSolIMG, int a_nSolKind, int a_nBuildingLevel)
 	{
-		string text = string.Empty;
+		string bundleName = string.Empty;
 		string image_Index = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_512(a_nSolKind);
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("{0}_and.assetbundle", image_Index);
+			bundleName = string.Format("{0}_and.assetbundle", image_Index);
 		}
 		else
 		{
-			text = string.Format("{0}_ios.assetbundle", image_Index);
+			bundleName = string.Format("{0}_ios.assetbundle", image_Index);
 		}
-		BundleLoadManager.Load(a_dtSolIMG, text, this, true);
+		BundleLoadManager.Load(a_dtSolIMG, bundleName, this, true);
 	}
 
 	public void Update()
@@ -533,9 +533,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void _InPut_Text()
 	{
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		this.Set_PrograssBar(num);
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		this.Set_PrograssBar(typedCount);
 		Set_TrainingInfo();
 	}
 
@@ -677,14 +677,14 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private void SetScrolItem(LoopBaseItem _item, object _data)
 	{
-		int num = (int)_data;
-		_item.clickData = num;
+		int solKind = (int)_data;
+		_item.clickData = solKind;
 		_item.Click = On_SelectSoldier;
-		_item.dataContext.Get<UITexture>("DT_Sol").mainTexture = SolList_128BundleDownload(num);
-		_item.dataContext.Get<UILabel>("La_Solname").text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
-		_item.dataContext.Get<UILabel>("La_Tier").text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
+		_item.dataContext.Get<UITexture>("DT_Sol").mainTexture = SolList_128BundleDownload(solKind);
+		_item.dataContext.Get<UILabel>("La_Solname").text = Base_Soldier_Manager.Get_Instance().Get_SolName(solKind);
+		_item.dataContext.Get<UILabel>("La_Tier").text = Base_Soldier_Manager.Get_Instance().Get_Tier(solKind).ToString();
 		UISprite uISprite = _item.dataContext.Get<UISprite>("DT_LockIcon");
-		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(num, this.m_nSelectBDLevel))
+		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(solKind, this.m_nSelectBDLevel))
 		{
 			uISprite.gameObject.SetActive(false);
 			this.m_nSelectItemNum = _item.index;
@@ -971,29 +971,29 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			this.m_nTrainingNum = 1;
 		}
-		int[] array = this.GetNeedMaterials(this.m_nTrainingNum);
+		int[] needMaterials = this.GetNeedMaterials(this.m_nTrainingNum);
 		// Resources with zero need are hidden. Ones the player cannot cover show in color 1204,
 		// covered ones in 1304. The buy button stays visible in both cases.
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
-			if (array[i] == 0)
+			if (needMaterials[i] == 0)
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(false);
 				this.m_dtNeedItem[i].gameObject.SetActive(false);
 				this.btBuyResource[i].gameObject.SetActive(false);
 			}
-			else if (this.m_anGetItemCNT[i] < array[i])
+			else if (this.m_anGetItemCNT[i] < needMaterials[i])
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(true);
 				this.m_dtNeedItem[i].gameObject.SetActive(true);
-				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1204") + array[i].ToString();
+				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1204") + needMaterials[i].ToString();
 				this.btBuyResource[i].gameObject.SetActive(true);
 			}
 			else
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(true);
 				this.m_dtNeedItem[i].gameObject.SetActive(true);
-				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1304") + array[i].ToString();
+				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1304") + needMaterials[i].ToString();
 				this.btBuyResource[i].gameObject.SetActive(true);
 			}
 		}
@@ -1045,18 +1045,18 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private int Training_Num_Item()
 	{
 		int maxCount = this.m_nMaxTrainingNum;
-		int[] array = new int[4];
-		array[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind);
-		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind);
-		array[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind);
-		array[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind);
+		int[] unitCost = new int[4];
+		unitCost[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind);
+		unitCost[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind);
+		unitCost[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind);
+		unitCost[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind);
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
-			if (array[i] != 0)
+			if (unitCost[i] != 0)
 			{
 				// Integer division gives whole units. With 1,050 rice at 100 each, 10 units.
-				int b = this.m_anGetItemCNT[i] / array[i];
-				maxCount = Math.Min(maxCount, b);
+				int affordable = this.m_anGetItemCNT[i] / unitCost[i];
+				maxCount = Math.Min(maxCount, affordable);
 			}
 		}
 		int trainCount = maxCount;
@@ -1087,15 +1087,15 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private int AddTrainNum(int l_nTrainingNum)
 	{
 		int[] needMaterials = this.GetNeedMaterials(l_nTrainingNum);
-		int[] array = new int[4];
+		int[] unitCost = new int[4];
 		// The per-unit cost comes from the discounted total, so truncation shows. A total of 95
 		// over 10 units gives 9 per unit.
-		array[0] = needMaterials[0] / l_nTrainingNum;
-		array[1] = needMaterials[1] / l_nTrainingNum;
-		array[2] = needMaterials[2] / l_nTrainingNum;
-		array[3] = needMaterials[3] / l_nTrainingNum;
+		unitCost[0] = needMaterials[0] / l_nTrainingNum;
+		unitCost[1] = needMaterials[1] / l_nTrainingNum;
+		unitCost[2] = needMaterials[2] / l_nTrainingNum;
+		unitCost[3] = needMaterials[3] / l_nTrainingNum;
 		int result = 0;
-		bool flag = false;
+		bool hasCandidate = false;
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
 			if (needMaterials[i] != 0)
@@ -1104,19 +1104,19 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				if (leftover > 0)
 				{
 					int extraCount = 0;
-					if (array[i] <= 0)
+					if (unitCost[i] <= 0)
 					{
 						extraCount = 0;
 					}
 					else
 					{
-						extraCount = leftover / array[i];
+						extraCount = leftover / unitCost[i];
 					}
 					if (extraCount > 0)
 					{
-						if (!flag)
+						if (!hasCandidate)
 						{
-							flag = true;
+							hasCandidate = true;
 							result = l_nTrainingNum;
 						}
 						result = Math.Min(result, extraCount);
@@ -1162,11 +1162,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private int[] GetNeedMaterials(int trainingCount)
 	{
-		int[] array = new int[4];
-		array[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind) * trainingCount;
-		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind) * trainingCount;
-		array[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind) * trainingCount;
-		array[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind) * trainingCount;
+		int[] materials = new int[4];
+		materials[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind) * trainingCount;
+		materials[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind) * trainingCount;
+		materials[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind) * trainingCount;
+		materials[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind) * trainingCount;
 		float buffRate = 1f;
 		eGeneralAddStatType addStatType = default(eGeneralAddStatType);
 		if (this.m_nBuildingType == 3)
@@ -1174,74 +1174,74 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			// Type 3 uses a single buff value for all four resources. The other types use one buff
 			// per resource, passed as the base into a second, type-wide buff lookup.
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 18800);
-			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
-			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
-			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
-			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		else if (this.m_nBuildingType == 5)
 		{
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26400);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
-			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26600);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
-			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26800);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
-			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27000);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
-			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 6)
 		{
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27200);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
-			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27400);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
-			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27600);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
-			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27800);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
-			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 7)
 		{
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28000);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
-			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28200);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
-			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28400);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
-			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28600);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
-			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 4)
 		{
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28800);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
-			array[0] = (int)((float)array[0] - (float)array[0] * buffRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29000);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
-			array[1] = (int)((float)array[1] - (float)array[1] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29200);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
-			array[2] = (int)((float)array[2] - (float)array[2] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29400);
 			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
-			array[3] = (int)((float)array[3] - (float)array[3] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		int generalStatForTerritory = Common_General.GetGeneralStatForTerritory(this.m_nCellPos, this.m_lGeneralId);
@@ -1256,12 +1256,12 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				generalRate = maxGeneralRate;
 			}
-			array[0] = (int)((float)array[0] - (float)array[0] * generalRate);
-			array[1] = (int)((float)array[1] - (float)array[1] * generalRate);
-			array[2] = (int)((float)array[2] - (float)array[2] * generalRate);
-			array[3] = (int)((float)array[3] - (float)array[3] * generalRate);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * generalRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * generalRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * generalRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * generalRate);
 		}
-		return array;
+		return materials;
 	}
 
 	/// <summary>
@@ -1322,9 +1322,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_lGeneralId > 0L && nrGeneral != null && nrGeneral.GetPosType() == 0)
 		{
 			this.m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(this.m_lGeneralId);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
-			this.m_laGeneral.text = empty;
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
+			this.m_laGeneral.text = generalText;
 			this.Set_GeneralState();
 		}
 		else
@@ -1358,9 +1358,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_lGeneralId > 0L)
 		{
 			this.m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(this.m_lGeneralId);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
-			this.m_laGeneral.text = empty;
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
+			this.m_laGeneral.text = generalText;
 			this.Set_GeneralState();
 			this.Set_Training_Count();
 			// Re-applies the old count after Set_Training_Count reset it to the affordable amount.
@@ -1389,8 +1389,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laGeneral_State[1].text = string.Empty;
 			return;
 		}
-		int value = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch ((eBUILDINGTYPE)value)
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch ((eBUILDINGTYPE)functionType)
 		{
 		case eBUILDINGTYPE.SWORDSTABLES:
 		case eBUILDINGTYPE.HORSERACE:
@@ -1426,9 +1426,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		UnityEngine.Debug.LogError("generalID = " + this.m_lGeneralId);
 		if (this.m_lGeneralId > 0)
 		{
-			int[] array = new int[2];
-			array[0] = Territory_Total_Manager.Get_Instance().Get_NeedState1(building.Building_Unique);
-			array[1] = Territory_Total_Manager.Get_Instance().Get_NeedState2(building.Building_Unique);
+			int[] needStates = new int[2];
+			needStates[0] = Territory_Total_Manager.Get_Instance().Get_NeedState1(building.Building_Unique);
+			needStates[1] = Territory_Total_Manager.Get_Instance().Get_NeedState2(building.Building_Unique);
 			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(this.m_lGeneralId);
 			if (general == null)
 			{
@@ -1443,7 +1443,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			float addStat = 0f;
 			for (int j = 0; j < 2; j++)
 			{
-				if (array[j] == 1)
+				if (needStates[j] == 1)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("113");
 					totalStat = general.Get_CMD(general.GetGrade(), 0);
@@ -1462,7 +1462,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 					}
 					this.m_laGeneral_State[j].text = cmdText;
 				}
-				else if (array[j] == 2)
+				else if (needStates[j] == 2)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("114");
 					totalStat = general.Get_STR(general.GetGrade(), 0);
@@ -1479,7 +1479,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 					}
 					this.m_laGeneral_State[j].text = strText;
 				}
-				else if (array[j] == 3)
+				else if (needStates[j] == 3)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("115");
 					totalStat = general.Get_INT(general.GetGrade(), 0);
@@ -1496,7 +1496,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 					}
 					this.m_laGeneral_State[j].text = intText;
 				}
-				else if (array[j] == 4)
+				else if (needStates[j] == 4)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("116");
 					totalStat = general.Get_POL(general.GetGrade(), 0);
