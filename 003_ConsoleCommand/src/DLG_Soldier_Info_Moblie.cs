@@ -260,8 +260,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void SetBackGround()
 	{
-		string text = "Texture/Territory/";
-		Texture2D texture2D = ResourceCache.LoadFromResources(text + "territory_general_bg") as Texture2D;
+		string bgPath = "Texture/Territory/";
+		Texture2D texture2D = ResourceCache.LoadFromResources(bgPath + "territory_general_bg") as Texture2D;
 		if (texture2D != null)
 		{
 			this.m_DT_PubBG.mainTexture = texture2D;
@@ -278,17 +278,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	public Texture2D SolList_128BundleDownload(int a_nSolKind)
 	{
-		string text = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
-		string empty = string.Empty;
+		string imagePath = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
+		string bundleName = string.Empty;
 		if (TsPlatform.IsAndroid)
 		{
-			empty = string.Format("{0}_and.assetbundle", text);
+			bundleName = string.Format("{0}_and.assetbundle", imagePath);
 		}
 		else if (TsPlatform.IsIPhone)
 		{
-			empty = string.Format("{0}_ios.assetbundle", text);
+			bundleName = string.Format("{0}_ios.assetbundle", imagePath);
 		}
-		return TsPlatform.Operator.GetTextureAtFile(empty);
+		return TsPlatform.Operator.GetTextureAtFile(bundleName);
 	}
 
 	/// <summary>
@@ -301,31 +301,31 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		{
 			return;
 		}
-		bool flag = false;
+		bool hasExpiredWar = false;
 		for (int i = 0; i < this.m_NLB_MilitaryInfo.loopManager.itemScripts.Count; i++)
 		{
 			LoopBaseItem loopBaseItem = this.m_NLB_MilitaryInfo.loopManager.itemScripts[i];
-			UILabel uILabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
+			UILabel timeLabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
 			int index = loopBaseItem.index;
-			if (!(uILabel == null) && index >= 0 && index < this.m_WarList.Length)
+			if (!(timeLabel == null) && index >= 0 && index < this.m_WarList.Length)
 			{
 				// m_WarList is indexed with the war index the item is showing.
 				long remaintime = this.m_WarList[index].get_remain_sec();
-				uILabel.text = Plugin_Common.TimeToText_Detail(remaintime);
+				timeLabel.text = Plugin_Common.TimeToText_Detail(remaintime);
 				// State 1 with no time left marks the battle list for a full rebuild after
 				// this loop.
 				if (this.m_WarList[index].battle_info.state == 1 && remaintime <= 0L)
 				{
-					flag = true;
+					hasExpiredWar = true;
 				}
 			}
 		}
-		if (flag && !this.m_bWarExpiredRebuilt)
+		if (hasExpiredWar && !this.m_bWarExpiredRebuilt)
 		{
 			this.m_NLB_MilitaryInfo.Clear();
 			this.SetBattleSoliderList();
 		}
-		this.m_bWarExpiredRebuilt = flag;
+		this.m_bWarExpiredRebuilt = hasExpiredWar;
 	}
 
 	/// <summary>
@@ -344,10 +344,10 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		this.m_La_WaitNum.text = Plugin_Common.Number_Format(allWaitSolCount);
 		long allSolCount = NrTSingleton<WarManager>.Instance.GetAllSolCount();
 		this.m_La_PlunderNum.text = Plugin_Common.Number_Format(allSolCount);
-		long num = allWaitSolCount + allSolCount;
+		long totalSolCount = allWaitSolCount + allSolCount;
 		int userBuildingMaximumSoldierCount = Common_Building_Manager.GetUserBuildingMaximumSoldierCount();
-		string text = string.Format("{0} / {1}", Plugin_Common.Number_Format(num), Plugin_Common.Number_Format((long)userBuildingMaximumSoldierCount));
-		this.m_La_TotalNum.text = text;
+		string totalNumText = string.Format("{0} / {1}", Plugin_Common.Number_Format(totalSolCount), Plugin_Common.Number_Format((long)userBuildingMaximumSoldierCount));
+		this.m_La_TotalNum.text = totalNumText;
 		long allInjureSolCount = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllInjureSolCount();
 		this.m_La_InjuryNum.text = Plugin_Common.Number_Format(allInjureSolCount);
 	}
@@ -363,11 +363,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		Array.Sort<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_1.SOLKind).CompareTo(Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_2.SOLKind)));
 		// Only troops with PosType 0 and a non-zero count are listed. The sort runs before the
 		// filter, so the filtered array keeps the sort-number order.
-		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
+		NrSoldierInfo[] listedSoldiers = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
 		// Row count is the item count divided by two, rounded up, so an odd item still gets a row
 		// of its own.
-		int rowCount = array.Length / 2;
-		if (array.Length % 2 == 1)
+		int rowCount = listedSoldiers.Length / 2;
+		if (listedSoldiers.Length % 2 == 1)
 		{
 			rowCount++;
 		}
@@ -380,12 +380,12 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				// rowCount in the right slot. With 5 items, rowCount is 3, so the rows are (0,3), (1,4),
 				// (2); the sort order reads down the left column first, then down the right.
 				int itemIdx = i + j * rowCount;
-				if (itemIdx < array.Length)
+				if (itemIdx < listedSoldiers.Length)
 				{
-					NrSoldierInfo item = array[itemIdx];
-					if (item != null)
+					NrSoldierInfo soldierInfo = listedSoldiers[itemIdx];
+					if (soldierInfo != null)
 					{
-						nLB_Solinfo_CellData.info_list.Add(item);
+						nLB_Solinfo_CellData.info_list.Add(soldierInfo);
 					}
 				}
 			}
@@ -569,7 +569,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void Set_NLB_MilitaryInfo_Item(LoopBaseItem _item, object _data)
 	{
 		MyWarInfoClient myWarInfoClient = (MyWarInfoClient)_data;
-		UILabel uILabel = _item.dataContext.Get<UILabel>("La_General");
+		UILabel generalLabel = _item.dataContext.Get<UILabel>("La_General");
 		// war_type is checked in this order: 7, then the enthrone-war test, then 4, then 5. A type
 		// that matched both 7 and the enthrone test would get the first text.
 		if (myWarInfoClient.battle_info.war_type == 7)
@@ -581,7 +581,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = generalText;
+			generalLabel.text = generalText;
 		}
 		else if (Plugin_Common.IsEnthroneWar(myWarInfoClient.battle_info.war_type))
 		{
@@ -592,7 +592,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = generalText;
+			generalLabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 4)
 		{
@@ -603,7 +603,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = generalText;
+			generalLabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 5)
 		{
@@ -620,21 +620,21 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 						"GName",
 						NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 					});
-					uILabel.text = generalText;
+					generalLabel.text = generalText;
 				}
 				else
 				{
-					uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+					generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 				}
 			}
 			else
 			{
-				uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+				generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 			}
 		}
 		else
 		{
-			uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+			generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 		}
 		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(myWarInfoClient.battle_info.soldiers);
 		// Descending by solnum, so the largest groups take the first slots. Entries with a zero
@@ -711,7 +711,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	private string GetBattleText(Protocol.Plugin.Define.WAR_STATE state, long generalID)
 	{
-		string empty = string.Empty;
+		string battleText = string.Empty;
 		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 		if (general == null)
 		{
@@ -720,7 +720,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		switch (state)
 		{
 		case Protocol.Plugin.Define.WAR_STATE.PVP_PVP:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3067"),
 				"GName",
@@ -728,7 +728,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		case Protocol.Plugin.Define.WAR_STATE.PVP_DEFFENCE:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3069"),
 				"GName",
@@ -736,7 +736,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		case Protocol.Plugin.Define.WAR_STATE.PVP_ATTACK:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
 				"GName",
@@ -744,7 +744,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		}
-		return empty;
+		return battleText;
 	}
 
 	private void SetTrapInfo()
@@ -755,17 +755,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			return;
 		}
 		// The two counts are padded with a space on facing sides before going into text 3072.
-		int num = Common_Building_Manager.Get_MaxTrap_Num();
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		int maxTrapNum = Common_Building_Manager.Get_MaxTrap_Num();
+		string trapNumText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapNumText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("3072"),
 			"NowTrapNum",
 			Plugin_Common.Number_Format((long)nrCharUser.GetPersonInfo().m_kSoldierList.GetTrapCount()) + " ",
 			"MaxTrapNum",
-			" " + Plugin_Common.Number_Format((long)num)
+			" " + Plugin_Common.Number_Format((long)maxTrapNum)
 		});
-		this.m_La_TrapNum.text = empty;
+		this.m_La_TrapNum.text = trapNumText;
 	}
 
 	private void SetTrapList()
@@ -779,9 +779,9 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		Array.Sort<NrSoldierInfo>(allTrapList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => solider_1.SOLKind.CompareTo(solider_2.SOLKind));
 		// Traps with a zero count are dropped after sorting by SOLKind. The row layout below
 		// matches the wait list: rows are filled column-major and the row count is rounded up.
-		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
-		int rowCount = array.Length / 2;
-		if (array.Length % 2 == 1)
+		NrSoldierInfo[] listedTraps = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
+		int rowCount = listedTraps.Length / 2;
+		if (listedTraps.Length % 2 == 1)
 		{
 			rowCount++;
 		}
@@ -791,10 +791,10 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			for (int j = 0; j < 2; j++)
 			{
 				int itemIdx = i + j * rowCount;
-				if (itemIdx < array.Length)
+				if (itemIdx < listedTraps.Length)
 				{
-					NrSoldierInfo item = array[itemIdx];
-					nLB_TrapInfo_CellData.info_list.Add(item);
+					NrSoldierInfo trapInfo = listedTraps[itemIdx];
+					nLB_TrapInfo_CellData.info_list.Add(trapInfo);
 				}
 			}
 			this.m_NLB_TrapInfo.AddItem(nLB_TrapInfo_CellData);
@@ -817,23 +817,23 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				_item.SetShowLayer(i, true);
 				NrSoldierInfo nrSoldierInfo = nLB_TrapInfo_CellData.info_list[i];
-				int num = i + 1;
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				int slotNo = i + 1;
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt);
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
-				string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3060");
-				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Delete{0}", num));
-				uITextButton.Init_Label(textByInterface, 0);
-				uITextButton.data = nrSoldierInfo;
-				uITextButton.Click = new Action<UITextButton>(this.OnClickTrapDestroy);
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt);
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				string deleteLabel = NrTSingleton<TableText>.Instance.GetTextByInterface("3060");
+				UITextButton deleteButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Delete{0}", slotNo));
+				deleteButton.Init_Label(deleteLabel, 0);
+				deleteButton.data = nrSoldierInfo;
+				deleteButton.Click = new Action<UITextButton>(this.OnClickTrapDestroy);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
 			}
 		}
 	}
