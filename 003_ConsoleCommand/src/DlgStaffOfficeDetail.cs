@@ -1642,8 +1642,8 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 		_item.Get<UISprite>("DT_ConditionIcon", info.iconName);
 		_item.Get<UISprite>("DT_Check", info.checkIconName);
-		UILabel num = _item.Get<UILabel>("La_ConditionNum");
-		num.text = info.numTxt;
+		UILabel conditionNumLabel = _item.Get<UILabel>("La_ConditionNum");
+		conditionNumLabel.text = info.numTxt;
 
 		UITextButton button = _item.Get<UITextButton>("BT_Condition");
 		if (info.isEnableBT == true)

@@ -440,15 +440,15 @@ public class Item_Select_Dlg : EzForm
 				this.On_Equip(this.m_lGeneralID);
 				return;
 			}
-			List<long> list = new List<long>();
-			foreach (long current in NrTSingleton<NrCharacterManager>.Instance.GetGeneralKey())
+			List<long> equipGeneralIds = new List<long>();
+			foreach (long generalId in NrTSingleton<NrCharacterManager>.Instance.GetGeneralKey())
 			{
-				if (NrTSingleton<NrCharacterManager>.Instance.Is_Equip(current, this.m_cItem))
+				if (NrTSingleton<NrCharacterManager>.Instance.Is_Equip(generalId, this.m_cItem))
 				{
-					list.Add(current);
+					equipGeneralIds.Add(generalId);
 				}
 			}
-			Common_General.Select_List(list.ToArray(), new Action<long>(this.On_Equip), this.m_cItem);
+			Common_General.Select_List(equipGeneralIds.ToArray(), new Action<long>(this.On_Equip), this.m_cItem);
 			return;
 		}
 		Common_Item.Item_Use(this.m_cItem);

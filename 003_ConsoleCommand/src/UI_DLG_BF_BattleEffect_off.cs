@@ -116,103 +116,103 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 	public static string GetBattleAbilityName(string type, int BattleVal, UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE eType)
 	{
 		// Enum.Parse throws if type is not an eMAGIC_CODE name or numeric value. Codes with no
-		// case leave text empty but still produce a coloured value string.
+		// case leave abilityName empty but still produce a coloured value string.
 		eMAGIC_CODE eMAGIC_CODE = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), type));
-		string text = string.Empty;
-		bool flag = false;
+		string abilityName = string.Empty;
+		bool isPercent = false;
 		switch (eMAGIC_CODE)
 		{
 		case eMAGIC_CODE.HP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
 			break;
 		case eMAGIC_CODE.HP_PERCENT:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
 			break;
 		case eMAGIC_CODE.ATK:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
 			break;
 		case eMAGIC_CODE.DEF:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
 			break;
 		case eMAGIC_CODE.CRI:
 		case eMAGIC_CODE.CRI_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
 			break;
 		case eMAGIC_CODE.AVD:
 		case eMAGIC_CODE.AVD_UP:
 		case eMAGIC_CODE.HIT:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
 			break;
 		case eMAGIC_CODE.CRIR:
 		case eMAGIC_CODE.CRIR_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
 			break;
 		case eMAGIC_CODE.HP_RECV:
 		case eMAGIC_CODE.HP_RECV_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
 			break;
 		case eMAGIC_CODE.ASPD:
 		case eMAGIC_CODE.ASPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
 			break;
 		case eMAGIC_CODE.MPD:
 		case eMAGIC_CODE.MPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
 			break;
 		case eMAGIC_CODE.MSPD:
 		case eMAGIC_CODE.MSPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
 			break;
 		case eMAGIC_CODE.HEAL_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
 			// These codes show the value as a percentage.
-			flag = true;
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.HP_PERCENT_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.ATK_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.DEF_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.CRI_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.AVD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.CRIR_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.HP_RECV_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.ASPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.MPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.MSPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.SECURITY:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "3098");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "3098");
 			break;
 		case eMAGIC_CODE.PART_DESTROY:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "3099");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "3099");
 			break;
 		}
 		string result = string.Empty;
@@ -220,18 +220,18 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 		{
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.MY_ALLY_ADD:
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.ENEMY_ADD:
-			if (!flag)
+			if (!isPercent)
 			{
 				// Gain shows an explicit "+". Loss, at line 240, prints BattleVal as it is, so any
 				// sign comes from the value itself.
-				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + text + NrTSingleton<CTextParser>.Instance.GetTextColor("1301") + " +" + BattleVal.ToString();
+				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + abilityName + NrTSingleton<CTextParser>.Instance.GetTextColor("1301") + " +" + BattleVal.ToString();
 			}
 			else
 			{
 				result = string.Concat(new string[]
 				{
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1101"),
-					text,
+					abilityName,
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1301"),
 					" +",
 					BattleVal.ToString(),
@@ -241,16 +241,16 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 			break;
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.MY_ALLY_DECREASE:
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.ENEMY_DECREASE:
-			if (!flag)
+			if (!isPercent)
 			{
-				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + text + NrTSingleton<CTextParser>.Instance.GetTextColor("1305") + BattleVal.ToString();
+				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + abilityName + NrTSingleton<CTextParser>.Instance.GetTextColor("1305") + BattleVal.ToString();
 			}
 			else
 			{
 				result = string.Concat(new string[]
 				{
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1101"),
-					text,
+					abilityName,
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1305"),
 					BattleVal.ToString(),
 					"%"
