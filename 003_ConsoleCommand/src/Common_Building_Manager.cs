@@ -126,8 +126,8 @@ public static class Common_Building_Manager
 		Building building = Get_UserBuilding(_CellPos);
 		if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(building.Building_Unique, building.Level) == 0L)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "832");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string message = NrTSingleton<TableText>.Instance.GetText("Notify", "832");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		for (int i = 0; i < 4; i++)
@@ -311,8 +311,8 @@ public static class Common_Building_Manager
 			}
 			else
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			}
 		}
 		else
@@ -626,8 +626,8 @@ public static class Common_Building_Manager
 			}
 			else
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			}
 		}
 	}
@@ -1329,23 +1329,23 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static List<Building> Get_UseBuildings(int buildingUnique)
 	{
-		List<Building> list = new List<Building>();
-		HashSet<int> hashSet = new HashSet<int>();
+		List<Building> buildings = new List<Building>();
+		HashSet<int> seenCellPos = new HashSet<int>();
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (!(Common_Building_Manager.m_UserBuilding[i] == null))
 			{
-				if (!hashSet.Contains(Common_Building_Manager.m_UserBuilding[i].Cellpos))
+				if (!seenCellPos.Contains(Common_Building_Manager.m_UserBuilding[i].Cellpos))
 				{
 					if (Common_Building_Manager.m_UserBuilding[i].Building_Unique == buildingUnique && 0L < Common_Building_Manager.m_UserBuilding[i].BuildingID)
 					{
-						list.Add(Common_Building_Manager.m_UserBuilding[i]);
-						hashSet.Add(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+						buildings.Add(Common_Building_Manager.m_UserBuilding[i]);
+						seenCellPos.Add(Common_Building_Manager.m_UserBuilding[i].Cellpos);
 					}
 				}
 			}
 		}
-		return list;
+		return buildings;
 	}
 
 	public static long Get_LastCollectTime(int a_Cellpos)
@@ -1385,7 +1385,7 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static string Get_UserBuilding_LevelName(int a_cellpos)
 	{
-		string text = string.Empty;
+		string levelName = string.Empty;
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i] != null && Common_Building_Manager.m_UserBuilding[i].Cellpos == a_cellpos)
@@ -1393,30 +1393,30 @@ public static class Common_Building_Manager
 				int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
 				if (functionType == 12 || functionType == 9 || functionType == 10 || functionType == 26 || functionType == 27)
 				{
-					text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
+					levelName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
 				}
 				else
 				{
-					text = string.Format("Lv.{0} {1}", Common_Building_Manager.m_UserBuilding[i].Level, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique));
-					return text;
+					levelName = string.Format("Lv.{0} {1}", Common_Building_Manager.m_UserBuilding[i].Level, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique));
+					return levelName;
 				}
 			}
 		}
-		return text;
+		return levelName;
 	}
 
 	public static string Get_UserBuilding_Name(int a_cellpos)
 	{
-		string text = string.Empty;
+		string buildingName = string.Empty;
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i] != null && Common_Building_Manager.m_UserBuilding[i].Cellpos == a_cellpos)
 			{
-				text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
-				return text;
+				buildingName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
+				return buildingName;
 			}
 		}
-		return text;
+		return buildingName;
 	}
 
 	/// <summary>
