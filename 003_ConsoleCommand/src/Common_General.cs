@@ -1424,13 +1424,13 @@ public static class Common_General
 
             tkValue = GetGeneralStatForTerritory(cellPos, generalId);
 
-            float temp = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_174);
+            float maxTkValue = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.eCOMMON_CONSTANT_174);
 
             // The territory stat is capped at constant 174 before it is turned from a percent into
             // a fraction.
-            if (tkValue > temp)
+            if (tkValue > maxTkValue)
             {
-                tkValue = temp;
+                tkValue = maxTkValue;
             }
 
             tkValue *= 0.01f;
