@@ -339,15 +339,15 @@ public class WarHistory_Scout_Dlg : Form
 		}
 		if( m_scout_info.GuildID > 0 )
 		{
-			string guild_name2 = TKString.NEWString( m_scout_info.GuildName );
+			string guild_display_name = TKString.NEWString( m_scout_info.GuildName );
 			string guild_sub_name = TKString.NEWString( m_scout_info.GuildSubName );
 			
 			if( guild_sub_name != string.Empty )
 			{
-				guild_name2 = string.Format("[{0}] {1}", guild_sub_name, guild_name2);
+				guild_display_name = string.Format("[{0}] {1}", guild_sub_name, guild_display_name);
 			}
 			
-			m_Label_EnemyGuild.text = guild_name2;
+			m_Label_EnemyGuild.text = guild_display_name;
 		}
 
 		// ResourceType 1 to 5 chooses the wording "player occupies this resource". For any other
