@@ -277,9 +277,9 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return false;
 			}
-			string text = ((UITextButton)box).text;
+			string boxText = ((UITextButton)box).text;
 			// Longer than 37 characters counts as long.
-			return text.Length > 37;
+			return boxText.Length > 37;
 		}
 	}
 
@@ -343,10 +343,10 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			systemMessageInfo.BoxSmall = GetControl<UIBox>("bx_Message" + i);
 			((UITextButton)systemMessageInfo.BoxSmall).text = " ";
 			// The collider is removed so the notice box cannot take clicks.
-			BoxCollider component = ((Component)systemMessageInfo.BoxSmall).GetComponent<BoxCollider>();
-			if ((Object)null != (Object)component)
+			BoxCollider boxCollider = ((Component)systemMessageInfo.BoxSmall).GetComponent<BoxCollider>();
+			if ((Object)null != (Object)boxCollider)
 			{
-				Object.Destroy((Object)component);
+				Object.Destroy((Object)boxCollider);
 			}
 			((Component)systemMessageInfo.BoxSmall).gameObject.SetActive(false);
 			m_listSystemMessageInfo.Add(systemMessageInfo);
@@ -464,13 +464,13 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			while (enumerator.MoveNext())
 			{
-				SystemMessageInfo current = enumerator.Current;
-				if (current.Visible)
+				SystemMessageInfo messageInfo = enumerator.Current;
+				if (messageInfo.Visible)
 				{
 					// Reactivates each visible box after the size mode is reapplied.
-					current.Visible = false;
-					current.UseLargeString = m_bUseLargeString;
-					current.Visible = true;
+					messageInfo.Visible = false;
+					messageInfo.UseLargeString = m_bUseLargeString;
+					messageInfo.Visible = true;
 				}
 			}
 		}
