@@ -337,7 +337,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		}
 		// The bound 1 matches MAX_SYSTEM_MESSAGE; the wrap in GetSystemMessageInfo and the loops
 		// in DecreaseIndex and CalcPostionY use the same count.
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			SystemMessageInfo systemMessageInfo = new SystemMessageInfo();
 			systemMessageInfo.BoxSmall = GetControl<UIBox>("bx_Message" + i);
@@ -482,7 +482,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		// Round-robin over the pool. With one slot, this always returns slot 0.
 		systemMessageInfo = m_listSystemMessageInfo[m_nSystemMessageIndex];
 		m_nSystemMessageIndex++;
-		if (m_nSystemMessageIndex >= 1)
+		if (m_nSystemMessageIndex >= MAX_SYSTEM_MESSAGE)
 		{
 			m_nSystemMessageIndex = 0;
 		}
@@ -506,7 +506,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 
 	private void DecreaseIndex()
 	{
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			// Skips the slot about to be reused. Any other slot moves one line down, and it is
 			// hidden once its Index drops below 0.
@@ -524,7 +524,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 
 	private void CalcPostionY()
 	{
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			if (m_listSystemMessageInfo[i].Visible)
 			{
