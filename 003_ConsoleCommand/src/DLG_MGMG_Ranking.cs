@@ -106,18 +106,18 @@ public class DLG_MGMG_Ranking : Form
 		{
 			// Platforms other than Android and iPhone get no suffix, so the bundle path is the
 			// bare key.
-			string format = string.Empty;
-			string str = string.Empty;
+			string bundlePath = string.Empty;
+			string platformSuffix = string.Empty;
 			if (TsPlatform.IsAndroid)
 			{
-				str = "_mobile_and.assetbundle";
+				platformSuffix = "_mobile_and.assetbundle";
 			}
 			else if (TsPlatform.IsIPhone)
 			{
-				str = "_mobile_ios.assetbundle";
+				platformSuffix = "_mobile_ios.assetbundle";
 			}
-			format = string.Format("bundle/ui_image/{0}{1}", imgKey, str);
-			result = TsPlatform.Operator.GetTextureAtFile(format);
+			bundlePath = string.Format("bundle/ui_image/{0}{1}", imgKey, platformSuffix);
+			result = TsPlatform.Operator.GetTextureAtFile(bundlePath);
 		}
 		return result;
 	}
@@ -238,21 +238,21 @@ public class DLG_MGMG_Ranking : Form
 		UIBaseInfoLoder uIBaseInfoLoder = null;
 		// The looked-up image info is never read; the sprite is set by name below.
 		NrTSingleton<UnityForms.UIImageInfoManager>.Instance.FindUIImageDictionary(imgKey, ref uIBaseInfoLoder);
-		UISprite uISprite = _item.Get<UISprite>("DT_Rank1");
-		UILabel uILabel = _item.Get<UILabel>("La_Rank");
+		UISprite rankSprite = _item.Get<UISprite>("DT_Rank1");
+		UILabel rankLabel = _item.Get<UILabel>("La_Rank");
 		if (!string.IsNullOrEmpty(imgKey))
 		{
-			uISprite.gameObject.SetActive(true);
-			uILabel.gameObject.SetActive(false);
-			uISprite.spriteName = imgKey;
+			rankSprite.gameObject.SetActive(true);
+			rankLabel.gameObject.SetActive(false);
+			rankSprite.spriteName = imgKey;
 			// The atlas is chosen by sprite name, so the name must be set first.
-			uISprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(uISprite.spriteName);
+			rankSprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(rankSprite.spriteName);
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(false);
-			uILabel.gameObject.SetActive(true);
-			uILabel.text = rank.ToString();
+			rankSprite.gameObject.SetActive(false);
+			rankLabel.gameObject.SetActive(true);
+			rankLabel.text = rank.ToString();
 		}
 	}
 

@@ -82,8 +82,8 @@ public class Item_Box_All_Dlg : EzForm
 			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(this.m_cItem.m_lUnique);
 			// A zero unique marks an empty slot.
 			int slotIndex = (item_Total_Info == null) ? -1 : this.GetSlotIndex(item_Total_Info, this.m_lbListBox.SelectIndex);
-			long num = (slotIndex < 0) ? 0L : item_Total_Info.m_laBoxItemUnique[slotIndex];
-			if (item_Total_Info == null || num == 0L)
+			long itemUnique = (slotIndex < 0) ? 0L : item_Total_Info.m_laBoxItemUnique[slotIndex];
+			if (item_Total_Info == null || itemUnique == 0L)
 			{
 				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "226");
 				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
