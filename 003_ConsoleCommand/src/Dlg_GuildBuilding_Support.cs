@@ -56,24 +56,24 @@ public class Dlg_GuildBuilding_Support : EzForm
 	public void SetData(WORLDMAP_UNIT_INFO _unitInfo)
 	{
 		this.unitInfo = _unitInfo;
-		string empty = string.Empty;
+		string explainText = string.Empty;
 		// Both the kind and the level come from the world-map unit, so the name matches the
 		// building's current level.
 		string buildingName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName((int)_unitInfo.unique, (int)_unitInfo.gb_info.i32Level);
 		string format = NrTSingleton<TableText>.Instance.GetTextByInterface("2639");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 		{
 			format,
 			"GName",
 			buildingName
 		});
-		this.La_Explain2.SetText(empty);
+		this.La_Explain2.SetText(explainText);
 		CGuildBuilding guildBuilding = NrTSingleton<GuildBuildingManager>.Instance.GetGuildBuilding(_unitInfo.unit_id);
 		// The battle power label keeps its previous text when the building is not known locally.
 		if (guildBuilding != null)
 		{
-			string text = string.Format("{0:N0}", guildBuilding.get_bp_cur());
-			this.La_BattlePower.SetText(text);
+			string battlePowerText = string.Format("{0:N0}", guildBuilding.get_bp_cur());
+			this.La_BattlePower.SetText(battlePowerText);
 		}
 	}
 
@@ -127,10 +127,10 @@ public class Dlg_GuildBuilding_Support : EzForm
 			base.CloseAnimation(EzForm.eAnimation.NONE);
 			return;
 		}
-		int num = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WarMaxCount);
+		int warMaxCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WarMaxCount);
 		// The war cap is the common constant plus the summed value of buff 16200.
-		num += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
-		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= num)
+		warMaxCount += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
+		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= warMaxCount)
 		{
 			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.MISSION_MAX_FULL_WARLIST_FAIL, 0, 0, 0L);
 			return;
