@@ -316,7 +316,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 	{
 		// Every button handler starts with this check. While the item-use popup is open, the first
 		// click only closes it and does not run the button's own action.
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null && itemUseUi.isVisible == true)
 		{
 			if (itemUseUi != null)
@@ -334,7 +334,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 			NrTSingleton<StaffOfficeManager>.Instance.SetSelectedGeneralID(0);
 
-			DlgStaffOffice dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>((G_ID)413);
+			DlgStaffOffice dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOffice>(G_ID.DLG_STAFF_OFFICE);
 			if (dlg != null)
 				dlg.InitSelectedResearchIdx();
 
@@ -344,7 +344,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void OnClickGenSelect(UITextButton obj)
 	{
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null && itemUseUi.isVisible == true)
 		{
 			if (itemUseUi != null)
@@ -362,7 +362,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		{
 			string strMessage = NrTSingleton<TableText>.Instance.GetText("MessageBox", "8");
 			string strTitle = NrTSingleton<TableText>.Instance.GetText("MessageBox", "11");
-			MsgBoxUI msg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>((G_ID)84);
+			MsgBoxUI msg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOXUI_DLG);
 			if (msg != null)
 			{
 				msg.SetMsg(null, null, null, null, strMessage, strTitle, null, eMsgType.MB_OK);
@@ -382,7 +382,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void OnClickStart(UITextButton obj)
 	{
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null && itemUseUi.isVisible == true)
 		{
 			if (itemUseUi != null)
@@ -399,7 +399,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		if (building != null && 0 < building.BuildingTime)
 		{
 			string strMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("844");
-			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>((G_ID)268);
+			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
 			if (notifyUi != null)
 			{
 				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMessage);
@@ -597,12 +597,12 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		m_BT_GenSelect.gameObject.SetActive(false);
 
 		// Reports the Start click to the event-condition system under form id 414.
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)414, "BT_Start");
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.DLG_STAFF_OFFICE_DETAIL, "BT_Start");
 	}
 
 	void OnClickAccStartItem(UITextButton obj)
 	{
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null && itemUseUi.isVisible == true)
 		{
 			if (itemUseUi != null)
@@ -627,7 +627,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 			if (function_kind == (int)eFUNCTION_TYPE.STAFF_OFFICE)
 			{
-				DLG_MsgBox_TimeCut msgbox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TimeCut>((G_ID)198);
+				DLG_MsgBox_TimeCut msgbox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TimeCut>(G_ID.DLG_MSGBOX_TIMECUT);
 				if (msgbox != null)
 				{
 					msgbox.SetData(building.BuildingID);
@@ -638,7 +638,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void OnClickAccStart(UITextButton obj)
 	{
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null && itemUseUi.isVisible == true)
 		{
 			if (itemUseUi != null)
@@ -649,7 +649,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			return;
 		}
 
-		Territory_MessageBox_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>((G_ID)25);
+		Territory_MessageBox_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.MSGBOX_TERRITORY_DLG);
 		if (dlg != null)
 		{
 			// Asks for confirmation first. On_ResearchOK does the actual early completion.
@@ -664,7 +664,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 		if (building != null && 0 < building.BuildingTime)
 		{
 			string strMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("844");
-			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>((G_ID)268);
+			DLG_Notify_Message_mobile notifyUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
 			if (notifyUi != null)
 			{
 				notifyUi.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, strMessage);
@@ -899,7 +899,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		Territory_MessageBox_DLG Territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>((G_ID)25);
+		Territory_MessageBox_DLG Territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.MSGBOX_TERRITORY_DLG);
 		if (Territory_MessageBox_DLG != null)
 		{
 			Territory_MessageBox_DLG.Close();
@@ -908,7 +908,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 
 	void OnClickBG(UITextButton obj)
 	{
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null)
 		{
 			itemUseUi.CloseAnimation();
@@ -1702,7 +1702,7 @@ public class DlgStaffOfficeDetail : Form, IUpdateable
 			return;
 		}
 
-		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>((G_ID)204);
+		DLG_CustomUserItem itemUseUi = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM);
 		if (itemUseUi != null)
 		{
 			itemUseUi.SetItemListResource((int)lKind);

@@ -34,7 +34,7 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 	public override void InitializeComponent()
 	{
 		EzForm ezForm = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll((eUIOsType)3, ref ezForm, "GuildBuilding/dlg_GuildBuilding_DetailInfo_mobile", (G_ID)461, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref ezForm, "GuildBuilding/dlg_GuildBuilding_DetailInfo_mobile", G_ID.GUILDBUILDING_DETIAL_INFO_DLG, false);
 		base.SetScreenCenter();
 		base.ShowBlackBG();
 	}

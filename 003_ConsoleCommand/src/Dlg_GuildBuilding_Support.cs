@@ -34,7 +34,7 @@ public class Dlg_GuildBuilding_Support : EzForm
 	{
 		EzForm ezForm = this;
 		base.TopMost = true;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll((eUIOsType)3, ref ezForm, "GuildBuilding/dlg_GuildBuilding_Support_mobile", (G_ID)460, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref ezForm, "GuildBuilding/dlg_GuildBuilding_Support_mobile", G_ID.GUILDBUILDING_SUPPORT_DLG, false);
 		base.SetLocation(0f, 0f, (G_UI_LAYER)50);
 		base.SetScreenCenter();
 		base.ShowInvisibleBG();
@@ -135,7 +135,7 @@ public class Dlg_GuildBuilding_Support : EzForm
 			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.MISSION_MAX_FULL_WARLIST_FAIL, 0, 0, 0L);
 			return;
 		}
-		Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>((G_ID)426, string.Empty);
+		Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
 		if (select_Sol_Dlg != null)
 		{
 			select_Sol_Dlg.SetSupport(this.unitInfo, this.supportNowNum, this.supportMaxNum, Select_Sol_Dlg.eOpenMode.GUILDBUILDING_SUPPORT);
