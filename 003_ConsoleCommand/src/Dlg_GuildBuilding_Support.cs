@@ -35,7 +35,7 @@ public class Dlg_GuildBuilding_Support : EzForm
 		EzForm ezForm = this;
 		base.TopMost = true;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref ezForm, "GuildBuilding/dlg_GuildBuilding_Support_mobile", G_ID.GUILDBUILDING_SUPPORT_DLG, false);
-		base.SetLocation(0f, 0f, (G_UI_LAYER)50);
+		base.SetLocation(0f, 0f, G_UI_LAYER.UI_LAYER_MIDDLE);
 		base.SetScreenCenter();
 		base.ShowInvisibleBG();
 	}
