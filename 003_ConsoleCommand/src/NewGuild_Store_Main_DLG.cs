@@ -93,15 +93,15 @@ public class NewGuild_Store_Main_DLG : Form
 
 		public void SetItemNum(int a_nItemNum)
 		{
-			string text = string.Empty;
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2022");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			string itemNumText = string.Empty;
+			string itemNumFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2022");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref itemNumText, new object[]
 			{
-				textByInterface,
+				itemNumFormat,
 				"itemnum",
 				a_nItemNum.ToString()
 			});
-			this.La_ItemNum.text = text;
+			this.La_ItemNum.text = itemNumText;
 		}
 
 		public void SetBtnText(long a_lBPValue)
@@ -303,8 +303,8 @@ public class NewGuild_Store_Main_DLG : Form
 		// forced off whatever the grade.
 		for (int i = 1; i < 5; i++)
 		{
-			bool flag = (completeSkillGrade >= i) ? true : false;
-			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!flag) ? UITabBar.TabBtnStatus.Deactive : UITabBar.TabBtnStatus.Active);
+			bool isUnlocked = (completeSkillGrade >= i) ? true : false;
+			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!isUnlocked) ? UITabBar.TabBtnStatus.Deactive : UITabBar.TabBtnStatus.Active);
 		}
 		this.m_TB_GroupTab.GetTabInfo(2u).status = UITabBar.TabBtnStatus.Deactive;
 		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
@@ -333,10 +333,10 @@ public class NewGuild_Store_Main_DLG : Form
 		// 5.
 		base.SetShowLayer(5, false);
 		base.SetShowLayer(6, true);
-		string text = string.Format("{0:N0}", NrTSingleton<NewGuildManager>.Instance.GetGuildFund());
-		this.m_La_GPRemain.text = text;
-		List<NrDataNewGuildStore> list = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
-		if (list == null)
+		string fundText = string.Format("{0:N0}", NrTSingleton<NewGuildManager>.Instance.GetGuildFund());
+		this.m_La_GPRemain.text = fundText;
+		List<NrDataNewGuildStore> storeList = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
+		if (storeList == null)
 		{
 			TsLog.LogError("SkillGradeList is null : {0}", new object[]
 			{
@@ -348,7 +348,7 @@ public class NewGuild_Store_Main_DLG : Form
 		{
 			// Indexes the grade list by the fixed row count, so a list shorter than eight throws.
 			// Null entries are logged and that row keeps its previous contents.
-			NrDataNewGuildStore nrDataNewGuildStore = list[i];
+			NrDataNewGuildStore nrDataNewGuildStore = storeList[i];
 			if (nrDataNewGuildStore == null)
 			{
 				TsLog.LogError("NrDataNewGuildStore is null - cnt : {0}", new object[]
@@ -388,7 +388,7 @@ public class NewGuild_Store_Main_DLG : Form
 	{
 		base.SetShowLayer(5, true);
 		base.SetShowLayer(6, false);
-		string text = string.Format("0", new object[0]);
+		string contributeText = string.Format("0", new object[0]);
 		NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(NrTSingleton<NrCharacterManager>.Instance.GetCharID());
 		// With no member record for this character, the whole list is left as it was, including
 		// the balance label.
@@ -396,10 +396,10 @@ public class NewGuild_Store_Main_DLG : Form
 		{
 			return;
 		}
-		text = string.Format("{0:N0}", memberInfoFromPersonID.GetContribute());
-		this.m_La_GPRemain.text = text;
-		List<NrDataNewGuildStore> list = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
-		if (list == null)
+		contributeText = string.Format("{0:N0}", memberInfoFromPersonID.GetContribute());
+		this.m_La_GPRemain.text = contributeText;
+		List<NrDataNewGuildStore> storeList = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
+		if (storeList == null)
 		{
 			TsLog.LogError("SkillGradeList is null : {0}", new object[]
 			{
@@ -409,7 +409,7 @@ public class NewGuild_Store_Main_DLG : Form
 		}
 		for (int i = 0; i < 8; i++)
 		{
-			NrDataNewGuildStore nrDataNewGuildStore = list[i];
+			NrDataNewGuildStore nrDataNewGuildStore = storeList[i];
 			if (nrDataNewGuildStore == null)
 			{
 				TsLog.LogError("NrDataNewGuildStore is null - cnt : {0}", new object[]
