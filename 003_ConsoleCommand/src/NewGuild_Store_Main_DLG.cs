@@ -130,7 +130,7 @@ public class NewGuild_Store_Main_DLG : Form
 	/// There are eight rows, matching STORE_LIST_MAX_COUNT. The update loops index grade lists by
 	/// the same count.
 	/// </summary>
-	private NewGuild_Store_Main_DLG.cStoreListUIInfo[] m_GuildStoreListUIInfo = new NewGuild_Store_Main_DLG.cStoreListUIInfo[8];
+	private NewGuild_Store_Main_DLG.cStoreListUIInfo[] m_GuildStoreListUIInfo = new NewGuild_Store_Main_DLG.cStoreListUIInfo[STORE_LIST_MAX_COUNT];
 
 	public override void OnInitComponent()
 	{
@@ -144,7 +144,7 @@ public class NewGuild_Store_Main_DLG : Form
 		this.m_TB_GroupTab.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("790");
 		this.m_TB_GroupTab.GetTabInfo(3u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("791");
 		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
 			this.m_GuildStoreListUIInfo[i] = new NewGuild_Store_Main_DLG.cStoreListUIInfo(this, i);
 		}
@@ -344,7 +344,7 @@ public class NewGuild_Store_Main_DLG : Form
 			});
 			return;
 		}
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
 			// Indexes the grade list by the fixed row count, so a list shorter than eight throws.
 			// Null entries are logged and that row keeps its previous contents.
@@ -407,7 +407,7 @@ public class NewGuild_Store_Main_DLG : Form
 			});
 			return;
 		}
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
 			NrDataNewGuildStore nrDataNewGuildStore = storeList[i];
 			if (nrDataNewGuildStore == null)
