@@ -366,15 +366,15 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		NrSoldierInfo[] listedSoldiers = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
 		// Row count is the item count divided by two, rounded up, so an odd item still gets a row
 		// of its own.
-		int rowCount = listedSoldiers.Length / 2;
-		if (listedSoldiers.Length % 2 == 1)
+		int rowCount = listedSoldiers.Length / NLB_SOLINFO_WIDTH_NUM;
+		if (listedSoldiers.Length % NLB_SOLINFO_WIDTH_NUM == 1)
 		{
 			rowCount++;
 		}
 		for (int i = 0; i < rowCount; i++)
 		{
 			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
-			for (int j = 0; j < 2; j++)
+			for (int j = 0; j < NLB_SOLINFO_WIDTH_NUM; j++)
 			{
 				// Rows are filled column-major: row i takes item i in the left slot and item i +
 				// rowCount in the right slot. With 5 items, rowCount is 3, so the rows are (0,3), (1,4),
@@ -400,7 +400,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void Set_NLB_Solinfo_Item(LoopBaseItem _item, object _data)
 	{
 		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < NLB_SOLINFO_WIDTH_NUM; i++)
 		{
 			int slotNo = i + 1;
 			// Show layers 0 and 1 are the left and right slot; named controls use the suffix i +
@@ -452,7 +452,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				// Building 47 is the same value as ASSEMBLY_PLACE_CELLPOS. Without that building,
 				// the explain label and upgrade button keep whatever state the recycled cell last
 				// had.
-				Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+				Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(ASSEMBLY_PLACE_CELLPOS);
 				if (building != null)
 				{
 					Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
@@ -655,7 +655,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		_item.dataContext.Get<UILabel>("Label_Time").text = Plugin_Common.TimeToText_Detail(remaintime);
 		// There are eight soldier slots, each on show layer j + 1. Once the sort is descending,
 		// the eight largest groups are shown and any group beyond eight is not drawn.
-		for (int j = 0; j < 8; j++)
+		for (int j = 0; j < NLB_MILITARY_WIDTH_NUM; j++)
 		{
 			int slotNo = j + 1;
 			if (j >= battleSol.Length)
@@ -896,7 +896,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void OnClickSolUpgrade(UITextButton obj)
 	{
-		Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+		Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(ASSEMBLY_PLACE_CELLPOS);
 		if (building == null)
 		{
 			return;
@@ -936,7 +936,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
 					if (dLG_Sol_Upgrade != null)
 					{
-						dLG_Sol_Upgrade.InitData((int)obj.data, 47);
+						dLG_Sol_Upgrade.InitData((int)obj.data, ASSEMBLY_PLACE_CELLPOS);
 					}
 				}
 			}
