@@ -29,7 +29,7 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 	/// One entry per level row; the size must match the loops in SetComponent and SetData, which
 	/// both run exactly four times.
 	/// </summary>
-	private Dlg_GuildBuilding_DetailInfo.DetailUIInfo[] m_DetailInfo = new Dlg_GuildBuilding_DetailInfo.DetailUIInfo[4];
+	private Dlg_GuildBuilding_DetailInfo.DetailUIInfo[] m_DetailInfo = new Dlg_GuildBuilding_DetailInfo.DetailUIInfo[DETAILINFO_MAX_COUNT];
 
 	public override void InitializeComponent()
 	{
@@ -53,7 +53,7 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 		this.m_La_BDCnt = (base.GetControl("La_BDCnt") as Label);
 		this.m_La_BDMaxLv = (base.GetControl("La_BDMaxLv") as Label);
 		this.m_DT_BuildingImage = (base.GetControl("DT_BuildingImage") as DrawTexture);
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < DETAILINFO_MAX_COUNT; i++)
 		{
 			// Each row looks up its own controls by index, so the UI file must define rows 0 to 3
 			// with matching names.
@@ -136,7 +136,7 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 		this.m_La_BDMaxLv.SetText(lineText);
 		// The best level can be zero when none is built; SetBDImage treats that as level 1.
 		this.SetBDImage(a_nBasicUnique, guildBuildingBestLevel);
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < DETAILINFO_MAX_COUNT; i++)
 		{
 			// Rows are 0-based, but table levels start at 1, so row 0 shows level 1 and row 3
 			// shows level 4.
@@ -179,14 +179,14 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 
 		public Label La_BDInfo;
 
-		public Label[] La_BDInfo_arr = new Label[4];
+		public Label[] La_BDInfo_arr = new Label[INFO_MAX_COUNT];
 
 		public DetailUIInfo(Dlg_GuildBuilding_DetailInfo a_dlg, int index)
 		{
 			string name = string.Empty;
 			name = string.Format("La_BDLvTitle_{0}", index);
 			this.La_Title = (a_dlg.GetControl(name) as Label);
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < INFO_MAX_COUNT; i++)
 			{
 				name = string.Format("La_BDLvInfo_0_{0}_{1}", index, i);
 				this.La_BDInfo_arr[i] = (a_dlg.GetControl(name) as Label);
@@ -229,7 +229,7 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 			}
 			// Empty buff slots, or buffs with no matching skill kind, leave their line unchanged
 			// instead of clearing it.
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < INFO_MAX_COUNT; i++)
 			{
 				NrDataGuildBuildingSkillDetail nrDataGuildBuildingSkillDetail = NrTSingleton<NrTableGuildBuildingSkillDetail>.Instance.Get(nrDataGuildBuildingDetail.m_arrGBBuff[i]);
 				if (nrDataGuildBuildingSkillDetail != null)
