@@ -7,9 +7,9 @@ public static class Common_Building_Manager
 {
 	private const int TOTAL_BUILDING_MAX = 100;
 
-	private static Building[] m_UserBuilding = new Building[100];
+	private static Building[] m_UserBuilding = new Building[TOTAL_BUILDING_MAX];
 
-	private static BUILDING_FIRSTENTER[] m_UserBuildingFirst = new BUILDING_FIRSTENTER[100];
+	private static BUILDING_FIRSTENTER[] m_UserBuildingFirst = new BUILDING_FIRSTENTER[TOTAL_BUILDING_MAX];
 
 	private static List<int> m_CollectionSendList = new List<int>();
 
@@ -1085,7 +1085,7 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static void Clear()
 	{
-		for (int i = 0; i < 100; i++)
+		for (int i = 0; i < TOTAL_BUILDING_MAX; i++)
 		{
 			Common_Building_Manager.m_UserBuilding[i] = new Building();
 		}
@@ -1237,14 +1237,14 @@ public static class Common_Building_Manager
 	public static void Set_UserBuilding(int _index, Building _Building)
 	{
 		int i;
-		for (i = 0; i < 100; i++)
+		for (i = 0; i < TOTAL_BUILDING_MAX; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i].BuildingID == _Building.BuildingID)
 			{
 				break;
 			}
 		}
-		if (i < 100)
+		if (i < TOTAL_BUILDING_MAX)
 		{
 			Common_Building_Manager.m_UserBuilding[i] = _Building;
 			// Timers arrive as remaining seconds and are kept as ticks. A value of 0 is left as 0
