@@ -82,7 +82,7 @@ private const int MAX_CONTENTS = 2;
 	
 	public override void SetComponent ()
 	{
-		m_CachItemContent = new CashItemContents[2];
+		m_CachItemContent = new CashItemContents[MAX_CONTENTS];
 		// 아이템 컨테이너 생성 
 		for(int i = 0; i < MAX_CONTENTS; ++i)
 		{
@@ -163,13 +163,13 @@ private const int MAX_CONTENTS = 2;
 	{
 		// Filled in arrival order as the server delivers a page. After the second entry the write
 		// index wraps to 0, so a third call overwrites slot 0.
-		if(m_i32ItemCount >= 0 && m_i32ItemCount < 2)
+		if(m_i32ItemCount >= 0 && m_i32ItemCount < MAX_CONTENTS)
 		{
 			m_itemInfo[ m_i32ItemCount ] = kItemInfo;
 			m_i32ItemCount++;
 		}
 		
-		if(m_i32ItemCount >= 2)
+		if(m_i32ItemCount >= MAX_CONTENTS)
 			m_i32ItemCount = 0;
 	}
 	
@@ -346,7 +346,7 @@ private const int MAX_CONTENTS = 2;
 	{
 		// Ignores the tap unless the selected slot holds a real order, meaning its order number is
 		// above 0.
-		if(m_i32Selslot >= 0 && m_i32Selslot < 2 && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
+		if(m_i32Selslot >= 0 && m_i32Selslot < MAX_CONTENTS && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
 		{
 			string strSelect = NrTSingleton<TableText>.Instance.GetText("Interface", "213");
 		
@@ -386,7 +386,7 @@ private const int MAX_CONTENTS = 2;
 
 	private void dtClick_Cancel(IUIObject obj)
 	{
-		if(m_i32Selslot >= 0 && m_i32Selslot < 2 && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
+		if(m_i32Selslot >= 0 && m_i32Selslot < MAX_CONTENTS && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
 		{
 			// Gifts get an informational box with no callback, so no refund request can be sent
 			// for them.
@@ -421,7 +421,7 @@ private const int MAX_CONTENTS = 2;
 	/// </summary>
 	private void dtClick_Slot(IUIObject obj)
 	{
-		for(int i=0; i<2; ++i)
+		for(int i=0; i<MAX_CONTENTS; ++i)
 		{
 			m_CachItemContent[i].m_SelectSlot.Visible = false;
 		}
