@@ -316,9 +316,9 @@ private const int MAX_CONTENTS = 2;
 		string title = NrTSingleton<TableText>.Instance.GetText("Interface", "2680");
 		// The deduction amount is shown in the confirm text; accepting sends the same refund
 		// request as a normal cancel.
-		string text = string.Format("차감액은 {0}입니다. 철회하시겠습니까?", ui32Change01);
+		string message = string.Format("차감액은 {0}입니다. 철회하시겠습니까?", ui32Change01);
 
-		MsgBoxUI.Create(OnCancle, null,  title, text, eMsgType.MB_OK_CANCEL);
+		MsgBoxUI.Create(OnCancle, null,  title, message, eMsgType.MB_OK_CANCEL);
 	}
 	/// 아이템 정보 초기화
 	public void ClearItem()

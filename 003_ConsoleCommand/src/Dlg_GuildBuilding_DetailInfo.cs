@@ -41,10 +41,10 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 
 	public override void SetComponent()
 	{
-		string text = "Texture/Territory/";
+		string bgPath = "Texture/Territory/";
 		// The background texture is loaded and applied before any other control lookup, so a
 		// missing "DT_PubBG" control throws here first.
-		Texture2D tex = Teldetec.Memory.ResourceCache.LoadFromResources(text + "territory_pub_bg") as Texture2D;
+		Texture2D tex = Teldetec.Memory.ResourceCache.LoadFromResources(bgPath + "territory_pub_bg") as Texture2D;
 		this.m_DT_MainBG = (base.GetControl("DT_PubBG") as DrawTexture);
 		this.m_DT_MainBG.SetTexture(tex);
 		this.m_BT_Close = (base.GetControl("BT_Close") as Button);
@@ -146,14 +146,14 @@ public class Dlg_GuildBuilding_DetailInfo : EzForm
 
 	private void SetBDImage(int a_nBasicUnique, int a_nBDLevel)
 	{
-		int num = a_nBDLevel;
+		int bdLevel = a_nBDLevel;
 		// Levels of zero or below are clamped to 1 so that a type with no built building still
 		// finds a table row.
-		if (num <= 0)
+		if (bdLevel <= 0)
 		{
-			num = 1;
+			bdLevel = 1;
 		}
-		NrDataGuildBuildingBuildInfo nrDataGuildBuildingBuildInfo = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(a_nBasicUnique, num);
+		NrDataGuildBuildingBuildInfo nrDataGuildBuildingBuildInfo = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.Get(a_nBasicUnique, bdLevel);
 		if (nrDataGuildBuildingBuildInfo == null)
 		{
 			return;
