@@ -221,7 +221,7 @@ public class NrPersonBase
 	/// </summary>
 	public long[] GetGeneralKey(int a_nPosType)
 	{
-		List<long> list = new List<long>();
+		List<long> generalIds = new List<long>();
 		foreach (long key in m_diGeneralList.Keys)
 		{
 			if (NrTSingleton<NrCharacterManager>.Instance.IsLord(key))
@@ -232,9 +232,9 @@ public class NrPersonBase
 			{
 				continue;
 			}
-			list.Add(key);
+			generalIds.Add(key);
 		}
-		return list.ToArray();
+		return generalIds.ToArray();
 	}
 
 	/// <summary>
@@ -243,66 +243,66 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetGeneralValue(int a_nPosType)
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (a_nPosType >= 0 && value.GetPosType() != a_nPosType)
+			if (a_nPosType >= 0 && general.GetPosType() != a_nPosType)
 			{
 				continue;
 			}
-			if (value.GetActive() == 1 && a_nPosType >= 0)
+			if (general.GetActive() == 1 && a_nPosType >= 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public NrGeneral[] GetActiveGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public int GetActiveGeneralCount()
 	{
 		int result = 0;
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
@@ -316,28 +316,28 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetMissionCapableActiveGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
-			if (value.GetPosType() != 0)
+			if (general.GetPosType() != 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	/// <summary>
@@ -345,55 +345,55 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetRegisterSubGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 1)
+			if (general.GetActive() == 1)
 			{
 				continue;
 			}
-			if (value.GetPosType() == 0 || value.GetPosType() == 4)
+			if (general.GetPosType() == 0 || general.GetPosType() == 4)
 			{
-				list.Add(value);
+				generals.Add(general);
 			}
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public NrGeneral[] GetAwakeningCapableGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (NrTSingleton<NrTableGeneral_AwakeningInfoManager>.Instance.GetDataByBase_CharKind(value.GetCharKind()) == null)
+			if (NrTSingleton<NrTableGeneral_AwakeningInfoManager>.Instance.GetDataByBase_CharKind(general.GetCharKind()) == null)
 			{
 				continue;
 			}
 			// Compares the level against the max level the grade allows, and keeps only generals
 			// where these match.
-			if (Common_General.GetGeneralMaxLevelByGrade(value.GetGrade()) != value.GetLevel())
+			if (Common_General.GetGeneralMaxLevelByGrade(general.GetGrade()) != general.GetLevel())
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	/// <summary>
