@@ -183,8 +183,8 @@ public class DLG_Medicalcorps : Form, IUpdateable
 	}
 	private void SetBackGround()
 	{
-		string str = "Texture/Territory/";
-		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(str + "territory_general_bg") as Texture2D;
+		string bgPath = "Texture/Territory/";
+		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(bgPath + "territory_general_bg") as Texture2D;
 		UITexture control = base.GetControl<UITexture>("DT_PubBG");
 		if (texture2D != null)
 		{
@@ -492,8 +492,8 @@ public class DLG_Medicalcorps : Form, IUpdateable
 		this.NlListBox.Clear();
 		// Only soldiers with PosType 1 and a positive count are listed as wounded; an empty result
 		// switches the screen into the no-soldier state below.
-		List<NrSoldierInfo> list = NrTSingleton<NrCharacterManager>.Instance.GetSoldierList().FindAll((NrSoldierInfo sol) => sol.PosType == 1 && sol.Sol_Cnt > 0);
-		this.soldierList.AddRange(list);
+		List<NrSoldierInfo> woundedSoldiers = NrTSingleton<NrCharacterManager>.Instance.GetSoldierList().FindAll((NrSoldierInfo sol) => sol.PosType == 1 && sol.Sol_Cnt > 0);
+		this.soldierList.AddRange(woundedSoldiers);
 		// Orders by tier, highest first, then by weapon type, lowest first. AutoSelect walks this
 		// order, so higher tiers get first claim on resources and on the MaxCureSoldier limit.
 		this.soldierList.Sort(delegate(NrSoldierInfo sol1, NrSoldierInfo sol2)
