@@ -168,16 +168,16 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return;
 			}
-			((UITextButton)box).text_label.transform.localPosition = Vector3.zero;
-			((UITextButton)box).text = strMessage;
-			float x = ((UITextButton)box).widget.localSize.x;
-			float y = ((UITextButton)box).widget.localSize.y;
+			box.text_label.transform.localPosition = Vector3.zero;
+			box.text = strMessage;
+			float x = box.widget.localSize.x;
+			float y = box.widget.localSize.y;
 			// Width fits the text plus a margin on each side. For example, a 200 px label with
 			// margin 12 gives 224. The height is kept.
-			x = ((UIWidget)((UITextButton)box).text_label).width + nMargin * 2;
-			((UITextButton)box).width = (int)x;
-			((UITextButton)box).height = (int)y;
-			((UITextButton)box).text = strMessage;
+			x = box.text_label.width + nMargin * 2;
+			box.width = (int)x;
+			box.height = (int)y;
+			box.text = strMessage;
 			SetAlpha(box, 1f);
 			SetHorizontalScrollText(box, false);
 			m_bHorizontalScrollText = false;
@@ -190,7 +190,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return;
 			}
-			((UITextButton)box).widget.alpha = fAlpha;
+			box.widget.alpha = fAlpha;
 		}
 
 		private float GetAlpha()
@@ -205,7 +205,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			float result = 0f;
 			if (null != box)
 			{
-				result = ((UITextButton)box).widget.color.a;
+				result = box.widget.color.a;
 			}
 			return result;
 		}
@@ -214,7 +214,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			if (null != box)
 			{
-				((Component)box).gameObject.SetActive(bVisible);
+				box.gameObject.SetActive(bVisible);
 			}
 		}
 
@@ -231,7 +231,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return false;
 			}
-			return ((Component)box).gameObject.activeSelf;
+			return box.gameObject.activeSelf;
 		}
 
 		private float GetPosY()
@@ -246,7 +246,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			float result = 0f;
 			if (null != box)
 			{
-				result = ((Component)box).transform.localPosition.y;
+				result = box.transform.localPosition.y;
 			}
 			return result;
 		}
@@ -260,7 +260,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			if (!(null == box))
 			{
-				((Component)box).transform.localPosition = new Vector3(((Component)box).transform.localPosition.x, fPosY);
+				box.transform.localPosition = new Vector3(box.transform.localPosition.x, fPosY);
 			}
 		}
 
@@ -277,7 +277,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return false;
 			}
-			string boxText = ((UITextButton)box).text;
+			string boxText = box.text;
 			// Longer than 37 characters counts as long.
 			return boxText.Length > 37;
 		}
@@ -341,14 +341,14 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			SystemMessageInfo systemMessageInfo = new SystemMessageInfo();
 			systemMessageInfo.BoxSmall = GetControl<UIBox>("bx_Message" + i);
-			((UITextButton)systemMessageInfo.BoxSmall).text = " ";
+			systemMessageInfo.BoxSmall.text = " ";
 			// The collider is removed so the notice box cannot take clicks.
-			BoxCollider boxCollider = ((Component)systemMessageInfo.BoxSmall).GetComponent<BoxCollider>();
-			if ((Object)null != (Object)boxCollider)
+			BoxCollider boxCollider = systemMessageInfo.BoxSmall.GetComponent<BoxCollider>();
+			if (null != boxCollider)
 			{
-				Object.Destroy((Object)boxCollider);
+				Object.Destroy(boxCollider);
 			}
-			((Component)systemMessageInfo.BoxSmall).gameObject.SetActive(false);
+			systemMessageInfo.BoxSmall.gameObject.SetActive(false);
 			m_listSystemMessageInfo.Add(systemMessageInfo);
 		}
 	}
