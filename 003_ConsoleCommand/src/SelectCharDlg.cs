@@ -60,9 +60,9 @@ public class SelectCharDlg : EzForm
 	/// </summary>
 	private void setNameLabel(ColorLabel _labelset)
 	{
-		((AutoSpriteControlBase)_labelset).spriteText.SetCharacterSize(18f);
-		((AutoSpriteControlBase)_labelset).spriteText.multiline = 1;
-		((AutoSpriteControlBase)_labelset).spriteText.parseColorTags = true;
+		_labelset.spriteText.SetCharacterSize(18f);
+		_labelset.spriteText.multiline = 1;
+		_labelset.spriteText.parseColorTags = true;
 	}
 
 	public override void SetComponent()
@@ -81,17 +81,17 @@ public class SelectCharDlg : EzForm
 	/// </summary>
 	public void SetChar1NamePos(Rect rect)
 	{
-		((AutoSpriteControlBase)this._charName1).SetLocation((float)((int)rect.x), (float)((int)rect.y));
+		this._charName1.SetLocation((float)((int)rect.x), (float)((int)rect.y));
 	}
 
 	public void SetChar2NamePos(Rect rect)
 	{
-		((AutoSpriteControlBase)this._charName2).SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
+		this._charName2.SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
 	}
 
 	public void SetChar3NamePos(Rect rect)
 	{
-		((AutoSpriteControlBase)this._charName3).SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
+		this._charName3.SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
 	}
 
 	/// <summary>
@@ -99,26 +99,26 @@ public class SelectCharDlg : EzForm
 	/// </summary>
 	public void SetChar1Name(Rect rect, string name)
 	{
-		((AutoSpriteControlBase)this._charName1).SetLocation((float)((int)rect.x), (float)((int)rect.y));
-		((AutoSpriteControlBase)this._charName1).SetSize((float)((int)rect.width), (float)((int)rect.height));
-		((AutoSpriteControlBase)this._charName1).spriteText.maxWidth = (int)rect.width;
-		((AutoSpriteControlBase)this._charName1).SetText(name);
+		this._charName1.SetLocation((float)((int)rect.x), (float)((int)rect.y));
+		this._charName1.SetSize((float)((int)rect.width), (float)((int)rect.height));
+		this._charName1.spriteText.maxWidth = (int)rect.width;
+		this._charName1.SetText(name);
 	}
 
 	public void SetChar2Name(Rect rect, string name)
 	{
-		((AutoSpriteControlBase)this._charName2).SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
-		((AutoSpriteControlBase)this._charName2).SetSize((float)((int)rect.width), (float)((int)rect.height));
-		((AutoSpriteControlBase)this._charName2).spriteText.maxWidth = (int)rect.width;
-		((AutoSpriteControlBase)this._charName2).SetText(name);
+		this._charName2.SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
+		this._charName2.SetSize((float)((int)rect.width), (float)((int)rect.height));
+		this._charName2.spriteText.maxWidth = (int)rect.width;
+		this._charName2.SetText(name);
 	}
 
 	public void SetChar3Name(Rect rect, string name)
 	{
-		((AutoSpriteControlBase)this._charName3).SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
-		((AutoSpriteControlBase)this._charName3).SetSize((float)((int)rect.width), (float)((int)rect.height));
-		((AutoSpriteControlBase)this._charName3).spriteText.maxWidth = (int)rect.width;
-		((AutoSpriteControlBase)this._charName3).SetText(name);
+		this._charName3.SetLocation((float)((int)rect.xMin), (float)((int)rect.y));
+		this._charName3.SetSize((float)((int)rect.width), (float)((int)rect.height));
+		this._charName3.spriteText.maxWidth = (int)rect.width;
+		this._charName3.SetText(name);
 	}
 
 	public override void InitData()
@@ -128,7 +128,7 @@ public class SelectCharDlg : EzForm
 		float offsetX = (GUICamera.width - this.m_originalFormSize.x) * 0.5f;
 		// All three buttons share this y: one and a half times the start button's height above the
 		// bottom. A 60-pixel button gives screen height minus 90.
-		float y = GUICamera.height - (((AutoSpriteControlBase)this._start).GetSize().y + ((AutoSpriteControlBase)this._start).GetSize().y / 2f);
+		float y = GUICamera.height - (this._start.GetSize().y + this._start.GetSize().y / 2f);
 		int startX = (int)(this._start_OriginalCoordination.x + offsetX);
 		int createX = (int)(this._create_OriginalCoordination.x + offsetX);
 		int deleteX = (int)(this._delete_OriginalCoordination.x + offsetX);
@@ -136,10 +136,10 @@ public class SelectCharDlg : EzForm
 		// buttons.
 		int optionX = (int)ScreenUtil.GUIScreenToPercentX(89f);
 		int optionY = (int)(y + ScreenUtil.GUIScreenToPercentY(1f));
-		((AutoSpriteControlBase)this._start).SetLocation((float)startX, y);
-		((AutoSpriteControlBase)this._create).SetLocation((float)createX, y);
-		((AutoSpriteControlBase)this._delete).SetLocation((float)deleteX, y);
-		((AutoSpriteControlBase)this._System_Option).SetLocation((float)optionX, (float)optionY);
+		this._start.SetLocation((float)startX, y);
+		this._create.SetLocation((float)createX, y);
+		this._delete.SetLocation((float)deleteX, y);
+		this._System_Option.SetLocation((float)optionX, (float)optionY);
 	}
 
 	public override void Update()
