@@ -155,12 +155,12 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	public override void OnInitComponent()
 	{
-		UITexture uITexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
+		UITexture bgTexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
 		string bgPath = "Texture/Territory/";
 		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(bgPath + "territory_pub_bg") as Texture2D;
 		if (texture2D != null)
 		{
-			uITexture.mainTexture = texture2D;
+			bgTexture.mainTexture = texture2D;
 		}
 		else
 		{
@@ -168,8 +168,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		itemPrefab = Resources.Load("UI/Soldier/soldier_list_item") as GameObject;
 		this.m_laTitle = base.dataBindContext.Get<UILabel>("LB_title");
-		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
-		uITextButton.Click = (Action<UITextButton>)delegate
+		UITextButton closeButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		closeButton.Click = (Action<UITextButton>)delegate
 		{
 			Close();
 		};
@@ -561,11 +561,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void On_SelectSoldier(LoopBaseItem obj)
 	{
-		UISprite component = obj.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
-		if (string.IsNullOrEmpty(component.spriteName))
+		UISprite selectSprite = obj.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
+		if (string.IsNullOrEmpty(selectSprite.spriteName))
 		{
-			component.spriteName = "Win_T_SlotSelect";
-			component.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(component.spriteName);
+			selectSprite.spriteName = "Win_T_SlotSelect";
+			selectSprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(selectSprite.spriteName);
 		}
 		On_SelectSoldier((int)obj.clickData);
 	}
@@ -683,17 +683,17 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		_item.dataContext.Get<UITexture>("DT_Sol").mainTexture = SolList_128BundleDownload(solKind);
 		_item.dataContext.Get<UILabel>("La_Solname").text = Base_Soldier_Manager.Get_Instance().Get_SolName(solKind);
 		_item.dataContext.Get<UILabel>("La_Tier").text = Base_Soldier_Manager.Get_Instance().Get_Tier(solKind).ToString();
-		UISprite uISprite = _item.dataContext.Get<UISprite>("DT_LockIcon");
+		UISprite lockIcon = _item.dataContext.Get<UISprite>("DT_LockIcon");
 		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(solKind, this.m_nSelectBDLevel))
 		{
-			uISprite.gameObject.SetActive(false);
+			lockIcon.gameObject.SetActive(false);
 			this.m_nSelectItemNum = _item.index;
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(true);
+			lockIcon.gameObject.SetActive(true);
 		}
-		UITexture uITexture = _item.dataContext.Get<UITexture>("DT_Level");
+		UITexture levelTexture = _item.dataContext.Get<UITexture>("DT_Level");
 	}
 
 	private void OnChnageToggle(object sender)
@@ -708,11 +708,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	{
 		int num = solKind;
 		Transform[] componentsInChildren = _item.GetComponentsInChildren<Transform>();
-		UITextButton component = _item.GetComponent<UITextButton>();
+		UITextButton slotButton = _item.GetComponent<UITextButton>();
 		UITexture utexture = null;
 		UILabel nameLabel = null;
 		UILabel tierLabel = null;
-		UISprite uISprite = null;
+		UISprite lockIcon = null;
 		UISprite DT_Select = null;
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
@@ -731,7 +731,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			}
 			else if (transform.name.CompareTo("DT_LockIcon") == 0)
 			{
-				uISprite = transform.GetComponent<UISprite>();
+				lockIcon = transform.GetComponent<UISprite>();
 			}
 			else if (transform.name.CompareTo("DT_Select") == 0)
 			{
@@ -739,10 +739,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				DT_Select.gameObject.SetActive(false);
 			}
 		}
-		component.data = solKind;
+		slotButton.data = solKind;
 		// The lambda captures this item's DT_Select, so each button highlights its own slot and
 		// hides the previously selected one through m_selectSlot.
-		component.Click = delegate(UITextButton sender)
+		slotButton.Click = delegate(UITextButton sender)
 		{
 			int selectedKind = (int)sender.data;
 			On_SelectSoldier(selectedKind);
@@ -758,11 +758,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		tierLabel.text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
 		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(num, this.m_nSelectBDLevel))
 		{
-			uISprite.gameObject.SetActive(false);
+			lockIcon.gameObject.SetActive(false);
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(true);
+			lockIcon.gameObject.SetActive(true);
 		}
 	}
 

@@ -199,16 +199,16 @@ public class DLG_MGMG_Ranking : Form
 		string jobGradeTextureNameByUnique = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(mGMG_USER_RANK_INFO.mgmgInfoUnique, mGMG_USER_RANK_INFO.charID);
 		// Rank fields are passed in but the method reads the control names it hard-codes.
 		this.SetRankTexture(ref _item, mGMG_USER_RANK_INFO.rank, this.DT_Rank, this.LB_Rank);
-		UISprite uISprite = _item.Get<UISprite>(this.DT_MG);
+		UISprite jobBadge = _item.Get<UISprite>(this.DT_MG);
 		// The job badge is hidden when the player holds no job for this unique.
 		if (NrTSingleton<MGMGManager>.Instance.HasJob((short)mGMG_USER_RANK_INFO.mgmgInfoUnique, mGMG_USER_RANK_INFO.charID))
 		{
-			uISprite.gameObject.SetActive(true);
-			uISprite.spriteName = jobGradeTextureNameByUnique;
+			jobBadge.gameObject.SetActive(true);
+			jobBadge.spriteName = jobGradeTextureNameByUnique;
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(false);
+			jobBadge.gameObject.SetActive(false);
 		}
 		_item.Get<UILabel>(this.LB_UserName).text = TKString.NEWString(mGMG_USER_RANK_INFO.userName);
 		_item.Get<UITexture>(this.DT_Portrait).mainTexture = portrait_Small;

@@ -179,8 +179,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	public override void OnInitComponent()
 	{
-		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
-		uITextButton.Click = delegate(UITextButton obj)
+		UITextButton closeButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		closeButton.Click = delegate(UITextButton obj)
 		{
 			this.Close();
 		};
