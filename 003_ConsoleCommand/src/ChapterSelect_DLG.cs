@@ -58,14 +58,14 @@ public class ChapterSelect_DLG : EzForm
 		Dictionary<short, QUEST_CHAPTER> hashQuestChapter = NrTSingleton<CQuestManager>.Instance.GetHashQuestChapter();
 		// Page count from chapter count minus one, two per page, with a minimum of one. Example: 7
 		// chapters gives 6, so 3 pages; 4 chapters gives 3, so 1 + 1 = 2 pages.
-		int num = hashQuestChapter.Count - 1;
-		this.m_i32MaxPage = num / 2;
-		if (num < 2)
+		int pagedChapterCount = hashQuestChapter.Count - 1;
+		this.m_i32MaxPage = pagedChapterCount / 2;
+		if (pagedChapterCount < 2)
 		{
 			this.m_i32MaxPage = 1;
 		}
-		int num2 = num % 2;
-		if (num2 > 0)
+		int leftoverChapters = pagedChapterCount % 2;
+		if (leftoverChapters > 0)
 		{
 			this.m_i32MaxPage++;
 		}
@@ -91,8 +91,8 @@ public class ChapterSelect_DLG : EzForm
 	private void SetCurPage()
 	{
 		Dictionary<short, QUEST_CHAPTER> hashQuestChapter = NrTSingleton<CQuestManager>.Instance.GetHashQuestChapter();
-		int num = 0;
-		int num2 = 0;
+		int chapterIndex = 0;
+		int slot = 0;
 		for (int i = 0; i < 2; i++)
 		{
 			this.m_Label_tltle[i].Text = string.Empty;
@@ -113,81 +113,81 @@ public class ChapterSelect_DLG : EzForm
 		// Keys are probed from 1 to Count, so a chapter keyed above Count is never shown; missing
 		// keys are skipped without advancing the index. Chapter 200 is skipped and does not count
 		// toward paging.
-		for (short num3 = 1; num3 < (short)(hashQuestChapter.Count + 1); num3 += 1)
+		for (short chapterKey = 1; chapterKey < (short)(hashQuestChapter.Count + 1); chapterKey += 1)
 		{
-			if (hashQuestChapter.ContainsKey(num3))
+			if (hashQuestChapter.ContainsKey(chapterKey))
 			{
-				QUEST_CHAPTER quest_CHAPTER = hashQuestChapter[num3];
+				QUEST_CHAPTER quest_CHAPTER = hashQuestChapter[chapterKey];
 				if (quest_CHAPTER != null)
 				{
 					if (quest_CHAPTER.i16QuestChapterUnique != 200)
 					{
 						// The window admits indices CurPage*2-2 through CurPage*2, three values;
-						// the num2 >= 2 break below caps it at two slots. Page 2 takes indices 2
+						// the slot >= 2 break below caps it at two slots. Page 2 takes indices 2
 						// and 3 (index 4 hits the break).
-						if (num >= this.m_i32CurPage * 2 - 2 && num <= this.m_i32CurPage * 2)
+						if (chapterIndex >= this.m_i32CurPage * 2 - 2 && chapterIndex <= this.m_i32CurPage * 2)
 						{
-							if (num2 >= 2)
+							if (slot >= 2)
 							{
 								break;
 							}
-							this.m_Label_tltle[num2].Text = string.Format("{0}{1} {2}", quest_CHAPTER.i16QuestChapterUnique, this.CHAPTER, quest_CHAPTER.GetChapterTitle());
-							ButtonTempInfo buttonTempInfo2 = this.m_Button_SelectCh[num2].data as ButtonTempInfo;
-							buttonTempInfo2.i16ChapterUnique = quest_CHAPTER.i16QuestChapterUnique;
-							buttonTempInfo2.index = num2;
+							this.m_Label_tltle[slot].Text = string.Format("{0}{1} {2}", quest_CHAPTER.i16QuestChapterUnique, this.CHAPTER, quest_CHAPTER.GetChapterTitle());
+							ButtonTempInfo slotInfo = this.m_Button_SelectCh[slot].data as ButtonTempInfo;
+							slotInfo.i16ChapterUnique = quest_CHAPTER.i16QuestChapterUnique;
+							slotInfo.index = slot;
 							CQuest firstQuestInChapter = NrTSingleton<CQuestManager>.Instance.GetFirstQuestInChapter(quest_CHAPTER.i16QuestChapterUnique);
 							if (firstQuestInChapter == null)
 							{
-								// Skipping here leaves num2 unchanged, so the next chapter reuses
-								// this slot, but num is also not advanced, so the slot's title and
+								// Skipping here leaves slot unchanged, so the next chapter reuses
+								// this slot, but chapterIndex is also not advanced, so the slot's title and
 								// unique stay set from this chapter until overwritten.
 								continue;
 							}
-							short num4 = 0;
-							short num5 = 0;
-							int num6 = 1;
+							short maxRecommendLevel = 0;
+							short minRecommendLevel = 0;
+							int grade = 1;
 							// Players at level 25 or below are judged against the grade-1 quest
 							// level, others against grade 2. The chapter is marked recommended
 							// when level lies in [questLevel, questLevel + 5]; otherwise the
 							// default grade falls back to 1.
 							if (25 >= nrCharUser.GetLevel())
 							{
-								num4 = (short)(firstQuestInChapter.GetQuestLevel(0) + 5);
-								num5 = firstQuestInChapter.GetQuestLevel(0);
-								num6 = 1;
+								maxRecommendLevel = (short)(firstQuestInChapter.GetQuestLevel(0) + 5);
+								minRecommendLevel = firstQuestInChapter.GetQuestLevel(0);
+								grade = 1;
 							}
 							else
 							{
-								num4 = (short)(firstQuestInChapter.GetQuestLevel(1) + 5);
-								num5 = firstQuestInChapter.GetQuestLevel(1);
-								num6 = 2;
+								maxRecommendLevel = (short)(firstQuestInChapter.GetQuestLevel(1) + 5);
+								minRecommendLevel = firstQuestInChapter.GetQuestLevel(1);
+								grade = 2;
 							}
-							if (nrCharUser.GetLevel() <= num4 && nrCharUser.GetLevel() >= num5)
+							if (nrCharUser.GetLevel() <= maxRecommendLevel && nrCharUser.GetLevel() >= minRecommendLevel)
 							{
-								this.m_DrawTexture_recommend[num2].Visible = true;
+								this.m_DrawTexture_recommend[slot].Visible = true;
 							}
 							else
 							{
-								num6 = 1;
+								grade = 1;
 							}
-							int num7 = 1;
-							// With num7 = 1 this only fires for grade 3 or higher, which the
+							int openExtraGrades = 1;
+							// With openExtraGrades = 1 this only fires for grade 3 or higher, which the
 							// branches above never produce, so grades 1 and 2 pass through
 							// unchanged.
-							if (num7 + 1 < num6)
+							if (openExtraGrades + 1 < grade)
 							{
-								this.m_DrawTexture_recommend[num2].Visible = false;
-								num6 = 1;
+								this.m_DrawTexture_recommend[slot].Visible = false;
+								grade = 1;
 							}
-							this.m_i32SelGrade = num6;
-							buttonTempInfo2.i32Grade = num6;
-							this.m_Button_SelectCh[num2].data = buttonTempInfo2;
-							this.m_ChapterSelect_DropDownList[num2].TempData = buttonTempInfo2;
-							this.SetGrade(this.m_ChapterSelect_DropDownList[num2], buttonTempInfo2, num6);
-							this.BundleDownload(this.m_DrawTexture_Portrait[num2], quest_CHAPTER.i16QuestChapterUnique);
-							num2++;
+							this.m_i32SelGrade = grade;
+							slotInfo.i32Grade = grade;
+							this.m_Button_SelectCh[slot].data = slotInfo;
+							this.m_ChapterSelect_DropDownList[slot].TempData = slotInfo;
+							this.SetGrade(this.m_ChapterSelect_DropDownList[slot], slotInfo, grade);
+							this.BundleDownload(this.m_DrawTexture_Portrait[slot], quest_CHAPTER.i16QuestChapterUnique);
+							slot++;
 						}
-						num++;
+						chapterIndex++;
 					}
 				}
 			}
@@ -262,82 +262,82 @@ public class ChapterSelect_DLG : EzForm
 	}
 
 	/// <summary>
-	/// Fills the drop-down with three grades. num counts leading grades whose i32ChapterStart is 0,
-	/// capped at 1, so case 2/3 cannot be reached while num starts at 1. With no limit info, num
+	/// Fills the drop-down with three grades. openExtraGrades counts leading grades whose i32ChapterStart is 0,
+	/// capped at 1, so case 2/3 cannot be reached while openExtraGrades starts at 1. With no limit info, openExtraGrades
 	/// stays 1 and only grade 3 shows as unavailable.
 	/// </summary>
 	private void SetGrade(DropDownList uiDropDownlist, ButtonTempInfo info, int i32RecommendedGrade)
 	{
-		int num = 1;
+		int openExtraGrades = 1;
 		QUEST_RESET_LIMIT_INFO questResetLimitInfo = NrTSingleton<CQuestManager>.Instance.GetQuestResetLimitInfo(info.i16ChapterUnique);
 		if (questResetLimitInfo != null)
 		{
-			int num2 = 0;
+			int notStartedGrades = 0;
 			for (int i = 0; i < 3; i++)
 			{
-				// Stops at the first nonzero entry: {0,0,1} gives num2 = 2, {1,...} gives 0.
+				// Stops at the first nonzero entry: {0,0,1} gives notStartedGrades = 2, {1,...} gives 0.
 				if (questResetLimitInfo.i32ChapterStart[i] == 0)
 				{
-					num2 = i + 1;
+					notStartedGrades = i + 1;
 				}
 				else
 				{
 					break;
 				}
 			}
-			if (num > num2)
+			if (openExtraGrades > notStartedGrades)
 			{
-				num = num2;
+				openExtraGrades = notStartedGrades;
 			}
 		}
-		string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3480");
+		string levelText = NrTSingleton<TableText>.Instance.GetText("Interface", "3480");
 		uiDropDownlist.Clear();
 		CQuest firstQuestInChapter = NrTSingleton<CQuestManager>.Instance.GetFirstQuestInChapter(info.i16ChapterUnique);
 		if (firstQuestInChapter == null)
 		{
 			return;
 		}
-		ListItem listItem = new ListItem();
-		listItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_BASIC, text, firstQuestInChapter.GetQuestLevel(0)));
-		listItem.Key = 1;
-		uiDropDownlist.Add(listItem);
-		switch (num)
+		ListItem basicItem = new ListItem();
+		basicItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_BASIC, levelText, firstQuestInChapter.GetQuestLevel(0)));
+		basicItem.Key = 1;
+		uiDropDownlist.Add(basicItem);
+		switch (openExtraGrades)
 		{
 		case 0:
 		{
-			ListItem listItem2 = new ListItem();
-			listItem2.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_MID, text, firstQuestInChapter.GetQuestLevel(1)));
-			listItem2.Key = 2;
-			uiDropDownlist.Add(listItem2);
-			ListItem listItem3 = new ListItem();
-			listItem3.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_PRO, text, firstQuestInChapter.GetQuestLevel(2)));
-			listItem3.Key = 3;
-			uiDropDownlist.Add(listItem3);
+			ListItem midItem = new ListItem();
+			midItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_MID, levelText, firstQuestInChapter.GetQuestLevel(1)));
+			midItem.Key = 2;
+			uiDropDownlist.Add(midItem);
+			ListItem proItem = new ListItem();
+			proItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_PRO, levelText, firstQuestInChapter.GetQuestLevel(2)));
+			proItem.Key = 3;
+			uiDropDownlist.Add(proItem);
 			break;
 		}
 		case 1:
 		{
-			ListItem listItem2 = new ListItem();
-			listItem2.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_MID, text, firstQuestInChapter.GetQuestLevel(1)));
-			listItem2.Key = 2;
-			uiDropDownlist.Add(listItem2);
-			ListItem listItem3 = new ListItem();
-			listItem3.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_PRO, text, firstQuestInChapter.GetQuestLevel(2)));
-			listItem3.Key = 3;
-			uiDropDownlist.Add(listItem3);
+			ListItem midItem = new ListItem();
+			midItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_MID, levelText, firstQuestInChapter.GetQuestLevel(1)));
+			midItem.Key = 2;
+			uiDropDownlist.Add(midItem);
+			ListItem proItem = new ListItem();
+			proItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.UNABLE_PRO, levelText, firstQuestInChapter.GetQuestLevel(2)));
+			proItem.Key = 3;
+			uiDropDownlist.Add(proItem);
 			break;
 		}
 		case 2:
 		case 3:
 		{
-			ListItem listItem2 = new ListItem();
-			listItem2.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_MID, text, firstQuestInChapter.GetQuestLevel(1)));
-			listItem2.Key = 2;
-			uiDropDownlist.Add(listItem2);
-			ListItem listItem3 = new ListItem();
-			listItem3.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_PRO, text, firstQuestInChapter.GetQuestLevel(2)));
-			listItem3.Key = 3;
-			uiDropDownlist.Add(listItem3);
+			ListItem midItem = new ListItem();
+			midItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_MID, levelText, firstQuestInChapter.GetQuestLevel(1)));
+			midItem.Key = 2;
+			uiDropDownlist.Add(midItem);
+			ListItem proItem = new ListItem();
+			proItem.SetColumnGUIContent(0, string.Format("{0} {1}{2}", this.ENABLE_PRO, levelText, firstQuestInChapter.GetQuestLevel(2)));
+			proItem.Key = 3;
+			uiDropDownlist.Add(proItem);
 			break;
 		}
 		}
@@ -375,12 +375,12 @@ public class ChapterSelect_DLG : EzForm
 		}
 		ListItem listItem = ((IEZDragDrop)dropDownList.SelectedItem).Data as ListItem;
 		this.m_i32SelGrade = (int)listItem.Key;
-		bool flag = true;
+		bool gradeAllowed = true;
 		this.m_Box_Select[0].Visible = false;
 		this.m_Box_Select[1].Visible = false;
 		this.m_i16CurChapter = buttonTempInfo.i16ChapterUnique;
 		this.m_Box_Select[buttonTempInfo.index].Visible = true;
-		int num = 1;
+		int openExtraGrades = 1;
 		QUEST_RESET_LIMIT_INFO questResetLimitInfo = NrTSingleton<CQuestManager>.Instance.GetQuestResetLimitInfo(this.m_i16CurChapter);
 		if (questResetLimitInfo != null)
 		{
@@ -388,23 +388,23 @@ public class ChapterSelect_DLG : EzForm
 			if (questResetLimitInfo.i32ChapterStart[this.m_i32SelGrade - 1] == 1)
 			{
 				this.m_i32SelGrade = 1;
-				flag = false;
+				gradeAllowed = false;
 			}
-			if (num + 1 < this.m_i32SelGrade)
+			if (openExtraGrades + 1 < this.m_i32SelGrade)
 			{
-				flag = false;
+				gradeAllowed = false;
 				this.m_i32SelGrade = 1;
 			}
 		}
 		else
 		{
-			flag = false;
+			gradeAllowed = false;
 			this.m_i32SelGrade = 1;
 		}
-		if (!flag)
+		if (!gradeAllowed)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			string refusedMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
+			Main_UI_SystemMessage.ADDMessage(refusedMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 			dropDownList.SetIndex(this.m_i32SelGrade - 1);
 		}
 		else
@@ -413,36 +413,36 @@ public class ChapterSelect_DLG : EzForm
 			// current difficulty.
 			if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetDifficulty() != this.m_i32SelGrade)
 			{
-				string text2 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
-				string string_ = string.Empty;
+				string difficultyFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
+				string difficultyMessage = string.Empty;
 				if (this.m_i32SelGrade == 1)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text2,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3362")
 					});
 				}
 				else if (this.m_i32SelGrade == 2)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text2,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3363")
 					});
 				}
 				else if (this.m_i32SelGrade == 3)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text2,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3364")
 					});
 				}
-				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, new Action<MsgBoxUI, object>(this.ShowLastMsgBox), this.m_i16CurChapter, string.Empty, string_);
+				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok2), null, new Action<MsgBoxUI, object>(this.ShowLastMsgBox), this.m_i16CurChapter, string.Empty, difficultyMessage);
 			}
 		}
 		this.SetReward();
@@ -460,11 +460,11 @@ public class ChapterSelect_DLG : EzForm
 		{
 			return;
 		}
-		int num = 1;
-		if (num + 1 < this.m_i32SelGrade)
+		int openExtraGrades = 1;
+		if (openExtraGrades + 1 < this.m_i32SelGrade)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			string refusedMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "454");
+			Main_UI_SystemMessage.ADDMessage(refusedMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 			return;
 		}
 		QUEST_RESET_LIMIT_INFO questResetLimitInfo = NrTSingleton<CQuestManager>.Instance.GetQuestResetLimitInfo(this.m_i16CurChapter);
@@ -501,17 +501,17 @@ public class ChapterSelect_DLG : EzForm
 			}
 			if (firstQuestInChapter.GetQuestLevel(this.m_i32SelGrade - 1) > nrCharUser.GetLevel())
 			{
-				string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "2396");
-				Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+				string lowLevelMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2396");
+				Main_UI_SystemMessage.ADDMessage(lowLevelMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 				return;
 			}
-			string text3 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "607");
-			string string_ = string.Empty;
+			string startFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "607");
+			string startMessage = string.Empty;
 			if (this.m_i32SelGrade == 1)
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref startMessage, new object[]
 				{
-					text3,
+					startFormat,
 					"count",
 					this.m_i16CurChapter,
 					"targetname1",
@@ -522,9 +522,9 @@ public class ChapterSelect_DLG : EzForm
 			}
 			else if (this.m_i32SelGrade == 2)
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref startMessage, new object[]
 				{
-					text3,
+					startFormat,
 					"count",
 					this.m_i16CurChapter,
 					"targetname1",
@@ -535,9 +535,9 @@ public class ChapterSelect_DLG : EzForm
 			}
 			else if (this.m_i32SelGrade == 3)
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref startMessage, new object[]
 				{
-					text3,
+					startFormat,
 					"count",
 					this.m_i16CurChapter,
 					"targetname1",
@@ -546,7 +546,7 @@ public class ChapterSelect_DLG : EzForm
 					NrTSingleton<TableText>.Instance.GetText("Interface", "3364")
 				});
 			}
-			MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_ChapterSelect), firstQuestInChapter, null, this.m_i16CurChapter, string.Empty, string_);
+			MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_ChapterSelect), firstQuestInChapter, null, this.m_i16CurChapter, string.Empty, startMessage);
 		}
 		else
 		{
@@ -556,42 +556,42 @@ public class ChapterSelect_DLG : EzForm
 			}
 			if (questResetLimitInfo.i32IsReset[this.m_i32SelGrade - 1] == 1)
 			{
-				string text4 = NrTSingleton<TableText>.Instance.GetText("Notify", "2405");
-				Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+				string alreadyResetMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2405");
+				Main_UI_SystemMessage.ADDMessage(alreadyResetMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 				return;
 			}
 			if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetDifficulty() != this.m_i32SelGrade)
 			{
-				string text5 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
-				string string_2 = string.Empty;
+				string difficultyFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "349");
+				string difficultyMessage = string.Empty;
 				if (this.m_i32SelGrade == 1)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text5,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3362")
 					});
 				}
 				else if (this.m_i32SelGrade == 2)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text5,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3363")
 					});
 				}
 				else if (this.m_i32SelGrade == 3)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref difficultyMessage, new object[]
 					{
-						text5,
+						difficultyFormat,
 						"count",
 						NrTSingleton<TableText>.Instance.GetText("Interface", "3364")
 					});
 				}
-				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.ShowLastMsgBox), null, null, this.m_i16CurChapter, string.Empty, string_2);
+				MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.ShowLastMsgBox), null, null, this.m_i16CurChapter, string.Empty, difficultyMessage);
 				return;
 			}
 			this.ShowLastMsgBox(null, null);
@@ -599,51 +599,51 @@ public class ChapterSelect_DLG : EzForm
 	}
 
 	/// <summary>
-	/// num is fixed at 0, so the count notice always shows 1 and the count check never fails. The
+	/// resetCount is fixed at 0, so the count notice always shows 1 and the count check never fails. The
 	/// chapter must exist in the quest system and money must cover m_i64Cost, which is the value
 	/// last computed by SetReward.
 	/// </summary>
 	private bool CheckResetCondition()
 	{
-		long num = 0L;
-		if (num >= 3L)
+		long resetCount = 0L;
+		if (resetCount >= 3L)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2395");
-			string string_ = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_, new object[]
+			string countFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2395");
+			string countMessage = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countMessage, new object[]
 			{
-				text,
+				countFormat,
 				"count",
-				num
+				resetCount
 			});
-			Main_UI_SystemMessage.ADDMessage(string_, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			Main_UI_SystemMessage.ADDMessage(countMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 		}
 		else
 		{
-			string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "2395");
-			string string_2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_2, new object[]
+			string countFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2395");
+			string countMessage = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countMessage, new object[]
 			{
-				text2,
+				countFormat,
 				"count",
-				num + 1L
+				resetCount + 1L
 			});
-			Main_UI_SystemMessage.ADDMessage(string_2, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			Main_UI_SystemMessage.ADDMessage(countMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 		}
-		if (num >= 3L)
+		if (resetCount >= 3L)
 		{
 			return false;
 		}
 		if (!NrTSingleton<NrQuestSystem>.Instance.IsExistChapter(this.m_i16CurChapter))
 		{
-			string text3 = NrTSingleton<TableText>.Instance.GetText("Notify", "657");
-			Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			string noChapterMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "657");
+			Main_UI_SystemMessage.ADDMessage(noChapterMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 			return false;
 		}
 		if (NrTSingleton<NrCharacterManager>.Instance.Get_Money() < this.m_i64Cost)
 		{
-			string text4 = NrTSingleton<TableText>.Instance.GetText("Notify", "102");
-			Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
+			string noMoneyMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "102");
+			Main_UI_SystemMessage.ADDMessage(noMoneyMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 			return false;
 		}
 		return true;
@@ -654,26 +654,26 @@ public class ChapterSelect_DLG : EzForm
 	/// </summary>
 	private void ShowLastMsgBox(MsgBoxUI a_cthis, object a_oObject)
 	{
-		string text = NrTSingleton<TableText>.Instance.GetText("Interface", "658");
-		string text2 = NrTSingleton<TableText>.Instance.GetText("MessageBox", "63");
+		string title = NrTSingleton<TableText>.Instance.GetText("Interface", "658");
+		string messageFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "63");
 		CQuest firstQuestInChapter = NrTSingleton<CQuestManager>.Instance.GetFirstQuestInChapter(this.m_i16CurChapter);
-		string string_ = string.Empty;
+		string questTitle = string.Empty;
 		if (firstQuestInChapter != null)
 		{
-			string_ = firstQuestInChapter.GetQuestTitle();
+			questTitle = firstQuestInChapter.GetQuestTitle();
 		}
-		string string_2 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref string_2, new object[]
+		string message = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 		{
-			text2,
+			messageFormat,
 			"count1",
 			this.m_i16CurChapter,
 			"count2",
 			this.m_i32SelGrade,
 			"Targetname1",
-			string_
+			questTitle
 		});
-		MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok), this.m_i16CurChapter, text, string_2, eMsgType.MB_OK_CANCEL);
+		MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.On_Ok), this.m_i16CurChapter, title, message, eMsgType.MB_OK_CANCEL);
 	}
 
 	/// <summary>
@@ -751,11 +751,11 @@ public class ChapterSelect_DLG : EzForm
 		{
 			return;
 		}
-		for (short num = 1; num < (short)(hashQuestChapter.Count + 1); num += 1)
+		for (short chapterKey = 1; chapterKey < (short)(hashQuestChapter.Count + 1); chapterKey += 1)
 		{
-			if (hashQuestChapter.ContainsKey(num))
+			if (hashQuestChapter.ContainsKey(chapterKey))
 			{
-				QUEST_CHAPTER quest_CHAPTER = hashQuestChapter[num];
+				QUEST_CHAPTER quest_CHAPTER = hashQuestChapter[chapterKey];
 				if (quest_CHAPTER != null)
 				{
 					if (quest_CHAPTER.i16QuestChapterUnique != 200)
@@ -763,13 +763,13 @@ public class ChapterSelect_DLG : EzForm
 						CQuest firstQuestInChapter = NrTSingleton<CQuestManager>.Instance.GetFirstQuestInChapter(this.m_i16CurChapter);
 						if (firstQuestInChapter != null)
 						{
-							short num2 = (short)(firstQuestInChapter.GetQuestLevel(2) + 5);
+							short maxRecommendLevel = (short)(firstQuestInChapter.GetQuestLevel(2) + 5);
 							short questLevel = firstQuestInChapter.GetQuestLevel(2);
-							if (nrCharUser.GetLevel() >= num2 && nrCharUser.GetLevel() <= questLevel)
+							if (nrCharUser.GetLevel() >= maxRecommendLevel && nrCharUser.GetLevel() <= questLevel)
 							{
 								// Chapter n maps to page n/2 + 1 with integer division: chapter 1
 								// gives 1, chapter 2 gives 2.
-								this.m_i32CurPage = (int)(num / 2 + 1);
+								this.m_i32CurPage = (int)(chapterKey / 2 + 1);
 								break;
 							}
 						}
@@ -785,18 +785,18 @@ public class ChapterSelect_DLG : EzForm
 	/// </summary>
 	public void BundleDownload(DrawTexture Portrait, short i16ChapterUnique)
 	{
-		string text = string.Empty;
+		string bundlePath = string.Empty;
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("bundle/ui_image/chapterImg_{0}_mobile_and.assetbundle", i16ChapterUnique.ToString("0#"));
+			bundlePath = string.Format("bundle/ui_image/chapterImg_{0}_mobile_and.assetbundle", i16ChapterUnique.ToString("0#"));
 		}
 		else if (TsPlatform.IsIPhone)
 		{
-			text = string.Format("bundle/ui_image/chapterImg_{0}_mobile_ios.assetbundle", i16ChapterUnique.ToString("0#"));
+			bundlePath = string.Format("bundle/ui_image/chapterImg_{0}_mobile_ios.assetbundle", i16ChapterUnique.ToString("0#"));
 		}
 		else
 		{
-			text = string.Format("bundle/ui_image/chapterImg_{0}.assetbundle", i16ChapterUnique.ToString("0#"));
+			bundlePath = string.Format("bundle/ui_image/chapterImg_{0}.assetbundle", i16ChapterUnique.ToString("0#"));
 		}
 	}
 
