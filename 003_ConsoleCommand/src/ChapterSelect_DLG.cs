@@ -46,11 +46,11 @@ public class ChapterSelect_DLG : EzForm
 		this.m_Button_Info.Click += this.OnInfo;
 		this.m_DrawTexture_recommend[0] = (base.GetControl("DrawTexture_recommend1") as DrawTexture);
 		this.m_DrawTexture_recommend[1] = (base.GetControl("DrawTexture_recommend2") as DrawTexture);
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < ChapterSelect_DLG.MENU_NUM_MAX; i++)
 		{
 			this.m_DrawTexture_recommend[i].Visible = false;
 		}
-		for (int j = 0; j < 2; j++)
+		for (int j = 0; j < ChapterSelect_DLG.MENU_NUM_MAX; j++)
 		{
 			this.m_ChapterSelect_DropDownList[j].ColumnNum = 3;
 			this.m_ChapterSelect_DropDownList[j].SetViewArea(3);
@@ -73,7 +73,7 @@ public class ChapterSelect_DLG : EzForm
 		this.m_Box_Select[1].Visible = false;
 		// Each slot's button and drop-down share one ButtonTempInfo object, so writing to it
 		// through either control is seen by both.
-		for (int k = 0; k < 2; k++)
+		for (int k = 0; k < ChapterSelect_DLG.MENU_NUM_MAX; k++)
 		{
 			ButtonTempInfo buttonTempInfo = new ButtonTempInfo();
 			this.m_Button_SelectCh[k].data = buttonTempInfo;
@@ -93,7 +93,7 @@ public class ChapterSelect_DLG : EzForm
 		Dictionary<short, QUEST_CHAPTER> hashQuestChapter = NrTSingleton<CQuestManager>.Instance.GetHashQuestChapter();
 		int chapterIndex = 0;
 		int slot = 0;
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < ChapterSelect_DLG.MENU_NUM_MAX; i++)
 		{
 			this.m_Label_tltle[i].Text = string.Empty;
 			this.m_DrawTexture_clear[i].Visible = false;
@@ -150,7 +150,7 @@ public class ChapterSelect_DLG : EzForm
 							// level, others against grade 2. The chapter is marked recommended
 							// when level lies in [questLevel, questLevel + 5]; otherwise the
 							// default grade falls back to 1.
-							if (25 >= nrCharUser.GetLevel())
+							if (ChapterSelect_DLG.RECOMMEND_LEVEL >= nrCharUser.GetLevel())
 							{
 								maxRecommendLevel = (short)(firstQuestInChapter.GetQuestLevel(0) + 5);
 								minRecommendLevel = firstQuestInChapter.GetQuestLevel(0);
@@ -226,7 +226,7 @@ public class ChapterSelect_DLG : EzForm
 	/// </summary>
 	private void OnSelect(IUIObject obj)
 	{
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < ChapterSelect_DLG.MENU_NUM_MAX; i++)
 		{
 			this.m_Box_Select[i].Visible = false;
 		}
@@ -769,7 +769,7 @@ public class ChapterSelect_DLG : EzForm
 							{
 								// Chapter n maps to page n/2 + 1 with integer division: chapter 1
 								// gives 1, chapter 2 gives 2.
-								this.m_i32CurPage = (int)(chapterKey / 2 + 1);
+								this.m_i32CurPage = chapterKey / 2 + 1;
 								break;
 							}
 						}
