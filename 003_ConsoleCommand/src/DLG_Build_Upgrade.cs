@@ -142,8 +142,8 @@ public class DLG_Build_Upgrade : Form
 		}
 		this.LB_title = base.dataBindContext.Get<UILabel>("LB_title");
 		this.LB_title.text = NrTSingleton<TableText>.Instance.GetTextByInterface("97");
-		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
-		uITextButton.Click = new Action<UITextButton>(this.OnClickClose);
+		UITextButton closeButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		closeButton.Click = new Action<UITextButton>(this.OnClickClose);
 		this.La_Built01 = base.dataBindContext.Get<UILabel>("La_Built01");
 		this.La_Built01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("106");
 		this.La_Built02 = base.dataBindContext.Get<UILabel>("La_Built02");
@@ -170,11 +170,11 @@ public class DLG_Build_Upgrade : Form
 		this.Label_Comment01 = base.dataBindContext.Get<UILabel>("Label_Comment01");
 		this.Label_Comment01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1215");
 		this.GeneralFaceImage = base.dataBindContext.Get<UITexture>("DT_G");
-		UITextButton uITextButton2 = base.dataBindContext.Get<UITextButton>("BT_Gselect2");
-		uITextButton2.Click = new Action<UITextButton>(this.OnClickGeneralSelect);
-		UITextButton uITextButton3 = base.dataBindContext.Get<UITextButton>("BT_Gselect");
-		uITextButton3.GetComponentInChildren<UILabel>().text = NrTSingleton<TableText>.Instance.GetTextByInterface("521");
-		uITextButton3.Click = new Action<UITextButton>(this.OnClickGeneralSelect);
+		UITextButton gselect2Button = base.dataBindContext.Get<UITextButton>("BT_Gselect2");
+		gselect2Button.Click = new Action<UITextButton>(this.OnClickGeneralSelect);
+		UITextButton gselectButton = base.dataBindContext.Get<UITextButton>("BT_Gselect");
+		gselectButton.GetComponentInChildren<UILabel>().text = NrTSingleton<TableText>.Instance.GetTextByInterface("521");
+		gselectButton.Click = new Action<UITextButton>(this.OnClickGeneralSelect);
 		this.GeneralNameLabel = base.dataBindContext.Get<UILabel>("La_GName");
 		this.GeneralPolStatusLabel = base.dataBindContext.Get<UILabel>("Label_Stat_Pol_Num");
 		this.DecreaseUpgradeTimeLabel = base.dataBindContext.Get<UILabel>("La_Stat_Detail");
@@ -312,8 +312,8 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickUpgrade(UITextButton obj)
 	{
-		bool flag = this.OpenMessageBoxGuide(false);
-		if (flag)
+		bool canUpgrade = this.OpenMessageBoxGuide(false);
+		if (canUpgrade)
 		{
 			this.BuildingUpgrade(false);
 		}
@@ -321,8 +321,8 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickUpgradeImmediately(UITextButton obj)
 	{
-		bool flag = this.OpenMessageBoxGuide(true);
-		if (flag)
+		bool canUpgrade = this.OpenMessageBoxGuide(true);
+		if (canUpgrade)
 		{
 			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_MSGBOX, string.Empty);
 			if (territory_MessageBox_DLG != null)
@@ -350,10 +350,10 @@ public class DLG_Build_Upgrade : Form
 			}
 			else
 			{
-				int num = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(param);
-				if (num > 0)
+				int buildCellPos = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(param);
+				if (buildCellPos > 0)
 				{
-					dLG_TerritoryMain.PanelMoveAndFocusToBuild(num, true);
+					dLG_TerritoryMain.PanelMoveAndFocusToBuild(buildCellPos, true);
 					this.Close();
 				}
 			}
@@ -362,8 +362,8 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickUpgradeMessageBoxYes(MsgBoxUI msgBox, object obj)
 	{
-		bool flag = (bool)obj;
-		this.BuildingUpgrade(flag);
+		bool isImmedietly = (bool)obj;
+		this.BuildingUpgrade(isImmedietly);
 	}
 
 	private void OnClickUpgradeImmediatelyMessageBoxYes(Territory_MessageBox_DLG dlg, object obj)
@@ -378,8 +378,8 @@ public class DLG_Build_Upgrade : Form
 
 	private bool OpenMessageBoxGuide(bool isImmedietly)
 	{
-		bool flag = Common_Item.GetItemNum(700201L) > 0;
-		bool flag2 = Common_Item.GetItemNum(700494L) > 0;
+		bool hasItem700201 = Common_Item.GetItemNum(700201L) > 0;
+		bool hasItem700494 = Common_Item.GetItemNum(700494L) > 0;
 		Building building = Common_Building_Manager.Get_UserBuilding(this.BuillingLocation);
 		if (building != null)
 		{
@@ -388,23 +388,23 @@ public class DLG_Build_Upgrade : Form
 			// handler with the same immediate flag.
 			if (building.Building_Unique == 100 && building.Level == 5)
 			{
-				if (flag || flag2)
+				if (hasItem700201 || hasItem700494)
 				{
-					string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("443");
-					string empty = string.Empty;
-					if (flag && flag2)
+					string title = NrTSingleton<TableText>.Instance.GetTextByInterface("443");
+					string message = string.Empty;
+					if (hasItem700201 && hasItem700494)
 					{
-						empty = NrTSingleton<TableText>.Instance.GetTextByMessageBox("85");
+						message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("85");
 					}
-					else if (flag)
+					else if (hasItem700201)
 					{
-						empty = NrTSingleton<TableText>.Instance.GetTextByMessageBox("67");
+						message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("67");
 					}
-					else if (flag2)
+					else if (hasItem700494)
 					{
-						empty = NrTSingleton<TableText>.Instance.GetTextByMessageBox("86");
+						message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("86");
 					}
-					MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.OnClickUpgradeMessageBoxYes), isImmedietly, textByInterface, empty, eMsgType.MB_OK_CANCEL);
+					MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.OnClickUpgradeMessageBoxYes), isImmedietly, title, message, eMsgType.MB_OK_CANCEL);
 					// Returning false stops the caller from upgrading directly, because the
 					// message box now owns continuing the upgrade.
 					return false;
@@ -437,9 +437,9 @@ public class DLG_Build_Upgrade : Form
 		base.SetShowLayer(4, false);
 		base.SetShowLayer(5, false);
 		// Function types not listed here, other than 19, leave every stat panel hidden.
-		int num = Territory_Total_Manager.Get_Instance().Get_FunctionType(this.BuildingUnique);
-		string text = string.Empty;
-		switch (num)
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(this.BuildingUnique);
+		string statusText = string.Empty;
+		switch (functionType)
 		{
 		case 5:
 		case 6:
@@ -447,16 +447,16 @@ public class DLG_Build_Upgrade : Form
 		{
 			base.SetShowLayer(5, true);
 			int id = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(this.BuildingUnique, this.BuilingLevel);
-			int num2 = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int solMakeBuildLevel = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("400"),
 				"buildLv",
-				num2,
+				solMakeBuildLevel,
 				"solname",
 				Base_Soldier_Manager.Get_Instance().Get_SolName(id)
 			});
-			this.StatusExplainOnlyLabel.text = text;
+			this.StatusExplainOnlyLabel.text = statusText;
 			break;
 		}
 		case 11:
@@ -475,32 +475,32 @@ public class DLG_Build_Upgrade : Form
 		{
 			base.SetShowLayer(5, true);
 			int id = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(this.BuildingUnique, this.BuilingLevel);
-			int num2 = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int solMakeBuildLevel = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("909"),
 				"buildLv",
-				num2,
+				solMakeBuildLevel,
 				"solname",
 				Base_Soldier_Manager.Get_Instance().Get_SolName(id)
 			});
-			this.StatusExplainOnlyLabel.text = text;
+			this.StatusExplainOnlyLabel.text = statusText;
 			break;
 		}
 		case 3:
 		{
 			base.SetShowLayer(4, true);
 			int id = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(this.BuildingUnique, this.BuilingLevel);
-			int num2 = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int solMakeBuildLevel = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(id);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("909"),
 				"buildLv",
-				num2,
+				solMakeBuildLevel,
 				"solname",
 				Base_Soldier_Manager.Get_Instance().Get_SolName(id)
 			});
-			this.StatusExplainLabel.text = text;
+			this.StatusExplainLabel.text = statusText;
 			this.StatusNameLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1812");
 			this.StatusBeforeLabel.text = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel).ToString();
 			this.StatusAfterLabel.text = " → " + Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1);
@@ -509,28 +509,28 @@ public class DLG_Build_Upgrade : Form
 		case 13:
 		{
 			base.SetShowLayer(3, true);
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1306");
+			string guildSolFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1306");
 			this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1415");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
-				textByInterface,
+				guildSolFormat,
 				"GuildSol",
 				Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel)
 			});
-			this.StatusBeforeLabels[0].text = text;
-			long num4 = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
+			this.StatusBeforeLabels[0].text = statusText;
+			long nextBuildingIdx = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
 			// A next-building index of 0 means this is the top level, so the after column is left
 			// blank.
-			if (num4 != 0L)
+			if (nextBuildingIdx != 0L)
 			{
-				text = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+				statusText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 				{
-					textByInterface,
+					guildSolFormat,
 					"GuildSol",
 					Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1)
 				});
-				this.StatusAfterLabels[0].text = " → " + text;
+				this.StatusAfterLabels[0].text = " → " + statusText;
 			}
 			else
 			{
@@ -542,26 +542,26 @@ public class DLG_Build_Upgrade : Form
 		case 14:
 		{
 			base.SetShowLayer(3, true);
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1299");
+			string numFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1299");
 			this.StatusNameLabels[1].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1412");
 			this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1413");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
-				textByInterface,
+				numFormat,
 				"num",
 				NrTSingleton<NrTableNewGuildSupport>.Instance.GetMaxSupportCount(this.BuilingLevel)
 			});
-			this.StatusBeforeLabels[1].text = text;
+			this.StatusBeforeLabels[1].text = statusText;
 			this.StatusBeforeLabels[0].text = Plugin_Common.TimeToText_Normal((long)NrTSingleton<NrTableNewGuildSupport>.Instance.Get_Time_Decrease(this.BuilingLevel));
 			if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel) != 0L)
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 				{
-					textByInterface,
+					numFormat,
 					"num",
 					NrTSingleton<NrTableNewGuildSupport>.Instance.GetMaxSupportCount(this.BuilingLevel + 1)
 				});
-				this.StatusAfterLabels[1].text = " → " + text;
+				this.StatusAfterLabels[1].text = " → " + statusText;
 				this.StatusAfterLabels[0].text = " → " + Plugin_Common.TimeToText_Normal((long)NrTSingleton<NrTableNewGuildSupport>.Instance.Get_Time_Decrease(this.BuilingLevel + 1));
 			}
 			else
@@ -575,21 +575,21 @@ public class DLG_Build_Upgrade : Form
 		case 15:
 		{
 			base.SetShowLayer(4, true);
-			int num5 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
-			int num6 = 0;
+			int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
+			int nextSaveMaxCount = 0;
 			if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel) != 0L)
 			{
-				num6 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
+				nextSaveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
 			}
 			else
 			{
-				num6 = num5;
+				nextSaveMaxCount = saveMaxCount;
 			}
 			string index = Territory_Total_Manager.Get_Instance().Get_BuildingDetail_Explain_TextKey(this.BuildingUnique, this.BuilingLevel);
 			this.StatusExplainLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface(index);
 			this.StatusNameLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1223");
-			this.StatusBeforeLabel.text = num5.ToString();
-			this.StatusAfterLabel.text = " → " + num6;
+			this.StatusBeforeLabel.text = saveMaxCount.ToString();
+			this.StatusAfterLabel.text = " → " + nextSaveMaxCount;
 			break;
 		}
 		case 17:
@@ -598,19 +598,19 @@ public class DLG_Build_Upgrade : Form
 			StringBuilder stringBuilder = new StringBuilder();
 			int next_Makesol_BDLevel = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol_BDLevel(this.BuilingLevel);
 			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
-			int num7 = 0;
+			int country = 0;
 			if (myCharInfo != null)
 			{
-				num7 = (int)myCharInfo.COUNTRY;
+				country = (int)myCharInfo.COUNTRY;
 			}
-			int[] array = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, num7);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int[] array = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, country);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("1454"),
 				"buildLv",
 				next_Makesol_BDLevel
 			});
-			stringBuilder.AppendLine(text);
+			stringBuilder.AppendLine(statusText);
 			for (int i = 0; i < array.Length; i++)
 			{
 				if (i != 0)
@@ -619,20 +619,20 @@ public class DLG_Build_Upgrade : Form
 				}
 				stringBuilder.Append(Base_Soldier_Manager.Get_Instance().Get_SolName(array[i]));
 			}
-			int num8 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
-			int num9 = 0;
+			int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
+			int nextSaveMaxCount = 0;
 			if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel) != 0L)
 			{
-				num9 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
+				nextSaveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
 			}
 			else
 			{
-				num9 = num8;
+				nextSaveMaxCount = saveMaxCount;
 			}
 			this.StatusExplainLabel.text = stringBuilder.ToString();
 			this.StatusNameLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("6006");
-			this.StatusBeforeLabel.text = num8.ToString();
-			this.StatusAfterLabel.text = " → " + num9;
+			this.StatusBeforeLabel.text = saveMaxCount.ToString();
+			this.StatusAfterLabel.text = " → " + nextSaveMaxCount;
 			break;
 		}
 		case 18:
@@ -643,12 +643,12 @@ public class DLG_Build_Upgrade : Form
 		case 25:
 		{
 			base.SetShowLayer(3, true);
-			if (num == 18)
+			if (functionType == 18)
 			{
 				this.StatusNameLabels[1].text = NrTSingleton<TableText>.Instance.GetTextByInterface("903");
 				this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("6006");
 			}
-			else if (num == 25)
+			else if (functionType == 25)
 			{
 				this.StatusNameLabels[1].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1453");
 				this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1452");
@@ -660,8 +660,8 @@ public class DLG_Build_Upgrade : Form
 			}
 			this.StatusBeforeLabels[1].text = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel).ToString();
 			this.StatusBeforeLabels[0].text = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel).ToString();
-			long num10 = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
-			if (num10 != 0L)
+			long nextBuildingIdx = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
+			if (nextBuildingIdx != 0L)
 			{
 				this.StatusAfterLabels[1].text = " → " + Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1);
 				this.StatusAfterLabels[0].text = " → " + Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
@@ -677,98 +677,98 @@ public class DLG_Build_Upgrade : Form
 		case 24:
 		{
 			base.SetShowLayer(3, true);
-			WATCHTOWER_DETAIL data = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetData(this.BuildingUnique, this.BuilingLevel);
-			WATCHTOWER_DETAIL data2 = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetData(this.BuildingUnique, this.BuilingLevel + 1);
-			int num11 = 0;
-			if (data != null)
+			WATCHTOWER_DETAIL watchTowerDetail = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetData(this.BuildingUnique, this.BuilingLevel);
+			WATCHTOWER_DETAIL nextWatchTowerDetail = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetData(this.BuildingUnique, this.BuilingLevel + 1);
+			int statusIdx = 0;
+			if (watchTowerDetail != null)
 			{
 				for (int j = 0; j < 3; j++)
 				{
-					if (data.buff[j] != 0)
+					if (watchTowerDetail.buff[j] != 0)
 					{
-						this.StatusNameLabels[num11].gameObject.SetActive(true);
-						this.StatusBeforeLabels[num11].gameObject.SetActive(true);
-						this.StatusAfterLabels[num11].gameObject.SetActive(true);
-						this.StatusNameLabels[num11].text = NrTSingleton<TableText>.Instance.GetText(data.titleLangType, data.titleLangIdxBuff[j]);
-						BUFF_DETAIL detailData = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData((long)data.buff[j]);
+						this.StatusNameLabels[statusIdx].gameObject.SetActive(true);
+						this.StatusBeforeLabels[statusIdx].gameObject.SetActive(true);
+						this.StatusAfterLabels[statusIdx].gameObject.SetActive(true);
+						this.StatusNameLabels[statusIdx].text = NrTSingleton<TableText>.Instance.GetText(watchTowerDetail.titleLangType, watchTowerDetail.titleLangIdxBuff[j]);
+						BUFF_DETAIL detailData = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData((long)watchTowerDetail.buff[j]);
 						if (detailData != null)
 						{
 							// The buff parameter is stored in hundredths of a percent. Example: a
 							// value of 250 shows as +2.5%.
-							this.StatusBeforeLabels[num11].text = "+" + 0.01 * (double)detailData.PARAM1 + "%";
+							this.StatusBeforeLabels[statusIdx].text = "+" + 0.01 * (double)detailData.PARAM1 + "%";
 						}
 						// The after value is shown only when next-level data exists. Otherwise the
 						// label keeps its earlier text.
-						if (data2 != null)
+						if (nextWatchTowerDetail != null)
 						{
-							detailData = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData((long)data2.buff[j]);
+							detailData = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData((long)nextWatchTowerDetail.buff[j]);
 							if (detailData != null)
 							{
-								this.StatusAfterLabels[num11].text = " [5EC256] → +" + 0.01 * (double)detailData.PARAM1 + "%";
+								this.StatusAfterLabels[statusIdx].text = " [5EC256] → +" + 0.01 * (double)detailData.PARAM1 + "%";
 							}
 						}
-						num11++;
+						statusIdx++;
 					}
 				}
 			}
 			// This row follows the last buff row in use. At most three buffs are shown, so index
-			// num11 stays within the four status slots.
-			this.StatusNameLabels[num11].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1450");
+			// statusIdx stays within the four status slots.
+			this.StatusNameLabels[statusIdx].text = NrTSingleton<TableText>.Instance.GetTextByInterface("1450");
 			int solKillMax = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetSolKillMax(this.BuildingUnique, this.BuilingLevel);
 			// The displayed kill cap is the table value multiplied by battle constant 61.
 			solKillMax *= (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(61);
-			this.StatusBeforeLabels[num11].text = solKillMax.ToString();
-			int solKillMax2 = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetSolKillMax(this.BuildingUnique, this.BuilingLevel + 1);
-			solKillMax2 *= (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(61);
-			this.StatusAfterLabels[num11].text = " → " + solKillMax2;
-			this.HideStatusComponent(num11 + 1);
+			this.StatusBeforeLabels[statusIdx].text = solKillMax.ToString();
+			int nextSolKillMax = NrTSingleton<NrTableWatchTowerDetail_Manager>.Instance.GetSolKillMax(this.BuildingUnique, this.BuilingLevel + 1);
+			nextSolKillMax *= (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(61);
+			this.StatusAfterLabels[statusIdx].text = " → " + nextSolKillMax;
+			this.HideStatusComponent(statusIdx + 1);
 			break;
 		}
 		case 2:
 		{
 			base.SetShowLayer(3, true);
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("809");
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("627");
+			string makeCountFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("809");
+			string saveCountFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("627");
 			this.StatusNameLabels[1].text = NrTSingleton<TableText>.Instance.GetTextByInterface("957");
 			this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("954");
 			// The production count is scaled by 0.01 and truncated before display. Example: 12345
 			// shows as 123.
-			int num12 = (int)((double)Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel) * 0.01);
-			int num13 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			int makeCount = (int)((double)Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel) * 0.01);
+			int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
-				textByInterface,
+				makeCountFormat,
 				"num",
-				Plugin_Common.Number_Format((long)num12)
+				Plugin_Common.Number_Format((long)makeCount)
 			});
-			this.StatusBeforeLabels[1].text = text;
-			// The same text variable is used as the ReplaceParam target again. This works only if
+			this.StatusBeforeLabels[1].text = statusText;
+			// The same statusText variable is used as the ReplaceParam target again. This works only if
 			// ReplaceParam overwrites the target rather than appending to it.
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
-				textByInterface2,
+				saveCountFormat,
 				"count",
-				Plugin_Common.Number_Format((long)num13)
+				Plugin_Common.Number_Format((long)saveMaxCount)
 			});
-			this.StatusBeforeLabels[0].text = text;
+			this.StatusBeforeLabels[0].text = statusText;
 			if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel) != 0L)
 			{
-				int num14 = (int)((double)Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1) * 0.01);
-				int num15 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+				int nextMakeCount = (int)((double)Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1) * 0.01);
+				int nextSaveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel + 1);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 				{
-					" → " + textByInterface,
+					" → " + makeCountFormat,
 					"num",
-					Plugin_Common.Number_Format((long)num14)
+					Plugin_Common.Number_Format((long)nextMakeCount)
 				});
-				this.StatusAfterLabels[1].text = text;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+				this.StatusAfterLabels[1].text = statusText;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 				{
-					" → " + textByInterface2,
+					" → " + saveCountFormat,
 					"count",
-					Plugin_Common.Number_Format((long)num15)
+					Plugin_Common.Number_Format((long)nextSaveMaxCount)
 				});
-				this.StatusAfterLabels[0].text = text;
+				this.StatusAfterLabels[0].text = statusText;
 			}
 			else
 			{
@@ -779,17 +779,17 @@ public class DLG_Build_Upgrade : Form
 			break;
 		}
 		default:
-			if (num == 19)
+			if (functionType == 19)
 			{
 				base.SetShowLayer(3, true);
 				this.StatusNameLabels[0].text = NrTSingleton<TableText>.Instance.GetTextByInterface("895");
 				this.StatusBeforeLabels[0].text = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel).ToString();
-				int num16 = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1);
+				int nextMakeCount = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.BuildingUnique, this.BuilingLevel + 1);
 				// Type 19 treats a non-positive next-level count as the top level, instead of
 				// checking the next-building index like the other types.
-				if (num16 > 0)
+				if (nextMakeCount > 0)
 				{
-					this.StatusAfterLabels[0].text = " → " + num16;
+					this.StatusAfterLabels[0].text = " → " + nextMakeCount;
 				}
 				else
 				{
@@ -817,53 +817,53 @@ public class DLG_Build_Upgrade : Form
 
 	private void SetCommonComponent()
 	{
-		string text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.BuildingUnique);
-		this.BuildingNameLabel.text = text;
-		long num = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
-		if (num != 0L)
+		string buildingName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.BuildingUnique);
+		this.BuildingNameLabel.text = buildingName;
+		long nextBuildingIdx = Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(this.BuildingUnique, this.BuilingLevel);
+		if (nextBuildingIdx != 0L)
 		{
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			string upgradeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref upgradeText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("98"),
 				"BDname",
-				text,
+				buildingName,
 				"nextLV",
 				this.BuilingLevel + 1
 			});
-			this.UpgradeTextLabel.text = empty;
+			this.UpgradeTextLabel.text = upgradeText;
 		}
 		else
 		{
 			this.UpgradeTextLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3122");
 		}
 		// A path of "0" means there is no image, and the previous texture stays in place.
-		string text2 = Territory_Total_Manager.Get_Instance().Get_Building_512ImagePath(this.BuildingUnique, this.BuilingLevel + 1);
-		if (!text2.Equals("0"))
+		string imagePath = Territory_Total_Manager.Get_Instance().Get_Building_512ImagePath(this.BuildingUnique, this.BuilingLevel + 1);
+		if (!imagePath.Equals("0"))
 		{
 			// The image path is for the next level, so the preview shows the building after the
 			// upgrade.
-			BundleLoadManager.Load(this.BuildingImage, "bundle/" + text2 + "_mobile_and.assetbundle", this, true);
+			BundleLoadManager.Load(this.BuildingImage, "bundle/" + imagePath + "_mobile_and.assetbundle", this, true);
 		}
 		float buildingUpgradeTimeDecreaseRate = Common_General.GetBuildingUpgradeTimeDecreaseRate(this.SelectedGeneralId, false);
-		long num2 = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.BuildingUnique, this.BuilingLevel + 1);
+		long upgradeTime = Territory_Total_Manager.Get_Instance().Get_Building_Time(this.BuildingUnique, this.BuilingLevel + 1);
 		// The time is scaled by the helper general's decrease rate before it is displayed, priced
 		// and stored, so the label, the gold cost and BuildingUpgradeTime all use the reduced
 		// value.
-		num2 = (long)((float)num2 * buildingUpgradeTimeDecreaseRate);
-		this.UpgradeTimeLabel.text = Plugin_Common.TimeToText_Normal(num2);
+		upgradeTime = (long)((float)upgradeTime * buildingUpgradeTimeDecreaseRate);
+		this.UpgradeTimeLabel.text = Plugin_Common.TimeToText_Normal(upgradeTime);
 		// Instant-upgrade gold is the shown upgrade time divided by the
 		// INSTANT_BUILDING_COMPLETION constant, rounded up, so any remainder costs a whole extra
 		// unit. Example: 3700 time units with a constant of 60 gives 61.67, shown as 62.
-		double num3 = Math.Ceiling((double)num2 / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.INSTANT_BUILDING_COMPLETION));
+		double instantGold = Math.Ceiling((double)upgradeTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.INSTANT_BUILDING_COMPLETION));
 		// Only the shortage case sets a colour. The label is never reset to its normal colour
 		// here, so the warning colour stays after gold becomes enough until something else resets
 		// it.
-		if (Common_Item.GetItemNum(700001L) < num3)
+		if (Common_Item.GetItemNum(700001L) < instantGold)
 		{
 			this.UpgradeImmediatelyGoldLabel.color = NrTSingleton<CTextParser>.Instance.GetTextColorInfo("1204");
 		}
-		this.UpgradeImmediatelyGoldLabel.text = num3.ToString();
+		this.UpgradeImmediatelyGoldLabel.text = instantGold.ToString();
 		this.RetainedGoldLabel.text = Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(700001L));
 		this.RetainedRiceLabel.text = Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(600001L));
 		this.RetainedWoodLabel.text = Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(600011L));
@@ -871,19 +871,19 @@ public class DLG_Build_Upgrade : Form
 		this.RetainedIronLabel.text = Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(600031L));
 		// Cached for the instant-upgrade confirmation box, which receives these values instead of
 		// recomputing them.
-		this.UpgradeNeedGoldCount = (int)num3;
-		this.BuildingUpgradeTime = num2;
+		this.UpgradeNeedGoldCount = (int)instantGold;
+		this.BuildingUpgradeTime = upgradeTime;
 		// The rate is the fraction of time that remains, so the cut shown is its complement in
 		// percent. Example: a rate of 0.85 shows 15.
-		float num4 = 1f - buildingUpgradeTimeDecreaseRate;
-		string empty2 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+		float timeCutRate = 1f - buildingUpgradeTimeDecreaseRate;
+		string decreaseText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref decreaseText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("3102"),
 			"GSetPer",
-			(int)Math.Round((double)(num4 * 100f))
+			(int)Math.Round((double)(timeCutRate * 100f))
 		});
-		this.DecreaseUpgradeTimeLabel.text = empty2;
+		this.DecreaseUpgradeTimeLabel.text = decreaseText;
 	}
 
 	private void SetConditionList()
@@ -893,13 +893,13 @@ public class DLG_Build_Upgrade : Form
 		// skipped.
 		for (int i = 0; i < 4; i++)
 		{
-			int num = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.BuildingUnique, this.BuilingLevel + 1, i);
-			int num2 = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.BuildingUnique, this.BuilingLevel + 1, i);
-			if (num != 0)
+			int conditionIdx = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_IDX(this.BuildingUnique, this.BuilingLevel + 1, i);
+			int conditionLevel = Territory_Total_Manager.Get_Instance().Get_Upgrade_Conditon_Level(this.BuildingUnique, this.BuilingLevel + 1, i);
+			if (conditionIdx != 0)
 			{
 				DLG_Build_Upgrade.ConditionInfo conditionInfo = new DLG_Build_Upgrade.ConditionInfo();
-				conditionInfo.conditionIdx = num;
-				conditionInfo.conditionLevel = num2;
+				conditionInfo.conditionIdx = conditionIdx;
+				conditionInfo.conditionLevel = conditionLevel;
 				this.ConditionListBox.AddItem(conditionInfo);
 			}
 		}
@@ -910,12 +910,12 @@ public class DLG_Build_Upgrade : Form
 		{
 			if (array != null)
 			{
-				int num3 = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, array[j]);
-				if (num3 != 0)
+				int needItemCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, array[j]);
+				if (needItemCount != 0)
 				{
-					DLG_Build_Upgrade.ConditionInfo conditionInfo2 = new DLG_Build_Upgrade.ConditionInfo();
-					conditionInfo2.itemUnique = array[j];
-					this.ConditionListBox.AddItem(conditionInfo2);
+					DLG_Build_Upgrade.ConditionInfo itemConditionInfo = new DLG_Build_Upgrade.ConditionInfo();
+					itemConditionInfo.itemUnique = array[j];
+					this.ConditionListBox.AddItem(itemConditionInfo);
 				}
 			}
 		}
@@ -958,7 +958,7 @@ public class DLG_Build_Upgrade : Form
 
 	private bool MakeConditionListItem(LoopBaseItem _cell, long itemUnique)
 	{
-		int num = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, itemUnique);
+		int needCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, itemUnique);
 		int generalStateForBuildigUpgrade = Common_General.GetGeneralStateForBuildigUpgrade(this.SelectedGeneralId);
 		// The cut applies only when the selected general's upgrade state reaches the POLITICS_2
 		// threshold. Otherwise the table amount is shown unchanged.
@@ -970,22 +970,22 @@ public class DLG_Build_Upgrade : Form
 				// The resource cut from the general's politics stat is a rate scaled by 10000 and
 				// capped at POLITICS_DOWN_LIMIT / 100. Example: a rate of 1500 gives 0.15. With a
 				// limit of 10 the cap is 0.10, so a need of 1000 becomes 900.
-				double num2 = NrTSingleton<GeneralStatValueManger>.Instance.Get_StatResourceRate(eGeneralStatType.BD_RESOURCE_DOWN, (int)general.Get_POL(general.GetGrade(), 0)) / 10000f;
-				float num3 = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.POLITICS_DOWN_LIMIT) / 100f;
-				num2 = ((num2 > (double)num3) ? ((double)num3) : num2);
+				double resourceDownRate = NrTSingleton<GeneralStatValueManger>.Instance.Get_StatResourceRate(eGeneralStatType.BD_RESOURCE_DOWN, (int)general.Get_POL(general.GetGrade(), 0)) / 10000f;
+				float downLimit = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.POLITICS_DOWN_LIMIT) / 100f;
+				resourceDownRate = ((resourceDownRate > (double)downLimit) ? ((double)downLimit) : resourceDownRate);
 				// The cast to int truncates toward zero, so fractional amounts saved are dropped
 				// in the player's favour on the requirement.
-				num = (int)((double)num - (double)num * num2);
+				needCount = (int)((double)needCount - (double)needCount * resourceDownRate);
 			}
 		}
 		// A requirement reduced to zero leaves the cell untouched. The bool result is ignored by
 		// ChangeGeneralInfo, so the cell keeps whatever Init left in it.
-		if (num == 0)
+		if (needCount == 0)
 		{
 			return false;
 		}
-		string text = string.Empty;
-		text = Plugin_Common.Number_Format((long)num);
+		string needText = string.Empty;
+		needText = Plugin_Common.Number_Format((long)needCount);
 		string spriteName = string.Empty;
 		if (itemUnique == 600001L)
 		{
@@ -1006,20 +1006,20 @@ public class DLG_Build_Upgrade : Form
 		else
 		{
 			spriteName = "Win_I_SilverS";
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref needText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("897"),
 				"itemname",
 				Item_Total_Manager.Get_Instance().GetItemNameByItemID(itemUnique),
 				"itemnum",
-				num
+				needCount
 			});
 		}
 		_cell.dataContext.Get<UISprite>(CONDITION_ICON_NAME).spriteName = spriteName;
-		_cell.dataContext.Get<UILabel>(CONDITION_LABEL_NAME).text = text;
+		_cell.dataContext.Get<UILabel>(CONDITION_LABEL_NAME).text = needText;
 		// The check compares holdings against the reduced amount, so changing the selected general
 		// can flip an item between met and unmet.
-		if (Common_Item.GetItemNum(itemUnique) >= (long)num)
+		if (Common_Item.GetItemNum(itemUnique) >= (long)needCount)
 		{
 			_cell.dataContext.Get<UISprite>(CONDITION_CHECK_IMAGE_NAME).spriteName = "Win_I_CheckOn";
 			_cell.dataContext.Get<UITextButton>(CONDITION_BUTTON_NAME).gameObject.SetActive(false);
@@ -1046,8 +1046,8 @@ public class DLG_Build_Upgrade : Form
 		NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
 		// If no general qualifies, 0 is passed on, which SetGeneralComponent treats as none
 		// selected.
-		long num = 0L;
-		int num2 = 0;
+		long bestGeneralId = 0L;
+		int bestState = 0;
 		for (int i = 0; i < activeGeneralList.Length; i++)
 		{
 			// Only generals with position type 0 are considered. Because the comparison is <=, a
@@ -1055,14 +1055,14 @@ public class DLG_Build_Upgrade : Form
 			if (activeGeneralList[i].GetPosType() == 0)
 			{
 				int generalStateForBuildigUpgrade = Common_General.GetGeneralStateForBuildigUpgrade(activeGeneralList[i].GetGeneralID());
-				if (num2 <= generalStateForBuildigUpgrade)
+				if (bestState <= generalStateForBuildigUpgrade)
 				{
-					num2 = generalStateForBuildigUpgrade;
-					num = activeGeneralList[i].GetGeneralID();
+					bestState = generalStateForBuildigUpgrade;
+					bestGeneralId = activeGeneralList[i].GetGeneralID();
 				}
 			}
 		}
-		this.SetGeneralComponent(num);
+		this.SetGeneralComponent(bestGeneralId);
 	}
 
 	public void SetGeneralComponent(long generalId)
@@ -1073,8 +1073,8 @@ public class DLG_Build_Upgrade : Form
 		if (this.SelectedGeneralId > 0L)
 		{
 			this.GeneralFaceImage.mainTexture = Common_General.Get_Portrait_Small(this.SelectedGeneralId);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			string labelText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("378"),
 				"GLV",
@@ -1082,34 +1082,34 @@ public class DLG_Build_Upgrade : Form
 				"GName",
 				NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.SelectedGeneralId)
 			});
-			this.GeneralNameLabel.text = empty;
+			this.GeneralNameLabel.text = labelText;
 			this.GeneralNameLabel.gameObject.SetActive(true);
 			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(this.SelectedGeneralId);
 			if (general != null)
 			{
-				float num = general.Get_POL(general.GetGrade(), 0);
+				float totalPol = general.Get_POL(general.GetGrade(), 0);
 				float basePol = general.Get_POL(general.GetGrade(), 1);
-				float num2 = num - basePol;
+				float bonusPol = totalPol - basePol;
 				// Total politics is shown alone when it has no bonus over the base value.
 				// Otherwise total, base and bonus are shown together.
-				if (num2 <= 0f)
+				if (bonusPol <= 0f)
 				{
-					empty = Plugin_Common.Number_Format(num);
+					labelText = Plugin_Common.Number_Format(totalPol);
 				}
 				else
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("1214"),
 						"total",
-						Plugin_Common.Number_Format(num),
+						Plugin_Common.Number_Format(totalPol),
 						"base",
 						Plugin_Common.Number_Format(basePol),
 						"add",
-						Plugin_Common.Number_Format(num2)
+						Plugin_Common.Number_Format(bonusPol)
 					});
 				}
-				this.GeneralPolStatusLabel.text = empty;
+				this.GeneralPolStatusLabel.text = labelText;
 			}
 			else
 			{
