@@ -187,7 +187,7 @@ public class DLG_Build_Upgrade : Form
 		this.La_BuffName1 = base.dataBindContext.Get<UILabel>("La_BuffName1");
 		this.La_BuffName1.text = NrTSingleton<TableText>.Instance.GetTextByInterface("103");
 		// The four status rows are indexed from zero, but the widget names use suffixes 1 to 4.
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < DLG_Build_Upgrade.STATUS_COUNT_MAX; i++)
 		{
 			this.StatusNameLabels[i] = base.dataBindContext.Get<UILabel>("La_BuffName" + (i + 1));
 			this.StatusBeforeLabels[i] = base.dataBindContext.Get<UILabel>("La_BuffBefore" + (i + 1));
@@ -807,7 +807,7 @@ public class DLG_Build_Upgrade : Form
 	/// </summary>
 	private void HideStatusComponent(int startIndex)
 	{
-		for (int i = startIndex; i < 4; i++)
+		for (int i = startIndex; i < DLG_Build_Upgrade.STATUS_COUNT_MAX; i++)
 		{
 			this.StatusNameLabels[i].gameObject.SetActive(false);
 			this.StatusBeforeLabels[i].gameObject.SetActive(false);
