@@ -490,116 +490,116 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Deco()
 	{
-		World_Deco_SubDlg world_Deco_SubDlg = null;
-		World_Deco_SubDlg world_Deco_SubDlg2 = null;
-		World_Deco_SubDlg world_Deco_SubDlg3 = null;
-		World_Deco_SubDlg world_Deco_SubDlg4 = null;
-		World_Deco_SubDlg world_Deco_SubDlg5 = null;
-		World_Resource_SubDlg world_Resource_SubDlg = null;
-		World_Resource_SubDlg world_Resource_SubDlg2 = null;
-		World_Resource_SubDlg world_Resource_SubDlg3 = null;
-		World_Resource_SubDlg world_Resource_SubDlg4 = null;
-		world_Deco_SubDlg = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg == null)
+		World_Deco_SubDlg mountain1 = null;
+		World_Deco_SubDlg mountain2 = null;
+		World_Deco_SubDlg mountain3 = null;
+		World_Deco_SubDlg mountain4 = null;
+		World_Deco_SubDlg mountain5 = null;
+		World_Resource_SubDlg riceTile1 = null;
+		World_Resource_SubDlg riceTile2 = null;
+		World_Resource_SubDlg riceTile3 = null;
+		World_Resource_SubDlg riceTile4 = null;
+		mountain1 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain1 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg.UseOn();
+		mountain1.UseOn();
 		// Only the second mountain (381,112) gets its bundle loaded. For the other entries the
 		// bundleName string is built but never used.
 		string bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain2_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(384, 111);
-		world_Deco_SubDlg.SetPos(pos);
-		world_Deco_SubDlg2 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg2 == null)
+		mountain1.SetPos(pos);
+		mountain2 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain2 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg2.UseOn();
+		mountain2.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain1_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		BundleLoadManager.Load(world_Deco_SubDlg2.DT_Deco, bundleName);
+		BundleLoadManager.Load(mountain2.DT_Deco, bundleName);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(381, 112);
-		world_Deco_SubDlg2.SetPos(pos);
-		world_Deco_SubDlg3 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg3 == null)
+		mountain2.SetPos(pos);
+		mountain3 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain3 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg3.UseOn();
+		mountain3.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain3_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(380, 114);
-		world_Deco_SubDlg3.SetPos(pos);
-		world_Deco_SubDlg4 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg4 == null)
+		mountain3.SetPos(pos);
+		mountain4 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain4 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg4.UseOn();
+		mountain4.UseOn();
 		// Two mountains and one rice tile get z = -5, a different depth from the other scenery.
-		world_Deco_SubDlg4.SetPosZ(-5f);
+		mountain4.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain3_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(393, 111);
-		world_Deco_SubDlg4.SetPos(pos);
-		world_Deco_SubDlg5 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg5 == null)
+		mountain4.SetPos(pos);
+		mountain5 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain5 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg5.UseOn();
-		world_Deco_SubDlg5.SetPosZ(-5f);
+		mountain5.UseOn();
+		mountain5.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain2_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(390, 118);
-		world_Deco_SubDlg5.SetPos(pos);
-		world_Resource_SubDlg = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg == null)
+		mountain5.SetPos(pos);
+		riceTile1 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile1 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg.UseOn();
+		riceTile1.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		// The resource name, its image and the owner name are hidden so the tiles look neutral.
-		world_Resource_SubDlg.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg.UserName_Visible(false);
+		riceTile1.La_ResourceName.gameObject.SetActive(false);
+		riceTile1.DT_ResourceName.gameObject.SetActive(false);
+		riceTile1.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(383, 111);
-		world_Resource_SubDlg.SetPos(pos);
-		world_Resource_SubDlg2 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg2 == null)
+		riceTile1.SetPos(pos);
+		riceTile2 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile2 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg2.UseOn();
+		riceTile2.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg2.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg2.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg2.UserName_Visible(false);
+		riceTile2.La_ResourceName.gameObject.SetActive(false);
+		riceTile2.DT_ResourceName.gameObject.SetActive(false);
+		riceTile2.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(382, 117);
-		world_Resource_SubDlg2.SetPos(pos);
-		world_Resource_SubDlg3 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg3 == null)
+		riceTile2.SetPos(pos);
+		riceTile3 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile3 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg3.UseOn();
+		riceTile3.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg3.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg3.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg3.UserName_Visible(false);
+		riceTile3.La_ResourceName.gameObject.SetActive(false);
+		riceTile3.DT_ResourceName.gameObject.SetActive(false);
+		riceTile3.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(384, 118);
-		world_Resource_SubDlg3.SetPos(pos);
-		world_Resource_SubDlg4 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg4 == null)
+		riceTile3.SetPos(pos);
+		riceTile4 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile4 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg4.UseOn();
-		world_Resource_SubDlg4.SetPosZ(-5f);
+		riceTile4.UseOn();
+		riceTile4.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg4.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg4.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg4.UserName_Visible(false);
+		riceTile4.La_ResourceName.gameObject.SetActive(false);
+		riceTile4.DT_ResourceName.gameObject.SetActive(false);
+		riceTile4.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(391, 111);
-		world_Resource_SubDlg4.SetPos(pos);
+		riceTile4.SetPos(pos);
 	}
 
 	/// <summary>
@@ -649,22 +649,22 @@ public class FistMilitary : MonoBehaviour
 	public void set_Move()
 	{
 		m_bIsMoveOK = true;
-		CELL_POS cell = new CELL_POS();
-		cell.m_iPosX = 388;
-		cell.m_iPosY = 114;
-		m_cDlg_1.Set_Move(cell);
-		CELL_POS cell2 = new CELL_POS();
-		cell2.m_iPosX = 388;
-		cell2.m_iPosY = 115;
-		m_cDlg_2.Set_Move(cell2);
-		CELL_POS cell3 = new CELL_POS();
-		cell3.m_iPosX = 388;
-		cell3.m_iPosY = 117;
-		m_cDlg_3.Set_Move(cell3);
-		CELL_POS cell4 = new CELL_POS();
-		cell4.m_iPosX = 388;
-		cell4.m_iPosY = 118;
-		m_cDlg_4.Set_Move(cell4);
+		CELL_POS troop1Cell = new CELL_POS();
+		troop1Cell.m_iPosX = 388;
+		troop1Cell.m_iPosY = 114;
+		m_cDlg_1.Set_Move(troop1Cell);
+		CELL_POS troop2Cell = new CELL_POS();
+		troop2Cell.m_iPosX = 388;
+		troop2Cell.m_iPosY = 115;
+		m_cDlg_2.Set_Move(troop2Cell);
+		CELL_POS troop3Cell = new CELL_POS();
+		troop3Cell.m_iPosX = 388;
+		troop3Cell.m_iPosY = 117;
+		m_cDlg_3.Set_Move(troop3Cell);
+		CELL_POS troop4Cell = new CELL_POS();
+		troop4Cell.m_iPosX = 388;
+		troop4Cell.m_iPosY = 118;
+		m_cDlg_4.Set_Move(troop4Cell);
 		m_lWaitTime = Plugin_Common.LossSecond_To_Ticks(3L);
 		// The three clips are requested back to back and each one plays as soon as it downloads,
 		// so they can overlap or play in download order.
