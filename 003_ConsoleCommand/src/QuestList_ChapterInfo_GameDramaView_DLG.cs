@@ -39,32 +39,32 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		if (hashQuestChapter != null)
 		{
 			this.m_DropDownList_1.SetViewArea(5);
-			QUEST_CHAPTER qUEST_CHAPTER = null;
+			QUEST_CHAPTER chapter = null;
 			// Chapter 200 is a special chapter listed first under its own label rather than as a
 			// number.
 			if (hashQuestChapter.ContainsKey(200))
 			{
-				qUEST_CHAPTER = hashQuestChapter[200];
-				UnityForms.ListItem listItem = new UnityForms.ListItem();
-				string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3382");
-				listItem.SetColumnStr(0, text);
-				listItem.Key = qUEST_CHAPTER;
-				this.m_DropDownList_1.Add(listItem);
+				chapter = hashQuestChapter[200];
+				UnityForms.ListItem specialChapterItem = new UnityForms.ListItem();
+				string specialChapterName = NrTSingleton<TableText>.Instance.GetText("Interface", "3382");
+				specialChapterItem.SetColumnStr(0, specialChapterName);
+				specialChapterItem.Key = chapter;
+				this.m_DropDownList_1.Add(specialChapterItem);
 			}
 			// Numbered chapters are expected to run 1..Count; a gap means the top chapters are
 			// never listed. When chapter 200 is present it also adds to Count, so the loop checks
 			// one key beyond.
-			for (short num = 1; num < hashQuestChapter.Count + 1; num += 1)
+			for (short chapterKey = 1; chapterKey < hashQuestChapter.Count + 1; chapterKey += 1)
 			{
-				if (hashQuestChapter.ContainsKey(num))
+				if (hashQuestChapter.ContainsKey(chapterKey))
 				{
-					qUEST_CHAPTER = hashQuestChapter[num];
-					UnityForms.ListItem listItem2 = new UnityForms.ListItem();
-					string str = NrTSingleton<TableText>.Instance.GetText("Interface", "667");
-					string str2 = qUEST_CHAPTER.i16QuestChapterUnique.ToString() + str;
-					listItem2.SetColumnStr(0, str2);
-					listItem2.Key = qUEST_CHAPTER;
-					this.m_DropDownList_1.Add(listItem2);
+					chapter = hashQuestChapter[chapterKey];
+					UnityForms.ListItem chapterItem = new UnityForms.ListItem();
+					string chapterSuffix = NrTSingleton<TableText>.Instance.GetText("Interface", "667");
+					string chapterName = chapter.i16QuestChapterUnique.ToString() + chapterSuffix;
+					chapterItem.SetColumnStr(0, chapterName);
+					chapterItem.Key = chapter;
+					this.m_DropDownList_1.Add(chapterItem);
 				}
 			}
 			this.m_DropDownList_1.RepositionItems();
@@ -73,30 +73,30 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		this.m_DropDownList_1.AddValueChangedDelegate(new EZValueChangedDelegate(this.DropDownList_ChapterChange));
 		// Reads the first item straight after SetFirstItem; an empty chapter table leaves nothing
 		// selected and this throws.
-		UnityForms.ListItem listItem3 = this.m_DropDownList_1.SelectedItem.Data as UnityForms.ListItem;
-		this.m_CurQuestChapter = (listItem3.Key as QUEST_CHAPTER);
+		UnityForms.ListItem selectedChapterItem = this.m_DropDownList_1.SelectedItem.Data as UnityForms.ListItem;
+		this.m_CurQuestChapter = (selectedChapterItem.Key as QUEST_CHAPTER);
 		SortedDictionary<int, CQuestGroup> hashQuestGroup = NrTSingleton<CQuestManager>.Instance.GetHashQuestGroup();
-		List<CQuestGroup> list = new List<CQuestGroup>();
+		List<CQuestGroup> pageGroups = new List<CQuestGroup>();
 		if (hashQuestGroup != null)
 		{
-			foreach (CQuestGroup current in hashQuestGroup.Values)
+			foreach (CQuestGroup questGroup in hashQuestGroup.Values)
 			{
 				// Only groups with an important flag of 1 count as story pages that have dramas.
-				if (this.m_CurQuestChapter.i16QuestChapterUnique == current.GetChapterUnique() && current.GetGroupImportant() == 1)
+				if (this.m_CurQuestChapter.i16QuestChapterUnique == questGroup.GetChapterUnique() && questGroup.GetGroupImportant() == 1)
 				{
-					list.Add(current);
+					pageGroups.Add(questGroup);
 				}
 			}
 		}
-		list.Sort(new Comparison<CQuestGroup>(CQuestManager.AscendingQuestPage));
-		foreach (CQuestGroup current2 in list)
+		pageGroups.Sort(new Comparison<CQuestGroup>(CQuestManager.AscendingQuestPage));
+		foreach (CQuestGroup pageGroup in pageGroups)
 		{
-			UnityForms.ListItem listItem4 = new UnityForms.ListItem();
-			string str3 = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
-			string str4 = current2.GetPageNum() + str3;
-			listItem4.SetColumnStr(0, str4);
-			listItem4.Key = current2;
-			this.m_DropDownList_2.Add(listItem4);
+			UnityForms.ListItem pageItem = new UnityForms.ListItem();
+			string pageSuffix = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
+			string pageName = pageGroup.GetPageNum() + pageSuffix;
+			pageItem.SetColumnStr(0, pageName);
+			pageItem.Key = pageGroup;
+			this.m_DropDownList_2.Add(pageItem);
 		}
 		this.m_DropDownList_2.SetViewArea(5);
 		this.m_DropDownList_2.RepositionItems();
@@ -106,8 +106,8 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		// the page list is then empty.
 		if (this.m_DropDownList_2.SelectedItem != null)
 		{
-			UnityForms.ListItem listItem5 = this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem;
-			this.m_CurQuestGroup = (listItem5.Key as CQuestGroup);
+			UnityForms.ListItem selectedPageItem = this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem;
+			this.m_CurQuestGroup = (selectedPageItem.Key as CQuestGroup);
 		}
 		this.SetDrama();
 	}
@@ -117,37 +117,37 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 	/// </summary>
 	private void DropDownList_ChapterChange(IUIObject obj)
 	{
-		UnityForms.ListItem listItem = this.m_DropDownList_1.SelectedItem.Data as UnityForms.ListItem;
-		this.m_CurQuestChapter = (listItem.Key as QUEST_CHAPTER);
+		UnityForms.ListItem selectedChapterItem = this.m_DropDownList_1.SelectedItem.Data as UnityForms.ListItem;
+		this.m_CurQuestChapter = (selectedChapterItem.Key as QUEST_CHAPTER);
 		SortedDictionary<int, CQuestGroup> hashQuestGroup = NrTSingleton<CQuestManager>.Instance.GetHashQuestGroup();
-		List<CQuestGroup> list = new List<CQuestGroup>();
+		List<CQuestGroup> pageGroups = new List<CQuestGroup>();
 		if (hashQuestGroup != null)
 		{
-			foreach (CQuestGroup current in hashQuestGroup.Values)
+			foreach (CQuestGroup questGroup in hashQuestGroup.Values)
 			{
-				if (this.m_CurQuestChapter.i16QuestChapterUnique == current.GetChapterUnique() && current.GetGroupImportant() == 1)
+				if (this.m_CurQuestChapter.i16QuestChapterUnique == questGroup.GetChapterUnique() && questGroup.GetGroupImportant() == 1)
 				{
-					list.Add(current);
+					pageGroups.Add(questGroup);
 				}
 			}
 		}
-		list.Sort(new Comparison<CQuestGroup>(CQuestManager.AscendingQuestPage));
+		pageGroups.Sort(new Comparison<CQuestGroup>(CQuestManager.AscendingQuestPage));
 		// Cleared before refilling so pages from the last chapter do not stay.
 		this.m_DropDownList_2.Clear();
-		foreach (CQuestGroup current2 in list)
+		foreach (CQuestGroup pageGroup in pageGroups)
 		{
-			UnityForms.ListItem listItem2 = new UnityForms.ListItem();
-			string str = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
-			string str2 = current2.GetPageNum() + str;
-			listItem2.SetColumnStr(0, str2);
-			listItem2.Key = current2;
-			this.m_DropDownList_2.Add(listItem2);
+			UnityForms.ListItem pageItem = new UnityForms.ListItem();
+			string pageSuffix = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
+			string pageName = pageGroup.GetPageNum() + pageSuffix;
+			pageItem.SetColumnStr(0, pageName);
+			pageItem.Key = pageGroup;
+			this.m_DropDownList_2.Add(pageItem);
 		}
 		this.m_DropDownList_2.SetViewArea(5);
 		this.m_DropDownList_2.RepositionItems();
 		this.m_DropDownList_2.SetFirstItem();
-		UnityForms.ListItem listItem3 = (this.m_DropDownList_2.SelectedItem != null) ? (this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem) : null;
-		this.m_CurQuestGroup = (listItem3 != null) ? (listItem3.Key as CQuestGroup) : null;
+		UnityForms.ListItem selectedPageItem = (this.m_DropDownList_2.SelectedItem != null) ? (this.m_DropDownList_2.SelectedItem.Data as UnityForms.ListItem) : null;
+		this.m_CurQuestGroup = (selectedPageItem != null) ? (selectedPageItem.Key as CQuestGroup) : null;
 		this.SetDrama();
 	}
 
@@ -175,8 +175,8 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 		{
 			return;
 		}
-		string text = NrTSingleton<TableText>.Instance.GetText("Interface", "667");
-		string text2 = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
+		string chapterSuffix = NrTSingleton<TableText>.Instance.GetText("Interface", "667");
+		string pageSuffix = NrTSingleton<TableText>.Instance.GetText("Interface", "666");
 		// Chapter 200 uses its own label in the title in place of a chapter number.
 		if (this.m_CurQuestGroup.GetChapterUnique() == 200)
 		{
@@ -184,7 +184,7 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 			{
 				NrTSingleton<TableText>.Instance.GetText("Interface", "3352"),
 				this.m_CurQuestGroup.GetPageNum(),
-				text2,
+				pageSuffix,
 				this.m_CurQuestGroup.GetGroupTitle()
 			});
 		}
@@ -193,37 +193,37 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 			this.m_Quest_Info_Name.Text = string.Format("{0}{1} {2}{3} {4}", new object[]
 			{
 				this.m_CurQuestGroup.GetChapterUnique().ToString(),
-				text,
+				chapterSuffix,
 				this.m_CurQuestGroup.GetPageNum(),
-				text2,
+				pageSuffix,
 				this.m_CurQuestGroup.GetGroupTitle()
 			});
 		}
 		string[] gameDramaName = NrTSingleton<NrGameDramaManager>.Instance.GetGameDramaName(this.m_CurQuestChapter.i16QuestChapterUnique, this.m_CurQuestGroup.GetPageNum());
 		for (int i = 0; i < gameDramaName.Length; i++)
 		{
-			string text3 = gameDramaName[i];
-			bool flag = NrTSingleton<NrGameDramaManager>.Instance.IsWatchedGameDrama(text3);
+			string dramaKey = gameDramaName[i];
+			bool showDrama = NrTSingleton<NrGameDramaManager>.Instance.IsWatchedGameDrama(dramaKey);
 			// A drama not yet watched is still offered once its quest group is cleared.
-			if (!flag)
+			if (!showDrama)
 			{
 				USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(this.m_CurQuestGroup.GetGroupUnique());
 				if (completeQuestInfo != null)
 				{
 					if (completeQuestInfo.bCleared == 1)
 					{
-						flag = true;
+						showDrama = true;
 					}
 				}
 			}
 			// Drama "51" is always listed, whether watched or not.
-			if (flag || text3.Equals("51"))
+			if (showDrama || dramaKey.Equals("51"))
 			{
 				UnityForms.NewListItem newListItem = new UnityForms.NewListItem(this.m_NewListBox_NewListBox28.ColumnNum);
-				string value = string.Format("{0}{1}", this.m_1202, NrTSingleton<NrGameDramaManager>.Instance.GetGameDramaTitle(text3));
+				string value = string.Format("{0}{1}", this.m_1202, NrTSingleton<NrGameDramaManager>.Instance.GetGameDramaTitle(dramaKey));
 				// The drama key is stored as button data; BtnClickViewDrama reads it back to play
 				// it.
-				newListItem.SetListItemData(1, string.Empty, "Win_I_WarriorChArr", text3, new EZValueChangedDelegate(this.BtnClickViewDrama));
+				newListItem.SetListItemData(1, string.Empty, "Win_I_WarriorChArr", dramaKey, new EZValueChangedDelegate(this.BtnClickViewDrama));
 				newListItem.SetListItemData(2, value);
 				this.m_NewListBox_NewListBox28.Add(newListItem);
 			}
@@ -233,10 +233,10 @@ public class QuestList_ChapterInfo_GameDramaView_DLG : UnityForms.EzForm
 
 	private void BtnClickViewDrama(IUIObject obj)
 	{
-		string text = ((IEZDragDrop)obj).Data as string;
-		if (text != null)
+		string dramaKey = ((IEZDragDrop)obj).Data as string;
+		if (dramaKey != null)
 		{
-			NrTSingleton<NrGameDramaManager>.Instance.MoveGameDrama(text);
+			NrTSingleton<NrGameDramaManager>.Instance.MoveGameDrama(dramaKey);
 		}
 	}
 }
