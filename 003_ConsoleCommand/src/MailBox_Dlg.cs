@@ -1583,46 +1583,46 @@ public class MailBox_Dlg : Form, IUpdateable
                     // The other form needs fields 2 to 11: a name, an item and a count for each of
                     // three places, then the player's rank. Fewer fields throw
                     // IndexOutOfRangeException.
-                    string[]  strSplitMsgID = strSplitMatchText[2].Split('=');
-                    string[] strSplitMsgID1 = strSplitMatchText[3].Split('=');
-                    string[] strSplitMsgID2 = strSplitMatchText[4].Split('=');
+                    string[]  strSplitFirst = strSplitMatchText[2].Split('=');
+                    string[] strSplitSecond = strSplitMatchText[3].Split('=');
+                    string[] strSplitThird = strSplitMatchText[4].Split('=');
                     string[] strSplitMyRank = strSplitMatchText[5].Split('=');
 
                     string strTextKey = NrTSingleton<TableText>.Instance.GetTextByInterface(strSplitMatchText[1]);        // "주간 마왕성 전투력 순위 결과는 {1ST}, {2ND}, {3RD} 님이 차지하였습니다.\\r\\n
 
                     NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strOutputMessage, strTextKey
-                        , "1ST", strSplitMsgID[1], "2ND", strSplitMsgID1[1], "3RD", strSplitMsgID2[1]
+                        , "1ST", strSplitFirst[1], "2ND", strSplitSecond[1], "3RD", strSplitThird[1]
                         , "MYRANK", strSplitMyRank[1]);
                 }
                 else
                 {
-                    string[] strSplitMsgID0 = strSplitMatchText[2].Split('=');
-                    string[] strSplitMsgID1 = strSplitMatchText[3].Split('=');
-                    string[] strSplitMsgID2 = strSplitMatchText[4].Split('=');
+                    string[] strSplitFirstName = strSplitMatchText[2].Split('=');
+                    string[] strSplitFirstItem = strSplitMatchText[3].Split('=');
+                    string[] strSplitFirstNum = strSplitMatchText[4].Split('=');
 
-                    string[] strSplitMsgID3 = strSplitMatchText[5].Split('=');
-                    string[] strSplitMsgID4 = strSplitMatchText[6].Split('=');
+                    string[] strSplitSecondName = strSplitMatchText[5].Split('=');
+                    string[] strSplitSecondItem = strSplitMatchText[6].Split('=');
 
-                    string[] strSplitMsgID5 = strSplitMatchText[7].Split('=');
-                    string[] strSplitMsgID6 = strSplitMatchText[8].Split('=');
-                    string[] strSplitMsgID7 = strSplitMatchText[9].Split('=');
+                    string[] strSplitSecondNum = strSplitMatchText[7].Split('=');
+                    string[] strSplitThirdName = strSplitMatchText[8].Split('=');
+                    string[] strSplitThirdItem = strSplitMatchText[9].Split('=');
 
-                    string[] strSplitMsgID8 = strSplitMatchText[10].Split('=');
+                    string[] strSplitThirdNum = strSplitMatchText[10].Split('=');
                     string[] strSplitMyRank = strSplitMatchText[11].Split('=');                    
 
                     // 주간 마왕성 전투력 순위 결과는 {1ST}, 아이템 {ITEMNAME1} {NUM1}, {2ND}, 아이템 {ITEMNAME2} {NUM2},  {3RD}, 아이템 {ITEMNAME3} {NUM3}, {MYRANK}입니다.
                     string strTextKey = NrTSingleton<TableText>.Instance.GetTextByInterface(strSplitMatchText[1]);
 
                     NrTSingleton<CTextParser>.Instance.ReplaceParam ( ref strOutputMessage, strTextKey
-                        , "1ST", strSplitMsgID0[1]                                                // 1등 닉네임
-                        , "ITEMNAME1", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitMsgID1[1])      // 1등 보상 아이템
-                        , "NUM1", strSplitMsgID2[1]                                             // 1등 획득 수량
-                        , "2ND", strSplitMsgID3[1]                                                // 2등 닉네임
-                        , "ITEMNAME2", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitMsgID4[1])      // 2등 보상 아이템
-                        , "NUM2", strSplitMsgID5[1]                                             // 2등 획득 수량
-                        , "3RD", strSplitMsgID6[1]                                                // 3등 닉네임
-                        , "ITEMNAME3", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitMsgID7[1])      // 3등 보상 아이템
-                        , "NUM3", strSplitMsgID8[1]                                             // 3등 획득 수량
+                        , "1ST", strSplitFirstName[1]                                                // 1등 닉네임
+                        , "ITEMNAME1", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitFirstItem[1])      // 1등 보상 아이템
+                        , "NUM1", strSplitFirstNum[1]                                             // 1등 획득 수량
+                        , "2ND", strSplitSecondName[1]                                                // 2등 닉네임
+                        , "ITEMNAME2", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitSecondItem[1])      // 2등 보상 아이템
+                        , "NUM2", strSplitSecondNum[1]                                             // 2등 획득 수량
+                        , "3RD", strSplitThirdName[1]                                                // 3등 닉네임
+                        , "ITEMNAME3", NrTSingleton<TableText>.Instance.GetTextByItem(strSplitThirdItem[1])      // 3등 보상 아이템
+                        , "NUM3", strSplitThirdNum[1]                                             // 3등 획득 수량
                         , "MYRANK", strSplitMyRank[1]);                                           // 순위
                 }
             }
