@@ -111,13 +111,13 @@ public class InputPassDlg : EzForm
 
 	private void BackSpace()
 	{
-		int num = this.m_listScondpass.Count - 1;
+		int lastIdx = this.m_listScondpass.Count - 1;
 		// An empty entry makes backspace a no-op.
-		if (num < 0)
+		if (lastIdx < 0)
 		{
 			return;
 		}
-		this.m_listScondpass.RemoveAt(num);
+		this.m_listScondpass.RemoveAt(lastIdx);
 		this.PassRefresh();
 	}
 
@@ -144,12 +144,12 @@ public class InputPassDlg : EzForm
 		this.m_btNum[7] = (base.GetControl("Button_Button3") as Button);
 		this.m_btNum[8] = (base.GetControl("Button_Button4") as Button);
 		this.m_btNum[9] = (base.GetControl("Button_Button5") as Button);
-		for (long num = 0L; num < 10L; num += 1L)
+		for (long digit = 0L; digit < 10L; digit += 1L)
 		{
 			// Stored as a long because OnClickNum unboxes Data as long.
-			this.m_btNum[num].Data = num;
-			UnityForms.Button button = this.m_btNum[num];
-			button.Click = (EZValueChangedDelegate)Delegate.Combine(button.Click, new EZValueChangedDelegate(this.OnClickNum));
+			this.m_btNum[digit].Data = digit;
+			UnityForms.Button digitButton = this.m_btNum[digit];
+			digitButton.Click = (EZValueChangedDelegate)Delegate.Combine(digitButton.Click, new EZValueChangedDelegate(this.OnClickNum));
 		}
 		this.m_btClose = base.GetCloseButton();
 		UnityForms.Button btClose = this.m_btClose;
@@ -157,17 +157,17 @@ public class InputPassDlg : EzForm
 		if (base.WindowID == 139)
 		{
 			this.m_btNum[10] = (base.GetControl("Button_Button12") as Button);
-			UnityForms.Button button2 = this.m_btNum[10];
-			button2.Click = (EZValueChangedDelegate)Delegate.Combine(button2.Click, new EZValueChangedDelegate(this.OnClickExclamationMark));
+			UnityForms.Button exclamationButton = this.m_btNum[10];
+			exclamationButton.Click = (EZValueChangedDelegate)Delegate.Combine(exclamationButton.Click, new EZValueChangedDelegate(this.OnClickExclamationMark));
 			this.m_btNum[11] = (base.GetControl("Button_Button13") as Button);
-			UnityForms.Button button3 = this.m_btNum[11];
-			button3.Click = (EZValueChangedDelegate)Delegate.Combine(button3.Click, new EZValueChangedDelegate(this.OnClickAt));
+			UnityForms.Button atButton = this.m_btNum[11];
+			atButton.Click = (EZValueChangedDelegate)Delegate.Combine(atButton.Click, new EZValueChangedDelegate(this.OnClickAt));
 			this.m_btNum[12] = (base.GetControl("Button_Button14") as Button);
-			UnityForms.Button button4 = this.m_btNum[12];
-			button4.Click = (EZValueChangedDelegate)Delegate.Combine(button4.Click, new EZValueChangedDelegate(this.OnClickSharp));
+			UnityForms.Button sharpButton = this.m_btNum[12];
+			sharpButton.Click = (EZValueChangedDelegate)Delegate.Combine(sharpButton.Click, new EZValueChangedDelegate(this.OnClickSharp));
 			this.m_btNum[13] = (base.GetControl("Button_Button19") as Button);
-			UnityForms.Button button5 = this.m_btNum[13];
-			button5.Click = (EZValueChangedDelegate)Delegate.Combine(button5.Click, new EZValueChangedDelegate(this.OnClickQuestionMark));
+			UnityForms.Button questionButton = this.m_btNum[13];
+			questionButton.Click = (EZValueChangedDelegate)Delegate.Combine(questionButton.Click, new EZValueChangedDelegate(this.OnClickQuestionMark));
 			this.m_btInit = (base.GetControl("Button_Button17") as Button);
 			UnityForms.Button btInit = this.m_btInit;
 			btInit.Click = (EZValueChangedDelegate)Delegate.Combine(btInit.Click, new EZValueChangedDelegate(this.OnClickInit));
@@ -179,19 +179,19 @@ public class InputPassDlg : EzForm
 		else
 		{
 			this.m_btInit = (base.GetControl("Button_Button12") as Button);
-			UnityForms.Button btInit2 = this.m_btInit;
-			btInit2.Click = (EZValueChangedDelegate)Delegate.Combine(btInit2.Click, new EZValueChangedDelegate(this.OnClickInit));
+			UnityForms.Button btInit = this.m_btInit;
+			btInit.Click = (EZValueChangedDelegate)Delegate.Combine(btInit.Click, new EZValueChangedDelegate(this.OnClickInit));
 			this.m_btHundred = (base.GetControl("Button_Button14") as Button);
 			UnityForms.Button btHundred = this.m_btHundred;
 			btHundred.Click = (EZValueChangedDelegate)Delegate.Combine(btHundred.Click, new EZValueChangedDelegate(this.OnClickHundred));
 		}
 		// Records each button's original position; ButtonRandomArrange moves buttons between these
 		// slots.
-		for (long num2 = 0L; num2 < 14L; num2 += 1L)
+		for (long buttonIdx = 0L; buttonIdx < 14L; buttonIdx += 1L)
 		{
-			if (this.m_btNum[num2] != null)
+			if (this.m_btNum[buttonIdx] != null)
 			{
-				this.m_vecBtLocation[num2] = this.m_btNum[num2].GetLocation();
+				this.m_vecBtLocation[buttonIdx] = this.m_btNum[buttonIdx].GetLocation();
 			}
 		}
 		this.m_btApply = (base.GetControl("Button_Button15") as Button);
@@ -226,10 +226,10 @@ public class InputPassDlg : EzForm
 		// permutation of 0..13.
 		for (int j = 13; j >= 0; j--)
 		{
-			int num = this.Rand(0, j);
-			int num2 = array[num];
-			array[num] = array[j];
-			array[j] = num2 - 1;
+			int randomIdx = this.Rand(0, j);
+			int picked = array[randomIdx];
+			array[randomIdx] = array[j];
+			array[j] = picked - 1;
 		}
 		for (int k = 0; k < array.Length; k++)
 		{
@@ -351,8 +351,8 @@ public class InputPassDlg : EzForm
 
 	private void OnClickNum(IUIObject obj)
 	{
-		long num = (long)obj.Data;
-		this.ClickNum(num);
+		long digit = (long)obj.Data;
+		this.ClickNum(digit);
 	}
 
 	private void ClickNum(long Num)
