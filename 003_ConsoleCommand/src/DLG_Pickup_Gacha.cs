@@ -163,66 +163,66 @@ public class DLG_Pickup_Gacha : Form
 		for (int i = 0; i < nlb_Cardlist_Info.info_Array.Length; i++)
 		{
 			// Widget names follow the row layout: slot 0 is "DT_Select", slot 3 is "DT_Select3".
-			string empty = string.Empty;
+			string suffix = string.Empty;
 			if (i != 0)
 			{
-				empty = i.ToString();
+				suffix = i.ToString();
 			}
-			UISprite uISprite = _item.dataContext.Get<UISprite>($"DT_Select{empty}");
-			UITextButton uITextButton = _item.dataContext.Get<UITextButton>($"DT_CardBGBack{empty}");
-			UITexture uITexture = _item.dataContext.Get<UITexture>($"DT_GImage{empty}");
-			UILabel uILabel = _item.dataContext.Get<UILabel>($"La_GName{empty}");
-			UILabel uILabel2 = _item.dataContext.Get<UILabel>($"La_talent{empty}");
-			UITexture uITexture2 = _item.dataContext.Get<UITexture>($"DT_CardBG{empty}");
-			uITextButton.data = nlb_Cardlist_Info.info_Array[i];
-			uITextButton.Click = new Action<UITextButton>(Click_SelectCard);
+			UISprite selectSprite = _item.dataContext.Get<UISprite>($"DT_Select{suffix}");
+			UITextButton cardBackButton = _item.dataContext.Get<UITextButton>($"DT_CardBGBack{suffix}");
+			UITexture generalImage = _item.dataContext.Get<UITexture>($"DT_GImage{suffix}");
+			UILabel generalNameLabel = _item.dataContext.Get<UILabel>($"La_GName{suffix}");
+			UILabel talentLabel = _item.dataContext.Get<UILabel>($"La_talent{suffix}");
+			UITexture cardBgTexture = _item.dataContext.Get<UITexture>($"DT_CardBG{suffix}");
+			cardBackButton.data = nlb_Cardlist_Info.info_Array[i];
+			cardBackButton.Click = new Action<UITextButton>(Click_SelectCard);
 			// A general index of zero or less marks an undrawn slot. It shows the clickable card
 			// back, and the portrait widgets are left untouched.
 			if (nlb_Cardlist_Info.info_Array[i].i32GeneralIdx <= 0)
 			{
-				uISprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == nlb_Cardlist_Info.info_Array[i].i32SlotIdx));
-				uITextButton.enabled = true;
-				uITextButton.gameObject.SetActive(true);
+				selectSprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == nlb_Cardlist_Info.info_Array[i].i32SlotIdx));
+				cardBackButton.enabled = true;
+				cardBackButton.gameObject.SetActive(true);
 				continue;
 			}
 			// A drawn slot hides its card back and disables the button, so it can no longer be
 			// picked.
-			uISprite.gameObject.SetActive(false);
-			uITextButton.enabled = false;
-			uITextButton.gameObject.SetActive(false);
-			uITexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
-			uILabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
+			selectSprite.gameObject.SetActive(false);
+			cardBackButton.enabled = false;
+			cardBackButton.gameObject.SetActive(false);
+			generalImage.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
+			generalNameLabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
 			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
 			for (int j = 0; j < 5; j++)
 			{
-				UISprite uISprite2 = _item.dataContext.Get<UISprite>($"DT_Rank{j}Normal{empty}");
-				uISprite2.spriteName = Common_General.GetGeneralStarKey(j, generalGrade);
+				UISprite rankSprite = _item.dataContext.Get<UISprite>($"DT_Rank{j}Normal{suffix}");
+				rankSprite.spriteName = Common_General.GetGeneralStarKey(j, generalGrade);
 			}
-			UISprite uISprite3 = _item.dataContext.Get<UISprite>($"DT_Rank{5}Normal{empty}");
-			uISprite3.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
-			UISprite uISprite4 = _item.dataContext.Get<UISprite>($"DT_Rank{6}Normal{empty}");
-			uISprite4.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
+			UISprite rank5Sprite = _item.dataContext.Get<UISprite>($"DT_Rank{5}Normal{suffix}");
+			rank5Sprite.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
+			UISprite rank6Sprite = _item.dataContext.Get<UISprite>($"DT_Rank{6}Normal{suffix}");
+			rank6Sprite.spriteName = Common_General.GetGeneralStarKey(0, generalGrade);
 			// Grade bands pick the frame: 1-10 bronze, 11-20 silver, 21-30 gold, 31-39 dragon god.
 			// Grades above 39 match no band and set neither the texture nor the talent label.
 			if (generalGrade <= 10)
 			{
-				BundleLoadManager.Load(uITexture2, BronzeCardAssetPath, this, true);
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("290");
+				BundleLoadManager.Load(cardBgTexture, BronzeCardAssetPath, this, true);
+				talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("290");
 			}
 			else if (11 <= generalGrade && generalGrade <= 20)
 			{
-				BundleLoadManager.Load(uITexture2, SilverCardAssetPath, this, true);
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("291");
+				BundleLoadManager.Load(cardBgTexture, SilverCardAssetPath, this, true);
+				talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("291");
 			}
 			else if (21 <= generalGrade && generalGrade <= 30)
 			{
-				BundleLoadManager.Load(uITexture2, GoldCardAssetPath, this, true);
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("292");
+				BundleLoadManager.Load(cardBgTexture, GoldCardAssetPath, this, true);
+				talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("292");
 			}
 			else if (31 <= generalGrade && generalGrade <= 39)
 			{
-				BundleLoadManager.Load(uITexture2, DragonGodCardAssetPath, this, true);
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
+				BundleLoadManager.Load(cardBgTexture, DragonGodCardAssetPath, this, true);
+				talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
 			}
 		}
 	}
@@ -255,9 +255,9 @@ public class DLG_Pickup_Gacha : Form
 		slotIdxList.Clear();
 		UpdateSelectNum();
 		Label_DragonNum.text = Plugin_Common.Decimal_Number_Format(Common_Item.GetItemNum(700072L));
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", 0);
-		Label_GachaNum.text = empty;
+		string gachaNumText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref gachaNumText, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", 0);
+		Label_GachaNum.text = gachaNumText;
 		Label_GachaDragonNum.text = "0";
 	}
 
@@ -266,15 +266,15 @@ public class DLG_Pickup_Gacha : Form
 	/// </summary>
 	private int SetUseNum(int iCharKind)
 	{
-		int num = 0;
+		int useCount = 0;
 		for (int i = 0; i < pickupGachaList.Count; i++)
 		{
 			if (pickupGachaList[i].i32GeneralIdx == iCharKind)
 			{
-				num++;
+				useCount++;
 			}
 		}
-		return num;
+		return useCount;
 	}
 
 	/// <summary>
@@ -286,17 +286,17 @@ public class DLG_Pickup_Gacha : Form
 		List<PICKUP_GACHA_INFO> list = new List<PICKUP_GACHA_INFO>();
 		NlbCardlist.Clear();
 		pickupGachaList.Clear();
-		int num = 0;
+		int infoIdx = 0;
 		// Fifty is a multiple of ten, so this makes five full rows and every entry comes from
 		// info.
-		while (num < 50)
+		while (infoIdx < 50)
 		{
 			Nlb_Cardlist_Info nlb_Cardlist_Info = new Nlb_Cardlist_Info();
 			for (int i = 0; i < 10; i++)
 			{
-				if (num < 50)
+				if (infoIdx < 50)
 				{
-					PICKUP_GACHA_INFO pICKUP_GACHA_INFO = info[num];
+					PICKUP_GACHA_INFO pICKUP_GACHA_INFO = info[infoIdx];
 					nlb_Cardlist_Info.info_Array[i] = pICKUP_GACHA_INFO;
 					if (pICKUP_GACHA_INFO.i32GeneralIdx > 0)
 					{
@@ -307,7 +307,7 @@ public class DLG_Pickup_Gacha : Form
 				{
 					nlb_Cardlist_Info.info_Array[i] = null;
 				}
-				num++;
+				infoIdx++;
 			}
 			NlbCardlist.AddItem(nlb_Cardlist_Info);
 		}
@@ -333,18 +333,18 @@ public class DLG_Pickup_Gacha : Form
 	{
 		List<NrDataPickupRate> list = new List<NrDataPickupRate>();
 		list.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
-		int num = 1;
+		int ratesPerRow = 1;
 		NlbScoreList.Clear();
-		int num2 = 0;
-		while (num2 < list.Count)
+		int rateIdx = 0;
+		while (rateIdx < list.Count)
 		{
 			Nlb_Scorelist_Info nlb_Scorelist_Info = new Nlb_Scorelist_Info();
-			// num is 1, so each row takes one rate entry and num2 advances once per row.
-			for (int i = 0; i < num; i++, num2++)
+			// ratesPerRow is 1, so each row takes one rate entry and rateIdx advances once per row.
+			for (int i = 0; i < ratesPerRow; i++, rateIdx++)
 			{
-				if (num2 < list.Count)
+				if (rateIdx < list.Count)
 				{
-					NrDataPickupRate nrDataPickupRate = list[num2];
+					NrDataPickupRate nrDataPickupRate = list[rateIdx];
 					if (nrDataPickupRate != null)
 					{
 						nlb_Scorelist_Info.info_Array[i] = nrDataPickupRate;
@@ -410,9 +410,9 @@ public class DLG_Pickup_Gacha : Form
 			BT_Gacha.enabled = false;
 			BT_Gacha.defaultColor = Color.gray;
 		}
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", slotIdxList.Count);
-		Label_GachaNum.text = empty;
+		string gachaNumText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref gachaNumText, NrTSingleton<TableText>.Instance.GetTextByInterface("3381"), "num", slotIdxList.Count);
+		Label_GachaNum.text = gachaNumText;
 		// The cost shown is picks times PICKUP_GACHA_DRAGON_COST; three picks at a cost of 100
 		// show 300.
 		Label_GachaDragonNum.text = $"{slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST)}";
@@ -445,31 +445,31 @@ public class DLG_Pickup_Gacha : Form
 			int index = loopBaseItem.index;
 			for (int j = 0; j < 10; j++)
 			{
-				string empty = string.Empty;
+				string suffix = string.Empty;
 				if (j != 0)
 				{
-					empty = j.ToString();
+					suffix = j.ToString();
 				}
-				UISprite uISprite = loopBaseItem.Get<UISprite>($"DT_Select{empty}");
-				UITextButton uITextButton = loopBaseItem.Get<UITextButton>($"DT_CardBGBack{empty}");
-				if (!(uISprite != null) || !(uITextButton != null))
+				UISprite selectSprite = loopBaseItem.Get<UISprite>($"DT_Select{suffix}");
+				UITextButton cardBackButton = loopBaseItem.Get<UITextButton>($"DT_CardBGBack{suffix}");
+				if (!(selectSprite != null) || !(cardBackButton != null))
 				{
 					continue;
 				}
-				PICKUP_GACHA_INFO pICKUP_GACHA_INFO = uITextButton.data as PICKUP_GACHA_INFO;
+				PICKUP_GACHA_INFO pICKUP_GACHA_INFO = cardBackButton.data as PICKUP_GACHA_INFO;
 				if (pICKUP_GACHA_INFO == null || pICKUP_GACHA_INFO.i32SlotIdx != l_item.i32SlotIdx)
 				{
 					continue;
 				}
-				if (uISprite.gameObject.activeSelf)
+				if (selectSprite.gameObject.activeSelf)
 				{
-					uISprite.gameObject.SetActive(false);
+					selectSprite.gameObject.SetActive(false);
 					return true;
 				}
 				if (slotIdxList.Count < 10)
 				{
-					uISprite.gameObject.SetActive(true);
-					m_SelectTexture = uISprite;
+					selectSprite.gameObject.SetActive(true);
+					m_SelectTexture = selectSprite;
 				}
 				return false;
 			}
@@ -514,10 +514,10 @@ public class DLG_Pickup_Gacha : Form
 		if (msgBoxUI != null)
 		{
 			string buttonOk = NrTSingleton<TableText>.Instance.GetTextByInterface("23");
-			string empty = string.Empty;
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3384");
+			string message = string.Empty;
+			message = NrTSingleton<TableText>.Instance.GetTextByInterface("3384");
 			// The reset request is sent only from the confirm box's OK callback.
-			msgBoxUI.SetMsg(Request_Reset, sTORE_ITEM, null, null, buttonOk, empty, string.Empty, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.SetMsg(Request_Reset, sTORE_ITEM, null, null, buttonOk, message, string.Empty, eMsgType.MB_OK_CANCEL);
 			msgBoxUI.Open<MsgBoxUI>();
 		}
 	}
@@ -535,9 +535,9 @@ public class DLG_Pickup_Gacha : Form
 		// Label_DragonNum.
 		if (itemNum < slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST))
 		{
-			string empty = string.Empty;
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
-			Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
+			string message = string.Empty;
+			message = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
 			return;
 		}
 		int costDragon = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
