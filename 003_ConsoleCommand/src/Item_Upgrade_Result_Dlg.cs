@@ -121,94 +121,94 @@ public class Item_Upgrade_Result_Dlg : Form
 				this.m_DT_Star[i].spriteName = "Win_I_StarBG";
 			}
 		}
-		List<ItmeUpgradeInfo> list = new List<ItmeUpgradeInfo>();
+		List<ItmeUpgradeInfo> upgradeInfos = new List<ItmeUpgradeInfo>();
 		for (int j = 0; j < 5; j++)
 		{
 			// A slot counts only when both the old and the new buff detail exist.
-			BUFF_DETAIL detailData = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData(this.m_ExItem.m_Option[j].m_BuffUnique);
-			if (detailData == null)
+			BUFF_DETAIL oldDetail = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData(this.m_ExItem.m_Option[j].m_BuffUnique);
+			if (oldDetail == null)
 			{
 				continue;
 			}
-			BUFF_DETAIL detailData2 = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData(this.m_Item.m_Option[j].m_BuffUnique);
-			if (detailData2 == null)
+			BUFF_DETAIL newDetail = NrTSingleton<TableBuff_Manager>.Instance.GetDetailData(this.m_Item.m_Option[j].m_BuffUnique);
+			if (newDetail == null)
 			{
 				continue;
 			}
 			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(this.m_ExItem.m_lUnique);
 			// BuffOptions holds percents, and slots past its end use 1. Example: 150 gives 1.5, so
 			// PARAM1 going from 20 to 30 shows value 30 and addValue 15.
-			float num = (j >= item_Total_Info.BuffOptions.Length) ? 1f : ((float)item_Total_Info.BuffOptions[j] / 100f);
-			bool flag = false;
-			for (int k = 0; k < list.Count; k++)
+			float optionRate = (j >= item_Total_Info.BuffOptions.Length) ? 1f : ((float)item_Total_Info.BuffOptions[j] / 100f);
+			bool merged = false;
+			for (int k = 0; k < upgradeInfos.Count; k++)
 			{
-				if (list[k].function == detailData.Functions)
+				if (upgradeInfos[k].function == oldDetail.Functions)
 				{
-					list[k].value += detailData.PARAM1 * num;
-					list[k].addValue += (detailData2.PARAM1 - detailData.PARAM1) * num;
-					flag = true;
+					upgradeInfos[k].value += oldDetail.PARAM1 * optionRate;
+					upgradeInfos[k].addValue += (newDetail.PARAM1 - oldDetail.PARAM1) * optionRate;
+					merged = true;
 				}
 			}
-			if (!flag)
+			if (!merged)
 			{
 				ItmeUpgradeInfo upgradeInfo = new ItmeUpgradeInfo();
-				upgradeInfo.function = detailData.Functions;
-				upgradeInfo.value = detailData.PARAM1 * num;
-				upgradeInfo.addValue = (detailData2.PARAM1 - detailData.PARAM1) * num;
-				list.Add(upgradeInfo);
+				upgradeInfo.function = oldDetail.Functions;
+				upgradeInfo.value = oldDetail.PARAM1 * optionRate;
+				upgradeInfo.addValue = (newDetail.PARAM1 - oldDetail.PARAM1) * optionRate;
+				upgradeInfos.Add(upgradeInfo);
 			}
 		}
-		for (int l = 0; l < list.Count; l++)
+		for (int l = 0; l < upgradeInfos.Count; l++)
 		{
-			BUFF_KIND buffData = NrTSingleton<TableBuff_Manager>.Instance.GetBuffData(list[l].function);
+			BUFF_KIND buffData = NrTSingleton<TableBuff_Manager>.Instance.GetBuffData(upgradeInfos[l].function);
 			if (buffData == null)
 			{
 				continue;
 			}
-			string str = string.Empty;
-			float num2 = list[l].value;
-			float num3 = list[l].addValue;
-			this.m_LaOpName[l].text = NrTSingleton<TableText>.Instance.GetTextByInterface(NrTSingleton<Item_Option_Manager>.Instance.Get_Option_Title_Lang(list[l].function));
+			string opText = string.Empty;
+			float totalValue = upgradeInfos[l].value;
+			float addValue = upgradeInfos[l].addValue;
+			this.m_LaOpName[l].text = NrTSingleton<TableText>.Instance.GetTextByInterface(NrTSingleton<Item_Option_Manager>.Instance.Get_Option_Title_Lang(upgradeInfos[l].function));
 			this.m_LaOpName[l].gameObject.SetActive(true);
 			// IsPercent 0 values are stored times 100, so 1250 shows as 12.5.
 			if (buffData.IsPercent == 0)
 			{
-				num2 /= 100f;
-				num3 /= 100f;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, new object[]
+				totalValue /= 100f;
+				addValue /= 100f;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref opText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("1432"),
 					"Value1",
-					num2,
+					totalValue,
 					"Value2",
-					num3
+					addValue
 				});
-				this.m_La_OP[l].text = str;
+				this.m_La_OP[l].text = opText;
 				this.m_La_OP[l].gameObject.SetActive(true);
 			}
 			else
 			{
-				string arg = string.Format("{0:#.#}", num2);
-				string value;
+				string totalValueText = string.Format("{0:#.#}", totalValue);
+				string addValueText;
 				// "#.#" drops a leading zero, turning 0.5 into ".5", so values below 1 use N1 to
 				// print "0.5".
-				if (num3 >= 1f)
+				if (addValue >= 1f)
 				{
-					value = string.Format("{0:#.#}", num3);
+					addValueText = string.Format("{0:#.#}", addValue);
 				}
 				else
 				{
-					value = num3.ToString("N1");
+					addValueText = addValue.ToString("N1");
 				}
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, new object[]
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref opText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("1431"),
 					"Value1",
-					arg,
+					totalValueText,
 					"Value2",
-					value
+					addValueText
 				});
-				this.m_La_OP[l].text = str;
+				this.m_La_OP[l].text = opText;
 				this.m_La_OP[l].gameObject.SetActive(true);
 			}
 		}
