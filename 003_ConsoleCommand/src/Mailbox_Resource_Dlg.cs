@@ -139,47 +139,47 @@ public class MailBox_Resource_Dlg : Form
 			stringBuilder.AppendLine("RewardItem[" + i + "] unique : " + cOLLECTION_REPORT.reward_item[i].item_unique + " num : " + cOLLECTION_REPORT.reward_item[i].item_num);
 		}
 		TsLog.Log(stringBuilder.ToString());
-		string empty = string.Empty;
-		string empty2 = string.Empty;
-		string empty3 = string.Empty;
-		string text = NrTSingleton<TableText>.Instance.GetTextByInterface("613");
-		string text2 = string.Empty;
+		string labelText = string.Empty;
+		string dueDateText = string.Empty;
+		string dueTimeText = string.Empty;
+		string levelFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("613");
+		string resourceName = string.Empty;
 		if (a_MailboxInfo.i32MailType == 204)
 		{
 			// Mail type 204 names the building from the first reward's item, so this branch needs
 			// at least one reward entry or indexing reward_item[0] throws.
 			int uniqueFromResource = NrTSingleton<NrTableGuildBuildingDetail>.Instance.GetUniqueFromResource(cOLLECTION_REPORT.reward_item[0].item_unique, cOLLECTION_REPORT.resource_level);
-			text2 = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName(uniqueFromResource, cOLLECTION_REPORT.resource_level);
+			resourceName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName(uniqueFromResource, cOLLECTION_REPORT.resource_level);
 		}
 		else
 		{
-			text2 = Plugin_Common.get_resource_name(cOLLECTION_REPORT.resource_type);
+			resourceName = Plugin_Common.get_resource_name(cOLLECTION_REPORT.resource_type);
 		}
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, text, "ResourceLv", cOLLECTION_REPORT.resource_level, "ResourceName", text2);
-		m_LB_ResourceLv.text = empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, levelFormat, "ResourceLv", cOLLECTION_REPORT.resource_level, "ResourceName", resourceName);
+		m_LB_ResourceLv.text = labelText;
 		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("614");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, textByInterface, "ResourceX", cOLLECTION_REPORT.pos_x, "ResourceY", cOLLECTION_REPORT.pos_y);
-		m_LB_ResourcePos.text = empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, textByInterface, "ResourceX", cOLLECTION_REPORT.pos_x, "ResourceY", cOLLECTION_REPORT.pos_y);
+		m_LB_ResourcePos.text = labelText;
 		// These coordinates are narrowed to ushort. A negative value or one above 65535 wraps, so
 		// OnClick_Go would move to a different spot than the label shows.
 		NrTSingleton<BookMarkManager>.Instance.POS_X = (ushort)cOLLECTION_REPORT.pos_x;
 		NrTSingleton<BookMarkManager>.Instance.POS_Y = (ushort)cOLLECTION_REPORT.pos_y;
-		empty2 = Plugin_Common.GetDueDatetoString(cOLLECTION_REPORT.return_time);
-		m_LB_ResourceDay.text = empty2;
-		empty3 = Plugin_Common.GetDueDateString_HMS(cOLLECTION_REPORT.return_time);
-		m_LB_ResourceTime.text = empty3;
+		dueDateText = Plugin_Common.GetDueDatetoString(cOLLECTION_REPORT.return_time);
+		m_LB_ResourceDay.text = dueDateText;
+		dueTimeText = Plugin_Common.GetDueDateString_HMS(cOLLECTION_REPORT.return_time);
+		m_LB_ResourceTime.text = dueTimeText;
 		// Resource type 0 replaces the title, the level label and the comment with castle text. It
 		// overwrites the level text set above, so this block must stay after it.
 		if (cOLLECTION_REPORT.resource_type == 0)
 		{
 			NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(cOLLECTION_REPORT.resource_level);
-			string text3 = NrTSingleton<TableText>.Instance.GetTextByInterface("2492");
+			string castleTitle = NrTSingleton<TableText>.Instance.GetTextByInterface("2492");
 			// GetData is used without a null check, so a level missing from the castle table
 			// throws here.
-			string text4 = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, text3, "Castlename", text4);
-			La_title.text = text3;
-			m_LB_ResourceLv.text = text4 + NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
+			string castleName = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref castleTitle, castleTitle, "Castlename", castleName);
+			La_title.text = castleTitle;
+			m_LB_ResourceLv.text = castleName + NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
 			Label_Comment.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2494");
 		}
 		Set_NewListBox_ListItem(cOLLECTION_REPORT);
@@ -192,11 +192,11 @@ public class MailBox_Resource_Dlg : Form
 		int reward_count = a_CollectionData.reward_count;
 		// Rows are the ceiling of reward_count / 4. For example, 9 rewards give 2 full rows plus 1
 		// partial row, so 3 rows. A count of 0 adds no rows.
-		int num = reward_count / 4 + ((reward_count % 4 != 0) ? 1 : 0);
+		int lineCount = reward_count / 4 + ((reward_count % 4 != 0) ? 1 : 0);
 		// Only a single row changes the background height. Other row counts keep whatever height
 		// the layout already has.
-		SetImageBackImageHeight(num);
-		for (int i = 0; i < num; i++)
+		SetImageBackImageHeight(lineCount);
+		for (int i = 0; i < lineCount; i++)
 		{
 			// The row index is the item data. Setm_NLB_ListItem maps it back to reward slots
 			// through the item's index.
@@ -215,12 +215,12 @@ public class MailBox_Resource_Dlg : Form
 		int reward_count = CollectionData.reward_count;
 		for (int i = 0; i < 4; i++)
 		{
-			int num = index * 4 + i;
-			if (num < reward_count)
+			int rewardIdx = index * 4 + i;
+			if (rewardIdx < reward_count)
 			{
 				_item.SetShowLayer(i, true);
-				long item_unique = CollectionData.reward_item[num].item_unique;
-				int item_num = CollectionData.reward_item[num].item_num;
+				long item_unique = CollectionData.reward_item[rewardIdx].item_unique;
+				int item_num = CollectionData.reward_item[rewardIdx].item_num;
 				ItemInfo = Item_Total_Manager.Get_Instance().Get_Value(item_unique);
 				UITexture uITexture = _item.Get<UITexture>("DT_ItemIcon_" + i);
 				// Items with function 27 show the soldier portrait named by their first parameter
