@@ -97,18 +97,18 @@ public class NewGuild_ViewMember_DLG : Form
 	private void SetMemberInfo(LoopBaseItem _item, object _data)
 	{
 		NEWGUILD_VIEWMEMBER_INFO nEWGUILD_VIEWMEMBER_INFO = (NEWGUILD_VIEWMEMBER_INFO)_data;
-		string text = string.Empty;
+		string rankText = string.Empty;
 		// Members of the player's own guild get their guild's rank names; others get generic rank
 		// text.
 		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64GuildID == NrTSingleton<NewGuildManager>.Instance.GetGuildID())
 		{
-			text = NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText((NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+			rankText = NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText((NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
 		}
 		else
 		{
-			text = NrTSingleton<NewGuildManager>.Instance.GetRankText((int)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+			rankText = NrTSingleton<NewGuildManager>.Instance.GetRankText((int)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
 		}
-		string text2 = string.Format("{0:N0}", nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint);
+		string militaryPointText = string.Format("{0:N0}", nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint);
 		string guildMemberCastleLevel;
 		// A level of zero or less shows a fixed interface text instead of a level.
 		if (nEWGUILD_VIEWMEMBER_INFO.i32Government_lv > 0)
@@ -119,37 +119,37 @@ public class NewGuild_ViewMember_DLG : Form
 		{
 			guildMemberCastleLevel = NrTSingleton<TableText>.Instance.GetTextByInterface("2244");
 		}
-		string text3 = TKString.NEWString(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.strCharName);
+		string charName = TKString.NEWString(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.strCharName);
 		short i16JobID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i16JobID;
 		long i64PersonID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64PersonID;
-		UITexture uITexture = _item.Get<UITexture>("DT_Portrait");
-		UILabel uILabel = _item.Get<UILabel>("La_PlayerName");
-		UILabel uILabel2 = _item.Get<UILabel>("La_Player_Power");
-		UILabel uILabel3 = _item.Get<UILabel>("La_CastleLv");
-		UILabel uILabel4 = _item.Get<UILabel>("La_GuildJob");
-		UISprite uISprite = _item.Get<UISprite>("DT_MG");
-		UILabel uILabel5 = _item.Get<UILabel>("La_PlayerName_MG");
+		UITexture portraitTexture = _item.Get<UITexture>("DT_Portrait");
+		UILabel playerNameLabel = _item.Get<UILabel>("La_PlayerName");
+		UILabel powerLabel = _item.Get<UILabel>("La_Player_Power");
+		UILabel castleLvLabel = _item.Get<UILabel>("La_CastleLv");
+		UILabel guildJobLabel = _item.Get<UILabel>("La_GuildJob");
+		UISprite jobGradeSprite = _item.Get<UISprite>("DT_MG");
+		UILabel jobNameLabel = _item.Get<UILabel>("La_PlayerName_MG");
 		// Members with a job show the name in the job label next to a grade sprite; the plain name
 		// label is set to a space so only one name appears.
 		if (NrTSingleton<MGMGManager>.Instance.HasJob(i16JobID, i64PersonID))
 		{
-			string jobAndCharNameWithColor = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(i64PersonID, text3, i16JobID, false);
-			uISprite.gameObject.SetActive(true);
-			uILabel.text = " ";
-			uILabel5.text = jobAndCharNameWithColor;
-			uISprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(i16JobID, i64PersonID);
+			string jobAndCharNameWithColor = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(i64PersonID, charName, i16JobID, false);
+			jobGradeSprite.gameObject.SetActive(true);
+			playerNameLabel.text = " ";
+			jobNameLabel.text = jobAndCharNameWithColor;
+			jobGradeSprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(i16JobID, i64PersonID);
 			// The atlas is looked up from the sprite name, so the name must be set first.
-			uISprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(uISprite.spriteName);
+			jobGradeSprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(jobGradeSprite.spriteName);
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(false);
-			uILabel.text = text3;
-			uILabel5.text = " ";
+			jobGradeSprite.gameObject.SetActive(false);
+			playerNameLabel.text = charName;
+			jobNameLabel.text = " ";
 		}
-		uILabel4.text = text;
-		uILabel3.text = guildMemberCastleLevel;
-		uILabel2.text = text2;
+		guildJobLabel.text = rankText;
+		castleLvLabel.text = guildMemberCastleLevel;
+		powerLabel.text = militaryPointText;
 		Texture2D mainTexture = null;
 		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i32FaceCharKind > 0)
 		{
@@ -162,21 +162,21 @@ public class NewGuild_ViewMember_DLG : Form
 		// A null portrait leaves the previous texture in place on the reused item.
 		if (mainTexture != null)
 		{
-			uITexture.mainTexture = mainTexture;
+			portraitTexture.mainTexture = mainTexture;
 		}
 	}
 
 	private string GetGuildMemberCastleLevel(int a_nLevel)
 	{
-		string text = string.Empty;
-		string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2500");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+		string castleLevelText = string.Empty;
+		string castleLevelFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2500");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref castleLevelText, new object[]
 		{
-			text2,
+			castleLevelFormat,
 			"CastleLv",
 			a_nLevel.ToString()
 		});
-		return text;
+		return castleLevelText;
 	}
 
 	/// <summary>
