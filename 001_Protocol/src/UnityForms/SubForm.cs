@@ -73,17 +73,17 @@ namespace UnityForms
             {
                 while (enumerator.MoveNext())
                 {
-                    IUIObject current = enumerator.Current;
-                    if (current as Toolbar)
+                    IUIObject control = enumerator.Current;
+                    if (control as Toolbar)
                     {
                         continue;
                     }
-                    if (current != null)
+                    if (control != null)
                     {
-                        bool flag = true;
+                        bool show = true;
                         try
                         {
-                            current.Visible = flag;
+                            control.Visible = show;
                         }
                         catch
                         {
@@ -91,16 +91,16 @@ namespace UnityForms
                         }
                         // A shown Label has its own Renderer switched off straight after. Every
                         // path in this class that shows a Label does the same.
-                        Label label = current as Label;
-                        if ((null != label) && flag)
+                        Label label = control as Label;
+                        if ((null != label) && show)
                         {
                             label.gameObject.GetComponent<Renderer>().enabled = false;
                         }
                         // A DropDownList needs SetVisible in addition to Visible.
-                        DropDownList list = current as DropDownList;
-                        if (null != list)
+                        DropDownList dropDownList = control as DropDownList;
+                        if (null != dropDownList)
                         {
-                            list.SetVisible(flag);
+                            dropDownList.SetVisible(show);
                         }
                     }
                 }
@@ -120,45 +120,45 @@ namespace UnityForms
                 {
                     while (enumerator.MoveNext())
                     {
-                        IUIObject current = enumerator.Current;
-                        if (current as Toolbar)
+                        IUIObject control = enumerator.Current;
+                        if (control as Toolbar)
                         {
                             continue;
                         }
-                        if (current != null)
+                        if (control != null)
                         {
-                            if (current.Layer == layer)
+                            if (control.Layer == layer)
                             {
                                 try
                                 {
-                                    current.Visible = true;
+                                    control.Visible = true;
                                 }
                                 catch
                                 {
                                     continue;
                                 }
-                                Label label = current as Label;
+                                Label label = control as Label;
                                 if (null != label)
                                 {
                                     label.gameObject.GetComponent<Renderer>().enabled = false;
                                 }
-                                DropDownList list = current as DropDownList;
-                                if (null != list)
+                                DropDownList dropDownList = control as DropDownList;
+                                if (null != dropDownList)
                                 {
-                                    list.SetVisible(true);
+                                    dropDownList.SetVisible(true);
                                     // A drop-down shown here also has its list collapsed. The
                                     // two-layer overload does not do this.
-                                    list.SetHideList();
+                                    dropDownList.SetHideList();
                                 }
                                 continue;
                             }
-                            if (current.Layer != 0)
+                            if (control.Layer != 0)
                             {
-                                current.Visible = false;
-                                DropDownList list2 = current as DropDownList;
-                                if (null != list2)
+                                control.Visible = false;
+                                DropDownList dropDownList = control as DropDownList;
+                                if (null != dropDownList)
                                 {
-                                    list2.SetVisible(false);
+                                    dropDownList.SetVisible(false);
                                 }
                             }
                         }
@@ -179,42 +179,42 @@ namespace UnityForms
                 {
                     while (enumerator.MoveNext())
                     {
-                        IUIObject current = enumerator.Current;
-                        if (current as Toolbar)
+                        IUIObject control = enumerator.Current;
+                        if (control as Toolbar)
                         {
                             continue;
                         }
-                        if (current != null)
+                        if (control != null)
                         {
-                            if ((current.Layer == layer1) || (current.Layer == layer2))
+                            if ((control.Layer == layer1) || (control.Layer == layer2))
                             {
                                 try
                                 {
-                                    current.Visible = true;
+                                    control.Visible = true;
                                 }
                                 catch
                                 {
                                     continue;
                                 }
-                                Label label = current as Label;
+                                Label label = control as Label;
                                 if (null != label)
                                 {
                                     label.gameObject.GetComponent<Renderer>().enabled = false;
                                 }
-                                DropDownList list = current as DropDownList;
-                                if (null != list)
+                                DropDownList dropDownList = control as DropDownList;
+                                if (null != dropDownList)
                                 {
-                                    list.SetVisible(true);
+                                    dropDownList.SetVisible(true);
                                 }
                                 continue;
                             }
-                            if (current.Layer != 0)
+                            if (control.Layer != 0)
                             {
-                                current.Visible = false;
-                                DropDownList list2 = current as DropDownList;
-                                if (null != list2)
+                                control.Visible = false;
+                                DropDownList dropDownList = control as DropDownList;
+                                if (null != dropDownList)
                                 {
-                                    list2.SetVisible(false);
+                                    dropDownList.SetVisible(false);
                                 }
                             }
                         }
@@ -233,26 +233,26 @@ namespace UnityForms
             {
                 while (enumerator.MoveNext())
                 {
-                    IUIObject current = enumerator.Current;
-                    if (current == null)
+                    IUIObject control = enumerator.Current;
+                    if (control == null)
                     {
                         continue;
                     }
-                    if (current as Toolbar)
+                    if (control as Toolbar)
                     {
                         continue;
                     }
-                    if (current.Layer == si32Index)
+                    if (control.Layer == si32Index)
                     {
                         try
                         {
-                            current.Visible = bShow;
+                            control.Visible = bShow;
                         }
                         catch
                         {
                             continue;
                         }
-                        Label label = current as Label;
+                        Label label = control as Label;
                         if (null != label)
                         {
                             // A Label without a Renderer is passed over here.
@@ -262,10 +262,10 @@ namespace UnityForms
                                 component.enabled = false;
                             }
                         }
-                        DropDownList list = current as DropDownList;
-                        if (null != list)
+                        DropDownList dropDownList = control as DropDownList;
+                        if (null != dropDownList)
                         {
-                            list.SetVisible(bShow);
+                            dropDownList.SetVisible(bShow);
                         }
                     }
                 }
@@ -282,31 +282,31 @@ namespace UnityForms
             {
                 while (enumerator.MoveNext())
                 {
-                    IUIObject current = enumerator.Current;
-                    if (current as Toolbar)
+                    IUIObject control = enumerator.Current;
+                    if (control as Toolbar)
                     {
                         continue;
                     }
-                    if (current != null)
+                    if (control != null)
                     {
-                        bool flag = false;
+                        bool show = false;
                         try
                         {
-                            current.Visible = flag;
+                            control.Visible = show;
                         }
                         catch
                         {
                             continue;
                         }
-                        Label label = current as Label;
-                        if ((null != label) && flag)
+                        Label label = control as Label;
+                        if ((null != label) && show)
                         {
                             label.gameObject.GetComponent<Renderer>().enabled = false;
                         }
-                        DropDownList list = current as DropDownList;
-                        if (null != list)
+                        DropDownList dropDownList = control as DropDownList;
+                        if (null != dropDownList)
                         {
-                            list.SetVisible(flag);
+                            dropDownList.SetVisible(show);
                         }
                     }
                 }
