@@ -41,38 +41,38 @@ public class Christmas_Daily_Reward_Detail_Dlg : EzForm
 		for (int i = 0; i < 5; i++)
 		{
 			// Control names use a "0" plus a one-based index, so they only fit up to 9 slots.
-			string id = $"DrawTexture_IconBG0{i + 1}";
-			m_DrawTexture_IconBG[i] = (GetControl(id) as DrawTexture);
+			string controlName = $"DrawTexture_IconBG0{i + 1}";
+			m_DrawTexture_IconBG[i] = (GetControl(controlName) as DrawTexture);
 		}
 		for (int j = 0; j < 5; j++)
 		{
-			string id2 = $"Label_ItemName0{j + 1}";
-			m_Label_ItemName[j] = (GetControl(id2) as Label);
+			string controlName = $"Label_ItemName0{j + 1}";
+			m_Label_ItemName[j] = (GetControl(controlName) as Label);
 		}
 		for (int k = 0; k < 5; k++)
 		{
-			string id3 = $"Label_ItemNum0{k + 1}";
-			m_Label_ItemNum[k] = (GetControl(id3) as Label);
+			string controlName = $"Label_ItemNum0{k + 1}";
+			m_Label_ItemNum[k] = (GetControl(controlName) as Label);
 		}
 		for (int l = 0; l < 5; l++)
 		{
-			string id4 = $"DrawTexture_ItemIcon0{l + 1}";
-			m_DrawTexture_ItemIcon[l] = (GetControl(id4) as DrawTexture);
+			string controlName = $"DrawTexture_ItemIcon0{l + 1}";
+			m_DrawTexture_ItemIcon[l] = (GetControl(controlName) as DrawTexture);
 		}
 		for (int m = 0; m < 7; m++)
 		{
-			string id5 = $"DrawTexture_Piece0{m + 1}";
-			m_DrawTexture_Piece[m] = (GetControl(id5) as DrawTexture);
+			string controlName = $"DrawTexture_Piece0{m + 1}";
+			m_DrawTexture_Piece[m] = (GetControl(controlName) as DrawTexture);
 		}
 		for (int n = 0; n < 5; n++)
 		{
-			string id6 = $"DT_ItemOpBG0{n + 1}";
-			m_DT_ItemOpBG[n] = (GetControl(id6) as DrawTexture);
+			string controlName = $"DT_ItemOpBG0{n + 1}";
+			m_DT_ItemOpBG[n] = (GetControl(controlName) as DrawTexture);
 		}
 		for (int num = 0; num < 5; num++)
 		{
-			string id7 = $"La_ItemOp0{num + 1}";
-			m_La_ItemOp[num] = (GetControl(id7) as Label);
+			string controlName = $"La_ItemOp0{num + 1}";
+			m_La_ItemOp[num] = (GetControl(controlName) as Label);
 		}
 		m_Button_Close = (GetControl("Button_Close") as Button);
 		SetCloseButton(m_Button_Close);
@@ -93,8 +93,8 @@ public class Christmas_Daily_Reward_Detail_Dlg : EzForm
 				}
 				else if (Plugin_Item.Get_Item_Area(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i)) == Plugin_Item.E_ITEM_AREA.ITEM_AREA_CHARACTER_PIECE)
 				{
-					long num = Item_Total_Manager.Get_Instance().Get_Complete_Unique(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i));
-					m_DrawTexture_ItemIcon[i].SetTexture(NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)num, eCHAR_IMG_TYPE.eCharImg_71));
+					long completeUnique = Item_Total_Manager.Get_Instance().Get_Complete_Unique(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i));
+					m_DrawTexture_ItemIcon[i].SetTexture(NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)completeUnique, eCHAR_IMG_TYPE.eCharImg_71));
 				}
 				else
 				{
