@@ -633,8 +633,8 @@ public class Tutorial_Troop_Dlg : EzForm
 				}
 				else if (i < (int)eSOLDIER_WEAPON_TYPE.MONSTER)
 				{
-					tk2dManager.eTK2D_TYPE type1 = tk2dTypes[i];
-					tk2dManager.eTK2D_TYPE type2 = tk2dSubTypes[i];
+					tk2dManager.eTK2D_TYPE mainType = tk2dTypes[i];
+					tk2dManager.eTK2D_TYPE subType = tk2dSubTypes[i];
 					int max = soldiers[i];
 					// At most MAX_LINE_PER_UNIT lines per type; a count of 25 shows 10 lines. A
 					// byte count of 0 adds nothing.
@@ -655,14 +655,14 @@ public class Tutorial_Troop_Dlg : EzForm
 							distance += unitDistanceInfo[i];
 							line.parent.gameObject.SetActive(true);
 
-							line.tk2dType = type1;
-							line.tk2dSubType = type2;
-							line.tk2dId = NrTSingleton<tk2dManager>.Instance.GetTk2dObjectID(new tk2dManager.Tk2dOption(type1, line.parent.transform, Vector3.zero, 12), true, false);
-							if (type2 != tk2dManager.eTK2D_TYPE.INVALID)
+							line.tk2dType = mainType;
+							line.tk2dSubType = subType;
+							line.tk2dId = NrTSingleton<tk2dManager>.Instance.GetTk2dObjectID(new tk2dManager.Tk2dOption(mainType, line.parent.transform, Vector3.zero, 12), true, false);
+							if (subType != tk2dManager.eTK2D_TYPE.INVALID)
 							{
 								for (int j = 0; j < SUBUNIT_NUM; ++j)
 								{
-									line.tk2dSubIds[j] = NrTSingleton<tk2dManager>.Instance.GetTk2dObjectID(new tk2dManager.Tk2dOption(type2, line.parent.transform, Vector3.zero, 12), true, false);
+									line.tk2dSubIds[j] = NrTSingleton<tk2dManager>.Instance.GetTk2dObjectID(new tk2dManager.Tk2dOption(subType, line.parent.transform, Vector3.zero, 12), true, false);
 								}
 							}
 							line.active = true;
@@ -837,10 +837,10 @@ public class Tutorial_Troop_Dlg : EzForm
 			// heading, so both siege sprites keep the same placement whatever direction the troops
 			// face.
 			Vector3 normalizedDirection = Vector3.right;
-			Vector3 normalizedDirection2 = new Vector3(normalizedDirection.y, -normalizedDirection.x, normalizedDirection.z);
-			Vector3 sp0 = normalizedDirection * 35f + normalizedDirection2;
+			Vector3 perpendicular = new Vector3(normalizedDirection.y, -normalizedDirection.x, normalizedDirection.z);
+			Vector3 sp0 = normalizedDirection * 35f + perpendicular;
 			sp0.y -= 50f;
-			Vector3 sp1 = normalizedDirection * 35f + (-normalizedDirection2 * 45f);
+			Vector3 sp1 = normalizedDirection * 35f + (-perpendicular * 45f);
 			NrTSingleton<tk2dManager>.Instance.SetPostiion(line.tk2dSubIds[0], sp0);
 			NrTSingleton<tk2dManager>.Instance.SetPostiion(line.tk2dSubIds[1], sp1);
 		}
@@ -892,10 +892,10 @@ public class Tutorial_Troop_Dlg : EzForm
 					if (unitList == null || unitList.Count <= 0 || unitList[0].tk2dId < 0)
 						continue;
 
-					tk2dManager.Tk2dObject.eDirection battleDirection2 = GetBattleDirection(type);
-					Vector3 battlePosition2 = GetBattlePosition(type);
-					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection2);
-					unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+					tk2dManager.Tk2dObject.eDirection battleDirection = GetBattleDirection(type);
+					Vector3 battlePosition = GetBattlePosition(type);
+					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection);
+					unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 					unitList[0].parent.SetActive(true);
 					SetLineState(unitList[0], state, true);
 
@@ -904,14 +904,14 @@ public class Tutorial_Troop_Dlg : EzForm
 					{
 						// Sub units are positioned relative to their parent line, so the absolute
 						// siege spot is converted by subtracting the line's own battle offset.
-						Vector3 siegeBattlePosition1 = GetSiegeBattlePosition() - battlePosition2;
-						tk2dManager.Tk2dObject.eDirection siegeBattleDirection1 = GetSiegeBattleDirection();
+						Vector3 siegeOffset = GetSiegeBattlePosition() - battlePosition;
+						tk2dManager.Tk2dObject.eDirection siegeDirection = GetSiegeBattleDirection();
 					
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeOffset);
 
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeOffset);
 					}
 				}
 			}    
@@ -942,10 +942,10 @@ public class Tutorial_Troop_Dlg : EzForm
 					if (unitList == null || unitList.Count <= 0 || unitList[0].tk2dId < 0)
 						continue;
 
-					tk2dManager.Tk2dObject.eDirection battleDirection2 = GetBattleDirection(type);
-					Vector3 battlePosition2 = GetBattlePosition(type);
-					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection2);
-					unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+					tk2dManager.Tk2dObject.eDirection battleDirection = GetBattleDirection(type);
+					Vector3 battlePosition = GetBattlePosition(type);
+					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection);
+					unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 					unitList[0].parent.SetActive(true);
 					SetLineState(unitList[0], state, true);
 
@@ -955,18 +955,18 @@ public class Tutorial_Troop_Dlg : EzForm
 						// In this formation the engine line is moved from its table position and
 						// then re-placed, so its siege sub units are computed relative to the
 						// shifted spot.
-						battlePosition2.x += 72.0f;
-						battlePosition2.y += -94;
-						unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+						battlePosition.x += 72.0f;
+						battlePosition.y += -94;
+						unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 
-						Vector3 siegeBattlePosition1 = GetSiegeBattlePosition() - battlePosition2;
-						tk2dManager.Tk2dObject.eDirection siegeBattleDirection1 = GetSiegeBattleDirection();
+						Vector3 siegeOffset = GetSiegeBattlePosition() - battlePosition;
+						tk2dManager.Tk2dObject.eDirection siegeDirection = GetSiegeBattleDirection();
 					
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeOffset);
 
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeOffset);
 					}
 				}
 			}    
@@ -992,28 +992,28 @@ public class Tutorial_Troop_Dlg : EzForm
 					if (unitList == null || unitList.Count <= 0 || unitList[0].tk2dId < 0)
 						continue;
 
-					tk2dManager.Tk2dObject.eDirection battleDirection2 = GetBattleDirection(type);
-					Vector3 battlePosition2 = GetBattlePosition(type);
-					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection2);
-					unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+					tk2dManager.Tk2dObject.eDirection battleDirection = GetBattleDirection(type);
+					Vector3 battlePosition = GetBattlePosition(type);
+					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection);
+					unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 					unitList[0].parent.SetActive(true);
 					SetLineState(unitList[0], state, true);
 
 					//성문파괴기라면 SiegeUnit을 무기위치에 배치한다
 					if(unitList[0].tk2dType == tk2dManager.eTK2D_TYPE.CATAPULT)
 					{
-						battlePosition2.x += 84.5f;
-						battlePosition2.y += 68f;
-						unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+						battlePosition.x += 84.5f;
+						battlePosition.y += 68f;
+						unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 
-						Vector3 siegeBattlePosition1 = GetSiegeBattlePosition() - battlePosition2;
-						tk2dManager.Tk2dObject.eDirection siegeBattleDirection1 = GetSiegeBattleDirection();
+						Vector3 siegeOffset = GetSiegeBattlePosition() - battlePosition;
+						tk2dManager.Tk2dObject.eDirection siegeDirection = GetSiegeBattleDirection();
 					
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeOffset);
 
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeOffset);
 					}
 				}
 			}    
@@ -1045,19 +1045,19 @@ public class Tutorial_Troop_Dlg : EzForm
 					if (unitList == null || unitList.Count <= 0 || unitList[0].tk2dId < 0)
 						continue;
 
-					tk2dManager.Tk2dObject.eDirection battleDirection2 = GetBattleDirection(type);
-					Vector3 battlePosition2 = GetBattlePosition(type);
-					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection2);
-					unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+					tk2dManager.Tk2dObject.eDirection battleDirection = GetBattleDirection(type);
+					Vector3 battlePosition = GetBattlePosition(type);
+					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection);
+					unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 					unitList[0].parent.SetActive(true);
 					SetLineState(unitList[0], state, true);
 
 					//성문파괴기라면 SiegeUnit을 무기위치에 배치한다
 					if(unitList[0].tk2dType == tk2dManager.eTK2D_TYPE.CATAPULT)
 					{
-						battlePosition2.x += 72f;
-						battlePosition2.y += -130f;
-						unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+						battlePosition.x += 72f;
+						battlePosition.y += -130f;
+						unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 
 						// Scale 0 hides both siege sprites while keeping their ids allocated, so
 						// DisableTk2dObj still releases them later.
@@ -1088,28 +1088,28 @@ public class Tutorial_Troop_Dlg : EzForm
 					if (unitList == null || unitList.Count <= 0 || unitList[0].tk2dId < 0)
 						continue;
 
-					tk2dManager.Tk2dObject.eDirection battleDirection2 = GetBattleDirection(type);
-					Vector3 battlePosition2 = GetBattlePosition(type);
-					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection2);
-					unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+					tk2dManager.Tk2dObject.eDirection battleDirection = GetBattleDirection(type);
+					Vector3 battlePosition = GetBattlePosition(type);
+					NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dId, battleDirection);
+					unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 					unitList[0].parent.SetActive(true);
 					SetLineState(unitList[0], state, true);
 
 					//성문파괴기라면 SiegeUnit을 무기위치에 배치한다
 					if(unitList[0].tk2dType == tk2dManager.eTK2D_TYPE.CATAPULT)
 					{
-						battlePosition2.x += 84.5f;
-						battlePosition2.y += 68.5f;
-						unitList[0].parent.transform.localPosition = battlePosition2 + rootOffset;
+						battlePosition.x += 84.5f;
+						battlePosition.y += 68.5f;
+						unitList[0].parent.transform.localPosition = battlePosition + rootOffset;
 
-						Vector3 siegeBattlePosition1 = GetSiegeBattlePosition() - battlePosition2;
-						tk2dManager.Tk2dObject.eDirection siegeBattleDirection1 = GetSiegeBattleDirection();
+						Vector3 siegeOffset = GetSiegeBattlePosition() - battlePosition;
+						tk2dManager.Tk2dObject.eDirection siegeDirection = GetSiegeBattleDirection();
 					
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[0], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[0], siegeOffset);
 
-						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeBattleDirection1);
-						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeBattlePosition1);
+						NrTSingleton<tk2dManager>.Instance.SetDirection(unitList[0].tk2dSubIds[1], siegeDirection);
+						NrTSingleton<tk2dManager>.Instance.SetPostiion(unitList[0].tk2dSubIds[1], siegeOffset);
 					}
 				}
 			}    
