@@ -689,29 +689,29 @@ public class DLG_Guild_Military_Info : Form, IUpdateable
             return;
         }
 
-        GS_WORLDMAP_RECALL_REQ packet = new GS_WORLDMAP_RECALL_REQ();
-        packet.battle_info = battleinfo;
-        PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_WORLDMAP_RECALL_REQ, packet);
+        GS_WORLDMAP_RECALL_REQ recallPacket = new GS_WORLDMAP_RECALL_REQ();
+        recallPacket.battle_info = battleinfo;
+        PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_WORLDMAP_RECALL_REQ, recallPacket);
 
         // After the recall, the list matching the current type is requested again so the rows
         // refresh.
         if (m_Type == eType.EnthroneSupport)
         {
-            GS_ENTHRONE_SUPPORT_GEQ packet2 = new GS_ENTHRONE_SUPPORT_GEQ();
-            packet2.buildingKind = (int)m_EnthroneBuildingKind;
-            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_ENTHRONE_SUPPORT_GEQ, packet2);
+            GS_ENTHRONE_SUPPORT_GEQ refreshPacket = new GS_ENTHRONE_SUPPORT_GEQ();
+            refreshPacket.buildingKind = (int)m_EnthroneBuildingKind;
+            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_ENTHRONE_SUPPORT_GEQ, refreshPacket);
         }
         else if (m_Type == eType.GuildBuildingSupport)
         {
-            GS_GUILDBUILDING_BATTLEINFO_GET_REQ packet2 = new GS_GUILDBUILDING_BATTLEINFO_GET_REQ();
-            packet2.i64TargetID = targetID;
-            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_GUILDBUILDING_BATTLEINFO_GET_REQ, packet2);
+            GS_GUILDBUILDING_BATTLEINFO_GET_REQ refreshPacket = new GS_GUILDBUILDING_BATTLEINFO_GET_REQ();
+            refreshPacket.i64TargetID = targetID;
+            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_GUILDBUILDING_BATTLEINFO_GET_REQ, refreshPacket);
         }
         else
         {
-            GS_BATTLE_SUPPORT_GET_REQ packet2 = new GS_BATTLE_SUPPORT_GET_REQ();
-            packet2.targetID = targetID;
-            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_BATTLE_SUPPORT_GET_REQ, packet2);
+            GS_BATTLE_SUPPORT_GET_REQ refreshPacket = new GS_BATTLE_SUPPORT_GET_REQ();
+            refreshPacket.targetID = targetID;
+            PROTOCOL.SendPacket.GetInstance().SendObject(ID.ePACKET_ID.GS_BATTLE_SUPPORT_GET_REQ, refreshPacket);
         }
     }
 
