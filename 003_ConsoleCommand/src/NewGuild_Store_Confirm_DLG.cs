@@ -148,12 +148,12 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 			return;
 		}
 		// Storehouse capacity per store kind, shared by the stock check here and in OnClick_Buy.
-		int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
-		int num = 0;
+		int maxStoreCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
+		int stockCount = 0;
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(i32StoreKind);
 		if (guildStoreInfo != null)
 		{
-			num = guildStoreInfo.i32ItemNum;
+			stockCount = guildStoreInfo.i32ItemNum;
 		}
 		if (a_eStoreType == NewGuild_Store_Confirm_DLG.E_STORE_TYPE.E_STORE_MANAGE)
 		{
@@ -164,36 +164,36 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 			// capacity. For example, fund 1000, price 150 and capacity 20 with 15 stocked gives
 			// min(6, 5) = 5. If the storehouse is over capacity this can come out negative.
 			this.m_i32MaxItemNum = (int)(guildFund / data.m_lGPValue_Buy);
-			if (this.m_i32MaxItemNum >= value - num)
+			if (this.m_i32MaxItemNum >= maxStoreCount - stockCount)
 			{
-				this.m_i32MaxItemNum = value - num;
+				this.m_i32MaxItemNum = maxStoreCount - stockCount;
 			}
 			this.m_i64GPValue = data.m_lGPValue_Buy;
 			this.m_BT_OK.Click = new Action<UITextButton>(this.OnClick_Buy);
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2192");
-			this.La_Title.text = textByInterface;
+			string title = NrTSingleton<TableText>.Instance.GetTextByInterface("2192");
+			this.La_Title.text = title;
 		}
 		else if (a_eStoreType == NewGuild_Store_Confirm_DLG.E_STORE_TYPE.E_STORE_NORMAL)
 		{
 			this.DT_PriceIcn1.gameObject.SetActive(true);
 			this.DT_PriceIcn2.gameObject.SetActive(false);
-			int num2 = 0;
+			int contribute = 0;
 			NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(NrTSingleton<NrCharacterManager>.Instance.GetCharID());
 			if (memberInfoFromPersonID != null)
 			{
-				num2 = memberInfoFromPersonID.GetContribute();
+				contribute = memberInfoFromPersonID.GetContribute();
 			}
 			// The upper bound for claiming is contribution divided by the Sell price, capped by the
 			// current stock. The price shown and checked later is the Sell value, set just below.
-			this.m_i32MaxItemNum = (int)(num2 / data.m_lGPValue_Sell);
-			if (this.m_i32MaxItemNum >= num)
+			this.m_i32MaxItemNum = (int)(contribute / data.m_lGPValue_Sell);
+			if (this.m_i32MaxItemNum >= stockCount)
 			{
-				this.m_i32MaxItemNum = num;
+				this.m_i32MaxItemNum = stockCount;
 			}
 			this.m_i64GPValue = data.m_lGPValue_Sell;
 			this.m_BT_OK.Click = new Action<UITextButton>(this.OnClick_Sell);
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2193");
-			this.La_Title.text = textByInterface2;
+			string title = NrTSingleton<TableText>.Instance.GetTextByInterface("2193");
+			this.La_Title.text = title;
 		}
 		this.m_i32GuildStoreKind = i32StoreKind;
 		this.m_i64ItemUnique = data.m_lItemUnique;
@@ -226,13 +226,13 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 		string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(a_lItemUnique);
 		this.La_ItemName.text = itemNameByItemID;
 		string supplyItemNameByKind = Item_Total_Manager.Get_Instance().GetSupplyItemNameByKind(a_lItemUnique);
-		bool flag = !string.IsNullOrEmpty(supplyItemNameByKind);
-		this.DT_ItemOpBG.gameObject.SetActive(flag);
+		bool hasSupplyName = !string.IsNullOrEmpty(supplyItemNameByKind);
+		this.DT_ItemOpBG.gameObject.SetActive(hasSupplyName);
 		this.La_ItemOP.text = supplyItemNameByKind;
-		string text = Item_Total_Manager.Get_Instance().Get_Tooltip(a_lItemUnique);
-		this.La_ItemExplain.text = text;
-		bool flag2 = Plugin_Item.Is_PieceItem(a_lItemUnique);
-		this.DT_Piece.gameObject.SetActive(flag2);
+		string tooltip = Item_Total_Manager.Get_Instance().Get_Tooltip(a_lItemUnique);
+		this.La_ItemExplain.text = tooltip;
+		bool isPiece = Plugin_Item.Is_PieceItem(a_lItemUnique);
+		this.DT_Piece.gameObject.SetActive(isPiece);
 	}
 
 	/// <summary>
@@ -285,8 +285,8 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 			this.m_i64ItemUnique,
 			this.m_i64GPValue
 		});
-		int num = this.m_i32ItemNum;
-		if (num <= 0)
+		int itemCount = this.m_i32ItemNum;
+		if (itemCount <= 0)
 		{
 			base.Close();
 			return;
@@ -300,19 +300,19 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 		// and is relied on for the total.
 		if (NrTSingleton<NewGuildManager>.Instance.GetGuildFund() < this.m_i64GPValue)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
+			string message = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
 			return;
 		}
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(this.m_i32GuildStoreKind);
 		if (guildStoreInfo != null)
 		{
-			// num becomes the stock after this purchase, compared against capacity. For example,
+			// itemCount becomes the stock after this purchase, compared against capacity. For example,
 			// 15 stocked plus 6 asked is 21 > 20, which is rejected.
-			num += guildStoreInfo.i32ItemNum;
+			itemCount += guildStoreInfo.i32ItemNum;
 		}
-		int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
-		if (num > value)
+		int maxStoreCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
+		if (itemCount > maxStoreCount)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
 			Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
@@ -337,8 +337,8 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 			this.m_i64ItemUnique,
 			this.m_i64GPValue
 		});
-		int num = this.m_i32ItemNum;
-		if (num <= 0)
+		int itemCount = this.m_i32ItemNum;
+		if (itemCount <= 0)
 		{
 			base.Close();
 			return;
@@ -351,8 +351,8 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 		// Like buying, this compares contribution against the price of one unit.
 		if ((long)memberInfoFromPersonID.GetContribute() < this.m_i64GPValue)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
+			string message = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
 			return;
 		}
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(this.m_i32GuildStoreKind);
@@ -363,14 +363,14 @@ public class NewGuild_Store_Confirm_DLG : Form, IUpdateable
 		}
 		if (guildStoreInfo.i32ItemNum <= 0)
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("2152");
-			Main_UI_SystemMessage.ADDMessage(textByInterface2, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
+			string message = NrTSingleton<TableText>.Instance.GetTextByInterface("2152");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
 			return;
 		}
-		int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
+		int maxStoreCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
 		// This compares the requested count against capacity, not against the current stock. A
 		// request above the stock but within capacity still goes to the server.
-		if (num > value)
+		if (itemCount > maxStoreCount)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
 			Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
