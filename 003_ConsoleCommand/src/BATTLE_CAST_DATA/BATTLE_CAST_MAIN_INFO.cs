@@ -252,7 +252,7 @@ namespace BATTLE_CAST_DATA
         {
             for (byte findAlly = ALLY_INFO.ALLY_INFO_PLAYER; findAlly < ALLY_INFO.ALLY_INFO_MAX; findAlly++)
             {
-                int nSlot1 = 0;
+                int nSquad = 0;
                 foreach (BATTLE_CAST_MILITARY_INFO battol_info in allyinfo[findAlly].militaryInfo)
                 {
                     int nSlot = battol_info.FindSlotIndexUnit(buid);
@@ -263,7 +263,7 @@ namespace BATTLE_CAST_DATA
                         string str = "[FindUnit in Battle] buid=" + buid
                              + " ally=" + findAlly
                              + " militaryindex=" + battol_info.military_index
-                             + " slot=" + nSlot1
+                             + " slot=" + nSquad
                              + " username=" + TKString.NEWString(battol_info.user_name)
                              + " buid=" + battol_info.unit_info[0].buid
                              + " buid=" + battol_info.unit_info[1].buid
@@ -275,13 +275,13 @@ namespace BATTLE_CAST_DATA
 
                         return;
                     }
-                    nSlot1++;
+                    nSquad++;
                 }
             }
 
             for (byte findAlly = ALLY_INFO.ALLY_INFO_PLAYER; findAlly < ALLY_INFO.ALLY_INFO_MAX; findAlly++)
             {
-                int nSlot1 = 0;
+                int nSquad = 0;
                 foreach (BATTLE_CAST_MILITARY_INFO battol_info in allyinfo[findAlly].standby_military)
                 {
                     int nSlot = battol_info.FindSlotIndexUnit(buid);
@@ -290,7 +290,7 @@ namespace BATTLE_CAST_DATA
                         string str = "[FindUnit in Standby] buid=" + buid
                              + " ally=" + findAlly
                              + " militaryindex=" + battol_info.military_index
-                             + " slot=" + nSlot1
+                             + " slot=" + nSquad
                              + " username=" + TKString.NEWString(battol_info.user_name)
                              + " buid=" + battol_info.unit_info[0].buid
                              + " buid=" + battol_info.unit_info[1].buid
@@ -302,13 +302,13 @@ namespace BATTLE_CAST_DATA
 
                         return;
                     }
-                    nSlot1++;
+                    nSquad++;
                 }
             }
 
             // This is reached only when neither active nor standby squads hold the buid.
-            string str1 = "[Not FindUnit] buid=" + buid;
-            NrUtil.SendLogToServer(str1);
+            string strNotFound = "[Not FindUnit] buid=" + buid;
+            NrUtil.SendLogToServer(strNotFound);
         }
 
         public BATTLE_CAST_MILITARY_INFO GetStandbyMilitary(int military_index)
