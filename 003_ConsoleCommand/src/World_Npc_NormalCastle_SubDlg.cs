@@ -182,25 +182,25 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 	private void SetCastleImage()
 	{
 		int season = NrTSingleton<SeasonManager>.Instance.GetSeason();
-		string text = string.Empty;
+		string bundleName = string.Empty;
 		if (season == 1)
 		{
-			text = npcCastleInfo.bundleSpring;
+			bundleName = npcCastleInfo.bundleSpring;
 		}
 		else if (season == 2)
 		{
-			text = npcCastleInfo.bundleSummer;
+			bundleName = npcCastleInfo.bundleSummer;
 		}
 		else if (season == 3)
 		{
-			text = npcCastleInfo.bundleAutumn;
+			bundleName = npcCastleInfo.bundleAutumn;
 		}
 		else
 		{
-			text = npcCastleInfo.bundleWinter;
+			bundleName = npcCastleInfo.bundleWinter;
 		}
 		// The name gets the platform postfix and asset extension appended.
-		text = string.Format("{0}{1}{2}", text, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+		bundleName = string.Format("{0}{1}{2}", bundleName, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 	}
 
 	/// <summary>
@@ -223,13 +223,13 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 		else if (DT_LvPanel != null)
 		{
 			DT_LvPanel.gameObject.SetActive(true);
-			string arg = "I_Level_";
+			string imagePrefix = "I_Level_";
 			if (lv < 10)
 			{
 				DT_LvC.gameObject.SetActive(true);
 				DT_LvL.gameObject.SetActive(false);
 				DT_LvR.gameObject.SetActive(false);
-				string imageName = string.Format("{0}{1}", arg, lv);
+				string imageName = string.Format("{0}{1}", imagePrefix, lv);
 				DT_LvC.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(imageName);
 			}
 			else
@@ -237,13 +237,13 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 				DT_LvC.gameObject.SetActive(false);
 				DT_LvL.gameObject.SetActive(true);
 				DT_LvR.gameObject.SetActive(true);
-				string imageName2 = string.Empty;
+				string digitImageName = string.Empty;
 				// Only two digit slots exist, so a level of 100 or more would put a multi-digit
 				// value on the left texture.
-				imageName2 = string.Format("{0}{1}", arg, lv / 10);
-				DT_LvL.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(imageName2);
-				imageName2 = string.Format("{0}{1}", arg, lv % 10);
-				DT_LvR.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(imageName2);
+				digitImageName = string.Format("{0}{1}", imagePrefix, lv / 10);
+				DT_LvL.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(digitImageName);
+				digitImageName = string.Format("{0}{1}", imagePrefix, lv % 10);
+				DT_LvR.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(digitImageName);
 			}
 		}
 	}
@@ -254,8 +254,8 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 	/// </summary>
 	private void SetUserName()
 	{
-		string text = NrTSingleton<TableText>.Instance.GetText(npcCastleInfo.langType, npcCastleInfo.langIdx);
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, text, "Lv", npcCastleInfo.lv);
+		string castleName = NrTSingleton<TableText>.Instance.GetText(npcCastleInfo.langType, npcCastleInfo.langIdx);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref castleName, castleName, "Lv", npcCastleInfo.lv);
 		if (DT_UserName != null)
 		{
 			DT_UserName.gameObject.SetActive(true);
@@ -267,12 +267,12 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 		if (La_UserName != null)
 		{
 			La_UserName.gameObject.SetActive(true);
-			La_UserName.text = text;
+			La_UserName.text = castleName;
 		}
 		if (La_UserName_MG != null)
 		{
 			La_UserName_MG.gameObject.SetActive(false);
-			La_UserName_MG.text = text;
+			La_UserName_MG.text = castleName;
 		}
 		if (La_MG != null)
 		{
@@ -289,8 +289,8 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 			NrDataNpcGuildInfo data = NrTSingleton<NrTableNpcGuildInfo>.Instance.GetData(npcCastleInfo.guildID);
 			if (data != null)
 			{
-				string text2 = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-				La_GuildName.text = text2;
+				string guildName = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+				La_GuildName.text = guildName;
 				La_GuildName.gameObject.SetActive(true);
 				string textureName = string.Format("{0}{1}{2}", data.guildMark, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 				DT_GuildFlag.gameObject.SetActive(true);
