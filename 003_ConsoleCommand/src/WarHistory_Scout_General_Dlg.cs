@@ -135,8 +135,8 @@ public class WarHistory_Scout_General_Dlg : Form
         eCOUNTRY country = (eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(m_scout_info.GeneralKind);
         m_DrawTexture_Nation.spriteName = Common_General.GetNationImageName(country);
 
-        string strResult = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strResult,
+        string strSolName = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strSolName,
                                                         new object[]
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("7"),
@@ -144,11 +144,11 @@ public class WarHistory_Scout_General_Dlg : Form
             NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(m_scout_info.GeneralKind)
         });
 
-        m_La_Solname.text = strResult;
+        m_La_Solname.text = strSolName;
         m_La_Solname2.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(m_scout_info.GeneralKind);
 
-        string strResult2 = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strResult2,
+        string strSolLv = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strSolLv,
                                                         new object[]
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("155"),
@@ -156,14 +156,14 @@ public class WarHistory_Scout_General_Dlg : Form
             m_scout_info.GeneralLevel
         });
 
-        m_La_SolLv.text = strResult2;
+        m_La_SolLv.text = strSolLv;
 
         DrawGeneralStats();
 
         // Battle power goes through Number_Format so the shown value is grouped the same way as
         // the other screens.
-        string strResult3 = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strResult3,
+        string strPower = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strPower,
                                                         new object[]
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("156"),
@@ -171,7 +171,7 @@ public class WarHistory_Scout_General_Dlg : Form
             Plugin_Common.Number_Format(m_scout_info.GeneralBP)
         });
 
-        m_Label_PowerNum.text = strResult3;
+        m_Label_PowerNum.text = strPower;
     }
 
     private void DrawGeneralStats()
