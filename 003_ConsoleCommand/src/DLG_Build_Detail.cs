@@ -945,11 +945,11 @@ public class DLG_Build_Detail : Form, IUpdateable
 		}
 		else
 		{
-			string text = NrTSingleton<TableText>.Instance.GetTextByInterface("400");
+			string strFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("400");
 			int nSoldierUnique = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(m_nSelecBDUnique, m_nSelectLevel);
 			int i32LevelText = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(nSoldierUnique);
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, new object[] {
-				text,
+				strFormat,
 				"buildLv", i32LevelText,
 				"solname", Base_Soldier_Manager.Get_Instance().Get_SolName(nSoldierUnique)
 			});
@@ -996,13 +996,13 @@ public class DLG_Build_Detail : Form, IUpdateable
 			{
 				//무기 생산
 				case (eBUILDINGTYPE)3:
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("1813");
-					int nSoldierunique = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(m_nSelecBDUnique, m_nSelectLevel);
-					int i32LevelText = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(nSoldierunique);
+					string strMakeFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1813");
+					int nMakeSoldierUnique = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(m_nSelecBDUnique, m_nSelectLevel);
+					int i32MakeLevelText = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(nMakeSoldierUnique);
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, new object[]{
-						text,
-						"buildLv", i32LevelText,
-						"solname", Base_Soldier_Manager.Get_Instance().Get_SolName(nSoldierunique),
+						strMakeFormat,
+						"buildLv", i32MakeLevelText,
+						"solname", Base_Soldier_Manager.Get_Instance().Get_SolName(nMakeSoldierUnique),
 						"count", Territory_Total_Manager.Get_Instance().Get_MakeCount(m_nSelecBDUnique, m_nSelectLevel)
 					});
 					break;
@@ -1010,13 +1010,13 @@ public class DLG_Build_Detail : Form, IUpdateable
 				//무기 강화
 				case (eBUILDINGTYPE)4:
 
-					string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("909");
-					int nSoldierunique2 = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(m_nSelecBDUnique, m_nSelectLevel);
-					int i32LevelText2 = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(nSoldierunique2);
+					string strUpgradeFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("909");
+					int nUpgradeSoldierUnique = Base_Soldier_Manager.Get_Instance().Get_Next_MakeSol(m_nSelecBDUnique, m_nSelectLevel);
+					int i32UpgradeLevelText = Base_Soldier_Manager.Get_Instance().Get_SolMake_BDLevel(nUpgradeSoldierUnique);
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, new object[]{
-						text2,
-						"buildLv", i32LevelText2,
-						"solname", Base_Soldier_Manager.Get_Instance().Get_SolName(nSoldierunique2)
+						strUpgradeFormat,
+						"buildLv", i32UpgradeLevelText,
+						"solname", Base_Soldier_Manager.Get_Instance().Get_SolName(nUpgradeSoldierUnique)
 					});
 					break;
 			}
@@ -1145,7 +1145,7 @@ public class DLG_Build_Detail : Form, IUpdateable
 
 		this.m_laBuildingInfo.gameObject.SetActive(false);
 
-		string text = string.Empty;
+		string strValue = string.Empty;
 
 		int nNow = Territory_Total_Manager.Get_Instance().Get_MakeCount(m_nSelecBDUnique, m_nSelectLevel);
 
@@ -1159,20 +1159,20 @@ public class DLG_Build_Detail : Form, IUpdateable
 		// example, nNow 100, base_rice 20 and rate 0.1 give (int)(120 * 0.1) + 20 = 32.
 		add = (int)((nNow + base_rice) * rate) + base_rice;
 
-		text = NrTSingleton<TableText>.Instance.GetTextByInterface("1230");
+		strValue = NrTSingleton<TableText>.Instance.GetTextByInterface("1230");
 		if (add > 0)
 		{
-			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, new object[]{
-				text, "base", Plugin_Common.Number_Format(nNow),
+			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strValue, new object[]{
+				strValue, "base", Plugin_Common.Number_Format(nNow),
 				"add", Plugin_Common.Number_Format(add)
 			});
 		}
 		else
 		{
-			text = Plugin_Common.Number_Format(nNow);
+			strValue = Plugin_Common.Number_Format(nNow);
 		}
 			
-		this.m_laFuc_Value1.text = text;
+		this.m_laFuc_Value1.text = strValue;
 		this.m_laFuc_Value1.gameObject.SetActive(true);
 
 
@@ -1187,20 +1187,20 @@ public class DLG_Build_Detail : Form, IUpdateable
 		// This reuses the rate from the first stat, so one MEDI_RICE buff sum scales both lines.
 		add = (int)((nNow + base_rice) * rate) + base_rice;
 
-		text = NrTSingleton<TableText>.Instance.GetTextByInterface("1230");
+		strValue = NrTSingleton<TableText>.Instance.GetTextByInterface("1230");
 		if (add > 0)
 		{
-			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, new object[]{
-				text, "base", Plugin_Common.Number_Format(nNow),
+			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strValue, new object[]{
+				strValue, "base", Plugin_Common.Number_Format(nNow),
 				"add", Plugin_Common.Number_Format(add)
 			});
 		}
 		else
 		{
-			text = Plugin_Common.Number_Format(nNow);
+			strValue = Plugin_Common.Number_Format(nNow);
 		}
 			
-		this.m_laFuc_Value2.text = text;
+		this.m_laFuc_Value2.text = strValue;
 		this.m_laFuc_Value2.gameObject.SetActive(true);
 
 		// Demolish is offered only when the medical timer has ended and the building status is 0.
@@ -1773,10 +1773,10 @@ public class DLG_Build_Detail : Form, IUpdateable
             m_BT_LeftSide.gameObject.SetActive(true);
             m_BT_RightSide.gameObject.SetActive(true);
 
-            string text = NrTSingleton<TableText>.Instance.GetTextByInterface("1381");
+            string strFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1381");
             string result = string.Empty;
             NrTSingleton<CTextParser>.Instance.ReplaceParam( ref result, new object[] {
-                text,
+                strFormat,
                 "Lv", SOinfoList[m_i32PageNum].RESEARCH_LEVEL,
 				"ResearchName", NrTSingleton<TableText>.Instance.GetText( SOinfoList[m_i32PageNum].LANG_TYPE, SOinfoList[m_i32PageNum].LANG_IDX )
             });
