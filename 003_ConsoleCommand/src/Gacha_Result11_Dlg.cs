@@ -178,10 +178,10 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 	{
 		m_La_Touch.text = NrTSingleton<TableTextBeforePatch>.Instance.GetText("108");
 		float time = 1f;
-		float num = 1f;
-		float num2 = 0.2f;
+		float fromAlpha = 1f;
+		float toAlpha = 0.2f;
 		// Alpha ping-pongs linearly between 1 and 0.2, taking one second each way.
-		iTween.ValueTo(m_La_Touch.gameObject, iTween.Hash("from", num, "to", num2, "time", time, "onupdate", "ITweenCompleteCallback", "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+		iTween.ValueTo(m_La_Touch.gameObject, iTween.Hash("from", fromAlpha, "to", toAlpha, "time", time, "onupdate", "ITweenCompleteCallback", "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
 	}
 
 	public void Set_Data(NrGeneral.DB_General[] _generals, int _recruit_count, long[] composeGID)
@@ -198,43 +198,43 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 		cardItemInfo cardItemInfo = (cardItemInfo)_data;
 		UITexture cardBG = _item.Get<UITexture>("DT_CardBG");
 		SetCardBG(ref cardBG, cardItemInfo.cardIdx);
-		UITexture uITexture = _item.Get<UITexture>("DT_GImage512");
-		uITexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(cardItemInfo.generals.m_cGeneral.m_nCharKind);
+		UITexture portraitTexture = _item.Get<UITexture>("DT_GImage512");
+		portraitTexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(cardItemInfo.generals.m_cGeneral.m_nCharKind);
 		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(cardItemInfo.generals.m_cGeneral.m_nCharKind);
-		UILabel uILabel = _item.Get<UILabel>("La_talent");
+		UILabel talentLabel = _item.Get<UILabel>("La_talent");
 		// Grade tiers are ≤10, 11–20, 21–30 and 31–39, the same as SetCardBG; for example, grade
 		// 25 gets text "292" and the gold background. Above 39 no text is set, so a recycled item
 		// keeps its previous label.
 		if (cardItemInfo.generals.m_cStats.m_nGrade <= 10)
 		{
-			uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("290");
+			talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("290");
 		}
 		else if (11 <= cardItemInfo.generals.m_cStats.m_nGrade && cardItemInfo.generals.m_cStats.m_nGrade <= 20)
 		{
-			uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("291");
+			talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("291");
 		}
 		else if (21 <= cardItemInfo.generals.m_cStats.m_nGrade && cardItemInfo.generals.m_cStats.m_nGrade <= 30)
 		{
-			uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("292");
+			talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("292");
 		}
 		else if (31 <= cardItemInfo.generals.m_cStats.m_nGrade && cardItemInfo.generals.m_cStats.m_nGrade <= 39)
 		{
-			uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
+			talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
 		}
 		_item.Get<UILabel>("La_GName").text = NrTSingleton<TableText>.Instance.GetText(cHARKIND_INFO.LANG_TYPE, cHARKIND_INFO.LANG_IDX);
 		// Stars 1–5 are always looked up. Stars 6 and 7 are optional, get logged when absent, and
 		// take the sprite for star index 0.
 		for (int i = 0; i < 5; i++)
 		{
-			UISprite uISprite = _item.Get<UISprite>("DT_RankNormal", i + 1);
-			uISprite.spriteName = Common_General.GetGeneralStarSpriteName(i, cardItemInfo.generals.m_cStats.m_nGrade);
+			UISprite starSprite = _item.Get<UISprite>("DT_RankNormal", i + 1);
+			starSprite.spriteName = Common_General.GetGeneralStarSpriteName(i, cardItemInfo.generals.m_cStats.m_nGrade);
 		}
 		for (int j = 5; j < 7; j++)
 		{
-			UISprite uISprite2 = _item.Get<UISprite>("DT_RankNormal", j + 1);
-			if (uISprite2 != null)
+			UISprite starSprite = _item.Get<UISprite>("DT_RankNormal", j + 1);
+			if (starSprite != null)
 			{
-				uISprite2.spriteName = Common_General.GetGeneralStarSpriteName(0, cardItemInfo.generals.m_cStats.m_nGrade);
+				starSprite.spriteName = Common_General.GetGeneralStarSpriteName(0, cardItemInfo.generals.m_cStats.m_nGrade);
 			}
 			else
 			{
