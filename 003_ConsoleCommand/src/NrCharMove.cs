@@ -320,10 +320,10 @@ public class NrCharMove
         m_vDirection.y = pkChar.transform.forward.y;
         m_vDirection.z = pkChar.transform.forward.z;
 
-		NrCharBase pkChar2 = (NrCharBase)m_pkChar;
-		if(pkChar2 != null)
+		NrCharBase pkOwnerChar = (NrCharBase)m_pkChar;
+		if(pkOwnerChar != null)
 		{
-			pkChar2.SetCharPos(m_vCharPos);
+			pkOwnerChar.SetCharPos(m_vCharPos);
 		}
 	}
 
@@ -1029,19 +1029,19 @@ public class NrCharMove
 			vTempRight = vForward * fDis;
 			vTempLeft = vForward * -fDis;
 
-			Vector3 v1 = vForwardRight + vTempRight;
-			if (CheckMovableArea(x + v1.x, y + v1.z) > 0)
+			Vector3 vDiagFrontRight = vForwardRight + vTempRight;
+			if (CheckMovableArea(x + vDiagFrontRight.x, y + vDiagFrontRight.z) > 0)
 			{
-				MoveDirection.x = v1.x;
-				MoveDirection.z = v1.z;
+				MoveDirection.x = vDiagFrontRight.x;
+				MoveDirection.z = vDiagFrontRight.z;
 				return true;
 			}
 
-			Vector3 v2 = vForwardLeft + vTempRight;
-			if (CheckMovableArea(x + v2.x, y + v2.z) > 0)
+			Vector3 vDiagFrontLeft = vForwardLeft + vTempRight;
+			if (CheckMovableArea(x + vDiagFrontLeft.x, y + vDiagFrontLeft.z) > 0)
 			{
-				MoveDirection.x = v2.x;
-				MoveDirection.z = v2.z;
+				MoveDirection.x = vDiagFrontLeft.x;
+				MoveDirection.z = vDiagFrontLeft.z;
 				return true;
 			}
 			if (CheckMovableArea(x + vForwardRight.x, y) > 0)
@@ -1058,19 +1058,19 @@ public class NrCharMove
 			}
 
 
-			Vector3 v3 = vForwardRight + vTempLeft;
-			if (CheckMovableArea(x + v3.x, y + v3.z) > 0)
+			Vector3 vDiagBackRight = vForwardRight + vTempLeft;
+			if (CheckMovableArea(x + vDiagBackRight.x, y + vDiagBackRight.z) > 0)
 			{
-				MoveDirection.x = v3.x;
-				MoveDirection.z = v3.z;
+				MoveDirection.x = vDiagBackRight.x;
+				MoveDirection.z = vDiagBackRight.z;
 				return true;
 			}
 
-			Vector3 v4 = vForwardLeft + vTempLeft;
-			if (CheckMovableArea(x + v4.x, y + v4.z) > 0)
+			Vector3 vDiagBackLeft = vForwardLeft + vTempLeft;
+			if (CheckMovableArea(x + vDiagBackLeft.x, y + vDiagBackLeft.z) > 0)
 			{
-				MoveDirection.x = v4.x;
-				MoveDirection.z = v4.z;
+				MoveDirection.x = vDiagBackLeft.x;
+				MoveDirection.z = vDiagBackLeft.z;
 				return true;
 			}
 		}
@@ -1621,8 +1621,8 @@ public class NrCharMove
 		// Any path move or auto move is cancelled first, so dragging takes over.
 		ForceStopChar(true, true);
 
-		NrCharBase pkChar2 = (NrCharBase)m_pkChar;
-		NrCharUser pkChar = pkChar2 as NrCharUser;
+		NrCharBase pkBaseChar = (NrCharBase)m_pkChar;
+		NrCharUser pkChar = pkBaseChar as NrCharUser;
 
 		if (pkChar == null)
 			return;
