@@ -455,8 +455,8 @@ public class CQuestManager : NrTSingleton<CQuestManager>
                 GameMessage.MsgHandler.Handle("Alert", Logstring);
             }
         }
-        CQuest cQuest1 = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(kData.kStartCon.strQuestUnique);
-        if (cQuest1 == null)
+        CQuest cStartQuest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(kData.kStartCon.strQuestUnique);
+        if (cStartQuest == null)
         {
             // A quest that is missing because it is limited on both platforms is expected, so no
             // alert is raised for it.
@@ -467,8 +467,8 @@ public class CQuestManager : NrTSingleton<CQuestManager>
             }
         }
 
-        CQuest cQuest2 = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(kData.kEndCon.strQuestUnique);
-        if (cQuest2 == null)
+        CQuest cEndQuest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(kData.kEndCon.strQuestUnique);
+        if (cEndQuest == null)
         {
             if (false == IsLimitAllPlatform(kData.kEndCon.strQuestUnique))
             {
