@@ -29,16 +29,16 @@ public class Behavior_WorldMapMove : EventTriggerItem_Behavior
 			SortedDictionary<short, SortedDictionary<byte, DUNGEON_SECTION>> dSection = DUNGEON_SECTION_Manager.Get_Instance().Get_Collection();
 			if ( null == dSection ) return;
 
-			foreach ( short key in dSection.Keys )
+			foreach ( short dungeonKey in dSection.Keys )
 			{
-				SortedDictionary<byte, DUNGEON_SECTION> data = dSection[key];
-				if ( null == data ) continue;
+				SortedDictionary<byte, DUNGEON_SECTION> dungeonSections = dSection[dungeonKey];
+				if ( null == dungeonSections ) continue;
 
-				foreach (byte key2 in data.Keys)
+				foreach (byte sectionKey in dungeonSections.Keys)
 				{
-					if (data[key2].ENG_NAME.Equals(m_SectionName) == true)
+					if (dungeonSections[sectionKey].ENG_NAME.Equals(m_SectionName) == true)
 					{
-						STRING_NAME_KEY = NrTSingleton<TableText>.Instance.GetText(data[key2].LANG_TYPE, data[key2].LANG_IDX);
+						STRING_NAME_KEY = NrTSingleton<TableText>.Instance.GetText(dungeonSections[sectionKey].LANG_TYPE, dungeonSections[sectionKey].LANG_IDX);
 						// This leaves only the inner loop; the check below stops the outer one.
 						break;
 					}
