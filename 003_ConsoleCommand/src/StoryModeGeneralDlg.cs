@@ -229,15 +229,15 @@ public class StoryModeGeneralDlg : Form
 			Array.Sort(generals,
 				delegate (NrGeneral gen_1, NrGeneral gen_2)
 				{
-					float a = gen_2.Get_STR(gen_2.GetGrade());
-					float b = gen_1.Get_STR(gen_1.GetGrade());
-					float a2 = gen_2.Get_CMD(gen_2.GetGrade());
-					float b2 = gen_1.Get_CMD(gen_1.GetGrade());
-					float a3 = gen_2.Get_INT(gen_2.GetGrade());
-					float b3 = gen_1.Get_INT(gen_1.GetGrade());
+					float str_a = gen_2.Get_STR(gen_2.GetGrade());
+					float str_b = gen_1.Get_STR(gen_1.GetGrade());
+					float cmd_a = gen_2.Get_CMD(gen_2.GetGrade());
+					float cmd_b = gen_1.Get_CMD(gen_1.GetGrade());
+					float int_a = gen_2.Get_INT(gen_2.GetGrade());
+					float int_b = gen_1.Get_INT(gen_1.GetGrade());
 
-					float sum_a = a + a2 + a3;
-					float sum_b = b + b2 + b3;
+					float sum_a = str_a + cmd_a + int_a;
+					float sum_b = str_b + cmd_b + int_b;
 					return sum_a.CompareTo(sum_b);
 				}
 			);
@@ -609,13 +609,13 @@ public class StoryModeGeneralDlg : Form
 
 		// Any missing table or magic entry returns early and leaves the boss skill widgets showing
 		// their earlier values.
-		StoryModeDifficultyDetailTable table = NrTSingleton<StoryModeManager>.Instance.GetStroyModeDetailTable(difficulty, storymodeUnique, storymodeIndex);
-		if (table == null)
+		StoryModeDifficultyDetailTable detailTable = NrTSingleton<StoryModeManager>.Instance.GetStroyModeDetailTable(difficulty, storymodeUnique, storymodeIndex);
+		if (detailTable == null)
 		{
 			return;
 		}
 
-		int magicID = table.bossMagicKind;
+		int magicID = detailTable.bossMagicKind;
 
 		List<MagicKindInfoTable> magics = NrTSingleton<MagicKindInfoManager>.Instance.GetMagicKindInfoTalbes(magicID);
 		if ((magics == null) || (magics.Count <= 0))
@@ -624,11 +624,11 @@ public class StoryModeGeneralDlg : Form
 		}
 
 
-		MagicKindInfoTable table2 = magics.First();
-		icon = NrTSingleton<MagicKindInfoManager>.Instance.GetBattleMagicBuffIconSpriteName(table2.iconPath, table2.iconIndex);
+		MagicKindInfoTable firstMagic = magics.First();
+		icon = NrTSingleton<MagicKindInfoManager>.Instance.GetBattleMagicBuffIconSpriteName(firstMagic.iconPath, firstMagic.iconIndex);
 		title = NrTSingleton<TableText>.Instance.GetTextByInterface("740");
-		name = NrTSingleton<TableText>.Instance.GetTextByMagic(table2.langIndexName);
-		info = GetMagicExplain(magics, table);
+		name = NrTSingleton<TableText>.Instance.GetTextByMagic(firstMagic.langIndexName);
+		info = GetMagicExplain(magics, detailTable);
 
 		SetBossMagicData(icon, title, name, info);
 	}
