@@ -110,9 +110,9 @@ public class Base_Soldier_Manager
                 return this.m_sdSoldierCollection[a_i32Kind].m_strExplain_Text;
             }
             string textByCharInfo = NrTSingleton<TableText>.Instance.GetTextByCharInfo("20060");
-            string text2 = string.Empty;
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[] { textByCharInfo, "SolName", this.Get_SolName(a_i32Kind), "BDName", Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(a_nBDIndex), "BDLv", this.m_sdSoldierCollection[a_i32Kind].m_nBDLevel });
-            return text2;
+            string explainText = string.Empty;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[] { textByCharInfo, "SolName", this.Get_SolName(a_i32Kind), "BDName", Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(a_nBDIndex), "BDLv", this.m_sdSoldierCollection[a_i32Kind].m_nBDLevel });
+            return explainText;
         }
         return string.Empty;
     }
@@ -287,21 +287,21 @@ public class Base_Soldier_Manager
     /// </summary>
     public int Get_Next_MakeSol(int a_BduildUnique, int a_nBDLevel)
     {
-        int num = 0;
-        int num2 = 100;
+        int nextKind = 0;
+        int minLevelGap = 100;
         using (SortedDictionary<int, Base_Soldier>.ValueCollection.Enumerator enumerator = this.m_sdSoldierCollection.Values.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                Base_Soldier current = enumerator.Current;
-                if (((current.m_i32BDIDX == a_BduildUnique) && (a_nBDLevel < current.m_nBDLevel)) && ((current.m_nBDLevel - a_nBDLevel) < num2))
+                Base_Soldier soldier = enumerator.Current;
+                if (((soldier.m_i32BDIDX == a_BduildUnique) && (a_nBDLevel < soldier.m_nBDLevel)) && ((soldier.m_nBDLevel - a_nBDLevel) < minLevelGap))
                 {
-                    num = current.m_i32Kind;
-                    num2 = current.m_nBDLevel - a_nBDLevel;
+                    nextKind = soldier.m_i32Kind;
+                    minLevelGap = soldier.m_nBDLevel - a_nBDLevel;
                 }
             }
         }
-        return num;
+        return nextKind;
     }
 
     public int Get_Tier(int solKind)
