@@ -385,19 +385,19 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
     /// </summary>
     void On_GeneralSelect(UITextButton obj)
     {
-        int a_state1 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_NeedState1(m_nNext_SolKind);
+        int nNeedState = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_NeedState1(m_nNext_SolKind);
 
         SubGeneral_Select_Dlg Subgeneral_dialog = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 
         if (Subgeneral_dialog != null)
         {
-            if (a_state1 == 1)
+            if (nNeedState == 1)
                Subgeneral_dialog.SetOpenMode(OpenMode.Type_Soldier_Upgrade, 1, GENERAL_SORT_SUBGENRAL.GSS_COMMAND, m_nCellPos, m_nNext_SolKind);
-            else if (a_state1 == 2)
+            else if (nNeedState == 2)
                 Subgeneral_dialog.SetOpenMode(OpenMode.Type_Soldier_Upgrade, 1, GENERAL_SORT_SUBGENRAL.GSS_STR, m_nCellPos, m_nNext_SolKind);
-            else if (a_state1 == 3)
+            else if (nNeedState == 3)
                 Subgeneral_dialog.SetOpenMode(OpenMode.Type_Soldier_Upgrade, 1, GENERAL_SORT_SUBGENRAL.GSS_INT, m_nCellPos, m_nNext_SolKind);
-            else if (a_state1 == 4)
+            else if (nNeedState == 4)
                 Subgeneral_dialog.SetOpenMode(OpenMode.Type_Soldier_Upgrade, 1, GENERAL_SORT_SUBGENRAL.GSS_POLITICS, m_nCellPos, m_nNext_SolKind);
         }
     }
@@ -416,13 +416,13 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
         long lCharId = 0;
 
         NrGeneral pGeneral = null;
-        int a_state1 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_NeedState1(m_nNext_SolKind);
+        int nNeedState = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_SolUpgrade_NeedState1(m_nNext_SolKind);
         long lBuildingId = Common_Building_Manager.Get_UserBuildingID_byUnique(1700L);
         
         if (0 < lBuildingId)
         {
             // 장군이 할당된 건물이 있다면
-            if (a_state1 == 2)
+            if (nNeedState == 2)
                 lCharId = NrTSingleton<UserData>.Instance.FirstActingGeneral.GetGeneralID(lBuildingId);
             else 
                 lCharId = NrTSingleton<UserData>.Instance.FirstActingGeneral.GetGeneralID2(lBuildingId);
@@ -501,10 +501,10 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
 
             m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(m_lGeneralId);
 
-            string str = string.Empty;
+            string strGeneral = string.Empty;
 
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(m_lGeneralId).ToString(), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(m_lGeneralId));
-            m_laGeneral.text = str;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strGeneral, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(m_lGeneralId).ToString(), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(m_lGeneralId));
+            m_laGeneral.text = strGeneral;
 
             float nAddRate = Common_General.Get_SolUpgrade_Needstate1(m_lGeneralId, m_nNext_SolKind);
             nAddRate = Mathf.Min(100f, nAddRate);
@@ -518,10 +518,10 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
             if (addRate > COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.GENERAL_SETTING_MAX_COMMABD))
                 addRate = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.GENERAL_SETTING_MAX_COMMABD);
 
-            string str1 = string.Empty;
+            string strStat = string.Empty;
 
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str1, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", (object)addRate);
-            m_laStat.text = str1;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strStat, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", (object)addRate);
+            m_laStat.text = strStat;
 
             addRate = Mathf.Min(100f, addRate);
             // This fraction is subtracted from the upgrade time in Set_NeedItemNum, so a value of
