@@ -519,10 +519,10 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_FORGE_MODE)
             {
-                Forge_Dlg dlg2 = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
-                if (dlg2 != null)
+                Forge_Dlg forgeDlg = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
+                if (forgeDlg != null)
                 {
-                    dlg2.SetGeneral(nrGeneral);
+                    forgeDlg.SetGeneral(nrGeneral);
                 }
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_TRAINING_SWORD)
