@@ -49,9 +49,9 @@ public class Behavior_DramaModeOn : EventTriggerItem_Behavior
 		for (int i = 0; i < (int)allCameras.Length; i++)
 		{
 			Camera camera = allCameras[i];
-			Component component = camera.gameObject.GetComponent("GameDramaBGCamera");
-			Component component1 = camera.gameObject.GetComponent("GUICamera");
-			if (component1 == null && component == null)
+			Component dramaBgCamera = camera.gameObject.GetComponent("GameDramaBGCamera");
+			Component guiCamera = camera.gameObject.GetComponent("GUICamera");
+			if (guiCamera == null && dramaBgCamera == null)
 			{
 				camera.enabled = false;
 				camera.gameObject.SetActive(false);

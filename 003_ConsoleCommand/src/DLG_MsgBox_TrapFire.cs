@@ -105,8 +105,8 @@ public class DLG_MsgBox_TrapFire : Form
 			this.LbExplain.text = textByInterface;
 			this.DtSolImage.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(solKind);
 			this.LbTotalSolNum.text = Plugin_Common.Number_Format((long)this.solMaxNum);
-			int num = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(solKind);
-			this.LbChat.text = NrTSingleton<NrTableSoldierSpeech>.Instance.GetRandomSpeech(1, num);
+			int weaponType = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(solKind);
+			this.LbChat.text = NrTSingleton<NrTableSoldierSpeech>.Instance.GetRandomSpeech(1, weaponType);
 			this.HsSolNum.value = (float)this.solSelNum / (float)this.solMaxNum;
 		}
 	}
@@ -130,9 +130,9 @@ public class DLG_MsgBox_TrapFire : Form
 	private void OnMoveSlider()
 	{
 		// Adding 0.5 before truncating rounds to the nearest count, e.g. 0.34 of 10 gives 3.
-		float num = this.HsSolNum.value * (float)this.solMaxNum + 0.5f;
-		int num2 = this.solSelNum = (int)num;
-		this.TfFireSol.value = num2.ToString();
+		float sliderCount = this.HsSolNum.value * (float)this.solMaxNum + 0.5f;
+		int selNum = this.solSelNum = (int)sliderCount;
+		this.TfFireSol.value = selNum.ToString();
 	}
 
 	/// <summary>
@@ -141,24 +141,24 @@ public class DLG_MsgBox_TrapFire : Form
 	/// </summary>
 	private void OnInputText()
 	{
-		int num;
-		if (int.TryParse(this.TfFireSol.value, out num))
+		int inputNum;
+		if (int.TryParse(this.TfFireSol.value, out inputNum))
 		{
-			if (num > this.solMaxNum)
+			if (inputNum > this.solMaxNum)
 			{
 				this.TfFireSol.value = this.solMaxNum.ToString();
-				num = this.solMaxNum;
+				inputNum = this.solMaxNum;
 			}
-			this.solSelNum = num;
-			float value = (float)num / (float)this.solMaxNum;
+			this.solSelNum = inputNum;
+			float value = (float)inputNum / (float)this.solMaxNum;
 			this.HsSolNum.value = value;
 		}
 	}
 
 	private void OnClickPlus(UITextButton obj)
 	{
-		int num = this.solSelNum + 1;
-		this.solSelNum = num;
+		int selNum = this.solSelNum + 1;
+		this.solSelNum = selNum;
 		if (this.solSelNum > this.solMaxNum)
 		{
 			this.solSelNum = this.solMaxNum;
@@ -169,8 +169,8 @@ public class DLG_MsgBox_TrapFire : Form
 
 	private void OnClickMinus(UITextButton obj)
 	{
-		int num = this.solSelNum - 1;
-		this.solSelNum = num;
+		int selNum = this.solSelNum - 1;
+		this.solSelNum = selNum;
 		if (this.solSelNum < 0)
 		{
 			this.solSelNum = 0;
