@@ -86,9 +86,9 @@ public class NewGuild_Battle_Call_DLG : Form
 	{
 		// The war limit is the common constant plus any buff of kind 16200, e.g. 3 plus a buff of
 		// 1 blocks a fifth war when four are running.
-		int num = COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.eCOMMON_CONSTANT_MAX_WAR_COUNT);
-		num += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
-		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= num)
+		int maxWarCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.eCOMMON_CONSTANT_MAX_WAR_COUNT);
+		maxWarCount += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
+		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= maxWarCount)
 		{
 			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.R_FAIL_WAR_COUNT_MAX, 0, 0, 0L);
 			return;
@@ -96,11 +96,11 @@ public class NewGuild_Battle_Call_DLG : Form
 		// Building kind 1300 must allow at least one slot at its current level, or a message is
 		// shown and troop selection is not opened.
 		int building_Level_byKind = Common_Building_Manager.Get_Building_Level_byKind(1300);
-		int num2 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, building_Level_byKind);
-		if (num2 <= 0)
+		int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, building_Level_byKind);
+		if (saveMaxCount <= 0)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1579");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.INFO_MESSAGE);
+			string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1579");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.INFO_MESSAGE);
 			return;
 		}
 		Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
@@ -118,8 +118,8 @@ public class NewGuild_Battle_Call_DLG : Form
 	{
 		// Maps slider value 0..1 onto 0..55 whole minutes, e.g. 0.5 rounds 27.5 to 28, giving 33
 		// minutes.
-		float num = Mathf.Round((float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) * this.m_HS_Solnum.value);
-		this.SetGatherTime((int)num);
+		float minuteOffset = Mathf.Round((float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) * this.m_HS_Solnum.value);
+		this.SetGatherTime((int)minuteOffset);
 	}
 
 	private void Click_BT_HSPlus(UITextButton obj)
@@ -128,10 +128,10 @@ public class NewGuild_Battle_Call_DLG : Form
 		{
 			return;
 		}
-		int num = this.m_gather_minute + 1;
+		int nextMinute = this.m_gather_minute + 1;
 		// Moves the slider rather than the minute itself; the slider's change callback then
 		// updates m_gather_minute and the label. Example: 10 becomes 11, so the value is 6/55.
-		this.m_HS_Solnum.value = (float)(num - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) / (float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN);
+		this.m_HS_Solnum.value = (float)(nextMinute - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) / (float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN);
 	}
 
 	private void Click_BT_HSMinus(UITextButton obj)
@@ -140,9 +140,9 @@ public class NewGuild_Battle_Call_DLG : Form
 		{
 			return;
 		}
-		int num = this.m_gather_minute - 1;
+		int nextMinute = this.m_gather_minute - 1;
 		// Same as the plus button in the other direction, so both buttons stay consistent with
 		// rounding on the slider path.
-		this.m_HS_Solnum.value = (float)(num - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) / (float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN);
+		this.m_HS_Solnum.value = (float)(nextMinute - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN) / (float)(NewGuild_Battle_Call_DLG.GATHER_MINUTE_MAX - NewGuild_Battle_Call_DLG.GATHER_MINUTE_MIN);
 	}
 }
