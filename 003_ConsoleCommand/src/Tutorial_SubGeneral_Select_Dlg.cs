@@ -511,7 +511,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             {
                 m_RegisterGeneralList.Add(nrGeneral);
 
-                Expedition_detail_Dlg dlg = (Expedition_detail_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
+                Expedition_detail_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Expedition_detail_Dlg>(G_ID.EXPEDITION_DETAIL_DLG, string.Empty);
                 if (dlg != null)
                 {
                     dlg.SetGeneralList(m_RegisterGeneralList.ToArray());
@@ -519,7 +519,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_FORGE_MODE)
             {
-                Forge_Dlg forgeDlg = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
+                Forge_Dlg forgeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
                 if (forgeDlg != null)
                 {
                     forgeDlg.SetGeneral(nrGeneral);
@@ -527,7 +527,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_TRAINING_SWORD)
             {
-                Building_Training_Sword_DLG dlg = (Building_Training_Sword_DLG)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING, string.Empty);
+                Building_Training_Sword_DLG dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Building_Training_Sword_DLG>(G_ID.BUILD_TRAINING, string.Empty);
                 if (dlg != null)
                 {
                     dlg.Set_General((long)item.Data);
@@ -535,7 +535,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_BUILDING_COMMAND)
             {
-                DLG_Build_Upgrade dlg = (DLG_Build_Upgrade)MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Upgrade>(G_ID.BUILDING_UPGRADE_DLG, string.Empty);
+                DLG_Build_Upgrade dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Build_Upgrade>(G_ID.BUILDING_UPGRADE_DLG, string.Empty);
                 if (dlg != null)
                 {
                     dlg.SetGeneralComponent((long)item.Data);
@@ -543,7 +543,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_SOL_UPGRADE)
             {
-                DLG_Sol_Upgrade dlg = (DLG_Sol_Upgrade)MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
+                DLG_Sol_Upgrade dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
                 if (dlg != null)
                 {
                     dlg.Set_GeneralInfo((long)item.Data);
@@ -560,7 +560,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
             }
             else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_PORT)
             {
-                DlgStaffOfficeDetail dlg = (DlgStaffOfficeDetail)MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
+                DlgStaffOfficeDetail dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DlgStaffOfficeDetail>(G_ID.DLG_STAFF_OFFICE_DETAIL, string.Empty);
                 if (dlg != null)
                 {
                     dlg.SetGeneralInfo(nrGeneral);
@@ -1480,7 +1480,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
 		}
 		else if (m_OpenMode == Protocol.Plugin.Define.OpenMode.to_DLD_GENERAL_INFO_TY_FORGE_MODE)
 		{
-		    Forge_Dlg dlg = (Forge_Dlg)MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
+		    Forge_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Forge_Dlg>(G_ID.FORGE_DLG, string.Empty);
 			if (dlg != null)
 			{
 				String subStatString = string.Empty;
@@ -1747,7 +1747,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
 		}
 		else
 		{
-            DLG_Notify_Message_mobile dlg = (DLG_Notify_Message_mobile)MonoBehaviour_Singleton<UIMgr>.Instance.Open< DLG_Notify_Message_mobile> (G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+            DLG_Notify_Message_mobile dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open< DLG_Notify_Message_mobile> (G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
             if( null != dlg)
             {
                 string strNotifyDetail = NrTSingleton<TableText>.Instance.GetTextByNotify("763");
