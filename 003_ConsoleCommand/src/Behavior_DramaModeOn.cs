@@ -46,7 +46,7 @@ public class Behavior_DramaModeOn : EventTriggerItem_Behavior
 		// Every camera lacking GameDramaBGCamera and GUICamera is disabled, deactivated and
 		// untagged, so none stays tagged as main.
 		Camera[] allCameras = Camera.allCameras;
-		for (int i = 0; i < (int)allCameras.Length; i++)
+		for (int i = 0; i < allCameras.Length; i++)
 		{
 			Camera camera = allCameras[i];
 			Component dramaBgCamera = camera.gameObject.GetComponent("GameDramaBGCamera");

@@ -839,7 +839,7 @@ public class Tutorial_SubGeneral_Select_Dlg : EzForm
 			    // instead of a fraction.
 			    if (NrTSingleton<NrLevelMgr>.Instance.GetMaxLevel(12) == 12)
 			    {
-				    _Item.SetListItemData((int)NLB_GList_Columns.ProgressBar_EXP, (float)1.0f);
+				    _Item.SetListItemData((int)NLB_GList_Columns.ProgressBar_EXP, 1.0f);
 				    _Item.SetListItemData((int)NLB_GList_Columns.Label_EXPNum,
 					    NrTSingleton<TableText>.Instance.GetTextByInterface("3116"));
 			    }
