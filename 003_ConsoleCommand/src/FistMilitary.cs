@@ -170,14 +170,14 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		world_User_SubDlg.UseOn();
-		string text = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
+		string bundlePath = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
 		// The retry makes the same call with the same arguments, so an empty result stays empty.
-		if (text == string.Empty)
+		if (bundlePath == string.Empty)
 		{
-			text = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
+			bundlePath = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
 		}
 		// The assembled bundle path is never loaded in this method.
-		text = string.Format("{0}{1}{2}", text, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+		bundlePath = string.Format("{0}{1}{2}", bundlePath, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		world_User_SubDlg.La_GuildName.text = string.Empty;
 		world_User_SubDlg.SetUserName(NrTSingleton<TableText>.Instance.GetTextByInterface("2118"), -1, -1L);
 		world_User_SubDlg.SetBuildingLevelPanel(1);
@@ -216,7 +216,7 @@ public class FistMilitary : MonoBehaviour
 		// image; the bundle path built in the other branch is unused.
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
@@ -233,10 +233,10 @@ public class FistMilitary : MonoBehaviour
 		{
 			return;
 		}
-		string empty = string.Empty;
+		string monsterName = string.Empty;
 		// The formatted name label is built but then hidden below, so the tutorial monsters show
 		// no name.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
 		Mon1.La_MonsterName.gameObject.SetActive(false);
 		Mon1.DT_MonsterName.gameObject.SetActive(false);
 		// A fixed unit id (1 here, 2 for Mon2) tells the two tutorial monsters apart.
@@ -268,7 +268,7 @@ public class FistMilitary : MonoBehaviour
 		Mon2.UseOn();
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
@@ -283,8 +283,8 @@ public class FistMilitary : MonoBehaviour
 		{
 			return;
 		}
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		string monsterName = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
 		Mon2.La_MonsterName.gameObject.SetActive(false);
 		Mon2.DT_MonsterName.gameObject.SetActive(false);
 		Mon2.unitId = 2L;
@@ -312,7 +312,7 @@ public class FistMilitary : MonoBehaviour
 		world_Monster_SubDlg.UseOn();
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
@@ -327,9 +327,9 @@ public class FistMilitary : MonoBehaviour
 		{
 			return;
 		}
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
-		world_Monster_SubDlg.La_MonsterName.text = empty;
+		string monsterName = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		world_Monster_SubDlg.La_MonsterName.text = monsterName;
 		world_Monster_SubDlg.SetPos(vector);
 	}
 

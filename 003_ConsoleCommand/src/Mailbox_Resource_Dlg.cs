@@ -157,8 +157,8 @@ public class MailBox_Resource_Dlg : Form
 		}
 		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, levelFormat, "ResourceLv", cOLLECTION_REPORT.resource_level, "ResourceName", resourceName);
 		m_LB_ResourceLv.text = labelText;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("614");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, textByInterface, "ResourceX", cOLLECTION_REPORT.pos_x, "ResourceY", cOLLECTION_REPORT.pos_y);
+		string posFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("614");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, posFormat, "ResourceX", cOLLECTION_REPORT.pos_x, "ResourceY", cOLLECTION_REPORT.pos_y);
 		m_LB_ResourcePos.text = labelText;
 		// These coordinates are narrowed to ushort. A negative value or one above 65535 wraps, so
 		// OnClick_Go would move to a different spot than the label shows.
@@ -222,16 +222,16 @@ public class MailBox_Resource_Dlg : Form
 				long item_unique = CollectionData.reward_item[rewardIdx].item_unique;
 				int item_num = CollectionData.reward_item[rewardIdx].item_num;
 				ItemInfo = Item_Total_Manager.Get_Instance().Get_Value(item_unique);
-				UITexture uITexture = _item.Get<UITexture>("DT_ItemIcon_" + i);
+				UITexture itemIcon = _item.Get<UITexture>("DT_ItemIcon_" + i);
 				// Items with function 27 show the soldier portrait named by their first parameter
 				// instead of the item icon.
 				if (ItemInfo.m_byFunctions != 27)
 				{
-					uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(item_unique);
+					itemIcon.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(item_unique);
 				}
 				else
 				{
-					uITexture.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture((int)ItemInfo.m_laParam[0]);
+					itemIcon.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture((int)ItemInfo.m_laParam[0]);
 				}
 				_item.Get<UILabel>("La_ItemName_" + i).text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(item_unique);
 				// The "n0" format adds group separators and no decimals, so 12345 is shown as
