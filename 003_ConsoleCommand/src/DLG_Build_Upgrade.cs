@@ -946,10 +946,10 @@ public class DLG_Build_Upgrade : Form
 		else
 		{
 			_cell.dataContext.Get<UISprite>(CONDITION_CHECK_IMAGE_NAME).spriteName = "Win_I_CheckOut";
-			UITextButton uITextButton = _cell.dataContext.Get<UITextButton>(CONDITION_BUTTON_NAME);
-			uITextButton.gameObject.SetActive(true);
-			uITextButton.data = conditionIdx;
-			uITextButton.Click = new Action<UITextButton>(this.OnClickMoveTarget);
+			UITextButton conditionButton = _cell.dataContext.Get<UITextButton>(CONDITION_BUTTON_NAME);
+			conditionButton.gameObject.SetActive(true);
+			conditionButton.data = conditionIdx;
+			conditionButton.Click = new Action<UITextButton>(this.OnClickMoveTarget);
 			UILabel buttonLabel = _cell.dataContext.Get<UILabel>(CONDITION_BUTTON_LABEL_NAME);
 			buttonLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("64");
 			buttonLabel.gameObject.SetActive(true);
@@ -1028,12 +1028,12 @@ public class DLG_Build_Upgrade : Form
 		else
 		{
 			_cell.dataContext.Get<UISprite>(CONDITION_CHECK_IMAGE_NAME).spriteName = "Win_I_CheckOut";
-			UITextButton uITextButton = _cell.dataContext.Get<UITextButton>(CONDITION_BUTTON_NAME);
-			uITextButton.gameObject.SetActive(true);
+			UITextButton conditionButton = _cell.dataContext.Get<UITextButton>(CONDITION_BUTTON_NAME);
+			conditionButton.gameObject.SetActive(true);
 			// The item id is stored in the button so OnClickAddMaterial can cast data back to int.
 			// The id must therefore fit in an int.
-			uITextButton.data = (int)itemUnique;
-			uITextButton.Click = new Action<UITextButton>(this.OnClickAddMaterial);
+			conditionButton.data = (int)itemUnique;
+			conditionButton.Click = new Action<UITextButton>(this.OnClickAddMaterial);
 			UILabel buttonLabel = _cell.dataContext.Get<UILabel>(CONDITION_BUTTON_LABEL_NAME);
 			buttonLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("59");
 			buttonLabel.gameObject.SetActive(true);

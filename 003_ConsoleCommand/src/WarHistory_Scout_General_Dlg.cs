@@ -51,8 +51,8 @@ public class WarHistory_Scout_General_Dlg : Form
         // name. Renaming them in the layout breaks this lookup.
         for (int i = 0; i < 5; i++)
         {
-            string text = string.Format("DT_Star{0}", i);
-            m_DT_Star[i] = GetControl<UISprite>(text);
+            string controlName = string.Format("DT_Star{0}", i);
+            m_DT_Star[i] = GetControl<UISprite>(controlName);
         }
         DT_Star5 = GetControl<UISprite>("DT_Star5");
         DT_Star6 = GetControl<UISprite>("DT_Star6");

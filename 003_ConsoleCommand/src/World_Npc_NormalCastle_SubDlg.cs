@@ -319,15 +319,15 @@ public class World_Npc_NormalCastle_SubDlg : World_Npc_Castle_SubDlg
 		if (protectTime > curTime)
 		{
 			// The level used for the shield size is capped at the armor maximum constant.
-			int num = npcCastleInfo.lv;
-			int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COM_CONST_UNIT_ARMOR_MAX);
-			if (num > value)
+			int armorLevel = npcCastleInfo.lv;
+			int armorMax = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COM_CONST_UNIT_ARMOR_MAX);
+			if (armorLevel > armorMax)
 			{
-				num = value;
+				armorLevel = armorMax;
 			}
 			float width;
 			float height;
-			NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetSize(num, out width, out height);
+			NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetSize(armorLevel, out width, out height);
 			// If the size table gives no width, a fallback of 1.1 is used for both sides.
 			if (width <= 0f)
 			{
