@@ -120,11 +120,11 @@ public class Christmas_Daily_Reward_Detail_Dlg : EzForm
 					// int.Parse throws if the stored index is not a number.
 					if (int.Parse(Item_Total_Manager.Get_Instance().GetItemContantLangIdx(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i))) > 0)
 					{
-						string text = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i)), Item_Total_Manager.Get_Instance().GetItemContantLangIdx(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i)));
+						string optionText = NrTSingleton<TableText>.Instance.GetText(Item_Total_Manager.Get_Instance().GetItemContantLangType(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i)), Item_Total_Manager.Get_Instance().GetItemContantLangIdx(Christmas_Daily_RewardManager.GetRewardUnique(selectItemIndex, i)));
 						// The color code is put in front of the text so the option text is drawn
 						// in that color.
-						text = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1107")}{text}";
-						m_La_ItemOp[i].SetText(text);
+						optionText = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1107")}{optionText}";
+						m_La_ItemOp[i].SetText(optionText);
 					}
 					else
 					{

@@ -101,8 +101,8 @@ public class DLG_MsgBox_TrapFire : Form
 		if (solKind > 0)
 		{
 			this.LbSolName.text = Base_Soldier_Manager.Get_Instance().Get_SolName(solKind);
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2401");
-			this.LbExplain.text = textByInterface;
+			string explainText = NrTSingleton<TableText>.Instance.GetTextByInterface("2401");
+			this.LbExplain.text = explainText;
 			this.DtSolImage.mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(solKind);
 			this.LbTotalSolNum.text = Plugin_Common.Number_Format((long)this.solMaxNum);
 			int weaponType = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(solKind);

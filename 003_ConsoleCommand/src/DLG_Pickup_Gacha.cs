@@ -237,9 +237,9 @@ public class DLG_Pickup_Gacha : Form
 		// slotcnt of 3 with one copy drawn shows "x2".
 		_item.Get<UILabel>("La_UserNum").text = $"x{nlb_Scorelist_Info.info_Array[0].slotcnt - SetUseNum((int)nlb_Scorelist_Info.info_Array[0].charKind)}";
 		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)nlb_Scorelist_Info.info_Array[0].charKind);
-		UITextButton uITextButton = _item.dataContext.Get<UITextButton>("DT_Background");
-		uITextButton.data = nlb_Scorelist_Info.info_Array[0];
-		uITextButton.Click = new Action<UITextButton>(OnClickGeneralInfo);
+		UITextButton backgroundButton = _item.dataContext.Get<UITextButton>("DT_Background");
+		backgroundButton.data = nlb_Scorelist_Info.info_Array[0];
+		backgroundButton.Click = new Action<UITextButton>(OnClickGeneralInfo);
 	}
 
 	private void RefreshData()

@@ -313,8 +313,8 @@ public class StoryModeGeneralDlg : Form
 		// Needs at least one general; with none a notice is shown and nothing is sent.
 		if (selectedGeneralNum <= 0)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "736");
-			Main_UI_SystemMessage.ADDMessage(text);
+			string message = NrTSingleton<TableText>.Instance.GetText("Notify", "736");
+			Main_UI_SystemMessage.ADDMessage(message);
 
 			return;
 		}
