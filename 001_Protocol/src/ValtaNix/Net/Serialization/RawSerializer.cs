@@ -108,7 +108,7 @@ namespace ValtaNix.Net.Serialization
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
 				chain.Insert(0, t);
 
-			List<FieldInfo> list = new List<FieldInfo>();
+			List<FieldInfo> allFields = new List<FieldInfo>();
 			foreach (Type t in chain)
 			{
 				List<FieldInfo> own = new List<FieldInfo>();
@@ -119,10 +119,10 @@ namespace ValtaNix.Net.Serialization
 					own.Add(fi);
 				}
 				own.Sort(delegate(FieldInfo a, FieldInfo b) { return a.MetadataToken.CompareTo(b.MetadataToken); });
-				list.AddRange(own);
+				allFields.AddRange(own);
 			}
 
-			fields = list.ToArray();
+			fields = allFields.ToArray();
 			lock (s_fields)
 			{
 				s_fields[type] = fields;
@@ -274,9 +274,9 @@ namespace ValtaNix.Net.Serialization
 				value = string.Empty;
 			if (fixedLength >= 0)
 			{
-				byte[] text = Encoding.UTF8.GetBytes(value);
+				byte[] encoded = Encoding.UTF8.GetBytes(value);
 				byte[] field = new byte[fixedLength];
-				Array.Copy(text, field, Math.Min(text.Length, fixedLength));
+				Array.Copy(encoded, field, Math.Min(encoded.Length, fixedLength));
 				writer.Write(field);
 				return;
 			}
