@@ -139,7 +139,7 @@ public class PickRay
 		if (!mLastPos.Equals(_RayPos))
 		{
 			T component = null;
-			Transform mTransform = (Transform)this.PickComponent<Transform>(_RayPos);
+			Transform mTransform = this.PickComponent<Transform>(_RayPos);
 			if (mTransform)
 			{
 				// A root object is searched itself; otherwise only the direct parent is searched,
