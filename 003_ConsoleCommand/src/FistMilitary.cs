@@ -36,10 +36,10 @@ public class FistMilitary : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject gameObject = new GameObject("@FirstMilitary");
-				instance = gameObject.AddComponent<FistMilitary>();
+				GameObject driverObject = new GameObject("@FirstMilitary");
+				instance = driverObject.AddComponent<FistMilitary>();
 				// Keeps the tutorial driver alive across scene loads. Only Set_End removes it.
-				UnityEngine.Object.DontDestroyOnLoad(gameObject);
+				UnityEngine.Object.DontDestroyOnLoad(driverObject);
 			}
 			return instance;
 		}
@@ -206,7 +206,7 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6003L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 113);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 113);
 		if (data == null)
 		{
 			return;
@@ -221,27 +221,27 @@ public class FistMilitary : MonoBehaviour
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			// The sprite position is the client-scaled vector cast to int, not the server cell
+			CELL_POS spritePos = new CELL_POS();
+			// The sprite position is the client-scaled pos cast to int, not the server cell
 			// (386,113).
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			Mon1.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			Mon1.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6003L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6003L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
 		string monsterName = string.Empty;
 		// The formatted name label is built but then hidden below, so the tutorial monsters show
 		// no name.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
 		Mon1.La_MonsterName.gameObject.SetActive(false);
 		Mon1.DT_MonsterName.gameObject.SetActive(false);
 		// A fixed unit id (1 here, 2 for Mon2) tells the two tutorial monsters apart.
 		Mon1.unitId = 1L;
-		Mon1.SetPos(vector);
+		Mon1.SetPos(pos);
 	}
 
 	/// <summary>
@@ -260,7 +260,7 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6006L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 116);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 116);
 		if (data == null)
 		{
 			return;
@@ -273,22 +273,22 @@ public class FistMilitary : MonoBehaviour
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			Mon2.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			CELL_POS spritePos = new CELL_POS();
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			Mon2.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6006L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6006L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
 		string monsterName = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
 		Mon2.La_MonsterName.gameObject.SetActive(false);
 		Mon2.DT_MonsterName.gameObject.SetActive(false);
 		Mon2.unitId = 2L;
-		Mon2.SetPos(vector);
+		Mon2.SetPos(pos);
 	}
 
 	/// <summary>
@@ -304,7 +304,7 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6010L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(385, 116);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(385, 116);
 		if (data == null)
 		{
 			return;
@@ -317,20 +317,20 @@ public class FistMilitary : MonoBehaviour
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			world_Monster_SubDlg.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			CELL_POS spritePos = new CELL_POS();
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			world_Monster_SubDlg.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6010L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6010L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
 		string monsterName = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
 		world_Monster_SubDlg.La_MonsterName.text = monsterName;
-		world_Monster_SubDlg.SetPos(vector);
+		world_Monster_SubDlg.SetPos(pos);
 	}
 
 	/// <summary>
@@ -348,31 +348,31 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_1.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_1.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_1.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
 			// 999 is used for both the target and war ids, and gid is 0. The request object is
 			// only a data holder handed to Set_Dlg and is never sent.
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 112;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 112;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
 			// Only march_solnum slots 1 to 4 are set, giving counts 2,2,3,1. Slot 0 keeps its
 			// default.
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_1.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_1.Set_Dlg(0, warReq.battle_info);
 			// The third SetPosition argument differs per troop (-10.2, -10.2, -10, -10.5). Keep
 			// these values when editing; the shown code does not say what the difference controls.
-			m_cDlg_1.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+			m_cDlg_1.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 		}
 	}
 
@@ -388,31 +388,31 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_2.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_2.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_2.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 113;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.soldiers[0].solkind = 9;
-			gS_WAR_START_REQ.battle_info.soldiers[0].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.soldiers[1].solkind = 209;
-			gS_WAR_START_REQ.battle_info.soldiers[1].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.soldiers[2].solkind = 308;
-			gS_WAR_START_REQ.battle_info.soldiers[2].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_2.Set_Dlg(GeneralKind_1, gS_WAR_START_REQ.battle_info);
-			m_cDlg_2.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 113;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.soldiers[0].solkind = 9;
+			warReq.battle_info.soldiers[0].solnum = 100000;
+			warReq.battle_info.soldiers[1].solkind = 209;
+			warReq.battle_info.soldiers[1].solnum = 100000;
+			warReq.battle_info.soldiers[2].solkind = 308;
+			warReq.battle_info.soldiers[2].solnum = 100000;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_2.Set_Dlg(GeneralKind_1, warReq.battle_info);
+			m_cDlg_2.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 		}
 	}
 
@@ -428,25 +428,25 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_3.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_3.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_3.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_3.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-			m_cDlg_3.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 114;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_3.Set_Dlg(0, warReq.battle_info);
+			m_cDlg_3.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10f, 1f, 5f);
 		}
 	}
 
@@ -462,25 +462,25 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_4.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_4.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_4.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 397;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 117;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_4.Set_Dlg(GeneralKind_2, gS_WAR_START_REQ.battle_info);
-			m_cDlg_4.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.5f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 397;
+			warReq.battle_info.from_pos.m_iPosY = 117;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_4.Set_Dlg(GeneralKind_2, warReq.battle_info);
+			m_cDlg_4.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.5f, 1f, 5f);
 		}
 	}
 
@@ -774,25 +774,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_1.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_1.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_1.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 112;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_1.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-		m_cDlg_1.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 112;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_1.Set_Dlg(0, warReq.battle_info);
+		m_cDlg_1.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -805,31 +805,31 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_2.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_2.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_2.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 113;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.soldiers[0].solkind = 9;
-		gS_WAR_START_REQ.battle_info.soldiers[0].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.soldiers[1].solkind = 209;
-		gS_WAR_START_REQ.battle_info.soldiers[1].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.soldiers[2].solkind = 308;
-		gS_WAR_START_REQ.battle_info.soldiers[2].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_2.Set_Dlg(GeneralKind_1, gS_WAR_START_REQ.battle_info);
-		m_cDlg_2.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 113;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.soldiers[0].solkind = 9;
+		warReq.battle_info.soldiers[0].solnum = 100000;
+		warReq.battle_info.soldiers[1].solkind = 209;
+		warReq.battle_info.soldiers[1].solnum = 100000;
+		warReq.battle_info.soldiers[2].solkind = 308;
+		warReq.battle_info.soldiers[2].solnum = 100000;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_2.Set_Dlg(GeneralKind_1, warReq.battle_info);
+		m_cDlg_2.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -841,25 +841,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_3.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_3.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_3.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 115;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_3.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-		m_cDlg_3.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 115;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_3.Set_Dlg(0, warReq.battle_info);
+		m_cDlg_3.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -871,25 +871,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_4.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_4.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_4.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 116;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_4.Set_Dlg(GeneralKind_2, gS_WAR_START_REQ.battle_info);
-		m_cDlg_4.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.5f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 116;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_4.Set_Dlg(GeneralKind_2, warReq.battle_info);
+		m_cDlg_4.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.5f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -944,8 +944,8 @@ public class FistMilitary : MonoBehaviour
 		audioGameObject = TsAudioCreator.CreateGameObjectWithAudio("_Audio: START_COUNT", requestData.baseData, clipTarget, true, true);
 		if (audioGameObject != null)
 		{
-			TsAudioAdapter component = audioGameObject.GetComponent<TsAudioAdapter>();
-			component.Play();
+			TsAudioAdapter audioAdapter = audioGameObject.GetComponent<TsAudioAdapter>();
+			audioAdapter.Play();
 		}
 		wItem.unloadImmediate = true;
 	}
@@ -998,13 +998,13 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	private GameObject FindGameObject(string name)
 	{
-		GameObject gameObject = GameObject.Find(name);
-		if (gameObject == null)
+		GameObject found = GameObject.Find(name);
+		if (found == null)
 		{
 			Debug.Log("NORMAL,  Behavior_EffectWorld.cs, FindGameObject(), GameObject is Null : " + name);
 			return null;
 		}
-		return gameObject;
+		return found;
 	}
 
 	private void CreateEffect()
