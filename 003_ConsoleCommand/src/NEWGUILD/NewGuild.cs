@@ -255,12 +255,12 @@ namespace NEWGUILD
 			{
 				return string.Empty;
 			}
-			string text = member.GetCharJobAndName(true);
+			string jobAndName = member.GetCharJobAndName(true);
 			if (a_bUseGradeText)
 			{
-				text = string.Format("{0} {1}", NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText(member.GetRank()), text);
+				jobAndName = string.Format("{0} {1}", NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText(member.GetRank()), jobAndName);
 			}
-			return text;
+			return jobAndName;
 		}
 
 		/// <summary>
@@ -320,15 +320,15 @@ namespace NEWGUILD
 
 		public int GetSkillCompleteCnt()
 		{
-			int num = 0;
+			int completeCount = 0;
 			foreach (NewGuildSkill skill in this.m_dicSkill.Values)
 			{
 				if (skill.IsMagicComplete())
 				{
-					num++;
+					completeCount++;
 				}
 			}
-			return num;
+			return completeCount;
 		}
 
 		/// <summary>
@@ -337,16 +337,16 @@ namespace NEWGUILD
 		/// </summary>
 		public float GetGuildSkillStat(NewGuildDefine.eNEWGUILD_SKILL_TYPE a_eSkillType)
 		{
-			int num = 0;
+			int statTotal = 0;
 			foreach (NewGuildSkill skill in this.m_dicSkill.Values)
 			{
-				num += skill.GetParamValue((int)a_eSkillType);
+				statTotal += skill.GetParamValue((int)a_eSkillType);
 			}
 			if (a_eSkillType.ToString().EndsWith("_PER"))
 			{
-				return (float)num * 0.01f;
+				return (float)statTotal * 0.01f;
 			}
-			return (float)num;
+			return (float)statTotal;
 		}
 
 		public void SetGuildRankName(byte a_byRank, string a_strRankName)
