@@ -154,13 +154,13 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		this._itemTree.InitTreeData();
 		int questCount = 0;
-		List<USER_CURRENT_QUEST_INFO> list = new List<USER_CURRENT_QUEST_INFO>();
+		List<USER_CURRENT_QUEST_INFO> allQuests = new List<USER_CURRENT_QUEST_INFO>();
 		using (List<USER_CURRENT_QUEST_INFO>.Enumerator mainEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetMainlist().GetEnumerator())
 		{
 			while (mainEnumerator.MoveNext())
 			{
 				USER_CURRENT_QUEST_INFO mainQuest = mainEnumerator.Current;
-				list.Add(mainQuest);
+				allQuests.Add(mainQuest);
 			}
 		}
 		using (List<USER_CURRENT_QUEST_INFO>.Enumerator subEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetSublist().GetEnumerator())
@@ -168,12 +168,12 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			while (subEnumerator.MoveNext())
 			{
 				USER_CURRENT_QUEST_INFO subQuest = subEnumerator.Current;
-				list.Add(subQuest);
+				allQuests.Add(subQuest);
 			}
 		}
 		// Main quests are listed before side quests. Null entries and entries with an empty unique
 		// are skipped.
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator questEnumerator = list.GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator questEnumerator = allQuests.GetEnumerator())
 		{
 			while (questEnumerator.MoveNext())
 			{
@@ -246,10 +246,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		if (kQuest != null)
 		{
 			this._itemTree.InitTreeData();
-			string text = string.Empty;
-			string[] array = new string[3];
-			text = kQuest.GetGiveQuestNpcName();
-			if (text != string.Empty)
+			string titleText = string.Empty;
+			string[] conditionTexts = new string[3];
+			titleText = kQuest.GetGiveQuestNpcName();
+			if (titleText != string.Empty)
 			{
 				CSelQuestInfo titleInfo = new CSelQuestInfo();
 				titleInfo.m_bComplete = true;
@@ -263,16 +263,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					{
 						if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 						{
-							text = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString() + " (" + kQuest.GetQuestUnique() + ")";
+							titleText = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString() + " (" + kQuest.GetQuestUnique() + ")";
 						}
 						else
 						{
-							text = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString();
+							titleText = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString();
 						}
 					}
 					else if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 					{
-						text = string.Concat(new string[]
+						titleText = string.Concat(new string[]
 						{
 							this.m_ColorTitle,
 							questGroupByQuestUnique.GetGroupTitle(),
@@ -283,10 +283,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					}
 					else
 					{
-						text = this.m_ColorTitle + questGroupByQuestUnique.GetGroupTitle();
+						titleText = this.m_ColorTitle + questGroupByQuestUnique.GetGroupTitle();
 					}
 				}
-				treeNode = this._itemTree.InsertChildRoot(text, titleInfo, false);
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
 			}
 			if (treeNode == null)
 			{
@@ -304,12 +304,12 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			{
 				if (0 < kQuest.GetQuestCommon().cQuestCondition[i].i32QuestCode)
 				{
-					array[i] = string.Empty;
-					array[i] = kQuest.GetConditionText(currentQuest.i64ParamVal[i], i);
-					if (string.Empty != array[i])
+					conditionTexts[i] = string.Empty;
+					conditionTexts[i] = kQuest.GetConditionText(currentQuest.i64ParamVal[i], i);
+					if (string.Empty != conditionTexts[i])
 					{
-						string inString = array[i];
-						NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(inString, ref array[i]);
+						string inString = conditionTexts[i];
+						NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(inString, ref conditionTexts[i]);
 						CSelQuestInfo conditionInfo = new CSelQuestInfo();
 						// The progress value is passed by ref, so the check may write back into
 						// the stored current-quest info.
@@ -319,7 +319,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
 							conditionInfo.m_SelQuest = kQuest;
 							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorComplte + array[i], conditionInfo);
+							treeNode.AddChild(this.m_ColorComplte + conditionTexts[i], conditionInfo);
 						}
 						else
 						{
@@ -327,7 +327,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
 							conditionInfo.m_SelQuest = kQuest;
 							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorNormal + array[i], conditionInfo);
+							treeNode.AddChild(this.m_ColorNormal + conditionTexts[i], conditionInfo);
 						}
 						if (i == 0)
 						{
@@ -401,29 +401,29 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.MouseItem;
 		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
 		CSelQuestInfo cSelQuestInfo = (CSelQuestInfo)treeNode.ObjectData;
-		string text = string.Empty;
+		string toolTipText = string.Empty;
 		// Title rows show their stored label, and condition rows add the quest tooltip after a
 		// blank line. Nothing is set when both texts are empty, so the row's previous tooltip
 		// stays.
 		if (cSelQuestInfo.bTitle)
 		{
-			text = cSelQuestInfo.strCon;
+			toolTipText = cSelQuestInfo.strCon;
 		}
 		if (cSelQuestInfo.bType == QUEST_CONST.QUEST_CONDITION)
 		{
 			string toolTipMsg = cSelQuestInfo.m_SelQuest.GetToolTipMsg();
 			if (toolTipMsg != string.Empty)
 			{
-				if (!text.Equals(string.Empty))
+				if (!toolTipText.Equals(string.Empty))
 				{
-					text += "\n\n";
+					toolTipText += "\n\n";
 				}
-				text += toolTipMsg;
+				toolTipText += toolTipMsg;
 			}
 		}
-		if (text != string.Empty)
+		if (toolTipText != string.Empty)
 		{
-			uIListItemContainer.SetToolTip(text);
+			uIListItemContainer.SetToolTip(toolTipText);
 		}
 	}
 
@@ -438,12 +438,12 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	private void SetTree(USER_CURRENT_QUEST_INFO kInfoTemp, ref int i32, ref float siFormHeight)
 	{
 		string questUnique = kInfoTemp.strQuestUnique;
-		CQuest temp = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
-		if (temp == null)
+		CQuest quest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
+		if (quest == null)
 		{
 			return;
 		}
-		CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(temp.GetQuestUnique());
+		CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(quest.GetQuestUnique());
 		if (questGroupByQuestUnique == null)
 		{
 			return;
@@ -453,14 +453,14 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		int questSortNum = questGroupByQuestUnique.GetQuestSortNum(questUnique);
 		UnityForms.TreeView.TreeNode treeNode = null;
 		string titleText = string.Empty;
-		string[] array = new string[3];
-		titleText = temp.GetGiveQuestNpcName();
+		string[] conditionTexts = new string[3];
+		titleText = quest.GetGiveQuestNpcName();
 		if (titleText != string.Empty)
 		{
 			CSelQuestInfo titleInfo = new CSelQuestInfo();
 			titleInfo.m_bComplete = true;
-			titleInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[0];
-			titleInfo.m_SelQuest = temp;
+			titleInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[0];
+			titleInfo.m_SelQuest = quest;
 			titleInfo.bType = QUEST_CONST.QUEST_TITLE;
 			string currentUnique = string.Empty;
 			// Important groups (value 1) put the chapter page string in front of the group title.
@@ -476,9 +476,9 @@ public class RightMenuQuestUI : UnityForms.EzForm
 						questGroupByQuestUnique.GetCharpterPageString(),
 						questGroupByQuestUnique.GetGroupTitle(),
 						questSortNum,
-						temp.GetQuestUnique()
+						quest.GetQuestUnique()
 					});
-					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetCharpterPageString(), temp.GetQuestUnique());
+					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetCharpterPageString(), quest.GetQuestUnique());
 				}
 				else
 				{
@@ -503,9 +503,9 @@ public class RightMenuQuestUI : UnityForms.EzForm
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetGroupTitle(),
 						questSortNum,
-						temp.GetQuestUnique()
+						quest.GetQuestUnique()
 					});
-					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetGroupTitle(), temp.GetQuestUnique());
+					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetGroupTitle(), quest.GetQuestUnique());
 				}
 				else
 				{
@@ -523,21 +523,21 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		{
 			// A quest whose giver NPC name is blank raises an alert and adds no rows. It also
 			// leaves i32 unchanged, so the next quest can still take the default selection.
-			string strContents = string.Format("Quest Give Npc Name == Blank, unique = {0}, charcode = {1}", temp.GetQuestUnique(), temp.GetQuestCommon().i32QuestCharKind);
+			string strContents = string.Format("Quest Give Npc Name == Blank, unique = {0}, charcode = {1}", quest.GetQuestUnique(), quest.GetQuestCommon().i32QuestCharKind);
 			NrTSingleton<NrMainSystem>.Instance.Alert(strContents);
 			return;
 		}
 		for (int i = 0; i < 3; i++)
 		{
-			if (0 < temp.GetQuestCommon().cQuestCondition[i].i32QuestCode)
+			if (0 < quest.GetQuestCommon().cQuestCondition[i].i32QuestCode)
 			{
-				array[i] = string.Empty;
-				array[i] = temp.GetConditionText(kInfoTemp.i64ParamVal[i], i);
+				conditionTexts[i] = string.Empty;
+				conditionTexts[i] = quest.GetConditionText(kInfoTemp.i64ParamVal[i], i);
 				// An empty condition text adds no row; the block below logs the code, unique, slot
 				// and parameter instead.
-				if (string.Empty != array[i])
+				if (string.Empty != conditionTexts[i])
 				{
-					string conditionText = temp.GetConditionText(kInfoTemp.i64ParamVal[i], i);
+					string conditionText = quest.GetConditionText(kInfoTemp.i64ParamVal[i], i);
 					bool isTitle = false;
 					string parsedConditionText = string.Empty;
 					isTitle = NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(conditionText, ref parsedConditionText);
@@ -545,51 +545,51 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					// "text(1234)".
 					if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 					{
-						array[i] = string.Concat(new object[]
+						conditionTexts[i] = string.Concat(new object[]
 						{
 							parsedConditionText,
 							"(",
-							temp.GetQuestCommon().cQuestCondition[i].i32QuestCode,
+							quest.GetQuestCommon().cQuestCondition[i].i32QuestCode,
 							")"
 						});
 					}
 					else
 					{
-						array[i] = parsedConditionText;
+						conditionTexts[i] = parsedConditionText;
 					}
 					CSelQuestInfo conditionInfo = new CSelQuestInfo();
 					// A met condition gets the complete colour only while bFailed is 0. bFailed ==
 					// 1 gets the fail colour but still sets m_bComplete. Any other case, including
 					// met with another bFailed value, gets the normal colour.
-					if (temp.CheckCondition(temp.GetQuestCommon().cQuestCondition[i].i64Param, ref kInfoTemp.i64ParamVal[i], i) && kInfoTemp.bFailed == 0)
+					if (quest.CheckCondition(quest.GetQuestCommon().cQuestCondition[i].i64Param, ref kInfoTemp.i64ParamVal[i], i) && kInfoTemp.bFailed == 0)
 					{
 						conditionInfo.m_bComplete = true;
-						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						conditionInfo.m_SelQuest = temp;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
 						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
 						conditionInfo.bTitle = isTitle;
 						conditionInfo.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorComplte + array[i], conditionInfo);
+						treeNode.AddChild(this.m_ColorComplte + conditionTexts[i], conditionInfo);
 					}
 					else if (kInfoTemp.bFailed == 1)
 					{
 						conditionInfo.m_bComplete = true;
-						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						conditionInfo.m_SelQuest = temp;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
 						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
 						conditionInfo.bTitle = isTitle;
 						conditionInfo.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorFail + array[i], conditionInfo);
+						treeNode.AddChild(this.m_ColorFail + conditionTexts[i], conditionInfo);
 					}
 					else
 					{
 						conditionInfo.m_bComplete = false;
-						conditionInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						conditionInfo.m_SelQuest = temp;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
 						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
 						conditionInfo.bTitle = isTitle;
 						conditionInfo.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorNormal + array[i], conditionInfo);
+						treeNode.AddChild(this.m_ColorNormal + conditionTexts[i], conditionInfo);
 					}
 					// i32 counts quests fully added, so only the first condition of the first
 					// listed quest becomes the default selection.
@@ -598,12 +598,12 @@ public class RightMenuQuestUI : UnityForms.EzForm
 						this.m_SelectedCondition = conditionInfo;
 					}
 				}
-				if (array[i] == string.Empty)
+				if (conditionTexts[i] == string.Empty)
 				{
 					TsLog.LogWarning("RightMenuQuestList strCondition[j] = empty", new object[0]);
 					TsLog.LogWarning("RightMenuQuestList code = {0}", new object[]
 					{
-						temp.GetQuestCommon().cQuestCondition[i].i32QuestCode
+						quest.GetQuestCommon().cQuestCondition[i].i32QuestCode
 					});
 					TsLog.LogWarning("RightMenuQuestList strUnique = {0}, j = {1}", new object[]
 					{
@@ -612,7 +612,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					});
 					TsLog.LogWarning("RightMenuQuestList Param = {0}", new object[]
 					{
-						temp.GetQuestCommon().cQuestCondition[i].i64Param
+						quest.GetQuestCommon().cQuestCondition[i].i64Param
 					});
 				}
 			}
