@@ -39,10 +39,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	public void OnGeneralSet(UITextButton obj)
 	{
 		Set_Visible_Button();
-		UITextButton uITextButton = obj;
+		UITextButton clickedButton = obj;
 		// The button's data holds the cell position, as written by Set_ButtonFunc. The cast
 		// assumes an int was stored there.
-		int cellPos = (int)uITextButton.data;
+		int cellPos = (int)clickedButton.data;
 		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
 		if (null == building)
 		{
@@ -58,12 +58,12 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		if (checkStatus && building.BuildingStatus != 0)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("838");
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			// The confirm message is only filled in while the auto-message dialog is hidden.
 			// Otherwise the notify dialog is opened but left without text.
-			if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 			{
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
 			}
 		}
 		else
@@ -105,10 +105,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			sortTarget = GENERAL_SORT_SUBGENRAL.EDUCATION;
 			break;
 		}
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
-		if (subGeneral_Select_Dlg != null)
+		SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (selectDlg != null)
 		{
-			subGeneral_Select_Dlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);
+			selectDlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);
 		}
 	}
 
@@ -320,23 +320,23 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void OnBuildingCilck(UITextButton obj)
 	{
-		UITextButton uITextButton = obj;
+		UITextButton clickedButton = obj;
 		Set_Visible_Button();
-		DLG_Build_List dLG_Build_List = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
-		int index = (int)uITextButton.data;
-		if (dLG_Build_List != null)
+		DLG_Build_List buildListDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
+		int index = (int)clickedButton.data;
+		if (buildListDlg != null)
 		{
 			// A preset building, set before the click, takes priority over the cell index. Both
 			// preset fields are cleared afterwards, so a preset applies to one click only.
 			if (hasPresetData && presetData > 0)
 			{
-				dLG_Build_List.InitData(obj, presetData);
+				buildListDlg.InitData(obj, presetData);
 			}
 			else
 			{
-				dLG_Build_List.InitData(index);
+				buildListDlg.InitData(index);
 			}
-			dLG_Build_List.container.Open<DLG_Build_List>();
+			buildListDlg.container.Open<DLG_Build_List>();
 		}
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect9", index);
 		hasPresetData = false;
@@ -388,11 +388,11 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void TimeRewardEndButton(UITextButton obj)
 	{
-		DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-		if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
+		DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+		if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
-			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByInterface);
+			string messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
+			notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, messageText);
 		}
 	}
 
@@ -404,10 +404,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	private void OnOpenDlg(UITextButton obj)
 	{
 		Set_Visible_Button();
-		UITextButton uITextButton = obj;
+		UITextButton clickedButton = obj;
 		// cellPos is the cell position. It is stored as the last selected cell at the end, after
 		// Set_Visible_Button has reset it to 0 at the start.
-		int cellPos = (int)uITextButton.data;
+		int cellPos = (int)clickedButton.data;
 		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
 		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
 		switch (functionType)
@@ -420,7 +420,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 16:
@@ -434,43 +434,43 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 				long researchRemainTime = staffOfficeResearchWork.GetCompleteTime() - Plugin_Common.GetCurTime();
 				if (0 > researchRemainTime)
 				{
-					OnConfirmStaffOfficeButton(uITextButton);
+					OnConfirmStaffOfficeButton(clickedButton);
 				}
 				else
 				{
-					ShowFunctionButton((int)uITextButton.data);
+					ShowFunctionButton((int)clickedButton.data);
 				}
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		}
 		case 2:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_ALTAR", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 8:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_BLACKSMITH", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if ((ForgeManager.IsReinforcing || ForgeManager.GetWorkIndex() != ForgeManager.NO_WORK) && Plugin_Common.Is_End_Time(ForgeManager.ForgeWorkEndTime))
 			{
-				OnGetForgeButton(uITextButton);
+				OnGetForgeButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 9:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DOCK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 10:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DOCK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			// Type 10 only shows a system message while the collect timer is still running. Once
 			// it has ended, nothing happens besides the sound.
-			if (!Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime((int)uITextButton.data)))
+			if (!Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime((int)clickedButton.data)))
 			{
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByInterface("3055"));
 			}
@@ -481,60 +481,60 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// ended and a unit was queued. Otherwise the normal function buttons appear.
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 4:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_SIEGEWEAPONFACTORY", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 5:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGSWORD", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 6:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGBOW", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 7:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGHORSE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 12:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_PUB", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 20:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_COPPER", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -547,7 +547,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 21:
@@ -558,7 +558,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 22:
@@ -569,7 +569,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 23:
@@ -580,43 +580,43 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 18:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_BARRACK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 1:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_GOVERNMENT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 17:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 24:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TOWER", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 25:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 11:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_WAREHOUSE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 19:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_MEDICALCORPS", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 26:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -624,19 +624,19 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			break;
 		// Type 27 opens the function buttons without playing any sound.
 		case 27:
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		default:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		}
 		// The view moves to the cell after every branch, including those that claimed a reward or
 		// opened another dialog.
-		PanelMoveByFunctionButton((int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect6", (int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect7", (int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect", (int)uITextButton.data);
+		PanelMoveByFunctionButton((int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect6", (int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect7", (int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect", (int)clickedButton.data);
 		NrTSingleton<UserData>.Instance.lastSelectBuildingCellPos = cellPos;
 	}
 
