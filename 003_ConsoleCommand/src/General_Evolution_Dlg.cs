@@ -305,10 +305,10 @@ public class General_Evolution_Dlg : Form
 			La_awakening_level_A.gameObject.SetActive(false);
 		}
 
-		string text = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, NrTSingleton<TableText>.Instance.GetTextByInterface("591")
+		string combatPowerText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref combatPowerText, NrTSingleton<TableText>.Instance.GetTextByInterface("591")
 														, "BPB", general.CalcCombatPower(), "BPA", general.NextCalcCombatPower( general.GetGrade() + 1 ));
-		m_La_ChangeBP.text = text;
+		m_La_ChangeBP.text = combatPowerText;
 
 		string maxLevel = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref maxLevel, NrTSingleton<TableText>.Instance.GetTextByInterface("592")
@@ -493,8 +493,8 @@ public class General_Evolution_Dlg : Form
 		// 진급 할 골드가 부족할 때
 		if (Common_Item.GetItemNum(600041L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionGoldCost(general.GetGrade()))
 		{
-			string text = NrTSingleton<TableText>.Instance.GetTextByInterface("1433");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
+			string shortageText = NrTSingleton<TableText>.Instance.GetTextByInterface("1433");
+			Main_UI_SystemMessage.ADDMessage(shortageText, SYSTEM_MESSAGE_TYPE.INFO_1);
 			NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
 			return;
@@ -536,8 +536,8 @@ public class General_Evolution_Dlg : Form
 
 				if (Common_Item.GetItemNum(700904L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWICost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wei");
-					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
+					string shortageText = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wei");
+					Main_UI_SystemMessage.ADDMessage(shortageText, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
 					return;
@@ -554,8 +554,8 @@ public class General_Evolution_Dlg : Form
 
 				if (Common_Item.GetItemNum(700905L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneSHUCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_shu");
-					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
+					string shortageText = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_shu");
+					Main_UI_SystemMessage.ADDMessage(shortageText, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
 					return;
@@ -568,8 +568,8 @@ public class General_Evolution_Dlg : Form
 			case eCOUNTRY.eCOUNTRY_WU:
 				if (Common_Item.GetItemNum(700906L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneWUCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wu");
-					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
+					string shortageText = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_wu");
+					Main_UI_SystemMessage.ADDMessage(shortageText, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
 					return;
@@ -582,8 +582,8 @@ public class General_Evolution_Dlg : Form
 			case eCOUNTRY.OTHER:
 				if (Common_Item.GetItemNum(700907L) < NrTSingleton<NrTableEvolutionManager>.Instance.GetEvolutionMoohonStoneGUNCost(general.GetGrade()))
 				{
-					string text = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_other");
-					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.INFO_1);
+					string shortageText = NrTSingleton<TableText>.Instance.GetTextByInterface("awaken_stone_other");
+					Main_UI_SystemMessage.ADDMessage(shortageText, SYSTEM_MESSAGE_TYPE.INFO_1);
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "FAIL_COMMON");
 
 					return;
@@ -686,12 +686,12 @@ public class General_Evolution_Dlg : Form
 		}
 		else
 		{
-			GameObject obj = m_EvolutionEffect.GetEffect();
+			GameObject effectObject = m_EvolutionEffect.GetEffect();
 			// If the effect object is gone, this returns before the layer, the position and the
 			// sound are set. The stale reference is not cleared, so every later result returns
 			// here too.
-			if (null == obj) return;
-			Animation effectAnim = obj.transform.GetComponentInChildren<Animation>();
+			if (null == effectObject) return;
+			Animation effectAnim = effectObject.transform.GetComponentInChildren<Animation>();
 			if (null != effectAnim)
 				effectAnim.Play();
 		}
@@ -787,9 +787,9 @@ public class General_Evolution_Dlg : Form
 		}
 		else
 		{
-			GameObject obj = m_EvolutionEffect.GetEffect();
-			if (null == obj) return;
-			Animation effectAnim = obj.transform.GetComponentInChildren<Animation>();
+			GameObject effectObject = m_EvolutionEffect.GetEffect();
+			if (null == effectObject) return;
+			Animation effectAnim = effectObject.transform.GetComponentInChildren<Animation>();
 			if (null != effectAnim)
 				effectAnim.Play();
 		}
