@@ -307,11 +307,11 @@ public class CPlayer : MonoBehaviour
 		}
 		if (ShowDrop)
 		{
-			GameObject gameObject = new GameObject("ITEM" + item_id + name);
-			NrEffectRoot.AddRoot(gameObject);
+			GameObject dropObject = new GameObject("ITEM" + item_id + name);
+			NrEffectRoot.AddRoot(dropObject);
 			Vector3 position = gob_Parent.transform.position;
-			gameObject.transform.position = position;
-			gameObject.transform.rotation = gob_Parent.transform.rotation;
+			dropObject.transform.position = position;
+			dropObject.transform.rotation = gob_Parent.transform.rotation;
 			string strEffectUniqueName = string.Empty;
 			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value((long)((ulong)item_id));
 			if (item_Total_Info != null && !string.IsNullOrEmpty(item_Total_Info.m_strIconPath))
@@ -320,11 +320,11 @@ public class CPlayer : MonoBehaviour
 			}
 			if (AdjustScale)
 			{
-				BaseEffectManager.GetInstance().CreateUnit(gameObject, gob_Parent.transform.lossyScale, strEffectUniqueName);
+				BaseEffectManager.GetInstance().CreateUnit(dropObject, gob_Parent.transform.lossyScale, strEffectUniqueName);
 			}
 			else
 			{
-				BaseEffectManager.GetInstance().CreateUnit(gameObject, new Vector3(2f, 2f, 2f), strEffectUniqueName);
+				BaseEffectManager.GetInstance().CreateUnit(dropObject, new Vector3(2f, 2f, 2f), strEffectUniqueName);
 			}
 		}
 	}
@@ -650,8 +650,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (!this.m_bCursorUnit)
 		{
-			GameObject gameObject = ResourceCache.LoadFromResourcesWithClone("Player/StatePlane", base.gameObject);
-			gameObject = ResourceCache.LoadFromResourcesWithClone("Player/HealthGage", base.gameObject);
+			GameObject loadedObject = ResourceCache.LoadFromResourcesWithClone("Player/StatePlane", base.gameObject);
+			loadedObject = ResourceCache.LoadFromResourcesWithClone("Player/HealthGage", base.gameObject);
 			this.mBlinker = NrUtil.GuarranteeComponent<NmPlayerBlinker>(base.gameObject);
 			this.mBlinker.Init(this);
 			this.mVisibleState = NmVisibleState.AddState(this.mModelRoot);
@@ -707,7 +707,7 @@ public class CPlayer : MonoBehaviour
 			this.mCollider.SetSize(radius);
 		}
 		Animation[] animations = this.mModelRoot.GetComponentsInChildren<Animation>();
-		List<CAnicontrol> list = new List<CAnicontrol>();
+		List<CAnicontrol> aniControls = new List<CAnicontrol>();
 		foreach (Animation animation in animations)
 		{
 			GameObject animationObject = animation.gameObject;
@@ -738,10 +738,10 @@ public class CPlayer : MonoBehaviour
 				{
 					UnityEngine.Object.DestroyObject(componentInChildren);
 				}
-				list.Add(canicontrol);
+				aniControls.Add(canicontrol);
 			}
 		}
-		this.mMonoAniArray = list.ToArray();
+		this.mMonoAniArray = aniControls.ToArray();
 		Battle client = Battle.GetClient();
 		// During the coin first turn, preparation is skipped here.
 		if (client != null && !client.IsCoinFirstTurn())
@@ -998,8 +998,8 @@ public class CPlayer : MonoBehaviour
 			{
 				return;
 			}
-			bool flag = this.mMove.MoveUpdate();
-			if (flag)
+			bool moveEnded = this.mMove.MoveUpdate();
+			if (moveEnded)
 			{
 				switch (this.mMove.MOVE_KIND)
 				{
@@ -1164,11 +1164,11 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void DeadProcces()
 	{
-		float num;
+		float deleteTime;
 		// Sinking applies only after the death animation has had 2.5 s.
 		if (this.m_eDeadReason == eBATTLE_DEADREASON.BD_NORMAL || this.m_eDeadReason == eBATTLE_DEADREASON.BD_PVP)
 		{
-			num = 6f;
+			deleteTime = 6f;
 			if (Time.time >= this.mDeadTime + 2.5f && base.gameObject != null)
 			{
 				Vector3 position = base.gameObject.transform.position;
@@ -1178,7 +1178,7 @@ public class CPlayer : MonoBehaviour
 		}
 		else
 		{
-			num = 3f;
+			deleteTime = 3f;
 		}
 		if (Time.time >= this.mDeadTime + 1f)
 		{
@@ -1189,7 +1189,7 @@ public class CPlayer : MonoBehaviour
 				Battle.GetClient().DeleteRetreatInfo(this.GetBUID());
 			}
 		}
-		if (Time.time >= this.mDeadTime + num)
+		if (Time.time >= this.mDeadTime + deleteTime)
 		{
 			this.DeletePlayer(true);
 		}
@@ -1430,8 +1430,8 @@ public class CPlayer : MonoBehaviour
 
 	public bool IsRange(CPlayer Player, float fRange)
 	{
-		float num = Vector3.Distance(this.GetPosition(), Player.GetPosition());
-		return num <= fRange;
+		float distance = Vector3.Distance(this.GetPosition(), Player.GetPosition());
+		return distance <= fRange;
 	}
 
 	public GameObject GetRootGameObject()
@@ -1503,8 +1503,8 @@ public class CPlayer : MonoBehaviour
 		{
 			return null;
 		}
-		List<int> list = new List<int>();
-		list.Clear();
+		List<int> gridIndices = new List<int>();
+		gridIndices.Clear();
 		int battleSizeX = this.GetCharKindInfo().GetBattleSizeX();
 		int battleSizeY = this.GetCharKindInfo().GetBattleSizeY();
 		int gridX = nGridPos % battleGrid.m_nWidthCount;
@@ -1522,13 +1522,13 @@ public class CPlayer : MonoBehaviour
 					{
 						if (gridIndex < battleGrid.m_nHeightCount * battleGrid.m_nWidthCount)
 						{
-							list.Add(gridIndex);
+							gridIndices.Add(gridIndex);
 						}
 					}
 				}
 			}
 		}
-		return list.ToArray();
+		return gridIndices.ToArray();
 	}
 
 	public Vector3 GetCenterBack()
@@ -1595,17 +1595,17 @@ public class CPlayer : MonoBehaviour
 
 	public void SetBattleSkillCurrent(int skillUnique)
 	{
-		int num = 0;
+		int skillLevel = 0;
 		if (this.m_eCharKindType == Protocol.Plugin.Define.eCharKindType.Pet || this.m_eCharKindType == Protocol.Plugin.Define.eCharKindType.Summon)
 		{
-			num = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
 		else
 		{
-			num = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
 		this.m_CurrentBattleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
-		this.m_CurrentBattleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, num);
+		this.m_CurrentBattleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, skillLevel);
 	}
 
 	public int GetBattleSkillLevelByUnique(int skillUnique)
@@ -1658,11 +1658,11 @@ public class CPlayer : MonoBehaviour
 	{
 		uint result = 0U;
 		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(BSkillBufSkillUnique);
-		string text = "HIT";
-		text = battleSkillBase.GetBSkillBuffEndEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = "HIT";
+		effectCode = battleSkillBase.GetBSkillBuffEndEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, text, Vector3.zero);
+			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, effectCode, Vector3.zero);
 			if (baseEffect != null)
 			{
 				result = 1U;
@@ -1673,10 +1673,10 @@ public class CPlayer : MonoBehaviour
 
 	public void SetHitEffect()
 	{
-		string text = "battle_hit";
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = "battle_hit";
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, text, 1f, new Vector3(0f, 3f, 0f));
+			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, effectCode, 1f, new Vector3(0f, 3f, 0f));
 		}
 	}
 
@@ -1975,8 +1975,8 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num = _Para[4];
-		if (num == 6)
+		int targetType = _Para[4];
+		if (targetType == 6)
 		{
 			_Target = this;
 		}
@@ -1986,11 +1986,11 @@ public class CPlayer : MonoBehaviour
 		}
 		P_State _State = P_State.MAGIC_ATK;
 		BaseEffect baseEffect = null;
-		string text = string.Empty;
-		text = battleSkillBase.GetBSkillCasterEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = string.Empty;
+		effectCode = battleSkillBase.GetBSkillCasterEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, text, Vector3.zero);
+			baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, effectCode, Vector3.zero);
 		}
 		if (baseEffect != null && _Target.GetAlly() == Battle.GetClient().GetMyAlly())
 		{
@@ -2018,11 +2018,11 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		string text = string.Empty;
-		text = battleSkillBase.GetBSkillCasterEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = string.Empty;
+		effectCode = battleSkillBase.GetBSkillCasterEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, text, Vector3.zero);
+			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, effectCode, Vector3.zero);
 		}
 		this.SetPlayerState(P_State.MAGIC_ATK);
 		return true;
@@ -2065,8 +2065,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (this.GetPlayerState() == P_State.CRIT_ATTACK && null != this.mVisibleState && this.mVisibleState.IsVisible())
 		{
-			bool flag = this.GetCharInfo().GetGeneral().GetTeamType() == E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_O;
-			if (flag)
+			bool isTeamO = this.GetCharInfo().GetGeneral().GetTeamType() == E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_O;
+			if (isTeamO)
 			{
 				CameraTBS.ActionCamera(1);
 			}
@@ -2106,24 +2106,24 @@ public class CPlayer : MonoBehaviour
 		{
 			return -1;
 		}
-		List<short> list = new List<short>();
-		list.Clear();
+		List<short> occupantBUIDs = new List<short>();
+		occupantBUIDs.Clear();
 		// The grid cell is narrowed to sbyte here. That keeps cell indices correct only while they
 		// stay below 128.
-		int num = this.EnableChangePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, ref list);
-		if (num < 0)
+		int checkResult = this.EnableChangePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, ref occupantBUIDs);
+		if (checkResult < 0)
 		{
-			return num;
+			return checkResult;
 		}
 		// Zero occupants means a plain move. Otherwise each unit in the way is checked to see if
 		// it can take the matching cell of this unit's current footprint, which makes the move a
 		// swap.
-		bool flag = false;
-		if (num == 0)
+		bool isPlainMove = false;
+		if (checkResult == 0)
 		{
-			flag = true;
+			isPlainMove = true;
 		}
-		if (flag)
+		if (isPlainMove)
 		{
 			if (!this.IsEnablePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, -1, (short)this.GetBUID()))
 			{
@@ -2133,11 +2133,11 @@ public class CPlayer : MonoBehaviour
 		else
 		{
 			short gridPos = this.GetGridPos();
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < occupantBUIDs.Count; i++)
 			{
-				if (list[i] > -1)
+				if (occupantBUIDs[i] > -1)
 				{
-					CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID((int)list[i]);
+					CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID((int)occupantBUIDs[i]);
 					if (!(playerByBUID == null))
 					{
 						// An occupant at footprint offset i is tested at gridPos + i. That adds
@@ -2653,9 +2653,9 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	private bool CheckCanMagciEffectType(string BattleType)
 	{
-		eMAGIC_CODE eMAGIC_CODE = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), BattleType));
+		eMAGIC_CODE magicCode = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), BattleType));
 		bool result = false;
-		switch (eMAGIC_CODE)
+		switch (magicCode)
 		{
 		case eMAGIC_CODE.EMAGIC_NONE_INSTANCE:
 		case eMAGIC_CODE.EMAGIC_NONE_LINE:
@@ -2745,8 +2745,8 @@ public class CPlayer : MonoBehaviour
 		{
 			NrTSingleton<NrLogSystem>.Instance.AddString("SetActionFunc() BaseEF == null", false);
 		}
-		CAnicontrol[] array = this.mMonoAniArray;
-		foreach (CAnicontrol canicontrol in array)
+		CAnicontrol[] aniControls = this.mMonoAniArray;
+		foreach (CAnicontrol canicontrol in aniControls)
 		{
 			if (canicontrol.IsEnableActionFunc())
 			{
@@ -2766,11 +2766,11 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void PhsicActionUpdate(E_ANI_EVENT _Type, string _EffectDefineKey)
 	{
-		bool flag = E_ANI_EVENT.D_1 == _Type;
-		if (flag)
+		bool isD1Event = E_ANI_EVENT.D_1 == _Type;
+		if (isD1Event)
 		{
-			int num = this.DeleteActionUnique();
-			BaseEffect @base = BaseEffectManager.GetInstance().GetBase(num);
+			int actionUnique = this.DeleteActionUnique();
+			BaseEffect @base = BaseEffectManager.GetInstance().GetBase(actionUnique);
 			if (@base != null)
 			{
 				BaseEffect baseEffect = @base.CloneBase();
@@ -2966,9 +2966,9 @@ public class CPlayer : MonoBehaviour
 		// affect reach.
 		Vector3 position = this.GetPosition();
 		position.y = 0f;
-		Vector3 vector = veAttackPos;
-		vector.y = 0f;
-		float num = Vector3.Distance(position, vector);
+		Vector3 attackPos = veAttackPos;
+		attackPos.y = 0f;
+		float distance = Vector3.Distance(position, attackPos);
 		if (this.GetCharKindInfo() != null)
 		{
 			if (this.GetCharKindInfo().GetCHARKIND_ATTACKINFO() != null)
@@ -2976,17 +2976,17 @@ public class CPlayer : MonoBehaviour
 				// The 1-unit slack beyond the kind's attack range gives leeway for stopping short.
 				// Example: with range 3, a target 3.8 away is hit directly, and one 4.2 away needs
 				// a move first. Without attack info, a flat 2 applies.
-				if (num > this.GetAttackRange() + 1f)
+				if (distance > this.GetAttackRange() + 1f)
 				{
 					return -2;
 				}
 			}
-			else if (num > 2f)
+			else if (distance > 2f)
 			{
 				return -2;
 			}
 		}
-		else if (num > 2f)
+		else if (distance > 2f)
 		{
 			return -2;
 		}
@@ -3312,8 +3312,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				if (!canicontrol.IsPlayingIdle())
 				{
@@ -3331,8 +3331,8 @@ public class CPlayer : MonoBehaviour
 			return;
 		}
 		this.OnWeaponTrail(_Ani);
-		CAnicontrol[] array = this.mMonoAniArray;
-		foreach (CAnicontrol canicontrol in array)
+		CAnicontrol[] aniControls = this.mMonoAniArray;
+		foreach (CAnicontrol canicontrol in aniControls)
 		{
 			canicontrol.OrderDirect(_Ani);
 		}
@@ -3349,8 +3349,8 @@ public class CPlayer : MonoBehaviour
 		this.OnWeaponTrail(_Ani);
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				canicontrol.AniCrosFade(_Ani, _bSkipEndCall);
 				if (this.m_fEndTime == 0f)
@@ -3374,8 +3374,8 @@ public class CPlayer : MonoBehaviour
 		float result = 0f;
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				if (canicontrol.GetEndTime(_Ani) > 0f)
 				{
@@ -3436,18 +3436,18 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void SetPlayerState(P_State _State, bool bForceAnimation)
 	{
-		P_State p_ = _State;
+		P_State animState = _State;
 		if (this.IsBattleUnitATB(8))
 		{
 			_State = P_State.TURNEND;
 			if (!bForceAnimation)
 			{
-				p_ = _State;
+				animState = _State;
 			}
 		}
 		this.mState = _State;
-		this.OrderSound(p_);
-		switch (p_)
+		this.OrderSound(animState);
+		switch (animState)
 		{
 		case P_State.SELECT:
 			break;
@@ -3555,8 +3555,8 @@ public class CPlayer : MonoBehaviour
 		gs_BF_ORDER_REQ.iPara[1] = _TargetUnique;
 		if (_Type == eBATTLE_ORDER.BO_SKILL)
 		{
-			int num = this.SelectBattleSkillByWeapon();
-			gs_BF_ORDER_REQ.iPara[2] = num;
+			int weaponSkillUnique = this.SelectBattleSkillByWeapon();
+			gs_BF_ORDER_REQ.iPara[2] = weaponSkillUnique;
 		}
 		else
 		{
