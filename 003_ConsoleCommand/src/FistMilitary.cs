@@ -164,12 +164,12 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Dummy_Castle()
 	{
-		World_User_SubDlg world_User_SubDlg = m_cdlgWorld._get_new_subdlg_other_user(0L);
-		if (world_User_SubDlg == null)
+		World_User_SubDlg castleDlg = m_cdlgWorld._get_new_subdlg_other_user(0L);
+		if (castleDlg == null)
 		{
 			return;
 		}
-		world_User_SubDlg.UseOn();
+		castleDlg.UseOn();
 		string bundlePath = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
 		// The retry makes the same call with the same arguments, so an empty result stays empty.
 		if (bundlePath == string.Empty)
@@ -178,13 +178,13 @@ public class FistMilitary : MonoBehaviour
 		}
 		// The assembled bundle path is never loaded in this method.
 		bundlePath = string.Format("{0}{1}{2}", bundlePath, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_User_SubDlg.La_GuildName.text = string.Empty;
-		world_User_SubDlg.SetUserName(NrTSingleton<TableText>.Instance.GetTextByInterface("2118"), -1, -1L);
-		world_User_SubDlg.SetBuildingLevelPanel(1);
+		castleDlg.La_GuildName.text = string.Empty;
+		castleDlg.SetUserName(NrTSingleton<TableText>.Instance.GetTextByInterface("2118"), -1, -1L);
+		castleDlg.SetBuildingLevelPanel(1);
 		// Server cell coordinates must go through WorldCellManager before SetPos. Passing raw cell
 		// numbers would put the castle in the wrong place.
 		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(383, 114);
-		world_User_SubDlg.SetPos(pos);
+		castleDlg.SetPos(pos);
 	}
 
 	/// <summary>
@@ -298,8 +298,8 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Dummy_Monster_3()
 	{
-		World_Monster_SubDlg world_Monster_SubDlg = m_cdlgWorld._get_new_subdlg_monster(0L);
-		if (world_Monster_SubDlg == null)
+		World_Monster_SubDlg monsterDlg = m_cdlgWorld._get_new_subdlg_monster(0L);
+		if (monsterDlg == null)
 		{
 			return;
 		}
@@ -309,7 +309,7 @@ public class FistMilitary : MonoBehaviour
 		{
 			return;
 		}
-		world_Monster_SubDlg.UseOn();
+		monsterDlg.UseOn();
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
 			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
@@ -320,7 +320,7 @@ public class FistMilitary : MonoBehaviour
 			CELL_POS spritePos = new CELL_POS();
 			spritePos.m_iPosX = (int)pos.x;
 			spritePos.m_iPosY = (int)pos.y;
-			world_Monster_SubDlg.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
+			monsterDlg.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
 		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6010L);
 		if (monsterKindInfo == null)
@@ -329,8 +329,8 @@ public class FistMilitary : MonoBehaviour
 		}
 		string monsterName = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
-		world_Monster_SubDlg.La_MonsterName.text = monsterName;
-		world_Monster_SubDlg.SetPos(pos);
+		monsterDlg.La_MonsterName.text = monsterName;
+		monsterDlg.SetPos(pos);
 	}
 
 	/// <summary>
@@ -908,10 +908,10 @@ public class FistMilitary : MonoBehaviour
 		// up.
 		if (Scene.CurScene == Scene.Type.WORLD)
 		{
-			World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
-			if (world_Main_Dlg != null)
+			World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
+			if (worldDlg != null)
 			{
-				world_Main_Dlg.DrawUnits(false);
+				worldDlg.DrawUnits(false);
 			}
 		}
 		// DestroyImmediate, not Destroy, so the instance is gone right away and Instance's null
