@@ -224,10 +224,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		this._itemTree.ScrollPosition = NrTSingleton<NrQuestSystem>.Instance.ScrollPos;
 		this._itemTree.slider.Visible = false;
-		Maintutobar_DLG maintutobar_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.GUIDE_DLG) as Maintutobar_DLG;
-		if (maintutobar_DLG != null)
+		Maintutobar_DLG guideDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.GUIDE_DLG) as Maintutobar_DLG;
+		if (guideDlg != null)
 		{
-			maintutobar_DLG.UpdateInfo();
+			guideDlg.UpdateInfo();
 		}
 	}
 
@@ -352,16 +352,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	{
 		for (int i = 0; i < this._itemTree.Count; i++)
 		{
-			UIListItemContainer uIListItemContainer = (UIListItemContainer)this._itemTree.GetItem(i);
-			if (uIListItemContainer)
+			UIListItemContainer rowItem = (UIListItemContainer)this._itemTree.GetItem(i);
+			if (rowItem)
 			{
-				UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
+				UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
 				if (treeNode.Children.Count <= 0)
 				{
-					CSelQuestInfo cSelQuestInfo = (CSelQuestInfo)treeNode.ObjectData;
-					if (cSelQuestInfo.m_SelQuest.GetQuestUnique().Equals(questunique))
+					CSelQuestInfo rowInfo = (CSelQuestInfo)treeNode.ObjectData;
+					if (rowInfo.m_SelQuest.GetQuestUnique().Equals(questunique))
 					{
-						return uIListItemContainer;
+						return rowItem;
 					}
 				}
 			}
@@ -372,15 +372,15 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	public void BtnClickQuestList(IUIObject obj)
 	{
 		UnityForms.TreeView treeView = (UnityForms.TreeView)obj;
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.SelectedItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
-		CSelQuestInfo cSelQuestInfo = treeNode.ObjectData as CSelQuestInfo;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.SelectedItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
+		CSelQuestInfo rowInfo = treeNode.ObjectData as CSelQuestInfo;
 		// Rows without a CSelQuestInfo do not change the selection or start pathing.
-		if (object.Equals(cSelQuestInfo, null))
+		if (object.Equals(rowInfo, null))
 		{
 			return;
 		}
-		this.m_SelectedCondition = cSelQuestInfo;
+		this.m_SelectedCondition = rowInfo;
 		this.QuestSelDlg(treeNode);
 	}
 
@@ -398,20 +398,20 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		{
 			return;
 		}
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.MouseItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
-		CSelQuestInfo cSelQuestInfo = (CSelQuestInfo)treeNode.ObjectData;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.MouseItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
+		CSelQuestInfo rowInfo = (CSelQuestInfo)treeNode.ObjectData;
 		string toolTipText = string.Empty;
 		// Title rows show their stored label, and condition rows add the quest tooltip after a
 		// blank line. Nothing is set when both texts are empty, so the row's previous tooltip
 		// stays.
-		if (cSelQuestInfo.bTitle)
+		if (rowInfo.bTitle)
 		{
-			toolTipText = cSelQuestInfo.strCon;
+			toolTipText = rowInfo.strCon;
 		}
-		if (cSelQuestInfo.bType == QUEST_CONST.QUEST_CONDITION)
+		if (rowInfo.bType == QUEST_CONST.QUEST_CONDITION)
 		{
-			string toolTipMsg = cSelQuestInfo.m_SelQuest.GetToolTipMsg();
+			string toolTipMsg = rowInfo.m_SelQuest.GetToolTipMsg();
 			if (toolTipMsg != string.Empty)
 			{
 				if (!toolTipText.Equals(string.Empty))
@@ -423,15 +423,15 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		if (toolTipText != string.Empty)
 		{
-			uIListItemContainer.SetToolTip(toolTipText);
+			rowItem.SetToolTip(toolTipText);
 		}
 	}
 
 	private void BtnRightMouseClick(object sender)
 	{
 		UnityForms.TreeView treeView = (UnityForms.TreeView)sender;
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.SelectedItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.SelectedItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
 		this.m_SelectedCondition = (CSelQuestInfo)treeNode.ObjectData;
 	}
 
@@ -641,11 +641,11 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	private void OnGo(IUIObject obj)
 	{
 		// Data is set only by QuestUpdate. A button with no quest attached does nothing.
-		CQuest cQuest = obj.Data as CQuest;
-		if (cQuest == null)
+		CQuest completedQuest = obj.Data as CQuest;
+		if (completedQuest == null)
 		{
 			return;
 		}
-		NrTSingleton<NrQuestSystem>.Instance.QuestAutoPathStartPlace(cQuest);
+		NrTSingleton<NrQuestSystem>.Instance.QuestAutoPathStartPlace(completedQuest);
 	}
 }
