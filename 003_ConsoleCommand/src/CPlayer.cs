@@ -279,8 +279,8 @@ public class CPlayer : MonoBehaviour
 
 	public bool IsMyCharPlayer()
 	{
-		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
-		return nrCharUser != null && this.GetCharInfo() != null && this.GetCharInfo().GetCharUnique() == nrCharUser.GetCharUnique();
+		NrCharUser myCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
+		return myCharUser != null && this.GetCharInfo() != null && this.GetCharInfo().GetCharUnique() == myCharUser.GetCharUnique();
 	}
 
 	public E_BF_AUTO_TYPE GetMyCharAutoBattle()
@@ -313,10 +313,10 @@ public class CPlayer : MonoBehaviour
 			dropObject.transform.position = position;
 			dropObject.transform.rotation = gob_Parent.transform.rotation;
 			string strEffectUniqueName = string.Empty;
-			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value((long)((ulong)item_id));
-			if (item_Total_Info != null && !string.IsNullOrEmpty(item_Total_Info.m_strIconPath))
+			Item_Total_Info itemInfo = Item_Total_Manager.Get_Instance().Get_Value((long)((ulong)item_id));
+			if (itemInfo != null && !string.IsNullOrEmpty(itemInfo.m_strIconPath))
 			{
-				strEffectUniqueName = item_Total_Info.m_strIconPath;
+				strEffectUniqueName = itemInfo.m_strIconPath;
 			}
 			if (AdjustScale)
 			{
@@ -2156,18 +2156,18 @@ public class CPlayer : MonoBehaviour
 			}
 		}
 		int result = -1;
-		GS_BF_ORDER_REQ gs_BF_ORDER_REQ = new GS_BF_ORDER_REQ();
-		gs_BF_ORDER_REQ.iCharUnique = this.GetCharInfo().CharUnique;
-		gs_BF_ORDER_REQ.iFromBFCharUnique = this.GetBUID();
-		gs_BF_ORDER_REQ.iToBFCharUnique = -1;
+		GS_BF_ORDER_REQ orderReq = new GS_BF_ORDER_REQ();
+		orderReq.iCharUnique = this.GetCharInfo().CharUnique;
+		orderReq.iFromBFCharUnique = this.GetBUID();
+		orderReq.iToBFCharUnique = -1;
 		// Order type 6 marks a position change. The same value is tested just after the send, so
 		// SelectNextChar is never called from here.
-		gs_BF_ORDER_REQ.iBFOrderType = 6;
-		gs_BF_ORDER_REQ.cBFOrderUnique.Init(this.GetBUID());
-		result = gs_BF_ORDER_REQ.cBFOrderUnique.iOrderUnique;
-		gs_BF_ORDER_REQ.iPara[0] = (int)nGridPos;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, gs_BF_ORDER_REQ);
-		if (gs_BF_ORDER_REQ.iBFOrderType != 6)
+		orderReq.iBFOrderType = 6;
+		orderReq.cBFOrderUnique.Init(this.GetBUID());
+		result = orderReq.cBFOrderUnique.iOrderUnique;
+		orderReq.iPara[0] = (int)nGridPos;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, orderReq);
+		if (orderReq.iBFOrderType != 6)
 		{
 			Battle.GetClient().SelectNextChar();
 		}
@@ -2406,8 +2406,8 @@ public class CPlayer : MonoBehaviour
 		}
 		CPlayer playerByBUID = client.GetPlayerByBUID(_OrderACK.iToBFCharUnique);
 		int iOrderUnique = _OrderACK.CBTOrderUnique.iOrderUnique;
-		eBATTLE_ORDER ebattle_ORDER = (eBATTLE_ORDER)_OrderACK.iBFOrderType;
-		switch (ebattle_ORDER)
+		eBATTLE_ORDER orderType = (eBATTLE_ORDER)_OrderACK.iBFOrderType;
+		switch (orderType)
 		{
 		case eBATTLE_ORDER.BO_ATTACK:
 			if (playerByBUID == null)
@@ -2480,8 +2480,8 @@ public class CPlayer : MonoBehaviour
 						BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
 						if (battleSkillBase != null)
 						{
-							DLG_SkillAction dlg_SkillAction = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKILLFORM) as DLG_SkillAction;
-							dlg_SkillAction.LoadSkillAction(this, battleSkillBase.m_waSkillName);
+							DLG_SkillAction skillActionDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKILLFORM) as DLG_SkillAction;
+							skillActionDlg.LoadSkillAction(this, battleSkillBase.m_waSkillName);
 						}
 						CameraTBS.GetCamera().SetTargetPositionWithITween(this.GetBUID(), this.GetAnimationEndTime("magic_atk"));
 					}
@@ -2515,8 +2515,8 @@ public class CPlayer : MonoBehaviour
 			}
 			if (Battle.GetClient().BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 			{
-				UI_PlunderBattleControll ui_PlunderBattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
-				if (ui_PlunderBattleControll != null)
+				UI_PlunderBattleControll plunderControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
+				if (plunderControl != null)
 				{
 					if (!client.Observer)
 					{
@@ -2526,37 +2526,37 @@ public class CPlayer : MonoBehaviour
 							// form is updated only for this player's own start position or, when
 							// observing, for start position 0 of the side whose turn it is.
 							int angerlyPoint = _OrderACK.iPara[4];
-							ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint);
-							ui_PlunderBattleControll.UpdateBattleSkillData();
+							plunderControl.SetAngerlyPoint(angerlyPoint);
+							plunderControl.UpdateBattleSkillData();
 						}
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
 						int angerlyPoint = _OrderACK.iPara[4];
-						ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint);
-						ui_PlunderBattleControll.UpdateBattleSkillData();
+						plunderControl.SetAngerlyPoint(angerlyPoint);
+						plunderControl.UpdateBattleSkillData();
 					}
 				}
 			}
 			else
 			{
-				UI_BattleControll ui_BattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
-				if (ui_BattleControll != null)
+				UI_BattleControll battleControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
+				if (battleControl != null)
 				{
 					if (!client.Observer)
 					{
 						if (client.GetMyAlly() == this.mAlly && client.MyStartPosIndex == this.GetStartPosIndex())
 						{
 							int angerlyPoint = _OrderACK.iPara[4];
-							ui_BattleControll.SetAngerlyPoint(angerlyPoint);
-							ui_BattleControll.UpdateBattleSkillData();
+							battleControl.SetAngerlyPoint(angerlyPoint);
+							battleControl.UpdateBattleSkillData();
 						}
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
 						int angerlyPoint = _OrderACK.iPara[4];
-						ui_BattleControll.SetAngerlyPoint(angerlyPoint);
-						ui_BattleControll.UpdateBattleSkillData();
+						battleControl.SetAngerlyPoint(angerlyPoint);
+						battleControl.UpdateBattleSkillData();
 					}
 				}
 			}
@@ -2620,12 +2620,12 @@ public class CPlayer : MonoBehaviour
 	{
 		if (0 < this.mOrderCounterAttack.Count)
 		{
-			GS_BF_ORDER_ACK gs_BF_ORDER_ACK = this.mOrderCounterAttack.Peek();
-			if (gs_BF_ORDER_ACK.iPara[3] != iOrderUnique)
+			GS_BF_ORDER_ACK counterOrderAck = this.mOrderCounterAttack.Peek();
+			if (counterOrderAck.iPara[3] != iOrderUnique)
 			{
 				return false;
 			}
-			if (this.DoOrderACK(gs_BF_ORDER_ACK))
+			if (this.DoOrderACK(counterOrderAck))
 			{
 				this.mOrderCounterAttack.Dequeue();
 			}
@@ -2641,8 +2641,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (0 < this.mOrderCounterAttack.Count)
 		{
-			GS_BF_ORDER_ACK gs_BF_ORDER_ACK = this.mOrderCounterAttack.Peek();
-			return gs_BF_ORDER_ACK.iPara[3];
+			GS_BF_ORDER_ACK counterOrderAck = this.mOrderCounterAttack.Peek();
+			return counterOrderAck.iPara[3];
 		}
 		return -1;
 	}
@@ -2770,10 +2770,10 @@ public class CPlayer : MonoBehaviour
 		if (isD1Event)
 		{
 			int actionUnique = this.DeleteActionUnique();
-			BaseEffect @base = BaseEffectManager.GetInstance().GetBase(actionUnique);
-			if (@base != null)
+			BaseEffect sourceEffect = BaseEffectManager.GetInstance().GetBase(actionUnique);
+			if (sourceEffect != null)
 			{
-				BaseEffect baseEffect = @base.CloneBase();
+				BaseEffect baseEffect = sourceEffect.CloneBase();
 				baseEffect.SetActive(true);
 				EffectPFUnit effectPFUnit = baseEffect.OnMultiBase();
 				if (effectPFUnit != null)
@@ -3033,16 +3033,16 @@ public class CPlayer : MonoBehaviour
 		}
 		if (Battle.GetClient().BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 		{
-			UI_PlunderBattleControll ui_PlunderBattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
-			if (ui_PlunderBattleControll != null && !ui_PlunderBattleControll.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
+			UI_PlunderBattleControll plunderControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
+			if (plunderControl != null && !plunderControl.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
 			{
 				return -5;
 			}
 		}
 		else
 		{
-			UI_BattleControll ui_BattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
-			if (ui_BattleControll != null && !ui_BattleControll.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
+			UI_BattleControll battleControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
+			if (battleControl != null && !battleControl.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
 			{
 				return -5;
 			}
@@ -3523,55 +3523,55 @@ public class CPlayer : MonoBehaviour
 		}
 		CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(_TargetUnique);
 		Vector3 position = playerByBUID.GetPosition();
-		GS_BF_ORDER_REQ gs_BF_ORDER_REQ = new GS_BF_ORDER_REQ();
-		gs_BF_ORDER_REQ.iCharUnique = this.GetCharInfo().CharUnique;
-		gs_BF_ORDER_REQ.iFromBFCharUnique = this.GetBUID();
+		GS_BF_ORDER_REQ orderReq = new GS_BF_ORDER_REQ();
+		orderReq.iCharUnique = this.GetCharInfo().CharUnique;
+		orderReq.iFromBFCharUnique = this.GetBUID();
 		if (_Type == eBATTLE_ORDER.BO_MOVE)
 		{
-			gs_BF_ORDER_REQ.iToBFCharUnique = this.GetBUID();
+			orderReq.iToBFCharUnique = this.GetBUID();
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iToBFCharUnique = playerByBUID.GetBUID();
+			orderReq.iToBFCharUnique = playerByBUID.GetBUID();
 		}
-		gs_BF_ORDER_REQ.iBFOrderType = (sbyte)_Type;
-		gs_BF_ORDER_REQ.cBFOrderUnique.Init(this.GetBUID());
-		int iOrderUnique = gs_BF_ORDER_REQ.cBFOrderUnique.iOrderUnique;
-		gs_BF_ORDER_REQ.Pos.x = position.x;
-		gs_BF_ORDER_REQ.Pos.y = position.y;
-		gs_BF_ORDER_REQ.Pos.z = position.z;
+		orderReq.iBFOrderType = (sbyte)_Type;
+		orderReq.cBFOrderUnique.Init(this.GetBUID());
+		int iOrderUnique = orderReq.cBFOrderUnique.iOrderUnique;
+		orderReq.Pos.x = position.x;
+		orderReq.Pos.y = position.y;
+		orderReq.Pos.z = position.z;
 		// iPara layout sent: [0] is 0 for a skill and 1 otherwise; [1] is the target BUID; [2] is
 		// the skill id (0 unless a skill); [3] is the grid cell; [4] is the pending skill unique,
 		// used only on a move followed by a skill.
 		if (_Type == eBATTLE_ORDER.BO_SKILL)
 		{
-			gs_BF_ORDER_REQ.iPara[0] = 0;
+			orderReq.iPara[0] = 0;
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iPara[0] = 1;
+			orderReq.iPara[0] = 1;
 		}
-		gs_BF_ORDER_REQ.iBFNextOrderType = (sbyte)this.GetNextOrder();
-		gs_BF_ORDER_REQ.iPara[1] = _TargetUnique;
+		orderReq.iBFNextOrderType = (sbyte)this.GetNextOrder();
+		orderReq.iPara[1] = _TargetUnique;
 		if (_Type == eBATTLE_ORDER.BO_SKILL)
 		{
 			int weaponSkillUnique = this.SelectBattleSkillByWeapon();
-			gs_BF_ORDER_REQ.iPara[2] = weaponSkillUnique;
+			orderReq.iPara[2] = weaponSkillUnique;
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iPara[2] = 0;
+			orderReq.iPara[2] = 0;
 		}
-		gs_BF_ORDER_REQ.iPara[3] = (int)_GridPos;
+		orderReq.iPara[3] = (int)_GridPos;
 		if (_Type == eBATTLE_ORDER.BO_MOVE && this.m_CurrentBattleSkillBase != null && this.GetNextOrder() == eBATTLE_ORDER.BO_SKILL)
 		{
-			gs_BF_ORDER_REQ.iPara[4] = this.m_CurrentBattleSkillBase.m_nSkillUnique;
+			orderReq.iPara[4] = this.m_CurrentBattleSkillBase.m_nSkillUnique;
 		}
-		gs_BF_ORDER_REQ.fSendTime = Time.time;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, gs_BF_ORDER_REQ);
+		orderReq.fSendTime = Time.time;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, orderReq);
 		// After any order other than a position change (type 6), the selection moves on to the
 		// next character.
-		if (gs_BF_ORDER_REQ.iBFOrderType != 6)
+		if (orderReq.iBFOrderType != 6)
 		{
 			Battle.GetClient().SelectNextChar();
 		}
