@@ -447,25 +447,25 @@ public class General_Evolution_Dlg : Form
 			case eGeneralAbility.GENERAL_ABILITY_NULL:
 					// The skill kind returned is used without a null check. An id that is not in
 					// the table throws here.
-					DataEvolutionSkillKind skillKindNull = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_ABOUT)]);
+					DataEvolutionSkillKind skillKindNull = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_ABOUT)]);
 					La_GetAwakeningSkillName.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindNull.SkillNameKey);
 					DT_GetAwakeningSkillIcon.spriteName = skillKindNull.SkillIconStyle;
 					DT_GetAwakeningSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetAwakeningSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_STR:
-					DataEvolutionSkillKind skillKindStr = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_STR)]);
+					DataEvolutionSkillKind skillKindStr = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_STR)]);
 					La_GetAwakeningSkillName.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindStr.SkillNameKey);
 					DT_GetAwakeningSkillIcon.spriteName = skillKindStr.SkillIconStyle;
 					DT_GetAwakeningSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetAwakeningSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_INT:
-					DataEvolutionSkillKind skillKindInt = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_INT)]);
+					DataEvolutionSkillKind skillKindInt = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_INT)]);
 					La_GetAwakeningSkillName.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindInt.SkillNameKey);
 					DT_GetAwakeningSkillIcon.spriteName = skillKindInt.SkillIconStyle;
 					DT_GetAwakeningSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetAwakeningSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_POL:
-					DataEvolutionSkillKind skillKindPol = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_POL)]);
+					DataEvolutionSkillKind skillKindPol = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[ev + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_POL)]);
 					La_GetAwakeningSkillName.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindPol.SkillNameKey);
 					DT_GetAwakeningSkillIcon.spriteName = skillKindPol.SkillIconStyle;
 					DT_GetAwakeningSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetAwakeningSkillIcon.spriteName);
@@ -754,25 +754,25 @@ public class General_Evolution_Dlg : Form
 				case eGeneralAbility.GENERAL_ABILITY_NULL:
 					// If ev is 0 here, the index drops below the offset. It could be negative when
 					// the offset is 0.
-					DataEvolutionSkillKind skillKindNull = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_ABOUT)]);
+					DataEvolutionSkillKind skillKindNull = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_ABOUT)]);
 					La_GetSkillName_R.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindNull.SkillNameKey);
 					DT_GetSkillIcon.spriteName = skillKindNull.SkillIconStyle;
 					DT_GetSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_STR:
-					DataEvolutionSkillKind skillKindStr = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_STR)]);
+					DataEvolutionSkillKind skillKindStr = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_STR)]);
 					La_GetSkillName_R.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindStr.SkillNameKey);
 					DT_GetSkillIcon.spriteName = skillKindStr.SkillIconStyle;
 					DT_GetSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_INT:
-					DataEvolutionSkillKind skillKindInt = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_INT)]);
+					DataEvolutionSkillKind skillKindInt = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_INT)]);
 					La_GetSkillName_R.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindInt.SkillNameKey);
 					DT_GetSkillIcon.spriteName = skillKindInt.SkillIconStyle;
 					DT_GetSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetSkillIcon.spriteName);
 				break;
 			case eGeneralAbility.GENERAL_ABILITY_POL:
-					DataEvolutionSkillKind skillKindPol = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind((int)evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_POL)]);
+					DataEvolutionSkillKind skillKindPol = NrTSingleton<TableEvolutionSkillKind>.Instance.GetEvolutionSkillKind(evlSkillId[(ev - 1) + COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.EVOLUTION_SKILL_POL)]);
 					La_GetSkillName_R.text = NrTSingleton<TableText>.Instance.GetTextByMagic(skillKindPol.SkillNameKey);
 					DT_GetSkillIcon.spriteName = skillKindPol.SkillIconStyle;
 					DT_GetSkillIcon.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(DT_GetSkillIcon.spriteName);
