@@ -28,8 +28,8 @@ public class CPlayerManager
 	{
 		if (a_kInfo == null)
 			return null;
-		GameObject obj = new GameObject("Player_" + a_kInfo.mBUID);
-		CPlayer player = obj.AddComponent<CPlayer>();
+		GameObject playerObject = new GameObject("Player_" + a_kInfo.mBUID);
+		CPlayer player = playerObject.AddComponent<CPlayer>();
 		player.CreatePlayer(a_kInfo, m_eAlly);
 		AddPlayer(player);
 		return player;
@@ -102,13 +102,13 @@ public class CPlayerManager
 
 	private List<CPlayer> GetMyPlayers()
 	{
-		List<CPlayer> list = new List<CPlayer>();
+		List<CPlayer> myPlayers = new List<CPlayer>();
 		foreach (CPlayer player in m_kPlayers)
 		{
 			if (player != null && player.IsMyCharPlayer())
-				list.Add(player);
+				myPlayers.Add(player);
 		}
-		return list;
+		return myPlayers;
 	}
 
 	/// <summary>
@@ -121,8 +121,8 @@ public class CPlayerManager
 
 	public CPlayer GetMyPlayerUsingIndex(int a_nIndex)
 	{
-		List<CPlayer> list = GetMyPlayers();
-		return (a_nIndex >= 0 && a_nIndex < list.Count) ? list[a_nIndex] : null;
+		List<CPlayer> myPlayers = GetMyPlayers();
+		return (a_nIndex >= 0 && a_nIndex < myPlayers.Count) ? myPlayers[a_nIndex] : null;
 	}
 
 	public CPlayer GetMyFirstPlayer()

@@ -138,41 +138,41 @@ public class MAIL_TYPE_BINARY_DATA
 
     private static BATTLE_SOL[] NewBattleSols()
     {
-        BATTLE_SOL[] list = new BATTLE_SOL[SOL_NUM];
-        for (int i = 0; i < list.Length; i++)
+        BATTLE_SOL[] sols = new BATTLE_SOL[SOL_NUM];
+        for (int i = 0; i < sols.Length; i++)
         {
-            list[i] = new BATTLE_SOL();
+            sols[i] = new BATTLE_SOL();
         }
-        return list;
+        return sols;
     }
 
     private static MAILBOX_REWARD_ITEM[] NewRewardItems()
     {
-        MAILBOX_REWARD_ITEM[] list = new MAILBOX_REWARD_ITEM[REWARD_ITEM_NUM];
-        for (int i = 0; i < list.Length; i++)
+        MAILBOX_REWARD_ITEM[] items = new MAILBOX_REWARD_ITEM[REWARD_ITEM_NUM];
+        for (int i = 0; i < items.Length; i++)
         {
-            list[i] = new MAILBOX_REWARD_ITEM();
+            items[i] = new MAILBOX_REWARD_ITEM();
         }
-        return list;
+        return items;
     }
 
     private static MAILBOX_REWARD_ITEM_NEW[] NewRewardItemsNew()
     {
-        MAILBOX_REWARD_ITEM_NEW[] list = new MAILBOX_REWARD_ITEM_NEW[WIN_REWARD_ITEM_NUM];
-        for (int i = 0; i < list.Length; i++)
+        MAILBOX_REWARD_ITEM_NEW[] items = new MAILBOX_REWARD_ITEM_NEW[WIN_REWARD_ITEM_NUM];
+        for (int i = 0; i < items.Length; i++)
         {
-            list[i] = new MAILBOX_REWARD_ITEM_NEW();
+            items[i] = new MAILBOX_REWARD_ITEM_NEW();
         }
-        return list;
+        return items;
     }
 
     private static char[][] NewNames()
     {
-        char[][] list = new char[RANKER_NUM][];
-        for (int i = 0; i < list.Length; i++)
+        char[][] names = new char[RANKER_NUM][];
+        for (int i = 0; i < names.Length; i++)
         {
-            list[i] = new char[NAME_LENGTH];
+            names[i] = new char[NAME_LENGTH];
         }
-        return list;
+        return names;
     }
 }

@@ -86,8 +86,8 @@ public class NewGuild_Support_Dlg : Form
 		}
 		if (NrTSingleton<NewGuildManager>.Instance.IsNewbieMember(NrTSingleton<NrCharacterManager>.Instance.GetCharID()))
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1947");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+			string newbieMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1947");
+			Main_UI_SystemMessage.ADDMessage(newbieMessage, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
 			return;
 		}
 		// Without the user building with this unique, only the explanation label is shown and the
@@ -180,11 +180,11 @@ public class NewGuild_Support_Dlg : Form
 				_item.Get<UITexture>(string.Format("DT_User{0}", slotNo)).mainTexture = main;
 				_item.Get<UISlider>(string.Format("PB_SupportGage{0}", slotNo)).value = value;
 				_item.Get<UILabel>(string.Format("La_SupportNUM{0}", slotNo)).text = countText;
-				UITextButton uITextButton = _item.Get<UITextButton>(string.Format("BT_Support{0}", slotNo));
+				UITextButton supportButton = _item.Get<UITextButton>(string.Format("BT_Support{0}", slotNo));
 				// The request is stored on the button so the click handler knows which building
 				// and character to help.
-				uITextButton.data = supportReq;
-				uITextButton.Click = new Action<UITextButton>(this.OnClick_Support);
+				supportButton.data = supportReq;
+				supportButton.Click = new Action<UITextButton>(this.OnClick_Support);
 			}
 		}
 	}
