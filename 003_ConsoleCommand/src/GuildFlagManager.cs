@@ -51,10 +51,10 @@ public class GuildFlagManager : NrTSingleton<GuildFlagManager>
 	{
 		m_FlagData[data.IDX] = data;
 		m_FlagDataByName[data.BundleName] = data;
-		List<Guild_Flag_Data> list = (data.Type == (int)FLAG_TYPE.FLAG) ? m_Flags : m_Patterns;
-		list.RemoveAll((Guild_Flag_Data d) => d.IDX == data.IDX);
-		list.Add(data);
-		list.Sort((Guild_Flag_Data a, Guild_Flag_Data b) => a.IDX.CompareTo(b.IDX));
+		List<Guild_Flag_Data> parts = (data.Type == (int)FLAG_TYPE.FLAG) ? m_Flags : m_Patterns;
+		parts.RemoveAll((Guild_Flag_Data d) => d.IDX == data.IDX);
+		parts.Add(data);
+		parts.Sort((Guild_Flag_Data a, Guild_Flag_Data b) => a.IDX.CompareTo(b.IDX));
 	}
 
 	public Guild_Flag_Data GetFlagData(int idx)
