@@ -175,19 +175,19 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			// Clearing the limit makes later ticks return early, so the expired text is written
 			// only once.
 			m_nLimitTime = 0L;
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1745");
-			m_SkillDetailInfo_UI.La_DelayTimeNum.text = textByInterface;
+			string expiredText = NrTSingleton<TableText>.Instance.GetTextByInterface("1745");
+			m_SkillDetailInfo_UI.La_DelayTimeNum.text = expiredText;
 		}
 		else
 		{
-			string text = Plugin_Common.ConvertTime(m_nRemainTime);
+			string remainTimeText = Plugin_Common.ConvertTime(m_nRemainTime);
 			if (m_bIsLimitOver)
 			{
-				m_strRemainTime = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{text}";
+				m_strRemainTime = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{remainTimeText}";
 			}
 			else
 			{
-				m_strRemainTime = text;
+				m_strRemainTime = remainTimeText;
 			}
 			m_SkillDetailInfo_UI.La_DelayTimeNum.text = m_strRemainTime;
 		}
@@ -317,21 +317,21 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					m_SkillDetailInfo_UI.DT_SkillImage.spriteName = nrDataNewGuildSkill.m_strIconPath;
 					m_SkillDetailInfo_UI.DT_SkillImage.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(m_SkillDetailInfo_UI.DT_SkillImage.spriteName);
 					string s = string.Empty;
-					string a = NrTSingleton<TableText>.Instance.GetText(nrDataNewGuildSkill.m_nExplainType, nrDataNewGuildSkill.m_nExplainIdx.ToString());
+					string explainFormat = NrTSingleton<TableText>.Instance.GetText(nrDataNewGuildSkill.m_nExplainType, nrDataNewGuildSkill.m_nExplainIdx.ToString());
 					// The description text fills three placeholders from the first three detail
 					// params, so the detail entry must carry at least three.
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, a, "param", nrDataNewGuildSkillDetail.m_Param[0].i32ParamValue.ToString(), "param2", nrDataNewGuildSkillDetail.m_Param[1].i32ParamValue.ToString(), "param3", nrDataNewGuildSkillDetail.m_Param[2].i32ParamValue.ToString());
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, explainFormat, "param", nrDataNewGuildSkillDetail.m_Param[0].i32ParamValue.ToString(), "param2", nrDataNewGuildSkillDetail.m_Param[1].i32ParamValue.ToString(), "param3", nrDataNewGuildSkillDetail.m_Param[2].i32ParamValue.ToString());
 					m_SkillDetailInfo_UI.La_SkillExplain.text = s;
-					string text = GetStringSkillLimitTime(m_MagicKind);
+					string limitTimeText = GetStringSkillLimitTime(m_MagicKind);
 					if (m_bIsLimitOver)
 					{
-						text = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{text}";
+						limitTimeText = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{limitTimeText}";
 					}
 					else
 					{
-						text = $"{text}";
+						limitTimeText = $"{limitTimeText}";
 					}
-					m_SkillDetailInfo_UI.La_DelayTimeNum.text = text;
+					m_SkillDetailInfo_UI.La_DelayTimeNum.text = limitTimeText;
 					int skillExp_Cur = GetSkillExp_Cur(m_MagicKind);
 					int skillExp_Before = GetSkillExp_Before(m_MagicKind);
 					m_nSkillExp_Max = nrDataNewGuildSkill.m_nSkillExp_Max;
@@ -360,9 +360,9 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 
 	private void SkillExpChange(float a_fValue_Cur)
 	{
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("793");
+		string expFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("793");
 		string s = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, textByInterface, "nowexp", (int)a_fValue_Cur, "needexp", m_nSkillExp_Max);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, expFormat, "nowexp", (int)a_fValue_Cur, "needexp", m_nSkillExp_Max);
 		m_SkillDetailInfo_UI.La_ExpNum.text = s;
 		// With m_nSkillExp_Max of 0 this divides by zero and the float result is not finite; e.g.
 		// 250 of 1,000 gives 0.25.
@@ -406,10 +406,10 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					cBtnData.i64ItemUnique = needItemInfo.i64ItemUnique;
 					cBtnData.i32ItemNum = needItemInfo.i32ItemNum;
 					string researchBtn_ResourceIcon = GetResearchBtn_ResourceIcon(needItemInfo.i64ItemUnique);
-					string text = $"{needItemInfo.i32ItemNum:N0}";
+					string itemNumText = $"{needItemInfo.i32ItemNum:N0}";
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.gameObject.SetActive(true);
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.spriteName = researchBtn_ResourceIcon;
-					m_SkillResearchInfo_UI[i].BT_Donate.text = text;
+					m_SkillResearchInfo_UI[i].BT_Donate.text = itemNumText;
 					m_SkillResearchInfo_UI[i].BT_Donate.isEnabled = true;
 					cBtnData.m_bIsOpen = true;
 				}
