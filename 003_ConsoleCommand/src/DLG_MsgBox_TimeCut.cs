@@ -146,10 +146,10 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			this.SelectItem(itemData);
 			NrSound.ImmedatePlay("UI_SFX", "ETC", "COMMON_CLICK");
 		};
-		string text = Item_Total_Manager.Get_Instance().Get_Item_SpriteName(itemData.m_lUnique);
-		UISprite uISprite = _item.dataContext.Get<UISprite>("DT_ItemSlot");
-		uISprite.spriteName = text;
-		uISprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(text);
+		string itemSpriteName = Item_Total_Manager.Get_Instance().Get_Item_SpriteName(itemData.m_lUnique);
+		UISprite itemSlot = _item.dataContext.Get<UISprite>("DT_ItemSlot");
+		itemSlot.spriteName = itemSpriteName;
+		itemSlot.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(itemSpriteName);
 		UISprite[] componentsInChildren = _item.GetComponentsInChildren<UISprite>();
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
@@ -318,12 +318,12 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
         }
         lastUpdateBuildTime = Time.time + UPDATE_BUILDTIME_INTERVAL;
         leftTime = Plugin_Common.Ticks_To_LossSecond(makeTime);
-        string text = Plugin_Common.TimeToText_Detail(leftTime);
+        string accTimeText = Plugin_Common.TimeToText_Detail(leftTime);
         if (statusType == Protocol.Plugin.Define.eStatusByItem.InBuilding)
         {
-            text += string.Format(" [5EC256FF][ {0}]", Plugin_Common.TimeToText_Detail(UPDATE_LEFT_BUILD_TIMECHECK));
+            accTimeText += string.Format(" [5EC256FF][ {0}]", Plugin_Common.TimeToText_Detail(UPDATE_LEFT_BUILD_TIMECHECK));
         }
-        LbAccTime.text = text;
+        LbAccTime.text = accTimeText;
         SetItemTimeText();
     }
 
@@ -372,24 +372,24 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 			return;
 		}
 		// Non-building timers are sent with negative target ids instead of the building id.
-		long num = this.selBuilding.BuildingID;
+		long targetId = this.selBuilding.BuildingID;
 		if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InMedi)
 		{
-			num = -1L;
+			targetId = -1L;
 		}
 		else if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InForge)
 		{
-			num = -2L;
+			targetId = -2L;
 		}
 		else if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InStaffOfficeResearch)
 		{
-			num = -3L;
+			targetId = -3L;
 		}
 		else if (this.statusType == Protocol.Plugin.Define.eStatusByItem.InReinforcement)
 		{
-			num = -4L;
+			targetId = -4L;
 		}
-		Common_Item.Item_Use_Target(this.selItem, this.selItemUseNum, num);
+		Common_Item.Item_Use_Target(this.selItem, this.selItemUseNum, targetId);
 		// Opens a 3 second window in which an auto-close after using items skips the "finishing"
 		// notice.
 		this.itemUseCheck = Time.time + 3f;
@@ -548,11 +548,11 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 
 	private void SetItemTimeText()
 	{
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("24");
-		string text = textByInterface;
+		string selectItemText = NrTSingleton<TableText>.Instance.GetTextByInterface("24");
+		string useTimeText = selectItemText;
 		// The total turns red when the chosen items exceed the time left.
-		text = ((this.leftTime >= this.itemTime * (long)this.selItemUseNum) ? Plugin_Common.CustomConvertTime(this.itemTime * (long)this.selItemUseNum) : string.Format("[FF0000FF]{0}[FFFFFFFF]", Plugin_Common.CustomConvertTime(this.itemTime * (long)this.selItemUseNum)));
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref textByInterface, textByInterface, "TIME2", text);
-		this.LbSelectItem.text = textByInterface;
+		useTimeText = ((this.leftTime >= this.itemTime * (long)this.selItemUseNum) ? Plugin_Common.CustomConvertTime(this.itemTime * (long)this.selItemUseNum) : string.Format("[FF0000FF]{0}[FFFFFFFF]", Plugin_Common.CustomConvertTime(this.itemTime * (long)this.selItemUseNum)));
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref selectItemText, selectItemText, "TIME2", useTimeText);
+		this.LbSelectItem.text = selectItemText;
 	}
 }
