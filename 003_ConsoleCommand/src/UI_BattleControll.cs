@@ -137,8 +137,8 @@ public class UI_BattleControll : EzForm
 	{
 		// Removes the panel's full-size collider so that touches outside the buttons reach the
 		// battlefield.
-		BoxCollider component = base.InteractivePanel.GetComponent<BoxCollider>();
-		UnityEngine.Object.Destroy(component);
+		BoxCollider panelCollider = base.InteractivePanel.GetComponent<BoxCollider>();
+		UnityEngine.Object.Destroy(panelCollider);
 		this.btn_TurnOver = (base.GetControl("Button_allWait") as Button);
 		this.btn_End = (base.GetControl("Button_allRetrea") as Button);
 		this.checkbox_Auto = (base.GetControl("CheckBox_autobattle") as CheckBox);
@@ -464,12 +464,12 @@ public class UI_BattleControll : EzForm
 			if (!((Battle)this.mTBSClient).GetPlayerTurn())
 			{
 				string notifyText = NrTSingleton<TableText>.Instance.GetText("Notify", "352");
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				string noticeText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, new object[]
 				{
 					notifyText
 				});
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+				Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
 			}
 			((Battle)this.mTBSClient).CurrentOrderGameEnd();
 		}
@@ -480,17 +480,17 @@ public class UI_BattleControll : EzForm
 		NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 		if (myCharInfo != null && Battle.GetClient() != null)
 		{
-			int num = 0;
+			int remainCount = 0;
 			int summonCountLimit = NrTSingleton<NrBattleEnter>.Instance.GetSummonCountLimit();
 			// With the used count fixed at 0, the remaining count always equals the limit, e.g. "3
 			// / 3".
-			num = summonCountLimit - num;
-			if (0 > num)
+			remainCount = summonCountLimit - remainCount;
+			if (0 > remainCount)
 			{
-				num = 0;
+				remainCount = 0;
 			}
 			this.m_strText.Length = 0;
-			this.m_strText.AppendFormat("{0} / {1}", num, summonCountLimit);
+			this.m_strText.AppendFormat("{0} / {1}", remainCount, summonCountLimit);
 		}
 	}
 
@@ -520,7 +520,7 @@ public class UI_BattleControll : EzForm
 		{
 			return;
 		}
-		int num = 0;
+		int battleSkillUnique = 0;
 		CPlayer cPlayer = Battle.GetClient().SelectBattleSkillChar();
 		if (cPlayer == null)
 		{
@@ -541,14 +541,14 @@ public class UI_BattleControll : EzForm
 				if (this.m_BSkillDetail != null)
 				{
 					Battle.GetClient().m_iBattleSkillIndex = 1;
-					num = cPlayer.SelectBattleSkillByWeapon();
+					battleSkillUnique = cPlayer.SelectBattleSkillByWeapon();
 					// Arming happens only if the client accepts the weapon's skill. The index is
 					// already set to 1 before this check, so a rejected skill leaves it at 1.
-					if (Battle.GetClient().CanSelecActionBattleSkill(num))
+					if (Battle.GetClient().CanSelecActionBattleSkill(battleSkillUnique))
 					{
 						Battle.GetClient().m_iBattleSkillIndex = 1;
 						Battle.GetClient().REQUEST_ORDER = eBATTLE_ORDER.eBATTLE_SKILL;
-						Battle.GetClient().ShowBattleSkillRange(true, num);
+						Battle.GetClient().ShowBattleSkillRange(true, battleSkillUnique);
 						Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2419"));
 						this.ExplainDlg.Show_MagicExplain();
 					}
@@ -575,10 +575,10 @@ public class UI_BattleControll : EzForm
 	{
 		// Constant 219 is the gauge cap. Values above it are clamped here, but negative input is
 		// not.
-		int num = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		if (AngerlyPoint >= num)
+		int maxAngerlyPoint = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		if (AngerlyPoint >= maxAngerlyPoint)
 		{
-			AngerlyPoint = num;
+			AngerlyPoint = maxAngerlyPoint;
 		}
 		this.m_nNowGetAngerlyPoint = AngerlyPoint;
 		this.SetAngryText();
@@ -587,10 +587,10 @@ public class UI_BattleControll : EzForm
 	public void AddAngerlyPoint(int AngerlyPoint)
 	{
 		this.m_nNowGetAngerlyPoint += AngerlyPoint;
-		int num = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		if (this.m_nNowGetAngerlyPoint >= num)
+		int maxAngerlyPoint = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		if (this.m_nNowGetAngerlyPoint >= maxAngerlyPoint)
 		{
-			this.m_nNowGetAngerlyPoint = num;
+			this.m_nNowGetAngerlyPoint = maxAngerlyPoint;
 		}
 		// Negative totals after a subtraction clamp to 0, so the gauge stays within 0..cap.
 		if (this.m_nNowGetAngerlyPoint < 0)
@@ -672,22 +672,22 @@ public class UI_BattleControll : EzForm
 				return;
 			}
 			UIBaseInfoLoder texture = null;
-			int num = 0;
+			int battleSkillUnique = 0;
 			BATTLESKILL_DETAIL battleSkill = null;
-			num = cPlayer.SelectBattleSkillByWeapon();
-			if (num > 0)
+			battleSkillUnique = cPlayer.SelectBattleSkillByWeapon();
+			if (battleSkillUnique > 0)
 			{
 				this.m_dwSkillIcon.controlIsEnabled = true;
 				this.m_dwSkillIcon.Visible = true;
 				this.m_lbNeedSkillAngerNum.Visible = true;
-				int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(num);
-				battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, battleSkillLevel);
+				int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(battleSkillUnique);
+				battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(battleSkillUnique, battleSkillLevel);
 				if (battleSkill != null)
 				{
 					this.m_BSkillDetail = battleSkill;
 					// The icon dims to 0.3 when the skill lacks type 1, the anger points fall
 					// short, or character attribute 32 is set.
-					if (!this.CheckBattleSkillUseAble(num, battleSkill.m_nSkillNeedAngerlyPoint) || cPlayer.IsBattleCharATB(32))
+					if (!this.CheckBattleSkillUseAble(battleSkillUnique, battleSkill.m_nSkillNeedAngerlyPoint) || cPlayer.IsBattleCharATB(32))
 					{
 						this.m_dwSkillIcon.color.a = 1f;
 						this.m_dwSkillIcon.SetAlpha(0.3f);
@@ -697,7 +697,7 @@ public class UI_BattleControll : EzForm
 						this.m_dwSkillIcon.color.a = 1f;
 						this.m_dwSkillIcon.SetAlpha(1f);
 					}
-					texture = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillIconTexture(num);
+					texture = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillIconTexture(battleSkillUnique);
 					this.m_dwSkillIcon.SetTexture(texture);
 				}
 			}
@@ -730,25 +730,25 @@ public class UI_BattleControll : EzForm
 		{
 			this.m_goAngerEffect.SetActive(true);
 		}
-		int num = 0;
+		int angerStep = 0;
 		// Maps the alpha-scaled fill to steps of 20 percent, e.g. 0.6 * 100 / 20 = 3. Because the
 		// value carries the gauge alpha, a full gauge reaches step 5 only when that alpha is 1.
-		num = (int)(this.m_fBeforeAngerPercent * 100f / 20f);
+		angerStep = (int)(this.m_fBeforeAngerPercent * 100f / 20f);
 		// The step is compared before clamping, so a raw value of 5 or more differs from the
 		// stored 4 on every call and calls Set_AngerEffectGauge again; that call ignores values
 		// outside 0..4.
-		if (this.m_nAngerStep != num)
+		if (this.m_nAngerStep != angerStep)
 		{
-			this.Set_AngerEffectGauge(num);
-			if (num >= 5)
+			this.Set_AngerEffectGauge(angerStep);
+			if (angerStep >= 5)
 			{
-				num = 4;
+				angerStep = 4;
 			}
-			else if (num < 0)
+			else if (angerStep < 0)
 			{
-				num = 0;
+				angerStep = 0;
 			}
-			this.m_nAngerStep = num;
+			this.m_nAngerStep = angerStep;
 		}
 	}
 
