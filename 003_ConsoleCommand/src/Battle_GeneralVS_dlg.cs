@@ -40,9 +40,9 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                     experimental = "ef_defencearrow_ui";
                 }
                 Debug.Log(" IsDefence : " + _isDefense + " EffectKey : " + experimental);
-                GameObject gameObject = new GameObject(experimental);
-                BaseEffectManager.GetInstance().CreateUnit(gameObject, experimental, -1f);
-                this.goArrowEffect = gameObject;
+                GameObject arrowEffect = new GameObject(experimental);
+                BaseEffectManager.GetInstance().CreateUnit(arrowEffect, experimental, -1f);
+                this.goArrowEffect = arrowEffect;
                 if (this.goArrowEffect != null)
                 {
                     this.goArrowEffect.transform.parent = this.dTexture.transform;
@@ -520,7 +520,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     private void Set_CommandResult(bool _isSuccess)
     {
         this.m_bEnableDrag = false;
-        bool flag = false;
+        bool isCombo = false;
         if (_isSuccess)
         {
             // m_nCurSlashOrder starts at -1, so the first success uses effect slot 0. The % 5 then
@@ -538,7 +538,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             // fStartTime to 0.
             if (this.m_cCommand[this.m_nCurInputIndex].fStartTime > 0f && this.m_fFeverTime == 0f && Time.realtimeSinceStartup <= this.m_cCommand[this.m_nCurInputIndex].fStartTime + 3f)
             {
-                flag = true;
+                isCombo = true;
             }
             this.m_cCommand[this.m_nCurInputIndex].Set_Visible(false);
             if (this.m_nCurInputIndex == DEFENSE_COMMAND_INDEX)
@@ -552,7 +552,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         }
         else
         {
-            flag = false;
+            isCombo = false;
             this.m_cCommand[this.m_nCurFailIndex].Set_Visible(false);
             // In right-to-left slash mode, a missed prompt also reports damage to the attacker.
             if (this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
@@ -560,7 +560,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                 Battle.GetClient().Set_DamageAttacker();
             }
         }
-        if (!flag)
+        if (!isCombo)
         {
             if (this.m_fFeverTime == 0f)
             {
@@ -568,7 +568,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             this.m_lbComboCount.Visible = false;
         }
-        Battle.GetClient().Set_AttackCommand(_isSuccess, flag, this.m_nCurSlashOrder);
+        Battle.GetClient().Set_AttackCommand(_isSuccess, isCombo, this.m_nCurSlashOrder);
     }
 
     public void Clear_Command()
@@ -601,8 +601,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                     // for defence prompts.
                     this.m_cCommand[4].Set_Rotate(-this.m_cCommand[4].fAngle);
                     this.m_cCommand[4].dTexture.SetLocation(this.m_cCommand[i].vCurPos.x, this.m_cCommand[i].vCurPos.y);
-                    int num = UnityEngine.Random.Range(0, 8);
-                    this.Set_CommandArea(num, this.m_cCommand[4]);
+                    int slashIndex = UnityEngine.Random.Range(0, 8);
+                    this.Set_CommandArea(slashIndex, this.m_cCommand[4]);
                 }
                 else
                 {
@@ -743,17 +743,17 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Set_TimeCount()
     {
-        int num;
-        num = (int)this.m_fRoundMaxTime - (int)(Time.realtimeSinceStartup - this.m_fSettingTime);
-        if (num < 0)
+        int leftSeconds;
+        leftSeconds = (int)this.m_fRoundMaxTime - (int)(Time.realtimeSinceStartup - this.m_fSettingTime);
+        if (leftSeconds < 0)
         {
             return;
         }
-        long[] numArray = NrNumberControl.SeparateNum((long)num, 2);
+        long[] digits = NrNumberControl.SeparateNum((long)leftSeconds, 2);
         string str = "Bat_I_NumberO";
-        for (int i = numArray.Length - 1; i >= 0; i--)
+        for (int i = digits.Length - 1; i >= 0; i--)
         {
-            this.m_dtCount[i].SetTexture(string.Concat(str, numArray[i].ToString("D1")));
+            this.m_dtCount[i].SetTexture(string.Concat(str, digits[i].ToString("D1")));
         }
     }
 
@@ -801,24 +801,24 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         if (_bShow)
         {
             this.m_fResultTime = Time.realtimeSinceStartup;
-            string empty = string.Empty;
+            string resultExplain = string.Empty;
             if (_fBossHpRate <= 0f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3641");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3641");
             }
             else if (_fBossHpRate > 0f && _fBossHpRate < 0.7f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3642");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3642");
             }
             else if (_fBossHpRate >= 0.7f && _fBossHpRate < 0.9f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3643");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3643");
             }
             else if (_fBossHpRate >= 0.9f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3644");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3644");
             }
-            this.m_lbResultExplain.SetText(empty);
+            this.m_lbResultExplain.SetText(resultExplain);
             base.SetShowLayer(3, true);
         }
         else
@@ -1022,8 +1022,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
 
     private bool IsCorrectDragArea(Vector3 _vPos)
     {
-        float num = this.Get_Gradient(this.m_vDragStartPoint, _vPos);
-        if (Mathf.Abs(this.m_cCommand[this.m_nCurInputIndex].fGradient - num) < 2f)
+        float dragGradient = this.Get_Gradient(this.m_vDragStartPoint, _vPos);
+        if (Mathf.Abs(this.m_cCommand[this.m_nCurInputIndex].fGradient - dragGradient) < 2f)
         {
             return true;
         }
@@ -1080,22 +1080,22 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         {
             _command.Set_Rotate(-_command.fAngle);
         }
-        int num = _SlashIndex;
-        float single = 0f;
-        if (num <= 2)
+        int slashIndex = _SlashIndex;
+        float angle = 0f;
+        if (slashIndex <= 2)
         {
-            single = (float)(1 - num) * 45f;
+            angle = (float)(1 - slashIndex) * 45f;
         }
-        else if (num <= 4)
+        else if (slashIndex <= 4)
         {
-            single = (float)(num != 3 ? 270 : 90);
+            angle = (float)(slashIndex != 3 ? 270 : 90);
         }
-        else if (num <= 7)
+        else if (slashIndex <= 7)
         {
-            single = (float)((num - 6) * 45 + 180);
+            angle = (float)((slashIndex - 6) * 45 + 180);
         }
-        _command.Set_Rotate(single);
-        _command.fAngle = single;
+        _command.Set_Rotate(angle);
+        _command.fAngle = angle;
     }
 
     /// <summary>
