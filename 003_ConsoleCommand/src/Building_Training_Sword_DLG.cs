@@ -630,16 +630,16 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void Set_SoldierList()
 	{
-		int[] array = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
-		for (int i = 0; i < array.Length; i++)
+		int[] solKinds = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
+		for (int i = 0; i < solKinds.Length; i++)
 		{
 			// The soldier list is assumed ordered by the building level that unlocks each kind.
 			// The first kind that cannot be made ends the scan, and the one before it becomes the
-			// highest selectable kind. If index 0 is already locked, array[i - 1] reads index -1
+			// highest selectable kind. If index 0 is already locked, solKinds[i - 1] reads index -1
 			// and throws.
-			if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(array[i], this.m_nSelectBDLevel))
+			if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(solKinds[i], this.m_nSelectBDLevel))
 			{
-				this.m_curHighKind = array[i - 1];
+				this.m_curHighKind = solKinds[i - 1];
 				this.m_i32SelectSolKind = this.m_curHighKind;
 				break;
 			}
@@ -648,20 +648,20 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// found.
 		if (this.m_nSelectBDLevel >= 22)
 		{
-			this.m_curHighKind = array[array.Length - 1];
+			this.m_curHighKind = solKinds[solKinds.Length - 1];
 			this.m_i32SelectSolKind = this.m_curHighKind;
 		}
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < solKinds.Length; j++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.m_grid.gameObject, this.itemPrefab);
-			gameObject.gameObject.SetActive(true);
-			SetScrolItem(gameObject, array[j]);
-			if (this.m_curHighKind == array[j])
+			GameObject itemObject = NGUITools.AddChild(this.m_grid.gameObject, this.itemPrefab);
+			itemObject.gameObject.SetActive(true);
+			SetScrolItem(itemObject, solKinds[j]);
+			if (this.m_curHighKind == solKinds[j])
 			{
 				// Invoking the item's own Click handler runs On_SelectSoldier and moves the
 				// selection highlight, as a real tap would.
-				gameObject.GetComponent<UITextButton>().Click(gameObject.GetComponent<UITextButton>());
-				this.m_scroll.centerOnChild = gameObject.transform.GetComponent<UICenterOnChild>();
+				itemObject.GetComponent<UITextButton>().Click(itemObject.GetComponent<UITextButton>());
+				this.m_scroll.centerOnChild = itemObject.transform.GetComponent<UICenterOnChild>();
 			}
 		}
 		// Reposition lays out the grid only after all items are added.
@@ -852,9 +852,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laMaxSolNum.gameObject.SetActive(true);
 			this.m_laHavesol02.gameObject.SetActive(true);
 			int trapCount = nrSoldierList.GetTrapCount();
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("876");
+			string trapCountFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("876");
 			string trapCountText = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapCountText, textByInterface, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapCountText, trapCountFormat, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
 			this.m_laMaxSolNum.text = trapCountText;
 		}
 	}
