@@ -157,13 +157,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     /// </summary>
     public void SetCheckParamInfo(int bNum, USER_CURRENT_QUEST_INFO kCurrentInfo)
     {
-        string text = kCurrentInfo.strQuestUnique;
-        CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(text);
+        string questUnique = kCurrentInfo.strQuestUnique;
+        CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
         if (questByQuestUnique == null)
         {
             return;
         }
-        this.m_ParamNyf[bNum].strQuestUnique = text;
+        this.m_ParamNyf[bNum].strQuestUnique = questUnique;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i32QuestCode = questByQuestUnique.GetQuestCommon().cQuestCondition[0].i32QuestCode;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i64Param = questByQuestUnique.GetQuestCommon().cQuestCondition[0].i64Param;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i64PreParamVal = kCurrentInfo.i64ParamVal[0];
@@ -268,13 +268,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i16ChapterUnique == i16ChapterUnique && current.i16IsReset == i16IsReset)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i16ChapterUnique == i16ChapterUnique && completeInfo.i16IsReset == i16IsReset)
                 {
-                    current.i32CurrentGrade = i32Grade;
+                    completeInfo.i32CurrentGrade = i32Grade;
                     // After a chapter reset the last quest is set to "0" so that the group's chain
                     // is no longer treated as progressed.
-                    current.strLastQuestUnique = "0";
+                    completeInfo.strLastQuestUnique = "0";
                 }
             }
         }
@@ -330,10 +330,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i32QuestType == 1 && current.i16ChapterUnique == i16ChapterUnique)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i32QuestType == 1 && completeInfo.i16ChapterUnique == i16ChapterUnique)
                 {
-                    result = current;
+                    result = completeInfo;
                     return result;
                 }
             }
@@ -644,16 +644,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 if (questByQuestUnique != null)
                 {
                     NrCharUser charUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
-                    int num = 0;
+                    int levelIndex = 0;
                     USER_QUEST_COMPLETE_INFO completeQuestInfo = this.GetCompleteQuestInfo(questByQuestUnique.GetQuestGroupID());
                     if (completeQuestInfo != null)
                     {
                         // The required level is indexed by current grade - 1. With no completion
                         // record for the group, index 0 is used. A current grade of 0 would give
                         // index -1.
-                        num = completeQuestInfo.i32CurrentGrade - 1;
+                        levelIndex = completeQuestInfo.i32CurrentGrade - 1;
                     }
-                    if (charUser != null && charUser.GetLevel() >= (int)questByQuestUnique.GetQuestCommon().i16RequireLevel[num])
+                    if (charUser != null && charUser.GetLevel() >= (int)questByQuestUnique.GetQuestCommon().i16RequireLevel[levelIndex])
                     {
                         result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE;
                     }
@@ -742,8 +742,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 {
                     while (enumerator.MoveNext())
                     {
-                        QUEST_SORTID current = enumerator.Current;
-                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(current.m_strQuestUnique);
+                        QUEST_SORTID questSortId = enumerator.Current;
+                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(questSortId.m_strQuestUnique);
                         // States are compared by their numeric value; every state numbered 6 or
                         // above marks the group as started.
                         if (6 <= (int)questState)
@@ -812,8 +812,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 {
                     while (enumerator.MoveNext())
                     {
-                        QUEST_SORTID current = enumerator.Current;
-                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(current.m_strQuestUnique);
+                        QUEST_SORTID questSortId = enumerator.Current;
+                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(questSortId.m_strQuestUnique);
                         // This overload also reports which quest to point at. The last READY quest
                         // in list order wins over an in-progress one, because its assignment comes
                         // later in the same loop.
@@ -821,14 +821,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         {
                             if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING || questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                             {
-                                strQuestUnique = current.m_strQuestUnique;
+                                strQuestUnique = questSortId.m_strQuestUnique;
                             }
                             anyStarted = true;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
                             anyAcceptable = true;
-                            strQuestUnique = current.m_strQuestUnique;
+                            strQuestUnique = questSortId.m_strQuestUnique;
                         }
                         if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
@@ -879,14 +879,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                CQuestGroup current = enumerator.Current;
-                if (current != null)
+                CQuestGroup questGroup = enumerator.Current;
+                if (questGroup != null)
                 {
-                    if (current.GetChapterUnique() == i16Chapter)
+                    if (questGroup.GetChapterUnique() == i16Chapter)
                     {
-                        if (current.IsReset() == 1)
+                        if (questGroup.IsReset() == 1)
                         {
-                            if (this.QuestGroupClearCheck(current.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE)
+                            if (this.QuestGroupClearCheck(questGroup.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE)
                             {
                                 result = true;
                                 break;
@@ -924,12 +924,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                CQuestGroup current = enumerator.Current;
-                if (current.GetChapterUnique() == i16Chapter)
+                CQuestGroup questGroup = enumerator.Current;
+                if (questGroup.GetChapterUnique() == i16Chapter)
                 {
-                    if (current.GetGroupImportant() == 1)
+                    if (questGroup.GetGroupImportant() == 1)
                     {
-                        USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(current.GetGroupUnique());
+                        USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(questGroup.GetGroupUnique());
                         if (completeQuestInfo == null)
                         {
                             result = false;
@@ -1139,7 +1139,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     private int SetSubCharCount()
     {
-        int num = 0;
+        int subCharCount = 0;
         NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
         int result;
         if (nrCharUser == null)
@@ -1152,10 +1152,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 if (nrCharUser.GetSubChsrKind(i) > 0)
                 {
-                    num++;
+                    subCharCount++;
                 }
             }
-            result = num;
+            result = subCharCount;
         }
         return result;
     }
@@ -1173,8 +1173,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                int current = enumerator.Current;
-                if (si32Unique == current)
+                int gmCharUnique = enumerator.Current;
+                if (si32Unique == gmCharUnique)
                 {
                     result = true;
                     return result;
@@ -1205,12 +1205,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         nEW_MAKECHAR_INFO.CharUnique = this.GetClientNpcUnique();
         // The returned value is the manager's id. The method returns the char unique instead, and
         // that unique is what GM tracking stores.
-        int num = NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
-        bool flag = false;
+        int charId = NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
+        bool npcFound = false;
         NrQuestNpcCheck item = new NrQuestNpcCheck
         {
             i16Unique = nEW_MAKECHAR_INFO.CharUnique,
-            i32ID = num
+            i32ID = charId
         };
         NrQuestNpcCheckInfo nrQuestNpcCheckInfo = null;
         for (int i = 0; i < this.m_ClientNpcList.Count; i++)
@@ -1219,11 +1219,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             if (nrQuestNpcCheckInfo.charCode == cHARKIND_INFO.CHARCODE)
             {
                 nrQuestNpcCheckInfo.kList.Add(item);
-                flag = true;
+                npcFound = true;
                 break;
             }
         }
-        if (!flag)
+        if (!npcFound)
         {
             nrQuestNpcCheckInfo = new NrQuestNpcCheckInfo();
             nrQuestNpcCheckInfo.charCode = cHARKIND_INFO.CHARCODE;
@@ -1349,10 +1349,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             NrQuestSystem.ms_TransObj = new GameObject();
         }
         NrQuestSystem.ms_TransObj.transform.rotation = rotation;
-        Vector3 vector = NrQuestSystem.ms_TransObj.transform.TransformDirection(Vector3.forward);
-        nEW_MAKECHAR_INFO.Direction.x = vector.x;
-        nEW_MAKECHAR_INFO.Direction.y = vector.y;
-        nEW_MAKECHAR_INFO.Direction.z = vector.z;
+        Vector3 forward = NrQuestSystem.ms_TransObj.transform.TransformDirection(Vector3.forward);
+        nEW_MAKECHAR_INFO.Direction.x = forward.x;
+        nEW_MAKECHAR_INFO.Direction.y = forward.y;
+        nEW_MAKECHAR_INFO.Direction.z = forward.z;
         nEW_MAKECHAR_INFO.CharUnique = NrTSingleton<NrQuestSystem>.Instance.GetClientNpcUnique();
         NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
     }
@@ -1381,7 +1381,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // When the end state is reached, the prerequisite chain is walked backward. The NPC
             // stays if an earlier link is still below state 8, unless that link is the start quest
             // and has not yet reached its required state.
-            int num = 0;
+            int stepCount = 0;
             for (;;)
             {
                 questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questByQuestUnique.GetQuestCommon().strPreQuestUnique);
@@ -1408,10 +1408,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         return false;
                     }
                 }
-                num++;
+                stepCount++;
                 // The walk is capped at 50 steps, so a prerequisite loop in the table cannot hang
                 // the client.
-                if (num >= 50)
+                if (stepCount >= 50)
                 {
                     return false;
                 }
@@ -1642,7 +1642,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     NrQuestNpcCheckInfo nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
                     if (nrQuestNpcCheckInfo.charCode == this.m_kQuestDlgInfo.strCharCode)
                     {
-                        bool flag = false;
+                        bool allGrounded = false;
                         for (int j = 0; j < nrQuestNpcCheckInfo.kList.Count; j++)
                         {
                             NrQuestNpcCheck nrQuestNpcCheck = nrQuestNpcCheckInfo.kList[j];
@@ -1650,15 +1650,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (nrCharNPC != null && nrCharNPC.IsGround())
                             {
                                 this.m_kQuestDlgInfo.i16CharUnique = nrQuestNpcCheck.i16Unique;
-                                flag = true;
+                                allGrounded = true;
                             }
                             else
                             {
-                                flag = false;
+                                allGrounded = false;
                                 break;
                             }
                         }
-                        return flag;
+                        return allGrounded;
                     }
                 }
                 if (this.m_kQuestDlgInfo.i16CharUnique == 0)
@@ -1874,15 +1874,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public string GetDebugMsg()
     {
-        string text = string.Empty;
+        string debugMsg = string.Empty;
         while (this.m_DebugMsgQueue.Count > 0)
         {
             // Reading drains the queue, so each message is returned once. Returns an empty string
             // when nothing is queued.
-            text += this.m_DebugMsgQueue.Dequeue();
-            text += "\n";
+            debugMsg += this.m_DebugMsgQueue.Dequeue();
+            debugMsg += "\n";
         }
-        return text;
+        return debugMsg;
     }
 
     public string IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE eCode, long i64Param)
@@ -1952,7 +1952,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public long[] GetQuestMakeItemUnique()
     {
-        List<long> list = new List<long>();
+        List<long> makeItemUniques = new List<long>();
         for (int i = 0; i < 10; i++)
         {
             for (int j = 0; j < 3; j++)
@@ -1967,16 +1967,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         // empty array means none.
                         if (i32QuestCode == 107 || i32QuestCode == 16 || i32QuestCode == 176)
                         {
-                            if (!list.Contains(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param))
+                            if (!makeItemUniques.Contains(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param))
                             {
-                                list.Add(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param);
+                                makeItemUniques.Add(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param);
                             }
                         }
                     }
                 }
             }
         }
-        return list.ToArray();
+        return makeItemUniques.ToArray();
     }
 
     public bool IsQuestMonster(int i32CharKind)
@@ -2015,8 +2015,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         {
                                             while (enumerator.MoveNext())
                                             {
-                                                QUEST_DROP_ITEM current = enumerator.Current;
-                                                if (current.i64ItemUnique == i64Param && current.strCharCode.Equals(cHARKIND_INFO.CHARCODE))
+                                                QUEST_DROP_ITEM dropItem = enumerator.Current;
+                                                if (dropItem.i64ItemUnique == i64Param && dropItem.strCharCode.Equals(cHARKIND_INFO.CHARCODE))
                                                 {
                                                     if (questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref this.m_UserQuestInfo.stUserCurrentQuestInfo[i].i64ParamVal[j], j))
                                                     {
@@ -2062,7 +2062,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public string[] Get_Current_Quest_Unique_List()
     {
-        List<string> list = new List<string>();
+        List<string> questUniques = new List<string>();
         USER_CURRENT_QUEST_INFO[] userCurrentQuestInfo = this.GetUserCurrentQuestInfo();
         for (int i = 0; i < userCurrentQuestInfo.Length; i++)
         {
@@ -2072,21 +2072,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // Quests ready to turn in are left out of the list.
                 if (this.GetQuestState(strQuestUnique) != QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                 {
-                    list.Add(strQuestUnique);
+                    questUniques.Add(strQuestUnique);
                 }
             }
         }
-        return list.ToArray();
+        return questUniques.ToArray();
     }
 
     public CQuest GetSubCharQuest()
     {
-        int num = 0;
-        while (num < 10)
+        int slot = 0;
+        while (slot < 10)
         {
-            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique == string.Empty))
+            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique == string.Empty))
             {
-                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique;
+                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique;
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
                 if (questByQuestUnique != null)
                 {
@@ -2100,19 +2100,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                 }
             }
-            num++;
+            slot++;
         }
         return null;
     }
 
     public bool ChekcSellItemQuest()
     {
-        int num = 0;
-        while (num < 10)
+        int slot = 0;
+        while (slot < 10)
         {
-            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique == string.Empty))
+            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique == string.Empty))
             {
-                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique;
+                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique;
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
                 if (questByQuestUnique != null)
                 {
@@ -2126,7 +2126,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                 }
             }
-            num++;
+            slot++;
         }
         return false;
     }
@@ -2184,7 +2184,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         QEUST_REWARD_ITEM qEUST_REWARD_ITEM = kQuest.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
         if (qEUST_REWARD_ITEM != null)
         {
-            int num = 0;
+            int rewardIndex = 0;
             RewardInfo rewardInfo = new RewardInfo();
             rewardInfo.cQuest = kQuest;
             // type is a bit mask. Bit 2 adds experience, bit 4 adds money, bit 8 adds items, and
@@ -2192,13 +2192,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // and SetItem ignore slot 3 and above, so at most three entries show.
             if ((type & 2) > 0)
             {
-                this.SetExp(qEUST_REWARD_ITEM.i64RewardExp, ref rewardInfo, num);
-                num++;
+                this.SetExp(qEUST_REWARD_ITEM.i64RewardExp, ref rewardInfo, rewardIndex);
+                rewardIndex++;
             }
             if ((type & 4) > 0)
             {
-                this.SetMoney(qEUST_REWARD_ITEM.i64RewardMoney, ref rewardInfo, num);
-                num++;
+                this.SetMoney(qEUST_REWARD_ITEM.i64RewardMoney, ref rewardInfo, rewardIndex);
+                rewardIndex++;
             }
             if ((type & 8) > 0)
             {
@@ -2212,8 +2212,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         {
                             if (item[j].m_lUnique == qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique)
                             {
-                                this.SetItem(qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique, (short)qEUST_REWARD_ITEM.ItemReward[i].i32RewardItemNum, ref rewardInfo, num);
-                                num++;
+                                this.SetItem(qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique, (short)qEUST_REWARD_ITEM.ItemReward[i].i32RewardItemNum, ref rewardInfo, rewardIndex);
+                                rewardIndex++;
                                 break;
                             }
                         }
@@ -2222,7 +2222,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             // A reward window entry is queued only if at least one slot was filled. A mask
             // carrying only the group bit queues nothing here.
-            if (0 < num)
+            if (0 < rewardIndex)
             {
                 this.m_QuestRewardInfoQueue.Enqueue(rewardInfo);
             }
@@ -2232,8 +2232,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(kQuest.GetQuestGroupID());
                 if (questGroupReward == null || questGroupByGroupID == null)
                 {
-                    string text = kQuest.GetQuestGroupID().ToString() + "의 장보상이 없습니다.";
-                    NrTSingleton<NrMainSystem>.Instance.Alert(text);
+                    string alertText = kQuest.GetQuestGroupID().ToString() + "의 장보상이 없습니다.";
+                    NrTSingleton<NrMainSystem>.Instance.Alert(alertText);
                     // A missing group alone only raises the alert. A missing group reward stops
                     // here, because its arrays are read below.
                     if (questGroupReward == null)
@@ -2257,17 +2257,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "1078");
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        string countFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "1078");
+        string countText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
         {
-            text,
+            countFormat,
             "count",
             ANNUALIZED.Convert((long)i32Num)
         });
         rewardinfo.imgLoder[bNum] = Item_Total_Manager.Get_Instance().Get_Item_Texture(i64ItemUnique);
         rewardinfo.str1[bNum] = Item_Total_Manager.Get_Instance().GetItemNameByItemID(i64ItemUnique);
-        rewardinfo.str2[bNum] = empty;
+        rewardinfo.str2[bNum] = countText;
         rewardinfo.i64ItemID[bNum] = i64ItemUnique;
         rewardinfo.bType[bNum] = 0;
     }
@@ -2278,17 +2278,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "1119");
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        string countFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "1119");
+        string countText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
         {
-            text,
+            countFormat,
             "count",
             ANNUALIZED.Convert(i64Money)
         });
         rewardinfo.imgLoder[bNum] = Item_Total_Manager.Get_Instance().Get_Item_Texture(777777L);
         rewardinfo.str1[bNum] = NrTSingleton<TableText>.Instance.GetText("Interface", "3590");
-        rewardinfo.str2[bNum] = empty;
+        rewardinfo.str2[bNum] = countText;
         rewardinfo.bType[bNum] = 2;
     }
 
@@ -2522,19 +2522,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // The notice is shown only for the player's own character, id 1.
                 if (nrCharUser.GetID() == 1 && cHARKIND_INFO != null)
                 {
-                    string text = NrTSingleton<TableText>.Instance.GetText("Notify", "246");
-                    string empty = string.Empty;
-                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                    string messageText = NrTSingleton<TableText>.Instance.GetText("Notify", "246");
+                    string noticeText = string.Empty;
+                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, new object[]
                     {
-                        text,
+                        messageText,
                         "targetname",
                         cHARKIND_INFO.CHARNAME
                     });
-                    Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
+                    Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.NORMAL);
                     if (cHARKIND_INFO.IsATB(256L))
                     {
-                        text = NrTSingleton<TableText>.Instance.GetText("Interface", "1175");
-                        Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL);
+                        messageText = NrTSingleton<TableText>.Instance.GetText("Interface", "1175");
+                        Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.NORMAL);
                     }
                 }
             }
@@ -2687,8 +2687,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             {
                                 while (enumerator.MoveNext())
                                 {
-                                    DUNGEON_SECTION current = enumerator.Current;
-                                    byte sec_ID = current.SEC_ID;
+                                    DUNGEON_SECTION section = enumerator.Current;
+                                    byte sec_ID = section.SEC_ID;
                                     autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, charKindInfo.CHARCODE);
                                     if (autoPath != null)
                                     {
@@ -2932,8 +2932,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                     {
                                         while (enumerator.MoveNext())
                                         {
-                                            DUNGEON_SECTION current = enumerator.Current;
-                                            byte sec_ID = current.SEC_ID;
+                                            DUNGEON_SECTION section = enumerator.Current;
+                                            byte sec_ID = section.SEC_ID;
                                             QUEST_AUTO_PATH_POS_CHARCODE autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, autoPathCharKindInfo.CHARCODE);
                                             if (autoPath != null)
                                             {
@@ -2966,15 +2966,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else if (currentQuest.bFailed == 1)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
-            string empty = string.Empty;
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+            string failFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
+            string failText = string.Empty;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref failText, new object[]
             {
-                text,
+                failFormat,
                 "questname",
                 selectedCondition.m_SelQuest.GetQuestTitle()
             });
-            Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
+            Main_UI_SystemMessage.ADDMessage(failText, SYSTEM_MESSAGE_TYPE.NORMAL);
             QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
             if (questFailAlarm_DLG != null)
             {
@@ -3096,10 +3096,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i32QuestType == i32Type)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i32QuestType == i32Type)
                 {
-                    queue.Enqueue(current.i32GroupUnique);
+                    queue.Enqueue(completeInfo.i32GroupUnique);
                 }
             }
         }
@@ -3128,15 +3128,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public int GetCurrentQuestCount()
     {
-        int num = 0;
+        int questCount = 0;
         for (int i = 0; i < 10; i++)
         {
             if (!(string.Empty == this.m_UserQuestInfo.stUserCurrentQuestInfo[i].strQuestUnique))
             {
-                num++;
+                questCount++;
             }
         }
-        return num;
+        return questCount;
     }
 
     public void SetQuestWayPoint()
@@ -3334,8 +3334,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // dialog while an active quest still needs them for the TO_NPC condition.
         if (a_cCharBase.GetCharUnique() >= 31300 && a_cCharBase.GetCharUnique() <= 31400)
         {
-            string text = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)cHARKIND);
-            if (text != string.Empty)
+            string questUnique = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)cHARKIND);
+            if (questUnique != string.Empty)
             {
                 return;
             }
