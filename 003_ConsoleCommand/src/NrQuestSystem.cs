@@ -15,8 +15,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // One parameter snapshot per quest slot; index i always pairs with current quest slot i.
         for (int i = 0; i < 10; i++)
         {
-            QUEST_PARAM_CHECK qUEST_PARAM_CHECK = new QUEST_PARAM_CHECK();
-            this.m_ParamNyf[i] = qUEST_PARAM_CHECK;
+            QUEST_PARAM_CHECK paramCheck = new QUEST_PARAM_CHECK();
+            this.m_ParamNyf[i] = paramCheck;
         }
     }
 
@@ -179,9 +179,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (!this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(kCompleteQuest.i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.Set(kCompleteQuest);
-            this.m_UserQuestInfo.CompleteInfoHasTable[kCompleteQuest.i32GroupUnique] = uSER_QUEST_COMPLETE_INFO;
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.Set(kCompleteQuest);
+            this.m_UserQuestInfo.CompleteInfoHasTable[kCompleteQuest.i32GroupUnique] = completeInfo;
         }
     }
 
@@ -210,11 +210,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(groupIDByQuestUnique))
             {
-                USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[groupIDByQuestUnique];
+                USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[groupIDByQuestUnique];
                 // A quest counts as completed when its sort position in the group is at or before
                 // the group's last completed quest. Groups are therefore treated as ordered
                 // chains.
-                if (questGroupByGroupID.GetQuestSortNum(strQuestUnique) <= questGroupByGroupID.GetQuestSortNum(uSER_QUEST_COMPLETE_INFO.strLastQuestUnique))
+                if (questGroupByGroupID.GetQuestSortNum(strQuestUnique) <= questGroupByGroupID.GetQuestSortNum(completeInfo.strLastQuestUnique))
                 {
                     result = true;
                     return result;
@@ -236,18 +236,18 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleard;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.bCleared = bCleard;
         }
         else if (kGroup != null)
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = kGroup.GetGroupUnique();
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = 1;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = 1;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleard;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i32GroupUnique = kGroup.GetGroupUnique();
+            completeInfo.i32LastGrade = 1;
+            completeInfo.i32CurrentGrade = 1;
+            completeInfo.bCleared = bCleard;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
     }
 
@@ -284,24 +284,24 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bIsCleared;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.i32LastGrade = i32LastGrade;
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
+            completeInfo.bCleared = bIsCleared;
         }
         else if (kGroup != null)
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i16ChapterUnique = kGroup.GetChapterUnique();
-            uSER_QUEST_COMPLETE_INFO.i16IsReset = kGroup.IsReset();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = kGroup.GetGroupUnique();
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bIsCleared;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32QuestType = kGroup.GetGroupImportant();
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i16ChapterUnique = kGroup.GetChapterUnique();
+            completeInfo.i16IsReset = kGroup.IsReset();
+            completeInfo.i32GroupUnique = kGroup.GetGroupUnique();
+            completeInfo.i32LastGrade = i32LastGrade;
+            completeInfo.bCleared = bIsCleared;
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.i32QuestType = kGroup.GetGroupImportant();
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
     }
 
@@ -448,8 +448,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
         }
     }
 
@@ -470,27 +470,27 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32CurGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleared;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32LastGrade = i32Grade;
+            completeInfo.i32CurrentGrade = i32CurGrade;
+            completeInfo.bCleared = bCleared;
+            completeInfo.strLastQuestUnique = strQuestUnique;
         }
         else
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = i32GroupUnique;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32CurGrade;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i32GroupUnique = i32GroupUnique;
+            completeInfo.i32LastGrade = i32Grade;
+            completeInfo.i32CurrentGrade = i32CurGrade;
+            completeInfo.strLastQuestUnique = strQuestUnique;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32GroupUnique);
             if (questGroupByGroupID != null)
             {
-                uSER_QUEST_COMPLETE_INFO.i32QuestType = questGroupByGroupID.GetGroupImportant();
-                uSER_QUEST_COMPLETE_INFO.i16IsReset = questGroupByGroupID.IsReset();
-                uSER_QUEST_COMPLETE_INFO.i16ChapterUnique = questGroupByGroupID.GetChapterUnique();
+                completeInfo.i32QuestType = questGroupByGroupID.GetGroupImportant();
+                completeInfo.i16IsReset = questGroupByGroupID.IsReset();
+                completeInfo.i16ChapterUnique = questGroupByGroupID.GetChapterUnique();
             }
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
         // Completing or cancelling the selected quest clears the selection.
         if (NrTSingleton<NrQuestSystem>.Instance.CUR_SEL_QUEST.Equals(strQuestUnique))
@@ -699,10 +699,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                 {
                                     if (this.m_UserQuestInfo.stUserCurrentQuestInfo[i].i64ParamVal[j] < questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64ParamVal)
                                     {
-                                        GS_QUEST_UPDATE_PARAMVAL_REQ gS_QUEST_UPDATE_PARAMVAL_REQ = new GS_QUEST_UPDATE_PARAMVAL_REQ();
-                                        gS_QUEST_UPDATE_PARAMVAL_REQ.i32QuestCode = i32QuestCode;
-                                        gS_QUEST_UPDATE_PARAMVAL_REQ.i64Param = i64Param;
-                                        SendPacket.GetInstance().SendObject(14007, gS_QUEST_UPDATE_PARAMVAL_REQ);
+                                        GS_QUEST_UPDATE_PARAMVAL_REQ paramValReq = new GS_QUEST_UPDATE_PARAMVAL_REQ();
+                                        paramValReq.i32QuestCode = i32QuestCode;
+                                        paramValReq.i64Param = i64Param;
+                                        SendPacket.GetInstance().SendObject(14007, paramValReq);
                                         // The server request is sent even for a zero or negative
                                         // increase. Only positive amounts are added to the local
                                         // copy.
@@ -1192,31 +1192,31 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public short MakeClientNpc(int i32charKind, POS3D srcPos, POS3D trgPos)
     {
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32charKind);
-        NEW_MAKECHAR_INFO nEW_MAKECHAR_INFO = new NEW_MAKECHAR_INFO();
-        nEW_MAKECHAR_INFO.CharName = TKString.StringChar(cHARKIND_INFO.CHARNAME);
-        nEW_MAKECHAR_INFO.CharPos.x = srcPos.x;
-        nEW_MAKECHAR_INFO.CharPos.y = 0f;
-        nEW_MAKECHAR_INFO.CharPos.z = srcPos.z;
-        nEW_MAKECHAR_INFO.Direction.x = trgPos.x;
-        nEW_MAKECHAR_INFO.Direction.y = trgPos.y;
-        nEW_MAKECHAR_INFO.Direction.z = trgPos.z;
-        nEW_MAKECHAR_INFO.CharKind = cHARKIND_INFO.CHARKIND;
-        nEW_MAKECHAR_INFO.CharUnique = this.GetClientNpcUnique();
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32charKind);
+        NEW_MAKECHAR_INFO makeCharInfo = new NEW_MAKECHAR_INFO();
+        makeCharInfo.CharName = TKString.StringChar(charKindInfo.CHARNAME);
+        makeCharInfo.CharPos.x = srcPos.x;
+        makeCharInfo.CharPos.y = 0f;
+        makeCharInfo.CharPos.z = srcPos.z;
+        makeCharInfo.Direction.x = trgPos.x;
+        makeCharInfo.Direction.y = trgPos.y;
+        makeCharInfo.Direction.z = trgPos.z;
+        makeCharInfo.CharKind = charKindInfo.CHARKIND;
+        makeCharInfo.CharUnique = this.GetClientNpcUnique();
         // The returned value is the manager's id. The method returns the char unique instead, and
         // that unique is what GM tracking stores.
-        int charId = NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
+        int charId = NrTSingleton<NrCharacterManager>.Instance.SetChar(makeCharInfo, false);
         bool npcFound = false;
         NrQuestNpcCheck item = new NrQuestNpcCheck
         {
-            i16Unique = nEW_MAKECHAR_INFO.CharUnique,
+            i16Unique = makeCharInfo.CharUnique,
             i32ID = charId
         };
         NrQuestNpcCheckInfo nrQuestNpcCheckInfo = null;
         for (int i = 0; i < this.m_ClientNpcList.Count; i++)
         {
             nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
-            if (nrQuestNpcCheckInfo.charCode == cHARKIND_INFO.CHARCODE)
+            if (nrQuestNpcCheckInfo.charCode == charKindInfo.CHARCODE)
             {
                 nrQuestNpcCheckInfo.kList.Add(item);
                 npcFound = true;
@@ -1226,11 +1226,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         if (!npcFound)
         {
             nrQuestNpcCheckInfo = new NrQuestNpcCheckInfo();
-            nrQuestNpcCheckInfo.charCode = cHARKIND_INFO.CHARCODE;
+            nrQuestNpcCheckInfo.charCode = charKindInfo.CHARCODE;
             nrQuestNpcCheckInfo.kList.Add(item);
             this.m_ClientNpcList.Add(nrQuestNpcCheckInfo);
         }
-        return nEW_MAKECHAR_INFO.CharUnique;
+        return makeCharInfo.CharUnique;
     }
 
     public void DelClientNpc(string CharCode)
@@ -1337,12 +1337,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void SetGroupChars(string strGroupID)
     {
-        NEW_MAKECHAR_INFO nEW_MAKECHAR_INFO = new NEW_MAKECHAR_INFO();
-        nEW_MAKECHAR_INFO.CharName = TKString.StringChar("test npc");
-        nEW_MAKECHAR_INFO.CharKind = Convert.ToInt32(strGroupID);
-        nEW_MAKECHAR_INFO.CharPos.x = 217f;
-        nEW_MAKECHAR_INFO.CharPos.y = 100f;
-        nEW_MAKECHAR_INFO.CharPos.z = 390f;
+        NEW_MAKECHAR_INFO makeCharInfo = new NEW_MAKECHAR_INFO();
+        makeCharInfo.CharName = TKString.StringChar("test npc");
+        makeCharInfo.CharKind = Convert.ToInt32(strGroupID);
+        makeCharInfo.CharPos.x = 217f;
+        makeCharInfo.CharPos.y = 100f;
+        makeCharInfo.CharPos.z = 390f;
         Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
         if (NrQuestSystem.ms_TransObj == null)
         {
@@ -1350,11 +1350,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         NrQuestSystem.ms_TransObj.transform.rotation = rotation;
         Vector3 forward = NrQuestSystem.ms_TransObj.transform.TransformDirection(Vector3.forward);
-        nEW_MAKECHAR_INFO.Direction.x = forward.x;
-        nEW_MAKECHAR_INFO.Direction.y = forward.y;
-        nEW_MAKECHAR_INFO.Direction.z = forward.z;
-        nEW_MAKECHAR_INFO.CharUnique = NrTSingleton<NrQuestSystem>.Instance.GetClientNpcUnique();
-        NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
+        makeCharInfo.Direction.x = forward.x;
+        makeCharInfo.Direction.y = forward.y;
+        makeCharInfo.Direction.z = forward.z;
+        makeCharInfo.CharUnique = NrTSingleton<NrQuestSystem>.Instance.GetClientNpcUnique();
+        NrTSingleton<NrCharacterManager>.Instance.SetChar(makeCharInfo, false);
     }
 
     public bool ClinetNpcCreateCheck(NrNpcClientCondition startCon, NrNpcClientCondition endCon)
@@ -1847,18 +1847,18 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void PushMessage(string strMsg, SYSTEM_MESSAGE_TYPE type)
     {
-        MESSAGE_TEMP mESSAGE_TEMP = new MESSAGE_TEMP();
-        mESSAGE_TEMP.strMessage = strMsg;
-        mESSAGE_TEMP.type = type;
-        this.m_MessageQueue.Enqueue(mESSAGE_TEMP);
+        MESSAGE_TEMP message = new MESSAGE_TEMP();
+        message.strMessage = strMsg;
+        message.type = type;
+        this.m_MessageQueue.Enqueue(message);
     }
 
     public void ShowMsg()
     {
         while (this.m_MessageQueue.Count > 0)
         {
-            MESSAGE_TEMP mESSAGE_TEMP = this.m_MessageQueue.Dequeue();
-            Main_UI_SystemMessage.ADDMessage(mESSAGE_TEMP.strMessage, mESSAGE_TEMP.type);
+            MESSAGE_TEMP message = this.m_MessageQueue.Dequeue();
+            Main_UI_SystemMessage.ADDMessage(message.strMessage, message.type);
         }
     }
 
@@ -1981,9 +1981,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public bool IsQuestMonster(int i32CharKind)
     {
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
         bool result;
-        if (cHARKIND_INFO == null)
+        if (charKindInfo == null)
         {
             result = false;
         }
@@ -2016,7 +2016,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             while (enumerator.MoveNext())
                                             {
                                                 QUEST_DROP_ITEM dropItem = enumerator.Current;
-                                                if (dropItem.i64ItemUnique == i64Param && dropItem.strCharCode.Equals(cHARKIND_INFO.CHARCODE))
+                                                if (dropItem.i64ItemUnique == i64Param && dropItem.strCharCode.Equals(charKindInfo.CHARCODE))
                                                 {
                                                     if (questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref this.m_UserQuestInfo.stUserCurrentQuestInfo[i].i64ParamVal[j], j))
                                                     {
@@ -2181,8 +2181,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             i32Grade = 1;
         }
-        QEUST_REWARD_ITEM qEUST_REWARD_ITEM = kQuest.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
-        if (qEUST_REWARD_ITEM != null)
+        QEUST_REWARD_ITEM rewardItem = kQuest.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
+        if (rewardItem != null)
         {
             int rewardIndex = 0;
             RewardInfo rewardInfo = new RewardInfo();
@@ -2192,27 +2192,27 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // and SetItem ignore slot 3 and above, so at most three entries show.
             if ((type & 2) > 0)
             {
-                this.SetExp(qEUST_REWARD_ITEM.i64RewardExp, ref rewardInfo, rewardIndex);
+                this.SetExp(rewardItem.i64RewardExp, ref rewardInfo, rewardIndex);
                 rewardIndex++;
             }
             if ((type & 4) > 0)
             {
-                this.SetMoney(qEUST_REWARD_ITEM.i64RewardMoney, ref rewardInfo, rewardIndex);
+                this.SetMoney(rewardItem.i64RewardMoney, ref rewardInfo, rewardIndex);
                 rewardIndex++;
             }
             if ((type & 8) > 0)
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    if (qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique > 0L)
+                    if (rewardItem.ItemReward[i].i64RewardItemUnique > 0L)
                     {
                         // A table reward item is listed only when the server-verified item array
                         // contains the same unique. item must hold at least 3 entries.
                         for (int j = 0; j < 3; j++)
                         {
-                            if (item[j].m_lUnique == qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique)
+                            if (item[j].m_lUnique == rewardItem.ItemReward[i].i64RewardItemUnique)
                             {
-                                this.SetItem(qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique, (short)qEUST_REWARD_ITEM.ItemReward[i].i32RewardItemNum, ref rewardInfo, rewardIndex);
+                                this.SetItem(rewardItem.ItemReward[i].i64RewardItemUnique, (short)rewardItem.ItemReward[i].i32RewardItemNum, ref rewardInfo, rewardIndex);
                                 rewardIndex++;
                                 break;
                             }
@@ -2241,12 +2241,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         return;
                     }
                 }
-                GS_QUEST_GROUP_REWARD_ACK gS_QUEST_GROUP_REWARD_ACK = new GS_QUEST_GROUP_REWARD_ACK();
-                gS_QUEST_GROUP_REWARD_ACK.i32QuestGroupUnique = kQuest.GetQuestGroupID();
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = i32Grade;
-                gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[i32Grade - 1];
-                gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_nNum = questGroupReward.i32ItemNum[i32Grade - 1];
-                this.SetGroupReward(gS_QUEST_GROUP_REWARD_ACK);
+                GS_QUEST_GROUP_REWARD_ACK rewardAck = new GS_QUEST_GROUP_REWARD_ACK();
+                rewardAck.i32QuestGroupUnique = kQuest.GetQuestGroupID();
+                rewardAck.i32Grade = i32Grade;
+                rewardAck.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[i32Grade - 1];
+                rewardAck.stItemInfo.m_nNum = questGroupReward.i32ItemNum[i32Grade - 1];
+                this.SetGroupReward(rewardAck);
             }
         }
     }
@@ -2371,12 +2371,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique);
                 if (questByQuestUnique != null)
                 {
-                    CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questByQuestUnique.GetQuestNpcCharKind());
-                    if (cHARKIND_INFO != null)
+                    CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questByQuestUnique.GetQuestNpcCharKind());
+                    if (charKindInfo != null)
                     {
                         NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
                         npcTalkUI_DLG.SubNPCList = null;
-                        npcTalkUI_DLG.SetQuestTalk(cHARKIND_INFO.CHARKIND, questByQuestUnique);
+                        npcTalkUI_DLG.SetQuestTalk(charKindInfo.CHARKIND, questByQuestUnique);
                         npcTalkUI_DLG.Show();
                     }
                 }
@@ -2406,7 +2406,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // record.
         if (this.m_groupReward.kInfo[0] == null)
         {
-            GS_QUEST_GROUP_REWARD_ACK gS_QUEST_GROUP_REWARD_ACK = new GS_QUEST_GROUP_REWARD_ACK();
+            GS_QUEST_GROUP_REWARD_ACK rewardAck = new GS_QUEST_GROUP_REWARD_ACK();
             QUEST_GROUP_REWARD questGroupReward = NrTSingleton<CQuestManager>.Instance.GetQuestGroupReward(i32GroupUnique);
             if (questGroupReward == null)
             {
@@ -2415,16 +2415,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             USER_QUEST_COMPLETE_INFO completeQuestInfo = this.GetCompleteQuestInfo(i32GroupUnique);
             if (completeQuestInfo != null)
             {
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = completeQuestInfo.i32CurrentGrade;
+                rewardAck.i32Grade = completeQuestInfo.i32CurrentGrade;
             }
             else
             {
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = 1;
+                rewardAck.i32Grade = 1;
             }
-            gS_QUEST_GROUP_REWARD_ACK.i32QuestGroupUnique = i32GroupUnique;
-            gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[gS_QUEST_GROUP_REWARD_ACK.i32Grade - 1];
-            gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_nNum = questGroupReward.i32ItemNum[gS_QUEST_GROUP_REWARD_ACK.i32Grade - 1];
-            this.m_groupReward.kInfo[0] = gS_QUEST_GROUP_REWARD_ACK;
+            rewardAck.i32QuestGroupUnique = i32GroupUnique;
+            rewardAck.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[rewardAck.i32Grade - 1];
+            rewardAck.stItemInfo.m_nNum = questGroupReward.i32ItemNum[rewardAck.i32Grade - 1];
+            this.m_groupReward.kInfo[0] = rewardAck;
         }
         CQuestGroupReward cQuestGroupReward = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_GROUPREWARD_DLG) as CQuestGroupReward;
         if (cQuestGroupReward != null)
@@ -2496,14 +2496,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // slot.
             if (0 < i32CharKind)
             {
-                CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
+                CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
                 // Type 3 gives the summoned sub character a random line from the eco talk table
                 // when one exists.
                 if (bType == 3)
                 {
-                    if (cHARKIND_INFO != null)
+                    if (charKindInfo != null)
                     {
-                        ECO_TALK ecoTalk = NrTSingleton<NrBaseTableManager>.Instance.GetEcoTalk(cHARKIND_INFO.CHARCODE);
+                        ECO_TALK ecoTalk = NrTSingleton<NrBaseTableManager>.Instance.GetEcoTalk(charKindInfo.CHARCODE);
                         if (ecoTalk != null)
                         {
                             string randTalk = ecoTalk.GetRandTalk();
@@ -2520,7 +2520,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     nrCharUser.SetSubCharKind(i32CharKind, (int)bCharKindSlot);
                 }
                 // The notice is shown only for the player's own character, id 1.
-                if (nrCharUser.GetID() == 1 && cHARKIND_INFO != null)
+                if (nrCharUser.GetID() == 1 && charKindInfo != null)
                 {
                     string messageText = NrTSingleton<TableText>.Instance.GetText("Notify", "246");
                     string noticeText = string.Empty;
@@ -2528,10 +2528,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     {
                         messageText,
                         "targetname",
-                        cHARKIND_INFO.CHARNAME
+                        charKindInfo.CHARNAME
                     });
                     Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.NORMAL);
-                    if (cHARKIND_INFO.IsATB(256L))
+                    if (charKindInfo.IsATB(256L))
                     {
                         messageText = NrTSingleton<TableText>.Instance.GetText("Interface", "1175");
                         Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.NORMAL);
@@ -2715,7 +2715,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(kPointInfo.nDesMapIndex);
             if (clientNpcPosList != null)
             {
-                CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(kPointInfo.CharKInd);
+                CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(kPointInfo.CharKInd);
                 for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
                 {
                     EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
@@ -2725,7 +2725,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         {
                             if ((int)evraVexNpcInfo.i16SectionUnique == kPointInfo.nDesSecIndex)
                             {
-                                if (cHARKIND_INFO.CHARCODE == evraVexNpcInfo.strCharCode)
+                                if (charKindInfo.CHARCODE == evraVexNpcInfo.strCharCode)
                                 {
                                     if (NrTSingleton<NrQuestSystem>.Instance.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                                     {
@@ -2805,9 +2805,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     long firstTid = TerritoryInfoManager.GetInstance().GetFirstTid();
                     if (firstTid > 0L)
                     {
-                        GS_TERRITORY_INTO_REQ gS_TERRITORY_INTO_REQ = new GS_TERRITORY_INTO_REQ();
-                        gS_TERRITORY_INTO_REQ.TID = firstTid;
-                        SendPacket.GetInstance().SendObject(100031, gS_TERRITORY_INTO_REQ);
+                        GS_TERRITORY_INTO_REQ territoryIntoReq = new GS_TERRITORY_INTO_REQ();
+                        territoryIntoReq.TID = firstTid;
+                        SendPacket.GetInstance().SendObject(100031, territoryIntoReq);
                     }
                 }
                 return;
@@ -3282,16 +3282,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(pNfy.info.i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[pNfy.info.i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = pNfy.info.i32CurrentGrade;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = pNfy.info.i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = pNfy.info.bCleared;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[pNfy.info.i32GroupUnique];
+            completeInfo.i32CurrentGrade = pNfy.info.i32CurrentGrade;
+            completeInfo.i32LastGrade = pNfy.info.i32LastGrade;
+            completeInfo.bCleared = pNfy.info.bCleared;
         }
         else
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO = pNfy.info;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(uSER_QUEST_COMPLETE_INFO.i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo = pNfy.info;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(completeInfo.i32GroupUnique, completeInfo);
         }
     }
 
@@ -3316,8 +3316,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        CHARKIND_INFO cHARKIND_INFO = a_cCharBase.GetCharKindInfo();
-        int cHARKIND = cHARKIND_INFO.CHARKIND;
+        CHARKIND_INFO charKindInfo = a_cCharBase.GetCharKindInfo();
+        int charKind = charKindInfo.CHARKIND;
         // No counter moves while a talk is already in progress, so holding or re-clicking does not
         // count twice.
         if (NrTSingleton<EvraVexLogic>.Instance.GetNPCTalkState())
@@ -3326,15 +3326,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         // Talking raises the counters of four condition codes for this NPC kind. Each call sends a
         // server request only for conditions still below target.
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(30, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(8, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(99, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(48, (long)cHARKIND, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(30, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(8, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(99, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(48, (long)charKind, 1L);
         // Client-made NPCs, in the same 31300..31400 range as GetClientNpcUnique, skip the talk
         // dialog while an active quest still needs them for the TO_NPC condition.
         if (a_cCharBase.GetCharUnique() >= 31300 && a_cCharBase.GetCharUnique() <= 31400)
         {
-            string questUnique = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)cHARKIND);
+            string questUnique = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)charKind);
             if (questUnique != string.Empty)
             {
                 return;
@@ -3349,7 +3349,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
         if (npcTalkUI_DLG != null)
         {
-            npcTalkUI_DLG.SetNpcID(cHARKIND, a_cCharBase.GetCharUnique());
+            npcTalkUI_DLG.SetNpcID(charKind, a_cCharBase.GetCharUnique());
             npcTalkUI_DLG.Show();
         }
     }
