@@ -298,8 +298,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         this.m_lbFeverMessage = this.GetControl("Label_fevermessage") as UnityForms.Label;
         this.m_lbFeverMessage.Visible = false;
         this.init();
-        string bFCOMBOEFFECT = BF_COMBO_EFFECT;
-        this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, bFCOMBOEFFECT, -1f);
+        string comboEffectKey = BF_COMBO_EFFECT;
+        this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, comboEffectKey, -1f);
         this.m_goComboEffectStep = new Transform[10];
         // Input is converted to world space with the first camera whose name contains "UI".
         Camera[] allCameras = Camera.allCameras;
@@ -664,12 +664,12 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             if (this.m_goBlockEffect == null)
             {
-                string bFBLOCKEFFECT = BF_BLOCK_EFFECT;
-                this.m_goBlockEffect = new GameObject(bFBLOCKEFFECT);
+                string blockEffectKey = BF_BLOCK_EFFECT;
+                this.m_goBlockEffect = new GameObject(blockEffectKey);
                 NrEffectRoot.AddRoot(this.m_goBlockEffect);
-                Transform transforms = this.m_goBlockEffect.transform;
-                transforms.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
-                BaseEffectManager.GetInstance().CreateUnit(this.m_goBlockEffect, bFBLOCKEFFECT, -1f);
+                Transform effectTransform = this.m_goBlockEffect.transform;
+                effectTransform.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
+                BaseEffectManager.GetInstance().CreateUnit(this.m_goBlockEffect, blockEffectKey, -1f);
             }
             else
             {
@@ -705,12 +705,12 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             if (this.m_goFeverEffect == null)
             {
-                string bFFEVEREFFECT = BF_FEVER_EFFECT;
-                this.m_goFeverEffect = new GameObject(bFFEVEREFFECT);
+                string feverEffectKey = BF_FEVER_EFFECT;
+                this.m_goFeverEffect = new GameObject(feverEffectKey);
                 NrEffectRoot.AddRoot(this.m_goFeverEffect);
-                Transform transforms = this.m_goFeverEffect.transform;
-                transforms.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
-                BaseEffectManager.GetInstance().CreateUnit(this.m_goFeverEffect, bFFEVEREFFECT, -1f);
+                Transform effectTransform = this.m_goFeverEffect.transform;
+                effectTransform.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
+                BaseEffectManager.GetInstance().CreateUnit(this.m_goFeverEffect, feverEffectKey, -1f);
             }
             else
             {
@@ -1152,15 +1152,15 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Update_ComboCountEffect(int _count)
     {
-        string bFCOMBOEFFECT;
+        string comboEffectKey;
         if (_count <= 0 || (float)_count > 10f)
         {
             return;
         }
         if (this.m_goComboEffect == null)
         {
-            bFCOMBOEFFECT = BF_COMBO_EFFECT;
-            this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, bFCOMBOEFFECT, -1f);
+            comboEffectKey = BF_COMBO_EFFECT;
+            this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, comboEffectKey, -1f);
         }
         if (this.m_nCombo > 0 && this.m_nCombo <= 10 && this.m_goComboEffectStep[this.m_nCombo - 1] == null)
         {
@@ -1205,9 +1205,9 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         {
             _EffectObj = new GameObject(_EffectKey);
             NrEffectRoot.AddRoot(_EffectObj);
-            Transform transforms = _EffectObj.transform;
-            transforms.position = effectPos;
-            transforms.localEulerAngles = effectAngles;
+            Transform effectTransform = _EffectObj.transform;
+            effectTransform.position = effectPos;
+            effectTransform.localEulerAngles = effectAngles;
             BaseEffectManager.GetInstance().CreateUnit(_EffectObj, _EffectKey, -1f);
             if (this.m_eAttackType == eATTACK_MODE.E_SLASH_LEFT_TO_RIGHT || this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
             {
