@@ -202,8 +202,8 @@ public class UI_BattleControll : EzForm
 		this.InitSetting();
 		if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetAutoBattle() == E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE)
 		{
-			UI_BattleAutoBattleNotify uI_BattleAutoBattleNotify = (UI_BattleAutoBattleNotify)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_AUTOBATTLE_NOTIFY_DLG);
-			uI_BattleAutoBattleNotify.SetAutoBattle(E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE);
+			UI_BattleAutoBattleNotify autoBattleNotify = (UI_BattleAutoBattleNotify)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_AUTOBATTLE_NOTIFY_DLG);
+			autoBattleNotify.SetAutoBattle(E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE);
 		}
 		this.UpdateBattleSkillData();
 	}
@@ -502,8 +502,8 @@ public class UI_BattleControll : EzForm
 
 	private void BtnClickSummon(IUIObject obj)
 	{
-		PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ gS_BATTLE_SUMMON_REQ = new PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ();
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SUMMON_REQ, gS_BATTLE_SUMMON_REQ);
+		PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ summonReq = new PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ();
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SUMMON_REQ, summonReq);
 		// Starts the cooldown that Update clears, so the request cannot be resent within 1 s.
 		this.m_fSummonRefreshTime = Time.time + 1f;
 		this.SetSummonEnable(false);
