@@ -342,11 +342,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					if (skillExp_Cur > skillExp_Before)
 					{
 						float time = 1f;
-						LTDescr lTDescr = LeanTween.value(base.container.formUI, SkillExpChange, skillExp_Before, skillExp_Cur, time);
+						LTDescr expTween = LeanTween.value(base.container.formUI, SkillExpChange, skillExp_Before, skillExp_Cur, time);
 						// On completion this method runs again; the isTweening guard at the top
 						// skips any call made while the tween is still running.
-						lTDescr.onComplete = SetSkillDetailInfo_UI;
-						lTDescr.setEase(LeanTweenType.linear);
+						expTween.onComplete = SetSkillDetailInfo_UI;
+						expTween.setEase(LeanTweenType.linear);
 						SetSkillExp_Before(m_MagicKind, skillExp_Cur);
 					}
 					else
@@ -602,11 +602,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "SKILL_UPGRADE");
 				}
 			}
-			PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ gS_NEWGUILD_SKILL_SET_REQ = new PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ();
-			gS_NEWGUILD_SKILL_SET_REQ.i32MagicKind = btndata.i32MagicKind;
-			gS_NEWGUILD_SKILL_SET_REQ.i32ButtonIndex = btndata.i32BtnIndex;
-			gS_NEWGUILD_SKILL_SET_REQ.byBtnValue = btndata.byBtnValue;
-			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_SKILL_SET_REQ, gS_NEWGUILD_SKILL_SET_REQ);
+			PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ skillSetReq = new PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ();
+			skillSetReq.i32MagicKind = btndata.i32MagicKind;
+			skillSetReq.i32ButtonIndex = btndata.i32BtnIndex;
+			skillSetReq.byBtnValue = btndata.byBtnValue;
+			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_SKILL_SET_REQ, skillSetReq);
 			// The spinner is left to be hidden by the reply handling.
 			LoadingSpin_Dlg.Show_LoadingSpin(a_bIsShow: true);
 		}
