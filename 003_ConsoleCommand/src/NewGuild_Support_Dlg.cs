@@ -108,7 +108,7 @@ public class NewGuild_Support_Dlg : Form
 		int i = 0;
 		while (i < supportReqList.Count)
 		{
-			NewGuild_Support_Dlg.NLB_SupportList_Info nLB_SupportList_Info = new NewGuild_Support_Dlg.NLB_SupportList_Info();
+			NewGuild_Support_Dlg.NLB_SupportList_Info supportListInfo = new NewGuild_Support_Dlg.NLB_SupportList_Info();
 			for (int j = 0; j < slotsPerRow; j++, i++)
 			{
 				if (i < supportReqList.Count)
@@ -120,14 +120,14 @@ public class NewGuild_Support_Dlg : Form
 					{
 						continue;
 					}
-					nLB_SupportList_Info.info_Array[j] = newGuildSupportReq;
+					supportListInfo.info_Array[j] = newGuildSupportReq;
 				}
 				else
 				{
-					nLB_SupportList_Info.info_Array[j] = null;
+					supportListInfo.info_Array[j] = null;
 				}
 			}
-			this.m_NLB_SupportList.loopManager.itemDatas.Add(nLB_SupportList_Info);
+			this.m_NLB_SupportList.loopManager.itemDatas.Add(supportListInfo);
 		}
 		this.m_NLB_SupportList.Repostiion();
 	}
@@ -138,10 +138,10 @@ public class NewGuild_Support_Dlg : Form
 	/// </summary>
 	private void SetScrollItem(LoopBaseItem _item, object _data)
 	{
-		NewGuild_Support_Dlg.NLB_SupportList_Info nLB_SupportList_Info = (NewGuild_Support_Dlg.NLB_SupportList_Info)_data;
-		for (int i = 0; i < nLB_SupportList_Info.info_Array.Length; i++)
+		NewGuild_Support_Dlg.NLB_SupportList_Info supportListInfo = (NewGuild_Support_Dlg.NLB_SupportList_Info)_data;
+		for (int i = 0; i < supportListInfo.info_Array.Length; i++)
 		{
-			NEWGUILD.NewGuildSupportReq slotEntry = nLB_SupportList_Info.info_Array[i];
+			NEWGUILD.NewGuildSupportReq slotEntry = supportListInfo.info_Array[i];
 			if (slotEntry == null)
 			{
 				_item.SetShowLayer(i, false);
@@ -149,7 +149,7 @@ public class NewGuild_Support_Dlg : Form
 			else
 			{
 				_item.SetShowLayer(i, true);
-				NEWGUILD.NewGuildSupportReq supportReq = nLB_SupportList_Info.info_Array[i];
+				NEWGUILD.NewGuildSupportReq supportReq = supportListInfo.info_Array[i];
 				NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(supportReq.GetCharID());
 				int slotNo = i + 1;
 				string charJobAndNameWithColor = memberInfoFromPersonID.GetCharJobAndNameWithColor(false);
@@ -223,10 +223,10 @@ public class NewGuild_Support_Dlg : Form
 		}
 		// The loading spinner is shown before sending and is not hidden here.
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
-		GS_NEWGUILD_SUPPORT_SET_REQ gS_NEWGUILD_SUPPORT_SET_REQ = new GS_NEWGUILD_SUPPORT_SET_REQ();
-		gS_NEWGUILD_SUPPORT_SET_REQ.i64BuildingID = newGuildSupportReq.GetBuildingID();
-		gS_NEWGUILD_SUPPORT_SET_REQ.i64TargetCID = newGuildSupportReq.GetCharID();
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_NEWGUILD_SUPPORT_SET_REQ, gS_NEWGUILD_SUPPORT_SET_REQ);
+		GS_NEWGUILD_SUPPORT_SET_REQ supportSetReq = new GS_NEWGUILD_SUPPORT_SET_REQ();
+		supportSetReq.i64BuildingID = newGuildSupportReq.GetBuildingID();
+		supportSetReq.i64TargetCID = newGuildSupportReq.GetCharID();
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_NEWGUILD_SUPPORT_SET_REQ, supportSetReq);
 	}
 
 	/// <summary>
