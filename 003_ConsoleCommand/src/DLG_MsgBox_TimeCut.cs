@@ -131,10 +131,10 @@ public class DLG_MsgBox_TimeCut : Form, IUpdateable
 
     public static void DlgRefresh()
 	{
-		DLG_MsgBox_TimeCut dLG_MsgBox_TimeCut = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MsgBox_TimeCut>(G_ID.DLG_MSGBOX_TIMECUT, string.Empty);
-		if (dLG_MsgBox_TimeCut != null)
+		DLG_MsgBox_TimeCut timeCutDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_MsgBox_TimeCut>(G_ID.DLG_MSGBOX_TIMECUT, string.Empty);
+		if (timeCutDlg != null)
 		{
-			dLG_MsgBox_TimeCut.RefreshSetting();
+			timeCutDlg.RefreshSetting();
 		}
 	}
 
