@@ -342,13 +342,13 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			return;
 		}
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg == null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg == null)
 		{
 			return;
 		}
 		this.m_grid.gameObject.SetActive(false);
-		store_Dlg.CloseEvent = delegate
+		storeDlg.CloseEvent = delegate
 		{
 			this.m_grid.gameObject.SetActive(true);
 		};
@@ -359,11 +359,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				return;
 			}
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
 		}
 		else
 		{
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
 		}
 	}
 
@@ -439,31 +439,31 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private void OnClickBuyResource(UITextButton obj)
 	{
 		int iID = (int)obj.data;
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
 			this.m_grid.gameObject.SetActive(false);
-			dLG_CustomUserItem.CloseEvent = delegate
+			customUserItemDlg.CloseEvent = delegate
 			{
 				this.m_grid.gameObject.SetActive(true);
 			};
-			dLG_CustomUserItem.SetItemListResource(iID);
-			dLG_CustomUserItem.CheckItemUse = CheckItemUse;
+			customUserItemDlg.SetItemListResource(iID);
+			customUserItemDlg.CheckItemUse = CheckItemUse;
 		}
 	}
 
 	private bool CheckItemUse(long kind)
 	{
-		Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(kind);
-		return item_Total_Info == null;
+		Item_Total_Info itemInfo = Item_Total_Manager.Get_Instance().Get_Value(kind);
+		return itemInfo == null;
 	}
 
 	private void CloseProcess(object obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
-			dLG_CustomUserItem.Close();
+			customUserItemDlg.Close();
 		}
 	}
 
@@ -490,11 +490,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		else
 		{
-			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
-			if (territory_MessageBox_DLG != null)
+			Territory_MessageBox_DLG messageBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
+			if (messageBox != null)
 			{
-				territory_MessageBox_DLG.Data_Init(On_OK, this.m_i32NeedGold, On_NO, this.m_lConTime, this.m_nCellPos, eTerritoryMsgBox_Type.eSOLDIER_NOW_TRAINING);
-				territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+				messageBox.Data_Init(On_OK, this.m_i32NeedGold, On_NO, this.m_lConTime, this.m_nCellPos, eTerritoryMsgBox_Type.eSOLDIER_NOW_TRAINING);
+				messageBox.container.Open<Territory_MessageBox_DLG>();
 			}
 		}
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORY, "BT_make", obj.data);
@@ -507,10 +507,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG messageBox = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
+		if (messageBox != null)
 		{
-			territory_MessageBox_DLG.Close();
+			messageBox.Close();
 		}
 	}
 
@@ -716,26 +716,26 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		UISprite DT_Select = null;
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transform = componentsInChildren[i];
-			if (transform.name.CompareTo("DT_Sol") == 0)
+			Transform child = componentsInChildren[i];
+			if (child.name.CompareTo("DT_Sol") == 0)
 			{
-				utexture = transform.GetComponent<UITexture>();
+				utexture = child.GetComponent<UITexture>();
 			}
-			else if (transform.name.CompareTo("La_Solname") == 0)
+			else if (child.name.CompareTo("La_Solname") == 0)
 			{
-				nameLabel = transform.GetComponent<UILabel>();
+				nameLabel = child.GetComponent<UILabel>();
 			}
-			else if (transform.name.CompareTo("La_Tier") == 0)
+			else if (child.name.CompareTo("La_Tier") == 0)
 			{
-				tierLabel = transform.GetComponent<UILabel>();
+				tierLabel = child.GetComponent<UILabel>();
 			}
-			else if (transform.name.CompareTo("DT_LockIcon") == 0)
+			else if (child.name.CompareTo("DT_LockIcon") == 0)
 			{
-				lockIcon = transform.GetComponent<UISprite>();
+				lockIcon = child.GetComponent<UISprite>();
 			}
-			else if (transform.name.CompareTo("DT_Select") == 0)
+			else if (child.name.CompareTo("DT_Select") == 0)
 			{
-				DT_Select = transform.GetComponent<UISprite>();
+				DT_Select = child.GetComponent<UISprite>();
 				DT_Select.gameObject.SetActive(false);
 			}
 		}
@@ -1336,15 +1336,15 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void On_GeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		SubGeneral_Select_Dlg generalSelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		this.m_grid.gameObject.SetActive(false);
-		if (subGeneral_Select_Dlg != null)
+		if (generalSelectDlg != null)
 		{
-			subGeneral_Select_Dlg.CloseEvent = delegate
+			generalSelectDlg.CloseEvent = delegate
 			{
 				this.m_grid.gameObject.SetActive(true);
 			};
-			subGeneral_Select_Dlg.SetOpenMode(OpenMode.AssignTerritory, 1, GENERAL_SORT_SUBGENRAL.LV_HIGH, this.m_nCellPos, this.m_i32SelectSolKind);
+			generalSelectDlg.SetOpenMode(OpenMode.AssignTerritory, 1, GENERAL_SORT_SUBGENRAL.LV_HIGH, this.m_nCellPos, this.m_i32SelectSolKind);
 		}
 	}
 
