@@ -730,7 +730,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+            QUEST_CONST.E_QUEST_GROUP_STATE groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
             bool anyEnded = false;
             bool allEnded = true;
@@ -770,21 +770,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // allEnded stays true only when the loop runs.
             if (allEnded)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
             else if (!anyEnded && !anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             }
             else if (anyAcceptable)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
             else if (anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            result = e_QUEST_GROUP_STATE;
+            result = groupState;
         }
         return result;
     }
@@ -800,7 +800,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+            QUEST_CONST.E_QUEST_GROUP_STATE groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
             bool anyEnded = false;
             bool allEnded = true;
@@ -843,7 +843,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             if (allEnded)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
             else if (!anyEnded && !anyStarted)
             {
@@ -851,22 +851,22 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // instead of HIDE.
                 if (anyAcceptable)
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
+                    groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
                 }
                 else
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+                    groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
                 }
             }
             else if (anyAcceptable)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
             }
             else if (anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            result = e_QUEST_GROUP_STATE;
+            result = groupState;
         }
         return result;
     }
