@@ -1070,12 +1070,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             y = 0f,
                                             z = 1f * Mathf.Cos(facingRadians)
                                         };
-                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
+                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet idSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
                                         bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
-                                            i16Unique = iDSet.m_si16UID,
-                                            i32ID = iDSet.m_si32CID,
+                                            i16Unique = idSet.m_si16UID,
+                                            i32ID = idSet.m_si32CID,
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
@@ -1298,12 +1298,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             y = 0f,
                                             z = 1f * Mathf.Cos(facingRadians)
                                         };
-                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
+                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet idSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
                                         bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
-                                            i16Unique = iDSet.m_si16UID,
-                                            i32ID = iDSet.m_si32CID,
+                                            i16Unique = idSet.m_si16UID,
+                                            i32ID = idSet.m_si32CID,
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
@@ -1677,11 +1677,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void ShowQuestDlg()
     {
-        NpcTalkUI_DLG npcTalkUI_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
-        if (npcTalkUI_DLG != null)
+        NpcTalkUI_DLG npcTalkDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
+        if (npcTalkDlg != null)
         {
-            npcTalkUI_DLG.SetDlgInfo(this.m_kQuestDlgInfo);
-            npcTalkUI_DLG.Show();
+            npcTalkDlg.SetDlgInfo(this.m_kQuestDlgInfo);
+            npcTalkDlg.Show();
         }
         // The event flag is reset after showing, so the same dialog does not open again on the
         // next check.
@@ -2350,34 +2350,34 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else if ((int)button.data == (int)G_ID.QUEST_REWARD_DLG)
         {
-            QuestReward_DLG questReward_DLG = ezForm as QuestReward_DLG;
-            if (questReward_DLG == null)
+            QuestReward_DLG questRewardDlg = ezForm as QuestReward_DLG;
+            if (questRewardDlg == null)
             {
                 return;
             }
-            CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(questReward_DLG.m_Quest.GetQuestGroupID());
+            CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(questRewardDlg.m_Quest.GetQuestGroupID());
             if (questGroupByGroupID == null)
             {
                 return;
             }
             // Closing the reward of a group's last quest shows the group reward. Otherwise, when
             // the next quest is ready, its NPC's talk dialog opens right away.
-            if (questGroupByGroupID.GetLastQuest().GetQuestUnique() == questReward_DLG.m_Quest.GetQuestUnique())
+            if (questGroupByGroupID.GetLastQuest().GetQuestUnique() == questRewardDlg.m_Quest.GetQuestUnique())
             {
                 NrTSingleton<NrQuestSystem>.Instance.ShowGroupReward(questGroupByGroupID.GetGroupUnique());
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
+            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questRewardDlg.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
             {
-                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique);
+                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questRewardDlg.m_Quest.GetQuestCommon().strNextQuestUnique);
                 if (questByQuestUnique != null)
                 {
                     CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questByQuestUnique.GetQuestNpcCharKind());
                     if (charKindInfo != null)
                     {
-                        NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
-                        npcTalkUI_DLG.SubNPCList = null;
-                        npcTalkUI_DLG.SetQuestTalk(charKindInfo.CHARKIND, questByQuestUnique);
-                        npcTalkUI_DLG.Show();
+                        NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
+                        npcTalkDlg.SubNPCList = null;
+                        npcTalkDlg.SetQuestTalk(charKindInfo.CHARKIND, questByQuestUnique);
+                        npcTalkDlg.Show();
                     }
                 }
             }
@@ -2446,20 +2446,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // being shown.
                 if (3 > rewardInfo.bType[0] && -1 < rewardInfo.bType[0])
                 {
-                    QuestReward_DLG questReward_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
-                    if (questReward_DLG != null)
+                    QuestReward_DLG questRewardDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
+                    if (questRewardDlg != null)
                     {
-                        questReward_DLG.SetRewardInfo(rewardInfo);
-                        questReward_DLG.Show();
+                        questRewardDlg.SetRewardInfo(rewardInfo);
+                        questRewardDlg.Show();
                     }
                 }
                 else if (rewardInfo.bType[0] == 3)
                 {
-                    GeneralRecruit_DLG generalRecruit_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
-                    if (generalRecruit_DLG != null)
+                    GeneralRecruit_DLG generalRecruitDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
+                    if (generalRecruitDlg != null)
                     {
-                        generalRecruit_DLG.SetInfo(((GENERAL_INFO)rewardInfo.kInfo[0]).GID);
-                        generalRecruit_DLG.Show();
+                        generalRecruitDlg.SetInfo(((GENERAL_INFO)rewardInfo.kInfo[0]).GID);
+                        generalRecruitDlg.Show();
                     }
                 }
             }
@@ -2468,20 +2468,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void CloseAllReward()
     {
-        QuestReward_DLG questReward_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
-        if (questReward_DLG != null)
+        QuestReward_DLG questRewardDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
+        if (questRewardDlg != null)
         {
-            questReward_DLG.Close();
+            questRewardDlg.Close();
         }
-        GeneralRecruit_DLG generalRecruit_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
-        if (generalRecruit_DLG != null)
+        GeneralRecruit_DLG generalRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
+        if (generalRecruitDlg != null)
         {
-            generalRecruit_DLG.Close();
+            generalRecruitDlg.Close();
         }
-        NpcIntro_DLG npcIntro_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPCINTRO_DLG) as NpcIntro_DLG;
-        if (npcIntro_DLG != null)
+        NpcIntro_DLG npcIntroDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPCINTRO_DLG) as NpcIntro_DLG;
+        if (npcIntroDlg != null)
         {
-            npcIntro_DLG.Close();
+            npcIntroDlg.Close();
         }
         // The pending rewards are dropped along with the open windows.
         this.m_QuestRewardInfoQueue.Clear();
@@ -2775,12 +2775,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     selQuestInfo.m_SelQuest.GetQuestTitle()
                 });
                 Main_UI_SystemMessage.ADDMessage(failMessage, SYSTEM_MESSAGE_TYPE.NORMAL);
-                QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
-                if (questFailAlarm_DLG != null)
+                QuestFailAlarm_DLG failAlarmDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
+                if (failAlarmDlg != null)
                 {
                     if (selQuestInfo.m_SelQuest != null)
                     {
-                        questFailAlarm_DLG.Show();
+                        failAlarmDlg.Show();
                     }
                 }
                 return;
@@ -2975,12 +2975,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 selectedCondition.m_SelQuest.GetQuestTitle()
             });
             Main_UI_SystemMessage.ADDMessage(failText, SYSTEM_MESSAGE_TYPE.NORMAL);
-            QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
-            if (questFailAlarm_DLG != null)
+            QuestFailAlarm_DLG failAlarmDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
+            if (failAlarmDlg != null)
             {
                 if (selectedCondition.m_SelQuest != null)
                 {
-                    questFailAlarm_DLG.Show();
+                    failAlarmDlg.Show();
                 }
             }
             result = selectedCondition;
@@ -3346,11 +3346,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
-        if (npcTalkUI_DLG != null)
+        NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
+        if (npcTalkDlg != null)
         {
-            npcTalkUI_DLG.SetNpcID(charKind, a_cCharBase.GetCharUnique());
-            npcTalkUI_DLG.Show();
+            npcTalkDlg.SetNpcID(charKind, a_cCharBase.GetCharUnique());
+            npcTalkDlg.Show();
         }
     }
 
