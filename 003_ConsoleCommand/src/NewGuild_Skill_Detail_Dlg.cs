@@ -229,10 +229,10 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		{
 			if (m_nRemainTime > 0)
 			{
-				MsgBox_GuildSkill_Dlg msgBox_GuildSkill_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
-				if (msgBox_GuildSkill_Dlg != null)
+				MsgBox_GuildSkill_Dlg guildSkillMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
+				if (guildSkillMsgBox != null)
 				{
-					msgBox_GuildSkill_Dlg.SetData(cBtnData.i32MagicKind, m_nLimitTime);
+					guildSkillMsgBox.SetData(cBtnData.i32MagicKind, m_nLimitTime);
 				}
 			}
 		}
@@ -256,10 +256,10 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
-			if (msgBox_BuyResource_Dlg != null)
+			MsgBox_BuyResource_Dlg buyResourceMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
+			if (buyResourceMsgBox != null)
 			{
-				msgBox_BuyResource_Dlg.Set_BuyItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum);
+				buyResourceMsgBox.Set_BuyItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum);
 			}
 		}
 	}
