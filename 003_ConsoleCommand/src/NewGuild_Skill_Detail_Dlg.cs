@@ -201,8 +201,8 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 	private void OnClick_Research(UITextButton obj)
 	{
 		TsLog.Log("OnClick_Research");
-		cBtnData cBtnData = (cBtnData)obj.data;
-		if (cBtnData == null)
+		cBtnData btnData = (cBtnData)obj.data;
+		if (btnData == null)
 		{
 			TsLog.LogError("btndata is null");
 			return;
@@ -210,14 +210,14 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		// Button 0 is always let through here; only buttons 1 and 2 are checked against their
 		// server-supplied value. Since byBtnValue is a byte, the second half of this test can
 		// never be true.
-		if (cBtnData.i32BtnIndex > 0 && cBtnData.byBtnValue < 0)
+		if (btnData.i32BtnIndex > 0 && btnData.byBtnValue < 0)
 		{
 			TsLog.LogError("Not Enable Research");
 			return;
 		}
 		// m_bIsOpen is set only by SetResearchBtnInfo_UI when a need item was found, so a disabled
 		// "???" button stops here.
-		if (!cBtnData.m_bIsOpen)
+		if (!btnData.m_bIsOpen)
 		{
 			TsLog.LogError("Not Open Data");
 			return;
@@ -232,34 +232,34 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 				MsgBox_GuildSkill_Dlg guildSkillMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
 				if (guildSkillMsgBox != null)
 				{
-					guildSkillMsgBox.SetData(cBtnData.i32MagicKind, m_nLimitTime);
+					guildSkillMsgBox.SetData(btnData.i32MagicKind, m_nLimitTime);
 				}
 			}
 		}
-		else if (Common_Item.IsItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum))
+		else if (Common_Item.IsItem(btnData.i64ItemUnique, btnData.i32ItemNum))
 		{
-			if (IsOverSkillExp(cBtnData.i32MagicKind))
+			if (IsOverSkillExp(btnData.i32MagicKind))
 			{
 				TsLog.LogError("IsOverSkillExp");
 			}
 			else
 			{
-				Send_GS_NEWGUILD_SKILL_SET_REQ(cBtnData);
-				ClickSound(cBtnData.i64ItemUnique);
+				Send_GS_NEWGUILD_SKILL_SET_REQ(btnData);
+				ClickSound(btnData.i64ItemUnique);
 			}
 		}
-		else if (cBtnData.i64ItemUnique == 700001)
+		else if (btnData.i64ItemUnique == 700001)
 		{
 			// Gold opens the gold purchase box with only the shortfall, e.g. a cost of 5,000 with
 			// 1,200 held asks to buy 3,800.
-			MsgBox_BuyGold_Dlg.OpenDlg(cBtnData.i32ItemNum - Common_Item.GetItemNum(700001L));
+			MsgBox_BuyGold_Dlg.OpenDlg(btnData.i32ItemNum - Common_Item.GetItemNum(700001L));
 		}
 		else
 		{
 			MsgBox_BuyResource_Dlg buyResourceMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
 			if (buyResourceMsgBox != null)
 			{
-				buyResourceMsgBox.Set_BuyItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum);
+				buyResourceMsgBox.Set_BuyItem(btnData.i64ItemUnique, btnData.i32ItemNum);
 			}
 		}
 	}
@@ -391,27 +391,27 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			int research_AddContribute = GetResearch_AddContribute(i);
 			m_SkillResearchInfo_UI[i].La_AddExpNum.text = research_AddExp.ToString();
 			m_SkillResearchInfo_UI[i].La_Contribute.text = research_AddContribute.ToString();
-			cBtnData cBtnData = new cBtnData();
-			cBtnData.i32MagicKind = m_MagicKind;
-			cBtnData.i32BtnIndex = i;
-			cBtnData.byBtnValue = NrTSingleton<NewGuildManager>.Instance.GetSkillResearch_BtnValue(m_MagicKind, i);
+			cBtnData btnData = new cBtnData();
+			btnData.i32MagicKind = m_MagicKind;
+			btnData.i32BtnIndex = i;
+			btnData.byBtnValue = NrTSingleton<NewGuildManager>.Instance.GetSkillResearch_BtnValue(m_MagicKind, i);
 			// Button 0 is always offered unless the skill is complete; buttons 1 and 2 only when
 			// the server value for that button is above zero. If no need item is found, the button
 			// keeps its previous text, icon and enabled state, but its data is marked closed.
-			if ((i == 0 || cBtnData.byBtnValue > 0) && !isComplete)
+			if ((i == 0 || btnData.byBtnValue > 0) && !isComplete)
 			{
-				SIMPLE_ITEM needItemInfo = nrDataNewGuildSkillDetail.GetNeedItemInfo(i, cBtnData.byBtnValue);
+				SIMPLE_ITEM needItemInfo = nrDataNewGuildSkillDetail.GetNeedItemInfo(i, btnData.byBtnValue);
 				if (needItemInfo != null)
 				{
-					cBtnData.i64ItemUnique = needItemInfo.i64ItemUnique;
-					cBtnData.i32ItemNum = needItemInfo.i32ItemNum;
+					btnData.i64ItemUnique = needItemInfo.i64ItemUnique;
+					btnData.i32ItemNum = needItemInfo.i32ItemNum;
 					string researchBtn_ResourceIcon = GetResearchBtn_ResourceIcon(needItemInfo.i64ItemUnique);
 					string itemNumText = $"{needItemInfo.i32ItemNum:N0}";
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.gameObject.SetActive(true);
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.spriteName = researchBtn_ResourceIcon;
 					m_SkillResearchInfo_UI[i].BT_Donate.text = itemNumText;
 					m_SkillResearchInfo_UI[i].BT_Donate.isEnabled = true;
-					cBtnData.m_bIsOpen = true;
+					btnData.m_bIsOpen = true;
 				}
 			}
 			else
@@ -419,11 +419,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 				m_SkillResearchInfo_UI[i].DT_ResourceIcon.gameObject.SetActive(false);
 				m_SkillResearchInfo_UI[i].BT_Donate.text = "???";
 				m_SkillResearchInfo_UI[i].BT_Donate.isEnabled = false;
-				cBtnData.m_bIsOpen = false;
+				btnData.m_bIsOpen = false;
 			}
 			// Fresh data is attached on every refresh; OnClick_Research reads everything it sends
 			// from this object rather than from the dialog's fields.
-			m_SkillResearchInfo_UI[i].BT_Donate.data = cBtnData;
+			m_SkillResearchInfo_UI[i].BT_Donate.data = btnData;
 		}
 	}
 
