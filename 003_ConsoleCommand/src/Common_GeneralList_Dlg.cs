@@ -174,8 +174,8 @@ public class Common_GeneralList_Dlg : EzForm
 		IUIListObject selectItem = m_lbGeneralList.GetSelectItem();
 		if (selectItem != null && selectItem.Data is long && m_deDelegate != null)
 		{
-			long obj = (long)selectItem.Data;
-			m_deDelegate(obj);
+			long generalId = (long)selectItem.Data;
+			m_deDelegate(generalId);
 			Close();
 		}
 	}
@@ -196,29 +196,29 @@ public class Common_GeneralList_Dlg : EzForm
 
 	private void Consume_General_OK()
 	{
-		System.Collections.Generic.List<long> list = new System.Collections.Generic.List<long>();
+		System.Collections.Generic.List<long> markedGeneralIds = new System.Collections.Generic.List<long>();
 		for (int i = 0; i < m_lbGeneralList.Count; i++)
 		{
 			DrawTexture drawTexture = m_lbGeneralList.Get_Element<DrawTexture>(i, 9);
 			if (drawTexture != null && drawTexture.Visible)
 			{
 				// Row Data is always a boxed long from Draw_General_List, so this cast holds.
-				list.Add((long)m_lbGeneralList.GetItem(i).Data);
+				markedGeneralIds.Add((long)m_lbGeneralList.GetItem(i).Data);
 			}
 		}
 		if (m_deArrDelegate != null)
 		{
 			// An empty array is passed when nothing is marked.
-			m_deArrDelegate(list.ToArray());
+			m_deArrDelegate(markedGeneralIds.ToArray());
 		}
 	}
 
 	private void InitCategoryButton()
 	{
-		string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3110");
+		string categoryFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "3110");
 		int generalAllCount = NrTSingleton<NrCharacterManager>.Instance.GetGeneralAllCount();
 		string result = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref result, text, "GenNum", generalAllCount);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref result, categoryFormat, "GenNum", generalAllCount);
 		m_btCategory[0].Text = result;
 		InitSortType();
 	}
@@ -423,9 +423,9 @@ public class Common_GeneralList_Dlg : EzForm
 
 	private void ShowCount()
 	{
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3366");
+		string countFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3366");
 		string result = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref result, textByInterface, "NowGen", SelectCount());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref result, countFormat, "NowGen", SelectCount());
 		m_laCount.Text = result;
 	}
 }
