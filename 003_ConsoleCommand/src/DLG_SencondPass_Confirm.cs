@@ -363,8 +363,8 @@ public class DLG_SencondPass_Confirm : EzForm
         // where it was.
         if (dlg.GetNumText().Length != 6)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2238");
-            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
+            string errorMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2238");
+            Main_UI_SystemMessage.ADDMessage(errorMessage, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
             return;
         }
 
@@ -425,16 +425,16 @@ public class DLG_SencondPass_Confirm : EzForm
     {
         if (dlg.GetNumText().Length != 6)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2238");
-            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
+            string errorMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2238");
+            Main_UI_SystemMessage.ADDMessage(errorMessage, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
 
             return;
         }
         // The confirmation must match the first entry before it is stored.
         if (dlg.GetNumText() != m_tfSecondPass.Text)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2128");
-            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
+            string errorMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2128");
+            Main_UI_SystemMessage.ADDMessage(errorMessage, SYSTEM_MESSAGE_TYPE.BLUE_MAGENTA_6);
 
             return;
         }
