@@ -124,7 +124,7 @@ public class DLG_BuffState : Form, IUpdateable
 			explainLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface(nrDataBuffState.langIdxDetail);
 			string timeExplainText = string.Empty;
 			string text2 = string.Empty;
-			bool flag = false;
+			bool isSubscription = false;
 			item_Slot.Set_ItemSprite(nrDataBuffState.icon);
 			item_Slot.upText.text = string.Empty;
 			item_Slot.downText.text = string.Empty;
@@ -136,7 +136,7 @@ public class DLG_BuffState : Form, IUpdateable
 			case eBUFF_FROM.BUFF_FROM_GOONZU_SKILL:
 				break;
 			case eBUFF_FROM.BUFF_FROM_SUBSCRIPTION:
-				flag = true;
+				isSubscription = true;
 				break;
 			}
 			// Each row owns two indices: row * 2 + slot, so row 0 gives 0 and 1, row 1 gives 2 and 3.
@@ -188,8 +188,8 @@ public class DLG_BuffState : Form, IUpdateable
 
 	private void SetBackGround()
 	{
-		string text = "Texture/Territory/";
-		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(text + "territory_general_bg") as Texture2D;
+		string textureFolder = "Texture/Territory/";
+		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(textureFolder + "territory_general_bg") as Texture2D;
 		UITexture uITexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
 		if (texture2D != null)
 		{
@@ -221,21 +221,21 @@ public class DLG_BuffState : Form, IUpdateable
 	{
 		bool isChanged = false;
 		long curTime = Plugin_Common.GetCurTime();
-		System.Collections.Generic.List<NrDataBuffState> list = NrTSingleton<NrTableBuffState>.Instance.GetList();
-		for (int i = 0; i < list.Count; i++)
+		System.Collections.Generic.List<NrDataBuffState> buffStates = NrTSingleton<NrTableBuffState>.Instance.GetList();
+		for (int i = 0; i < buffStates.Count; i++)
 		{
-			long leftBuffTime = GetLeftBuffTime(list[i]);
+			long leftBuffTime = GetLeftBuffTime(buffStates[i]);
 			// Active only when the end time is strictly after now.
 			bool isActive = ((leftBuffTime <= curTime) ? false : true);
-			if (!lastActiveBuff.ContainsKey(list[i].kind))
+			if (!lastActiveBuff.ContainsKey(buffStates[i].kind))
 			{
-				lastActiveBuff.Add(list[i].kind, isActive);
+				lastActiveBuff.Add(buffStates[i].kind, isActive);
 				continue;
 			}
-			if (isActive != lastActiveBuff[list[i].kind])
+			if (isActive != lastActiveBuff[buffStates[i].kind])
 			{
 				isChanged = true;
-				lastActiveBuff[list[i].kind] = isActive;
+				lastActiveBuff[buffStates[i].kind] = isActive;
 			}
 		}
 		if (isChanged)
@@ -258,35 +258,35 @@ public class DLG_BuffState : Form, IUpdateable
 	{
 		long nowTime = Plugin_Common.GetCurTime();
 		// Works on a copy so removing rows does not change the table's own list.
-		System.Collections.Generic.List<NrDataBuffState> list = new System.Collections.Generic.List<NrDataBuffState>();
-		list.AddRange(NrTSingleton<NrTableBuffState>.Instance.GetList());
-		for (int i = 0; i < list.Count; i++)
+		System.Collections.Generic.List<NrDataBuffState> shownBuffs = new System.Collections.Generic.List<NrDataBuffState>();
+		shownBuffs.AddRange(NrTSingleton<NrTableBuffState>.Instance.GetList());
+		for (int i = 0; i < shownBuffs.Count; i++)
 		{
 			// Source 51 rows are shown only while a matching buff exists and has not ended; source
 			// 52 rows also need enthroneBuffIdx to match the user's current one.
-			if (list[i].from == 51)
+			if (shownBuffs[i].from == 51)
 			{
-				CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, list[i].contentKind, list[i].from);
+				CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, shownBuffs[i].contentKind, shownBuffs[i].from);
 				if (buffInfoKind == null || buffInfoKind.DestroyTime < nowTime)
 				{
-					list.RemoveAt(i);
+					shownBuffs.RemoveAt(i);
 					// Steps back so the element shifted into this index is checked next.
 					i--;
 				}
 			}
-			else if (list[i].from == 52)
+			else if (shownBuffs[i].from == 52)
 			{
-				CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, list[i].contentKind, list[i].from);
-				if (buffInfoKind == null || buffInfoKind.DestroyTime < nowTime || list[i].enthroneBuffIdx != NrTSingleton<UserData>.Instance.Enthrone.buffIdx)
+				CharBuffInfo buffInfoKind = NrTSingleton<CharBuffManager>.Instance.GetBuffInfoKind(0L, shownBuffs[i].contentKind, shownBuffs[i].from);
+				if (buffInfoKind == null || buffInfoKind.DestroyTime < nowTime || shownBuffs[i].enthroneBuffIdx != NrTSingleton<UserData>.Instance.Enthrone.buffIdx)
 				{
-					list.RemoveAt(i);
+					shownBuffs.RemoveAt(i);
 					i--;
 				}
 			}
 		}
 		// Active buffs come before expired ones, then ascending sortNum; an active buff with
 		// sortNum 5 precedes an expired one with sortNum 1.
-		list.Sort(delegate(NrDataBuffState buff1, NrDataBuffState buff2)
+		shownBuffs.Sort(delegate(NrDataBuffState buff1, NrDataBuffState buff2)
 		{
 			int buff1Active = ((GetLeftBuffTime(buff1) > nowTime) ? 1 : 0);
 			int buff2Active = ((GetLeftBuffTime(buff2) > nowTime) ? 1 : 0);
@@ -297,16 +297,16 @@ public class DLG_BuffState : Form, IUpdateable
 		int num4 = 0;
 		NlbBuffItem.Clear();
 		int listIdx = 0;
-		while (listIdx < list.Count)
+		while (listIdx < shownBuffs.Count)
 		{
 			Nlb_Buffitem_Info nlb_Buffitem_Info = new Nlb_Buffitem_Info();
-			// listIdx advances with i, so each row takes two list entries; slots past the end are set
+			// listIdx advances with i, so each row takes two shownBuffs entries; slots past the end are set
 			// null and hidden.
 			for (int i = 0; i < slotCount; i++, listIdx++)
 			{
-				if (listIdx < list.Count)
+				if (listIdx < shownBuffs.Count)
 				{
-					NrDataBuffState nrDataBuffState = list[listIdx];
+					NrDataBuffState nrDataBuffState = shownBuffs[listIdx];
 					if (nrDataBuffState == null)
 					{
 						continue;
@@ -343,12 +343,12 @@ public class DLG_BuffState : Form, IUpdateable
 				continue;
 			}
 			// Remaining time is clamped at zero until CheckActiveBuff rebuilds the list.
-			long num = leftTimes[i] - curTime;
-			if (num <= 0)
+			long leftTime = leftTimes[i] - curTime;
+			if (leftTime <= 0)
 			{
-				num = 0L;
+				leftTime = 0L;
 			}
-			LbLeftTimes[i].text = Plugin_Common.TimeToText_Detail(num);
+			LbLeftTimes[i].text = Plugin_Common.TimeToText_Detail(leftTime);
 		}
 	}
 
