@@ -81,17 +81,17 @@ public class General_Evolution_Skill_Dlg : Form
 
 	private void OnClickReset(UITextButton obj)
 	{
-		bool flag = false;
+		bool hasLeveledSkill = false;
 		// Reset is offered only when at least one skill has a level above zero.
 		for (int i = 0; i < this.EvolutionSkillLevelComponents.Count; i++)
 		{
 			if (this.EvolutionSkillLevelComponents[i].SkillLevel > 0)
 			{
-				flag = true;
+				hasLeveledSkill = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!hasLeveledSkill)
 		{
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2510"), SYSTEM_MESSAGE_TYPE.OUTPUT_ALAM);
 			return;
@@ -119,16 +119,16 @@ public class General_Evolution_Skill_Dlg : Form
 	{
 		TsLog.Log("OnClickLearn - obj.Data: " + obj.data, new object[0]);
 		// data holds the short written in InitEvolutionSkillList, either a slot index or -1.
-		short num = (short)obj.data;
+		short skillIndex = (short)obj.data;
 		// The -1 test comes first, so the short-circuit keeps -1 from ever being used as a list
 		// index.
-		if (num == -1 || this.EvolutionSkillLevelComponents[(int)num].SkillId == 0)
+		if (skillIndex == -1 || this.EvolutionSkillLevelComponents[(int)skillIndex].SkillId == 0)
 		{
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2489"), SYSTEM_MESSAGE_TYPE.OUTPUT_ALAM);
 			return;
 		}
 		Evolution_Skill_Learn_Dlg evolution_Skill_Learn_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Evolution_Skill_Learn_Dlg>(G_ID.EVOLUTION_SKILL_LEARN_DLG, string.Empty);
-		evolution_Skill_Learn_Dlg.Init(this.GeneralId, num, this.EvolutionSkillLevelComponents[(int)num].SkillId, (int)this.EvolutionSkillLevelComponents[(int)num].SkillLevel, this.RetainedSoulCount);
+		evolution_Skill_Learn_Dlg.Init(this.GeneralId, skillIndex, this.EvolutionSkillLevelComponents[(int)skillIndex].SkillId, (int)this.EvolutionSkillLevelComponents[(int)skillIndex].SkillLevel, this.RetainedSoulCount);
 	}
 
 	private bool CheckItemUse(long itemUnique)
@@ -181,9 +181,9 @@ public class General_Evolution_Skill_Dlg : Form
 		int[] evolutionSkillIds = charInfo.GetEvolutionSkillIds();
 		for (int i = 0; i < evolutionSkillIds.Length; i++)
 		{
-			var component = new LevelComponent();
+			var levelComponent = new LevelComponent();
 			// Control names are 1-based, so slot index 0 maps to names ending in 1.
-			component.SkillLevelLabel = GetControl<UILabel>("LB_Skill_Level" + (i + 1));
+			levelComponent.SkillLevelLabel = GetControl<UILabel>("LB_Skill_Level" + (i + 1));
 			var skill_icon = GetControl<UISprite>("DT_Skill" + (i + 1));
 			var skill_name = GetControl<UILabel>("La_MoohonSkill_Name" + (i + 1));
 			var skill_locked = GetControl<UISprite>("DT_Locked" + (i + 1));
@@ -191,16 +191,16 @@ public class General_Evolution_Skill_Dlg : Form
 			var skill_lock_icon = GetControl<UISprite>("DT_IcnLock" + (i + 1));
 			var skill_btn = GetControl<UITextButton>("BT_Research" + (i + 1));
 			skill_btn.Click = this.OnClickLearn;
-			int num = 0;
+			int gradeDigitStep = 0;
 			// This is the units digit of the grade minus 5. For example, a units digit of 7 gives
 			// 2, and digits of 5 or below give zero or less, so only the configured open-slot
 			// count unlocks slots.
-			num = Common_General.GetGeneralUnitsDigit(general.GetGrade()) - 5;
+			gradeDigitStep = Common_General.GetGeneralUnitsDigit(general.GetGrade()) - 5;
 			if (evolutionSkillIds[i] > 0)
 			{
 				skill_icon.gameObject.SetActive(true);
 				skill_name.gameObject.SetActive(true);
-				component.SkillLevelLabel.gameObject.SetActive(true);
+				levelComponent.SkillLevelLabel.gameObject.SetActive(true);
 				switch (Common_General.GetGeneralAbility(general.GetGrade()))
 				{
 				case eGeneralAbility.Ability_1:
@@ -214,7 +214,7 @@ public class General_Evolution_Skill_Dlg : Form
 					}
 					else
 					{
-						switch (num)
+						switch (gradeDigitStep)
 						{
 						case 1:
 							skill_locked.gameObject.SetActive(false);
@@ -240,7 +240,7 @@ public class General_Evolution_Skill_Dlg : Form
 					{
 						// Inside these nested switches, an index that no case lists sets no lock
 						// sprite at all. That slot keeps whatever active state it already had.
-						switch (num)
+						switch (gradeDigitStep)
 						{
 						case 1:
 							switch (i)
@@ -280,7 +280,7 @@ public class General_Evolution_Skill_Dlg : Form
 					}
 					else
 					{
-						switch (num)
+						switch (gradeDigitStep)
 						{
 						case 1:
 							switch (i)
@@ -332,7 +332,7 @@ public class General_Evolution_Skill_Dlg : Form
 					}
 					else
 					{
-						switch (num)
+						switch (gradeDigitStep)
 						{
 						case 1:
 							switch (i)
@@ -397,25 +397,25 @@ public class General_Evolution_Skill_Dlg : Form
 				// The button stores the slot index as a short. OnClickLearn casts it back and uses
 				// it to index the component list.
 				skill_btn.data = (short)i;
-				component.SkillId = evolutionSkillIds[i];
+				levelComponent.SkillId = evolutionSkillIds[i];
 				// The skills array is indexed with the same i as the skill ids, so it needs at
 				// least as many entries as GetEvolutionSkillIds returns.
-				component.SkillLevel = skills[i].SkillLevel;
-				component.SkillLevelLabel.text = this.LevelText + skills[i].SkillLevel;
-				this.EvolutionSkillLevelComponents.Add(component);
+				levelComponent.SkillLevel = skills[i].SkillLevel;
+				levelComponent.SkillLevelLabel.text = this.LevelText + skills[i].SkillLevel;
+				this.EvolutionSkillLevelComponents.Add(levelComponent);
 			}
 			else
 			{
 				skill_icon.gameObject.SetActive(false);
 				skill_name.gameObject.SetActive(false);
-				component.SkillLevelLabel.gameObject.SetActive(false);
+				levelComponent.SkillLevelLabel.gameObject.SetActive(false);
 				skill_locked.gameObject.SetActive(true);
 				skill_chain.gameObject.SetActive(true);
 				skill_lock_icon.gameObject.SetActive(true);
 				// -1 marks a slot with no skill id, and OnClickLearn rejects it.
 				skill_btn.data = (short)(-1);
 				skill_btn.isEnabled = false;
-				this.EvolutionSkillLevelComponents.Add(component);
+				this.EvolutionSkillLevelComponents.Add(levelComponent);
 			}
 		}
 	}
@@ -423,24 +423,24 @@ public class General_Evolution_Skill_Dlg : Form
 	public void RefreshRetainedSoulCount(int soulCount)
 	{
 		this.RetainedSoulCount = soulCount;
-		string text = string.Empty;
+		string soulCountText = string.Empty;
 		// ReplaceParam takes the template, the token name and the value in that order, and writes
-		// the result into text.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new string[]
+		// the result into soulCountText.
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref soulCountText, new string[]
 		{
 			this.RetainedSoulText,
 			"num",
 			Plugin_Common.Number_Format((long)this.RetainedSoulCount)
 		});
-		this.RetainedSoulLabel.text = text;
+		this.RetainedSoulLabel.text = soulCountText;
 	}
 
 	public void RenewalExchange(int soulCount, int dragonBallCount)
 	{
 		// This also updates RetainedSoulCount, which the exchange and learn buttons read.
 		this.RefreshRetainedSoulCount(soulCount);
-		string text = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new string[]
+		string dragonBallCountText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref dragonBallCountText, new string[]
 		{
 			this.RetainedDragonBallText,
 			"num",
