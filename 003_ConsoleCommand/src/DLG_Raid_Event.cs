@@ -197,18 +197,18 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		{
 			this.m_lbBossName.text = worldHideout.GetName();
 		}
-		string empty = string.Empty;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1956");
+		string myRankText = string.Empty;
+		string rankFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1956");
 		// Only ranks 1 to 8 are printed as a number; 0, negatives and 9 or more get the text 1479.
 		if (0 >= ranking.MyRank || ranking.MyRank >= 9)
 		{
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
+			myRankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
 		}
 		else
 		{
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[] { textByInterface, "count", ranking.MyRank });
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref myRankText, new object[] { rankFormat, "count", ranking.MyRank });
 		}
-		this.m_lbMyRank.text = empty;
+		this.m_lbMyRank.text = myRankText;
 		this.NLB_Rank.Clear();
 		// Rows are numbered 1..RankListCount in the order the server sent them.
 		for (int j = 0; j < ranking.RankListCount; j++)
@@ -277,10 +277,10 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				{
 					RaidSystem.Instance.RemoveObserver(this);
 				};
-			UILabel uILabel = base.dataBindContext.Get<UILabel>("La_title");
-			if (uILabel != null)
+			UILabel titleLabel = base.dataBindContext.Get<UILabel>("La_title");
+			if (titleLabel != null)
 			{
-				uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("232");
+				titleLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("232");
 			}
 			UITabBar uITabBar = base.dataBindContext.Get<UITabBar>("Tab_Group");
 			if (uITabBar != null)
@@ -409,8 +409,8 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				this.m_weekRankingList.Add(null);
 			}
 
-			UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Help");
-			uITextButton.Click = (UITextButton obj) =>
+			UITextButton helpButton = base.dataBindContext.Get<UITextButton>("BT_Help");
+			helpButton.Click = (UITextButton obj) =>
 			{
 				// The scroll view is hidden under the help dialog and shown again when it closes.
 				this.NLB_Rank.gameObject.SetActive(false);
@@ -431,29 +431,29 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			return;
 		}
 		KINGEVENT_USER_RANK kINGEVENTUSERRANK = ((RAID_RANK)_data).m_rank;
-		int num = ((RAID_RANK)_data).m_index;
-		string empty = string.Empty;
-		if (num == 1)
+		int rankNumber = ((RAID_RANK)_data).m_index;
+		string rankSpriteName = string.Empty;
+		if (rankNumber == 1)
 		{
-			empty = "I_1st";
+			rankSpriteName = "I_1st";
 		}
-		else if (num == 2)
+		else if (rankNumber == 2)
 		{
-			empty = "I_2nd";
+			rankSpriteName = "I_2nd";
 		}
-		else if (num == 3)
+		else if (rankNumber == 3)
 		{
-			empty = "I_3rd";
+			rankSpriteName = "I_3rd";
 		}
-		if (num > 3)
+		if (rankNumber > 3)
 		{
 			_item.dataContext.Get<UILabel>("RankLabel").gameObject.SetActive(true);
-			_item.dataContext.Get<UILabel>("RankLabel").text = num.ToString();
+			_item.dataContext.Get<UILabel>("RankLabel").text = rankNumber.ToString();
 			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = string.Empty;
 		}
 		else
 		{
-			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = empty;
+			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = rankSpriteName;
 			_item.dataContext.Get<UILabel>("RankLabel").gameObject.SetActive(false);
 		}
 		_item.dataContext.Get<UILabel>("La_UserName").text = TKString.NEWString(kINGEVENTUSERRANK.nick);
@@ -515,13 +515,13 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		}
 		this.rankList.Sort((RAID_RANK itemA, RAID_RANK itemB) => 
 		{
-			int rank = itemA.m_rank.rank;
-			int num = itemB.m_rank.rank;
-			if (rank > num)
+			int rankA = itemA.m_rank.rank;
+			int rankB = itemB.m_rank.rank;
+			if (rankA > rankB)
 			{
 				return 1;
 			}
-			if (rank < num)
+			if (rankA < rankB)
 			{
 				return -1;
 			}
