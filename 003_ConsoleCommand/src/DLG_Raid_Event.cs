@@ -382,10 +382,10 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				{
 					layer.SetActive(false);
 				}
-				GameObject gameObject = GetLayer(1);
-				if (gameObject != null)
+				GameObject secondLayer = GetLayer(1);
+				if (secondLayer != null)
 				{
-					gameObject.SetActive(false);
+					secondLayer.SetActive(false);
 				}
 				DLG_RankingRewardShow dLGRankingRewardShow = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_RankingRewardShow>(G_ID.RANKING_REWARD_SHOW, string.Empty);
 				dLGRankingRewardShow.closeEvent = () =>
@@ -394,9 +394,9 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 					{
 						layer.SetActive(true);
 					}
-					if (gameObject != null)
+					if (secondLayer != null)
 					{
-						gameObject.SetActive(true);
+						secondLayer.SetActive(true);
 					}
 				};
 			};
