@@ -325,17 +325,17 @@ public class DLG_Build_List : Form
         // is keyed by cell position.
         if (!TsPlatform.IsEditor && Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1) > 0L && System_Config_Dlg.IsSetPushFlag(System_Config_Dlg.PushOption.MakeEnd))
         {
-            string text = string.Empty;
-            string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3006");
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+            string pushMessage = string.Empty;
+            string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3006");
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushMessage, new object[]
 			{
-				textByInterface,
+				pushFormat,
 				"buildname",
 				Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(this.m_nSelectIndex),
 				"Lv",
 				1
 			});
-            NrUtil.SendLocalPush(this.m_nCellPos, Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1), text);
+            NrUtil.SendLocalPush(this.m_nCellPos, Territory_Total_Manager.Get_Instance().Get_Building_Time(this.m_nSelectIndex, 1), pushMessage);
         }
         // The last argument picks the build mode: 0 is a normal build, and On_NowBuilding passes 1
         // for the paid instant build.
@@ -379,8 +379,8 @@ public class DLG_Build_List : Form
 
     private void SetBackGround()
     {
-        string text = "Texture/Territory/";
-        Texture2D texture2D = ResourceCache.LoadFromResources(text + "territory_pub_bg") as Texture2D;
+        string textureFolder = "Texture/Territory/";
+        Texture2D texture2D = ResourceCache.LoadFromResources(textureFolder + "territory_pub_bg") as Texture2D;
         if (texture2D != null)
         {
             this.m_dtBG.mainTexture = texture2D;
@@ -611,8 +611,8 @@ public class DLG_Build_List : Form
     private void Make_ConditionList_Item(LoopBaseItem _cell, int a_nNext_ConditionIDX, int a_nNext_ConditionLevel)
     {
         _cell.dataContext.Get<UISprite>(this.DT_ConditionIcon).spriteName = "Win_I_SandGlass";
-        string text = string.Format("Lv.{0} {1}", a_nNext_ConditionLevel, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(a_nNext_ConditionIDX));
-        _cell.dataContext.Get<UILabel>(this.La_ConditionNum).text = text;
+        string conditionText = string.Format("Lv.{0} {1}", a_nNext_ConditionLevel, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(a_nNext_ConditionIDX));
+        _cell.dataContext.Get<UILabel>(this.La_ConditionNum).text = conditionText;
         // A building requirement is met when a building of that kind exists at the given level.
         // Otherwise a shortcut button moves the map to that building.
         if (Common_Building_Manager.Is_Contain_Building(a_nNext_ConditionIDX, a_nNext_ConditionLevel))
@@ -624,14 +624,14 @@ public class DLG_Build_List : Form
         else
         {
             _cell.dataContext.Get<UISprite>(this.DT_Check).spriteName = "Win_I_CheckOut";
-            UITextButton uITextButton = _cell.dataContext.Get<UITextButton>(this.BT_Condition);
-            uITextButton.gameObject.SetActive(true);
-            uITextButton.data = a_nNext_ConditionIDX;
-            uITextButton.Click = new Action<UITextButton>(this.OnClickMoveTarget);
-            string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("64");
-            UILabel uILabel = _cell.dataContext.Get<UILabel>(this.La_ConditionBT);
-            uILabel.text = textByInterface;
-            uILabel.gameObject.SetActive(true);
+            UITextButton conditionButton = _cell.dataContext.Get<UITextButton>(this.BT_Condition);
+            conditionButton.gameObject.SetActive(true);
+            conditionButton.data = a_nNext_ConditionIDX;
+            conditionButton.Click = new Action<UITextButton>(this.OnClickMoveTarget);
+            string conditionButtonText = NrTSingleton<TableText>.Instance.GetTextByInterface("64");
+            UILabel conditionButtonLabel = _cell.dataContext.Get<UILabel>(this.La_ConditionBT);
+            conditionButtonLabel.text = conditionButtonText;
+            conditionButtonLabel.gameObject.SetActive(true);
         }
     }
 
@@ -641,12 +641,12 @@ public class DLG_Build_List : Form
         _cell.Click = new Action<LoopBaseItem>(this.OnSelectBuilding);
         _cell.dataContext.Get<UITexture>("DT_Building").mainTexture = this.Building_BundleDownload(a_nBuildingKind, 1);
         _cell.dataContext.Get<UILabel>("La_BuildingName").text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(a_nBuildingKind);
-        UISprite uISprite = _cell.dataContext.Get<UISprite>("DT_SelectSlot");
-        uISprite.gameObject.SetActive(false);
+        UISprite selectSlotSprite = _cell.dataContext.Get<UISprite>("DT_SelectSlot");
+        selectSlotSprite.gameObject.SetActive(false);
         // The selection highlight takes its sprite and atlas from the hidden DT_SelectSlot sprite.
-        UISprite component = _cell.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
-        component.spriteName = uISprite.spriteName;
-        component.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(component.spriteName);
+        UISprite highlightSprite = _cell.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
+        highlightSprite.spriteName = selectSlotSprite.spriteName;
+        highlightSprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(highlightSprite.spriteName);
         _cell.dataContext.Get<UISprite>("DT_LockIcon").gameObject.SetActive(false);
     }
 
