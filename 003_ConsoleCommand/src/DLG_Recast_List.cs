@@ -404,10 +404,10 @@ public class DLG_Recast_List : EzForm
 
     private void SetSearchName(eBATTLE_ROOMTYPE _battle_roomtype, string _searchtext)
     {
-        RecastListData list = GetData(_battle_roomtype);
-        if (list != null)
+        RecastListData listData = GetData(_battle_roomtype);
+        if (listData != null)
         {
-            list.SEARCH_NAME = _searchtext;
+            listData.SEARCH_NAME = _searchtext;
         }
     }
     /// <summary>
@@ -416,12 +416,12 @@ public class DLG_Recast_List : EzForm
     /// </summary>
     private void SetPage(short page)
     {
-        RecastListData list = GetCurrentData();
-        if (list != null)
+        RecastListData listData = GetCurrentData();
+        if (listData != null)
         {
-            list.SetPage(page);
+            listData.SetPage(page);
 
-            if (list.Need_Request_NextData() == true)
+            if (listData.Need_Request_NextData() == true)
             {
                 RequestNextData_To_Server();
             }
@@ -441,14 +441,14 @@ public class DLG_Recast_List : EzForm
             return;
         }
 
-        RecastListData list = GetCurrentData();
-        if (list != null)
+        RecastListData listData = GetCurrentData();
+        if (listData != null)
         {
-            if (list.IsLastPage() == false)
+            if (listData.IsLastPage() == false)
             {
-                list.GotoPageNext();
+                listData.GotoPageNext();
 
-                if (list.Need_Request_NextData() == true)
+                if (listData.Need_Request_NextData() == true)
                 {
                     RequestNextData_To_Server();
                 }
@@ -465,12 +465,12 @@ public class DLG_Recast_List : EzForm
     /// </summary>
     private void GotoPagePrev()
     {
-        RecastListData list = GetCurrentData();
-        if (list != null)
+        RecastListData listData = GetCurrentData();
+        if (listData != null)
         {
-            if (list.IsFirstPage() == false)
+            if (listData.IsFirstPage() == false)
             {
-                list.GotoPagePrev();
+                listData.GotoPagePrev();
                 Refresh();
             }
         }
@@ -551,29 +551,29 @@ public class DLG_Recast_List : EzForm
 
     private void RequestNextData_To_Server()
     {
-        RecastListData list = GetCurrentData();
-        if (list == null)
+        RecastListData listData = GetCurrentData();
+        if (listData == null)
             return;
 
         // With an empty search name no request is sent, so the list stays empty.
-        if (list.SEARCH_NAME == string.Empty)
+        if (listData.SEARCH_NAME == string.Empty)
             return;
 
         GS_RECAST_LIST_GET_REQ send_packet = new GS_RECAST_LIST_GET_REQ();
-        send_packet.battle_roomtype = (byte)list.BATTLE_ROOMTYPE;
+        send_packet.battle_roomtype = (byte)listData.BATTLE_ROOMTYPE;
         // The ally filter applies only to plunder replays. Guild battle types always send 0.
         if (BattleType_Array == eBattleType_Array.PLUNDER)
             send_packet.search_ally = (byte)m_select_ally;
         else
             send_packet.search_ally = 0;
-        TKString.StringChar(list.SEARCH_NAME, ref send_packet.search_name);
-        send_packet.Page = list.GetCurrentPage();
-        send_packet.PageSize = list.COUNT_PER_PAGE;
+        TKString.StringChar(listData.SEARCH_NAME, ref send_packet.search_name);
+        send_packet.Page = listData.GetCurrentPage();
+        send_packet.PageSize = listData.COUNT_PER_PAGE;
 
         send_packet.FirstBroadCastID = 0; // 기준이 되는 배틀 유니크 값
         // Sends the ID of the last cached entry, apparently so the server continues after it. With
         // an empty cache, LastBroadCastID keeps its default value.
-        BATTLE_RECAST last = list.GetLast();
+        BATTLE_RECAST last = listData.GetLast();
         if (last != null)
         {
             send_packet.LastBroadCastID = last.BroadcastID; // 목록의 끝 유니크값.
@@ -581,7 +581,7 @@ public class DLG_Recast_List : EzForm
         send_packet.NextRequest = (int)1; // 앞으로 더 보내져오는가?
 
         TsLog.Log("[RECAST] GS_RECAST_LIST_GET_REQ roomtype=" + (eBATTLE_ROOMTYPE)send_packet.battle_roomtype +
-                        " ally=" + (eDropDownMenu_Ally)send_packet.search_ally + " name=" + list.SEARCH_NAME +
+                        " ally=" + (eDropDownMenu_Ally)send_packet.search_ally + " name=" + listData.SEARCH_NAME +
                         " page=" + send_packet.Page + " pagesize=" + send_packet.PageSize + " firstID=" + send_packet.FirstBroadCastID +
                         " lastID=" + send_packet.LastBroadCastID + " nextrequest=" + send_packet.NextRequest);
 
@@ -596,11 +596,11 @@ public class DLG_Recast_List : EzForm
     /// </summary>
     private void SearchText(string _searchtext)
     {
-        RecastListData list = GetCurrentData();
-        if (list != null && list.SEARCH_NAME != _searchtext)
+        RecastListData listData = GetCurrentData();
+        if (listData != null && listData.SEARCH_NAME != _searchtext)
         {
-            TsLog.Log("[RECAST]Search " + list.BATTLE_ROOMTYPE + " text:" + _searchtext);
-            list.SEARCH_NAME = _searchtext;
+            TsLog.Log("[RECAST]Search " + listData.BATTLE_ROOMTYPE + " text:" + _searchtext);
+            listData.SEARCH_NAME = _searchtext;
 
             switch (BattleType_Array)
             {
@@ -669,9 +669,9 @@ public class DLG_Recast_List : EzForm
 
     void OnChangeDropdownList_Lord(IUIObject obj)
     {
-        DropDownList list = (DropDownList)obj;
+        DropDownList lordDropDown = (DropDownList)obj;
         // Add 1 to skip eDropDownMenu_Ally.NONE: item 0 is ATTACK and item 1 is DEFENSE.
-        int index = list.SelectIndex + 1;
+        int index = lordDropDown.SelectIndex + 1;
         m_select_ally = (eDropDownMenu_Ally)index;
 
         InitPage_Lord();
@@ -799,19 +799,19 @@ public class DLG_Recast_List : EzForm
     //-------------------packet 재생 요청---------------
     public void AddList(eBATTLE_ROOMTYPE _battle_roomtype, BATTLE_RECAST info)
     {
-        RecastListData list = GetData(_battle_roomtype);
-        if (list != null)
+        RecastListData listData = GetData(_battle_roomtype);
+        if (listData != null)
         {
-            list.Add(info);
+            listData.Add(info);
         }
     }
 
     public void LoadComplete(eBATTLE_ROOMTYPE _battle_roomtype)
     {
-        RecastListData list = GetData(_battle_roomtype);
-        if (list != null)
+        RecastListData listData = GetData(_battle_roomtype);
+        if (listData != null)
         {
-            list.LOAD_COMPLETE = true;
+            listData.LOAD_COMPLETE = true;
         }
     }
 
@@ -835,19 +835,19 @@ public class DLG_Recast_List : EzForm
     {
         // Reads the currently selected battle type. At startup the toolbar menu is still None, so
         // this resolves to whichever type the guild dropdown's index selects.
-        RecastListData list = GetCurrentData();
-        if (list == null)
+        RecastListData listData = GetCurrentData();
+        if (listData == null)
             return;
 
         m_ListBox_recastlist[(int)eToolbarMenu.Lord].Clear();
 
 
-        short start_index = list.Get_StartIndex_View_Data();
+        short start_index = listData.Get_StartIndex_View_Data();
         // Draws up to COUNT_PER_PAGE rows. Indexes past the end of the list return null and are
         // skipped, so a short last page shows fewer rows.
-        for (short i = 0; i < list.COUNT_PER_PAGE; ++i)
+        for (short i = 0; i < listData.COUNT_PER_PAGE; ++i)
         {
-            BATTLE_RECAST info = list.GetList((int)(start_index + i));
+            BATTLE_RECAST info = listData.GetList((int)(start_index + i));
             if (info == null)
             {
                 continue;
@@ -874,16 +874,16 @@ public class DLG_Recast_List : EzForm
     //----------------------
     private void DrawPage_Guild()
     {
-        RecastListData list = GetCurrentData();
-        if (list == null)
+        RecastListData listData = GetCurrentData();
+        if (listData == null)
             return;
 
         m_ListBox_recastlist[(int)eToolbarMenu.Guild].Clear();
 
-        short start_index = list.Get_StartIndex_View_Data();
-        for (short i = 0; i < list.COUNT_PER_PAGE; ++i)
+        short start_index = listData.Get_StartIndex_View_Data();
+        for (short i = 0; i < listData.COUNT_PER_PAGE; ++i)
         {
-            BATTLE_RECAST info = list.GetList((int)(start_index + i));
+            BATTLE_RECAST info = listData.GetList((int)(start_index + i));
             if (info == null)
             {
                 continue;
