@@ -360,16 +360,16 @@ public class Pub_Dlg : Form, IUpdateable
         {
             base.SetShowLayer(2, true);
         }
-        string empty = string.Empty;
+        string dragonBallText = string.Empty;
         // Writes the premium currency count into the "dragonball" parameter of interface text 6.
         // The count is grouped with thousands separators.
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref dragonBallText, new object[]
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("6"),
             "dragonball",
             Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(700072L))
         });
-        this.m_LB_DragonJadeRemain.text = empty;
+        this.m_LB_DragonJadeRemain.text = dragonBallText;
     }
 
     public void Set_GeneralInfo()
@@ -378,9 +378,9 @@ public class Pub_Dlg : Form, IUpdateable
         {
             return;
         }
-        // Only list[0] is used. An empty non-null list throws on the index below.
-        List<TIMESHOP_USER_ITEMINFO> list = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
-        if (list == null)
+        // Only timeShopItems[0] is used. An empty non-null list throws on the index below.
+        List<TIMESHOP_USER_ITEMINFO> timeShopItems = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
+        if (timeShopItems == null)
         {
             return;
         }
@@ -389,39 +389,39 @@ public class Pub_Dlg : Form, IUpdateable
         // Cleared before the early return on an unknown CharKind, so a failed lookup leaves no
         // item to buy.
         this.m_dicTimeShopItem.Clear();
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(list[0].item_info.CharKind);
+        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(timeShopItems[0].item_info.CharKind);
         if (cHARKIND_INFO == null)
         {
             return;
         }
-        m_BT_Purchase.data = list[0];
+        m_BT_Purchase.data = timeShopItems[0];
         // Grades up to 10 get the bronze card and grades 11–20 get silver. Above 20, the card
         // background keeps whatever texture it had before.
-        if (list[0].item_info.Grade <= 10)
+        if (timeShopItems[0].item_info.Grade <= 10)
         {
             string path = string.Format("bundle/UI_Image/{0}{1}{2}", "card_bronze", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
             BundleLoadManager.Load(m_DT_ITEMBG, path, this, true);
         }
-        else if (11 <= list[0].item_info.Grade && list[0].item_info.Grade <= 20)
+        else if (11 <= timeShopItems[0].item_info.Grade && timeShopItems[0].item_info.Grade <= 20)
         {
             string path = string.Format("bundle/UI_Image/{0}{1}{2}", "card_silver", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
             BundleLoadManager.Load(m_DT_ITEMBG, path, this, true);
         }
 
         // Both name labels show the same character name.
-        this.m_LB_CommanderName.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(list[0].item_info.CharKind);
-        this.m_Label_T1_GName_0.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(list[0].item_info.CharKind);
+        this.m_LB_CommanderName.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(timeShopItems[0].item_info.CharKind);
+        this.m_Label_T1_GName_0.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(timeShopItems[0].item_info.CharKind);
         
-        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(list[0].item_info.CharKind);
+        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(timeShopItems[0].item_info.CharKind);
         
-        NrTSingleton<NrCharKindInfoManager>.Instance.Set_Portrait(base.container.formId, base.container.createId, ref this.m_DT_COMMANDER, list[0].item_info.CharKind, eCHAR_IMG_TYPE.ENCYCLOPEDIA_PROFILE, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, true, new SpineObjectImporter.SpineOption(), string.Empty);
+        NrTSingleton<NrCharKindInfoManager>.Instance.Set_Portrait(base.container.formId, base.container.createId, ref this.m_DT_COMMANDER, timeShopItems[0].item_info.CharKind, eCHAR_IMG_TYPE.ENCYCLOPEDIA_PROFILE, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, true, new SpineObjectImporter.SpineOption(), string.Empty);
         for (int i = 0; i < 5; i++)
         {
-            this.m_DT_Star[i].spriteName = Common_General.GetGeneralStarSpriteName(i, list[0].item_info.Grade);
+            this.m_DT_Star[i].spriteName = Common_General.GetGeneralStarSpriteName(i, timeShopItems[0].item_info.Grade);
         }
-        this.m_spGrade6.spriteName = Common_General.GetGeneralStarSpriteName(0, list[0].item_info.Grade);
-        this.m_spGrade7.spriteName = Common_General.GetGeneralStarSpriteName(0, list[0].item_info.Grade);
-        Protocol.Plugin.Define.eCOUNTRY eCOUNTRY = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(list[0].item_info.CharKind);
+        this.m_spGrade6.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
+        this.m_spGrade7.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
+        Protocol.Plugin.Define.eCOUNTRY eCOUNTRY = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(timeShopItems[0].item_info.CharKind);
         this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(eCOUNTRY));
         
         string str = NrTSingleton<TableText>.Instance.GetText(cHARKIND_INFO.RECRUIT_LANG_TYPE, cHARKIND_INFO.RECRUIT_LANG_IDX);
@@ -442,7 +442,7 @@ public class Pub_Dlg : Form, IUpdateable
         
         // Interface text 1277 is shown when the player does not yet own this hero at this grade,
         // and 1276 when they do.
-        if (!NrTSingleton<NrCharacterManager>.Instance.IsHaveGeneral((long)list[0].item_info.CharKind, list[0].item_info.Grade))
+        if (!NrTSingleton<NrCharacterManager>.Instance.IsHaveGeneral((long)timeShopItems[0].item_info.CharKind, timeShopItems[0].item_info.Grade))
         {
             this.m_Label_Comment01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1277");
         }
@@ -451,7 +451,7 @@ public class Pub_Dlg : Form, IUpdateable
             this.m_Label_Comment01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1276");
         }
         
-        this.m_LB_Price.text = list[0].item_info.Price_Cash.ToString();
+        this.m_LB_Price.text = timeShopItems[0].item_info.Price_Cash.ToString();
 
         // Creates the graph holder once. The mesh itself is only added by CreateGraph.
         if (graph == null)
@@ -484,7 +484,7 @@ public class Pub_Dlg : Form, IUpdateable
         
         // i8IsBuy == 1 means already bought. The stamp effect and its sound are created only once,
         // so repeated refreshes do not stack stamps.
-        if (list[0].item_info.i8IsBuy == 1)
+        if (timeShopItems[0].item_info.i8IsBuy == 1)
         {
             this.m_BT_Purchase.isEnabled = false;
             if (this.m_stamp_effect == null)
@@ -506,7 +506,7 @@ public class Pub_Dlg : Form, IUpdateable
             this.m_stamp_effect = null;
         }
         // Key 0 matches the slot index that Click_Buy and Request_Buy use.
-        this.m_dicTimeShopItem.Add(0, list[0]);
+        this.m_dicTimeShopItem.Add(0, timeShopItems[0]);
         // Stored last so the next call can compare the CharKind and decide whether to rebuild the
         // graph.
         this.m_CharkindInfo = cHARKIND_INFO;
@@ -883,10 +883,10 @@ public class Pub_Dlg : Form, IUpdateable
             return;
         }
         
-        // The skill popup always shows list[0], the same hero this dialog displays.
-        List<TIMESHOP_USER_ITEMINFO> list = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
+        // The skill popup always shows timeShopItems[0], the same hero this dialog displays.
+        List<TIMESHOP_USER_ITEMINFO> timeShopItems = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
 
-        if (list == null)
+        if (timeShopItems == null)
         {
             return;
         }
@@ -908,7 +908,7 @@ public class Pub_Dlg : Form, IUpdateable
             }
             else
             {
-                dlgGenFromInfo.SetCategory(category, list[0].item_info.CharKind);
+                dlgGenFromInfo.SetCategory(category, timeShopItems[0].item_info.CharKind);
                 dlgGenFromInfo.SetLocation(loc);
                 this.graph.gameObject.SetActive(false);
             }
@@ -930,7 +930,7 @@ public class Pub_Dlg : Form, IUpdateable
                     }
                 };
 
-                genFromInfoDlg.SetCategory(category, list[0].item_info.CharKind);
+                genFromInfoDlg.SetCategory(category, timeShopItems[0].item_info.CharKind);
                 genFromInfoDlg.SetLocation(loc);
                 this.graph.gameObject.SetActive(false);
             }
