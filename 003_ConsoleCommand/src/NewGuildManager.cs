@@ -454,17 +454,17 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 	public string GetRankText(NewGuildDefine.eNEWGUILD_MEMBER_RANK eRank)
 	{
 		this.rankTexts = new Dictionary<NewGuildDefine.eNEWGUILD_MEMBER_RANK, string>();
-		string empty = string.Empty;
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1652");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_INITIATE, empty);
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("721");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR, empty);
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1653");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_OFFICER, empty);
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("718");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUB_MASTER, empty);
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("533");
-		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER, empty);
+		string rankText = string.Empty;
+		rankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1652");
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_INITIATE, rankText);
+		rankText = NrTSingleton<TableText>.Instance.GetTextByInterface("721");
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_REGULAR, rankText);
+		rankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1653");
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_OFFICER, rankText);
+		rankText = NrTSingleton<TableText>.Instance.GetTextByInterface("718");
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_SUB_MASTER, rankText);
+		rankText = NrTSingleton<TableText>.Instance.GetTextByInterface("533");
+		this.rankTexts.Add(NewGuildDefine.eNEWGUILD_MEMBER_RANK.eNEWGUILD_MEMBER_RANK_MASTER, rankText);
 		if (!this.rankTexts.ContainsKey(eRank))
 		{
 			return string.Empty;
@@ -607,20 +607,20 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		this.SetNowSendAllSupport(false);
 		NrTSingleton<ButtonClickManager>.Instance.Release_AllButtonCheck();
 		LoadingSpin_Dlg.Show_LoadingSpin(false);
-		string empty = string.Empty;
+		string resultMessage = string.Empty;
 		switch ((NewGuildDefine.eNEWGUILD_RESULT)a_nResult)
 		{
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST_VALDATEC:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTEXIST_DATA:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_ALREADY_PACKET:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("331");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("331");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NOLEVEL:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("0");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("0");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NOGOLD:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2466");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("2466");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_OUT_CHECK_HOUR:
 			// Shows its own message box and leaves the message text empty, so no system message
@@ -628,7 +628,7 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 			this.NewGuildResultOutCheckHour();
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ALREADY_GUILDMEMBER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("760");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("760");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOTAUTHORITY:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_DELETE_NOTMASTER:
@@ -637,106 +637,106 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_MAX_SUBMASTER:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_ETC:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_MEMBER_NOT_FOUND:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("249");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("249");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_OVERLAP:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("761");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("761");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_GUILDNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_CHARNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_LENGTHOVER_GUILDNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_NAME_FAILED:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGENAME_EMPTY:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("762");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("762");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_MAX:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("763");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("763");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTADDMEMBER:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_OVERMEMBER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("780");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("780");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_FULL:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("781");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("781");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_ALREADY:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("764");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("764");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_APPLICANT:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("765");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("765");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_MEMBER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("248");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("248");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_NOT_ENOUGH_FUND:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("24");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("24");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_LIMIT_LEVEL:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("766");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("766");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLICANT_LIMIT_MP:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("767");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("767");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_SHORTGUILDNAME_OVERLAP:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_ISNULL_SHORTGUILDNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_LENGTHOVER_SHORTGUILDNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_MINLENGTH_SHORTGUILDNAME:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CREATE_SHORTGUILDNAME_FAILED:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGESUBNAME_EMPTY:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("3021");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_LEAVE_MASTER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("782");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("782");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_CHANGERANK_NEWBIE_LIMITTIME:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("768");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("768");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_APPLY_CANCEL:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("873");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("873");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_JOIN_NOTEXIST:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("769");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("769");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_NOT_ENOUGH_FUND:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("771");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("771");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_OVERFLOW:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("770");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("770");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_ALREADY:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_TIME_NOTLIMIT:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1517");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1517");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SKILL_NOT_OPEN:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1516");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1516");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_TIMEOVER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_NOT_EXIST:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1696");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_COUNTOVER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1699");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1699");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_SUPPORT_SELF:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1698");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1698");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_ITEMNUM:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_INVENTORY_OVER:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_ITEMCOUNT_OVER:
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_GUILDPOINT:
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_STORE_LACK_CONTRIBUTE:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2152");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("2152");
 			break;
 		case NewGuildDefine.eNEWGUILD_RESULT.eNEWGUILD_RESULT_INVITE_FAIL:
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
+			resultMessage = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
 			break;
 		default:
 			// Unknown result codes are reported by enum name and return immediately. They skip the
@@ -761,9 +761,9 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 				newGuild_Member_Dlg.Update_UI();
 			}
 		}
-		if (!string.IsNullOrEmpty(empty))
+		if (!string.IsNullOrEmpty(resultMessage))
 		{
-			Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
+			Main_UI_SystemMessage.ADDMessage(resultMessage, SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
 		}
 	}
 
@@ -846,12 +846,12 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 	/// </summary>
 	public int GetSkillGradeArea(int a_nCompleteCnt)
 	{
-		int num = a_nCompleteCnt / 8 + 1;
-		if (num > 4)
+		int gradeArea = a_nCompleteCnt / 8 + 1;
+		if (gradeArea > 4)
 		{
-			num = 4;
+			gradeArea = 4;
 		}
-		return num;
+		return gradeArea;
 	}
 
 	/// <summary>
@@ -949,8 +949,8 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		}
 		if (a_bIsUIOpen && NrTSingleton<NewGuildManager>.Instance.IsNewbieMember(NrTSingleton<NrCharacterManager>.Instance.GetCharID()))
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1947");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
+			string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1947");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.NEGATIVE_MESSAGE);
 			return;
 		}
 		if (!NrTSingleton<NewGuildManager>.Instance.IsExistGuild())
@@ -999,8 +999,8 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 		{
 			return false;
 		}
-		bool flag = this.m_NewGuild.IsExistSupportInfo(supportReqInfo_able.GetBuildingID());
-		if (flag)
+		bool hasSupportInfo = this.m_NewGuild.IsExistSupportInfo(supportReqInfo_able.GetBuildingID());
+		if (hasSupportInfo)
 		{
 			return false;
 		}
@@ -1065,8 +1065,8 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 			{
 				LoadingSpin_Dlg.Show_LoadingSpin(false);
 				NrTSingleton<NewGuildManager>.Instance.SetNowSendAllSupport(false);
-				string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1455");
-				Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
+				string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1455");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
 				NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "GUILD_SUPPORT");
 				NewGuild_Support_Dlg newGuild_Support_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<NewGuild_Support_Dlg>(G_ID.NEWGUILD_SUPPORT_DLG, string.Empty);
 				if (newGuild_Support_Dlg != null)
@@ -1270,12 +1270,12 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 	public void NewGuildResultOutCheckHour()
 	{
 		string title = string.Empty;
-		string empty = string.Empty;
+		string cooldownMessage = string.Empty;
 		string replacement = string.Empty;
 		DateTime dueDate = Plugin_Common.GetDueDate(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_i64NewGuildLeaveTime);
 		replacement = NrTSingleton<TableText>.Instance.GetTextByInterface("3235");
 		title = NrTSingleton<TableText>.Instance.GetTextByInterface("3230");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref cooldownMessage, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("3228"),
 			"num",
@@ -1287,6 +1287,6 @@ public class NewGuildManager : NrTSingleton<NewGuildManager>
 			"min",
 			dueDate.Minute
 		});
-		MsgBoxUI.Create(title, empty);
+		MsgBoxUI.Create(title, cooldownMessage);
 	}
 }
