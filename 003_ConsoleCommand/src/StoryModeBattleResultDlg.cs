@@ -421,7 +421,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( LB_Retry_Cost == null )
 			return;
 
-		string text = string.Empty;
+		string retryCostText = string.Empty;
 
 		bool isClearMission = userStoryModeInfo.IsClearMission( difficulty, storyUnique, storyIndex );
 		int costAP = NrTSingleton<StoryModeManager>.Instance.GetCostAP( difficulty, storyUnique, storyIndex );
@@ -431,21 +431,21 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			if( isEnough == false ) // 미션을 깼지만 행동력이 부족한 경우
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1273"); // 「쉽다!」
+				retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1273"); // 「쉽다!」
 			}
 			else
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text,
-																new object[] { text, "AP", costAP } );
+				retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref retryCostText,
+																new object[] { retryCostText, "AP", costAP } );
 			}
 		}
 		else
 		{
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
+			retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
 		}
 
-		LB_Retry_Cost.text = text;
+		LB_Retry_Cost.text = retryCostText;
 
 	}
 
@@ -840,12 +840,12 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 				return;
 			}
 			
-			string text = String.Format( "{0}/{1}", myCharInfo.GetNewActionPow(), myCharInfo.GetNewMaxActionPow() );
+			string apText = String.Format( "{0}/{1}", myCharInfo.GetNewActionPow(), myCharInfo.GetNewMaxActionPow() );
 			// The float cast keeps the AP ratio from truncating to 0. A max AP of 0 would yield
 			// infinity or NaN.
 			float value = (float)myCharInfo.GetNewActionPow() / myCharInfo.GetNewMaxActionPow();
 			
-			LB_APNum.text = text;
+			LB_APNum.text = apText;
 			PB_APGauge.value = value;
 		}
 
