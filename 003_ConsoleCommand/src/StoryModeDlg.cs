@@ -166,10 +166,10 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private void SetSweepCheckBox()
 		{
-			string text = "CheckBox_{0}";
+			string toggleNameFormat = "CheckBox_{0}";
 			foreach (eCHECKBOX_TYPE checkboxType in Enum.GetValues(typeof(eCHECKBOX_TYPE)))
 			{
-				UIToggle toggle = dlg.dataBindContext.Get<UIToggle>(string.Format(text, (int)checkboxType));
+				UIToggle toggle = dlg.dataBindContext.Get<UIToggle>(string.Format(toggleNameFormat, (int)checkboxType));
 				if ((UnityEngine.Object)toggle != (UnityEngine.Object)null)
 				{
 					if (!CHECKBOX_Sweep.ContainsKey(checkboxType))
@@ -292,9 +292,9 @@ public class StoryModeDlg : Form
 				}
 				if ((UnityEngine.Object)LB_SweepAP != (UnityEngine.Object)null)
 				{
-					string text = NrTSingleton<TableText>.Instance.GetText("Interface", "166");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, text, "nowexp", totalCostAP.ToString("n0"), "nextexp", newActionPow.ToString("n0"));
-					LB_SweepAP.text = text;
+					string sweepApText = NrTSingleton<TableText>.Instance.GetText("Interface", "166");
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref sweepApText, sweepApText, "nowexp", totalCostAP.ToString("n0"), "nextexp", newActionPow.ToString("n0"));
+					LB_SweepAP.text = sweepApText;
 				}
 				if ((UnityEngine.Object)LB_SweepCost != (UnityEngine.Object)null)
 				{
@@ -389,7 +389,7 @@ public class StoryModeDlg : Form
 			int memberNum = NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM;
 			// Player generals fill slots 0..memberNum-1 and the boss goes in slot memberNum, so
 			// FULL_GENERAL_NUM must be greater than MEMBER_NUM.
-			StoryModeBattleDlg.General[] array = new StoryModeBattleDlg.General[NrTSingleton<StoryModeManager>.Instance.FULL_GENERAL_NUM];
+			StoryModeBattleDlg.General[] battleGenerals = new StoryModeBattleDlg.General[NrTSingleton<StoryModeManager>.Instance.FULL_GENERAL_NUM];
 			NrGeneral general = null;
 			for (int i = 0; i < memberNum; i++)
 			{
@@ -405,20 +405,20 @@ public class StoryModeDlg : Form
 					return;
 				}
 				int charStat = (int)general.Get_Stat_Total();
-				array[i] = new StoryModeBattleDlg.General();
-				array[i].InitDefaultInfo(storyModeBattleDlg, (short)i, general.GetCharKind(), 0f, charStat, 0, 0f, 0f, 0);
+				battleGenerals[i] = new StoryModeBattleDlg.General();
+				battleGenerals[i].InitDefaultInfo(storyModeBattleDlg, (short)i, general.GetCharKind(), 0f, charStat, 0, 0f, 0f, 0);
 			}
 			// Boss HP is its CMD times a battle constant. The single attack in GetAttackList deals
 			// exactly this value, so one hit always ends the battle.
 			int bossHP = NrTSingleton<StoryModeManager>.Instance.GetBossCMD(dlg.selectedUnique, dlg.selectedIndex) * (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(35);
-			array[memberNum] = new StoryModeBattleDlg.General();
-			array[memberNum].InitDefaultInfo(storyModeBattleDlg, (short)memberNum, generalKind, 0f, bossHP, 0, 0f, 0f, 0);
+			battleGenerals[memberNum] = new StoryModeBattleDlg.General();
+			battleGenerals[memberNum].InitDefaultInfo(storyModeBattleDlg, (short)memberNum, generalKind, 0f, bossHP, 0, 0f, 0f, 0);
 			StoryModeBattleDlg.ServerBattleInfo serverBattleInfo = new StoryModeBattleDlg.ServerBattleInfo();
 			serverBattleInfo.battleResult = eStoryModeResult.SUCCESS;
 			serverBattleInfo.winSide = StoryModeBattleDlg.eTeam.ASIDE;
 			serverBattleInfo.clearTime = 1;
 			serverBattleInfo.list = GetAttackList(bossHP);
-			storyModeBattleDlg.InitAttackInfoList(serverBattleInfo, array);
+			storyModeBattleDlg.InitAttackInfoList(serverBattleInfo, battleGenerals);
 		}
 
 		/// <summary>
@@ -428,7 +428,7 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private long[] GetSavedGids()
 		{
-			long[] array = null;
+			long[] gids = null;
 			for (int i = 0; i < NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM; i++)
 			{
 				string key = string.Format(StoryModeGeneralDlg.SAVED_GENERAL_KEY, i);
@@ -437,18 +437,18 @@ public class StoryModeDlg : Form
 				long gid = (long)PlayerPrefs.GetFloat(key, -1f);
 				if (NrTSingleton<NrCharacterManager>.Instance.IsActiveGeneral(gid))
 				{
-					if (array == null)
+					if (gids == null)
 					{
-						array = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
+						gids = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
 					}
-					array[i] = gid;
+					gids[i] = gid;
 				}
 			}
-			if (array == null)
+			if (gids == null)
 			{
 				return GetAutoSelectGids();
 			}
-			return array;
+			return gids;
 		}
 
 		/// <summary>
@@ -461,14 +461,14 @@ public class StoryModeDlg : Form
 			NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
 			if (activeGeneralList.Length > 0)
 			{
-				long[] array = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
+				long[] gids = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
 				Array.Sort(activeGeneralList, (NrGeneral gen_1, NrGeneral gen_2) => (gen_2.Get_STR(gen_2.GetGrade(), 0) + gen_2.Get_CMD(gen_2.GetGrade(), 0) + gen_2.Get_INT(gen_2.GetGrade(), 0)).CompareTo(gen_1.Get_STR(gen_1.GetGrade(), 0) + gen_1.Get_CMD(gen_1.GetGrade(), 0) + gen_1.Get_INT(gen_1.GetGrade(), 0)));
-				int count = Mathf.Min(activeGeneralList.Length, array.Length);
+				int count = Mathf.Min(activeGeneralList.Length, gids.Length);
 				for (int i = 0; i < count; i++)
 				{
-					array[i] = activeGeneralList[i].GetGeneralID();
+					gids[i] = activeGeneralList[i].GetGeneralID();
 				}
-				return array;
+				return gids;
 			}
 			return null;
 		}
@@ -478,7 +478,7 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private List<StoryMode_AttackInfo> GetAttackList(int BSideHP)
 		{
-			List<StoryMode_AttackInfo> list = new List<StoryMode_AttackInfo>();
+			List<StoryMode_AttackInfo> attackList = new List<StoryMode_AttackInfo>();
 			StoryMode_AttackInfo storyMode_AttackInfo = new StoryMode_AttackInfo();
 			storyMode_AttackInfo.offenseID = 0;
 			storyMode_AttackInfo.allyTargetID = -1L;
@@ -487,8 +487,8 @@ public class StoryModeDlg : Form
 			storyMode_AttackInfo.value = BSideHP;
 			storyMode_AttackInfo.attackTime = 1f;
 			storyMode_AttackInfo.turnEnd = true;
-			list.Add(storyMode_AttackInfo);
-			return list;
+			attackList.Add(storyMode_AttackInfo);
+			return attackList;
 		}
 
 		/// <summary>
@@ -553,28 +553,28 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private void OnClickSweepCheckBox(eCHECKBOX_TYPE type)
 		{
-			Dictionary<eCHECKBOX_TYPE, UIToggle>.Enumerator enumerator = CHECKBOX_Sweep.GetEnumerator();
+			Dictionary<eCHECKBOX_TYPE, UIToggle>.Enumerator toggleEnumerator = CHECKBOX_Sweep.GetEnumerator();
 			try
 			{
-				while (enumerator.MoveNext())
+				while (toggleEnumerator.MoveNext())
 				{
-					KeyValuePair<eCHECKBOX_TYPE, UIToggle> current = enumerator.Current;
-					if (!((UnityEngine.Object)current.Value == (UnityEngine.Object)null))
+					KeyValuePair<eCHECKBOX_TYPE, UIToggle> entry = toggleEnumerator.Current;
+					if (!((UnityEngine.Object)entry.Value == (UnityEngine.Object)null))
 					{
-						if (current.Key != type)
+						if (entry.Key != type)
 						{
-							current.Value.value = false;
+							entry.Value.value = false;
 						}
 						else
 						{
-							current.Value.value = true;
+							entry.Value.value = true;
 						}
 					}
 				}
 			}
 			finally
 			{
-				((IDisposable)enumerator).Dispose();
+				((IDisposable)toggleEnumerator).Dispose();
 			}
 			sweepInfo.type = type;
 			SetSweepInfo();
@@ -1551,10 +1551,10 @@ public class StoryModeDlg : Form
 			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 			if (myCharInfo != null)
 			{
-				string text = $"{myCharInfo.GetNewActionPow()}/{myCharInfo.GetNewMaxActionPow()}";
+				string apText = $"{myCharInfo.GetNewActionPow()}/{myCharInfo.GetNewMaxActionPow()}";
 				// Fill fraction of the AP gauge. For example, 30 of 120 AP gives 0.25.
 				float ratio = (float)myCharInfo.GetNewActionPow() / (float)myCharInfo.GetNewMaxActionPow();
-				LB_APNum.text = text;
+				LB_APNum.text = apText;
 				((UIProgressBar)PB_APGauge).value = ratio;
 			}
 		}
@@ -1631,28 +1631,28 @@ public class StoryModeDlg : Form
 		bool enoughActionPower = userStoryModeInfo.IsEnoughActionPower(costAP);
 		if ((UnityEngine.Object)LB_BT_AP != (UnityEngine.Object)null)
 		{
-			string text = string.Empty;
+			string startCostText = string.Empty;
 			if (!playable)
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1267");
+				startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1267");
 			}
 			else if (cleared)
 			{
 				if (!enoughActionPower)
 				{
-					text = NrTSingleton<TableText>.Instance.GetText("Interface", "2272");
+					startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "2272");
 				}
 				else
 				{
-					text = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
+					startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
 				}
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, text, "AP", costAP);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref startCostText, startCostText, "AP", costAP);
 			}
 			else
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
+				startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
 			}
-			LB_BT_AP.text = text;
+			LB_BT_AP.text = startCostText;
 		}
 		if (!((UnityEngine.Object)BT_Start != (UnityEngine.Object)null) || !((UnityEngine.Object)LB_BT_Title != (UnityEngine.Object)null))
 		{
