@@ -282,33 +282,33 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			{
 				titleLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("232");
 			}
-			UITabBar uITabBar = base.dataBindContext.Get<UITabBar>("Tab_Group");
-			if (uITabBar != null)
+			UITabBar tabBar = base.dataBindContext.Get<UITabBar>("Tab_Group");
+			if (tabBar != null)
 			{
-				uITabBar.GetTabInfo(0).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3428");
+				tabBar.GetTabInfo(0).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3428");
 				for (uint i = 1; i <= 4; i++)
 				{
 					if ((long)i > RaidSystem.m_raidPacketInfo.i32LastLevel)
 					{
-						uITabBar.GetTabInfo(i).tabName = "?";
-						uITabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
+						tabBar.GetTabInfo(i).tabName = "?";
+						tabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
 					}
 					else
 					{
-						uITabBar.GetTabInfo(i).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface((3355 + i).ToString());
+						tabBar.GetTabInfo(i).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface((3355 + i).ToString());
 					}
 				}
 			}
 			// All five tab buttons route to OnClickTab with their tab index.
 			for (int j = 0; j < 5; j++)
 			{
-				UITabButton uITabButton = base.dataBindContext.Get<UITabButton>("TabButton_" + j.ToString());
-				uITabButton.callback = new Action<uint>(this.OnClickTab);
+				UITabButton tabButton = base.dataBindContext.Get<UITabButton>("TabButton_" + j.ToString());
+				tabButton.callback = new Action<uint>(this.OnClickTab);
 			}
 			// Runs even when Tab_Group is missing, so a null tab bar throws here.
-			uITabBar.fontSize = 24;
-			uITabBar.UpdateTabMenu();
-			this.TB_ToolBar = uITabBar;
+			tabBar.fontSize = 24;
+			tabBar.UpdateTabMenu();
+			this.TB_ToolBar = tabBar;
 
 			UILabel subTitle01Label = base.dataBindContext.Get<UILabel>("LB_SubTitle01");
 			if (subTitle01Label != null)
@@ -430,7 +430,7 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		{
 			return;
 		}
-		KINGEVENT_USER_RANK kINGEVENTUSERRANK = ((RAID_RANK)_data).m_rank;
+		KINGEVENT_USER_RANK userRank = ((RAID_RANK)_data).m_rank;
 		int rankNumber = ((RAID_RANK)_data).m_index;
 		string rankSpriteName = string.Empty;
 		if (rankNumber == 1)
@@ -456,11 +456,11 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = rankSpriteName;
 			_item.dataContext.Get<UILabel>("RankLabel").gameObject.SetActive(false);
 		}
-		_item.dataContext.Get<UILabel>("La_UserName").text = TKString.NEWString(kINGEVENTUSERRANK.nick);
-		_item.dataContext.Get<UILabel>("La_UserGuild").text = TKString.NEWString(kINGEVENTUSERRANK.guildName);
+		_item.dataContext.Get<UILabel>("La_UserName").text = TKString.NEWString(userRank.nick);
+		_item.dataContext.Get<UILabel>("La_UserGuild").text = TKString.NEWString(userRank.guildName);
 		// "#,###" prints 12345 as "12,345"; a score of 0 prints as an empty string.
-		_item.dataContext.Get<UILabel>("La_UserScore").text = kINGEVENTUSERRANK.score.ToString("#,###");
-		_item.dataContext.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)kINGEVENTUSERRANK.userPortrait, eCHAR_IMG_TYPE.PORTRAIT);
+		_item.dataContext.Get<UILabel>("La_UserScore").text = userRank.score.ToString("#,###");
+		_item.dataContext.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)userRank.userPortrait, eCHAR_IMG_TYPE.PORTRAIT);
 	}
 
 	private void CloseProcess(object obj)
