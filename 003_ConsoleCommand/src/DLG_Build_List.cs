@@ -380,10 +380,10 @@ public class DLG_Build_List : Form
     private void SetBackGround()
     {
         string textureFolder = "Texture/Territory/";
-        Texture2D texture2D = ResourceCache.LoadFromResources(textureFolder + "territory_pub_bg") as Texture2D;
-        if (texture2D != null)
+        Texture2D bgTexture = ResourceCache.LoadFromResources(textureFolder + "territory_pub_bg") as Texture2D;
+        if (bgTexture != null)
         {
-            this.m_dtBG.mainTexture = texture2D;
+            this.m_dtBG.mainTexture = bgTexture;
         }
         else
         {
