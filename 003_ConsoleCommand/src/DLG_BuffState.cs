@@ -189,11 +189,11 @@ public class DLG_BuffState : Form, IUpdateable
 	private void SetBackGround()
 	{
 		string textureFolder = "Texture/Territory/";
-		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(textureFolder + "territory_general_bg") as Texture2D;
-		UITexture uITexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
-		if (texture2D != null)
+		Texture2D bgTexture = Teldetec.Memory.ResourceCache.LoadFromResources(textureFolder + "territory_general_bg") as Texture2D;
+		UITexture bgImage = base.dataBindContext.Get<UITexture>("DT_PubBG");
+		if (bgTexture != null)
 		{
-			uITexture.mainTexture = texture2D;
+			bgImage.mainTexture = bgTexture;
 		}
 		else
 		{
@@ -388,8 +388,8 @@ public class DLG_BuffState : Form, IUpdateable
 		}
 		else if (info.from == 1)
 		{
-			GOONZU_SKILL_KIND gOONZU_SKILL_KIND = NrTSingleton<NrGoonzuSkillManager>.Instance.Get((int)info.contentKind);
-			if (gOONZU_SKILL_KIND != null)
+			GOONZU_SKILL_KIND goonzuSkillKind = NrTSingleton<NrGoonzuSkillManager>.Instance.Get((int)info.contentKind);
+			if (goonzuSkillKind != null)
 			{
 				GOONZU_SKILL_DETAIL detailInfo = NrTSingleton<NrGoonzuSkillManager>.Instance.GetDetailInfo((int)info.contentKind, 1);
 				if (detailInfo != null)
