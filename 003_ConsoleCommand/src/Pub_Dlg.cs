@@ -389,8 +389,8 @@ public class Pub_Dlg : Form, IUpdateable
         // Cleared before the early return on an unknown CharKind, so a failed lookup leaves no
         // item to buy.
         this.m_dicTimeShopItem.Clear();
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(timeShopItems[0].item_info.CharKind);
-        if (cHARKIND_INFO == null)
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(timeShopItems[0].item_info.CharKind);
+        if (charKindInfo == null)
         {
             return;
         }
@@ -421,24 +421,24 @@ public class Pub_Dlg : Form, IUpdateable
         }
         this.m_spGrade6.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
         this.m_spGrade7.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
-        Protocol.Plugin.Define.eCOUNTRY eCOUNTRY = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(timeShopItems[0].item_info.CharKind);
-        this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(eCOUNTRY));
+        Protocol.Plugin.Define.eCOUNTRY country = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(timeShopItems[0].item_info.CharKind);
+        this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(country));
         
-        string str = NrTSingleton<TableText>.Instance.GetText(cHARKIND_INFO.RECRUIT_LANG_TYPE, cHARKIND_INFO.RECRUIT_LANG_IDX);
+        string str = NrTSingleton<TableText>.Instance.GetText(charKindInfo.RECRUIT_LANG_TYPE, charKindInfo.RECRUIT_LANG_IDX);
         // Line breaks in the recruit story become spaces so the story fills the label as one
         // paragraph.
         str = str.Replace("\r\n", " ");
         this.m_Label_Story.text = str;
         
-        // This overwrites the subname set above with a lookup by cHARKIND_INFO.CHARKIND instead of
+        // This overwrites the subname set above with a lookup by charKindInfo.CHARKIND instead of
         // the item's CharKind.
-        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(cHARKIND_INFO.CHARKIND);
+        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(charKindInfo.CHARKIND);
         // All four stats are read at level 1. CreateGraph reads the same level-1 values, so the
         // labels and the graph agree.
-        this.m_La_CMDNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetCMD(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_STRNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetSTR(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_INT.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetINT(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_POLNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetPOL(cHARKIND_INFO.CHARKIND, 1).ToString();
+        this.m_La_CMDNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetCMD(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_STRNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetSTR(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_INT.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetINT(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_POLNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetPOL(charKindInfo.CHARKIND, 1).ToString();
         
         // Interface text 1277 is shown when the player does not yet own this hero at this grade,
         // and 1276 when they do.
@@ -466,9 +466,9 @@ public class Pub_Dlg : Form, IUpdateable
         // would fail.
         if (this.m_CharkindInfo == null)
         {
-            this.CreateGraph(cHARKIND_INFO.CHARKIND);
+            this.CreateGraph(charKindInfo.CHARKIND);
         }
-        else if (this.m_CharkindInfo.CHARKIND != cHARKIND_INFO.CHARKIND)
+        else if (this.m_CharkindInfo.CHARKIND != charKindInfo.CHARKIND)
         {
             if (graph != null)
             {
@@ -477,10 +477,10 @@ public class Pub_Dlg : Form, IUpdateable
                 graph.transform.SetParent(this.m_DT_Graph.transform, false);
                 graph.transform.localPosition = Vector3.zero;
             }
-            this.CreateGraph(cHARKIND_INFO.CHARKIND);
+            this.CreateGraph(charKindInfo.CHARKIND);
         }
         
-        this.SetMagicAndPassive(cHARKIND_INFO.CHARKIND);
+        this.SetMagicAndPassive(charKindInfo.CHARKIND);
         
         // i8IsBuy == 1 means already bought. The stamp effect and its sound are created only once,
         // so repeated refreshes do not stack stamps.
@@ -509,7 +509,7 @@ public class Pub_Dlg : Form, IUpdateable
         this.m_dicTimeShopItem.Add(0, timeShopItems[0]);
         // Stored last so the next call can compare the CharKind and decide whether to rebuild the
         // graph.
-        this.m_CharkindInfo = cHARKIND_INFO;
+        this.m_CharkindInfo = charKindInfo;
     }
     
     /// <summary>
