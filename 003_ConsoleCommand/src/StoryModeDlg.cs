@@ -106,7 +106,7 @@ public class StoryModeDlg : Form
 			DT_ACRBLACKBG_C = dlg.dataBindContext.Get<UISprite>("DT_ACRBLACKBG_C");
 			// The dimmed backdrop becomes a clickable button so that tapping outside the panel
 			// closes it.
-			if ((UnityEngine.Object)DT_ACRBLACKBG_C != (UnityEngine.Object)null)
+			if (DT_ACRBLACKBG_C != null)
 			{
 				((UIWidget)DT_ACRBLACKBG_C).alpha = 0.5f;
 				NGUITools.AddWidgetCollider(((Component)DT_ACRBLACKBG_C).gameObject);
@@ -119,7 +119,7 @@ public class StoryModeDlg : Form
 			LB_SweepAP = dlg.dataBindContext.Get<UILabel>("Label_SweepAP");
 			LB_SweepCost = dlg.dataBindContext.Get<UILabel>("Label_AllGetCost");
 			HS_Sweep = dlg.dataBindContext.Get<UISlider>("HS_AP");
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
 				// HS_Sweep.data is a flag: true means the next slider change came from the user
 				// dragging it. OnClickSweepControl clears it before moving the slider in code, so
@@ -128,20 +128,20 @@ public class StoryModeDlg : Form
 				((UIProgressBar)HS_Sweep).onChange.Add(new EventDelegate(OnClickSlider));
 			}
 			BT_SweepMinus = dlg.dataBindContext.Get<UITextButton>("BT_HSMinus");
-			if ((UnityEngine.Object)BT_SweepMinus != (UnityEngine.Object)null)
+			if (BT_SweepMinus != null)
 			{
 				BT_SweepMinus.Click = OnClickSweepControl;
 				// The button's data is the step added to the run count: -1 for minus, +1 for plus.
 				BT_SweepMinus.data = -1;
 			}
 			BT_SweepPlus = dlg.dataBindContext.Get<UITextButton>("BT_HSPlus");
-			if ((UnityEngine.Object)BT_SweepPlus != (UnityEngine.Object)null)
+			if (BT_SweepPlus != null)
 			{
 				BT_SweepPlus.Click = OnClickSweepControl;
 				BT_SweepPlus.data = 1;
 			}
 			BT_SweepStart = dlg.dataBindContext.Get<UITextButton>("BT_SweepStart");
-			if ((UnityEngine.Object)BT_SweepStart != (UnityEngine.Object)null)
+			if (BT_SweepStart != null)
 			{
 				BT_SweepStart.Click = OnClickSweepStart;
 			}
@@ -170,7 +170,7 @@ public class StoryModeDlg : Form
 			foreach (eCHECKBOX_TYPE checkboxType in Enum.GetValues(typeof(eCHECKBOX_TYPE)))
 			{
 				UIToggle toggle = dlg.dataBindContext.Get<UIToggle>(string.Format(toggleNameFormat, (int)checkboxType));
-				if ((UnityEngine.Object)toggle != (UnityEngine.Object)null)
+				if (toggle != null)
 				{
 					if (!CHECKBOX_Sweep.ContainsKey(checkboxType))
 					{
@@ -286,17 +286,17 @@ public class StoryModeDlg : Form
 				sweepInfo.currentCount = ((sweepInfo.currentCount >= 0) ? sweepInfo.currentCount : sweepInfo.maxCount);
 				int totalCostAP = costAP * sweepInfo.currentCount;
 				long gold = GetGoldCost();
-				if ((UnityEngine.Object)LB_SweepCount != (UnityEngine.Object)null)
+				if (LB_SweepCount != null)
 				{
 					LB_SweepCount.text = sweepInfo.currentCount.ToString("n0");
 				}
-				if ((UnityEngine.Object)LB_SweepAP != (UnityEngine.Object)null)
+				if (LB_SweepAP != null)
 				{
 					string sweepApText = NrTSingleton<TableText>.Instance.GetText("Interface", "166");
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref sweepApText, sweepApText, "nowexp", totalCostAP.ToString("n0"), "nextexp", newActionPow.ToString("n0"));
 					LB_SweepAP.text = sweepApText;
 				}
-				if ((UnityEngine.Object)LB_SweepCost != (UnityEngine.Object)null)
+				if (LB_SweepCost != null)
 				{
 					LB_SweepCost.text = gold.ToString("n0");
 				}
@@ -306,7 +306,7 @@ public class StoryModeDlg : Form
 
 		private void SetSweepProgressBar()
 		{
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
 				((UIProgressBar)HS_Sweep).value = GetSliederValue();
 			}
@@ -559,7 +559,7 @@ public class StoryModeDlg : Form
 				while (toggleEnumerator.MoveNext())
 				{
 					KeyValuePair<eCHECKBOX_TYPE, UIToggle> entry = toggleEnumerator.Current;
-					if (!((UnityEngine.Object)entry.Value == (UnityEngine.Object)null))
+					if (!(entry.Value == null))
 					{
 						if (entry.Key != type)
 						{
@@ -597,7 +597,7 @@ public class StoryModeDlg : Form
 				Debug.Log(exception);
 				return;
 			}
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
 				// Marks the coming slider update as coming from code (see SetComponent).
 				HS_Sweep.data = false;
@@ -613,7 +613,7 @@ public class StoryModeDlg : Form
 		/// </summary>
 		public void OnClickSlider()
 		{
-			if (!((UnityEngine.Object)HS_Sweep == (UnityEngine.Object)null))
+			if (!(HS_Sweep == null))
 			{
 				bool fromSlider = (bool)HS_Sweep.data;
 				HS_Sweep.data = true;
@@ -899,7 +899,7 @@ public class StoryModeDlg : Form
 				((Component)Label_BT_Sweep_info).gameObject.SetActive(false);
 				DT_RewardFX = base.dataBindContext.Get<UITexture>("DT_RewardFx");
 				BT_AllClear = base.dataBindContext.Get<UITextButton>("Button_AllClear");
-				if ((UnityEngine.Object)BT_AllClear != (UnityEngine.Object)null)
+				if (BT_AllClear != null)
 				{
 					((Component)BT_AllClear).transform.localPosition = ((Component)BT_AllClear).transform.localPosition;
 				}
@@ -975,7 +975,7 @@ public class StoryModeDlg : Form
 	public override void OnShow()
 	{
 		SetShowLayer(4, false);
-		if ((UnityEngine.Object)DT_BG != (UnityEngine.Object)null)
+		if (DT_BG != null)
 		{
 			DT_BG.mainTexture = GetBGImg("UI_bg_3");
 		}
@@ -1056,7 +1056,7 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetDifficulty(StoryModeManager.eDifficulty preDifficulty, StoryModeManager.eDifficulty nextDifficulty)
 	{
-		if ((UnityEngine.Object)BT_Difficulty_Pre != (UnityEngine.Object)null)
+		if (BT_Difficulty_Pre != null)
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL1)
 			{
@@ -1069,7 +1069,7 @@ public class StoryModeDlg : Form
 				BT_Difficulty_Pre.Click = OnClickMoveDifficulty;
 			}
 		}
-		if ((UnityEngine.Object)BT_Difficulty_Next != (UnityEngine.Object)null)
+		if (BT_Difficulty_Next != null)
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL5)
 			{
@@ -1082,7 +1082,7 @@ public class StoryModeDlg : Form
 				BT_Difficulty_Next.Click = OnClickMoveDifficulty;
 			}
 		}
-		if ((UnityEngine.Object)LB_Difficulty != (UnityEngine.Object)null)
+		if (LB_Difficulty != null)
 		{
 			string difficultyName = NrTSingleton<StoryModeManager>.Instance.GetDifficultyName(difficulty);
 			LB_Difficulty.text = difficultyName;
@@ -1095,7 +1095,7 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetAllClearComponent(object data)
 	{
-		if ((UnityEngine.Object)BT_ACReward != (UnityEngine.Object)null && (UnityEngine.Object)BT_ACClose != (UnityEngine.Object)null)
+		if (BT_ACReward != null && BT_ACClose != null)
 		{
 			if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR)
 			{
@@ -1137,7 +1137,7 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			itemTextures[i] = base.dataBindContext.Get<Item_Slot>(format);
-			if (!((UnityEngine.Object)itemTextures[i] == (UnityEngine.Object)null))
+			if (!(itemTextures[i] == null))
 			{
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
@@ -1169,7 +1169,7 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			itemLabel[i] = base.dataBindContext.Get<UILabel>(format);
-			if (!((UnityEngine.Object)itemLabel[i] == (UnityEngine.Object)null))
+			if (!(itemLabel[i] == null))
 			{
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
@@ -1192,11 +1192,11 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetMainComponent(int preStoryUnique, int nextStoryUnique)
 	{
-		if ((UnityEngine.Object)LB_Title != (UnityEngine.Object)null)
+		if (LB_Title != null)
 		{
 			LB_Title.text = NrTSingleton<StoryModeManager>.Instance.GetStoryTitle(selectedUnique);
 		}
-		if ((UnityEngine.Object)BT_AllClear != (UnityEngine.Object)null)
+		if (BT_AllClear != null)
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem2");
 			// Stored as a string. OnClickAllClearReward parses it back with int.Parse.
@@ -1205,11 +1205,11 @@ public class StoryModeDlg : Form
 		}
 		// Reads allClearStep, so SetAllClearState must run before this method.
 		SetRewardEffect();
-		if ((UnityEngine.Object)BT_Start != (UnityEngine.Object)null)
+		if (BT_Start != null)
 		{
 			BT_Start.Click = OnClickStart;
 		}
-		if ((UnityEngine.Object)BT_Pre != (UnityEngine.Object)null)
+		if (BT_Pre != null)
 		{
 			if (preStoryUnique <= 0)
 			{
@@ -1222,7 +1222,7 @@ public class StoryModeDlg : Form
 				((Component)BT_Pre).gameObject.SetActive(true);
 			}
 		}
-		if ((UnityEngine.Object)BT_Next != (UnityEngine.Object)null)
+		if (BT_Next != null)
 		{
 			if (nextStoryUnique <= 0)
 			{
@@ -1284,7 +1284,7 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetRewardEffect()
 	{
-		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR && (UnityEngine.Object)DT_RewardFX != (UnityEngine.Object)null)
+		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR && DT_RewardFX != null)
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem");
 			((Component)BT_AllClear).gameObject.SetActive(true);
@@ -1338,7 +1338,7 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			missionButtons[i] = base.dataBindContext.Get<UITextButton>(format);
-			if (!((UnityEngine.Object)missionButtons[i] == (UnityEngine.Object)null))
+			if (!(missionButtons[i] == null))
 			{
 				missionButtons[i].data = i;
 				missionButtons[i].Click = OnClickMissionSelect;
@@ -1348,7 +1348,7 @@ public class StoryModeDlg : Form
 					i + 1
 				});
 				portraits[i] = base.dataBindContext.Get<UITexture>(format);
-				if (!((UnityEngine.Object)portraits[i] == (UnityEngine.Object)null))
+				if (!(portraits[i] == null))
 				{
 					int generalKind = (int)NrTSingleton<StoryModeManager>.Instance.GetGeneralKind(selectedUnique, (short)i);
 					if (generalKind > 0)
@@ -1361,7 +1361,7 @@ public class StoryModeDlg : Form
 						i + 1
 					});
 					generalNames[i] = base.dataBindContext.Get<UILabel>(format);
-					if (!((UnityEngine.Object)generalNames[i] == (UnityEngine.Object)null))
+					if (!(generalNames[i] == null))
 					{
 						generalNames[i].text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(generalKind);
 					}
@@ -1402,11 +1402,11 @@ public class StoryModeDlg : Form
 					{
 						SetShaderFloat(((Component)portraits[i]).gameObject, 0f);
 						((UIWidget)portraits[i]).color = Color.white;
-						if ((UnityEngine.Object)lockSprite != (UnityEngine.Object)null)
+						if (lockSprite != null)
 						{
 							((Component)lockSprite).gameObject.SetActive(false);
 						}
-						if ((UnityEngine.Object)lockSpriteS != (UnityEngine.Object)null)
+						if (lockSpriteS != null)
 						{
 							((Component)lockSpriteS).gameObject.SetActive(false);
 						}
@@ -1415,11 +1415,11 @@ public class StoryModeDlg : Form
 					{
 						SetShaderFloat(((Component)portraits[i]).gameObject, 1f);
 						((UIWidget)portraits[i]).color = Color.gray;
-						if ((UnityEngine.Object)lockSprite != (UnityEngine.Object)null)
+						if (lockSprite != null)
 						{
 							((Component)lockSprite).gameObject.SetActive(true);
 						}
-						if ((UnityEngine.Object)lockSpriteS != (UnityEngine.Object)null)
+						if (lockSpriteS != null)
 						{
 							((Component)lockSpriteS).gameObject.SetActive(true);
 						}
@@ -1435,12 +1435,12 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetShaderFloat(GameObject targetObject, float value, string propertyName = "_Grayscale")
 	{
-		if (!((UnityEngine.Object)targetObject == (UnityEngine.Object)null) && !(value < 0f))
+		if (!(targetObject == null) && !(value < 0f))
 		{
 			MeshRenderer[] componentsInChildren = targetObject.GetComponentsInChildren<MeshRenderer>();
 			foreach (MeshRenderer meshRenderer in componentsInChildren)
 			{
-				if (!((UnityEngine.Object)meshRenderer == (UnityEngine.Object)null) && !((UnityEngine.Object)meshRenderer.material == (UnityEngine.Object)null) && meshRenderer.material.HasProperty(propertyName))
+				if (!(meshRenderer == null) && !(meshRenderer.material == null) && meshRenderer.material.HasProperty(propertyName))
 				{
 					MaterialPropertyBlock propertyBlock = new MaterialPropertyBlock();
 					propertyBlock.SetFloat(propertyName, value);
@@ -1477,7 +1477,7 @@ public class StoryModeDlg : Form
 							j
 						});
 						ranks[i][j] = base.dataBindContext.Get<UISprite>(format);
-						if (!((UnityEngine.Object)ranks[i][j] == (UnityEngine.Object)null))
+						if (!(ranks[i][j] == null))
 						{
 							if ((int)clearRank == 0 || clearRank == StoryModeManager.eRank.OVER_RANK)
 							{
@@ -1546,7 +1546,7 @@ public class StoryModeDlg : Form
 
 	public void ActionPowerRefresh()
 	{
-		if (!((UnityEngine.Object)LB_APNum == (UnityEngine.Object)null) && !((UnityEngine.Object)PB_APGauge == (UnityEngine.Object)null))
+		if (!(LB_APNum == null) && !(PB_APGauge == null))
 		{
 			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 			if (myCharInfo != null)
@@ -1602,7 +1602,7 @@ public class StoryModeDlg : Form
 		int count = buttons.Length;
 		for (int i = 0; i < count; i++)
 		{
-			if (!((UnityEngine.Object)buttons[i] == (UnityEngine.Object)null))
+			if (!(buttons[i] == null))
 			{
 				if (selectedIndex == i)
 				{
@@ -1629,7 +1629,7 @@ public class StoryModeDlg : Form
 		bool playable = userStoryModeInfo.IsPlayableMission(difficulty, selectedUnique, selectedIndex);
 		bool cleared = userStoryModeInfo.IsClearMission(difficulty, selectedUnique, selectedIndex);
 		bool enoughActionPower = userStoryModeInfo.IsEnoughActionPower(costAP);
-		if ((UnityEngine.Object)LB_BT_AP != (UnityEngine.Object)null)
+		if (LB_BT_AP != null)
 		{
 			string startCostText = string.Empty;
 			if (!playable)
@@ -1654,7 +1654,7 @@ public class StoryModeDlg : Form
 			}
 			LB_BT_AP.text = startCostText;
 		}
-		if (!((UnityEngine.Object)BT_Start != (UnityEngine.Object)null) || !((UnityEngine.Object)LB_BT_Title != (UnityEngine.Object)null))
+		if (!(BT_Start != null) || !(LB_BT_Title != null))
 		{
 			return;
 		}
@@ -1776,7 +1776,7 @@ public class StoryModeDlg : Form
 	/// </summary>
 	public void OnClickAllClear(UITextButton obj)
 	{
-		if (!((UnityEngine.Object)obj == (UnityEngine.Object)null))
+		if (!(obj == null))
 		{
 			SetShowLayer(4, true);
 			SetShowLayer(5, false);
