@@ -108,7 +108,7 @@ public class StoryModeDlg : Form
 			// closes it.
 			if (DT_ACRBLACKBG_C != null)
 			{
-				((UIWidget)DT_ACRBLACKBG_C).alpha = 0.5f;
+				DT_ACRBLACKBG_C.alpha = 0.5f;
 				NGUITools.AddWidgetCollider(((Component)DT_ACRBLACKBG_C).gameObject);
 				UIButton button = ((Component)DT_ACRBLACKBG_C).gameObject.AddComponent<UIButton>();
 				((UIButtonColor)button).hover.a = 0.5f;
@@ -125,7 +125,7 @@ public class StoryModeDlg : Form
 				// dragging it. OnClickSweepControl clears it before moving the slider in code, so
 				// OnClickSlider does not round the count back.
 				HS_Sweep.data = true;
-				((UIProgressBar)HS_Sweep).onChange.Add(new EventDelegate(OnClickSlider));
+				HS_Sweep.onChange.Add(new EventDelegate(OnClickSlider));
 			}
 			BT_SweepMinus = dlg.dataBindContext.Get<UITextButton>("BT_HSMinus");
 			if (BT_SweepMinus != null)
@@ -308,7 +308,7 @@ public class StoryModeDlg : Form
 		{
 			if (HS_Sweep != null)
 			{
-				((UIProgressBar)HS_Sweep).value = GetSliederValue();
+				HS_Sweep.value = GetSliederValue();
 			}
 		}
 
@@ -619,7 +619,7 @@ public class StoryModeDlg : Form
 				HS_Sweep.data = true;
 				if (fromSlider)
 				{
-					float value = (float)sweepInfo.maxCount * ((UIProgressBar)HS_Sweep).value;
+					float value = (float)sweepInfo.maxCount * HS_Sweep.value;
 					// Float error can land just below the current count. Rounding up when the
 					// slider value is below the current count keeps a stable count. For example, 9
 					// runs at 3/9 may read 2.9999, which rounds to 3 instead of dropping to 2.
@@ -1401,7 +1401,7 @@ public class StoryModeDlg : Form
 					if (playable)
 					{
 						SetShaderFloat(((Component)portraits[i]).gameObject, 0f);
-						((UIWidget)portraits[i]).color = Color.white;
+						portraits[i].color = Color.white;
 						if (lockSprite != null)
 						{
 							((Component)lockSprite).gameObject.SetActive(false);
@@ -1414,7 +1414,7 @@ public class StoryModeDlg : Form
 					else
 					{
 						SetShaderFloat(((Component)portraits[i]).gameObject, 1f);
-						((UIWidget)portraits[i]).color = Color.gray;
+						portraits[i].color = Color.gray;
 						if (lockSprite != null)
 						{
 							((Component)lockSprite).gameObject.SetActive(true);
@@ -1555,7 +1555,7 @@ public class StoryModeDlg : Form
 				// Fill fraction of the AP gauge. For example, 30 of 120 AP gives 0.25.
 				float ratio = (float)myCharInfo.GetNewActionPow() / (float)myCharInfo.GetNewMaxActionPow();
 				LB_APNum.text = apText;
-				((UIProgressBar)PB_APGauge).value = ratio;
+				PB_APGauge.value = ratio;
 			}
 		}
 	}
