@@ -100,7 +100,7 @@ public class StoryModeDlg : Form
 		public void SetComponent()
 		{
 			BT_Sweep = dlg.dataBindContext.Get<UITextButton>("Button_Sweep");
-			((Component)BT_Sweep).gameObject.SetActive(false);
+			BT_Sweep.gameObject.SetActive(false);
 			LB_SweepInfo = dlg.dataBindContext.Get<UILabel>("Label_BT_Sweep_info");
 			RefreshSweepButtonEnable();
 			DT_ACRBLACKBG_C = dlg.dataBindContext.Get<UISprite>("DT_ACRBLACKBG_C");
@@ -109,10 +109,10 @@ public class StoryModeDlg : Form
 			if (DT_ACRBLACKBG_C != null)
 			{
 				DT_ACRBLACKBG_C.alpha = 0.5f;
-				NGUITools.AddWidgetCollider(((Component)DT_ACRBLACKBG_C).gameObject);
-				UIButton button = ((Component)DT_ACRBLACKBG_C).gameObject.AddComponent<UIButton>();
-				((UIButtonColor)button).hover.a = 0.5f;
-				((UIButtonColor)button).tweenTarget = ((Component)DT_ACRBLACKBG_C).gameObject;
+				NGUITools.AddWidgetCollider(DT_ACRBLACKBG_C.gameObject);
+				UIButton button = DT_ACRBLACKBG_C.gameObject.AddComponent<UIButton>();
+				button.hover.a = 0.5f;
+				button.tweenTarget = DT_ACRBLACKBG_C.gameObject;
 				button.onClick.Add(new EventDelegate(OnClickSweepClose));
 			}
 			LB_SweepCount = dlg.dataBindContext.Get<UILabel>("Label_SweepCount");
@@ -155,7 +155,7 @@ public class StoryModeDlg : Form
 
 		public void SweepButtonEnable(bool enable)
 		{
-			((Component)BT_Sweep).gameObject.SetActive(enable);
+			BT_Sweep.gameObject.SetActive(enable);
 			BT_Sweep.Click = OnClickSweep;
 		}
 
@@ -893,15 +893,15 @@ public class StoryModeDlg : Form
 				Label_SolInfo.text = NrTSingleton<TableText>.Instance.GetTextByInterface("368");
 				Label_BT_Sweep_Title = base.dataBindContext.Get<UILabel>("Label_BT_Sweep_Title");
 				Label_BT_Sweep_Title.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2506");
-				((Component)Label_BT_Sweep_Title).gameObject.SetActive(false);
+				Label_BT_Sweep_Title.gameObject.SetActive(false);
 				Label_BT_Sweep_info = base.dataBindContext.Get<UILabel>("Label_BT_Sweep_info");
 				Label_BT_Sweep_info.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2507");
-				((Component)Label_BT_Sweep_info).gameObject.SetActive(false);
+				Label_BT_Sweep_info.gameObject.SetActive(false);
 				DT_RewardFX = base.dataBindContext.Get<UITexture>("DT_RewardFx");
 				BT_AllClear = base.dataBindContext.Get<UITextButton>("Button_AllClear");
 				if (BT_AllClear != null)
 				{
-					((Component)BT_AllClear).transform.localPosition = ((Component)BT_AllClear).transform.localPosition;
+					BT_AllClear.transform.localPosition = BT_AllClear.transform.localPosition;
 				}
 				DT_AllClear = base.dataBindContext.Get<UISprite>("DT_AllClerBG");
 				BT_Start = base.dataBindContext.Get<UITextButton>("Button_Start");
@@ -951,7 +951,7 @@ public class StoryModeDlg : Form
 				// Effects get their own panel on the effect layer so that hit and cutscene effects
 				// draw above the UI.
 				m_PL_EffectPanel = NGUITools.AddChild<UIPanel>(GetLayer(0));
-				((Component)m_PL_EffectPanel).gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
+				m_PL_EffectPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
 				effectManager.container = base.container;
 				effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.HIT, null);
 				effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.BUFF_EFFECT, null);
@@ -979,7 +979,7 @@ public class StoryModeDlg : Form
 		{
 			DT_BG.mainTexture = GetBGImg("UI_bg_3");
 		}
-		((Component)m_PL_EffectPanel).gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
+		m_PL_EffectPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
 	}
 
 	public override void OnHide()
@@ -1060,11 +1060,11 @@ public class StoryModeDlg : Form
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL1)
 			{
-				((Component)BT_Difficulty_Pre).gameObject.SetActive(false);
+				BT_Difficulty_Pre.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_Difficulty_Pre).gameObject.SetActive(true);
+				BT_Difficulty_Pre.gameObject.SetActive(true);
 				BT_Difficulty_Pre.data = preDifficulty;
 				BT_Difficulty_Pre.Click = OnClickMoveDifficulty;
 			}
@@ -1073,11 +1073,11 @@ public class StoryModeDlg : Form
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL5)
 			{
-				((Component)BT_Difficulty_Next).gameObject.SetActive(false);
+				BT_Difficulty_Next.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_Difficulty_Next).gameObject.SetActive(true);
+				BT_Difficulty_Next.gameObject.SetActive(true);
 				BT_Difficulty_Next.data = nextDifficulty;
 				BT_Difficulty_Next.Click = OnClickMoveDifficulty;
 			}
@@ -1099,16 +1099,16 @@ public class StoryModeDlg : Form
 		{
 			if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR)
 			{
-				((Component)BT_ACReward).gameObject.SetActive(true);
+				BT_ACReward.gameObject.SetActive(true);
 				BT_ACReward.data = data;
 				BT_ACReward.Click = OnClickAllClearReward;
-				((Component)BT_ACClose).gameObject.SetActive(false);
+				BT_ACClose.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_ACClose).gameObject.SetActive(true);
+				BT_ACClose.gameObject.SetActive(true);
 				BT_ACClose.Click = OnClickACRClose;
-				((Component)BT_ACReward).gameObject.SetActive(false);
+				BT_ACReward.gameObject.SetActive(false);
 			}
 		}
 		int allClearRewardUnique = NrTSingleton<StoryModeManager>.Instance.GetAllClearRewardUnique(selectedUnique);
@@ -1142,14 +1142,14 @@ public class StoryModeDlg : Form
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
 				{
-					((Component)itemTextures[i]).gameObject.SetActive(true);
+					itemTextures[i].gameObject.SetActive(true);
 					itemTextures[i].Set_ItemSprite(Item_Total_Manager.Get_Instance().Get_Item_SpriteName(normalRewardItemUnique));
 					string value = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemNum(rewardUnique, (short)i).ToString("n0");
 					itemTextures[i].SetText(string.Empty, value, 16);
 				}
 				else
 				{
-					((Component)itemTextures[i]).gameObject.SetActive(false);
+					itemTextures[i].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -1174,13 +1174,13 @@ public class StoryModeDlg : Form
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
 				{
-					((Component)itemLabel[i]).gameObject.SetActive(true);
+					itemLabel[i].gameObject.SetActive(true);
 					string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(normalRewardItemUnique);
 					itemLabel[i].text = itemNameByItemID;
 				}
 				else
 				{
-					((Component)itemLabel[i]).gameObject.SetActive(false);
+					itemLabel[i].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -1213,26 +1213,26 @@ public class StoryModeDlg : Form
 		{
 			if (preStoryUnique <= 0)
 			{
-				((Component)BT_Pre).gameObject.SetActive(false);
+				BT_Pre.gameObject.SetActive(false);
 			}
 			else
 			{
 				BT_Pre.data = preStoryUnique;
 				BT_Pre.Click = OnClickMoveIndex;
-				((Component)BT_Pre).gameObject.SetActive(true);
+				BT_Pre.gameObject.SetActive(true);
 			}
 		}
 		if (BT_Next != null)
 		{
 			if (nextStoryUnique <= 0)
 			{
-				((Component)BT_Next).gameObject.SetActive(false);
+				BT_Next.gameObject.SetActive(false);
 			}
 			else
 			{
 				BT_Next.data = nextStoryUnique;
 				BT_Next.Click = OnClickMoveIndex;
-				((Component)BT_Next).gameObject.SetActive(true);
+				BT_Next.gameObject.SetActive(true);
 			}
 		}
 		SetGeneralPortrait();
@@ -1287,7 +1287,7 @@ public class StoryModeDlg : Form
 		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR && DT_RewardFX != null)
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem");
-			((Component)BT_AllClear).gameObject.SetActive(true);
+			BT_AllClear.gameObject.SetActive(true);
 			BT_AllClear.Click = OnClickAllClear;
 			if (allClearEffect != null)
 			{
@@ -1297,30 +1297,30 @@ public class StoryModeDlg : Form
 			{
 				Vector3 zero = Vector3.zero;
 				// Created once with infinite life, then only toggled active on later calls.
-				allClearEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, ((Component)DT_RewardFX).gameObject, ((Component)DT_RewardFX).gameObject, "Fx_Reward", float.PositiveInfinity, zero);
+				allClearEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, DT_RewardFX.gameObject, DT_RewardFX.gameObject, "Fx_Reward", float.PositiveInfinity, zero);
 			}
-			((Component)DT_AllClear).gameObject.SetActive(true);
+			DT_AllClear.gameObject.SetActive(true);
 			return;
 		}
 		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.REWARD)
 		{
-			((Component)BT_AllClear).gameObject.SetActive(false);
+			BT_AllClear.gameObject.SetActive(false);
 			BT_AllClear.Click = null;
-			((Component)DT_AllClear).gameObject.SetActive(false);
+			DT_AllClear.gameObject.SetActive(false);
 		}
 		else
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem2");
-			((Component)BT_AllClear).gameObject.SetActive(true);
+			BT_AllClear.gameObject.SetActive(true);
 			BT_AllClear.Click = OnClickAllClear;
-			((Component)DT_AllClear).gameObject.SetActive(true);
+			DT_AllClear.gameObject.SetActive(true);
 		}
 		if (allClearEffect != null)
 		{
 			allClearEffect.GetEffect().SetActive(false);
 		}
 		// Stops any tween still running on the button.
-		LeanTween.cancel(((Component)BT_AllClear).gameObject);
+		LeanTween.cancel(BT_AllClear.gameObject);
 	}
 
 	/// <summary>
@@ -1400,28 +1400,28 @@ public class StoryModeDlg : Form
 					UISprite lockSpriteS = base.dataBindContext.Get<UISprite>(format);
 					if (playable)
 					{
-						SetShaderFloat(((Component)portraits[i]).gameObject, 0f);
+						SetShaderFloat(portraits[i].gameObject, 0f);
 						portraits[i].color = Color.white;
 						if (lockSprite != null)
 						{
-							((Component)lockSprite).gameObject.SetActive(false);
+							lockSprite.gameObject.SetActive(false);
 						}
 						if (lockSpriteS != null)
 						{
-							((Component)lockSpriteS).gameObject.SetActive(false);
+							lockSpriteS.gameObject.SetActive(false);
 						}
 					}
 					else
 					{
-						SetShaderFloat(((Component)portraits[i]).gameObject, 1f);
+						SetShaderFloat(portraits[i].gameObject, 1f);
 						portraits[i].color = Color.gray;
 						if (lockSprite != null)
 						{
-							((Component)lockSprite).gameObject.SetActive(true);
+							lockSprite.gameObject.SetActive(true);
 						}
 						if (lockSpriteS != null)
 						{
-							((Component)lockSpriteS).gameObject.SetActive(true);
+							lockSpriteS.gameObject.SetActive(true);
 						}
 					}
 				}
@@ -1481,11 +1481,11 @@ public class StoryModeDlg : Form
 						{
 							if ((int)clearRank == 0 || clearRank == StoryModeManager.eRank.OVER_RANK)
 							{
-								((Component)ranks[i][j]).gameObject.SetActive(false);
+								ranks[i][j].gameObject.SetActive(false);
 							}
 							else
 							{
-								((Component)ranks[i][j]).gameObject.SetActive(true);
+								ranks[i][j].gameObject.SetActive(true);
 							}
 							if (j < (int)clearRank)
 							{
@@ -1606,11 +1606,11 @@ public class StoryModeDlg : Form
 			{
 				if (selectedIndex == i)
 				{
-					((UIButton)buttons[i]).SetState(UIButtonColor.State.Pressed, true);
+					buttons[i].SetState(UIButtonColor.State.Pressed, true);
 				}
 				else
 				{
-					((UIButton)buttons[i]).SetState(UIButtonColor.State.Normal, true);
+					buttons[i].SetState(UIButtonColor.State.Normal, true);
 				}
 			}
 		}
