@@ -294,7 +294,6 @@ public class DLG_BuffState : Form, IUpdateable
 		});
 		// Slots per row; must not exceed info_Array's length of 2.
 		int slotCount = 2;
-		int num4 = 0;
 		NlbBuffItem.Clear();
 		int listIdx = 0;
 		while (listIdx < shownBuffs.Count)
