@@ -424,11 +424,11 @@ public class Pub_Dlg : Form, IUpdateable
         Protocol.Plugin.Define.eCOUNTRY country = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(timeShopItems[0].item_info.CharKind);
         this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(country));
         
-        string str = NrTSingleton<TableText>.Instance.GetText(charKindInfo.RECRUIT_LANG_TYPE, charKindInfo.RECRUIT_LANG_IDX);
+        string recruitStory = NrTSingleton<TableText>.Instance.GetText(charKindInfo.RECRUIT_LANG_TYPE, charKindInfo.RECRUIT_LANG_IDX);
         // Line breaks in the recruit story become spaces so the story fills the label as one
         // paragraph.
-        str = str.Replace("\r\n", " ");
-        this.m_Label_Story.text = str;
+        recruitStory = recruitStory.Replace("\r\n", " ");
+        this.m_Label_Story.text = recruitStory;
         
         // This overwrites the subname set above with a lookup by charKindInfo.CHARKIND instead of
         // the item's CharKind.
