@@ -118,28 +118,28 @@ public class SectionTriggerInfo
 	{
 		// Transform.Find matches direct children by name, or a path. Nothing happens when the name
 		// is not found.
-		Transform transform = this.m_goSection.transform.Find(TriggerName);
-		if (transform != null)
+		Transform triggerTransform = this.m_goSection.transform.Find(TriggerName);
+		if (triggerTransform != null)
 		{
-			transform.gameObject.SetActive(bActive);
+			triggerTransform.gameObject.SetActive(bActive);
 		}
 	}
 
 	public bool IsStandByEventTrigger()
 	{
-		bool flag = false;
+		bool isStandBy = false;
 		// Only direct children are checked, unlike GetTrigger, which also searches nested objects.
 		for (int i = 0; i < this.m_goSection.transform.childCount; i++)
 		{
 			Transform child = this.m_goSection.transform.GetChild(i);
-			GameObject gameObject = child.gameObject;
-			EventTrigger component = gameObject.GetComponent<EventTrigger>();
-			if (component != null && component.IsEnable())
+			GameObject childObject = child.gameObject;
+			EventTrigger eventTrigger = childObject.GetComponent<EventTrigger>();
+			if (eventTrigger != null && eventTrigger.IsEnable())
 			{
 				return true;
 			}
 		}
-		return flag;
+		return isStandBy;
 	}
 
 	public void SetCallFunc()
@@ -147,13 +147,13 @@ public class SectionTriggerInfo
 		for (int i = 0; i < this.m_goSection.transform.childCount; i++)
 		{
 			Transform child = this.m_goSection.transform.GetChild(i);
-			GameObject gameObject = child.gameObject;
-			EventTrigger component = gameObject.GetComponent<EventTrigger>();
+			GameObject childObject = child.gameObject;
+			EventTrigger eventTrigger = childObject.GetComponent<EventTrigger>();
 			// Only enabled triggers that are switched on collect their stage-load function.
-			if (component != null && component.IsEnable() && component.TriggerOn)
+			if (eventTrigger != null && eventTrigger.IsEnable() && eventTrigger.TriggerOn)
 			{
 				TsLog.Log("[EventTrigger] Collect ChangeStage Func: " + this.m_goSection.name, new object[0]);
-				component.CollectLoadStageFunc();
+				eventTrigger.CollectLoadStageFunc();
 			}
 		}
 	}
@@ -206,24 +206,24 @@ public class SectionTriggerInfo
 			TsLog.LogWarning("[EventTrigger Parent is Null", new object[0]);
 			return;
 		}
-		foreach (GameObject gameObject in gos)
+		foreach (GameObject triggerObject in gos)
 		{
-			if (!(gameObject == null))
+			if (!(triggerObject == null))
 			{
-				gameObject.transform.parent = this.m_goSection.transform;
-				gameObject.SetActive(false);
-				EventTrigger_Game component = gameObject.GetComponent<EventTrigger_Game>();
-				if (component != null)
+				triggerObject.transform.parent = this.m_goSection.transform;
+				triggerObject.SetActive(false);
+				EventTrigger_Game gameTrigger = triggerObject.GetComponent<EventTrigger_Game>();
+				if (gameTrigger != null)
 				{
-					EventTriggerInfo eventTriggerInfo = NrTSingleton<NrEventTriggerInfoManager>.Instance.GetEventTriggerInfo(gameObject.name);
+					EventTriggerInfo eventTriggerInfo = NrTSingleton<NrEventTriggerInfoManager>.Instance.GetEventTriggerInfo(triggerObject.name);
 					if (eventTriggerInfo != null)
 					{
-						eventTriggerInfo.EventTrigger = component;
-						component.EventTriggerUnique = eventTriggerInfo.Unique;
+						eventTriggerInfo.EventTrigger = gameTrigger;
+						gameTrigger.EventTriggerUnique = eventTriggerInfo.Unique;
 					}
 					// Triggers with no registered info are still enabled or disabled, just without
 					// a unique ID.
-					component.Enable(bEnable);
+					gameTrigger.Enable(bEnable);
 				}
 			}
 		}
@@ -275,9 +275,9 @@ public class DungeonTriggerInfo
 	{
 		if (this.m_SectionTriggerInfo != null)
 		{
-			foreach (SectionTriggerInfo current in this.m_SectionTriggerInfo.Values)
+			foreach (SectionTriggerInfo sectionInfo in this.m_SectionTriggerInfo.Values)
 			{
-				current.SetActive(bActive);
+				sectionInfo.SetActive(bActive);
 			}
 		}
 		// m_goDungeon must be set, otherwise this throws after the sections have already been
