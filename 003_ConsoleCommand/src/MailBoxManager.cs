@@ -87,9 +87,9 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     /// </summary>
     public int Get_MailNum(int i32CategoryType)
     {
-        int num;
-        m_MailNum.TryGetValue(i32CategoryType, out num);
-        return num;
+        int mailNum;
+        m_MailNum.TryGetValue(i32CategoryType, out mailNum);
+        return mailNum;
     }
 
     /// <summary>
@@ -102,11 +102,11 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
         int bestNum = 0;
         for (int category = (int)eMAIL_CATEGORY_TYPE.Notice; category <= (int)eMAIL_CATEGORY_TYPE.Store; category++)
         {
-            int num = Get_MailNum(category);
-            if (num > bestNum)
+            int mailNum = Get_MailNum(category);
+            if (mailNum > bestNum)
             {
                 best = category;
-                bestNum = num;
+                bestNum = mailNum;
             }
         }
         return best;
@@ -270,17 +270,17 @@ public class MailBoxManager : NrTSingleton<MailBoxManager>
     /// </summary>
     public void SEND_GS_MAILBOX_APPENDING_GET_REQ_ALL()
     {
-        List<MAILBOX_INFO> list = new List<MAILBOX_INFO>();
+        List<MAILBOX_INFO> mailsWithItems = new List<MAILBOX_INFO>();
         foreach (MAILBOX_INFO mailboxinfo in m_MailBoxList)
         {
             if (mailboxinfo.byIsReceivedItem == 0 && IsExistItemInfo(mailboxinfo))
             {
-                list.Add(mailboxinfo);
+                mailsWithItems.Add(mailboxinfo);
             }
         }
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < mailsWithItems.Count; i++)
         {
-            SEND_GS_MAILBOX_APPENDING_GET_REQ(list[i], i == list.Count - 1);
+            SEND_GS_MAILBOX_APPENDING_GET_REQ(mailsWithItems[i], i == mailsWithItems.Count - 1);
         }
     }
 
