@@ -48,9 +48,9 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         {
             return;
         }
-        int num = this.m_evacuate_hour - 1;
-        float single = ((float)num - 1f) / 11f;
-        this.m_HS_TimeSlide.value = single;
+        int newHour = this.m_evacuate_hour - 1;
+        float sliderValue = ((float)newHour - 1f) / 11f;
+        this.m_HS_TimeSlide.value = sliderValue;
     }
 
     private void Click_BT_HSPlus(UITextButton obj)
@@ -59,9 +59,9 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         {
             return;
         }
-        int num = this.m_evacuate_hour + 1;
-        float single = ((float)num - 1f) / 11f;
-        this.m_HS_TimeSlide.value = single;
+        int newHour = this.m_evacuate_hour + 1;
+        float sliderValue = ((float)newHour - 1f) / 11f;
+        this.m_HS_TimeSlide.value = sliderValue;
     }
 
     private void Click_BT_OK(UITextButton obj)
@@ -144,31 +144,31 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
 
     private void OnInputText()
     {
-        int num;
+        int hour;
         // Text that does not parse is ignored. Out-of-range numbers are clamped to 1..12 and
         // written back, so the field never keeps, for example, 20.
-        if (int.TryParse(this.m_Tf_Time.value, out num))
+        if (int.TryParse(this.m_Tf_Time.value, out hour))
         {
-            bool flag = false;
-            if (num > 12)
+            bool clamped = false;
+            if (hour > 12)
             {
-                num = 12;
-                flag = true;
+                hour = 12;
+                clamped = true;
             }
-            else if (num < 1)
+            else if (hour < 1)
             {
-                num = 1;
-                flag = true;
+                hour = 1;
+                clamped = true;
             }
-            if (flag)
+            if (clamped)
             {
                 UIInput mTfTime = this.m_Tf_Time;
-                object[] objArray = new object[] { num };
+                object[] objArray = new object[] { hour };
                 mTfTime.value = string.Concat(objArray);
             }
             // For example, an input of 7 gives a slider value of 6/11 ≈ 0.545.
-            float single = (float)(num - 1) / 11f;
-            this.m_HS_TimeSlide.value = single;
+            float sliderValue = (float)(hour - 1) / 11f;
+            this.m_HS_TimeSlide.value = sliderValue;
         }
     }
 
@@ -178,10 +178,10 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
 
     private void OnChange_HS_TimeSlide()
     {
-        float single = 11f * this.m_HS_TimeSlide.value;
+        float scaledValue = 11f * this.m_HS_TimeSlide.value;
         // Rounding snaps the slider to whole hours. A value of 0.545 gives 11 × 0.545 ≈ 6, so the
         // hour is 7.
-        this.m_evacuate_hour = 1 + (int)Mathf.Round(single);
+        this.m_evacuate_hour = 1 + (int)Mathf.Round(scaledValue);
         object[] mEvacuateHour = new object[] { this.m_evacuate_hour };
         this.m_Tf_Time.value = string.Concat(mEvacuateHour);
     }
@@ -199,19 +199,19 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
             return;
         }
         // Rows whose general or war info can no longer be found are left unfilled.
-        long num = (long)_data;
-        NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(num);
+        long generalId = (long)_data;
+        NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalId);
         if (general == null)
         {
             return;
         }
-        MyWarInfoClient myWarInfoClient = NrTSingleton<WarManager>.Instance.FindByGid(num);
+        MyWarInfoClient myWarInfoClient = NrTSingleton<WarManager>.Instance.FindByGid(generalId);
         if (myWarInfoClient == null)
         {
             return;
         }
         _item.dataContext.Get<UITexture>("DT_Face").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(general.GetCharKind(), eCHAR_IMG_TYPE.eCHAR_IMG_3);
-        // Stars 1–5 are first reset to the empty grade. Stars 6 and 7 then show the general's
+        // Stars 1–5 are first reset to the nameText grade. Stars 6 and 7 then show the general's
         // actual grade.
         for (int i = 0; i < 5; i++)
         {
@@ -231,12 +231,12 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         {
             _item.dataContext.Get<UISprite>("DT_Icon_Awakening").gameObject.SetActive(false);
         }
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[] { NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", general.GetLevel().ToString(), "GName", general.GetName() });
-        _item.dataContext.Get<UILabel>("LA_Name").text = empty;
-        UITextButton uITextButton = _item.dataContext.Get<UITextButton>("BTN_Acc");
-        uITextButton.data = myWarInfoClient.battle_info;
-        uITextButton.Click = new Action<UITextButton>(this.Click_NLB_BTN_Acc);
+        string nameText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref nameText, new object[] { NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", general.GetLevel().ToString(), "GName", general.GetName() });
+        _item.dataContext.Get<UILabel>("LA_Name").text = nameText;
+        UITextButton accButton = _item.dataContext.Get<UITextButton>("BTN_Acc");
+        accButton.data = myWarInfoClient.battle_info;
+        accButton.Click = new Action<UITextButton>(this.Click_NLB_BTN_Acc);
     }
 
     public void SelectedGeneraId(long id)
@@ -289,8 +289,8 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         for (int i = 0; i < this.m_NLB_EvacuateList.loopManager.itemScripts.Count; i++)
         {
             LoopBaseItem itemScript = this.m_NLB_EvacuateList.loopManager.itemScripts[i];
-            long num = (long)this.m_NLB_EvacuateList.GetItemData(itemScript.index);
-            MyWarInfoClient myWarInfoClient = NrTSingleton<WarManager>.Instance.FindByGid(num);
+            long generalId = (long)this.m_NLB_EvacuateList.GetItemData(itemScript.index);
+            MyWarInfoClient myWarInfoClient = NrTSingleton<WarManager>.Instance.FindByGid(generalId);
             if (myWarInfoClient != null)
             {
                 long arriveTime = myWarInfoClient.battle_info.arrive_time - Plugin_Common.GetCurTime();
@@ -300,9 +300,9 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
                 itemScript.dataContext.Get<UILabel>("LA_Time").text = Plugin_Common.CustomConvertTime_Ing(arriveTime);
                 // The gauge shows the elapsed fraction of the whole trip. For start 100, arrival
                 // 400 and now 250, the remaining time is 150 and the gauge is 1 − 150/300 = 0.5.
-                float single = 1f - (float)arriveTime / (float)(myWarInfoClient.battle_info.arrive_time - myWarInfoClient.battle_info.start_time);
-                single = Math.Min(single, 1f);
-                itemScript.dataContext.Get<UISlider>("PB_Gauge").value = single;
+                float gaugeValue = 1f - (float)arriveTime / (float)(myWarInfoClient.battle_info.arrive_time - myWarInfoClient.battle_info.start_time);
+                gaugeValue = Math.Min(gaugeValue, 1f);
+                itemScript.dataContext.Get<UISlider>("PB_Gauge").value = gaugeValue;
             }
         }
     }
