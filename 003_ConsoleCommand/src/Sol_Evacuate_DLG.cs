@@ -44,7 +44,7 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
     /// </summary>
     private void Click_BT_HSMinus(UITextButton obj)
     {
-        if (this.m_evacuate_hour <= 1)
+        if (this.m_evacuate_hour <= EVACUATE_HOUR_MIN)
         {
             return;
         }
@@ -55,7 +55,7 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
 
     private void Click_BT_HSPlus(UITextButton obj)
     {
-        if (this.m_evacuate_hour >= 12)
+        if (this.m_evacuate_hour >= EVACUATE_HOUR_MAX)
         {
             return;
         }
@@ -150,14 +150,14 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         if (int.TryParse(this.m_Tf_Time.value, out hour))
         {
             bool clamped = false;
-            if (hour > 12)
+            if (hour > EVACUATE_HOUR_MAX)
             {
-                hour = 12;
+                hour = EVACUATE_HOUR_MAX;
                 clamped = true;
             }
-            else if (hour < 1)
+            else if (hour < EVACUATE_HOUR_MIN)
             {
-                hour = 1;
+                hour = EVACUATE_HOUR_MIN;
                 clamped = true;
             }
             if (clamped)
