@@ -470,34 +470,34 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             if (0 < m_liConsumList[i])
             {
                 item.Data = m_liConsumList[i];
-                int num = 0;
+                int columnIndex = 0;
 
-                // The column order here must match the list item layout. num advances once per
+                // The column order here must match the list item layout. columnIndex advances once per
                 // column, so inserting a column shifts every later one.
-                item.SetListItemData(num++, m_liConsumList[i], OnAddConsume);
-                item.SetListItemData(num++, Common_General.Get_Portrait_Small(m_liConsumList[i]));
+                item.SetListItemData(columnIndex++, m_liConsumList[i], OnAddConsume);
+                item.SetListItemData(columnIndex++, Common_General.Get_Portrait_Small(m_liConsumList[i]));
 
                 string szName = NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(m_liConsumList[i]);
-                item.SetListItemData(num++, szName);
+                item.SetListItemData(columnIndex++, szName);
 
                 int Consumlv = NrTSingleton<NrCharacterManager>.Instance.GetLevel(m_liConsumList[i]);
-                item.SetListItemData(num++, Plugin_Common.Get_Lv(Consumlv));
+                item.SetListItemData(columnIndex++, Plugin_Common.Get_Lv(Consumlv));
 
                 string szGradeImg = Common_General.GetGradeImgKey(m_liConsumList[i]);
-                item.SetListItemData(num++, szGradeImg, NrTSingleton<NrCharacterManager>.Instance.GetGrade(m_liConsumList[i]));
-                item.SetListItemData(num++, Common_General.Get_Exp_Percent(m_liConsumList[i]));
-                item.SetListItemData(num++, m_liConsumList[i], DeleteConsumList);
+                item.SetListItemData(columnIndex++, szGradeImg, NrTSingleton<NrCharacterManager>.Instance.GetGrade(m_liConsumList[i]));
+                item.SetListItemData(columnIndex++, Common_General.Get_Exp_Percent(m_liConsumList[i]));
+                item.SetListItemData(columnIndex++, m_liConsumList[i], DeleteConsumList);
                 // The two trailing columns depend on Is_Equip. When it is false, the row shows a
                 // button that passes this character's ID to OnGeneralItemClear.
                 if (NrTSingleton<NrCharacterManager>.Instance.Is_Equip(m_liConsumList[i]))
                 {
-                    item.SetListItemData(num++, false);
-                    item.SetListItemData(num++, false);
+                    item.SetListItemData(columnIndex++, false);
+                    item.SetListItemData(columnIndex++, false);
                 }
                 else
                 {
-                    item.SetListItemData(num++, true);
-                    item.SetListItemData(num++, NrTSingleton<TableText>.Instance.GetTextByInterface("627"), m_liConsumList[i], OnGeneralItemClear);
+                    item.SetListItemData(columnIndex++, true);
+                    item.SetListItemData(columnIndex++, NrTSingleton<TableText>.Instance.GetTextByInterface("627"), m_liConsumList[i], OnGeneralItemClear);
                 }
 
                 m_lbConsumeList.Add(item);
@@ -513,19 +513,19 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             {
                 UnityForms.NewListItem item = new UnityForms.NewListItem(m_lbConsumeList.ColumnNum);
 
-                int num = 0;
+                int columnIndex = 0;
                 // Placeholder rows carry Data 0. ShowBasetList and ShowConsumeList accept only
                 // long Data, so these rows are never read back as character IDs.
                 item.Data = 0;
-                item.SetListItemData(num++, 0, OnAddConsume);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
-                item.SetListItemData(num++, false);
+                item.SetListItemData(columnIndex++, 0, OnAddConsume);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
+                item.SetListItemData(columnIndex++, false);
 
                 m_lbConsumeList.Add(item);
             }
@@ -882,7 +882,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
     bool FindSameGeneralShow(long _lGeneralID)
     {
-        List<long> list = new List<long>();
+        List<long> sameKindIds = new List<long>();
         long[] Generalkey = NrTSingleton<NrCharacterManager>.Instance.GetGeneralKey();
         int CharKind1 = NrTSingleton<NrCharacterManager>.Instance.GetCharKind(_lGeneralID);
 
@@ -892,7 +892,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
             if (CharKind2 == CharKind1)
             {
-                list.Add(Generalkey[i]);
+                sameKindIds.Add(Generalkey[i]);
                 // Every member of the kind is recorded in m_liAutoSeletList, so FindSameGeneral
                 // skips these IDs on later passes and on repeated presses.
                 m_liAutoSeletList.Add(Generalkey[i]);                
@@ -903,50 +903,50 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
         // The base is the highest grade in the group, and ties go to higher experience. selectKey
         // starts at 0, so the first comparison is against whatever the lookup returns for ID 0.
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < sameKindIds.Count; i++)
         {
             int Grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(selectKey);
-            int Grade2 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(list[i]);
-            int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(list[i]);
+            int Grade2 = NrTSingleton<NrCharacterManager>.Instance.GetGrade(sameKindIds[i]);
+            int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(sameKindIds[i]);
 
             if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade2 == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
-                list.Remove(list[i]);
+                sameKindIds.Remove(sameKindIds[i]);
             else if (Grade < Grade2)
             {
-                selectKey = list[i];
+                selectKey = sameKindIds[i];
             }
             else if (Grade == Grade2)
             {
                 long Exp = NrTSingleton<NrCharacterManager>.Instance.GetExp(selectKey);
-                long Exp2 = NrTSingleton<NrCharacterManager>.Instance.GetExp(list[i]);
+                long Exp2 = NrTSingleton<NrCharacterManager>.Instance.GetExp(sameKindIds[i]);
 
                 if (Exp < Exp2)
                 {
-                    selectKey = list[i];
+                    selectKey = sameKindIds[i];
                 }
             }
         }
 
         // If no candidate won, the first member of the group becomes the base.
         if(selectKey == 0)
-            selectKey = list[0];
+            selectKey = sameKindIds[0];
 
         
-        list.Remove(selectKey);
+        sameKindIds.Remove(selectKey);
         // The remaining group members that are in the waiting position are removed, so only
         // non-waiting duplicates are spent.
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < sameKindIds.Count; i++)
         {
-            byte GeneralPos = NrTSingleton<NrCharacterManager>.Instance.GetGeneralPosType(list[i]);
+            byte GeneralPos = NrTSingleton<NrCharacterManager>.Instance.GetGeneralPosType(sameKindIds[i]);
 
             if(GeneralPos == (int)eGENERAL_POSTYPE.eGPT_READY)
-                list.Remove(list[i]);
+                sameKindIds.Remove(sameKindIds[i]);
         }
 
-        if (selectKey != 0 && 0 < list.Count)
+        if (selectKey != 0 && 0 < sameKindIds.Count)
         {
             AddBase(selectKey);
-            AddConsume(list.ToArray());
+            AddConsume(sameKindIds.ToArray());
             return true;
         }
         return false;
@@ -990,7 +990,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
 
         long[] longdataWait = NrTSingleton<NrCharacterManager>.Instance.GetGeneralKeyWait();
 
-        List<long> list = new List<long>();
+        List<long> fodderIds = new List<long>();
         for (int j = 0; j < longdataWait.Length; j++)
         {
             long waitExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
@@ -1000,7 +1000,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             // fodder.
             if (waitExp <= 0 && waitGrade < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
-                list.Add(longdataWait[j]);
+                fodderIds.Add(longdataWait[j]);
             }
         }
 
@@ -1010,10 +1010,10 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         {
             return false;
         }
-        else if (Select != 0 && 0 < list.Count)
+        else if (Select != 0 && 0 < fodderIds.Count)
         {
             AddBase(Select);
-            AddConsume(list.ToArray());
+            AddConsume(fodderIds.ToArray());
             return true;
         }
         else
@@ -1057,14 +1057,14 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         }
 
         long[] longdataWait = NrTSingleton<NrCharacterManager>.Instance.GetGeneralKeyWait();
-        List<long> list = new List<long>();
+        List<long> fodderIds = new List<long>();
         for (int j = 0; j < longdataWait.Length; j++)
         {
             long waitExp = NrTSingleton<NrCharacterManager>.Instance.GetExp(longdataWait[j]);
             int waitGrade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(longdataWait[j]);
             if (waitExp <= 0 && waitGrade < (int)eGENERAL_GRADE.eGENERAL_GRADE_B)
             {
-                list.Add(longdataWait[j]);
+                fodderIds.Add(longdataWait[j]);
             }
         }
 
@@ -1075,10 +1075,10 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             Init_Menu_List(0);
             return true;
         }
-        else if (Select != 0 && 0 < list.Count)
+        else if (Select != 0 && 0 < fodderIds.Count)
         {
             AddBase(Select);
-            AddConsume(list.ToArray());
+            AddConsume(fodderIds.ToArray());
             return false;
         }
         else
