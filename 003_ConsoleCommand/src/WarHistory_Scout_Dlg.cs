@@ -725,30 +725,30 @@ public class WarHistory_Scout_Dlg : Form
 				}
 			}
 
-			string text = string.Empty;
+			string labelText = string.Empty;
 			int numSlot = 0;
 
 			CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(data.general_kind);
 			_item.Get<UITexture>(DT_GenIMG).mainTexture = charKindInfo.GetCharImg();
 
 			string userName = TKString.NEWString( data.user_name );
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("1569");
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("1569");
 			if(!string.IsNullOrEmpty(userName))
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GName", charKindInfo.GetName(), "username", userName);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GName", charKindInfo.GetName(), "username", userName);
 				monsterLv = data.general_level;
 				monsterTier = data.general_grade;
 			}
 			else
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GName", charKindInfo.GetName(), "username", castleName);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GName", charKindInfo.GetName(), "username", castleName);
 			}
 			
-			_item.Get<UILabel>(La_General).text = text;
+			_item.Get<UILabel>(La_General).text = labelText;
 
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GLV", monsterLv, "GName", charKindInfo.GetName());
-			_item.Get<UILabel>(Label_Gname).text = text;
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GLV", monsterLv, "GName", charKindInfo.GetName());
+			_item.Get<UILabel>(Label_Gname).text = labelText;
 
 			// The five star sprites are keyed by star position 0 to 4 together with the tier.
 			_item.Get<UISprite>(DrawTexture_Grade01, Common_General.GetGeneralStarKey( 0, monsterTier));
