@@ -113,12 +113,12 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// 9950 puts the player's own name into the text; 9951 to 9953 use fixed texts. Any
 				// other code is shown with the packet name so it can still be told apart.
 				if (packet.ResultCode == 9950)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref errorText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByNotify("2494"),
 						"name",
@@ -127,21 +127,21 @@ namespace PROTOCOL
 				}
 				else if (packet.ResultCode == 9951)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2480");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2480");
 				}
 				else if (packet.ResultCode == 9952)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2495");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2495");
 				}
 				else if (packet.ResultCode == 9953)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2504");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2504");
 				}
 				else
 				{
-					empty = "CS2C_WORLD_HIDEOUT_INFO_NFY::" + packet.ResultCode;
+					errorText = "CS2C_WORLD_HIDEOUT_INFO_NFY::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
@@ -161,7 +161,7 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// 9954 closes the ranking dialog and also removes the hideout from the map before
 				// the message is shown, so the map no longer offers a hideout whose ranking cannot
 				// be read.
@@ -169,17 +169,17 @@ namespace PROTOCOL
 				{
 					NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.WORLD_CONTRIBUTION_RANKING_DLG);
 					NrTSingleton<WorldCellManager>.Instance.RemoveUnit(packet.HideoutId, eWORLDMAP_UNIT_TYPE.HIDE);
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2500");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2500");
 				}
 				else if (packet.ResultCode == 9955)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2503");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2503");
 				}
 				else
 				{
-					empty = "GS2C_HIDEOUT_CONTRIBUTE_RANKING_GET_ACK::" + packet.ResultCode;
+					errorText = "GS2C_HIDEOUT_CONTRIBUTE_RANKING_GET_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 				LoadingSpin_Dlg.Show_LoadingSpin(false);
 			}
 		}
@@ -214,16 +214,16 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.ResultCode == 845)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2513");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2513");
 				}
 				else
 				{
-					empty = "GS2C_ITEM_EXCHANGE_LIST_GET_ACK::" + packet.ResultCode;
+					errorText = "GS2C_ITEM_EXCHANGE_LIST_GET_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
 		}
@@ -242,34 +242,34 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// Codes 840 to 844 each map to their own text; any other code is shown with the
 				// packet name.
 				if (packet.ResultCode == 840)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2505");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2505");
 				}
 				else if (packet.ResultCode == 841)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2506");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2506");
 				}
 				else if (packet.ResultCode == 842)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2511");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2511");
 				}
 				else if (packet.ResultCode == 843)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2507");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2507");
 				}
 				else if (packet.ResultCode == 844)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2512");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2512");
 				}
 				else
 				{
-					empty = "GS2C_ITEM_EXCHANGE_ACK::" + packet.ResultCode;
+					errorText = "GS2C_ITEM_EXCHANGE_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		public static void GS2C_ENTHRONE_OCCUPANCY_RANK_LIST_GET_ACK(NkDeserializePacket kDeserializePacket)
@@ -299,34 +299,34 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// The same five codes, 8500 to 8504, map to the same texts in the list, draw and
 				// reset handlers; a change to one should be made in all three.
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
@@ -338,21 +338,21 @@ namespace PROTOCOL
 			PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_ACK>();
 			if (packet.i32Result == 0)
 			{
-				bool flag = false;
+				bool hasRareHero = false;
 				// ComposeGID and evolutionExp are indexed by the same i, so the server must send
 				// at least general_cnt entries in each.
-				NrGeneral.DB_General[] array = new NrGeneral.DB_General[packet.general_cnt];
+				NrGeneral.DB_General[] drawnHeroes = new NrGeneral.DB_General[packet.general_cnt];
 				for (int i = 0; i < packet.general_cnt; i++)
 				{
-					array[i] = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
-					if (array[i] != null)
+					drawnHeroes[i] = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
+					if (drawnHeroes[i] != null)
 					{
 						// ComposeGID -1 means a new hero, who is added. Any other id points to a
 						// hero already owned, who only gains evolution experience, so the drawn
 						// record is never added as a second hero.
 						if (packet.ComposeGID[i] == -1L)
 						{
-							NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(array[i]));
+							NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(drawnHeroes[i]));
 						}
 						else
 						{
@@ -364,9 +364,9 @@ namespace PROTOCOL
 						}
 						// One drawn hero with grade 21 or above is enough to pick the rare effect
 						// for the whole draw.
-						if (!flag && array[i].m_cStats.m_nGrade >= 21)
+						if (!hasRareHero && drawnHeroes[i].m_cStats.m_nGrade >= 21)
 						{
-							flag = true;
+							hasRareHero = true;
 						}
 					}
 				}
@@ -379,7 +379,7 @@ namespace PROTOCOL
 					DLG_Gacha_Result dLG_Gacha_Result = UIMgr.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 					if (dLG_Gacha_Result != null)
 					{
-						dLG_Gacha_Result.setdata(array[0], packet.ComposeGID[0]);
+						dLG_Gacha_Result.setdata(drawnHeroes[0], packet.ComposeGID[0]);
 						dLG_Gacha_Result.Hide();
 					}
 				}
@@ -388,13 +388,13 @@ namespace PROTOCOL
 					Gacha_Result11_Dlg gacha_Result11_Dlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
 					if (gacha_Result11_Dlg != null)
 					{
-						gacha_Result11_Dlg.Set_Data(array, packet.general_cnt, packet.ComposeGID);
+						gacha_Result11_Dlg.Set_Data(drawnHeroes, packet.general_cnt, packet.ComposeGID);
 						gacha_Result11_Dlg.Hide();
 					}
 				}
 				Vector3 pos = Vector3.zero;
 				BaseEffect baseEffect = null;
-				if (flag)
+				if (hasRareHero)
 				{
 					baseEffect = BaseEffectManager.GetInstance().CreateUnit(pos, "ef_general_recruit_rare");
 				}
@@ -432,32 +432,32 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		public static void GS_GENERAL_PICKUP_GACHA_RESET_ACK(NkDeserializePacket kDeserializePacket)
@@ -474,32 +474,32 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_RESET_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_RESET_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
