@@ -293,12 +293,12 @@ namespace PROTOCOL
 		{
 			GS_EVENTGIVE_INFO_ACK gs_EVENTGIVE_INFO_ACK = kDeserializePacket.GetPacket<GS_EVENTGIVE_INFO_ACK>();
 			// An EventNum of zero gives an empty array and no further reads.
-			EVENTGIVE_INFO[] array = new EVENTGIVE_INFO[(int)gs_EVENTGIVE_INFO_ACK.i16EventNum];
-			int num = 0;
-            for (num = 0; num < (int)gs_EVENTGIVE_INFO_ACK.i16EventNum; num++)
+			EVENTGIVE_INFO[] eventGiveInfos = new EVENTGIVE_INFO[(int)gs_EVENTGIVE_INFO_ACK.i16EventNum];
+			int eventIdx = 0;
+            for (eventIdx = 0; eventIdx < (int)gs_EVENTGIVE_INFO_ACK.i16EventNum; eventIdx++)
 			{
-				array[num] = kDeserializePacket.GetPacket<EVENTGIVE_INFO>();
-				EVENTGIVEITEM eventGiveItem = NrTSingleton<NrBaseTableManager>.Instance.GetEventGiveItem(array[num].i16EventUnique.ToString());
+				eventGiveInfos[eventIdx] = kDeserializePacket.GetPacket<EVENTGIVE_INFO>();
+				EVENTGIVEITEM eventGiveItem = NrTSingleton<NrBaseTableManager>.Instance.GetEventGiveItem(eventGiveInfos[eventIdx].i16EventUnique.ToString());
 				// Records with no table entry are still read, so the stream stays aligned, but
 				// their state is left as it is.
 				if (!(eventGiveItem == null))
@@ -309,7 +309,7 @@ namespace PROTOCOL
 					{
 						// Only give types below 3 are processed. Higher values are skipped without
 						// storing anything.
-						if (3 > (int)array[num].ui8GiveType)
+						if (3 > (int)eventGiveInfos[eventIdx].ui8GiveType)
 						{
 							bool bEventGive = false;
 							// With step 0, the table type decides the result. None gives true.
@@ -324,7 +324,7 @@ namespace PROTOCOL
 									{
 										if (tableGiveType == eEVENTGIVETYPE.PackageGot)
 										{
-											eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)array[num].ui8GiveType;
+											eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)eventGiveInfos[eventIdx].ui8GiveType;
 											if (receivedGiveType != eEVENTGIVETYPE.None)
 											{
 												if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
@@ -361,7 +361,7 @@ namespace PROTOCOL
 								}
 								// With step 1, every branch leaves bEventGive false, so only the
 								// give type is recorded.
-								eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)array[num].ui8GiveType;
+								eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)eventGiveInfos[eventIdx].ui8GiveType;
 								if (receivedGiveType != eEVENTGIVETYPE.None)
 								{
 									if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
@@ -381,7 +381,7 @@ namespace PROTOCOL
 									bEventGive = false;
 								}
 							}
-							NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetEventGiveInfo(array[num].i16EventUnique, array[num].ui8GiveType, bEventGive);
+							NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetEventGiveInfo(eventGiveInfos[eventIdx].i16EventUnique, eventGiveInfos[eventIdx].ui8GiveType, bEventGive);
 						}
 					}
 				}
@@ -568,22 +568,22 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			CONTENTS_DISABLE[] array = new CONTENTS_DISABLE[(int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count];
+			CONTENTS_DISABLE[] disableInfos = new CONTENTS_DISABLE[(int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count];
 			for (int i = 0; i < (int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count; i++)
 			{
-				array[i] = kDeserializePacket.GetPacket<CONTENTS_DISABLE>();
-				NrTSingleton<NrContentsDisableManager>.Instance.Add(array[i]);
+				disableInfos[i] = kDeserializePacket.GetPacket<CONTENTS_DISABLE>();
+				NrTSingleton<NrContentsDisableManager>.Instance.Add(disableInfos[i]);
 			}
 		}
 
 		public static void GS_COMMON_INFO_NOTIFYKEY_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_COMMON_INFO_NOTIFYKEY_ACK gs_COMMON_INFO_NOTIFYKEY_ACK = kDeserializePacket.GetPacket<GS_COMMON_INFO_NOTIFYKEY_ACK>();
-			string text = NrTSingleton<TableText>.Instance.GetText((int)gs_COMMON_INFO_NOTIFYKEY_ACK.i16GroupKey, gs_COMMON_INFO_NOTIFYKEY_ACK.i32TextKey.ToString());
+			string messageText = NrTSingleton<TableText>.Instance.GetText((int)gs_COMMON_INFO_NOTIFYKEY_ACK.i16GroupKey, gs_COMMON_INFO_NOTIFYKEY_ACK.i32TextKey.ToString());
 			// An empty lookup result shows no message.
-			if (text != string.Empty)
+			if (messageText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
@@ -604,49 +604,49 @@ namespace PROTOCOL
 		public static void GS_EVENTITEM_GIVE_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_EVENTITEM_GIVE_ACK gs_EVENTITEM_GIVE_ACK = kDeserializePacket.GetPacket<GS_EVENTITEM_GIVE_ACK>();
-			string text = string.Empty;
-			// Results 1 to 3 leave the text empty, so no message is shown. Unknown results return
+			string messageText = string.Empty;
+			// Results 1 to 3 leave the messageText empty, so no message is shown. Unknown results return
 			// straight away.
 			switch ((int)gs_EVENTITEM_GIVE_ACK.i8Result)
 			{
 			case 0:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2920");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2920");
 				break;
 			case 1:
 			case 2:
 			case 3:
 				break;
 			case (int)-1:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2908");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2908");
 				break;
 			case (int)-2:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
 				break;
 			case (int)-3:
-				text = NrTSingleton<TableText>.Instance.GetTextByNotify("2283");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByNotify("2283");
 				break;
 			case (int)-4:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2879");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2879");
 				break;
 			default:
 				return;
 			}
-			if (text != string.Empty)
+			if (messageText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
 		public static void GS_GAME_EVENT_ADD_NEW_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_GAME_EVENT_ADD_NEW_NFY gs_GAME_EVENT_ADD_NEW_NFY = kDeserializePacket.GetPacket<GS_GAME_EVENT_ADD_NEW_NFY>();
-			GAME_EVENT_INFO_NEW[] array = new GAME_EVENT_INFO_NEW[(int)gs_GAME_EVENT_ADD_NEW_NFY.event_num];
+			GAME_EVENT_INFO_NEW[] eventInfos = new GAME_EVENT_INFO_NEW[(int)gs_GAME_EVENT_ADD_NEW_NFY.event_num];
 			// The short loop counter matches the type of event_num. All events are added before a
 			// single refresh is run.
-			for (short num = 0; num < gs_GAME_EVENT_ADD_NEW_NFY.event_num; num++)
+			for (short eventIdx = 0; eventIdx < gs_GAME_EVENT_ADD_NEW_NFY.event_num; eventIdx++)
 			{
-				array[(int)num] = kDeserializePacket.GetPacket<GAME_EVENT_INFO_NEW>();
-				NrTSingleton<NrEventInfoManager>.Instance.AddActive(array[(int)num]);
+				eventInfos[(int)eventIdx] = kDeserializePacket.GetPacket<GAME_EVENT_INFO_NEW>();
+				NrTSingleton<NrEventInfoManager>.Instance.AddActive(eventInfos[(int)eventIdx]);
 			}
 			NrTSingleton<NrEventInfoManager>.Instance.RefreshEventInfo(true);
 		}
@@ -658,11 +658,11 @@ namespace PROTOCOL
 		public static void GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK = kDeserializePacket.GetPacket<GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK>();
-			string text = string.Empty;
-			text = "Type : " + gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK.i16Type;
-			if (string.Empty != text)
+			string messageText = string.Empty;
+			messageText = "Type : " + gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK.i16Type;
+			if (string.Empty != messageText)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
