@@ -43,17 +43,17 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 
 		public CWarehouse_Resource_UI(Dlg_GuildBuilding_Warehouse_Save a_dlg, int index, long a_nItemUnique)
 		{
-			string text = string.Empty;
-			text = string.Format("DT_ResIcn_{0}", index);
-			this.DT_ResIcn = (a_dlg.GetControl(text) as DrawTexture);
-			text = string.Format("La_ResNum_{0}", index);
-			this.La_ResNum = (a_dlg.GetControl(text) as Label);
-			text = string.Format("BT_HSPlus_{0}", index);
-			this.BT_HSPlus = (a_dlg.GetControl(text) as Button);
-			text = string.Format("BT_HSMinus_{0}", index);
-			this.BT_HSMinus = (a_dlg.GetControl(text) as Button);
-			text = string.Format("HS_Slide_{0}", index);
-			this.HS_Slide = (a_dlg.GetControl(text) as HorizontalSlider);
+			string controlName = string.Empty;
+			controlName = string.Format("DT_ResIcn_{0}", index);
+			this.DT_ResIcn = (a_dlg.GetControl(controlName) as DrawTexture);
+			controlName = string.Format("La_ResNum_{0}", index);
+			this.La_ResNum = (a_dlg.GetControl(controlName) as Label);
+			controlName = string.Format("BT_HSPlus_{0}", index);
+			this.BT_HSPlus = (a_dlg.GetControl(controlName) as Button);
+			controlName = string.Format("BT_HSMinus_{0}", index);
+			this.BT_HSMinus = (a_dlg.GetControl(controlName) as Button);
+			controlName = string.Format("HS_Slide_{0}", index);
+			this.HS_Slide = (a_dlg.GetControl(controlName) as HorizontalSlider);
 			this.i64ItemUnique = a_nItemUnique;
 			// The row index is stored on each control so one shared handler can tell which row
 			// sent the event.
@@ -104,11 +104,11 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 
 		public CWarehouse_SaveResource_UI(Dlg_GuildBuilding_Warehouse_Save a_dlg, int index, long a_nItemUnique)
 		{
-			string text = string.Empty;
-			text = string.Format("DT_ResIcnS_{0}", index);
-			this.DT_ResIcnS = (a_dlg.GetControl(text) as DrawTexture);
-			text = string.Format("La_SaveResNum_{0}", index);
-			this.La_SaveResNum = (a_dlg.GetControl(text) as Label);
+			string controlName = string.Empty;
+			controlName = string.Format("DT_ResIcnS_{0}", index);
+			this.DT_ResIcnS = (a_dlg.GetControl(controlName) as DrawTexture);
+			controlName = string.Format("La_SaveResNum_{0}", index);
+			this.La_SaveResNum = (a_dlg.GetControl(controlName) as Label);
 			this.i64ItemUnique = a_nItemUnique;
 			string resourceIcon = Item_Total_Manager.Get_Instance().GetResourceIcon(a_nItemUnique);
 			this.DT_ResIcnS.SetTexture(resourceIcon);
@@ -288,8 +288,8 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 			base.SetShowLayer(3, false);
 			return;
 		}
-		string text = Plugin_Common.ConvertTime(warehouseRemainTime);
-		this.La_LockTime.SetText(text);
+		string remainTimeText = Plugin_Common.ConvertTime(warehouseRemainTime);
+		this.La_LockTime.SetText(remainTimeText);
 		// The reset fee shrinks as time runs, so it is recalculated on each tick.
 		this.Update_GoldCost();
 	}
@@ -361,14 +361,14 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 	{
 		// Remaining capacity is total loadage minus the weight of all four chosen amounts; zero or
 		// less is shown in the warning color.
-		int num = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(-1);
-		bool flag = (num <= 0) ? true : false;
-		string text = string.Format("{0:N0}", num);
-		if (flag)
+		int remainLoadage = this.m_nTotal_Loadage - this.CalTotalResourceLoadageNum(-1);
+		bool isOverloaded = (remainLoadage <= 0) ? true : false;
+		string remainLoadageText = string.Format("{0:N0}", remainLoadage);
+		if (isOverloaded)
 		{
-			text = string.Format("{0}{1:N0}", NrTSingleton<CTextParser>.Instance.GetTextColor("1112"), num);
+			remainLoadageText = string.Format("{0}{1:N0}", NrTSingleton<CTextParser>.Instance.GetTextColor("1112"), remainLoadage);
 		}
-		this.La_Resloadage.SetText(text);
+		this.La_Resloadage.SetText(remainLoadageText);
 		for (int i = 0; i < 4; i++)
 		{
 			NrDataGuildBuildingWareHouse nrDataGuildBuildingWareHouse = NrTSingleton<NrTableGuildBuildingWareHouse>.Instance.Get(this.m_arrResourceUI[i].i64ItemUnique);
@@ -376,7 +376,7 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 			{
 				// A row turns red when total capacity is used up, when it passes the table's
 				// per-transport limit, or when stored plus chosen would exceed the storage cap.
-				bool a_eCheckLoadageState = flag || this.m_arrResourceUI[i].i32ItemNum_Cur > nrDataGuildBuildingWareHouse.m_nTransportNum_Max || this.m_arrResourceUI[i].i32ItemNum_Cur + this.m_arrResourceSaveUI[i].i32ItemNum_Cur > this.m_arrResourceSaveUI[i].i32ItemNum_Max;
+				bool a_eCheckLoadageState = isOverloaded || this.m_arrResourceUI[i].i32ItemNum_Cur > nrDataGuildBuildingWareHouse.m_nTransportNum_Max || this.m_arrResourceUI[i].i32ItemNum_Cur + this.m_arrResourceSaveUI[i].i32ItemNum_Cur > this.m_arrResourceSaveUI[i].i32ItemNum_Max;
 				this.m_arrResourceUI[i].Update_UI(a_eCheckLoadageState);
 				// The stored-amount row previews the result: stored plus chosen when saving,
 				// stored minus chosen (floored at 0) when withdrawing.
