@@ -123,15 +123,15 @@ public class DLG_World_BigMap : Form, IUpdateable
         DT_BG = GetControl<UITexture>("DrawTexture_BG");
         if (null != DT_BG)
         {
-            string text = "Texture/World/worldmap";
-            Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(text) as Texture2D;
+            string texturePath = "Texture/World/worldmap";
+            Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(texturePath) as Texture2D;
             if (null != texture2D)
             {
                 DT_BG.mainTexture = texture2D;
             }
             else
             {
-                TsLog.LogError("Not Found Texture!!!! {0}", text);
+                TsLog.LogError("Not Found Texture!!!! {0}", texturePath);
             }
         }
         BT_MarkMyCastle = GetControl<UITextButton>("Mark_MyCastle");
@@ -240,10 +240,10 @@ public class DLG_World_BigMap : Form, IUpdateable
         {
             BT_ServerSelect.gameObject.SetActive(false);
         }
-        PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ obj = new PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ();
+        PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ req = new PROTOCOL.GAME.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ();
         // The packet id is passed as an int here, while SendGuildMemberCastlePosReq uses the
         // ePACKET_ID overload.
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ, obj);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_WORLD_ENTHRONE_FLAG_DEPLOY_INFO_REQ, req);
     }
 
     public override void OnHide()
@@ -292,8 +292,8 @@ public class DLG_World_BigMap : Form, IUpdateable
 
     private void SendGuildMemberCastlePosReq()
     {
-        PROTOCOL.GS_NEWGUILD_CASTLE_POS_REQ obj = new PROTOCOL.GS_NEWGUILD_CASTLE_POS_REQ();
-        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_CASTLE_POS_REQ, obj);
+        PROTOCOL.GS_NEWGUILD_CASTLE_POS_REQ req = new PROTOCOL.GS_NEWGUILD_CASTLE_POS_REQ();
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_CASTLE_POS_REQ, req);
     }
 
     private void SetDefaultData()
@@ -320,12 +320,12 @@ public class DLG_World_BigMap : Form, IUpdateable
     {
         if (null != BT_MarkScreen)
         {
-            Vector2 vector = world.Get_ScreenCenter_Position();
+            Vector2 markerPos = world.Get_ScreenCenter_Position();
             // The same (-100, -100) offset that OnInitComponent applies to the guild and flag
             // markers.
-            vector.x -= 100f;
-            vector.y -= 100f;
-            SetMarker(BT_MarkScreen, vector, -2f);
+            markerPos.x -= 100f;
+            markerPos.y -= 100f;
+            SetMarker(BT_MarkScreen, markerPos, -2f);
         }
     }
 
@@ -485,19 +485,19 @@ public class DLG_World_BigMap : Form, IUpdateable
         Vector2 localSize = BT_MarkGuildMember.localSize;
         for (int i = 0; i < count; i++)
         {
-            UITextButton uITextButton = Object.Instantiate(BT_MarkGuildMember);
-            if (null == uITextButton)
+            UITextButton memberMarker = Object.Instantiate(BT_MarkGuildMember);
+            if (null == memberMarker)
             {
                 continue;
             }
             // Clones are parented to the form root, not the touch area. RescaleMarkers moves them
             // under the touch area later.
-            uITextButton.transform.parent = base.container.formUI.transform;
-            uITextButton.transform.localScale = base.container.formUI.transform.localScale;
-            uITextButton.width = (int)localSize.x;
-            uITextButton.height = (int)localSize.y;
-            uITextButton.Init_BgSprite(BT_MarkGuildMember.bgSpriteName);
-            stack.Push(uITextButton);
+            memberMarker.transform.parent = base.container.formUI.transform;
+            memberMarker.transform.localScale = base.container.formUI.transform.localScale;
+            memberMarker.width = (int)localSize.x;
+            memberMarker.height = (int)localSize.y;
+            memberMarker.Init_BgSprite(BT_MarkGuildMember.bgSpriteName);
+            stack.Push(memberMarker);
         }
         return stack;
     }
@@ -528,8 +528,8 @@ public class DLG_World_BigMap : Form, IUpdateable
         WORLDMAP_UNIT_INFO enthroneFlagPosGuild = NrTSingleton<WorldCellManager>.Instance.GetEnthroneFlagPosGuild(guildID);
         if (enthroneFlagPosGuild != null)
         {
-            Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(enthroneFlagPosGuild.pos.m_iPosX, enthroneFlagPosGuild.pos.m_iPosY);
-            SetMarker(BT_Mark_Flag, vector, -10f);
+            Vector2 flagPos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(enthroneFlagPosGuild.pos.m_iPosX, enthroneFlagPosGuild.pos.m_iPosY);
+            SetMarker(BT_Mark_Flag, flagPos, -10f);
         }
         else if (null != BT_Mark_Flag)
         {
@@ -676,9 +676,9 @@ public class DLG_World_BigMap : Form, IUpdateable
         {
             // The flag position is offset by -1 cell on each axis before conversion. The flag
             // marker itself is placed without this offset.
-            Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(enthroneFlagPosGuild.pos.m_iPosX - 1, enthroneFlagPosGuild.pos.m_iPosY - 1);
+            Vector2 viewPos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(enthroneFlagPosGuild.pos.m_iPosX - 1, enthroneFlagPosGuild.pos.m_iPosY - 1);
             // world is not null-checked. OnInitData only calls Close when it is missing.
-            world.move_view(vector.x, vector.y);
+            world.move_view(viewPos.x, viewPos.y);
             SetMarkScreen();
             SetZoomInEffect(BT_Mark_Flag.transform.localPosition);
         }
