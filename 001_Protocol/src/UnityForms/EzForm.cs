@@ -583,10 +583,10 @@ namespace UnityForms
                 if (control.Layer != layer)
                     continue;
                 control.Visible = bShow;
-                DropDownList list = control as DropDownList;
-                if (null != list)
+                DropDownList dropDown = control as DropDownList;
+                if (null != dropDown)
                 {
-                    list.SetVisible(bShow);
+                    dropDown.SetVisible(bShow);
                 }
             }
         }
@@ -617,19 +617,19 @@ namespace UnityForms
                 if (control.Layer == layer1 || control.Layer == layer2)
                 {
                     control.Visible = true;
-                    DropDownList list = control as DropDownList;
-                    if (null != list)
+                    DropDownList dropDown = control as DropDownList;
+                    if (null != dropDown)
                     {
-                        list.SetVisible(true);
+                        dropDown.SetVisible(true);
                     }
                 }
                 else if (control.Layer != 0)
                 {
                     control.Visible = false;
-                    DropDownList list = control as DropDownList;
-                    if (null != list)
+                    DropDownList dropDown = control as DropDownList;
+                    if (null != dropDown)
                     {
-                        list.SetVisible(false);
+                        dropDown.SetVisible(false);
                     }
                 }
             }
