@@ -542,8 +542,8 @@ public class tk2dManager : NrTSingleton<tk2dManager>
                 return tk2dManager.tk2dScale;
             }
 
-            GameObject obj = firstForm.container.formUI;
-            Vector3 orgScale = obj.transform.localScale;
+            GameObject formRoot = firstForm.container.formUI;
+            Vector3 orgScale = formRoot.transform.localScale;
             
             return tk2dManager.tk2dScale / orgScale.x;
         }
@@ -1011,28 +1011,28 @@ public class tk2dManager : NrTSingleton<tk2dManager>
             return -1;
         }
 
-        GameObject obj = UnityEngine.Object.Instantiate(origin) as GameObject;
+        GameObject spawnedObject = UnityEngine.Object.Instantiate(origin) as GameObject;
 
-        if (null == obj)
+        if (null == spawnedObject)
         {
             return -1;
         }
 
-        obj.name = name;
+        spawnedObject.name = name;
 
         // Swapping the shader on spawn works around particles without a pivot not showing right
         // after instantiation, as noted below.
-        ParticleShaderReimport(obj);
+        ParticleShaderReimport(spawnedObject);
 
         Tk2dObject newTk2dObj = new Tk2dObject();
 
         // The id is currentID + 1 and currentID only advances on success, so ids start at 10001
         // and a failed init does not use one up.
-        bool init = newTk2dObj.Init(currentID + 1, obj, path, option.dontRelease);
+        bool init = newTk2dObj.Init(currentID + 1, spawnedObject, path, option.dontRelease);
 
         if (!init)
         {
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(spawnedObject);
             return -1;
         }
 
@@ -1059,31 +1059,31 @@ public class tk2dManager : NrTSingleton<tk2dManager>
             return;
         }
 
-        Tk2dObject obj = tk2dObjectActiveList[id];
+        Tk2dObject activeObj = tk2dObjectActiveList[id];
         
 
-        obj.SetDisable(remove);
+        activeObj.SetDisable(remove);
 
-        if (!tk2dObjectPool.ContainsKey(obj.Name))
+        if (!tk2dObjectPool.ContainsKey(activeObj.Name))
         {
-            tk2dObjectPool[obj.Name] = new Stack<Tk2dObject>();
+            tk2dObjectPool[activeObj.Name] = new Stack<Tk2dObject>();
         }
 
         // Only a remove request on a releasable object is destroyed outright; everything else is
         // pooled while the stack for that name holds fewer than LIMIT_POOL_COUNT (54), then
         // destroyed.
-        bool release = ((!obj.DontRelease) && (remove == yes));
+        bool release = ((!activeObj.DontRelease) && (remove == yes));
         
-		if (!release && tk2dObjectPool[obj.Name].Count < LIMIT_POOL_COUNT)
+		if (!release && tk2dObjectPool[activeObj.Name].Count < LIMIT_POOL_COUNT)
 		{
             // Parked under a persistent root at z -100 so pooled sprites survive scene loads and
             // stay out of view.
-            obj.SetParent(DiablePoolRoot.transform, Vector3.zero);
-            tk2dObjectPool[obj.Name].Push(obj);
+            activeObj.SetParent(DiablePoolRoot.transform, Vector3.zero);
+            tk2dObjectPool[activeObj.Name].Push(activeObj);
         }
 		else
         {
-            UnityEngine.Object.Destroy(obj.tk2Obj);
+            UnityEngine.Object.Destroy(activeObj.tk2Obj);
         }
 
         tk2dObjectActiveList.Remove(id);
@@ -1119,9 +1119,9 @@ public class tk2dManager : NrTSingleton<tk2dManager>
 
             bool releaseStackData = true;
 
-            foreach (Tk2dObject obj in cached.Value.ToArray())
+            foreach (Tk2dObject pooledObj in cached.Value.ToArray())
             {
-                if (null == obj)
+                if (null == pooledObj)
                 {
                     cached.Value.Pop();
                     continue;
@@ -1129,14 +1129,14 @@ public class tk2dManager : NrTSingleton<tk2dManager>
 
                 // A stack holding any dontRelease object keeps it and the objects below it; the
                 // objects above it are destroyed and popped.
-                if (obj.DontRelease == true)
+                if (pooledObj.DontRelease == true)
                 {
                     releaseStackData = false;
                     break;
                 }
 
-                obj.SetDisable(true);
-                UnityEngine.Object.Destroy(obj.tk2Obj);
+                pooledObj.SetDisable(true);
+                UnityEngine.Object.Destroy(pooledObj.tk2Obj);
                 cached.Value.Pop();
             }
             
