@@ -49,26 +49,26 @@ namespace PROTOCOL
 					{
 						string guildName = dataWorldHideout.GetName();
 						string TextFormat = string.Empty;
-						WORLDMAP_UNIT_INFO wORLDMAP_UNIT_INFO = null;
-						// Any state other than Create or Update leaves wORLDMAP_UNIT_INFO null, so
+						WORLDMAP_UNIT_INFO hideoutUnit = null;
+						// Any state other than Create or Update leaves hideoutUnit null, so
 						// the redraw below is skipped.
 						if (eState == eHIDEOUT_INFO_STATE.HIDEOUT_INFO_STATE_CREATE)
 						{
-							wORLDMAP_UNIT_INFO = new WORLDMAP_UNIT_INFO();
-							wORLDMAP_UNIT_INFO.unit_id = packet.HideoutId;
+							hideoutUnit = new WORLDMAP_UNIT_INFO();
+							hideoutUnit.unit_id = packet.HideoutId;
 							// 16 is the unit type used for hideouts on the map; the Update branch
 							// looks the unit up with the same 16, so both must change together.
-							wORLDMAP_UNIT_INFO.unit_type = 16;
-							wORLDMAP_UNIT_INFO.unique = packet.HideoutUnique;
-							wORLDMAP_UNIT_INFO.world_hideout.IsProtectShield = packet.IsProtectShield;
-							wORLDMAP_UNIT_INFO.world_hideout.ExpireTime = packet.ExpireTime;
-							wORLDMAP_UNIT_INFO.world_hideout.RemainedHp = packet.RemainedHp;
-							wORLDMAP_UNIT_INFO.pos.m_iPosX = packet.PosX;
-							wORLDMAP_UNIT_INFO.pos.m_iPosY = packet.PosY;
+							hideoutUnit.unit_type = 16;
+							hideoutUnit.unique = packet.HideoutUnique;
+							hideoutUnit.world_hideout.IsProtectShield = packet.IsProtectShield;
+							hideoutUnit.world_hideout.ExpireTime = packet.ExpireTime;
+							hideoutUnit.world_hideout.RemainedHp = packet.RemainedHp;
+							hideoutUnit.pos.m_iPosX = packet.PosX;
+							hideoutUnit.pos.m_iPosY = packet.PosY;
 							// The unit is added to the map cells and also recorded in
 							// MyHideoutManager with the table's ExposureTime and name, so the two
 							// lists hold the same hideout id.
-							NrTSingleton<WorldCellManager>.Instance.AddUnitList(wORLDMAP_UNIT_INFO, true);
+							NrTSingleton<WorldCellManager>.Instance.AddUnitList(hideoutUnit, true);
 							MY_HIDEOUT info = new MY_HIDEOUT();
 							info.HIdeoutId = packet.HideoutId;
 							info.HideoutUnique = packet.HideoutUnique;
@@ -89,20 +89,20 @@ namespace PROTOCOL
 							// Update only changes the shield flag and remaining HP on a unit
 							// already known to the map. An Update for a hideout the client never
 							// created is ignored without a message.
-							wORLDMAP_UNIT_INFO = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(packet.HideoutId, 16);
-							if (wORLDMAP_UNIT_INFO != null)
+							hideoutUnit = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(packet.HideoutId, 16);
+							if (hideoutUnit != null)
 							{
-								wORLDMAP_UNIT_INFO.world_hideout.IsProtectShield = packet.IsProtectShield;
-								wORLDMAP_UNIT_INFO.world_hideout.RemainedHp = packet.RemainedHp;
+								hideoutUnit.world_hideout.IsProtectShield = packet.IsProtectShield;
+								hideoutUnit.world_hideout.RemainedHp = packet.RemainedHp;
 							}
 						}
 						World_Main_Dlg world_Main_Dlg = UIMgr.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 						// The map is redrawn only when the world dialog is already open; Get does
 						// not open it, so a closed map picks up the change the next time it is
 						// built.
-						if (world_Main_Dlg != null && wORLDMAP_UNIT_INFO != null)
+						if (world_Main_Dlg != null && hideoutUnit != null)
 						{
-							world_Main_Dlg.DrawUnit(wORLDMAP_UNIT_INFO, false);
+							world_Main_Dlg.DrawUnit(hideoutUnit, false);
 						}
 					}
 					else
@@ -508,42 +508,42 @@ namespace PROTOCOL
 		/// </summary>
 		public static void GS_GAME_GUIDE_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GAME_GUIDE_NFY gS_GAME_GUIDE_NFY = kDeserializePacket.GetPacket<GS_GAME_GUIDE_NFY>();
+			GS_GAME_GUIDE_NFY packet = kDeserializePacket.GetPacket<GS_GAME_GUIDE_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_Game_Guide.cs -- GS_GAME_GUIDE_NFY -- m_nUnique -- ",
-					gS_GAME_GUIDE_NFY.m_cGameGuide.m_nUnique,
+					packet.m_cGameGuide.m_nUnique,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_Game_Guide.cs -- GS_GAME_GUIDE_NFY -- m_lValue -- ",
-					gS_GAME_GUIDE_NFY.m_cGameGuide.m_lValue,
+					packet.m_cGameGuide.m_lValue,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
-			NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide(gS_GAME_GUIDE_NFY.m_cGameGuide);
+			NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide(packet.m_cGameGuide);
 		}
 		public static void GS_GENERALS_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GENERALS_NFY gS_GENERALS_NFY = kDeserializePacket.GetPacket<GS_GENERALS_NFY>();
+			GS_GENERALS_NFY header = kDeserializePacket.GetPacket<GS_GENERALS_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERALS_NFY -- ACK.Cnt -- ",
-					gS_GENERALS_NFY.Cnt,
+					header.Cnt,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
 			// Cnt hero records follow the header in the same packet and are read in order. Each
 			// one is passed to SetGeneral, and nothing is read after the loop.
-			for (int i = 0; i < gS_GENERALS_NFY.Cnt; i++)
+			for (int i = 0; i < header.Cnt; i++)
 			{
 				NrGeneral.DB_General packet = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
 				NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(packet));
@@ -551,31 +551,31 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_INFO_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_INFO_NFY gS_GENERAL_INFO_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_INFO_NFY>();
+			GS_GENERAL_INFO_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_INFO_NFY>();
 			// The new info is stored and the draw dialog is refreshed; the debug logs after that
 			// only read the packet.
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneralInfo(gS_GENERAL_INFO_NFY.m_lGeneralID, gS_GENERAL_INFO_NFY.m_cGeneral);
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneralInfo(packet.m_lGeneralID, packet.m_cGeneral);
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_lID -- ",
-					gS_GENERAL_INFO_NFY.m_lGeneralID,
+					packet.m_lGeneralID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_nCharKind -- ",
-					gS_GENERAL_INFO_NFY.m_cGeneral.m_nCharKind,
+					packet.m_cGeneral.m_nCharKind,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_byPosType -- ",
-					gS_GENERAL_INFO_NFY.m_cGeneral.m_byPosType,
+					packet.m_cGeneral.m_byPosType,
 					" -- ",
 					Environment.TickCount
 				}));
@@ -583,19 +583,19 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_SKILL_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_SKILL_NFY gS_GENERAL_SKILL_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_SKILL_NFY>();
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneralSkill(gS_GENERAL_SKILL_NFY.m_lGeneralID, gS_GENERAL_SKILL_NFY.m_cSkill);
+			GS_GENERAL_SKILL_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_SKILL_NFY>();
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneralSkill(packet.m_lGeneralID, packet.m_cSkill);
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 		}
 		public static void GS_GENERAL_STATS_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_STATS_NFY gS_GENERAL_STATS_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_STATS_NFY>();
+			GS_GENERAL_STATS_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_STATS_NFY>();
 			// Stats are applied only to a hero the client already holds. The draw dialog is
 			// refreshed either way.
-			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(gS_GENERAL_STATS_NFY.m_lGeneralID);
+			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(packet.m_lGeneralID);
 			if (general != null)
 			{
-				NrTSingleton<NrCharacterManager>.Instance.SetGeneralStats(gS_GENERAL_STATS_NFY.m_lGeneralID, gS_GENERAL_STATS_NFY.m_cStats);
+				NrTSingleton<NrCharacterManager>.Instance.SetGeneralStats(packet.m_lGeneralID, packet.m_cStats);
 			}
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 			if (NrDebugInspector.IsAuthLevel(31))
@@ -603,21 +603,21 @@ namespace PROTOCOL
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_nLevel -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_nLevel,
+					packet.m_cStats.m_nLevel,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_lExp -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_lExp,
+					packet.m_cStats.m_lExp,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_nGrade -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_nGrade,
+					packet.m_cStats.m_nGrade,
 					" -- ",
 					Environment.TickCount
 				}));
@@ -625,33 +625,33 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_DELETE_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_DELETE_NFY gS_GENERAL_DELETE_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_DELETE_NFY>();
-			NrTSingleton<NrCharacterManager>.Instance.ClearGeneral(gS_GENERAL_DELETE_NFY.m_lGeneralID);
+			GS_GENERAL_DELETE_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_DELETE_NFY>();
+			NrTSingleton<NrCharacterManager>.Instance.ClearGeneral(packet.m_lGeneralID);
 		}
 		public static void GS_GENERAL_EQUIPITEM_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GENERAL_EQUIPITEM_NFY gS_GENERAL_EQUIPITEM_NFY = kDeserializePacket.GetPacket<GS_GENERAL_EQUIPITEM_NFY>();
+			GS_GENERAL_EQUIPITEM_NFY header = kDeserializePacket.GetPacket<GS_GENERAL_EQUIPITEM_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_EQUIPITEM_NFY -- m_lGeneralID -- ",
-					gS_GENERAL_EQUIPITEM_NFY.m_lGeneralID,
+					header.m_lGeneralID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_EQUIPITEM_NFY -- m_nCount -- ",
-					gS_GENERAL_EQUIPITEM_NFY.m_nCount,
+					header.m_nCount,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
 			// All of this hero's items are cleared first, so the item list that follows replaces
 			// the old set. If m_nCount is 0, the hero is left with no items.
-			NrTSingleton<NrCharacterManager>.Instance.Clear_General_Item(gS_GENERAL_EQUIPITEM_NFY.m_lGeneralID);
-			for (int i = 0; i < gS_GENERAL_EQUIPITEM_NFY.m_nCount; i++)
+			NrTSingleton<NrCharacterManager>.Instance.Clear_General_Item(header.m_lGeneralID);
+			for (int i = 0; i < header.m_nCount; i++)
 			{
 				// m_nCount item records follow the header and are read in order. Each one goes
 				// through Common_Item.SetItem, which gets no hero id from this loop.
@@ -661,32 +661,32 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_ONE_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_ONE_NFY gS_GENERAL_ONE_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_ONE_NFY>();
+			GS_GENERAL_ONE_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_ONE_NFY>();
 			// The hero is stored before AddRecruitInfo sees the same record, so the recruit info
 			// is added after the hero is in the manager.
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(gS_GENERAL_ONE_NFY.m_cGeneral));
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(packet.m_cGeneral));
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
-			NrTSingleton<NrTable_Scout_General_Manager>.Instance.AddRecruitInfo(gS_GENERAL_ONE_NFY.m_cGeneral);
+			NrTSingleton<NrTable_Scout_General_Manager>.Instance.AddRecruitInfo(packet.m_cGeneral);
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_lID -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_lID,
+					packet.m_cGeneral.m_lID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_nCharKind -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_cGeneral.m_nCharKind,
+					packet.m_cGeneral.m_cGeneral.m_nCharKind,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_byPosType -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_cGeneral.m_byPosType,
+					packet.m_cGeneral.m_cGeneral.m_byPosType,
 					" -- ",
 					Environment.TickCount
 				}));
