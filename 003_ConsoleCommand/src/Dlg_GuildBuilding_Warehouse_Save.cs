@@ -673,9 +673,9 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 	private void OnInit(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
 		TsLog.LogError("OnInit", new object[0]);
-		GS_GUILDBUILDING_WAREHOUSE_INIT_REQ gS_GUILDBUILDING_WAREHOUSE_INIT_REQ = new GS_GUILDBUILDING_WAREHOUSE_INIT_REQ();
-		gS_GUILDBUILDING_WAREHOUSE_INIT_REQ.i64GBID = this.m_WarehouseInfo.i64GBID;
-		SendPacket.GetInstance().SendObject(6519, gS_GUILDBUILDING_WAREHOUSE_INIT_REQ);
+		GS_GUILDBUILDING_WAREHOUSE_INIT_REQ req = new GS_GUILDBUILDING_WAREHOUSE_INIT_REQ();
+		req.i64GBID = this.m_WarehouseInfo.i64GBID;
+		SendPacket.GetInstance().SendObject(6519, req);
 	}
 
 	private void OnSave(object data)
@@ -683,9 +683,9 @@ public class Dlg_GuildBuilding_Warehouse_Save : EzForm
 		// The data is the shared m_BattleInfo, with the chosen amounts and gold cost filled in by
 		// OnClickSave.
 		BATTLE_INFO battle_info = (BATTLE_INFO)data;
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info = battle_info;
-		SendPacket.GetInstance().SendObject(51044, gS_WAR_START_REQ);
+		GS_WAR_START_REQ req = new GS_WAR_START_REQ();
+		req.battle_info = battle_info;
+		SendPacket.GetInstance().SendObject(51044, req);
 		// The dialog closes as soon as the request is sent, without waiting for a reply.
 		this.Close();
 	}

@@ -124,8 +124,8 @@ namespace PROTOCOL
 
 		public static void GS_GOONZUPORTRAIT_EXIST_GET_ACK(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GOONZUPORTRAIT_EXIST_GET_ACK kRAIT_EXIST_GET_ACK = kDeserializePacket.GetPacket<GS_GOONZUPORTRAIT_EXIST_GET_ACK>();
-			TsLog.Log("PORTRAIT : " + kRAIT_EXIST_GET_ACK.bExist, new object[0]);
+			GS_GOONZUPORTRAIT_EXIST_GET_ACK l_cACK = kDeserializePacket.GetPacket<GS_GOONZUPORTRAIT_EXIST_GET_ACK>();
+			TsLog.Log("PORTRAIT : " + l_cACK.bExist, new object[0]);
 		}
 
 		public static void GS_GOONZUBODYSTYLE_ACK(NkDeserializePacket kDeserializePacket)
@@ -175,11 +175,11 @@ namespace PROTOCOL
 			}
 			GameObject rootGameObject = nrCharUser.Get3DGraphicData().GetRootGameObject();
 			Vector3 position = rootGameObject.transform.position;
-			global::Protocol.Plugin.Define.POS3D pOS3D = default(global::Protocol.Plugin.Define.POS3D);
-			pOS3D.x = position.x;
-			pOS3D.y = position.y;
-			pOS3D.z = position.z;
-			global::Protocol.Plugin.Define.POS3D target = pOS3D;
+			global::Protocol.Plugin.Define.POS3D rootPos = default(global::Protocol.Plugin.Define.POS3D);
+			rootPos.x = position.x;
+			rootPos.y = position.y;
+			rootPos.z = position.z;
+			global::Protocol.Plugin.Define.POS3D target = rootPos;
 			NrTSingleton<NrQuestSystem>.Instance.MakeClientCharByGM(gs_GMCOMMAND_ANI_NFY.i32CharKind, target, target);
 		}
 
