@@ -256,7 +256,7 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         // An empty key list, or a first key equal to the general being returned, shows the comment
         // label and hides the grid's first child. It also sets the flag that stops SetScrollItem
         // and Update.
-        if ((int)generalKey.Length <= 0 || generalKey[0] == this.m_returnGeneralID)
+        if (generalKey.Length <= 0 || generalKey[0] == this.m_returnGeneralID)
         {
             this.m_gridNoRefresh = true;
             this.m_Label_Comment.gameObject.SetActive(true);
@@ -270,7 +270,7 @@ public class Sol_Evacuate_DLG : Form, IUpdateable
         {
             this.m_gridNoRefresh = false;
             this.m_Label_Comment.gameObject.SetActive(false);
-            for (int i = 0; i < (int)generalKey.Length; i++)
+            for (int i = 0; i < generalKey.Length; i++)
             {
                 this.m_NLB_EvacuateList.AddItem(generalKey[i]);
             }
