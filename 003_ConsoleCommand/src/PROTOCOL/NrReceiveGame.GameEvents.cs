@@ -205,7 +205,7 @@ namespace PROTOCOL
 		public static void GS_ENTER_HOSPITAL_GENERAL_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_ENTER_HOSPITAL_GENERAL_NFY gs_ENTER_HOSPITAL_GENERAL_NFY = kDeserializePacket.GetPacket<GS_ENTER_HOSPITAL_GENERAL_NFY>();
-			if ((int)gs_ENTER_HOSPITAL_GENERAL_NFY.i32Result == 0)
+			if (gs_ENTER_HOSPITAL_GENERAL_NFY.i32Result == 0)
 			{
 				bool flag = false;
 				for (int i = 0; i < 6; i++)
@@ -223,7 +223,7 @@ namespace PROTOCOL
 		public static void GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY = kDeserializePacket.GetPacket<GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY>();
-			if ((int)gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY.i32Result == 0)
+			if (gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY.i32Result == 0)
 			{
 				NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
 				if (nrCharUser != null)
@@ -495,7 +495,7 @@ namespace PROTOCOL
 		public static void GS_MOBILEEVENT_END_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_MOBILEEVENT_END_ACK gs_MOBILEEVENT_END_ACK = kDeserializePacket.GetPacket<GS_MOBILEEVENT_END_ACK>();
-			if ((int)gs_MOBILEEVENT_END_ACK.i32Result == 0)
+			if (gs_MOBILEEVENT_END_ACK.i32Result == 0)
 			{
 				DLG_MobileEvent_mobile dlg_MobileEvent_mobile = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_MOBILE_DIALOG) as DLG_MobileEvent_mobile;
 				// The reward is shown only if the event dialog exists and has reached step 4 or
@@ -517,7 +517,7 @@ namespace PROTOCOL
 					TsAudio.RefreshAllMuteAudio();
 				}
 			}
-			else if ((int)gs_MOBILEEVENT_END_ACK.i32Result == -1)
+			else if (gs_MOBILEEVENT_END_ACK.i32Result == -1)
 			{
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("650"));
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEW_MOBILE_ENTER_DIALOG);
@@ -528,7 +528,7 @@ namespace PROTOCOL
 		public static void GS_MOBILEEVENT_CHECK_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_MOBILEEVENT_CHECK_ACK gs_MOBILEEVENT_CHECK_ACK = kDeserializePacket.GetPacket<GS_MOBILEEVENT_CHECK_ACK>();
-			if ((int)gs_MOBILEEVENT_CHECK_ACK.i32Result == 0)
+			if (gs_MOBILEEVENT_CHECK_ACK.i32Result == 0)
 			{
 				DLG_MobileEventEnter_mobile dlg_MobileEventEnter_mobile = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_MOBILE_ENTER_DIALOG) as DLG_MobileEventEnter_mobile;
 				// The new dialog takes its event index from the entry dialog, so the entry dialog
@@ -616,16 +616,16 @@ namespace PROTOCOL
 			case 2:
 			case 3:
 				break;
-			case (int)-1:
+			case -1:
 				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2908");
 				break;
-			case (int)-2:
+			case -2:
 				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
 				break;
-			case (int)-3:
+			case -3:
 				messageText = NrTSingleton<TableText>.Instance.GetTextByNotify("2283");
 				break;
-			case (int)-4:
+			case -4:
 				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2879");
 				break;
 			default:
