@@ -40,9 +40,9 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                     experimental = "ef_defencearrow_ui";
                 }
                 Debug.Log(" IsDefence : " + _isDefense + " EffectKey : " + experimental);
-                GameObject gameObject = new GameObject(experimental);
-                BaseEffectManager.GetInstance().CreateUnit(gameObject, experimental, -1f);
-                this.goArrowEffect = gameObject;
+                GameObject arrowEffect = new GameObject(experimental);
+                BaseEffectManager.GetInstance().CreateUnit(arrowEffect, experimental, -1f);
+                this.goArrowEffect = arrowEffect;
                 if (this.goArrowEffect != null)
                 {
                     this.goArrowEffect.transform.parent = this.dTexture.transform;
@@ -274,7 +274,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     public override void SetComponent()
     {
-        for (int i = 0; i < (int)this.m_dtCount.Length; i++)
+        for (int i = 0; i < this.m_dtCount.Length; i++)
         {
             this.m_dtCount[i] = this.GetControl(string.Format("DrawTexture_count{0}", (i + 1).ToString())) as UnityForms.DrawTexture;
             (this.m_dtCount[i] as AutoSpriteControlBase).Visible = false;
@@ -286,7 +286,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         this.m_lbComboCount.Visible = false;
         this.m_dtFever = this.GetControl("DrawTexture_feveron") as UnityForms.DrawTexture;
         (this.m_dtFever as AutoSpriteControlBase).Visible = false;
-        for (int j = 0; j < (int)this.m_dtArrSlash.Length; j++)
+        for (int j = 0; j < this.m_dtArrSlash.Length; j++)
         {
             this.m_dtArrSlash[j] = this.GetControl(string.Format("DrawTexture_slash{0}", j + 1)) as UnityForms.DrawTexture;
             this.m_dtArrTouch[j] = this.GetControl(string.Format("DrawTexture_touch{0}", j + 1)) as UnityForms.DrawTexture;
@@ -298,12 +298,12 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         this.m_lbFeverMessage = this.GetControl("Label_fevermessage") as UnityForms.Label;
         this.m_lbFeverMessage.Visible = false;
         this.init();
-        string bFCOMBOEFFECT = BF_COMBO_EFFECT;
-        this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, bFCOMBOEFFECT, -1f);
+        string comboEffectKey = BF_COMBO_EFFECT;
+        this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, comboEffectKey, -1f);
         this.m_goComboEffectStep = new Transform[10];
         // Input is converted to world space with the first camera whose name contains "UI".
         Camera[] allCameras = Camera.allCameras;
-        for (int k = 0; k < (int)allCameras.Length; k++)
+        for (int k = 0; k < allCameras.Length; k++)
         {
             Camera camera = allCameras[k];
             if (camera.name.Contains("UI"))
@@ -424,7 +424,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     public void Set_GeneralVS_Start()
     {
         this.m_fSettingTime = Time.realtimeSinceStartup;
-        for (int i = 0; i < (int)this.m_dtCount.Length; i++)
+        for (int i = 0; i < this.m_dtCount.Length; i++)
         {
             (this.m_dtCount[i] as AutoSpriteControlBase).Visible = true;
         }
@@ -479,19 +479,19 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     {
         this.m_fCommandTime = Time.realtimeSinceStartup;
         // The upper bound is exclusive, so this yields 0 to 3.
-        int num = UnityEngine.Random.Range(0, 4);
-        if (this.m_cCommand[num].Get_Visible() || num == this.m_nDefencComIdx)
+        int commandIdx = UnityEngine.Random.Range(0, 4);
+        if (this.m_cCommand[commandIdx].Get_Visible() || commandIdx == this.m_nDefencComIdx)
         {
             for (int i = 0; i < 4; i++)
             {
                 if (!this.m_cCommand[i].Get_Visible() && i != this.m_nDefencComIdx)
                 {
-                    num = i;
+                    commandIdx = i;
                     break;
                 }
             }
         }
-        if (this.m_cCommand[num].Get_Visible() || num == this.m_nDefencComIdx)
+        if (this.m_cCommand[commandIdx].Get_Visible() || commandIdx == this.m_nDefencComIdx)
         {
             return;
         }
@@ -499,16 +499,16 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         {
             // Picks one of the eight slash directions that Set_CommandArea and Rotate_Slash
             // understand.
-            int num2 = UnityEngine.Random.Range(0, 8);
-            this.Set_CommandArea(num2, this.m_cCommand[num]);
+            int slashIdx = UnityEngine.Random.Range(0, 8);
+            this.Set_CommandArea(slashIdx, this.m_cCommand[commandIdx]);
         }
         else
         {
             float x = UnityEngine.Random.Range((float)Camera.main.pixelWidth * 0.25f, (float)Camera.main.pixelWidth * 0.75f);
             float y = UnityEngine.Random.Range((float)Camera.main.pixelHeight * 0.25f, (float)Camera.main.pixelHeight * 0.75f);
-            this.m_cCommand[num].Set_LocalPosition(x, y);
+            this.m_cCommand[commandIdx].Set_LocalPosition(x, y);
         }
-        this.m_cCommand[num].Set_Visible(true);
+        this.m_cCommand[commandIdx].Set_Visible(true);
     }
 
     /// <summary>
@@ -520,7 +520,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     private void Set_CommandResult(bool _isSuccess)
     {
         this.m_bEnableDrag = false;
-        bool flag = false;
+        bool isCombo = false;
         if (_isSuccess)
         {
             // m_nCurSlashOrder starts at -1, so the first success uses effect slot 0. The % 5 then
@@ -538,7 +538,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             // fStartTime to 0.
             if (this.m_cCommand[this.m_nCurInputIndex].fStartTime > 0f && this.m_fFeverTime == 0f && Time.realtimeSinceStartup <= this.m_cCommand[this.m_nCurInputIndex].fStartTime + 3f)
             {
-                flag = true;
+                isCombo = true;
             }
             this.m_cCommand[this.m_nCurInputIndex].Set_Visible(false);
             if (this.m_nCurInputIndex == DEFENSE_COMMAND_INDEX)
@@ -552,7 +552,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         }
         else
         {
-            flag = false;
+            isCombo = false;
             this.m_cCommand[this.m_nCurFailIndex].Set_Visible(false);
             // In right-to-left slash mode, a missed prompt also reports damage to the attacker.
             if (this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
@@ -560,7 +560,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                 Battle.GetClient().Set_DamageAttacker();
             }
         }
-        if (!flag)
+        if (!isCombo)
         {
             if (this.m_fFeverTime == 0f)
             {
@@ -568,7 +568,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             this.m_lbComboCount.Visible = false;
         }
-        Battle.GetClient().Set_AttackCommand(_isSuccess, flag, this.m_nCurSlashOrder);
+        Battle.GetClient().Set_AttackCommand(_isSuccess, isCombo, this.m_nCurSlashOrder);
     }
 
     public void Clear_Command()
@@ -601,8 +601,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
                     // for defence prompts.
                     this.m_cCommand[4].Set_Rotate(-this.m_cCommand[4].fAngle);
                     this.m_cCommand[4].dTexture.SetLocation(this.m_cCommand[i].vCurPos.x, this.m_cCommand[i].vCurPos.y);
-                    int num = UnityEngine.Random.Range(0, 8);
-                    this.Set_CommandArea(num, this.m_cCommand[4]);
+                    int slashIndex = UnityEngine.Random.Range(0, 8);
+                    this.Set_CommandArea(slashIndex, this.m_cCommand[4]);
                 }
                 else
                 {
@@ -664,12 +664,12 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             if (this.m_goBlockEffect == null)
             {
-                string bFBLOCKEFFECT = BF_BLOCK_EFFECT;
-                this.m_goBlockEffect = new GameObject(bFBLOCKEFFECT);
+                string blockEffectKey = BF_BLOCK_EFFECT;
+                this.m_goBlockEffect = new GameObject(blockEffectKey);
                 NrEffectRoot.AddRoot(this.m_goBlockEffect);
-                Transform transforms = this.m_goBlockEffect.transform;
-                transforms.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
-                BaseEffectManager.GetInstance().CreateUnit(this.m_goBlockEffect, bFBLOCKEFFECT, -1f);
+                Transform effectTransform = this.m_goBlockEffect.transform;
+                effectTransform.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
+                BaseEffectManager.GetInstance().CreateUnit(this.m_goBlockEffect, blockEffectKey, -1f);
             }
             else
             {
@@ -705,12 +705,12 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             if (this.m_goFeverEffect == null)
             {
-                string bFFEVEREFFECT = BF_FEVER_EFFECT;
-                this.m_goFeverEffect = new GameObject(bFFEVEREFFECT);
+                string feverEffectKey = BF_FEVER_EFFECT;
+                this.m_goFeverEffect = new GameObject(feverEffectKey);
                 NrEffectRoot.AddRoot(this.m_goFeverEffect);
-                Transform transforms = this.m_goFeverEffect.transform;
-                transforms.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
-                BaseEffectManager.GetInstance().CreateUnit(this.m_goFeverEffect, bFFEVEREFFECT, -1f);
+                Transform effectTransform = this.m_goFeverEffect.transform;
+                effectTransform.position = new Vector3(NrScreen.width / 2f, -NrScreen.height / 2f, 325f);
+                BaseEffectManager.GetInstance().CreateUnit(this.m_goFeverEffect, feverEffectKey, -1f);
             }
             else
             {
@@ -743,17 +743,17 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Set_TimeCount()
     {
-        int num;
-        num = (int)this.m_fRoundMaxTime - (int)(Time.realtimeSinceStartup - this.m_fSettingTime);
-        if (num < 0)
+        int leftSeconds;
+        leftSeconds = (int)this.m_fRoundMaxTime - (int)(Time.realtimeSinceStartup - this.m_fSettingTime);
+        if (leftSeconds < 0)
         {
             return;
         }
-        long[] numArray = NrNumberControl.SeparateNum((long)num, 2);
+        long[] digits = NrNumberControl.SeparateNum((long)leftSeconds, 2);
         string str = "Bat_I_NumberO";
-        for (int i = numArray.Length - 1; i >= 0; i--)
+        for (int i = digits.Length - 1; i >= 0; i--)
         {
-            this.m_dtCount[i].SetTexture(string.Concat(str, numArray[i].ToString("D1")));
+            this.m_dtCount[i].SetTexture(string.Concat(str, digits[i].ToString("D1")));
         }
     }
 
@@ -801,24 +801,24 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         if (_bShow)
         {
             this.m_fResultTime = Time.realtimeSinceStartup;
-            string empty = string.Empty;
+            string resultExplain = string.Empty;
             if (_fBossHpRate <= 0f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3641");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3641");
             }
             else if (_fBossHpRate > 0f && _fBossHpRate < 0.7f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3642");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3642");
             }
             else if (_fBossHpRate >= 0.7f && _fBossHpRate < 0.9f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3643");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3643");
             }
             else if (_fBossHpRate >= 0.9f)
             {
-                empty = NrTSingleton<TableText>.Instance.GetText("Interface", "3644");
+                resultExplain = NrTSingleton<TableText>.Instance.GetText("Interface", "3644");
             }
-            this.m_lbResultExplain.SetText(empty);
+            this.m_lbResultExplain.SetText(resultExplain);
             base.SetShowLayer(3, true);
         }
         else
@@ -1022,8 +1022,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
 
     private bool IsCorrectDragArea(Vector3 _vPos)
     {
-        float num = this.Get_Gradient(this.m_vDragStartPoint, _vPos);
-        if (Mathf.Abs(this.m_cCommand[this.m_nCurInputIndex].fGradient - num) < 2f)
+        float dragGradient = this.Get_Gradient(this.m_vDragStartPoint, _vPos);
+        if (Mathf.Abs(this.m_cCommand[this.m_nCurInputIndex].fGradient - dragGradient) < 2f)
         {
             return true;
         }
@@ -1080,22 +1080,22 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         {
             _command.Set_Rotate(-_command.fAngle);
         }
-        int num = _SlashIndex;
-        float single = 0f;
-        if (num <= 2)
+        int slashIndex = _SlashIndex;
+        float angle = 0f;
+        if (slashIndex <= 2)
         {
-            single = (float)(1 - num) * 45f;
+            angle = (float)(1 - slashIndex) * 45f;
         }
-        else if (num <= 4)
+        else if (slashIndex <= 4)
         {
-            single = (float)(num != 3 ? 270 : 90);
+            angle = (float)(slashIndex != 3 ? 270 : 90);
         }
-        else if (num <= 7)
+        else if (slashIndex <= 7)
         {
-            single = (float)((num - 6) * 45 + 180);
+            angle = (float)((slashIndex - 6) * 45 + 180);
         }
-        _command.Set_Rotate(single);
-        _command.fAngle = single;
+        _command.Set_Rotate(angle);
+        _command.fAngle = angle;
     }
 
     /// <summary>
@@ -1106,10 +1106,10 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private float Get_Gradient(Vector3 _v1, Vector3 _v2)
     {
-        float num = _v1.x - _v2.x;
-        float num1 = _v1.y - _v2.y;
+        float dx = _v1.x - _v2.x;
+        float dy = _v1.y - _v2.y;
         // The x test comes first, so a drag with both legs under 100 counts as vertical.
-        if (Mathf.Abs(num) < 100f)
+        if (Mathf.Abs(dx) < 100f)
         {
             if (_v1.y > _v2.y)
             {
@@ -1117,7 +1117,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
             }
             return 270f;
         }
-        if (Mathf.Abs(num1) < 100f)
+        if (Mathf.Abs(dy) < 100f)
         {
             if (_v1.x < _v2.x)
             {
@@ -1140,7 +1140,7 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         // Only the case where _v1 is right of and below _v2 skips this branch and returns 225.
         if (_v1.x <= _v2.x || _v1.y >= _v2.y)
         {
-            return num / num1;
+            return dx / dy;
         }
         return 225f;
     }
@@ -1152,15 +1152,15 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Update_ComboCountEffect(int _count)
     {
-        string bFCOMBOEFFECT;
+        string comboEffectKey;
         if (_count <= 0 || (float)_count > 10f)
         {
             return;
         }
         if (this.m_goComboEffect == null)
         {
-            bFCOMBOEFFECT = BF_COMBO_EFFECT;
-            this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, bFCOMBOEFFECT, -1f);
+            comboEffectKey = BF_COMBO_EFFECT;
+            this.m_goComboEffect = BaseEffectManager.GetInstance().CreateUnit(this.m_lbComboCount.gameObject, comboEffectKey, -1f);
         }
         if (this.m_nCombo > 0 && this.m_nCombo <= 10 && this.m_goComboEffectStep[this.m_nCombo - 1] == null)
         {
@@ -1189,25 +1189,25 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
     /// </summary>
     private void Show_SuccessEffect(string _EffectKey, GameObject _EffectObj)
     {
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector31 = Vector3.zero;
+        Vector3 effectPos = Vector3.zero;
+        Vector3 effectAngles = Vector3.zero;
         if (Battle.GetClient().GetBattleRoomSubState() == eBATTLE_ROOM_SUBSTATE.E_FEVER)
         {
-            vector3 = new Vector3(this.m_cCommand[2].Get_LocalPosition().x, this.m_cCommand[2].Get_LocalPosition().y, 325f);
-            vector31 = new Vector3(0f, 0f, (float)UnityEngine.Random.Range(0, 360));
+            effectPos = new Vector3(this.m_cCommand[2].Get_LocalPosition().x, this.m_cCommand[2].Get_LocalPosition().y, 325f);
+            effectAngles = new Vector3(0f, 0f, (float)UnityEngine.Random.Range(0, 360));
         }
         else
         {
-            vector3 = new Vector3(this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().x, this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().y, 325f);
-            vector31 = new Vector3(0f, 0f, this.m_cCommand[this.m_nCurInputIndex].Get_Rotate().z + 270f);
+            effectPos = new Vector3(this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().x, this.m_cCommand[this.m_nCurInputIndex].Get_LocalPosition().y, 325f);
+            effectAngles = new Vector3(0f, 0f, this.m_cCommand[this.m_nCurInputIndex].Get_Rotate().z + 270f);
         }
         if (_EffectObj == null)
         {
             _EffectObj = new GameObject(_EffectKey);
             NrEffectRoot.AddRoot(_EffectObj);
-            Transform transforms = _EffectObj.transform;
-            transforms.position = vector3;
-            transforms.localEulerAngles = vector31;
+            Transform effectTransform = _EffectObj.transform;
+            effectTransform.position = effectPos;
+            effectTransform.localEulerAngles = effectAngles;
             BaseEffectManager.GetInstance().CreateUnit(_EffectObj, _EffectKey, -1f);
             if (this.m_eAttackType == eATTACK_MODE.E_SLASH_LEFT_TO_RIGHT || this.m_eAttackType == eATTACK_MODE.E_SLASH_RIGHT_TO_LEFT)
             {
@@ -1220,8 +1220,8 @@ public class Battle_GeneralVS_dlg : UnityForms.EzForm
         }
         else
         {
-            _EffectObj.transform.position = vector3;
-            _EffectObj.transform.localEulerAngles = vector31;
+            _EffectObj.transform.position = effectPos;
+            _EffectObj.transform.localEulerAngles = effectAngles;
             // Toggling the active state off and on restarts the effect.
             _EffectObj.SetActive(false);
             _EffectObj.SetActive(true);

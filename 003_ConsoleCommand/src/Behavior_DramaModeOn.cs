@@ -46,12 +46,12 @@ public class Behavior_DramaModeOn : EventTriggerItem_Behavior
 		// Every camera lacking GameDramaBGCamera and GUICamera is disabled, deactivated and
 		// untagged, so none stays tagged as main.
 		Camera[] allCameras = Camera.allCameras;
-		for (int i = 0; i < (int)allCameras.Length; i++)
+		for (int i = 0; i < allCameras.Length; i++)
 		{
 			Camera camera = allCameras[i];
-			Component component = camera.gameObject.GetComponent("GameDramaBGCamera");
-			Component component1 = camera.gameObject.GetComponent("GUICamera");
-			if (component1 == null && component == null)
+			Component dramaBgCamera = camera.gameObject.GetComponent("GameDramaBGCamera");
+			Component guiCamera = camera.gameObject.GetComponent("GUICamera");
+			if (guiCamera == null && dramaBgCamera == null)
 			{
 				camera.enabled = false;
 				camera.gameObject.SetActive(false);

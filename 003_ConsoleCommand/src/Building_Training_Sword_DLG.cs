@@ -155,12 +155,12 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	public override void OnInitComponent()
 	{
-		UITexture uITexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
-		string text = "Texture/Territory/";
-		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(text + "territory_pub_bg") as Texture2D;
+		UITexture bgTexture = base.dataBindContext.Get<UITexture>("DT_PubBG");
+		string bgPath = "Texture/Territory/";
+		Texture2D texture2D = Teldetec.Memory.ResourceCache.LoadFromResources(bgPath + "territory_pub_bg") as Texture2D;
 		if (texture2D != null)
 		{
-			uITexture.mainTexture = texture2D;
+			bgTexture.mainTexture = texture2D;
 		}
 		else
 		{
@@ -168,8 +168,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		itemPrefab = Resources.Load("UI/Soldier/soldier_list_item") as GameObject;
 		this.m_laTitle = base.dataBindContext.Get<UILabel>("LB_title");
-		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
-		uITextButton.Click = (Action<UITextButton>)delegate
+		UITextButton closeButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		closeButton.Click = (Action<UITextButton>)delegate
 		{
 			Close();
 		};
@@ -320,17 +320,17 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	public void InitData(UITextButton a_nButton, int a_nSelectSolKind)
 	{
 		this.InitData((int)a_nButton.data);
-		int[] array = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
-		int num = -1;
-		for (int i = 0; i < array.Length; i++)
+		int[] makeSolKinds = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
+		int slotIdx = -1;
+		for (int i = 0; i < makeSolKinds.Length; i++)
 		{
-			if (array[i] == a_nSelectSolKind)
+			if (makeSolKinds[i] == a_nSelectSolKind)
 			{
-				num = i;
+				slotIdx = i;
 				break;
 			}
 		}
-		if (num >= 0)
+		if (slotIdx >= 0)
 		{
 			this.On_SelectSoldier(a_nSelectSolKind);
 		}
@@ -342,59 +342,59 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			return;
 		}
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg == null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg == null)
 		{
 			return;
 		}
 		this.m_grid.gameObject.SetActive(false);
-		store_Dlg.CloseEvent = delegate
+		storeDlg.CloseEvent = delegate
 		{
 			this.m_grid.gameObject.SetActive(true);
 		};
-		long num = (long)obj.data;
-		if (num != 600001 && num != 600011 && num != 600021 && num != 600031)
+		long itemUnique = (long)obj.data;
+		if (itemUnique != 600001 && itemUnique != 600011 && itemUnique != 600021 && itemUnique != 600031)
 		{
-			if (num != 700001)
+			if (itemUnique != 700001)
 			{
 				return;
 			}
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
 		}
 		else
 		{
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
 		}
 	}
 
 	public Texture2D SolList_128BundleDownload(int a_nSolKind)
 	{
 		string image_Index = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
-		string text = string.Empty;
+		string bundleName = string.Empty;
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("{0}_and.assetbundle", image_Index);
+			bundleName = string.Format("{0}_and.assetbundle", image_Index);
 		}
 		else
 		{
-			text = string.Format("{0}_ios.assetbundle", image_Index);
+			bundleName = string.Format("{0}_ios.assetbundle", image_Index);
 		}
-		return TsPlatform.Operator.GetTextureAtFile(text);
+		return TsPlatform.Operator.GetTextureAtFile(bundleName);
 	}
 
 	public void BundleDownload(UITexture a_dtSolIMG, int a_nSolKind, int a_nBuildingLevel)
 	{
-		string text = string.Empty;
+		string bundleName = string.Empty;
 		string image_Index = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_512(a_nSolKind);
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("{0}_and.assetbundle", image_Index);
+			bundleName = string.Format("{0}_and.assetbundle", image_Index);
 		}
 		else
 		{
-			text = string.Format("{0}_ios.assetbundle", image_Index);
+			bundleName = string.Format("{0}_ios.assetbundle", image_Index);
 		}
-		BundleLoadManager.Load(a_dtSolIMG, text, this, true);
+		BundleLoadManager.Load(a_dtSolIMG, bundleName, this, true);
 	}
 
 	public void Update()
@@ -404,11 +404,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			// Maps the slider's 0..1 value onto 0..m_nMaxTrainingNum and truncates. With max 40
 			// and value 0.5, 0.5*100/(100/40) = 20. When max is 0 the divisor is infinite and the
 			// result is 0.
-			int num = (int)(this.m_hslSolAmount.value * 100f / (100f / (float)this.m_nMaxTrainingNum));
+			int sliderCount = (int)(this.m_hslSolAmount.value * 100f / (100f / (float)this.m_nMaxTrainingNum));
 			// Any int modulo 1 is 0, so this branch is always taken.
-			if (num % 1 == 0)
+			if (sliderCount % 1 == 0)
 			{
-				this.m_nTrainingNum = num;
+				this.m_nTrainingNum = sliderCount;
 				// The slider resting at the far left still reports at least one unit, so the field
 				// never shows 0 from dragging.
 				if (this.m_nTrainingNum == 0)
@@ -426,10 +426,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// corrected here.
 		if (this.m_tfSolAmount.value != string.Empty)
 		{
-			int num2 = 0;
+			int typedCount = 0;
 			// A non-numeric or overflowing entry parses to 0 and passes the cap check.
-			int.TryParse(this.m_tfSolAmount.value, out num2);
-			if (num2 > this.m_nMaxTrainingNum)
+			int.TryParse(this.m_tfSolAmount.value, out typedCount);
+			if (typedCount > this.m_nMaxTrainingNum)
 			{
 				this.m_tfSolAmount.value = this.m_nMaxTrainingNum.ToString();
 			}
@@ -439,31 +439,31 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	private void OnClickBuyResource(UITextButton obj)
 	{
 		int iID = (int)obj.data;
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
 			this.m_grid.gameObject.SetActive(false);
-			dLG_CustomUserItem.CloseEvent = delegate
+			customUserItemDlg.CloseEvent = delegate
 			{
 				this.m_grid.gameObject.SetActive(true);
 			};
-			dLG_CustomUserItem.SetItemListResource(iID);
-			dLG_CustomUserItem.CheckItemUse = CheckItemUse;
+			customUserItemDlg.SetItemListResource(iID);
+			customUserItemDlg.CheckItemUse = CheckItemUse;
 		}
 	}
 
 	private bool CheckItemUse(long kind)
 	{
-		Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(kind);
-		return item_Total_Info == null;
+		Item_Total_Info itemInfo = Item_Total_Manager.Get_Instance().Get_Value(kind);
+		return itemInfo == null;
 	}
 
 	private void CloseProcess(object obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
-			dLG_CustomUserItem.Close();
+			customUserItemDlg.Close();
 		}
 	}
 
@@ -490,11 +490,11 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		else
 		{
-			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
-			if (territory_MessageBox_DLG != null)
+			Territory_MessageBox_DLG messageBox = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
+			if (messageBox != null)
 			{
-				territory_MessageBox_DLG.Data_Init(On_OK, this.m_i32NeedGold, On_NO, this.m_lConTime, this.m_nCellPos, eTerritoryMsgBox_Type.eSOLDIER_NOW_TRAINING);
-				territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+				messageBox.Data_Init(On_OK, this.m_i32NeedGold, On_NO, this.m_lConTime, this.m_nCellPos, eTerritoryMsgBox_Type.eSOLDIER_NOW_TRAINING);
+				messageBox.container.Open<Territory_MessageBox_DLG>();
 			}
 		}
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORY, "BT_make", obj.data);
@@ -507,10 +507,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG messageBox = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.MESSAGEBOX_TERRITORY, string.Empty);
+		if (messageBox != null)
 		{
-			territory_MessageBox_DLG.Close();
+			messageBox.Close();
 		}
 	}
 
@@ -533,39 +533,39 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void _InPut_Text()
 	{
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		this.Set_PrograssBar(num);
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		this.Set_PrograssBar(typedCount);
 		Set_TrainingInfo();
 	}
 
 	private void On_Plus_Button(UITextButton obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		int num2 = ++num;
-		this.m_tfSolAmount.value = num2.ToString();
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		int nextCount = ++typedCount;
+		this.m_tfSolAmount.value = nextCount.ToString();
 		this._InPut_Text();
 	}
 
 	private void On_Minus_Button(UITextButton obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("UI_SFX", "ETC", "COMMON_CLICK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-		int num = 0;
-		int.TryParse(this.m_tfSolAmount.value, out num);
-		int num2 = Math.Max(1, --num);
-		this.m_tfSolAmount.value = num2.ToString();
+		int typedCount = 0;
+		int.TryParse(this.m_tfSolAmount.value, out typedCount);
+		int nextCount = Math.Max(1, --typedCount);
+		this.m_tfSolAmount.value = nextCount.ToString();
 		this._InPut_Text();
 	}
 
 	private void On_SelectSoldier(LoopBaseItem obj)
 	{
-		UISprite component = obj.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
-		if (string.IsNullOrEmpty(component.spriteName))
+		UISprite selectSprite = obj.selectItem_Toggle.activeSprite.GetComponent<UISprite>();
+		if (string.IsNullOrEmpty(selectSprite.spriteName))
 		{
-			component.spriteName = "Win_T_SlotSelect";
-			component.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(component.spriteName);
+			selectSprite.spriteName = "Win_T_SlotSelect";
+			selectSprite.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(selectSprite.spriteName);
 		}
 		On_SelectSoldier((int)obj.clickData);
 	}
@@ -630,16 +630,16 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void Set_SoldierList()
 	{
-		int[] array = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
-		for (int i = 0; i < array.Length; i++)
+		int[] solKinds = Base_Soldier_Manager.Get_Instance().Get_MakeSol_byBDIndex(this.m_nSelectBDIndex);
+		for (int i = 0; i < solKinds.Length; i++)
 		{
 			// The soldier list is assumed ordered by the building level that unlocks each kind.
 			// The first kind that cannot be made ends the scan, and the one before it becomes the
-			// highest selectable kind. If index 0 is already locked, array[i - 1] reads index -1
+			// highest selectable kind. If index 0 is already locked, solKinds[i - 1] reads index -1
 			// and throws.
-			if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(array[i], this.m_nSelectBDLevel))
+			if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(solKinds[i], this.m_nSelectBDLevel))
 			{
-				this.m_curHighKind = array[i - 1];
+				this.m_curHighKind = solKinds[i - 1];
 				this.m_i32SelectSolKind = this.m_curHighKind;
 				break;
 			}
@@ -648,20 +648,20 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// found.
 		if (this.m_nSelectBDLevel >= 22)
 		{
-			this.m_curHighKind = array[array.Length - 1];
+			this.m_curHighKind = solKinds[solKinds.Length - 1];
 			this.m_i32SelectSolKind = this.m_curHighKind;
 		}
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < solKinds.Length; j++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.m_grid.gameObject, this.itemPrefab);
-			gameObject.gameObject.SetActive(true);
-			SetScrolItem(gameObject, array[j]);
-			if (this.m_curHighKind == array[j])
+			GameObject itemObject = NGUITools.AddChild(this.m_grid.gameObject, this.itemPrefab);
+			itemObject.gameObject.SetActive(true);
+			SetScrolItem(itemObject, solKinds[j]);
+			if (this.m_curHighKind == solKinds[j])
 			{
 				// Invoking the item's own Click handler runs On_SelectSoldier and moves the
 				// selection highlight, as a real tap would.
-				gameObject.GetComponent<UITextButton>().Click(gameObject.GetComponent<UITextButton>());
-				this.m_scroll.centerOnChild = gameObject.transform.GetComponent<UICenterOnChild>();
+				itemObject.GetComponent<UITextButton>().Click(itemObject.GetComponent<UITextButton>());
+				this.m_scroll.centerOnChild = itemObject.transform.GetComponent<UICenterOnChild>();
 			}
 		}
 		// Reposition lays out the grid only after all items are added.
@@ -677,23 +677,23 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private void SetScrolItem(LoopBaseItem _item, object _data)
 	{
-		int num = (int)_data;
-		_item.clickData = num;
+		int solKind = (int)_data;
+		_item.clickData = solKind;
 		_item.Click = On_SelectSoldier;
-		_item.dataContext.Get<UITexture>("DT_Sol").mainTexture = SolList_128BundleDownload(num);
-		_item.dataContext.Get<UILabel>("La_Solname").text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
-		_item.dataContext.Get<UILabel>("La_Tier").text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
-		UISprite uISprite = _item.dataContext.Get<UISprite>("DT_LockIcon");
-		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(num, this.m_nSelectBDLevel))
+		_item.dataContext.Get<UITexture>("DT_Sol").mainTexture = SolList_128BundleDownload(solKind);
+		_item.dataContext.Get<UILabel>("La_Solname").text = Base_Soldier_Manager.Get_Instance().Get_SolName(solKind);
+		_item.dataContext.Get<UILabel>("La_Tier").text = Base_Soldier_Manager.Get_Instance().Get_Tier(solKind).ToString();
+		UISprite lockIcon = _item.dataContext.Get<UISprite>("DT_LockIcon");
+		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(solKind, this.m_nSelectBDLevel))
 		{
-			uISprite.gameObject.SetActive(false);
+			lockIcon.gameObject.SetActive(false);
 			this.m_nSelectItemNum = _item.index;
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(true);
+			lockIcon.gameObject.SetActive(true);
 		}
-		UITexture uITexture = _item.dataContext.Get<UITexture>("DT_Level");
+		UITexture levelTexture = _item.dataContext.Get<UITexture>("DT_Level");
 	}
 
 	private void OnChnageToggle(object sender)
@@ -708,44 +708,44 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	{
 		int num = solKind;
 		Transform[] componentsInChildren = _item.GetComponentsInChildren<Transform>();
-		UITextButton component = _item.GetComponent<UITextButton>();
+		UITextButton slotButton = _item.GetComponent<UITextButton>();
 		UITexture utexture = null;
-		UILabel uLabel = null;
-		UILabel uLabel2 = null;
-		UISprite uISprite = null;
+		UILabel nameLabel = null;
+		UILabel tierLabel = null;
+		UISprite lockIcon = null;
 		UISprite DT_Select = null;
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transform = componentsInChildren[i];
-			if (transform.name.CompareTo("DT_Sol") == 0)
+			Transform child = componentsInChildren[i];
+			if (child.name.CompareTo("DT_Sol") == 0)
 			{
-				utexture = transform.GetComponent<UITexture>();
+				utexture = child.GetComponent<UITexture>();
 			}
-			else if (transform.name.CompareTo("La_Solname") == 0)
+			else if (child.name.CompareTo("La_Solname") == 0)
 			{
-				uLabel = transform.GetComponent<UILabel>();
+				nameLabel = child.GetComponent<UILabel>();
 			}
-			else if (transform.name.CompareTo("La_Tier") == 0)
+			else if (child.name.CompareTo("La_Tier") == 0)
 			{
-				uLabel2 = transform.GetComponent<UILabel>();
+				tierLabel = child.GetComponent<UILabel>();
 			}
-			else if (transform.name.CompareTo("DT_LockIcon") == 0)
+			else if (child.name.CompareTo("DT_LockIcon") == 0)
 			{
-				uISprite = transform.GetComponent<UISprite>();
+				lockIcon = child.GetComponent<UISprite>();
 			}
-			else if (transform.name.CompareTo("DT_Select") == 0)
+			else if (child.name.CompareTo("DT_Select") == 0)
 			{
-				DT_Select = transform.GetComponent<UISprite>();
+				DT_Select = child.GetComponent<UISprite>();
 				DT_Select.gameObject.SetActive(false);
 			}
 		}
-		component.data = solKind;
+		slotButton.data = solKind;
 		// The lambda captures this item's DT_Select, so each button highlights its own slot and
 		// hides the previously selected one through m_selectSlot.
-		component.Click = delegate(UITextButton sender)
+		slotButton.Click = delegate(UITextButton sender)
 		{
-			int solKind2 = (int)sender.data;
-			On_SelectSoldier(solKind2);
+			int selectedKind = (int)sender.data;
+			On_SelectSoldier(selectedKind);
 			if (m_selectSlot != null)
 			{
 				m_selectSlot.gameObject.SetActive(false);
@@ -754,15 +754,15 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			m_selectSlot = DT_Select;
 		};
 		utexture.mainTexture = SolList_128BundleDownload(num);
-		uLabel.text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
-		uLabel2.text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
+		nameLabel.text = Base_Soldier_Manager.Get_Instance().Get_SolName(num);
+		tierLabel.text = Base_Soldier_Manager.Get_Instance().Get_Tier(num).ToString();
 		if (Base_Soldier_Manager.Get_Instance().Is_MakeSol(num, this.m_nSelectBDLevel))
 		{
-			uISprite.gameObject.SetActive(false);
+			lockIcon.gameObject.SetActive(false);
 		}
 		else
 		{
-			uISprite.gameObject.SetActive(true);
+			lockIcon.gameObject.SetActive(true);
 		}
 	}
 
@@ -831,31 +831,31 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// units held by WarManager.
 		int solCount = nrSoldierList.GetSolCount(this.m_i32SelectSolKind);
 		solCount += NrTSingleton<WarManager>.Instance.GetSoldierNumBykind(this.m_i32SelectSolKind);
-		string empty = string.Empty;
-		string empty2 = string.Empty;
+		string haveSolText = string.Empty;
+		string haveSolFormat = string.Empty;
 		// Function types 3 and 4 use the "COUNT" text and the others use "solnum". Only type 3
 		// also shows the trap cap line and the extra info button.
 		if (this.m_nBuildingType == 3 || this.m_nBuildingType == 4)
 		{
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByInterface("699");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty2, "COUNT", solCount);
+			haveSolFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("699");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref haveSolText, haveSolFormat, "COUNT", solCount);
 		}
 		else
 		{
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByInterface("204");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty2, "solnum", solCount);
+			haveSolFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("204");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref haveSolText, haveSolFormat, "solnum", solCount);
 		}
-		this.m_laHavesolnum.text = empty;
+		this.m_laHavesolnum.text = haveSolText;
 		if (this.m_nBuildingType == 3)
 		{
 			this.m_btFired.gameObject.SetActive(true);
 			this.m_laMaxSolNum.gameObject.SetActive(true);
 			this.m_laHavesol02.gameObject.SetActive(true);
 			int trapCount = nrSoldierList.GetTrapCount();
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("876");
-			string empty3 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, textByInterface, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
-			this.m_laMaxSolNum.text = empty3;
+			string trapCountFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("876");
+			string trapCountText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapCountText, trapCountFormat, "trapnum1", trapCount, "trapnum2", Common_Building_Manager.Get_MaxTrap_Num());
+			this.m_laMaxSolNum.text = trapCountText;
 		}
 	}
 
@@ -902,7 +902,7 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_nBuildingType == 3)
 		{
 			this.m_nMaxTrainingNum = Territory_Total_Manager.Get_Instance().Get_MakeCount(this.m_nSelectBDIndex, this.m_nSelectBDLevel);
-			int num = Common_Building_Manager.Get_MaxTrap_Num();
+			int maxTrapNum = Common_Building_Manager.Get_MaxTrap_Num();
 			NrSoldierList nrSoldierList = null;
 			NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
 			if (nrCharUser != null)
@@ -910,13 +910,13 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				nrSoldierList = nrCharUser.GetPersonInfo().m_kSoldierList;
 			}
 			int trapCount = nrSoldierList.GetTrapCount();
-			if (trapCount > num)
+			if (trapCount > maxTrapNum)
 			{
 				this.m_nMaxTrainingNum = 0;
 			}
-			else if (num - trapCount < this.m_nMaxTrainingNum)
+			else if (maxTrapNum - trapCount < this.m_nMaxTrainingNum)
 			{
-				this.m_nMaxTrainingNum = num - trapCount;
+				this.m_nMaxTrainingNum = maxTrapNum - trapCount;
 			}
 			if (this.m_nMaxTrainingNum < 0)
 			{
@@ -927,8 +927,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		{
 			this.m_nMaxTrainingNum = Common_Building_Manager.Get_MaxTraining_Num(this.m_lGeneralId);
 		}
-		int num2 = Training_Num_Item();
-		this.Set_PrograssBar(num2);
+		int affordableCount = Training_Num_Item();
+		this.Set_PrograssBar(affordableCount);
 	}
 
 	/// <summary>
@@ -943,57 +943,57 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		}
 		// The time is computed from m_nTrainingNum before that value is re-read from the input
 		// field a few lines below. Callers must set it first.
-		long num = Base_Soldier_Manager.Get_Instance().Get_MakeTime(this.m_i32SelectSolKind) * this.m_nTrainingNum;
+		long makeTime = Base_Soldier_Manager.Get_Instance().Get_MakeTime(this.m_i32SelectSolKind) * this.m_nTrainingNum;
 		float trainingTimeDecreaseRate = Common_General.GetTrainingTimeDecreaseRate(this.m_lGeneralId, this.m_nCellPos, this.m_i32SelectSolKind, false);
 		// The rate is a multiplier on time, and the shown percent is its complement. A rate of 0.8
 		// shows 20.
-		int num2 = (int)Math.Round((1f - trainingTimeDecreaseRate) * 100f);
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", num2);
-		this.m_laStat.text = empty;
+		int decreasePercent = (int)Math.Round((1f - trainingTimeDecreaseRate) * 100f);
+		string statText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statText, NrTSingleton<TableText>.Instance.GetTextByInterface("3102"), "GSetPer", decreasePercent);
+		this.m_laStat.text = statText;
 		// Clamped at zero so a rate above 1 or a negative product cannot produce a negative time.
-		long num3 = (long)Mathf.Max(0f, (float)num * trainingTimeDecreaseRate);
-		this.m_laCon.text = Plugin_Common.TimeToText_Normal(num3);
+		long conTime = (long)Mathf.Max(0f, (float)makeTime * trainingTimeDecreaseRate);
+		this.m_laCon.text = Plugin_Common.TimeToText_Normal(conTime);
 		// Gold is the time divided by SPEEDUP_GOLD_POINT, rounded up. For 125 time units with 60
 		// per gold point, 125/60 = 2.08, so 3 gold.
-		double num4 = Math.Ceiling((double)num3 / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.SPEEDUP_GOLD_POINT));
-		if ((double)Common_Item.GetItemNum(700001L) < num4)
+		double needGold = Math.Ceiling((double)conTime / (double)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.SPEEDUP_GOLD_POINT));
+		if ((double)Common_Item.GetItemNum(700001L) < needGold)
 		{
 			// The warning color is only ever set here and never reset when gold becomes
 			// sufficient.
 			this.m_laNowCon.color = NrTSingleton<CTextParser>.Instance.GetTextColorInfo("1204");
 		}
-		this.m_laNowCon.text = num4.ToString();
-		this.m_i32NeedGold = (int)num4;
-		this.m_lConTime = num3;
+		this.m_laNowCon.text = needGold.ToString();
+		this.m_i32NeedGold = (int)needGold;
+		this.m_lConTime = conTime;
 		int.TryParse(this.m_tfSolAmount.value, out this.m_nTrainingNum);
 		if (this.m_nTrainingNum == 0)
 		{
 			this.m_nTrainingNum = 1;
 		}
-		int[] array = this.GetNeedMaterials(this.m_nTrainingNum);
+		int[] needMaterials = this.GetNeedMaterials(this.m_nTrainingNum);
 		// Resources with zero need are hidden. Ones the player cannot cover show in color 1204,
 		// covered ones in 1304. The buy button stays visible in both cases.
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
-			if (array[i] == 0)
+			if (needMaterials[i] == 0)
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(false);
 				this.m_dtNeedItem[i].gameObject.SetActive(false);
 				this.btBuyResource[i].gameObject.SetActive(false);
 			}
-			else if (this.m_anGetItemCNT[i] < array[i])
+			else if (this.m_anGetItemCNT[i] < needMaterials[i])
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(true);
 				this.m_dtNeedItem[i].gameObject.SetActive(true);
-				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1204") + array[i].ToString();
+				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1204") + needMaterials[i].ToString();
 				this.btBuyResource[i].gameObject.SetActive(true);
 			}
 			else
 			{
 				this.m_laNeedItem[i].gameObject.SetActive(true);
 				this.m_dtNeedItem[i].gameObject.SetActive(true);
-				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1304") + array[i].ToString();
+				this.m_laNeedItem[i].text = NrTSingleton<CTextParser>.Instance.GetTextColor("1304") + needMaterials[i].ToString();
 				this.btBuyResource[i].gameObject.SetActive(true);
 			}
 		}
@@ -1044,37 +1044,37 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private int Training_Num_Item()
 	{
-		int num = this.m_nMaxTrainingNum;
-		int[] array = new int[4];
-		array[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind);
-		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind);
-		array[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind);
-		array[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind);
+		int maxCount = this.m_nMaxTrainingNum;
+		int[] unitCost = new int[4];
+		unitCost[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind);
+		unitCost[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind);
+		unitCost[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind);
+		unitCost[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind);
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
-			if (array[i] != 0)
+			if (unitCost[i] != 0)
 			{
 				// Integer division gives whole units. With 1,050 rice at 100 each, 10 units.
-				int b = this.m_anGetItemCNT[i] / array[i];
-				num = Math.Min(num, b);
+				int affordable = this.m_anGetItemCNT[i] / unitCost[i];
+				maxCount = Math.Min(maxCount, affordable);
 			}
 		}
-		int num2 = num;
-		if (num2 > 0)
+		int trainCount = maxCount;
+		if (trainCount > 0)
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				int num3 = this.AddTrainNum(num2);
-				if (num3 > 0)
+				int addCount = this.AddTrainNum(trainCount);
+				if (addCount > 0)
 				{
-					num2 += num3;
+					trainCount += addCount;
 					continue;
 				}
 				break;
 			}
 		}
-		num = num2;
-		return Math.Min(num, this.m_nMaxTrainingNum);
+		maxCount = trainCount;
+		return Math.Min(maxCount, this.m_nMaxTrainingNum);
 	}
 
 	/// <summary>
@@ -1082,44 +1082,44 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// resources buy. It returns the smallest such count across the needed resources, capped at
 	/// l_nTrainingNum, so the total can at most double per step. It returns 0 as soon as any needed
 	/// resource has no leftover or cannot fund one more unit. With l_nTrainingNum 0 the divisions
-	/// throw, which the caller's num2 &gt; 0 guard prevents.
+	/// throw, which the caller's trainCount &gt; 0 guard prevents.
 	/// </summary>
 	private int AddTrainNum(int l_nTrainingNum)
 	{
 		int[] needMaterials = this.GetNeedMaterials(l_nTrainingNum);
-		int[] array = new int[4];
+		int[] unitCost = new int[4];
 		// The per-unit cost comes from the discounted total, so truncation shows. A total of 95
 		// over 10 units gives 9 per unit.
-		array[0] = needMaterials[0] / l_nTrainingNum;
-		array[1] = needMaterials[1] / l_nTrainingNum;
-		array[2] = needMaterials[2] / l_nTrainingNum;
-		array[3] = needMaterials[3] / l_nTrainingNum;
+		unitCost[0] = needMaterials[0] / l_nTrainingNum;
+		unitCost[1] = needMaterials[1] / l_nTrainingNum;
+		unitCost[2] = needMaterials[2] / l_nTrainingNum;
+		unitCost[3] = needMaterials[3] / l_nTrainingNum;
 		int result = 0;
-		bool flag = false;
+		bool hasCandidate = false;
 		for (int i = 0; i < this.m_anGetItemCNT.Length; i++)
 		{
 			if (needMaterials[i] != 0)
 			{
-				int num = this.m_anGetItemCNT[i] - needMaterials[i];
-				if (num > 0)
+				int leftover = this.m_anGetItemCNT[i] - needMaterials[i];
+				if (leftover > 0)
 				{
-					int num2 = 0;
-					if (array[i] <= 0)
+					int extraCount = 0;
+					if (unitCost[i] <= 0)
 					{
-						num2 = 0;
+						extraCount = 0;
 					}
 					else
 					{
-						num2 = num / array[i];
+						extraCount = leftover / unitCost[i];
 					}
-					if (num2 > 0)
+					if (extraCount > 0)
 					{
-						if (!flag)
+						if (!hasCandidate)
 						{
-							flag = true;
+							hasCandidate = true;
 							result = l_nTrainingNum;
 						}
-						result = Math.Min(result, num2);
+						result = Math.Min(result, extraCount);
 					}
 					else
 					{
@@ -1146,13 +1146,13 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	{
 		this.m_nTrainingNum = num;
 		this.m_tfSolAmount.value = this.m_nTrainingNum.ToString();
-		float num2 = 0f;
+		float sliderValue = 0f;
 		if (this.m_nMaxTrainingNum != 0)
 		{
-			num2 = (float)this.m_nTrainingNum / 100f * (100f / (float)this.m_nMaxTrainingNum);
+			sliderValue = (float)this.m_nTrainingNum / 100f * (100f / (float)this.m_nMaxTrainingNum);
 		}
-		this.m_hslSolAmount.value = num2;
-		this.m_fOldTrainingValue = num2;
+		this.m_hslSolAmount.value = sliderValue;
+		this.m_fOldTrainingValue = sliderValue;
 	}
 
 	/// <summary>
@@ -1162,86 +1162,86 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 	/// </summary>
 	private int[] GetNeedMaterials(int trainingCount)
 	{
-		int[] array = new int[4];
-		array[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind) * trainingCount;
-		array[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind) * trainingCount;
-		array[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind) * trainingCount;
-		array[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind) * trainingCount;
-		float num = 1f;
+		int[] materials = new int[4];
+		materials[0] = Base_Soldier_Manager.Get_Instance().Get_NeedRice(this.m_i32SelectSolKind) * trainingCount;
+		materials[1] = Base_Soldier_Manager.Get_Instance().Get_NeedWood(this.m_i32SelectSolKind) * trainingCount;
+		materials[2] = Base_Soldier_Manager.Get_Instance().Get_NeedCopper(this.m_i32SelectSolKind) * trainingCount;
+		materials[3] = Base_Soldier_Manager.Get_Instance().Get_NeedIron(this.m_i32SelectSolKind) * trainingCount;
+		float buffRate = 1f;
 		eGeneralAddStatType addStatType = default(eGeneralAddStatType);
 		if (this.m_nBuildingType == 3)
 		{
 			// Type 3 uses a single buff value for all four resources. The other types use one buff
 			// per resource, passed as the base into a second, type-wide buff lookup.
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 18800);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 18800);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		else if (this.m_nBuildingType == 5)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39400);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 26800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39400);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 6)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39600);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 27800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39600);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 7)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28600);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 39800);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28600);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 39800);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Swords;
 		}
 		else if (this.m_nBuildingType == 4)
 		{
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28800);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[0] = (int)((float)array[0] - (float)array[0] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29000);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[1] = (int)((float)array[1] - (float)array[1] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29200);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[2] = (int)((float)array[2] - (float)array[2] * num);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29400);
-			num = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)num, 0L, 40000);
-			array[3] = (int)((float)array[3] - (float)array[3] * num);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 28800);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29000);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29200);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * buffRate);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul(0.0, 0L, 29400);
+			buffRate = (float)NrTSingleton<CharBuffManager>.Instance.GetBuffValueMul((double)buffRate, 0L, 40000);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * buffRate);
 			addStatType = eGeneralAddStatType.Train_Traps;
 		}
 		int generalStatForTerritory = Common_General.GetGeneralStatForTerritory(this.m_nCellPos, this.m_lGeneralId);
@@ -1250,18 +1250,18 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		// percent. A value of 1,500 is 0.15. If the cap is 10, the rate is limited to 0.10.
 		if (generalStatForTerritory >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_GENERAL_STAT_BETWEEN_2))
 		{
-			float num2 = (float)(Common_General.GetGeneralAddStatForResourceRate(addStatType, this.m_nCellPos, this.m_lGeneralId) / 10000.0);
-			float num3 = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_START_GENERAL_ADD_STAT_DECREASE1) / 100f;
-			if (num2 > num3)
+			float generalRate = (float)(Common_General.GetGeneralAddStatForResourceRate(addStatType, this.m_nCellPos, this.m_lGeneralId) / 10000.0);
+			float maxGeneralRate = (float)COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.TERRITORY_START_GENERAL_ADD_STAT_DECREASE1) / 100f;
+			if (generalRate > maxGeneralRate)
 			{
-				num2 = num3;
+				generalRate = maxGeneralRate;
 			}
-			array[0] = (int)((float)array[0] - (float)array[0] * num2);
-			array[1] = (int)((float)array[1] - (float)array[1] * num2);
-			array[2] = (int)((float)array[2] - (float)array[2] * num2);
-			array[3] = (int)((float)array[3] - (float)array[3] * num2);
+			materials[0] = (int)((float)materials[0] - (float)materials[0] * generalRate);
+			materials[1] = (int)((float)materials[1] - (float)materials[1] * generalRate);
+			materials[2] = (int)((float)materials[2] - (float)materials[2] * generalRate);
+			materials[3] = (int)((float)materials[3] - (float)materials[3] * generalRate);
 		}
-		return array;
+		return materials;
 	}
 
 	/// <summary>
@@ -1273,8 +1273,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		long generalID = NrTSingleton<UserData>.Instance.FirstActingGeneral.GetGeneralID(this.m_nSelectBDID);
 		NrGeneral nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 		NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
-		float num = 0f;
-		float num2 = 0f;
+		float bestRate = 0f;
+		float rate = 0f;
 		if (nrGeneral == null)
 		{
 			// This first loop exits after the first position-0 general, so it only ever checks
@@ -1283,10 +1283,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[i].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						generalID = activeGeneralList[i].GetGeneralID();
 						nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 					}
@@ -1303,10 +1303,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[j].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[j].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[j].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						generalID = activeGeneralList[j].GetGeneralID();
 						nrGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 					}
@@ -1322,9 +1322,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_lGeneralId > 0L && nrGeneral != null && nrGeneral.GetPosType() == 0)
 		{
 			this.m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(this.m_lGeneralId);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
-			this.m_laGeneral.text = empty;
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
+			this.m_laGeneral.text = generalText;
 			this.Set_GeneralState();
 		}
 		else
@@ -1336,15 +1336,15 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 
 	private void On_GeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		SubGeneral_Select_Dlg generalSelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
 		this.m_grid.gameObject.SetActive(false);
-		if (subGeneral_Select_Dlg != null)
+		if (generalSelectDlg != null)
 		{
-			subGeneral_Select_Dlg.CloseEvent = delegate
+			generalSelectDlg.CloseEvent = delegate
 			{
 				this.m_grid.gameObject.SetActive(true);
 			};
-			subGeneral_Select_Dlg.SetOpenMode(OpenMode.AssignTerritory, 1, GENERAL_SORT_SUBGENRAL.LV_HIGH, this.m_nCellPos, this.m_i32SelectSolKind);
+			generalSelectDlg.SetOpenMode(OpenMode.AssignTerritory, 1, GENERAL_SORT_SUBGENRAL.LV_HIGH, this.m_nCellPos, this.m_i32SelectSolKind);
 		}
 	}
 
@@ -1358,9 +1358,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		if (this.m_lGeneralId > 0L)
 		{
 			this.m_dtGeneral.mainTexture = Common_General.Get_Portrait_Small(this.m_lGeneralId);
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
-			this.m_laGeneral.text = empty;
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, NrTSingleton<TableText>.Instance.GetTextByInterface("378"), "GLV", NrTSingleton<NrCharacterManager>.Instance.GetLevel(this.m_lGeneralId), "GName", NrTSingleton<NrCharacterManager>.Instance.GetGeneralName(this.m_lGeneralId));
+			this.m_laGeneral.text = generalText;
 			this.Set_GeneralState();
 			this.Set_Training_Count();
 			// Re-applies the old count after Set_Training_Count reset it to the affordable amount.
@@ -1389,8 +1389,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laGeneral_State[1].text = string.Empty;
 			return;
 		}
-		int value = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch ((eBUILDINGTYPE)value)
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch ((eBUILDINGTYPE)functionType)
 		{
 		case eBUILDINGTYPE.SWORDSTABLES:
 		case eBUILDINGTYPE.HORSERACE:
@@ -1402,8 +1402,8 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			this.m_laComment.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1213");
 			break;
 		}
-		float num = 0f;
-		float num2 = 0f;
+		float bestRate = 0f;
+		float rate = 0f;
 		NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
 		// Only a negative id triggers the fallback search. An id of 0 skips both the search and
 		// the stat display.
@@ -1413,10 +1413,10 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 			{
 				if (activeGeneralList[i].GetPosType() == 0)
 				{
-					num2 = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
-					if (num < num2)
+					rate = 1f - Common_General.GetTrainingTimeDecreaseRate(activeGeneralList[i].GetGeneralID(), this.m_nCellPos, this.m_i32SelectSolKind, false);
+					if (bestRate < rate)
 					{
-						num = num2;
+						bestRate = rate;
 						this.m_lGeneralId = activeGeneralList[i].GetGeneralID();
 						break;
 					}
@@ -1426,9 +1426,9 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 		UnityEngine.Debug.LogError("generalID = " + this.m_lGeneralId);
 		if (this.m_lGeneralId > 0)
 		{
-			int[] array = new int[2];
-			array[0] = Territory_Total_Manager.Get_Instance().Get_NeedState1(building.Building_Unique);
-			array[1] = Territory_Total_Manager.Get_Instance().Get_NeedState2(building.Building_Unique);
+			int[] needStates = new int[2];
+			needStates[0] = Territory_Total_Manager.Get_Instance().Get_NeedState1(building.Building_Unique);
+			needStates[1] = Territory_Total_Manager.Get_Instance().Get_NeedState2(building.Building_Unique);
 			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(this.m_lGeneralId);
 			if (general == null)
 			{
@@ -1438,80 +1438,80 @@ public class Building_Training_Sword_DLG : Form, IUpdateable
 				});
 				return;
 			}
-			float num3 = 0f;
-			float num4 = 0f;
-			float num5 = 0f;
+			float totalStat = 0f;
+			float baseStat = 0f;
+			float addStat = 0f;
 			for (int j = 0; j < 2; j++)
 			{
-				if (array[j] == 1)
+				if (needStates[j] == 1)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("113");
-					num3 = general.Get_CMD(general.GetGrade(), 0);
-					num4 = general.Get_CMD(general.GetGrade(), 1);
+					totalStat = general.Get_CMD(general.GetGrade(), 0);
+					baseStat = general.Get_CMD(general.GetGrade(), 1);
 					// Index 0 is read as the total and index 1 as the base, so the difference is
 					// the bonus. The same pattern is used for each stat below.
-					num5 = num3 - num4;
-					string empty = string.Empty;
-					if (num5 > 0f)
+					addStat = totalStat - baseStat;
+					string cmdText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref cmdText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty = Plugin_Common.Number_Format(num3);
+						cmdText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty;
+					this.m_laGeneral_State[j].text = cmdText;
 				}
-				else if (array[j] == 2)
+				else if (needStates[j] == 2)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("114");
-					num3 = general.Get_STR(general.GetGrade(), 0);
-					num4 = general.Get_STR(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty2 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_STR(general.GetGrade(), 0);
+					baseStat = general.Get_STR(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string strText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty2 = Plugin_Common.Number_Format(num3);
+						strText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty2;
+					this.m_laGeneral_State[j].text = strText;
 				}
-				else if (array[j] == 3)
+				else if (needStates[j] == 3)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("115");
-					num3 = general.Get_INT(general.GetGrade(), 0);
-					num4 = general.Get_INT(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty3 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_INT(general.GetGrade(), 0);
+					baseStat = general.Get_INT(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string intText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref intText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty3 = Plugin_Common.Number_Format(num3);
+						intText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty3;
+					this.m_laGeneral_State[j].text = intText;
 				}
-				else if (array[j] == 4)
+				else if (needStates[j] == 4)
 				{
 					this.m_laState[j].text = NrTSingleton<TableText>.Instance.GetTextByInterface("116");
-					num3 = general.Get_POL(general.GetGrade(), 0);
-					num4 = general.Get_POL(general.GetGrade(), 1);
-					num5 = num3 - num4;
-					string empty4 = string.Empty;
-					if (num5 > 0f)
+					totalStat = general.Get_POL(general.GetGrade(), 0);
+					baseStat = general.Get_POL(general.GetGrade(), 1);
+					addStat = totalStat - baseStat;
+					string polText = string.Empty;
+					if (addStat > 0f)
 					{
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty4, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(num3), "base", Plugin_Common.Number_Format(num4), "add", Plugin_Common.Number_Format(num5));
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref polText, NrTSingleton<TableText>.Instance.GetTextByInterface("1214"), "total", Plugin_Common.Number_Format(totalStat), "base", Plugin_Common.Number_Format(baseStat), "add", Plugin_Common.Number_Format(addStat));
 					}
 					else
 					{
-						empty4 = Plugin_Common.Number_Format(num3);
+						polText = Plugin_Common.Number_Format(totalStat);
 					}
-					this.m_laGeneral_State[j].text = empty4;
+					this.m_laGeneral_State[j].text = polText;
 				}
 			}
 		}

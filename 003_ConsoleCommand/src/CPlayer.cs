@@ -279,8 +279,8 @@ public class CPlayer : MonoBehaviour
 
 	public bool IsMyCharPlayer()
 	{
-		NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
-		return nrCharUser != null && this.GetCharInfo() != null && this.GetCharInfo().GetCharUnique() == nrCharUser.GetCharUnique();
+		NrCharUser myCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
+		return myCharUser != null && this.GetCharInfo() != null && this.GetCharInfo().GetCharUnique() == myCharUser.GetCharUnique();
 	}
 
 	public E_BF_AUTO_TYPE GetMyCharAutoBattle()
@@ -307,24 +307,24 @@ public class CPlayer : MonoBehaviour
 		}
 		if (ShowDrop)
 		{
-			GameObject gameObject = new GameObject("ITEM" + item_id + name);
-			NrEffectRoot.AddRoot(gameObject);
+			GameObject dropObject = new GameObject("ITEM" + item_id + name);
+			NrEffectRoot.AddRoot(dropObject);
 			Vector3 position = gob_Parent.transform.position;
-			gameObject.transform.position = position;
-			gameObject.transform.rotation = gob_Parent.transform.rotation;
+			dropObject.transform.position = position;
+			dropObject.transform.rotation = gob_Parent.transform.rotation;
 			string strEffectUniqueName = string.Empty;
-			Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value((long)((ulong)item_id));
-			if (item_Total_Info != null && !string.IsNullOrEmpty(item_Total_Info.m_strIconPath))
+			Item_Total_Info itemInfo = Item_Total_Manager.Get_Instance().Get_Value((long)((ulong)item_id));
+			if (itemInfo != null && !string.IsNullOrEmpty(itemInfo.m_strIconPath))
 			{
-				strEffectUniqueName = item_Total_Info.m_strIconPath;
+				strEffectUniqueName = itemInfo.m_strIconPath;
 			}
 			if (AdjustScale)
 			{
-				BaseEffectManager.GetInstance().CreateUnit(gameObject, gob_Parent.transform.lossyScale, strEffectUniqueName);
+				BaseEffectManager.GetInstance().CreateUnit(dropObject, gob_Parent.transform.lossyScale, strEffectUniqueName);
 			}
 			else
 			{
-				BaseEffectManager.GetInstance().CreateUnit(gameObject, new Vector3(2f, 2f, 2f), strEffectUniqueName);
+				BaseEffectManager.GetInstance().CreateUnit(dropObject, new Vector3(2f, 2f, 2f), strEffectUniqueName);
 			}
 		}
 	}
@@ -650,20 +650,20 @@ public class CPlayer : MonoBehaviour
 	{
 		if (!this.m_bCursorUnit)
 		{
-			GameObject gameObject = ResourceCache.LoadFromResourcesWithClone("Player/StatePlane", base.gameObject);
-			gameObject = ResourceCache.LoadFromResourcesWithClone("Player/HealthGage", base.gameObject);
+			GameObject loadedObject = ResourceCache.LoadFromResourcesWithClone("Player/StatePlane", base.gameObject);
+			loadedObject = ResourceCache.LoadFromResourcesWithClone("Player/HealthGage", base.gameObject);
 			this.mBlinker = NrUtil.GuarranteeComponent<NmPlayerBlinker>(base.gameObject);
 			this.mBlinker.Init(this);
 			this.mVisibleState = NmVisibleState.AddState(this.mModelRoot);
 			this.mDecorate = TBSUTIL.Attach("mDecorate", base.gameObject);
-			bool flag = this.IsBossType();
-			bool flag2 = E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_OBSERVER == this.GetCharInfo().GetGeneral().GetTeamType();
-			bool flag3 = false;
+			bool isBoss = this.IsBossType();
+			bool isObserver = E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_OBSERVER == this.GetCharInfo().GetGeneral().GetTeamType();
+			bool isLeagueOrPlunder = false;
 			if (Battle.GetClient() != null && (Battle.GetClient().IsLeagueRoomType() || Battle.GetClient().GetBattleRoomType() == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER))
 			{
-				flag3 = true;
+				isLeagueOrPlunder = true;
 			}
-			if (flag2 && !flag3 && flag)
+			if (isObserver && !isLeagueOrPlunder && isBoss)
 			{
 				BATTLEBOSSCHAR_DATA battleBossCharData = this.GetBattleBossCharData();
 				if (battleBossCharData != null)
@@ -691,8 +691,8 @@ public class CPlayer : MonoBehaviour
 			TBSUTIL.Attach(this.mSubGen, this.mModelRoot);
 			TBSUTIL.Initilize(this.mSubGen);
 		}
-		Collider[] componentsInChildren = this.mModelRoot.GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren)
+		Collider[] colliders = this.mModelRoot.GetComponentsInChildren<Collider>();
+		foreach (Collider collider in colliders)
 		{
 			UnityEngine.Object.DestroyImmediate(collider);
 		}
@@ -702,31 +702,31 @@ public class CPlayer : MonoBehaviour
 		if (!this.m_bCursorUnit)
 		{
 			float radius = 10f;
-			GameObject gameObject = ResourceCache.LoadFromResourcesWithClone("Player/PlayerCollider", base.gameObject);
-			this.mCollider = gameObject.GetComponent<CPlayerCollider>();
+			GameObject colliderObject = ResourceCache.LoadFromResourcesWithClone("Player/PlayerCollider", base.gameObject);
+			this.mCollider = colliderObject.GetComponent<CPlayerCollider>();
 			this.mCollider.SetSize(radius);
 		}
-		Animation[] componentsInChildren2 = this.mModelRoot.GetComponentsInChildren<Animation>();
-		List<CAnicontrol> list = new List<CAnicontrol>();
-		foreach (Animation animation in componentsInChildren2)
+		Animation[] animations = this.mModelRoot.GetComponentsInChildren<Animation>();
+		List<CAnicontrol> aniControls = new List<CAnicontrol>();
+		foreach (Animation animation in animations)
 		{
-			GameObject gameObject2 = animation.gameObject;
-			bool flag = false;
-			if (null != gameObject2)
+			GameObject animationObject = animation.gameObject;
+			bool addAniControl = false;
+			if (null != animationObject)
 			{
 				// IndexOf returns 0 only when the name starts with "trail", so such a name is not
 				// excluded.
-				flag = (2 < animation.GetClipCount());
-				if (0 < gameObject2.name.IndexOf("trail"))
+				addAniControl = (2 < animation.GetClipCount());
+				if (0 < animationObject.name.IndexOf("trail"))
 				{
-					flag = false;
+					addAniControl = false;
 				}
 			}
-			if (flag)
+			if (addAniControl)
 			{
-				NrCharInfoAdaptor nrCharInfoAdaptor = NrUtil.GuarranteeComponent<NrCharInfoAdaptor>(gameObject2);
+				NrCharInfoAdaptor nrCharInfoAdaptor = NrUtil.GuarranteeComponent<NrCharInfoAdaptor>(animationObject);
 				nrCharInfoAdaptor.SetCharInfoInterface(new NrCharInfoLogic(this.GetCharInfo().GetGeneral()));
-				CAnicontrol canicontrol = NrUtil.GuarranteeComponent<CAnicontrol>(gameObject2);
+				CAnicontrol canicontrol = NrUtil.GuarranteeComponent<CAnicontrol>(animationObject);
 				bool isDestination = animation.transform.parent == this.mSubGen.transform;
 				if (isDestination)
 				{
@@ -738,10 +738,10 @@ public class CPlayer : MonoBehaviour
 				{
 					UnityEngine.Object.DestroyObject(componentInChildren);
 				}
-				list.Add(canicontrol);
+				aniControls.Add(canicontrol);
 			}
 		}
-		this.mMonoAniArray = list.ToArray();
+		this.mMonoAniArray = aniControls.ToArray();
 		Battle client = Battle.GetClient();
 		// During the coin first turn, preparation is skipped here.
 		if (client != null && !client.IsCoinFirstTurn())
@@ -998,8 +998,8 @@ public class CPlayer : MonoBehaviour
 			{
 				return;
 			}
-			bool flag = this.mMove.MoveUpdate();
-			if (flag)
+			bool moveEnded = this.mMove.MoveUpdate();
+			if (moveEnded)
 			{
 				switch (this.mMove.MOVE_KIND)
 				{
@@ -1035,9 +1035,9 @@ public class CPlayer : MonoBehaviour
 		}
 		if (this.m_fRotateStartClock != 0f)
 		{
-			float num = Time.time - this.m_fRotateStartClock;
-			float num2 = num / this.m_fRotateDurningClock;
-			if (num2 >= 1f)
+			float elapsedTime = Time.time - this.m_fRotateStartClock;
+			float rotateProgress = elapsedTime / this.m_fRotateDurningClock;
+			if (rotateProgress >= 1f)
 			{
 				base.gameObject.transform.rotation = this.m_EndQuaternion;
 				this.m_fRotateStartClock = 0f;
@@ -1045,7 +1045,7 @@ public class CPlayer : MonoBehaviour
 			}
 			else
 			{
-				Quaternion rotation = Quaternion.Lerp(this.m_StartQuaternion, this.m_EndQuaternion, num2);
+				Quaternion rotation = Quaternion.Lerp(this.m_StartQuaternion, this.m_EndQuaternion, rotateProgress);
 				base.gameObject.transform.rotation = rotation;
 				this.SetRotate(true);
 			}
@@ -1164,11 +1164,11 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void DeadProcces()
 	{
-		float num;
+		float deleteTime;
 		// Sinking applies only after the death animation has had 2.5 s.
 		if (this.m_eDeadReason == eBATTLE_DEADREASON.BD_NORMAL || this.m_eDeadReason == eBATTLE_DEADREASON.BD_PVP)
 		{
-			num = 6f;
+			deleteTime = 6f;
 			if (Time.time >= this.mDeadTime + 2.5f && base.gameObject != null)
 			{
 				Vector3 position = base.gameObject.transform.position;
@@ -1178,7 +1178,7 @@ public class CPlayer : MonoBehaviour
 		}
 		else
 		{
-			num = 3f;
+			deleteTime = 3f;
 		}
 		if (Time.time >= this.mDeadTime + 1f)
 		{
@@ -1189,7 +1189,7 @@ public class CPlayer : MonoBehaviour
 				Battle.GetClient().DeleteRetreatInfo(this.GetBUID());
 			}
 		}
-		if (Time.time >= this.mDeadTime + num)
+		if (Time.time >= this.mDeadTime + deleteTime)
 		{
 			this.DeletePlayer(true);
 		}
@@ -1430,8 +1430,8 @@ public class CPlayer : MonoBehaviour
 
 	public bool IsRange(CPlayer Player, float fRange)
 	{
-		float num = Vector3.Distance(this.GetPosition(), Player.GetPosition());
-		return num <= fRange;
+		float distance = Vector3.Distance(this.GetPosition(), Player.GetPosition());
+		return distance <= fRange;
 	}
 
 	public GameObject GetRootGameObject()
@@ -1467,18 +1467,18 @@ public class CPlayer : MonoBehaviour
 
 	public void ShowPlayerModel(bool _bShow)
 	{
-		SkinnedMeshRenderer[] componentsInChildren = this.mModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
-		if (componentsInChildren != null)
+		SkinnedMeshRenderer[] skinnedRenderers = this.mModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
+		if (skinnedRenderers != null)
 		{
-			foreach (SkinnedMeshRenderer skinnedMeshRenderer in componentsInChildren)
+			foreach (SkinnedMeshRenderer skinnedMeshRenderer in skinnedRenderers)
 			{
 				skinnedMeshRenderer.enabled = _bShow;
 			}
 		}
-		MeshRenderer[] componentsInChildren2 = this.mModelRoot.GetComponentsInChildren<MeshRenderer>();
-		if (componentsInChildren2 != null)
+		MeshRenderer[] meshRenderers = this.mModelRoot.GetComponentsInChildren<MeshRenderer>();
+		if (meshRenderers != null)
 		{
-			foreach (MeshRenderer meshRenderer in componentsInChildren2)
+			foreach (MeshRenderer meshRenderer in meshRenderers)
 			{
 				meshRenderer.enabled = _bShow;
 			}
@@ -1503,32 +1503,32 @@ public class CPlayer : MonoBehaviour
 		{
 			return null;
 		}
-		List<int> list = new List<int>();
-		list.Clear();
+		List<int> gridIndices = new List<int>();
+		gridIndices.Clear();
 		int battleSizeX = this.GetCharKindInfo().GetBattleSizeX();
 		int battleSizeY = this.GetCharKindInfo().GetBattleSizeY();
-		int num = (int)(nGridPos % battleGrid.m_nWidthCount);
-		int num2 = (int)(nGridPos / battleGrid.m_nWidthCount);
+		int gridX = nGridPos % battleGrid.m_nWidthCount;
+		int gridY = nGridPos / battleGrid.m_nWidthCount;
 		for (int i = 0; i < battleSizeY; i++)
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * battleGrid.m_nWidthCount;
-				// Dividing by the width confirms the cell is still on row num2 + i. A unit placed
+				int gridIndex = gridX + j + (gridY + i) * battleGrid.m_nWidthCount;
+				// Dividing by the width confirms the cell is still on row gridY + i. A unit placed
 				// at the right edge would otherwise spill onto the start of the next row.
-				if (num3 / battleGrid.m_nWidthCount == num2 + i)
+				if (gridIndex / battleGrid.m_nWidthCount == gridY + i)
 				{
-					if (num3 >= 0)
+					if (gridIndex >= 0)
 					{
-						if (num3 < battleGrid.m_nHeightCount * battleGrid.m_nWidthCount)
+						if (gridIndex < battleGrid.m_nHeightCount * battleGrid.m_nWidthCount)
 						{
-							list.Add(num3);
+							gridIndices.Add(gridIndex);
 						}
 					}
 				}
 			}
 		}
-		return list.ToArray();
+		return gridIndices.ToArray();
 	}
 
 	public Vector3 GetCenterBack()
@@ -1595,17 +1595,17 @@ public class CPlayer : MonoBehaviour
 
 	public void SetBattleSkillCurrent(int skillUnique)
 	{
-		int num = 0;
+		int skillLevel = 0;
 		if (this.m_eCharKindType == Protocol.Plugin.Define.eCharKindType.Pet || this.m_eCharKindType == Protocol.Plugin.Define.eCharKindType.Summon)
 		{
-			num = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
 		else
 		{
-			num = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
 		this.m_CurrentBattleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
-		this.m_CurrentBattleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, num);
+		this.m_CurrentBattleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, skillLevel);
 	}
 
 	public int GetBattleSkillLevelByUnique(int skillUnique)
@@ -1658,11 +1658,11 @@ public class CPlayer : MonoBehaviour
 	{
 		uint result = 0U;
 		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(BSkillBufSkillUnique);
-		string text = "HIT";
-		text = battleSkillBase.GetBSkillBuffEndEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = "HIT";
+		effectCode = battleSkillBase.GetBSkillBuffEndEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, text, Vector3.zero);
+			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, effectCode, Vector3.zero);
 			if (baseEffect != null)
 			{
 				result = 1U;
@@ -1673,10 +1673,10 @@ public class CPlayer : MonoBehaviour
 
 	public void SetHitEffect()
 	{
-		string text = "battle_hit";
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = "battle_hit";
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, text, 1f, new Vector3(0f, 3f, 0f));
+			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, base.gameObject, effectCode, 1f, new Vector3(0f, 3f, 0f));
 		}
 	}
 
@@ -1719,26 +1719,26 @@ public class CPlayer : MonoBehaviour
 		{
 			return -1;
 		}
-		short num = -1;
-		int num2 = this.CanAttack(_Target, nGridPos, veAttackPos, ref num);
+		short attackGrid = -1;
+		int canAttackResult = this.CanAttack(_Target, nGridPos, veAttackPos, ref attackGrid);
 		int result = 1;
-		if (num2 == -1)
+		if (canAttackResult == -1)
 		{
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("29"), SYSTEM_MESSAGE_TYPE.BATTLE_NOTIFY);
 			return -1;
 		}
-		if (num2 == -2)
+		if (canAttackResult == -2)
 		{
 			this.SetNextOrder(eBATTLE_ORDER.BO_ATTACK);
 			this.SetNextOrderTarget((short)_Target.GetBUID());
-			this.OrderReq(eBATTLE_ORDER.BO_MOVE, _Target.GetBUID(), num);
+			this.OrderReq(eBATTLE_ORDER.BO_MOVE, _Target.GetBUID(), attackGrid);
 		}
-		else if (num2 == 1)
+		else if (canAttackResult == 1)
 		{
-			this.OrderReq(eBATTLE_ORDER.BO_ATTACK, _Target.GetBUID(), num);
+			this.OrderReq(eBATTLE_ORDER.BO_ATTACK, _Target.GetBUID(), attackGrid);
 			this.SetPlayerState(P_State.WAIT);
 		}
-		else if (num2 == -3)
+		else if (canAttackResult == -3)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
@@ -1882,24 +1882,24 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num = 0;
-		int num2 = 0;
+		int skillUnique = 0;
+		int skillLevel = 0;
 		if (iBattleSkillIndex == -1)
 		{
 			if (ItemBattleSkillUnique <= 0 || ItemBattleSkillLevel <= 0)
 			{
 				return false;
 			}
-			num = ItemBattleSkillUnique;
-			num2 = ItemBattleSkillLevel;
+			skillUnique = ItemBattleSkillUnique;
+			skillLevel = ItemBattleSkillLevel;
 		}
-		if (iBattleSkillIndex > -1 && num == 0)
+		if (iBattleSkillIndex > -1 && skillUnique == 0)
 		{
-			num = this.SelectBattleSkillByWeapon();
-			num2 = this.GetCharKindInfo().GetBattleSkillLevel(num);
+			skillUnique = this.SelectBattleSkillByWeapon();
+			skillLevel = this.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
 		}
-		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(num);
-		BATTLESKILL_DETAIL battleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, num2);
+		BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
+		BATTLESKILL_DETAIL battleSkillDetail = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, skillLevel);
 		if (battleSkillBase == null || battleSkillDetail == null)
 		{
 			return false;
@@ -1909,16 +1909,16 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num3 = 0;
+		int canSkillResult = 0;
 		bool result = false;
-		num3 = this.CanBattleSkill(pkTargetChar, pos, battleSkillBase, battleSkillDetail);
-		if (num3 == -1)
+		canSkillResult = this.CanBattleSkill(pkTargetChar, pos, battleSkillBase, battleSkillDetail);
+		if (canSkillResult == -1)
 		{
 			return false;
 		}
 		// Out of reach: the skill is remembered as current so OrderReq can put its unique into
 		// iPara[4] of the move request.
-		if (num3 == -2)
+		if (canSkillResult == -2)
 		{
 			this.SetNextOrder(eBATTLE_ORDER.BO_SKILL);
 			this.SetNextOrderTarget((short)pkTargetChar.GetBUID());
@@ -1926,42 +1926,42 @@ public class CPlayer : MonoBehaviour
 			this.OrderReq(eBATTLE_ORDER.BO_MOVE, pkTargetChar.GetBUID(), nGridPos);
 			result = true;
 		}
-		else if (num3 == 1)
+		else if (canSkillResult == 1)
 		{
 			this.OrderReq(eBATTLE_ORDER.BO_SKILL, pkTargetChar.GetBUID(), nGridPos);
 			this.SetPlayerState(P_State.WAIT);
 			result = true;
 		}
-		else if (num3 == -3)
+		else if (canSkillResult == -3)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
 			result = false;
 		}
-		else if (num3 == -5)
+		else if (canSkillResult == -5)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
-			string empty = string.Empty;
-			empty = NrTSingleton<TableText>.Instance.GetTextByNotify("353");
-			if (empty != string.Empty)
+			string notifyText = string.Empty;
+			notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("353");
+			if (notifyText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
+				Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
 			}
 			result = false;
 		}
-		else if (num3 == -6)
+		else if (canSkillResult == -6)
 		{
 			this.SetCurrentOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrder(eBATTLE_ORDER.BO_NONE);
 			this.SetNextOrderTarget(-1);
-			string empty2 = string.Empty;
-			empty2 = NrTSingleton<TableText>.Instance.GetTextByNotify("352");
-			if (empty2 != string.Empty)
+			string notifyText = string.Empty;
+			notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("352");
+			if (notifyText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(empty2, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
+				Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.NEGATIVE_1);
 			}
 			result = false;
 		}
@@ -1975,8 +1975,8 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		int num = _Para[4];
-		if (num == 6)
+		int targetType = _Para[4];
+		if (targetType == 6)
 		{
 			_Target = this;
 		}
@@ -1986,11 +1986,11 @@ public class CPlayer : MonoBehaviour
 		}
 		P_State _State = P_State.MAGIC_ATK;
 		BaseEffect baseEffect = null;
-		string text = string.Empty;
-		text = battleSkillBase.GetBSkillCasterEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = string.Empty;
+		effectCode = battleSkillBase.GetBSkillCasterEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, text, Vector3.zero);
+			baseEffect = BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, effectCode, Vector3.zero);
 		}
 		if (baseEffect != null && _Target.GetAlly() == Battle.GetClient().GetMyAlly())
 		{
@@ -2018,11 +2018,11 @@ public class CPlayer : MonoBehaviour
 		{
 			return false;
 		}
-		string text = string.Empty;
-		text = battleSkillBase.GetBSkillCasterEffectCode();
-		if (!string.IsNullOrEmpty(text))
+		string effectCode = string.Empty;
+		effectCode = battleSkillBase.GetBSkillCasterEffectCode();
+		if (!string.IsNullOrEmpty(effectCode))
 		{
-			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, text, Vector3.zero);
+			BaseEffectManager.GetInstance().CreateUnit(base.gameObject, _Target.gameObject, effectCode, Vector3.zero);
 		}
 		this.SetPlayerState(P_State.MAGIC_ATK);
 		return true;
@@ -2065,8 +2065,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (this.GetPlayerState() == P_State.CRIT_ATTACK && null != this.mVisibleState && this.mVisibleState.IsVisible())
 		{
-			bool flag = this.GetCharInfo().GetGeneral().GetTeamType() == E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_O;
-			if (flag)
+			bool isTeamO = this.GetCharInfo().GetGeneral().GetTeamType() == E_BF_ALLY_TEAM_TYPE.BF_ALLY_TEAM_O;
+			if (isTeamO)
 			{
 				CameraTBS.ActionCamera(1);
 			}
@@ -2106,24 +2106,24 @@ public class CPlayer : MonoBehaviour
 		{
 			return -1;
 		}
-		List<short> list = new List<short>();
-		list.Clear();
+		List<short> occupantBUIDs = new List<short>();
+		occupantBUIDs.Clear();
 		// The grid cell is narrowed to sbyte here. That keeps cell indices correct only while they
 		// stay below 128.
-		int num = this.EnableChangePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, ref list);
-		if (num < 0)
+		int checkResult = this.EnableChangePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, ref occupantBUIDs);
+		if (checkResult < 0)
 		{
-			return num;
+			return checkResult;
 		}
 		// Zero occupants means a plain move. Otherwise each unit in the way is checked to see if
 		// it can take the matching cell of this unit's current footprint, which makes the move a
 		// swap.
-		bool flag = false;
-		if (num == 0)
+		bool isPlainMove = false;
+		if (checkResult == 0)
 		{
-			flag = true;
+			isPlainMove = true;
 		}
-		if (flag)
+		if (isPlainMove)
 		{
 			if (!this.IsEnablePos(this.GetCharKindInfo(), (sbyte)nGridPos, battleGrid, -1, (short)this.GetBUID()))
 			{
@@ -2133,11 +2133,11 @@ public class CPlayer : MonoBehaviour
 		else
 		{
 			short gridPos = this.GetGridPos();
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < occupantBUIDs.Count; i++)
 			{
-				if (list[i] > -1)
+				if (occupantBUIDs[i] > -1)
 				{
-					CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID((int)list[i]);
+					CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID((int)occupantBUIDs[i]);
 					if (!(playerByBUID == null))
 					{
 						// An occupant at footprint offset i is tested at gridPos + i. That adds
@@ -2156,18 +2156,18 @@ public class CPlayer : MonoBehaviour
 			}
 		}
 		int result = -1;
-		GS_BF_ORDER_REQ gs_BF_ORDER_REQ = new GS_BF_ORDER_REQ();
-		gs_BF_ORDER_REQ.iCharUnique = this.GetCharInfo().CharUnique;
-		gs_BF_ORDER_REQ.iFromBFCharUnique = this.GetBUID();
-		gs_BF_ORDER_REQ.iToBFCharUnique = -1;
+		GS_BF_ORDER_REQ orderReq = new GS_BF_ORDER_REQ();
+		orderReq.iCharUnique = this.GetCharInfo().CharUnique;
+		orderReq.iFromBFCharUnique = this.GetBUID();
+		orderReq.iToBFCharUnique = -1;
 		// Order type 6 marks a position change. The same value is tested just after the send, so
 		// SelectNextChar is never called from here.
-		gs_BF_ORDER_REQ.iBFOrderType = 6;
-		gs_BF_ORDER_REQ.cBFOrderUnique.Init(this.GetBUID());
-		result = gs_BF_ORDER_REQ.cBFOrderUnique.iOrderUnique;
-		gs_BF_ORDER_REQ.iPara[0] = (int)nGridPos;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, gs_BF_ORDER_REQ);
-		if (gs_BF_ORDER_REQ.iBFOrderType != 6)
+		orderReq.iBFOrderType = 6;
+		orderReq.cBFOrderUnique.Init(this.GetBUID());
+		result = orderReq.cBFOrderUnique.iOrderUnique;
+		orderReq.iPara[0] = (int)nGridPos;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, orderReq);
+		if (orderReq.iBFOrderType != 6)
 		{
 			Battle.GetClient().SelectNextChar();
 		}
@@ -2192,15 +2192,15 @@ public class CPlayer : MonoBehaviour
 		}
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
-		int num = (int)(nGridPos % start_pos.m_nWidthCount);
-		int num2 = (int)(nGridPos / start_pos.m_nWidthCount);
+		int gridX = nGridPos % start_pos.m_nWidthCount;
+		int gridY = nGridPos / start_pos.m_nWidthCount;
 		// These bounds checks run before the cell loop, so a unit can never wrap around a row edge
 		// into the next row.
-		if (num + battleSizeX > start_pos.m_nWidthCount)
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return false;
 		}
-		if (num2 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return false;
 		}
@@ -2208,20 +2208,20 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * start_pos.m_nWidthCount;
-				if (num3 < 0)
+				int gridIndex = gridX + j + (gridY + i) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return false;
 				}
-				if (num3 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return false;
 				}
-				if (start_pos.m_veBUID[num3] > -1 && start_pos.m_veBUID[num3] != nExceptBUID && start_pos.m_veBUID[num3] != nMyBUID)
+				if (start_pos.m_veBUID[gridIndex] > -1 && start_pos.m_veBUID[gridIndex] != nExceptBUID && start_pos.m_veBUID[gridIndex] != nMyBUID)
 				{
 					return false;
 				}
-				if (!start_pos.m_vebActive[num3])
+				if (!start_pos.m_vebActive[gridIndex])
 				{
 					return false;
 				}
@@ -2252,24 +2252,24 @@ public class CPlayer : MonoBehaviour
 		}
 		int battleSizeX = pkKindInfo.GetBattleSizeX();
 		int battleSizeY = pkKindInfo.GetBattleSizeY();
-		int num = battleSizeX * battleSizeY;
-		int num2 = (int)(nGridPos % start_pos.m_nWidthCount);
-		int num3 = (int)(nGridPos / start_pos.m_nWidthCount);
-		if (num2 + battleSizeX > start_pos.m_nWidthCount)
+		int cellCount = battleSizeX * battleSizeY;
+		int gridX = nGridPos % start_pos.m_nWidthCount;
+		int gridY = nGridPos / start_pos.m_nWidthCount;
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return -1;
 		}
-		if (num3 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return -1;
 		}
-		// num4 walks the footprint in row-major order, so veBUID[i] lines up with footprint cell
+		// cellIdx walks the footprint in row-major order, so veBUID[i] lines up with footprint cell
 		// i. The swap check in OrderChangePosReq relies on that order.
-		int num4 = 0;
-		int num5 = 0;
+		int cellIdx = 0;
+		int otherUnitCount = 0;
 		veBUID.Clear();
 		// Every cell is pre-filled with -1, so cells the loop never writes read as empty.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < cellCount; i++)
 		{
 			veBUID.Add(-1);
 		}
@@ -2277,28 +2277,28 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int k = 0; k < battleSizeX; k++)
 			{
-				int num6 = num2 + k + (num3 + j) * start_pos.m_nWidthCount;
-				if (num6 < 0)
+				int gridIndex = gridX + k + (gridY + j) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return -1;
 				}
-				if (num6 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return -1;
 				}
-				if (start_pos.m_veBUID[num6] > -1 && start_pos.m_veBUID[num6] != this.GetBUID())
+				if (start_pos.m_veBUID[gridIndex] > -1 && start_pos.m_veBUID[gridIndex] != this.GetBUID())
 				{
-					veBUID[num4] = (short)start_pos.m_veBUID[num6];
-					num5++;
+					veBUID[cellIdx] = start_pos.m_veBUID[gridIndex];
+					otherUnitCount++;
 				}
-				if (!start_pos.m_vebActive[num6])
+				if (!start_pos.m_vebActive[gridIndex])
 				{
 					return -1;
 				}
-				num4++;
+				cellIdx++;
 			}
 		}
-		return num5;
+		return otherUnitCount;
 	}
 
 	/// <summary>
@@ -2321,17 +2321,17 @@ public class CPlayer : MonoBehaviour
 		}
 		List<int> list = new List<int>();
 		list.Clear();
-		List<int> list2 = new List<int>();
-		list2.Clear();
+		List<int> targetGridList = new List<int>();
+		targetGridList.Clear();
 		int battleSizeX = pkTargetKindInfo.GetBattleSizeX();
 		int battleSizeY = pkTargetKindInfo.GetBattleSizeY();
-		int num = (int)(nTargetMoveGrid % start_pos.m_nWidthCount);
-		int num2 = (int)(nTargetMoveGrid / start_pos.m_nWidthCount);
-		if (num + battleSizeX > start_pos.m_nWidthCount)
+		int gridX = nTargetMoveGrid % start_pos.m_nWidthCount;
+		int gridY = nTargetMoveGrid / start_pos.m_nWidthCount;
+		if (gridX + battleSizeX > start_pos.m_nWidthCount)
 		{
 			return false;
 		}
-		if (num2 + battleSizeY > start_pos.m_nHeightCount)
+		if (gridY + battleSizeY > start_pos.m_nHeightCount)
 		{
 			return false;
 		}
@@ -2339,23 +2339,23 @@ public class CPlayer : MonoBehaviour
 		{
 			for (int j = 0; j < battleSizeX; j++)
 			{
-				int num3 = num + j + (num2 + i) * start_pos.m_nWidthCount;
-				if (num3 < 0)
+				int gridIndex = gridX + j + (gridY + i) * start_pos.m_nWidthCount;
+				if (gridIndex < 0)
 				{
 					return false;
 				}
-				if (num3 >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
+				if (gridIndex >= start_pos.m_nHeightCount * start_pos.m_nWidthCount)
 				{
 					return false;
 				}
-				list2.Add(num3);
+				targetGridList.Add(gridIndex);
 			}
 		}
 		for (int k = 0; k < list.Count; k++)
 		{
-			for (int l = 0; l < list2.Count; l++)
+			for (int l = 0; l < targetGridList.Count; l++)
 			{
-				if (list[k] == list2[l])
+				if (list[k] == targetGridList[l])
 				{
 					return false;
 				}
@@ -2406,8 +2406,8 @@ public class CPlayer : MonoBehaviour
 		}
 		CPlayer playerByBUID = client.GetPlayerByBUID(_OrderACK.iToBFCharUnique);
 		int iOrderUnique = _OrderACK.CBTOrderUnique.iOrderUnique;
-		eBATTLE_ORDER ebattle_ORDER = (eBATTLE_ORDER)_OrderACK.iBFOrderType;
-		switch (ebattle_ORDER)
+		eBATTLE_ORDER orderType = (eBATTLE_ORDER)_OrderACK.iBFOrderType;
+		switch (orderType)
 		{
 		case eBATTLE_ORDER.BO_ATTACK:
 			if (playerByBUID == null)
@@ -2425,10 +2425,10 @@ public class CPlayer : MonoBehaviour
 			{
 				if (this.GetAttackInfo().nJobType != 2)
 				{
-					int num = _OrderACK.iPara[4];
-					if (0 < num && num < 9)
+					int hitCount = _OrderACK.iPara[4];
+					if (0 < hitCount && hitCount < 9)
 					{
-						for (int i = 0; i < num; i++)
+						for (int i = 0; i < hitCount; i++)
 						{
 							this.EnActionUnique(iOrderUnique);
 						}
@@ -2438,9 +2438,9 @@ public class CPlayer : MonoBehaviour
 							// Effects that do not track as INSTANCE are started from the animation
 							// event, so they are created inactive and the action callback is set
 							// up.
-							bool flag = E_EFECT_TACK.INSTANCE != effectElement.Track;
+							bool byAnimationEvent = E_EFECT_TACK.INSTANCE != effectElement.Track;
 							BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateEffectElement(effectElement, base.gameObject, playerByBUID.gameObject, iOrderUnique);
-							this.SetActionFunc(baseEffect, flag);
+							this.SetActionFunc(baseEffect, byAnimationEvent);
 						}
 					}
 				}
@@ -2459,7 +2459,7 @@ public class CPlayer : MonoBehaviour
 			{
 				client.m_bLastAttacker = true;
 			}
-			int num2 = _OrderACK.iPara[2];
+			int skillUnique = _OrderACK.iPara[2];
 			this.LookTarget(playerByBUID);
 			// The first pass starts a one-second wait that shows the skill name and moves the
 			// camera. Later passes return false until the second is up, then run the skill. A
@@ -2470,18 +2470,18 @@ public class CPlayer : MonoBehaviour
 				this.m_fTime = Time.time;
 				if (!client.m_bLastAttacker)
 				{
-					bool flag2 = true;
+					bool showSkillAction = true;
 					if (client.BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 					{
-						flag2 = false;
+						showSkillAction = false;
 					}
-					if (_OrderACK.iPara[0] != 1 && flag2)
+					if (_OrderACK.iPara[0] != 1 && showSkillAction)
 					{
-						BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(num2);
+						BATTLESKILL_BASE battleSkillBase = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(skillUnique);
 						if (battleSkillBase != null)
 						{
-							DLG_SkillAction dlg_SkillAction = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKILLFORM) as DLG_SkillAction;
-							dlg_SkillAction.LoadSkillAction(this, battleSkillBase.m_waSkillName);
+							DLG_SkillAction skillActionDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKILLFORM) as DLG_SkillAction;
+							skillActionDlg.LoadSkillAction(this, battleSkillBase.m_waSkillName);
 						}
 						CameraTBS.GetCamera().SetTargetPositionWithITween(this.GetBUID(), this.GetAnimationEndTime("magic_atk"));
 					}
@@ -2515,8 +2515,8 @@ public class CPlayer : MonoBehaviour
 			}
 			if (Battle.GetClient().BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 			{
-				UI_PlunderBattleControll ui_PlunderBattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
-				if (ui_PlunderBattleControll != null)
+				UI_PlunderBattleControll plunderControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
+				if (plunderControl != null)
 				{
 					if (!client.Observer)
 					{
@@ -2526,37 +2526,37 @@ public class CPlayer : MonoBehaviour
 							// form is updated only for this player's own start position or, when
 							// observing, for start position 0 of the side whose turn it is.
 							int angerlyPoint = _OrderACK.iPara[4];
-							ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint);
-							ui_PlunderBattleControll.UpdateBattleSkillData();
+							plunderControl.SetAngerlyPoint(angerlyPoint);
+							plunderControl.UpdateBattleSkillData();
 						}
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
-						int angerlyPoint2 = _OrderACK.iPara[4];
-						ui_PlunderBattleControll.SetAngerlyPoint(angerlyPoint2);
-						ui_PlunderBattleControll.UpdateBattleSkillData();
+						int angerlyPoint = _OrderACK.iPara[4];
+						plunderControl.SetAngerlyPoint(angerlyPoint);
+						plunderControl.UpdateBattleSkillData();
 					}
 				}
 			}
 			else
 			{
-				UI_BattleControll ui_BattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
-				if (ui_BattleControll != null)
+				UI_BattleControll battleControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
+				if (battleControl != null)
 				{
 					if (!client.Observer)
 					{
 						if (client.GetMyAlly() == this.mAlly && client.MyStartPosIndex == this.GetStartPosIndex())
 						{
-							int angerlyPoint3 = _OrderACK.iPara[4];
-							ui_BattleControll.SetAngerlyPoint(angerlyPoint3);
-							ui_BattleControll.UpdateBattleSkillData();
+							int angerlyPoint = _OrderACK.iPara[4];
+							battleControl.SetAngerlyPoint(angerlyPoint);
+							battleControl.UpdateBattleSkillData();
 						}
 					}
 					else if (this.GetStartPosIndex() == 0 && this.GetAlly() == client.GetCurrentAlly())
 					{
-						int angerlyPoint4 = _OrderACK.iPara[4];
-						ui_BattleControll.SetAngerlyPoint(angerlyPoint4);
-						ui_BattleControll.UpdateBattleSkillData();
+						int angerlyPoint = _OrderACK.iPara[4];
+						battleControl.SetAngerlyPoint(angerlyPoint);
+						battleControl.UpdateBattleSkillData();
 					}
 				}
 			}
@@ -2620,12 +2620,12 @@ public class CPlayer : MonoBehaviour
 	{
 		if (0 < this.mOrderCounterAttack.Count)
 		{
-			GS_BF_ORDER_ACK gs_BF_ORDER_ACK = this.mOrderCounterAttack.Peek();
-			if (gs_BF_ORDER_ACK.iPara[3] != iOrderUnique)
+			GS_BF_ORDER_ACK counterOrderAck = this.mOrderCounterAttack.Peek();
+			if (counterOrderAck.iPara[3] != iOrderUnique)
 			{
 				return false;
 			}
-			if (this.DoOrderACK(gs_BF_ORDER_ACK))
+			if (this.DoOrderACK(counterOrderAck))
 			{
 				this.mOrderCounterAttack.Dequeue();
 			}
@@ -2641,8 +2641,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (0 < this.mOrderCounterAttack.Count)
 		{
-			GS_BF_ORDER_ACK gs_BF_ORDER_ACK = this.mOrderCounterAttack.Peek();
-			return gs_BF_ORDER_ACK.iPara[3];
+			GS_BF_ORDER_ACK counterOrderAck = this.mOrderCounterAttack.Peek();
+			return counterOrderAck.iPara[3];
 		}
 		return -1;
 	}
@@ -2653,9 +2653,9 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	private bool CheckCanMagciEffectType(string BattleType)
 	{
-		eMAGIC_CODE eMAGIC_CODE = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), BattleType));
+		eMAGIC_CODE magicCode = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), BattleType));
 		bool result = false;
-		switch (eMAGIC_CODE)
+		switch (magicCode)
 		{
 		case eMAGIC_CODE.EMAGIC_NONE_INSTANCE:
 		case eMAGIC_CODE.EMAGIC_NONE_LINE:
@@ -2745,8 +2745,8 @@ public class CPlayer : MonoBehaviour
 		{
 			NrTSingleton<NrLogSystem>.Instance.AddString("SetActionFunc() BaseEF == null", false);
 		}
-		CAnicontrol[] array = this.mMonoAniArray;
-		foreach (CAnicontrol canicontrol in array)
+		CAnicontrol[] aniControls = this.mMonoAniArray;
+		foreach (CAnicontrol canicontrol in aniControls)
 		{
 			if (canicontrol.IsEnableActionFunc())
 			{
@@ -2766,14 +2766,14 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void PhsicActionUpdate(E_ANI_EVENT _Type, string _EffectDefineKey)
 	{
-		bool flag = E_ANI_EVENT.D_1 == _Type;
-		if (flag)
+		bool isD1Event = E_ANI_EVENT.D_1 == _Type;
+		if (isD1Event)
 		{
-			int num = this.DeleteActionUnique();
-			BaseEffect @base = BaseEffectManager.GetInstance().GetBase(num);
-			if (@base != null)
+			int actionUnique = this.DeleteActionUnique();
+			BaseEffect sourceEffect = BaseEffectManager.GetInstance().GetBase(actionUnique);
+			if (sourceEffect != null)
 			{
-				BaseEffect baseEffect = @base.CloneBase();
+				BaseEffect baseEffect = sourceEffect.CloneBase();
 				baseEffect.SetActive(true);
 				EffectPFUnit effectPFUnit = baseEffect.OnMultiBase();
 				if (effectPFUnit != null)
@@ -2833,40 +2833,40 @@ public class CPlayer : MonoBehaviour
 			return false;
 		}
 		int nWidthCount = battleGrid.m_nWidthCount;
-		short num = pkTarget.GetGridPos();
+		short originGrid = pkTarget.GetGridPos();
 		// When the caller's nGridPos is a cell the target also covers (a multi-cell unit), that
 		// cell is used as the origin instead of the target's stored grid position.
-		if (num != nGridPos && nGridPos >= 0)
+		if (originGrid != nGridPos && nGridPos >= 0)
 		{
 			if (battleGrid.m_veBUID[(int)nGridPos] == pkTarget.GetBUID())
 			{
-				num = nGridPos;
+				originGrid = nGridPos;
 			}
 		}
-		int num2 = (int)(num / nWidthCount);
+		int originRow = originGrid / nWidthCount;
 		// A target in the front row (row 0) has nothing before it and is always in range.
-		if (num2 <= 0)
+		if (originRow <= 0)
 		{
 			return true;
 		}
-		int num3 = 0;
-		for (int i = 0; i < num2; i++)
+		int blockerCount = 0;
+		for (int i = 0; i < originRow; i++)
 		{
-			int num4 = num - (i + 1) * nWidthCount;
-			if (num4 < 0)
+			int frontGrid = originGrid - (i + 1) * nWidthCount;
+			if (frontGrid < 0)
 			{
 				break;
 			}
-			if (battleGrid.m_veBUID[num4] > -1 && pkTarget.GetBUID() != battleGrid.m_veBUID[num4])
+			if (battleGrid.m_veBUID[frontGrid] > -1 && pkTarget.GetBUID() != battleGrid.m_veBUID[frontGrid])
 			{
-				CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(battleGrid.m_veBUID[num4]);
+				CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(battleGrid.m_veBUID[frontGrid]);
 				if (!(playerByBUID == null))
 				{
-					num3++;
+					blockerCount++;
 				}
 			}
 		}
-		if (nAttackRange <= num3)
+		if (nAttackRange <= blockerCount)
 		{
 			return false;
 		}
@@ -2884,17 +2884,17 @@ public class CPlayer : MonoBehaviour
 		// CanAttackRange has found the same grid.
 		BATTLE_POS_GRID battleGrid = Battle.GetClient().GetBattleGrid(pkTarget.mAlly, pkTarget.GetStartPosIndex());
 		int nWidthCount = battleGrid.m_nWidthCount;
-		short num = nGridPos;
-		short num2 = pkTarget.GetGridPos();
-		if (num2 != nGridPos && nGridPos >= 0)
+		short attackGrid = nGridPos;
+		short originGrid = pkTarget.GetGridPos();
+		if (originGrid != nGridPos && nGridPos >= 0)
 		{
 			if (battleGrid.m_veBUID[(int)nGridPos] == pkTarget.GetBUID())
 			{
-				num2 = nGridPos;
+				originGrid = nGridPos;
 			}
 		}
-		int num3 = (int)(num2 / nWidthCount);
-		if (num3 <= 0)
+		int originRow = originGrid / nWidthCount;
+		if (originRow <= 0)
 		{
 			return nGridPos;
 		}
@@ -2902,19 +2902,19 @@ public class CPlayer : MonoBehaviour
 		{
 			return nGridPos;
 		}
-		for (int i = 0; i < num3; i++)
+		for (int i = 0; i < originRow; i++)
 		{
-			int num4 = num2 - (i + 1) * nWidthCount;
-			if (num4 < 0)
+			int frontGrid = originGrid - (i + 1) * nWidthCount;
+			if (frontGrid < 0)
 			{
 				break;
 			}
-			if (battleGrid.m_veBUID[num4] > -1 && pkTarget.GetBUID() == battleGrid.m_veBUID[num4])
+			if (battleGrid.m_veBUID[frontGrid] > -1 && pkTarget.GetBUID() == battleGrid.m_veBUID[frontGrid])
 			{
-				num = (short)num4;
+				attackGrid = (short)frontGrid;
 			}
 		}
-		return num;
+		return attackGrid;
 	}
 
 	/// <summary>
@@ -2966,9 +2966,9 @@ public class CPlayer : MonoBehaviour
 		// affect reach.
 		Vector3 position = this.GetPosition();
 		position.y = 0f;
-		Vector3 vector = veAttackPos;
-		vector.y = 0f;
-		float num = Vector3.Distance(position, vector);
+		Vector3 attackPos = veAttackPos;
+		attackPos.y = 0f;
+		float distance = Vector3.Distance(position, attackPos);
 		if (this.GetCharKindInfo() != null)
 		{
 			if (this.GetCharKindInfo().GetCHARKIND_ATTACKINFO() != null)
@@ -2976,17 +2976,17 @@ public class CPlayer : MonoBehaviour
 				// The 1-unit slack beyond the kind's attack range gives leeway for stopping short.
 				// Example: with range 3, a target 3.8 away is hit directly, and one 4.2 away needs
 				// a move first. Without attack info, a flat 2 applies.
-				if (num > this.GetAttackRange() + 1f)
+				if (distance > this.GetAttackRange() + 1f)
 				{
 					return -2;
 				}
 			}
-			else if (num > 2f)
+			else if (distance > 2f)
 			{
 				return -2;
 			}
 		}
-		else if (num > 2f)
+		else if (distance > 2f)
 		{
 			return -2;
 		}
@@ -3033,16 +3033,16 @@ public class CPlayer : MonoBehaviour
 		}
 		if (Battle.GetClient().BattleRoomtype == eBATTLE_ROOMTYPE.BROOMTYPE_PLUNDER_PVP)
 		{
-			UI_PlunderBattleControll ui_PlunderBattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
-			if (ui_PlunderBattleControll != null && !ui_PlunderBattleControll.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
+			UI_PlunderBattleControll plunderControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_PLUNDER_CS_CONTROLL_FORM) as UI_PlunderBattleControll;
+			if (plunderControl != null && !plunderControl.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
 			{
 				return -5;
 			}
 		}
 		else
 		{
-			UI_BattleControll ui_BattleControll = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
-			if (ui_BattleControll != null && !ui_BattleControll.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
+			UI_BattleControll battleControl = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROLL_FORM) as UI_BattleControll;
+			if (battleControl != null && !battleControl.CheckBattleSkillUseAble(BSkillDetail.m_nSkillUnique, BSkillDetail.m_nSkillNeedAngerlyPoint))
 			{
 				return -5;
 			}
@@ -3060,24 +3060,24 @@ public class CPlayer : MonoBehaviour
 				{
 					return -1;
 				}
-				Vector3 vector = battleGrid.GetCenterFront();
-				vector.y = 0f;
-				float num = Vector3.Distance(position, vector);
-				if (num > 1f)
+				Vector3 centerFront = battleGrid.GetCenterFront();
+				centerFront.y = 0f;
+				float distance = Vector3.Distance(position, centerFront);
+				if (distance > 1f)
 				{
 					// Assigning veHitPos changes only the local copy, because the parameter is
 					// passed by value. The caller sees only the -2.
-					veHitPos = vector;
+					veHitPos = centerFront;
 					return -2;
 				}
 			}
 			else
 			{
-				Vector3 position2 = this.GetPosition();
-				position2.y = 0f;
-				Vector3 vector2 = veHitPos;
-				vector2.y = 0f;
-				float num2 = Vector3.Distance(position2, vector2);
+				Vector3 position = this.GetPosition();
+				position.y = 0f;
+				Vector3 hitPos = veHitPos;
+				hitPos.y = 0f;
+				float distance = Vector3.Distance(position, hitPos);
 				if (this.GetCharKindInfo() != null)
 				{
 					if (this.GetCharKindInfo().GetCHARKIND_ATTACKINFO() != null)
@@ -3086,22 +3086,22 @@ public class CPlayer : MonoBehaviour
 						// when it is positive. Either way, the 1-unit slack still applies.
 						if (BSkillBase.m_nSkillMoveRange > 0f)
 						{
-							if (num2 > BSkillBase.m_nSkillMoveRange + 1f)
+							if (distance > BSkillBase.m_nSkillMoveRange + 1f)
 							{
 								return -2;
 							}
 						}
-						else if (num2 > this.GetAttackRange() + 1f)
+						else if (distance > this.GetAttackRange() + 1f)
 						{
 							return -2;
 						}
 					}
-					else if (num2 > 2f)
+					else if (distance > 2f)
 					{
 						return -2;
 					}
 				}
-				else if (num2 > 2f)
+				else if (distance > 2f)
 				{
 					return -2;
 				}
@@ -3312,8 +3312,8 @@ public class CPlayer : MonoBehaviour
 	{
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				if (!canicontrol.IsPlayingIdle())
 				{
@@ -3331,8 +3331,8 @@ public class CPlayer : MonoBehaviour
 			return;
 		}
 		this.OnWeaponTrail(_Ani);
-		CAnicontrol[] array = this.mMonoAniArray;
-		foreach (CAnicontrol canicontrol in array)
+		CAnicontrol[] aniControls = this.mMonoAniArray;
+		foreach (CAnicontrol canicontrol in aniControls)
 		{
 			canicontrol.OrderDirect(_Ani);
 		}
@@ -3349,8 +3349,8 @@ public class CPlayer : MonoBehaviour
 		this.OnWeaponTrail(_Ani);
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				canicontrol.AniCrosFade(_Ani, _bSkipEndCall);
 				if (this.m_fEndTime == 0f)
@@ -3374,8 +3374,8 @@ public class CPlayer : MonoBehaviour
 		float result = 0f;
 		if (this.mMonoAniArray != null)
 		{
-			CAnicontrol[] array = this.mMonoAniArray;
-			foreach (CAnicontrol canicontrol in array)
+			CAnicontrol[] aniControls = this.mMonoAniArray;
+			foreach (CAnicontrol canicontrol in aniControls)
 			{
 				if (canicontrol.GetEndTime(_Ani) > 0f)
 				{
@@ -3436,18 +3436,18 @@ public class CPlayer : MonoBehaviour
 	/// </summary>
 	public void SetPlayerState(P_State _State, bool bForceAnimation)
 	{
-		P_State p_ = _State;
+		P_State animState = _State;
 		if (this.IsBattleUnitATB(8))
 		{
 			_State = P_State.TURNEND;
 			if (!bForceAnimation)
 			{
-				p_ = _State;
+				animState = _State;
 			}
 		}
 		this.mState = _State;
-		this.OrderSound(p_);
-		switch (p_)
+		this.OrderSound(animState);
+		switch (animState)
 		{
 		case P_State.SELECT:
 			break;
@@ -3523,55 +3523,55 @@ public class CPlayer : MonoBehaviour
 		}
 		CPlayer playerByBUID = Battle.GetClient().GetPlayerByBUID(_TargetUnique);
 		Vector3 position = playerByBUID.GetPosition();
-		GS_BF_ORDER_REQ gs_BF_ORDER_REQ = new GS_BF_ORDER_REQ();
-		gs_BF_ORDER_REQ.iCharUnique = this.GetCharInfo().CharUnique;
-		gs_BF_ORDER_REQ.iFromBFCharUnique = this.GetBUID();
+		GS_BF_ORDER_REQ orderReq = new GS_BF_ORDER_REQ();
+		orderReq.iCharUnique = this.GetCharInfo().CharUnique;
+		orderReq.iFromBFCharUnique = this.GetBUID();
 		if (_Type == eBATTLE_ORDER.BO_MOVE)
 		{
-			gs_BF_ORDER_REQ.iToBFCharUnique = this.GetBUID();
+			orderReq.iToBFCharUnique = this.GetBUID();
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iToBFCharUnique = playerByBUID.GetBUID();
+			orderReq.iToBFCharUnique = playerByBUID.GetBUID();
 		}
-		gs_BF_ORDER_REQ.iBFOrderType = (sbyte)_Type;
-		gs_BF_ORDER_REQ.cBFOrderUnique.Init(this.GetBUID());
-		int iOrderUnique = gs_BF_ORDER_REQ.cBFOrderUnique.iOrderUnique;
-		gs_BF_ORDER_REQ.Pos.x = position.x;
-		gs_BF_ORDER_REQ.Pos.y = position.y;
-		gs_BF_ORDER_REQ.Pos.z = position.z;
+		orderReq.iBFOrderType = (sbyte)_Type;
+		orderReq.cBFOrderUnique.Init(this.GetBUID());
+		int iOrderUnique = orderReq.cBFOrderUnique.iOrderUnique;
+		orderReq.Pos.x = position.x;
+		orderReq.Pos.y = position.y;
+		orderReq.Pos.z = position.z;
 		// iPara layout sent: [0] is 0 for a skill and 1 otherwise; [1] is the target BUID; [2] is
 		// the skill id (0 unless a skill); [3] is the grid cell; [4] is the pending skill unique,
 		// used only on a move followed by a skill.
 		if (_Type == eBATTLE_ORDER.BO_SKILL)
 		{
-			gs_BF_ORDER_REQ.iPara[0] = 0;
+			orderReq.iPara[0] = 0;
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iPara[0] = 1;
+			orderReq.iPara[0] = 1;
 		}
-		gs_BF_ORDER_REQ.iBFNextOrderType = (sbyte)this.GetNextOrder();
-		gs_BF_ORDER_REQ.iPara[1] = _TargetUnique;
+		orderReq.iBFNextOrderType = (sbyte)this.GetNextOrder();
+		orderReq.iPara[1] = _TargetUnique;
 		if (_Type == eBATTLE_ORDER.BO_SKILL)
 		{
-			int num = this.SelectBattleSkillByWeapon();
-			gs_BF_ORDER_REQ.iPara[2] = num;
+			int weaponSkillUnique = this.SelectBattleSkillByWeapon();
+			orderReq.iPara[2] = weaponSkillUnique;
 		}
 		else
 		{
-			gs_BF_ORDER_REQ.iPara[2] = 0;
+			orderReq.iPara[2] = 0;
 		}
-		gs_BF_ORDER_REQ.iPara[3] = (int)_GridPos;
+		orderReq.iPara[3] = (int)_GridPos;
 		if (_Type == eBATTLE_ORDER.BO_MOVE && this.m_CurrentBattleSkillBase != null && this.GetNextOrder() == eBATTLE_ORDER.BO_SKILL)
 		{
-			gs_BF_ORDER_REQ.iPara[4] = this.m_CurrentBattleSkillBase.m_nSkillUnique;
+			orderReq.iPara[4] = this.m_CurrentBattleSkillBase.m_nSkillUnique;
 		}
-		gs_BF_ORDER_REQ.fSendTime = Time.time;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, gs_BF_ORDER_REQ);
+		orderReq.fSendTime = Time.time;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_BF_ORDER_REQ, orderReq);
 		// After any order other than a position change (type 6), the selection moves on to the
 		// next character.
-		if (gs_BF_ORDER_REQ.iBFOrderType != 6)
+		if (orderReq.iBFOrderType != 6)
 		{
 			Battle.GetClient().SelectNextChar();
 		}

@@ -7,9 +7,9 @@ public static class Common_Building_Manager
 {
 	private const int TOTAL_BUILDING_MAX = 100;
 
-	private static Building[] m_UserBuilding = new Building[100];
+	private static Building[] m_UserBuilding = new Building[TOTAL_BUILDING_MAX];
 
-	private static BUILDING_FIRSTENTER[] m_UserBuildingFirst = new BUILDING_FIRSTENTER[100];
+	private static BUILDING_FIRSTENTER[] m_UserBuildingFirst = new BUILDING_FIRSTENTER[TOTAL_BUILDING_MAX];
 
 	private static List<int> m_CollectionSendList = new List<int>();
 
@@ -126,8 +126,8 @@ public static class Common_Building_Manager
 		Building building = Get_UserBuilding(_CellPos);
 		if (Territory_Total_Manager.Get_Instance().Get_NextBuilding_IDX(building.Building_Unique, building.Level) == 0L)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "832");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string message = NrTSingleton<TableText>.Instance.GetText("Notify", "832");
+			Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		for (int i = 0; i < 4; i++)
@@ -311,8 +311,8 @@ public static class Common_Building_Manager
 			}
 			else
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			}
 		}
 		else
@@ -329,8 +329,8 @@ public static class Common_Building_Manager
 	{
 		if (a_lGeneralID == 0L)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string noGeneralText = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
+			Main_UI_SystemMessage.ADDMessage(noGeneralText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		Building building = Common_Building_Manager.Get_UserBuilding(a_nCellPos);
@@ -338,8 +338,8 @@ public static class Common_Building_Manager
 		int buildingLevel = building.Level;
 		if (!Base_Soldier_Manager.Get_Instance().Is_MakeSol(a_i32Kind, buildingUnique, buildingLevel))
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1434");
-			Main_UI_SystemMessage.ADDMessage(textByInterface2, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string cannotMakeText = NrTSingleton<TableText>.Instance.GetTextByInterface("1434");
+			Main_UI_SystemMessage.ADDMessage(cannotMakeText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		int maxNum = 0;
@@ -572,10 +572,10 @@ public static class Common_Building_Manager
 					if (functionType == 3 || functionType == 4)
 					{
 						string message = string.Empty;
-						string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
+						string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3009");
 						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
-							textByInterface,
+							pushFormat,
 							"solname",
 							Base_Soldier_Manager.Get_Instance().Get_SolName(a_i32Kind),
 							"solnum",
@@ -586,10 +586,10 @@ public static class Common_Building_Manager
 					else
 					{
 						string message = string.Empty;
-						string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
+						string pushFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("3008");
 						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
-							textByInterface2,
+							pushFormat,
 							"solname",
 							Base_Soldier_Manager.Get_Instance().Get_SolName(a_i32Kind),
 							"solnum",
@@ -626,8 +626,8 @@ public static class Common_Building_Manager
 			}
 			else
 			{
-				string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+				string message = NrTSingleton<TableText>.Instance.GetText("Notify", "2417");
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			}
 		}
 	}
@@ -640,14 +640,14 @@ public static class Common_Building_Manager
 	{
 		if (a_lGeneralID == 0L)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1388");
-			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string noGeneralText = NrTSingleton<TableText>.Instance.GetTextByInterface("1388");
+			Main_UI_SystemMessage.ADDMessage(noGeneralText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		if (a_nNum < 10)
 		{
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
-			Main_UI_SystemMessage.ADDMessage(textByInterface2, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
+			string tooFewText = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
+			Main_UI_SystemMessage.ADDMessage(tooFewText, SYSTEM_MESSAGE_TYPE.MIDDLE_BLOCK_TYPE);
 			return;
 		}
 		Building building = Common_Building_Manager.Get_UserBuilding(a_nCellPos);
@@ -1043,11 +1043,11 @@ public static class Common_Building_Manager
 					}
 					else if (Common_Building_Manager.m_UserBuilding[i].BuildingStatus == 2)
 					{
-						DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-						if (territoryMain2 != null)
+						DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+						if (territoryMain != null)
 						{
-							territoryMain2.Show_Effect_Demolish(Common_Building_Manager.m_UserBuilding[i].Cellpos);
-							territoryMain2.Clean_WorkUI(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+							territoryMain.Show_Effect_Demolish(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+							territoryMain.Clean_WorkUI(Common_Building_Manager.m_UserBuilding[i].Cellpos);
 						}
 					}
 				}
@@ -1085,7 +1085,7 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static void Clear()
 	{
-		for (int i = 0; i < 100; i++)
+		for (int i = 0; i < TOTAL_BUILDING_MAX; i++)
 		{
 			Common_Building_Manager.m_UserBuilding[i] = new Building();
 		}
@@ -1237,14 +1237,14 @@ public static class Common_Building_Manager
 	public static void Set_UserBuilding(int _index, Building _Building)
 	{
 		int i;
-		for (i = 0; i < 100; i++)
+		for (i = 0; i < TOTAL_BUILDING_MAX; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i].BuildingID == _Building.BuildingID)
 			{
 				break;
 			}
 		}
-		if (i < 100)
+		if (i < TOTAL_BUILDING_MAX)
 		{
 			Common_Building_Manager.m_UserBuilding[i] = _Building;
 			// Timers arrive as remaining seconds and are kept as ticks. A value of 0 is left as 0
@@ -1329,23 +1329,23 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static List<Building> Get_UseBuildings(int buildingUnique)
 	{
-		List<Building> list = new List<Building>();
-		HashSet<int> hashSet = new HashSet<int>();
+		List<Building> buildings = new List<Building>();
+		HashSet<int> seenCellPos = new HashSet<int>();
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (!(Common_Building_Manager.m_UserBuilding[i] == null))
 			{
-				if (!hashSet.Contains(Common_Building_Manager.m_UserBuilding[i].Cellpos))
+				if (!seenCellPos.Contains(Common_Building_Manager.m_UserBuilding[i].Cellpos))
 				{
 					if (Common_Building_Manager.m_UserBuilding[i].Building_Unique == buildingUnique && 0L < Common_Building_Manager.m_UserBuilding[i].BuildingID)
 					{
-						list.Add(Common_Building_Manager.m_UserBuilding[i]);
-						hashSet.Add(Common_Building_Manager.m_UserBuilding[i].Cellpos);
+						buildings.Add(Common_Building_Manager.m_UserBuilding[i]);
+						seenCellPos.Add(Common_Building_Manager.m_UserBuilding[i].Cellpos);
 					}
 				}
 			}
 		}
-		return list;
+		return buildings;
 	}
 
 	public static long Get_LastCollectTime(int a_Cellpos)
@@ -1385,7 +1385,7 @@ public static class Common_Building_Manager
 	/// </summary>
 	public static string Get_UserBuilding_LevelName(int a_cellpos)
 	{
-		string text = string.Empty;
+		string levelName = string.Empty;
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i] != null && Common_Building_Manager.m_UserBuilding[i].Cellpos == a_cellpos)
@@ -1393,30 +1393,30 @@ public static class Common_Building_Manager
 				int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
 				if (functionType == 12 || functionType == 9 || functionType == 10 || functionType == 26 || functionType == 27)
 				{
-					text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
+					levelName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
 				}
 				else
 				{
-					text = string.Format("Lv.{0} {1}", Common_Building_Manager.m_UserBuilding[i].Level, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique));
-					return text;
+					levelName = string.Format("Lv.{0} {1}", Common_Building_Manager.m_UserBuilding[i].Level, Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique));
+					return levelName;
 				}
 			}
 		}
-		return text;
+		return levelName;
 	}
 
 	public static string Get_UserBuilding_Name(int a_cellpos)
 	{
-		string text = string.Empty;
+		string buildingName = string.Empty;
 		for (int i = 0; i < Common_Building_Manager.m_UserBuilding.Length; i++)
 		{
 			if (Common_Building_Manager.m_UserBuilding[i] != null && Common_Building_Manager.m_UserBuilding[i].Cellpos == a_cellpos)
 			{
-				text = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
-				return text;
+				buildingName = Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name(Common_Building_Manager.m_UserBuilding[i].Building_Unique);
+				return buildingName;
 			}
 		}
-		return text;
+		return buildingName;
 	}
 
 	/// <summary>
@@ -1931,22 +1931,22 @@ public static class Common_Building_Manager
 					territoryMain.Set_CellSeal();
 				}
 			}
-			DLG_TerritoryMain territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain2 != null)
+			DLG_TerritoryMain territoryMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+			if (territoryMainDlg != null)
 			{
-				territoryMain2.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
-				territoryMain2.Set_FreeComplete(building.Cellpos);
+				territoryMainDlg.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
+				territoryMainDlg.Set_FreeComplete(building.Cellpos);
 			}
 		}
 		else if (status == 1)
 		{
 			Common_Building_Manager.Set_BuildingInfo_Reset(building);
-			DLG_TerritoryMain territoryMain3 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-			if (territoryMain3 != null)
+			DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+			if (territoryMain != null)
 			{
-				territoryMain3.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
-				territoryMain3.Set_FreeComplete(building.Cellpos);
-				territoryMain3.factoryManager.CheckAndSetFactory(building);
+				territoryMain.SetBuildingLevelPanel(building.Cellpos, (int)building.Level);
+				territoryMain.Set_FreeComplete(building.Cellpos);
+				territoryMain.factoryManager.CheckAndSetFactory(building);
 			}
 			GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", new object[]
 			{
@@ -1963,10 +1963,10 @@ public static class Common_Building_Manager
 			if (currentBuilding.Building_Unique == building.Building_Unique)
 			{
 				Common_Building_Manager.Set_BuildingInfo_Reset(building);
-				DLG_TerritoryMain territoryMain4 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-				if (territoryMain4 != null)
+				DLG_TerritoryMain territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+				if (territoryMain != null)
 				{
-					territoryMain4.Set_FreeComplete(building.Cellpos);
+					territoryMain.Set_FreeComplete(building.Cellpos);
 				}
 			}
 		}
@@ -2020,12 +2020,12 @@ public static class Common_Building_Manager
 
 	public static void Not_Enough_VIPTime(int a_nBuildingUnique, int a_nBuilding_level, long errorTime)
 	{
-		long time = NrTSingleton<UserData>.Instance.Vip.GetBuffTime() - Plugin_Common.GetCurTime();
-		long time2 = errorTime;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1441");
-		string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1442");
+		long leftTime = NrTSingleton<UserData>.Instance.Vip.GetBuffTime() - Plugin_Common.GetCurTime();
+		long newTime = errorTime;
+		string leftTimeName = NrTSingleton<TableText>.Instance.GetTextByInterface("1441");
+		string newTimeName = NrTSingleton<TableText>.Instance.GetTextByInterface("1442");
 		string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("44");
-		MsgBox_Dlg.SetMsgBuffActive(textByMessageBox, textByInterface, textByInterface2, time, time2, new MsgBox_Dlg.FUNC_ACT(Common_Building_Manager.On_VIP_OK), null, new MsgBox_Dlg.FUNC_CANCEL(Common_Building_Manager.On_VIP_NO), null);
+		MsgBox_Dlg.SetMsgBuffActive(textByMessageBox, leftTimeName, newTimeName, leftTime, newTime, new MsgBox_Dlg.FUNC_ACT(Common_Building_Manager.On_VIP_OK), null, new MsgBox_Dlg.FUNC_CANCEL(Common_Building_Manager.On_VIP_NO), null);
 	}
 
 	public static void On_VIP_OK(object obj)

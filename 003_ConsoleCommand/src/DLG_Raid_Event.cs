@@ -161,54 +161,54 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		}
 		// Re-selecting the current tab keeps the tab bar in step with the data shown.
 		this.TB_ToolBar.Clk_TabBtn(this.m_curLevel);
-		string str = TKString.NEWString(ranking.szFirstCharName).Trim();
-		string str1 = TKString.NEWString(ranking.szFinalCharName).Trim();
-		if (string.IsNullOrEmpty(str))
+		string discovererName = TKString.NEWString(ranking.szFirstCharName).Trim();
+		string finisherName = TKString.NEWString(ranking.szFinalCharName).Trim();
+		if (string.IsNullOrEmpty(discovererName))
 		{
 			// An empty discoverer name gets the text 2081 only for a boss level already passed, or
 			// for the current level once state is 2 or the first char id is -1; tab 0 and levels
 			// not reached show "-".
 			if (this.m_curLevel != 0 && ((long)this.m_curLevel < raid.i32LastLevel || ((long)this.m_curLevel == raid.i32LastLevel && (raid.i8State == 2 || raid.i64FirstCharID == (long)-1))))
 			{
-				str = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
+				discovererName = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
 			}
 			else
 			{
-				str = "-";
+				discovererName = "-";
 			}
 		}
-		if (string.IsNullOrEmpty(str1))
+		if (string.IsNullOrEmpty(finisherName))
 		{
 			// Same rule for the finisher, except the current level counts once state is anything
 			// but 1.
 			if (this.m_curLevel != 0 && ((long)this.m_curLevel < raid.i32LastLevel || ((long)this.m_curLevel == raid.i32LastLevel && raid.i8State != 1)))
 			{
-				str1 = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
+				finisherName = NrTSingleton<TableText>.Instance.GetTextByInterface("2081");
 			}
 			else
 			{
-				str1 = "-";
+				finisherName = "-";
 			}
 		}
-		this.m_lbDiscovererUserName.text = str;
-		this.m_lbFinisherUserName.text = str1;
+		this.m_lbDiscovererUserName.text = discovererName;
+		this.m_lbFinisherUserName.text = finisherName;
 		DataWorldHideout worldHideout = NrTSingleton<TableWorldHideout>.Instance.GetWorldHideout(raid.i64HideoutUnique);
 		if (worldHideout != null)
 		{
 			this.m_lbBossName.text = worldHideout.GetName();
 		}
-		string empty = string.Empty;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1956");
+		string myRankText = string.Empty;
+		string rankFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1956");
 		// Only ranks 1 to 8 are printed as a number; 0, negatives and 9 or more get the text 1479.
 		if (0 >= ranking.MyRank || ranking.MyRank >= 9)
 		{
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
+			myRankText = NrTSingleton<TableText>.Instance.GetTextByInterface("1479");
 		}
 		else
 		{
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[] { textByInterface, "count", ranking.MyRank });
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref myRankText, new object[] { rankFormat, "count", ranking.MyRank });
 		}
-		this.m_lbMyRank.text = empty;
+		this.m_lbMyRank.text = myRankText;
 		this.NLB_Rank.Clear();
 		// Rows are numbered 1..RankListCount in the order the server sent them.
 		for (int j = 0; j < ranking.RankListCount; j++)
@@ -277,53 +277,53 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				{
 					RaidSystem.Instance.RemoveObserver(this);
 				};
-			UILabel uILabel = base.dataBindContext.Get<UILabel>("La_title");
-			if (uILabel != null)
+			UILabel titleLabel = base.dataBindContext.Get<UILabel>("La_title");
+			if (titleLabel != null)
 			{
-				uILabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("232");
+				titleLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("232");
 			}
-			UITabBar uITabBar = base.dataBindContext.Get<UITabBar>("Tab_Group");
-			if (uITabBar != null)
+			UITabBar tabBar = base.dataBindContext.Get<UITabBar>("Tab_Group");
+			if (tabBar != null)
 			{
-				uITabBar.GetTabInfo(0).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3428");
+				tabBar.GetTabInfo(0).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("3428");
 				for (uint i = 1; i <= 4; i++)
 				{
 					if ((long)i > RaidSystem.m_raidPacketInfo.i32LastLevel)
 					{
-						uITabBar.GetTabInfo(i).tabName = "?";
-						uITabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
+						tabBar.GetTabInfo(i).tabName = "?";
+						tabBar.GetTabInfo(i).status = UITabBar.TabBtnStatus.Deactive;
 					}
 					else
 					{
-						uITabBar.GetTabInfo(i).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface((3355 + i).ToString());
+						tabBar.GetTabInfo(i).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface((3355 + i).ToString());
 					}
 				}
 			}
 			// All five tab buttons route to OnClickTab with their tab index.
 			for (int j = 0; j < 5; j++)
 			{
-				UITabButton uITabButton = base.dataBindContext.Get<UITabButton>("TabButton_" + j.ToString());
-				uITabButton.callback = new Action<uint>(this.OnClickTab);
+				UITabButton tabButton = base.dataBindContext.Get<UITabButton>("TabButton_" + j.ToString());
+				tabButton.callback = new Action<uint>(this.OnClickTab);
 			}
 			// Runs even when Tab_Group is missing, so a null tab bar throws here.
-			uITabBar.fontSize = 24;
-			uITabBar.UpdateTabMenu();
-			this.TB_ToolBar = uITabBar;
+			tabBar.fontSize = 24;
+			tabBar.UpdateTabMenu();
+			this.TB_ToolBar = tabBar;
 
-			UILabel uILabel1 = base.dataBindContext.Get<UILabel>("LB_SubTitle01");
-			if (uILabel1 != null)
+			UILabel subTitle01Label = base.dataBindContext.Get<UILabel>("LB_SubTitle01");
+			if (subTitle01Label != null)
 			{
-				uILabel1.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1116");
+				subTitle01Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1116");
 			}
-			UILabel uILabel2 = base.dataBindContext.Get<UILabel>("LB_SubTitle03");
-			if (uILabel2 != null)
+			UILabel subTitle03Label = base.dataBindContext.Get<UILabel>("LB_SubTitle03");
+			if (subTitle03Label != null)
 			{
-				uILabel2.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1118");
+				subTitle03Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1118");
 			}
-			UILabel uILabel3 = base.dataBindContext.Get<UILabel>("LB_SubTitle02");
-			if (uILabel3 != null)
+			UILabel subTitle02Label = base.dataBindContext.Get<UILabel>("LB_SubTitle02");
+			if (subTitle02Label != null)
 			{
-				uILabel3.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1127");
+				subTitle02Label.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1127");
 			}
 
 			this.m_lbBossName = base.dataBindContext.Get<UILabel>("La_GeneralName");
@@ -343,19 +343,19 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			{
 				if (RaidSystem.Instance.RAID_FLOW_STATE == eRAID_STATE.BEGIN && RaidSystem.m_raidPacketInfo.i64FirstCharID == (long)0)
 				{
-					string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("4687");
-					string str = NrTSingleton<TableText>.Instance.GetTextByInterface("4688");
-					string textByInterface1 = NrTSingleton<TableText>.Instance.GetTextByInterface("4689");
+					string titleText = NrTSingleton<TableText>.Instance.GetTextByInterface("4687");
+					string messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("4688");
+					string okText = NrTSingleton<TableText>.Instance.GetTextByInterface("4689");
 					this.NLB_Rank.gameObject.SetActive(false);
 					MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>((MsgBoxUI sender2, object obj) =>
 					{
 						RaidSystem.Instance.IS_OPEN_BIGMAP = true;
 						RaidSystem.Instance.CloseEventUI();
 						RaidSystem.Instance.GoToWorld(false);
-					}), null, textByInterface, str);
+					}), null, titleText, messageText);
 					MsgBoxUI closeEvent = msgBoxUI;
 					closeEvent.CloseEvent = (CLOSE_EVENT)Delegate.Combine(closeEvent.CloseEvent, new CLOSE_EVENT((object sender2) => this.NLB_Rank.gameObject.SetActive(true)));
-					msgBoxUI.SetButtonOKText(textByInterface1);
+					msgBoxUI.SetButtonOKText(okText);
 				}
 				else
 				{
@@ -365,8 +365,8 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 			};
 			// Boss image bundle path: the event's bundle path, then the platform postfix, then the
 			// asset extension.
-			string str1 = string.Format("bundle/{0}{1}{2}", NrTSingleton<EventManager>.Instance.GetBundlePath((int)RaidSystem.m_raidPacketInfo.i64EventIndex), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-			BundleLoadManager.Load(this.m_bossImage, str1, this, true);
+			string bossImagePath = string.Format("bundle/{0}{1}{2}", NrTSingleton<EventManager>.Instance.GetBundlePath((int)RaidSystem.m_raidPacketInfo.i64EventIndex), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			BundleLoadManager.Load(this.m_bossImage, bossImagePath, this, true);
 			if (this.m_bossImage != null)
 			{
 				base.StartCoroutine(this.SetPortrait());
@@ -382,10 +382,10 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				{
 					layer.SetActive(false);
 				}
-				GameObject gameObject = GetLayer(1);
-				if (gameObject != null)
+				GameObject secondLayer = GetLayer(1);
+				if (secondLayer != null)
 				{
-					gameObject.SetActive(false);
+					secondLayer.SetActive(false);
 				}
 				DLG_RankingRewardShow dLGRankingRewardShow = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_RankingRewardShow>(G_ID.RANKING_REWARD_SHOW, string.Empty);
 				dLGRankingRewardShow.closeEvent = () =>
@@ -394,9 +394,9 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 					{
 						layer.SetActive(true);
 					}
-					if (gameObject != null)
+					if (secondLayer != null)
 					{
-						gameObject.SetActive(true);
+						secondLayer.SetActive(true);
 					}
 				};
 			};
@@ -409,8 +409,8 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 				this.m_weekRankingList.Add(null);
 			}
 
-			UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Help");
-			uITextButton.Click = (UITextButton obj) =>
+			UITextButton helpButton = base.dataBindContext.Get<UITextButton>("BT_Help");
+			helpButton.Click = (UITextButton obj) =>
 			{
 				// The scroll view is hidden under the help dialog and shown again when it closes.
 				this.NLB_Rank.gameObject.SetActive(false);
@@ -430,37 +430,37 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		{
 			return;
 		}
-		KINGEVENT_USER_RANK kINGEVENTUSERRANK = ((RAID_RANK)_data).m_rank;
-		int num = ((RAID_RANK)_data).m_index;
-		string empty = string.Empty;
-		if (num == 1)
+		KINGEVENT_USER_RANK userRank = ((RAID_RANK)_data).m_rank;
+		int rankNumber = ((RAID_RANK)_data).m_index;
+		string rankSpriteName = string.Empty;
+		if (rankNumber == 1)
 		{
-			empty = "I_1st";
+			rankSpriteName = "I_1st";
 		}
-		else if (num == 2)
+		else if (rankNumber == 2)
 		{
-			empty = "I_2nd";
+			rankSpriteName = "I_2nd";
 		}
-		else if (num == 3)
+		else if (rankNumber == 3)
 		{
-			empty = "I_3rd";
+			rankSpriteName = "I_3rd";
 		}
-		if (num > 3)
+		if (rankNumber > 3)
 		{
 			_item.dataContext.Get<UILabel>("RankLabel").gameObject.SetActive(true);
-			_item.dataContext.Get<UILabel>("RankLabel").text = num.ToString();
+			_item.dataContext.Get<UILabel>("RankLabel").text = rankNumber.ToString();
 			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = string.Empty;
 		}
 		else
 		{
-			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = empty;
+			_item.dataContext.Get<UISprite>("DT_RankImg").spriteName = rankSpriteName;
 			_item.dataContext.Get<UILabel>("RankLabel").gameObject.SetActive(false);
 		}
-		_item.dataContext.Get<UILabel>("La_UserName").text = TKString.NEWString(kINGEVENTUSERRANK.nick);
-		_item.dataContext.Get<UILabel>("La_UserGuild").text = TKString.NEWString(kINGEVENTUSERRANK.guildName);
+		_item.dataContext.Get<UILabel>("La_UserName").text = TKString.NEWString(userRank.nick);
+		_item.dataContext.Get<UILabel>("La_UserGuild").text = TKString.NEWString(userRank.guildName);
 		// "#,###" prints 12345 as "12,345"; a score of 0 prints as an empty string.
-		_item.dataContext.Get<UILabel>("La_UserScore").text = kINGEVENTUSERRANK.score.ToString("#,###");
-		_item.dataContext.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)kINGEVENTUSERRANK.userPortrait, eCHAR_IMG_TYPE.PORTRAIT);
+		_item.dataContext.Get<UILabel>("La_UserScore").text = userRank.score.ToString("#,###");
+		_item.dataContext.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)userRank.userPortrait, eCHAR_IMG_TYPE.PORTRAIT);
 	}
 
 	private void CloseProcess(object obj)
@@ -515,13 +515,13 @@ public class DLG_Raid_Event : Form, IUpdateable, RAID.IObserver
 		}
 		this.rankList.Sort((RAID_RANK itemA, RAID_RANK itemB) => 
 		{
-			int rank = itemA.m_rank.rank;
-			int num = itemB.m_rank.rank;
-			if (rank > num)
+			int rankA = itemA.m_rank.rank;
+			int rankB = itemB.m_rank.rank;
+			if (rankA > rankB)
 			{
 				return 1;
 			}
-			if (rank < num)
+			if (rankA < rankB)
 			{
 				return -1;
 			}

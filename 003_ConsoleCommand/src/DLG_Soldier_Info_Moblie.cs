@@ -179,8 +179,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	public override void OnInitComponent()
 	{
-		UITextButton uITextButton = base.dataBindContext.Get<UITextButton>("BT_Close");
-		uITextButton.Click = delegate(UITextButton obj)
+		UITextButton closeButton = base.dataBindContext.Get<UITextButton>("BT_Close");
+		closeButton.Click = delegate(UITextButton obj)
 		{
 			this.Close();
 		};
@@ -260,8 +260,8 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void SetBackGround()
 	{
-		string text = "Texture/Territory/";
-		Texture2D texture2D = ResourceCache.LoadFromResources(text + "territory_general_bg") as Texture2D;
+		string bgPath = "Texture/Territory/";
+		Texture2D texture2D = ResourceCache.LoadFromResources(bgPath + "territory_general_bg") as Texture2D;
 		if (texture2D != null)
 		{
 			this.m_DT_PubBG.mainTexture = texture2D;
@@ -278,17 +278,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	public Texture2D SolList_128BundleDownload(int a_nSolKind)
 	{
-		string text = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
-		string empty = string.Empty;
+		string imagePath = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128(a_nSolKind);
+		string bundleName = string.Empty;
 		if (TsPlatform.IsAndroid)
 		{
-			empty = string.Format("{0}_and.assetbundle", text);
+			bundleName = string.Format("{0}_and.assetbundle", imagePath);
 		}
 		else if (TsPlatform.IsIPhone)
 		{
-			empty = string.Format("{0}_ios.assetbundle", text);
+			bundleName = string.Format("{0}_ios.assetbundle", imagePath);
 		}
-		return TsPlatform.Operator.GetTextureAtFile(empty);
+		return TsPlatform.Operator.GetTextureAtFile(bundleName);
 	}
 
 	/// <summary>
@@ -301,31 +301,31 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		{
 			return;
 		}
-		bool flag = false;
+		bool hasExpiredWar = false;
 		for (int i = 0; i < this.m_NLB_MilitaryInfo.loopManager.itemScripts.Count; i++)
 		{
 			LoopBaseItem loopBaseItem = this.m_NLB_MilitaryInfo.loopManager.itemScripts[i];
-			UILabel uILabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
+			UILabel timeLabel = loopBaseItem.dataContext.Get<UILabel>("Label_Time");
 			int index = loopBaseItem.index;
-			if (!(uILabel == null) && index >= 0 && index < this.m_WarList.Length)
+			if (!(timeLabel == null) && index >= 0 && index < this.m_WarList.Length)
 			{
 				// m_WarList is indexed with the war index the item is showing.
 				long remaintime = this.m_WarList[index].get_remain_sec();
-				uILabel.text = Plugin_Common.TimeToText_Detail(remaintime);
+				timeLabel.text = Plugin_Common.TimeToText_Detail(remaintime);
 				// State 1 with no time left marks the battle list for a full rebuild after
 				// this loop.
 				if (this.m_WarList[index].battle_info.state == 1 && remaintime <= 0L)
 				{
-					flag = true;
+					hasExpiredWar = true;
 				}
 			}
 		}
-		if (flag && !this.m_bWarExpiredRebuilt)
+		if (hasExpiredWar && !this.m_bWarExpiredRebuilt)
 		{
 			this.m_NLB_MilitaryInfo.Clear();
 			this.SetBattleSoliderList();
 		}
-		this.m_bWarExpiredRebuilt = flag;
+		this.m_bWarExpiredRebuilt = hasExpiredWar;
 	}
 
 	/// <summary>
@@ -344,10 +344,10 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		this.m_La_WaitNum.text = Plugin_Common.Number_Format(allWaitSolCount);
 		long allSolCount = NrTSingleton<WarManager>.Instance.GetAllSolCount();
 		this.m_La_PlunderNum.text = Plugin_Common.Number_Format(allSolCount);
-		long num = allWaitSolCount + allSolCount;
+		long totalSolCount = allWaitSolCount + allSolCount;
 		int userBuildingMaximumSoldierCount = Common_Building_Manager.GetUserBuildingMaximumSoldierCount();
-		string text = string.Format("{0} / {1}", Plugin_Common.Number_Format(num), Plugin_Common.Number_Format((long)userBuildingMaximumSoldierCount));
-		this.m_La_TotalNum.text = text;
+		string totalNumText = string.Format("{0} / {1}", Plugin_Common.Number_Format(totalSolCount), Plugin_Common.Number_Format((long)userBuildingMaximumSoldierCount));
+		this.m_La_TotalNum.text = totalNumText;
 		long allInjureSolCount = nrCharUser.GetPersonInfo().m_kSoldierList.GetAllInjureSolCount();
 		this.m_La_InjuryNum.text = Plugin_Common.Number_Format(allInjureSolCount);
 	}
@@ -363,29 +363,29 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		Array.Sort<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_1.SOLKind).CompareTo(Base_Soldier_Manager.Get_Instance().Get_SortNum(solider_2.SOLKind)));
 		// Only troops with PosType 0 and a non-zero count are listed. The sort runs before the
 		// filter, so the filtered array keeps the sort-number order.
-		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
+		NrSoldierInfo[] listedSoldiers = Array.FindAll<NrSoldierInfo>(allWaitSoldierList, (NrSoldierInfo obj) => obj.PosType == 0 && obj.Sol_Cnt != 0);
 		// Row count is the item count divided by two, rounded up, so an odd item still gets a row
 		// of its own.
-		int num = array.Length / 2;
-		if (array.Length % 2 == 1)
+		int rowCount = listedSoldiers.Length / NLB_SOLINFO_WIDTH_NUM;
+		if (listedSoldiers.Length % NLB_SOLINFO_WIDTH_NUM == 1)
 		{
-			num++;
+			rowCount++;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < rowCount; i++)
 		{
 			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
-			for (int j = 0; j < 2; j++)
+			for (int j = 0; j < NLB_SOLINFO_WIDTH_NUM; j++)
 			{
 				// Rows are filled column-major: row i takes item i in the left slot and item i +
-				// num in the right slot. With 5 items, num is 3, so the rows are (0,3), (1,4),
+				// rowCount in the right slot. With 5 items, rowCount is 3, so the rows are (0,3), (1,4),
 				// (2); the sort order reads down the left column first, then down the right.
-				int num2 = i + j * num;
-				if (num2 < array.Length)
+				int itemIdx = i + j * rowCount;
+				if (itemIdx < listedSoldiers.Length)
 				{
-					NrSoldierInfo item = array[num2];
-					if (item != null)
+					NrSoldierInfo soldierInfo = listedSoldiers[itemIdx];
+					if (soldierInfo != null)
 					{
-						nLB_Solinfo_CellData.info_list.Add(item);
+						nLB_Solinfo_CellData.info_list.Add(soldierInfo);
 					}
 				}
 			}
@@ -400,9 +400,9 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void Set_NLB_Solinfo_Item(LoopBaseItem _item, object _data)
 	{
 		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < NLB_SOLINFO_WIDTH_NUM; i++)
 		{
-			int num = i + 1;
+			int slotNo = i + 1;
 			// Show layers 0 and 1 are the left and right slot; named controls use the suffix i +
 			// 1. A row holding only one troop hides the right slot.
 			if (i >= nLB_Solinfo_CellData.info_list.Count)
@@ -413,25 +413,25 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				_item.SetShowLayer(i, true);
 				NrSoldierInfo nrSoldierInfo = nLB_Solinfo_CellData.info_list[i];
-				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", num));
-				uITextButton.data = nrSoldierInfo;
-				uITextButton.Click = new Action<UITextButton>(this.OnClickFireSol);
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				UITextButton fireButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", slotNo));
+				fireButton.data = nrSoldierInfo;
+				fireButton.Click = new Action<UITextButton>(this.OnClickFireSol);
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
-				string empty2 = string.Empty;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+				string solNumText = string.Empty;
 				short sol_Weapon_type = Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(nrSoldierInfo.SOLKind);
 				// Weapon types 4 and 5 use a different count text (699 with COUNT) from the other
 				// types (210 with solnum).
 				if (sol_Weapon_type == 4 || sol_Weapon_type == 5)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("699"),
 						"COUNT",
@@ -440,77 +440,77 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				}
 				else
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("210"),
 						"solnum",
 						Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt)
 					});
 				}
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = empty2;
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = solNumText;
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
 				// Building 47 is the same value as ASSEMBLY_PLACE_CELLPOS. Without that building,
 				// the explain label and upgrade button keep whatever state the recycled cell last
 				// had.
-				Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+				Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(ASSEMBLY_PLACE_CELLPOS);
 				if (building != null)
 				{
 					Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
 					int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(nrSoldierInfo.SOLKind, (int)country);
-					UILabel uILabel = _item.dataContext.Get<UILabel>(string.Format("La_Explain{0}", num));
-					UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>(string.Format("BT_Upgrade{0}", num));
+					UILabel explainLabel = _item.dataContext.Get<UILabel>(string.Format("La_Explain{0}", slotNo));
+					UITextButton upgradeButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Upgrade{0}", slotNo));
 					// A next kind of 0 means there is no upgrade, so both the explain label and
 					// the button are hidden.
 					if (nextSolKind == 0)
 					{
-						uILabel.gameObject.SetActive(false);
-						uITextButton2.gameObject.SetActive(false);
+						explainLabel.gameObject.SetActive(false);
+						upgradeButton.gameObject.SetActive(false);
 					}
 					else
 					{
 						int buildingLevel = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetBuildingLevel(nextSolKind);
-						string empty3 = string.Empty;
+						string explainText = string.Empty;
 						// When the building level is too low, the label shows the required level
 						// and the button is hidden. The label's active flag is not set here, so it
 						// keeps its previous state.
 						if (building.Level >= buildingLevel)
 						{
-							int num2 = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+							int nextSolCountry = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
 							// A next kind tied to a country (non-zero) that differs from the
 							// player's country hides the upgrade.
-							if (num2 != 0 && (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY != num2)
+							if (nextSolCountry != 0 && (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY != nextSolCountry)
 							{
-								uILabel.gameObject.SetActive(false);
-								uITextButton2.gameObject.SetActive(false);
+								explainLabel.gameObject.SetActive(false);
+								upgradeButton.gameObject.SetActive(false);
 							}
 							else
 							{
-								uILabel.gameObject.SetActive(true);
-								uITextButton2.gameObject.SetActive(true);
-								NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+								explainLabel.gameObject.SetActive(true);
+								upgradeButton.gameObject.SetActive(true);
+								NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 								{
 									NrTSingleton<TableText>.Instance.GetTextByInterface("3065"),
 									"nextsolname",
 									Base_Soldier_Manager.Get_Instance().Get_SolName(nextSolKind)
 								});
 								string tStr = string.Format("{0}{1}", NrTSingleton<CTextParser>.Instance.GetTextColor("1603"), NrTSingleton<TableText>.Instance.GetTextByInterface("320"));
-								uILabel.text = empty3;
-								uITextButton2.Init_Label(tStr, 0);
-								uITextButton2.Init_BgSprite("Win_B_common06");
-								uITextButton2.data = nrSoldierInfo.SOLKind;
-								uITextButton2.Click = new Action<UITextButton>(this.OnClickSolUpgrade);
+								explainLabel.text = explainText;
+								upgradeButton.Init_Label(tStr, 0);
+								upgradeButton.Init_BgSprite("Win_B_common06");
+								upgradeButton.data = nrSoldierInfo.SOLKind;
+								upgradeButton.Click = new Action<UITextButton>(this.OnClickSolUpgrade);
 							}
 						}
 						else
 						{
-							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 							{
 								NrTSingleton<TableText>.Instance.GetTextByInterface("3066"),
 								"buildingLV",
 								buildingLevel
 							});
-							uILabel.text = empty3;
-							uITextButton2.gameObject.SetActive(false);
+							explainLabel.text = explainText;
+							upgradeButton.gameObject.SetActive(false);
 						}
 					}
 				}
@@ -569,41 +569,41 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void Set_NLB_MilitaryInfo_Item(LoopBaseItem _item, object _data)
 	{
 		MyWarInfoClient myWarInfoClient = (MyWarInfoClient)_data;
-		UILabel uILabel = _item.dataContext.Get<UILabel>("La_General");
+		UILabel generalLabel = _item.dataContext.Get<UILabel>("La_General");
 		// war_type is checked in this order: 7, then the enthrone-war test, then 4, then 5. A type
 		// that matched both 7 and the enthrone test would get the first text.
 		if (myWarInfoClient.battle_info.war_type == 7)
 		{
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("2050"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty;
+			generalLabel.text = generalText;
 		}
 		else if (Plugin_Common.IsEnthroneWar(myWarInfoClient.battle_info.war_type))
 		{
-			string empty2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty2;
+			generalLabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 4)
 		{
-			string empty3 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty3, new object[]
+			string generalText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("2674"),
 				"GName",
 				NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 			});
-			uILabel.text = empty3;
+			generalLabel.text = generalText;
 		}
 		else if (myWarInfoClient.battle_info.war_type == 5)
 		{
@@ -613,28 +613,28 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				if (myWarInfoClient.battle_info.state == 0)
 				{
-					string empty4 = string.Empty;
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty4, new object[]
+					string generalText = string.Empty;
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByInterface("3070"),
 						"GName",
 						NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(myWarInfoClient.battle_info.general_kind)
 					});
-					uILabel.text = empty4;
+					generalLabel.text = generalText;
 				}
 				else
 				{
-					uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+					generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 				}
 			}
 			else
 			{
-				uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+				generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 			}
 		}
 		else
 		{
-			uILabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
+			generalLabel.text = this.GetBattleText((Protocol.Plugin.Define.WAR_STATE)myWarInfoClient.battle_info.state, myWarInfoClient.battle_info.gid);
 		}
 		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(myWarInfoClient.battle_info.soldiers);
 		// Descending by solnum, so the largest groups take the first slots. Entries with a zero
@@ -645,47 +645,47 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		});
 		// The total counts every non-zero group, including groups beyond the eight drawn slots. It
 		// is summed in an int.
-		int num = 0;
+		int totalSolNum = 0;
 		for (int i = 0; i < battleSol.Length; i++)
 		{
-			num += battleSol[i].solnum;
+			totalSolNum += battleSol[i].solnum;
 		}
-		_item.dataContext.Get<UILabel>("La_TotalSolNum").text = Plugin_Common.Number_Format((long)num);
+		_item.dataContext.Get<UILabel>("La_TotalSolNum").text = Plugin_Common.Number_Format((long)totalSolNum);
 		long remaintime = myWarInfoClient.get_remain_sec();
 		_item.dataContext.Get<UILabel>("Label_Time").text = Plugin_Common.TimeToText_Detail(remaintime);
 		// There are eight soldier slots, each on show layer j + 1. Once the sort is descending,
 		// the eight largest groups are shown and any group beyond eight is not drawn.
-		for (int j = 0; j < 8; j++)
+		for (int j = 0; j < NLB_MILITARY_WIDTH_NUM; j++)
 		{
-			int num2 = j + 1;
+			int slotNo = j + 1;
 			if (j >= battleSol.Length)
 			{
-				_item.SetShowLayer(num2, false);
+				_item.SetShowLayer(slotNo, false);
 			}
 			else
 			{
-				_item.SetShowLayer(num2, true);
+				_item.SetShowLayer(slotNo, true);
 				UnityEngine.Texture texture = this.SolList_128BundleDownload(battleSol[j].solkind);
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num2)).mainTexture = texture;
-				string empty5 = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty5, new object[]
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = texture;
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(battleSol[j].solkind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num2)).text = empty5;
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num2)).text = Plugin_Common.Number_Format((long)battleSol[j].solnum);
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num2)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(battleSol[j].solkind).ToString();
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = Plugin_Common.Number_Format((long)battleSol[j].solnum);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(battleSol[j].solkind).ToString();
 			}
 		}
 		// m_WarDrawIndex is indexed by _item.index. It is sized to m_WarList in
 		// SetBattleSoliderList, so an item index must stay below the war count.
 		this.m_WarDrawIndex[_item.index] = 0;
-		UITextButton uITextButton = _item.dataContext.Get<UITextButton>("BT_ArrowL");
-		UITextButton uITextButton2 = _item.dataContext.Get<UITextButton>("BT_ArrowR");
-		uITextButton.gameObject.SetActive(false);
-		uITextButton2.gameObject.SetActive(false);
+		UITextButton leftArrowButton = _item.dataContext.Get<UITextButton>("BT_ArrowL");
+		UITextButton rightArrowButton = _item.dataContext.Get<UITextButton>("BT_ArrowR");
+		leftArrowButton.gameObject.SetActive(false);
+		rightArrowButton.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -694,15 +694,15 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	private Protocol.Plugin.Define.BATTLE_SOL_INFO[] GetBattleSol(Protocol.Plugin.Define.BATTLE_SOL_INFO[] list)
 	{
-		List<Protocol.Plugin.Define.BATTLE_SOL_INFO> list2 = new List<Protocol.Plugin.Define.BATTLE_SOL_INFO>();
+		List<Protocol.Plugin.Define.BATTLE_SOL_INFO> nonEmptyList = new List<Protocol.Plugin.Define.BATTLE_SOL_INFO>();
 		for (int i = 0; i < list.Length; i++)
 		{
 			if (list[i].solnum != 0)
 			{
-				list2.Add(list[i]);
+				nonEmptyList.Add(list[i]);
 			}
 		}
-		return list2.ToArray();
+		return nonEmptyList.ToArray();
 	}
 
 	/// <summary>
@@ -711,7 +711,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	private string GetBattleText(Protocol.Plugin.Define.WAR_STATE state, long generalID)
 	{
-		string empty = string.Empty;
+		string battleText = string.Empty;
 		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(generalID);
 		if (general == null)
 		{
@@ -720,7 +720,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		switch (state)
 		{
 		case Protocol.Plugin.Define.WAR_STATE.PVP_PVP:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3067"),
 				"GName",
@@ -728,7 +728,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		case Protocol.Plugin.Define.WAR_STATE.PVP_DEFFENCE:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3069"),
 				"GName",
@@ -736,7 +736,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		case Protocol.Plugin.Define.WAR_STATE.PVP_ATTACK:
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref battleText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("3068"),
 				"GName",
@@ -744,7 +744,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			});
 			break;
 		}
-		return empty;
+		return battleText;
 	}
 
 	private void SetTrapInfo()
@@ -755,17 +755,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			return;
 		}
 		// The two counts are padded with a space on facing sides before going into text 3072.
-		int num = Common_Building_Manager.Get_MaxTrap_Num();
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		int maxTrapNum = Common_Building_Manager.Get_MaxTrap_Num();
+		string trapNumText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref trapNumText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("3072"),
 			"NowTrapNum",
 			Plugin_Common.Number_Format((long)nrCharUser.GetPersonInfo().m_kSoldierList.GetTrapCount()) + " ",
 			"MaxTrapNum",
-			" " + Plugin_Common.Number_Format((long)num)
+			" " + Plugin_Common.Number_Format((long)maxTrapNum)
 		});
-		this.m_La_TrapNum.text = empty;
+		this.m_La_TrapNum.text = trapNumText;
 	}
 
 	private void SetTrapList()
@@ -779,22 +779,22 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		Array.Sort<NrSoldierInfo>(allTrapList, (NrSoldierInfo solider_1, NrSoldierInfo solider_2) => solider_1.SOLKind.CompareTo(solider_2.SOLKind));
 		// Traps with a zero count are dropped after sorting by SOLKind. The row layout below
 		// matches the wait list: rows are filled column-major and the row count is rounded up.
-		NrSoldierInfo[] array = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
-		int num = array.Length / 2;
-		if (array.Length % 2 == 1)
+		NrSoldierInfo[] listedTraps = Array.FindAll<NrSoldierInfo>(allTrapList, (NrSoldierInfo sol) => sol.Sol_Cnt != 0);
+		int rowCount = listedTraps.Length / 2;
+		if (listedTraps.Length % 2 == 1)
 		{
-			num++;
+			rowCount++;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < rowCount; i++)
 		{
 			DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = new DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData();
 			for (int j = 0; j < 2; j++)
 			{
-				int num2 = i + j * num;
-				if (num2 < array.Length)
+				int itemIdx = i + j * rowCount;
+				if (itemIdx < listedTraps.Length)
 				{
-					NrSoldierInfo item = array[num2];
-					nLB_TrapInfo_CellData.info_list.Add(item);
+					NrSoldierInfo trapInfo = listedTraps[itemIdx];
+					nLB_TrapInfo_CellData.info_list.Add(trapInfo);
 				}
 			}
 			this.m_NLB_TrapInfo.AddItem(nLB_TrapInfo_CellData);
@@ -817,23 +817,23 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				_item.SetShowLayer(i, true);
 				NrSoldierInfo nrSoldierInfo = nLB_TrapInfo_CellData.info_list[i];
-				int num = i + 1;
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				int slotNo = i + 1;
+				string solNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("209"),
 					"solname",
 					Base_Soldier_Manager.Get_Instance().Get_SolName(nrSoldierInfo.SOLKind)
 				});
-				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", num)).text = empty;
-				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", num)).text = Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt);
-				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", num)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
-				string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3060");
-				UITextButton uITextButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Delete{0}", num));
-				uITextButton.Init_Label(textByInterface, 0);
-				uITextButton.data = nrSoldierInfo;
-				uITextButton.Click = new Action<UITextButton>(this.OnClickTrapDestroy);
-				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", num)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
+				_item.dataContext.Get<UILabel>(string.Format("La_SolName{0}", slotNo)).text = solNameText;
+				_item.dataContext.Get<UILabel>(string.Format("La_SolNum{0}", slotNo)).text = Plugin_Common.Number_Format((long)nrSoldierInfo.Sol_Cnt);
+				_item.dataContext.Get<UITexture>(string.Format("DT_SolIMG{0}", slotNo)).mainTexture = this.SolList_128BundleDownload(nrSoldierInfo.SOLKind);
+				string deleteLabel = NrTSingleton<TableText>.Instance.GetTextByInterface("3060");
+				UITextButton deleteButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Delete{0}", slotNo));
+				deleteButton.Init_Label(deleteLabel, 0);
+				deleteButton.data = nrSoldierInfo;
+				deleteButton.Click = new Action<UITextButton>(this.OnClickTrapDestroy);
+				_item.dataContext.Get<UILabel>(string.Format("La_Tier{0}", slotNo)).text = Base_Soldier_Manager.Get_Instance().Get_Tier(nrSoldierInfo.SOLKind).ToString();
 			}
 		}
 	}
@@ -896,7 +896,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void OnClickSolUpgrade(UITextButton obj)
 	{
-		Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(47);
+		Protocol.Plugin.Define.Building building = Common_Building_Manager.Get_UserBuilding(ASSEMBLY_PLACE_CELLPOS);
 		if (building == null)
 		{
 			return;
@@ -918,11 +918,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			// visible.
 			if (soldierInfo == null || soldierInfo.Sol_Cnt < 10)
 			{
-				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-				if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+				if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 				{
-					string tMessage = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage);
+					string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1458");
+					notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 					NrSound.ImmedatePlay("UI_SFX", "DOMESTIC", "MISSION_COMPLETE");
 				}
 			}
@@ -930,33 +930,33 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 			{
 				Protocol.Plugin.Define.eCOUNTRY country = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY;
 				int nextSolKind = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.GetNextSolKind(soldierInfo.SOLKind, (int)country);
-				int num = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
-				if (num == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == num)
+				int nextSolCountry = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
+				if (nextSolCountry == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == nextSolCountry)
 				{
 					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
 					if (dLG_Sol_Upgrade != null)
 					{
-						dLG_Sol_Upgrade.InitData((int)obj.data, 47);
+						dLG_Sol_Upgrade.InitData((int)obj.data, ASSEMBLY_PLACE_CELLPOS);
 					}
 				}
 			}
 		}
 		else if (!Plugin_Common.Is_End_Time(building.BuildingTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-			if (dLG_Notify_Message_mobile2 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
-				string tMessage2 = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
-				dLG_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage2);
+				string message = NrTSingleton<TableText>.Instance.GetTextByNotify("858");
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}
 		}
 		else if (!Plugin_Common.Is_End_Time(building.LastCollectTime))
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-			if (dLG_Notify_Message_mobile3 != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.MINIMUM_SOLDER_RESEARCH_CONFIRM_WINDOW))
 			{
-				string tMessage3 = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
-				dLG_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, tMessage3);
+				string message = NrTSingleton<TableText>.Instance.GetTextByInterface("1610");
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, message);
 			}
 		}
 	}
@@ -977,28 +977,28 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	{
 		// A positive value in data steps the draw index forward; zero or a negative value steps it
 		// back. The war used is the first selected index, or 0 when nothing is selected.
-		int num = int.Parse(obj.data.ToString());
-		int num2 = 0;
+		int step = int.Parse(obj.data.ToString());
+		int warIdx = 0;
 		if (this.m_NLB_MilitaryInfo.selectIdxs.Count > 0)
 		{
-			num2 = this.m_NLB_MilitaryInfo.selectIdxs[0];
+			warIdx = this.m_NLB_MilitaryInfo.selectIdxs[0];
 		}
-		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(this.m_WarList[num2].battle_info.soldiers);
+		Protocol.Plugin.Define.BATTLE_SOL_INFO[] battleSol = this.GetBattleSol(this.m_WarList[warIdx].battle_info.soldiers);
 		Array.Sort<Protocol.Plugin.Define.BATTLE_SOL_INFO>(battleSol, delegate(Protocol.Plugin.Define.BATTLE_SOL_INFO solList_1, Protocol.Plugin.Define.BATTLE_SOL_INFO solList_2)
 		{
 			return solList_2.solnum.CompareTo(solList_1.solnum);
 		});
-		if (num > 0)
+		if (step > 0)
 		{
-			int num3 = this.m_WarDrawIndex[num2] + 1;
-			this.BattleInfoUpdate(battleSol, num2, num3);
-			this.m_WarDrawIndex[num2] = num3;
+			int nextDrawIndex = this.m_WarDrawIndex[warIdx] + 1;
+			this.BattleInfoUpdate(battleSol, warIdx, nextDrawIndex);
+			this.m_WarDrawIndex[warIdx] = nextDrawIndex;
 		}
 		else
 		{
-			int num4 = this.m_WarDrawIndex[num2] - 1;
-			this.BattleInfoUpdate(battleSol, num2, num4);
-			this.m_WarDrawIndex[num2] = num4;
+			int prevDrawIndex = this.m_WarDrawIndex[warIdx] - 1;
+			this.BattleInfoUpdate(battleSol, warIdx, prevDrawIndex);
+			this.m_WarDrawIndex[warIdx] = prevDrawIndex;
 		}
 	}
 
@@ -1023,64 +1023,64 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	/// </summary>
 	public void ShowAcquireResourceNotification()
 	{
-		// Item ids in the same order as array2: rice, wood, copper, iron.
-		int[] array = new int[]
+		// Item ids in the same order as amounts: rice, wood, copper, iron.
+		int[] itemIds = new int[]
 		{
 			600001,
 			600011,
 			600021,
 			600031
 		};
-		int[] array2 = new int[]
+		int[] amounts = new int[]
 		{
 			this._nAcquireRice,
 			this._nAcquireWood,
 			this._nAcquireCooper,
 			this._nAcquireIron
 		};
-		string[] array3 = new string[]
+		string[] lines = new string[]
 		{
 			string.Empty,
 			string.Empty,
 			string.Empty,
 			string.Empty
 		};
-		int num = 0;
-		int num2 = 0;
-		for (int i = 0; i < array.Length; i++)
+		int resourceCount = 0;
+		int lastIdx = 0;
+		for (int i = 0; i < itemIds.Length; i++)
 		{
-			if (array2[i] > 0)
+			if (amounts[i] > 0)
 			{
-				num++;
-				num2 = i;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref array3[i], new object[]
+				resourceCount++;
+				lastIdx = i;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref lines[i], new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("268"),
 					"rewardnum",
-					array2[i],
+					amounts[i],
 					"itemname",
-					Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)array[i])
+					Item_Total_Manager.Get_Instance().GetItemNameByItemID((long)itemIds[i])
 				});
 			}
 			else
 			{
-				array[i] = 0;
+				itemIds[i] = 0;
 			}
 		}
-		if (num > 0)
+		if (resourceCount > 0)
 		{
 			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			if (dLG_Notify_Message_mobile != null)
 			{
 				// With two or more resources, all four arrays are passed for the list form. With
-				// one resource, only its own line, id and index num2 are passed.
-				if (num > 1)
+				// one resource, only its own line, id and index lastIdx are passed.
+				if (resourceCount > 1)
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, array3, array, array2, false, string.Empty, string.Empty, string.Empty);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, lines, itemIds, amounts, false, string.Empty, string.Empty, string.Empty);
 				}
 				else
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, array3[num2], array[num2], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, lines[lastIdx], itemIds[lastIdx], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				}
 			}
 			// The stored amounts are reset only when a notice was due, even if the dialog failed

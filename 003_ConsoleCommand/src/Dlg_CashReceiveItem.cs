@@ -82,7 +82,7 @@ private const int MAX_CONTENTS = 2;
 	
 	public override void SetComponent ()
 	{
-		m_CachItemContent = new CashItemContents[2];
+		m_CachItemContent = new CashItemContents[MAX_CONTENTS];
 		// 아이템 컨테이너 생성 
 		for(int i = 0; i < MAX_CONTENTS; ++i)
 		{
@@ -163,13 +163,13 @@ private const int MAX_CONTENTS = 2;
 	{
 		// Filled in arrival order as the server delivers a page. After the second entry the write
 		// index wraps to 0, so a third call overwrites slot 0.
-		if(m_i32ItemCount >= 0 && m_i32ItemCount < 2)
+		if(m_i32ItemCount >= 0 && m_i32ItemCount < MAX_CONTENTS)
 		{
 			m_itemInfo[ m_i32ItemCount ] = kItemInfo;
 			m_i32ItemCount++;
 		}
 		
-		if(m_i32ItemCount >= 2)
+		if(m_i32ItemCount >= MAX_CONTENTS)
 			m_i32ItemCount = 0;
 	}
 	
@@ -235,13 +235,13 @@ private const int MAX_CONTENTS = 2;
 		{
 			++i16CurrentCount;
 		}
-		string strText1 = m_i32CurPage.ToString() +" / "+ i16CurrentCount.ToString();
-		box_PageView.SetText(strText1);
-		string strText2 = NrTSingleton<TableText>.Instance.GetText("Interface","2679");
-		string strText3 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText3, new object[]{strText2, "count1", m_i32TotalCount
+		string strPageText = m_i32CurPage.ToString() +" / "+ i16CurrentCount.ToString();
+		box_PageView.SetText(strPageText);
+		string strTitleFormat = NrTSingleton<TableText>.Instance.GetText("Interface","2679");
+		string strTitleText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strTitleText, new object[]{strTitleFormat, "count1", m_i32TotalCount
 			});
-		m_Label_title_C.Text = strText3;
+		m_Label_title_C.Text = strTitleText;
 		
 	}
 	
@@ -316,9 +316,9 @@ private const int MAX_CONTENTS = 2;
 		string title = NrTSingleton<TableText>.Instance.GetText("Interface", "2680");
 		// The deduction amount is shown in the confirm text; accepting sends the same refund
 		// request as a normal cancel.
-		string text = string.Format("차감액은 {0}입니다. 철회하시겠습니까?", ui32Change01);
+		string message = string.Format("차감액은 {0}입니다. 철회하시겠습니까?", ui32Change01);
 
-		MsgBoxUI.Create(OnCancle, null,  title, text, eMsgType.MB_OK_CANCEL);
+		MsgBoxUI.Create(OnCancle, null,  title, message, eMsgType.MB_OK_CANCEL);
 	}
 	/// 아이템 정보 초기화
 	public void ClearItem()
@@ -346,7 +346,7 @@ private const int MAX_CONTENTS = 2;
 	{
 		// Ignores the tap unless the selected slot holds a real order, meaning its order number is
 		// above 0.
-		if(m_i32Selslot >= 0 && m_i32Selslot < 2 && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
+		if(m_i32Selslot >= 0 && m_i32Selslot < MAX_CONTENTS && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
 		{
 			string strSelect = NrTSingleton<TableText>.Instance.GetText("Interface", "213");
 		
@@ -386,7 +386,7 @@ private const int MAX_CONTENTS = 2;
 
 	private void dtClick_Cancel(IUIObject obj)
 	{
-		if(m_i32Selslot >= 0 && m_i32Selslot < 2 && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
+		if(m_i32Selslot >= 0 && m_i32Selslot < MAX_CONTENTS && m_itemInfo[m_i32Selslot] != null && m_itemInfo[m_i32Selslot].m_i32OrderNum > 0)
 		{
 			// Gifts get an informational box with no callback, so no refund request can be sent
 			// for them.
@@ -421,7 +421,7 @@ private const int MAX_CONTENTS = 2;
 	/// </summary>
 	private void dtClick_Slot(IUIObject obj)
 	{
-		for(int i=0; i<2; ++i)
+		for(int i=0; i<MAX_CONTENTS; ++i)
 		{
 			m_CachItemContent[i].m_SelectSlot.Visible = false;
 		}

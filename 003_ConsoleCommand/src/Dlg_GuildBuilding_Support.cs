@@ -34,8 +34,8 @@ public class Dlg_GuildBuilding_Support : EzForm
 	{
 		EzForm ezForm = this;
 		base.TopMost = true;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll((eUIOsType)3, ref ezForm, "GuildBuilding/dlg_GuildBuilding_Support_mobile", (G_ID)460, false);
-		base.SetLocation(0f, 0f, (G_UI_LAYER)50);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.eMOBILE, ref ezForm, "GuildBuilding/dlg_GuildBuilding_Support_mobile", G_ID.GUILDBUILDING_SUPPORT_DLG, false);
+		base.SetLocation(0f, 0f, G_UI_LAYER.UI_LAYER_MIDDLE);
 		base.SetScreenCenter();
 		base.ShowInvisibleBG();
 	}
@@ -56,24 +56,24 @@ public class Dlg_GuildBuilding_Support : EzForm
 	public void SetData(WORLDMAP_UNIT_INFO _unitInfo)
 	{
 		this.unitInfo = _unitInfo;
-		string empty = string.Empty;
+		string explainText = string.Empty;
 		// Both the kind and the level come from the world-map unit, so the name matches the
 		// building's current level.
 		string buildingName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName((int)_unitInfo.unique, (int)_unitInfo.gb_info.i32Level);
 		string format = NrTSingleton<TableText>.Instance.GetTextByInterface("2639");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref explainText, new object[]
 		{
 			format,
 			"GName",
 			buildingName
 		});
-		this.La_Explain2.SetText(empty);
+		this.La_Explain2.SetText(explainText);
 		CGuildBuilding guildBuilding = NrTSingleton<GuildBuildingManager>.Instance.GetGuildBuilding(_unitInfo.unit_id);
 		// The battle power label keeps its previous text when the building is not known locally.
 		if (guildBuilding != null)
 		{
-			string text = string.Format("{0:N0}", guildBuilding.get_bp_cur());
-			this.La_BattlePower.SetText(text);
+			string battlePowerText = string.Format("{0:N0}", guildBuilding.get_bp_cur());
+			this.La_BattlePower.SetText(battlePowerText);
 		}
 	}
 
@@ -85,22 +85,22 @@ public class Dlg_GuildBuilding_Support : EzForm
 	public void SetSupportUnit(int nowNum, int maxNum)
 	{
 		int consortiaBuildingLv = Common_Building_Manager.Get_Building_Level_byKind(1300);
-		int num2 = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, consortiaBuildingLv);
-		if (num2 > maxNum)
+		int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(1300, consortiaBuildingLv);
+		if (saveMaxCount > maxNum)
 		{
-			maxNum = num2;
+			maxNum = saveMaxCount;
 		}
-		string text = string.Empty;
-		string text2 = NrTSingleton<TableText>.Instance.GetTextByInterface("423");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+		string solNumText = string.Empty;
+		string solNumFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("423");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNumText, new object[]
 		{
-			text2,
+			solNumFormat,
 			"solnum",
 			Plugin_Common.Number_Format((long)nowNum),
 			"maxsolnum",
 			Plugin_Common.Number_Format((long)maxNum)
 		});
-		this.La_SolNUM.Text = text;
+		this.La_SolNUM.Text = solNumText;
 		this.supportNowNum = nowNum;
 		this.supportMaxNum = maxNum;
 	}
@@ -127,15 +127,15 @@ public class Dlg_GuildBuilding_Support : EzForm
 			base.CloseAnimation(EzForm.eAnimation.NONE);
 			return;
 		}
-		int num = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WarMaxCount);
+		int warMaxCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.WarMaxCount);
 		// The war cap is the common constant plus the summed value of buff 16200.
-		num += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
-		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= num)
+		warMaxCount += (int)NrTSingleton<CharBuffManager>.Instance.GetBuffValueSum(0L, 16200);
+		if (NrTSingleton<WarManager>.Instance.GetWarCount() >= warMaxCount)
 		{
 			NrTSingleton<Common_ResultCode>.Instance.show_message(eRESULT.MISSION_MAX_FULL_WARLIST_FAIL, 0, 0, 0L);
 			return;
 		}
-		Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>((G_ID)426, string.Empty);
+		Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
 		if (select_Sol_Dlg != null)
 		{
 			select_Sol_Dlg.SetSupport(this.unitInfo, this.supportNowNum, this.supportMaxNum, Select_Sol_Dlg.eOpenMode.GUILDBUILDING_SUPPORT);

@@ -36,10 +36,10 @@ public class FistMilitary : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject gameObject = new GameObject("@FirstMilitary");
-				instance = gameObject.AddComponent<FistMilitary>();
+				GameObject driverObject = new GameObject("@FirstMilitary");
+				instance = driverObject.AddComponent<FistMilitary>();
 				// Keeps the tutorial driver alive across scene loads. Only Set_End removes it.
-				UnityEngine.Object.DontDestroyOnLoad(gameObject);
+				UnityEngine.Object.DontDestroyOnLoad(driverObject);
 			}
 			return instance;
 		}
@@ -164,27 +164,27 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Dummy_Castle()
 	{
-		World_User_SubDlg world_User_SubDlg = m_cdlgWorld._get_new_subdlg_other_user(0L);
-		if (world_User_SubDlg == null)
+		World_User_SubDlg castleDlg = m_cdlgWorld._get_new_subdlg_other_user(0L);
+		if (castleDlg == null)
 		{
 			return;
 		}
-		world_User_SubDlg.UseOn();
-		string text = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
+		castleDlg.UseOn();
+		string bundlePath = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
 		// The retry makes the same call with the same arguments, so an empty result stays empty.
-		if (text == string.Empty)
+		if (bundlePath == string.Empty)
 		{
-			text = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
+			bundlePath = NrTSingleton<NrTableWorldUserCastle_Manager>.Instance.GetBundlePath(1, NrTSingleton<SeasonManager>.Instance.GetSeason());
 		}
 		// The assembled bundle path is never loaded in this method.
-		text = string.Format("{0}{1}{2}", text, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_User_SubDlg.La_GuildName.text = string.Empty;
-		world_User_SubDlg.SetUserName(NrTSingleton<TableText>.Instance.GetTextByInterface("2118"), -1, -1L);
-		world_User_SubDlg.SetBuildingLevelPanel(1);
+		bundlePath = string.Format("{0}{1}{2}", bundlePath, TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+		castleDlg.La_GuildName.text = string.Empty;
+		castleDlg.SetUserName(NrTSingleton<TableText>.Instance.GetTextByInterface("2118"), -1, -1L);
+		castleDlg.SetBuildingLevelPanel(1);
 		// Server cell coordinates must go through WorldCellManager before SetPos. Passing raw cell
 		// numbers would put the castle in the wrong place.
 		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(383, 114);
-		world_User_SubDlg.SetPos(pos);
+		castleDlg.SetPos(pos);
 	}
 
 	/// <summary>
@@ -206,7 +206,7 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6003L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 113);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 113);
 		if (data == null)
 		{
 			return;
@@ -216,32 +216,32 @@ public class FistMilitary : MonoBehaviour
 		// image; the bundle path built in the other branch is unused.
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			// The sprite position is the client-scaled vector cast to int, not the server cell
+			CELL_POS spritePos = new CELL_POS();
+			// The sprite position is the client-scaled pos cast to int, not the server cell
 			// (386,113).
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			Mon1.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			Mon1.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6003L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6003L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
-		string empty = string.Empty;
+		string monsterName = string.Empty;
 		// The formatted name label is built but then hidden below, so the tutorial monsters show
 		// no name.
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
 		Mon1.La_MonsterName.gameObject.SetActive(false);
 		Mon1.DT_MonsterName.gameObject.SetActive(false);
 		// A fixed unit id (1 here, 2 for Mon2) tells the two tutorial monsters apart.
 		Mon1.unitId = 1L;
-		Mon1.SetPos(vector);
+		Mon1.SetPos(pos);
 	}
 
 	/// <summary>
@@ -260,7 +260,7 @@ public class FistMilitary : MonoBehaviour
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6006L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 116);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(386, 116);
 		if (data == null)
 		{
 			return;
@@ -268,27 +268,27 @@ public class FistMilitary : MonoBehaviour
 		Mon2.UseOn();
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			Mon2.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			CELL_POS spritePos = new CELL_POS();
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			Mon2.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6006L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6006L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
+		string monsterName = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
 		Mon2.La_MonsterName.gameObject.SetActive(false);
 		Mon2.DT_MonsterName.gameObject.SetActive(false);
 		Mon2.unitId = 2L;
-		Mon2.SetPos(vector);
+		Mon2.SetPos(pos);
 	}
 
 	/// <summary>
@@ -298,39 +298,39 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Dummy_Monster_3()
 	{
-		World_Monster_SubDlg world_Monster_SubDlg = m_cdlgWorld._get_new_subdlg_monster(0L);
-		if (world_Monster_SubDlg == null)
+		World_Monster_SubDlg monsterDlg = m_cdlgWorld._get_new_subdlg_monster(0L);
+		if (monsterDlg == null)
 		{
 			return;
 		}
 		WORLD_MONSTER data = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(6010L);
-		Vector2 vector = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(385, 116);
+		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(385, 116);
 		if (data == null)
 		{
 			return;
 		}
-		world_Monster_SubDlg.UseOn();
+		monsterDlg.UseOn();
 		if (string.IsNullOrEmpty(data.imagepath_TK2D) || data.imagepath_TK2D.Equals("0"))
 		{
-			string text = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+			string bundlePath = string.Format("{0}{1}{2}", NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetBundlePath(data.MonsterUnique, NrTSingleton<SeasonManager>.Instance.GetSeason()), TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		}
 		else
 		{
 			tk2dManager.eTK2D_TYPE typeName = NrTSingleton<tk2dManager>.Instance.GetTypeName(data.imagepath_TK2D);
-			CELL_POS cELL_POS = new CELL_POS();
-			cELL_POS.m_iPosX = (int)vector.x;
-			cELL_POS.m_iPosY = (int)vector.y;
-			world_Monster_SubDlg.SetMonsterImage(cELL_POS, typeName, tk2dManager.Tk2dObject.eState.idle);
+			CELL_POS spritePos = new CELL_POS();
+			spritePos.m_iPosX = (int)pos.x;
+			spritePos.m_iPosY = (int)pos.y;
+			monsterDlg.SetMonsterImage(spritePos, typeName, tk2dManager.Tk2dObject.eState.idle);
 		}
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6010L);
-		if (cHARKIND_INFO == null)
+		CHARKIND_INFO monsterKindInfo = NrTSingleton<NrTableWorldMonster_Manager>.Instance.Get_CHARKIND_INFO(6010L);
+		if (monsterKindInfo == null)
 		{
 			return;
 		}
-		string empty = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", cHARKIND_INFO.GetName());
-		world_Monster_SubDlg.La_MonsterName.text = empty;
-		world_Monster_SubDlg.SetPos(vector);
+		string monsterName = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref monsterName, NrTSingleton<TableText>.Instance.GetTextByInterface("265"), "MonLV", 30, "MonName", monsterKindInfo.GetName());
+		monsterDlg.La_MonsterName.text = monsterName;
+		monsterDlg.SetPos(pos);
 	}
 
 	/// <summary>
@@ -348,31 +348,31 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_1.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_1.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_1.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
 			// 999 is used for both the target and war ids, and gid is 0. The request object is
 			// only a data holder handed to Set_Dlg and is never sent.
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 112;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 112;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
 			// Only march_solnum slots 1 to 4 are set, giving counts 2,2,3,1. Slot 0 keeps its
 			// default.
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_1.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_1.Set_Dlg(0, warReq.battle_info);
 			// The third SetPosition argument differs per troop (-10.2, -10.2, -10, -10.5). Keep
 			// these values when editing; the shown code does not say what the difference controls.
-			m_cDlg_1.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+			m_cDlg_1.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 		}
 	}
 
@@ -388,31 +388,31 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_2.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_2.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_2.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 113;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.soldiers[0].solkind = 9;
-			gS_WAR_START_REQ.battle_info.soldiers[0].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.soldiers[1].solkind = 209;
-			gS_WAR_START_REQ.battle_info.soldiers[1].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.soldiers[2].solkind = 308;
-			gS_WAR_START_REQ.battle_info.soldiers[2].solnum = 100000;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_2.Set_Dlg(GeneralKind_1, gS_WAR_START_REQ.battle_info);
-			m_cDlg_2.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 113;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.soldiers[0].solkind = 9;
+			warReq.battle_info.soldiers[0].solnum = 100000;
+			warReq.battle_info.soldiers[1].solkind = 209;
+			warReq.battle_info.soldiers[1].solnum = 100000;
+			warReq.battle_info.soldiers[2].solkind = 308;
+			warReq.battle_info.soldiers[2].solnum = 100000;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_2.Set_Dlg(GeneralKind_1, warReq.battle_info);
+			m_cDlg_2.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 		}
 	}
 
@@ -428,25 +428,25 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_3.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_3.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_3.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 390;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_3.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-			m_cDlg_3.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 390;
+			warReq.battle_info.from_pos.m_iPosY = 114;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_3.Set_Dlg(0, warReq.battle_info);
+			m_cDlg_3.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10f, 1f, 5f);
 		}
 	}
 
@@ -462,25 +462,25 @@ public class FistMilitary : MonoBehaviour
 			((Component)m_cDlg_4.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 			((Component)m_cDlg_4.InteractivePanel).transform.localScale = Vector3.one;
 			m_cDlg_4.SetLocationZ(-2.2f);
-			GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-			gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-			gS_WAR_START_REQ.battle_info.target_id = 999L;
-			gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-			gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-			gS_WAR_START_REQ.battle_info.state = 2;
-			gS_WAR_START_REQ.battle_info.war_id = 999L;
-			gS_WAR_START_REQ.battle_info.gid = 0L;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 397;
-			gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 117;
-			gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-			gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-			gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-			gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-			gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-			m_cDlg_4.Set_Dlg(GeneralKind_2, gS_WAR_START_REQ.battle_info);
-			m_cDlg_4.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.5f, 1f, 5f);
+			GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+			warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+			warReq.battle_info.target_id = 999L;
+			warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+			warReq.battle_info.to_pos.m_iPosX = 387;
+			warReq.battle_info.to_pos.m_iPosY = 114;
+			warReq.battle_info.state = 2;
+			warReq.battle_info.war_id = 999L;
+			warReq.battle_info.gid = 0L;
+			warReq.battle_info.from_pos.m_iPosX = 397;
+			warReq.battle_info.from_pos.m_iPosY = 117;
+			warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+			warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+			warReq.battle_info.march_solnum[1] = 2;
+			warReq.battle_info.march_solnum[2] = 2;
+			warReq.battle_info.march_solnum[3] = 3;
+			warReq.battle_info.march_solnum[4] = 1;
+			m_cDlg_4.Set_Dlg(GeneralKind_2, warReq.battle_info);
+			m_cDlg_4.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.5f, 1f, 5f);
 		}
 	}
 
@@ -490,116 +490,116 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	public void Create_Deco()
 	{
-		World_Deco_SubDlg world_Deco_SubDlg = null;
-		World_Deco_SubDlg world_Deco_SubDlg2 = null;
-		World_Deco_SubDlg world_Deco_SubDlg3 = null;
-		World_Deco_SubDlg world_Deco_SubDlg4 = null;
-		World_Deco_SubDlg world_Deco_SubDlg5 = null;
-		World_Resource_SubDlg world_Resource_SubDlg = null;
-		World_Resource_SubDlg world_Resource_SubDlg2 = null;
-		World_Resource_SubDlg world_Resource_SubDlg3 = null;
-		World_Resource_SubDlg world_Resource_SubDlg4 = null;
-		world_Deco_SubDlg = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg == null)
+		World_Deco_SubDlg mountain1 = null;
+		World_Deco_SubDlg mountain2 = null;
+		World_Deco_SubDlg mountain3 = null;
+		World_Deco_SubDlg mountain4 = null;
+		World_Deco_SubDlg mountain5 = null;
+		World_Resource_SubDlg riceTile1 = null;
+		World_Resource_SubDlg riceTile2 = null;
+		World_Resource_SubDlg riceTile3 = null;
+		World_Resource_SubDlg riceTile4 = null;
+		mountain1 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain1 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg.UseOn();
+		mountain1.UseOn();
 		// Only the second mountain (381,112) gets its bundle loaded. For the other entries the
 		// bundleName string is built but never used.
 		string bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain2_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		Vector2 pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(384, 111);
-		world_Deco_SubDlg.SetPos(pos);
-		world_Deco_SubDlg2 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg2 == null)
+		mountain1.SetPos(pos);
+		mountain2 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain2 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg2.UseOn();
+		mountain2.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain1_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		BundleLoadManager.Load(world_Deco_SubDlg2.DT_Deco, bundleName);
+		BundleLoadManager.Load(mountain2.DT_Deco, bundleName);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(381, 112);
-		world_Deco_SubDlg2.SetPos(pos);
-		world_Deco_SubDlg3 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg3 == null)
+		mountain2.SetPos(pos);
+		mountain3 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain3 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg3.UseOn();
+		mountain3.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain3_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(380, 114);
-		world_Deco_SubDlg3.SetPos(pos);
-		world_Deco_SubDlg4 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg4 == null)
+		mountain3.SetPos(pos);
+		mountain4 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain4 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg4.UseOn();
+		mountain4.UseOn();
 		// Two mountains and one rice tile get z = -5, a different depth from the other scenery.
-		world_Deco_SubDlg4.SetPosZ(-5f);
+		mountain4.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain3_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(393, 111);
-		world_Deco_SubDlg4.SetPos(pos);
-		world_Deco_SubDlg5 = m_cdlgWorld._get_new_subdlg_deco(0L);
-		if (world_Deco_SubDlg5 == null)
+		mountain4.SetPos(pos);
+		mountain5 = m_cdlgWorld._get_new_subdlg_deco(0L);
+		if (mountain5 == null)
 		{
 			return;
 		}
-		world_Deco_SubDlg5.UseOn();
-		world_Deco_SubDlg5.SetPosZ(-5f);
+		mountain5.UseOn();
+		mountain5.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldMountain2_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(390, 118);
-		world_Deco_SubDlg5.SetPos(pos);
-		world_Resource_SubDlg = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg == null)
+		mountain5.SetPos(pos);
+		riceTile1 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile1 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg.UseOn();
+		riceTile1.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
 		// The resource name, its image and the owner name are hidden so the tiles look neutral.
-		world_Resource_SubDlg.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg.UserName_Visible(false);
+		riceTile1.La_ResourceName.gameObject.SetActive(false);
+		riceTile1.DT_ResourceName.gameObject.SetActive(false);
+		riceTile1.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(383, 111);
-		world_Resource_SubDlg.SetPos(pos);
-		world_Resource_SubDlg2 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg2 == null)
+		riceTile1.SetPos(pos);
+		riceTile2 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile2 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg2.UseOn();
+		riceTile2.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg2.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg2.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg2.UserName_Visible(false);
+		riceTile2.La_ResourceName.gameObject.SetActive(false);
+		riceTile2.DT_ResourceName.gameObject.SetActive(false);
+		riceTile2.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(382, 117);
-		world_Resource_SubDlg2.SetPos(pos);
-		world_Resource_SubDlg3 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg3 == null)
+		riceTile2.SetPos(pos);
+		riceTile3 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile3 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg3.UseOn();
+		riceTile3.UseOn();
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg3.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg3.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg3.UserName_Visible(false);
+		riceTile3.La_ResourceName.gameObject.SetActive(false);
+		riceTile3.DT_ResourceName.gameObject.SetActive(false);
+		riceTile3.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(384, 118);
-		world_Resource_SubDlg3.SetPos(pos);
-		world_Resource_SubDlg4 = m_cdlgWorld._get_new_subdlg_resource(0L);
-		if (world_Resource_SubDlg4 == null)
+		riceTile3.SetPos(pos);
+		riceTile4 = m_cdlgWorld._get_new_subdlg_resource(0L);
+		if (riceTile4 == null)
 		{
 			return;
 		}
-		world_Resource_SubDlg4.UseOn();
-		world_Resource_SubDlg4.SetPosZ(-5f);
+		riceTile4.UseOn();
+		riceTile4.SetPosZ(-5f);
 		bundleName = string.Format("{0}{1}{2}", "bundle/World/WorldRice_256_0", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-		world_Resource_SubDlg4.La_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg4.DT_ResourceName.gameObject.SetActive(false);
-		world_Resource_SubDlg4.UserName_Visible(false);
+		riceTile4.La_ResourceName.gameObject.SetActive(false);
+		riceTile4.DT_ResourceName.gameObject.SetActive(false);
+		riceTile4.UserName_Visible(false);
 		pos = NrTSingleton<WorldCellManager>.Instance.Convert_Scale_Server_ToClient(391, 111);
-		world_Resource_SubDlg4.SetPos(pos);
+		riceTile4.SetPos(pos);
 	}
 
 	/// <summary>
@@ -649,22 +649,22 @@ public class FistMilitary : MonoBehaviour
 	public void set_Move()
 	{
 		m_bIsMoveOK = true;
-		CELL_POS cell = new CELL_POS();
-		cell.m_iPosX = 388;
-		cell.m_iPosY = 114;
-		m_cDlg_1.Set_Move(cell);
-		CELL_POS cell2 = new CELL_POS();
-		cell2.m_iPosX = 388;
-		cell2.m_iPosY = 115;
-		m_cDlg_2.Set_Move(cell2);
-		CELL_POS cell3 = new CELL_POS();
-		cell3.m_iPosX = 388;
-		cell3.m_iPosY = 117;
-		m_cDlg_3.Set_Move(cell3);
-		CELL_POS cell4 = new CELL_POS();
-		cell4.m_iPosX = 388;
-		cell4.m_iPosY = 118;
-		m_cDlg_4.Set_Move(cell4);
+		CELL_POS troop1Cell = new CELL_POS();
+		troop1Cell.m_iPosX = 388;
+		troop1Cell.m_iPosY = 114;
+		m_cDlg_1.Set_Move(troop1Cell);
+		CELL_POS troop2Cell = new CELL_POS();
+		troop2Cell.m_iPosX = 388;
+		troop2Cell.m_iPosY = 115;
+		m_cDlg_2.Set_Move(troop2Cell);
+		CELL_POS troop3Cell = new CELL_POS();
+		troop3Cell.m_iPosX = 388;
+		troop3Cell.m_iPosY = 117;
+		m_cDlg_3.Set_Move(troop3Cell);
+		CELL_POS troop4Cell = new CELL_POS();
+		troop4Cell.m_iPosX = 388;
+		troop4Cell.m_iPosY = 118;
+		m_cDlg_4.Set_Move(troop4Cell);
 		m_lWaitTime = Plugin_Common.LossSecond_To_Ticks(3L);
 		// The three clips are requested back to back and each one plays as soon as it downloads,
 		// so they can overlap or play in download order.
@@ -774,25 +774,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_1.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_1.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_1.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 112;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_1.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-		m_cDlg_1.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 112;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_1.Set_Dlg(0, warReq.battle_info);
+		m_cDlg_1.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -805,31 +805,31 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_2.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_2.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_2.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 113;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.soldiers[0].solkind = 9;
-		gS_WAR_START_REQ.battle_info.soldiers[0].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.soldiers[1].solkind = 209;
-		gS_WAR_START_REQ.battle_info.soldiers[1].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.soldiers[2].solkind = 308;
-		gS_WAR_START_REQ.battle_info.soldiers[2].solnum = 100000;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_2.Set_Dlg(GeneralKind_1, gS_WAR_START_REQ.battle_info);
-		m_cDlg_2.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.2f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 113;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.soldiers[0].solkind = 9;
+		warReq.battle_info.soldiers[0].solnum = 100000;
+		warReq.battle_info.soldiers[1].solkind = 209;
+		warReq.battle_info.soldiers[1].solnum = 100000;
+		warReq.battle_info.soldiers[2].solkind = 308;
+		warReq.battle_info.soldiers[2].solnum = 100000;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_2.Set_Dlg(GeneralKind_1, warReq.battle_info);
+		m_cDlg_2.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.2f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -841,25 +841,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_3.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_3.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_3.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 115;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_3.Set_Dlg(0, gS_WAR_START_REQ.battle_info);
-		m_cDlg_3.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 115;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_3.Set_Dlg(0, warReq.battle_info);
+		m_cDlg_3.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -871,25 +871,25 @@ public class FistMilitary : MonoBehaviour
 		((Component)m_cDlg_4.InteractivePanel).transform.parent = m_cdlgWorld.container.formUI.transform;
 		((Component)m_cDlg_4.InteractivePanel).transform.localScale = Vector3.one;
 		m_cDlg_4.SetLocationZ(-2.2f);
-		GS_WAR_START_REQ gS_WAR_START_REQ = new GS_WAR_START_REQ();
-		gS_WAR_START_REQ.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
-		gS_WAR_START_REQ.battle_info.target_id = 999L;
-		gS_WAR_START_REQ.battle_info.war_type = Plugin_Common.get_war_type(0);
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.to_pos.m_iPosY = 114;
-		gS_WAR_START_REQ.battle_info.state = 2;
-		gS_WAR_START_REQ.battle_info.war_id = 999L;
-		gS_WAR_START_REQ.battle_info.gid = 0L;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosX = 387;
-		gS_WAR_START_REQ.battle_info.from_pos.m_iPosY = 116;
-		gS_WAR_START_REQ.battle_info.start_time = Plugin_Common.GetCurTime();
-		gS_WAR_START_REQ.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
-		gS_WAR_START_REQ.battle_info.march_solnum[1] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[2] = 2;
-		gS_WAR_START_REQ.battle_info.march_solnum[3] = 3;
-		gS_WAR_START_REQ.battle_info.march_solnum[4] = 1;
-		m_cDlg_4.Set_Dlg(GeneralKind_2, gS_WAR_START_REQ.battle_info);
-		m_cDlg_4.SetPosition(gS_WAR_START_REQ.battle_info.to_pos, gS_WAR_START_REQ.battle_info.from_pos, -10.5f, 1f, 5f);
+		GS_WAR_START_REQ warReq = new GS_WAR_START_REQ();
+		warReq.battle_info.char_id = NrTSingleton<NrCharacterManager>.Instance.GetCharID();
+		warReq.battle_info.target_id = 999L;
+		warReq.battle_info.war_type = Plugin_Common.get_war_type(0);
+		warReq.battle_info.to_pos.m_iPosX = 387;
+		warReq.battle_info.to_pos.m_iPosY = 114;
+		warReq.battle_info.state = 2;
+		warReq.battle_info.war_id = 999L;
+		warReq.battle_info.gid = 0L;
+		warReq.battle_info.from_pos.m_iPosX = 387;
+		warReq.battle_info.from_pos.m_iPosY = 116;
+		warReq.battle_info.start_time = Plugin_Common.GetCurTime();
+		warReq.battle_info.arrive_time = Plugin_Common.GetCurTime() + 10L;
+		warReq.battle_info.march_solnum[1] = 2;
+		warReq.battle_info.march_solnum[2] = 2;
+		warReq.battle_info.march_solnum[3] = 3;
+		warReq.battle_info.march_solnum[4] = 1;
+		m_cDlg_4.Set_Dlg(GeneralKind_2, warReq.battle_info);
+		m_cDlg_4.SetPosition(warReq.battle_info.to_pos, warReq.battle_info.from_pos, -10.5f, 1f, 5f);
 	}
 
 	/// <summary>
@@ -908,10 +908,10 @@ public class FistMilitary : MonoBehaviour
 		// up.
 		if (Scene.CurScene == Scene.Type.WORLD)
 		{
-			World_Main_Dlg world_Main_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
-			if (world_Main_Dlg != null)
+			World_Main_Dlg worldDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
+			if (worldDlg != null)
 			{
-				world_Main_Dlg.DrawUnits(false);
+				worldDlg.DrawUnits(false);
 			}
 		}
 		// DestroyImmediate, not Destroy, so the instance is gone right away and Instance's null
@@ -944,8 +944,8 @@ public class FistMilitary : MonoBehaviour
 		audioGameObject = TsAudioCreator.CreateGameObjectWithAudio("_Audio: START_COUNT", requestData.baseData, clipTarget, true, true);
 		if (audioGameObject != null)
 		{
-			TsAudioAdapter component = audioGameObject.GetComponent<TsAudioAdapter>();
-			component.Play();
+			TsAudioAdapter audioAdapter = audioGameObject.GetComponent<TsAudioAdapter>();
+			audioAdapter.Play();
 		}
 		wItem.unloadImmediate = true;
 	}
@@ -998,13 +998,13 @@ public class FistMilitary : MonoBehaviour
 	/// </summary>
 	private GameObject FindGameObject(string name)
 	{
-		GameObject gameObject = GameObject.Find(name);
-		if (gameObject == null)
+		GameObject found = GameObject.Find(name);
+		if (found == null)
 		{
 			Debug.Log("NORMAL,  Behavior_EffectWorld.cs, FindGameObject(), GameObject is Null : " + name);
 			return null;
 		}
-		return gameObject;
+		return found;
 	}
 
 	private void CreateEffect()

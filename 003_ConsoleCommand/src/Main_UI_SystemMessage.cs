@@ -168,16 +168,16 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return;
 			}
-			((UITextButton)box).text_label.transform.localPosition = Vector3.zero;
-			((UITextButton)box).text = strMessage;
-			float x = ((UITextButton)box).widget.localSize.x;
-			float y = ((UITextButton)box).widget.localSize.y;
+			box.text_label.transform.localPosition = Vector3.zero;
+			box.text = strMessage;
+			float x = box.widget.localSize.x;
+			float y = box.widget.localSize.y;
 			// Width fits the text plus a margin on each side. For example, a 200 px label with
 			// margin 12 gives 224. The height is kept.
-			x = ((UIWidget)((UITextButton)box).text_label).width + nMargin * 2;
-			((UITextButton)box).width = (int)x;
-			((UITextButton)box).height = (int)y;
-			((UITextButton)box).text = strMessage;
+			x = box.text_label.width + nMargin * 2;
+			box.width = (int)x;
+			box.height = (int)y;
+			box.text = strMessage;
 			SetAlpha(box, 1f);
 			SetHorizontalScrollText(box, false);
 			m_bHorizontalScrollText = false;
@@ -190,7 +190,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return;
 			}
-			((UITextButton)box).widget.alpha = fAlpha;
+			box.widget.alpha = fAlpha;
 		}
 
 		private float GetAlpha()
@@ -205,7 +205,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			float result = 0f;
 			if (null != box)
 			{
-				result = ((UITextButton)box).widget.color.a;
+				result = box.widget.color.a;
 			}
 			return result;
 		}
@@ -214,7 +214,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			if (null != box)
 			{
-				((Component)box).gameObject.SetActive(bVisible);
+				box.gameObject.SetActive(bVisible);
 			}
 		}
 
@@ -231,7 +231,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return false;
 			}
-			return ((Component)box).gameObject.activeSelf;
+			return box.gameObject.activeSelf;
 		}
 
 		private float GetPosY()
@@ -246,7 +246,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			float result = 0f;
 			if (null != box)
 			{
-				result = ((Component)box).transform.localPosition.y;
+				result = box.transform.localPosition.y;
 			}
 			return result;
 		}
@@ -260,7 +260,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			if (!(null == box))
 			{
-				((Component)box).transform.localPosition = new Vector3(((Component)box).transform.localPosition.x, fPosY);
+				box.transform.localPosition = new Vector3(box.transform.localPosition.x, fPosY);
 			}
 		}
 
@@ -277,9 +277,9 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			{
 				return false;
 			}
-			string text = ((UITextButton)box).text;
+			string boxText = box.text;
 			// Longer than 37 characters counts as long.
-			return text.Length > 37;
+			return boxText.Length > 37;
 		}
 	}
 
@@ -337,18 +337,18 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		}
 		// The bound 1 matches MAX_SYSTEM_MESSAGE; the wrap in GetSystemMessageInfo and the loops
 		// in DecreaseIndex and CalcPostionY use the same count.
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			SystemMessageInfo systemMessageInfo = new SystemMessageInfo();
 			systemMessageInfo.BoxSmall = GetControl<UIBox>("bx_Message" + i);
-			((UITextButton)systemMessageInfo.BoxSmall).text = " ";
+			systemMessageInfo.BoxSmall.text = " ";
 			// The collider is removed so the notice box cannot take clicks.
-			BoxCollider component = ((Component)systemMessageInfo.BoxSmall).GetComponent<BoxCollider>();
-			if ((Object)null != (Object)component)
+			BoxCollider boxCollider = systemMessageInfo.BoxSmall.GetComponent<BoxCollider>();
+			if (null != boxCollider)
 			{
-				Object.Destroy((Object)component);
+				Object.Destroy(boxCollider);
 			}
-			((Component)systemMessageInfo.BoxSmall).gameObject.SetActive(false);
+			systemMessageInfo.BoxSmall.gameObject.SetActive(false);
 			m_listSystemMessageInfo.Add(systemMessageInfo);
 		}
 	}
@@ -390,18 +390,18 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 			if (!m_bIsLoaing)
 			{
 				m_bIsLoaing = true;
-				float realtimeSinceStartup = Time.realtimeSinceStartup;
+				float pauseTime = Time.realtimeSinceStartup;
 				using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						SystemMessageInfo current = enumerator.Current;
-						if (current.Visible)
+						SystemMessageInfo messageInfo = enumerator.Current;
+						if (messageInfo.Visible)
 						{
 							// Converts the absolute start time into seconds already shown, so time
 							// spent loading does not count.
-							current.StartTime = realtimeSinceStartup - current.StartTime;
-							current.Visible = false;
+							messageInfo.StartTime = pauseTime - messageInfo.StartTime;
+							messageInfo.Visible = false;
 						}
 					}
 				}
@@ -410,43 +410,43 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		}
 		if (m_bIsLoaing)
 		{
-			float realtimeSinceStartup2 = Time.realtimeSinceStartup;
+			float resumeTime = Time.realtimeSinceStartup;
 			using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					SystemMessageInfo current2 = enumerator.Current;
+					SystemMessageInfo messageInfo = enumerator.Current;
 					// Slots with StartTime 0, cleared in DecreaseIndex, stay hidden after loading.
-					if (!(0f >= current2.StartTime))
+					if (!(0f >= messageInfo.StartTime))
 					{
 						// Turns the saved elapsed seconds back into a start time relative to now.
-						current2.StartTime = realtimeSinceStartup2 - current2.StartTime;
-						current2.Visible = true;
+						messageInfo.StartTime = resumeTime - messageInfo.StartTime;
+						messageInfo.Visible = true;
 					}
 				}
 			}
 		}
 		m_bIsLoaing = false;
 		int nVisibleCount = 0;
-		float realtimeSinceStartup3 = Time.realtimeSinceStartup;
+		float now = Time.realtimeSinceStartup;
 		float fElapsed = 0f;
 		using (List<SystemMessageInfo>.Enumerator enumerator = m_listSystemMessageInfo.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				SystemMessageInfo current3 = enumerator.Current;
-				if (current3.Visible)
+				SystemMessageInfo messageInfo = enumerator.Current;
+				if (messageInfo.Visible)
 				{
-					fElapsed = realtimeSinceStartup3 - current3.StartTime;
+					fElapsed = now - messageInfo.StartTime;
 					// A notice lives 8 seconds in total (ALPHA_START_TIME 3 + ALPHA_DURATION_TIME
 					// 5), counted in real time.
-					if (!(fElapsed >= 3f + 5f))
+					if (!(fElapsed >= ALPHA_START_TIME + ALPHA_DURATION_TIME))
 					{
 						nVisibleCount++;
 					}
 					else
 					{
-						current3.Visible = false;
+						messageInfo.Visible = false;
 					}
 				}
 			}
@@ -464,13 +464,13 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		{
 			while (enumerator.MoveNext())
 			{
-				SystemMessageInfo current = enumerator.Current;
-				if (current.Visible)
+				SystemMessageInfo messageInfo = enumerator.Current;
+				if (messageInfo.Visible)
 				{
 					// Reactivates each visible box after the size mode is reapplied.
-					current.Visible = false;
-					current.UseLargeString = m_bUseLargeString;
-					current.Visible = true;
+					messageInfo.Visible = false;
+					messageInfo.UseLargeString = m_bUseLargeString;
+					messageInfo.Visible = true;
 				}
 			}
 		}
@@ -482,7 +482,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 		// Round-robin over the pool. With one slot, this always returns slot 0.
 		systemMessageInfo = m_listSystemMessageInfo[m_nSystemMessageIndex];
 		m_nSystemMessageIndex++;
-		if (m_nSystemMessageIndex >= 1)
+		if (m_nSystemMessageIndex >= MAX_SYSTEM_MESSAGE)
 		{
 			m_nSystemMessageIndex = 0;
 		}
@@ -492,21 +492,21 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 	{
 		DecreaseIndex();
 		// Line breaks are stripped so the notice stays on one line.
-		string text = strMessage.Replace("\r\n", string.Empty);
-		string text2 = string.Empty;
-		text2 = GetColor(messageType);
+		string singleLine = strMessage.Replace("\r\n", string.Empty);
+		string colorPrefix = string.Empty;
+		colorPrefix = GetColor(messageType);
 		// The shared builder is cleared before reuse. Its content is the colour prefix followed by
 		// the text.
 		m_strBuilder.Remove(0, m_strBuilder.Length);
-		m_strBuilder.Append(text2);
-		m_strBuilder.Append(text);
+		m_strBuilder.Append(colorPrefix);
+		m_strBuilder.Append(singleLine);
 		AddSystemMessageInfo(m_strBuilder.ToString(), 2);
 		CalcPostionY();
 	}
 
 	private void DecreaseIndex()
 	{
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			// Skips the slot about to be reused. Any other slot moves one line down, and it is
 			// hidden once its Index drops below 0.
@@ -524,7 +524,7 @@ public class Main_UI_SystemMessage : Form, IUpdateable
 
 	private void CalcPostionY()
 	{
-		for (int i = 0; i < 1; i++)
+		for (int i = 0; i < MAX_SYSTEM_MESSAGE; i++)
 		{
 			if (m_listSystemMessageInfo[i].Visible)
 			{

@@ -69,16 +69,16 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 
 		public SkillResearchInfo_UI(NewGuild_Skill_Detail_Dlg a_dlg, int a_nIndex)
 		{
-			string arg = $"DT_Icon{a_nIndex}";
-			string arg2 = $"La_ExpNum{a_nIndex}";
-			string arg3 = $"La_GPointNum{a_nIndex}";
-			string arg4 = $"BT_Donate{a_nIndex}";
-			string arg5 = $"DT_UseItem{a_nIndex}";
-			DT_Icon = a_dlg.GetControl<UISprite>(arg);
-			La_AddExpNum = a_dlg.GetControl<UILabel>(arg2);
-			La_Contribute = a_dlg.GetControl<UILabel>(arg3);
-			BT_Donate = a_dlg.GetControl<UITextButton>(arg4);
-			DT_ResourceIcon = a_dlg.GetControl<UISprite>(arg5);
+			string iconName = $"DT_Icon{a_nIndex}";
+			string expNumName = $"La_ExpNum{a_nIndex}";
+			string gPointNumName = $"La_GPointNum{a_nIndex}";
+			string donateName = $"BT_Donate{a_nIndex}";
+			string useItemName = $"DT_UseItem{a_nIndex}";
+			DT_Icon = a_dlg.GetControl<UISprite>(iconName);
+			La_AddExpNum = a_dlg.GetControl<UILabel>(expNumName);
+			La_Contribute = a_dlg.GetControl<UILabel>(gPointNumName);
+			BT_Donate = a_dlg.GetControl<UITextButton>(donateName);
+			DT_ResourceIcon = a_dlg.GetControl<UISprite>(useItemName);
 		}
 	}
 
@@ -175,19 +175,19 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			// Clearing the limit makes later ticks return early, so the expired text is written
 			// only once.
 			m_nLimitTime = 0L;
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1745");
-			m_SkillDetailInfo_UI.La_DelayTimeNum.text = textByInterface;
+			string expiredText = NrTSingleton<TableText>.Instance.GetTextByInterface("1745");
+			m_SkillDetailInfo_UI.La_DelayTimeNum.text = expiredText;
 		}
 		else
 		{
-			string text = Plugin_Common.ConvertTime(m_nRemainTime);
+			string remainTimeText = Plugin_Common.ConvertTime(m_nRemainTime);
 			if (m_bIsLimitOver)
 			{
-				m_strRemainTime = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{text}";
+				m_strRemainTime = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{remainTimeText}";
 			}
 			else
 			{
-				m_strRemainTime = text;
+				m_strRemainTime = remainTimeText;
 			}
 			m_SkillDetailInfo_UI.La_DelayTimeNum.text = m_strRemainTime;
 		}
@@ -201,8 +201,8 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 	private void OnClick_Research(UITextButton obj)
 	{
 		TsLog.Log("OnClick_Research");
-		cBtnData cBtnData = (cBtnData)obj.data;
-		if (cBtnData == null)
+		cBtnData btnData = (cBtnData)obj.data;
+		if (btnData == null)
 		{
 			TsLog.LogError("btndata is null");
 			return;
@@ -210,14 +210,14 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		// Button 0 is always let through here; only buttons 1 and 2 are checked against their
 		// server-supplied value. Since byBtnValue is a byte, the second half of this test can
 		// never be true.
-		if (cBtnData.i32BtnIndex > 0 && cBtnData.byBtnValue < 0)
+		if (btnData.i32BtnIndex > 0 && btnData.byBtnValue < 0)
 		{
 			TsLog.LogError("Not Enable Research");
 			return;
 		}
 		// m_bIsOpen is set only by SetResearchBtnInfo_UI when a need item was found, so a disabled
 		// "???" button stops here.
-		if (!cBtnData.m_bIsOpen)
+		if (!btnData.m_bIsOpen)
 		{
 			TsLog.LogError("Not Open Data");
 			return;
@@ -229,37 +229,37 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 		{
 			if (m_nRemainTime > 0)
 			{
-				MsgBox_GuildSkill_Dlg msgBox_GuildSkill_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
-				if (msgBox_GuildSkill_Dlg != null)
+				MsgBox_GuildSkill_Dlg guildSkillMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_GuildSkill_Dlg>(G_ID.MSGBOX_GUILDSKILL_DLG);
+				if (guildSkillMsgBox != null)
 				{
-					msgBox_GuildSkill_Dlg.SetData(cBtnData.i32MagicKind, m_nLimitTime);
+					guildSkillMsgBox.SetData(btnData.i32MagicKind, m_nLimitTime);
 				}
 			}
 		}
-		else if (Common_Item.IsItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum))
+		else if (Common_Item.IsItem(btnData.i64ItemUnique, btnData.i32ItemNum))
 		{
-			if (IsOverSkillExp(cBtnData.i32MagicKind))
+			if (IsOverSkillExp(btnData.i32MagicKind))
 			{
 				TsLog.LogError("IsOverSkillExp");
 			}
 			else
 			{
-				Send_GS_NEWGUILD_SKILL_SET_REQ(cBtnData);
-				ClickSound(cBtnData.i64ItemUnique);
+				Send_GS_NEWGUILD_SKILL_SET_REQ(btnData);
+				ClickSound(btnData.i64ItemUnique);
 			}
 		}
-		else if (cBtnData.i64ItemUnique == 700001)
+		else if (btnData.i64ItemUnique == 700001)
 		{
 			// Gold opens the gold purchase box with only the shortfall, e.g. a cost of 5,000 with
 			// 1,200 held asks to buy 3,800.
-			MsgBox_BuyGold_Dlg.OpenDlg(cBtnData.i32ItemNum - Common_Item.GetItemNum(700001L));
+			MsgBox_BuyGold_Dlg.OpenDlg(btnData.i32ItemNum - Common_Item.GetItemNum(700001L));
 		}
 		else
 		{
-			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
-			if (msgBox_BuyResource_Dlg != null)
+			MsgBox_BuyResource_Dlg buyResourceMsgBox = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG);
+			if (buyResourceMsgBox != null)
 			{
-				msgBox_BuyResource_Dlg.Set_BuyItem(cBtnData.i64ItemUnique, cBtnData.i32ItemNum);
+				buyResourceMsgBox.Set_BuyItem(btnData.i64ItemUnique, btnData.i32ItemNum);
 			}
 		}
 	}
@@ -317,21 +317,21 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					m_SkillDetailInfo_UI.DT_SkillImage.spriteName = nrDataNewGuildSkill.m_strIconPath;
 					m_SkillDetailInfo_UI.DT_SkillImage.atlas = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetAtlasBySpriteName(m_SkillDetailInfo_UI.DT_SkillImage.spriteName);
 					string s = string.Empty;
-					string a = NrTSingleton<TableText>.Instance.GetText(nrDataNewGuildSkill.m_nExplainType, nrDataNewGuildSkill.m_nExplainIdx.ToString());
+					string explainFormat = NrTSingleton<TableText>.Instance.GetText(nrDataNewGuildSkill.m_nExplainType, nrDataNewGuildSkill.m_nExplainIdx.ToString());
 					// The description text fills three placeholders from the first three detail
 					// params, so the detail entry must carry at least three.
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, a, "param", nrDataNewGuildSkillDetail.m_Param[0].i32ParamValue.ToString(), "param2", nrDataNewGuildSkillDetail.m_Param[1].i32ParamValue.ToString(), "param3", nrDataNewGuildSkillDetail.m_Param[2].i32ParamValue.ToString());
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, explainFormat, "param", nrDataNewGuildSkillDetail.m_Param[0].i32ParamValue.ToString(), "param2", nrDataNewGuildSkillDetail.m_Param[1].i32ParamValue.ToString(), "param3", nrDataNewGuildSkillDetail.m_Param[2].i32ParamValue.ToString());
 					m_SkillDetailInfo_UI.La_SkillExplain.text = s;
-					string text = GetStringSkillLimitTime(m_MagicKind);
+					string limitTimeText = GetStringSkillLimitTime(m_MagicKind);
 					if (m_bIsLimitOver)
 					{
-						text = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{text}";
+						limitTimeText = $"{NrTSingleton<CTextParser>.Instance.GetTextColor("1207")}{limitTimeText}";
 					}
 					else
 					{
-						text = $"{text}";
+						limitTimeText = $"{limitTimeText}";
 					}
-					m_SkillDetailInfo_UI.La_DelayTimeNum.text = text;
+					m_SkillDetailInfo_UI.La_DelayTimeNum.text = limitTimeText;
 					int skillExp_Cur = GetSkillExp_Cur(m_MagicKind);
 					int skillExp_Before = GetSkillExp_Before(m_MagicKind);
 					m_nSkillExp_Max = nrDataNewGuildSkill.m_nSkillExp_Max;
@@ -342,11 +342,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					if (skillExp_Cur > skillExp_Before)
 					{
 						float time = 1f;
-						LTDescr lTDescr = LeanTween.value(base.container.formUI, SkillExpChange, skillExp_Before, skillExp_Cur, time);
+						LTDescr expTween = LeanTween.value(base.container.formUI, SkillExpChange, skillExp_Before, skillExp_Cur, time);
 						// On completion this method runs again; the isTweening guard at the top
 						// skips any call made while the tween is still running.
-						lTDescr.onComplete = SetSkillDetailInfo_UI;
-						lTDescr.setEase(LeanTweenType.linear);
+						expTween.onComplete = SetSkillDetailInfo_UI;
+						expTween.setEase(LeanTweenType.linear);
 						SetSkillExp_Before(m_MagicKind, skillExp_Cur);
 					}
 					else
@@ -360,9 +360,9 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 
 	private void SkillExpChange(float a_fValue_Cur)
 	{
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("793");
+		string expFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("793");
 		string s = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, textByInterface, "nowexp", (int)a_fValue_Cur, "needexp", m_nSkillExp_Max);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref s, expFormat, "nowexp", (int)a_fValue_Cur, "needexp", m_nSkillExp_Max);
 		m_SkillDetailInfo_UI.La_ExpNum.text = s;
 		// With m_nSkillExp_Max of 0 this divides by zero and the float result is not finite; e.g.
 		// 250 of 1,000 gives 0.25.
@@ -384,34 +384,34 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			return;
 		}
 		m_bIsLimitOver = NrTSingleton<NewGuildManager>.Instance.IsSkillLimitOver();
-		bool flag = IsSkillCompleteCheck(m_MagicKind);
+		bool isComplete = IsSkillCompleteCheck(m_MagicKind);
 		for (int i = 0; i < 3; i++)
 		{
 			int research_AddExp = GetResearch_AddExp(i);
 			int research_AddContribute = GetResearch_AddContribute(i);
 			m_SkillResearchInfo_UI[i].La_AddExpNum.text = research_AddExp.ToString();
 			m_SkillResearchInfo_UI[i].La_Contribute.text = research_AddContribute.ToString();
-			cBtnData cBtnData = new cBtnData();
-			cBtnData.i32MagicKind = m_MagicKind;
-			cBtnData.i32BtnIndex = i;
-			cBtnData.byBtnValue = NrTSingleton<NewGuildManager>.Instance.GetSkillResearch_BtnValue(m_MagicKind, i);
+			cBtnData btnData = new cBtnData();
+			btnData.i32MagicKind = m_MagicKind;
+			btnData.i32BtnIndex = i;
+			btnData.byBtnValue = NrTSingleton<NewGuildManager>.Instance.GetSkillResearch_BtnValue(m_MagicKind, i);
 			// Button 0 is always offered unless the skill is complete; buttons 1 and 2 only when
 			// the server value for that button is above zero. If no need item is found, the button
 			// keeps its previous text, icon and enabled state, but its data is marked closed.
-			if ((i == 0 || cBtnData.byBtnValue > 0) && !flag)
+			if ((i == 0 || btnData.byBtnValue > 0) && !isComplete)
 			{
-				SIMPLE_ITEM needItemInfo = nrDataNewGuildSkillDetail.GetNeedItemInfo(i, cBtnData.byBtnValue);
+				SIMPLE_ITEM needItemInfo = nrDataNewGuildSkillDetail.GetNeedItemInfo(i, btnData.byBtnValue);
 				if (needItemInfo != null)
 				{
-					cBtnData.i64ItemUnique = needItemInfo.i64ItemUnique;
-					cBtnData.i32ItemNum = needItemInfo.i32ItemNum;
+					btnData.i64ItemUnique = needItemInfo.i64ItemUnique;
+					btnData.i32ItemNum = needItemInfo.i32ItemNum;
 					string researchBtn_ResourceIcon = GetResearchBtn_ResourceIcon(needItemInfo.i64ItemUnique);
-					string text = $"{needItemInfo.i32ItemNum:N0}";
+					string itemNumText = $"{needItemInfo.i32ItemNum:N0}";
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.gameObject.SetActive(true);
 					m_SkillResearchInfo_UI[i].DT_ResourceIcon.spriteName = researchBtn_ResourceIcon;
-					m_SkillResearchInfo_UI[i].BT_Donate.text = text;
+					m_SkillResearchInfo_UI[i].BT_Donate.text = itemNumText;
 					m_SkillResearchInfo_UI[i].BT_Donate.isEnabled = true;
-					cBtnData.m_bIsOpen = true;
+					btnData.m_bIsOpen = true;
 				}
 			}
 			else
@@ -419,11 +419,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 				m_SkillResearchInfo_UI[i].DT_ResourceIcon.gameObject.SetActive(false);
 				m_SkillResearchInfo_UI[i].BT_Donate.text = "???";
 				m_SkillResearchInfo_UI[i].BT_Donate.isEnabled = false;
-				cBtnData.m_bIsOpen = false;
+				btnData.m_bIsOpen = false;
 			}
 			// Fresh data is attached on every refresh; OnClick_Research reads everything it sends
 			// from this object rather than from the dialog's fields.
-			m_SkillResearchInfo_UI[i].BT_Donate.data = cBtnData;
+			m_SkillResearchInfo_UI[i].BT_Donate.data = btnData;
 		}
 	}
 
@@ -556,15 +556,15 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 			TsLog.LogError("NrDataNewGuildSkill is null!!");
 			return true;
 		}
-		int num = 0;
+		int magicExp = 0;
 		NewGuildSkill guildSkill = NrTSingleton<NewGuildManager>.Instance.GetGuildSkill(a_nMagicKind);
 		if (guildSkill != null)
 		{
-			num = guildSkill.GetMagicExp();
+			magicExp = guildSkill.GetMagicExp();
 		}
 		// A missing table entry returns true, so the donation is refused rather than sent for an
 		// unknown skill.
-		if (num >= nrDataNewGuildSkill.m_nSkillExp_Max)
+		if (magicExp >= nrDataNewGuildSkill.m_nSkillExp_Max)
 		{
 			return true;
 		}
@@ -602,11 +602,11 @@ public class NewGuild_Skill_Detail_Dlg : Form, IUpdateable
 					NrSound.ImmedatePlay("UI_SFX", "ETC", "SKILL_UPGRADE");
 				}
 			}
-			PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ gS_NEWGUILD_SKILL_SET_REQ = new PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ();
-			gS_NEWGUILD_SKILL_SET_REQ.i32MagicKind = btndata.i32MagicKind;
-			gS_NEWGUILD_SKILL_SET_REQ.i32ButtonIndex = btndata.i32BtnIndex;
-			gS_NEWGUILD_SKILL_SET_REQ.byBtnValue = btndata.byBtnValue;
-			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_SKILL_SET_REQ, gS_NEWGUILD_SKILL_SET_REQ);
+			PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ skillSetReq = new PROTOCOL.GS_NEWGUILD_SKILL_SET_REQ();
+			skillSetReq.i32MagicKind = btndata.i32MagicKind;
+			skillSetReq.i32ButtonIndex = btndata.i32BtnIndex;
+			skillSetReq.byBtnValue = btndata.byBtnValue;
+			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_SKILL_SET_REQ, skillSetReq);
 			// The spinner is left to be hidden by the reply handling.
 			LoadingSpin_Dlg.Show_LoadingSpin(a_bIsShow: true);
 		}

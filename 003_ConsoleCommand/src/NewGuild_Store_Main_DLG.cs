@@ -93,15 +93,15 @@ public class NewGuild_Store_Main_DLG : Form
 
 		public void SetItemNum(int a_nItemNum)
 		{
-			string text = string.Empty;
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2022");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+			string itemNumText = string.Empty;
+			string itemNumFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2022");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref itemNumText, new object[]
 			{
-				textByInterface,
+				itemNumFormat,
 				"itemnum",
 				a_nItemNum.ToString()
 			});
-			this.La_ItemNum.text = text;
+			this.La_ItemNum.text = itemNumText;
 		}
 
 		public void SetBtnText(long a_lBPValue)
@@ -130,7 +130,7 @@ public class NewGuild_Store_Main_DLG : Form
 	/// There are eight rows, matching STORE_LIST_MAX_COUNT. The update loops index grade lists by
 	/// the same count.
 	/// </summary>
-	private NewGuild_Store_Main_DLG.cStoreListUIInfo[] m_GuildStoreListUIInfo = new NewGuild_Store_Main_DLG.cStoreListUIInfo[8];
+	private NewGuild_Store_Main_DLG.cStoreListUIInfo[] m_GuildStoreListUIInfo = new NewGuild_Store_Main_DLG.cStoreListUIInfo[STORE_LIST_MAX_COUNT];
 
 	public override void OnInitComponent()
 	{
@@ -144,7 +144,7 @@ public class NewGuild_Store_Main_DLG : Form
 		this.m_TB_GroupTab.GetTabInfo(2u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("790");
 		this.m_TB_GroupTab.GetTabInfo(3u).tabName = NrTSingleton<TableText>.Instance.GetTextByInterface("791");
 		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
 			this.m_GuildStoreListUIInfo[i] = new NewGuild_Store_Main_DLG.cStoreListUIInfo(this, i);
 		}
@@ -220,22 +220,22 @@ public class NewGuild_Store_Main_DLG : Form
 		}
 		// This is how many units the fund can afford, as of when the list was drawn. Zero or less
 		// shows the not-enough-fund message and does not open the dialog.
-		int num = (int)(cButtonData.i64GuildPoint / cButtonData.i64GPValue);
-		if (num <= 0)
+		int affordableCount = (int)(cButtonData.i64GuildPoint / cButtonData.i64GPValue);
+		if (affordableCount <= 0)
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2150");
 			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
 			return;
 		}
-		int value = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
-		int num2 = 0;
+		int maxStoreCount = COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_GUILD_HOUSE_ITEM_MAX_COUNT);
+		int storedCount = 0;
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(cButtonData.i32GuildStoreKind);
 		if (guildStoreInfo != null)
 		{
-			num2 = guildStoreInfo.i32ItemNum;
+			storedCount = guildStoreInfo.i32ItemNum;
 			// A full storehouse is rejected here, before the dialog opens. A missing store info
 			// counts as empty.
-			if (num2 >= value)
+			if (storedCount >= maxStoreCount)
 			{
 				string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("14");
 				Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
@@ -258,20 +258,20 @@ public class NewGuild_Store_Main_DLG : Form
 			TsLog.LogError("data is null", new object[0]);
 			return;
 		}
-		int num = 0;
+		int storedCount = 0;
 		NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(cButtonData.i32GuildStoreKind);
 		if (guildStoreInfo != null)
 		{
-			num = guildStoreInfo.i32ItemNum;
+			storedCount = guildStoreInfo.i32ItemNum;
 		}
-		if (num <= 0)
+		if (storedCount <= 0)
 		{
 			return;
 		}
 		// Claiming needs stock first, which returns silently if there is none, and then
 		// affordability at the Sell price.
-		int num2 = (int)(cButtonData.i32GuildMemberPoint / cButtonData.i64GPValue);
-		if (num2 <= 0)
+		int affordableCount = (int)(cButtonData.i32GuildMemberPoint / cButtonData.i64GPValue);
+		if (affordableCount <= 0)
 		{
 			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2151");
 			Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.CLIENT_SELF_MESSAGE);
@@ -303,8 +303,8 @@ public class NewGuild_Store_Main_DLG : Form
 		// forced off whatever the grade.
 		for (int i = 1; i < 5; i++)
 		{
-			bool flag = (completeSkillGrade >= i) ? true : false;
-			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!flag) ? UITabBar.TabBtnStatus.Deactive : UITabBar.TabBtnStatus.Active);
+			bool isUnlocked = (completeSkillGrade >= i) ? true : false;
+			this.m_TB_GroupTab.GetTabInfo((uint)(i - 1)).status = ((!isUnlocked) ? UITabBar.TabBtnStatus.Deactive : UITabBar.TabBtnStatus.Active);
 		}
 		this.m_TB_GroupTab.GetTabInfo(2u).status = UITabBar.TabBtnStatus.Deactive;
 		this.m_TB_GroupTab.GetTabInfo(3u).status = UITabBar.TabBtnStatus.Deactive;
@@ -333,10 +333,10 @@ public class NewGuild_Store_Main_DLG : Form
 		// 5.
 		base.SetShowLayer(5, false);
 		base.SetShowLayer(6, true);
-		string text = string.Format("{0:N0}", NrTSingleton<NewGuildManager>.Instance.GetGuildFund());
-		this.m_La_GPRemain.text = text;
-		List<NrDataNewGuildStore> list = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
-		if (list == null)
+		string fundText = string.Format("{0:N0}", NrTSingleton<NewGuildManager>.Instance.GetGuildFund());
+		this.m_La_GPRemain.text = fundText;
+		List<NrDataNewGuildStore> storeList = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
+		if (storeList == null)
 		{
 			TsLog.LogError("SkillGradeList is null : {0}", new object[]
 			{
@@ -344,11 +344,11 @@ public class NewGuild_Store_Main_DLG : Form
 			});
 			return;
 		}
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
 			// Indexes the grade list by the fixed row count, so a list shorter than eight throws.
 			// Null entries are logged and that row keeps its previous contents.
-			NrDataNewGuildStore nrDataNewGuildStore = list[i];
+			NrDataNewGuildStore nrDataNewGuildStore = storeList[i];
 			if (nrDataNewGuildStore == null)
 			{
 				TsLog.LogError("NrDataNewGuildStore is null - cnt : {0}", new object[]
@@ -358,15 +358,15 @@ public class NewGuild_Store_Main_DLG : Form
 			}
 			else
 			{
-				int num = 0;
+				int storedCount = 0;
 				NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(nrDataNewGuildStore.m_nStoreKind);
 				if (guildStoreInfo != null)
 				{
-					num = guildStoreInfo.i32ItemNum;
+					storedCount = guildStoreInfo.i32ItemNum;
 				}
 				this.m_GuildStoreListUIInfo[i].DT_SoldOut.gameObject.SetActive(false);
 				this.m_GuildStoreListUIInfo[i].SetItemInfo(nrDataNewGuildStore.m_lItemUnique);
-				this.m_GuildStoreListUIInfo[i].SetItemNum(num);
+				this.m_GuildStoreListUIInfo[i].SetItemNum(storedCount);
 				this.m_GuildStoreListUIInfo[i].SetBtnText(nrDataNewGuildStore.m_lGPValue_Buy);
 				// Buttons are always enabled in manage mode. Capacity and fund are checked on
 				// click.
@@ -388,7 +388,7 @@ public class NewGuild_Store_Main_DLG : Form
 	{
 		base.SetShowLayer(5, true);
 		base.SetShowLayer(6, false);
-		string text = string.Format("0", new object[0]);
+		string contributeText = string.Format("0", new object[0]);
 		NEWGUILD.NewGuildMember memberInfoFromPersonID = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(NrTSingleton<NrCharacterManager>.Instance.GetCharID());
 		// With no member record for this character, the whole list is left as it was, including
 		// the balance label.
@@ -396,10 +396,10 @@ public class NewGuild_Store_Main_DLG : Form
 		{
 			return;
 		}
-		text = string.Format("{0:N0}", memberInfoFromPersonID.GetContribute());
-		this.m_La_GPRemain.text = text;
-		List<NrDataNewGuildStore> list = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
-		if (list == null)
+		contributeText = string.Format("{0:N0}", memberInfoFromPersonID.GetContribute());
+		this.m_La_GPRemain.text = contributeText;
+		List<NrDataNewGuildStore> storeList = NrTSingleton<NrTableNewGuildStore>.Instance.Get_StoreGradeList((int)this.m_eGradeType);
+		if (storeList == null)
 		{
 			TsLog.LogError("SkillGradeList is null : {0}", new object[]
 			{
@@ -407,9 +407,9 @@ public class NewGuild_Store_Main_DLG : Form
 			});
 			return;
 		}
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < STORE_LIST_MAX_COUNT; i++)
 		{
-			NrDataNewGuildStore nrDataNewGuildStore = list[i];
+			NrDataNewGuildStore nrDataNewGuildStore = storeList[i];
 			if (nrDataNewGuildStore == null)
 			{
 				TsLog.LogError("NrDataNewGuildStore is null - cnt : {0}", new object[]
@@ -419,17 +419,17 @@ public class NewGuild_Store_Main_DLG : Form
 			}
 			else
 			{
-				int num = 0;
+				int storedCount = 0;
 				NEWGUILD_STORE_INFO guildStoreInfo = NrTSingleton<NewGuildManager>.Instance.GetGuildStoreInfo(nrDataNewGuildStore.m_nStoreKind);
 				if (guildStoreInfo != null)
 				{
-					num = guildStoreInfo.i32ItemNum;
+					storedCount = guildStoreInfo.i32ItemNum;
 				}
 				// An entry with no stock shows sold out and disables its button.
-				bool active = (num > 0) ? false : true;
+				bool active = (storedCount > 0) ? false : true;
 				this.m_GuildStoreListUIInfo[i].DT_SoldOut.gameObject.SetActive(active);
 				this.m_GuildStoreListUIInfo[i].SetItemInfo(nrDataNewGuildStore.m_lItemUnique);
-				this.m_GuildStoreListUIInfo[i].SetItemNum(num);
+				this.m_GuildStoreListUIInfo[i].SetItemNum(storedCount);
 				this.m_GuildStoreListUIInfo[i].SetBtnText(nrDataNewGuildStore.m_lGPValue_Sell);
 				this.m_GuildStoreListUIInfo[i].BT_Buy.Click = new Action<UITextButton>(this.OnClick_Sell);
 				this.m_GuildStoreListUIInfo[i].BT_Buy.isEnabled = !active;

@@ -221,7 +221,7 @@ public class NrPersonBase
 	/// </summary>
 	public long[] GetGeneralKey(int a_nPosType)
 	{
-		List<long> list = new List<long>();
+		List<long> generalIds = new List<long>();
 		foreach (long key in m_diGeneralList.Keys)
 		{
 			if (NrTSingleton<NrCharacterManager>.Instance.IsLord(key))
@@ -232,9 +232,9 @@ public class NrPersonBase
 			{
 				continue;
 			}
-			list.Add(key);
+			generalIds.Add(key);
 		}
-		return list.ToArray();
+		return generalIds.ToArray();
 	}
 
 	/// <summary>
@@ -243,66 +243,66 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetGeneralValue(int a_nPosType)
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (a_nPosType >= 0 && value.GetPosType() != a_nPosType)
+			if (a_nPosType >= 0 && general.GetPosType() != a_nPosType)
 			{
 				continue;
 			}
-			if (value.GetActive() == 1 && a_nPosType >= 0)
+			if (general.GetActive() == 1 && a_nPosType >= 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public NrGeneral[] GetActiveGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public int GetActiveGeneralCount()
 	{
 		int result = 0;
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
@@ -316,28 +316,28 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetMissionCapableActiveGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 0)
+			if (general.GetActive() == 0)
 			{
 				continue;
 			}
-			if (value.GetPosType() != 0)
+			if (general.GetPosType() != 0)
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	/// <summary>
@@ -345,55 +345,55 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetRegisterSubGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 1)
+			if (general.GetActive() == 1)
 			{
 				continue;
 			}
-			if (value.GetPosType() == 0 || value.GetPosType() == 4)
+			if (general.GetPosType() == 0 || general.GetPosType() == 4)
 			{
-				list.Add(value);
+				generals.Add(general);
 			}
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	public NrGeneral[] GetAwakeningCapableGeneralList()
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		List<NrGeneral> generals = new List<NrGeneral>();
+		foreach (NrGeneral general in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (general.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (general.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (NrTSingleton<NrTableGeneral_AwakeningInfoManager>.Instance.GetDataByBase_CharKind(value.GetCharKind()) == null)
+			if (NrTSingleton<NrTableGeneral_AwakeningInfoManager>.Instance.GetDataByBase_CharKind(general.GetCharKind()) == null)
 			{
 				continue;
 			}
 			// Compares the level against the max level the grade allows, and keeps only generals
 			// where these match.
-			if (Common_General.GetGeneralMaxLevelByGrade(value.GetGrade()) != value.GetLevel())
+			if (Common_General.GetGeneralMaxLevelByGrade(general.GetGrade()) != general.GetLevel())
 			{
 				continue;
 			}
-			list.Add(value);
+			generals.Add(general);
 		}
-		return list.ToArray();
+		return generals.ToArray();
 	}
 
 	/// <summary>
@@ -434,8 +434,8 @@ public class NrPersonBase
 						}
 						else
 						{
-							Plugin_Item.GameItem item = general.GetItem(itemPos);
-							if (item == null)
+							Plugin_Item.GameItem subGeneralItem = general.GetItem(itemPos);
+							if (subGeneralItem == null)
 							{
 								list.Add(general);
 							}
@@ -444,8 +444,8 @@ public class NrPersonBase
 				}
 				if (value.GetPosType() != 0)
 				{
-					Plugin_Item.GameItem item2 = value.GetItem(itemPos);
-					if (item2 != null)
+					Plugin_Item.GameItem ownItem = value.GetItem(itemPos);
+					if (ownItem != null)
 					{
 						continue;
 					}
@@ -605,7 +605,7 @@ public class NrPersonBase
 	/// </summary>
 	public void CheckPlunderTime()
 	{
-		foreach (NrPlunderMessage item in m_kPlunderMessageList.Get_PlunderNrMessageList())
+		foreach (NrPlunderMessage plunderMessage in m_kPlunderMessageList.Get_PlunderNrMessageList())
 		{
 			for (int i = 0; i < 8; i++)
 			{
@@ -613,18 +613,18 @@ public class NrPersonBase
 				{
 					continue;
 				}
-				if (item.IsBroadcastCheck(i))
+				if (plunderMessage.IsBroadcastCheck(i))
 				{
 					continue;
 				}
 				// Time left is treated as seconds: 170 s against 3 * 60 = 180 fires, and the
 				// notice shows 170 / 60 = 2 minutes.
-				int num = (int)item.GetLeftTime();
-				int num2 = m_dicPlunderALARM[(NrPersonBase.ePlunder_ALARM)i] * 60;
-				if (num <= num2)
+				int leftSeconds = (int)plunderMessage.GetLeftTime();
+				int alarmSeconds = m_dicPlunderALARM[(NrPersonBase.ePlunder_ALARM)i] * 60;
+				if (leftSeconds <= alarmSeconds)
 				{
-					SetRunningNotice(item, num / 60);
-					item.SetBroadcastCheck(i, true);
+					SetRunningNotice(plunderMessage, leftSeconds / 60);
+					plunderMessage.SetBroadcastCheck(i, true);
 					break;
 				}
 			}
@@ -639,24 +639,24 @@ public class NrPersonBase
 	{
 		if (msg.i64CID_DefenseUsr == GetCID())
 		{
-			string empty = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, NrTSingleton<TableText>.Instance.GetText("Broadcast", "2"), "minutes", minute);
-			RunningNotice_DLG runningNotice_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
-			if (runningNotice_DLG != null)
+			string noticeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, NrTSingleton<TableText>.Instance.GetText("Broadcast", "2"), "minutes", minute);
+			RunningNotice_DLG noticeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
+			if (noticeDlg != null)
 			{
-				runningNotice_DLG.SetString(empty);
-				runningNotice_DLG.Show();
+				noticeDlg.SetString(noticeText);
+				noticeDlg.Show();
 			}
 		}
 		else if (msg.i64CID_AttackUser == GetCID() || msg.bBattleUser)
 		{
-			string empty2 = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, NrTSingleton<TableText>.Instance.GetText("Broadcast", "1"), "minutes", minute);
-			RunningNotice_DLG runningNotice_DLG2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
-			if (runningNotice_DLG2 != null)
+			string noticeText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, NrTSingleton<TableText>.Instance.GetText("Broadcast", "1"), "minutes", minute);
+			RunningNotice_DLG noticeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNNINGNOTICE_DLG) as RunningNotice_DLG;
+			if (noticeDlg != null)
 			{
-				runningNotice_DLG2.SetString(empty2);
-				runningNotice_DLG2.Show();
+				noticeDlg.SetString(noticeText);
+				noticeDlg.Show();
 			}
 		}
 	}

@@ -360,16 +360,16 @@ public class Pub_Dlg : Form, IUpdateable
         {
             base.SetShowLayer(2, true);
         }
-        string empty = string.Empty;
+        string dragonBallText = string.Empty;
         // Writes the premium currency count into the "dragonball" parameter of interface text 6.
         // The count is grouped with thousands separators.
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref dragonBallText, new object[]
         {
             NrTSingleton<TableText>.Instance.GetTextByInterface("6"),
             "dragonball",
             Plugin_Common.Decimal_Number_Format((long)Common_Item.GetItemNum(700072L))
         });
-        this.m_LB_DragonJadeRemain.text = empty;
+        this.m_LB_DragonJadeRemain.text = dragonBallText;
     }
 
     public void Set_GeneralInfo()
@@ -378,9 +378,9 @@ public class Pub_Dlg : Form, IUpdateable
         {
             return;
         }
-        // Only list[0] is used. An empty non-null list throws on the index below.
-        List<TIMESHOP_USER_ITEMINFO> list = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
-        if (list == null)
+        // Only timeShopItems[0] is used. An empty non-null list throws on the index below.
+        List<TIMESHOP_USER_ITEMINFO> timeShopItems = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
+        if (timeShopItems == null)
         {
             return;
         }
@@ -389,60 +389,60 @@ public class Pub_Dlg : Form, IUpdateable
         // Cleared before the early return on an unknown CharKind, so a failed lookup leaves no
         // item to buy.
         this.m_dicTimeShopItem.Clear();
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(list[0].item_info.CharKind);
-        if (cHARKIND_INFO == null)
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(timeShopItems[0].item_info.CharKind);
+        if (charKindInfo == null)
         {
             return;
         }
-        m_BT_Purchase.data = list[0];
+        m_BT_Purchase.data = timeShopItems[0];
         // Grades up to 10 get the bronze card and grades 11–20 get silver. Above 20, the card
         // background keeps whatever texture it had before.
-        if (list[0].item_info.Grade <= 10)
+        if (timeShopItems[0].item_info.Grade <= 10)
         {
             string path = string.Format("bundle/UI_Image/{0}{1}{2}", "card_bronze", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
             BundleLoadManager.Load(m_DT_ITEMBG, path, this, true);
         }
-        else if (11 <= list[0].item_info.Grade && list[0].item_info.Grade <= 20)
+        else if (11 <= timeShopItems[0].item_info.Grade && timeShopItems[0].item_info.Grade <= 20)
         {
-            string path2 = string.Format("bundle/UI_Image/{0}{1}{2}", "card_silver", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
-            BundleLoadManager.Load(m_DT_ITEMBG, path2, this, true);
+            string path = string.Format("bundle/UI_Image/{0}{1}{2}", "card_silver", TsPlatform.GetPlatformPostfix(), TsBundle.Option.extAsset);
+            BundleLoadManager.Load(m_DT_ITEMBG, path, this, true);
         }
 
         // Both name labels show the same character name.
-        this.m_LB_CommanderName.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(list[0].item_info.CharKind);
-        this.m_Label_T1_GName_0.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(list[0].item_info.CharKind);
+        this.m_LB_CommanderName.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(timeShopItems[0].item_info.CharKind);
+        this.m_Label_T1_GName_0.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(timeShopItems[0].item_info.CharKind);
         
-        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(list[0].item_info.CharKind);
+        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(timeShopItems[0].item_info.CharKind);
         
-        NrTSingleton<NrCharKindInfoManager>.Instance.Set_Portrait(base.container.formId, base.container.createId, ref this.m_DT_COMMANDER, list[0].item_info.CharKind, eCHAR_IMG_TYPE.ENCYCLOPEDIA_PROFILE, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, true, new SpineObjectImporter.SpineOption(), string.Empty);
+        NrTSingleton<NrCharKindInfoManager>.Instance.Set_Portrait(base.container.formId, base.container.createId, ref this.m_DT_COMMANDER, timeShopItems[0].item_info.CharKind, eCHAR_IMG_TYPE.ENCYCLOPEDIA_PROFILE, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, true, new SpineObjectImporter.SpineOption(), string.Empty);
         for (int i = 0; i < 5; i++)
         {
-            this.m_DT_Star[i].spriteName = Common_General.GetGeneralStarSpriteName(i, list[0].item_info.Grade);
+            this.m_DT_Star[i].spriteName = Common_General.GetGeneralStarSpriteName(i, timeShopItems[0].item_info.Grade);
         }
-        this.m_spGrade6.spriteName = Common_General.GetGeneralStarSpriteName(0, list[0].item_info.Grade);
-        this.m_spGrade7.spriteName = Common_General.GetGeneralStarSpriteName(0, list[0].item_info.Grade);
-        Protocol.Plugin.Define.eCOUNTRY eCOUNTRY = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(list[0].item_info.CharKind);
-        this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(eCOUNTRY));
+        this.m_spGrade6.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
+        this.m_spGrade7.spriteName = Common_General.GetGeneralStarSpriteName(0, timeShopItems[0].item_info.Grade);
+        Protocol.Plugin.Define.eCOUNTRY country = (Protocol.Plugin.Define.eCOUNTRY)NrTSingleton<NrCharKindInfoManager>.Instance.Get_Country(timeShopItems[0].item_info.CharKind);
+        this.m_DT_Nation.mainTexture = MonoBehaviour_Singleton<AtlasMgr>.Instance.GetTexture2D(Common_General.GetNationImageName(country));
         
-        string str = NrTSingleton<TableText>.Instance.GetText(cHARKIND_INFO.RECRUIT_LANG_TYPE, cHARKIND_INFO.RECRUIT_LANG_IDX);
+        string recruitStory = NrTSingleton<TableText>.Instance.GetText(charKindInfo.RECRUIT_LANG_TYPE, charKindInfo.RECRUIT_LANG_IDX);
         // Line breaks in the recruit story become spaces so the story fills the label as one
         // paragraph.
-        str = str.Replace("\r\n", " ");
-        this.m_Label_Story.text = str;
+        recruitStory = recruitStory.Replace("\r\n", " ");
+        this.m_Label_Story.text = recruitStory;
         
-        // This overwrites the subname set above with a lookup by cHARKIND_INFO.CHARKIND instead of
+        // This overwrites the subname set above with a lookup by charKindInfo.CHARKIND instead of
         // the item's CharKind.
-        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(cHARKIND_INFO.CHARKIND);
+        this.m_La_Gsubname.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Sub_Name(charKindInfo.CHARKIND);
         // All four stats are read at level 1. CreateGraph reads the same level-1 values, so the
         // labels and the graph agree.
-        this.m_La_CMDNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetCMD(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_STRNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetSTR(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_INT.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetINT(cHARKIND_INFO.CHARKIND, 1).ToString();
-        this.m_La_POLNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetPOL(cHARKIND_INFO.CHARKIND, 1).ToString();
+        this.m_La_CMDNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetCMD(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_STRNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetSTR(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_INT.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetINT(charKindInfo.CHARKIND, 1).ToString();
+        this.m_La_POLNUM.text = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetPOL(charKindInfo.CHARKIND, 1).ToString();
         
         // Interface text 1277 is shown when the player does not yet own this hero at this grade,
         // and 1276 when they do.
-        if (!NrTSingleton<NrCharacterManager>.Instance.IsHaveGeneral((long)list[0].item_info.CharKind, list[0].item_info.Grade))
+        if (!NrTSingleton<NrCharacterManager>.Instance.IsHaveGeneral((long)timeShopItems[0].item_info.CharKind, timeShopItems[0].item_info.Grade))
         {
             this.m_Label_Comment01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1277");
         }
@@ -451,7 +451,7 @@ public class Pub_Dlg : Form, IUpdateable
             this.m_Label_Comment01.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1276");
         }
         
-        this.m_LB_Price.text = list[0].item_info.Price_Cash.ToString();
+        this.m_LB_Price.text = timeShopItems[0].item_info.Price_Cash.ToString();
 
         // Creates the graph holder once. The mesh itself is only added by CreateGraph.
         if (graph == null)
@@ -466,9 +466,9 @@ public class Pub_Dlg : Form, IUpdateable
         // would fail.
         if (this.m_CharkindInfo == null)
         {
-            this.CreateGraph(cHARKIND_INFO.CHARKIND);
+            this.CreateGraph(charKindInfo.CHARKIND);
         }
-        else if (this.m_CharkindInfo.CHARKIND != cHARKIND_INFO.CHARKIND)
+        else if (this.m_CharkindInfo.CHARKIND != charKindInfo.CHARKIND)
         {
             if (graph != null)
             {
@@ -477,14 +477,14 @@ public class Pub_Dlg : Form, IUpdateable
                 graph.transform.SetParent(this.m_DT_Graph.transform, false);
                 graph.transform.localPosition = Vector3.zero;
             }
-            this.CreateGraph(cHARKIND_INFO.CHARKIND);
+            this.CreateGraph(charKindInfo.CHARKIND);
         }
         
-        this.SetMagicAndPassive(cHARKIND_INFO.CHARKIND);
+        this.SetMagicAndPassive(charKindInfo.CHARKIND);
         
         // i8IsBuy == 1 means already bought. The stamp effect and its sound are created only once,
         // so repeated refreshes do not stack stamps.
-        if (list[0].item_info.i8IsBuy == 1)
+        if (timeShopItems[0].item_info.i8IsBuy == 1)
         {
             this.m_BT_Purchase.isEnabled = false;
             if (this.m_stamp_effect == null)
@@ -506,10 +506,10 @@ public class Pub_Dlg : Form, IUpdateable
             this.m_stamp_effect = null;
         }
         // Key 0 matches the slot index that Click_Buy and Request_Buy use.
-        this.m_dicTimeShopItem.Add(0, list[0]);
+        this.m_dicTimeShopItem.Add(0, timeShopItems[0]);
         // Stored last so the next call can compare the CharKind and decide whether to rebuild the
         // graph.
-        this.m_CharkindInfo = cHARKIND_INFO;
+        this.m_CharkindInfo = charKindInfo;
     }
     
     /// <summary>
@@ -752,10 +752,10 @@ public class Pub_Dlg : Form, IUpdateable
         MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
         if (msgBoxUI != null)
         {
-            string text = NrTSingleton<TableText>.Instance.GetTextByMessageBox("4");
-            string text2 = string.Empty;
+            string titleText = NrTSingleton<TableText>.Instance.GetTextByMessageBox("4");
+            string messageText = string.Empty;
             
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[]
             {
                 NrTSingleton<TableText>.Instance.GetTextByMessageBox("5"), 
                 "cost",
@@ -765,7 +765,7 @@ public class Pub_Dlg : Form, IUpdateable
             // The refresh data is passed as the box's payload. Request_Refresh casts it back and
             // ignores anything else.
             msgBoxUI.SetMsg(new System.Action<MsgBoxUI, object>(this.Request_Refresh), timeShopRefreshData, null, 
-                null, text, text2, string.Empty, eMsgType.MB_OK_CANCEL);
+                null, titleText, messageText, string.Empty, eMsgType.MB_OK_CANCEL);
             
             msgBoxUI.Open<MsgBoxUI>();
         }
@@ -790,7 +790,7 @@ public class Pub_Dlg : Form, IUpdateable
 
         // Slot indexes start at 0, so index N is locked when N is at least the unlocked slot
         // count.
-        if (itemIndex > (int)(this.m_i8SlotCount - 1))
+        if (itemIndex > this.m_i8SlotCount - 1)
         {
             string text = "잠겨있는 슬롯 선택함";
             Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.IMPORTANT_1);
@@ -883,10 +883,10 @@ public class Pub_Dlg : Form, IUpdateable
             return;
         }
         
-        // The skill popup always shows list[0], the same hero this dialog displays.
-        List<TIMESHOP_USER_ITEMINFO> list = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
+        // The skill popup always shows timeShopItems[0], the same hero this dialog displays.
+        List<TIMESHOP_USER_ITEMINFO> timeShopItems = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.Get_UserTimeShopItemList();
 
-        if (list == null)
+        if (timeShopItems == null)
         {
             return;
         }
@@ -908,21 +908,21 @@ public class Pub_Dlg : Form, IUpdateable
             }
             else
             {
-                dlgGenFromInfo.SetCategory(category, list[0].item_info.CharKind);
+                dlgGenFromInfo.SetCategory(category, timeShopItems[0].item_info.CharKind);
                 dlgGenFromInfo.SetLocation(loc);
                 this.graph.gameObject.SetActive(false);
             }
         }
         else
         {
-            var dlgGenFromInfo2 =
+            var genFromInfoDlg =
                 MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_GenFromInfo>(G_ID.DLG_GenFromInfo, string.Empty);
 
-            if (dlgGenFromInfo2 != null)
+            if (genFromInfoDlg != null)
             {
                 // The graph is restored on close however the popup is dismissed. The null check
                 // covers a popup that outlives this dialog after OnClose destroyed the graph.
-                dlgGenFromInfo2.CloseEvent = delegate(object sender)
+                genFromInfoDlg.CloseEvent = delegate(object sender)
                 {
                     if (graph != null)
                     {
@@ -930,8 +930,8 @@ public class Pub_Dlg : Form, IUpdateable
                     }
                 };
 
-                dlgGenFromInfo2.SetCategory(category, list[0].item_info.CharKind);
-                dlgGenFromInfo2.SetLocation(loc);
+                genFromInfoDlg.SetCategory(category, timeShopItems[0].item_info.CharKind);
+                genFromInfoDlg.SetLocation(loc);
                 this.graph.gameObject.SetActive(false);
             }
         }

@@ -6,7 +6,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	private const int MAX_RIGHT_MENU_QUEST_COUNT = 10;
 
 	/// <summary>
-	/// Same value as the 240 px height cap written out in QuestUpdate.
+	/// The 240 px height cap that QuestUpdate applies to the list and its backdrop.
 	/// </summary>
 	private const float MAX_UI_HIEGHT = 240f;
 
@@ -147,42 +147,42 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		NrTSingleton<NrQuestSystem>.Instance.ScrollPos = this._itemTree.ScrollPosition;
 		this.m_DrawTexture_DrawTexture3.Visible = true;
 		this.m_Button_Button2.Visible = false;
-		float num = this.m_siBaseHeight;
+		float formHeight = this.m_siBaseHeight;
 		if (null == this._itemTree)
 		{
 			return;
 		}
 		this._itemTree.InitTreeData();
-		int num2 = 0;
-		List<USER_CURRENT_QUEST_INFO> list = new List<USER_CURRENT_QUEST_INFO>();
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator = NrTSingleton<NrQuestSystem>.Instance.GetMainlist().GetEnumerator())
+		int questCount = 0;
+		List<USER_CURRENT_QUEST_INFO> allQuests = new List<USER_CURRENT_QUEST_INFO>();
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator mainEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetMainlist().GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (mainEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current = enumerator.Current;
-				list.Add(current);
+				USER_CURRENT_QUEST_INFO mainQuest = mainEnumerator.Current;
+				allQuests.Add(mainQuest);
 			}
 		}
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator2 = NrTSingleton<NrQuestSystem>.Instance.GetSublist().GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator subEnumerator = NrTSingleton<NrQuestSystem>.Instance.GetSublist().GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (subEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current2 = enumerator2.Current;
-				list.Add(current2);
+				USER_CURRENT_QUEST_INFO subQuest = subEnumerator.Current;
+				allQuests.Add(subQuest);
 			}
 		}
 		// Main quests are listed before side quests. Null entries and entries with an empty unique
 		// are skipped.
-		using (List<USER_CURRENT_QUEST_INFO>.Enumerator enumerator3 = list.GetEnumerator())
+		using (List<USER_CURRENT_QUEST_INFO>.Enumerator questEnumerator = allQuests.GetEnumerator())
 		{
-			while (enumerator3.MoveNext())
+			while (questEnumerator.MoveNext())
 			{
-				USER_CURRENT_QUEST_INFO current3 = enumerator3.Current;
-				if (current3 != null)
+				USER_CURRENT_QUEST_INFO questInfo = questEnumerator.Current;
+				if (questInfo != null)
 				{
-					if (!(current3.strQuestUnique == string.Empty))
+					if (!(questInfo.strQuestUnique == string.Empty))
 					{
-						this.SetTree(current3, ref num2, ref num);
+						this.SetTree(questInfo, ref questCount, ref formHeight);
 					}
 				}
 			}
@@ -190,7 +190,7 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		// Rows are 36 px high (set in SetComponent), so 5 rows give a 180 px list and a 187 px
 		// backdrop, which is 7 px taller. At 7 rows (252 px) or more, list and backdrop are both
 		// capped at 240 px and the list scrolls.
-		if (this._itemTree.Count * this._itemTree.LineHeight < 240f)
+		if (this._itemTree.Count * this._itemTree.LineHeight < MAX_UI_HIEGHT)
 		{
 			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, (float)this._itemTree.Count * this._itemTree.LineHeight);
 			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, (float)this._itemTree.Count * this._itemTree.LineHeight + 7f);
@@ -198,9 +198,9 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		else
 		{
-			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, 240f);
-			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, 240f);
-			this.SizeY = 240f;
+			this._itemTree.ResizeViewableArea(this._itemTree.viewableArea.x, MAX_UI_HIEGHT);
+			this.m_DrawTexture_DrawTexture3.SetSize(this.m_DrawTexture_DrawTexture3.GetSize().x, MAX_UI_HIEGHT);
+			this.SizeY = MAX_UI_HIEGHT;
 		}
 		// With no rows, the backdrop is hidden and the button instead points at the first quest,
 		// in the manager's dictionary order, whose state is complete. OnGo reads that quest back
@@ -208,15 +208,15 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		if (this._itemTree.Count == 0)
 		{
 			this.m_DrawTexture_DrawTexture3.Visible = false;
-			using (Dictionary<string, CQuest>.ValueCollection.Enumerator enumerator4 = NrTSingleton<CQuestManager>.Instance.GetQuestList().Values.GetEnumerator())
+			using (Dictionary<string, CQuest>.ValueCollection.Enumerator allQuestEnumerator = NrTSingleton<CQuestManager>.Instance.GetQuestList().Values.GetEnumerator())
 			{
-				while (enumerator4.MoveNext())
+				while (allQuestEnumerator.MoveNext())
 				{
-					CQuest current4 = enumerator4.Current;
-					if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(current4.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
+					CQuest quest = allQuestEnumerator.Current;
+					if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(quest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
 					{
 						this.m_Button_Button2.Visible = true;
-						this.m_Button_Button2.Data = current4;
+						this.m_Button_Button2.Data = quest;
 						break;
 					}
 				}
@@ -224,10 +224,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		}
 		this._itemTree.ScrollPosition = NrTSingleton<NrQuestSystem>.Instance.ScrollPos;
 		this._itemTree.slider.Visible = false;
-		Maintutobar_DLG maintutobar_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.GUIDE_DLG) as Maintutobar_DLG;
-		if (maintutobar_DLG != null)
+		Maintutobar_DLG guideDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.GUIDE_DLG) as Maintutobar_DLG;
+		if (guideDlg != null)
 		{
-			maintutobar_DLG.UpdateInfo();
+			guideDlg.UpdateInfo();
 		}
 	}
 
@@ -246,16 +246,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		if (kQuest != null)
 		{
 			this._itemTree.InitTreeData();
-			string text = string.Empty;
-			string[] array = new string[3];
-			text = kQuest.GetGiveQuestNpcName();
-			if (text != string.Empty)
+			string titleText = string.Empty;
+			string[] conditionTexts = new string[3];
+			titleText = kQuest.GetGiveQuestNpcName();
+			if (titleText != string.Empty)
 			{
-				CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
-				cSelQuestInfo.m_bComplete = true;
-				cSelQuestInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[0];
-				cSelQuestInfo.m_SelQuest = kQuest;
-				cSelQuestInfo.bType = QUEST_CONST.QUEST_TITLE;
+				CSelQuestInfo titleInfo = new CSelQuestInfo();
+				titleInfo.m_bComplete = true;
+				titleInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[0];
+				titleInfo.m_SelQuest = kQuest;
+				titleInfo.bType = QUEST_CONST.QUEST_TITLE;
 				CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(kQuest.GetQuestUnique());
 				if (questGroupByQuestUnique != null)
 				{
@@ -263,16 +263,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					{
 						if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 						{
-							text = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString() + " (" + kQuest.GetQuestUnique() + ")";
+							titleText = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString() + " (" + kQuest.GetQuestUnique() + ")";
 						}
 						else
 						{
-							text = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString();
+							titleText = this.m_ColorTitle + questGroupByQuestUnique.GetCharpterPageString();
 						}
 					}
 					else if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 					{
-						text = string.Concat(new string[]
+						titleText = string.Concat(new string[]
 						{
 							this.m_ColorTitle,
 							questGroupByQuestUnique.GetGroupTitle(),
@@ -283,10 +283,10 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					}
 					else
 					{
-						text = this.m_ColorTitle + questGroupByQuestUnique.GetGroupTitle();
+						titleText = this.m_ColorTitle + questGroupByQuestUnique.GetGroupTitle();
 					}
 				}
-				treeNode = this._itemTree.InsertChildRoot(text, cSelQuestInfo, false);
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
 			}
 			if (treeNode == null)
 			{
@@ -304,34 +304,34 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			{
 				if (0 < kQuest.GetQuestCommon().cQuestCondition[i].i32QuestCode)
 				{
-					array[i] = string.Empty;
-					array[i] = kQuest.GetConditionText(currentQuest.i64ParamVal[i], i);
-					if (string.Empty != array[i])
+					conditionTexts[i] = string.Empty;
+					conditionTexts[i] = kQuest.GetConditionText(currentQuest.i64ParamVal[i], i);
+					if (string.Empty != conditionTexts[i])
 					{
-						string inString = array[i];
-						NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(inString, ref array[i]);
-						CSelQuestInfo cSelQuestInfo2 = new CSelQuestInfo();
+						string inString = conditionTexts[i];
+						NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(inString, ref conditionTexts[i]);
+						CSelQuestInfo conditionInfo = new CSelQuestInfo();
 						// The progress value is passed by ref, so the check may write back into
 						// the stored current-quest info.
 						if (kQuest.CheckCondition(kQuest.GetQuestCommon().cQuestCondition[i].i64Param, ref currentQuest.i64ParamVal[i], i))
 						{
-							cSelQuestInfo2.m_bComplete = true;
-							cSelQuestInfo2.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
-							cSelQuestInfo2.m_SelQuest = kQuest;
-							cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorComplte + array[i], cSelQuestInfo2);
+							conditionInfo.m_bComplete = true;
+							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
+							conditionInfo.m_SelQuest = kQuest;
+							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+							treeNode.AddChild(this.m_ColorComplte + conditionTexts[i], conditionInfo);
 						}
 						else
 						{
-							cSelQuestInfo2.m_bComplete = false;
-							cSelQuestInfo2.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
-							cSelQuestInfo2.m_SelQuest = kQuest;
-							cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-							treeNode.AddChild(this.m_ColorNormal + array[i], cSelQuestInfo2);
+							conditionInfo.m_bComplete = false;
+							conditionInfo.m_SeldQuestCondition = kQuest.GetQuestCommon().cQuestCondition[i];
+							conditionInfo.m_SelQuest = kQuest;
+							conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+							treeNode.AddChild(this.m_ColorNormal + conditionTexts[i], conditionInfo);
 						}
 						if (i == 0)
 						{
-							this.m_SelectedCondition = cSelQuestInfo2;
+							this.m_SelectedCondition = conditionInfo;
 						}
 					}
 				}
@@ -352,16 +352,16 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	{
 		for (int i = 0; i < this._itemTree.Count; i++)
 		{
-			UIListItemContainer uIListItemContainer = (UIListItemContainer)this._itemTree.GetItem(i);
-			if (uIListItemContainer)
+			UIListItemContainer rowItem = (UIListItemContainer)this._itemTree.GetItem(i);
+			if (rowItem)
 			{
-				UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
+				UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
 				if (treeNode.Children.Count <= 0)
 				{
-					CSelQuestInfo cSelQuestInfo = (CSelQuestInfo)treeNode.ObjectData;
-					if (cSelQuestInfo.m_SelQuest.GetQuestUnique().Equals(questunique))
+					CSelQuestInfo rowInfo = (CSelQuestInfo)treeNode.ObjectData;
+					if (rowInfo.m_SelQuest.GetQuestUnique().Equals(questunique))
 					{
-						return uIListItemContainer;
+						return rowItem;
 					}
 				}
 			}
@@ -372,15 +372,15 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	public void BtnClickQuestList(IUIObject obj)
 	{
 		UnityForms.TreeView treeView = (UnityForms.TreeView)obj;
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.SelectedItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
-		CSelQuestInfo cSelQuestInfo = treeNode.ObjectData as CSelQuestInfo;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.SelectedItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
+		CSelQuestInfo rowInfo = treeNode.ObjectData as CSelQuestInfo;
 		// Rows without a CSelQuestInfo do not change the selection or start pathing.
-		if (object.Equals(cSelQuestInfo, null))
+		if (object.Equals(rowInfo, null))
 		{
 			return;
 		}
-		this.m_SelectedCondition = cSelQuestInfo;
+		this.m_SelectedCondition = rowInfo;
 		this.QuestSelDlg(treeNode);
 	}
 
@@ -398,70 +398,70 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		{
 			return;
 		}
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.MouseItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
-		CSelQuestInfo cSelQuestInfo = (CSelQuestInfo)treeNode.ObjectData;
-		string text = string.Empty;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.MouseItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
+		CSelQuestInfo rowInfo = (CSelQuestInfo)treeNode.ObjectData;
+		string toolTipText = string.Empty;
 		// Title rows show their stored label, and condition rows add the quest tooltip after a
 		// blank line. Nothing is set when both texts are empty, so the row's previous tooltip
 		// stays.
-		if (cSelQuestInfo.bTitle)
+		if (rowInfo.bTitle)
 		{
-			text = cSelQuestInfo.strCon;
+			toolTipText = rowInfo.strCon;
 		}
-		if (cSelQuestInfo.bType == QUEST_CONST.QUEST_CONDITION)
+		if (rowInfo.bType == QUEST_CONST.QUEST_CONDITION)
 		{
-			string toolTipMsg = cSelQuestInfo.m_SelQuest.GetToolTipMsg();
+			string toolTipMsg = rowInfo.m_SelQuest.GetToolTipMsg();
 			if (toolTipMsg != string.Empty)
 			{
-				if (!text.Equals(string.Empty))
+				if (!toolTipText.Equals(string.Empty))
 				{
-					text += "\n\n";
+					toolTipText += "\n\n";
 				}
-				text += toolTipMsg;
+				toolTipText += toolTipMsg;
 			}
 		}
-		if (text != string.Empty)
+		if (toolTipText != string.Empty)
 		{
-			uIListItemContainer.SetToolTip(text);
+			rowItem.SetToolTip(toolTipText);
 		}
 	}
 
 	private void BtnRightMouseClick(object sender)
 	{
 		UnityForms.TreeView treeView = (UnityForms.TreeView)sender;
-		UIListItemContainer uIListItemContainer = (UIListItemContainer)treeView.SelectedItem;
-		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)uIListItemContainer.Data;
+		UIListItemContainer rowItem = (UIListItemContainer)treeView.SelectedItem;
+		UnityForms.TreeView.TreeNode treeNode = (UnityForms.TreeView.TreeNode)rowItem.Data;
 		this.m_SelectedCondition = (CSelQuestInfo)treeNode.ObjectData;
 	}
 
 	private void SetTree(USER_CURRENT_QUEST_INFO kInfoTemp, ref int i32, ref float siFormHeight)
 	{
-		string text = kInfoTemp.strQuestUnique;
-		CQuest temp = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(text);
-		if (temp == null)
+		string questUnique = kInfoTemp.strQuestUnique;
+		CQuest quest = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
+		if (quest == null)
 		{
 			return;
 		}
-		CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(temp.GetQuestUnique());
+		CQuestGroup questGroupByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByQuestUnique(quest.GetQuestUnique());
 		if (questGroupByQuestUnique == null)
 		{
 			return;
 		}
 		// The sort number is the quest's position inside its group, shown after the title as
 		// "Title - 3".
-		int questSortNum = questGroupByQuestUnique.GetQuestSortNum(text);
+		int questSortNum = questGroupByQuestUnique.GetQuestSortNum(questUnique);
 		UnityForms.TreeView.TreeNode treeNode = null;
-		string text2 = string.Empty;
-		string[] array = new string[3];
-		text2 = temp.GetGiveQuestNpcName();
-		if (text2 != string.Empty)
+		string titleText = string.Empty;
+		string[] conditionTexts = new string[3];
+		titleText = quest.GetGiveQuestNpcName();
+		if (titleText != string.Empty)
 		{
-			CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
-			cSelQuestInfo.m_bComplete = true;
-			cSelQuestInfo.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[0];
-			cSelQuestInfo.m_SelQuest = temp;
-			cSelQuestInfo.bType = QUEST_CONST.QUEST_TITLE;
+			CSelQuestInfo titleInfo = new CSelQuestInfo();
+			titleInfo.m_bComplete = true;
+			titleInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[0];
+			titleInfo.m_SelQuest = quest;
+			titleInfo.bType = QUEST_CONST.QUEST_TITLE;
 			string currentUnique = string.Empty;
 			// Important groups (value 1) put the chapter page string in front of the group title.
 			// strCon keeps a shorter label without colour or sort number, which is used for the
@@ -470,19 +470,19 @@ public class RightMenuQuestUI : UnityForms.EzForm
 			{
 				if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 				{
-					text2 = string.Format("{0}{1} {2} - {3} ({4})", new object[]
+					titleText = string.Format("{0}{1} {2} - {3} ({4})", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetCharpterPageString(),
 						questGroupByQuestUnique.GetGroupTitle(),
 						questSortNum,
-						temp.GetQuestUnique()
+						quest.GetQuestUnique()
 					});
-					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetCharpterPageString(), temp.GetQuestUnique());
+					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetCharpterPageString(), quest.GetQuestUnique());
 				}
 				else
 				{
-					text2 = string.Format("{0}{1} {2} - {3}", new object[]
+					titleText = string.Format("{0}{1} {2} - {3}", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetCharpterPageString(),
@@ -491,29 +491,29 @@ public class RightMenuQuestUI : UnityForms.EzForm
 					});
 					currentUnique = string.Format("{0}", questGroupByQuestUnique.GetCharpterPageString());
 				}
-				treeNode = this._itemTree.InsertChildRoot(text2, cSelQuestInfo, false);
-				cSelQuestInfo.strCon = currentUnique;
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
+				titleInfo.strCon = currentUnique;
 			}
 			else
 			{
 				if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 				{
-					text2 = string.Format("{0}{1} - {2} ({3})", new object[]
+					titleText = string.Format("{0}{1} - {2} ({3})", new object[]
 					{
 						this.m_ColorTitle,
 						questGroupByQuestUnique.GetGroupTitle(),
 						questSortNum,
-						temp.GetQuestUnique()
+						quest.GetQuestUnique()
 					});
-					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetGroupTitle(), temp.GetQuestUnique());
+					currentUnique = string.Format("{0} ({1})", questGroupByQuestUnique.GetGroupTitle(), quest.GetQuestUnique());
 				}
 				else
 				{
-					text2 = string.Format("{0}{1} - {2}", this.m_ColorTitle, questGroupByQuestUnique.GetGroupTitle(), questSortNum);
+					titleText = string.Format("{0}{1} - {2}", this.m_ColorTitle, questGroupByQuestUnique.GetGroupTitle(), questSortNum);
 					currentUnique = string.Format("{0}", questGroupByQuestUnique.GetGroupTitle());
 				}
-				treeNode = this._itemTree.InsertChildRoot(text2, cSelQuestInfo, false);
-				cSelQuestInfo.strCon = currentUnique;
+				treeNode = this._itemTree.InsertChildRoot(titleText, titleInfo, false);
+				titleInfo.strCon = currentUnique;
 			}
 			// Height grows by one line for the title here and one more when the node is inserted,
 			// so each quest adds two line heights.
@@ -523,96 +523,96 @@ public class RightMenuQuestUI : UnityForms.EzForm
 		{
 			// A quest whose giver NPC name is blank raises an alert and adds no rows. It also
 			// leaves i32 unchanged, so the next quest can still take the default selection.
-			string strContents = string.Format("Quest Give Npc Name == Blank, unique = {0}, charcode = {1}", temp.GetQuestUnique(), temp.GetQuestCommon().i32QuestCharKind);
+			string strContents = string.Format("Quest Give Npc Name == Blank, unique = {0}, charcode = {1}", quest.GetQuestUnique(), quest.GetQuestCommon().i32QuestCharKind);
 			NrTSingleton<NrMainSystem>.Instance.Alert(strContents);
 			return;
 		}
 		for (int i = 0; i < 3; i++)
 		{
-			if (0 < temp.GetQuestCommon().cQuestCondition[i].i32QuestCode)
+			if (0 < quest.GetQuestCommon().cQuestCondition[i].i32QuestCode)
 			{
-				array[i] = string.Empty;
-				array[i] = temp.GetConditionText(kInfoTemp.i64ParamVal[i], i);
+				conditionTexts[i] = string.Empty;
+				conditionTexts[i] = quest.GetConditionText(kInfoTemp.i64ParamVal[i], i);
 				// An empty condition text adds no row; the block below logs the code, unique, slot
 				// and parameter instead.
-				if (string.Empty != array[i])
+				if (string.Empty != conditionTexts[i])
 				{
-					string conditionText = temp.GetConditionText(kInfoTemp.i64ParamVal[i], i);
-					bool flag = false;
-					string text3 = string.Empty;
-					flag = NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(conditionText, ref text3);
+					string conditionText = quest.GetConditionText(kInfoTemp.i64ParamVal[i], i);
+					bool isTitle = false;
+					string parsedConditionText = string.Empty;
+					isTitle = NrTSingleton<CTextParser>.Instance.ChangeQuestConditionText(conditionText, ref parsedConditionText);
 					// With the unique toggle on, the condition code is appended, e.g.
 					// "text(1234)".
 					if (NrTSingleton<NrQuestSystem>.Instance.GetToggleQuestUnique())
 					{
-						array[i] = string.Concat(new object[]
+						conditionTexts[i] = string.Concat(new object[]
 						{
-							text3,
+							parsedConditionText,
 							"(",
-							temp.GetQuestCommon().cQuestCondition[i].i32QuestCode,
+							quest.GetQuestCommon().cQuestCondition[i].i32QuestCode,
 							")"
 						});
 					}
 					else
 					{
-						array[i] = text3;
+						conditionTexts[i] = parsedConditionText;
 					}
-					CSelQuestInfo cSelQuestInfo2 = new CSelQuestInfo();
+					CSelQuestInfo conditionInfo = new CSelQuestInfo();
 					// A met condition gets the complete colour only while bFailed is 0. bFailed ==
 					// 1 gets the fail colour but still sets m_bComplete. Any other case, including
 					// met with another bFailed value, gets the normal colour.
-					if (temp.CheckCondition(temp.GetQuestCommon().cQuestCondition[i].i64Param, ref kInfoTemp.i64ParamVal[i], i) && kInfoTemp.bFailed == 0)
+					if (quest.CheckCondition(quest.GetQuestCommon().cQuestCondition[i].i64Param, ref kInfoTemp.i64ParamVal[i], i) && kInfoTemp.bFailed == 0)
 					{
-						cSelQuestInfo2.m_bComplete = true;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorComplte + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = true;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorComplte + conditionTexts[i], conditionInfo);
 					}
 					else if (kInfoTemp.bFailed == 1)
 					{
-						cSelQuestInfo2.m_bComplete = true;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorFail + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = true;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorFail + conditionTexts[i], conditionInfo);
 					}
 					else
 					{
-						cSelQuestInfo2.m_bComplete = false;
-						cSelQuestInfo2.m_SeldQuestCondition = temp.GetQuestCommon().cQuestCondition[i];
-						cSelQuestInfo2.m_SelQuest = temp;
-						cSelQuestInfo2.bType = QUEST_CONST.QUEST_CONDITION;
-						cSelQuestInfo2.bTitle = flag;
-						cSelQuestInfo2.strCon = conditionText;
-						treeNode.AddChild(this.m_ColorNormal + array[i], cSelQuestInfo2);
+						conditionInfo.m_bComplete = false;
+						conditionInfo.m_SeldQuestCondition = quest.GetQuestCommon().cQuestCondition[i];
+						conditionInfo.m_SelQuest = quest;
+						conditionInfo.bType = QUEST_CONST.QUEST_CONDITION;
+						conditionInfo.bTitle = isTitle;
+						conditionInfo.strCon = conditionText;
+						treeNode.AddChild(this.m_ColorNormal + conditionTexts[i], conditionInfo);
 					}
 					// i32 counts quests fully added, so only the first condition of the first
 					// listed quest becomes the default selection.
 					if (i32 == 0 && i == 0)
 					{
-						this.m_SelectedCondition = cSelQuestInfo2;
+						this.m_SelectedCondition = conditionInfo;
 					}
 				}
-				if (array[i] == string.Empty)
+				if (conditionTexts[i] == string.Empty)
 				{
 					TsLog.LogWarning("RightMenuQuestList strCondition[j] = empty", new object[0]);
 					TsLog.LogWarning("RightMenuQuestList code = {0}", new object[]
 					{
-						temp.GetQuestCommon().cQuestCondition[i].i32QuestCode
+						quest.GetQuestCommon().cQuestCondition[i].i32QuestCode
 					});
 					TsLog.LogWarning("RightMenuQuestList strUnique = {0}, j = {1}", new object[]
 					{
-						text,
+						questUnique,
 						i
 					});
 					TsLog.LogWarning("RightMenuQuestList Param = {0}", new object[]
 					{
-						temp.GetQuestCommon().cQuestCondition[i].i64Param
+						quest.GetQuestCommon().cQuestCondition[i].i64Param
 					});
 				}
 			}
@@ -626,14 +626,14 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	{
 		// Collapsing leaves a 26 px strip on screen. With a 300 px panel on a 1280 px screen, it
 		// moves from x 980 to x 1254, and the next call moves it back.
-		float num = (float)GUICamera.width - base.GetSize().x;
+		float shownX = (float)GUICamera.width - base.GetSize().x;
 		if (this.m_bView)
 		{
-			base.SetLocation(num + (base.GetSize().x - 26f), 36f, G_UI_LAYER.LAYER_2);
+			base.SetLocation(shownX + (base.GetSize().x - 26f), 36f, G_UI_LAYER.LAYER_2);
 		}
 		else
 		{
-			base.SetLocation(num, 36f, G_UI_LAYER.LAYER_2);
+			base.SetLocation(shownX, 36f, G_UI_LAYER.LAYER_2);
 		}
 		this.m_bView = !this.m_bView;
 	}
@@ -641,11 +641,11 @@ public class RightMenuQuestUI : UnityForms.EzForm
 	private void OnGo(IUIObject obj)
 	{
 		// Data is set only by QuestUpdate. A button with no quest attached does nothing.
-		CQuest cQuest = obj.Data as CQuest;
-		if (cQuest == null)
+		CQuest completedQuest = obj.Data as CQuest;
+		if (completedQuest == null)
 		{
 			return;
 		}
-		NrTSingleton<NrQuestSystem>.Instance.QuestAutoPathStartPlace(cQuest);
+		NrTSingleton<NrQuestSystem>.Instance.QuestAutoPathStartPlace(completedQuest);
 	}
 }

@@ -421,7 +421,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( LB_Retry_Cost == null )
 			return;
 
-		string text = string.Empty;
+		string retryCostText = string.Empty;
 
 		bool isClearMission = userStoryModeInfo.IsClearMission( difficulty, storyUnique, storyIndex );
 		int costAP = NrTSingleton<StoryModeManager>.Instance.GetCostAP( difficulty, storyUnique, storyIndex );
@@ -431,21 +431,21 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		{
 			if( isEnough == false ) // 미션을 깼지만 행동력이 부족한 경우
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1273"); // 「쉽다!」
+				retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1273"); // 「쉽다!」
 			}
 			else
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text,
-																new object[] { text, "AP", costAP } );
+				retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref retryCostText,
+																new object[] { retryCostText, "AP", costAP } );
 			}
 		}
 		else
 		{
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
+			retryCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
 		}
 
-		LB_Retry_Cost.text = text;
+		LB_Retry_Cost.text = retryCostText;
 
 	}
 
@@ -460,7 +460,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( BT_CloseLose != null )
         {
 			BT_CloseLose.Click = OnClickClose;
-			BT_CloseLose.data = (int)0;
+			BT_CloseLose.data = 0;
         }
 		
 		if( BT_RetryLose != null )
@@ -471,7 +471,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 		if( BT_Close != null )
         {
 			BT_Close.Click = OnClickClose;
-			BT_Close.data = (int)1;
+			BT_Close.data = 1;
 		}
 		
 		if( BT_Retry != null )
@@ -840,12 +840,12 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 				return;
 			}
 			
-			string text = String.Format( "{0}/{1}", myCharInfo.GetNewActionPow(), myCharInfo.GetNewMaxActionPow() );
+			string apText = String.Format( "{0}/{1}", myCharInfo.GetNewActionPow(), myCharInfo.GetNewMaxActionPow() );
 			// The float cast keeps the AP ratio from truncating to 0. A max AP of 0 would yield
 			// infinity or NaN.
 			float value = (float)myCharInfo.GetNewActionPow() / myCharInfo.GetNewMaxActionPow();
 			
-			LB_APNum.text = text;
+			LB_APNum.text = apText;
 			PB_APGauge.value = value;
 		}
 
@@ -887,7 +887,7 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 	{
 		if ( sourceSecond >= 60 )
 		{
-			minute = (int)( sourceSecond / 60 );
+			minute = sourceSecond / 60;
 			second = sourceSecond % 60;
 		}
 		else
@@ -1849,8 +1849,8 @@ public class StoryModeBattleResultDlg : Form, IUpdateable
 
 		GameObject effectRoot = starEffects[index].GetEffect();
 
-		float scale1 = GetStarScale(index);		
-		effectRoot.transform.localScale = new Vector3(scale1, scale1, scale1);
+		float starScale = GetStarScale(index);		
+		effectRoot.transform.localScale = new Vector3(starScale, starScale, starScale);
 
 		if( DT_ClearStar == null ||
 			DT_ClearStar.Length <= index ||

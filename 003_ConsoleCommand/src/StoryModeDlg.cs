@@ -100,48 +100,48 @@ public class StoryModeDlg : Form
 		public void SetComponent()
 		{
 			BT_Sweep = dlg.dataBindContext.Get<UITextButton>("Button_Sweep");
-			((Component)BT_Sweep).gameObject.SetActive(false);
+			BT_Sweep.gameObject.SetActive(false);
 			LB_SweepInfo = dlg.dataBindContext.Get<UILabel>("Label_BT_Sweep_info");
 			RefreshSweepButtonEnable();
 			DT_ACRBLACKBG_C = dlg.dataBindContext.Get<UISprite>("DT_ACRBLACKBG_C");
 			// The dimmed backdrop becomes a clickable button so that tapping outside the panel
 			// closes it.
-			if ((UnityEngine.Object)DT_ACRBLACKBG_C != (UnityEngine.Object)null)
+			if (DT_ACRBLACKBG_C != null)
 			{
-				((UIWidget)DT_ACRBLACKBG_C).alpha = 0.5f;
-				NGUITools.AddWidgetCollider(((Component)DT_ACRBLACKBG_C).gameObject);
-				UIButton button = ((Component)DT_ACRBLACKBG_C).gameObject.AddComponent<UIButton>();
-				((UIButtonColor)button).hover.a = 0.5f;
-				((UIButtonColor)button).tweenTarget = ((Component)DT_ACRBLACKBG_C).gameObject;
+				DT_ACRBLACKBG_C.alpha = 0.5f;
+				NGUITools.AddWidgetCollider(DT_ACRBLACKBG_C.gameObject);
+				UIButton button = DT_ACRBLACKBG_C.gameObject.AddComponent<UIButton>();
+				button.hover.a = 0.5f;
+				button.tweenTarget = DT_ACRBLACKBG_C.gameObject;
 				button.onClick.Add(new EventDelegate(OnClickSweepClose));
 			}
 			LB_SweepCount = dlg.dataBindContext.Get<UILabel>("Label_SweepCount");
 			LB_SweepAP = dlg.dataBindContext.Get<UILabel>("Label_SweepAP");
 			LB_SweepCost = dlg.dataBindContext.Get<UILabel>("Label_AllGetCost");
 			HS_Sweep = dlg.dataBindContext.Get<UISlider>("HS_AP");
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
 				// HS_Sweep.data is a flag: true means the next slider change came from the user
 				// dragging it. OnClickSweepControl clears it before moving the slider in code, so
 				// OnClickSlider does not round the count back.
 				HS_Sweep.data = true;
-				((UIProgressBar)HS_Sweep).onChange.Add(new EventDelegate(OnClickSlider));
+				HS_Sweep.onChange.Add(new EventDelegate(OnClickSlider));
 			}
 			BT_SweepMinus = dlg.dataBindContext.Get<UITextButton>("BT_HSMinus");
-			if ((UnityEngine.Object)BT_SweepMinus != (UnityEngine.Object)null)
+			if (BT_SweepMinus != null)
 			{
 				BT_SweepMinus.Click = OnClickSweepControl;
 				// The button's data is the step added to the run count: -1 for minus, +1 for plus.
 				BT_SweepMinus.data = -1;
 			}
 			BT_SweepPlus = dlg.dataBindContext.Get<UITextButton>("BT_HSPlus");
-			if ((UnityEngine.Object)BT_SweepPlus != (UnityEngine.Object)null)
+			if (BT_SweepPlus != null)
 			{
 				BT_SweepPlus.Click = OnClickSweepControl;
 				BT_SweepPlus.data = 1;
 			}
 			BT_SweepStart = dlg.dataBindContext.Get<UITextButton>("BT_SweepStart");
-			if ((UnityEngine.Object)BT_SweepStart != (UnityEngine.Object)null)
+			if (BT_SweepStart != null)
 			{
 				BT_SweepStart.Click = OnClickSweepStart;
 			}
@@ -155,7 +155,7 @@ public class StoryModeDlg : Form
 
 		public void SweepButtonEnable(bool enable)
 		{
-			((Component)BT_Sweep).gameObject.SetActive(enable);
+			BT_Sweep.gameObject.SetActive(enable);
 			BT_Sweep.Click = OnClickSweep;
 		}
 
@@ -166,11 +166,11 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private void SetSweepCheckBox()
 		{
-			string text = "CheckBox_{0}";
+			string toggleNameFormat = "CheckBox_{0}";
 			foreach (eCHECKBOX_TYPE checkboxType in Enum.GetValues(typeof(eCHECKBOX_TYPE)))
 			{
-				UIToggle toggle = dlg.dataBindContext.Get<UIToggle>(string.Format(text, (int)checkboxType));
-				if ((UnityEngine.Object)toggle != (UnityEngine.Object)null)
+				UIToggle toggle = dlg.dataBindContext.Get<UIToggle>(string.Format(toggleNameFormat, (int)checkboxType));
+				if (toggle != null)
 				{
 					if (!CHECKBOX_Sweep.ContainsKey(checkboxType))
 					{
@@ -286,17 +286,17 @@ public class StoryModeDlg : Form
 				sweepInfo.currentCount = ((sweepInfo.currentCount >= 0) ? sweepInfo.currentCount : sweepInfo.maxCount);
 				int totalCostAP = costAP * sweepInfo.currentCount;
 				long gold = GetGoldCost();
-				if ((UnityEngine.Object)LB_SweepCount != (UnityEngine.Object)null)
+				if (LB_SweepCount != null)
 				{
 					LB_SweepCount.text = sweepInfo.currentCount.ToString("n0");
 				}
-				if ((UnityEngine.Object)LB_SweepAP != (UnityEngine.Object)null)
+				if (LB_SweepAP != null)
 				{
-					string text = NrTSingleton<TableText>.Instance.GetText("Interface", "166");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, text, "nowexp", totalCostAP.ToString("n0"), "nextexp", newActionPow.ToString("n0"));
-					LB_SweepAP.text = text;
+					string sweepApText = NrTSingleton<TableText>.Instance.GetText("Interface", "166");
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref sweepApText, sweepApText, "nowexp", totalCostAP.ToString("n0"), "nextexp", newActionPow.ToString("n0"));
+					LB_SweepAP.text = sweepApText;
 				}
-				if ((UnityEngine.Object)LB_SweepCost != (UnityEngine.Object)null)
+				if (LB_SweepCost != null)
 				{
 					LB_SweepCost.text = gold.ToString("n0");
 				}
@@ -306,9 +306,9 @@ public class StoryModeDlg : Form
 
 		private void SetSweepProgressBar()
 		{
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
-				((UIProgressBar)HS_Sweep).value = GetSliederValue();
+				HS_Sweep.value = GetSliederValue();
 			}
 		}
 
@@ -389,7 +389,7 @@ public class StoryModeDlg : Form
 			int memberNum = NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM;
 			// Player generals fill slots 0..memberNum-1 and the boss goes in slot memberNum, so
 			// FULL_GENERAL_NUM must be greater than MEMBER_NUM.
-			StoryModeBattleDlg.General[] array = new StoryModeBattleDlg.General[NrTSingleton<StoryModeManager>.Instance.FULL_GENERAL_NUM];
+			StoryModeBattleDlg.General[] battleGenerals = new StoryModeBattleDlg.General[NrTSingleton<StoryModeManager>.Instance.FULL_GENERAL_NUM];
 			NrGeneral general = null;
 			for (int i = 0; i < memberNum; i++)
 			{
@@ -405,20 +405,20 @@ public class StoryModeDlg : Form
 					return;
 				}
 				int charStat = (int)general.Get_Stat_Total();
-				array[i] = new StoryModeBattleDlg.General();
-				array[i].InitDefaultInfo(storyModeBattleDlg, (short)i, general.GetCharKind(), 0f, charStat, 0, 0f, 0f, 0);
+				battleGenerals[i] = new StoryModeBattleDlg.General();
+				battleGenerals[i].InitDefaultInfo(storyModeBattleDlg, (short)i, general.GetCharKind(), 0f, charStat, 0, 0f, 0f, 0);
 			}
 			// Boss HP is its CMD times a battle constant. The single attack in GetAttackList deals
 			// exactly this value, so one hit always ends the battle.
 			int bossHP = NrTSingleton<StoryModeManager>.Instance.GetBossCMD(dlg.selectedUnique, dlg.selectedIndex) * (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(35);
-			array[memberNum] = new StoryModeBattleDlg.General();
-			array[memberNum].InitDefaultInfo(storyModeBattleDlg, (short)memberNum, generalKind, 0f, bossHP, 0, 0f, 0f, 0);
+			battleGenerals[memberNum] = new StoryModeBattleDlg.General();
+			battleGenerals[memberNum].InitDefaultInfo(storyModeBattleDlg, (short)memberNum, generalKind, 0f, bossHP, 0, 0f, 0f, 0);
 			StoryModeBattleDlg.ServerBattleInfo serverBattleInfo = new StoryModeBattleDlg.ServerBattleInfo();
 			serverBattleInfo.battleResult = eStoryModeResult.SUCCESS;
 			serverBattleInfo.winSide = StoryModeBattleDlg.eTeam.ASIDE;
 			serverBattleInfo.clearTime = 1;
 			serverBattleInfo.list = GetAttackList(bossHP);
-			storyModeBattleDlg.InitAttackInfoList(serverBattleInfo, array);
+			storyModeBattleDlg.InitAttackInfoList(serverBattleInfo, battleGenerals);
 		}
 
 		/// <summary>
@@ -428,7 +428,7 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private long[] GetSavedGids()
 		{
-			long[] array = null;
+			long[] gids = null;
 			for (int i = 0; i < NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM; i++)
 			{
 				string key = string.Format(StoryModeGeneralDlg.SAVED_GENERAL_KEY, i);
@@ -437,18 +437,18 @@ public class StoryModeDlg : Form
 				long gid = (long)PlayerPrefs.GetFloat(key, -1f);
 				if (NrTSingleton<NrCharacterManager>.Instance.IsActiveGeneral(gid))
 				{
-					if (array == null)
+					if (gids == null)
 					{
-						array = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
+						gids = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
 					}
-					array[i] = gid;
+					gids[i] = gid;
 				}
 			}
-			if (array == null)
+			if (gids == null)
 			{
 				return GetAutoSelectGids();
 			}
-			return array;
+			return gids;
 		}
 
 		/// <summary>
@@ -461,14 +461,14 @@ public class StoryModeDlg : Form
 			NrGeneral[] activeGeneralList = NrTSingleton<NrCharacterManager>.Instance.GetActiveGeneralList();
 			if (activeGeneralList.Length > 0)
 			{
-				long[] array = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
+				long[] gids = new long[NrTSingleton<StoryModeManager>.Instance.MEMBER_NUM];
 				Array.Sort(activeGeneralList, (NrGeneral gen_1, NrGeneral gen_2) => (gen_2.Get_STR(gen_2.GetGrade(), 0) + gen_2.Get_CMD(gen_2.GetGrade(), 0) + gen_2.Get_INT(gen_2.GetGrade(), 0)).CompareTo(gen_1.Get_STR(gen_1.GetGrade(), 0) + gen_1.Get_CMD(gen_1.GetGrade(), 0) + gen_1.Get_INT(gen_1.GetGrade(), 0)));
-				int count = Mathf.Min(activeGeneralList.Length, array.Length);
+				int count = Mathf.Min(activeGeneralList.Length, gids.Length);
 				for (int i = 0; i < count; i++)
 				{
-					array[i] = activeGeneralList[i].GetGeneralID();
+					gids[i] = activeGeneralList[i].GetGeneralID();
 				}
-				return array;
+				return gids;
 			}
 			return null;
 		}
@@ -478,7 +478,7 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private List<StoryMode_AttackInfo> GetAttackList(int BSideHP)
 		{
-			List<StoryMode_AttackInfo> list = new List<StoryMode_AttackInfo>();
+			List<StoryMode_AttackInfo> attackList = new List<StoryMode_AttackInfo>();
 			StoryMode_AttackInfo storyMode_AttackInfo = new StoryMode_AttackInfo();
 			storyMode_AttackInfo.offenseID = 0;
 			storyMode_AttackInfo.allyTargetID = -1L;
@@ -487,8 +487,8 @@ public class StoryModeDlg : Form
 			storyMode_AttackInfo.value = BSideHP;
 			storyMode_AttackInfo.attackTime = 1f;
 			storyMode_AttackInfo.turnEnd = true;
-			list.Add(storyMode_AttackInfo);
-			return list;
+			attackList.Add(storyMode_AttackInfo);
+			return attackList;
 		}
 
 		/// <summary>
@@ -553,28 +553,28 @@ public class StoryModeDlg : Form
 		/// </summary>
 		private void OnClickSweepCheckBox(eCHECKBOX_TYPE type)
 		{
-			Dictionary<eCHECKBOX_TYPE, UIToggle>.Enumerator enumerator = CHECKBOX_Sweep.GetEnumerator();
+			Dictionary<eCHECKBOX_TYPE, UIToggle>.Enumerator toggleEnumerator = CHECKBOX_Sweep.GetEnumerator();
 			try
 			{
-				while (enumerator.MoveNext())
+				while (toggleEnumerator.MoveNext())
 				{
-					KeyValuePair<eCHECKBOX_TYPE, UIToggle> current = enumerator.Current;
-					if (!((UnityEngine.Object)current.Value == (UnityEngine.Object)null))
+					KeyValuePair<eCHECKBOX_TYPE, UIToggle> entry = toggleEnumerator.Current;
+					if (!(entry.Value == null))
 					{
-						if (current.Key != type)
+						if (entry.Key != type)
 						{
-							current.Value.value = false;
+							entry.Value.value = false;
 						}
 						else
 						{
-							current.Value.value = true;
+							entry.Value.value = true;
 						}
 					}
 				}
 			}
 			finally
 			{
-				((IDisposable)enumerator).Dispose();
+				((IDisposable)toggleEnumerator).Dispose();
 			}
 			sweepInfo.type = type;
 			SetSweepInfo();
@@ -597,7 +597,7 @@ public class StoryModeDlg : Form
 				Debug.Log(exception);
 				return;
 			}
-			if ((UnityEngine.Object)HS_Sweep != (UnityEngine.Object)null)
+			if (HS_Sweep != null)
 			{
 				// Marks the coming slider update as coming from code (see SetComponent).
 				HS_Sweep.data = false;
@@ -613,13 +613,13 @@ public class StoryModeDlg : Form
 		/// </summary>
 		public void OnClickSlider()
 		{
-			if (!((UnityEngine.Object)HS_Sweep == (UnityEngine.Object)null))
+			if (!(HS_Sweep == null))
 			{
 				bool fromSlider = (bool)HS_Sweep.data;
 				HS_Sweep.data = true;
 				if (fromSlider)
 				{
-					float value = (float)sweepInfo.maxCount * ((UIProgressBar)HS_Sweep).value;
+					float value = (float)sweepInfo.maxCount * HS_Sweep.value;
 					// Float error can land just below the current count. Rounding up when the
 					// slider value is below the current count keeps a stable count. For example, 9
 					// runs at 3/9 may read 2.9999, which rounds to 3 instead of dropping to 2.
@@ -661,7 +661,7 @@ public class StoryModeDlg : Form
 						stepRewardReq.difficulty = (short)dlg.difficulty;
 						stepRewardReq.storyModeUnique = dlg.selectedUnique;
 						stepRewardReq.storyModeIndex = dlg.selectedIndex;
-						SendPacket.GetInstance().SendObject(51099, stepRewardReq);
+						SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_STEP_REWARD_REQ, stepRewardReq);
 					}
 					else if (sweepInfo.type == eCHECKBOX_TYPE.GET_FREE)
 					{
@@ -673,14 +673,14 @@ public class StoryModeDlg : Form
 						// Free mode sends the whole count in one request. The short cast assumes
 						// counts fit 16 bits.
 						sweepReq.mopupCount = (short)sweepInfo.currentCount;
-						SendPacket.GetInstance().SendObject(51097, sweepReq);
+						SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REQ, sweepReq);
 					}
 					else if (sweepInfo.type == eCHECKBOX_TYPE.GET_ALL)
 					{
-						string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("90");
-						string textByMessageBox2 = NrTSingleton<TableText>.Instance.GetTextByMessageBox("89");
+						string message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("90");
+						string title = NrTSingleton<TableText>.Instance.GetTextByMessageBox("89");
 						MsgBox_Buy_Dlg msgBox_Buy_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
-						msgBox_Buy_Dlg.Set_TextMessage(textByMessageBox2, textByMessageBox, GetGoldCost());
+						msgBox_Buy_Dlg.Set_TextMessage(title, message, GetGoldCost());
 						msgBox_Buy_Dlg.Set_BtnOkEvent(SweepStartUseGold, null);
 						postProcess = false;
 					}
@@ -703,7 +703,7 @@ public class StoryModeDlg : Form
 			sweepReq.storyModeIndex = dlg.selectedIndex;
 			sweepReq.useGold = true;
 			sweepReq.mopupCount = (short)sweepInfo.currentCount;
-			SendPacket.GetInstance().SendObject(51097, sweepReq);
+			SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_SWEEP_REQ, sweepReq);
 			PostProcessOnSweepStart();
 		}
 
@@ -893,15 +893,15 @@ public class StoryModeDlg : Form
 				Label_SolInfo.text = NrTSingleton<TableText>.Instance.GetTextByInterface("368");
 				Label_BT_Sweep_Title = base.dataBindContext.Get<UILabel>("Label_BT_Sweep_Title");
 				Label_BT_Sweep_Title.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2506");
-				((Component)Label_BT_Sweep_Title).gameObject.SetActive(false);
+				Label_BT_Sweep_Title.gameObject.SetActive(false);
 				Label_BT_Sweep_info = base.dataBindContext.Get<UILabel>("Label_BT_Sweep_info");
 				Label_BT_Sweep_info.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2507");
-				((Component)Label_BT_Sweep_info).gameObject.SetActive(false);
+				Label_BT_Sweep_info.gameObject.SetActive(false);
 				DT_RewardFX = base.dataBindContext.Get<UITexture>("DT_RewardFx");
 				BT_AllClear = base.dataBindContext.Get<UITextButton>("Button_AllClear");
-				if ((UnityEngine.Object)BT_AllClear != (UnityEngine.Object)null)
+				if (BT_AllClear != null)
 				{
-					((Component)BT_AllClear).transform.localPosition = ((Component)BT_AllClear).transform.localPosition;
+					BT_AllClear.transform.localPosition = BT_AllClear.transform.localPosition;
 				}
 				DT_AllClear = base.dataBindContext.Get<UISprite>("DT_AllClerBG");
 				BT_Start = base.dataBindContext.Get<UITextButton>("Button_Start");
@@ -951,7 +951,7 @@ public class StoryModeDlg : Form
 				// Effects get their own panel on the effect layer so that hit and cutscene effects
 				// draw above the UI.
 				m_PL_EffectPanel = NGUITools.AddChild<UIPanel>(GetLayer(0));
-				((Component)m_PL_EffectPanel).gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
+				m_PL_EffectPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
 				effectManager.container = base.container;
 				effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.HIT, null);
 				effectManager.LoadEffects(m_PL_EffectPanel, StoryModeEffectManager.eEffectType.BUFF_EFFECT, null);
@@ -975,11 +975,11 @@ public class StoryModeDlg : Form
 	public override void OnShow()
 	{
 		SetShowLayer(4, false);
-		if ((UnityEngine.Object)DT_BG != (UnityEngine.Object)null)
+		if (DT_BG != null)
 		{
 			DT_BG.mainTexture = GetBGImg("UI_bg_3");
 		}
-		((Component)m_PL_EffectPanel).gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
+		m_PL_EffectPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_MIDDLE;
 	}
 
 	public override void OnHide()
@@ -1056,33 +1056,33 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetDifficulty(StoryModeManager.eDifficulty preDifficulty, StoryModeManager.eDifficulty nextDifficulty)
 	{
-		if ((UnityEngine.Object)BT_Difficulty_Pre != (UnityEngine.Object)null)
+		if (BT_Difficulty_Pre != null)
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL1)
 			{
-				((Component)BT_Difficulty_Pre).gameObject.SetActive(false);
+				BT_Difficulty_Pre.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_Difficulty_Pre).gameObject.SetActive(true);
+				BT_Difficulty_Pre.gameObject.SetActive(true);
 				BT_Difficulty_Pre.data = preDifficulty;
 				BT_Difficulty_Pre.Click = OnClickMoveDifficulty;
 			}
 		}
-		if ((UnityEngine.Object)BT_Difficulty_Next != (UnityEngine.Object)null)
+		if (BT_Difficulty_Next != null)
 		{
 			if (difficulty == StoryModeManager.eDifficulty.LEVEL5)
 			{
-				((Component)BT_Difficulty_Next).gameObject.SetActive(false);
+				BT_Difficulty_Next.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_Difficulty_Next).gameObject.SetActive(true);
+				BT_Difficulty_Next.gameObject.SetActive(true);
 				BT_Difficulty_Next.data = nextDifficulty;
 				BT_Difficulty_Next.Click = OnClickMoveDifficulty;
 			}
 		}
-		if ((UnityEngine.Object)LB_Difficulty != (UnityEngine.Object)null)
+		if (LB_Difficulty != null)
 		{
 			string difficultyName = NrTSingleton<StoryModeManager>.Instance.GetDifficultyName(difficulty);
 			LB_Difficulty.text = difficultyName;
@@ -1095,20 +1095,20 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetAllClearComponent(object data)
 	{
-		if ((UnityEngine.Object)BT_ACReward != (UnityEngine.Object)null && (UnityEngine.Object)BT_ACClose != (UnityEngine.Object)null)
+		if (BT_ACReward != null && BT_ACClose != null)
 		{
 			if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR)
 			{
-				((Component)BT_ACReward).gameObject.SetActive(true);
+				BT_ACReward.gameObject.SetActive(true);
 				BT_ACReward.data = data;
 				BT_ACReward.Click = OnClickAllClearReward;
-				((Component)BT_ACClose).gameObject.SetActive(false);
+				BT_ACClose.gameObject.SetActive(false);
 			}
 			else
 			{
-				((Component)BT_ACClose).gameObject.SetActive(true);
+				BT_ACClose.gameObject.SetActive(true);
 				BT_ACClose.Click = OnClickACRClose;
-				((Component)BT_ACReward).gameObject.SetActive(false);
+				BT_ACReward.gameObject.SetActive(false);
 			}
 		}
 		int allClearRewardUnique = NrTSingleton<StoryModeManager>.Instance.GetAllClearRewardUnique(selectedUnique);
@@ -1137,19 +1137,19 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			itemTextures[i] = base.dataBindContext.Get<Item_Slot>(format);
-			if (!((UnityEngine.Object)itemTextures[i] == (UnityEngine.Object)null))
+			if (!(itemTextures[i] == null))
 			{
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
 				{
-					((Component)itemTextures[i]).gameObject.SetActive(true);
+					itemTextures[i].gameObject.SetActive(true);
 					itemTextures[i].Set_ItemSprite(Item_Total_Manager.Get_Instance().Get_Item_SpriteName(normalRewardItemUnique));
 					string value = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemNum(rewardUnique, (short)i).ToString("n0");
 					itemTextures[i].SetText(string.Empty, value, 16);
 				}
 				else
 				{
-					((Component)itemTextures[i]).gameObject.SetActive(false);
+					itemTextures[i].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -1169,18 +1169,18 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			itemLabel[i] = base.dataBindContext.Get<UILabel>(format);
-			if (!((UnityEngine.Object)itemLabel[i] == (UnityEngine.Object)null))
+			if (!(itemLabel[i] == null))
 			{
 				long normalRewardItemUnique = NrTSingleton<StoryModeManager>.Instance.GetNormalRewardItemUnique(rewardUnique, (short)i);
 				if (normalRewardItemUnique > 0)
 				{
-					((Component)itemLabel[i]).gameObject.SetActive(true);
+					itemLabel[i].gameObject.SetActive(true);
 					string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(normalRewardItemUnique);
 					itemLabel[i].text = itemNameByItemID;
 				}
 				else
 				{
-					((Component)itemLabel[i]).gameObject.SetActive(false);
+					itemLabel[i].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -1192,11 +1192,11 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetMainComponent(int preStoryUnique, int nextStoryUnique)
 	{
-		if ((UnityEngine.Object)LB_Title != (UnityEngine.Object)null)
+		if (LB_Title != null)
 		{
 			LB_Title.text = NrTSingleton<StoryModeManager>.Instance.GetStoryTitle(selectedUnique);
 		}
-		if ((UnityEngine.Object)BT_AllClear != (UnityEngine.Object)null)
+		if (BT_AllClear != null)
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem2");
 			// Stored as a string. OnClickAllClearReward parses it back with int.Parse.
@@ -1205,34 +1205,34 @@ public class StoryModeDlg : Form
 		}
 		// Reads allClearStep, so SetAllClearState must run before this method.
 		SetRewardEffect();
-		if ((UnityEngine.Object)BT_Start != (UnityEngine.Object)null)
+		if (BT_Start != null)
 		{
 			BT_Start.Click = OnClickStart;
 		}
-		if ((UnityEngine.Object)BT_Pre != (UnityEngine.Object)null)
+		if (BT_Pre != null)
 		{
 			if (preStoryUnique <= 0)
 			{
-				((Component)BT_Pre).gameObject.SetActive(false);
+				BT_Pre.gameObject.SetActive(false);
 			}
 			else
 			{
 				BT_Pre.data = preStoryUnique;
 				BT_Pre.Click = OnClickMoveIndex;
-				((Component)BT_Pre).gameObject.SetActive(true);
+				BT_Pre.gameObject.SetActive(true);
 			}
 		}
-		if ((UnityEngine.Object)BT_Next != (UnityEngine.Object)null)
+		if (BT_Next != null)
 		{
 			if (nextStoryUnique <= 0)
 			{
-				((Component)BT_Next).gameObject.SetActive(false);
+				BT_Next.gameObject.SetActive(false);
 			}
 			else
 			{
 				BT_Next.data = nextStoryUnique;
 				BT_Next.Click = OnClickMoveIndex;
-				((Component)BT_Next).gameObject.SetActive(true);
+				BT_Next.gameObject.SetActive(true);
 			}
 		}
 		SetGeneralPortrait();
@@ -1284,10 +1284,10 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetRewardEffect()
 	{
-		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR && (UnityEngine.Object)DT_RewardFX != (UnityEngine.Object)null)
+		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.CLEAR && DT_RewardFX != null)
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem");
-			((Component)BT_AllClear).gameObject.SetActive(true);
+			BT_AllClear.gameObject.SetActive(true);
 			BT_AllClear.Click = OnClickAllClear;
 			if (allClearEffect != null)
 			{
@@ -1297,30 +1297,30 @@ public class StoryModeDlg : Form
 			{
 				Vector3 zero = Vector3.zero;
 				// Created once with infinite life, then only toggled active on later calls.
-				allClearEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, ((Component)DT_RewardFX).gameObject, ((Component)DT_RewardFX).gameObject, "Fx_Reward", float.PositiveInfinity, zero);
+				allClearEffect = BaseEffectManager.GetInstance().CreateUnit(formId, base.container.createId, (int)UnityDefine.TsLayer.EFFECT_MIDDLE, DT_RewardFX.gameObject, DT_RewardFX.gameObject, "Fx_Reward", float.PositiveInfinity, zero);
 			}
-			((Component)DT_AllClear).gameObject.SetActive(true);
+			DT_AllClear.gameObject.SetActive(true);
 			return;
 		}
 		if (allClearStep == UserStoryModeInfo.eALLCLEAR_STEP.REWARD)
 		{
-			((Component)BT_AllClear).gameObject.SetActive(false);
+			BT_AllClear.gameObject.SetActive(false);
 			BT_AllClear.Click = null;
-			((Component)DT_AllClear).gameObject.SetActive(false);
+			DT_AllClear.gameObject.SetActive(false);
 		}
 		else
 		{
 			BT_AllClear.Init_BgSprite("Win_I_StorymodeItem2");
-			((Component)BT_AllClear).gameObject.SetActive(true);
+			BT_AllClear.gameObject.SetActive(true);
 			BT_AllClear.Click = OnClickAllClear;
-			((Component)DT_AllClear).gameObject.SetActive(true);
+			DT_AllClear.gameObject.SetActive(true);
 		}
 		if (allClearEffect != null)
 		{
 			allClearEffect.GetEffect().SetActive(false);
 		}
 		// Stops any tween still running on the button.
-		LeanTween.cancel(((Component)BT_AllClear).gameObject);
+		LeanTween.cancel(BT_AllClear.gameObject);
 	}
 
 	/// <summary>
@@ -1338,7 +1338,7 @@ public class StoryModeDlg : Form
 				i + 1
 			});
 			missionButtons[i] = base.dataBindContext.Get<UITextButton>(format);
-			if (!((UnityEngine.Object)missionButtons[i] == (UnityEngine.Object)null))
+			if (!(missionButtons[i] == null))
 			{
 				missionButtons[i].data = i;
 				missionButtons[i].Click = OnClickMissionSelect;
@@ -1348,7 +1348,7 @@ public class StoryModeDlg : Form
 					i + 1
 				});
 				portraits[i] = base.dataBindContext.Get<UITexture>(format);
-				if (!((UnityEngine.Object)portraits[i] == (UnityEngine.Object)null))
+				if (!(portraits[i] == null))
 				{
 					int generalKind = (int)NrTSingleton<StoryModeManager>.Instance.GetGeneralKind(selectedUnique, (short)i);
 					if (generalKind > 0)
@@ -1361,7 +1361,7 @@ public class StoryModeDlg : Form
 						i + 1
 					});
 					generalNames[i] = base.dataBindContext.Get<UILabel>(format);
-					if (!((UnityEngine.Object)generalNames[i] == (UnityEngine.Object)null))
+					if (!(generalNames[i] == null))
 					{
 						generalNames[i].text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(generalKind);
 					}
@@ -1400,28 +1400,28 @@ public class StoryModeDlg : Form
 					UISprite lockSpriteS = base.dataBindContext.Get<UISprite>(format);
 					if (playable)
 					{
-						SetShaderFloat(((Component)portraits[i]).gameObject, 0f);
-						((UIWidget)portraits[i]).color = Color.white;
-						if ((UnityEngine.Object)lockSprite != (UnityEngine.Object)null)
+						SetShaderFloat(portraits[i].gameObject, 0f);
+						portraits[i].color = Color.white;
+						if (lockSprite != null)
 						{
-							((Component)lockSprite).gameObject.SetActive(false);
+							lockSprite.gameObject.SetActive(false);
 						}
-						if ((UnityEngine.Object)lockSpriteS != (UnityEngine.Object)null)
+						if (lockSpriteS != null)
 						{
-							((Component)lockSpriteS).gameObject.SetActive(false);
+							lockSpriteS.gameObject.SetActive(false);
 						}
 					}
 					else
 					{
-						SetShaderFloat(((Component)portraits[i]).gameObject, 1f);
-						((UIWidget)portraits[i]).color = Color.gray;
-						if ((UnityEngine.Object)lockSprite != (UnityEngine.Object)null)
+						SetShaderFloat(portraits[i].gameObject, 1f);
+						portraits[i].color = Color.gray;
+						if (lockSprite != null)
 						{
-							((Component)lockSprite).gameObject.SetActive(true);
+							lockSprite.gameObject.SetActive(true);
 						}
-						if ((UnityEngine.Object)lockSpriteS != (UnityEngine.Object)null)
+						if (lockSpriteS != null)
 						{
-							((Component)lockSpriteS).gameObject.SetActive(true);
+							lockSpriteS.gameObject.SetActive(true);
 						}
 					}
 				}
@@ -1435,12 +1435,12 @@ public class StoryModeDlg : Form
 	/// </summary>
 	private void SetShaderFloat(GameObject targetObject, float value, string propertyName = "_Grayscale")
 	{
-		if (!((UnityEngine.Object)targetObject == (UnityEngine.Object)null) && !(value < 0f))
+		if (!(targetObject == null) && !(value < 0f))
 		{
 			MeshRenderer[] componentsInChildren = targetObject.GetComponentsInChildren<MeshRenderer>();
 			foreach (MeshRenderer meshRenderer in componentsInChildren)
 			{
-				if (!((UnityEngine.Object)meshRenderer == (UnityEngine.Object)null) && !((UnityEngine.Object)meshRenderer.material == (UnityEngine.Object)null) && meshRenderer.material.HasProperty(propertyName))
+				if (!(meshRenderer == null) && !(meshRenderer.material == null) && meshRenderer.material.HasProperty(propertyName))
 				{
 					MaterialPropertyBlock propertyBlock = new MaterialPropertyBlock();
 					propertyBlock.SetFloat(propertyName, value);
@@ -1477,15 +1477,15 @@ public class StoryModeDlg : Form
 							j
 						});
 						ranks[i][j] = base.dataBindContext.Get<UISprite>(format);
-						if (!((UnityEngine.Object)ranks[i][j] == (UnityEngine.Object)null))
+						if (!(ranks[i][j] == null))
 						{
 							if ((int)clearRank == 0 || clearRank == StoryModeManager.eRank.OVER_RANK)
 							{
-								((Component)ranks[i][j]).gameObject.SetActive(false);
+								ranks[i][j].gameObject.SetActive(false);
 							}
 							else
 							{
-								((Component)ranks[i][j]).gameObject.SetActive(true);
+								ranks[i][j].gameObject.SetActive(true);
 							}
 							if (j < (int)clearRank)
 							{
@@ -1546,16 +1546,16 @@ public class StoryModeDlg : Form
 
 	public void ActionPowerRefresh()
 	{
-		if (!((UnityEngine.Object)LB_APNum == (UnityEngine.Object)null) && !((UnityEngine.Object)PB_APGauge == (UnityEngine.Object)null))
+		if (!(LB_APNum == null) && !(PB_APGauge == null))
 		{
 			NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 			if (myCharInfo != null)
 			{
-				string text = $"{myCharInfo.GetNewActionPow()}/{myCharInfo.GetNewMaxActionPow()}";
+				string apText = $"{myCharInfo.GetNewActionPow()}/{myCharInfo.GetNewMaxActionPow()}";
 				// Fill fraction of the AP gauge. For example, 30 of 120 AP gives 0.25.
 				float ratio = (float)myCharInfo.GetNewActionPow() / (float)myCharInfo.GetNewMaxActionPow();
-				LB_APNum.text = text;
-				((UIProgressBar)PB_APGauge).value = ratio;
+				LB_APNum.text = apText;
+				PB_APGauge.value = ratio;
 			}
 		}
 	}
@@ -1602,15 +1602,15 @@ public class StoryModeDlg : Form
 		int count = buttons.Length;
 		for (int i = 0; i < count; i++)
 		{
-			if (!((UnityEngine.Object)buttons[i] == (UnityEngine.Object)null))
+			if (!(buttons[i] == null))
 			{
 				if (selectedIndex == i)
 				{
-					((UIButton)buttons[i]).SetState(UIButtonColor.State.Pressed, true);
+					buttons[i].SetState(UIButtonColor.State.Pressed, true);
 				}
 				else
 				{
-					((UIButton)buttons[i]).SetState(UIButtonColor.State.Normal, true);
+					buttons[i].SetState(UIButtonColor.State.Normal, true);
 				}
 			}
 		}
@@ -1629,32 +1629,32 @@ public class StoryModeDlg : Form
 		bool playable = userStoryModeInfo.IsPlayableMission(difficulty, selectedUnique, selectedIndex);
 		bool cleared = userStoryModeInfo.IsClearMission(difficulty, selectedUnique, selectedIndex);
 		bool enoughActionPower = userStoryModeInfo.IsEnoughActionPower(costAP);
-		if ((UnityEngine.Object)LB_BT_AP != (UnityEngine.Object)null)
+		if (LB_BT_AP != null)
 		{
-			string text = string.Empty;
+			string startCostText = string.Empty;
 			if (!playable)
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "1267");
+				startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1267");
 			}
 			else if (cleared)
 			{
 				if (!enoughActionPower)
 				{
-					text = NrTSingleton<TableText>.Instance.GetText("Interface", "2272");
+					startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "2272");
 				}
 				else
 				{
-					text = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
+					startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "1222");
 				}
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, text, "AP", costAP);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref startCostText, startCostText, "AP", costAP);
 			}
 			else
 			{
-				text = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
+				startCostText = NrTSingleton<TableText>.Instance.GetText("Interface", "758");
 			}
-			LB_BT_AP.text = text;
+			LB_BT_AP.text = startCostText;
 		}
-		if (!((UnityEngine.Object)BT_Start != (UnityEngine.Object)null) || !((UnityEngine.Object)LB_BT_Title != (UnityEngine.Object)null))
+		if (!(BT_Start != null) || !(LB_BT_Title != null))
 		{
 			return;
 		}
@@ -1776,7 +1776,7 @@ public class StoryModeDlg : Form
 	/// </summary>
 	public void OnClickAllClear(UITextButton obj)
 	{
-		if (!((UnityEngine.Object)obj == (UnityEngine.Object)null))
+		if (!(obj == null))
 		{
 			SetShowLayer(4, true);
 			SetShowLayer(5, false);
@@ -1831,7 +1831,7 @@ public class StoryModeDlg : Form
 				allClearReq.difficulty = (short)difficulty;
 				allClearReq.storyModeUnique = storyUnique;
 				allClearReq.rewardUnique = NrTSingleton<StoryModeManager>.Instance.GetAllClearRewardUnique(storyUnique);
-				SendPacket.GetInstance().SendObject(51091, allClearReq);
+				SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_CHAR_STORYMODE_ALLCLEAR_REQ, allClearReq);
 				isBusyOnClickBuyAllClearReward = true;
 				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.STORYMODE_DLG, "Button_ACReward");
 			}

@@ -137,8 +137,8 @@ public class UI_BattleControll : EzForm
 	{
 		// Removes the panel's full-size collider so that touches outside the buttons reach the
 		// battlefield.
-		BoxCollider component = base.InteractivePanel.GetComponent<BoxCollider>();
-		UnityEngine.Object.Destroy(component);
+		BoxCollider panelCollider = base.InteractivePanel.GetComponent<BoxCollider>();
+		UnityEngine.Object.Destroy(panelCollider);
 		this.btn_TurnOver = (base.GetControl("Button_allWait") as Button);
 		this.btn_End = (base.GetControl("Button_allRetrea") as Button);
 		this.checkbox_Auto = (base.GetControl("CheckBox_autobattle") as CheckBox);
@@ -148,12 +148,12 @@ public class UI_BattleControll : EzForm
 		this.btn_CameraChange = (base.GetControl("Button_CameraChange") as Button);
 		this.btn_GeneralVS = (base.GetControl("Button_GeneralBattle") as Button);
 		this.btn_GeneralVS.Visible = false;
-		Button button = this.btn_TurnOver;
-		button.Click = (EZValueChangedDelegate)Delegate.Combine(button.Click, new EZValueChangedDelegate(this.Event_TurnOver));
-		Button button2 = this.btn_End;
-		button2.Click = (EZValueChangedDelegate)Delegate.Combine(button2.Click, new EZValueChangedDelegate(this.Event_End));
-		CheckBox checkBox = this.checkbox_Auto;
-		checkBox.CheckedChanged = (EZValueChangedDelegate)Delegate.Combine(checkBox.CheckedChanged, new EZValueChangedDelegate(this.Event_Auto));
+		Button turnOverButton = this.btn_TurnOver;
+		turnOverButton.Click = (EZValueChangedDelegate)Delegate.Combine(turnOverButton.Click, new EZValueChangedDelegate(this.Event_TurnOver));
+		Button endButton = this.btn_End;
+		endButton.Click = (EZValueChangedDelegate)Delegate.Combine(endButton.Click, new EZValueChangedDelegate(this.Event_End));
+		CheckBox autoCheckBox = this.checkbox_Auto;
+		autoCheckBox.CheckedChanged = (EZValueChangedDelegate)Delegate.Combine(autoCheckBox.CheckedChanged, new EZValueChangedDelegate(this.Event_Auto));
 		this.btn_Summon.Click = new EZValueChangedDelegate(this.BtnClickSummon);
 		this.btn_SkillPlain.Click = new EZValueChangedDelegate(this.OnClickSkillPlain);
 		this.btn_ChangePos.Click = new EZValueChangedDelegate(this.OnClickChangePos);
@@ -176,8 +176,8 @@ public class UI_BattleControll : EzForm
 		this.SetAngryText();
 		this.m_dwSkillIcon = (base.GetControl("skill_icon01") as DrawTexture);
 		this.m_btSkill = (base.GetControl("btn01") as Button);
-		Button button3 = this.m_btSkill;
-		button3.Click = (EZValueChangedDelegate)Delegate.Combine(button3.Click, new EZValueChangedDelegate(this.OnClickBattleSkill));
+		Button skillButton = this.m_btSkill;
+		skillButton.Click = (EZValueChangedDelegate)Delegate.Combine(skillButton.Click, new EZValueChangedDelegate(this.OnClickBattleSkill));
 		// Tutorial battles close the panel before any layer, effect or auto-battle setup.
 		if (Battle.GetClient() != null && Battle.GetClient().IsFirstTutorial())
 		{
@@ -202,8 +202,8 @@ public class UI_BattleControll : EzForm
 		this.InitSetting();
 		if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetAutoBattle() == E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE)
 		{
-			UI_BattleAutoBattleNotify uI_BattleAutoBattleNotify = (UI_BattleAutoBattleNotify)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_AUTOBATTLE_NOTIFY_DLG);
-			uI_BattleAutoBattleNotify.SetAutoBattle(E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE);
+			UI_BattleAutoBattleNotify autoBattleNotify = (UI_BattleAutoBattleNotify)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_AUTOBATTLE_NOTIFY_DLG);
+			autoBattleNotify.SetAutoBattle(E_BF_AUTO_TYPE.E_BF_AUTO_TYPE_FORCE);
 		}
 		this.UpdateBattleSkillData();
 	}
@@ -392,11 +392,11 @@ public class UI_BattleControll : EzForm
 		// Observers get a leave prompt with its own OK text, and no retreat sound is played.
 		if (client != null && client.IsObserver())
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
-			string textByMessageBox = NrTSingleton<TableText>.Instance.GetTextByMessageBox("102");
-			string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("1044");
-			MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, textByInterface, textByMessageBox, eMsgType.MB_OK_CANCEL);
-			msgBoxUI.SetButtonOKText(textByInterface2);
+			string leaveTitle = NrTSingleton<TableText>.Instance.GetTextByInterface("1045");
+			string leaveMessage = NrTSingleton<TableText>.Instance.GetTextByMessageBox("102");
+			string leaveOkText = NrTSingleton<TableText>.Instance.GetTextByInterface("1044");
+			MsgBoxUI msgBoxUI = MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, leaveTitle, leaveMessage, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.SetButtonOKText(leaveOkText);
 			return;
 		}
 		MsgBoxUI.Create(new Action<MsgBoxUI, object>(this.Yes_Delegate), null, this.strEndTitle, this.strEndMessage, eMsgType.MB_OK_CANCEL);
@@ -464,12 +464,12 @@ public class UI_BattleControll : EzForm
 			if (!((Battle)this.mTBSClient).GetPlayerTurn())
 			{
 				string notifyText = NrTSingleton<TableText>.Instance.GetText("Notify", "352");
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				string noticeText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, new object[]
 				{
 					notifyText
 				});
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+				Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
 			}
 			((Battle)this.mTBSClient).CurrentOrderGameEnd();
 		}
@@ -480,17 +480,17 @@ public class UI_BattleControll : EzForm
 		NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 		if (myCharInfo != null && Battle.GetClient() != null)
 		{
-			int num = 0;
+			int remainCount = 0;
 			int summonCountLimit = NrTSingleton<NrBattleEnter>.Instance.GetSummonCountLimit();
 			// With the used count fixed at 0, the remaining count always equals the limit, e.g. "3
 			// / 3".
-			num = summonCountLimit - num;
-			if (0 > num)
+			remainCount = summonCountLimit - remainCount;
+			if (0 > remainCount)
 			{
-				num = 0;
+				remainCount = 0;
 			}
 			this.m_strText.Length = 0;
-			this.m_strText.AppendFormat("{0} / {1}", num, summonCountLimit);
+			this.m_strText.AppendFormat("{0} / {1}", remainCount, summonCountLimit);
 		}
 	}
 
@@ -502,8 +502,8 @@ public class UI_BattleControll : EzForm
 
 	private void BtnClickSummon(IUIObject obj)
 	{
-		PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ gS_BATTLE_SUMMON_REQ = new PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ();
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SUMMON_REQ, gS_BATTLE_SUMMON_REQ);
+		PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ summonReq = new PROTOCOL.GAME.GS_BATTLE_SUMMON_REQ();
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_BATTLE_SUMMON_REQ, summonReq);
 		// Starts the cooldown that Update clears, so the request cannot be resent within 1 s.
 		this.m_fSummonRefreshTime = Time.time + 1f;
 		this.SetSummonEnable(false);
@@ -520,7 +520,7 @@ public class UI_BattleControll : EzForm
 		{
 			return;
 		}
-		int num = 0;
+		int battleSkillUnique = 0;
 		CPlayer cPlayer = Battle.GetClient().SelectBattleSkillChar();
 		if (cPlayer == null)
 		{
@@ -541,14 +541,14 @@ public class UI_BattleControll : EzForm
 				if (this.m_BSkillDetail != null)
 				{
 					Battle.GetClient().m_iBattleSkillIndex = 1;
-					num = cPlayer.SelectBattleSkillByWeapon();
+					battleSkillUnique = cPlayer.SelectBattleSkillByWeapon();
 					// Arming happens only if the client accepts the weapon's skill. The index is
 					// already set to 1 before this check, so a rejected skill leaves it at 1.
-					if (Battle.GetClient().CanSelecActionBattleSkill(num))
+					if (Battle.GetClient().CanSelecActionBattleSkill(battleSkillUnique))
 					{
 						Battle.GetClient().m_iBattleSkillIndex = 1;
 						Battle.GetClient().REQUEST_ORDER = eBATTLE_ORDER.eBATTLE_SKILL;
-						Battle.GetClient().ShowBattleSkillRange(true, num);
+						Battle.GetClient().ShowBattleSkillRange(true, battleSkillUnique);
 						Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2419"));
 						this.ExplainDlg.Show_MagicExplain();
 					}
@@ -575,10 +575,10 @@ public class UI_BattleControll : EzForm
 	{
 		// Constant 219 is the gauge cap. Values above it are clamped here, but negative input is
 		// not.
-		int num = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		if (AngerlyPoint >= num)
+		int maxAngerlyPoint = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		if (AngerlyPoint >= maxAngerlyPoint)
 		{
-			AngerlyPoint = num;
+			AngerlyPoint = maxAngerlyPoint;
 		}
 		this.m_nNowGetAngerlyPoint = AngerlyPoint;
 		this.SetAngryText();
@@ -587,10 +587,10 @@ public class UI_BattleControll : EzForm
 	public void AddAngerlyPoint(int AngerlyPoint)
 	{
 		this.m_nNowGetAngerlyPoint += AngerlyPoint;
-		int num = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		if (this.m_nNowGetAngerlyPoint >= num)
+		int maxAngerlyPoint = (int)BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		if (this.m_nNowGetAngerlyPoint >= maxAngerlyPoint)
 		{
-			this.m_nNowGetAngerlyPoint = num;
+			this.m_nNowGetAngerlyPoint = maxAngerlyPoint;
 		}
 		// Negative totals after a subtraction clamp to 0, so the gauge stays within 0..cap.
 		if (this.m_nNowGetAngerlyPoint < 0)
@@ -603,7 +603,7 @@ public class UI_BattleControll : EzForm
 	private void SetAngryText()
 	{
 		this.m_lbNowAngerNum.SetText(this.m_nNowGetAngerlyPoint.ToString());
-		int num = 0;
+		int skillUnique = 0;
 		int nSkillNeedAngerlyPoint = 0;
 		BATTLESKILL_DETAIL battleSkill = null;
 		CPlayer cPlayer = Battle.GetClient().SelectBattleSkillChar();
@@ -611,13 +611,13 @@ public class UI_BattleControll : EzForm
 		{
 			for (int i = 0; i < 1; i++)
 			{
-				num = cPlayer.SelectBattleSkillByWeapon();
+				skillUnique = cPlayer.SelectBattleSkillByWeapon();
 				// A skill id of 0 or less means the weapon has no battle skill, and the need label
 				// keeps its previous text.
-				if (num > 0)
+				if (skillUnique > 0)
 				{
-					int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(num);
-					battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, battleSkillLevel);
+					int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(skillUnique);
+					battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(skillUnique, battleSkillLevel);
 					if (battleSkill != null)
 					{
 						nSkillNeedAngerlyPoint = battleSkill.m_nSkillNeedAngerlyPoint;
@@ -627,30 +627,30 @@ public class UI_BattleControll : EzForm
 				}
 			}
 		}
-		float value = BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
-		float num2 = 0f;
+		float maxAngerlyPoint = BATTLE_CONSTANT_Manager.GetInstance().GetValue(219);
+		float angerFillRate = 0f;
 		// At the cap the exact alpha is used, so a full gauge does not depend on float division.
-		if ((float)this.m_nNowGetAngerlyPoint == value)
+		if ((float)this.m_nNowGetAngerlyPoint == maxAngerlyPoint)
 		{
-			num2 = this.m_fAngerPrgressAlpha;
+			angerFillRate = this.m_fAngerPrgressAlpha;
 		}
 		else
 		{
 			// The fill fraction is scaled by the layout alpha, so the bar height is height * alpha
 			// * (point / max). For example, alpha 0.8 with 50 of 100 points gives 0.4 of the
 			// height.
-			num2 = this.m_fAngerPrgressAlpha * ((float)this.m_nNowGetAngerlyPoint / value);
+			angerFillRate = this.m_fAngerPrgressAlpha * ((float)this.m_nNowGetAngerlyPoint / maxAngerlyPoint);
 		}
 		// The texture is rebuilt only when the fraction changes. The field starts at -1, so the
 		// first call always draws.
-		if (this.m_fBeforeAngerPercent != num2)
+		if (this.m_fBeforeAngerPercent != angerFillRate)
 		{
-			this.m_dwNeedAngerPrg.SetTextureUVs(new Vector2(1577f, 260f), new Vector2(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * num2));
-			this.m_dwNeedAngerPrg.SetSize(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * num2);
+			this.m_dwNeedAngerPrg.SetTextureUVs(new Vector2(1577f, 260f), new Vector2(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * angerFillRate));
+			this.m_dwNeedAngerPrg.SetSize(this.m_dwNeedAngerPrg.width, this.m_fAngerPrgressHeight * angerFillRate);
 			// Moves the bar down by the height it lost so that it grows upward from a fixed bottom
 			// edge.
 			this.m_dwNeedAngerPrg.SetLocationY(this.m_fAngerPrgressLocationY + (this.m_fAngerPrgressHeight - this.m_dwNeedAngerPrg.height));
-			this.m_fBeforeAngerPercent = num2;
+			this.m_fBeforeAngerPercent = angerFillRate;
 		}
 	}
 
@@ -672,22 +672,22 @@ public class UI_BattleControll : EzForm
 				return;
 			}
 			UIBaseInfoLoder texture = null;
-			int num = 0;
+			int battleSkillUnique = 0;
 			BATTLESKILL_DETAIL battleSkill = null;
-			num = cPlayer.SelectBattleSkillByWeapon();
-			if (num > 0)
+			battleSkillUnique = cPlayer.SelectBattleSkillByWeapon();
+			if (battleSkillUnique > 0)
 			{
 				this.m_dwSkillIcon.controlIsEnabled = true;
 				this.m_dwSkillIcon.Visible = true;
 				this.m_lbNeedSkillAngerNum.Visible = true;
-				int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(num);
-				battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(num, battleSkillLevel);
+				int battleSkillLevel = cPlayer.GetCharKindInfo().GetBattleSkillLevel(battleSkillUnique);
+				battleSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillDetail(battleSkillUnique, battleSkillLevel);
 				if (battleSkill != null)
 				{
 					this.m_BSkillDetail = battleSkill;
 					// The icon dims to 0.3 when the skill lacks type 1, the anger points fall
 					// short, or character attribute 32 is set.
-					if (!this.CheckBattleSkillUseAble(num, battleSkill.m_nSkillNeedAngerlyPoint) || cPlayer.IsBattleCharATB(32))
+					if (!this.CheckBattleSkillUseAble(battleSkillUnique, battleSkill.m_nSkillNeedAngerlyPoint) || cPlayer.IsBattleCharATB(32))
 					{
 						this.m_dwSkillIcon.color.a = 1f;
 						this.m_dwSkillIcon.SetAlpha(0.3f);
@@ -697,7 +697,7 @@ public class UI_BattleControll : EzForm
 						this.m_dwSkillIcon.color.a = 1f;
 						this.m_dwSkillIcon.SetAlpha(1f);
 					}
-					texture = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillIconTexture(num);
+					texture = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillIconTexture(battleSkillUnique);
 					this.m_dwSkillIcon.SetTexture(texture);
 				}
 			}
@@ -730,25 +730,25 @@ public class UI_BattleControll : EzForm
 		{
 			this.m_goAngerEffect.SetActive(true);
 		}
-		int num = 0;
+		int angerStep = 0;
 		// Maps the alpha-scaled fill to steps of 20 percent, e.g. 0.6 * 100 / 20 = 3. Because the
 		// value carries the gauge alpha, a full gauge reaches step 5 only when that alpha is 1.
-		num = (int)(this.m_fBeforeAngerPercent * 100f / 20f);
+		angerStep = (int)(this.m_fBeforeAngerPercent * 100f / 20f);
 		// The step is compared before clamping, so a raw value of 5 or more differs from the
 		// stored 4 on every call and calls Set_AngerEffectGauge again; that call ignores values
 		// outside 0..4.
-		if (this.m_nAngerStep != num)
+		if (this.m_nAngerStep != angerStep)
 		{
-			this.Set_AngerEffectGauge(num);
-			if (num >= 5)
+			this.Set_AngerEffectGauge(angerStep);
+			if (angerStep >= 5)
 			{
-				num = 4;
+				angerStep = 4;
 			}
-			else if (num < 0)
+			else if (angerStep < 0)
 			{
-				num = 0;
+				angerStep = 0;
 			}
-			this.m_nAngerStep = num;
+			this.m_nAngerStep = angerStep;
 		}
 	}
 

@@ -116,103 +116,103 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 	public static string GetBattleAbilityName(string type, int BattleVal, UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE eType)
 	{
 		// Enum.Parse throws if type is not an eMAGIC_CODE name or numeric value. Codes with no
-		// case leave text empty but still produce a coloured value string.
+		// case leave abilityName empty but still produce a coloured value string.
 		eMAGIC_CODE eMAGIC_CODE = (eMAGIC_CODE)((int)Enum.Parse(typeof(eMAGIC_CODE), type));
-		string text = string.Empty;
-		bool flag = false;
+		string abilityName = string.Empty;
+		bool isPercent = false;
 		switch (eMAGIC_CODE)
 		{
 		case eMAGIC_CODE.HP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
 			break;
 		case eMAGIC_CODE.HP_PERCENT:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
 			break;
 		case eMAGIC_CODE.ATK:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
 			break;
 		case eMAGIC_CODE.DEF:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
 			break;
 		case eMAGIC_CODE.CRI:
 		case eMAGIC_CODE.CRI_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
 			break;
 		case eMAGIC_CODE.AVD:
 		case eMAGIC_CODE.AVD_UP:
 		case eMAGIC_CODE.HIT:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
 			break;
 		case eMAGIC_CODE.CRIR:
 		case eMAGIC_CODE.CRIR_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
 			break;
 		case eMAGIC_CODE.HP_RECV:
 		case eMAGIC_CODE.HP_RECV_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
 			break;
 		case eMAGIC_CODE.ASPD:
 		case eMAGIC_CODE.ASPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
 			break;
 		case eMAGIC_CODE.MPD:
 		case eMAGIC_CODE.MPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
 			break;
 		case eMAGIC_CODE.MSPD:
 		case eMAGIC_CODE.MSPD_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
 			break;
 		case eMAGIC_CODE.HEAL_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "45");
 			// These codes show the value as a percentage.
-			flag = true;
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.HP_PERCENT_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "48");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.ATK_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "47");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.DEF_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "44");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.CRI_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "242");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.AVD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "252");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.CRIR_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "253");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.HP_RECV_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "254");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.ASPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "255");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.MPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "256");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.MSPD_UP_UP:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
-			flag = true;
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "257");
+			isPercent = true;
 			break;
 		case eMAGIC_CODE.SECURITY:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "3098");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "3098");
 			break;
 		case eMAGIC_CODE.PART_DESTROY:
-			text = NrTSingleton<TableText>.Instance.GetText("Interface", "3099");
+			abilityName = NrTSingleton<TableText>.Instance.GetText("Interface", "3099");
 			break;
 		}
 		string result = string.Empty;
@@ -220,18 +220,18 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 		{
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.MY_ALLY_ADD:
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.ENEMY_ADD:
-			if (!flag)
+			if (!isPercent)
 			{
 				// Gain shows an explicit "+". Loss, at line 240, prints BattleVal as it is, so any
 				// sign comes from the value itself.
-				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + text + NrTSingleton<CTextParser>.Instance.GetTextColor("1301") + " +" + BattleVal.ToString();
+				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + abilityName + NrTSingleton<CTextParser>.Instance.GetTextColor("1301") + " +" + BattleVal.ToString();
 			}
 			else
 			{
 				result = string.Concat(new string[]
 				{
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1101"),
-					text,
+					abilityName,
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1301"),
 					" +",
 					BattleVal.ToString(),
@@ -241,16 +241,16 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 			break;
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.MY_ALLY_DECREASE:
 		case UI_DLG_BF_BattleEffect_off.E_MAGIC_EFFECT_TYPE.ENEMY_DECREASE:
-			if (!flag)
+			if (!isPercent)
 			{
-				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + text + NrTSingleton<CTextParser>.Instance.GetTextColor("1305") + BattleVal.ToString();
+				result = NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + abilityName + NrTSingleton<CTextParser>.Instance.GetTextColor("1305") + BattleVal.ToString();
 			}
 			else
 			{
 				result = string.Concat(new string[]
 				{
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1101"),
-					text,
+					abilityName,
 					NrTSingleton<CTextParser>.Instance.GetTextColor("1305"),
 					BattleVal.ToString(),
 					"%"
@@ -296,34 +296,34 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 	}
 	private void UpdateValue()
 	{
-		float num = UnityEngine.Time.time - this.StartTime;
+		float elapsed = UnityEngine.Time.time - this.StartTime;
 		if (this.FADE_MODE == UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_OUT)
 		{
 			// In fade-out, time is measured from the start of the fade window, EndTime -
-			// FADE_OUT_TIME. Before that point num is negative and alpha stays at 1.
-			num = UnityEngine.Time.time - (this.EndTime - this.FADE_OUT_TIME);
+			// FADE_OUT_TIME. Before that point elapsed is negative and alpha stays at 1.
+			elapsed = UnityEngine.Time.time - (this.EndTime - this.FADE_OUT_TIME);
 		}
-		float a = UnityEngine.Mathf.Min(num / this.FADE_ALPHA_TIME, 1f);
-		float a2 = UnityEngine.Mathf.Min(num / this.FADE_SCALE_TIME, 1f);
+		float alphaRatio = UnityEngine.Mathf.Min(elapsed / this.FADE_ALPHA_TIME, 1f);
+		float scaleRatio = UnityEngine.Mathf.Min(elapsed / this.FADE_SCALE_TIME, 1f);
 		if (this.FADE_MODE == UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_IN || this.RaiseMode == UI_DLG_BF_BattleEffect_off.UI_RAISE_MODE.RAISE_BOUNCE_DOWN)
 		{
 			// Max, not Min: alpha never drops below 0.7 in fade-in or bounce mode. It is not
 			// capped at 1 here; line 301 keeps an alpha that is already above 1.
-			a = UnityEngine.Mathf.Max(num / this.FADE_ALPHA_TIME, 0.7f);
+			alphaRatio = UnityEngine.Mathf.Max(elapsed / this.FADE_ALPHA_TIME, 0.7f);
 		}
 		switch (this.FADE_MODE)
 		{
 		case UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_IN:
-			this.AlphaValue = ((1f < this.AlphaValue) ? this.AlphaValue : a);
+			this.AlphaValue = ((1f < this.AlphaValue) ? this.AlphaValue : alphaRatio);
 			if (this.RaiseMode == UI_DLG_BF_BattleEffect_off.UI_RAISE_MODE.RAISE_UP)
 			{
 				// Scale shrinks from SCALE_SIZE_MAX toward 0 over FADE_SCALE_TIME. Once it falls
 				// below 1 it snaps to 1, and line 311 clamps it so it never goes below 1.
-				this.ScaleValue = ((this.ScaleValue >= 1f) ? (this.SCALE_SIZE_MAX * (1f - a2)) : 1f);
+				this.ScaleValue = ((this.ScaleValue >= 1f) ? (this.SCALE_SIZE_MAX * (1f - scaleRatio)) : 1f);
 			}
 			break;
 		case UI_DLG_BF_BattleEffect_off.E_FADE_MODE.FADE_OUT:
-			this.AlphaValue = 1f - a;
+			this.AlphaValue = 1f - alphaRatio;
 			break;
 		}
 		this.ScaleValue = UnityEngine.Mathf.Max(1f, this.ScaleValue);
@@ -349,50 +349,50 @@ public class UI_DLG_BF_BattleEffect_off : FormInstance
 			// Bounce timeline, measured from StartTime: drop until 0.15 s, squash until 0.2 s,
 			// hold until 1.1 s, swell until 1.5 s. Each branch below returns or ends, so only one
 			// phase runs per frame.
-			float num = 0.15f;
-			float num2 = num + 0.05f;
-			float num3 = num2 + 0.9f;
-			float num4 = num3 + 0.4f;
-			if (this.StartTime + num >= UnityEngine.Time.time)
+			float dropEnd = 0.15f;
+			float squashEnd = dropEnd + 0.05f;
+			float holdEnd = squashEnd + 0.9f;
+			float swellEnd = holdEnd + 0.4f;
+			if (this.StartTime + dropEnd >= UnityEngine.Time.time)
 			{
-				float num5 = 1.3f;
-				float num6 = 0.2f;
-				float num7 = -100f;
+				float dropStartScale = 1.3f;
+				float dropScaleGrow = 0.2f;
+				float dropHeight = -100f;
 				// The 0.0001 offset keeps the division below finite on the first frame, when
 				// Time.time equals StartTime.
-				float num8 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num9 = num / num8;
-				// num/elapsed falls from very large toward 1 as elapsed nears 0.15 s, so y drops
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float dropRatio = dropEnd / elapsed;
+				// dropEnd/elapsed falls from very large toward 1 as elapsed nears 0.15 s, so y drops
 				// from far below toward 0. At elapsed 0.075 s, y is -100 * (2 - 1) = -100.
-				this.mPixelRange.y = num7 * (num9 - 1f);
-				float num10 = num8 / num;
+				this.mPixelRange.y = dropHeight * (dropRatio - 1f);
+				float progress = elapsed / dropEnd;
 				// Scale grows linearly from 1.3 to 1.5 across the drop phase.
-				this.ScaleValue = num5 + num6 * num10;
+				this.ScaleValue = dropStartScale + dropScaleGrow * progress;
 				return;
 			}
-			if (this.StartTime + num2 >= UnityEngine.Time.time)
+			if (this.StartTime + squashEnd >= UnityEngine.Time.time)
 			{
-				float num11 = 1.4f;
-				float num12 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num13 = num12 / num2;
-				float num14 = -10f;
+				float squashScale = 1.4f;
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float progress = elapsed / squashEnd;
+				float squashStep = -10f;
 				// This adds -10 every frame instead of setting a value, so the total shift depends
 				// on how many frames fall inside the 0.05 s window.
-				this.mPixelRange.y = this.mPixelRange.y + num14;
+				this.mPixelRange.y = this.mPixelRange.y + squashStep;
 				// Elapsed/0.2 runs from 0.75 to 1 here, so scale goes from about 1.15 to 1.4.
-				this.ScaleValue = num11 + (num13 - 1f);
+				this.ScaleValue = squashScale + (progress - 1f);
 				return;
 			}
-			if (this.StartTime + num3 >= UnityEngine.Time.time)
+			if (this.StartTime + holdEnd >= UnityEngine.Time.time)
 			{
 				return;
 			}
-			if (this.StartTime + num4 >= UnityEngine.Time.time)
+			if (this.StartTime + swellEnd >= UnityEngine.Time.time)
 			{
-				float num15 = 1.4f;
-				float num16 = UnityEngine.Time.time - this.StartTime + 0.0001f;
-				float num17 = num16 / num4;
-				this.ScaleValue = num15 + num17 * 0.1f;
+				float swellScale = 1.4f;
+				float elapsed = UnityEngine.Time.time - this.StartTime + 0.0001f;
+				float progress = elapsed / swellEnd;
+				this.ScaleValue = swellScale + progress * 0.1f;
 				// All three fade times are set to 0.4 s in the last phase, so the fade-out that
 				// Update starts near EndTime, and UpdateValue's alpha and scale ramps, run at this
 				// slower rate from now on.

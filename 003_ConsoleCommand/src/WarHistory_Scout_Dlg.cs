@@ -339,15 +339,15 @@ public class WarHistory_Scout_Dlg : Form
 		}
 		if( m_scout_info.GuildID > 0 )
 		{
-			string guild_name2 = TKString.NEWString( m_scout_info.GuildName );
+			string guild_display_name = TKString.NEWString( m_scout_info.GuildName );
 			string guild_sub_name = TKString.NEWString( m_scout_info.GuildSubName );
 			
 			if( guild_sub_name != string.Empty )
 			{
-				guild_name2 = string.Format("[{0}] {1}", guild_sub_name, guild_name2);
+				guild_display_name = string.Format("[{0}] {1}", guild_sub_name, guild_display_name);
 			}
 			
-			m_Label_EnemyGuild.text = guild_name2;
+			m_Label_EnemyGuild.text = guild_display_name;
 		}
 
 		// ResourceType 1 to 5 chooses the wording "player occupies this resource". For any other
@@ -437,12 +437,12 @@ public class WarHistory_Scout_Dlg : Form
 			}
 		}
 
-		string text = NrTSingleton<TableText>.Instance.GetTextByInterface("2640");
-		string text2 = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text2, text, 
+		string titleFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("2640");
+		string titleText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref titleText, titleFormat, 
 			"Castlename", name);
 
-		m_Label_TITLE.text = text2;
+		m_Label_TITLE.text = titleText;
 
 		string position = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam( ref position, NrTSingleton<TableText>.Instance.GetTextByInterface("249"), "X", m_scout_info.Pos_X, "Y", m_scout_info.Pos_Y );
@@ -725,30 +725,30 @@ public class WarHistory_Scout_Dlg : Form
 				}
 			}
 
-			string text = string.Empty;
+			string labelText = string.Empty;
 			int numSlot = 0;
 
 			CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(data.general_kind);
 			_item.Get<UITexture>(DT_GenIMG).mainTexture = charKindInfo.GetCharImg();
 
 			string userName = TKString.NEWString( data.user_name );
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("1569");
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("1569");
 			if(!string.IsNullOrEmpty(userName))
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GName", charKindInfo.GetName(), "username", userName);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GName", charKindInfo.GetName(), "username", userName);
 				monsterLv = data.general_level;
 				monsterTier = data.general_grade;
 			}
 			else
 			{
-				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GName", charKindInfo.GetName(), "username", castleName);
+				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GName", charKindInfo.GetName(), "username", castleName);
 			}
 			
-			_item.Get<UILabel>(La_General).text = text;
+			_item.Get<UILabel>(La_General).text = labelText;
 
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref text, text, "GLV", monsterLv, "GName", charKindInfo.GetName());
-			_item.Get<UILabel>(Label_Gname).text = text;
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("378");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref labelText, labelText, "GLV", monsterLv, "GName", charKindInfo.GetName());
+			_item.Get<UILabel>(Label_Gname).text = labelText;
 
 			// The five star sprites are keyed by star position 0 to 4 together with the tier.
 			_item.Get<UISprite>(DrawTexture_Grade01, Common_General.GetGeneralStarKey( 0, monsterTier));

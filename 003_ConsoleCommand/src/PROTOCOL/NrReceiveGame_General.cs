@@ -27,7 +27,7 @@ namespace PROTOCOL
             }
 
             // 부장 모집 상점 다이얼로그에 가지고 있는 기존 정보 갱신.
-            Store_Dlg kStoreDlg = UIMgr.Instance.Get<Store_Dlg>((G_ID)G_ID.STORE_DLG, string.Empty);
+            Store_Dlg kStoreDlg = UIMgr.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
 
             // UI 조작시 발동하는 '쓸데없는 딴지' 방지용.
             if (kStoreDlg != null)
@@ -103,7 +103,7 @@ namespace PROTOCOL
                         }
                         else
                         {
-                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>((G_ID)G_ID.GACHA_RESULT11_DLG, string.Empty);
+                            Gacha_Result11_Dlg kDlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
                             if (kDlg != null)
                             {
                                 kDlg.Set_Data(akGeneralDB, kRecv.general_cnt, kRecv.ComposeGID);
@@ -615,7 +615,7 @@ namespace PROTOCOL
 
 				// Fires the nation select button trigger so event conditions waiting on that click
 				// can advance after the server has confirmed the choice.
-				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger((G_ID)G_ID.NATION_DLG, "BT_Select", null);                
+				NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.NATION_DLG, "BT_Select", null);                
 
 				//AF_CHAR_CREATE
                 //AF
@@ -657,18 +657,18 @@ namespace PROTOCOL
 				// The same call handles both adding and removing a sub hero; the server decides
 				// what is in the slot.
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.SetSubGeneralTap();
-					kDlg1.Set_Select_General(kRecv.m_GeneralID);
+					kListDlg.SetSubGeneralTap();
+					kListDlg.Set_Select_General(kRecv.m_GeneralID);
 				}
 
-				General_Book_Dlg kDlg2 = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
-				if (kDlg2 != null)
+				General_Book_Dlg kBookDlg = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
+				if (kBookDlg != null)
 				{
-					kDlg2.GeneralListReNewal();
-					kDlg2.GeneralUpgradePossibeVisible();
+					kBookDlg.GeneralListReNewal();
+					kBookDlg.GeneralUpgradePossibeVisible();
 				}
 
 				if( kDlg != null )
@@ -706,7 +706,7 @@ namespace PROTOCOL
 			if( kRecv.m_nResult == 0 )
 			{
 				NrTSingleton<NrCharacterManager>.Instance.SetSubGeneral(kRecv.m_GeneralID, kRecv.m_Slot, kRecv.m_SubGeneralID);
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
 				if( kDlg != null )
 				{
 					// When this removal was part of swapping a sub hero, the set request for the
@@ -719,20 +719,20 @@ namespace PROTOCOL
 					}
 					else
 					{
-						if( kDlg1 != null )
+						if( kListDlg != null )
 						{
-							kDlg1.SetSubGeneralTap();
-							kDlg1.Set_Select_General(kRecv.m_GeneralID);
+							kListDlg.SetSubGeneralTap();
+							kListDlg.Set_Select_General(kRecv.m_GeneralID);
 						}
 						kDlg.Close();
 					}
 				}
 
-				General_Book_Dlg kDlg2 = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
-				if (kDlg2 != null)
+				General_Book_Dlg kBookDlg = UIMgr.Instance.Get<General_Book_Dlg>(G_ID.GENERAL_BOOK_DLG, string.Empty);
+				if (kBookDlg != null)
 				{
-					kDlg2.GeneralListReNewal();
-					kDlg2.GeneralUpgradePossibeVisible();
+					kBookDlg.GeneralListReNewal();
+					kBookDlg.GeneralUpgradePossibeVisible();
 				}
 			}
 			else
@@ -765,10 +765,10 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.Close();
+					kListDlg.Close();
 				}
 
 				NrGeneral kGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(kRecv.m_GeneralID);
@@ -806,10 +806,10 @@ namespace PROTOCOL
 					kDlg.GeneralUpgradePossibeVisible();
                 }
 
-				General_List_Dlg kDlg1 = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
-				if( kDlg1 != null )
+				General_List_Dlg kListDlg = UIMgr.Instance.Get<General_List_Dlg>(G_ID.GENERAL_LIST_DLG, string.Empty);
+				if( kListDlg != null )
 				{
-					kDlg1.Close();
+					kListDlg.Close();
 				}
 
 				NrGeneral kGeneral = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(kRecv.m_GeneralID);

@@ -49,26 +49,26 @@ namespace PROTOCOL
 					{
 						string guildName = dataWorldHideout.GetName();
 						string TextFormat = string.Empty;
-						WORLDMAP_UNIT_INFO wORLDMAP_UNIT_INFO = null;
-						// Any state other than Create or Update leaves wORLDMAP_UNIT_INFO null, so
+						WORLDMAP_UNIT_INFO hideoutUnit = null;
+						// Any state other than Create or Update leaves hideoutUnit null, so
 						// the redraw below is skipped.
 						if (eState == eHIDEOUT_INFO_STATE.HIDEOUT_INFO_STATE_CREATE)
 						{
-							wORLDMAP_UNIT_INFO = new WORLDMAP_UNIT_INFO();
-							wORLDMAP_UNIT_INFO.unit_id = packet.HideoutId;
+							hideoutUnit = new WORLDMAP_UNIT_INFO();
+							hideoutUnit.unit_id = packet.HideoutId;
 							// 16 is the unit type used for hideouts on the map; the Update branch
 							// looks the unit up with the same 16, so both must change together.
-							wORLDMAP_UNIT_INFO.unit_type = 16;
-							wORLDMAP_UNIT_INFO.unique = packet.HideoutUnique;
-							wORLDMAP_UNIT_INFO.world_hideout.IsProtectShield = packet.IsProtectShield;
-							wORLDMAP_UNIT_INFO.world_hideout.ExpireTime = packet.ExpireTime;
-							wORLDMAP_UNIT_INFO.world_hideout.RemainedHp = packet.RemainedHp;
-							wORLDMAP_UNIT_INFO.pos.m_iPosX = packet.PosX;
-							wORLDMAP_UNIT_INFO.pos.m_iPosY = packet.PosY;
+							hideoutUnit.unit_type = 16;
+							hideoutUnit.unique = packet.HideoutUnique;
+							hideoutUnit.world_hideout.IsProtectShield = packet.IsProtectShield;
+							hideoutUnit.world_hideout.ExpireTime = packet.ExpireTime;
+							hideoutUnit.world_hideout.RemainedHp = packet.RemainedHp;
+							hideoutUnit.pos.m_iPosX = packet.PosX;
+							hideoutUnit.pos.m_iPosY = packet.PosY;
 							// The unit is added to the map cells and also recorded in
 							// MyHideoutManager with the table's ExposureTime and name, so the two
 							// lists hold the same hideout id.
-							NrTSingleton<WorldCellManager>.Instance.AddUnitList(wORLDMAP_UNIT_INFO, true);
+							NrTSingleton<WorldCellManager>.Instance.AddUnitList(hideoutUnit, true);
 							MY_HIDEOUT info = new MY_HIDEOUT();
 							info.HIdeoutId = packet.HideoutId;
 							info.HideoutUnique = packet.HideoutUnique;
@@ -89,20 +89,20 @@ namespace PROTOCOL
 							// Update only changes the shield flag and remaining HP on a unit
 							// already known to the map. An Update for a hideout the client never
 							// created is ignored without a message.
-							wORLDMAP_UNIT_INFO = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(packet.HideoutId, 16);
-							if (wORLDMAP_UNIT_INFO != null)
+							hideoutUnit = NrTSingleton<WorldCellManager>.Instance.GetUnitByUnitID(packet.HideoutId, 16);
+							if (hideoutUnit != null)
 							{
-								wORLDMAP_UNIT_INFO.world_hideout.IsProtectShield = packet.IsProtectShield;
-								wORLDMAP_UNIT_INFO.world_hideout.RemainedHp = packet.RemainedHp;
+								hideoutUnit.world_hideout.IsProtectShield = packet.IsProtectShield;
+								hideoutUnit.world_hideout.RemainedHp = packet.RemainedHp;
 							}
 						}
 						World_Main_Dlg world_Main_Dlg = UIMgr.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty);
 						// The map is redrawn only when the world dialog is already open; Get does
 						// not open it, so a closed map picks up the change the next time it is
 						// built.
-						if (world_Main_Dlg != null && wORLDMAP_UNIT_INFO != null)
+						if (world_Main_Dlg != null && hideoutUnit != null)
 						{
-							world_Main_Dlg.DrawUnit(wORLDMAP_UNIT_INFO, false);
+							world_Main_Dlg.DrawUnit(hideoutUnit, false);
 						}
 					}
 					else
@@ -113,12 +113,12 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// 9950 puts the player's own name into the text; 9951 to 9953 use fixed texts. Any
 				// other code is shown with the packet name so it can still be told apart.
 				if (packet.ResultCode == 9950)
 				{
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref errorText, new object[]
 					{
 						NrTSingleton<TableText>.Instance.GetTextByNotify("2494"),
 						"name",
@@ -127,21 +127,21 @@ namespace PROTOCOL
 				}
 				else if (packet.ResultCode == 9951)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2480");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2480");
 				}
 				else if (packet.ResultCode == 9952)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2495");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2495");
 				}
 				else if (packet.ResultCode == 9953)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2504");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2504");
 				}
 				else
 				{
-					empty = "CS2C_WORLD_HIDEOUT_INFO_NFY::" + packet.ResultCode;
+					errorText = "CS2C_WORLD_HIDEOUT_INFO_NFY::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
@@ -161,7 +161,7 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// 9954 closes the ranking dialog and also removes the hideout from the map before
 				// the message is shown, so the map no longer offers a hideout whose ranking cannot
 				// be read.
@@ -169,17 +169,17 @@ namespace PROTOCOL
 				{
 					NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.WORLD_CONTRIBUTION_RANKING_DLG);
 					NrTSingleton<WorldCellManager>.Instance.RemoveUnit(packet.HideoutId, eWORLDMAP_UNIT_TYPE.HIDE);
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2500");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2500");
 				}
 				else if (packet.ResultCode == 9955)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2503");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2503");
 				}
 				else
 				{
-					empty = "GS2C_HIDEOUT_CONTRIBUTE_RANKING_GET_ACK::" + packet.ResultCode;
+					errorText = "GS2C_HIDEOUT_CONTRIBUTE_RANKING_GET_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 				LoadingSpin_Dlg.Show_LoadingSpin(false);
 			}
 		}
@@ -214,16 +214,16 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.ResultCode == 845)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2513");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2513");
 				}
 				else
 				{
-					empty = "GS2C_ITEM_EXCHANGE_LIST_GET_ACK::" + packet.ResultCode;
+					errorText = "GS2C_ITEM_EXCHANGE_LIST_GET_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 			LoadingSpin_Dlg.Show_LoadingSpin(false);
 		}
@@ -242,34 +242,34 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// Codes 840 to 844 each map to their own text; any other code is shown with the
 				// packet name.
 				if (packet.ResultCode == 840)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2505");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2505");
 				}
 				else if (packet.ResultCode == 841)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2506");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2506");
 				}
 				else if (packet.ResultCode == 842)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2511");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2511");
 				}
 				else if (packet.ResultCode == 843)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2507");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2507");
 				}
 				else if (packet.ResultCode == 844)
 				{
-                    empty = NrTSingleton<TableText>.Instance.GetTextByNotify("2512");
+                    errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("2512");
 				}
 				else
 				{
-					empty = "GS2C_ITEM_EXCHANGE_ACK::" + packet.ResultCode;
+					errorText = "GS2C_ITEM_EXCHANGE_ACK::" + packet.ResultCode;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		public static void GS2C_ENTHRONE_OCCUPANCY_RANK_LIST_GET_ACK(NkDeserializePacket kDeserializePacket)
@@ -299,34 +299,34 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				// The same five codes, 8500 to 8504, map to the same texts in the list, draw and
 				// reset handlers; a change to one should be made in all three.
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_LIST_GET_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
@@ -338,21 +338,21 @@ namespace PROTOCOL
 			PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_GENERAL_PICKUP_GACHA_ACK>();
 			if (packet.i32Result == 0)
 			{
-				bool flag = false;
+				bool hasRareHero = false;
 				// ComposeGID and evolutionExp are indexed by the same i, so the server must send
 				// at least general_cnt entries in each.
-				NrGeneral.DB_General[] array = new NrGeneral.DB_General[packet.general_cnt];
+				NrGeneral.DB_General[] drawnHeroes = new NrGeneral.DB_General[packet.general_cnt];
 				for (int i = 0; i < packet.general_cnt; i++)
 				{
-					array[i] = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
-					if (array[i] != null)
+					drawnHeroes[i] = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
+					if (drawnHeroes[i] != null)
 					{
 						// ComposeGID -1 means a new hero, who is added. Any other id points to a
 						// hero already owned, who only gains evolution experience, so the drawn
 						// record is never added as a second hero.
 						if (packet.ComposeGID[i] == -1L)
 						{
-							NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(array[i]));
+							NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(drawnHeroes[i]));
 						}
 						else
 						{
@@ -364,9 +364,9 @@ namespace PROTOCOL
 						}
 						// One drawn hero with grade 21 or above is enough to pick the rare effect
 						// for the whole draw.
-						if (!flag && array[i].m_cStats.m_nGrade >= 21)
+						if (!hasRareHero && drawnHeroes[i].m_cStats.m_nGrade >= 21)
 						{
-							flag = true;
+							hasRareHero = true;
 						}
 					}
 				}
@@ -379,7 +379,7 @@ namespace PROTOCOL
 					DLG_Gacha_Result dLG_Gacha_Result = UIMgr.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 					if (dLG_Gacha_Result != null)
 					{
-						dLG_Gacha_Result.setdata(array[0], packet.ComposeGID[0]);
+						dLG_Gacha_Result.setdata(drawnHeroes[0], packet.ComposeGID[0]);
 						dLG_Gacha_Result.Hide();
 					}
 				}
@@ -388,13 +388,13 @@ namespace PROTOCOL
 					Gacha_Result11_Dlg gacha_Result11_Dlg = UIMgr.Instance.Open<Gacha_Result11_Dlg>(G_ID.GACHA_RESULT11_DLG, string.Empty);
 					if (gacha_Result11_Dlg != null)
 					{
-						gacha_Result11_Dlg.Set_Data(array, packet.general_cnt, packet.ComposeGID);
+						gacha_Result11_Dlg.Set_Data(drawnHeroes, packet.general_cnt, packet.ComposeGID);
 						gacha_Result11_Dlg.Hide();
 					}
 				}
 				Vector3 pos = Vector3.zero;
 				BaseEffect baseEffect = null;
-				if (flag)
+				if (hasRareHero)
 				{
 					baseEffect = BaseEffectManager.GetInstance().CreateUnit(pos, "ef_general_recruit_rare");
 				}
@@ -432,32 +432,32 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		public static void GS_GENERAL_PICKUP_GACHA_RESET_ACK(NkDeserializePacket kDeserializePacket)
@@ -474,32 +474,32 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string empty = string.Empty;
+				string errorText = string.Empty;
 				if (packet.i32Result == 8500)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("910");
 				}
 				else if (packet.i32Result == 8501)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("907");
 				}
 				else if (packet.i32Result == 8502)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("908");
 				}
 				else if (packet.i32Result == 8503)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("909");
 				}
 				else if (packet.i32Result == 8504)
 				{
-					empty = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
+					errorText = NrTSingleton<TableText>.Instance.GetTextByNotify("911");
 				}
 				else
 				{
-					empty = "GS_GENERAL_PICKUP_GACHA_RESET_ACK::" + packet.i32Result;
+					errorText = "GS_GENERAL_PICKUP_GACHA_RESET_ACK::" + packet.i32Result;
 				}
-				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
+				Main_UI_SystemMessage.ADDMessage(errorText, SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 			}
 		}
 		/// <summary>
@@ -508,42 +508,42 @@ namespace PROTOCOL
 		/// </summary>
 		public static void GS_GAME_GUIDE_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GAME_GUIDE_NFY gS_GAME_GUIDE_NFY = kDeserializePacket.GetPacket<GS_GAME_GUIDE_NFY>();
+			GS_GAME_GUIDE_NFY packet = kDeserializePacket.GetPacket<GS_GAME_GUIDE_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_Game_Guide.cs -- GS_GAME_GUIDE_NFY -- m_nUnique -- ",
-					gS_GAME_GUIDE_NFY.m_cGameGuide.m_nUnique,
+					packet.m_cGameGuide.m_nUnique,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_Game_Guide.cs -- GS_GAME_GUIDE_NFY -- m_lValue -- ",
-					gS_GAME_GUIDE_NFY.m_cGameGuide.m_lValue,
+					packet.m_cGameGuide.m_lValue,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
-			NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide(gS_GAME_GUIDE_NFY.m_cGameGuide);
+			NrTSingleton<NrCharacterManager>.Instance.Set_Game_Guide(packet.m_cGameGuide);
 		}
 		public static void GS_GENERALS_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GENERALS_NFY gS_GENERALS_NFY = kDeserializePacket.GetPacket<GS_GENERALS_NFY>();
+			GS_GENERALS_NFY header = kDeserializePacket.GetPacket<GS_GENERALS_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERALS_NFY -- ACK.Cnt -- ",
-					gS_GENERALS_NFY.Cnt,
+					header.Cnt,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
 			// Cnt hero records follow the header in the same packet and are read in order. Each
 			// one is passed to SetGeneral, and nothing is read after the loop.
-			for (int i = 0; i < gS_GENERALS_NFY.Cnt; i++)
+			for (int i = 0; i < header.Cnt; i++)
 			{
 				NrGeneral.DB_General packet = kDeserializePacket.GetPacket<NrGeneral.DB_General>();
 				NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(packet));
@@ -551,31 +551,31 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_INFO_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_INFO_NFY gS_GENERAL_INFO_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_INFO_NFY>();
+			GS_GENERAL_INFO_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_INFO_NFY>();
 			// The new info is stored and the draw dialog is refreshed; the debug logs after that
 			// only read the packet.
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneralInfo(gS_GENERAL_INFO_NFY.m_lGeneralID, gS_GENERAL_INFO_NFY.m_cGeneral);
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneralInfo(packet.m_lGeneralID, packet.m_cGeneral);
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_lID -- ",
-					gS_GENERAL_INFO_NFY.m_lGeneralID,
+					packet.m_lGeneralID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_nCharKind -- ",
-					gS_GENERAL_INFO_NFY.m_cGeneral.m_nCharKind,
+					packet.m_cGeneral.m_nCharKind,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_byPosType -- ",
-					gS_GENERAL_INFO_NFY.m_cGeneral.m_byPosType,
+					packet.m_cGeneral.m_byPosType,
 					" -- ",
 					Environment.TickCount
 				}));
@@ -583,19 +583,19 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_SKILL_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_SKILL_NFY gS_GENERAL_SKILL_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_SKILL_NFY>();
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneralSkill(gS_GENERAL_SKILL_NFY.m_lGeneralID, gS_GENERAL_SKILL_NFY.m_cSkill);
+			GS_GENERAL_SKILL_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_SKILL_NFY>();
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneralSkill(packet.m_lGeneralID, packet.m_cSkill);
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 		}
 		public static void GS_GENERAL_STATS_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_STATS_NFY gS_GENERAL_STATS_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_STATS_NFY>();
+			GS_GENERAL_STATS_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_STATS_NFY>();
 			// Stats are applied only to a hero the client already holds. The draw dialog is
 			// refreshed either way.
-			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(gS_GENERAL_STATS_NFY.m_lGeneralID);
+			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(packet.m_lGeneralID);
 			if (general != null)
 			{
-				NrTSingleton<NrCharacterManager>.Instance.SetGeneralStats(gS_GENERAL_STATS_NFY.m_lGeneralID, gS_GENERAL_STATS_NFY.m_cStats);
+				NrTSingleton<NrCharacterManager>.Instance.SetGeneralStats(packet.m_lGeneralID, packet.m_cStats);
 			}
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
 			if (NrDebugInspector.IsAuthLevel(31))
@@ -603,21 +603,21 @@ namespace PROTOCOL
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_nLevel -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_nLevel,
+					packet.m_cStats.m_nLevel,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_lExp -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_lExp,
+					packet.m_cStats.m_lExp,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_INFO_NFY -- m_nGrade -- ",
-					gS_GENERAL_STATS_NFY.m_cStats.m_nGrade,
+					packet.m_cStats.m_nGrade,
 					" -- ",
 					Environment.TickCount
 				}));
@@ -625,33 +625,33 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_DELETE_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_DELETE_NFY gS_GENERAL_DELETE_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_DELETE_NFY>();
-			NrTSingleton<NrCharacterManager>.Instance.ClearGeneral(gS_GENERAL_DELETE_NFY.m_lGeneralID);
+			GS_GENERAL_DELETE_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_DELETE_NFY>();
+			NrTSingleton<NrCharacterManager>.Instance.ClearGeneral(packet.m_lGeneralID);
 		}
 		public static void GS_GENERAL_EQUIPITEM_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GENERAL_EQUIPITEM_NFY gS_GENERAL_EQUIPITEM_NFY = kDeserializePacket.GetPacket<GS_GENERAL_EQUIPITEM_NFY>();
+			GS_GENERAL_EQUIPITEM_NFY header = kDeserializePacket.GetPacket<GS_GENERAL_EQUIPITEM_NFY>();
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_EQUIPITEM_NFY -- m_lGeneralID -- ",
-					gS_GENERAL_EQUIPITEM_NFY.m_lGeneralID,
+					header.m_lGeneralID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_EQUIPITEM_NFY -- m_nCount -- ",
-					gS_GENERAL_EQUIPITEM_NFY.m_nCount,
+					header.m_nCount,
 					" -- ",
 					Environment.TickCount
 				}));
 			}
 			// All of this hero's items are cleared first, so the item list that follows replaces
 			// the old set. If m_nCount is 0, the hero is left with no items.
-			NrTSingleton<NrCharacterManager>.Instance.Clear_General_Item(gS_GENERAL_EQUIPITEM_NFY.m_lGeneralID);
-			for (int i = 0; i < gS_GENERAL_EQUIPITEM_NFY.m_nCount; i++)
+			NrTSingleton<NrCharacterManager>.Instance.Clear_General_Item(header.m_lGeneralID);
+			for (int i = 0; i < header.m_nCount; i++)
 			{
 				// m_nCount item records follow the header and are read in order. Each one goes
 				// through Common_Item.SetItem, which gets no hero id from this loop.
@@ -661,32 +661,32 @@ namespace PROTOCOL
 		}
 		public static void GS_GENERAL_ONE_NFY(NkDeserializePacket a_cDeserializePacket)
 		{
-			GS_GENERAL_ONE_NFY gS_GENERAL_ONE_NFY = a_cDeserializePacket.GetPacket<GS_GENERAL_ONE_NFY>();
+			GS_GENERAL_ONE_NFY packet = a_cDeserializePacket.GetPacket<GS_GENERAL_ONE_NFY>();
 			// The hero is stored before AddRecruitInfo sees the same record, so the recruit info
 			// is added after the hero is in the manager.
-			NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(gS_GENERAL_ONE_NFY.m_cGeneral));
+			NrTSingleton<NrCharacterManager>.Instance.SetGeneral(new NrGeneral(packet.m_cGeneral));
 			NrTSingleton<FormsManager>.Instance.GetForm_InitData(G_ID.GACHA_DLG);
-			NrTSingleton<NrTable_Scout_General_Manager>.Instance.AddRecruitInfo(gS_GENERAL_ONE_NFY.m_cGeneral);
+			NrTSingleton<NrTable_Scout_General_Manager>.Instance.AddRecruitInfo(packet.m_cGeneral);
 			if (NrDebugInspector.IsAuthLevel(31))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_lID -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_lID,
+					packet.m_cGeneral.m_lID,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_nCharKind -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_cGeneral.m_nCharKind,
+					packet.m_cGeneral.m_cGeneral.m_nCharKind,
 					" -- ",
 					Environment.TickCount
 				}));
 				Debug.Log(string.Concat(new object[]
 				{
 					"--- NrReceiveGame_General.cs -- GS_GENERAL_ONE_NFY -- m_byPosType -- ",
-					gS_GENERAL_ONE_NFY.m_cGeneral.m_cGeneral.m_byPosType,
+					packet.m_cGeneral.m_cGeneral.m_byPosType,
 					" -- ",
 					Environment.TickCount
 				}));

@@ -39,31 +39,31 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	public void OnGeneralSet(UITextButton obj)
 	{
 		Set_Visible_Button();
-		UITextButton uITextButton = obj;
+		UITextButton clickedButton = obj;
 		// The button's data holds the cell position, as written by Set_ButtonFunc. The cast
 		// assumes an int was stored there.
-		int cellPos = (int)uITextButton.data;
+		int cellPos = (int)clickedButton.data;
 		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
 		if (null == building)
 		{
 			return;
 		}
-		bool flag = true;
+		bool checkStatus = true;
 		// Building 2500 bypasses the status check and can always open commander assignment. Every
 		// other building must have status 0 before a commander can be set.
 		if (2500 == building.Building_Unique)
 		{
-			flag = false;
+			checkStatus = false;
 		}
-		if (flag && building.BuildingStatus != 0)
+		if (checkStatus && building.BuildingStatus != 0)
 		{
 			string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("838");
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
 			// The confirm message is only filled in while the auto-message dialog is hidden.
 			// Otherwise the notify dialog is opened but left without text.
-			if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
+			if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 			{
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByNotify);
 			}
 		}
 		else
@@ -83,8 +83,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		// The building's function type overrides the caller's sortTarget. Type 25 lists tower
 		// commanders, and the listed training and production types list education commanders. Any
 		// other type keeps the passed value, ALL by default.
-		int num = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
-		switch (num)
+		int functionType = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
+		switch (functionType)
 		{
 		case 25:
 			sortTarget = GENERAL_SORT_SUBGENRAL.TOWER;
@@ -105,10 +105,10 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			sortTarget = GENERAL_SORT_SUBGENRAL.EDUCATION;
 			break;
 		}
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
-		if (subGeneral_Select_Dlg != null)
+		SubGeneral_Select_Dlg selectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (selectDlg != null)
 		{
-			subGeneral_Select_Dlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);
+			selectDlg.SetOpenMode(OpenMode.BUILDING, 1, sortTarget, a_nCellPos);
 		}
 	}
 
@@ -133,13 +133,13 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// Every placed building routes clicks to OnOpenDlg, whatever its function type. The
 			// per-type behaviour is decided at click time, not here.
 			m_arrCellData[a_nCellPos].m_btSelect.Click = OnOpenDlg;
-			int num = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
+			int functionType = Common_Building_Manager.Get_Bulding_FucType(a_nCellPos);
 			// Status 3 selects the second artwork variant (the fourth BundleDownload argument is
 			// 1). Function types 24 and 25 instead keep variant 0 on the base image and show
 			// variant 1 on the separate work overlay.
 			if (building.BuildingStatus == 3)
 			{
-				if (num == 24 || num == 25)
+				if (functionType == 24 || functionType == 25)
 				{
 					m_arrCellData[a_nCellPos].m_dtBDIMG_Work.gameObject.SetActive(true);
 					BundleDownload(m_arrCellData[a_nCellPos].m_dtBDIMG_Work, building.Building_Unique, building.Level, 1, true);
@@ -154,7 +154,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				// The work overlay is only used by function types 24 and 25, so only those need it
 				// hidden again once the status leaves 3.
-				if (num == 25 || num == 24)
+				if (functionType == 25 || functionType == 24)
 				{
 					m_arrCellData[a_nCellPos].m_dtBDIMG_Work.gameObject.SetActive(false);
 				}
@@ -237,12 +237,12 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
 		if (null != m_arrCellData[cellPos] && null != building)
 		{
-			int num = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-			if (num == 18)
+			int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+			if (functionType == 18)
 			{
 				Set_Barracks_Button(cellPos, a_bState);
 			}
-			else if (num == 19)
+			else if (functionType == 19)
 			{
 				Set_Medicalcorps_Button(cellPos, building, m_arrCellData[cellPos], a_bState);
 			}
@@ -320,23 +320,23 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void OnBuildingCilck(UITextButton obj)
 	{
-		UITextButton uITextButton = obj;
+		UITextButton clickedButton = obj;
 		Set_Visible_Button();
-		DLG_Build_List dLG_Build_List = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
-		int index = (int)uITextButton.data;
-		if (dLG_Build_List != null)
+		DLG_Build_List buildListDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<DLG_Build_List>(G_ID.BUILDLIST_DLG, string.Empty);
+		int index = (int)clickedButton.data;
+		if (buildListDlg != null)
 		{
 			// A preset building, set before the click, takes priority over the cell index. Both
 			// preset fields are cleared afterwards, so a preset applies to one click only.
 			if (hasPresetData && presetData > 0)
 			{
-				dLG_Build_List.InitData(obj, presetData);
+				buildListDlg.InitData(obj, presetData);
 			}
 			else
 			{
-				dLG_Build_List.InitData(index);
+				buildListDlg.InitData(index);
 			}
-			dLG_Build_List.container.Open<DLG_Build_List>();
+			buildListDlg.container.Open<DLG_Build_List>();
 		}
 		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect9", index);
 		hasPresetData = false;
@@ -354,8 +354,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		{
 			return false;
 		}
-		int num = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch (num)
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch (functionType)
 		{
 		case 5:
 		case 6:
@@ -388,11 +388,11 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 
 	private void TimeRewardEndButton(UITextButton obj)
 	{
-		DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-		if (dLG_Notify_Message_mobile != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
+		DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+		if (notifyDlg != null && !MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.AUTO_MSG_DLG))
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
-			dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, textByInterface);
+			string messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("588");
+			notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, messageText);
 		}
 	}
 
@@ -404,13 +404,13 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 	private void OnOpenDlg(UITextButton obj)
 	{
 		Set_Visible_Button();
-		UITextButton uITextButton = obj;
-		// num is the cell position. It is stored as the last selected cell at the end, after
+		UITextButton clickedButton = obj;
+		// cellPos is the cell position. It is stored as the last selected cell at the end, after
 		// Set_Visible_Button has reset it to 0 at the start.
-		int num = (int)uITextButton.data;
-		Building building = Common_Building_Manager.Get_UserBuilding(num);
-		int num2 = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
-		switch (num2)
+		int cellPos = (int)clickedButton.data;
+		Building building = Common_Building_Manager.Get_UserBuilding(cellPos);
+		int functionType = Territory_Total_Manager.Get_Instance().Get_FunctionType(building.Building_Unique);
+		switch (functionType)
 		{
 		case 15:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -420,7 +420,7 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 16:
@@ -431,46 +431,46 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			{
 				// A negative remaining time means the research has already finished, so the click
 				// claims it instead of showing the menu. At exactly 0 the menu is still shown.
-				long num3 = staffOfficeResearchWork.GetCompleteTime() - Plugin_Common.GetCurTime();
-				if (0 > num3)
+				long researchRemainTime = staffOfficeResearchWork.GetCompleteTime() - Plugin_Common.GetCurTime();
+				if (0 > researchRemainTime)
 				{
-					OnConfirmStaffOfficeButton(uITextButton);
+					OnConfirmStaffOfficeButton(clickedButton);
 				}
 				else
 				{
-					ShowFunctionButton((int)uITextButton.data);
+					ShowFunctionButton((int)clickedButton.data);
 				}
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		}
 		case 2:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_ALTAR", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 8:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_BLACKSMITH", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if ((ForgeManager.IsReinforcing || ForgeManager.GetWorkIndex() != ForgeManager.NO_WORK) && Plugin_Common.Is_End_Time(ForgeManager.ForgeWorkEndTime))
 			{
-				OnGetForgeButton(uITextButton);
+				OnGetForgeButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 9:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DOCK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 10:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DOCK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			// Type 10 only shows a system message while the collect timer is still running. Once
 			// it has ended, nothing happens besides the sound.
-			if (!Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime((int)uITextButton.data)))
+			if (!Plugin_Common.Is_End_Time(Common_Building_Manager.Get_LastCollectTime((int)clickedButton.data)))
 			{
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByInterface("3055"));
 			}
@@ -481,60 +481,60 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// ended and a unit was queued. Otherwise the normal function buttons appear.
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 4:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_SIEGEWEAPONFACTORY", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 5:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGSWORD", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 6:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGBOW", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 7:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TRAININGHORSE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 12:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_PUB", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 20:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_COPPER", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -543,80 +543,80 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			// sent. This keeps a second request from going out for the same harvest.
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 21:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_IRONMINE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 22:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_WOOD", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 23:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_RICE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && !UIManager.instance.CollectCheck && Common_Building_Manager.Get_CollectionSendListCount() == 0)
 			{
-				OnCollect(num);
+				OnCollect(cellPos);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 18:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_BARRACK", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 1:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_GOVERNMENT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 17:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 			if (Plugin_Common.Is_End_Time(building.LastCollectTime) && 0 < building.Make_Unique)
 			{
-				OnGetSolButton(uITextButton);
+				OnGetSolButton(clickedButton);
 			}
 			else
 			{
-				ShowFunctionButton((int)uITextButton.data);
+				ShowFunctionButton((int)clickedButton.data);
 			}
 			break;
 		case 24:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_TOWER", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 25:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 11:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_WAREHOUSE", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 19:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_MEDICALCORPS", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		case 26:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
@@ -624,20 +624,20 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 			break;
 		// Type 27 opens the function buttons without playing any sound.
 		case 27:
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		default:
 			TsAudioManager.Container.RequestAudioClip("UI_SFX", "DOMESTIC", "BUILDING_DEFAULT", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
-			ShowFunctionButton((int)uITextButton.data);
+			ShowFunctionButton((int)clickedButton.data);
 			break;
 		}
 		// The view moves to the cell after every branch, including those that claimed a reward or
 		// opened another dialog.
-		PanelMoveByFunctionButton((int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect6", (int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect7", (int)uITextButton.data);
-		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect", (int)uITextButton.data);
-		NrTSingleton<UserData>.Instance.lastSelectBuildingCellPos = num;
+		PanelMoveByFunctionButton((int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect6", (int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect7", (int)clickedButton.data);
+		NrTSingleton<EventConditionHandler>.Instance.FormButtonClick.OnTrigger(G_ID.TERRITORYMAIN_DLG, "BT_BDSelect", (int)clickedButton.data);
+		NrTSingleton<UserData>.Instance.lastSelectBuildingCellPos = cellPos;
 	}
 
 	public void PanelMoveByFunctionButton(int cellPos)

@@ -15,8 +15,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // One parameter snapshot per quest slot; index i always pairs with current quest slot i.
         for (int i = 0; i < 10; i++)
         {
-            QUEST_PARAM_CHECK qUEST_PARAM_CHECK = new QUEST_PARAM_CHECK();
-            this.m_ParamNyf[i] = qUEST_PARAM_CHECK;
+            QUEST_PARAM_CHECK paramCheck = new QUEST_PARAM_CHECK();
+            this.m_ParamNyf[i] = paramCheck;
         }
     }
 
@@ -157,13 +157,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     /// </summary>
     public void SetCheckParamInfo(int bNum, USER_CURRENT_QUEST_INFO kCurrentInfo)
     {
-        string text = kCurrentInfo.strQuestUnique;
-        CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(text);
+        string questUnique = kCurrentInfo.strQuestUnique;
+        CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questUnique);
         if (questByQuestUnique == null)
         {
             return;
         }
-        this.m_ParamNyf[bNum].strQuestUnique = text;
+        this.m_ParamNyf[bNum].strQuestUnique = questUnique;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i32QuestCode = questByQuestUnique.GetQuestCommon().cQuestCondition[0].i32QuestCode;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i64Param = questByQuestUnique.GetQuestCommon().cQuestCondition[0].i64Param;
         this.m_ParamNyf[bNum].kQuestUpdateInfo[0].i64PreParamVal = kCurrentInfo.i64ParamVal[0];
@@ -179,9 +179,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (!this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(kCompleteQuest.i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.Set(kCompleteQuest);
-            this.m_UserQuestInfo.CompleteInfoHasTable[kCompleteQuest.i32GroupUnique] = uSER_QUEST_COMPLETE_INFO;
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.Set(kCompleteQuest);
+            this.m_UserQuestInfo.CompleteInfoHasTable[kCompleteQuest.i32GroupUnique] = completeInfo;
         }
     }
 
@@ -210,11 +210,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(groupIDByQuestUnique))
             {
-                USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[groupIDByQuestUnique];
+                USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[groupIDByQuestUnique];
                 // A quest counts as completed when its sort position in the group is at or before
                 // the group's last completed quest. Groups are therefore treated as ordered
                 // chains.
-                if (questGroupByGroupID.GetQuestSortNum(strQuestUnique) <= questGroupByGroupID.GetQuestSortNum(uSER_QUEST_COMPLETE_INFO.strLastQuestUnique))
+                if (questGroupByGroupID.GetQuestSortNum(strQuestUnique) <= questGroupByGroupID.GetQuestSortNum(completeInfo.strLastQuestUnique))
                 {
                     result = true;
                     return result;
@@ -236,18 +236,18 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleard;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.bCleared = bCleard;
         }
         else if (kGroup != null)
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = kGroup.GetGroupUnique();
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = 1;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = 1;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleard;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i32GroupUnique = kGroup.GetGroupUnique();
+            completeInfo.i32LastGrade = 1;
+            completeInfo.i32CurrentGrade = 1;
+            completeInfo.bCleared = bCleard;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
     }
 
@@ -268,13 +268,13 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i16ChapterUnique == i16ChapterUnique && current.i16IsReset == i16IsReset)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i16ChapterUnique == i16ChapterUnique && completeInfo.i16IsReset == i16IsReset)
                 {
-                    current.i32CurrentGrade = i32Grade;
+                    completeInfo.i32CurrentGrade = i32Grade;
                     // After a chapter reset the last quest is set to "0" so that the group's chain
                     // is no longer treated as progressed.
-                    current.strLastQuestUnique = "0";
+                    completeInfo.strLastQuestUnique = "0";
                 }
             }
         }
@@ -284,24 +284,24 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bIsCleared;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.i32LastGrade = i32LastGrade;
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
+            completeInfo.bCleared = bIsCleared;
         }
         else if (kGroup != null)
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i16ChapterUnique = kGroup.GetChapterUnique();
-            uSER_QUEST_COMPLETE_INFO.i16IsReset = kGroup.IsReset();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = kGroup.GetGroupUnique();
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bIsCleared;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32QuestType = kGroup.GetGroupImportant();
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i16ChapterUnique = kGroup.GetChapterUnique();
+            completeInfo.i16IsReset = kGroup.IsReset();
+            completeInfo.i32GroupUnique = kGroup.GetGroupUnique();
+            completeInfo.i32LastGrade = i32LastGrade;
+            completeInfo.bCleared = bIsCleared;
+            completeInfo.i32CurrentGrade = i32Grade;
+            completeInfo.i32QuestType = kGroup.GetGroupImportant();
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
     }
 
@@ -330,10 +330,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i32QuestType == 1 && current.i16ChapterUnique == i16ChapterUnique)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i32QuestType == 1 && completeInfo.i16ChapterUnique == i16ChapterUnique)
                 {
-                    result = current;
+                    result = completeInfo;
                     return result;
                 }
             }
@@ -448,8 +448,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
     {
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strLastQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.strLastQuestUnique = strLastQuestUnique;
         }
     }
 
@@ -470,27 +470,27 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32CurGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = bCleared;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[i32GroupUnique];
+            completeInfo.i32LastGrade = i32Grade;
+            completeInfo.i32CurrentGrade = i32CurGrade;
+            completeInfo.bCleared = bCleared;
+            completeInfo.strLastQuestUnique = strQuestUnique;
         }
         else
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO.i32GroupUnique = i32GroupUnique;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = i32Grade;
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = i32CurGrade;
-            uSER_QUEST_COMPLETE_INFO.strLastQuestUnique = strQuestUnique;
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo.i32GroupUnique = i32GroupUnique;
+            completeInfo.i32LastGrade = i32Grade;
+            completeInfo.i32CurrentGrade = i32CurGrade;
+            completeInfo.strLastQuestUnique = strQuestUnique;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32GroupUnique);
             if (questGroupByGroupID != null)
             {
-                uSER_QUEST_COMPLETE_INFO.i32QuestType = questGroupByGroupID.GetGroupImportant();
-                uSER_QUEST_COMPLETE_INFO.i16IsReset = questGroupByGroupID.IsReset();
-                uSER_QUEST_COMPLETE_INFO.i16ChapterUnique = questGroupByGroupID.GetChapterUnique();
+                completeInfo.i32QuestType = questGroupByGroupID.GetGroupImportant();
+                completeInfo.i16IsReset = questGroupByGroupID.IsReset();
+                completeInfo.i16ChapterUnique = questGroupByGroupID.GetChapterUnique();
             }
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(i32GroupUnique, completeInfo);
         }
         // Completing or cancelling the selected quest clears the selection.
         if (NrTSingleton<NrQuestSystem>.Instance.CUR_SEL_QUEST.Equals(strQuestUnique))
@@ -644,16 +644,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 if (questByQuestUnique != null)
                 {
                     NrCharUser charUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
-                    int num = 0;
+                    int levelIndex = 0;
                     USER_QUEST_COMPLETE_INFO completeQuestInfo = this.GetCompleteQuestInfo(questByQuestUnique.GetQuestGroupID());
                     if (completeQuestInfo != null)
                     {
                         // The required level is indexed by current grade - 1. With no completion
                         // record for the group, index 0 is used. A current grade of 0 would give
                         // index -1.
-                        num = completeQuestInfo.i32CurrentGrade - 1;
+                        levelIndex = completeQuestInfo.i32CurrentGrade - 1;
                     }
-                    if (charUser != null && charUser.GetLevel() >= (int)questByQuestUnique.GetQuestCommon().i16RequireLevel[num])
+                    if (charUser != null && charUser.GetLevel() >= (int)questByQuestUnique.GetQuestCommon().i16RequireLevel[levelIndex])
                     {
                         result = QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE;
                     }
@@ -699,10 +699,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                 {
                                     if (this.m_UserQuestInfo.stUserCurrentQuestInfo[i].i64ParamVal[j] < questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64ParamVal)
                                     {
-                                        GS_QUEST_UPDATE_PARAMVAL_REQ gS_QUEST_UPDATE_PARAMVAL_REQ = new GS_QUEST_UPDATE_PARAMVAL_REQ();
-                                        gS_QUEST_UPDATE_PARAMVAL_REQ.i32QuestCode = i32QuestCode;
-                                        gS_QUEST_UPDATE_PARAMVAL_REQ.i64Param = i64Param;
-                                        SendPacket.GetInstance().SendObject(14007, gS_QUEST_UPDATE_PARAMVAL_REQ);
+                                        GS_QUEST_UPDATE_PARAMVAL_REQ paramValReq = new GS_QUEST_UPDATE_PARAMVAL_REQ();
+                                        paramValReq.i32QuestCode = i32QuestCode;
+                                        paramValReq.i64Param = i64Param;
+                                        SendPacket.GetInstance().SendObject(14007, paramValReq);
                                         // The server request is sent even for a zero or negative
                                         // increase. Only positive amounts are added to the local
                                         // copy.
@@ -730,61 +730,61 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+            QUEST_CONST.E_QUEST_GROUP_STATE groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
-            bool flag = false;
-            bool flag2 = true;
-            bool flag3 = false;
-            bool flag4 = false;
+            bool anyEnded = false;
+            bool allEnded = true;
+            bool anyStarted = false;
+            bool anyAcceptable = false;
             if (questGroupByGroupID != null)
             {
                 using (List<QUEST_SORTID>.Enumerator enumerator = questGroupByGroupID.m_QuestList.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        QUEST_SORTID current = enumerator.Current;
-                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(current.m_strQuestUnique);
+                        QUEST_SORTID questSortId = enumerator.Current;
+                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(questSortId.m_strQuestUnique);
                         // States are compared by their numeric value; every state numbered 6 or
                         // above marks the group as started.
                         if (6 <= (int)questState)
                         {
-                            flag3 = true;
+                            anyStarted = true;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
-                            flag4 = true;
+                            anyAcceptable = true;
                         }
                         if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag2 = false;
+                            allEnded = false;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag = true;
+                            anyEnded = true;
                         }
                     }
                 }
             }
             // If every quest in the group is CLEAR, the group is CLEAR. If none is cleared and
             // none started, it is HIDE. A group with no quest list also reaches HIDE, because
-            // flag2 stays true only when the loop runs.
-            if (flag2)
+            // allEnded stays true only when the loop runs.
+            if (allEnded)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
-            else if (!flag && !flag3)
+            else if (!anyEnded && !anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             }
-            else if (flag4)
+            else if (anyAcceptable)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            else if (flag3)
+            else if (anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            result = e_QUEST_GROUP_STATE;
+            result = groupState;
         }
         return result;
     }
@@ -800,20 +800,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else
         {
-            QUEST_CONST.E_QUEST_GROUP_STATE e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+            QUEST_CONST.E_QUEST_GROUP_STATE groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
             CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(i32QuestGroupID);
-            bool flag = false;
-            bool flag2 = true;
-            bool flag3 = false;
-            bool flag4 = false;
+            bool anyEnded = false;
+            bool allEnded = true;
+            bool anyStarted = false;
+            bool anyAcceptable = false;
             if (questGroupByGroupID != null)
             {
                 using (List<QUEST_SORTID>.Enumerator enumerator = questGroupByGroupID.m_QuestList.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        QUEST_SORTID current = enumerator.Current;
-                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(current.m_strQuestUnique);
+                        QUEST_SORTID questSortId = enumerator.Current;
+                        QUEST_CONST.eQUESTSTATE questState = this.GetQuestState(questSortId.m_strQuestUnique);
                         // This overload also reports which quest to point at. The last READY quest
                         // in list order wins over an in-progress one, because its assignment comes
                         // later in the same loop.
@@ -821,52 +821,52 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         {
                             if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING || questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                             {
-                                strQuestUnique = current.m_strQuestUnique;
+                                strQuestUnique = questSortId.m_strQuestUnique;
                             }
-                            flag3 = true;
+                            anyStarted = true;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
                         {
-                            flag4 = true;
-                            strQuestUnique = current.m_strQuestUnique;
+                            anyAcceptable = true;
+                            strQuestUnique = questSortId.m_strQuestUnique;
                         }
                         if (questState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag2 = false;
+                            allEnded = false;
                         }
                         if (questState == QUEST_CONST.eQUESTSTATE.QUESTSTATE_END)
                         {
-                            flag = true;
+                            anyEnded = true;
                         }
                     }
                 }
             }
-            if (flag2)
+            if (allEnded)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_CLEAR;
             }
-            else if (!flag && !flag3)
+            else if (!anyEnded && !anyStarted)
             {
                 // Unlike the overload above, a group with only READY quests reports POSSIBLE
                 // instead of HIDE.
-                if (flag4)
+                if (anyAcceptable)
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
+                    groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
                 }
                 else
                 {
-                    e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
+                    groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE;
                 }
             }
-            else if (flag4)
+            else if (anyAcceptable)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ACCEPABLE;
             }
-            else if (flag3)
+            else if (anyStarted)
             {
-                e_QUEST_GROUP_STATE = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
+                groupState = QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_ONGONIG;
             }
-            result = e_QUEST_GROUP_STATE;
+            result = groupState;
         }
         return result;
     }
@@ -879,14 +879,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                CQuestGroup current = enumerator.Current;
-                if (current != null)
+                CQuestGroup questGroup = enumerator.Current;
+                if (questGroup != null)
                 {
-                    if (current.GetChapterUnique() == i16Chapter)
+                    if (questGroup.GetChapterUnique() == i16Chapter)
                     {
-                        if (current.IsReset() == 1)
+                        if (questGroup.IsReset() == 1)
                         {
-                            if (this.QuestGroupClearCheck(current.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE)
+                            if (this.QuestGroupClearCheck(questGroup.GetGroupUnique()) != QUEST_CONST.E_QUEST_GROUP_STATE.E_QUEST_GROUP_STATE_NONE)
                             {
                                 result = true;
                                 break;
@@ -924,12 +924,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                CQuestGroup current = enumerator.Current;
-                if (current.GetChapterUnique() == i16Chapter)
+                CQuestGroup questGroup = enumerator.Current;
+                if (questGroup.GetChapterUnique() == i16Chapter)
                 {
-                    if (current.GetGroupImportant() == 1)
+                    if (questGroup.GetGroupImportant() == 1)
                     {
-                        USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(current.GetGroupUnique());
+                        USER_QUEST_COMPLETE_INFO completeQuestInfo = NrTSingleton<NrQuestSystem>.Instance.GetCompleteQuestInfo(questGroup.GetGroupUnique());
                         if (completeQuestInfo == null)
                         {
                             result = false;
@@ -973,19 +973,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public short GetClientNpcUnique()
     {
-        short num = 0;
-        short num2 = 31300;
+        short freeUnique = 0;
+        short charUnique = 31300;
         // Client-made NPCs take char uniques 31300..31400 inclusive; the first free one is used.
         // Returns 0 when all 101 are taken.
-        while ((int)num2 <= 31400)
+        while ((int)charUnique <= 31400)
         {
-            NrCharBase charByCharUnique = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(num2);
+            NrCharBase charByCharUnique = NrTSingleton<NrCharacterManager>.Instance.GetCharByCharUnique(charUnique);
             if (charByCharUnique == null)
             {
-                num = num2;
-                return num;
+                freeUnique = charUnique;
+                return freeUnique;
             }
-            num2 += 1;
+            charUnique += 1;
         }
         return 0;
     }
@@ -1025,9 +1025,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList((int)siMapIndex);
         if (clientNpcPosList != null)
         {
-            for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+            for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
             {
-                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                 if (evraVexNpcInfo != null)
                 {
                     if ((int)evraVexNpcInfo.i32DungeonUnique == (int)siMapIndex)
@@ -1037,19 +1037,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (this.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                             {
                                 CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(evraVexNpcInfo.strCharCode);
-                                bool flag = false;
+                                bool limitReached = false;
                                 for (int k = 0; k < this.m_ClientNpcList.Count; k++)
                                 {
-                                    NrQuestNpcCheckInfo nrQuestNpcCheckInfo2 = this.m_ClientNpcList[k];
+                                    NrQuestNpcCheckInfo spawnedGroup = this.m_ClientNpcList[k];
                                     // Spawning stops once this char code already has as many live
                                     // instances as the table entry's i32Count.
-                                    if (nrQuestNpcCheckInfo2.charCode == evraVexNpcInfo.strCharCode && nrQuestNpcCheckInfo2.kList.Count >= evraVexNpcInfo.i32Count)
+                                    if (spawnedGroup.charCode == evraVexNpcInfo.strCharCode && spawnedGroup.kList.Count >= evraVexNpcInfo.i32Count)
                                     {
-                                        flag = true;
+                                        limitReached = true;
                                         break;
                                     }
                                 }
-                                if (!flag)
+                                if (!limitReached)
                                 {
                                     if (charKindInfo != null)
                                     {
@@ -1063,39 +1063,39 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         // 0.0174532924 is about π/180. The facing becomes a unit
                                         // vector (sin, 0, cos). For example, 90 degrees gives (1,
                                         // 0, 0) and 0 degrees gives (0, 0, 1).
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         POS3D targetPos = new POS3D
                                         {
-                                            x = 1f * Mathf.Sin(num2),
+                                            x = 1f * Mathf.Sin(facingRadians),
                                             y = 0f,
-                                            z = 1f * Mathf.Cos(num2)
+                                            z = 1f * Mathf.Cos(facingRadians)
                                         };
-                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
-                                        bool flag2 = false;
+                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet idSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
+                                        bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
-                                            i16Unique = iDSet.m_si16UID,
-                                            i32ID = iDSet.m_si32CID,
+                                            i16Unique = idSet.m_si16UID,
+                                            i32ID = idSet.m_si32CID,
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
-                                        NrQuestNpcCheckInfo nrQuestNpcCheckInfo3 = null;
+                                        NrQuestNpcCheckInfo targetGroup = null;
                                         for (int l = 0; l < this.m_ClientNpcList.Count; l++)
                                         {
-                                            nrQuestNpcCheckInfo3 = this.m_ClientNpcList[l];
-                                            if (nrQuestNpcCheckInfo3.charCode == evraVexNpcInfo.strCharCode)
+                                            targetGroup = this.m_ClientNpcList[l];
+                                            if (targetGroup.charCode == evraVexNpcInfo.strCharCode)
                                             {
-                                                nrQuestNpcCheckInfo3.kList.Add(item);
-                                                flag2 = true;
+                                                targetGroup.kList.Add(item);
+                                                groupFound = true;
                                                 break;
                                             }
                                         }
-                                        if (!flag2)
+                                        if (!groupFound)
                                         {
-                                            nrQuestNpcCheckInfo3 = new NrQuestNpcCheckInfo();
-                                            nrQuestNpcCheckInfo3.charCode = evraVexNpcInfo.strCharCode;
-                                            nrQuestNpcCheckInfo3.kList.Add(item);
-                                            this.m_ClientNpcList.Add(nrQuestNpcCheckInfo3);
+                                            targetGroup = new NrQuestNpcCheckInfo();
+                                            targetGroup.charCode = evraVexNpcInfo.strCharCode;
+                                            targetGroup.kList.Add(item);
+                                            this.m_ClientNpcList.Add(targetGroup);
                                         }
                                     }
                                 }
@@ -1139,7 +1139,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     private int SetSubCharCount()
     {
-        int num = 0;
+        int subCharCount = 0;
         NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
         int result;
         if (nrCharUser == null)
@@ -1152,10 +1152,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 if (nrCharUser.GetSubChsrKind(i) > 0)
                 {
-                    num++;
+                    subCharCount++;
                 }
             }
-            result = num;
+            result = subCharCount;
         }
         return result;
     }
@@ -1173,8 +1173,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                int current = enumerator.Current;
-                if (si32Unique == current)
+                int gmCharUnique = enumerator.Current;
+                if (si32Unique == gmCharUnique)
                 {
                     result = true;
                     return result;
@@ -1192,45 +1192,45 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public short MakeClientNpc(int i32charKind, POS3D srcPos, POS3D trgPos)
     {
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32charKind);
-        NEW_MAKECHAR_INFO nEW_MAKECHAR_INFO = new NEW_MAKECHAR_INFO();
-        nEW_MAKECHAR_INFO.CharName = TKString.StringChar(cHARKIND_INFO.CHARNAME);
-        nEW_MAKECHAR_INFO.CharPos.x = srcPos.x;
-        nEW_MAKECHAR_INFO.CharPos.y = 0f;
-        nEW_MAKECHAR_INFO.CharPos.z = srcPos.z;
-        nEW_MAKECHAR_INFO.Direction.x = trgPos.x;
-        nEW_MAKECHAR_INFO.Direction.y = trgPos.y;
-        nEW_MAKECHAR_INFO.Direction.z = trgPos.z;
-        nEW_MAKECHAR_INFO.CharKind = cHARKIND_INFO.CHARKIND;
-        nEW_MAKECHAR_INFO.CharUnique = this.GetClientNpcUnique();
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32charKind);
+        NEW_MAKECHAR_INFO makeCharInfo = new NEW_MAKECHAR_INFO();
+        makeCharInfo.CharName = TKString.StringChar(charKindInfo.CHARNAME);
+        makeCharInfo.CharPos.x = srcPos.x;
+        makeCharInfo.CharPos.y = 0f;
+        makeCharInfo.CharPos.z = srcPos.z;
+        makeCharInfo.Direction.x = trgPos.x;
+        makeCharInfo.Direction.y = trgPos.y;
+        makeCharInfo.Direction.z = trgPos.z;
+        makeCharInfo.CharKind = charKindInfo.CHARKIND;
+        makeCharInfo.CharUnique = this.GetClientNpcUnique();
         // The returned value is the manager's id. The method returns the char unique instead, and
         // that unique is what GM tracking stores.
-        int num = NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
-        bool flag = false;
+        int charId = NrTSingleton<NrCharacterManager>.Instance.SetChar(makeCharInfo, false);
+        bool npcFound = false;
         NrQuestNpcCheck item = new NrQuestNpcCheck
         {
-            i16Unique = nEW_MAKECHAR_INFO.CharUnique,
-            i32ID = num
+            i16Unique = makeCharInfo.CharUnique,
+            i32ID = charId
         };
         NrQuestNpcCheckInfo nrQuestNpcCheckInfo = null;
         for (int i = 0; i < this.m_ClientNpcList.Count; i++)
         {
             nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
-            if (nrQuestNpcCheckInfo.charCode == cHARKIND_INFO.CHARCODE)
+            if (nrQuestNpcCheckInfo.charCode == charKindInfo.CHARCODE)
             {
                 nrQuestNpcCheckInfo.kList.Add(item);
-                flag = true;
+                npcFound = true;
                 break;
             }
         }
-        if (!flag)
+        if (!npcFound)
         {
             nrQuestNpcCheckInfo = new NrQuestNpcCheckInfo();
-            nrQuestNpcCheckInfo.charCode = cHARKIND_INFO.CHARCODE;
+            nrQuestNpcCheckInfo.charCode = charKindInfo.CHARCODE;
             nrQuestNpcCheckInfo.kList.Add(item);
             this.m_ClientNpcList.Add(nrQuestNpcCheckInfo);
         }
-        return nEW_MAKECHAR_INFO.CharUnique;
+        return makeCharInfo.CharUnique;
     }
 
     public void DelClientNpc(string CharCode)
@@ -1259,9 +1259,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         if (clientNpcPosList != null)
         {
             this.SetSubCharCount();
-            for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+            for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
             {
-                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                 if (evraVexNpcInfo != null)
                 {
                     if ((int)evraVexNpcInfo.i32DungeonUnique == (int)i32DunUnique)
@@ -1271,17 +1271,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (this.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                             {
                                 CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(evraVexNpcInfo.strCharCode);
-                                bool flag = false;
+                                bool limitReached = false;
                                 for (int i = 0; i < this.m_ClientNpcList.Count; i++)
                                 {
-                                    NrQuestNpcCheckInfo nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
-                                    if (nrQuestNpcCheckInfo.charCode == evraVexNpcInfo.strCharCode && nrQuestNpcCheckInfo.kList.Count >= evraVexNpcInfo.i32Count)
+                                    NrQuestNpcCheckInfo spawnedGroup = this.m_ClientNpcList[i];
+                                    if (spawnedGroup.charCode == evraVexNpcInfo.strCharCode && spawnedGroup.kList.Count >= evraVexNpcInfo.i32Count)
                                     {
-                                        flag = true;
+                                        limitReached = true;
                                         break;
                                     }
                                 }
-                                if (!flag)
+                                if (!limitReached)
                                 {
                                     if (charKindInfo != null)
                                     {
@@ -1291,39 +1291,39 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                             y = 0f,
                                             z = evraVexNpcInfo.fFixPosY
                                         };
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         POS3D targetPos = new POS3D
                                         {
-                                            x = 1f * Mathf.Sin(num2),
+                                            x = 1f * Mathf.Sin(facingRadians),
                                             y = 0f,
-                                            z = 1f * Mathf.Cos(num2)
+                                            z = 1f * Mathf.Cos(facingRadians)
                                         };
-                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet iDSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
-                                        bool flag2 = false;
+                                        EvraVexCharUniqueFactory<EvraVexCharFactory>.IDSet idSet = NrTSingleton<EvraVexCharFactory>.Instance.GenerateClientChar(evraVexNpcInfo.strCharCode, srcPos, targetPos);
+                                        bool groupFound = false;
                                         NrQuestNpcCheck item = new NrQuestNpcCheck
                                         {
-                                            i16Unique = iDSet.m_si16UID,
-                                            i32ID = iDSet.m_si32CID,
+                                            i16Unique = idSet.m_si16UID,
+                                            i32ID = idSet.m_si32CID,
                                             kEndCon = evraVexNpcInfo.kEndCon,
                                             kStartCon = evraVexNpcInfo.kStartCon
                                         };
-                                        NrQuestNpcCheckInfo nrQuestNpcCheckInfo2 = null;
+                                        NrQuestNpcCheckInfo targetGroup = null;
                                         for (int j = 0; j < this.m_ClientNpcList.Count; j++)
                                         {
-                                            nrQuestNpcCheckInfo2 = this.m_ClientNpcList[j];
-                                            if (nrQuestNpcCheckInfo2.charCode == evraVexNpcInfo.strCharCode)
+                                            targetGroup = this.m_ClientNpcList[j];
+                                            if (targetGroup.charCode == evraVexNpcInfo.strCharCode)
                                             {
-                                                nrQuestNpcCheckInfo2.kList.Add(item);
-                                                flag2 = true;
+                                                targetGroup.kList.Add(item);
+                                                groupFound = true;
                                                 break;
                                             }
                                         }
-                                        if (!flag2)
+                                        if (!groupFound)
                                         {
-                                            nrQuestNpcCheckInfo2 = new NrQuestNpcCheckInfo();
-                                            nrQuestNpcCheckInfo2.charCode = evraVexNpcInfo.strCharCode;
-                                            nrQuestNpcCheckInfo2.kList.Add(item);
-                                            this.m_ClientNpcList.Add(nrQuestNpcCheckInfo2);
+                                            targetGroup = new NrQuestNpcCheckInfo();
+                                            targetGroup.charCode = evraVexNpcInfo.strCharCode;
+                                            targetGroup.kList.Add(item);
+                                            this.m_ClientNpcList.Add(targetGroup);
                                         }
                                     }
                                 }
@@ -1337,24 +1337,24 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void SetGroupChars(string strGroupID)
     {
-        NEW_MAKECHAR_INFO nEW_MAKECHAR_INFO = new NEW_MAKECHAR_INFO();
-        nEW_MAKECHAR_INFO.CharName = TKString.StringChar("test npc");
-        nEW_MAKECHAR_INFO.CharKind = Convert.ToInt32(strGroupID);
-        nEW_MAKECHAR_INFO.CharPos.x = 217f;
-        nEW_MAKECHAR_INFO.CharPos.y = 100f;
-        nEW_MAKECHAR_INFO.CharPos.z = 390f;
+        NEW_MAKECHAR_INFO makeCharInfo = new NEW_MAKECHAR_INFO();
+        makeCharInfo.CharName = TKString.StringChar("test npc");
+        makeCharInfo.CharKind = Convert.ToInt32(strGroupID);
+        makeCharInfo.CharPos.x = 217f;
+        makeCharInfo.CharPos.y = 100f;
+        makeCharInfo.CharPos.z = 390f;
         Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
         if (NrQuestSystem.ms_TransObj == null)
         {
             NrQuestSystem.ms_TransObj = new GameObject();
         }
         NrQuestSystem.ms_TransObj.transform.rotation = rotation;
-        Vector3 vector = NrQuestSystem.ms_TransObj.transform.TransformDirection(Vector3.forward);
-        nEW_MAKECHAR_INFO.Direction.x = vector.x;
-        nEW_MAKECHAR_INFO.Direction.y = vector.y;
-        nEW_MAKECHAR_INFO.Direction.z = vector.z;
-        nEW_MAKECHAR_INFO.CharUnique = NrTSingleton<NrQuestSystem>.Instance.GetClientNpcUnique();
-        NrTSingleton<NrCharacterManager>.Instance.SetChar(nEW_MAKECHAR_INFO, false);
+        Vector3 forward = NrQuestSystem.ms_TransObj.transform.TransformDirection(Vector3.forward);
+        makeCharInfo.Direction.x = forward.x;
+        makeCharInfo.Direction.y = forward.y;
+        makeCharInfo.Direction.z = forward.z;
+        makeCharInfo.CharUnique = NrTSingleton<NrQuestSystem>.Instance.GetClientNpcUnique();
+        NrTSingleton<NrCharacterManager>.Instance.SetChar(makeCharInfo, false);
     }
 
     public bool ClinetNpcCreateCheck(NrNpcClientCondition startCon, NrNpcClientCondition endCon)
@@ -1381,7 +1381,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // When the end state is reached, the prerequisite chain is walked backward. The NPC
             // stays if an earlier link is still below state 8, unless that link is the start quest
             // and has not yet reached its required state.
-            int num = 0;
+            int stepCount = 0;
             for (;;)
             {
                 questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questByQuestUnique.GetQuestCommon().strPreQuestUnique);
@@ -1408,10 +1408,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         return false;
                     }
                 }
-                num++;
+                stepCount++;
                 // The walk is capped at 50 steps, so a prerequisite loop in the table cannot hang
                 // the client.
-                if (num >= 50)
+                if (stepCount >= 50)
                 {
                     return false;
                 }
@@ -1579,7 +1579,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             i = 9;
         }
-        string text = string.Empty;
+        string conditionText = string.Empty;
         if (questByQuestUnique != null)
         {
             for (int j = 0; j < 3; j++)
@@ -1589,20 +1589,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // silent. The stored value is then advanced so each step is announced once.
                 if (0 < this.m_ParamNyf[i].kQuestUpdateInfo[j].i32QuestCode)
                 {
-                    bool flag = questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref kCondition[j].i64ParamVal, j);
+                    bool conditionCleared = questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref kCondition[j].i64ParamVal, j);
                     if (this.m_ParamNyf[i].kQuestUpdateInfo[j].i64PreParamVal < kCondition[j].i64ParamVal)
                     {
-                        text = questByQuestUnique.GetConditionText(kCondition[j].i64ParamVal, j);
-                        if (flag)
+                        conditionText = questByQuestUnique.GetConditionText(kCondition[j].i64ParamVal, j);
+                        if (conditionCleared)
                         {
-                            string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "119");
-                            text += text2;
-                            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.QUEST);
+                            string clearedSuffix = NrTSingleton<TableText>.Instance.GetText("Notify", "119");
+                            conditionText += clearedSuffix;
+                            Main_UI_SystemMessage.ADDMessage(conditionText, SYSTEM_MESSAGE_TYPE.QUEST);
                             TsAudioManager.Container.RequestAudioClip("UI_SFX", "QUEST", "CONDITIONCLEAR", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
                         }
                         else
                         {
-                            Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL);
+                            Main_UI_SystemMessage.ADDMessage(conditionText, SYSTEM_MESSAGE_TYPE.NORMAL);
                         }
                         this.m_ParamNyf[i].kQuestUpdateInfo[j].i64PreParamVal = kCondition[j].i64ParamVal;
                     }
@@ -1642,7 +1642,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     NrQuestNpcCheckInfo nrQuestNpcCheckInfo = this.m_ClientNpcList[i];
                     if (nrQuestNpcCheckInfo.charCode == this.m_kQuestDlgInfo.strCharCode)
                     {
-                        bool flag = false;
+                        bool allGrounded = false;
                         for (int j = 0; j < nrQuestNpcCheckInfo.kList.Count; j++)
                         {
                             NrQuestNpcCheck nrQuestNpcCheck = nrQuestNpcCheckInfo.kList[j];
@@ -1650,15 +1650,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (nrCharNPC != null && nrCharNPC.IsGround())
                             {
                                 this.m_kQuestDlgInfo.i16CharUnique = nrQuestNpcCheck.i16Unique;
-                                flag = true;
+                                allGrounded = true;
                             }
                             else
                             {
-                                flag = false;
+                                allGrounded = false;
                                 break;
                             }
                         }
-                        return flag;
+                        return allGrounded;
                     }
                 }
                 if (this.m_kQuestDlgInfo.i16CharUnique == 0)
@@ -1677,11 +1677,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void ShowQuestDlg()
     {
-        NpcTalkUI_DLG npcTalkUI_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
-        if (npcTalkUI_DLG != null)
+        NpcTalkUI_DLG npcTalkDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
+        if (npcTalkDlg != null)
         {
-            npcTalkUI_DLG.SetDlgInfo(this.m_kQuestDlgInfo);
-            npcTalkUI_DLG.Show();
+            npcTalkDlg.SetDlgInfo(this.m_kQuestDlgInfo);
+            npcTalkDlg.Show();
         }
         // The event flag is reset after showing, so the same dialog does not open again on the
         // next check.
@@ -1815,19 +1815,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 {
                     if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.QUESTTIMEATTACK_DLG))
                     {
-                        QuestTimeAttack_DLG questTimeAttack_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
-                        if (questTimeAttack_DLG != null)
+                        QuestTimeAttack_DLG timeAttackDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
+                        if (timeAttackDlg != null)
                         {
-                            questTimeAttack_DLG.SetLocationDlg();
+                            timeAttackDlg.SetLocationDlg();
                         }
                     }
                     else
                     {
-                        QuestTimeAttack_DLG questTimeAttack_DLG2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
-                        if (questTimeAttack_DLG2 != null)
+                        QuestTimeAttack_DLG timeAttackDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUESTTIMEATTACK_DLG) as QuestTimeAttack_DLG;
+                        if (timeAttackDlg != null)
                         {
-                            questTimeAttack_DLG2.SetLocationDlg();
-                            questTimeAttack_DLG2.Show();
+                            timeAttackDlg.SetLocationDlg();
+                            timeAttackDlg.Show();
                         }
                     }
                 }
@@ -1847,18 +1847,18 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void PushMessage(string strMsg, SYSTEM_MESSAGE_TYPE type)
     {
-        MESSAGE_TEMP mESSAGE_TEMP = new MESSAGE_TEMP();
-        mESSAGE_TEMP.strMessage = strMsg;
-        mESSAGE_TEMP.type = type;
-        this.m_MessageQueue.Enqueue(mESSAGE_TEMP);
+        MESSAGE_TEMP message = new MESSAGE_TEMP();
+        message.strMessage = strMsg;
+        message.type = type;
+        this.m_MessageQueue.Enqueue(message);
     }
 
     public void ShowMsg()
     {
         while (this.m_MessageQueue.Count > 0)
         {
-            MESSAGE_TEMP mESSAGE_TEMP = this.m_MessageQueue.Dequeue();
-            Main_UI_SystemMessage.ADDMessage(mESSAGE_TEMP.strMessage, mESSAGE_TEMP.type);
+            MESSAGE_TEMP message = this.m_MessageQueue.Dequeue();
+            Main_UI_SystemMessage.ADDMessage(message.strMessage, message.type);
         }
     }
 
@@ -1874,15 +1874,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public string GetDebugMsg()
     {
-        string text = string.Empty;
+        string debugMsg = string.Empty;
         while (this.m_DebugMsgQueue.Count > 0)
         {
             // Reading drains the queue, so each message is returned once. Returns an empty string
             // when nothing is queued.
-            text += this.m_DebugMsgQueue.Dequeue();
-            text += "\n";
+            debugMsg += this.m_DebugMsgQueue.Dequeue();
+            debugMsg += "\n";
         }
-        return text;
+        return debugMsg;
     }
 
     public string IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE eCode, long i64Param)
@@ -1952,7 +1952,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public long[] GetQuestMakeItemUnique()
     {
-        List<long> list = new List<long>();
+        List<long> makeItemUniques = new List<long>();
         for (int i = 0; i < 10; i++)
         {
             for (int j = 0; j < 3; j++)
@@ -1967,23 +1967,23 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         // empty array means none.
                         if (i32QuestCode == 107 || i32QuestCode == 16 || i32QuestCode == 176)
                         {
-                            if (!list.Contains(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param))
+                            if (!makeItemUniques.Contains(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param))
                             {
-                                list.Add(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param);
+                                makeItemUniques.Add(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param);
                             }
                         }
                     }
                 }
             }
         }
-        return list.ToArray();
+        return makeItemUniques.ToArray();
     }
 
     public bool IsQuestMonster(int i32CharKind)
     {
-        CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
+        CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
         bool result;
-        if (cHARKIND_INFO == null)
+        if (charKindInfo == null)
         {
             result = false;
         }
@@ -2015,8 +2015,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                         {
                                             while (enumerator.MoveNext())
                                             {
-                                                QUEST_DROP_ITEM current = enumerator.Current;
-                                                if (current.i64ItemUnique == i64Param && current.strCharCode.Equals(cHARKIND_INFO.CHARCODE))
+                                                QUEST_DROP_ITEM dropItem = enumerator.Current;
+                                                if (dropItem.i64ItemUnique == i64Param && dropItem.strCharCode.Equals(charKindInfo.CHARCODE))
                                                 {
                                                     if (questByQuestUnique.CheckCondition(questByQuestUnique.GetQuestCommon().cQuestCondition[j].i64Param, ref this.m_UserQuestInfo.stUserCurrentQuestInfo[i].i64ParamVal[j], j))
                                                     {
@@ -2062,7 +2062,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public string[] Get_Current_Quest_Unique_List()
     {
-        List<string> list = new List<string>();
+        List<string> questUniques = new List<string>();
         USER_CURRENT_QUEST_INFO[] userCurrentQuestInfo = this.GetUserCurrentQuestInfo();
         for (int i = 0; i < userCurrentQuestInfo.Length; i++)
         {
@@ -2072,21 +2072,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // Quests ready to turn in are left out of the list.
                 if (this.GetQuestState(strQuestUnique) != QUEST_CONST.eQUESTSTATE.QUESTSTATE_COMPLETE)
                 {
-                    list.Add(strQuestUnique);
+                    questUniques.Add(strQuestUnique);
                 }
             }
         }
-        return list.ToArray();
+        return questUniques.ToArray();
     }
 
     public CQuest GetSubCharQuest()
     {
-        int num = 0;
-        while (num < 10)
+        int slot = 0;
+        while (slot < 10)
         {
-            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique == string.Empty))
+            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique == string.Empty))
             {
-                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique;
+                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique;
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
                 if (questByQuestUnique != null)
                 {
@@ -2100,19 +2100,19 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                 }
             }
-            num++;
+            slot++;
         }
         return null;
     }
 
     public bool ChekcSellItemQuest()
     {
-        int num = 0;
-        while (num < 10)
+        int slot = 0;
+        while (slot < 10)
         {
-            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique == string.Empty))
+            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique == string.Empty))
             {
-                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[num].strQuestUnique;
+                string strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[slot].strQuestUnique;
                 CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(strQuestUnique);
                 if (questByQuestUnique != null)
                 {
@@ -2126,7 +2126,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     }
                 }
             }
-            num++;
+            slot++;
         }
         return false;
     }
@@ -2181,10 +2181,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             i32Grade = 1;
         }
-        QEUST_REWARD_ITEM qEUST_REWARD_ITEM = kQuest.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
-        if (qEUST_REWARD_ITEM != null)
+        QEUST_REWARD_ITEM rewardItem = kQuest.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
+        if (rewardItem != null)
         {
-            int num = 0;
+            int rewardIndex = 0;
             RewardInfo rewardInfo = new RewardInfo();
             rewardInfo.cQuest = kQuest;
             // type is a bit mask. Bit 2 adds experience, bit 4 adds money, bit 8 adds items, and
@@ -2192,28 +2192,28 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // and SetItem ignore slot 3 and above, so at most three entries show.
             if ((type & 2) > 0)
             {
-                this.SetExp(qEUST_REWARD_ITEM.i64RewardExp, ref rewardInfo, num);
-                num++;
+                this.SetExp(rewardItem.i64RewardExp, ref rewardInfo, rewardIndex);
+                rewardIndex++;
             }
             if ((type & 4) > 0)
             {
-                this.SetMoney(qEUST_REWARD_ITEM.i64RewardMoney, ref rewardInfo, num);
-                num++;
+                this.SetMoney(rewardItem.i64RewardMoney, ref rewardInfo, rewardIndex);
+                rewardIndex++;
             }
             if ((type & 8) > 0)
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    if (qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique > 0L)
+                    if (rewardItem.ItemReward[i].i64RewardItemUnique > 0L)
                     {
                         // A table reward item is listed only when the server-verified item array
                         // contains the same unique. item must hold at least 3 entries.
                         for (int j = 0; j < 3; j++)
                         {
-                            if (item[j].m_lUnique == qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique)
+                            if (item[j].m_lUnique == rewardItem.ItemReward[i].i64RewardItemUnique)
                             {
-                                this.SetItem(qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique, (short)qEUST_REWARD_ITEM.ItemReward[i].i32RewardItemNum, ref rewardInfo, num);
-                                num++;
+                                this.SetItem(rewardItem.ItemReward[i].i64RewardItemUnique, (short)rewardItem.ItemReward[i].i32RewardItemNum, ref rewardInfo, rewardIndex);
+                                rewardIndex++;
                                 break;
                             }
                         }
@@ -2222,7 +2222,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
             // A reward window entry is queued only if at least one slot was filled. A mask
             // carrying only the group bit queues nothing here.
-            if (0 < num)
+            if (0 < rewardIndex)
             {
                 this.m_QuestRewardInfoQueue.Enqueue(rewardInfo);
             }
@@ -2232,8 +2232,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(kQuest.GetQuestGroupID());
                 if (questGroupReward == null || questGroupByGroupID == null)
                 {
-                    string text = kQuest.GetQuestGroupID().ToString() + "의 장보상이 없습니다.";
-                    NrTSingleton<NrMainSystem>.Instance.Alert(text);
+                    string alertText = kQuest.GetQuestGroupID().ToString() + "의 장보상이 없습니다.";
+                    NrTSingleton<NrMainSystem>.Instance.Alert(alertText);
                     // A missing group alone only raises the alert. A missing group reward stops
                     // here, because its arrays are read below.
                     if (questGroupReward == null)
@@ -2241,12 +2241,12 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         return;
                     }
                 }
-                GS_QUEST_GROUP_REWARD_ACK gS_QUEST_GROUP_REWARD_ACK = new GS_QUEST_GROUP_REWARD_ACK();
-                gS_QUEST_GROUP_REWARD_ACK.i32QuestGroupUnique = kQuest.GetQuestGroupID();
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = i32Grade;
-                gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[i32Grade - 1];
-                gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_nNum = questGroupReward.i32ItemNum[i32Grade - 1];
-                this.SetGroupReward(gS_QUEST_GROUP_REWARD_ACK);
+                GS_QUEST_GROUP_REWARD_ACK rewardAck = new GS_QUEST_GROUP_REWARD_ACK();
+                rewardAck.i32QuestGroupUnique = kQuest.GetQuestGroupID();
+                rewardAck.i32Grade = i32Grade;
+                rewardAck.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[i32Grade - 1];
+                rewardAck.stItemInfo.m_nNum = questGroupReward.i32ItemNum[i32Grade - 1];
+                this.SetGroupReward(rewardAck);
             }
         }
     }
@@ -2257,17 +2257,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "1078");
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        string countFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "1078");
+        string countText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
         {
-            text,
+            countFormat,
             "count",
             ANNUALIZED.Convert((long)i32Num)
         });
         rewardinfo.imgLoder[bNum] = Item_Total_Manager.Get_Instance().Get_Item_Texture(i64ItemUnique);
         rewardinfo.str1[bNum] = Item_Total_Manager.Get_Instance().GetItemNameByItemID(i64ItemUnique);
-        rewardinfo.str2[bNum] = empty;
+        rewardinfo.str2[bNum] = countText;
         rewardinfo.i64ItemID[bNum] = i64ItemUnique;
         rewardinfo.bType[bNum] = 0;
     }
@@ -2278,17 +2278,17 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        string text = NrTSingleton<TableText>.Instance.GetText("Interface", "1119");
-        string empty = string.Empty;
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+        string countFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "1119");
+        string countText = string.Empty;
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
         {
-            text,
+            countFormat,
             "count",
             ANNUALIZED.Convert(i64Money)
         });
         rewardinfo.imgLoder[bNum] = Item_Total_Manager.Get_Instance().Get_Item_Texture(777777L);
         rewardinfo.str1[bNum] = NrTSingleton<TableText>.Instance.GetText("Interface", "3590");
-        rewardinfo.str2[bNum] = empty;
+        rewardinfo.str2[bNum] = countText;
         rewardinfo.bType[bNum] = 2;
     }
 
@@ -2350,34 +2350,34 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else if ((int)button.data == (int)G_ID.QUEST_REWARD_DLG)
         {
-            QuestReward_DLG questReward_DLG = ezForm as QuestReward_DLG;
-            if (questReward_DLG == null)
+            QuestReward_DLG questRewardDlg = ezForm as QuestReward_DLG;
+            if (questRewardDlg == null)
             {
                 return;
             }
-            CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(questReward_DLG.m_Quest.GetQuestGroupID());
+            CQuestGroup questGroupByGroupID = NrTSingleton<CQuestManager>.Instance.GetQuestGroupByGroupID(questRewardDlg.m_Quest.GetQuestGroupID());
             if (questGroupByGroupID == null)
             {
                 return;
             }
             // Closing the reward of a group's last quest shows the group reward. Otherwise, when
             // the next quest is ready, its NPC's talk dialog opens right away.
-            if (questGroupByGroupID.GetLastQuest().GetQuestUnique() == questReward_DLG.m_Quest.GetQuestUnique())
+            if (questGroupByGroupID.GetLastQuest().GetQuestUnique() == questRewardDlg.m_Quest.GetQuestUnique())
             {
                 NrTSingleton<NrQuestSystem>.Instance.ShowGroupReward(questGroupByGroupID.GetGroupUnique());
             }
-            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
+            else if (NrTSingleton<NrQuestSystem>.Instance.GetQuestState(questRewardDlg.m_Quest.GetQuestCommon().strNextQuestUnique) == QUEST_CONST.eQUESTSTATE.QUESTSTATE_ACCEPTABLE)
             {
-                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questReward_DLG.m_Quest.GetQuestCommon().strNextQuestUnique);
+                CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questRewardDlg.m_Quest.GetQuestCommon().strNextQuestUnique);
                 if (questByQuestUnique != null)
                 {
-                    CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questByQuestUnique.GetQuestNpcCharKind());
-                    if (cHARKIND_INFO != null)
+                    CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questByQuestUnique.GetQuestNpcCharKind());
+                    if (charKindInfo != null)
                     {
-                        NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
-                        npcTalkUI_DLG.SubNPCList = null;
-                        npcTalkUI_DLG.SetQuestTalk(cHARKIND_INFO.CHARKIND, questByQuestUnique);
-                        npcTalkUI_DLG.Show();
+                        NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
+                        npcTalkDlg.SubNPCList = null;
+                        npcTalkDlg.SetQuestTalk(charKindInfo.CHARKIND, questByQuestUnique);
+                        npcTalkDlg.Show();
                     }
                 }
             }
@@ -2406,7 +2406,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         // record.
         if (this.m_groupReward.kInfo[0] == null)
         {
-            GS_QUEST_GROUP_REWARD_ACK gS_QUEST_GROUP_REWARD_ACK = new GS_QUEST_GROUP_REWARD_ACK();
+            GS_QUEST_GROUP_REWARD_ACK rewardAck = new GS_QUEST_GROUP_REWARD_ACK();
             QUEST_GROUP_REWARD questGroupReward = NrTSingleton<CQuestManager>.Instance.GetQuestGroupReward(i32GroupUnique);
             if (questGroupReward == null)
             {
@@ -2415,16 +2415,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             USER_QUEST_COMPLETE_INFO completeQuestInfo = this.GetCompleteQuestInfo(i32GroupUnique);
             if (completeQuestInfo != null)
             {
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = completeQuestInfo.i32CurrentGrade;
+                rewardAck.i32Grade = completeQuestInfo.i32CurrentGrade;
             }
             else
             {
-                gS_QUEST_GROUP_REWARD_ACK.i32Grade = 1;
+                rewardAck.i32Grade = 1;
             }
-            gS_QUEST_GROUP_REWARD_ACK.i32QuestGroupUnique = i32GroupUnique;
-            gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[gS_QUEST_GROUP_REWARD_ACK.i32Grade - 1];
-            gS_QUEST_GROUP_REWARD_ACK.stItemInfo.m_nNum = questGroupReward.i32ItemNum[gS_QUEST_GROUP_REWARD_ACK.i32Grade - 1];
-            this.m_groupReward.kInfo[0] = gS_QUEST_GROUP_REWARD_ACK;
+            rewardAck.i32QuestGroupUnique = i32GroupUnique;
+            rewardAck.stItemInfo.m_lUnique = questGroupReward.i64ItemUnique[rewardAck.i32Grade - 1];
+            rewardAck.stItemInfo.m_nNum = questGroupReward.i32ItemNum[rewardAck.i32Grade - 1];
+            this.m_groupReward.kInfo[0] = rewardAck;
         }
         CQuestGroupReward cQuestGroupReward = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_GROUPREWARD_DLG) as CQuestGroupReward;
         if (cQuestGroupReward != null)
@@ -2446,20 +2446,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 // being shown.
                 if (3 > rewardInfo.bType[0] && -1 < rewardInfo.bType[0])
                 {
-                    QuestReward_DLG questReward_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
-                    if (questReward_DLG != null)
+                    QuestReward_DLG questRewardDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
+                    if (questRewardDlg != null)
                     {
-                        questReward_DLG.SetRewardInfo(rewardInfo);
-                        questReward_DLG.Show();
+                        questRewardDlg.SetRewardInfo(rewardInfo);
+                        questRewardDlg.Show();
                     }
                 }
                 else if (rewardInfo.bType[0] == 3)
                 {
-                    GeneralRecruit_DLG generalRecruit_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
-                    if (generalRecruit_DLG != null)
+                    GeneralRecruit_DLG generalRecruitDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
+                    if (generalRecruitDlg != null)
                     {
-                        generalRecruit_DLG.SetInfo(((GENERAL_INFO)rewardInfo.kInfo[0]).GID);
-                        generalRecruit_DLG.Show();
+                        generalRecruitDlg.SetInfo(((GENERAL_INFO)rewardInfo.kInfo[0]).GID);
+                        generalRecruitDlg.Show();
                     }
                 }
             }
@@ -2468,20 +2468,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void CloseAllReward()
     {
-        QuestReward_DLG questReward_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
-        if (questReward_DLG != null)
+        QuestReward_DLG questRewardDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.QUEST_REWARD_DLG) as QuestReward_DLG;
+        if (questRewardDlg != null)
         {
-            questReward_DLG.Close();
+            questRewardDlg.Close();
         }
-        GeneralRecruit_DLG generalRecruit_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
-        if (generalRecruit_DLG != null)
+        GeneralRecruit_DLG generalRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENERAL_RECURUIT_DLG) as GeneralRecruit_DLG;
+        if (generalRecruitDlg != null)
         {
-            generalRecruit_DLG.Close();
+            generalRecruitDlg.Close();
         }
-        NpcIntro_DLG npcIntro_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPCINTRO_DLG) as NpcIntro_DLG;
-        if (npcIntro_DLG != null)
+        NpcIntro_DLG npcIntroDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPCINTRO_DLG) as NpcIntro_DLG;
+        if (npcIntroDlg != null)
         {
-            npcIntro_DLG.Close();
+            npcIntroDlg.Close();
         }
         // The pending rewards are dropped along with the open windows.
         this.m_QuestRewardInfoQueue.Clear();
@@ -2496,14 +2496,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             // slot.
             if (0 < i32CharKind)
             {
-                CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
+                CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(i32CharKind);
                 // Type 3 gives the summoned sub character a random line from the eco talk table
                 // when one exists.
                 if (bType == 3)
                 {
-                    if (cHARKIND_INFO != null)
+                    if (charKindInfo != null)
                     {
-                        ECO_TALK ecoTalk = NrTSingleton<NrBaseTableManager>.Instance.GetEcoTalk(cHARKIND_INFO.CHARCODE);
+                        ECO_TALK ecoTalk = NrTSingleton<NrBaseTableManager>.Instance.GetEcoTalk(charKindInfo.CHARCODE);
                         if (ecoTalk != null)
                         {
                             string randTalk = ecoTalk.GetRandTalk();
@@ -2520,21 +2520,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     nrCharUser.SetSubCharKind(i32CharKind, (int)bCharKindSlot);
                 }
                 // The notice is shown only for the player's own character, id 1.
-                if (nrCharUser.GetID() == 1 && cHARKIND_INFO != null)
+                if (nrCharUser.GetID() == 1 && charKindInfo != null)
                 {
-                    string text = NrTSingleton<TableText>.Instance.GetText("Notify", "246");
-                    string empty = string.Empty;
-                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                    string messageText = NrTSingleton<TableText>.Instance.GetText("Notify", "246");
+                    string noticeText = string.Empty;
+                    NrTSingleton<CTextParser>.Instance.ReplaceParam(ref noticeText, new object[]
                     {
-                        text,
+                        messageText,
                         "targetname",
-                        cHARKIND_INFO.CHARNAME
+                        charKindInfo.CHARNAME
                     });
-                    Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
-                    if (cHARKIND_INFO.IsATB(256L))
+                    Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.NORMAL);
+                    if (charKindInfo.IsATB(256L))
                     {
-                        text = NrTSingleton<TableText>.Instance.GetText("Interface", "1175");
-                        Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL);
+                        messageText = NrTSingleton<TableText>.Instance.GetText("Interface", "1175");
+                        Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.NORMAL);
                     }
                 }
             }
@@ -2687,8 +2687,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             {
                                 while (enumerator.MoveNext())
                                 {
-                                    DUNGEON_SECTION current = enumerator.Current;
-                                    byte sec_ID = current.SEC_ID;
+                                    DUNGEON_SECTION section = enumerator.Current;
+                                    byte sec_ID = section.SEC_ID;
                                     autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, charKindInfo.CHARCODE);
                                     if (autoPath != null)
                                     {
@@ -2715,31 +2715,31 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(kPointInfo.nDesMapIndex);
             if (clientNpcPosList != null)
             {
-                CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(kPointInfo.CharKInd);
-                for (short num = 0; num < (short)clientNpcPosList.ClientNpcPosList.Count; num += 1)
+                CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(kPointInfo.CharKInd);
+                for (short npcIndex = 0; npcIndex < (short)clientNpcPosList.ClientNpcPosList.Count; npcIndex += 1)
                 {
-                    EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)num];
+                    EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[(int)npcIndex];
                     if (evraVexNpcInfo != null)
                     {
                         if ((int)evraVexNpcInfo.i32DungeonUnique == kPointInfo.nDesMapIndex)
                         {
                             if ((int)evraVexNpcInfo.i16SectionUnique == kPointInfo.nDesSecIndex)
                             {
-                                if (cHARKIND_INFO.CHARCODE == evraVexNpcInfo.strCharCode)
+                                if (charKindInfo.CHARCODE == evraVexNpcInfo.strCharCode)
                                 {
                                     if (NrTSingleton<NrQuestSystem>.Instance.ClinetNpcCreateCheck(evraVexNpcInfo.kStartCon, evraVexNpcInfo.kEndCon))
                                     {
                                         kPointInfo.nDesMapIndex = evraVexNpcInfo.i32DungeonUnique;
                                         kPointInfo.sDesX = (short)evraVexNpcInfo.fFixPosX;
                                         kPointInfo.sDesY = (short)evraVexNpcInfo.fFixPosY;
-                                        float num2 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                        float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
                                         // The guide target sits 6 units ahead of the NPC along its
                                         // facing, so the player stops in front of the NPC rather
                                         // than on it. For example, at 0 degrees sDesY grows by 6
                                         // and sDesX is unchanged. The casts to short truncate
                                         // toward zero.
-                                        kPointInfo.sDesX += (short)(6f * Mathf.Sin(num2));
-                                        kPointInfo.sDesY += (short)(6f * Mathf.Cos(num2));
+                                        kPointInfo.sDesX += (short)(6f * Mathf.Sin(facingRadians));
+                                        kPointInfo.sDesY += (short)(6f * Mathf.Cos(facingRadians));
                                         kPointInfo.nDesSecIndex = (int)evraVexNpcInfo.i16SectionUnique;
                                         kPointInfo.nDesMapIndexSum = kPointInfo.nDesMapIndex * 100 + kPointInfo.nDesSecIndex;
                                         questAutoPathInfo.i32CharKind = kPointInfo.CharKInd;
@@ -2766,21 +2766,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             USER_CURRENT_QUEST_INFO currentQuest = this.GetCurrentQuest(selQuestInfo.m_SelQuest.GetQuestUnique());
             if (currentQuest != null && currentQuest.bFailed == 1)
             {
-                string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
-                string empty = string.Empty;
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+                string failFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
+                string failMessage = string.Empty;
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref failMessage, new object[]
                 {
-                    text,
+                    failFormat,
                     "questname",
                     selQuestInfo.m_SelQuest.GetQuestTitle()
                 });
-                Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
-                QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
-                if (questFailAlarm_DLG != null)
+                Main_UI_SystemMessage.ADDMessage(failMessage, SYSTEM_MESSAGE_TYPE.NORMAL);
+                QuestFailAlarm_DLG failAlarmDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
+                if (failAlarmDlg != null)
                 {
                     if (selQuestInfo.m_SelQuest != null)
                     {
-                        questFailAlarm_DLG.Show();
+                        failAlarmDlg.Show();
                     }
                 }
                 return;
@@ -2793,8 +2793,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             {
                 if (questMovePoint == -1)
                 {
-                    string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "2101");
-                    Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.NORMAL);
+                    string noPointMessage = NrTSingleton<TableText>.Instance.GetText("Notify", "2101");
+                    Main_UI_SystemMessage.ADDMessage(noPointMessage, SYSTEM_MESSAGE_TYPE.NORMAL);
                 }
                 else if (questMovePoint == -2)
                 {
@@ -2805,9 +2805,9 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     long firstTid = TerritoryInfoManager.GetInstance().GetFirstTid();
                     if (firstTid > 0L)
                     {
-                        GS_TERRITORY_INTO_REQ gS_TERRITORY_INTO_REQ = new GS_TERRITORY_INTO_REQ();
-                        gS_TERRITORY_INTO_REQ.TID = firstTid;
-                        SendPacket.GetInstance().SendObject(100031, gS_TERRITORY_INTO_REQ);
+                        GS_TERRITORY_INTO_REQ territoryIntoReq = new GS_TERRITORY_INTO_REQ();
+                        territoryIntoReq.TID = firstTid;
+                        SendPacket.GetInstance().SendObject(100031, territoryIntoReq);
                     }
                 }
                 return;
@@ -2854,28 +2854,28 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public void QuestAutoPathStartPlace(CQuest kQuest)
     {
-        int num = -1;
-        int num2 = -1;
-        int num3 = 0;
-        short num4 = 0;
-        short num5 = 0;
-        int num6 = 0;
-        num = kQuest.GetQuestCommon().iCastleUnique;
-        num4 = (short)kQuest.GetQuestCommon().fSourceX;
-        num5 = (short)kQuest.GetQuestCommon().fSourceZ;
-        num2 = kQuest.GetQuestCommon().iSectionUnique;
-        num3 = num * 100 + num2;
-        num6 = kQuest.GetQuestCommon().i32QuestCharKind;
+        int mapIndex = -1;
+        int sectionId = -1;
+        int mapIndexSum = 0;
+        short destX = 0;
+        short destY = 0;
+        int questCharKind = 0;
+        mapIndex = kQuest.GetQuestCommon().iCastleUnique;
+        destX = (short)kQuest.GetQuestCommon().fSourceX;
+        destY = (short)kQuest.GetQuestCommon().fSourceZ;
+        sectionId = kQuest.GetQuestCommon().iSectionUnique;
+        mapIndexSum = mapIndex * 100 + sectionId;
+        questCharKind = kQuest.GetQuestCommon().i32QuestCharKind;
         NrTSingleton<NrAutoPath>.Instance.bGoNPC = true;
         // A key of 0 is left as is and passed to the warp unchanged.
-        if (num3 == 0)
+        if (mapIndexSum == 0)
         {
-            num3 = 0;
+            mapIndexSum = 0;
         }
-        if (0 < num && (num4 != 0 || num5 != 0))
+        if (0 < mapIndex && (destX != 0 || destY != 0))
         {
             QuestAutoPathInfo questAutoPathInfo = new QuestAutoPathInfo();
-            questAutoPathInfo.i32CharKind = num6;
+            questAutoPathInfo.i32CharKind = questCharKind;
             questAutoPathInfo.kCurSelCondition = new CSelQuestInfo();
             questAutoPathInfo.kCurSelCondition.m_bComplete = true;
             NrCharBase nrCharBase = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
@@ -2884,46 +2884,46 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo);
             }
         }
-        else if (num4 == 0 && num5 == 0 && 0 < num6)
+        else if (destX == 0 && destY == 0 && 0 < questCharKind)
         {
-            EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(num);
+            EvraVexNpcPosList clientNpcPosList = NrTSingleton<CQuestManager>.Instance.GetClientNpcPosList(mapIndex);
             if (clientNpcPosList == null)
             {
                 return;
             }
-            CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(num6);
+            CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questCharKind);
             for (int i = 0; i < clientNpcPosList.ClientNpcPosList.Count; i++)
             {
                 EvraVexNpcInfo evraVexNpcInfo = clientNpcPosList.ClientNpcPosList[i];
                 if (evraVexNpcInfo != null)
                 {
-                    if ((int)evraVexNpcInfo.i32DungeonUnique == num)
+                    if ((int)evraVexNpcInfo.i32DungeonUnique == mapIndex)
                     {
-                        if ((int)evraVexNpcInfo.i16SectionUnique == num2)
+                        if ((int)evraVexNpcInfo.i16SectionUnique == sectionId)
                         {
                             // Only the first matching spawn entry is used. An auto path found on
                             // the current map then replaces the spawn position.
                             if (charKindInfo.CHARCODE == evraVexNpcInfo.strCharCode)
                             {
-                                num = evraVexNpcInfo.i32DungeonUnique;
-                                num4 = (short)evraVexNpcInfo.fFixPosX;
-                                num5 = (short)evraVexNpcInfo.fFixPosY;
-                                float num7 = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
-                                num4 += (short)(6f * Mathf.Sin(num7));
-                                num5 += (short)(6f * Mathf.Cos(num7));
-                                num2 = (int)evraVexNpcInfo.i16SectionUnique;
-                                num3 = num * 100 + num2;
-                                QuestAutoPathInfo questAutoPathInfo2 = new QuestAutoPathInfo();
-                                questAutoPathInfo2.i32CharKind = num6;
-                                questAutoPathInfo2.kCurSelCondition = new CSelQuestInfo();
-                                questAutoPathInfo2.kCurSelCondition.m_bComplete = true;
-                                NrCharBase nrCharBase2 = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
-                                if (nrCharBase2 == null || nrCharBase2.m_kCharMove == null)
+                                mapIndex = evraVexNpcInfo.i32DungeonUnique;
+                                destX = (short)evraVexNpcInfo.fFixPosX;
+                                destY = (short)evraVexNpcInfo.fFixPosY;
+                                float facingRadians = (float)evraVexNpcInfo.i16FixPosA * 0.0174532924f;
+                                destX += (short)(6f * Mathf.Sin(facingRadians));
+                                destY += (short)(6f * Mathf.Cos(facingRadians));
+                                sectionId = (int)evraVexNpcInfo.i16SectionUnique;
+                                mapIndexSum = mapIndex * 100 + sectionId;
+                                QuestAutoPathInfo questAutoPathInfo = new QuestAutoPathInfo();
+                                questAutoPathInfo.i32CharKind = questCharKind;
+                                questAutoPathInfo.kCurSelCondition = new CSelQuestInfo();
+                                questAutoPathInfo.kCurSelCondition.m_bComplete = true;
+                                NrCharBase nrCharBase = NrTSingleton<NrCharacterManager>.Instance.GetChar(1);
+                                if (nrCharBase == null || nrCharBase.m_kCharMove == null)
                                 {
                                     return;
                                 }
-                                CHARKIND_INFO charKindInfo2 = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questAutoPathInfo2.i32CharKind);
-                                if (charKindInfo2 != null)
+                                CHARKIND_INFO autoPathCharKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(questAutoPathInfo.i32CharKind);
+                                if (autoPathCharKindInfo != null)
                                 {
                                     NrMyCharInfo myCharInfo = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
                                     short siMapIndex = myCharInfo.m_kCharMapInfo.m_siMapIndex;
@@ -2932,20 +2932,20 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                                     {
                                         while (enumerator.MoveNext())
                                         {
-                                            DUNGEON_SECTION current = enumerator.Current;
-                                            byte sec_ID = current.SEC_ID;
-                                            QUEST_AUTO_PATH_POS_CHARCODE autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, charKindInfo2.CHARCODE);
+                                            DUNGEON_SECTION section = enumerator.Current;
+                                            byte sec_ID = section.SEC_ID;
+                                            QUEST_AUTO_PATH_POS_CHARCODE autoPath = NrTSingleton<CQuestManager>.Instance.GetAutoPath(siMapIndex, (short)sec_ID, autoPathCharKindInfo.CHARCODE);
                                             if (autoPath != null)
                                             {
-                                                num3 = (int)(siMapIndex * 100 + (short)sec_ID);
-                                                num4 = autoPath.i16DesX;
-                                                num5 = autoPath.i16DesY;
+                                                mapIndexSum = (int)(siMapIndex * 100 + (short)sec_ID);
+                                                destX = autoPath.i16DesX;
+                                                destY = autoPath.i16DesY;
                                                 break;
                                             }
                                         }
                                     }
                                 }
-                                NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo2);
+                                NrTSingleton<NrQuestSystem>.Instance.SetAutoPathInfo(questAutoPathInfo);
                                 break;
                             }
                         }
@@ -2953,7 +2953,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 }
             }
         }
-        NrTSingleton<Warp>.Instance.direct_warp_to_dungeon(eWARP_TYPE.WARP_TYPE_MOVE, num3, num4, num5);
+        NrTSingleton<Warp>.Instance.direct_warp_to_dungeon(eWARP_TYPE.WARP_TYPE_MOVE, mapIndexSum, destX, destY);
     }
 
     public CSelQuestInfo QuestAutoPathOnQuestState(CSelQuestInfo selectedCondition)
@@ -2966,21 +2966,21 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         else if (currentQuest.bFailed == 1)
         {
-            string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
-            string empty = string.Empty;
-            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+            string failFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "2081");
+            string failText = string.Empty;
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref failText, new object[]
             {
-                text,
+                failFormat,
                 "questname",
                 selectedCondition.m_SelQuest.GetQuestTitle()
             });
-            Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.NORMAL);
-            QuestFailAlarm_DLG questFailAlarm_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
-            if (questFailAlarm_DLG != null)
+            Main_UI_SystemMessage.ADDMessage(failText, SYSTEM_MESSAGE_TYPE.NORMAL);
+            QuestFailAlarm_DLG failAlarmDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.QUEST_FAIL_ALARM_DLG) as QuestFailAlarm_DLG;
+            if (failAlarmDlg != null)
             {
                 if (selectedCondition.m_SelQuest != null)
                 {
-                    questFailAlarm_DLG.Show();
+                    failAlarmDlg.Show();
                 }
             }
             result = selectedCondition;
@@ -3096,10 +3096,10 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             while (enumerator.MoveNext())
             {
-                USER_QUEST_COMPLETE_INFO current = enumerator.Current;
-                if (current.i32QuestType == i32Type)
+                USER_QUEST_COMPLETE_INFO completeInfo = enumerator.Current;
+                if (completeInfo.i32QuestType == i32Type)
                 {
-                    queue.Enqueue(current.i32GroupUnique);
+                    queue.Enqueue(completeInfo.i32GroupUnique);
                 }
             }
         }
@@ -3128,15 +3128,15 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
 
     public int GetCurrentQuestCount()
     {
-        int num = 0;
+        int questCount = 0;
         for (int i = 0; i < 10; i++)
         {
             if (!(string.Empty == this.m_UserQuestInfo.stUserCurrentQuestInfo[i].strQuestUnique))
             {
-                num++;
+                questCount++;
             }
         }
-        return num;
+        return questCount;
     }
 
     public void SetQuestWayPoint()
@@ -3177,8 +3177,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         CSelQuestInfo cSelQuestInfo = new CSelQuestInfo();
         NrQuestSystem.QuestPointInfo questPointInfo = new NrQuestSystem.QuestPointInfo();
-        bool flag = true;
-        bool flag2 = false;
+        bool noPathFound = true;
+        bool secondPass = false;
         for (int j = 0; j < 3; j++)
         {
             if (0 < questByQuestUnique.GetQuestCommon().cQuestCondition[j].i32QuestCode)
@@ -3189,7 +3189,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                     // unmet condition, including code 95.
                     if (questByQuestUnique.GetQuestCommon().cQuestCondition[j].i32QuestCode == 95)
                     {
-                        flag2 = true;
+                        secondPass = true;
                         break;
                     }
                     cSelQuestInfo.Init();
@@ -3202,14 +3202,14 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                         if (questPointInfo.nDesMapIndexSum > 0)
                         {
                             NrTSingleton<NrWayPointManager>.Instance.FindGuidePathAndDraw(questPointInfo.nDesMapIndexSum, questPointInfo.sDesX, questPointInfo.sDesY);
-                            flag = false;
+                            noPathFound = false;
                             break;
                         }
                     }
                 }
             }
         }
-        if (flag2)
+        if (secondPass)
         {
             currentQuest = this.GetCurrentQuest(strQuestUnique);
             if (currentQuest == null)
@@ -3242,7 +3242,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                             if (questPointInfo.nDesMapIndexSum > 0)
                             {
                                 NrTSingleton<NrWayPointManager>.Instance.FindGuidePathAndDraw(questPointInfo.nDesMapIndexSum, questPointInfo.sDesX, questPointInfo.sDesY);
-                                flag = false;
+                                noPathFound = false;
                                 break;
                             }
                         }
@@ -3251,7 +3251,7 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
             }
         }
         // When no unmet condition produced a path, the guide points at the turn-in place.
-        if (flag)
+        if (noPathFound)
         {
             cSelQuestInfo.Init();
             cSelQuestInfo.m_bComplete = true;
@@ -3282,16 +3282,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         if (this.m_UserQuestInfo.CompleteInfoHasTable.ContainsKey(pNfy.info.i32GroupUnique))
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = this.m_UserQuestInfo.CompleteInfoHasTable[pNfy.info.i32GroupUnique];
-            uSER_QUEST_COMPLETE_INFO.i32CurrentGrade = pNfy.info.i32CurrentGrade;
-            uSER_QUEST_COMPLETE_INFO.i32LastGrade = pNfy.info.i32LastGrade;
-            uSER_QUEST_COMPLETE_INFO.bCleared = pNfy.info.bCleared;
+            USER_QUEST_COMPLETE_INFO completeInfo = this.m_UserQuestInfo.CompleteInfoHasTable[pNfy.info.i32GroupUnique];
+            completeInfo.i32CurrentGrade = pNfy.info.i32CurrentGrade;
+            completeInfo.i32LastGrade = pNfy.info.i32LastGrade;
+            completeInfo.bCleared = pNfy.info.bCleared;
         }
         else
         {
-            USER_QUEST_COMPLETE_INFO uSER_QUEST_COMPLETE_INFO = new USER_QUEST_COMPLETE_INFO();
-            uSER_QUEST_COMPLETE_INFO = pNfy.info;
-            this.m_UserQuestInfo.CompleteInfoHasTable.Add(uSER_QUEST_COMPLETE_INFO.i32GroupUnique, uSER_QUEST_COMPLETE_INFO);
+            USER_QUEST_COMPLETE_INFO completeInfo = new USER_QUEST_COMPLETE_INFO();
+            completeInfo = pNfy.info;
+            this.m_UserQuestInfo.CompleteInfoHasTable.Add(completeInfo.i32GroupUnique, completeInfo);
         }
     }
 
@@ -3316,8 +3316,8 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        CHARKIND_INFO cHARKIND_INFO = a_cCharBase.GetCharKindInfo();
-        int cHARKIND = cHARKIND_INFO.CHARKIND;
+        CHARKIND_INFO charKindInfo = a_cCharBase.GetCharKindInfo();
+        int charKind = charKindInfo.CHARKIND;
         // No counter moves while a talk is already in progress, so holding or re-clicking does not
         // count twice.
         if (NrTSingleton<EvraVexLogic>.Instance.GetNPCTalkState())
@@ -3326,16 +3326,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         }
         // Talking raises the counters of four condition codes for this NPC kind. Each call sends a
         // server request only for conditions still below target.
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(30, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(8, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(99, (long)cHARKIND, 1L);
-        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(48, (long)cHARKIND, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(30, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(8, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(99, (long)charKind, 1L);
+        NrTSingleton<NrQuestSystem>.Instance.IncreaseQuestParamVal(48, (long)charKind, 1L);
         // Client-made NPCs, in the same 31300..31400 range as GetClientNpcUnique, skip the talk
         // dialog while an active quest still needs them for the TO_NPC condition.
         if (a_cCharBase.GetCharUnique() >= 31300 && a_cCharBase.GetCharUnique() <= 31400)
         {
-            string text = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)cHARKIND);
-            if (text != string.Empty)
+            string questUnique = NrTSingleton<NrQuestSystem>.Instance.IsCheckCodeANDParam(QUEST_CONST.eQUESTCODE.QUESTCODE_GONPC, (long)charKind);
+            if (questUnique != string.Empty)
             {
                 return;
             }
@@ -3346,11 +3346,11 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
         {
             return;
         }
-        NpcTalkUI_DLG npcTalkUI_DLG = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
-        if (npcTalkUI_DLG != null)
+        NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG);
+        if (npcTalkDlg != null)
         {
-            npcTalkUI_DLG.SetNpcID(cHARKIND, a_cCharBase.GetCharUnique());
-            npcTalkUI_DLG.Show();
+            npcTalkDlg.SetNpcID(charKind, a_cCharBase.GetCharUnique());
+            npcTalkDlg.Show();
         }
     }
 

@@ -124,8 +124,8 @@ namespace PROTOCOL
 
 		public static void GS_GOONZUPORTRAIT_EXIST_GET_ACK(NkDeserializePacket kDeserializePacket)
 		{
-			GS_GOONZUPORTRAIT_EXIST_GET_ACK kRAIT_EXIST_GET_ACK = kDeserializePacket.GetPacket<GS_GOONZUPORTRAIT_EXIST_GET_ACK>();
-			TsLog.Log("PORTRAIT : " + kRAIT_EXIST_GET_ACK.bExist, new object[0]);
+			GS_GOONZUPORTRAIT_EXIST_GET_ACK l_cACK = kDeserializePacket.GetPacket<GS_GOONZUPORTRAIT_EXIST_GET_ACK>();
+			TsLog.Log("PORTRAIT : " + l_cACK.bExist, new object[0]);
 		}
 
 		public static void GS_GOONZUBODYSTYLE_ACK(NkDeserializePacket kDeserializePacket)
@@ -175,11 +175,11 @@ namespace PROTOCOL
 			}
 			GameObject rootGameObject = nrCharUser.Get3DGraphicData().GetRootGameObject();
 			Vector3 position = rootGameObject.transform.position;
-			global::Protocol.Plugin.Define.POS3D pOS3D = default(global::Protocol.Plugin.Define.POS3D);
-			pOS3D.x = position.x;
-			pOS3D.y = position.y;
-			pOS3D.z = position.z;
-			global::Protocol.Plugin.Define.POS3D target = pOS3D;
+			global::Protocol.Plugin.Define.POS3D rootPos = default(global::Protocol.Plugin.Define.POS3D);
+			rootPos.x = position.x;
+			rootPos.y = position.y;
+			rootPos.z = position.z;
+			global::Protocol.Plugin.Define.POS3D target = rootPos;
 			NrTSingleton<NrQuestSystem>.Instance.MakeClientCharByGM(gs_GMCOMMAND_ANI_NFY.i32CharKind, target, target);
 		}
 
@@ -205,7 +205,7 @@ namespace PROTOCOL
 		public static void GS_ENTER_HOSPITAL_GENERAL_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_ENTER_HOSPITAL_GENERAL_NFY gs_ENTER_HOSPITAL_GENERAL_NFY = kDeserializePacket.GetPacket<GS_ENTER_HOSPITAL_GENERAL_NFY>();
-			if ((int)gs_ENTER_HOSPITAL_GENERAL_NFY.i32Result == 0)
+			if (gs_ENTER_HOSPITAL_GENERAL_NFY.i32Result == 0)
 			{
 				bool flag = false;
 				for (int i = 0; i < 6; i++)
@@ -223,7 +223,7 @@ namespace PROTOCOL
 		public static void GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY = kDeserializePacket.GetPacket<GS_RECRUIT_SOLDIER_AFTER_COMBAT_NFY>();
-			if ((int)gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY.i32Result == 0)
+			if (gs_RECRUIT_SOLDIER_AFTER_COMBAT_NFY.i32Result == 0)
 			{
 				NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
 				if (nrCharUser != null)
@@ -234,42 +234,42 @@ namespace PROTOCOL
 					UI_HospitalWindow ui_HospitalWindow = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.HOSPITAL_WND) as UI_HospitalWindow;
 					ui_HospitalWindow.SetData();
 				}
-				bool flag = false;
-				bool flag2 = false;
-				bool flag3 = false;
-				string empty = string.Empty;
+				bool showNotice = false;
+				bool useOtherNotice = false;
+				bool showTargetNotice = false;
+				string targetName = string.Empty;
 				if (nrCharUser != null)
 				{
 					for (int i = 0; i < 6; i++)
 					{
 					}
 				}
-				if (flag)
+				if (showNotice)
 				{
-					// flag2 picks between two notify keys. While a battle is running, the text
+					// useOtherNotice picks between two notify keys. While a battle is running, the text
 					// goes to the battle system message instead, and no effect is played.
-					string key = (!flag2) ? "113" : "114";
-					string text = NrTSingleton<TableText>.Instance.GetText("Notify", key);
+					string key = (!useOtherNotice) ? "113" : "114";
+					string message = NrTSingleton<TableText>.Instance.GetText("Notify", key);
 					if (!NrTSingleton<NrCharacterManager>.Instance.IsGameBattle())
 					{
-						Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
+						Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
 						BaseEffectManager.GetInstance().CreateUnit(nrCharUser, "heal_hit");
-						if (flag3)
+						if (showTargetNotice)
 						{
-							text = string.Empty;
-							string text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "275");
-							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
+							message = string.Empty;
+							string targetNameFormat = NrTSingleton<TableText>.Instance.GetText("Notify", "275");
+							NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 							{
-								text2,
+								targetNameFormat,
 								"targetname",
-								empty
+								targetName
 							});
-							Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
+							Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.ADD_INFO_MSG);
 						}
 					}
 					else
 					{
-						Main_UI_SystemMessage.ADD_BATTLE_SYSTEM(text);
+						Main_UI_SystemMessage.ADD_BATTLE_SYSTEM(message);
 					}
 				}
 			}
@@ -293,12 +293,12 @@ namespace PROTOCOL
 		{
 			GS_EVENTGIVE_INFO_ACK gs_EVENTGIVE_INFO_ACK = kDeserializePacket.GetPacket<GS_EVENTGIVE_INFO_ACK>();
 			// An EventNum of zero gives an empty array and no further reads.
-			EVENTGIVE_INFO[] array = new EVENTGIVE_INFO[(int)gs_EVENTGIVE_INFO_ACK.i16EventNum];
-			int num = 0;
-            for (num = 0; num < (int)gs_EVENTGIVE_INFO_ACK.i16EventNum; num++)
+			EVENTGIVE_INFO[] eventGiveInfos = new EVENTGIVE_INFO[(int)gs_EVENTGIVE_INFO_ACK.i16EventNum];
+			int eventIdx = 0;
+            for (eventIdx = 0; eventIdx < (int)gs_EVENTGIVE_INFO_ACK.i16EventNum; eventIdx++)
 			{
-				array[num] = kDeserializePacket.GetPacket<EVENTGIVE_INFO>();
-				EVENTGIVEITEM eventGiveItem = NrTSingleton<NrBaseTableManager>.Instance.GetEventGiveItem(array[num].i16EventUnique.ToString());
+				eventGiveInfos[eventIdx] = kDeserializePacket.GetPacket<EVENTGIVE_INFO>();
+				EVENTGIVEITEM eventGiveItem = NrTSingleton<NrBaseTableManager>.Instance.GetEventGiveItem(eventGiveInfos[eventIdx].i16EventUnique.ToString());
 				// Records with no table entry are still read, so the stream stays aligned, but
 				// their state is left as it is.
 				if (!(eventGiveItem == null))
@@ -309,7 +309,7 @@ namespace PROTOCOL
 					{
 						// Only give types below 3 are processed. Higher values are skipped without
 						// storing anything.
-						if (3 > (int)array[num].ui8GiveType)
+						if (3 > (int)eventGiveInfos[eventIdx].ui8GiveType)
 						{
 							bool bEventGive = false;
 							// With step 0, the table type decides the result. None gives true.
@@ -317,19 +317,19 @@ namespace PROTOCOL
 							// other table type stays false.
 							if (eventGiveItem.iStep == 0)
 							{
-								eEVENTGIVETYPE eeventgivetype = (eEVENTGIVETYPE)eventGiveItem.iType;
-								if (eeventgivetype != eEVENTGIVETYPE.None)
+								eEVENTGIVETYPE tableGiveType = (eEVENTGIVETYPE)eventGiveItem.iType;
+								if (tableGiveType != eEVENTGIVETYPE.None)
 								{
-									if (eeventgivetype != eEVENTGIVETYPE.PackageOpen)
+									if (tableGiveType != eEVENTGIVETYPE.PackageOpen)
 									{
-										if (eeventgivetype == eEVENTGIVETYPE.PackageGot)
+										if (tableGiveType == eEVENTGIVETYPE.PackageGot)
 										{
-											eEVENTGIVETYPE eeventgivetype2 = (eEVENTGIVETYPE)array[num].ui8GiveType;
-											if (eeventgivetype2 != eEVENTGIVETYPE.None)
+											eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)eventGiveInfos[eventIdx].ui8GiveType;
+											if (receivedGiveType != eEVENTGIVETYPE.None)
 											{
-												if (eeventgivetype2 != eEVENTGIVETYPE.PackageOpen)
+												if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
 												{
-													if (eeventgivetype2 == eEVENTGIVETYPE.PackageGot)
+													if (receivedGiveType == eEVENTGIVETYPE.PackageGot)
 													{
 														bEventGive = false;
 													}
@@ -361,12 +361,12 @@ namespace PROTOCOL
 								}
 								// With step 1, every branch leaves bEventGive false, so only the
 								// give type is recorded.
-								eEVENTGIVETYPE eeventgivetype3 = (eEVENTGIVETYPE)array[num].ui8GiveType;
-								if (eeventgivetype3 != eEVENTGIVETYPE.None)
+								eEVENTGIVETYPE receivedGiveType = (eEVENTGIVETYPE)eventGiveInfos[eventIdx].ui8GiveType;
+								if (receivedGiveType != eEVENTGIVETYPE.None)
 								{
-									if (eeventgivetype3 != eEVENTGIVETYPE.PackageOpen)
+									if (receivedGiveType != eEVENTGIVETYPE.PackageOpen)
 									{
-										if (eeventgivetype3 == eEVENTGIVETYPE.PackageGot)
+										if (receivedGiveType == eEVENTGIVETYPE.PackageGot)
 										{
 											bEventGive = false;
 										}
@@ -381,7 +381,7 @@ namespace PROTOCOL
 									bEventGive = false;
 								}
 							}
-							NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetEventGiveInfo(array[num].i16EventUnique, array[num].ui8GiveType, bEventGive);
+							NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetEventGiveInfo(eventGiveInfos[eventIdx].i16EventUnique, eventGiveInfos[eventIdx].ui8GiveType, bEventGive);
 						}
 					}
 				}
@@ -495,7 +495,7 @@ namespace PROTOCOL
 		public static void GS_MOBILEEVENT_END_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_MOBILEEVENT_END_ACK gs_MOBILEEVENT_END_ACK = kDeserializePacket.GetPacket<GS_MOBILEEVENT_END_ACK>();
-			if ((int)gs_MOBILEEVENT_END_ACK.i32Result == 0)
+			if (gs_MOBILEEVENT_END_ACK.i32Result == 0)
 			{
 				DLG_MobileEvent_mobile dlg_MobileEvent_mobile = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_MOBILE_DIALOG) as DLG_MobileEvent_mobile;
 				// The reward is shown only if the event dialog exists and has reached step 4 or
@@ -517,7 +517,7 @@ namespace PROTOCOL
 					TsAudio.RefreshAllMuteAudio();
 				}
 			}
-			else if ((int)gs_MOBILEEVENT_END_ACK.i32Result == -1)
+			else if (gs_MOBILEEVENT_END_ACK.i32Result == -1)
 			{
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("650"));
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEW_MOBILE_ENTER_DIALOG);
@@ -528,7 +528,7 @@ namespace PROTOCOL
 		public static void GS_MOBILEEVENT_CHECK_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_MOBILEEVENT_CHECK_ACK gs_MOBILEEVENT_CHECK_ACK = kDeserializePacket.GetPacket<GS_MOBILEEVENT_CHECK_ACK>();
-			if ((int)gs_MOBILEEVENT_CHECK_ACK.i32Result == 0)
+			if (gs_MOBILEEVENT_CHECK_ACK.i32Result == 0)
 			{
 				DLG_MobileEventEnter_mobile dlg_MobileEventEnter_mobile = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_MOBILE_ENTER_DIALOG) as DLG_MobileEventEnter_mobile;
 				// The new dialog takes its event index from the entry dialog, so the entry dialog
@@ -568,22 +568,22 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			CONTENTS_DISABLE[] array = new CONTENTS_DISABLE[(int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count];
+			CONTENTS_DISABLE[] disableInfos = new CONTENTS_DISABLE[(int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count];
 			for (int i = 0; i < (int)gs_CONTENTS_DISABLE_INFO_ACK.i16Count; i++)
 			{
-				array[i] = kDeserializePacket.GetPacket<CONTENTS_DISABLE>();
-				NrTSingleton<NrContentsDisableManager>.Instance.Add(array[i]);
+				disableInfos[i] = kDeserializePacket.GetPacket<CONTENTS_DISABLE>();
+				NrTSingleton<NrContentsDisableManager>.Instance.Add(disableInfos[i]);
 			}
 		}
 
 		public static void GS_COMMON_INFO_NOTIFYKEY_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_COMMON_INFO_NOTIFYKEY_ACK gs_COMMON_INFO_NOTIFYKEY_ACK = kDeserializePacket.GetPacket<GS_COMMON_INFO_NOTIFYKEY_ACK>();
-			string text = NrTSingleton<TableText>.Instance.GetText((int)gs_COMMON_INFO_NOTIFYKEY_ACK.i16GroupKey, gs_COMMON_INFO_NOTIFYKEY_ACK.i32TextKey.ToString());
+			string messageText = NrTSingleton<TableText>.Instance.GetText((int)gs_COMMON_INFO_NOTIFYKEY_ACK.i16GroupKey, gs_COMMON_INFO_NOTIFYKEY_ACK.i32TextKey.ToString());
 			// An empty lookup result shows no message.
-			if (text != string.Empty)
+			if (messageText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
@@ -604,49 +604,49 @@ namespace PROTOCOL
 		public static void GS_EVENTITEM_GIVE_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_EVENTITEM_GIVE_ACK gs_EVENTITEM_GIVE_ACK = kDeserializePacket.GetPacket<GS_EVENTITEM_GIVE_ACK>();
-			string text = string.Empty;
-			// Results 1 to 3 leave the text empty, so no message is shown. Unknown results return
+			string messageText = string.Empty;
+			// Results 1 to 3 leave the messageText empty, so no message is shown. Unknown results return
 			// straight away.
 			switch ((int)gs_EVENTITEM_GIVE_ACK.i8Result)
 			{
 			case 0:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2920");
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2920");
 				break;
 			case 1:
 			case 2:
 			case 3:
 				break;
-			case (int)-1:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2908");
+			case -1:
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2908");
 				break;
-			case (int)-2:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
+			case -2:
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2909");
 				break;
-			case (int)-3:
-				text = NrTSingleton<TableText>.Instance.GetTextByNotify("2283");
+			case -3:
+				messageText = NrTSingleton<TableText>.Instance.GetTextByNotify("2283");
 				break;
-			case (int)-4:
-				text = NrTSingleton<TableText>.Instance.GetTextByInterface("2879");
+			case -4:
+				messageText = NrTSingleton<TableText>.Instance.GetTextByInterface("2879");
 				break;
 			default:
 				return;
 			}
-			if (text != string.Empty)
+			if (messageText != string.Empty)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
 		public static void GS_GAME_EVENT_ADD_NEW_NFY(NkDeserializePacket kDeserializePacket)
 		{
 			GS_GAME_EVENT_ADD_NEW_NFY gs_GAME_EVENT_ADD_NEW_NFY = kDeserializePacket.GetPacket<GS_GAME_EVENT_ADD_NEW_NFY>();
-			GAME_EVENT_INFO_NEW[] array = new GAME_EVENT_INFO_NEW[(int)gs_GAME_EVENT_ADD_NEW_NFY.event_num];
+			GAME_EVENT_INFO_NEW[] eventInfos = new GAME_EVENT_INFO_NEW[(int)gs_GAME_EVENT_ADD_NEW_NFY.event_num];
 			// The short loop counter matches the type of event_num. All events are added before a
 			// single refresh is run.
-			for (short num = 0; num < gs_GAME_EVENT_ADD_NEW_NFY.event_num; num++)
+			for (short eventIdx = 0; eventIdx < gs_GAME_EVENT_ADD_NEW_NFY.event_num; eventIdx++)
 			{
-				array[(int)num] = kDeserializePacket.GetPacket<GAME_EVENT_INFO_NEW>();
-				NrTSingleton<NrEventInfoManager>.Instance.AddActive(array[(int)num]);
+				eventInfos[(int)eventIdx] = kDeserializePacket.GetPacket<GAME_EVENT_INFO_NEW>();
+				NrTSingleton<NrEventInfoManager>.Instance.AddActive(eventInfos[(int)eventIdx]);
 			}
 			NrTSingleton<NrEventInfoManager>.Instance.RefreshEventInfo(true);
 		}
@@ -658,11 +658,11 @@ namespace PROTOCOL
 		public static void GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK = kDeserializePacket.GetPacket<GS_OTHERCOUNTRY_DIPLOMACY_NEED_ACK>();
-			string text = string.Empty;
-			text = "Type : " + gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK.i16Type;
-			if (string.Empty != text)
+			string messageText = string.Empty;
+			messageText = "Type : " + gs_OTHERCOUNTRY_DIPLOMACY_NEED_ACK.i16Type;
+			if (string.Empty != messageText)
 			{
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
+				Main_UI_SystemMessage.ADDMessage(messageText, SYSTEM_MESSAGE_TYPE.SHOW_CENTER_MSG);
 			}
 		}
 
