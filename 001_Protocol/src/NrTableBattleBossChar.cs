@@ -11,12 +11,12 @@ public class NrTableBattleBossChar : NrTableBase
 		// shown with the file path.
 		BATTLEBOSSCHAR_DATA bATTLEBOSSCHAR_DATA = new BATTLEBOSSCHAR_DATA();
 		bATTLEBOSSCHAR_DATA.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(bATTLEBOSSCHAR_DATA);
-		if (!flag)
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(bATTLEBOSSCHAR_DATA);
+		if (!added)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

@@ -15,8 +15,8 @@ public class NrTableGeneralInfo : NrTableBase
 	{
 		GENERAL_INFO_TABLE gENERAL_INFO_TABLE = new GENERAL_INFO_TABLE();
 		gENERAL_INFO_TABLE.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(gENERAL_INFO_TABLE);
-		if (flag)
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(gENERAL_INFO_TABLE);
+		if (added)
 		{
 		}
 	}

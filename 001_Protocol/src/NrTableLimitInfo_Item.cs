@@ -13,12 +13,12 @@ public class NrTableLimitInfo_Item : NrTableBase
 		lIMITINFO_ITEM.SetData(tsRow);
 		// Item limit rows register with the base table manager. A refused record is logged and
 		// shown, naming only the file.
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_ITEM);
-		if (!flag)
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_ITEM);
+		if (!added)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }
