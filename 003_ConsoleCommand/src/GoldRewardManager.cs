@@ -74,15 +74,15 @@ public class GoldRewardManager : NrTSingleton<GoldRewardManager>
 
     private int GetReachedNum(int month, int goldPoint)
     {
-        int num = 0;
+        int reachedCount = 0;
         foreach (GoldReward_Data data in GetSteps(month))
         {
             if (data.BuyGold <= goldPoint)
             {
-                num++;
+                reachedCount++;
             }
         }
-        return num;
+        return reachedCount;
     }
 
     /// <summary>

@@ -56,15 +56,15 @@ namespace NEWGUILD
 		/// </summary>
 		public int GetParamValue(int a_nMagicType)
 		{
-			int num = 0;
+			int total = 0;
 			for (int i = 0; i < this.m_Info.Param.Length; i++)
 			{
 				if (this.m_Info.Param[i] != null && this.m_Info.Param[i].i32MagicType == a_nMagicType)
 				{
-					num += this.m_Info.Param[i].i32ParamValue;
+					total += this.m_Info.Param[i].i32ParamValue;
 				}
 			}
-			return num;
+			return total;
 		}
 	}
 }
