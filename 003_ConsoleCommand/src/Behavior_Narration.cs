@@ -71,12 +71,12 @@ public class Behavior_Narration : EventTriggerItem_Behavior
 
 	public override string GetComment()
 	{
-		string empty = string.Empty;
+		string soundName = string.Empty;
 		if (this.m_TalkSound != null)
 		{
-			empty = this.m_TalkSound.name;
+			soundName = this.m_TalkSound.name;
 		}
-		return string.Concat(empty, "소리를 재생하며 ", this.m_Talk, "대사를 출력한다.");
+		return string.Concat(soundName, "소리를 재생하며 ", this.m_Talk, "대사를 출력한다.");
 	}
 
 	public override Behavior._BEHAVIORTYPE GetBehaviorType()
@@ -88,9 +88,9 @@ public class Behavior_Narration : EventTriggerItem_Behavior
 	{
 		if (this.m_TalkSound != null)
 		{
-			GameObject gameObject = EventTriggerHelper.SoundPlay(base.name, this.m_TalkSound, true);
+			GameObject soundObject = EventTriggerHelper.SoundPlay(base.name, this.m_TalkSound, true);
 			// The sound object is destroyed once the clip has played out.
-			UnityEngine.Object.Destroy(gameObject, this.m_TalkSound.length);
+			UnityEngine.Object.Destroy(soundObject, this.m_TalkSound.length);
 			// A zero or negative m_TalkTime takes the clip length; e.g. a 3.5 s clip shows the
 			// line 3.5 s. Without a clip it stays as set.
 			if (this.m_TalkTime <= 0f)

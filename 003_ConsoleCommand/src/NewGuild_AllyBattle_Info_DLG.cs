@@ -60,7 +60,7 @@ public class NewGuild_AllyBattle_Info_DLG : EzForm
 	public void ShowMemberList()
 	{
 		this.m_NLB_Ally.Clear();
-		int num = 0;
+		int totalSolNum = 0;
 		for (int i = 0; i < this.m_member_list.Count; i++)
 		{
 			ALLYBATTLE_GATHER_MEMBER member = this.m_member_list[i];
@@ -69,8 +69,8 @@ public class NewGuild_AllyBattle_Info_DLG : EzForm
 				NewListItem newListItem = new NewListItem(this.m_NLB_Ally);
 				newListItem.Data = member;
 				newListItem.SetListItemData("DT_GenIMG", NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(member.general_kind, eCHAR_IMG_TYPE.eCHAR_IMG_TYPE_SIZE_46));
-				string empty = string.Empty;
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+				string genNameText = string.Empty;
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref genNameText, new object[]
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("378"),
 					"GLV",
@@ -78,7 +78,7 @@ public class NewGuild_AllyBattle_Info_DLG : EzForm
 					"GName",
 					NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(member.general_kind)
 				});
-				newListItem.SetListItemData("La_GName", empty);
+				newListItem.SetListItemData("La_GName", genNameText);
 				// Five grade slots; the last digit of general_grade sets how many are filled, e.g.
 				// grade 23 fills 3 and blanks 2.
 				for (int j = 0; j < 5; j++)
@@ -98,7 +98,7 @@ public class NewGuild_AllyBattle_Info_DLG : EzForm
 				newListItem.SetListItemData("La_PlayerName", TKString.NEWString(member.name));
 				newListItem.SetListItemData("La_TotalSolNum", Plugin_Common.Number_Format((long)member.total_sol_num));
 				// Only non-null members count toward the total shown at the bottom.
-				num += member.total_sol_num;
+				totalSolNum += member.total_sol_num;
 				// Recall is offered only on the local player's own entry and never to the
 				// gathering leader.
 				if (member.charid != NrTSingleton<NrCharacterManager>.Instance.GetCharID())
@@ -117,7 +117,7 @@ public class NewGuild_AllyBattle_Info_DLG : EzForm
 			}
 		}
 		this.m_NLB_Ally.RepositionItems();
-		this.m_La_TotalNum.SetText(Plugin_Common.Number_Format((long)num));
+		this.m_La_TotalNum.SetText(Plugin_Common.Number_Format((long)totalSolNum));
 	}
 
 	private void Click_BT_Return(IUIObject obj)

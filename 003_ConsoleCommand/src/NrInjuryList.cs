@@ -273,8 +273,8 @@ public class NrInjuryList
 
 	public long GetNextGenCureTime()
 	{
-		long num = 0L;
-		return num;
+		long nextCureTime = 0L;
+		return nextCureTime;
 	}
 
 	public void ClearAll()
