@@ -319,8 +319,8 @@ public class DUNGEON_SECTION_Manager
 		if (section == null)
 			return "sDungeonID = " + sDungeonID.ToString() + "bySectionID" + bySectionID.ToString();
 
-		string text = NrTSingleton<TableText>.Instance.GetText(section.LANG_TYPE, section.LANG_IDX);
-		return text;
+		string sectionName = NrTSingleton<TableText>.Instance.GetText(section.LANG_TYPE, section.LANG_IDX);
+		return sectionName;
 	}
 
 	public void SetLimitData(LIMITINFO_MAP kData)

@@ -150,9 +150,9 @@ public class DLG_World_AllyUserMenu
 
 	public static DLG_World_AllyUserMenu Create()
 	{
-		DLG_World_AllyUserMenu obj = new DLG_World_AllyUserMenu();
-		obj.CreateControl();
-		return obj;
+		DLG_World_AllyUserMenu menu = new DLG_World_AllyUserMenu();
+		menu.CreateControl();
+		return menu;
 	}
 
 	public void Click_BT_UserInfo(UITextButton obj)
