@@ -142,28 +142,28 @@ public class UI_HospitalWindow : EzForm
 
 	private void ShowList()
 	{
-		int num = 0;
+		int listIdx = 0;
 		if (m_TapType != INJURY_TYPE.HISTORY)
 		{
 			this.ResetViewType(true);
 			for (int i = 0; i < 4; i++)
 			{
 				// Slot i on page p maps to list index (p-1)*4+i, so page 2, slot 1 reads entry 5.
-				num = (m_iCurPage - 1) * 4 + i;
-				if (m_ShowList.ContainsKey(m_TapType) && num < m_ShowList[m_TapType].Count)
+				listIdx = (m_iCurPage - 1) * 4 + i;
+				if (m_ShowList.ContainsKey(m_TapType) && listIdx < m_ShowList[m_TapType].Count)
 				{
-					Injury_Info injury_Info = m_ShowList[m_TapType][num];
+					Injury_Info injury = m_ShowList[m_TapType][listIdx];
 					if (m_TapType == INJURY_TYPE.GENERAL)
 					{
 						// Commanders use the face portrait, and troops use m_txSol.
-						m_txFace[i].BaseInfoLoderImage = injury_Info.m_txFace;
+						m_txFace[i].BaseInfoLoderImage = injury.m_txFace;
 					}
 					else
 					{
-						m_txFace[i].BaseInfoLoderImage = injury_Info.m_txSol;
+						m_txFace[i].BaseInfoLoderImage = injury.m_txSol;
 					}
-					m_lbName[i].Text = injury_Info.m_strName;
-					m_lbValue[i].Text = injury_Info.m_strValue;
+					m_lbName[i].Text = injury.m_strName;
+					m_lbValue[i].Text = injury.m_strValue;
 					m_txFaceBG[i].Visible = true;
 				}
 				else
@@ -275,23 +275,23 @@ public class UI_HospitalWindow : EzForm
 		}
 		else
 		{
-			long num = 0L;
+			long remainSec = 0L;
 			if (m_TapType == INJURY_TYPE.GENERAL)
 			{
 				// The stored times and the tick are in milliseconds, so dividing by 1000 gives
 				// seconds. An expired general countdown clears the stored time and shows 0.
-				num = (m_pkMyChar.m_lGenHospitalTime - Plugin_Common.GetTick()) / 1000;
-				if (num < 0)
+				remainSec = (m_pkMyChar.m_lGenHospitalTime - Plugin_Common.GetTick()) / 1000;
+				if (remainSec < 0)
 				{
 					m_pkMyChar.m_lGenHospitalTime = 0L;
-					num = 0L;
+					remainSec = 0L;
 				}
 			}
 			else if (m_TapType == INJURY_TYPE.SOLDIER)
 			{
-				num = 0L;
-				num = (m_pkMyChar.m_lSolHospitalTime - Plugin_Common.GetTick()) / 1000;
-				if (num < 0)
+				remainSec = 0L;
+				remainSec = (m_pkMyChar.m_lSolHospitalTime - Plugin_Common.GetTick()) / 1000;
+				if (remainSec < 0)
 				{
 					// An expired soldier countdown restarts a 300000 ms (300 s) cycle from the
 					// current tick instead of staying at zero.
@@ -300,7 +300,7 @@ public class UI_HospitalWindow : EzForm
 			}
 			if (m_TapType != INJURY_TYPE.HISTORY)
 			{
-				m_lbWatchValue.SetText(NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + NrTSingleton<TableText>.Instance.GetTextByInterface("131") + "   " + NrTSingleton<CTextParser>.Instance.GetTextColor("1106") + Plugin_Common.ConvertTime(num));
+				m_lbWatchValue.SetText(NrTSingleton<CTextParser>.Instance.GetTextColor("1101") + NrTSingleton<TableText>.Instance.GetTextByInterface("131") + "   " + NrTSingleton<CTextParser>.Instance.GetTextColor("1106") + Plugin_Common.ConvertTime(remainSec));
 			}
 		}
 	}
@@ -312,13 +312,13 @@ public class UI_HospitalWindow : EzForm
 
 	private void BtnTapClick(IUIObject obj)
 	{
-		UIPanelTab uIPanelTab = (UIPanelTab)obj;
+		UIPanelTab clickedTab = (UIPanelTab)obj;
 		// A click on the tab that is already showing is ignored.
-		if (uIPanelTab.panel.index != uIPanelTab.panelManager.CurrentPanel.index)
+		if (clickedTab.panel.index != clickedTab.panelManager.CurrentPanel.index)
 		{
 			// The tab index is cast straight to INJURY_TYPE, so the tab order must match the enum
 			// numbering.
-			m_TapType = (INJURY_TYPE)uIPanelTab.panel.index;
+			m_TapType = (INJURY_TYPE)clickedTab.panel.index;
 			ShowList();
 		}
 	}
