@@ -150,25 +150,25 @@ public class DLG_MGMG_Ranking : Form
 	private void SetNLB_RankItem(LoopBaseItem _item, object _data)
 	{
 		// The cast throws if the view passes anything other than a rank entry.
-		PROTOCOL.MGMG_USER_RANK_INFO mGMG_USER_RANK_INFO = (PROTOCOL.MGMG_USER_RANK_INFO)_data;
-		Texture2D portrait_Small = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(mGMG_USER_RANK_INFO.portrait);
+		PROTOCOL.MGMG_USER_RANK_INFO rankInfo = (PROTOCOL.MGMG_USER_RANK_INFO)_data;
+		Texture2D portrait_Small = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(rankInfo.portrait);
 		string guildName = string.Empty;
 		// A guild ID of zero or less means no guild, so table text replaces the name.
-		if (mGMG_USER_RANK_INFO.guildID > 0L)
+		if (rankInfo.guildID > 0L)
 		{
-			guildName = TKString.NEWString(mGMG_USER_RANK_INFO.guildName);
+			guildName = TKString.NEWString(rankInfo.guildName);
 		}
 		else
 		{
 			guildName = NrTSingleton<TableText>.Instance.GetTextByInterface("1478");
 		}
-		MGMG_InfoTable mGMGInfoTable = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(mGMG_USER_RANK_INFO.mgmgInfoUnique);
+		MGMG_InfoTable mGMGInfoTable = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(rankInfo.mgmgInfoUnique);
 		string jobName;
 		// With no table entry for the job unique, the job shows fallback text and the time cell
 		// stays blank.
 		if (mGMGInfoTable != null)
 		{
-			jobName = NrTSingleton<MGMGManager>.Instance.GetJobName(mGMG_USER_RANK_INFO.mgmgInfoUnique, false, -1L);
+			jobName = NrTSingleton<MGMGManager>.Instance.GetJobName(rankInfo.mgmgInfoUnique, false, -1L);
 		}
 		else
 		{
@@ -178,13 +178,13 @@ public class DLG_MGMG_Ranking : Form
 		if (mGMGInfoTable != null)
 		{
 			// Zero or negative time left shows fixed table text instead of a duration.
-			if (mGMG_USER_RANK_INFO.remainTime_Second <= 0L)
+			if (rankInfo.remainTime_Second <= 0L)
 			{
 				jobTimeText = NrTSingleton<TableText>.Instance.GetTextByInterface("1991");
 			}
 			else
 			{
-				jobTimeText = string.Format("{0}{1}", NrTSingleton<TableText>.Instance.GetTextByInterface("119"), Plugin_Common.CustomConvertTime(mGMG_USER_RANK_INFO.remainTime_Second));
+				jobTimeText = string.Format("{0}{1}", NrTSingleton<TableText>.Instance.GetTextByInterface("119"), Plugin_Common.CustomConvertTime(rankInfo.remainTime_Second));
 			}
 		}
 		else
@@ -192,16 +192,16 @@ public class DLG_MGMG_Ranking : Form
 			jobTimeText = string.Empty;
 		}
 		// Shows only the friendship counted inside the current grade, not the raw total.
-		int currentGradeFriendship = NrTSingleton<MGMGManager>.Instance.GetCurrentGradeFriendship(mGMG_USER_RANK_INFO.friendship);
+		int currentGradeFriendship = NrTSingleton<MGMGManager>.Instance.GetCurrentGradeFriendship(rankInfo.friendship);
 		string friendshipNumText = Plugin_Common.Number_Format((long)currentGradeFriendship);
-		short grade = NrTSingleton<MGMGManager>.Instance.GetGrade(mGMG_USER_RANK_INFO.friendship);
+		short grade = NrTSingleton<MGMGManager>.Instance.GetGrade(rankInfo.friendship);
 		string friendShipGradeName = NrTSingleton<MGMGManager>.Instance.GetFriendShipGradeName(grade);
-		string jobGradeTextureNameByUnique = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(mGMG_USER_RANK_INFO.mgmgInfoUnique, mGMG_USER_RANK_INFO.charID);
+		string jobGradeTextureNameByUnique = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(rankInfo.mgmgInfoUnique, rankInfo.charID);
 		// Rank fields are passed in but the method reads the control names it hard-codes.
-		this.SetRankTexture(ref _item, mGMG_USER_RANK_INFO.rank, this.DT_Rank, this.LB_Rank);
+		this.SetRankTexture(ref _item, rankInfo.rank, this.DT_Rank, this.LB_Rank);
 		UISprite jobBadge = _item.Get<UISprite>(this.DT_MG);
 		// The job badge is hidden when the player holds no job for this unique.
-		if (NrTSingleton<MGMGManager>.Instance.HasJob((short)mGMG_USER_RANK_INFO.mgmgInfoUnique, mGMG_USER_RANK_INFO.charID))
+		if (NrTSingleton<MGMGManager>.Instance.HasJob((short)rankInfo.mgmgInfoUnique, rankInfo.charID))
 		{
 			jobBadge.gameObject.SetActive(true);
 			jobBadge.spriteName = jobGradeTextureNameByUnique;
@@ -210,7 +210,7 @@ public class DLG_MGMG_Ranking : Form
 		{
 			jobBadge.gameObject.SetActive(false);
 		}
-		_item.Get<UILabel>(this.LB_UserName).text = TKString.NEWString(mGMG_USER_RANK_INFO.userName);
+		_item.Get<UILabel>(this.LB_UserName).text = TKString.NEWString(rankInfo.userName);
 		_item.Get<UITexture>(this.DT_Portrait).mainTexture = portrait_Small;
 		_item.Get<UILabel>(this.LB_Job).text = jobName;
 		_item.Get<UILabel>(this.LB_JobTime).text = jobTimeText;
@@ -258,9 +258,9 @@ public class DLG_MGMG_Ranking : Form
 
 	public void SetRanking(short seller)
 	{
-		PROTOCOL.GS_MGMG_RANKING_INFO_GET_REQ gS_MGMG_RANKING_INFO_GET_REQ = new PROTOCOL.GS_MGMG_RANKING_INFO_GET_REQ();
-		gS_MGMG_RANKING_INFO_GET_REQ.sellerKind = seller;
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_MGMG_RANKING_INFO_GET_REQ, gS_MGMG_RANKING_INFO_GET_REQ);
+		PROTOCOL.GS_MGMG_RANKING_INFO_GET_REQ req = new PROTOCOL.GS_MGMG_RANKING_INFO_GET_REQ();
+		req.sellerKind = seller;
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_MGMG_RANKING_INFO_GET_REQ, req);
 		// Own standing is read from local character data, so it can show before the server reply
 		// arrives.
 		this.SetMyRankingInfo(seller);
