@@ -33,18 +33,18 @@ public class Colosseum_GeneralSelect_DLG : Form
 
 		public cGeneralInfo(Colosseum_GeneralSelect_DLG a_dlg, int index)
 		{
-			string text = string.Empty;
-			text = string.Format("La_GName_{0}", index);
-			this.La_GeneralName = a_dlg.GetControl<UILabel>(text);
-			text = string.Format("DT_General_{0}", index);
-			this.DT_GeneralPot = a_dlg.GetControl<UITexture>(text);
+			string controlName = string.Empty;
+			controlName = string.Format("La_GName_{0}", index);
+			this.La_GeneralName = a_dlg.GetControl<UILabel>(controlName);
+			controlName = string.Format("DT_General_{0}", index);
+			this.DT_GeneralPot = a_dlg.GetControl<UITexture>(controlName);
 			for (int i = 0; i < 5; i++)
 			{
-				text = string.Format("DT_Grade{0}_{1}", i, index);
-				this.DT_GeneralStar[i] = a_dlg.GetControl<UISprite>(text);
+				controlName = string.Format("DT_Grade{0}_{1}", i, index);
+				this.DT_GeneralStar[i] = a_dlg.GetControl<UISprite>(controlName);
 			}
-			text = string.Format("Button_GWB_{0}", index);
-			this.Button_General = a_dlg.GetControl<UITextButton>(text);
+			controlName = string.Format("Button_GWB_{0}", index);
+			this.Button_General = a_dlg.GetControl<UITextButton>(controlName);
 			// The slot index is stored on the button so OnClick_General knows which slot was
 			// pressed.
 			this.Button_General.data = index;
@@ -343,10 +343,10 @@ public class Colosseum_GeneralSelect_DLG : Form
 	private void OnClick_General(UITextButton obj)
 	{
 		TsLog.LogError("OnClick_General", new object[0]);
-		int num = (int)obj.data;
-		if (this.m_SelectGeneralList[num] > 0L)
+		int slotIdx = (int)obj.data;
+		if (this.m_SelectGeneralList[slotIdx] > 0L)
 		{
-			this.RemoveGeneralArray(num);
+			this.RemoveGeneralArray(slotIdx);
 			this.Update_General_UI();
 		}
 		else
@@ -369,17 +369,17 @@ public class Colosseum_GeneralSelect_DLG : Form
 	/// </summary>
 	public void Update_General_UI()
 	{
-		int num = 0;
+		int totalPower = 0;
 		for (int i = 0; i < 5; i++)
 		{
 			NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(this.m_SelectGeneralList[i]);
 			if (general != null)
 			{
-				num += (int)general.CalcCombatPower(null, null, (Plugin_Item.E_ITEM_EQUIP)(-1));
+				totalPower += (int)general.CalcCombatPower(null, null, (Plugin_Item.E_ITEM_EQUIP)(-1));
 			}
 			this.m_GeneralInfo_UI[i].SetGeneralInfo(this.m_SelectGeneralList[i]);
 		}
-		this.m_La_BpSum.text = num.ToString("n0");
+		this.m_La_BpSum.text = totalPower.ToString("n0");
 	}
 
 	private bool IsSelectGeneralAll()
