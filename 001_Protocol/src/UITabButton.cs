@@ -259,15 +259,15 @@ public class UITabButton : MonoBehaviour
 
 	private UISprite CreateSprite(string _spriteName, int _depth)
 	{
-		UISprite uISprite = NGUITools.AddSprite(base.gameObject, atlas, _spriteName, _depth);
+		UISprite newSprite = NGUITools.AddSprite(base.gameObject, atlas, _spriteName, _depth);
 		// New sprites take the widget's current size, so their size depends on Width and Height
 		// having been set before this call.
-		uISprite.width = Width;
-		uISprite.height = Height;
-		uISprite.autoResizeBoxCollider = true;
-		uISprite.ResetAndUpdateAnchors();
-		uISprite.type = UIBasicSprite.Type.Sliced;
-		return uISprite;
+		newSprite.width = Width;
+		newSprite.height = Height;
+		newSprite.autoResizeBoxCollider = true;
+		newSprite.ResetAndUpdateAnchors();
+		newSprite.type = UIBasicSprite.Type.Sliced;
+		return newSprite;
 	}
 
 	public bool SetTabName(string _tabName, int _fontSize)
