@@ -576,8 +576,8 @@ public class MailBox_MonBattle_Dlg : Form
         _item.Get<UILabel>("La_SolName").text = Base_Soldier_Manager.Get_Instance().Get_SolName(param.sol_kind);
         // Shows total_num minus wound_num for each monster troop type; e.g. 500 total and 120
         // wounded shows 380.
-        int num = (param.total_num) - (param.wound_num);
-        _item.Get<UILabel>("La_SolNum").text = Plugin_Common.Number_Format(num);
+        int unhurtNum = (param.total_num) - (param.wound_num);
+        _item.Get<UILabel>("La_SolNum").text = Plugin_Common.Number_Format(unhurtNum);
     }
 
     #region-Reward Item List-
