@@ -1111,35 +1111,35 @@ public class DLG_Ranking : Form
 	// 툴팁타입 선택으로 들어온 경우
 	void SelectToggle()
 	{
-		UITextButton obj = null;
+		UITextButton toggleButton = null;
 		// The arena ranking has no case here, so asking for it through SetToggleType does nothing.
 		switch (m_eToggleState)
 		{
 		case eRankingType.RT_POWER_GUILD:
-			obj = Toggle1_Guild_Power_Rank;
+			toggleButton = Toggle1_Guild_Power_Rank;
 			break;
 		case eRankingType.RT_KILL_GUILD:
-			obj = Toggle2_Guild_PvP_Rank;
+			toggleButton = Toggle2_Guild_PvP_Rank;
 			break;
 		case eRankingType.RT_POWER_PLAYER:
-			obj = Toggle3_Player_Power_Rank;
+			toggleButton = Toggle3_Player_Power_Rank;
 			break;
 		case eRankingType.RT_KILL_PLAYER:
-			obj = Toggle4_Player_PvP_Rank;
+			toggleButton = Toggle4_Player_PvP_Rank;
 			break;
 		case eRankingType.RT_CASTLE_PLAYER:
-			obj = Toggle5_Player_CastleLv_Rank;
+			toggleButton = Toggle5_Player_CastleLv_Rank;
 			break;
 		case eRankingType.RT_LEVEL_PLAYER:
-			obj = Toggle6_Player_Lv_Rank;
+			toggleButton = Toggle6_Player_Lv_Rank;
 			break;
 		}
 
-		if (obj != null)
+		if (toggleButton != null)
 		{
 			// Selecting a tab through a type goes through the normal click path, so the send lock
 			// applies and the request can be suppressed.
-			OnClickRankingGet(obj);
+			OnClickRankingGet(toggleButton);
 		}
 	}
 
