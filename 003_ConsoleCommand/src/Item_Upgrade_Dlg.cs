@@ -454,13 +454,13 @@ public class Item_Upgrade_Dlg : Form
 
 		for (int i = 0; i < itemScripts.Count; i++)
 		{
-			LoopBaseItem obj = itemScripts[i];
-			int index = obj.index;
+			LoopBaseItem rowItem = itemScripts[i];
+			int index = rowItem.index;
 
 			for (int j = 0; j < MAX_LIST_COUNT; j++)
 			{
-				UISprite Icon = obj.Get<UISprite>("DT_Select", j);
-				UITextButton Button = obj.Get<UITextButton>("BT_Select", j);
+				UISprite Icon = rowItem.Get<UISprite>("DT_Select", j);
+				UITextButton Button = rowItem.Get<UITextButton>("BT_Select", j);
 
 				if (Icon != null && Button != null)
 				{
@@ -707,13 +707,13 @@ public class Item_Upgrade_Dlg : Form
 
 		for (int i = 0; i < itemScripts.Count; i++)
 		{
-			LoopBaseItem obj = itemScripts[i];
-			int index = obj.index;
+			LoopBaseItem rowItem = itemScripts[i];
+			int index = rowItem.index;
 
 			for (int j = 0; j < MAX_LIST_COUNT; j++)
 			{
-				UISprite icon    = obj.Get<UISprite>("DT_Select", j);
-				UITextButton btn = obj.Get<UITextButton>("BT_Select", j);
+				UISprite icon    = rowItem.Get<UISprite>("DT_Select", j);
+				UITextButton btn = rowItem.Get<UITextButton>("BT_Select", j);
 
 				if (icon != null && btn != null)
 				{
