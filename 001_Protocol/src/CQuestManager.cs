@@ -970,19 +970,19 @@ public class CQuestManager : NrTSingleton<CQuestManager>
         if (m_QuestDropItem.ContainsKey(item.strQuestUnique))
         {
             //리스트 해시에 있으면 해당 리스트에 추가
-            QUEST_DROP_ITEM_List list = m_QuestDropItem[item.strQuestUnique] as QUEST_DROP_ITEM_List;
+            QUEST_DROP_ITEM_List dropList = m_QuestDropItem[item.strQuestUnique] as QUEST_DROP_ITEM_List;
             // Drop lists are keyed by quest unique, and items are appended in load order,
             // duplicates included.
-            list.dropItemList.Add(item);
+            dropList.dropItemList.Add(item);
         }
         else
         {
             //리스트 해시에 없으면 새로 만들어서 추가
-            QUEST_DROP_ITEM_List list = new QUEST_DROP_ITEM_List();
-            list.strQuestUnique = item.strQuestUnique;
-            list.dropItemList.Add(item);
+            QUEST_DROP_ITEM_List dropList = new QUEST_DROP_ITEM_List();
+            dropList.strQuestUnique = item.strQuestUnique;
+            dropList.dropItemList.Add(item);
 
-            m_QuestDropItem.Add(list.strQuestUnique, list);
+            m_QuestDropItem.Add(dropList.strQuestUnique, dropList);
         }
 
         return true;
@@ -1611,13 +1611,13 @@ public class CQuestManager : NrTSingleton<CQuestManager>
     {
         if (wItem.mainAsset != null)
         {
-            UnityEngine.GameObject gameObject = wItem.mainAsset as UnityEngine.GameObject;
+            UnityEngine.GameObject dialogObject = wItem.mainAsset as UnityEngine.GameObject;
 
             TsGameData cData = null;
 
-            if (gameObject != null)
+            if (dialogObject != null)
             {
-                cData = GameMessage.MsgHandler.HandleReturn<TsGameData>("GetGameData", gameObject);
+                cData = GameMessage.MsgHandler.HandleReturn<TsGameData>("GetGameData", dialogObject);
                 TsLog.Assert(cData != null, "INVALID GetGameData");
 
                 if (cData != null)
