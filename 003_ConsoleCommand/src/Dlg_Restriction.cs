@@ -197,9 +197,9 @@ public class Dlg_Restriction : Form
 			// The warning is acknowledged to the server and marked shown locally before the next
 			// pending warning is fetched. A positive result refills this same dialog, so several
 			// warnings appear one after another.
-			PROTOCOL.GAME.GS_USER_RESTRICTION_SHOW_NFY gS_USER_RESTRICTION_SHOW_NFY = new PROTOCOL.GAME.GS_USER_RESTRICTION_SHOW_NFY();
-			gS_USER_RESTRICTION_SHOW_NFY.kind = restrictionInfo.i32TYPE_UNIQUE;
-			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_USER_RESTRICTION_SHOW_NFY, gS_USER_RESTRICTION_SHOW_NFY);
+			PROTOCOL.GAME.GS_USER_RESTRICTION_SHOW_NFY nfy = new PROTOCOL.GAME.GS_USER_RESTRICTION_SHOW_NFY();
+			nfy.kind = restrictionInfo.i32TYPE_UNIQUE;
+			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_USER_RESTRICTION_SHOW_NFY, nfy);
 			NrTSingleton<UserData>.Instance.Restrict.SetShowWarning(restrictionInfo.i32TYPE_UNIQUE, true);
 			int b = NrTSingleton<UserData>.Instance.Restrict.GetWarning();
 			if (b > 0)

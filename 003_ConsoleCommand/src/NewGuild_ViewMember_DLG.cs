@@ -96,32 +96,32 @@ public class NewGuild_ViewMember_DLG : Form
 
 	private void SetMemberInfo(LoopBaseItem _item, object _data)
 	{
-		NEWGUILD_VIEWMEMBER_INFO nEWGUILD_VIEWMEMBER_INFO = (NEWGUILD_VIEWMEMBER_INFO)_data;
+		NEWGUILD_VIEWMEMBER_INFO memberInfo = (NEWGUILD_VIEWMEMBER_INFO)_data;
 		string rankText = string.Empty;
 		// Members of the player's own guild get their guild's rank names; others get generic rank
 		// text.
-		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64GuildID == NrTSingleton<NewGuildManager>.Instance.GetGuildID())
+		if (memberInfo.m_NEWGUILDMEMBER_INFO.i64GuildID == NrTSingleton<NewGuildManager>.Instance.GetGuildID())
 		{
-			rankText = NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText((NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+			rankText = NrTSingleton<NewGuildManager>.Instance.GetGuildRankNameText((NEWGUILD.NewGuildDefine.eNEWGUILD_MEMBER_RANK)memberInfo.m_NEWGUILDMEMBER_INFO.ui8Rank);
 		}
 		else
 		{
-			rankText = NrTSingleton<NewGuildManager>.Instance.GetRankText((int)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.ui8Rank);
+			rankText = NrTSingleton<NewGuildManager>.Instance.GetRankText((int)memberInfo.m_NEWGUILDMEMBER_INFO.ui8Rank);
 		}
-		string militaryPointText = string.Format("{0:N0}", nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint);
+		string militaryPointText = string.Format("{0:N0}", memberInfo.m_NEWGUILDMEMBER_INFO.i64UserMilitaryPoint);
 		string guildMemberCastleLevel;
 		// A level of zero or less shows a fixed interface text instead of a level.
-		if (nEWGUILD_VIEWMEMBER_INFO.i32Government_lv > 0)
+		if (memberInfo.i32Government_lv > 0)
 		{
-			guildMemberCastleLevel = this.GetGuildMemberCastleLevel(nEWGUILD_VIEWMEMBER_INFO.i32Government_lv);
+			guildMemberCastleLevel = this.GetGuildMemberCastleLevel(memberInfo.i32Government_lv);
 		}
 		else
 		{
 			guildMemberCastleLevel = NrTSingleton<TableText>.Instance.GetTextByInterface("2244");
 		}
-		string charName = TKString.NEWString(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.strCharName);
-		short i16JobID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i16JobID;
-		long i64PersonID = nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i64PersonID;
+		string charName = TKString.NEWString(memberInfo.m_NEWGUILDMEMBER_INFO.strCharName);
+		short i16JobID = memberInfo.m_NEWGUILDMEMBER_INFO.i16JobID;
+		long i64PersonID = memberInfo.m_NEWGUILDMEMBER_INFO.i64PersonID;
 		UITexture portraitTexture = _item.Get<UITexture>("DT_Portrait");
 		UILabel playerNameLabel = _item.Get<UILabel>("La_PlayerName");
 		UILabel powerLabel = _item.Get<UILabel>("La_Player_Power");
@@ -151,13 +151,13 @@ public class NewGuild_ViewMember_DLG : Form
 		castleLvLabel.text = guildMemberCastleLevel;
 		powerLabel.text = militaryPointText;
 		Texture2D mainTexture = null;
-		if (nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i32FaceCharKind > 0)
+		if (memberInfo.m_NEWGUILDMEMBER_INFO.i32FaceCharKind > 0)
 		{
-			mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.i32FaceCharKind, eCHAR_IMG_TYPE.eCHAR_875_1102_EX);
+			mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(memberInfo.m_NEWGUILDMEMBER_INFO.i32FaceCharKind, eCHAR_IMG_TYPE.eCHAR_875_1102_EX);
 		}
 		else
 		{
-			mainTexture = Common_General.GetNationGeneralPortrait((eCOUNTRY)nEWGUILD_VIEWMEMBER_INFO.m_NEWGUILDMEMBER_INFO.byCountry);
+			mainTexture = Common_General.GetNationGeneralPortrait((eCOUNTRY)memberInfo.m_NEWGUILDMEMBER_INFO.byCountry);
 		}
 		// A null portrait leaves the previous texture in place on the reused item.
 		if (mainTexture != null)
