@@ -9,9 +9,9 @@ public class NrTableBattleBossChar : NrTableBase
 	{
 		// Boss character rows register with the base table manager. A refused record is logged and
 		// shown with the file path.
-		BATTLEBOSSCHAR_DATA bATTLEBOSSCHAR_DATA = new BATTLEBOSSCHAR_DATA();
-		bATTLEBOSSCHAR_DATA.SetData(tsRow);
-		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(bATTLEBOSSCHAR_DATA);
+		BATTLEBOSSCHAR_DATA bossChar = new BATTLEBOSSCHAR_DATA();
+		bossChar.SetData(tsRow);
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(bossChar);
 		if (!added)
 		{
 			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);

@@ -13,9 +13,9 @@ public class NrTableGeneralInfo : NrTableBase
 	/// </summary>
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		GENERAL_INFO_TABLE gENERAL_INFO_TABLE = new GENERAL_INFO_TABLE();
-		gENERAL_INFO_TABLE.SetData(tsRow);
-		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(gENERAL_INFO_TABLE);
+		GENERAL_INFO_TABLE generalInfo = new GENERAL_INFO_TABLE();
+		generalInfo.SetData(tsRow);
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(generalInfo);
 		if (added)
 		{
 		}

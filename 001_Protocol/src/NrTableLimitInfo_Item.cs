@@ -9,11 +9,11 @@ public class NrTableLimitInfo_Item : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		LIMITINFO_ITEM lIMITINFO_ITEM = new LIMITINFO_ITEM();
-		lIMITINFO_ITEM.SetData(tsRow);
+		LIMITINFO_ITEM limitInfo = new LIMITINFO_ITEM();
+		limitInfo.SetData(tsRow);
 		// Item limit rows register with the base table manager. A refused record is logged and
 		// shown, naming only the file.
-		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_ITEM);
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(limitInfo);
 		if (!added)
 		{
 			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);

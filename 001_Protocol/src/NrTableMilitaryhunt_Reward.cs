@@ -9,10 +9,10 @@ public class NrTableMilitaryhunt_Reward : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		MILITARYHUNT_REWARD mILITARYHUNT_REWARD = new MILITARYHUNT_REWARD();
-		mILITARYHUNT_REWARD.SetData(tsRow);
+		MILITARYHUNT_REWARD reward = new MILITARYHUNT_REWARD();
+		reward.SetData(tsRow);
 		// Reward rows go straight to the dungeon section manager, and no registration result is
 		// checked.
-		DUNGEON_SECTION_Manager.Get_Instance().AddMilitaryHuntData(mILITARYHUNT_REWARD);
+		DUNGEON_SECTION_Manager.Get_Instance().AddMilitaryHuntData(reward);
 	}
 }
