@@ -162,11 +162,11 @@ public class DLG_MGMG_Ranking : Form
 		{
 			guildName = NrTSingleton<TableText>.Instance.GetTextByInterface("1478");
 		}
-		MGMG_InfoTable mGMGInfoTable = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(rankInfo.mgmgInfoUnique);
+		MGMG_InfoTable mgmgInfo = NrTSingleton<MGMGManager>.Instance.GetMGMGInfoTable(rankInfo.mgmgInfoUnique);
 		string jobName;
 		// With no table entry for the job unique, the job shows fallback text and the time cell
 		// stays blank.
-		if (mGMGInfoTable != null)
+		if (mgmgInfo != null)
 		{
 			jobName = NrTSingleton<MGMGManager>.Instance.GetJobName(rankInfo.mgmgInfoUnique, false, -1L);
 		}
@@ -175,7 +175,7 @@ public class DLG_MGMG_Ranking : Form
 			jobName = NrTSingleton<TableText>.Instance.GetTextByInterface("2039");
 		}
 		string jobTimeText;
-		if (mGMGInfoTable != null)
+		if (mgmgInfo != null)
 		{
 			// Zero or negative time left shows fixed table text instead of a duration.
 			if (rankInfo.remainTime_Second <= 0L)
@@ -235,9 +235,9 @@ public class DLG_MGMG_Ranking : Form
 		{
 			imgKey = "I_3rd";
 		}
-		UIBaseInfoLoder uIBaseInfoLoder = null;
+		UIBaseInfoLoder rankImageInfo = null;
 		// The looked-up image info is never read; the sprite is set by name below.
-		NrTSingleton<UnityForms.UIImageInfoManager>.Instance.FindUIImageDictionary(imgKey, ref uIBaseInfoLoder);
+		NrTSingleton<UnityForms.UIImageInfoManager>.Instance.FindUIImageDictionary(imgKey, ref rankImageInfo);
 		UISprite rankSprite = _item.Get<UISprite>("DT_Rank1");
 		UILabel rankLabel = _item.Get<UILabel>("La_Rank");
 		if (!string.IsNullOrEmpty(imgKey))
