@@ -14,12 +14,12 @@ public class NrTableCharNPCInfo : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		CHARKIND_NPCINFO cHARKIND_NPCINFO = new CHARKIND_NPCINFO();
-		cHARKIND_NPCINFO.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(cHARKIND_NPCINFO);
-		if (flag)
+		CHARKIND_NPCINFO npcInfo = new CHARKIND_NPCINFO();
+		npcInfo.SetData(tsRow);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(npcInfo);
+		if (isAdded)
 		{
-			CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(cHARKIND_NPCINFO.CHARCODE);
+			CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(npcInfo.CHARCODE);
 			if (charKindInfo != null)
 			{
 			}

@@ -13,14 +13,14 @@ public class NrTableEventGiveItem : NrTableBase
 	/// </summary>
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		EVENTGIVEITEM eVENTGIVEITEM = new EVENTGIVEITEM();
-		eVENTGIVEITEM.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(eVENTGIVEITEM);
-		if (!flag)
+		EVENTGIVEITEM giveItem = new EVENTGIVEITEM();
+		giveItem.SetData(tsRow);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(giveItem);
+		if (!isAdded)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

@@ -12,13 +12,13 @@ public class NrTableMonarchInfo : NrTableBase
 		// Monarch rows parse into body-style records.
 		NrCharBodyStyleInfo nrCharBodyStyleInfo = new NrCharBodyStyleInfo();
 		nrCharBodyStyleInfo.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(nrCharBodyStyleInfo);
-		if (!flag)
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(nrCharBodyStyleInfo);
+		if (!isAdded)
 		{
 			// This message also reports the BODYSTYLE key, so the failing row can be found.
-			string text = string.Format("XML Parsing Error! - {0} KEY= {1}", this.m_strFilePath, nrCharBodyStyleInfo.BODYSTYLE);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0} KEY= {1}", this.m_strFilePath, nrCharBodyStyleInfo.BODYSTYLE);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

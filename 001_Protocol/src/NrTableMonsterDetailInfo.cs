@@ -7,16 +7,16 @@ public class NrTableMonsterDetailInfo : NrTableBase
 
 	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
 	{
-		MONSTERDETAILINFO mONSTERDETAILINFO = new MONSTERDETAILINFO();
-		mONSTERDETAILINFO.SetData(tsRow);
+		MONSTERDETAILINFO detailInfo = new MONSTERDETAILINFO();
+		detailInfo.SetData(tsRow);
 		// Monster detail rows register with the base table manager. A refused record is logged and
 		// shown, naming only the file.
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(mONSTERDETAILINFO);
-		if (!flag)
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(detailInfo);
+		if (!isAdded)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }
