@@ -178,12 +178,12 @@ public class MonsterInvade_DLG : Form
 	public override void OnShow()
 	{
 		NLB_BattleReward.depth = base.container.depth;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2267");
-		Label_TITLE.text = textByInterface;
-		textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("264");
-		La_BRInfo.text = textByInterface;
-		textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2271");
-		La_EnemyGuildName.text = textByInterface;
+		string labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2267");
+		Label_TITLE.text = labelText;
+		labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("264");
+		La_BRInfo.text = labelText;
+		labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2271");
+		La_EnemyGuildName.text = labelText;
 	}
 
 	public override void OnHide()
@@ -213,20 +213,20 @@ public class MonsterInvade_DLG : Form
 	/// </summary>
 	private void OnClickReceive(UITextButton obj)
 	{
-		MAILBOX_INFO mAILBOX_INFO = (MAILBOX_INFO)obj.data;
-		if (mAILBOX_INFO != null)
+		MAILBOX_INFO mailInfo = (MAILBOX_INFO)obj.data;
+		if (mailInfo != null)
 		{
-			NrTSingleton<MailBoxManager>.Instance.SEND_GS_MAILBOX_APPENDING_GET_REQ(mAILBOX_INFO, true);
+			NrTSingleton<MailBoxManager>.Instance.SEND_GS_MAILBOX_APPENDING_GET_REQ(mailInfo, true);
 			SetRecvItemNlb(true);
 		}
 	}
 
 	private void OnClickDelete(UITextButton obj)
 	{
-		MAILBOX_INFO mAILBOX_INFO = (MAILBOX_INFO)obj.data;
-		if (mAILBOX_INFO != null)
+		MAILBOX_INFO mailInfo = (MAILBOX_INFO)obj.data;
+		if (mailInfo != null)
 		{
-			NrTSingleton<MailBoxManager>.Instance.Send_GS_NEW_MAILBOX_DELETE_REQ(mAILBOX_INFO);
+			NrTSingleton<MailBoxManager>.Instance.Send_GS_NEW_MAILBOX_DELETE_REQ(mailInfo);
 			Close();
 		}
 	}
@@ -263,10 +263,10 @@ public class MonsterInvade_DLG : Form
 		{
 			if (recvItemList[i].i32ItemNum > 0 && recvItemList[i].i64ItemID > 0 && recvItemList[i].i64ItemUnique > 0)
 			{
-				NLB_BattleReward_Info nLB_BattleReward_Info = new NLB_BattleReward_Info();
-				nLB_BattleReward_Info.info = recvItemList[i];
-				nLB_BattleReward_Info.receive = isRecv;
-				NLB_BattleReward.AddItem(nLB_BattleReward_Info);
+				NLB_BattleReward_Info rewardInfo = new NLB_BattleReward_Info();
+				rewardInfo.info = recvItemList[i];
+				rewardInfo.receive = isRecv;
+				NLB_BattleReward.AddItem(rewardInfo);
 			}
 		}
 		NLB_BattleReward.Repostiion();
@@ -284,31 +284,31 @@ public class MonsterInvade_DLG : Form
 
 	private void SetNLB_BattleReward_Item(LoopBaseItem _item, object _data)
 	{
-		NLB_BattleReward_Info nLB_BattleReward_Info = (NLB_BattleReward_Info)_data;
-		SIMPLE_ITEM info = nLB_BattleReward_Info.info;
-		UITexture uITexture = _item.Get<UITexture>(DT_ItemIcon);
+		NLB_BattleReward_Info rewardInfo = (NLB_BattleReward_Info)_data;
+		SIMPLE_ITEM info = rewardInfo.info;
+		UITexture itemIcon = _item.Get<UITexture>(DT_ItemIcon);
 		int function = Item_Total_Manager.Get_Instance().Get_Function(info.i64ItemUnique);
 		// Recruit items (function 27) use their own texture lookup.
 		if (function == 27)
 		{
-			uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(info.i64ItemUnique);
+			itemIcon.mainTexture = Item_Total_Manager.Get_Instance().Get_ItemRecruit_Texture(info.i64ItemUnique);
 		}
 		else
 		{
-			uITexture.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(info.i64ItemUnique);
+			itemIcon.mainTexture = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(info.i64ItemUnique);
 		}
 		_item.Get<UILabel>(La_ItemName).text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(info.i64ItemUnique);
 		_item.Get<UILabel>(La_ItemNum).text = "x" + Plugin_Common.Number_Format(info.i32ItemNum);
-		UISprite uISprite = _item.Get<UISprite>(DT_MailBG);
-		if (nLB_BattleReward_Info.receive)
+		UISprite mailBg = _item.Get<UISprite>(DT_MailBG);
+		if (rewardInfo.receive)
 		{
-			uISprite.color = Color.gray;
-			uITexture.color = Color.gray;
+			mailBg.color = Color.gray;
+			itemIcon.color = Color.gray;
 		}
 		else
 		{
-			uISprite.color = Color.white;
-			uITexture.color = Color.white;
+			mailBg.color = Color.white;
+			itemIcon.color = Color.white;
 		}
 	}
 
@@ -323,35 +323,35 @@ public class MonsterInvade_DLG : Form
 		{
 			mailBox_Dlg.Refresh_Page();
 		}
-		string empty = string.Empty;
+		string labelText = string.Empty;
 		int ptr = 0;
-		MONSTER_INVADE_MAIL mONSTER_INVADE_MAIL = ReceivePakcet.DeserializePacket(ack.byBinaryData, 0, ref ptr, typeof(MONSTER_INVADE_MAIL)) as MONSTER_INVADE_MAIL;
-		if (mONSTER_INVADE_MAIL == null)
+		MONSTER_INVADE_MAIL invadeMail = ReceivePakcet.DeserializePacket(ack.byBinaryData, 0, ref ptr, typeof(MONSTER_INVADE_MAIL)) as MONSTER_INVADE_MAIL;
+		if (invadeMail == null)
 		{
 			TsLog.LogError("SetMonsterInvadeData binData is Null");
 			return;
 		}
-		m_WarHistoryID = mONSTER_INVADE_MAIL.WarHistoryID;
+		m_WarHistoryID = invadeMail.WarHistoryID;
 		m_WarTime = ack.i64ReceiveTime;
 		BT_Receive.data = mailboxInfo;
 		BT_Delete.data = mailboxInfo;
-		empty = Plugin_Common.GetDueDatetoString(ack.i64ReceiveTime);
-		La_Day.text = empty;
-		empty = Plugin_Common.GetDueDateString_HMS(ack.i64ReceiveTime);
-		La_Time.text = empty;
+		labelText = Plugin_Common.GetDueDatetoString(ack.i64ReceiveTime);
+		La_Day.text = labelText;
+		labelText = Plugin_Common.GetDueDateString_HMS(ack.i64ReceiveTime);
+		La_Time.text = labelText;
 		// Both power values are negated before formatting, so a stored -500 is shown as 500.
-		La_BP_Num1.text = Plugin_Common.Number_Format(-mONSTER_INVADE_MAIL.warPower);
-		La_Kill_Num1.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.enemyKill);
-		La_Trap_Num1.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.useTrap);
-		La_Dead_Num1.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.dieSol);
-		La_Injury_Num1.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.woundSol);
-		La_Live_Num1.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.liveSol);
-		La_BP_Num2.text = Plugin_Common.Number_Format(-mONSTER_INVADE_MAIL.warPowerMon);
-		La_Kill_Num2.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.enemyKillMon);
-		La_Trap_Num2.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.useTrapMon);
-		La_Dead_Num2.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.dieSolMon);
-		La_Injury_Num2.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.woundSolMon);
-		La_Live_Num2.text = Plugin_Common.Number_Format(mONSTER_INVADE_MAIL.liveSolMon);
+		La_BP_Num1.text = Plugin_Common.Number_Format(-invadeMail.warPower);
+		La_Kill_Num1.text = Plugin_Common.Number_Format(invadeMail.enemyKill);
+		La_Trap_Num1.text = Plugin_Common.Number_Format(invadeMail.useTrap);
+		La_Dead_Num1.text = Plugin_Common.Number_Format(invadeMail.dieSol);
+		La_Injury_Num1.text = Plugin_Common.Number_Format(invadeMail.woundSol);
+		La_Live_Num1.text = Plugin_Common.Number_Format(invadeMail.liveSol);
+		La_BP_Num2.text = Plugin_Common.Number_Format(-invadeMail.warPowerMon);
+		La_Kill_Num2.text = Plugin_Common.Number_Format(invadeMail.enemyKillMon);
+		La_Trap_Num2.text = Plugin_Common.Number_Format(invadeMail.useTrapMon);
+		La_Dead_Num2.text = Plugin_Common.Number_Format(invadeMail.dieSolMon);
+		La_Injury_Num2.text = Plugin_Common.Number_Format(invadeMail.woundSolMon);
+		La_Live_Num2.text = Plugin_Common.Number_Format(invadeMail.liveSolMon);
 		DT_User.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.GetGeneralCharKind());
 		La_UserName.text = NrTSingleton<NrCharacterManager>.Instance.Get_Name();
 		La_UserGuildName.text = NrTSingleton<NewGuildManager>.Instance.GetGuildName();
@@ -360,9 +360,9 @@ public class MonsterInvade_DLG : Form
 		{
 			La_UserGuildName.text = NrTSingleton<TableText>.Instance.GetTextByInterface("1478");
 		}
-		empty = NrTSingleton<TableText>.Instance.GetTextByInterface("249");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty, "X", mONSTER_INVADE_MAIL.posX, "Y", mONSTER_INVADE_MAIL.posY);
-		La_UserPosition.text = empty;
+		labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("249");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, labelText, "X", invadeMail.posX, "Y", invadeMail.posY);
+		La_UserPosition.text = labelText;
 		// Sub-type 1 is a win: rewards are listed and their received state is taken from the mail.
 		// Any other value is a loss that shows a comment, no reward list, and leaves receive and
 		// delete hidden.
@@ -378,26 +378,26 @@ public class MonsterInvade_DLG : Form
 		}
 		else
 		{
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("2270");
-			Label_Comment01.text = empty;
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2270");
+			Label_Comment01.text = labelText;
 			((Component)DrawTexture_Win).gameObject.SetActive(false);
 			((Component)DrawTexture_Lose).gameObject.SetActive(true);
 			m_bWin = false;
 		}
-		empty = string.Empty;
+		labelText = string.Empty;
 		// The level prefix and its trailing space are added only when the level is above 0, so a
 		// level-0 monster shows only its name.
-		if (mONSTER_INVADE_MAIL.monsterLv > 0)
+		if (invadeMail.monsterLv > 0)
 		{
-			empty = NrTSingleton<TableText>.Instance.GetTextByInterface("155");
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, empty, "GLV", mONSTER_INVADE_MAIL.monsterLv);
-			empty += " ";
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("155");
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, labelText, "GLV", invadeMail.monsterLv);
+			labelText += " ";
 		}
-		empty += NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(mONSTER_INVADE_MAIL.monsterKind);
-		La_EnemyName.text = empty;
+		labelText += NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(invadeMail.monsterKind);
+		La_EnemyName.text = labelText;
 		// The level-prefixed name and the small portrait are kept for the replay window.
-		m_MonsterName = empty;
-		m_MonsterImage = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(mONSTER_INVADE_MAIL.monsterKind);
+		m_MonsterName = labelText;
+		m_MonsterImage = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Small(invadeMail.monsterKind);
 		DT_Enemy.mainTexture = m_MonsterImage;
 	}
 }
