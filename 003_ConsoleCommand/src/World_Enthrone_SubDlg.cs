@@ -264,7 +264,7 @@ public class World_Enthrone_SubDlg : FieldObject
 		if (unitInfo.enthrone_info.eventTimeStart < curTime && unitInfo.enthrone_info.eventTimeEnd > curTime)
 		{
 			string textCastleName = " ";
-			string text = " ";
+			string labelText = " ";
 
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
@@ -275,18 +275,18 @@ public class World_Enthrone_SubDlg : FieldObject
 
 			this.La_CastleName.text = textCastleName;
 
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("2586");
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2586");
 
-			this.La_TimeExplain.text = text;
+			this.La_TimeExplain.text = labelText;
 
-			text = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeEnd - curTime);
-			this.La_Time.text = text;
+			labelText = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeEnd - curTime);
+			this.La_Time.text = labelText;
 
 			DT_TimeBG.gameObject.SetActive(true);
 			
 			int limitTime=NrTSingleton<NrTableEnthroneConstant>.Instance.GetValue(39, 0);
-			text = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeStart + limitTime - curTime );
-			La_LimitTime.text = text;
+			labelText = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeStart + limitTime - curTime );
+			La_LimitTime.text = labelText;
 			
 			// The two label layouts use different heights: 500/520 here, 515/535 in the other
 			// branches, because only this branch shows the limit line.
@@ -303,7 +303,7 @@ public class World_Enthrone_SubDlg : FieldObject
 		else if (unitInfo.enthrone_info.reignTimeStart < curTime && unitInfo.enthrone_info.reignTimeEnd > curTime)
 		{
 			string textCastleName = " ";
-			string text = " ";
+			string labelText = " ";
 
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
@@ -314,11 +314,11 @@ public class World_Enthrone_SubDlg : FieldObject
 
 			this.La_CastleName.text = textCastleName;
 
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("2587");
-			this.La_TimeExplain.text = text;
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2587");
+			this.La_TimeExplain.text = labelText;
 
-			text = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.reignTimeEnd - curTime);
-			this.La_Time.text = text;
+			labelText = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.reignTimeEnd - curTime);
+			this.La_Time.text = labelText;
 
 
 			DT_TimeBG.gameObject.SetActive(true);
@@ -336,7 +336,7 @@ public class World_Enthrone_SubDlg : FieldObject
 		else if (unitInfo.enthrone_info.eventTimeStart > 0 && unitInfo.enthrone_info.eventTimeEnd > curTime)
 		{
 			string textCastleName = " ";
-			string text = " ";
+			string labelText = " ";
 
 			NrDataEnthroneCastleInfo castleInfoData = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 			if (castleInfoData != null)
@@ -347,11 +347,11 @@ public class World_Enthrone_SubDlg : FieldObject
 
 			this.La_CastleName.text = textCastleName;
 
-			text = NrTSingleton<TableText>.Instance.GetTextByInterface("2587");
-			this.La_TimeExplain.text = text;
+			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2587");
+			this.La_TimeExplain.text = labelText;
 
-			text = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeStart - curTime);
-			this.La_Time.text = text;
+			labelText = Plugin_Common.TimeToText_Detail(unitInfo.enthrone_info.eventTimeStart - curTime);
+			this.La_Time.text = labelText;
 			DT_TimeBG.gameObject.SetActive(true);
 			
 			Vector3 LocalPos = this.La_TimeExplain.transform.localPosition;
