@@ -106,14 +106,14 @@ public static class EventTriggerXMLMaker
 
 	static string GetBundleText(IDownloadedItem wItem, string AssetName)
 	{
-		TextAsset text = null;
+		TextAsset textAsset = null;
 		if (!string.IsNullOrEmpty(AssetName) && wItem.safeBundle != null)
-			text = wItem.safeBundle.LoadAsset(AssetName, typeof(TextAsset)) as TextAsset;
+			textAsset = wItem.safeBundle.LoadAsset(AssetName, typeof(TextAsset)) as TextAsset;
 
-		if (text == null)
-			text = wItem.mainAsset as TextAsset;
+		if (textAsset == null)
+			textAsset = wItem.mainAsset as TextAsset;
 
-		return (text != null) ? text.text : null;
+		return (textAsset != null) ? textAsset.text : null;
 	}
 
 	static List<XmlElement> GetTriggerElements(string strXML)

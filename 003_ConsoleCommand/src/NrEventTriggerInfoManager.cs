@@ -113,12 +113,12 @@ public class NrEventTriggerInfoManager : NrTSingleton<NrEventTriggerInfoManager>
 	/// </summary>
 	public List<EventTrigger_Game> GetOnTrigger()
 	{
-		List<EventTrigger_Game> list = new List<EventTrigger_Game>();
+		List<EventTrigger_Game> onTriggers = new List<EventTrigger_Game>();
 		foreach (EventTriggerInfo info in _InfoByUnique.Values)
 		{
 			if (info.EventTrigger != null && info.EventTrigger.TriggerOn)
-				list.Add(info.EventTrigger);
+				onTriggers.Add(info.EventTrigger);
 		}
-		return list;
+		return onTriggers;
 	}
 }
