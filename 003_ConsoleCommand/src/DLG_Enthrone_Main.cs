@@ -140,9 +140,9 @@ public class DLG_Enthrone_Main : Form
 		NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 		if (data != null)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-			text += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
-			La_CastleName.text = text;
+			string castleName = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+			castleName += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
+			La_CastleName.text = castleName;
 		}
 		// Each call sends a fresh request, so opening the screen for a castle always reloads who
 		// holds it.
@@ -190,7 +190,7 @@ public class DLG_Enthrone_Main : Form
 			}
 			else
 			{
-				string text = string.Empty;
+				string emperorTitle = string.Empty;
 				NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 				if (data != null)
 				{
@@ -198,18 +198,18 @@ public class DLG_Enthrone_Main : Form
 					// it from the castle's own name plus a suffix.
 					if (buildingKind == 1)
 					{
-						text += NrTSingleton<TableText>.Instance.GetTextByInterface("2488");
+						emperorTitle += NrTSingleton<TableText>.Instance.GetTextByInterface("2488");
 					}
 					else
 					{
-						text += NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-						text += NrTSingleton<TableText>.Instance.GetTextByInterface("2683");
+						emperorTitle += NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+						emperorTitle += NrTSingleton<TableText>.Instance.GetTextByInterface("2683");
 					}
 					// The space is added only when a title was built, so an unknown kind shows the
 					// bare character name.
-					text += " ";
+					emperorTitle += " ";
 				}
-				La_Emperor.text = text + occupyCharName;
+				La_Emperor.text = emperorTitle + occupyCharName;
 				DT_Emperor.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Large(occupyCharPortrait);
 			}
 		}
