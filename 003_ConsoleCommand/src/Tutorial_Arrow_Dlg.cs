@@ -362,9 +362,9 @@ public class Tutorial_Arrow_Dlg : EzForm
         {
             Set_NoteWindow(true);
         }
-        string text = string.Empty;
-        text = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strPageSummery);
-        m_flbTutoNote.SetFlashLabel(text);
+        string summaryText = string.Empty;
+        summaryText = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strPageSummery);
+        m_flbTutoNote.SetFlashLabel(summaryText);
     }
 
     private void SetPortrait()
@@ -480,17 +480,17 @@ public class Tutorial_Arrow_Dlg : EzForm
         if (!_bool)
         {
             m_btnTutoTroopExit.Visible = false;
-            string text = string.Empty;
+            string explainText = string.Empty;
             // A value of "0" means no text, so the label keeps its earlier text.
             if (m_lstTutoMain[m_nCurPageNum].m_strExplainNote01 != "0")
             {
-                text = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strExplainNote01);
-                m_lbExplainNote01.SetText(text);
+                explainText = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strExplainNote01);
+                m_lbExplainNote01.SetText(explainText);
             }
             if (m_lstTutoMain[m_nCurPageNum].m_strExplainNote02 != "0")
             {
-                text = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strExplainNote02);
-                m_lbExplainNote02.SetText(text);
+                explainText = NrTSingleton<TableText>.Instance.GetText("Guide", m_lstTutoMain[m_nCurPageNum].m_strExplainNote02);
+                m_lbExplainNote02.SetText(explainText);
             }
         }
     }

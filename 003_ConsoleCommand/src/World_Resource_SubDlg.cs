@@ -141,10 +141,10 @@ public class World_Resource_SubDlg
 	/// </summary>
 	public static World_Resource_SubDlg Create(long unitID)
 	{
-		World_Resource_SubDlg obj = new World_Resource_SubDlg();
-		obj.CreateControl();
-        obj.unitId = unitID;
-		return obj;
+		World_Resource_SubDlg subDlg = new World_Resource_SubDlg();
+		subDlg.CreateControl();
+        subDlg.unitId = unitID;
+		return subDlg;
 	}
 
     public void AddEffect(BaseEffect effect)
