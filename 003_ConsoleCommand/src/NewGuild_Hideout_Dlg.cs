@@ -133,40 +133,40 @@ public class NewGuild_Hideout_Dlg : EzForm
         // Entry i of the drop-down is OrderBy value i, so the switch covers each value once.
         for (int i = 0; i < (int)OrderBy.Count; i++)
         {
-            string text = string.Empty;
+            string sortName = string.Empty;
             switch (i)
             {
                 case (int)OrderBy.ExpireTimeDesc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2978");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2978");
                     break;
                 case (int)OrderBy.ExpireTimeAsc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2979");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2979");
                     break;
                 case (int)OrderBy.GradeAsc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("172");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("172");
                     break;
                 case (int)OrderBy.GradeDesc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("173");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("173");
                     break;
                 case (int)OrderBy.DistanceDesc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2980");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2980");
                     break;
                 case (int)OrderBy.DistanceAsc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2981");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2981");
                     break;
                 case (int)OrderBy.NeedApDesc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2982");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2982");
                     break;
                 case (int)OrderBy.NeedApAsc:
-                    text = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2983");
+                    sortName = " " + NrTSingleton<TableText>.Instance.GetTextByInterface("2983");
                     break;
                 default:
-                    text = "No name";
+                    sortName = "No name";
                     break;
             }
 
             ListItem item = new ListItem();
-            item.SetColumnStr(0, text, NrTSingleton<CTextParser>.Instance.GetTextColor("1605"));
+            item.SetColumnStr(0, sortName, NrTSingleton<CTextParser>.Instance.GetTextColor("1605"));
             HideoutDropDownList.Add(item);
         }
 
@@ -203,8 +203,8 @@ public class NewGuild_Hideout_Dlg : EzForm
 
     private void OnChangedValueDropDownList(IUIObject obj)
     {
-        DropDownList list = obj as DropDownList;
-        Sort((OrderBy)(list.SelectIndex));
+        DropDownList dropDownList = obj as DropDownList;
+        Sort((OrderBy)(dropDownList.SelectIndex));
     }
 
     /// <summary>

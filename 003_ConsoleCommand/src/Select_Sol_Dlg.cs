@@ -1043,12 +1043,12 @@ public class Select_Sol_Dlg : Form
         {
             color = NrTSingleton<CTextParser>.Instance.GetTextColor("1305");
         }
-        string text = string.Empty;
+        string actionPowerText = string.Empty;
         string format = string.Empty;
         format = NrTSingleton<TableText>.Instance.GetTextByInterface("1201");
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[] { format, "num", actionPower });
+        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref actionPowerText, new object[] { format, "num", actionPower });
         m_sbTemp.Length = 0;
-        m_sbTemp.AppendFormat("{0}{1}", color, text);
+        m_sbTemp.AppendFormat("{0}{1}", color, actionPowerText);
         m_Label_ActionPower.text = m_sbTemp.ToString();
         // A zero cost hides the cost labels and puts the action text on the button itself;
         // otherwise the text moves to the label and the button is left blank.
