@@ -33,9 +33,9 @@ public class DlgResearchBattle2 : DlgResearch
 		UISprite spriteTemp = null;
 		UISprite spriteTier = null;
 
-		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection list = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
+		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection officeKinds = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
 		
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in officeKinds)
 		{
 			// Only tab 5 kinds belong here; UpdateData and OnClickResearch repeat the same filter.
 			if (StaffOfficeKind.TAB_IDX != 5)	continue;
@@ -136,10 +136,10 @@ public class DlgResearchBattle2 : DlgResearch
 
 		int NeedSize = 0;
 		
-		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection list = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
+		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection officeKinds = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
 		
 		// Init
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in officeKinds)
 		{
 			if (StaffOfficeKind.TAB_IDX != 5) continue;
 			staffOfficeResearch = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(StaffOfficeKind.RESEARCH_IDX);
@@ -270,7 +270,7 @@ public class DlgResearchBattle2 : DlgResearch
 		// prerequisite. Merging the two passes would let a later reset hide an earlier one.
 		bool bCheck = false;
 		StaffOfficeResearch preStaffOfficeResearch = null;
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in officeKinds)
 		{
 			if (StaffOfficeKind.TAB_IDX != 5) continue;
 			// Prerequisites are read for the next level to research. An unresearched node checks

@@ -46,15 +46,15 @@ public class MGMGManager : NrTSingleton<MGMGManager>
     /// </summary>
     public List<MGMG_InfoTable> GetMGMGInfoTables(short seller)
     {
-        List<MGMG_InfoTable> list = new List<MGMG_InfoTable>();
+        List<MGMG_InfoTable> jobTables = new List<MGMG_InfoTable>();
         foreach (MGMG_InfoTable table in m_kJob.Values)
         {
             if (seller == MGMG_InfoTable.SELLER_COMMON_INDEX || System.Array.IndexOf(table.sellers, seller) >= 0)
             {
-                list.Add(table);
+                jobTables.Add(table);
             }
         }
-        return list;
+        return jobTables;
     }
 
     public short[] GetJobSellers(int jobID)

@@ -206,11 +206,11 @@ public class MiniDirectionActor
 
 		// 3배속에서 걍 Instantiate 하면 Collect에 관해 NPC가 불필요한 상황에도 UnityGameObjectDestroyManager에 수집되어, 
 		// 씬전환시 Destroy되는 차에, 그 이전에 Destroy돼버리는 문제 발생 이해 임시로 이와 같이 씬전환 Manager에 포함시킴.
-		GameObject obj = new GameObject(typeof(MiniDirectionActorController).Name);
+		GameObject holderObject = new GameObject(typeof(MiniDirectionActorController).Name);
 		// The holder object is registered with the field scene switcher so it is destroyed with
 		// the field scene, rather than being collected and destroyed earlier at triple speed.
-		TsSceneSwitcher.Instance.Collect(TsSceneSwitcher.ESceneType.Field, obj);
-		MiniDirectionActorController actorController = obj.AddComponent<MiniDirectionActorController>();
+		TsSceneSwitcher.Instance.Collect(TsSceneSwitcher.ESceneType.Field, holderObject);
+		MiniDirectionActorController actorController = holderObject.AddComponent<MiniDirectionActorController>();
 		actorController.SetChar(ActorName, IDSet, Actor, bHide);
         // The actor is registered only after SetChar, so a lookup by this name always finds a
         // controller that has already been given its character.
@@ -244,12 +244,12 @@ public class MiniDirectionActor
 
         if (serverChar != null)
         {
-            GameObject obj = serverChar.GetCharObject();
+            GameObject charObject = serverChar.GetCharObject();
 
-            if (obj != null)
+            if (charObject != null)
             {
                 Camera cam = Camera.main;
-                Vector3 pos = cam.WorldToScreenPoint(obj.transform.position);
+                Vector3 pos = cam.WorldToScreenPoint(charObject.transform.position);
 
                 // The server character counts as on screen only when its screen point lies inside
                 // the viewport rectangle; a point behind the camera can still pass this test.
