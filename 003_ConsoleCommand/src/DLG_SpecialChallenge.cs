@@ -143,11 +143,11 @@ public class DLG_SpecialChallenge : EzForm
 		if (LB_PageInfo != null)
 		{
 			string str = NrTSingleton<TableText>.Instance.GetTextByInterface("2844");;
-			int num = NrTSingleton<ChallengeManager>.Instance.GetSpecialChallengePageNum ();
+			int pageCount = NrTSingleton<ChallengeManager>.Instance.GetSpecialChallengePageNum ();
 
 			// The page text reads as current page / page count. curPage stays 0 when no challenge
 			// table is valid.
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, new object[] { str, "Now", curPage.ToString(), "Max", num});
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, new object[] { str, "Now", curPage.ToString(), "Max", pageCount});
 			LB_PageInfo.SetText(str);
 		}
 
@@ -248,24 +248,24 @@ public class DLG_SpecialChallenge : EzForm
 			// text is left as it is and the icon is null.
 			if (table.m_RewardInfo[0].type > 0)
 			{
-				int num = 0;
+				int rewardNum = 0;
 				string itemName = string.Empty;
 				if (table.m_RewardInfo[0].type == (int)PROTOCOL.CHALLENGE_REWARD_TYPE.TYPE_ITEM)
 				{
 					loader = Item_Total_Manager.Get_Instance().Get_Item_Texture(table.m_RewardInfo[0].param1);
-					num = table.m_RewardInfo[0].param2;
+					rewardNum = table.m_RewardInfo[0].param2;
 					itemName = Item_Total_Manager.Get_Instance().GetItemNameByItemID(table.m_RewardInfo[0].param1);
 				}
 				else if (table.m_RewardInfo[0].type == (int)PROTOCOL.CHALLENGE_REWARD_TYPE.TYPE_EXP)
 				{
 					loader = Item_Total_Manager.Get_Instance().Get_Item_Texture(700091);
-					num = table.m_RewardInfo[0].param1;
+					rewardNum = table.m_RewardInfo[0].param1;
 					itemName = "Exp";
 				}
 				
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref str, new object[] { str,
 					"itemname", itemName,
-					"rewardnum", num});
+					"rewardnum", rewardNum});
 			}
 
 			string btKey = string.Empty;

@@ -64,8 +64,8 @@ public class QuestFailAlarm_DLG : UnityForms.EzForm
 		// the dialog stays open.
 		if (NrTSingleton<CQuestManager>.Instance.IsFirstQuestInChapter(NrTSingleton<NrQuestSystem>.Instance.FailQuest))
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText("Notify", "2394");
-			Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM);
+			string noticeText = NrTSingleton<TableText>.Instance.GetText("Notify", "2394");
+			Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM);
 			return;
 		}
 		PROTOCOL.GAME.GS_QUEST_CANCLE_REQ gS_QUEST_CANCLE_REQ = new PROTOCOL.GAME.GS_QUEST_CANCLE_REQ();

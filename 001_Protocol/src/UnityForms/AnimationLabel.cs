@@ -120,8 +120,8 @@ namespace UnityForms
             animatedLabel.transform.position = pos;
             // The component is added to a fresh GameObject placed at pos. The caller owns the
             // object and must parent and destroy it.
-            AnimationLabel component = (AnimationLabel) animatedLabel.AddComponent(typeof(AnimationLabel));
-            return component;
+            AnimationLabel animationLabel = (AnimationLabel) animatedLabel.AddComponent(typeof(AnimationLabel));
+            return animationLabel;
         }
 
         public string TextOrignal { set { m_szTextOrignal = value; } }
