@@ -123,9 +123,9 @@ public class DLG_Enthrone_Main : Form
 
 	public void SendOccupationGet()
 	{
-		GS_ENTHRONE_OCCUPATION_GET_REQ gS_ENTHRONE_OCCUPATION_GET_REQ = new GS_ENTHRONE_OCCUPATION_GET_REQ();
-		gS_ENTHRONE_OCCUPATION_GET_REQ.buildingKind = buildingKind;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ENTHRONE_OCCUPATION_GET_REQ, gS_ENTHRONE_OCCUPATION_GET_REQ);
+		GS_ENTHRONE_OCCUPATION_GET_REQ req = new GS_ENTHRONE_OCCUPATION_GET_REQ();
+		req.buildingKind = buildingKind;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ENTHRONE_OCCUPATION_GET_REQ, req);
 		// The spinner is shown here and not hidden in this class, so whatever handles the reply
 		// has to take it down.
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
@@ -273,9 +273,9 @@ public class DLG_Enthrone_Main : Form
 		}
 		else
 		{
-			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_BUFF_DLG) is DLG_Enthrone_Buff dLG_Enthrone_Buff)
+			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_BUFF_DLG) is DLG_Enthrone_Buff buffDlg)
 			{
-				dLG_Enthrone_Buff.SetBuildingKind(buildingKind);
+				buffDlg.SetBuildingKind(buildingKind);
 			}
 		}
 	}
@@ -293,9 +293,9 @@ public class DLG_Enthrone_Main : Form
 			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
 			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
-		else if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_REWARD_DLG) is DLG_Enthrone_Reward dLG_Enthrone_Reward)
+		else if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_REWARD_DLG) is DLG_Enthrone_Reward rewardDlg)
 		{
-			dLG_Enthrone_Reward.SetBuildingKind(buildingKind);
+			rewardDlg.SetBuildingKind(buildingKind);
 		}
 	}
 
@@ -324,9 +324,9 @@ public class DLG_Enthrone_Main : Form
 				// this screen and the isles view close so the map stays visible.
 				world_Main_Dlg.ShowEnthroneFlag();
 			}
-			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu dLG_World_Flag_SetMenu)
+			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu flagMenuDlg)
 			{
-				dLG_World_Flag_SetMenu.SetBuildingKind(buildingKind);
+				flagMenuDlg.SetBuildingKind(buildingKind);
 			}
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_ENTHRONE_MAIN, string.Empty);
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.WORLD_ISLESVIEW_DLG, string.Empty);
@@ -336,11 +336,11 @@ public class DLG_Enthrone_Main : Form
 	public void OnClickSelectEmperor(UITextButton obj)
 	{
 		TsLog.Log("OnClickSelectEmperor");
-		if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_SELECT_SEARCHTYPE) is DLG_Select_SearchType dLG_Select_SearchType)
+		if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_SELECT_SEARCHTYPE) is DLG_Select_SearchType searchTypeDlg)
 		{
-			dLG_Select_SearchType.OpenAnimation(UnityForms.EzForm.eAnimation.DEFAULT);
-			dLG_Select_SearchType.SetKingSel();
-			dLG_Select_SearchType.SetBuildingKind(buildingKind);
+			searchTypeDlg.OpenAnimation(UnityForms.EzForm.eAnimation.DEFAULT);
+			searchTypeDlg.SetKingSel();
+			searchTypeDlg.SetBuildingKind(buildingKind);
 		}
 	}
 }
