@@ -10,14 +10,14 @@ public class Behavior_TutorialDummyMonsterReward : EventTriggerItem_Behavior
 
 	public override bool Excute()
 	{
-		PROTOCOL.GS_TUTORIAL_MONSTER_MAIL_REQ gS_TUTORIAL_MONSTER_MAIL_REQ = new PROTOCOL.GS_TUTORIAL_MONSTER_MAIL_REQ();
-		gS_TUTORIAL_MONSTER_MAIL_REQ.solNum = DummyMonster.TotalSolNum;
-		gS_TUTORIAL_MONSTER_MAIL_REQ.MonsterLv = DummyMonster.Instance.MONSTERLEVEL;
-		gS_TUTORIAL_MONSTER_MAIL_REQ.posX = DummyMonster.Instance.TerritoryPosX;
-		gS_TUTORIAL_MONSTER_MAIL_REQ.posY = DummyMonster.Instance.TerritoryPosY;
+		PROTOCOL.GS_TUTORIAL_MONSTER_MAIL_REQ req = new PROTOCOL.GS_TUTORIAL_MONSTER_MAIL_REQ();
+		req.solNum = DummyMonster.TotalSolNum;
+		req.MonsterLv = DummyMonster.Instance.MONSTERLEVEL;
+		req.posX = DummyMonster.Instance.TerritoryPosX;
+		req.posY = DummyMonster.Instance.TerritoryPosY;
 		// The request takes the troop count from the static DummyMonster.TotalSolNum, while level
 		// and position come from DummyMonster.Instance, which must still exist here.
-		PROTOCOL.SendPacket.GetInstance().SendObject(51345, gS_TUTORIAL_MONSTER_MAIL_REQ);
+		PROTOCOL.SendPacket.GetInstance().SendObject(51345, req);
 		// Returns false, yet IsPopNext returning true and a zero execute time let the step advance
 		// at once.
 		return false;

@@ -118,11 +118,11 @@ public class DLG_MsgBox_TrapFire : Form
 		// either way.
 		if (this.solKind > 0 && this.solSelNum > 0)
 		{
-			GS_SOLDIER_FIRE_REQ gS_SOLDIER_FIRE_REQ = new GS_SOLDIER_FIRE_REQ();
-			gS_SOLDIER_FIRE_REQ.solKind = this.solKind;
-			gS_SOLDIER_FIRE_REQ.solNum = this.solSelNum;
-			gS_SOLDIER_FIRE_REQ.solPos = this.solSelPos;
-			SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_SOLDIER_FIRE_REQ, gS_SOLDIER_FIRE_REQ);
+			GS_SOLDIER_FIRE_REQ req = new GS_SOLDIER_FIRE_REQ();
+			req.solKind = this.solKind;
+			req.solNum = this.solSelNum;
+			req.solPos = this.solSelPos;
+			SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_SOLDIER_FIRE_REQ, req);
 		}
 		base.Close();
 	}

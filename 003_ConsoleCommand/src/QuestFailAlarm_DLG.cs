@@ -68,10 +68,10 @@ public class QuestFailAlarm_DLG : UnityForms.EzForm
 			Main_UI_SystemMessage.ADDMessage(noticeText, SYSTEM_MESSAGE_TYPE.NORMAL_SYSTEM);
 			return;
 		}
-		PROTOCOL.GAME.GS_QUEST_CANCLE_REQ gS_QUEST_CANCLE_REQ = new PROTOCOL.GAME.GS_QUEST_CANCLE_REQ();
+		PROTOCOL.GAME.GS_QUEST_CANCLE_REQ req = new PROTOCOL.GAME.GS_QUEST_CANCLE_REQ();
 		// The quest unique is copied into the fixed character field of the request.
-		TKString.StringChar(NrTSingleton<NrQuestSystem>.Instance.FailQuest.GetQuestUnique(), ref gS_QUEST_CANCLE_REQ.strQuestUnique);
-		PROTOCOL.SendPacket.GetInstance().SendObject(14009, gS_QUEST_CANCLE_REQ);
+		TKString.StringChar(NrTSingleton<NrQuestSystem>.Instance.FailQuest.GetQuestUnique(), ref req.strQuestUnique);
+		PROTOCOL.SendPacket.GetInstance().SendObject(14009, req);
 		NrTSingleton<NrQuestSystem>.Instance.QuestAutoPathStartPlace(NrTSingleton<NrQuestSystem>.Instance.FailQuest);
 		this.Close();
 	}
