@@ -20,17 +20,17 @@ public class Behavior_CameraShake : Behavior_CameraShake_Wait
 		{
 			return false;
 		}
-		Vector3 vector3 = this.ShakeCamera.transform.localPosition;
+		Vector3 shakePos = this.ShakeCamera.transform.localPosition;
 		this.deltaTime = this.deltaTime + Time.deltaTime;
 		// New offset at most every 0.05 s (about 20 per second) instead of every frame.
 		if ((double)this.deltaTime >= 0.05)
 		{
-			Vector3 vector31 = this.ShakeCamera.transform.up * UnityEngine.Random.Range(-this.Shake_Value, this.Shake_Value);
-			Vector3 vector32 = this.ShakeCamera.transform.right * UnityEngine.Random.Range(-this.Shake_Value, this.Shake_Value);
+			Vector3 upOffset = this.ShakeCamera.transform.up * UnityEngine.Random.Range(-this.Shake_Value, this.Shake_Value);
+			Vector3 rightOffset = this.ShakeCamera.transform.right * UnityEngine.Random.Range(-this.Shake_Value, this.Shake_Value);
 			// Offsets are taken from the stored start position, so shaking never drifts; each axis
 			// is within plus or minus Shake_Value.
-			vector3 = this.original_pos + vector32 + vector31;
-			this.ShakeCamera.transform.localPosition = vector3;
+			shakePos = this.original_pos + rightOffset + upOffset;
+			this.ShakeCamera.transform.localPosition = shakePos;
 			this.deltaTime = 0f;
 		}
 		return true;
