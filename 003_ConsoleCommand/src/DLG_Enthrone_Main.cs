@@ -103,11 +103,11 @@ public class DLG_Enthrone_Main : Form
 	private void SetBackGround()
 	{
 		string path = "Texture/Territory/";
-		Texture2D texture2D = ResourceCache.LoadFromResources(path + "territory_general_bg") as Texture2D;
+		Texture2D bgTexture = ResourceCache.LoadFromResources(path + "territory_general_bg") as Texture2D;
 		UITexture control = GetControl<UITexture>("DT_PubBG");
-		if (texture2D != null)
+		if (bgTexture != null)
 		{
-			control.mainTexture = texture2D;
+			control.mainTexture = bgTexture;
 		}
 		else
 		{
@@ -318,11 +318,11 @@ public class DLG_Enthrone_Main : Form
 		}
 		else
 		{
-			if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty) is World_Main_Dlg world_Main_Dlg)
+			if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty) is World_Main_Dlg worldMainDlg)
 			{
 				// The world view switches into flag placement before the menu opens, then both
 				// this screen and the isles view close so the map stays visible.
-				world_Main_Dlg.ShowEnthroneFlag();
+				worldMainDlg.ShowEnthroneFlag();
 			}
 			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu flagMenuDlg)
 			{

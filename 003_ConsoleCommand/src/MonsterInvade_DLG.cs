@@ -235,14 +235,14 @@ public class MonsterInvade_DLG : Form
 	{
 		// The stored name, portrait and history ID come from SetMonsterInvadeData. Without that
 		// call the replay gets an empty name, a null image and ID 0.
-		RePlaymode_Battle_Dlg rePlaymode_Battle_Dlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
-		if (rePlaymode_Battle_Dlg != null)
+		RePlaymode_Battle_Dlg replayDlg = NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.REPLAYMODE_BATTLE_DLG) as RePlaymode_Battle_Dlg;
+		if (replayDlg != null)
 		{
 			LoadingSpin_Dlg.Show_LoadingSpin(true);
 			// The monster side is passed with ID -1, and the local character fills the other side.
-			rePlaymode_Battle_Dlg.SetResultUserInfo(m_bWin, m_MonsterName, -1L, NrTSingleton<NrCharacterManager>.Instance.Get_Name(), NrTSingleton<NrCharacterManager>.Instance.GetCharID());
-			rePlaymode_Battle_Dlg.SetMonsterInfo(m_MonsterName, m_MonsterImage);
-			rePlaymode_Battle_Dlg.SetBattleInfo(m_WarHistoryID, m_WarTime);
+			replayDlg.SetResultUserInfo(m_bWin, m_MonsterName, -1L, NrTSingleton<NrCharacterManager>.Instance.Get_Name(), NrTSingleton<NrCharacterManager>.Instance.GetCharID());
+			replayDlg.SetMonsterInfo(m_MonsterName, m_MonsterImage);
+			replayDlg.SetBattleInfo(m_WarHistoryID, m_WarTime);
 		}
 	}
 
@@ -318,10 +318,10 @@ public class MonsterInvade_DLG : Form
 	/// </summary>
 	public void SetMonsterInvadeData(GS_NEW_MAILBOX_GET_ACK ack, MAILBOX_INFO mailboxInfo)
 	{
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
-		if (mailBox_Dlg != null)
+		MailBox_Dlg mailBoxDlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
+		if (mailBoxDlg != null)
 		{
-			mailBox_Dlg.Refresh_Page();
+			mailBoxDlg.Refresh_Page();
 		}
 		string labelText = string.Empty;
 		int ptr = 0;
