@@ -153,21 +153,21 @@ public class MonsterInvade_DLG : Form
 		La_EnemyGuildName = GetControl<UILabel>("La_EnemyGuildName");
 		DT_User = GetControl<UITexture>("DT_User");
 		DT_Enemy = GetControl<UITexture>("DT_Enemy");
-		((Component)BT_GPSGo).gameObject.SetActive(false);
-		((Component)La_EnemyPosition).gameObject.SetActive(false);
-		((Component)BT_Detail).gameObject.SetActive(false);
+		BT_GPSGo.gameObject.SetActive(false);
+		La_EnemyPosition.gameObject.SetActive(false);
+		BT_Detail.gameObject.SetActive(false);
 		// Receive and delete are wired here but stay hidden until SetRecvItemNlb picks one of
 		// them, and that only happens on a win.
 		BT_Receive.Click = OnClickReceive;
-		((Component)BT_Receive).gameObject.SetActive(false);
+		BT_Receive.gameObject.SetActive(false);
 		BT_Delete.Click = OnClickDelete;
-		((Component)BT_Delete).gameObject.SetActive(false);
+		BT_Delete.gameObject.SetActive(false);
 		m_BT_Replay = GetControl<UITextButton>("BT_Replay");
 		// The replay button is optional in the layout, so the code checks it for null before use.
 		if (m_BT_Replay != null)
 		{
 			m_BT_Replay.Click = OnClick_BT_Replay;
-			((Component)m_BT_Replay).gameObject.SetActive(false);
+			m_BT_Replay.gameObject.SetActive(false);
 		}
 	}
 
@@ -272,13 +272,13 @@ public class MonsterInvade_DLG : Form
 		NLB_BattleReward.Repostiion();
 		if (isRecv)
 		{
-			((Component)BT_Delete).gameObject.SetActive(true);
-			((Component)BT_Receive).gameObject.SetActive(false);
+			BT_Delete.gameObject.SetActive(true);
+			BT_Receive.gameObject.SetActive(false);
 		}
 		else
 		{
-			((Component)BT_Delete).gameObject.SetActive(false);
-			((Component)BT_Receive).gameObject.SetActive(true);
+			BT_Delete.gameObject.SetActive(false);
+			BT_Receive.gameObject.SetActive(true);
 		}
 	}
 
@@ -372,16 +372,16 @@ public class MonsterInvade_DLG : Form
 			bool recv = mailboxInfo.byIsReceivedItem != 0;
 			SetRecvItemList(ack.ItemInfo);
 			SetRecvItemNlb(recv);
-			((Component)DrawTexture_Win).gameObject.SetActive(true);
-			((Component)DrawTexture_Lose).gameObject.SetActive(false);
+			DrawTexture_Win.gameObject.SetActive(true);
+			DrawTexture_Lose.gameObject.SetActive(false);
 			m_bWin = true;
 		}
 		else
 		{
 			labelText = NrTSingleton<TableText>.Instance.GetTextByInterface("2270");
 			Label_Comment01.text = labelText;
-			((Component)DrawTexture_Win).gameObject.SetActive(false);
-			((Component)DrawTexture_Lose).gameObject.SetActive(true);
+			DrawTexture_Win.gameObject.SetActive(false);
+			DrawTexture_Lose.gameObject.SetActive(true);
 			m_bWin = false;
 		}
 		labelText = string.Empty;
