@@ -9,14 +9,14 @@ public class NrTableEcoTalk : NrTableBase
 	{
 		ECO_TALK eCO_TALK = new ECO_TALK();
 		eCO_TALK.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(eCO_TALK);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(eCO_TALK);
 		// If the manager refuses the record, the error is logged and shown in the log view, naming
 		// only the file.
-		if (!flag)
+		if (!isAdded)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

@@ -11,12 +11,12 @@ public class NrTableLimitInfo_NPC : NrTableBase
 		lIMITINFO_NPC.SetData(tsRow);
 		// NPC limit rows register with the base table manager. A refused record is logged and
 		// shown, naming only the file.
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_NPC);
-		if (!flag)
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_NPC);
+		if (!isAdded)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

@@ -45,7 +45,7 @@ public class Item_Use_Dlg : EzForm
         {
             this.m_dtItem.SetTexture(Item_Total_Manager.Get_Instance().Get_Item_Texture(this.m_cItem.m_lUnique));
             string[] strArrays = null;
-            string empty = string.Empty;
+            string messageText = string.Empty;
             Item_Use_Dlg.TYPE mEType = this.m_eType;
             if (mEType == Item_Use_Dlg.TYPE.SLOT_CASH)
             {
@@ -56,10 +56,10 @@ public class Item_Use_Dlg : EzForm
                 // The count shown in the message is parameter 0 of the item's unique ID. It is
                 // filled into message box text "571" together with the item name.
                 long param = Item_Total_Manager.Get_Instance().Get_Param(this.m_cItem.m_lUnique, 0);
-                string text = NrTSingleton<TableText>.Instance.GetText("MessageBox", "571");
-                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[] { text, "ItemName", itemNameByItemID, "count", param });
+                string messageFormat = NrTSingleton<TableText>.Instance.GetText("MessageBox", "571");
+                NrTSingleton<CTextParser>.Instance.ReplaceParam(ref messageText, new object[] { messageFormat, "ItemName", itemNameByItemID, "count", param });
             }
-            this.m_laText.Text = empty;
+            this.m_laText.Text = messageText;
             // The visible area is sized to the option count so every option shows without
             // scrolling.
             this.m_ddSelect.SetViewArea((int)strArrays.Length);
