@@ -603,7 +603,7 @@ public class DLG_Build_Upgrade : Form
 			{
 				country = (int)myCharInfo.COUNTRY;
 			}
-			int[] array = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, country);
+			int[] nextSoldierKinds = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, country);
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("1454"),
@@ -611,13 +611,13 @@ public class DLG_Build_Upgrade : Form
 				next_Makesol_BDLevel
 			});
 			stringBuilder.AppendLine(statusText);
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < nextSoldierKinds.Length; i++)
 			{
 				if (i != 0)
 				{
 					stringBuilder.Append(", ");
 				}
-				stringBuilder.Append(Base_Soldier_Manager.Get_Instance().Get_SolName(array[i]));
+				stringBuilder.Append(Base_Soldier_Manager.Get_Instance().Get_SolName(nextSoldierKinds[i]));
 			}
 			int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
 			int nextSaveMaxCount = 0;
@@ -903,18 +903,18 @@ public class DLG_Build_Upgrade : Form
 				this.ConditionListBox.AddItem(conditionInfo);
 			}
 		}
-		long[] array = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.BuildingUnique, this.BuilingLevel + 1);
+		long[] needItemUniques = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.BuildingUnique, this.BuilingLevel + 1);
 		// Item requirements come after building requirements in the list. A null array adds
 		// nothing, and the array is assumed to hold at least four entries.
 		for (int j = 0; j < 4; j++)
 		{
-			if (array != null)
+			if (needItemUniques != null)
 			{
-				int needItemCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, array[j]);
+				int needItemCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, needItemUniques[j]);
 				if (needItemCount != 0)
 				{
 					DLG_Build_Upgrade.ConditionInfo itemConditionInfo = new DLG_Build_Upgrade.ConditionInfo();
-					itemConditionInfo.itemUnique = array[j];
+					itemConditionInfo.itemUnique = needItemUniques[j];
 					this.ConditionListBox.AddItem(itemConditionInfo);
 				}
 			}

@@ -859,14 +859,14 @@ public class DialogueDLG : Form, IUpdateable
 			{
 				return;
 			}
-			string[] array = fullKeyFormat.Split('#');
+			string[] keyParts = fullKeyFormat.Split('#');
 			// The key format is "domain#category#key". Any other number of parts leaves all three
 			// outputs empty.
-			if (array.Length == 3)
+			if (keyParts.Length == 3)
 			{
-				domain = array[0];
-				category = array[1];
-				key = array[2];
+				domain = keyParts[0];
+				category = keyParts[1];
+				key = keyParts[2];
 			}
 		}
 	}
@@ -1249,12 +1249,12 @@ public class DialogueDLG : Form, IUpdateable
 		public override void Excute(DialogueDLG _dlg, long _directionUnique, int _order)
 		{
 			base.Excute(_dlg, _directionUnique, _order);
-			GameObject gameObject = GameObject.Find("MainFramework");
-			if (gameObject == null)
+			GameObject mainFrameworkObject = GameObject.Find("MainFramework");
+			if (mainFrameworkObject == null)
 			{
 				return;
 			}
-			mainFramework = gameObject.GetComponent<NmMainFrameWork>();
+			mainFramework = mainFrameworkObject.GetComponent<NmMainFrameWork>();
 			if (mainFramework == null)
 			{
 				return;

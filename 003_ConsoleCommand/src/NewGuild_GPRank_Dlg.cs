@@ -413,14 +413,14 @@ public class NewGuild_GPRank_Dlg : Form
 	/// </summary>
 	private string GetGuildMemberLevel(int a_nLevel)
 	{
-		string empty = string.Empty;
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1673");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		string levelText = string.Empty;
+		string levelFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("1673");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref levelText, new object[]
 		{
-			textByInterface,
+			levelFormat,
 			"UserLv",
 			a_nLevel.ToString()
 		});
-		return empty;
+		return levelText;
 	}
 }
