@@ -405,7 +405,7 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral[] GetItemEquipGeneralList(short itemPos)
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
+		List<NrGeneral> equipGenerals = new List<NrGeneral>();
 		foreach (NrGeneral value in m_diGeneralList.Values)
 		{
 			if (value.IsLord())
@@ -430,14 +430,14 @@ public class NrPersonBase
 					{
 						if (value.GetPosType() == 0)
 						{
-							list.Add(general);
+							equipGenerals.Add(general);
 						}
 						else
 						{
 							Plugin_Item.GameItem subGeneralItem = general.GetItem(itemPos);
 							if (subGeneralItem == null)
 							{
-								list.Add(general);
+								equipGenerals.Add(general);
 							}
 						}
 					}
@@ -455,14 +455,14 @@ public class NrPersonBase
 			{
 				continue;
 			}
-			list.Add(value);
+			equipGenerals.Add(value);
 		}
-		return list.ToArray();
+		return equipGenerals.ToArray();
 	}
 
 	public NrGeneral[] GetGeneralListForWeaponType(string weaponType)
 	{
-		List<NrGeneral> list = new List<NrGeneral>();
+		List<NrGeneral> matchingGenerals = new List<NrGeneral>();
 		foreach (NrGeneral value in m_diGeneralList.Values)
 		{
 			if (value.IsLord())
@@ -476,10 +476,10 @@ public class NrPersonBase
 			// Compares by the weapon's ToString text, so weaponType must use that exact spelling.
 			if (weaponType.Equals(Common_General.Get_Weapon(value.GetGeneralID()).ToString()))
 			{
-				list.Add(value);
+				matchingGenerals.Add(value);
 			}
 		}
-		return list.ToArray();
+		return matchingGenerals.ToArray();
 	}
 
 	public NrGeneral GetGeneral()

@@ -177,8 +177,8 @@ public class WarHistory_SolDetail_Dlg : Form
     /// </summary>
     void Set_NewListBox_AttackSol()
     {
-        WAR_HISTORY_SOLDIER[] array = m_attack_sol_list.ToArray();
-        Array.Sort<WAR_HISTORY_SOLDIER>(array, delegate(WAR_HISTORY_SOLDIER solider_1, WAR_HISTORY_SOLDIER solider_2)
+        WAR_HISTORY_SOLDIER[] sortedSoldiers = m_attack_sol_list.ToArray();
+        Array.Sort<WAR_HISTORY_SOLDIER>(sortedSoldiers, delegate(WAR_HISTORY_SOLDIER solider_1, WAR_HISTORY_SOLDIER solider_2)
                                         {
                                             int result = solider_1.CharID.CompareTo(solider_2.CharID);
                                             if (result == 0)
@@ -189,16 +189,16 @@ public class WarHistory_SolDetail_Dlg : Form
                                             return result;
                                         });
         // Clearing first keeps a repeated ShowInfo from adding duplicate rows.
-        m_attack_sorted = array;
+        m_attack_sorted = sortedSoldiers;
         m_NLB_Attack.Clear();
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < sortedSoldiers.Length; i++)
         {
-            WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = array[i];
-            if (war_HISTORY_SOLDIER == null || war_HISTORY_SOLDIER.SolKind <= 0)
+            WAR_HISTORY_SOLDIER soldier = sortedSoldiers[i];
+            if (soldier == null || soldier.SolKind <= 0)
             {
                 continue;
             }
-            m_NLB_Attack.AddItem(war_HISTORY_SOLDIER);
+            m_NLB_Attack.AddItem(soldier);
         }
         // Repostiion runs once after all AddItem calls, so the layout is computed for the final
         // row count.
@@ -207,20 +207,20 @@ public class WarHistory_SolDetail_Dlg : Form
 
     void SetNLB_DefenceItem(LoopBaseItem _item, object _data)
     {
-        WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = (WAR_HISTORY_SOLDIER)_data;
-        long id = PrevCharID(m_defense_sorted, war_HISTORY_SOLDIER);
+        WAR_HISTORY_SOLDIER soldier = (WAR_HISTORY_SOLDIER)_data;
+        long id = PrevCharID(m_defense_sorted, soldier);
 
-        if (id != war_HISTORY_SOLDIER.CharID)
+        if (id != soldier.CharID)
         {
-            id = war_HISTORY_SOLDIER.CharID;
+            id = soldier.CharID;
 
             string nicName = string.Empty;
             // CharType 0 is an owner named by CharName. A name containing "@CPU" carries an NPC
             // kind number after "@CPU-", which is swapped for that kind's display name. If the
             // rest is not a number, the stripped text is shown as it is.
-            if (war_HISTORY_SOLDIER.CharType == 0)
+            if (soldier.CharType == 0)
             {
-                nicName = TKString.NEWString(war_HISTORY_SOLDIER.CharName);
+                nicName = TKString.NEWString(soldier.CharName);
                 if (nicName.Contains("@CPU"))
                 {
                     nicName = nicName.Replace("@CPU-", string.Empty);
@@ -231,7 +231,7 @@ public class WarHistory_SolDetail_Dlg : Form
                         nicName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(npcKind);
                     }
                 }
-                else if (war_HISTORY_SOLDIER.CharID < 0)
+                else if (soldier.CharID < 0)
                 {
                     string[] keyList = nicName.Split('@');
                     int key = 0;
@@ -256,7 +256,7 @@ public class WarHistory_SolDetail_Dlg : Form
             {
                 // Any other CharType is labelled by its general's name, inserted into template
                 // "2531".
-                string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(war_HISTORY_SOLDIER.GeneralKind);
+                string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(soldier.GeneralKind);
 
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalName, new object[]
                 {
@@ -274,12 +274,12 @@ public class WarHistory_SolDetail_Dlg : Form
             _item.SetShowLayer(1, false);
 
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_UserName).text = nicName;
-            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName1).text = Base_Soldier_Manager.Get_Instance().Get_SolName(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.AliveCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.DeadCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.WoundCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier1).text = Base_Soldier_Manager.Get_Instance().Get_Tier(war_HISTORY_SOLDIER.SolKind).ToString();
+            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName1).text = Base_Soldier_Manager.Get_Instance().Get_SolName(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum1).text = Plugin_Common.Number_Format(soldier.AliveCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum1).text = Plugin_Common.Number_Format(soldier.DeadCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum1).text = Plugin_Common.Number_Format(soldier.WoundCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier1).text = Base_Soldier_Manager.Get_Instance().Get_Tier(soldier.SolKind).ToString();
 
             // Only the icon background that matches the visible layer is turned on.
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1BG).gameObject.SetActive(true);
@@ -287,7 +287,7 @@ public class WarHistory_SolDetail_Dlg : Form
 
             // Battle power counts survivors only: per-unit power times AliveCnt, as a long. For
             // example, 30 × 1,000 gives 30,000. Dead and wounded troops add nothing.
-            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(war_HISTORY_SOLDIER.SolKind) * war_HISTORY_SOLDIER.AliveCnt;
+            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(soldier.SolKind) * soldier.AliveCnt;
 
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum1).text = Plugin_Common.Number_Format(bp);
         }
@@ -296,17 +296,17 @@ public class WarHistory_SolDetail_Dlg : Form
             _item.SetShowLayer(0, false);
             _item.SetShowLayer(1, true);
 
-            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName2).text = Base_Soldier_Manager.Get_Instance().Get_SolName(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.AliveCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.DeadCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.WoundCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier2).text = Base_Soldier_Manager.Get_Instance().Get_Tier(war_HISTORY_SOLDIER.SolKind).ToString();
+            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName2).text = Base_Soldier_Manager.Get_Instance().Get_SolName(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum2).text = Plugin_Common.Number_Format(soldier.AliveCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum2).text = Plugin_Common.Number_Format(soldier.DeadCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum2).text = Plugin_Common.Number_Format(soldier.WoundCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier2).text = Base_Soldier_Manager.Get_Instance().Get_Tier(soldier.SolKind).ToString();
 
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1BG).gameObject.SetActive(false);
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2BG).gameObject.SetActive(true);
 
-            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(war_HISTORY_SOLDIER.SolKind) * war_HISTORY_SOLDIER.AliveCnt;
+            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(soldier.SolKind) * soldier.AliveCnt;
 
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum2).text = Plugin_Common.Number_Format(bp);
         }
@@ -318,8 +318,8 @@ public class WarHistory_SolDetail_Dlg : Form
     /// </summary>
     void Set_NewListBox_DefenseSol()
     {
-        WAR_HISTORY_SOLDIER[] array = m_defense_sol_list.ToArray();
-        Array.Sort<WAR_HISTORY_SOLDIER>(array, delegate(WAR_HISTORY_SOLDIER solider_1, WAR_HISTORY_SOLDIER solider_2)
+        WAR_HISTORY_SOLDIER[] sortedSoldiers = m_defense_sol_list.ToArray();
+        Array.Sort<WAR_HISTORY_SOLDIER>(sortedSoldiers, delegate(WAR_HISTORY_SOLDIER solider_1, WAR_HISTORY_SOLDIER solider_2)
                                         {
                                             int result = solider_1.CharID.CompareTo(solider_2.CharID);
                                             if (result == 0)
@@ -329,16 +329,16 @@ public class WarHistory_SolDetail_Dlg : Form
                                             }
                                             return result;
                                         });
-        m_defense_sorted = array;
+        m_defense_sorted = sortedSoldiers;
         m_NLB_Defence.Clear();
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < sortedSoldiers.Length; i++)
         {
-            WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = array[i];
-            if (war_HISTORY_SOLDIER == null || war_HISTORY_SOLDIER.SolKind <= 0)
+            WAR_HISTORY_SOLDIER soldier = sortedSoldiers[i];
+            if (soldier == null || soldier.SolKind <= 0)
             {
                 continue;
             }
-            m_NLB_Defence.AddItem(war_HISTORY_SOLDIER);
+            m_NLB_Defence.AddItem(soldier);
         }
         m_NLB_Defence.Repostiion();
     }
@@ -349,17 +349,17 @@ public class WarHistory_SolDetail_Dlg : Form
     /// </summary>
     void SetNLB_AttackItem(LoopBaseItem _item, object _data)
     {
-        WAR_HISTORY_SOLDIER war_HISTORY_SOLDIER = (WAR_HISTORY_SOLDIER)_data;
-        long id = PrevCharID(m_attack_sorted, war_HISTORY_SOLDIER);
+        WAR_HISTORY_SOLDIER soldier = (WAR_HISTORY_SOLDIER)_data;
+        long id = PrevCharID(m_attack_sorted, soldier);
 
-        if (id != war_HISTORY_SOLDIER.CharID)
+        if (id != soldier.CharID)
         {
-            id = war_HISTORY_SOLDIER.CharID;
+            id = soldier.CharID;
 
             string nicName = string.Empty;
-            if (war_HISTORY_SOLDIER.CharType == 0)
+            if (soldier.CharType == 0)
             {
-                nicName = TKString.NEWString(war_HISTORY_SOLDIER.CharName);
+                nicName = TKString.NEWString(soldier.CharName);
                 if (nicName.Contains("@CPU"))
                 {
                     nicName = nicName.Replace("@CPU-", string.Empty);
@@ -370,7 +370,7 @@ public class WarHistory_SolDetail_Dlg : Form
                         nicName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(npcKind);
                     }
                 }
-                else if (war_HISTORY_SOLDIER.CharID < 0)
+                else if (soldier.CharID < 0)
                 {
                     string[] keyList = nicName.Split('@');
                     int key = 0;
@@ -393,7 +393,7 @@ public class WarHistory_SolDetail_Dlg : Form
             }
             else
             {
-                string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(war_HISTORY_SOLDIER.GeneralKind);
+                string generalName = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(soldier.GeneralKind);
 
                 NrTSingleton<CTextParser>.Instance.ReplaceParam(ref generalName, new object[]
                 {
@@ -412,15 +412,15 @@ public class WarHistory_SolDetail_Dlg : Form
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2BG).gameObject.SetActive(false);
 
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_UserName).text = nicName;
-            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName1).text = Base_Soldier_Manager.Get_Instance().Get_SolName(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.AliveCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.DeadCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum1).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.WoundCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier1).text = Base_Soldier_Manager.Get_Instance().Get_Tier(war_HISTORY_SOLDIER.SolKind).ToString();
+            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName1).text = Base_Soldier_Manager.Get_Instance().Get_SolName(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum1).text = Plugin_Common.Number_Format(soldier.AliveCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum1).text = Plugin_Common.Number_Format(soldier.DeadCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum1).text = Plugin_Common.Number_Format(soldier.WoundCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier1).text = Base_Soldier_Manager.Get_Instance().Get_Tier(soldier.SolKind).ToString();
 
             // Survivors times per-unit power, the same calculation as the defence rows.
-            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(war_HISTORY_SOLDIER.SolKind) * war_HISTORY_SOLDIER.AliveCnt;
+            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(soldier.SolKind) * soldier.AliveCnt;
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum1).text = Plugin_Common.Number_Format(bp);
         }
         else
@@ -431,14 +431,14 @@ public class WarHistory_SolDetail_Dlg : Form
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon1BG).gameObject.SetActive(false);
             _item.Get<UISprite>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2BG).gameObject.SetActive(true);
 
-            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName2).text = Base_Soldier_Manager.Get_Instance().Get_SolName(war_HISTORY_SOLDIER.SolKind);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.AliveCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.DeadCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum2).text = Plugin_Common.Number_Format(war_HISTORY_SOLDIER.WoundCnt);
-            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier2).text = Base_Soldier_Manager.Get_Instance().Get_Tier(war_HISTORY_SOLDIER.SolKind).ToString();
+            _item.Get<UITexture>(WarHistory_SolDetail_Dlg.Nlb.DT_SolIcon2).mainTexture = Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_SolName2).text = Base_Soldier_Manager.Get_Instance().Get_SolName(soldier.SolKind);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_LiveSolNum2).text = Plugin_Common.Number_Format(soldier.AliveCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_DeadSolNum2).text = Plugin_Common.Number_Format(soldier.DeadCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_InjuryNum2).text = Plugin_Common.Number_Format(soldier.WoundCnt);
+            _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_Tier2).text = Base_Soldier_Manager.Get_Instance().Get_Tier(soldier.SolKind).ToString();
 
-            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(war_HISTORY_SOLDIER.SolKind) * war_HISTORY_SOLDIER.AliveCnt;
+            long bp = Base_Soldier_Manager.Get_Instance().Get_BattlePoint(soldier.SolKind) * soldier.AliveCnt;
             _item.Get<UILabel>(WarHistory_SolDetail_Dlg.Nlb.La_BPNum2).text = Plugin_Common.Number_Format(bp);
         }
     }

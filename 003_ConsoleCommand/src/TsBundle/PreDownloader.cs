@@ -68,7 +68,7 @@ namespace TsBundle
 			if (paths == null)
 				paths = new List<string>();
 
-			StringBuilder text = new StringBuilder();
+			StringBuilder fileListText = new StringBuilder();
 			int cached = 0;
 			foreach (string path in paths)
 			{
@@ -76,11 +76,11 @@ namespace TsBundle
 				if (isCached)
 					++cached;
 				if (bListFiles && (bListCached || !isCached))
-					text.AppendFormat("{0} {1}\r\n", isCached ? "O" : "X", path);
+					fileListText.AppendFormat("{0} {1}\r\n", isCached ? "O" : "X", path);
 			}
 
 			if (report != null)
-				report(listFileName, _Rate(cached, paths.Count), text);
+				report(listFileName, _Rate(cached, paths.Count), fileListText);
 		}
 
 		private static IEnumerator _Download(string listFileName, List<string> paths, int[] progress, DownlaodToComplete callback)
