@@ -998,10 +998,10 @@ public class FormContainer
         {
             // The copy is created at the origin and re-parented only in Open, so Load alone leaves
             // it outside the UI root.
-            GameObject obj = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-            obj.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject formObject = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            formObject.transform.localScale = new Vector3(1f, 1f, 1f);
 
-            return obj;
+            return formObject;
         }
         return null;
     }

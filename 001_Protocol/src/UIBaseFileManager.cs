@@ -111,8 +111,8 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 		if (m_Files.TryGetValue(path, out file))
 			return file;
 
-		TextAsset text = Resources.Load(UI_FILE_ROOT + path, typeof(TextAsset)) as TextAsset;
-		if (text == null)
+		TextAsset textAsset = Resources.Load(UI_FILE_ROOT + path, typeof(TextAsset)) as TextAsset;
+		if (textAsset == null)
 		{
 			TsLog.LogError("UIBaseFileManager: no UI file {0}{1}", UI_FILE_ROOT, path);
 			return null;
@@ -120,7 +120,7 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 
 		file = new UIFile();
 		file.path = path;
-		string[] lines = text.text.Split('\n');
+		string[] lines = textAsset.text.Split('\n');
 		for (int n = 0; n < lines.Length; n++)
 		{
 			string line = lines[n].Trim();
@@ -386,18 +386,18 @@ public class UIBaseFileManager : NrTSingleton<UIBaseFileManager>
 			}
 		}
 
-		UIScrollList list = control as UIScrollList;
-		if (list != null)
+		UIScrollList scrollList = control as UIScrollList;
+		if (scrollList != null)
 		{
-			list.viewableArea = new Vector2(line.GetFloat("SizeWidth"), line.GetFloat("SizeHeight"));
+			scrollList.viewableArea = new Vector2(line.GetFloat("SizeWidth"), line.GetFloat("SizeHeight"));
 			// A list whose line uses a scroll bar is scrolled by a slider at its right.
 			if (line.GetBool("ScrollBarUse"))
 			{
-				list.slider = VerticalSlider.Create(line.name + "_Slider", Vector3.zero);
-				list.slider.transform.parent = parent;
-				list.slider.transform.localPosition = go.transform.localPosition + new Vector3(line.GetFloat("SizeWidth"), 0f, 0f);
-				list.slider.SetSize(20f, line.GetFloat("SizeHeight"));
-				list.AddSliderDelegate();
+				scrollList.slider = VerticalSlider.Create(line.name + "_Slider", Vector3.zero);
+				scrollList.slider.transform.parent = parent;
+				scrollList.slider.transform.localPosition = go.transform.localPosition + new Vector3(line.GetFloat("SizeWidth"), 0f, 0f);
+				scrollList.slider.SetSize(20f, line.GetFloat("SizeHeight"));
+				scrollList.AddSliderDelegate();
 			}
 		}
 

@@ -127,20 +127,20 @@ public class DLG_LearnTraining_Result : EzForm
 		{
 			return;
 		}
-		string text = string.Empty;
+		string portraitBundlePath = string.Empty;
 		// Every platform other than Android loads the ios bundle.
 		if (TsPlatform.IsAndroid)
 		{
-			text = string.Format("bundle/portrait/64/{0}_mobile_and.assetbundle", kindInfo.PortraitFile512);
+			portraitBundlePath = string.Format("bundle/portrait/64/{0}_mobile_and.assetbundle", kindInfo.PortraitFile512);
 		}
 		else
 		{
-			text = string.Format("bundle/portrait/64/{0}_mobile_ios.assetbundle", kindInfo.PortraitFile512);
+			portraitBundlePath = string.Format("bundle/portrait/64/{0}_mobile_ios.assetbundle", kindInfo.PortraitFile512);
 		}
-		Texture2D texture2D = ResourceCache.GetResource(text) as Texture2D;
+		Texture2D texture2D = ResourceCache.GetResource(portraitBundlePath) as Texture2D;
 		if (null == texture2D)
 		{
-			ResourceCache.LoadAsyncFromWWW(text, new TsBundle.PostProcPerItem(this._OnImageProcess), null, UIMgr.UI_BundleStackName);
+			ResourceCache.LoadAsyncFromWWW(portraitBundlePath, new TsBundle.PostProcPerItem(this._OnImageProcess), null, UIMgr.UI_BundleStackName);
 		}
 		else
 		{

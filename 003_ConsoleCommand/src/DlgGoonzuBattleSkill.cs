@@ -24,8 +24,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 		UILabel value = null;
 		UISprite sprite = null;
 		UISprite tierSprite = null;
-		Dictionary<int, GOONZU_SKILL_KIND>.ValueCollection list = NrTSingleton<NrGoonzuSkillManager>.Instance.GetList();
-		foreach (GOONZU_SKILL_KIND skillInfo in list)
+		Dictionary<int, GOONZU_SKILL_KIND>.ValueCollection skillKinds = NrTSingleton<NrGoonzuSkillManager>.Instance.GetList();
+		foreach (GOONZU_SKILL_KIND skillInfo in skillKinds)
 		{
 			if (skillInfo.TAB_IDX == 1)
 			{
@@ -156,8 +156,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 		UISprite tierSprite = null;
 		int conditionIdx = 0;
 		GoonzuSkill goonzuSkill = null;
-		Dictionary<int, GOONZU_SKILL_KIND>.ValueCollection list = NrTSingleton<NrGoonzuSkillManager>.Instance.GetList();
-		foreach (GOONZU_SKILL_KIND skillInfo in list)
+		Dictionary<int, GOONZU_SKILL_KIND>.ValueCollection skillKinds = NrTSingleton<NrGoonzuSkillManager>.Instance.GetList();
+		foreach (GOONZU_SKILL_KIND skillInfo in skillKinds)
 		{
 			if (skillInfo.TAB_IDX == 1)
 			{
@@ -272,7 +272,7 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 		// naming it as a tree condition has reached SKILL_MAX_POINT. Merging the passes would let
 		// a later reset undo an earlier lighting.
 		bool isMaxed = false;
-		foreach (GOONZU_SKILL_KIND skillInfo in list)
+		foreach (GOONZU_SKILL_KIND skillInfo in skillKinds)
 		{
 			isMaxed = false;
 			if (skillInfo.TAB_IDX == 1)

@@ -777,8 +777,8 @@ public class Inventory_Dlg : Form
         if (itemList == null)
             return;
 
-        int num = m_sort;
-        switch (num)
+        int sortType = m_sort;
+        switch (sortType)
         {
             case (int)E_DDLSortType.GradeType:
                 Array.Sort<Plugin_Item.GameItem>(itemList,
@@ -810,11 +810,11 @@ public class Inventory_Dlg : Form
 
     Plugin_Item.GameItem[] Get_ItemList()
     {
-        int num = m_sort;
+        int sortType = m_sort;
         Plugin_Item.GameItem[] items = null;
         // Grade filters return only items of that grade. Any value without a case leaves items
         // null, and Item_Draw then returns without redrawing.
-        switch (num)
+        switch (sortType)
         {
             case (int)E_DDLSortType.GradeType:
             case (int)E_DDLSortType.OwnType:

@@ -111,7 +111,7 @@ public class NewGuild_Flag_Msg_DLG : Form
 			this.m_Label_TextArea.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2214");
 			Guild_Flag_Data flagData = NrTSingleton<GuildFlagManager>.Instance.GetFlagData(this.m_SelectIDX);
 			// The cost stays 0 and no preview is assigned when the index has no flag data.
-			int num = 0;
+			int guildPointCost = 0;
 			if (flagData != null)
 			{
 				// Type 0 loads from the flag texture set and type 1 from the pattern set, each
@@ -128,12 +128,12 @@ public class NewGuild_Flag_Msg_DLG : Form
 				}
 				// The price is looked up by texture name, not by index. Changing the texture
 				// naming changes the price shown here and the price checked on confirm.
-				num = NrTSingleton<GuildFlagManager>.Instance.GetGuildPoint(this.m_MainTexture.name);
+				guildPointCost = NrTSingleton<GuildFlagManager>.Instance.GetGuildPoint(this.m_MainTexture.name);
 				this.m_DT_GFlag.mainTexture = this.m_MainTexture;
 			}
 			this.m_DT_CostIcn.spriteName = "I_Crown";
 			// "n0" adds group separators, so 12345 is shown as "12,345".
-			this.m_La_CostNum.text = num.ToString("n0");
+			this.m_La_CostNum.text = guildPointCost.ToString("n0");
 		}
 		else
 		{
