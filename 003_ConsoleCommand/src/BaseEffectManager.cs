@@ -255,8 +255,8 @@ public class BaseEffectManager
 	{
 		if((_Parent != null) && (_Parent.Get3DGraphicData() != null))
 		{
-			GameObject	obj = _Parent.Get3DGraphicData().GetRootGameObject();
-			return GetInstance().CreateUnit(obj, _Key); 
+			GameObject	rootObject = _Parent.Get3DGraphicData().GetRootGameObject();
+			return GetInstance().CreateUnit(rootObject, _Key); 
 		}
 
 		return null;
@@ -292,8 +292,8 @@ public class BaseEffectManager
 		EffectPFUnit Base = NrTSingleton<NrEffectPFUnitManager>.Instance.GetBase(_Key);
 		if(Base != null && (_Parent != null) && (_Parent.Get3DGraphicData() != null))
 		{
-			GameObject	obj = _Parent.Get3DGraphicData().GetRootGameObject();
-			return CreateUnit(obj, _Key, vSize, Base.DestroyTime, _strAnimation, strActiveParent, strActive);
+			GameObject	rootObject = _Parent.Get3DGraphicData().GetRootGameObject();
+			return CreateUnit(rootObject, _Key, vSize, Base.DestroyTime, _strAnimation, strActiveParent, strActive);
 		}
 
 		return null;
@@ -555,13 +555,13 @@ public class BaseEffectManager
 					// The passed position is discarded when attaching to a character, but the
 					// Euler rotation still applies.
 					Obj.transform.position	= Vector3.zero;
-					GameObject	obj = _Parent.Get3DGraphicData().GetRootGameObject();
-					TBSUTIL.Attach(Obj, obj);
+					GameObject	rootObject = _Parent.Get3DGraphicData().GetRootGameObject();
+					TBSUTIL.Attach(Obj, rootObject);
 
 					// With a graphic root, the holder becomes the root's child and the effect is
 					// created on the root itself. ExternDestroyTime then finds it through that
 					// child's name.
-					Obj	= obj;
+					Obj	= rootObject;
 				}
 				else
 				{

@@ -296,11 +296,11 @@ public class DLG_Pickup_Gacha : Form
 			{
 				if (infoIdx < 50)
 				{
-					PICKUP_GACHA_INFO pICKUP_GACHA_INFO = info[infoIdx];
-					nlb_Cardlist_Info.info_Array[i] = pICKUP_GACHA_INFO;
-					if (pICKUP_GACHA_INFO.i32GeneralIdx > 0)
+					PICKUP_GACHA_INFO cardInfo = info[infoIdx];
+					nlb_Cardlist_Info.info_Array[i] = cardInfo;
+					if (cardInfo.i32GeneralIdx > 0)
 					{
-						pickupGachaList.Add(pICKUP_GACHA_INFO);
+						pickupGachaList.Add(cardInfo);
 					}
 				}
 				else
@@ -331,20 +331,20 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetNlbScoreListData()
 	{
-		List<NrDataPickupRate> list = new List<NrDataPickupRate>();
-		list.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
+		List<NrDataPickupRate> pickupRates = new List<NrDataPickupRate>();
+		pickupRates.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
 		int ratesPerRow = 1;
 		NlbScoreList.Clear();
 		int rateIdx = 0;
-		while (rateIdx < list.Count)
+		while (rateIdx < pickupRates.Count)
 		{
 			Nlb_Scorelist_Info nlb_Scorelist_Info = new Nlb_Scorelist_Info();
 			// ratesPerRow is 1, so each row takes one rate entry and rateIdx advances once per row.
 			for (int i = 0; i < ratesPerRow; i++, rateIdx++)
 			{
-				if (rateIdx < list.Count)
+				if (rateIdx < pickupRates.Count)
 				{
-					NrDataPickupRate nrDataPickupRate = list[rateIdx];
+					NrDataPickupRate nrDataPickupRate = pickupRates[rateIdx];
 					if (nrDataPickupRate != null)
 					{
 						nlb_Scorelist_Info.info_Array[i] = nrDataPickupRate;

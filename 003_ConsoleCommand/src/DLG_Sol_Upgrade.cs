@@ -858,9 +858,9 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
             if (NeedItemNum[i] == 0)
                 continue;
 
-            int num = m_anGetItemCNT[i] / NeedItemNum[i];
+            int affordableCount = m_anGetItemCNT[i] / NeedItemNum[i];
 
-            curnum = System.Math.Min(curnum, num);
+            curnum = System.Math.Min(curnum, affordableCount);
         }
 
         if (curnum < 10)
@@ -890,24 +890,24 @@ public class DLG_Sol_Upgrade : Form , IUpdateable
 
     void OnInputText()
     {
-        int num;
+        int inputCount;
 
-        if (int.TryParse(m_tfsolNum.value, out num))
+        if (int.TryParse(m_tfsolNum.value, out inputCount))
         {
             // Out-of-range input is clamped and written back into the field, which calls this
             // handler again through onChange.
-            if (num > m_nMaxUpgrade_Num)
+            if (inputCount > m_nMaxUpgrade_Num)
             {
-                num = m_nMaxUpgrade_Num;
-                m_tfsolNum.value = num.ToString();
+                inputCount = m_nMaxUpgrade_Num;
+                m_tfsolNum.value = inputCount.ToString();
             }
-            else if (num < 0)
+            else if (inputCount < 0)
             {
-                num = 0;
-                m_tfsolNum.value = num.ToString();
+                inputCount = 0;
+                m_tfsolNum.value = inputCount.ToString();
             }
 
-            float val = (float)num / (float)m_nMaxUpgrade_Num;
+            float val = (float)inputCount / (float)m_nMaxUpgrade_Num;
 
             m_hslSolNum.value = val;
         }
