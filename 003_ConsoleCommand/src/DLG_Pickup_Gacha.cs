@@ -362,18 +362,18 @@ public class DLG_Pickup_Gacha : Form
 
 	private void Click_SelectCard(UITextButton _obj)
 	{
-		PICKUP_GACHA_INFO pICKUP_GACHA_INFO = _obj.data as PICKUP_GACHA_INFO;
-		if (pICKUP_GACHA_INFO == null)
+		PICKUP_GACHA_INFO clickedCard = _obj.data as PICKUP_GACHA_INFO;
+		if (clickedCard == null)
 		{
 			return;
 		}
-		if (pICKUP_GACHA_INFO != null)
+		if (clickedCard != null)
 		{
 			// Is_Select_Image also toggles the highlight sprite, so it must run before the list
 			// changes. A true result means the card was already selected.
-			if (Is_Select_Image(pICKUP_GACHA_INFO))
+			if (Is_Select_Image(clickedCard))
 			{
-				slotIdxList.Remove(pICKUP_GACHA_INFO);
+				slotIdxList.Remove(clickedCard);
 			}
 			else
 			{
@@ -384,7 +384,7 @@ public class DLG_Pickup_Gacha : Form
 					Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("906"), SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
 					return;
 				}
-				slotIdxList.Add(pICKUP_GACHA_INFO);
+				slotIdxList.Add(clickedCard);
 			}
 		}
 		UpdateSelectNum();
@@ -456,8 +456,8 @@ public class DLG_Pickup_Gacha : Form
 				{
 					continue;
 				}
-				PICKUP_GACHA_INFO pICKUP_GACHA_INFO = cardBackButton.data as PICKUP_GACHA_INFO;
-				if (pICKUP_GACHA_INFO == null || pICKUP_GACHA_INFO.i32SlotIdx != l_item.i32SlotIdx)
+				PICKUP_GACHA_INFO buttonCard = cardBackButton.data as PICKUP_GACHA_INFO;
+				if (buttonCard == null || buttonCard.i32SlotIdx != l_item.i32SlotIdx)
 				{
 					continue;
 				}
@@ -509,7 +509,7 @@ public class DLG_Pickup_Gacha : Form
 
 	private void OnClickBtnReset(UITextButton _obj)
 	{
-		STORE_ITEM sTORE_ITEM = _obj.data as STORE_ITEM;
+		STORE_ITEM storeItem = _obj.data as STORE_ITEM;
 		MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
 		if (msgBoxUI != null)
 		{
@@ -517,15 +517,15 @@ public class DLG_Pickup_Gacha : Form
 			string message = string.Empty;
 			message = NrTSingleton<TableText>.Instance.GetTextByInterface("3384");
 			// The reset request is sent only from the confirm box's OK callback.
-			msgBoxUI.SetMsg(Request_Reset, sTORE_ITEM, null, null, buttonOk, message, string.Empty, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.SetMsg(Request_Reset, storeItem, null, null, buttonOk, message, string.Empty, eMsgType.MB_OK_CANCEL);
 			msgBoxUI.Open<MsgBoxUI>();
 		}
 	}
 
 	private void Request_Reset(MsgBoxUI a_cthis, object a_oObject)
 	{
-		GS_GENERAL_PICKUP_GACHA_RESET_REQ gS_GENERAL_PICKUP_GACHA_RESET_REQ = new GS_GENERAL_PICKUP_GACHA_RESET_REQ();
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_RESET_REQ, gS_GENERAL_PICKUP_GACHA_RESET_REQ);
+		GS_GENERAL_PICKUP_GACHA_RESET_REQ request = new GS_GENERAL_PICKUP_GACHA_RESET_REQ();
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_RESET_REQ, request);
 	}
 
 	private void OnClickBtnGacha(UITextButton obj)
@@ -556,14 +556,14 @@ public class DLG_Pickup_Gacha : Form
 	/// </summary>
 	public void On_OK(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		GS_GENERAL_PICKUP_GACHA_REQ gS_GENERAL_PICKUP_GACHA_REQ = new GS_GENERAL_PICKUP_GACHA_REQ();
+		GS_GENERAL_PICKUP_GACHA_REQ request = new GS_GENERAL_PICKUP_GACHA_REQ();
 		for (int i = 0; i < slotIdxList.Count; i++)
 		{
-			gS_GENERAL_PICKUP_GACHA_REQ.i32ArrSlotIdx[i] = slotIdxList[i].i32SlotIdx;
+			request.i32ArrSlotIdx[i] = slotIdxList[i].i32SlotIdx;
 		}
-		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCnt = slotIdxList.Count;
-		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCost = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_REQ, gS_GENERAL_PICKUP_GACHA_REQ);
+		request.i32GachaCnt = slotIdxList.Count;
+		request.i32GachaCost = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_REQ, request);
 	}
 
 	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
@@ -582,10 +582,10 @@ public class DLG_Pickup_Gacha : Form
 		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(nrDataPickupRate.charKind);
 		ToastMsgBoxOff();
 		int generalID = (int)nrDataPickupRate.charKind;
-		DLG_Gacha_Result dLG_Gacha_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
-		if (dLG_Gacha_Result != null)
+		DLG_Gacha_Result gachaResultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
+		if (gachaResultDlg != null)
 		{
-			dLG_Gacha_Result.SetGeneralInfo(generalID, general);
+			gachaResultDlg.SetGeneralInfo(generalID, general);
 		}
 	}
 

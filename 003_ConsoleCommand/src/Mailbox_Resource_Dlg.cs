@@ -79,10 +79,10 @@ public class MailBox_Resource_Dlg : Form
 
 	private void OnClick_Delete(UITextButton obj)
 	{
-		MAILBOX_INFO mAILBOX_INFO = (MAILBOX_INFO)obj.data;
-		if (mAILBOX_INFO != null)
+		MAILBOX_INFO mailInfo = (MAILBOX_INFO)obj.data;
+		if (mailInfo != null)
 		{
-			NrTSingleton<MailBoxManager>.Instance.Send_GS_NEW_MAILBOX_DELETE_REQ(mAILBOX_INFO);
+			NrTSingleton<MailBoxManager>.Instance.Send_GS_NEW_MAILBOX_DELETE_REQ(mailInfo);
 			Close();
 		}
 	}
@@ -126,17 +126,17 @@ public class MailBox_Resource_Dlg : Form
 		// data is null.
 		m_BT_Detail_Receive.data = a_MailboxInfo;
 		int ptr = 0;
-		MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT cOLLECTION_REPORT = ReceivePakcet.DeserializePacket(ACK.byBinaryData, 0, ref ptr, typeof(MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT)) as MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT;
+		MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT collectionReport = ReceivePakcet.DeserializePacket(ACK.byBinaryData, 0, ref ptr, typeof(MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT)) as MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT;
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.AppendLine("[메일상세]");
-		stringBuilder.AppendLine("Type : " + cOLLECTION_REPORT.resource_type);
-		stringBuilder.AppendLine("Level : " + cOLLECTION_REPORT.resource_level);
-		stringBuilder.AppendLine("posX : " + cOLLECTION_REPORT.pos_x);
-		stringBuilder.AppendLine("posY : " + cOLLECTION_REPORT.pos_y);
-		stringBuilder.AppendLine("RewardCount : " + cOLLECTION_REPORT.reward_count);
-		for (int i = 0; i < cOLLECTION_REPORT.reward_count; i++)
+		stringBuilder.AppendLine("Type : " + collectionReport.resource_type);
+		stringBuilder.AppendLine("Level : " + collectionReport.resource_level);
+		stringBuilder.AppendLine("posX : " + collectionReport.pos_x);
+		stringBuilder.AppendLine("posY : " + collectionReport.pos_y);
+		stringBuilder.AppendLine("RewardCount : " + collectionReport.reward_count);
+		for (int i = 0; i < collectionReport.reward_count; i++)
 		{
-			stringBuilder.AppendLine("RewardItem[" + i + "] unique : " + cOLLECTION_REPORT.reward_item[i].item_unique + " num : " + cOLLECTION_REPORT.reward_item[i].item_num);
+			stringBuilder.AppendLine("RewardItem[" + i + "] unique : " + collectionReport.reward_item[i].item_unique + " num : " + collectionReport.reward_item[i].item_num);
 		}
 		TsLog.Log(stringBuilder.ToString());
 		string labelText = string.Empty;
@@ -148,31 +148,31 @@ public class MailBox_Resource_Dlg : Form
 		{
 			// Mail type 204 names the building from the first reward's item, so this branch needs
 			// at least one reward entry or indexing reward_item[0] throws.
-			int uniqueFromResource = NrTSingleton<NrTableGuildBuildingDetail>.Instance.GetUniqueFromResource(cOLLECTION_REPORT.reward_item[0].item_unique, cOLLECTION_REPORT.resource_level);
-			resourceName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName(uniqueFromResource, cOLLECTION_REPORT.resource_level);
+			int uniqueFromResource = NrTSingleton<NrTableGuildBuildingDetail>.Instance.GetUniqueFromResource(collectionReport.reward_item[0].item_unique, collectionReport.resource_level);
+			resourceName = NrTSingleton<NrTableGuildBuildingBuildInfo>.Instance.GetBuildingName(uniqueFromResource, collectionReport.resource_level);
 		}
 		else
 		{
-			resourceName = Plugin_Common.get_resource_name(cOLLECTION_REPORT.resource_type);
+			resourceName = Plugin_Common.get_resource_name(collectionReport.resource_type);
 		}
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, levelFormat, "ResourceLv", cOLLECTION_REPORT.resource_level, "ResourceName", resourceName);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, levelFormat, "ResourceLv", collectionReport.resource_level, "ResourceName", resourceName);
 		m_LB_ResourceLv.text = labelText;
 		string posFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("614");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, posFormat, "ResourceX", cOLLECTION_REPORT.pos_x, "ResourceY", cOLLECTION_REPORT.pos_y);
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, posFormat, "ResourceX", collectionReport.pos_x, "ResourceY", collectionReport.pos_y);
 		m_LB_ResourcePos.text = labelText;
 		// These coordinates are narrowed to ushort. A negative value or one above 65535 wraps, so
 		// OnClick_Go would move to a different spot than the label shows.
-		NrTSingleton<BookMarkManager>.Instance.POS_X = (ushort)cOLLECTION_REPORT.pos_x;
-		NrTSingleton<BookMarkManager>.Instance.POS_Y = (ushort)cOLLECTION_REPORT.pos_y;
-		dueDateText = Plugin_Common.GetDueDatetoString(cOLLECTION_REPORT.return_time);
+		NrTSingleton<BookMarkManager>.Instance.POS_X = (ushort)collectionReport.pos_x;
+		NrTSingleton<BookMarkManager>.Instance.POS_Y = (ushort)collectionReport.pos_y;
+		dueDateText = Plugin_Common.GetDueDatetoString(collectionReport.return_time);
 		m_LB_ResourceDay.text = dueDateText;
-		dueTimeText = Plugin_Common.GetDueDateString_HMS(cOLLECTION_REPORT.return_time);
+		dueTimeText = Plugin_Common.GetDueDateString_HMS(collectionReport.return_time);
 		m_LB_ResourceTime.text = dueTimeText;
 		// Resource type 0 replaces the title, the level label and the comment with castle text. It
 		// overwrites the level text set above, so this block must stay after it.
-		if (cOLLECTION_REPORT.resource_type == 0)
+		if (collectionReport.resource_type == 0)
 		{
-			NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(cOLLECTION_REPORT.resource_level);
+			NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(collectionReport.resource_level);
 			string castleTitle = NrTSingleton<TableText>.Instance.GetTextByInterface("2492");
 			// GetData is used without a null check, so a level missing from the castle table
 			// throws here.
@@ -182,7 +182,7 @@ public class MailBox_Resource_Dlg : Form
 			m_LB_ResourceLv.text = castleName + NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
 			Label_Comment.text = NrTSingleton<TableText>.Instance.GetTextByInterface("2494");
 		}
-		Set_NewListBox_ListItem(cOLLECTION_REPORT);
+		Set_NewListBox_ListItem(collectionReport);
 	}
 
 	private void Set_NewListBox_ListItem(MAIL_TYPE_BINARY_DATA.COLLECTION_REPORT a_CollectionData)
