@@ -50,9 +50,9 @@ public class DLG_AutoPieceMerge_Result : Form
 	{
 		UISprite control = base.GetControl<UISprite>("DT_LvUPBG");
 		NGUITools.AddWidgetCollider(control.gameObject);
-		UIButton uIButton = control.gameObject.AddComponent<UIButton>();
-		uIButton.tweenTarget = control.gameObject;
-		uIButton.onClick.Add(new EventDelegate(() => {
+		UIButton backgroundButton = control.gameObject.AddComponent<UIButton>();
+		backgroundButton.tweenTarget = control.gameObject;
+		backgroundButton.onClick.Add(new EventDelegate(() => {
 			this.Close();
 			return;
 		}));

@@ -302,11 +302,11 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickAddMaterial(UITextButton obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
 			int unique = (int)obj.data;
-			dLG_CustomUserItem.SetItemListResource(unique);
+			customUserItemDlg.SetItemListResource(unique);
 		}
 	}
 
@@ -324,11 +324,11 @@ public class DLG_Build_Upgrade : Form
 		bool canUpgrade = this.OpenMessageBoxGuide(true);
 		if (canUpgrade)
 		{
-			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_MSGBOX, string.Empty);
-			if (territory_MessageBox_DLG != null)
+			Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_MSGBOX, string.Empty);
+			if (msgBoxDlg != null)
 			{
-				territory_MessageBox_DLG.Data_Init(new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxYes), this.UpgradeNeedGoldCount, new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxNo), this.BuildingUpgradeTime, this.BuillingLocation, eTerritoryMsgBox_Type.eBUILDING_NOW_UPGRADE);
-				territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+				msgBoxDlg.Data_Init(new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxYes), this.UpgradeNeedGoldCount, new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxNo), this.BuildingUpgradeTime, this.BuillingLocation, eTerritoryMsgBox_Type.eBUILDING_NOW_UPGRADE);
+				msgBoxDlg.container.Open<Territory_MessageBox_DLG>();
 			}
 		}
 	}
@@ -336,8 +336,8 @@ public class DLG_Build_Upgrade : Form
 	private void OnClickMoveTarget(UITextButton obj)
 	{
 		int param = (int)obj.data;
-		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-		if (dLG_TerritoryMain != null)
+		DLG_TerritoryMain territoryMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+		if (territoryMainDlg != null)
 		{
 			// If the player owns the required building, the view focuses on its cell. Otherwise
 			// the territory handler is asked for a place to build it, and a result of 0 or less
@@ -346,14 +346,14 @@ public class DLG_Build_Upgrade : Form
 			if (building != null)
 			{
 				this.Close();
-				dLG_TerritoryMain.PanelMoveAndFocusToBuild(building.Cellpos, true);
+				territoryMainDlg.PanelMoveAndFocusToBuild(building.Cellpos, true);
 			}
 			else
 			{
-				int buildCellPos = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(param);
+				int buildCellPos = territoryMainDlg.NotBuiltBuildingShortCutHandle(param);
 				if (buildCellPos > 0)
 				{
-					dLG_TerritoryMain.PanelMoveAndFocusToBuild(buildCellPos, true);
+					territoryMainDlg.PanelMoveAndFocusToBuild(buildCellPos, true);
 					this.Close();
 				}
 			}

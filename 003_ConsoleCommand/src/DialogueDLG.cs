@@ -79,12 +79,12 @@ public class DialogueDLG : Form, IUpdateable
 		m_DT_BB.gameObject.SetActive(false);
 		// Labels are moved into a new panel on the EFFECT_HIGH layer so they draw above the
 		// portraits, which are placed on EFFECT_MIDDLE.
-		UIPanel uIPanel = NGUITools.AddChild<UIPanel>(GetLayer(1));
+		UIPanel labelPanel = NGUITools.AddChild<UIPanel>(GetLayer(1));
 		FL_Dialogue = dataBindContext.Get<UILabel>("La_Dialogue");
 		if (FL_Dialogue != null)
 		{
-			uIPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
-			FL_Dialogue.transform.parent = uIPanel.transform;
+			labelPanel.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
+			FL_Dialogue.transform.parent = labelPanel.transform;
 			dialogueOrigFonsSize = FL_Dialogue.fontSize;
 		}
 		for (int i = 0; i < GENERAL_NUM; i++)
@@ -95,7 +95,7 @@ public class DialogueDLG : Form, IUpdateable
 			LB_GeneralName[i] = dataBindContext.Get<UILabel>(controlName);
 			if (LB_GeneralName[i] != null)
 			{
-				LB_GeneralName[i].transform.parent = uIPanel.transform;
+				LB_GeneralName[i].transform.parent = labelPanel.transform;
 				LB_GeneralName[i].gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 				LB_GeneralName[i].gameObject.SetActive(false);
 			}
@@ -103,7 +103,7 @@ public class DialogueDLG : Form, IUpdateable
 			LB_GeneralSubName[i] = dataBindContext.Get<UILabel>(controlName);
 			if (LB_GeneralSubName[i] != null)
 			{
-				LB_GeneralSubName[i].transform.parent = uIPanel.transform;
+				LB_GeneralSubName[i].transform.parent = labelPanel.transform;
 				LB_GeneralSubName[i].gameObject.SetActive(false);
 				LB_GeneralSubName[i].gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 			}
@@ -111,7 +111,7 @@ public class DialogueDLG : Form, IUpdateable
 			DT_NameBG_Intro[i] = dataBindContext.Get<UISprite>(controlName);
 			if (DT_NameBG_Intro[i] != null)
 			{
-				DT_NameBG_Intro[i].transform.parent = uIPanel.transform;
+				DT_NameBG_Intro[i].transform.parent = labelPanel.transform;
 				DT_NameBG_Intro[i].gameObject.SetActive(false);
 				DT_NameBG_Intro[i].gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 			}
@@ -122,7 +122,7 @@ public class DialogueDLG : Form, IUpdateable
 				LB_GeneralName_Intro[i].fontSize = 50;
 				LB_GeneralName_Intro[i].width = 50;
 				LB_GeneralName_Intro[i].overflowMethod = UILabel.Overflow.ResizeHeight;
-				LB_GeneralName_Intro[i].transform.parent = uIPanel.transform;
+				LB_GeneralName_Intro[i].transform.parent = labelPanel.transform;
 				LB_GeneralName_Intro[i].gameObject.SetActive(false);
 				LB_GeneralName_Intro[i].gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 			}
@@ -131,12 +131,12 @@ public class DialogueDLG : Form, IUpdateable
 			if (LB_GeneralSubName_Intro[i] != null)
 			{
 				LB_GeneralSubName_Intro[i].overflowMethod = UILabel.Overflow.ResizeHeight;
-				LB_GeneralSubName_Intro[i].transform.parent = uIPanel.transform;
+				LB_GeneralSubName_Intro[i].transform.parent = labelPanel.transform;
 				LB_GeneralSubName_Intro[i].gameObject.SetActive(false);
 				LB_GeneralSubName_Intro[i].gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 			}
 			m_NPCTalk_BG = GetControl<UISprite>("NPCTalk_BG");
-			m_NPCTalk_BG.transform.parent = uIPanel.transform;
+			m_NPCTalk_BG.transform.parent = labelPanel.transform;
 			m_NPCTalk_BG.gameObject.layer = (int)UnityDefine.TsLayer.EFFECT_HIGH;
 		}
 		BT_Skip = dataBindContext.Get<UITextButton>("Button_Skip");
