@@ -7,9 +7,9 @@ public class NrTableEcoTalk : NrTableBase
 
 	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
 	{
-		ECO_TALK eCO_TALK = new ECO_TALK();
-		eCO_TALK.SetData(tsRow);
-		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(eCO_TALK);
+		ECO_TALK ecoTalk = new ECO_TALK();
+		ecoTalk.SetData(tsRow);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(ecoTalk);
 		// If the manager refuses the record, the error is logged and shown in the log view, naming
 		// only the file.
 		if (!isAdded)

@@ -12,7 +12,7 @@ public class NrTableLimitInfo_Gate : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		LIMITINFO_GATE lIMITINFO_GATE = new LIMITINFO_GATE();
-		lIMITINFO_GATE.SetData(tsRow);
+		LIMITINFO_GATE limitInfo = new LIMITINFO_GATE();
+		limitInfo.SetData(tsRow);
 	}
 }

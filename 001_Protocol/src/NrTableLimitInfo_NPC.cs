@@ -7,11 +7,11 @@ public class NrTableLimitInfo_NPC : NrTableBase
 
 	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
 	{
-		LIMITINFO_NPC lIMITINFO_NPC = new LIMITINFO_NPC();
-		lIMITINFO_NPC.SetData(tsRow);
+		LIMITINFO_NPC limitInfo = new LIMITINFO_NPC();
+		limitInfo.SetData(tsRow);
 		// NPC limit rows register with the base table manager. A refused record is logged and
 		// shown, naming only the file.
-		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(lIMITINFO_NPC);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(limitInfo);
 		if (!isAdded)
 		{
 			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);

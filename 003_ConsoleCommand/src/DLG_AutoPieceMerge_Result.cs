@@ -265,8 +265,8 @@ public class DLG_AutoPieceMerge_Result : Form
 				long unique = Item_Total_Manager.Get_Instance().Get_Complete_Unique(m_lUnique);
 				int rank = Item_Total_Manager.Get_Instance().Get_Rank(unique);
 				int order = 0;
-				Plugin_Item.E_ITEM_AREA item_Area = Plugin_Item.Get_Item_Area(unique);
-				switch (item_Area)
+				Plugin_Item.E_ITEM_AREA itemArea = Plugin_Item.Get_Item_Area(unique);
+				switch (itemArea)
 				{
 				// The order key puts each kind in its own band by offsetting the completed item's
 				// rank, for example soul rank 2 gives 6 and artifact rank 2 gives 16. The bands
@@ -275,17 +275,17 @@ public class DLG_AutoPieceMerge_Result : Form
 					order = rank;
 					break;
 				default:
-					if (item_Area != Plugin_Item.E_ITEM_AREA.E_SOUL_PIECE)
+					if (itemArea != Plugin_Item.E_ITEM_AREA.E_SOUL_PIECE)
 					{
-						if (item_Area != Plugin_Item.E_ITEM_AREA.E_PET_PIECE)
+						if (itemArea != Plugin_Item.E_ITEM_AREA.E_PET_PIECE)
 						{
-							if (item_Area != Plugin_Item.E_ITEM_AREA.E_ARTIFACT_PIECE)
+							if (itemArea != Plugin_Item.E_ITEM_AREA.E_ARTIFACT_PIECE)
 							{
-								if (item_Area != Plugin_Item.E_ITEM_AREA.E_EVENT)
+								if (itemArea != Plugin_Item.E_ITEM_AREA.E_EVENT)
 								{
 									// An unmatched area keeps order 0, so that piece is still
 									// listed, mixed in with the character pieces.
-									Debug.LogError("unexpected arear: " + item_Area);
+									Debug.LogError("unexpected arear: " + itemArea);
 								}
 								else
 								{

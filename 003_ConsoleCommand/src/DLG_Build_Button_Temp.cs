@@ -75,10 +75,10 @@ public class DLG_Build_Button_Temp : UnityForms.EzForm
 	public void OnButton(IUIObject obj)
 	{
 		UnityForms.Button button = obj as UnityForms.Button;
-		GS_TERRITORY_ADD_BUILDING_REQ gS_TERRITORY_ADD_BUILDING_REQ = new GS_TERRITORY_ADD_BUILDING_REQ();
-		gS_TERRITORY_ADD_BUILDING_REQ.i32Cellpos = m_nCellpos;
-		gS_TERRITORY_ADD_BUILDING_REQ.i32Building_Unique = (int)button.Data;
-		PROTOCOL.SendPacket.GetInstance().SendObject(ePACKET_ID.TERRITORY_BUILD_ADD_REQ, gS_TERRITORY_ADD_BUILDING_REQ);
+		GS_TERRITORY_ADD_BUILDING_REQ request = new GS_TERRITORY_ADD_BUILDING_REQ();
+		request.i32Cellpos = m_nCellpos;
+		request.i32Building_Unique = (int)button.Data;
+		PROTOCOL.SendPacket.GetInstance().SendObject(ePACKET_ID.TERRITORY_BUILD_ADD_REQ, request);
 		Close();
 	}
 

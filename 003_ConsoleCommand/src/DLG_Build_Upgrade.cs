@@ -293,10 +293,10 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickAddGold(UITextButton obj)
 	{
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg != null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg != null)
 		{
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
 		}
 	}
 

@@ -229,16 +229,16 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetScoreList(LoopBaseItem _item, object _data)
 	{
-		Nlb_Scorelist_Info nlb_Scorelist_Info = (Nlb_Scorelist_Info)_data;
+		Nlb_Scorelist_Info scoreRow = (Nlb_Scorelist_Info)_data;
 		// Only index 0 of the row is used, because each score row is built with a single entry.
-		_item.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)nlb_Scorelist_Info.info_Array[0].charKind, eCHAR_IMG_TYPE.eCHAR_IMG_ICON_30X30);
-		_item.Get<UISprite>("DT_CharacterIconBg").spriteName = Common_General.GetGeneralStarBGKey(0, nlb_Scorelist_Info.info_Array[0].grade);
+		_item.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)scoreRow.info_Array[0].charKind, eCHAR_IMG_TYPE.eCHAR_IMG_ICON_30X30);
+		_item.Get<UISprite>("DT_CharacterIconBg").spriteName = Common_General.GetGeneralStarBGKey(0, scoreRow.info_Array[0].grade);
 		// Remaining copies are the table's slot count minus the drawn copies of that character. A
 		// slotcnt of 3 with one copy drawn shows "x2".
-		_item.Get<UILabel>("La_UserNum").text = $"x{nlb_Scorelist_Info.info_Array[0].slotcnt - SetUseNum((int)nlb_Scorelist_Info.info_Array[0].charKind)}";
-		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)nlb_Scorelist_Info.info_Array[0].charKind);
+		_item.Get<UILabel>("La_UserNum").text = $"x{scoreRow.info_Array[0].slotcnt - SetUseNum((int)scoreRow.info_Array[0].charKind)}";
+		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)scoreRow.info_Array[0].charKind);
 		UITextButton backgroundButton = _item.dataContext.Get<UITextButton>("DT_Background");
-		backgroundButton.data = nlb_Scorelist_Info.info_Array[0];
+		backgroundButton.data = scoreRow.info_Array[0];
 		backgroundButton.Click = new Action<UITextButton>(OnClickGeneralInfo);
 	}
 
@@ -291,13 +291,13 @@ public class DLG_Pickup_Gacha : Form
 		// info.
 		while (infoIdx < 50)
 		{
-			Nlb_Cardlist_Info nlb_Cardlist_Info = new Nlb_Cardlist_Info();
+			Nlb_Cardlist_Info cardRow = new Nlb_Cardlist_Info();
 			for (int i = 0; i < 10; i++)
 			{
 				if (infoIdx < 50)
 				{
 					PICKUP_GACHA_INFO cardInfo = info[infoIdx];
-					nlb_Cardlist_Info.info_Array[i] = cardInfo;
+					cardRow.info_Array[i] = cardInfo;
 					if (cardInfo.i32GeneralIdx > 0)
 					{
 						pickupGachaList.Add(cardInfo);
@@ -305,11 +305,11 @@ public class DLG_Pickup_Gacha : Form
 				}
 				else
 				{
-					nlb_Cardlist_Info.info_Array[i] = null;
+					cardRow.info_Array[i] = null;
 				}
 				infoIdx++;
 			}
-			NlbCardlist.AddItem(nlb_Cardlist_Info);
+			NlbCardlist.AddItem(cardRow);
 		}
 		NlbCardlist.Repostiion();
 		// Uses NGUI colour markup around the remaining count. With a limit of 50 and 12 drawn, the
@@ -338,7 +338,7 @@ public class DLG_Pickup_Gacha : Form
 		int rateIdx = 0;
 		while (rateIdx < pickupRates.Count)
 		{
-			Nlb_Scorelist_Info nlb_Scorelist_Info = new Nlb_Scorelist_Info();
+			Nlb_Scorelist_Info scoreRow = new Nlb_Scorelist_Info();
 			// ratesPerRow is 1, so each row takes one rate entry and rateIdx advances once per row.
 			for (int i = 0; i < ratesPerRow; i++, rateIdx++)
 			{
@@ -347,15 +347,15 @@ public class DLG_Pickup_Gacha : Form
 					NrDataPickupRate nrDataPickupRate = pickupRates[rateIdx];
 					if (nrDataPickupRate != null)
 					{
-						nlb_Scorelist_Info.info_Array[i] = nrDataPickupRate;
+						scoreRow.info_Array[i] = nrDataPickupRate;
 					}
 				}
 				else
 				{
-					nlb_Scorelist_Info.info_Array[i] = null;
+					scoreRow.info_Array[i] = null;
 				}
 			}
-			NlbScoreList.loopManager.itemDatas.Add(nlb_Scorelist_Info);
+			NlbScoreList.loopManager.itemDatas.Add(scoreRow);
 		}
 		NlbScoreList.Repostiion();
 	}
@@ -542,11 +542,11 @@ public class DLG_Pickup_Gacha : Form
 		}
 		int costDragon = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
 		int mailzone = 0;
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (msgBoxDlg != null)
 		{
-			territory_MessageBox_DLG.Data_Init(On_OK, costDragon, On_NO, null, mailzone, eTerritoryMsgBox_Type.ePickupGacha);
-			territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+			msgBoxDlg.Data_Init(On_OK, costDragon, On_NO, null, mailzone, eTerritoryMsgBox_Type.ePickupGacha);
+			msgBoxDlg.container.Open<Territory_MessageBox_DLG>();
 		}
 	}
 
@@ -568,10 +568,10 @@ public class DLG_Pickup_Gacha : Form
 
 	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (msgBoxDlg != null)
 		{
-			territory_MessageBox_DLG.Close();
+			msgBoxDlg.Close();
 		}
 	}
 

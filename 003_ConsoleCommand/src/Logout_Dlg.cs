@@ -66,9 +66,9 @@ public class Logout_Dlg : EzForm
 	/// </summary>
 	public void RequestDeleteChar()
 	{
-		WS_DELETE_CHAR_REQ wS_DELETE_CHAR_REQ = new WS_DELETE_CHAR_REQ();
-		wS_DELETE_CHAR_REQ.i64Cid = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID;
-		wS_DELETE_CHAR_REQ.RequireType = 1;
-		SendPacket.GetInstance().SendObject(268435484, wS_DELETE_CHAR_REQ);
+		WS_DELETE_CHAR_REQ request = new WS_DELETE_CHAR_REQ();
+		request.i64Cid = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_CID;
+		request.RequireType = 1;
+		SendPacket.GetInstance().SendObject(268435484, request);
 	}
 }

@@ -96,10 +96,10 @@ public class MailBox_Resource_Dlg : Form
 	{
 		if (Scene.IsCurScene(Scene.Type.FIELD))
 		{
-			Hud_Dlg hud_Dlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD);
-			if (hud_Dlg != null && hud_Dlg.leftMenu != null)
+			Hud_Dlg hudDlg = UIMgr.Instance.Get<Hud_Dlg>(G_ID.HUD);
+			if (hudDlg != null && hudDlg.leftMenu != null)
 			{
-				hud_Dlg.leftMenu.MoveWorld();
+				hudDlg.leftMenu.MoveWorld();
 				NrTSingleton<BookMarkManager>.Instance.WORLDCHECK = true;
 			}
 		}

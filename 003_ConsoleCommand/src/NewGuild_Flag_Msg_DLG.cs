@@ -175,10 +175,10 @@ public class NewGuild_Flag_Msg_DLG : Form
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("49"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 				return;
 			}
-			PROTOCOL.GAME.GS_GUILD_FLAG_BUY_REQ gS_GUILD_FLAG_BUY_REQ = new PROTOCOL.GAME.GS_GUILD_FLAG_BUY_REQ();
-			gS_GUILD_FLAG_BUY_REQ.GuildID = NrTSingleton<NewGuildManager>.Instance.GetGuildID();
-			gS_GUILD_FLAG_BUY_REQ.IDX = this.m_SelectIDX;
-			PROTOCOL.SendPacket.GetInstance().SendObject(51392, gS_GUILD_FLAG_BUY_REQ);
+			PROTOCOL.GAME.GS_GUILD_FLAG_BUY_REQ request = new PROTOCOL.GAME.GS_GUILD_FLAG_BUY_REQ();
+			request.GuildID = NrTSingleton<NewGuildManager>.Instance.GetGuildID();
+			request.IDX = this.m_SelectIDX;
+			PROTOCOL.SendPacket.GetInstance().SendObject(51392, request);
 		}
 		else
 		{
@@ -189,9 +189,9 @@ public class NewGuild_Flag_Msg_DLG : Form
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("794"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MESSAGE);
 				return;
 			}
-			PROTOCOL.GAME.GS_GUILD_FLAG_SET_REQ gS_GUILD_FLAG_SET_REQ = new PROTOCOL.GAME.GS_GUILD_FLAG_SET_REQ();
-			gS_GUILD_FLAG_SET_REQ.info = this.m_FlagInfo;
-			PROTOCOL.SendPacket.GetInstance().SendObject(51394, gS_GUILD_FLAG_SET_REQ);
+			PROTOCOL.GAME.GS_GUILD_FLAG_SET_REQ request = new PROTOCOL.GAME.GS_GUILD_FLAG_SET_REQ();
+			request.info = this.m_FlagInfo;
+			PROTOCOL.SendPacket.GetInstance().SendObject(51394, request);
 		}
 	}
 }

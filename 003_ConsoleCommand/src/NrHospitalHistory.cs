@@ -81,14 +81,14 @@ public class NrHospitalHistory
             this.SortTime();
             this.m_HistoryList.RemoveAt(0);
         }
-        HOSPITAL_HISTORY_UNIT hOSPITAL_HISTORY_UNIT = new HOSPITAL_HISTORY_UNIT();
+        HOSPITAL_HISTORY_UNIT historyUnit = new HOSPITAL_HISTORY_UNIT();
         // Locally built entries carry history ID 0 and target type 1.
-        hOSPITAL_HISTORY_UNIT.m_i64HospitalHistoryID = 0L;
-        hOSPITAL_HISTORY_UNIT.m_i16TargetType = 1;
-        hOSPITAL_HISTORY_UNIT.m_i32TargetKind = sol.Sol_Kind;
-        hOSPITAL_HISTORY_UNIT.m_i32SoldierNum = sol.SOL_CNT;
-        hOSPITAL_HISTORY_UNIT.m_i64HealingTime = sol.Time;
-        this.m_HistoryList.Add(hOSPITAL_HISTORY_UNIT);
+        historyUnit.m_i64HospitalHistoryID = 0L;
+        historyUnit.m_i16TargetType = 1;
+        historyUnit.m_i32TargetKind = sol.Sol_Kind;
+        historyUnit.m_i32SoldierNum = sol.SOL_CNT;
+        historyUnit.m_i64HealingTime = sol.Time;
+        this.m_HistoryList.Add(historyUnit);
     }
 
     public IEnumerable GetVelue()

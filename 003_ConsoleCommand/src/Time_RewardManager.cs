@@ -66,10 +66,10 @@ public class Time_RewardManager : NrTSingleton<Time_RewardManager>
 		Time_RewardManager.m_rewardItemUnique = rewardItemUnique;
 		Time_RewardManager.m_rewardNum = rewardNum;
 		Time_RewardManager.m_needSetting = true;
-		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-		if (dLG_TerritoryMain != null)
+		DLG_TerritoryMain territoryMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+		if (territoryMainDlg != null)
 		{
-			dLG_TerritoryMain.ferryManager.SetFerryState(Time_RewardManager.m_checkState, Time_RewardManager.m_leftTime);
+			territoryMainDlg.ferryManager.SetFerryState(Time_RewardManager.m_checkState, Time_RewardManager.m_leftTime);
 		}
 	}
 
