@@ -159,8 +159,8 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetCardList(LoopBaseItem _item, object _data)
 	{
-		Nlb_Cardlist_Info nlb_Cardlist_Info = (Nlb_Cardlist_Info)_data;
-		for (int i = 0; i < nlb_Cardlist_Info.info_Array.Length; i++)
+		Nlb_Cardlist_Info cardRow = (Nlb_Cardlist_Info)_data;
+		for (int i = 0; i < cardRow.info_Array.Length; i++)
 		{
 			// Widget names follow the row layout: slot 0 is "DT_Select", slot 3 is "DT_Select3".
 			string suffix = string.Empty;
@@ -174,13 +174,13 @@ public class DLG_Pickup_Gacha : Form
 			UILabel generalNameLabel = _item.dataContext.Get<UILabel>($"La_GName{suffix}");
 			UILabel talentLabel = _item.dataContext.Get<UILabel>($"La_talent{suffix}");
 			UITexture cardBgTexture = _item.dataContext.Get<UITexture>($"DT_CardBG{suffix}");
-			cardBackButton.data = nlb_Cardlist_Info.info_Array[i];
+			cardBackButton.data = cardRow.info_Array[i];
 			cardBackButton.Click = new Action<UITextButton>(Click_SelectCard);
 			// A general index of zero or less marks an undrawn slot. It shows the clickable card
 			// back, and the portrait widgets are left untouched.
-			if (nlb_Cardlist_Info.info_Array[i].i32GeneralIdx <= 0)
+			if (cardRow.info_Array[i].i32GeneralIdx <= 0)
 			{
-				selectSprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == nlb_Cardlist_Info.info_Array[i].i32SlotIdx));
+				selectSprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == cardRow.info_Array[i].i32SlotIdx));
 				cardBackButton.enabled = true;
 				cardBackButton.gameObject.SetActive(true);
 				continue;
@@ -190,9 +190,9 @@ public class DLG_Pickup_Gacha : Form
 			selectSprite.gameObject.SetActive(false);
 			cardBackButton.enabled = false;
 			cardBackButton.gameObject.SetActive(false);
-			generalImage.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
-			generalNameLabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
-			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
+			generalImage.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(cardRow.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
+			generalNameLabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(cardRow.info_Array[i].i32GeneralIdx);
+			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(cardRow.info_Array[i].i32GeneralIdx);
 			for (int j = 0; j < 5; j++)
 			{
 				UISprite rankSprite = _item.dataContext.Get<UISprite>($"DT_Rank{j}Normal{suffix}");
