@@ -131,10 +131,10 @@ public class DLG_Build_Upgrade : Form
 	public override void OnInitComponent()
 	{
 		UITexture pubBackground = base.dataBindContext.Get<UITexture>("DT_PubBG");
-		Texture2D texture2D = ResourceCache.LoadFromResources("Texture/Territory/territory_pub_bg") as Texture2D;
-		if (texture2D != null)
+		Texture2D pubBgTexture = ResourceCache.LoadFromResources("Texture/Territory/territory_pub_bg") as Texture2D;
+		if (pubBgTexture != null)
 		{
-			pubBackground.mainTexture = texture2D;
+			pubBackground.mainTexture = pubBgTexture;
 		}
 		else
 		{
@@ -284,10 +284,10 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickGeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
-		if (subGeneral_Select_Dlg != null)
+		SubGeneral_Select_Dlg subGeneralSelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (subGeneralSelectDlg != null)
 		{
-			subGeneral_Select_Dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT, 1, Protocol.Plugin.Define.GENERAL_SORT_SUBGENRAL.SUBGEN_1PICK_BUILD_UPBOOST);
+			subGeneralSelectDlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT, 1, Protocol.Plugin.Define.GENERAL_SORT_SUBGENRAL.SUBGEN_1PICK_BUILD_UPBOOST);
 		}
 	}
 

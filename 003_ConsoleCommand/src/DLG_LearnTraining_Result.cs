@@ -137,14 +137,14 @@ public class DLG_LearnTraining_Result : EzForm
 		{
 			portraitBundlePath = string.Format("bundle/portrait/64/{0}_mobile_ios.assetbundle", kindInfo.PortraitFile512);
 		}
-		Texture2D texture2D = ResourceCache.GetResource(portraitBundlePath) as Texture2D;
-		if (null == texture2D)
+		Texture2D portraitTexture = ResourceCache.GetResource(portraitBundlePath) as Texture2D;
+		if (null == portraitTexture)
 		{
 			ResourceCache.LoadAsyncFromWWW(portraitBundlePath, new TsBundle.PostProcPerItem(this._OnImageProcess), null, UIMgr.UI_BundleStackName);
 		}
 		else
 		{
-			this.SetGeneralTextrue(texture2D);
+			this.SetGeneralTextrue(portraitTexture);
 		}
 	}
 
@@ -168,12 +168,12 @@ public class DLG_LearnTraining_Result : EzForm
 		}
 		else
 		{
-			Texture2D texture2D = wItem.mainAsset as Texture2D;
-			if (null == texture2D)
+			Texture2D portraitTexture = wItem.mainAsset as Texture2D;
+			if (null == portraitTexture)
 			{
 				return;
 			}
-			this.SetGeneralTextrue(texture2D);
+			this.SetGeneralTextrue(portraitTexture);
 			wItem.unloadImmediate = true;
 		}
 	}
@@ -218,8 +218,8 @@ public class DLG_LearnTraining_Result : EzForm
 		this.m_gStayEffect = new GameObject("DLG_GENERAL_LEARN_EFFECT");
 		NrEffectRoot.AddRoot(this.m_gStayEffect);
 		NrUtil.SetAllChildLayer(this.m_gStayEffect, GUICamera.UILayer);
-		Transform transform = this.m_gStayEffect.transform;
-		transform.position = new Vector3(effectPos.x, effectPos.y, this.GetLocation().z - 5f);
+		Transform effectTransform = this.m_gStayEffect.transform;
+		effectTransform.position = new Vector3(effectPos.x, effectPos.y, this.GetLocation().z - 5f);
 		// Parented so the effect moves with the form's panel.
 		this.m_gStayEffect.transform.parent = base.InteractivePanel.gameObject.transform;
 		if (this.m_byLucky == 1)

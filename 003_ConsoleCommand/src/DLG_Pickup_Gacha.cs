@@ -344,10 +344,10 @@ public class DLG_Pickup_Gacha : Form
 			{
 				if (rateIdx < pickupRates.Count)
 				{
-					NrDataPickupRate nrDataPickupRate = pickupRates[rateIdx];
-					if (nrDataPickupRate != null)
+					NrDataPickupRate pickupRate = pickupRates[rateIdx];
+					if (pickupRate != null)
 					{
-						scoreRow.info_Array[i] = nrDataPickupRate;
+						scoreRow.info_Array[i] = pickupRate;
 					}
 				}
 				else
@@ -441,8 +441,8 @@ public class DLG_Pickup_Gacha : Form
 		List<LoopBaseItem> itemScripts = NlbCardlist.loopManager.itemScripts;
 		for (int i = 0; i < itemScripts.Count; i++)
 		{
-			LoopBaseItem loopBaseItem = itemScripts[i];
-			int index = loopBaseItem.index;
+			LoopBaseItem rowItem = itemScripts[i];
+			int index = rowItem.index;
 			for (int j = 0; j < 10; j++)
 			{
 				string suffix = string.Empty;
@@ -450,8 +450,8 @@ public class DLG_Pickup_Gacha : Form
 				{
 					suffix = j.ToString();
 				}
-				UISprite selectSprite = loopBaseItem.Get<UISprite>($"DT_Select{suffix}");
-				UITextButton cardBackButton = loopBaseItem.Get<UITextButton>($"DT_CardBGBack{suffix}");
+				UISprite selectSprite = rowItem.Get<UISprite>($"DT_Select{suffix}");
+				UITextButton cardBackButton = rowItem.Get<UITextButton>($"DT_CardBGBack{suffix}");
 				if (!(selectSprite != null) || !(cardBackButton != null))
 				{
 					continue;
@@ -578,10 +578,10 @@ public class DLG_Pickup_Gacha : Form
 	private void OnClickGeneralInfo(UITextButton obj)
 	{
 		// SetScoreList stores an NrDataPickupRate in the button data, so this cast matches it.
-		NrDataPickupRate nrDataPickupRate = (NrDataPickupRate)obj.data;
-		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(nrDataPickupRate.charKind);
+		NrDataPickupRate pickupRate = (NrDataPickupRate)obj.data;
+		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(pickupRate.charKind);
 		ToastMsgBoxOff();
-		int generalID = (int)nrDataPickupRate.charKind;
+		int generalID = (int)pickupRate.charKind;
 		DLG_Gacha_Result gachaResultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
 		if (gachaResultDlg != null)
 		{

@@ -70,10 +70,10 @@ public class MailBox_Resource_Dlg : Form
 	private void OnClick_Close(UITextButton obj)
 	{
 		Close();
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
-		if (mailBox_Dlg != null)
+		MailBox_Dlg mailBoxDlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
+		if (mailBoxDlg != null)
 		{
-			mailBox_Dlg.Refresh_Page();
+			mailBoxDlg.Refresh_Page();
 		}
 	}
 
@@ -108,10 +108,10 @@ public class MailBox_Resource_Dlg : Form
 			NrTSingleton<BookMarkManager>.Instance.WorldMapMove();
 		}
 		Close();
-		MailBox_Dlg mailBox_Dlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
-		if (mailBox_Dlg != null)
+		MailBox_Dlg mailBoxDlg = UIMgr.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG);
+		if (mailBoxDlg != null)
 		{
-			mailBox_Dlg.Close();
+			mailBoxDlg.Close();
 		}
 	}
 

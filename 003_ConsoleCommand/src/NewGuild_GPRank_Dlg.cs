@@ -256,10 +256,10 @@ public class NewGuild_GPRank_Dlg : Form
 	private void SetInfo_Daily(ref LoopBaseItem _item, ref NewGuildMember a_member_data, int a_nRank, int a_point)
 	{
 		this._SetInfo_RankInfo(ref _item, a_nRank);
-		Texture2D texture2D = this._GetFaceInfo(a_member_data);
-		if (texture2D != null)
+		Texture2D faceTexture = this._GetFaceInfo(a_member_data);
+		if (faceTexture != null)
 		{
-			_item.Get<UITexture>("DT_Portrait").mainTexture = texture2D;
+			_item.Get<UITexture>("DT_Portrait").mainTexture = faceTexture;
 		}
 		UILabel jobNameLabel = _item.Get<UILabel>("La_UserName_MG");
 		UILabel nameLabel = _item.Get<UILabel>("La_UserName");
