@@ -20,8 +20,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 		this.m_BT_BG = base.GetControl<UITextButton>("BT_BG");
 		this.m_BT_BG.Click = new Action<UITextButton>(this.OnClickBG);
 		int conditionIdx = 0;
-		UITextButton uitextButton = null;
-		UILabel value = null;
+		UITextButton skillButton = null;
+		UILabel skillLabel = null;
 		UISprite sprite = null;
 		UISprite tierSprite = null;
 		Dictionary<int, GOONZU_SKILL_KIND>.ValueCollection skillKinds = NrTSingleton<NrGoonzuSkillManager>.Instance.GetList();
@@ -39,14 +39,14 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 					// The control name is the prefix plus SKILL_GRADE_DETAIL, so the prefab must
 					// hold one button per grade. UIDragScrollView lets a drag that starts on a
 					// button still scroll the tree.
-					uitextButton = base.GetControl<UITextButton>(this.m_sbTemp.ToString());
-					uitextButton.gameObject.AddComponent<UIDragScrollView>();
-					NGUITools.AddWidgetCollider(uitextButton.gameObject);
-					uitextButton.Click = new Action<UITextButton>(this.OnClickSkill);
+					skillButton = base.GetControl<UITextButton>(this.m_sbTemp.ToString());
+					skillButton.gameObject.AddComponent<UIDragScrollView>();
+					NGUITools.AddWidgetCollider(skillButton.gameObject);
+					skillButton.Click = new Action<UITextButton>(this.OnClickSkill);
 					// data holds SKILL_KIND. OnClickSkill casts it back to int to identify the
 					// skill.
-					uitextButton.data = skillInfo.SKILL_KIND;
-					this.m_listButton.Add(skillInfo.SKILL_GRADE_DETAIL, uitextButton);
+					skillButton.data = skillInfo.SKILL_KIND;
+					this.m_listButton.Add(skillInfo.SKILL_GRADE_DETAIL, skillButton);
 				}
 				this.m_sbTemp.Length = 0;
 				this.m_sbTemp.AppendFormat("{0}{1}", DlgGoonzuBattleSkill.DT_TIER, skillInfo.SKILL_GRADE_DETAIL);
@@ -64,8 +64,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 				this.m_sbTemp.AppendFormat("{0}{1}", DlgGoonzuBattleSkill.LA_SKILL_LEARN, skillInfo.SKILL_GRADE_DETAIL);
 				if (!this.m_listLabel.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 				{
-					value = base.GetControl<UILabel>(this.m_sbTemp.ToString());
-					this.m_listLabel.Add(skillInfo.SKILL_GRADE_DETAIL, value);
+					skillLabel = base.GetControl<UILabel>(this.m_sbTemp.ToString());
+					this.m_listLabel.Add(skillInfo.SKILL_GRADE_DETAIL, skillLabel);
 				}
 				// Level-limit notices exist only for active skills (SKILL_ACTIVE == 1).
 				if (skillInfo.SKILL_ACTIVE == 1)
@@ -74,8 +74,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 					this.m_sbTemp.AppendFormat("{0}{1}", DlgGoonzuBattleSkill.LA_LVLIMIT, skillInfo.SKILL_GRADE_DETAIL);
 					if (!this.m_listLabelLimit.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 					{
-						value = base.GetControl<UILabel>(this.m_sbTemp.ToString());
-						this.m_listLabelLimit.Add(skillInfo.SKILL_GRADE_DETAIL, value);
+						skillLabel = base.GetControl<UILabel>(this.m_sbTemp.ToString());
+						this.m_listLabelLimit.Add(skillInfo.SKILL_GRADE_DETAIL, skillLabel);
 					}
 					this.m_sbTemp.Length = 0;
 					this.m_sbTemp.AppendFormat("{0}{1}", DlgGoonzuBattleSkill.DT_LVLIMITBG, skillInfo.SKILL_GRADE_DETAIL);
@@ -150,8 +150,8 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 		{
 			return;
 		}
-		UITextButton uitextButton = null;
-		UILabel uilabel = null;
+		UITextButton skillButton = null;
+		UILabel skillLabel = null;
 		UISprite sprite = null;
 		UISprite tierSprite = null;
 		int conditionIdx = 0;
@@ -166,16 +166,16 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 				goonzuSkill = nrMyCharInfo.GetGoonzuSkillTemp(skillInfo.SKILL_KIND);
 				if (this.m_listButton.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 				{
-					uitextButton = this.m_listButton[skillInfo.SKILL_GRADE_DETAIL];
+					skillButton = this.m_listButton[skillInfo.SKILL_GRADE_DETAIL];
 					if (goonzuSkill != null)
 					{
 						if (0 < goonzuSkill.GetLevel())
 						{
-							uitextButton.bg_Sprite.SetGrayScale(false);
+							skillButton.bg_Sprite.SetGrayScale(false);
 						}
 						else
 						{
-							uitextButton.bg_Sprite.SetGrayScale(true);
+							skillButton.bg_Sprite.SetGrayScale(true);
 						}
 						if (this.m_listCurSelectEffect.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 						{
@@ -204,7 +204,7 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 				}
 				if (this.m_listLabel.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 				{
-					uilabel = this.m_listLabel[skillInfo.SKILL_GRADE_DETAIL];
+					skillLabel = this.m_listLabel[skillInfo.SKILL_GRADE_DETAIL];
 					if (goonzuSkill != null)
 					{
 						this.m_sbTemp.Length = 0;
@@ -217,13 +217,13 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 						this.m_sbTemp.Length = 0;
 						this.m_sbTemp.AppendFormat("[7F7F7F]0/{0}", skillInfo.SKILL_MAX_POINT);
 					}
-					uilabel.text = this.m_sbTemp.ToString();
+					skillLabel.text = this.m_sbTemp.ToString();
 				}
 				if (skillInfo.SKILL_ACTIVE == 1)
 				{
 					if (this.m_listLabelLimit.ContainsKey(skillInfo.SKILL_GRADE_DETAIL) && this.m_listDrawTextureLimitBG.ContainsKey(skillInfo.SKILL_GRADE_DETAIL))
 					{
-						uilabel = this.m_listLabelLimit[skillInfo.SKILL_GRADE_DETAIL];
+						skillLabel = this.m_listLabelLimit[skillInfo.SKILL_GRADE_DETAIL];
 						sprite = this.m_listDrawTextureLimitBG[skillInfo.SKILL_GRADE_DETAIL];
 						// The notice shows only while the character's level is below the skill's
 						// GOONZU_LEVEL_LIMIT; "num" in the text is replaced by that limit.
@@ -236,14 +236,14 @@ public class DlgGoonzuBattleSkill : DlgGoonzuSkillBase, IDlgGoonzuSkill
 								"num",
 								skillInfo.GOONZU_LEVEL_LIMIT
 							});
-							uilabel.text = this.m_strContents;
-							uilabel.gameObject.SetActive(true);
+							skillLabel.text = this.m_strContents;
+							skillLabel.gameObject.SetActive(true);
 							sprite.gameObject.SetActive(true);
 						}
 						else
 						{
-							uilabel.text = string.Empty;
-							uilabel.gameObject.SetActive(false);
+							skillLabel.text = string.Empty;
+							skillLabel.gameObject.SetActive(false);
 							sprite.gameObject.SetActive(false);
 						}
 					}
