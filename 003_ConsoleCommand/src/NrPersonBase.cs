@@ -406,21 +406,21 @@ public class NrPersonBase
 	public NrGeneral[] GetItemEquipGeneralList(short itemPos)
 	{
 		List<NrGeneral> equipGenerals = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		foreach (NrGeneral ownedGeneral in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (ownedGeneral.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (ownedGeneral.GetCharKind() <= 0)
 			{
 				continue;
 			}
-			if (value.GetActive() == 1)
+			if (ownedGeneral.GetActive() == 1)
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					long subGeneralID = value.GetSubGeneralID(i);
+					long subGeneralID = ownedGeneral.GetSubGeneralID(i);
 					if (subGeneralID <= 0)
 					{
 						continue;
@@ -428,7 +428,7 @@ public class NrPersonBase
 					NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(subGeneralID);
 					if (general != null)
 					{
-						if (value.GetPosType() == 0)
+						if (ownedGeneral.GetPosType() == 0)
 						{
 							equipGenerals.Add(general);
 						}
@@ -442,20 +442,20 @@ public class NrPersonBase
 						}
 					}
 				}
-				if (value.GetPosType() != 0)
+				if (ownedGeneral.GetPosType() != 0)
 				{
-					Plugin_Item.GameItem ownItem = value.GetItem(itemPos);
+					Plugin_Item.GameItem ownItem = ownedGeneral.GetItem(itemPos);
 					if (ownItem != null)
 					{
 						continue;
 					}
 				}
 			}
-			else if (value.GetPosType() != 0)
+			else if (ownedGeneral.GetPosType() != 0)
 			{
 				continue;
 			}
-			equipGenerals.Add(value);
+			equipGenerals.Add(ownedGeneral);
 		}
 		return equipGenerals.ToArray();
 	}
@@ -463,20 +463,20 @@ public class NrPersonBase
 	public NrGeneral[] GetGeneralListForWeaponType(string weaponType)
 	{
 		List<NrGeneral> matchingGenerals = new List<NrGeneral>();
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		foreach (NrGeneral ownedGeneral in m_diGeneralList.Values)
 		{
-			if (value.IsLord())
+			if (ownedGeneral.IsLord())
 			{
 				continue;
 			}
-			if (value.GetCharKind() <= 0)
+			if (ownedGeneral.GetCharKind() <= 0)
 			{
 				continue;
 			}
 			// Compares by the weapon's ToString text, so weaponType must use that exact spelling.
-			if (weaponType.Equals(Common_General.Get_Weapon(value.GetGeneralID()).ToString()))
+			if (weaponType.Equals(Common_General.Get_Weapon(ownedGeneral.GetGeneralID()).ToString()))
 			{
-				matchingGenerals.Add(value);
+				matchingGenerals.Add(ownedGeneral);
 			}
 		}
 		return matchingGenerals.ToArray();
@@ -501,11 +501,11 @@ public class NrPersonBase
 	/// </summary>
 	public NrGeneral GetGeneral(int a_nCharKind)
 	{
-		foreach (NrGeneral value in m_diGeneralList.Values)
+		foreach (NrGeneral ownedGeneral in m_diGeneralList.Values)
 		{
-			if (value.GetCharKind() == a_nCharKind)
+			if (ownedGeneral.GetCharKind() == a_nCharKind)
 			{
-				return value;
+				return ownedGeneral;
 			}
 		}
 		return null;
