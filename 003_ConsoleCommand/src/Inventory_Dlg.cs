@@ -261,7 +261,7 @@ public class Inventory_Dlg : Form
     {
         // Each scroll cell is one row of up to MAX_LIST_COUNT items, and the cell index is the row
         // number.
-        int index = (int)_cell.index;
+        int index = _cell.index;
 
         for (short i = 0; i < MAX_LIST_COUNT; ++i)
         {

@@ -62,7 +62,7 @@ public class Item_Use_Dlg : EzForm
             this.m_laText.Text = messageText;
             // The visible area is sized to the option count so every option shows without
             // scrolling.
-            this.m_ddSelect.SetViewArea((int)strArrays.Length);
+            this.m_ddSelect.SetViewArea(strArrays.Length);
             this.m_ddSelect.Clear();
             for (int i = 0; i < (int)strArrays.Length; i++)
             {
