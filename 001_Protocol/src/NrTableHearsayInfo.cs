@@ -11,12 +11,12 @@ public class NrTableHearsayInfo : NrTableBase
 		hEARSAYDATA.SetData(tsRow);
 		// Rumour rows register with the base table manager. A refusal is logged and displayed with
 		// the file path only.
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(hEARSAYDATA);
-		if (!flag)
+		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(hEARSAYDATA);
+		if (!bRes)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string strMsg = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(strMsg, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, strMsg);
 		}
 	}
 }

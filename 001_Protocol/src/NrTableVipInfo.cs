@@ -304,12 +304,12 @@ public class NrTableVipInfo : NrTSingleton<NrTableVipInfo>
 		// out-of-range level gives null.
 		if ( 0 <= level && tableDataDetail.Count > level)
 		{
-			List<NrDataVipDetail>	list = new List<NrDataVipDetail>();
+			List<NrDataVipDetail>	vipDetails = new List<NrDataVipDetail>();
 			foreach (NrDataVipDetail data in tableDataDetail[level].Values)
 			{
-				list.Add(data);
+				vipDetails.Add(data);
 			}
-			return list;
+			return vipDetails;
 		}
 		
 		return null;

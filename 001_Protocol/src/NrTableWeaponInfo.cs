@@ -16,8 +16,8 @@ public class NrTableWeaponInfo : NrTableBase
 	{
 		WEAPON_INFO wEAPON_INFO = new WEAPON_INFO();
 		wEAPON_INFO.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(wEAPON_INFO);
-		if (flag)
+		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(wEAPON_INFO);
+		if (bRes)
 		{
 			this.iCount++;
 		}

@@ -47,15 +47,15 @@ public class Item_Sell_Dlg : EzForm
 	public void Set_Sell_Item(Plugin_Item.GameItem a_cItem, long a_lPrice, int a_nItemCount, Action a_deOk)
 	{
 		this.m_laItemName.Text = Item_Total_Manager.Get_Instance().GetItemNameByItemID(a_cItem);
-		string empty = string.Empty;
-		string text = NrTSingleton<TableText>.Instance.GetText("Interface", "3595");
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		string countText = string.Empty;
+		string countFormat = NrTSingleton<TableText>.Instance.GetText("Interface", "3595");
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref countText, new object[]
 		{
-			text,
+			countFormat,
 			"ItemNum",
 			Plugin_Common.Number_Format((long)a_nItemCount)
 		});
-		this.m_laItemCount.Text = empty;
+		this.m_laItemCount.Text = countText;
 		this.m_laItemPrice.Text = Plugin_Common.Number_Format(a_lPrice);
 		this.m_dtItemIcon.SetTexture(Item_Total_Manager.Get_Instance().Get_Item_Texture(a_cItem));
 		this.m_deOk = a_deOk;
