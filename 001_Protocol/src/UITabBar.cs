@@ -156,9 +156,9 @@ public class UITabBar : UIWidget
 			// Removal runs from the end so that the positions still to be visited stay valid.
 			for (int i = tabBtn_List.Count - 1; i >= tabInfo_List.Count; i--)
 			{
-				UITabButton uITabButton = tabBtn_List[i];
-				tabBtn_List.Remove(uITabButton);
-				UnityEngine.Object.DestroyObject(uITabButton.gameObject);
+				UITabButton removedBtn = tabBtn_List[i];
+				tabBtn_List.Remove(removedBtn);
+				UnityEngine.Object.DestroyObject(removedBtn.gameObject);
 			}
 		}
 		else if (tabBtn_List.Count == 0 || tabBtn_List.Count < tabInfo_List.Count)
@@ -189,9 +189,9 @@ public class UITabBar : UIWidget
 
 	public UITabButton CreateTabButton(TabInfo _tabInfo)
 	{
-		UITabButton uITabButton = NGUITools.AddChild<UITabButton>(tabTable.gameObject);
-		Update_UITabButton(ref uITabButton, _tabInfo);
-		return uITabButton;
+		UITabButton newTabBtn = NGUITools.AddChild<UITabButton>(tabTable.gameObject);
+		Update_UITabButton(ref newTabBtn, _tabInfo);
+		return newTabBtn;
 	}
 
 	/// <summary>
@@ -254,19 +254,19 @@ public class UITabBar : UIWidget
 		}
 		for (int i = 0; i < tabBtn_List.Count; i++)
 		{
-			UITabButton uITabButton = tabBtn_List[i];
+			UITabButton tabBtn = tabBtn_List[i];
 			// Deactive buttons keep their state; all others become Active, and the clicked one
 			// becomes Select.
-			if (uITabButton.status != TabBtnStatus.Deactive && uITabButton.index != _tabIdx)
+			if (tabBtn.status != TabBtnStatus.Deactive && tabBtn.index != _tabIdx)
 			{
-				if (uITabButton.status != TabBtnStatus.Deactive)
+				if (tabBtn.status != TabBtnStatus.Deactive)
 				{
-					uITabButton.SetStatus(TabBtnStatus.Active);
+					tabBtn.SetStatus(TabBtnStatus.Active);
 				}
 			}
-			else if (uITabButton.index == _tabIdx)
+			else if (tabBtn.index == _tabIdx)
 			{
-				uITabButton.SetStatus(TabBtnStatus.Select);
+				tabBtn.SetStatus(TabBtnStatus.Select);
 			}
 		}
 	}

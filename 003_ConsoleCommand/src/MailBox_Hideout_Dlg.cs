@@ -124,11 +124,11 @@ public class MailBox_Hideout_Dlg : EzForm
 		MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT hIDEOUT_BATTLE_REPORT = ReceivePakcet.DeserializePacket(ack.byBinaryData, 0, ref iSeekBegin, typeof(MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT)) as MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT;
 		// This string is reused for both the name and the position text. If the hideout is not in
 		// the table, the name label keeps its previous text.
-		string empty = string.Empty;
+		string labelText = string.Empty;
 		DataWorldHideout worldHideout = NrTSingleton<TableWorldHideout>.Instance.GetWorldHideout(hIDEOUT_BATTLE_REPORT.HideoutUnique);
 		if (worldHideout != null)
 		{
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("613"),
 				"ResourceLv",
@@ -136,9 +136,9 @@ public class MailBox_Hideout_Dlg : EzForm
 				"ResourceName",
 				worldHideout.GetName()
 			});
-			this.HideoutNameLabel.Text = empty;
+			this.HideoutNameLabel.Text = labelText;
 		}
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("614"),
 			"ResourceX",
@@ -146,7 +146,7 @@ public class MailBox_Hideout_Dlg : EzForm
 			"ResourceY",
 			hIDEOUT_BATTLE_REPORT.PosY
 		});
-		this.HideoutLotationLabel.Text = empty;
+		this.HideoutLotationLabel.Text = labelText;
 		// The bookmark position is stored here so that the move button goes to this hideout.
 		// SetHideout must run before OnClickMoveToHideout can be used.
 		NrTSingleton<BookMarkManager>.Instance.POS_X = hIDEOUT_BATTLE_REPORT.PosX;

@@ -87,12 +87,12 @@ public class NewGuild_AccGuildReward_DLG : Form
 		// The total is the sum of every member's weekly contribution, e.g. members with 120, 80
 		// and 0 show 200.
 		List<NewGuildMember> memberList = NrTSingleton<NewGuildManager>.Instance.GetMemberList();
-		int num = 0;
+		int weeklyTotal = 0;
 		for (int i = 0; i < memberList.Count; i++)
 		{
-			num += memberList[i].GetWeeklyContribute();
+			weeklyTotal += memberList[i].GetWeeklyContribute();
 		}
-		this.LaMyGuild.text = num.ToString();
+		this.LaMyGuild.text = weeklyTotal.ToString();
 	}
 
 	private void SetRewardInfo()
@@ -114,12 +114,12 @@ public class NewGuild_AccGuildReward_DLG : Form
 			guildrewardNLBData.GuildPoint = rewardTable[i].giveScore;
 			for (int j = 0; j < GUILDGIVEREWARD_INFO.GUILDRANKMAX; j++)
 			{
-				long num = rewardTable[i].itemUnique[j];
-				string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(num);
-				string str3 = rewardTable[i].itemNum[j].ToString();
-				string text = itemNameByItemID + " " + str3;
-				guildrewardNLBData.rewardIcon[j] = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(num);
-				guildrewardNLBData.rewardInfo[j] = text;
+				long itemUnique = rewardTable[i].itemUnique[j];
+				string itemNameByItemID = Item_Total_Manager.Get_Instance().GetItemNameByItemID(itemUnique);
+				string itemCountText = rewardTable[i].itemNum[j].ToString();
+				string rewardText = itemNameByItemID + " " + itemCountText;
+				guildrewardNLBData.rewardIcon[j] = Item_Total_Manager.Get_Instance().Get_Item_Texture2D(itemUnique);
+				guildrewardNLBData.rewardInfo[j] = rewardText;
 			}
 			this.NLBAccGuildReward.AddItem(guildrewardNLBData);
 		}

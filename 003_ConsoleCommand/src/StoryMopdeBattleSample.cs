@@ -91,7 +91,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
     /// </summary>
     public List<PROTOCOL.StoryMode_AttackInfo> GetAttackList ()
     {
-        List<PROTOCOL.StoryMode_AttackInfo> list = new List<PROTOCOL.StoryMode_AttackInfo> ();
+        List<PROTOCOL.StoryMode_AttackInfo> attackList = new List<PROTOCOL.StoryMode_AttackInfo> ();
         PROTOCOL.StoryMode_AttackInfo info = new PROTOCOL.StoryMode_AttackInfo();
         info.offenseID = 0;
         // -1 marks no ally target and, for magicKind, no magic.
@@ -102,7 +102,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         info.attackTime = 1f;
         info.turnEnd = true;
 
-        list.Add ( info );
+        attackList.Add ( info );
         info = new PROTOCOL.StoryMode_AttackInfo();
 
         info.offenseID = 1;
@@ -113,7 +113,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         info.attackTime = 2f;
         info.turnEnd = true;
 
-        list.Add ( info );
+        attackList.Add ( info );
         info = new PROTOCOL.StoryMode_AttackInfo();
 
         info.offenseID = 2;
@@ -124,7 +124,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         info.attackTime = 3f;
         info.turnEnd = true;
 
-        list.Add ( info );
+        attackList.Add ( info );
         info = new PROTOCOL.StoryMode_AttackInfo();
 
         info.offenseID = 3;
@@ -135,7 +135,7 @@ public class StoryMopdeBattleSample : MonoBehaviour
         info.attackTime = 4f;
         info.turnEnd = true;
 
-        list.Add ( info );
+        attackList.Add ( info );
         info = new PROTOCOL.StoryMode_AttackInfo();
 
         info.offenseID = 4;
@@ -145,8 +145,8 @@ public class StoryMopdeBattleSample : MonoBehaviour
         info.value = 100;
         info.attackTime = 5f;
         info.turnEnd = true;
-        list.Add ( info );
-        return list;
+        attackList.Add ( info );
+        return attackList;
     }
 
 
