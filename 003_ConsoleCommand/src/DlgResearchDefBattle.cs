@@ -32,9 +32,9 @@ public class DlgResearchDefBattle : DlgResearch
 		UISprite spriteTemp = null;
 		UISprite spriteTier = null;
 
-		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection list = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
+		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection staffOfficeKinds = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
 		
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in staffOfficeKinds)
 		{
 			// This screen takes tab 3 only, matching the filters in UpdateData and
 			// OnClickResearch.
@@ -136,11 +136,11 @@ public class DlgResearchDefBattle : DlgResearch
 
 		int NeedSize = 0;
 
-		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection list = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
+		System.Collections.Generic.Dictionary<long, STAFF_OFFICE_KIND>.ValueCollection staffOfficeKinds = NrTSingleton<NrStaffOfficeInfoManager>.Instance.GetList();
 
 		
 		// Init
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in staffOfficeKinds)
 		{
 			if (StaffOfficeKind.TAB_IDX != 3) continue;
 			staffOfficeResearch = NrTSingleton<StaffOfficeManager>.Instance.GetStaffOfficeResearch(StaffOfficeKind.RESEARCH_IDX);
@@ -266,7 +266,7 @@ public class DlgResearchDefBattle : DlgResearch
 		// in one pass would let a later node's reset overwrite an earlier enable.
 		bool bCheck = false;
 		StaffOfficeResearch preStaffOfficeResearch = null;
-		foreach (STAFF_OFFICE_KIND StaffOfficeKind in list)
+		foreach (STAFF_OFFICE_KIND StaffOfficeKind in staffOfficeKinds)
 		{
 			if (StaffOfficeKind.TAB_IDX != 3) continue;
 			// The target is the next level. Unresearched starts at 1, level 2 of max 5 checks

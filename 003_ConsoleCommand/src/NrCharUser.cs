@@ -321,22 +321,22 @@ public class NrCharUser : NrCharBase
             if (!NrTSingleton<NrCharacterManager>.Instance.IsGameBattle())
             {
                 // [유저 캐릭터의 경우에만 세팅]
-                GameObject gameObject = RenderChar.GetRootGameObject();
-                if (gameObject != null)
+                GameObject rootObject = RenderChar.GetRootGameObject();
+                if (rootObject != null)
                 {
                     // Only the character with ID 1 registers its object with MyCharInfo, gets
                     // footstep events and switches movement to the world map.
                     if (GetID() == 1)
                     {
-                        NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetMyCharObject(gameObject);
+                        NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.SetMyCharObject(rootObject);
                         if (NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.m_kCharMapInfo.m_siMapType != (short)CharDefine.CHAR_MAPTYPE.CHAR_MAPTYPE_MAINMAP)
                         {
                             // Extend User Character to Fade In/Out
-                            if (gameObject.GetComponent<TsFadeTarget>() == null)
-                                gameObject.AddComponent<TsFadeTarget>();
+                            if (rootObject.GetComponent<TsFadeTarget>() == null)
+                                rootObject.AddComponent<TsFadeTarget>();
                         }
 
-                        foreach (Transform child in gameObject.transform)
+                        foreach (Transform child in rootObject.transform)
                         {
                             TsAnimationEventConnector AEC = child.gameObject.GetComponent<TsAnimationEventConnector>();
                             if (AEC != null)

@@ -76,10 +76,10 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 			NrCharDefine.eCharKindType eType = kChar.Get_Kind_Type();
 			if (eType != NrCharDefine.eCharKindType.NPC && eType != NrCharDefine.eCharKindType.MONSTER)
 				continue;
-			GameObject obj = kChar.GetCharObject();
-			if (obj == null || !kChar.IsShow())
+			GameObject charObj = kChar.GetCharObject();
+			if (charObj == null || !kChar.IsShow())
 				continue;
-			Vector3 d = obj.transform.position - myObj.transform.position;
+			Vector3 d = charObj.transform.position - myObj.transform.position;
 			float fDist = d.x * d.x + d.z * d.z;
 			if (fDist <= fNearest)
 			{
@@ -416,10 +416,10 @@ public class NrCharacterManager : NrTSingleton<NrCharacterManager>
 		{
 			if (kChar.GetID() == MY_CHAR_ID)
 				continue;
-			GameObject obj = kChar.GetCharObject();
-			if (obj == null)
+			GameObject charObj = kChar.GetCharObject();
+			if (charObj == null)
 				continue;
-			Vector3 vPos = obj.transform.position;
+			Vector3 vPos = charObj.transform.position;
 			float dx = vPos.x - a_vPos.x;
 			float dz = vPos.z - a_vPos.z;
 			if (dx * dx + dz * dz <= a_fDistance * a_fDistance)

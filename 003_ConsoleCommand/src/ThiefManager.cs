@@ -140,12 +140,12 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 			System.Random random = new System.Random();
 			for (int i = 0; i < this.m_Thief_Cell_Data.Count; i++)
 			{
-				int num = random.Next(this.m_Thief_Cell_Data.Count);
-				if (num < this.m_Thief_Cell_Data.Count)
+				int cellIdx = random.Next(this.m_Thief_Cell_Data.Count);
+				if (cellIdx < this.m_Thief_Cell_Data.Count)
 				{
-					if (!this.m_CellIndex.Contains(num))
+					if (!this.m_CellIndex.Contains(cellIdx))
 					{
-						this.m_CellIndex.Enqueue(num);
+						this.m_CellIndex.Enqueue(cellIdx);
 					}
 				}
 			}
