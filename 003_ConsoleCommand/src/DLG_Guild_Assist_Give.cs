@@ -265,12 +265,12 @@ public class DLG_Guild_Assist_Give : Form
 		if (0 >= rs.i32ResourceCur) return;
 		
 		string val = item.dataContext.Get<UIInput>("Tf_SolNum").text;
-		int num = 0;
-		int.TryParse(val, out num);
+		int amount = 0;
+		int.TryParse(val, out amount);
 
-		num -= 1;
+		amount -= 1;
 
-		float precent = (float)num / (float)rs.i32ResourceCur;
+		float precent = (float)amount / (float)rs.i32ResourceCur;
 		UISlider slider = item.Get<UISlider>(HS_Solnum);
 
 		if (slider != null) {
@@ -292,15 +292,15 @@ public class DLG_Guild_Assist_Give : Form
 		if (0 >= rs.i32ResourceCur) return;
 		
 		string val = item.dataContext.Get<UIInput>("Tf_SolNum").text;
-		int num = 0;
-		int.TryParse(val, out num);
+		int amount = 0;
+		int.TryParse(val, out amount);
 
-		if(num >= rs.i32ResourceCur)
+		if(amount >= rs.i32ResourceCur)
 			return;
 
-		num += 1;
+		amount += 1;
 
-		float precent = (float)num / (float)rs.i32ResourceCur;
+		float precent = (float)amount / (float)rs.i32ResourceCur;
 		UISlider slider = item.Get<UISlider>(HS_Solnum);
 
 		if (slider != null) {

@@ -378,9 +378,9 @@ public class Trade_Dlg : Form, IUpdateable
 			}
 			priceLabel.text = priceText;
 		}
-		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("745");
+		string itemNumFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("745");
 		string ret = string.Empty;
-		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref ret, textByInterface, "itemnum", Plugin_Common.Number_Format(TradeManager.GetItemNum(index)));
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref ret, itemNumFormat, "itemnum", Plugin_Common.Number_Format(TradeManager.GetItemNum(index)));
 		itemNumLabel.text = $"x{ret}";
 	}
 
@@ -390,9 +390,9 @@ public class Trade_Dlg : Form, IUpdateable
 		// shows 2.
 		if (TradeManager.GetRefreshCount() < 3)
 		{
-			string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("517");
+			string refreshFormat = NrTSingleton<TableText>.Instance.GetTextByInterface("517");
 			string ret = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref ret, textByInterface, "count", 3 - TradeManager.GetRefreshCount());
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref ret, refreshFormat, "count", 3 - TradeManager.GetRefreshCount());
 			m_BT_Refresh_FREE.text = ret;
 			m_BT_Refresh_FREE.gameObject.SetActive(true);
 			m_BT_Refresh.gameObject.SetActive(false);
