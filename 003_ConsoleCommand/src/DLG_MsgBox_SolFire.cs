@@ -272,9 +272,9 @@ public class DLG_MsgBox_SolFire : Form
 	{
 		// Rounds to the nearest soldier: 0.5 of 7 gives 4. Writing the text field here can trigger
 		// OnInputText, which sets the slider back to the rounded value.
-		int num = (int)((HsSolNum.value * solMaxNum) + 0.5f);
-		solSelNum = num;
-		TfFireSol.value = num.ToString();
+		int fireCount = (int)((HsSolNum.value * solMaxNum) + 0.5f);
+		solSelNum = fireCount;
+		TfFireSol.value = fireCount.ToString();
 
 		SetResData();
 	}
@@ -284,18 +284,18 @@ public class DLG_MsgBox_SolFire : Form
 	/// </summary>
 	void OnInputText()
 	{
-		int num;
-		if (int.TryParse(TfFireSol.value, out num))
+		int fireCount;
+		if (int.TryParse(TfFireSol.value, out fireCount))
 		{
-			if (num > solMaxNum)
-				num = solMaxNum;
-			else if (num < 0)
-				num = 0;
+			if (fireCount > solMaxNum)
+				fireCount = solMaxNum;
+			else if (fireCount < 0)
+				fireCount = 0;
 
-			solSelNum = num;
+			solSelNum = fireCount;
 			// Setting the slider fires OnMoveSlider, which rewrites the text field and refreshes
 			// the refund.
-			float percent = (float)num / solMaxNum;
+			float percent = (float)fireCount / solMaxNum;
 			HsSolNum.value = percent;
 		}
 	}

@@ -274,8 +274,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		// The MGMG pay button and effect always sit on cell 1's quest button.
 		int nEffectCellPos = 1;
 
-		UITextButton obj = m_arrCellData[nEffectCellPos].m_btQuest;
-		if( obj == null )
+		UITextButton questButton = m_arrCellData[nEffectCellPos].m_btQuest;
+		if( questButton == null )
 		{
 			return;
 		}
@@ -286,8 +286,8 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 		{
 			Vector3 vNullPos = Vector3.zero;
 
-			m_beJobPay = BaseEffectManager.GetInstance().CreateUnit( obj.gameObject,
-							obj.gameObject,
+			m_beJobPay = BaseEffectManager.GetInstance().CreateUnit( questButton.gameObject,
+							questButton.gameObject,
 							"fx_MGMG_btn", float.PositiveInfinity, vNullPos );
 
 			m_arrCellData[nEffectCellPos].SetLayer( (int)eRES_COLLECT.ERES_MGMG_PAY , true );
@@ -298,20 +298,20 @@ public partial class DLG_TerritoryMain : Form, IUpdateable, IDragInertiaPanel
 				m_beJobPay.SetLayer( (int)TsLayer.EFFECT_LOW );
 			}
 		}
-		obj.gameObject.SetActive( true );
-		obj.Click = OnClickMGMGPay;
+		questButton.gameObject.SetActive( true );
+		questButton.Click = OnClickMGMGPay;
 	}
 	public void InvisibleMGMGPay()
 	{
 		int nEffectCellPos = 1;
 
-		UITextButton obj = m_arrCellData[nEffectCellPos].m_btQuest;
-		if( obj == null )
+		UITextButton questButton = m_arrCellData[nEffectCellPos].m_btQuest;
+		if( questButton == null )
 		{
 			return;
 		}
 
-		obj.gameObject.SetActive( false );
+		questButton.gameObject.SetActive( false );
 	}
 
 	// 완료 버튼

@@ -166,9 +166,9 @@ public class World_UserMenu_SubDlg
 	
 	public static World_UserMenu_SubDlg Create()
 	{
-		World_UserMenu_SubDlg obj = new World_UserMenu_SubDlg();
-		obj.CreateControl();		
-		return obj;
+		World_UserMenu_SubDlg subDlg = new World_UserMenu_SubDlg();
+		subDlg.CreateControl();		
+		return subDlg;
 	}
 	
     public void Click_BT_Scout(UITextButton _obj)
