@@ -9,10 +9,10 @@ public class NrTableGeneralLearnLimit : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		GENERAL_LEARN_LIMIT gENERAL_LEARN_LIMIT = new GENERAL_LEARN_LIMIT();
-		gENERAL_LEARN_LIMIT.SetData(tsRow);
+		GENERAL_LEARN_LIMIT learnLimit = new GENERAL_LEARN_LIMIT();
+		learnLimit.SetData(tsRow);
 		// These records go to the character kind manager, not the base table manager, so there is
 		// no success flag to check.
-		NrTSingleton<NrCharKindInfoManager>.Instance.SetGeneralLearnLimit(gENERAL_LEARN_LIMIT);
+		NrTSingleton<NrCharKindInfoManager>.Instance.SetGeneralLearnLimit(learnLimit);
 	}
 }

@@ -7,11 +7,11 @@ public class NrTableHearsayInfo : NrTableBase
 
 	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
 	{
-		HEARSAYDATA hEARSAYDATA = new HEARSAYDATA();
-		hEARSAYDATA.SetData(tsRow);
+		HEARSAYDATA hearsayData = new HEARSAYDATA();
+		hearsayData.SetData(tsRow);
 		// Rumour rows register with the base table manager. A refusal is logged and displayed with
 		// the file path only.
-		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(hEARSAYDATA);
+		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(hearsayData);
 		if (!bRes)
 		{
 			string strMsg = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);

@@ -14,9 +14,9 @@ public class NrTableWeaponInfo : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		WEAPON_INFO wEAPON_INFO = new WEAPON_INFO();
-		wEAPON_INFO.SetData(tsRow);
-		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(wEAPON_INFO);
+		WEAPON_INFO weaponInfo = new WEAPON_INFO();
+		weaponInfo.SetData(tsRow);
+		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(weaponInfo);
 		if (bRes)
 		{
 			this.iCount++;

@@ -40,16 +40,16 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 					CQuest questByQuestUnique = NrTSingleton<CQuestManager>.Instance.GetQuestByQuestUnique(questSortId.m_strQuestUnique);
 					if (questByQuestUnique != null)
 					{
-						QEUST_REWARD_ITEM qEUST_REWARD_ITEM = questByQuestUnique.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
-						if (qEUST_REWARD_ITEM != null)
+						QEUST_REWARD_ITEM rewardItem = questByQuestUnique.GetQuestCommon().cQuestRewardItem[i32Grade - 1];
+						if (rewardItem != null)
 						{
-							totalRewardMoney += qEUST_REWARD_ITEM.i64RewardMoney;
-							totalRewardExp += qEUST_REWARD_ITEM.i64RewardExp;
+							totalRewardMoney += rewardItem.i64RewardMoney;
+							totalRewardExp += rewardItem.i64RewardExp;
 							CHARKIND_INFO rewardCharKind = null;
 							// Each reward holds five item slots, and every one is checked.
 							for (int i = 0; i < 5; i++)
 							{
-								Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(qEUST_REWARD_ITEM.ItemReward[i].i64RewardItemUnique);
+								Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(rewardItem.ItemReward[i].i64RewardItemUnique);
 								if (item_Total_Info != null)
 								{
 									// Only items with this function code recruit a character;

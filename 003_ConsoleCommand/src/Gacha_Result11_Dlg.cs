@@ -200,7 +200,7 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 		SetCardBG(ref cardBG, cardItemInfo.cardIdx);
 		UITexture portraitTexture = _item.Get<UITexture>("DT_GImage512");
 		portraitTexture.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(cardItemInfo.generals.m_cGeneral.m_nCharKind);
-		CHARKIND_INFO cHARKIND_INFO = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(cardItemInfo.generals.m_cGeneral.m_nCharKind);
+		CHARKIND_INFO charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO(cardItemInfo.generals.m_cGeneral.m_nCharKind);
 		UILabel talentLabel = _item.Get<UILabel>("La_talent");
 		// Grade tiers are ≤10, 11–20, 21–30 and 31–39, the same as SetCardBG; for example, grade
 		// 25 gets text "292" and the gold background. Above 39 no text is set, so a recycled item
@@ -221,7 +221,7 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 		{
 			talentLabel.text = NrTSingleton<TableText>.Instance.GetTextByInterface("3274");
 		}
-		_item.Get<UILabel>("La_GName").text = NrTSingleton<TableText>.Instance.GetText(cHARKIND_INFO.LANG_TYPE, cHARKIND_INFO.LANG_IDX);
+		_item.Get<UILabel>("La_GName").text = NrTSingleton<TableText>.Instance.GetText(charKindInfo.LANG_TYPE, charKindInfo.LANG_IDX);
 		// Stars 1–5 are always looked up. Stars 6 and 7 are optional, get logged when absent, and
 		// take the sprite for star index 0.
 		for (int i = 0; i < 5; i++)

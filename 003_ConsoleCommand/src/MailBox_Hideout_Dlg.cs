@@ -121,11 +121,11 @@ public class MailBox_Hideout_Dlg : EzForm
 		}
 		int iSeekBegin = 0;
 		// Deserialization starts at offset 0 of the mail's binary payload.
-		MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT hIDEOUT_BATTLE_REPORT = ReceivePakcet.DeserializePacket(ack.byBinaryData, 0, ref iSeekBegin, typeof(MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT)) as MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT;
+		MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT battleReport = ReceivePakcet.DeserializePacket(ack.byBinaryData, 0, ref iSeekBegin, typeof(MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT)) as MAIL_TYPE_BINARY_DATA.HIDEOUT_BATTLE_REPORT;
 		// This string is reused for both the name and the position text. If the hideout is not in
 		// the table, the name label keeps its previous text.
 		string labelText = string.Empty;
-		DataWorldHideout worldHideout = NrTSingleton<TableWorldHideout>.Instance.GetWorldHideout(hIDEOUT_BATTLE_REPORT.HideoutUnique);
+		DataWorldHideout worldHideout = NrTSingleton<TableWorldHideout>.Instance.GetWorldHideout(battleReport.HideoutUnique);
 		if (worldHideout != null)
 		{
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref labelText, new object[]
@@ -142,47 +142,47 @@ public class MailBox_Hideout_Dlg : EzForm
 		{
 			NrTSingleton<TableText>.Instance.GetTextByInterface("614"),
 			"ResourceX",
-			hIDEOUT_BATTLE_REPORT.PosX,
+			battleReport.PosX,
 			"ResourceY",
-			hIDEOUT_BATTLE_REPORT.PosY
+			battleReport.PosY
 		});
 		this.HideoutLotationLabel.Text = labelText;
 		// The bookmark position is stored here so that the move button goes to this hideout.
 		// SetHideout must run before OnClickMoveToHideout can be used.
-		NrTSingleton<BookMarkManager>.Instance.POS_X = hIDEOUT_BATTLE_REPORT.PosX;
-		NrTSingleton<BookMarkManager>.Instance.POS_Y = hIDEOUT_BATTLE_REPORT.PosY;
-		this.AttackDateLabel.Text = Plugin_Common.GetDueDatetoString(hIDEOUT_BATTLE_REPORT.ReturnTime);
-		this.AttackTimeLabel.Text = Plugin_Common.GetDueDateString_HMS(hIDEOUT_BATTLE_REPORT.ReturnTime);
-		this.MyContributionLabel.Text = Plugin_Common.Number_Format(hIDEOUT_BATTLE_REPORT.MyContribution);
+		NrTSingleton<BookMarkManager>.Instance.POS_X = battleReport.PosX;
+		NrTSingleton<BookMarkManager>.Instance.POS_Y = battleReport.PosY;
+		this.AttackDateLabel.Text = Plugin_Common.GetDueDatetoString(battleReport.ReturnTime);
+		this.AttackTimeLabel.Text = Plugin_Common.GetDueDateString_HMS(battleReport.ReturnTime);
+		this.MyContributionLabel.Text = Plugin_Common.Number_Format(battleReport.MyContribution);
 		// The counts are widened through ulong to long to match the Number_Format overload.
-		this.TotalSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)hIDEOUT_BATTLE_REPORT.MySoldiersTotalCount));
-		this.DeadSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)hIDEOUT_BATTLE_REPORT.MySoldiersDeadCount));
-		this.InjurySolderLabel.Text = Plugin_Common.Number_Format((long)((ulong)hIDEOUT_BATTLE_REPORT.MySoldiersInjuryCount));
-		this.AliveSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)hIDEOUT_BATTLE_REPORT.MySoldiersAliveCount));
+		this.TotalSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)battleReport.MySoldiersTotalCount));
+		this.DeadSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)battleReport.MySoldiersDeadCount));
+		this.InjurySolderLabel.Text = Plugin_Common.Number_Format((long)((ulong)battleReport.MySoldiersInjuryCount));
+		this.AliveSoldierLabel.Text = Plugin_Common.Number_Format((long)((ulong)battleReport.MySoldiersAliveCount));
 		// The lists are cleared first so that a repeated call does not append duplicate rows.
 		this.SuppressEnemyListBox.Clear();
 		this.AliveEnemyListBox.Clear();
-		for (int i = 0; i < hIDEOUT_BATTLE_REPORT.SoldiersList.Length; i++)
+		for (int i = 0; i < battleReport.SoldiersList.Length; i++)
 		{
-			MAIL_TYPE_BINARY_DATA.BATTLE_SOL bATTLE_SOL = hIDEOUT_BATTLE_REPORT.SoldiersList[i];
+			MAIL_TYPE_BINARY_DATA.BATTLE_SOL battleSol = battleReport.SoldiersList[i];
 			// Entries with sol_kind 0 or below are skipped and appear in neither list.
-			if (bATTLE_SOL.sol_kind > 0)
+			if (battleSol.sol_kind > 0)
 			{
 				NewListItem suppressedItem = new NewListItem(this.SuppressEnemyListBox.ColumnNum, true);
-				suppressedItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
-				suppressedItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
-				suppressedItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)bATTLE_SOL.wound_num)));
+				suppressedItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(battleSol.sol_kind));
+				suppressedItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(battleSol.sol_kind));
+				suppressedItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)battleSol.wound_num)));
 				this.SuppressEnemyListBox.Add(suppressedItem);
 				// The surviving-enemy list is filled only on a loss. On a win it stays empty after
 				// the Clear above.
 				if (!isWin)
 				{
 					NewListItem aliveItem = new NewListItem(this.AliveEnemyListBox.ColumnNum, true);
-					aliveItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(bATTLE_SOL.sol_kind));
-					aliveItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(bATTLE_SOL.sol_kind));
+					aliveItem.SetListItemData(1, Base_Soldier_Manager.Get_Instance().Get_Sol_ImagePath_128_Texture(battleSol.sol_kind));
+					aliveItem.SetListItemData(2, Base_Soldier_Manager.Get_Instance().Get_SolName(battleSol.sol_kind));
 					// Survivors per enemy type are total minus wounded. For example, a total of 10
 					// with 4 wounded shows 6.
-					aliveItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)(bATTLE_SOL.total_num - bATTLE_SOL.wound_num))));
+					aliveItem.SetListItemData(3, Plugin_Common.Number_Format((long)((ulong)(battleSol.total_num - battleSol.wound_num))));
 					this.AliveEnemyListBox.Add(aliveItem);
 				}
 			}

@@ -390,11 +390,11 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 	private void OnClickThiefCatch(IUIObject obj)
 	{
 		TsAudioManager.Container.RequestAudioClip("VOICE", "NPC", "YANGSANG", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
-		PROTOCOL.GAME.GS_THIEF_CATCH_REQ gS_THIEF_CATCH_REQ = new PROTOCOL.GAME.GS_THIEF_CATCH_REQ();
+		PROTOCOL.GAME.GS_THIEF_CATCH_REQ req = new PROTOCOL.GAME.GS_THIEF_CATCH_REQ();
 		// The button's Data carries the thief index as text. A value that cannot be parsed throws
 		// FormatException.
-		gS_THIEF_CATCH_REQ.index = int.Parse(obj.Data.ToString());
-		PROTOCOL.SendPacket.GetInstance().SendObject(51350, gS_THIEF_CATCH_REQ);
+		req.index = int.Parse(obj.Data.ToString());
+		PROTOCOL.SendPacket.GetInstance().SendObject(51350, req);
 	}
 
 	private string GetThiefTextKey(int index)

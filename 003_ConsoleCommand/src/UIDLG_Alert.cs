@@ -52,15 +52,15 @@ public class DLG_EventItem : EzForm
 
 	private void OnClickOK(IUIObject obj)
 	{
-		GS_EVENTITEM_REQ gS_EVENTITEM_REQ = new GS_EVENTITEM_REQ();
+		GS_EVENTITEM_REQ req = new GS_EVENTITEM_REQ();
 		// The event id is narrowed to 16 bits for the request; ids outside the short range wrap to
 		// a different value.
-		gS_EVENTITEM_REQ.i16EventUnique = (short)this.m_iEventUnique;
+		req.i16EventUnique = (short)this.m_iEventUnique;
 		// This dialog has no "don't show again" box, so it always asks to keep being notified.
-		gS_EVENTITEM_REQ.bRefreshNotify = true;
+		req.bRefreshNotify = true;
 		// Packet id 140 is the same one the notify dialog sends; both dialogs share one request
 		// shape.
-		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, gS_EVENTITEM_REQ);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, req);
 		NrTSingleton<FormsManager>.Instance.CloseForm((G_ID)base.WindowID);
 	}
 
@@ -161,11 +161,11 @@ public class DLG_EventItemNotify : EzForm
 
 	private void OnClickOK(IUIObject obj)
 	{
-		GS_EVENTITEM_REQ gS_EVENTITEM_REQ = new GS_EVENTITEM_REQ();
-		gS_EVENTITEM_REQ.i16EventUnique = (short)this.m_iEventUnique;
+		GS_EVENTITEM_REQ req = new GS_EVENTITEM_REQ();
+		req.i16EventUnique = (short)this.m_iEventUnique;
 		// The checkbox state is sent as is; its label decides what checked means to the player.
-		gS_EVENTITEM_REQ.bRefreshNotify = this.m_cbRefreshNotify.isChecked();
-		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, gS_EVENTITEM_REQ);
+		req.bRefreshNotify = this.m_cbRefreshNotify.isChecked();
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.ePACKET_ID.GS_EVENTITEM_REQ, req);
 		NrTSingleton<FormsManager>.Instance.CloseForm((G_ID)base.WindowID);
 	}
 
