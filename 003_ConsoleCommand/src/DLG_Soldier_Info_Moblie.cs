@@ -373,7 +373,7 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		for (int i = 0; i < rowCount; i++)
 		{
-			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
+			DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData cellData = new DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData();
 			for (int j = 0; j < NLB_SOLINFO_WIDTH_NUM; j++)
 			{
 				// Rows are filled column-major: row i takes item i in the left slot and item i +
@@ -385,11 +385,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 					NrSoldierInfo soldierInfo = listedSoldiers[itemIdx];
 					if (soldierInfo != null)
 					{
-						nLB_Solinfo_CellData.info_list.Add(soldierInfo);
+						cellData.info_list.Add(soldierInfo);
 					}
 				}
 			}
-			this.m_NLB_Solinfo.AddItem(nLB_Solinfo_CellData);
+			this.m_NLB_Solinfo.AddItem(cellData);
 		}
 		this.m_NLB_Solinfo.Repostiion();
 		// The empty notice is based on the unfiltered list. If every wait entry is filtered out,
@@ -399,20 +399,20 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void Set_NLB_Solinfo_Item(LoopBaseItem _item, object _data)
 	{
-		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData nLB_Solinfo_CellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
+		DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData cellData = (DLG_Soldier_Info_Moblie.NLB_Solinfo_CellData)_data;
 		for (int i = 0; i < NLB_SOLINFO_WIDTH_NUM; i++)
 		{
 			int slotNo = i + 1;
 			// Show layers 0 and 1 are the left and right slot; named controls use the suffix i +
 			// 1. A row holding only one troop hides the right slot.
-			if (i >= nLB_Solinfo_CellData.info_list.Count)
+			if (i >= cellData.info_list.Count)
 			{
 				_item.SetShowLayer(i, false);
 			}
 			else
 			{
 				_item.SetShowLayer(i, true);
-				NrSoldierInfo nrSoldierInfo = nLB_Solinfo_CellData.info_list[i];
+				NrSoldierInfo nrSoldierInfo = cellData.info_list[i];
 				UITextButton fireButton = _item.dataContext.Get<UITextButton>(string.Format("BT_Sol_Fire{0}", slotNo));
 				fireButton.data = nrSoldierInfo;
 				fireButton.Click = new Action<UITextButton>(this.OnClickFireSol);
@@ -787,17 +787,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		for (int i = 0; i < rowCount; i++)
 		{
-			DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = new DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData();
+			DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData cellData = new DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData();
 			for (int j = 0; j < 2; j++)
 			{
 				int itemIdx = i + j * rowCount;
 				if (itemIdx < listedTraps.Length)
 				{
 					NrSoldierInfo trapInfo = listedTraps[itemIdx];
-					nLB_TrapInfo_CellData.info_list.Add(trapInfo);
+					cellData.info_list.Add(trapInfo);
 				}
 			}
-			this.m_NLB_TrapInfo.AddItem(nLB_TrapInfo_CellData);
+			this.m_NLB_TrapInfo.AddItem(cellData);
 		}
 		this.m_NLB_TrapInfo.Repostiion();
 		// As with the wait list, the empty notice uses the unfiltered trap list.
@@ -806,17 +806,17 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 
 	private void Set_NLB_TrapInfo_Item(LoopBaseItem _item, object _data)
 	{
-		DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData nLB_TrapInfo_CellData = (DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData)_data;
+		DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData cellData = (DLG_Soldier_Info_Moblie.NLB_TrapInfo_CellData)_data;
 		for (int i = 0; i < 2; i++)
 		{
-			if (i >= nLB_TrapInfo_CellData.info_list.Count)
+			if (i >= cellData.info_list.Count)
 			{
 				_item.SetShowLayer(i, false);
 			}
 			else
 			{
 				_item.SetShowLayer(i, true);
-				NrSoldierInfo nrSoldierInfo = nLB_TrapInfo_CellData.info_list[i];
+				NrSoldierInfo nrSoldierInfo = cellData.info_list[i];
 				int slotNo = i + 1;
 				string solNameText = string.Empty;
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref solNameText, new object[]
@@ -886,11 +886,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	private void OnClickFireSol(UITextButton obj)
 	{
 		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
-		DLG_MsgBox_SolFire dLG_MsgBox_SolFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.DLG_SOLFIRE, string.Empty);
-		if (dLG_MsgBox_SolFire != null)
+		DLG_MsgBox_SolFire fireDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_SolFire>(G_ID.DLG_SOLFIRE, string.Empty);
+		if (fireDlg != null)
 		{
-			dLG_MsgBox_SolFire.SetData(nrSoldierInfo.SOLKind, 0, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
-			dLG_MsgBox_SolFire.Show();
+			fireDlg.SetData(nrSoldierInfo.SOLKind, 0, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
+			fireDlg.Show();
 		}
 	}
 
@@ -933,10 +933,10 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 				int nextSolCountry = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Country(nextSolKind);
 				if (nextSolCountry == 0 || (int)NrTSingleton<NrCharacterManager>.Instance.MyCharInfo.COUNTRY == nextSolCountry)
 				{
-					DLG_Sol_Upgrade dLG_Sol_Upgrade = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
-					if (dLG_Sol_Upgrade != null)
+					DLG_Sol_Upgrade upgradeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Sol_Upgrade>(G_ID.SOL_UPGRADE_DLG, string.Empty);
+					if (upgradeDlg != null)
 					{
-						dLG_Sol_Upgrade.InitData((int)obj.data, ASSEMBLY_PLACE_CELLPOS);
+						upgradeDlg.InitData((int)obj.data, ASSEMBLY_PLACE_CELLPOS);
 					}
 				}
 			}
@@ -965,11 +965,11 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 	{
 		NrSoldierInfo nrSoldierInfo = obj.data as NrSoldierInfo;
 		TsLog.Log("OnClickTrapDestroy " + nrSoldierInfo.SOLKind, new object[0]);
-		DLG_MsgBox_TrapFire dLG_MsgBox_TrapFire = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TrapFire>(G_ID.DLG_TRAPFIRE, string.Empty);
-		if (dLG_MsgBox_TrapFire != null)
+		DLG_MsgBox_TrapFire trapFireDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_MsgBox_TrapFire>(G_ID.DLG_TRAPFIRE, string.Empty);
+		if (trapFireDlg != null)
 		{
 			// The trap count is passed as both the second and third argument.
-			dLG_MsgBox_TrapFire.SetData(nrSoldierInfo.SOLKind, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
+			trapFireDlg.SetData(nrSoldierInfo.SOLKind, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.Sol_Cnt, nrSoldierInfo.PosType);
 		}
 	}
 
@@ -1069,18 +1069,18 @@ public class DLG_Soldier_Info_Moblie : Form, IUpdateable
 		}
 		if (resourceCount > 0)
 		{
-			DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-			if (dLG_Notify_Message_mobile != null)
+			DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+			if (notifyDlg != null)
 			{
 				// With two or more resources, all four arrays are passed for the list form. With
 				// one resource, only its own line, id and index lastIdx are passed.
 				if (resourceCount > 1)
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, lines, itemIds, amounts, false, string.Empty, string.Empty, string.Empty);
+					notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD_DOUBLE, lines, itemIds, amounts, false, string.Empty, string.Empty, string.Empty);
 				}
 				else
 				{
-					dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, lines[lastIdx], itemIds[lastIdx], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+					notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCHALLENGE_REWARD, lines[lastIdx], itemIds[lastIdx], 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				}
 			}
 			// The stored amounts are reset only when a notice was due, even if the dialog failed
