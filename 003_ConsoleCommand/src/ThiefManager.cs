@@ -43,8 +43,8 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 			{
 				// An empty reward queue ends the wait, so a catch whose queue was cleared by
 				// ThiefSave shows nothing.
-				Thief_Reward_Data thief_Reward_Data = (this.m_ThiefReward.Count > 0) ? this.m_ThiefReward.Dequeue() : null;
-				if (thief_Reward_Data == null)
+				Thief_Reward_Data reward = (this.m_ThiefReward.Count > 0) ? this.m_ThiefReward.Dequeue() : null;
+				if (reward == null)
 				{
 					this.m_OpenTime = 0f;
 					this.m_bOpenCheck = false;
@@ -55,18 +55,18 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 				{
 					NrTSingleton<TableText>.Instance.GetTextByInterface("268"),
 					"rewardnum",
-					thief_Reward_Data.rewardNum,
+					reward.rewardNum,
 					"itemname",
-					Item_Total_Manager.Get_Instance().GetItemNameByItemID(thief_Reward_Data.rewardUnique)
+					Item_Total_Manager.Get_Instance().GetItemNameByItemID(reward.rewardUnique)
 				});
-				DLG_Notify_Message_mobile dLG_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
-				if (dLG_Notify_Message_mobile == null)
+				DLG_Notify_Message_mobile notifyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG, string.Empty);
+				if (notifyDlg == null)
 				{
 					// If the dialog cannot open, the flag and timer stay set, so the next frame
 					// retries with the next queued reward.
 					return;
 				}
-				dLG_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eTHIEF_REWARD, format, (int)thief_Reward_Data.rewardUnique, 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
+				notifyDlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eTHIEF_REWARD, format, (int)reward.rewardUnique, 0, 0L, false, string.Empty, string.Empty, string.Empty, true, false);
 				this.m_OpenTime = 0f;
 				this.m_bOpenCheck = false;
 			}
@@ -109,20 +109,20 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 		{
 			return;
 		}
-		Thief_Cell_Data thief_Cell_Data = new Thief_Cell_Data();
-		thief_Cell_Data.Cell_X = _pData.Cell_X;
-		thief_Cell_Data.Cell_Y = _pData.Cell_Y;
-		thief_Cell_Data.active = false;
-		thief_Cell_Data.button = null;
-		thief_Cell_Data.thiefName = null;
-		thief_Cell_Data.thiefDrawtexture = null;
-		thief_Cell_Data.UnitID = 0L;
-		thief_Cell_Data.Index = 0;
+		Thief_Cell_Data cellData = new Thief_Cell_Data();
+		cellData.Cell_X = _pData.Cell_X;
+		cellData.Cell_Y = _pData.Cell_Y;
+		cellData.active = false;
+		cellData.button = null;
+		cellData.thiefName = null;
+		cellData.thiefDrawtexture = null;
+		cellData.UnitID = 0L;
+		cellData.Index = 0;
 		// Contains uses reference equality unless Thief_Cell_Data overrides Equals, so a freshly
 		// built object is never found here.
-		if (!this.m_Thief_Cell_Data.Contains(thief_Cell_Data))
+		if (!this.m_Thief_Cell_Data.Contains(cellData))
 		{
-			this.m_Thief_Cell_Data.Add(thief_Cell_Data);
+			this.m_Thief_Cell_Data.Add(cellData);
 		}
 	}
 
@@ -132,7 +132,7 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 	/// </summary>
 	public Thief_Cell_Data GetCellData()
 	{
-		Thief_Cell_Data thief_Cell_Data = null;
+		Thief_Cell_Data cellData = null;
 		if (this.m_CellIndex.Count == 0)
 		{
 			// The queue is refilled only once it is empty. With duplicate draws skipped it can
@@ -158,24 +158,24 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 			if (!this.m_Thief_Cell_Data[index].active)
 			{
 				this.m_Thief_Cell_Data[index].active = true;
-				thief_Cell_Data = this.m_Thief_Cell_Data[index];
+				cellData = this.m_Thief_Cell_Data[index];
 				break;
 			}
 		}
 		// This linear scan is the fallback when the random picks hit only active cells.
-		if (thief_Cell_Data == null)
+		if (cellData == null)
 		{
 			for (int k = 0; k < this.m_Thief_Cell_Data.Count; k++)
 			{
 				if (!this.m_Thief_Cell_Data[k].active)
 				{
 					this.m_Thief_Cell_Data[k].active = true;
-					thief_Cell_Data = this.m_Thief_Cell_Data[k];
+					cellData = this.m_Thief_Cell_Data[k];
 					break;
 				}
 			}
 		}
-		return thief_Cell_Data;
+		return cellData;
 	}
 
 	/// <summary>
@@ -229,8 +229,8 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 	/// </summary>
 	public void Del_Thief(int Index, bool timeEnd = false, long rewardUnique = 0L, int rewardNum = 0)
 	{
-		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-		if (dLG_TerritoryMain == null)
+		DLG_TerritoryMain territoryDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+		if (territoryDlg == null)
 		{
 			if (this.m_ReserveIndex.Contains(Index))
 			{
@@ -273,15 +273,15 @@ public partial class ThiefManager : NrTSingleton<ThiefManager>
 			// Unit IDs queue in catch order. animationComplete dequeues in the same order,
 			// assuming die animations finish in that order.
 			this.m_ThiefUnit.Enqueue(thiefUnitId);
-			Thief_Reward_Data thief_Reward_Data = new Thief_Reward_Data();
-			thief_Reward_Data.rewardUnique = rewardUnique;
-			thief_Reward_Data.rewardNum = rewardNum;
-			this.m_ThiefReward.Enqueue(thief_Reward_Data);
+			Thief_Reward_Data reward = new Thief_Reward_Data();
+			reward.rewardUnique = rewardUnique;
+			reward.rewardNum = rewardNum;
+			this.m_ThiefReward.Enqueue(reward);
 			NrTSingleton<tk2dManager>.Instance.SetState(thiefUnitId, tk2dManager.Tk2dObject.eState.die, false, new Action(this.animationComplete));
-			BaseEffect baseEffect = BaseEffectManager.GetInstance().CreateUnit(dLG_TerritoryMain.container.formUI, "fx_ghost", 1f);
-			if (baseEffect != null)
+			BaseEffect ghostEffect = BaseEffectManager.GetInstance().CreateUnit(territoryDlg.container.formUI, "fx_ghost", 1f);
+			if (ghostEffect != null)
 			{
-				baseEffect.SetPosition(new Vector3(thiefButtonPosition.x + 35f, thiefButtonPosition.y - 15f, thiefButtonPosition.z));
+				ghostEffect.SetPosition(new Vector3(thiefButtonPosition.x + 35f, thiefButtonPosition.y - 15f, thiefButtonPosition.z));
 			}
 			this.m_bOpenCheck = true;
 		}

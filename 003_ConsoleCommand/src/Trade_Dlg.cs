@@ -418,16 +418,16 @@ public class Trade_Dlg : Form, IUpdateable
 			return;
 		}
 		// A new UIControlSpin is added on every call; earlier ones are not removed here.
-		UIControlSpin uIControlSpin = control.AddComponent<UIControlSpin>();
-		if (uIControlSpin != null)
+		UIControlSpin spin = control.AddComponent<UIControlSpin>();
+		if (spin != null)
 		{
 			if (isLast)
 			{
 				// Only the last spin triggers SpinCallback, which rebuilds the whole dialog.
-				uIControlSpin.SetDetail_CallBack(SpinCallback);
+				spin.SetDetail_CallBack(SpinCallback);
 			}
-			uIControlSpin.SetDetail_Back(isHideBack, TradeManager.GetSlotTexture(index));
-			uIControlSpin.StartSpin(0.35f);
+			spin.SetDetail_Back(isHideBack, TradeManager.GetSlotTexture(index));
+			spin.StartSpin(0.35f);
 		}
 	}
 
@@ -473,14 +473,14 @@ public class Trade_Dlg : Form, IUpdateable
 		}
 		else if (TradeManager.GetNeedItemUnique(TradeManager.GetSelectItemIndex()) != 700001)
 		{
-			MsgBox_BuyResource_Dlg msgBox_BuyResource_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
-			if (msgBox_BuyResource_Dlg != null)
+			MsgBox_BuyResource_Dlg buyResourceDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_BuyResource_Dlg>(G_ID.MSGBOX_BUYRESOURCE_DLG, string.Empty);
+			if (buyResourceDlg != null)
 			{
 				// Opens the shop for just the shortfall, e.g. a cost of 500 with 320 owned asks
 				// for 180.
 				int itemValue = TradeManager.GetNeedItemNum(TradeManager.GetSelectItemIndex()) - (int)itemNum;
-				msgBox_BuyResource_Dlg.Set_BuyItem(TradeManager.GetNeedItemUnique(TradeManager.GetSelectItemIndex()), itemValue);
-				msgBox_BuyResource_Dlg.Set_Tasking(51126);
+				buyResourceDlg.Set_BuyItem(TradeManager.GetNeedItemUnique(TradeManager.GetSelectItemIndex()), itemValue);
+				buyResourceDlg.Set_Tasking(51126);
 			}
 		}
 		else
@@ -497,8 +497,8 @@ public class Trade_Dlg : Form, IUpdateable
 		{
 			return;
 		}
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg == null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg == null)
 		{
 			return;
 		}
@@ -507,13 +507,13 @@ public class Trade_Dlg : Form, IUpdateable
 		switch ((eBUYTYPE)obj.data)
 		{
 		case eBUYTYPE.GOLD:
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
 			break;
 		case eBUYTYPE.RICE:
 		case eBUYTYPE.WOOD:
 		case eBUYTYPE.COPPER:
 		case eBUYTYPE.IRON:
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.MATERIALINDEX);
 			break;
 		}
 	}
@@ -522,11 +522,11 @@ public class Trade_Dlg : Form, IUpdateable
 	{
 		// Holds the resource item id set in SetLayer2, e.g. 600001 for rice.
 		int kind = (int)obj.data;
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customItemDlg != null)
 		{
-			dLG_CustomUserItem.SetItemListResource(kind);
-			dLG_CustomUserItem.CheckItemUse = CheckItemUse;
+			customItemDlg.SetItemListResource(kind);
+			customItemDlg.CheckItemUse = CheckItemUse;
 		}
 	}
 
@@ -549,14 +549,14 @@ public class Trade_Dlg : Form, IUpdateable
 		// request straight away.
 		if (TradeManager.GetRefreshCost() > 0)
 		{
-			MsgBox_Buy_Dlg msgBox_Buy_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
-			if (msgBox_Buy_Dlg != null)
+			MsgBox_Buy_Dlg buyDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<MsgBox_Buy_Dlg>(G_ID.MSGBOX_BUY_DLG, string.Empty);
+			if (buyDlg != null)
 			{
 				string title = NrTSingleton<TableText>.Instance.GetTextByMessageBox("636");
 				string message = NrTSingleton<TableText>.Instance.GetTextByMessageBox("637");
-				msgBox_Buy_Dlg.Set_TextMessage(title, message, TradeManager.GetRefreshCost());
-				msgBox_Buy_Dlg.Set_BtnOkEvent(UseGold, 0);
-				msgBox_Buy_Dlg.Show();
+				buyDlg.Set_TextMessage(title, message, TradeManager.GetRefreshCost());
+				buyDlg.Set_BtnOkEvent(UseGold, 0);
+				buyDlg.Show();
 			}
 		}
 		else
