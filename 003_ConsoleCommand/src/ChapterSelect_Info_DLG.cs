@@ -49,14 +49,14 @@ public class ChapterSelect_Info_DLG : UnityForms.EzForm
 							// Each reward holds five item slots, and every one is checked.
 							for (int i = 0; i < 5; i++)
 							{
-								Item_Total_Info item_Total_Info = Item_Total_Manager.Get_Instance().Get_Value(rewardItem.ItemReward[i].i64RewardItemUnique);
-								if (item_Total_Info != null)
+								Item_Total_Info rewardItemInfo = Item_Total_Manager.Get_Instance().Get_Value(rewardItem.ItemReward[i].i64RewardItemUnique);
+								if (rewardItemInfo != null)
 								{
 									// Only items with this function code recruit a character;
 									// m_laParam[0] holds its character kind.
-									if (item_Total_Info.m_byFunctions == 1000016)
+									if (rewardItemInfo.m_byFunctions == 1000016)
 									{
-										rewardCharKind = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO((int)item_Total_Info.m_laParam[0]);
+										rewardCharKind = NrTSingleton<NrCharKindInfoManager>.Instance.GetCHARKIND_INFO((int)rewardItemInfo.m_laParam[0]);
 										if (rewardCharKind != null)
 										{
 											// Odd counts park the character until a partner

@@ -120,10 +120,10 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 		}
 		// The store's new-list button is re-enabled on every close path, not only the touch-area
 		// tap.
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg != null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg != null)
 		{
-			store_Dlg.SetNewListBoxButtonEnable(true);
+			storeDlg.SetNewListBoxButtonEnable(true);
 		}
 	}
 
@@ -292,10 +292,10 @@ public class Gacha_Result11_Dlg : Form, IUpdateable
 			m_IsCloseTouch = false;
 			Close();
 		}
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg != null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg != null)
 		{
-			store_Dlg.SetNewListBoxButtonEnable(true);
+			storeDlg.SetNewListBoxButtonEnable(true);
 		}
 	}
 }

@@ -74,10 +74,10 @@ public class MailBox_Hideout_Dlg : EzForm
 	{
 		base.Close();
 		// The mailbox page underneath is refreshed after this report closes.
-		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
-		if (mailBox_Dlg != null)
+		MailBox_Dlg mailBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
+		if (mailBoxDlg != null)
 		{
-			mailBox_Dlg.Refresh_Page();
+			mailBoxDlg.Refresh_Page();
 		}
 	}
 
@@ -87,10 +87,10 @@ public class MailBox_Hideout_Dlg : EzForm
 		// Elsewhere WorldMapMove is used. Both rely on the POS_X and POS_Y set in SetHideout.
 		if (Scene.IsCurScene(Scene.Type.WORLD))
 		{
-			Hud_Dlg hud_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
-			if (hud_Dlg != null && hud_Dlg.leftMenu != null)
+			Hud_Dlg hudDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Hud_Dlg>(G_ID.HUD, string.Empty);
+			if (hudDlg != null && hudDlg.leftMenu != null)
 			{
-				hud_Dlg.leftMenu.MoveWorld();
+				hudDlg.leftMenu.MoveWorld();
 				NrTSingleton<BookMarkManager>.Instance.WORLDCHECK = true;
 			}
 		}
@@ -100,10 +100,10 @@ public class MailBox_Hideout_Dlg : EzForm
 		}
 		// Both this report and the mailbox list are closed, so the map is left in view.
 		base.Close();
-		MailBox_Dlg mailBox_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
-		if (mailBox_Dlg != null)
+		MailBox_Dlg mailBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<MailBox_Dlg>(G_ID.MAILBOX_DLG, string.Empty);
+		if (mailBoxDlg != null)
 		{
-			mailBox_Dlg.Close();
+			mailBoxDlg.Close();
 		}
 	}
 

@@ -186,7 +186,7 @@ public class UserStoryModeInfo
 		{
 			return StoryModeManager.eRank.NONE;
 		}
-		StoryMode_User_Info storyMode_User_Info = m_kStoryModeInfo[unique];
+		StoryMode_User_Info storyInfo = m_kStoryModeInfo[unique];
 		long passInfo;
 		int blockIndex = 0;
 		// Each mission has three bits. LEVEL1 reads eachPassInfo, and higher difficulties share
@@ -194,11 +194,11 @@ public class UserStoryModeInfo
 		// 15 + 6 = 21.
 		if (difficulty == StoryModeManager.eDifficulty.LEVEL1)
 		{
-			passInfo = storyMode_User_Info.eachPassInfo;
+			passInfo = storyInfo.eachPassInfo;
 		}
 		else
 		{
-			passInfo = storyMode_User_Info.eachPassInfoExpand;
+			passInfo = storyInfo.eachPassInfoExpand;
 			blockIndex = (int)(difficulty - 2);
 		}
 		int blockShift = blockIndex * 15;
