@@ -9,14 +9,14 @@ public class NrTableBattleBossChar : NrTableBase
 	{
 		// Boss character rows register with the base table manager. A refused record is logged and
 		// shown with the file path.
-		BATTLEBOSSCHAR_DATA bATTLEBOSSCHAR_DATA = new BATTLEBOSSCHAR_DATA();
-		bATTLEBOSSCHAR_DATA.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(bATTLEBOSSCHAR_DATA);
-		if (!flag)
+		BATTLEBOSSCHAR_DATA bossChar = new BATTLEBOSSCHAR_DATA();
+		bossChar.SetData(tsRow);
+		bool added = NrTSingleton<NrBaseTableManager>.Instance.SetData(bossChar);
+		if (!added)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

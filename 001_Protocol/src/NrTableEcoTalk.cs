@@ -7,16 +7,16 @@ public class NrTableEcoTalk : NrTableBase
 
 	public override void ParseRowData(ValtaNix.NDataReader.Row tsRow)
 	{
-		ECO_TALK eCO_TALK = new ECO_TALK();
-		eCO_TALK.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(eCO_TALK);
+		ECO_TALK ecoTalk = new ECO_TALK();
+		ecoTalk.SetData(tsRow);
+		bool isAdded = NrTSingleton<NrBaseTableManager>.Instance.SetData(ecoTalk);
 		// If the manager refuses the record, the error is logged and shown in the log view, naming
 		// only the file.
-		if (!flag)
+		if (!isAdded)
 		{
-			string text = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
-			TsLog.LogError(text, new object[0]);
-			NrTSingleton<NrLogView>.Instance.AddMessage(true, text);
+			string errorMessage = string.Format("XML Parsing Error! - {0}", this.m_strFilePath);
+			TsLog.LogError(errorMessage, new object[0]);
+			NrTSingleton<NrLogView>.Instance.AddMessage(true, errorMessage);
 		}
 	}
 }

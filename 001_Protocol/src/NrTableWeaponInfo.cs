@@ -14,10 +14,10 @@ public class NrTableWeaponInfo : NrTableBase
 
 	public override void ParseRowData(NDataReader.Row tsRow)
 	{
-		WEAPON_INFO wEAPON_INFO = new WEAPON_INFO();
-		wEAPON_INFO.SetData(tsRow);
-		bool flag = NrTSingleton<NrBaseTableManager>.Instance.SetData(wEAPON_INFO);
-		if (flag)
+		WEAPON_INFO weaponInfo = new WEAPON_INFO();
+		weaponInfo.SetData(tsRow);
+		bool bRes = NrTSingleton<NrBaseTableManager>.Instance.SetData(weaponInfo);
+		if (bRes)
 		{
 			this.iCount++;
 		}

@@ -131,10 +131,10 @@ public class DLG_Build_Upgrade : Form
 	public override void OnInitComponent()
 	{
 		UITexture pubBackground = base.dataBindContext.Get<UITexture>("DT_PubBG");
-		Texture2D texture2D = ResourceCache.LoadFromResources("Texture/Territory/territory_pub_bg") as Texture2D;
-		if (texture2D != null)
+		Texture2D pubBgTexture = ResourceCache.LoadFromResources("Texture/Territory/territory_pub_bg") as Texture2D;
+		if (pubBgTexture != null)
 		{
-			pubBackground.mainTexture = texture2D;
+			pubBackground.mainTexture = pubBgTexture;
 		}
 		else
 		{
@@ -284,29 +284,29 @@ public class DLG_Build_Upgrade : Form
 
 	private void OnClickGeneralSelect(UITextButton obj)
 	{
-		SubGeneral_Select_Dlg subGeneral_Select_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
-		if (subGeneral_Select_Dlg != null)
+		SubGeneral_Select_Dlg subGeneralSelectDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<SubGeneral_Select_Dlg>(G_ID.SUBGENERAL_SELECE_DLG, string.Empty);
+		if (subGeneralSelectDlg != null)
 		{
-			subGeneral_Select_Dlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT, 1, Protocol.Plugin.Define.GENERAL_SORT_SUBGENRAL.SUBGEN_1PICK_BUILD_UPBOOST);
+			subGeneralSelectDlg.SetOpenMode(Protocol.Plugin.Define.OpenMode.FIVESTAR_SUBGEN_BUILDING_SELECT, 1, Protocol.Plugin.Define.GENERAL_SORT_SUBGENRAL.SUBGEN_1PICK_BUILD_UPBOOST);
 		}
 	}
 
 	private void OnClickAddGold(UITextButton obj)
 	{
-		Store_Dlg store_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
-		if (store_Dlg != null)
+		Store_Dlg storeDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Store_Dlg>(G_ID.STORE_DLG, string.Empty);
+		if (storeDlg != null)
 		{
-			store_Dlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
+			storeDlg.Set_UserInfo(Store_Dlg.TB_INDEX.CASHINDEX);
 		}
 	}
 
 	private void OnClickAddMaterial(UITextButton obj)
 	{
-		DLG_CustomUserItem dLG_CustomUserItem = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
-		if (dLG_CustomUserItem != null)
+		DLG_CustomUserItem customUserItemDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_CustomUserItem>(G_ID.DLG_CUSTOM_USER_ITEM, string.Empty);
+		if (customUserItemDlg != null)
 		{
 			int unique = (int)obj.data;
-			dLG_CustomUserItem.SetItemListResource(unique);
+			customUserItemDlg.SetItemListResource(unique);
 		}
 	}
 
@@ -324,11 +324,11 @@ public class DLG_Build_Upgrade : Form
 		bool canUpgrade = this.OpenMessageBoxGuide(true);
 		if (canUpgrade)
 		{
-			Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_MSGBOX, string.Empty);
-			if (territory_MessageBox_DLG != null)
+			Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORY_MSGBOX, string.Empty);
+			if (msgBoxDlg != null)
 			{
-				territory_MessageBox_DLG.Data_Init(new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxYes), this.UpgradeNeedGoldCount, new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxNo), this.BuildingUpgradeTime, this.BuillingLocation, eTerritoryMsgBox_Type.eBUILDING_NOW_UPGRADE);
-				territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+				msgBoxDlg.Data_Init(new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxYes), this.UpgradeNeedGoldCount, new Action<Territory_MessageBox_DLG, object>(this.OnClickUpgradeImmediatelyMessageBoxNo), this.BuildingUpgradeTime, this.BuillingLocation, eTerritoryMsgBox_Type.eBUILDING_NOW_UPGRADE);
+				msgBoxDlg.container.Open<Territory_MessageBox_DLG>();
 			}
 		}
 	}
@@ -336,8 +336,8 @@ public class DLG_Build_Upgrade : Form
 	private void OnClickMoveTarget(UITextButton obj)
 	{
 		int param = (int)obj.data;
-		DLG_TerritoryMain dLG_TerritoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
-		if (dLG_TerritoryMain != null)
+		DLG_TerritoryMain territoryMainDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.TERRITORY_MAIN_DLG, string.Empty);
+		if (territoryMainDlg != null)
 		{
 			// If the player owns the required building, the view focuses on its cell. Otherwise
 			// the territory handler is asked for a place to build it, and a result of 0 or less
@@ -346,14 +346,14 @@ public class DLG_Build_Upgrade : Form
 			if (building != null)
 			{
 				this.Close();
-				dLG_TerritoryMain.PanelMoveAndFocusToBuild(building.Cellpos, true);
+				territoryMainDlg.PanelMoveAndFocusToBuild(building.Cellpos, true);
 			}
 			else
 			{
-				int buildCellPos = dLG_TerritoryMain.NotBuiltBuildingShortCutHandle(param);
+				int buildCellPos = territoryMainDlg.NotBuiltBuildingShortCutHandle(param);
 				if (buildCellPos > 0)
 				{
-					dLG_TerritoryMain.PanelMoveAndFocusToBuild(buildCellPos, true);
+					territoryMainDlg.PanelMoveAndFocusToBuild(buildCellPos, true);
 					this.Close();
 				}
 			}
@@ -603,7 +603,7 @@ public class DLG_Build_Upgrade : Form
 			{
 				country = (int)myCharInfo.COUNTRY;
 			}
-			int[] array = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, country);
+			int[] nextSoldierKinds = NrTSingleton<NrTableSoldierUpgradeManager>.Instance.Get_Next_Makesol(this.BuilingLevel, country);
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref statusText, new object[]
 			{
 				NrTSingleton<TableText>.Instance.GetTextByInterface("1454"),
@@ -611,13 +611,13 @@ public class DLG_Build_Upgrade : Form
 				next_Makesol_BDLevel
 			});
 			stringBuilder.AppendLine(statusText);
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < nextSoldierKinds.Length; i++)
 			{
 				if (i != 0)
 				{
 					stringBuilder.Append(", ");
 				}
-				stringBuilder.Append(Base_Soldier_Manager.Get_Instance().Get_SolName(array[i]));
+				stringBuilder.Append(Base_Soldier_Manager.Get_Instance().Get_SolName(nextSoldierKinds[i]));
 			}
 			int saveMaxCount = Territory_Total_Manager.Get_Instance().Get_SaveMaxCount(this.BuildingUnique, this.BuilingLevel);
 			int nextSaveMaxCount = 0;
@@ -903,18 +903,18 @@ public class DLG_Build_Upgrade : Form
 				this.ConditionListBox.AddItem(conditionInfo);
 			}
 		}
-		long[] array = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.BuildingUnique, this.BuilingLevel + 1);
+		long[] needItemUniques = Territory_Total_Manager.Get_Instance().Get_Need_ItemUnique(this.BuildingUnique, this.BuilingLevel + 1);
 		// Item requirements come after building requirements in the list. A null array adds
 		// nothing, and the array is assumed to hold at least four entries.
 		for (int j = 0; j < 4; j++)
 		{
-			if (array != null)
+			if (needItemUniques != null)
 			{
-				int needItemCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, array[j]);
+				int needItemCount = Territory_Total_Manager.Get_Instance().Get_Need_ItemCNT(this.BuildingUnique, this.BuilingLevel + 1, needItemUniques[j]);
 				if (needItemCount != 0)
 				{
 					DLG_Build_Upgrade.ConditionInfo itemConditionInfo = new DLG_Build_Upgrade.ConditionInfo();
-					itemConditionInfo.itemUnique = array[j];
+					itemConditionInfo.itemUnique = needItemUniques[j];
 					this.ConditionListBox.AddItem(itemConditionInfo);
 				}
 			}

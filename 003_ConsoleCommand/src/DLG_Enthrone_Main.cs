@@ -103,11 +103,11 @@ public class DLG_Enthrone_Main : Form
 	private void SetBackGround()
 	{
 		string path = "Texture/Territory/";
-		Texture2D texture2D = ResourceCache.LoadFromResources(path + "territory_general_bg") as Texture2D;
+		Texture2D bgTexture = ResourceCache.LoadFromResources(path + "territory_general_bg") as Texture2D;
 		UITexture control = GetControl<UITexture>("DT_PubBG");
-		if (texture2D != null)
+		if (bgTexture != null)
 		{
-			control.mainTexture = texture2D;
+			control.mainTexture = bgTexture;
 		}
 		else
 		{
@@ -123,9 +123,9 @@ public class DLG_Enthrone_Main : Form
 
 	public void SendOccupationGet()
 	{
-		GS_ENTHRONE_OCCUPATION_GET_REQ gS_ENTHRONE_OCCUPATION_GET_REQ = new GS_ENTHRONE_OCCUPATION_GET_REQ();
-		gS_ENTHRONE_OCCUPATION_GET_REQ.buildingKind = buildingKind;
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ENTHRONE_OCCUPATION_GET_REQ, gS_ENTHRONE_OCCUPATION_GET_REQ);
+		GS_ENTHRONE_OCCUPATION_GET_REQ req = new GS_ENTHRONE_OCCUPATION_GET_REQ();
+		req.buildingKind = buildingKind;
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_ENTHRONE_OCCUPATION_GET_REQ, req);
 		// The spinner is shown here and not hidden in this class, so whatever handles the reply
 		// has to take it down.
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
@@ -140,9 +140,9 @@ public class DLG_Enthrone_Main : Form
 		NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 		if (data != null)
 		{
-			string text = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-			text += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
-			La_CastleName.text = text;
+			string castleName = NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+			castleName += NrTSingleton<TableText>.Instance.GetTextByInterface("2684");
+			La_CastleName.text = castleName;
 		}
 		// Each call sends a fresh request, so opening the screen for a castle always reloads who
 		// holds it.
@@ -190,7 +190,7 @@ public class DLG_Enthrone_Main : Form
 			}
 			else
 			{
-				string text = string.Empty;
+				string emperorTitle = string.Empty;
 				NrDataEnthroneCastleInfo data = NrTSingleton<NrTableEnthroneCastleInfo>.Instance.GetData(buildingKind);
 				if (data != null)
 				{
@@ -198,18 +198,18 @@ public class DLG_Enthrone_Main : Form
 					// it from the castle's own name plus a suffix.
 					if (buildingKind == 1)
 					{
-						text += NrTSingleton<TableText>.Instance.GetTextByInterface("2488");
+						emperorTitle += NrTSingleton<TableText>.Instance.GetTextByInterface("2488");
 					}
 					else
 					{
-						text += NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
-						text += NrTSingleton<TableText>.Instance.GetTextByInterface("2683");
+						emperorTitle += NrTSingleton<TableText>.Instance.GetText(data.langType, data.langIdx);
+						emperorTitle += NrTSingleton<TableText>.Instance.GetTextByInterface("2683");
 					}
 					// The space is added only when a title was built, so an unknown kind shows the
 					// bare character name.
-					text += " ";
+					emperorTitle += " ";
 				}
-				La_Emperor.text = text + occupyCharName;
+				La_Emperor.text = emperorTitle + occupyCharName;
 				DT_Emperor.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait_Large(occupyCharPortrait);
 			}
 		}
@@ -273,9 +273,9 @@ public class DLG_Enthrone_Main : Form
 		}
 		else
 		{
-			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_BUFF_DLG) is DLG_Enthrone_Buff dLG_Enthrone_Buff)
+			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_BUFF_DLG) is DLG_Enthrone_Buff buffDlg)
 			{
-				dLG_Enthrone_Buff.SetBuildingKind(buildingKind);
+				buffDlg.SetBuildingKind(buildingKind);
 			}
 		}
 	}
@@ -293,9 +293,9 @@ public class DLG_Enthrone_Main : Form
 			string notifyText = NrTSingleton<TableText>.Instance.GetTextByNotify("187");
 			Main_UI_SystemMessage.ADDMessage(notifyText, SYSTEM_MESSAGE_TYPE.EVENT_MESSAGE);
 		}
-		else if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_REWARD_DLG) is DLG_Enthrone_Reward dLG_Enthrone_Reward)
+		else if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ENTHRONE_REWARD_DLG) is DLG_Enthrone_Reward rewardDlg)
 		{
-			dLG_Enthrone_Reward.SetBuildingKind(buildingKind);
+			rewardDlg.SetBuildingKind(buildingKind);
 		}
 	}
 
@@ -318,15 +318,15 @@ public class DLG_Enthrone_Main : Form
 		}
 		else
 		{
-			if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty) is World_Main_Dlg world_Main_Dlg)
+			if (MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Main_Dlg>(G_ID.WORLD_MAIN_DLG, string.Empty) is World_Main_Dlg worldMainDlg)
 			{
 				// The world view switches into flag placement before the menu opens, then both
 				// this screen and the isles view close so the map stays visible.
-				world_Main_Dlg.ShowEnthroneFlag();
+				worldMainDlg.ShowEnthroneFlag();
 			}
-			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu dLG_World_Flag_SetMenu)
+			if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.WORLD_FLAG_SET_MENU) is DLG_World_Flag_SetMenu flagMenuDlg)
 			{
-				dLG_World_Flag_SetMenu.SetBuildingKind(buildingKind);
+				flagMenuDlg.SetBuildingKind(buildingKind);
 			}
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.DLG_ENTHRONE_MAIN, string.Empty);
 			MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.WORLD_ISLESVIEW_DLG, string.Empty);
@@ -336,11 +336,11 @@ public class DLG_Enthrone_Main : Form
 	public void OnClickSelectEmperor(UITextButton obj)
 	{
 		TsLog.Log("OnClickSelectEmperor");
-		if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_SELECT_SEARCHTYPE) is DLG_Select_SearchType dLG_Select_SearchType)
+		if (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_SELECT_SEARCHTYPE) is DLG_Select_SearchType searchTypeDlg)
 		{
-			dLG_Select_SearchType.OpenAnimation(UnityForms.EzForm.eAnimation.DEFAULT);
-			dLG_Select_SearchType.SetKingSel();
-			dLG_Select_SearchType.SetBuildingKind(buildingKind);
+			searchTypeDlg.OpenAnimation(UnityForms.EzForm.eAnimation.DEFAULT);
+			searchTypeDlg.SetKingSel();
+			searchTypeDlg.SetBuildingKind(buildingKind);
 		}
 	}
 }

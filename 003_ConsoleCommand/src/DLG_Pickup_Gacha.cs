@@ -159,8 +159,8 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetCardList(LoopBaseItem _item, object _data)
 	{
-		Nlb_Cardlist_Info nlb_Cardlist_Info = (Nlb_Cardlist_Info)_data;
-		for (int i = 0; i < nlb_Cardlist_Info.info_Array.Length; i++)
+		Nlb_Cardlist_Info cardRow = (Nlb_Cardlist_Info)_data;
+		for (int i = 0; i < cardRow.info_Array.Length; i++)
 		{
 			// Widget names follow the row layout: slot 0 is "DT_Select", slot 3 is "DT_Select3".
 			string suffix = string.Empty;
@@ -174,13 +174,13 @@ public class DLG_Pickup_Gacha : Form
 			UILabel generalNameLabel = _item.dataContext.Get<UILabel>($"La_GName{suffix}");
 			UILabel talentLabel = _item.dataContext.Get<UILabel>($"La_talent{suffix}");
 			UITexture cardBgTexture = _item.dataContext.Get<UITexture>($"DT_CardBG{suffix}");
-			cardBackButton.data = nlb_Cardlist_Info.info_Array[i];
+			cardBackButton.data = cardRow.info_Array[i];
 			cardBackButton.Click = new Action<UITextButton>(Click_SelectCard);
 			// A general index of zero or less marks an undrawn slot. It shows the clickable card
 			// back, and the portrait widgets are left untouched.
-			if (nlb_Cardlist_Info.info_Array[i].i32GeneralIdx <= 0)
+			if (cardRow.info_Array[i].i32GeneralIdx <= 0)
 			{
-				selectSprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == nlb_Cardlist_Info.info_Array[i].i32SlotIdx));
+				selectSprite.gameObject.SetActive(slotIdxList.Exists(x => x.i32SlotIdx == cardRow.info_Array[i].i32SlotIdx));
 				cardBackButton.enabled = true;
 				cardBackButton.gameObject.SetActive(true);
 				continue;
@@ -190,9 +190,9 @@ public class DLG_Pickup_Gacha : Form
 			selectSprite.gameObject.SetActive(false);
 			cardBackButton.enabled = false;
 			cardBackButton.gameObject.SetActive(false);
-			generalImage.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
-			generalNameLabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
-			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(nlb_Cardlist_Info.info_Array[i].i32GeneralIdx);
+			generalImage.mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(cardRow.info_Array[i].i32GeneralIdx, eCHAR_IMG_TYPE.eCHAR_IMG_RANKUP);
+			generalNameLabel.text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name(cardRow.info_Array[i].i32GeneralIdx);
+			int generalGrade = NrTSingleton<NrTableGeneralInfoManager>.Instance.GetGeneralGrade(cardRow.info_Array[i].i32GeneralIdx);
 			for (int j = 0; j < 5; j++)
 			{
 				UISprite rankSprite = _item.dataContext.Get<UISprite>($"DT_Rank{j}Normal{suffix}");
@@ -229,16 +229,16 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetScoreList(LoopBaseItem _item, object _data)
 	{
-		Nlb_Scorelist_Info nlb_Scorelist_Info = (Nlb_Scorelist_Info)_data;
+		Nlb_Scorelist_Info scoreRow = (Nlb_Scorelist_Info)_data;
 		// Only index 0 of the row is used, because each score row is built with a single entry.
-		_item.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)nlb_Scorelist_Info.info_Array[0].charKind, eCHAR_IMG_TYPE.eCHAR_IMG_ICON_30X30);
-		_item.Get<UISprite>("DT_CharacterIconBg").spriteName = Common_General.GetGeneralStarBGKey(0, nlb_Scorelist_Info.info_Array[0].grade);
+		_item.Get<UITexture>("DT_CharacterIcon").mainTexture = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait((int)scoreRow.info_Array[0].charKind, eCHAR_IMG_TYPE.eCHAR_IMG_ICON_30X30);
+		_item.Get<UISprite>("DT_CharacterIconBg").spriteName = Common_General.GetGeneralStarBGKey(0, scoreRow.info_Array[0].grade);
 		// Remaining copies are the table's slot count minus the drawn copies of that character. A
 		// slotcnt of 3 with one copy drawn shows "x2".
-		_item.Get<UILabel>("La_UserNum").text = $"x{nlb_Scorelist_Info.info_Array[0].slotcnt - SetUseNum((int)nlb_Scorelist_Info.info_Array[0].charKind)}";
-		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)nlb_Scorelist_Info.info_Array[0].charKind);
+		_item.Get<UILabel>("La_UserNum").text = $"x{scoreRow.info_Array[0].slotcnt - SetUseNum((int)scoreRow.info_Array[0].charKind)}";
+		_item.Get<UILabel>("La_UserName").text = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Char_Name((int)scoreRow.info_Array[0].charKind);
 		UITextButton backgroundButton = _item.dataContext.Get<UITextButton>("DT_Background");
-		backgroundButton.data = nlb_Scorelist_Info.info_Array[0];
+		backgroundButton.data = scoreRow.info_Array[0];
 		backgroundButton.Click = new Action<UITextButton>(OnClickGeneralInfo);
 	}
 
@@ -291,25 +291,25 @@ public class DLG_Pickup_Gacha : Form
 		// info.
 		while (infoIdx < 50)
 		{
-			Nlb_Cardlist_Info nlb_Cardlist_Info = new Nlb_Cardlist_Info();
+			Nlb_Cardlist_Info cardRow = new Nlb_Cardlist_Info();
 			for (int i = 0; i < 10; i++)
 			{
 				if (infoIdx < 50)
 				{
-					PICKUP_GACHA_INFO pICKUP_GACHA_INFO = info[infoIdx];
-					nlb_Cardlist_Info.info_Array[i] = pICKUP_GACHA_INFO;
-					if (pICKUP_GACHA_INFO.i32GeneralIdx > 0)
+					PICKUP_GACHA_INFO cardInfo = info[infoIdx];
+					cardRow.info_Array[i] = cardInfo;
+					if (cardInfo.i32GeneralIdx > 0)
 					{
-						pickupGachaList.Add(pICKUP_GACHA_INFO);
+						pickupGachaList.Add(cardInfo);
 					}
 				}
 				else
 				{
-					nlb_Cardlist_Info.info_Array[i] = null;
+					cardRow.info_Array[i] = null;
 				}
 				infoIdx++;
 			}
-			NlbCardlist.AddItem(nlb_Cardlist_Info);
+			NlbCardlist.AddItem(cardRow);
 		}
 		NlbCardlist.Repostiion();
 		// Uses NGUI colour markup around the remaining count. With a limit of 50 and 12 drawn, the
@@ -331,49 +331,49 @@ public class DLG_Pickup_Gacha : Form
 
 	private void SetNlbScoreListData()
 	{
-		List<NrDataPickupRate> list = new List<NrDataPickupRate>();
-		list.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
+		List<NrDataPickupRate> pickupRates = new List<NrDataPickupRate>();
+		pickupRates.AddRange(NrTSingleton<NrTablePickupRate>.Instance.GetList());
 		int ratesPerRow = 1;
 		NlbScoreList.Clear();
 		int rateIdx = 0;
-		while (rateIdx < list.Count)
+		while (rateIdx < pickupRates.Count)
 		{
-			Nlb_Scorelist_Info nlb_Scorelist_Info = new Nlb_Scorelist_Info();
+			Nlb_Scorelist_Info scoreRow = new Nlb_Scorelist_Info();
 			// ratesPerRow is 1, so each row takes one rate entry and rateIdx advances once per row.
 			for (int i = 0; i < ratesPerRow; i++, rateIdx++)
 			{
-				if (rateIdx < list.Count)
+				if (rateIdx < pickupRates.Count)
 				{
-					NrDataPickupRate nrDataPickupRate = list[rateIdx];
-					if (nrDataPickupRate != null)
+					NrDataPickupRate pickupRate = pickupRates[rateIdx];
+					if (pickupRate != null)
 					{
-						nlb_Scorelist_Info.info_Array[i] = nrDataPickupRate;
+						scoreRow.info_Array[i] = pickupRate;
 					}
 				}
 				else
 				{
-					nlb_Scorelist_Info.info_Array[i] = null;
+					scoreRow.info_Array[i] = null;
 				}
 			}
-			NlbScoreList.loopManager.itemDatas.Add(nlb_Scorelist_Info);
+			NlbScoreList.loopManager.itemDatas.Add(scoreRow);
 		}
 		NlbScoreList.Repostiion();
 	}
 
 	private void Click_SelectCard(UITextButton _obj)
 	{
-		PICKUP_GACHA_INFO pICKUP_GACHA_INFO = _obj.data as PICKUP_GACHA_INFO;
-		if (pICKUP_GACHA_INFO == null)
+		PICKUP_GACHA_INFO clickedCard = _obj.data as PICKUP_GACHA_INFO;
+		if (clickedCard == null)
 		{
 			return;
 		}
-		if (pICKUP_GACHA_INFO != null)
+		if (clickedCard != null)
 		{
 			// Is_Select_Image also toggles the highlight sprite, so it must run before the list
 			// changes. A true result means the card was already selected.
-			if (Is_Select_Image(pICKUP_GACHA_INFO))
+			if (Is_Select_Image(clickedCard))
 			{
-				slotIdxList.Remove(pICKUP_GACHA_INFO);
+				slotIdxList.Remove(clickedCard);
 			}
 			else
 			{
@@ -384,7 +384,7 @@ public class DLG_Pickup_Gacha : Form
 					Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("906"), SYSTEM_MESSAGE_TYPE.EMOTICON_MESSAGE);
 					return;
 				}
-				slotIdxList.Add(pICKUP_GACHA_INFO);
+				slotIdxList.Add(clickedCard);
 			}
 		}
 		UpdateSelectNum();
@@ -441,8 +441,8 @@ public class DLG_Pickup_Gacha : Form
 		List<LoopBaseItem> itemScripts = NlbCardlist.loopManager.itemScripts;
 		for (int i = 0; i < itemScripts.Count; i++)
 		{
-			LoopBaseItem loopBaseItem = itemScripts[i];
-			int index = loopBaseItem.index;
+			LoopBaseItem rowItem = itemScripts[i];
+			int index = rowItem.index;
 			for (int j = 0; j < 10; j++)
 			{
 				string suffix = string.Empty;
@@ -450,14 +450,14 @@ public class DLG_Pickup_Gacha : Form
 				{
 					suffix = j.ToString();
 				}
-				UISprite selectSprite = loopBaseItem.Get<UISprite>($"DT_Select{suffix}");
-				UITextButton cardBackButton = loopBaseItem.Get<UITextButton>($"DT_CardBGBack{suffix}");
+				UISprite selectSprite = rowItem.Get<UISprite>($"DT_Select{suffix}");
+				UITextButton cardBackButton = rowItem.Get<UITextButton>($"DT_CardBGBack{suffix}");
 				if (!(selectSprite != null) || !(cardBackButton != null))
 				{
 					continue;
 				}
-				PICKUP_GACHA_INFO pICKUP_GACHA_INFO = cardBackButton.data as PICKUP_GACHA_INFO;
-				if (pICKUP_GACHA_INFO == null || pICKUP_GACHA_INFO.i32SlotIdx != l_item.i32SlotIdx)
+				PICKUP_GACHA_INFO buttonCard = cardBackButton.data as PICKUP_GACHA_INFO;
+				if (buttonCard == null || buttonCard.i32SlotIdx != l_item.i32SlotIdx)
 				{
 					continue;
 				}
@@ -509,7 +509,7 @@ public class DLG_Pickup_Gacha : Form
 
 	private void OnClickBtnReset(UITextButton _obj)
 	{
-		STORE_ITEM sTORE_ITEM = _obj.data as STORE_ITEM;
+		STORE_ITEM storeItem = _obj.data as STORE_ITEM;
 		MsgBoxUI msgBoxUI = MonoBehaviour_Singleton<UIMgr>.Instance.Load<MsgBoxUI>(G_ID.MSGBOX_DLG, string.Empty);
 		if (msgBoxUI != null)
 		{
@@ -517,15 +517,15 @@ public class DLG_Pickup_Gacha : Form
 			string message = string.Empty;
 			message = NrTSingleton<TableText>.Instance.GetTextByInterface("3384");
 			// The reset request is sent only from the confirm box's OK callback.
-			msgBoxUI.SetMsg(Request_Reset, sTORE_ITEM, null, null, buttonOk, message, string.Empty, eMsgType.MB_OK_CANCEL);
+			msgBoxUI.SetMsg(Request_Reset, storeItem, null, null, buttonOk, message, string.Empty, eMsgType.MB_OK_CANCEL);
 			msgBoxUI.Open<MsgBoxUI>();
 		}
 	}
 
 	private void Request_Reset(MsgBoxUI a_cthis, object a_oObject)
 	{
-		GS_GENERAL_PICKUP_GACHA_RESET_REQ gS_GENERAL_PICKUP_GACHA_RESET_REQ = new GS_GENERAL_PICKUP_GACHA_RESET_REQ();
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_RESET_REQ, gS_GENERAL_PICKUP_GACHA_RESET_REQ);
+		GS_GENERAL_PICKUP_GACHA_RESET_REQ request = new GS_GENERAL_PICKUP_GACHA_RESET_REQ();
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_RESET_REQ, request);
 	}
 
 	private void OnClickBtnGacha(UITextButton obj)
@@ -542,11 +542,11 @@ public class DLG_Pickup_Gacha : Form
 		}
 		int costDragon = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
 		int mailzone = 0;
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Load<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (msgBoxDlg != null)
 		{
-			territory_MessageBox_DLG.Data_Init(On_OK, costDragon, On_NO, null, mailzone, eTerritoryMsgBox_Type.ePickupGacha);
-			territory_MessageBox_DLG.container.Open<Territory_MessageBox_DLG>();
+			msgBoxDlg.Data_Init(On_OK, costDragon, On_NO, null, mailzone, eTerritoryMsgBox_Type.ePickupGacha);
+			msgBoxDlg.container.Open<Territory_MessageBox_DLG>();
 		}
 	}
 
@@ -556,36 +556,36 @@ public class DLG_Pickup_Gacha : Form
 	/// </summary>
 	public void On_OK(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		GS_GENERAL_PICKUP_GACHA_REQ gS_GENERAL_PICKUP_GACHA_REQ = new GS_GENERAL_PICKUP_GACHA_REQ();
+		GS_GENERAL_PICKUP_GACHA_REQ request = new GS_GENERAL_PICKUP_GACHA_REQ();
 		for (int i = 0; i < slotIdxList.Count; i++)
 		{
-			gS_GENERAL_PICKUP_GACHA_REQ.i32ArrSlotIdx[i] = slotIdxList[i].i32SlotIdx;
+			request.i32ArrSlotIdx[i] = slotIdxList[i].i32SlotIdx;
 		}
-		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCnt = slotIdxList.Count;
-		gS_GENERAL_PICKUP_GACHA_REQ.i32GachaCost = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
-		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_REQ, gS_GENERAL_PICKUP_GACHA_REQ);
+		request.i32GachaCnt = slotIdxList.Count;
+		request.i32GachaCost = slotIdxList.Count * COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.PICKUP_GACHA_DRAGON_COST);
+		SendPacket.GetInstance().SendObject(ePACKET_ID.GS_GENERAL_PICKUP_GACHA_REQ, request);
 	}
 
 	public void On_NO(Territory_MessageBox_DLG a_cthis, object a_oObject)
 	{
-		Territory_MessageBox_DLG territory_MessageBox_DLG = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
-		if (territory_MessageBox_DLG != null)
+		Territory_MessageBox_DLG msgBoxDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<Territory_MessageBox_DLG>(G_ID.TERRITORYMSGBOX_DLG, string.Empty);
+		if (msgBoxDlg != null)
 		{
-			territory_MessageBox_DLG.Close();
+			msgBoxDlg.Close();
 		}
 	}
 
 	private void OnClickGeneralInfo(UITextButton obj)
 	{
 		// SetScoreList stores an NrDataPickupRate in the button data, so this cast matches it.
-		NrDataPickupRate nrDataPickupRate = (NrDataPickupRate)obj.data;
-		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(nrDataPickupRate.charKind);
+		NrDataPickupRate pickupRate = (NrDataPickupRate)obj.data;
+		NrGeneral general = NrTSingleton<NrCharacterManager>.Instance.GetGeneral(pickupRate.charKind);
 		ToastMsgBoxOff();
-		int generalID = (int)nrDataPickupRate.charKind;
-		DLG_Gacha_Result dLG_Gacha_Result = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
-		if (dLG_Gacha_Result != null)
+		int generalID = (int)pickupRate.charKind;
+		DLG_Gacha_Result gachaResultDlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Gacha_Result>(G_ID.DLG_GACHA_RESULT, string.Empty);
+		if (gachaResultDlg != null)
 		{
-			dLG_Gacha_Result.SetGeneralInfo(generalID, general);
+			gachaResultDlg.SetGeneralInfo(generalID, general);
 		}
 	}
 
