@@ -50,8 +50,8 @@ public class NrTableGroupDropItems_Manager : NrTSingleton<NrTableGroupDropItems_
 
     private Dictionary<int, List_Group_Drop_Item> m_GroupDropItems = new Dictionary<int, List_Group_Drop_Item>();
     /// <summary>
-    /// This static instance is separate from the one held by NrTSingleton, and ParseRowData fills
-    /// that one. Get_Instance therefore returns a different, empty manager.
+    /// Holds the instance of NrTSingleton, the one ParseRowData fills, so Get_Instance returns
+    /// the loaded manager.
     /// </summary>
     private static NrTableGroupDropItems_Manager m_cInstance = null;
 
@@ -64,7 +64,7 @@ public class NrTableGroupDropItems_Manager : NrTSingleton<NrTableGroupDropItems_
     {
         if (NrTableGroupDropItems_Manager.m_cInstance == null)
         {
-            NrTableGroupDropItems_Manager.m_cInstance = new NrTableGroupDropItems_Manager();
+            NrTableGroupDropItems_Manager.m_cInstance = NrTSingleton<NrTableGroupDropItems_Manager>.Instance;
         }
 
         return NrTableGroupDropItems_Manager.m_cInstance;

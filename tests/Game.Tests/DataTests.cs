@@ -51,5 +51,13 @@ namespace Game.Tests
             Assert.NotNull(info);
             Assert.Equal("SWORD", info.WEAPONCODE);
         }
+
+        [Fact]
+        public void GroupDropItemsLoadedReachGetInstance()
+        {
+            var table = new NrTableGroupDropItems(CDefinePath.GROUP_DROP_ITEMS);
+            Assert.True(Load(table));
+            Assert.NotNull(NrTableGroupDropItems_Manager.Get_Instance().GetData(1));
+        }
     }
 }
