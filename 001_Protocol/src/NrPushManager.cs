@@ -5,8 +5,13 @@ public class NrPushManager
 	// construct
 	public NrPushManager()
 	{
-		// The Android implementation is always used, whatever platform runs.
-		mTempNrPush = new NrPush_Aos();
+		// Each platform gets its own implementation; any other (editor, desktop) the empty one.
+		if (TsPlatform.IsIPhone)
+			mTempNrPush = new NrPush_Ios();
+		else if (TsPlatform.IsAndroid)
+			mTempNrPush = new NrPush_Aos();
+		else
+			mTempNrPush = new NrPush_Editor();
 	}
 
 	// native call
