@@ -130,11 +130,11 @@ public class cBuildInfoManager
 
 	/// <summary>
 	/// Matches are checked in Hashtable enumeration order, not file order. When several buildings
-	/// share a group, which one is returned is not defined.
+	/// share a group, which one is returned is not defined. Null when no building has the group.
 	/// </summary>
 	public BUILDING GetInfoByGroupIdx(byte bGroupIdx)
 	{
-		BUILDING tempData = new BUILDING();
+		BUILDING tempData = null;
 		
 		foreach(long key in InfoHash.Keys)
 		{
@@ -143,11 +143,11 @@ public class cBuildInfoManager
 			if(tempData != null)
 			{
 				if(tempData.GROUP_IDX == bGroupIdx)
-					break;
+					return tempData;
 			}
 		}
 		
-		return tempData;
+		return null;
 	}
 	
 	/// <summary>

@@ -59,5 +59,16 @@ namespace Game.Tests
             Assert.True(Load(table));
             Assert.NotNull(NrTableGroupDropItems_Manager.Get_Instance().GetData(1));
         }
+
+        [Fact]
+        public void BuildingOfAGroupNoBuildingHasIsNull()
+        {
+            cBuildInfoManager buildings = new cBuildInfoManager();
+            BUILDING castle = new BUILDING();
+            castle.BD_IDX = 1;
+            castle.GROUP_IDX = 12;
+            buildings.BuildingAdd(castle);
+            Assert.Null(buildings.GetInfoByGroupIdx(7));
+        }
     }
 }
