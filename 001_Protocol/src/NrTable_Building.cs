@@ -509,12 +509,11 @@ public class NrTable_Building_Info_Manager : NrTSingleton<NrTable_Building_Info_
     }
 
     /// <summary>
-    /// When no row matches, the last enumerated row is returned rather than null; on an empty table
-    /// a blank Building_Info is returned.
+    /// The first enumerated row of the group; null when no row has it.
     /// </summary>
     public Building_Info GetInfoByGroupIdx(byte bGroupIdx)
     {
-        Building_Info Info = new Building_Info();
+        Building_Info Info = null;
 
         foreach (var e in m_diBuildingCollection)
         {
@@ -524,11 +523,11 @@ public class NrTable_Building_Info_Manager : NrTSingleton<NrTable_Building_Info_
             {
                 if (Info.GROUP_IDX == bGroupIdx)
                 {
-                    break;
+                    return Info;
                 }
             }
         }
 
-        return Info;
+        return null;
     }
 };

@@ -78,7 +78,7 @@ public class QUESTCODE_UPGRADEBUILDINGINPALACE : CQuestCondition
     /// <summary>
     /// Repeats the level choice from CheckCondition to fill count2, while count1 is the target
     /// level. In the IsBasic 0 branch, count2 stays 0 unless a level reaches the target. The
-    /// single-kind branch shows any level it finds.
+    /// single-kind branch shows any level it finds. Empty when the group's info is missing.
     /// </summary>
     public override string GetConditionText(long i64ParamVal)
     {
@@ -90,6 +90,8 @@ public class QUESTCODE_UPGRADEBUILDINGINPALACE : CQuestCondition
         string textBuild = NrTSingleton<TableText>.Instance.GetText("Quest_Code", "79");
         TerritoryInfoManager tmgr = TerritoryInfoManager.GetInstance();
         Building_Info binfo = t_Mgr.GetInfoByGroupIdx((byte)GetParam());
+        if (binfo == null)
+            return string.Empty;
         byte bTopLevel = 0;
         if (i32IsBasic == 0)
         {

@@ -70,5 +70,11 @@ namespace Game.Tests
             buildings.BuildingAdd(castle);
             Assert.Null(buildings.GetInfoByGroupIdx(7));
         }
+
+        [Fact]
+        public void BuildingInfoOfAGroupNoRowHasIsNull()
+        {
+            Assert.Null(NrTable_Building_Info_Manager.GetInstance().GetInfoByGroupIdx(250));
+        }
     }
 }
