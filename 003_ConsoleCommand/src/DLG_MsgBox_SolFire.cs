@@ -175,7 +175,7 @@ public class DLG_MsgBox_SolFire : Form
 
 		// Places the slider at the preselected count, e.g. 30 of 120 gives 0.25. With solMaxNum
 		// zero this divides by zero as a float.
-		HsSolNum.value = (float)solSelNum / (float)solMaxNum;
+		HsSolNum.value = (float)solSel / (float)solMaxNum;
 
 		SetResData();
 	}
