@@ -558,10 +558,16 @@ public class DLG_Notify_Message_mobile : Form, IUpdateable
                 // AllHideLayer has just hidden the layers, so the frame's parent is made active
                 // again so the closing animation has something visible to play on.
                 nowDT.gameObject.transform.parent.gameObject.SetActive(true);
+                UIControlOpenClose control = nowDT.gameObject.AddComponent<UIControlOpenClose>();
+                control.StartScaleDown(closeDelay);
+                control.SetDetail_CallBack(Close_Callback, null);
             }
-            UIControlOpenClose control = nowDT.gameObject.AddComponent<UIControlOpenClose>();
-            control.StartScaleDown(closeDelay);
-            control.SetDetail_CallBack(Close_Callback, null);
+            else
+            {
+                // No notice was shown (the form opened only for a level-up), so there is no frame
+                // to scale down.
+                CheckNotiQueue();
+            }
         }
     }
 

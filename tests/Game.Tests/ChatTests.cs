@@ -355,6 +355,25 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The notice window opened with no notice, as the level-up hand-off opens it, closes when
+        /// its time is up.
+        /// </summary>
+        [Fact]
+        public void ANoticeWindowOpenedWithNoNoticeClosesWhenItsTimeIsUp()
+        {
+            UIMgr ui = MonoBehaviour_Singleton<UIMgr>.Instance;
+            ui.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG);
+            try
+            {
+                m_Territory.RunUntil(() => ui.Get<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_DLG) == null, 10, "the notice window stayed open");
+            }
+            finally
+            {
+                ui.Close(G_ID.NOTIFY_MESSAGE_DLG);
+            }
+        }
+
+        /// <summary>
         /// A reserved word in a line is shown as the reserved word text, in the line Hero1 types
         /// and in a line that comes; the stand-in passes the line as typed.
         /// </summary>
