@@ -38,7 +38,7 @@ public class DLG_RankingRewardShow : Form
 
     private UnityForms.Button	BT_Close;						
 	private UnityForms.NewListBox Nlb_RewardShow;
-	private UnityForms.Toolbar TB_ToolBar;
+	private UITabBar TB_ToolBar;
 
     private Texture2D textureGold;
     private Texture2D textureSilver;
@@ -86,6 +86,7 @@ public class DLG_RankingRewardShow : Form
 
         tabMenu.fontSize = 30;
         tabMenu.UpdateTabMenu();
+        TB_ToolBar = tabMenu;
 
         // for NewListView
         m_scroll = dataBindContext.Get<BindScrollView>("BindScrollView");
@@ -112,7 +113,7 @@ public class DLG_RankingRewardShow : Form
 
     /// <summary>
     /// Maps a rank type to a tab: 20000 goes to 0, 400 goes to 1, and anything else goes to 2. The
-    /// selection is set without running the tab callback, so the list is not reloaded here.
+    /// selection runs the tab callback, so the list is reloaded for that tab.
     /// </summary>
     public void SelectTab(int _rankType)
     {
@@ -131,7 +132,7 @@ public class DLG_RankingRewardShow : Form
             selectTab = 2;
         }
 
-        TB_ToolBar.SetSelectTabIndexNoAction(selectTab);
+        TB_ToolBar.Clk_TabBtn((uint)selectTab);
     }
 
     public override void OnClose()
