@@ -276,6 +276,7 @@ public class DLG_SpecialChallenge : EzForm
 			{
 				btKey = "Win_B_Purchase03";
 				btName = NrTSingleton<TableText>.Instance.GetTextByInterface("317");
+				dele = OnClickReward;
 			}
 			else if (isCleared)
 			{
@@ -322,10 +323,14 @@ public class DLG_SpecialChallenge : EzForm
 				BT_OK.SetText(btName);
 				BT_OK.Data = table.m_Unique;
 
-				// dele is always null here, so the button's click handler is cleared in every
-				// state.
+				// Only a claimable row gets a click handler; the others are cleared.
 				BT_OK.Click = dele;
 			}
+		}
+
+		void OnClickReward(IUIObject obj)
+		{
+			NrTSingleton<ChallengeManager>.Instance.RequestChallengeReward((int)obj.Data, dlg.OnReward);
 		}
 	}
 
