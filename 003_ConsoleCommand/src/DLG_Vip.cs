@@ -181,10 +181,6 @@ public class DLG_Vip : Form, IUpdateable
     {
         RefreshData();
         InitVipDailyInfo();
-
-        // Read after RefreshData, so the level list and buff box built there use m_nowLevel as it
-        // was before this call.
-        m_nowLevel = NrTSingleton<UserData>.Instance.Vip.GetBeforeLevel();
     }
 
     public override void OnShow()
@@ -277,6 +273,8 @@ public class DLG_Vip : Form, IUpdateable
             return;
         }
 
+        // The level list and buff box built below mark the player's current VIP level.
+        m_nowLevel = NrTSingleton<UserData>.Instance.Vip.GetLevel();
         InitVipData();
         SetListBoxLevel();
 

@@ -181,6 +181,33 @@ namespace Game.Tests
             CloseAll(G_ID.DLG_VIP, G_ID.INVENTORY_DLG);
         }
 
+        /// <summary>A player at VIP 2 finds VIP 2 marked in the level list and its three perks listed.</summary>
+        [Fact]
+        public void TheVipWindowMarksThePlayersVipLevelAndListsItsPerks()
+        {
+            UserVip state = NrTSingleton<UserData>.Instance.Vip;
+            long exp = state.GetExp(), before = state.GetBeforeExp();
+            state.SetVipData(600, state.GetBuffTime(), state.GetNextCheckTime(), state.GetDaily());
+            try
+            {
+                m_Territory.RunUntil(() => PlayerInput.Click("BT_Menu", 3), 30, "no inventory row in the main menu");
+                m_Territory.RunFor(1f);
+                m_Territory.Click("BT_vip");
+                m_Territory.RunFor(2f);
+
+                DLG_Vip vip = UI.Get<DLG_Vip>(G_ID.DLG_VIP);
+                Assert.Equal(new[] { "VIP 2" }, vip.root.GetComponentsInChildren<LoopBaseItem>().Where(r => r.Get<UITextButton>("BT_VIPLevel") != null)
+                    .Where(r => r.Get<UISprite>("DT_VIPSelect").gameObject.activeSelf).Select(r => r.Get<UITextButton>("BT_VIPLevel").text));
+                Assert.Equal(new[] { "Resource output", "Auto-repulse time", "Building queues" }, Labels(vip, "La_BuffName"));
+            }
+            finally
+            {
+                CloseAll(G_ID.DLG_VIP, G_ID.INVENTORY_DLG);
+                state.SetVipData(exp, state.GetBuffTime(), state.GetNextCheckTime(), state.GetDaily());
+                state.SetBeforeExp(before);
+            }
+        }
+
         [Fact]
         public void ACashProductsPurchaseReachesTheBillingServerAndEndsUnpaidWithNothingGiven()
         {
