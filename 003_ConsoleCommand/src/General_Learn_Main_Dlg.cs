@@ -1079,7 +1079,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
         {
             AddBase(Select);
             AddConsume(fodderIds.ToArray());
-            return false;
+            return true;
         }
         else
         {
