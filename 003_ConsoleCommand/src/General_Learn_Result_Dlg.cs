@@ -292,8 +292,8 @@ public class General_Learn_Result_Dlg : EzForm
             iAfter = Common_General.Get_MinDamage(m_Learn_Info.i64BaseGID, m_Learn_Info.i32Level);
             m_lbAtt.Text = string.Format("+ {0}", Plugin_Common.Number_Format(iAfter - iBefor));
 
-            iBefor = Common_General.Get_Magic_Defense(m_Learn_Info.i64BaseGID, m_Learn_Info.i32BeforLevel, m_Learn_Info.i32BeforGrade);
-            iAfter = Common_General.Get_Magic_Defense(m_Learn_Info.i64BaseGID, m_Learn_Info.i32Level, m_Learn_Info.i32Grade);
+            iBefor = Common_General.Get_Defense(m_Learn_Info.i64BaseGID, m_Learn_Info.i32BeforLevel, m_Learn_Info.i32BeforGrade);
+            iAfter = Common_General.Get_Defense(m_Learn_Info.i64BaseGID, m_Learn_Info.i32Level, m_Learn_Info.i32Grade);
             m_lbDef.Text = string.Format("+ {0}", Plugin_Common.Number_Format(iAfter - iBefor));
 
             iBefor = NrTSingleton<NrCharacterManager>.Instance.GetGeneralMagicDefense(m_Learn_Info.i64BaseGID, m_Learn_Info.i32BeforLevel, m_Learn_Info.i32BeforGrade, 1);
