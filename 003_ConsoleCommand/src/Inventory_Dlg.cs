@@ -578,15 +578,14 @@ public class Inventory_Dlg : Form
                 for (int i = 0; i < m_ItemList.Length; i++)
                 {
                     // Only the first copy found takes the old first item. If the target item is
-                    // not in this tab's list, the old first item is overwritten and lost from the
-                    // view while the target is still placed at index 0.
+                    // not in this tab's list, nothing is swapped.
                     if (m_ItemList[i].m_lUnique == 700105L)
                     {
                         m_ItemList[i] = tempItem;
+                        m_ItemList[0] = equipItem;
                         break;
                     }
                 }
-                m_ItemList[0] = equipItem;
             }
         }
         else if (recommendTable == 101 && Common_Item.GetItem(700093L) != null)
@@ -602,10 +601,10 @@ public class Inventory_Dlg : Form
                     if (m_ItemList[i].m_lUnique == 700093L)
                     {
                         m_ItemList[i] = tempItem;
+                        m_ItemList[0] = equipItem;
                         break;
                     }
                 }
-                m_ItemList[0] = equipItem;
             }
         }
         m_NLB_itemslot.Clear();
