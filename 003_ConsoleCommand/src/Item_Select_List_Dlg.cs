@@ -28,7 +28,7 @@ public class Item_Select_List_Dlg : EzForm
     public override void InitializeComponent()
     {
         EzForm form = this;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.ANDROID, ref form, "Common/DLG_ItemList_mobile", G_ID.TOPTEN_RANK_DLG, true);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(eUIOsType.ANDROID, ref form, "Common/DLG_ItemList_mobile", G_ID.ITEM_SELECT_LIST_DLG, true);
         base.SetScreenCenter();
         base.ShowBlackBG();
     }
