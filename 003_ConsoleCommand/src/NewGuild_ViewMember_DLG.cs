@@ -50,8 +50,8 @@ public class NewGuild_ViewMember_DLG : Form
 	}
 
 	/// <summary>
-	/// The list is sorted and added on every show; members stay in m_ViewMemberList, so showing
-	/// twice adds them again unless the list view is cleared elsewhere.
+	/// The list is sorted and listed anew on every show; members stay in m_ViewMemberList, and the
+	/// list view is cleared first, so showing twice lists each member once.
 	/// </summary>
 	public override void OnShow()
 	{
@@ -87,6 +87,7 @@ public class NewGuild_ViewMember_DLG : Form
 	public void MemberUI_Setting()
 	{
 		this.m_ViewMemberList.Sort(new Comparison<NEWGUILD_VIEWMEMBER_INFO>(this.Sort_Rank));
+		this.m_NLB_MemberList.Clear();
 		for (int i = 0; i < this.m_ViewMemberList.Count; i++)
 		{
 			this.m_NLB_MemberList.AddItem(this.m_ViewMemberList[i]);

@@ -180,6 +180,40 @@ namespace Game.Tests
         }
     
         /// <summary>
+        /// Another avatar views a guild's members from its details in the guild list: the member
+        /// window lists each member once, and once again when it is shown a second time.
+        /// </summary>
+        [Fact]
+        public void AGuildsMembersViewedFromItsDetailsAreListedOnceEachShow()
+        {
+            UIMgr ui = SetUpUi();
+            using (StandIn server = StandIn.Start(new StandInOptions { DataFolder = FirstScene.FindDataFolder(), AnyPorts = true, Log = null }))
+            {
+                Avatar master = NewAvatar(server, "Hero1");
+                Avatar other = NewAvatar(server, "Hero2");
+                Enter(server, master);
+                MakeGuild(ui, "Lions", "LIO");
+                ui.Get<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG).Close();
+
+                Enter(server, other);
+                NewGuild_Main_Dlg list = ui.Open<NewGuild_Main_Dlg>(G_ID.NEWGUILD_MAIN_DLG);
+                Settle();
+                list.GetControl<UITextButton>("BT_Select1").SendMessage("OnClick");
+                Settle();
+                ui.Get<NewGuild_GuildInfo_Dlg>(G_ID.NEWGUILD_GUILDINFO_DLG).GetControl<UITextButton>("BT_ViewMember").SendMessage("OnClick");
+                Settle();
+                NewGuild_ViewMember_DLG members = ui.Get<NewGuild_ViewMember_DLG>(G_ID.NEWGUILD_VIEWMEMBER_DLG);
+                Assert.Single(members.GetControl<BindScrollView>("NLB_MemberList2").loopManager.itemDatas);
+                ui.Hide(G_ID.NEWGUILD_VIEWMEMBER_DLG);
+                ui.Show(G_ID.NEWGUILD_VIEWMEMBER_DLG);
+                Assert.Single(members.GetControl<BindScrollView>("NLB_MemberList2").loopManager.itemDatas);
+                members.Close();
+                list.Close();
+                BaseNet_Game.GetInstance().Quit();
+            }
+        }
+    
+        /// <summary>
         /// A member gives the first research of a guild skill from its detail window: the item it
         /// costs leaves the player's bag, and the skill's experience and the guild's fund grow, in
         /// the skill windows and in the stand-in.
