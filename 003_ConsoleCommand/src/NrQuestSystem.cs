@@ -3159,7 +3159,16 @@ internal class NrQuestSystem : NrTSingleton<NrQuestSystem>
                 }
             }
         }
+        // The way leads to the quest of the first slot in use.
         string strQuestUnique = string.Empty;
+        for (int i = 0; i < 10; i++)
+        {
+            if (!(this.m_UserQuestInfo.stUserCurrentQuestInfo[i].strQuestUnique == string.Empty))
+            {
+                strQuestUnique = this.m_UserQuestInfo.stUserCurrentQuestInfo[i].strQuestUnique;
+                break;
+            }
+        }
         USER_CURRENT_QUEST_INFO currentQuest = this.GetCurrentQuest(strQuestUnique);
         if (currentQuest == null)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -78,6 +79,21 @@ namespace Game.Tests
             Assert.True(m_Territory.Logged("accepted quest 10001"));
             Assert.Equal("Open your inventory.", ((Label)list.GetControl("Label_Code1")).Text);
             list.Close();
+        }
+
+        /// <summary>
+        /// The guide's way of the quest under way leads to its unmet condition's place (10001's:
+        /// the tower's first floor, dungeon 2, section 1).
+        /// </summary>
+        [Fact]
+        public void TheWayOfTheQuestUnderWayLeadsToItsConditionsPlace()
+        {
+            // The quest system is internal to the game: its way is drawn as a quest's update draws it.
+            Type system = typeof(CQuestManager).Assembly.GetType("NrQuestSystem");
+            system.GetMethod("SetQuestWayPoint").Invoke(typeof(NrTSingleton<>).MakeGenericType(system).GetProperty("Instance").GetValue(null), null);
+
+            FieldInfo destination = typeof(NrWayPointManager).GetField("m_nDestMapIndex", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(201, destination.GetValue(NrTSingleton<NrWayPointManager>.Instance));
         }
 
         [Fact]
