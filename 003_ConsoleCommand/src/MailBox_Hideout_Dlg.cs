@@ -109,8 +109,8 @@ public class MailBox_Hideout_Dlg : EzForm
 
 	public void SetHideout(GS_NEW_MAILBOX_GET_ACK ack, bool isWin)
 	{
-		// The layer to show depends on the battle outcome. A win shows layer 2 and a loss shows
-		// layer 1.
+		// The layer to hide depends on the battle outcome. A win hides layer 2 (Lose) and a loss
+		// hides layer 1 (Win).
 		if (isWin)
 		{
 			base.SetShowLayer(2, false);
