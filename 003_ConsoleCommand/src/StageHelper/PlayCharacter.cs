@@ -112,12 +112,16 @@ namespace StageHelper
             CHeadUp_Entity wOXO = a_cCharBase.GetHeadUp(E_HEADUP_LIST.HEADUP_OX_O);
             CHeadUp_Entity wOXX = a_cCharBase.GetHeadUp(E_HEADUP_LIST.HEADUP_OX_X);
 
-            // 1 shows O and 0 shows X. Each case shows only its own marker, and both are hidden
-            // only by the default case, for any other value.
+            // 1 shows O and 0 shows X. Each case hides the other marker, and the default case,
+            // for any other value, hides both.
             switch (a_cCharBase.OxQuizAnswer)
             {
                 case 1: // Answer.O
                     {
+                        if (wOXX != null)
+                        {
+                            wOXX.SetShowHide(/*Active*/false);
+                        }
                         if (wOXO == null)
                         {
                             // The first time, the marker is cloned from the path set by
@@ -138,6 +142,10 @@ namespace StageHelper
 
                 case 0: // Answer.X
                     {
+                        if (wOXO != null)
+                        {
+                            wOXO.SetShowHide(/*Active*/false);
+                        }
                         if (wOXX == null)
                         {
                             GameObject wGobOXX = Teldetec.Memory.ResourceCache.LoadFromResourcesWithClone(m_strAssetPath_X, null);
