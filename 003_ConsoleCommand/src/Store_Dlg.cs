@@ -148,8 +148,8 @@ public class Store_Dlg : Form, IUpdateable
 		m_BT_BuyGoldRewardInfo.Click = OnClick_BuyGoldRewardInfo;
 		m_DT_Notice = GetControl<UIBox>("DT_Notice");
 		m_DT_Notice.gameObject.SetActive(false);
-		// Layer 5 starts hidden. OnInitData hides it again under the gold reward limit, and
-		// nothing shown here turns it back on.
+		// Layer 5 starts hidden. OnInitData shows it on each open, unless gold rewards are
+		// content-limited.
 		SetShowLayer(5, _isShow: false);
 	}
 
@@ -158,6 +158,10 @@ public class Store_Dlg : Form, IUpdateable
 		if (!NrTSingleton<ContentLimitManager>.Instance.IS_GoldReward())
 		{
 			SetShowLayer(5, _isShow: false);
+		}
+		else
+		{
+			SetShowLayer(5, _isShow: true);
 		}
 	}
 
