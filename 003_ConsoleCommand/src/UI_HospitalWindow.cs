@@ -132,6 +132,7 @@ public class UI_HospitalWindow : EzForm
 		m_btNext.Click += BtnClick_Next;
 		bx_PageView = (GetControl("BuildingHospital_Page") as Box);
 		m_TapType = INJURY_TYPE.GENERAL;
+		m_pkMyChar = NrTSingleton<NrCharacterManager>.Instance.MyCharInfo;
 	}
 
 	public void SetData()
