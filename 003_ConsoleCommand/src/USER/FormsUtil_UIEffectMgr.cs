@@ -19,6 +19,7 @@ public class UIEffectMgr : NrTSingleton<UIEffectMgr>
     private static void BGFormSet(BaseEffect _parent, Texture2D _tex)
     {
         DLG_UIEffect_Background bg  = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.UI_EFFECT_BACKGROUND) as DLG_UIEffect_Background;
+        bg.SetBGTexture(_tex);
         
         if (_parent != null )
             bg.SetLifeTime( _parent.GetDestroyTime() - ( Time.realtimeSinceStartup - _parent.fUIEffectSetTime ));
