@@ -51,5 +51,30 @@ namespace Game.Tests
             Assert.NotNull(info);
             Assert.Equal("SWORD", info.WEAPONCODE);
         }
+
+        [Fact]
+        public void GroupDropItemsLoadedReachGetInstance()
+        {
+            var table = new NrTableGroupDropItems(CDefinePath.GROUP_DROP_ITEMS);
+            Assert.True(Load(table));
+            Assert.NotNull(NrTableGroupDropItems_Manager.Get_Instance().GetData(1));
+        }
+
+        [Fact]
+        public void BuildingOfAGroupNoBuildingHasIsNull()
+        {
+            cBuildInfoManager buildings = new cBuildInfoManager();
+            BUILDING castle = new BUILDING();
+            castle.BD_IDX = 1;
+            castle.GROUP_IDX = 12;
+            buildings.BuildingAdd(castle);
+            Assert.Null(buildings.GetInfoByGroupIdx(7));
+        }
+
+        [Fact]
+        public void BuildingInfoOfAGroupNoRowHasIsNull()
+        {
+            Assert.Null(NrTable_Building_Info_Manager.GetInstance().GetInfoByGroupIdx(250));
+        }
     }
 }
