@@ -304,10 +304,15 @@ public class World_Monster_Info_Dlg : Form
 
         // 획득 아이템.
         List_Group_Drop_Item group_drop = NrTSingleton<NrTableGroupDropItems_Manager>.Instance.GetData(monster.group_drop);
-        // With no drop group, the slots keep their prefab or earlier state; they are not hidden
-        // here.
+        // With no drop group, every slot is hidden.
         if (group_drop == null || group_drop.Count() <= 0)
+        {
+            for (int i = 0; i < World_Monster_Info_Dlg.SHOW_DROP_ITEM_COUNT; ++i)
+            {
+                SetVisible_ItemSlot(i, false);
+            }
             return;
+        }
 
         int count = group_drop.Count();
         int showCount = 0;
@@ -463,8 +468,8 @@ public class World_Monster_Info_Dlg : Form
             return;
         }
 
-        // When this monster is not yet hunted, a confirm box is shown: OK goes on to troop
-        // selection, Cancel searches for another target. During the tutorial nothing is shown and
+        // When this monster is not yet hunted, a confirm box is shown: OK goes on as below,
+        // Cancel searches for another target. During the tutorial nothing is shown and
         // the click does nothing.
         if (!NrTSingleton<OthersWarManager>.Instance.Is_Monster_Hunt(m_monster_info.unit_id))
         {
@@ -609,13 +614,34 @@ public class World_Monster_Info_Dlg : Form
 
     public void OnOKClick(object obj)
     {
-        // Mirrors the non-guild branch of Click_Attack, reached after confirming the hunt prompt.
-        Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
-        if (select_Sol_Dlg != null)
+        // Mirrors the guild and non-guild branches of Click_Attack, reached after confirming the
+        // hunt prompt.
+        WORLD_MONSTER monster = NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(m_monster_info.unique);
+        if (monster != null && monster.IsGuildAttack == 1)
         {
-            select_Sol_Dlg.SetWorldMapUnit(m_monster_info, m_MonsterBattlePoint);
-            select_Sol_Dlg.SetMissionCapableGeneralList();
-            select_Sol_Dlg.InitData();
+            if (NrTSingleton<NewGuildManager>.Instance.GetGuildID() <= 0)
+            {
+                string title = NrTSingleton<TableText>.Instance.GetTextByNotify("4");
+                DLG_Notify_Message_mobile.SetNotifyMsg(eCOMMON_NOTIFY_MESSAGE_TYPE.eONLY_TEXT_MESSAGE, title, true, false);
+                return;
+            }
+
+            NewGuild_Battle_Call_DLG member_dlg =
+                MonoBehaviour_Singleton<UIMgr>.Instance.Open<NewGuild_Battle_Call_DLG>(G_ID.NEWGUILD_BATTLE_CALL_DLG, string.Empty);
+            if (member_dlg != null)
+            {
+                member_dlg.SetTarget(m_monster_info);
+            }
+        }
+        else
+        {
+            Select_Sol_Dlg select_Sol_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Open<Select_Sol_Dlg>(G_ID.SELECT_SOL_DLG, string.Empty);
+            if (select_Sol_Dlg != null)
+            {
+                select_Sol_Dlg.SetWorldMapUnit(m_monster_info, m_MonsterBattlePoint);
+                select_Sol_Dlg.SetMissionCapableGeneralList();
+                select_Sol_Dlg.InitData();
+            }
         }
 
         // 튜토리얼 처리

@@ -136,6 +136,57 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The monster window shows a monster without drops after one with a drop: the drop's slot
+        /// is hidden again.
+        /// </summary>
+        [Fact]
+        public void AMonsterWithoutDropsHidesTheLastMonstersDrop()
+        {
+            EnterWorld();
+            t.Click("BT_Monster");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.WORLD_MONSTER_INFO_DLG), 10, "no monster window");
+            WORLDMAP_UNIT_INFO shown = NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo;
+            if (NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(9001) == null)
+            {
+                NrTSingleton<NrTableWorldMonster_Manager>.Instance.SetValue(new global::WORLD_MONSTER { MonsterUnique = 9001, MonsterKind = 201, group_drop = 9001, group_mon = 1, imagepath_TK2D = "0" });
+                NrTSingleton<NrTableWorldMonster_Manager>.Instance.SetValue(new global::WORLD_MONSTER { MonsterUnique = 9002, MonsterKind = 201, group_mon = 1, imagepath_TK2D = "0" });
+                NrTSingleton<NrTableGroupDropItems_Manager>.Instance.SetValue(new GROUP_DROP_ITEMS { GroupIDX = 9001, ItemUnique = 600001, ItemNum_Min = 1, ItemNum_Max = 1, IsShow = 1 });
+            }
+            World_Monster_Info_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO_DLG);
+            dlg.SetMonster(new WORLDMAP_UNIT_INFO { unit_id = shown.unit_id, unique = 9001, pos = shown.pos, mon_info = shown.mon_info });
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), x => x.name == "BT_SelectItem1" && x.gameObject.activeInHierarchy);
+            dlg.SetMonster(new WORLDMAP_UNIT_INFO { unit_id = shown.unit_id, unique = 9002, pos = shown.pos, mon_info = shown.mon_info });
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Transform>(), x => x.name == "BT_SelectItem1" && x.gameObject.activeInHierarchy);
+            t.Click("Button_Close");
+            GoHome();
+        }
+
+        /// <summary>
+        /// The hunt prompt's OK for a guild-attack monster goes the guild's way (the guild battle
+        /// call, or without a guild its notice), not to a march window of one's own.
+        /// </summary>
+        [Fact]
+        public void TheHuntPromptsOkForAGuildMonsterCallsTheGuild()
+        {
+            EnterWorld();
+            t.Click("BT_Monster");
+            t.RunUntil(() => MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.WORLD_MONSTER_INFO_DLG), 10, "no monster window");
+            WORLDMAP_UNIT_INFO shown = NrTSingleton<UserData>.Instance.lastSelectWorldmapUnitInfo;
+            if (NrTSingleton<NrTableWorldMonster_Manager>.Instance.GetData(9003) == null)
+                NrTSingleton<NrTableWorldMonster_Manager>.Instance.SetValue(new global::WORLD_MONSTER { MonsterUnique = 9003, MonsterKind = 201, group_drop = 1, group_mon = 1, imagepath_TK2D = "0", IsGuildAttack = 1 });
+            World_Monster_Info_Dlg dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<World_Monster_Info_Dlg>(G_ID.WORLD_MONSTER_INFO_DLG);
+            dlg.SetMonster(new WORLDMAP_UNIT_INFO { unit_id = shown.unit_id, unique = 9003, pos = shown.pos, mon_info = shown.mon_info });
+            dlg.OnOKClick(null);
+            t.RunFor(1f);
+            Assert.False(MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.SELECT_SOL_DLG));
+            Assert.Equal(NrTSingleton<NewGuildManager>.Instance.GetGuildID() > 0, MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.NEWGUILD_BATTLE_CALL_DLG));
+            MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.SELECT_SOL_DLG);
+            MonoBehaviour_Singleton<UIMgr>.Instance.Close(G_ID.NEWGUILD_BATTLE_CALL_DLG);
+            t.Click("Button_Close");
+            GoHome();
+        }
+
+        /// <summary>
         /// A march's losses: the soldiers the march window sends leave the avatar's (the client's
         /// soldier list hears of it), those the fight left come home, and the window then shows
         /// fewer waiting; a window that shows soldiers the avatar has lost since sends more than
