@@ -571,8 +571,8 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
                 int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(m_liConsumList[i]);
                 int grade = NrTSingleton<NrCharacterManager>.Instance.GetGrade(m_liConsumList[i]);
 
-                // The same-kind cost applies only when a consume ID equals the base ID itself.
-                if ((long)m_dtPortrait.Data == m_liConsumList[i])
+                // The same-kind cost applies when a spent character is of the base's kind.
+                if (NrTSingleton<NrCharacterManager>.Instance.GetCharKind((long)m_dtPortrait.Data) == NrTSingleton<NrCharacterManager>.Instance.GetCharKind(m_liConsumList[i]))
                 {
                     Total += NrTable_Learn_Cost_Manager.Get_Instance().Get_SameKind_Cost(level, grade);
                 }
@@ -910,7 +910,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             int level = NrTSingleton<NrCharacterManager>.Instance.GetLevel(sameKindIds[i]);
 
             if (level + 1 >= COMMON_CONSTANT_Manager.GetInstance().GetValue(GAME.eCOMMON_CONSTANT.MAX_GENERAL_LEVEL) && Grade2 == (int)eGENERAL_GRADE.eGENERAL_GRADE_S)
-                sameKindIds.Remove(sameKindIds[i]);
+                sameKindIds.RemoveAt(i--);
             else if (Grade < Grade2)
             {
                 selectKey = sameKindIds[i];
@@ -940,7 +940,7 @@ public class General_Learn_Main_Dlg : UnityForms.EzForm
             byte GeneralPos = NrTSingleton<NrCharacterManager>.Instance.GetGeneralPosType(sameKindIds[i]);
 
             if(GeneralPos == (int)eGENERAL_POSTYPE.eGPT_READY)
-                sameKindIds.Remove(sameKindIds[i]);
+                sameKindIds.RemoveAt(i--);
         }
 
         if (selectKey != 0 && 0 < sameKindIds.Count)
