@@ -59,10 +59,6 @@ public class NrHospitalHistory
         this.m_HistoryList.Add(unit);
     }
 
-    /// <summary>
-    /// Only makes room; the general notification itself is never added, so the count can drop by
-    /// one.
-    /// </summary>
     public void AddHistoryUnit(GS_HOSPITAL_GENERAL_HEALING_NFY gen)
     {
         if (this.m_HistoryList.Count >= 8)
@@ -72,6 +68,12 @@ public class NrHospitalHistory
             this.SortTime();
             this.m_HistoryList.RemoveAt(0);
         }
+        HOSPITAL_HISTORY_UNIT historyUnit = new HOSPITAL_HISTORY_UNIT();
+        historyUnit.m_i64HospitalHistoryID = 0L;
+        historyUnit.m_i16TargetType = 0;
+        historyUnit.m_i32TargetKind = NrTSingleton<NrCharacterManager>.Instance.GetCharKind(gen.GEN_IDX);
+        historyUnit.m_i64HealingTime = gen.Time;
+        this.m_HistoryList.Add(historyUnit);
     }
 
     public void AddHistoryUnit(GS_HOSPITAL_SOLDIER_HEALING_NFY sol)
@@ -82,7 +84,7 @@ public class NrHospitalHistory
             this.m_HistoryList.RemoveAt(0);
         }
         HOSPITAL_HISTORY_UNIT historyUnit = new HOSPITAL_HISTORY_UNIT();
-        // Locally built entries carry history ID 0 and target type 1.
+        // Locally built entries carry history ID 0; a soldier entry has target type 1.
         historyUnit.m_i64HospitalHistoryID = 0L;
         historyUnit.m_i16TargetType = 1;
         historyUnit.m_i32TargetKind = sol.Sol_Kind;
