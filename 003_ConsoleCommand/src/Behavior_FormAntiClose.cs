@@ -43,7 +43,7 @@ public class Behavior_FormAntiClose : EventTriggerItem_Behavior
 
 		_OpenedForm.forceAntiClose = m_AntiClose;
 
-		return true;
+		return false;
 	}
 
 	public override bool IsPopNext()

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Teldetec.Framework.Stage;
 using UnityEngine;
+using UnityForms;
 using Xunit;
 
 namespace Game.Tests
@@ -62,6 +63,30 @@ namespace Game.Tests
             Assert.False(door.activeSelf);
             Assert.False(trigger.TriggerOn);
             Assert.False(trigger.enabled);
+        }
+
+        [Fact]
+        public void AnAntiCloseStepHoldsTheOpenFormAndTheTriggerEnds()
+        {
+            NewPlayer();
+            PlayerLoopHost.DataFolder = FirstScene.FindDataFolder();
+            FormsManager forms = NrTSingleton<FormsManager>.Instance;
+            forms.SetCreateFactory(new CCreateFormFactory_User());
+            EzForm window = forms.ShowForm(G_ID.LANG_SELECT_DLG);
+
+            var goTrigger = new GameObject("ET_AntiClose");
+            goTrigger.SetActive(false);
+            var trigger = goTrigger.AddComponent<EventTrigger_GameMovie>();
+            var antiClose = AddItem<Behavior_FormAntiClose>(trigger, "Behavior_0");
+            antiClose.m_FormID = G_ID.LANG_SELECT_DLG.ToString();
+            trigger.BehaviorList.Add(antiClose.gameObject);
+            goTrigger.SetActive(true);
+
+            // The step sets the flag on the open form and ends, and with it the trigger's run.
+            PlayerLoopHost.RunFrames(5, 0.1f);
+            Assert.True(window.forceAntiClose);
+            Assert.False(trigger.TriggerOn);
+            forms.CloseForm(G_ID.LANG_SELECT_DLG);
         }
 
         /// <summary>The trigger's state list, one item object each: a scene condition by name, or an operator.</summary>
