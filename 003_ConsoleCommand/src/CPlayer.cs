@@ -3340,12 +3340,12 @@ public class CPlayer : MonoBehaviour
 
 	/// <summary>
 	/// Cross-fades every animation controller to _Ani. m_fEndTime is set once, from the first
-	/// controller, as clip end + 0.5 s after now, and only while it is 0. The method returns right
-	/// after, so later controllers are not cross-faded in that call; that setup happens once, after
-	/// EnActionUnique resets the time.
+	/// controller, as clip end + 0.5 s after now, and only while it is 0 (true is returned then);
+	/// that setup happens once, after EnActionUnique resets the time.
 	/// </summary>
 	public bool OrderAnimation(string _Ani, bool _bSkipEndCall)
 	{
+		bool result = false;
 		this.OnWeaponTrail(_Ani);
 		if (this.mMonoAniArray != null)
 		{
@@ -3358,11 +3358,11 @@ public class CPlayer : MonoBehaviour
 					this.m_fEndTime = canicontrol.GetEndTime(_Ani);
 					this.m_fEndTime += 0.5f;
 					this.m_fEndTime += Time.time;
-					return true;
+					result = true;
 				}
 			}
 		}
-		return false;
+		return result;
 	}
 
 	/// <summary>
