@@ -381,7 +381,8 @@ namespace StageHelper
 			}
 			else
 			{
-				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END && wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_NONE)
+				if (wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_END && wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_NONE &&
+					wEnumQeustState != QUEST_CONST.eQUESTSTATE.QUESTSTATE_ONGOING)
 				{
 					isTalkable = true;
 				}
@@ -432,24 +433,31 @@ namespace StageHelper
 		private static bool _Set_Symbol(NrCharBase a_cCharBase, GameObject _gob)
 		{
 			// Sub characters report success without attaching anything, so callers still record
-			// their state as shown.
+			// their state as shown; _gob, not attached, is destroyed.
 			if (NrCharDefine.IsSubChar(a_cCharBase.GetCharUnique()))
 			{
+				UnityEngine.Object.Destroy(_gob);
 				return true;
 			}
 			bool wFlag = false;
-			// If an icon already exists it is kept, and _gob is not attached.
+			// If an icon already exists it is kept, and _gob is destroyed instead of attached.
 			if (a_cCharBase.GetHeadUp(E_HEADUP_LIST.HEADUP_BEHAVIOUR_ICON) == null)
 			{
-				// When HeadupExceptCheck fails nothing is attached and false is returned.
+				// When HeadupExceptCheck fails nothing is attached, _gob is destroyed and false is
+				// returned.
 				if( a_cCharBase.HeadupExceptCheck() == true)
 				{
 					wFlag = a_cCharBase.Headup_Make(E_HEADUP_LIST.HEADUP_BEHAVIOUR_ICON, _gob);
+				}
+				else
+				{
+					UnityEngine.Object.Destroy(_gob);
 				}
 			}
 			else
 			{
                 wFlag = !(null == a_cCharBase.GetHeadUp(E_HEADUP_LIST.HEADUP_BEHAVIOUR_ICON));
+				UnityEngine.Object.Destroy(_gob);
 			}
 
 			return wFlag;
