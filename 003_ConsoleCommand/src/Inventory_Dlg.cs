@@ -446,8 +446,7 @@ public class Inventory_Dlg : Form
                     LB_constant.gameObject.SetActive(false);
                 }
 
-                // Items without an end time never touch LB_RemainTime, so a recycled row can keep
-                // the timer state shown by an earlier item in that slot.
+                // Items without an end time hide LB_RemainTime.
                 if (l_cItem.m_lEndTime > 0)
                 {
                     long remainTime = l_cItem.m_lEndTime - Plugin_Common.GetCurTime();
@@ -456,6 +455,10 @@ public class Inventory_Dlg : Form
                     remainTime = remainTime > 0 ? remainTime : 0;
                     LB_RemainTime.gameObject.SetActive(true);
                     LB_RemainTime.text = Plugin_Common.TimeToText_Short_NotSecond(remainTime);
+                }
+                else
+                {
+                    LB_RemainTime.gameObject.SetActive(false);
                 }
 
                 UITextButton BT_Select = _Item.dataContext.Get<UITextButton>(string.Format("BT_Select{0}", listIndex));
@@ -862,15 +865,18 @@ public class Inventory_Dlg : Form
         int result = 0;
         result = item_1_Num.CompareTo(item_2_Num);
 
-        // Only item_1's area is checked, so when the two items are in different areas the
-        // completion rule can apply in one direction but not the other.
-        if (Plugin_Item.Get_Item_Area(item_1.m_lUnique) == Plugin_Item.E_ITEM_AREA.ITEM_ING||
-            Plugin_Item.Get_Item_Area(item_1.m_lUnique) == Plugin_Item.E_ITEM_AREA.POS_PIECE)
+        // The completion rule applies when either item is a material or piece item; the other
+        // items count as complete, so a pair is ordered alike in both directions.
+        bool item_1_Piece = Plugin_Item.Get_Item_Area(item_1.m_lUnique) == Plugin_Item.E_ITEM_AREA.ITEM_ING||
+            Plugin_Item.Get_Item_Area(item_1.m_lUnique) == Plugin_Item.E_ITEM_AREA.POS_PIECE;
+        bool item_2_Piece = Plugin_Item.Get_Item_Area(item_2.m_lUnique) == Plugin_Item.E_ITEM_AREA.ITEM_ING||
+            Plugin_Item.Get_Item_Area(item_2.m_lUnique) == Plugin_Item.E_ITEM_AREA.POS_PIECE;
+        if (item_1_Piece || item_2_Piece)
         {
             int item_1_myItemNum = item_1.m_nNum;
-            int item_1_needNum = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(item_1.m_lUnique);
+            int item_1_needNum = item_1_Piece ? Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(item_1.m_lUnique) : 0;
             int item_2_myItemNum = item_2.m_nNum;
-            int item_2_needNum = Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(item_2.m_lUnique);
+            int item_2_needNum = item_2_Piece ? Item_Total_Manager.Get_Instance().Get_Complete_NeedNum(item_2.m_lUnique) : 0;
 
             if (item_1_myItemNum >= item_1_needNum)
             {

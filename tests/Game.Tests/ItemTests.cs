@@ -386,5 +386,24 @@ namespace Game.Tests
                 Assert.Equal(swords + 2, Held(1001L));
             });
         }
+
+        /// <summary>
+        /// The bag's items given an end time show their time left; the equipment tab then shows
+        /// its items, which have none, in the same slots, with no time left shown.
+        /// </summary>
+        [Fact]
+        public void ASlotShowsNoTimeLeftForAnItemWithoutAnEndTime()
+        {
+            WithAvatar((ui, server, avatar) =>
+            {
+                foreach (GameServer.Item item in avatar.Items.Where(i => i.PosType == (byte)Plugin_Item.E_ITEM_POSTYPE.POS_INVENTORY))
+                    item.EndTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
+                Enter(server, avatar);
+                Assert.NotNull(Slot(OpenInventory(ui, 0), i => i.m_lEndTime > 0));
+                Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name.StartsWith("La_RemainTime") && l.gameObject.activeInHierarchy);
+                OpenInventory(ui, 1);
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name.StartsWith("La_RemainTime") && l.gameObject.activeInHierarchy);
+            });
+        }
     }
 }
