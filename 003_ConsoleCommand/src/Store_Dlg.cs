@@ -212,7 +212,7 @@ public class Store_Dlg : Form, IUpdateable
 	}
 
 	/// <summary>
-	/// Runs every frame while a cash tab is selected. It rebuilds the recommended list when the
+	/// Runs every frame while a cash tab is selected. It rebuilds the selected tab's list when the
 	/// cash store reports it needs setting, then refreshes the reset countdown labels.
 	/// </summary>
 	public void Update()
@@ -221,9 +221,7 @@ public class Store_Dlg : Form, IUpdateable
 		{
 			if (NrTSingleton<CashStoreManager>.Instance.CashStore.NeedSetting())
 			{
-				// This always rebuilds the recommended group, even when the plain cash tab is the
-				// one selected.
-				Set_StoreItemList(TB_INDEX.CASH_RECOMMEND_INDEX);
+				Set_StoreItemList(selected);
 			}
 			updateCashItemNextResetTime();
 		}

@@ -107,6 +107,19 @@ namespace Game.Tests
             CloseAll(G_ID.STORE_DLG, G_ID.TRADE_DLG);
         }
 
+        /// <summary>A product's count reset while the cash tab is shown lists the cash tab's rows again.</summary>
+        [Fact]
+        public void TheCashTabListsItsOwnRowsAgainWhenAProductsCountResets()
+        {
+            Store_Dlg store = OpenStore("TabButton_1");
+            string[] rows = Labels(store, "La_Name");
+            NrTSingleton<CashStoreManager>.Instance.CashStore.SetResetTime(new Protocol.Plugin.Define.VOUCHER_DATA { i64StoreID = 2001, i64RefreshTime = 1 });
+            m_Territory.RunFor(0.5f);
+
+            Assert.Equal(rows, Labels(store, "La_Name"));
+            CloseAll(G_ID.STORE_DLG, G_ID.TRADE_DLG);
+        }
+
         [Fact]
         public void ATradersOfferBoughtGivesItsGoodsAndTheOffersRefreshFreeThenForGold()
         {
